@@ -9,6 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DrillCampaignVesselSearchDetailViewModel : BaseEntityWrapper<DrillCampaignVesselSearchDetail>
     {
+        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         bool _isOverDue;
         DrillCampaignStatus? _statusEnum;
         KPI _statusColor;
@@ -773,5 +784,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isDeactivatedByOffice; }
             set { Set(() => IsDeactivatedByOffice, ref _isDeactivatedByOffice, value); }
         }
+        public bool IsAlreadyLinked
+        {
+            get { return _isAlreadyLinked; }
+            set
+            {
+                _isAlreadyLinked = value;
+                RaisePropertyChanged(() => IsAlreadyLinked);
+            }
+        }
+
     }
 }

@@ -23,6 +23,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class GenericJobDetailViewModel : BaseEntityWrapper<GenericJobDetail>
     {
+        public GenericJobDetailViewModel(GenericJobDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public GenericJobDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region PJB_ID
 
         public string PjbId
@@ -1199,5 +1209,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => JobNameMaxLength);
             }
         }
+
+        public bool IsComponentMapped
+        {
+            get { return _isComponentMapped; }
+            set
+            {
+                _isComponentMapped = value;
+                RaisePropertyChanged(() => IsComponentMapped);
+            }
+        }
+
+        public string JobSubTypeName
+        {
+            get { return _jobSubTypeName; }
+            set
+            {
+                _jobSubTypeName = value;
+                RaisePropertyChanged(() => JobSubTypeName);
+            }
+        }
+
+        public bool IsCertificatesSelected
+        {
+            get { return _isCertificatesSelected; }
+            set
+            {
+                _isCertificatesSelected = value;
+                RaisePropertyChanged(() => IsCertificatesSelected);
+            }
+        }
+
+        public string JobTypeName
+        {
+            get { return _jobTypeName; }
+            set
+            {
+                _jobTypeName = value;
+                RaisePropertyChanged(() => JobTypeName);
+            }
+        }
+
+        public string JobCode
+        {
+            get { return _jobCode; }
+            set
+            {
+                _jobCode = value;
+                RaisePropertyChanged(() => JobCode);
+            }
+        }
+
     }
 }

@@ -23,6 +23,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazardsDetailViewModel : BaseEntityWrapper<HazardsDetail>
     {
+        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public Action ExternalRaiseCommand;
 
         /// <summary>
@@ -1057,6 +1068,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool HazardActiveStatus
+        {
+            get { return Entity != null ? Entity.HazardActiveStatus : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HazardActiveStatus, value))
+                    {
+                        Entity.HazardActiveStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => HazardActiveStatus);
+                }
+            }
+        }
+
         public string ReportedBy
         {
             get { return Entity != null ? Entity.ReportedBy : default(string); }
@@ -1065,6 +1093,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (Entity != null)
                 {
                     if (!object.Equals(Entity.ReportedBy, value))
+                    if (!Equals(Entity.ReportedBy, value))
                     {
                         Entity.ReportedBy = value;
                         AddConditionalIsDirty();
@@ -1087,6 +1116,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.IsControlMeasureMandatory);
+                    RaisePropertyChanged(() => ReportedBy);
                 }
             }
         }

@@ -570,5 +570,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsHidden);
             }
         }
+        public KPI ManageActionColor
+        {
+            get { return _manageActionColor; }
+            set
+            {
+                _manageActionColor = value;
+                RaisePropertyChanged(() => ManageActionColor);
+            }
+        }
+
     }
 }

@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingFormItemLocationDetailViewModel : BaseEntityWrapper<LandingFormItemLocationDetail>
     {
+        public LandingFormItemLocationDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingFormItemLocationDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Backing fields for per-condition stock, the chosen condition and the read-only flag; the
         /// members that expose them live in another part of this partial class.
@@ -325,5 +330,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LocationLookup);
             }
         }
+
+        public int? NewConditionStock
+        {
+            get { return _newConditionStock; }
+            set
+            {
+                _newConditionStock = value;
+                RaisePropertyChanged(() => NewConditionStock);
+            }
+        }
+
+        public int? ReconditionedConditionStock
+        {
+            get { return _reconditionedConditionStock; }
+            set
+            {
+                _reconditionedConditionStock = value;
+                RaisePropertyChanged(() => ReconditionedConditionStock);
+            }
+        }
+
+        public int? UsedConditionStock
+        {
+            get { return _usedConditionStock; }
+            set
+            {
+                _usedConditionStock = value;
+                RaisePropertyChanged(() => UsedConditionStock);
+            }
+        }
+
     }
 }

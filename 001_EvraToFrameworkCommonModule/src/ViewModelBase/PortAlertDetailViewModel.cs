@@ -28,6 +28,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PortAlertDetailViewModel : BaseEntityWrapper<PortAlertDetail>
     {
         private bool _canViewLogs;
+        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Variables
 
         public Action ExternalChanges;
@@ -1070,5 +1081,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string VesselId
+        {
+            get { return _vesselid; }
+            set
+            {
+                _vesselid = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public DateTime? StartDate
+        {
+            get { return _startDate; }
+            set
+            {
+                _startDate = value;
+                RaisePropertyChanged(() => StartDate);
+            }
+        }
+
     }
 }

@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PortCallwithPortAlertViewModel : BaseEntityWrapper<PortCallwithPortAlert>
     {
         private bool _canViewLogs;
+        public PortCallwithPortAlertViewModel(PortCallwithPortAlert entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// These are taken from the entity at construction and are not refreshed when the entity
         /// changes later.
@@ -610,5 +615,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanViewLogs);
             }
         }
+        public bool HasAcknowledge
+        {
+            get { return _hasAcknowledge; }
+            set
+            {
+                _hasAcknowledge = value;
+                RaisePropertyChanged(() => HasAcknowledge);
+            }
+        }
+
     }
 }

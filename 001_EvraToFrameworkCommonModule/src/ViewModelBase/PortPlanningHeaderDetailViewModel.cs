@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         private bool _canOpenPortCall;
         private bool _canOpenPortServices;
+        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         private int _remainingDays;
         private bool _isActivityStatusVisible;
 

@@ -33,6 +33,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _canGetCharterDetails;
         private bool _canOpenPortCall;
         private bool _canOpenVoyageReporting;
+        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
 
         /// <summary>

@@ -13,6 +13,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SearchPartResponseViewModel : Framework.Common.ViewModel.BaseEntityWrapper<SearchPartResponse>
     {
+        public SearchPartResponseViewModel(SearchPartResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SearchPartResponseViewModel(SearchPartResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Fields
         private bool _isQuantityRequired;
         public Action SelectionChanged;
@@ -935,11 +946,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (Entity != null)
                 {
                     if (!object.Equals(Entity.VesselInventoryId, value))
+                    if (!Equals(Entity.VesselInventoryId, value))
                     {
                         Entity.VesselInventoryId = value;
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.VesselInventoryId);
+                    RaisePropertyChanged(() => VesselInventoryId);
                 }
             }
         }
@@ -947,6 +960,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string MakerReferenceNumber
         {
             get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
+        public string LocationId
+        {
+            get { return Entity != null ? Entity.LocationId : default(string); }
             set
             {
                 if (Entity != null)
@@ -957,6 +973,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.MakerReferenceNumber);
+                    if (!Equals(Entity.LocationId, value))
+                    {
+                        Entity.LocationId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LocationId);
                 }
             }
         }
@@ -964,6 +986,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string DrawingPosition
         {
             get { return Entity != null ? Entity.DrawingPosition : default(string); }
+        public string MlaId
+        {
+            get { return Entity != null ? Entity.MlaId : default(string); }
             set
             {
                 if (Entity != null)
@@ -974,6 +999,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.DrawingPosition);
+                    if (!Equals(Entity.MlaId, value))
+                    {
+                        Entity.MlaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MlaId);
                 }
             }
         }
@@ -981,6 +1012,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string PlateSheetNumber
         {
             get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
+        public string PilId
+        {
+            get { return Entity != null ? Entity.PilId : default(string); }
             set
             {
                 if (Entity != null)
@@ -991,6 +1025,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.PlateSheetNumber);
+                    if (!Equals(Entity.PilId, value))
+                    {
+                        Entity.PilId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PilId);
                 }
             }
         }
@@ -998,6 +1038,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string ComponentId
         {
             get { return Entity != null ? Entity.ComponentId : default(string); }
+        public string PartId
+        {
+            get { return Entity != null ? Entity.PartId : default(string); }
             set
             {
                 if (Entity != null)
@@ -1008,6 +1051,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.ComponentId);
+                    if (!Equals(Entity.PartId, value))
+                    {
+                        Entity.PartId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartId);
                 }
             }
         }

@@ -1140,5 +1140,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                 RaisePropertyChanged(() => CloudEntityExtensionDetails);
             }
         }
+            set { _parameters = value; }
+        }
+
     }
 }

@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
     public partial class MaintainerHazardDetailViewModel : BaseEntityWrapper<MaintainerHazardDetail>
     {
         #region Constructor
+        public MaintainerHazardDetailViewModel(MaintainerHazardDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MaintainerHazardDetailViewModel(MaintainerHazardDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public MaintainerHazardDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Always wraps a new MaintainerHazardDetail. OnCreated runs before OnInitialised, so the
         /// risk flags and colours are computed from whatever OnCreated leaves on the entity.

@@ -19,6 +19,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
     public partial class VoyActivityDetailsResponseViewModel : BaseEntityWrapper<VoyActivityDetailsResponse>
     {
         private bool _canOpenPortServices;
+        public VoyActivityDetailsResponseViewModel(VoyActivityDetailsResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Fields
 
         /// <summary>

@@ -12,6 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     public class UserDepartmentViewModel : BaseWrapper<Departments>
     {
         public UserDepartmentViewModel(Departments department, INavigationContext context) : base(department, context)
+        public UserDepartmentViewModel(Departments entity, Services.INavigationContext navigationContext)
+            : base(entity, navigationContext)
         {
         }
 
