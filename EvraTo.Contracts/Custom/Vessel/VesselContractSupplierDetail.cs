@@ -52,9 +52,6 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string CoyId { get; set; }
         [DataMember]
         public string OrderNo { get; set; }
-        public string CoyId { get; set; }
-        [DataMember]
-        public string OrderNo { get; set; }
         [DataMember]
         public string AccId { get; set; }
     }
