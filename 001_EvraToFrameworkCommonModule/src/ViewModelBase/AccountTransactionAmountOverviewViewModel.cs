@@ -240,12 +240,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        public AccountTransactionAmountOverviewViewModel(AccountTransactionAmountOverview entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         /// <summary>
         /// Builds the landing-page tile from the current entity; it must run after the vessel
         /// fields and account type are assigned, because their values are captured here.

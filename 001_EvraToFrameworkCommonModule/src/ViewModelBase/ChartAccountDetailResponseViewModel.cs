@@ -29,18 +29,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        #endregion
-
-        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         /// <summary>
         /// This combined label is computed on every read and never raises its own change
         /// notification. Example: account "4000" with description "Bunkers" gives "4000 - Bunkers",

@@ -1589,20 +1589,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// The base receives a new empty CompanyEntityDetails, so Entity is non-null from
-        /// construction onward. The property guards matter only if Entity is later replaced with
-        /// null.
-        /// </summary>
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         public CompanyEntityDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CompanyEntityDetails(), context, true, isStartMarkingDirty, true)
         {
             // Runs after base construction, so Entity already exists when initialisation logic

@@ -4532,35 +4532,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnStartDateChanged();
         partial void OnEndDateChanged();
 
-        public bool IsIntialisedByNANManager
-        {
-            get { return _isIntialisedByNANManager; }
-            set
-            {
-                _isIntialisedByNANManager = value;
-                RaisePropertyChanged(() => IsIntialisedByNANManager);
-            }
-        }
-
-        public bool IsResend
-        {
-            get { return _isResend; }
-            set
-            {
-                _isResend = value;
-                RaisePropertyChanged(() => IsResend);
-            }
-        }
-
-        public bool IsNANAwaiting
-        {
-            get { return _isNANAwaiting; }
-            set
-            {
-                _isNANAwaiting = value;
-                RaisePropertyChanged(() => IsNANAwaiting);
-            }
-        }
-
     }
 }

@@ -1929,15 +1929,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsBookmarkVCallouOpen);
             }
         }
-        public SubModuleCategory SelectedCategory
-        {
-            get { return _selectedCategory; }
-            set
-            {
-                _selectedCategory = value;
-                RaisePropertyChanged(() => SelectedCategory);
-            }
-        }
 
         public bool IsReplicateToVesssel
         {

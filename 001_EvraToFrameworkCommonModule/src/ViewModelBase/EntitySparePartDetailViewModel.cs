@@ -413,19 +413,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        /// <summary>
-        /// The wrapper always starts on a fresh, empty record, and callers replace Entity
-        /// afterwards. The three true flags and isStartMarkingDirty go to the base constructor
-        /// unchanged.
-        /// </summary>
-        public EntitySparePartDetailViewModel(EntitySparePartDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public EntitySparePartDetailViewModel(EntitySparePartDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public EntitySparePartDetailViewModel(INavigationContext context,
             bool isStartMarkingDirty) : base(new EntitySparePartDetail(), context, true, isStartMarkingDirty, true)

@@ -251,11 +251,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
-        #endregion
-
-        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

@@ -1068,23 +1068,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool HazardActiveStatus
-        {
-            get { return Entity != null ? Entity.HazardActiveStatus : default(bool); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.HazardActiveStatus, value))
-                    {
-                        Entity.HazardActiveStatus = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => HazardActiveStatus);
-                }
-            }
-        }
-
         public string ReportedBy
         {
             get { return Entity != null ? Entity.ReportedBy : default(string); }

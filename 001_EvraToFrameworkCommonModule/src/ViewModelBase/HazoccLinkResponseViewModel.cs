@@ -482,12 +482,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.OnInitialised();
         }
 
-        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context)
-            : base(entity, context)
-        {
-            this.OnInitialised();
-        }
-
         /// <summary>
         /// On Initialised
         /// </summary>
@@ -779,16 +773,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool IsDeleted
-        {
-            get { return _isDeleted; }
-            set
-            {
-                _isDeleted = value;
-                RaisePropertyChanged(() => IsDeleted);
-            }
-        }
-
         public bool IsHazoccSelectionEnable
         {
             get { return _isHazoccSelectionEnable; }
@@ -796,16 +780,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isHazoccSelectionEnable = value;
                 RaisePropertyChanged(() => IsHazoccSelectionEnable);
-            }
-        }
-
-        public bool IsOffhireIncident
-        {
-            get { return _isOffhireIncident; }
-            set
-            {
-                _isOffhireIncident = value;
-                RaisePropertyChanged(() => IsOffhireIncident);
             }
         }
     }

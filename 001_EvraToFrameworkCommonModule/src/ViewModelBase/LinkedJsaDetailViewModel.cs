@@ -38,7 +38,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action CloseSpecificsPopupAction;
         private string _vesselId;
         private string _vesselName;
-        private bool _isDeleted;
 
         /// <summary>
         /// Composed as site/reference - name. With site "V", reference "123" and name "Pump", this
@@ -804,12 +803,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isDeleted = value;
                 RaisePropertyChanged(() => IsDeleted);
             }
-        }
-
-        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
         }
     }
 }

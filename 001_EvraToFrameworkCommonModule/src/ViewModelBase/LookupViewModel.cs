@@ -164,21 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        #endregion
-
-        #region Constructor
-        /// <summary>
-        /// A new empty Lookup starts with IsAccessible false, so OnInitialised always enables it
-        /// without checking the permission.
-        /// </summary>
-        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-           OnInitialised();
-        }
 
         public LookupViewModel(INavigationContext context, Boolean isStartMarkingDirty)
             : base(new EvraTo.DataServices.Shared.Contracts.Common.Lookup(), context, true, isStartMarkingDirty, true)

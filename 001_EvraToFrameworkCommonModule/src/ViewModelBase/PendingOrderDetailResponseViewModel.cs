@@ -190,10 +190,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ComponentId);
             }
         }
-
-        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

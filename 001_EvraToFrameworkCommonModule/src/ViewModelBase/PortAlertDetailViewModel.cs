@@ -1082,16 +1082,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string VesselId
-        {
-            get { return _vesselid; }
-            set
-            {
-                _vesselid = value;
-                RaisePropertyChanged(() => VesselId);
-            }
-        }
-
         public DateTime? StartDate
         {
             get { return _startDate; }

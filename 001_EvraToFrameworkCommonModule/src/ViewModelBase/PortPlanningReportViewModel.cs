@@ -668,18 +668,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        #endregion
-
-        #region Constructors
-
-        /// <summary>
-        /// Wraps an existing report entity. The third base argument is false here, while the other
-        /// constructor passes true along with a new entity.
-        /// </summary>
-        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             this.OnInitialised();

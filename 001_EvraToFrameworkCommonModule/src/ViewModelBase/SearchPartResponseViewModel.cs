@@ -1038,28 +1038,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string ComponentId
         {
             get { return Entity != null ? Entity.ComponentId : default(string); }
-        public string PartId
-        {
-            get { return Entity != null ? Entity.PartId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ComponentId, value))
-                    {
-                        Entity.ComponentId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ComponentId);
-                    if (!Equals(Entity.PartId, value))
-                    {
-                        Entity.PartId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PartId);
-                }
-            }
-        }
 
         public string ComponentName
         {
@@ -1195,12 +1173,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.IsDeleted);
                 }
             }
-        }
-
-        public SearchPartResponseViewModel(SearchPartResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
         }
     }
 }

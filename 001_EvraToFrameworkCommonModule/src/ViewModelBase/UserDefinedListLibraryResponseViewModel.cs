@@ -426,22 +426,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        #endregion Public Properties
-
-        #region Constructor
-
-        /// <summary>
-        /// The entity is always a fresh empty object, so on this path QalId, QalIdParent and Param1
-        /// are still empty when OnInitialised reads them.
-        /// </summary>
-        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public UserDefinedListLibraryResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new UserDefinedListLibraryResponse(), context, true, isStartMarkingDirty, true)
         {

@@ -169,13 +169,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        #endregion Public Properties
-
-        public VesselDetailsResponseViewModel(VesselDetailsResponse entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 
     /// <summary>

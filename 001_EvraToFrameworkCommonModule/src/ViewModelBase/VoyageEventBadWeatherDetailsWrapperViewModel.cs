@@ -49,16 +49,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
-        #endregion
-
-        public List<VoyageEventBadWeatherDetailsViewModel> BadWeatherDetails
-        {
-            get { return _badWeatherDetails; }
-            set
-            {
-                _badWeatherDetails = value;
-                RaisePropertyChanged(() => BadWeatherDetails);
-            }
-        }
     }
 }

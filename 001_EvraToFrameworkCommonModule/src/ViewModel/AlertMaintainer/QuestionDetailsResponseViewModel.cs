@@ -846,16 +846,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 			}
 		}
 
-		public DocumentDetailCollectionViewModel Items
-		{
-			get { return _items; }
-			set
-			{
-				_items = value;
-				RaisePropertyChanged(() => Items);
-			}
-		}
-
 		public string RadioButtonGroupName
 		{
 			get { return _radioButtonGroupName; }

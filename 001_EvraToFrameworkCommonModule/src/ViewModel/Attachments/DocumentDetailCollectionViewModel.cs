@@ -1093,16 +1093,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             }
         }
 
-        public int AttachmentCount
-        {
-            get { return _attachmentCount; }
-            set
-            {
-                _attachmentCount = value;
-                RaisePropertyChanged(() => AttachmentCount);
-            }
-        }
-
         public bool IsCategoryVisible
         {
             get { return _isCategoryVisible; }

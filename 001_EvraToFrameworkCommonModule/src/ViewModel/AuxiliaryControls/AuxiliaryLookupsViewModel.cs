@@ -1251,18 +1251,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             set { _isAuxiliaryEntityVesselRequired = value; }
         }
 
-        public bool IsAuxiliaryDepartmentRequired
-        {
-            get { return _isAuxiliaryDepartmentRequired; }
-            set { _isAuxiliaryDepartmentRequired = value; }
-        }
-
-        public bool IsAuxiliaryEmployeeRequired
-        {
-            get { return _isAuxiliaryEmployeeRequired; }
-            set { _isAuxiliaryEmployeeRequired = value; }
-        }
-
         public bool IsAuxiliaryProjectRequired
         {
             get { return _isAuxiliaryProjectRequired; }
@@ -1272,48 +1260,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 RaisePropertyChanged(() => IsAuxiliaryProjectRequired);
             }
             set { _isAuxiliaryProjectRequired = value; }
-        }
-
-        public bool IsAuxiliaryGroupRequired
-        {
-            get { return _isAuxiliaryGroupRequired; }
-            set { _isAuxiliaryGroupRequired = value; }
-        }
-
-        public bool IsAuxiliaryExpenseRequired
-        {
-            get { return _isAuxiliaryExpenseRequired; }
-            set { _isAuxiliaryExpenseRequired = value; }
-        }
-
-        public bool IsAuxiliaryAux7Required
-        {
-            get { return _isAuxiliaryAux7Required; }
-            set { _isAuxiliaryAux7Required = value; }
-        }
-
-        public bool IsAuxiliaryAux8Required
-        {
-            get { return _isAuxiliaryAux8Required; }
-            set { _isAuxiliaryAux8Required = value; }
-        }
-
-        public bool IsAuxiliaryAux9Required
-        {
-            get { return _isAuxiliaryAux9Required; }
-            set { _isAuxiliaryAux9Required = value; }
-        }
-
-        public bool IsAuxiliaryHfmc1Required
-        {
-            get { return _isAuxiliaryHfmc1Required; }
-            set { _isAuxiliaryHfmc1Required = value; }
-        }
-
-        public bool IsAuxiliaryHfmc3Required
-        {
-            get { return _isAuxiliaryHfmc3Required; }
-            set { _isAuxiliaryHfmc3Required = value; }
         }
 
         public AuxiliaryListLookupControlViewModel InsuranceClaimsLookup
@@ -1356,24 +1302,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         {
             get { return _general3Lookup; }
             set { _general3Lookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel EntityVesselLookup
-        {
-            get { return _entityVesselLookup; }
-            set { _entityVesselLookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel DepartmentLookup
-        {
-            get { return _departmentLookup; }
-            set { _departmentLookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel EmployeeLookup
-        {
-            get { return _employeeLookup; }
-            set { _employeeLookup = value; }
         }
 
         public AuxiliaryListLookupControlViewModel ProjectLookup

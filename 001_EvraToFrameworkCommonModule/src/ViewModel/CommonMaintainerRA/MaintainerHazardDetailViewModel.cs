@@ -39,12 +39,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
             OnInitialised();
         }
 
-        public MaintainerHazardDetailViewModel(MaintainerHazardDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         #endregion
 
         #region Propeties

@@ -266,16 +266,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             base.Cleanup();
         }
-        #endregion
-
-        public List<CountryDetails> Countries
-        {
-            get { return _countries; }
-            set
-            {
-                _countries = value;
-                RaisePropertyChanged(() => Countries);
-            }
-        }
     }
 }

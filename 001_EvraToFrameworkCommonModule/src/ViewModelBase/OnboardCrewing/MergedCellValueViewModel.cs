@@ -52,35 +52,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
 
             return (false);                  
         }
-
-        public string Id
-        {
-            get { return _id; }
-            set
-            {
-                _id = value;
-                RaisePropertyChanged(() => Id);
-            }
-        }
-
-        public MergeCellValueStyleType StyleType
-        {
-            get { return _styleType; }
-            set
-            {
-                _styleType = value;
-                RaisePropertyChanged(() => StyleType);
-            }
-        }
-
-        public object Value
-        {
-            get { return _value; }
-            set
-            {
-                _value = value;
-                RaisePropertyChanged(() => Value);
-            }
-        }
     }
 }

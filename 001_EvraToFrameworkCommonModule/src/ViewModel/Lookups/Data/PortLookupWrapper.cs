@@ -17,10 +17,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         }
 
         public PortLookupWrapper(PortDetail entity) : base(entity)
-        public PortLookupWrapper(PortDetail entity)
-            : base(entity)
-        {
-        }
 
         /// <summary>
         /// Raised through RaiseSelectionChanged. Null means no listener.

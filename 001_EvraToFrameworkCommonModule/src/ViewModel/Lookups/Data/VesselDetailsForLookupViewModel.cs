@@ -26,18 +26,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         {
         }
 
-        #endregion
-
-        public VesselDetailsForLookupViewModel(VesselDetailsForLookup entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public VesselDetailsForLookupViewModel(VesselDetailsForLookup entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region public Properties
 
         public string Display
