@@ -1927,6 +1927,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // that the sign-off validation and the payroll check compare against, so later edits
             // must not overwrite it.
             _previousSignOffDate = SignOffDate;
+            IsInitialLoadDone = true;
         }
 
         #region NotifyProperty
@@ -1965,6 +1966,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _lockIconToolTip;
 
         private DateTime? _transferDate;
+        private PayPeriodDetails _offsignerCrewPayPeriodDetails;
+        private DateTime? _offSignerVacationStartDate;
+        private DateTime? _offSignerVacationEndDate;
+        private DateTime? _offSignerTransitStartDate;
+        private bool _isInitialLoadDone;
 
         public int? OnSignerContractLength
         {
@@ -1989,6 +1995,71 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _apsErrorDescList = value;
                 RaisePropertyChanged(() => APSErrorDescList);
+            }
+        }
+
+        public PayPeriodDetails OffsignerCrewPayPeriodDetails
+        {
+            get
+            {
+                return _offsignerCrewPayPeriodDetails;
+            }
+            set
+            {
+                _offsignerCrewPayPeriodDetails = value;
+                RaisePropertyChanged(() => OffsignerCrewPayPeriodDetails);
+            }
+        }
+
+        public DateTime? OffSignerVacationStartDate
+        {
+            get
+            {
+                return _offSignerVacationStartDate;
+            }
+            set
+            {
+                _offSignerVacationStartDate = value;
+                RaisePropertyChanged(() => OffSignerVacationStartDate);
+            }
+        }
+
+        public DateTime? OffSignerVacationEndDate
+        {
+            get
+            {
+                return _offSignerVacationEndDate;
+            }
+            set
+            {
+                _offSignerVacationEndDate = value;
+                RaisePropertyChanged(() => OffSignerVacationEndDate);
+            }
+        }
+
+        public DateTime? OffSignerTransitStartDate
+        {
+            get
+            {
+                return _offSignerTransitStartDate;
+            }
+            set
+            {
+                _offSignerTransitStartDate = value;
+                RaisePropertyChanged(() => OffSignerTransitStartDate);
+            }
+        }
+
+        public bool IsInitialLoadDone
+        {
+            get
+            {
+                return _isInitialLoadDone;
+            }
+            set
+            {
+                _isInitialLoadDone = value;
+                RaisePropertyChanged(() => IsInitialLoadDone);
             }
         }
 

@@ -16,11 +16,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using EnumMetadataCache = EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewServiceDetailsEntityViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<CrewServiceDetailsEntity>
     {
+        private string _initialOnboardNotes;
         #region protected Override Methods
 
         /// <summary>
@@ -370,5 +372,60 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string PayId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.PayId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.PayId, value)))
+                    {
+                        Entity.PayId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PayId);
+                }
+            }
+        }
+
+        public bool IsPermanentEmployee
+        {
+            get
+            {
+                return (Entity == null) ? default(bool) : Entity.IsPermanentEmployee;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IsPermanentEmployee, value)))
+                    {
+                        Entity.IsPermanentEmployee = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IsPermanentEmployee);
+                }
+            }
+        }
+
+        public string InitialOnboardNotes
+        {
+            get
+            {
+                return _initialOnboardNotes;
+            }
+            set
+            {
+                _initialOnboardNotes = value;
+                RaisePropertyChanged(() => InitialOnboardNotes);
+            }
+        }
     }
 }

@@ -15,6 +15,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EnumMetadataCache = EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Resource.Helpers;
 using System;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EnumMetadataCache = EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -40,6 +40,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private static List<GenericHazardAnswerType> _additionalHazardAnswerTypes;
 		#endregion
 
+		#region Constructors
+
+		public TorvalixHazardDetailViewModel(TorvalixHazardDetail entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		public TorvalixHazardDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base(new TorvalixHazardDetail(), context, true, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		#endregion
+
 		#region UI bindable properties
 
 		#region Properties
@@ -729,6 +745,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#endregion
 
 		#region Hazard selections
+
+		string _parentId;
+		/// <summary>
+		/// Risk number of the risk assessment this hazard is listed under
+		/// </summary>
+		public string ParentId
+		{
+			get { return _parentId; }
+			set { Set(() => ParentId, ref _parentId, value); }
+		}
 
 		bool _isInitialRiskVisible;
 		/// <summary>

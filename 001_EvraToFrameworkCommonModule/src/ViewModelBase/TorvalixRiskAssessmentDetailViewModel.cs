@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private TorvalixHazardDetailViewModel workActivity;
         private string _parentId;
         private TorvalixHazardDetailViewModel _selectedHazard;
+        private bool _isExpandable;
         /// <summary>
         /// True only when the entity arrived with a hazard list, even an empty one.
         /// </summary>
@@ -569,6 +570,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public TorvalixHazardDetailViewModel WorkActivity
+        {
+            get { return workActivity; }
+            set
+            {
+                workActivity = value;
+                RaisePropertyChanged(() => WorkActivity);
+            }
+        }
+
         public string ParentId
         {
             get { return _parentId; }
@@ -586,6 +597,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedHazard = value;
                 RaisePropertyChanged(() => SelectedHazard);
+            }
+        }
+
+        public bool IsExpandable
+        {
+            get
+            {
+                return _isExpandable;
+            }
+            set
+            {
+                _isExpandable = value;
+                RaisePropertyChanged(() => IsExpandable);
             }
         }
     }

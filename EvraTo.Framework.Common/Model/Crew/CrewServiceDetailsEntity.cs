@@ -8,9 +8,9 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class CrewServiceDetailsEntity
     {
         [DataMember]
-        public List<object> CrewServiceDetailExtensions { get; set; }
+        public List<CrewServiceDetailExtensions> CrewServiceDetailExtensions { get; set; }
         [DataMember]
-        public List<object> CrewServiceNotes { get; set; }
+        public List<CrewServiceNoteDetailsEntity> CrewServiceNotes { get; set; }
         [DataMember]
         public DateTime? SetEndDate { get; set; }
         [DataMember]
@@ -215,5 +215,9 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string WelnerenId { get; set; }
         [DataMember]
         public List<object> CrewServiceEvents { get; set; }
+        [DataMember]
+        public string PayId { get; set; }
+        [DataMember]
+        public bool IsPermanentEmployee { get; set; }
     }
 }

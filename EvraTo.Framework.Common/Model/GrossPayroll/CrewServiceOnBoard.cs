@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.GrossPayroll
@@ -79,8 +80,8 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
         [DataMember]
         public string PlanningServiceNotes { get; set; }
         [DataMember]
-        public string CrewServiceNotes { get; set; }
+        public List<EvraTo.Contracts.DtoClasses.CrewServicePlannedTypes.CrewServiceNote> CrewServiceNotes { get; set; }
         [DataMember]
-        public string CrewServiceDetailExtensions { get; set; }
+        public List<Crew.CrewServiceDetailExtensions> CrewServiceDetailExtensions { get; set; }
     }
 }

@@ -16,5 +16,11 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
         public DateTime? EmploymentEndDate { get; set; }
         [DataMember]
         public DateTime? LastClosedPeriod { get; set; }
+        [DataMember]
+        public string PayId { get; set; }
+        [DataMember]
+        public string PayPeriodStatusId { get; set; }
+        [DataMember]
+        public bool IsPermanentEmployee { get; set; }
     }
 }

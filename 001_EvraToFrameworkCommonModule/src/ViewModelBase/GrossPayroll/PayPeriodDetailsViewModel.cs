@@ -246,5 +246,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                 RaisePropertyChanged(() => StatusDescription);
             }
         }
+
+        public string PayPeriodStatusId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.PayPeriodStatusId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.PayPeriodStatusId, value)))
+                    {
+                        Entity.PayPeriodStatusId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PayPeriodStatusId);
+                }
+            }
+        }
+
+        public bool IsPermanentEmployee
+        {
+            get
+            {
+                return (Entity == null) ? default(bool) : Entity.IsPermanentEmployee;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IsPermanentEmployee, value)))
+                    {
+                        Entity.IsPermanentEmployee = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IsPermanentEmployee);
+                }
+            }
+        }
     }
 }

@@ -143,6 +143,18 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache
         {
             ThrowIfNotEnum<TEnum>(); // Throw an exception if TEnum is not an enum
             return EnumMetadataCache<TEnum>.Instance.TryGetDescription(enumVal, out var description) ? description : null;
+        }
+
+        /// <summary>
+        /// Retrieves the cached key value for the specified enum value as an integer.
+        /// </summary>
+        /// <typeparam name="TEnum">The enum type.</typeparam>
+        /// <param name="enumVal">The enum value.</param>
+        /// <returns>The integer key value if the key is numeric; otherwise, 0.</returns>
+        public static int GetCachedKeyInt<TEnum>(this TEnum enumVal) where TEnum : struct, IConvertible
+        {
+            ThrowIfNotEnum<TEnum>(); // Throw an exception if TEnum is not an enum
+            return EnumMetadataCache<TEnum>.Instance.GetCachedIntKey(enumVal);
         }       
     }
 }
