@@ -18,7 +18,8 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string ComponentName { get; set; }
         [DataMember]
         public string IntervalTypeShortCode { get; set; }
-        public static bool? IsCritical { get; set; }
+        [DataMember]
+        public bool? IsCritical { get; set; }
         [DataMember]
         public string JobName { get; set; }
         [DataMember]

@@ -16,9 +16,12 @@ namespace EvraTo.Contracts.Custom.Inspections
         public string VesselName { get; set; }
         [DataMember]
         public DateTime NextDue { get; set; }
-        public static string InspectionType { get; set; }
-        public static string LastOccuredEnd { get; set; }
-        public static string TechFleetName { get; set; }
+        [DataMember]
+        public string InspectionType { get; set; }
+        [DataMember]
+        public string LastOccuredEnd { get; set; }
+        [DataMember]
+        public string TechFleetName { get; set; }
         [DataMember]
         public string InspectionTypeId { get; set; }
         [DataMember]

@@ -12,20 +12,30 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string Area { get; set; }
         [DataMember]
         public string CompanyName { get; set; }
-        public static int? ContractLength { get; set; }
+        [DataMember]
+        public int? ContractLength { get; set; }
         [DataMember]
         public string ContractSupplierType { get; set; }
-        public static bool? IsAuthorised { get; set; }
+        [DataMember]
+        public bool? IsAuthorised { get; set; }
         [DataMember]
         public string VcsId { get; set; }
-        public static int? AttachmentCount { get; set; }
-        public static string ContractLengthPeriodName { get; set; }
-        public static string CoyId { get; set; }
-        public static DateTime? EndDate { get; set; }
-        public static bool? IsRollingPoRequired { get; set; }
-        public static string OrderNo { get; set; }
-        public static bool? SameAsContractValue { get; set; }
-        public static DateTime? StartDate { get; set; }
+        [DataMember]
+        public int? AttachmentCount { get; set; }
+        [DataMember]
+        public string ContractLengthPeriodName { get; set; }
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public DateTime? EndDate { get; set; }
+        [DataMember]
+        public bool? IsRollingPoRequired { get; set; }
+        [DataMember]
+        public string OrderNo { get; set; }
+        [DataMember]
+        public bool? SameAsContractValue { get; set; }
+        [DataMember]
+        public DateTime? StartDate { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

@@ -1546,22 +1546,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 }
             }
         }
-
-        public string Auxiliary
-        {
-            get { return Entity != null ? Entity.Auxiliary : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Auxiliary, value))
-                    {
-                        Entity.Auxiliary = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.Auxiliary);
-                }
-            }
-        }
     }
 }

@@ -18,7 +18,8 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         public int PageNumber { get; set; }
         [DataMember]
         public int PageSize { get; set; }
-        public static int TotalRecords { get; set; }
+        [DataMember]
+        public int TotalRecords { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

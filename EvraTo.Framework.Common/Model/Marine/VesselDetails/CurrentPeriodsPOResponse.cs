@@ -6,12 +6,18 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
     [DataContract]
     public class CurrentPeriodsPOResponse
     {
-        public static decimal? BaseAmount { get; set; }
-        public static DateTime? OrderDate { get; set; }
-        public static int? Pieces { get; set; }
-        public static string Priority { get; set; }
-        public static decimal? TotalCBM { get; set; }
-        public static decimal? Weight { get; set; }
+        [DataMember]
+        public decimal? BaseAmount { get; set; }
+        [DataMember]
+        public DateTime? OrderDate { get; set; }
+        [DataMember]
+        public int? Pieces { get; set; }
+        [DataMember]
+        public string Priority { get; set; }
+        [DataMember]
+        public decimal? TotalCBM { get; set; }
+        [DataMember]
+        public decimal? Weight { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
