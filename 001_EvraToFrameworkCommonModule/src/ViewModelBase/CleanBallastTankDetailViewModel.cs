@@ -435,6 +435,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set => EndDate = value;
         }
 
+        /// <summary>
+        /// Shares StartDate with StartOnlyDate, so the date and time pickers edit one value.
+        /// </summary>
+        public DateTime? StartOnlyTime
+        {
+            get => StartDate;
+            set => StartDate = value;
+        }
+
+        /// <summary>
+        /// Shares EndDate with EndOnlyDate, so the date and time pickers edit one value.
+        /// </summary>
+        public DateTime? EndOnlyTime
+        {
+            get => EndDate;
+            set => EndDate = value;
+        }
+
+        public bool IsDischargeAtSea => DischargeMethod == DischargeMethod.AtSea;
+
+        public bool IsDischargeAtPort => DischargeMethod == DischargeMethod.Port;
+
         public string ValidEvent
         {
             get

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
-using const_Module = EvraTo.Framework.Common.Module.Constants.ModuleConstants;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using const_DataService = EvraTo.DataServices.Shared.Constants.DataServiceConstants;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
@@ -216,6 +214,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // subscription before releasing the child.
                 this._wasteDischarge.PropertyChanged += this.OnPropertyChanged;
             }
+        }
+
+        /// <summary>
+        /// Any change in a child view model re-evaluates the commands.
+        /// </summary>
+        private void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
         }
 
         /// <summary>

@@ -11,10 +11,10 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string OilRecord { get; set; }
         [DataMember]
-        public string CleanTankDetail { get; set; }
+        public List<WasteTankDetailsResponse> CleanTankDetail { get; set; }
         [DataMember]
-        public List<object> AdditionalDetails { get; set; }
+        public List<EnvironmentAdditionalDetailEventMappingResponse> AdditionalDetails { get; set; }
         [DataMember]
-        public string TranserToTankDetail { get; set; }
+        public List<WasteTankDetailsResponse> TranserToTankDetail { get; set; }
     }
 }

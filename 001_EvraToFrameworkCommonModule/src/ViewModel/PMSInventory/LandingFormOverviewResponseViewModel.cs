@@ -201,11 +201,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
                 // If several officers share a rank, the first one returned is used. If no officer
                 // has that rank, the result is null.
                 this.VesselMasterName = seniorOfficer
-                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.Master.GetKeyValue())
+                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.OnBoardCrewRank.Master.GetKeyValue())
                     .Select(x => x.FullName)
                     .FirstOrDefault();
                 this.ChiefEnggName = seniorOfficer
-                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.Vessel.OnBoardCrewRank.ChiefEngineer.GetKeyValue())
+                    .Where(x => x.Rank == EvraTo.DataServices.Shared.Enumerations.OnBoardCrewRank.ChiefEngineer.GetKeyValue())
                     .Select(x => x.FullName)
                     .FirstOrDefault();
             }
@@ -2307,6 +2307,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
         #region Bad Weather and Delay Details
 
         private List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel> _badWeatherDetails;
+        private Data.LandingPageDetails _landingFormWithPort;
+        private Data.LandingPageDetails _landingFormWithOutPort;
+        private Data.LandingPageDetails _landingBasket;
+        private Data.LandingPageDetails _expectedItemsToBeReturned;
         public List<EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails { get { return this._badWeatherDetails; } set { base.Set(() => BadWeatherDetails, ref _badWeatherDetails, value); } }
 
         #endregion
@@ -2470,6 +2474,58 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 
                     this.RaisePropertyChanged(() => this.CharterVoyage);
                 }
+            }
+        }
+
+        public Data.LandingPageDetails LandingFormWithPort
+        {
+            get
+            {
+                return _landingFormWithPort;
+            }
+            set
+            {
+                _landingFormWithPort = value;
+                RaisePropertyChanged(() => LandingFormWithPort);
+            }
+        }
+
+        public Data.LandingPageDetails LandingFormWithOutPort
+        {
+            get
+            {
+                return _landingFormWithOutPort;
+            }
+            set
+            {
+                _landingFormWithOutPort = value;
+                RaisePropertyChanged(() => LandingFormWithOutPort);
+            }
+        }
+
+        public Data.LandingPageDetails LandingBasket
+        {
+            get
+            {
+                return _landingBasket;
+            }
+            set
+            {
+                _landingBasket = value;
+                RaisePropertyChanged(() => LandingBasket);
+            }
+        }
+
+        public Data.LandingPageDetails ExpectedItemsToBeReturned
+        {
+            get
+            {
+                return _expectedItemsToBeReturned;
+            }
+            set
+            {
+                _expectedItemsToBeReturned = value;
+                RaisePropertyChanged(() => ExpectedItemsToBeReturned);
             }
         }
 

@@ -136,5 +136,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
         UnBerthed = 55,
         Unberth = 56,
         NOON = 57,
+        BERTH = 58,
+        UNBERTH = 59,
     }
 }
