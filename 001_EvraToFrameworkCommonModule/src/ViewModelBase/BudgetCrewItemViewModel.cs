@@ -72,5 +72,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public BudgetCrewItemViewModel(EvraTo.Contracts.Custom.Budget.BudgetCrewItem entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
@@ -460,5 +461,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        public CatalogItemSectionDetailViewModel(EvraTo.Contracts.Custom.Catalogue.CatalogItemSectionDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 #region
 
 using EvraTo.Contracts.Custom.Accounts;
@@ -319,5 +320,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

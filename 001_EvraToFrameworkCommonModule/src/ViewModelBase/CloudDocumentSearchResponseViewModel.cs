@@ -415,6 +415,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public CloudDocumentSearchResponseViewModel(CloudDocumentSearchResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Passes false to the base where the parameterless-entity constructor passes true. That
         /// flag appears to say whether the entity is new.

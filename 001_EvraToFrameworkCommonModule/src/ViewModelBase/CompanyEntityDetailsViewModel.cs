@@ -1579,6 +1579,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// The base receives a new empty CompanyEntityDetails, so Entity is non-null from
         /// construction onward. The property guards matter only if Entity is later replaced with

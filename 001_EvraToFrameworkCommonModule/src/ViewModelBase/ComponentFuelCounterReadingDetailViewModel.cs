@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using System;
@@ -257,6 +258,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _lastCounterReading = value;
                 RaisePropertyChanged(() => LastCounterReading);
             }
+        }
+
+        public ComponentFuelCounterReadingDetailViewModel(ComponentFuelCounterReadingDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
     }
 }

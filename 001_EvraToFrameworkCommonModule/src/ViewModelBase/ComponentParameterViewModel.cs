@@ -18,6 +18,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class ComponentParameterViewModel : BaseEntityWrapper<ComponentParameter>
     {
         #region Constructor
+        public ComponentParameterViewModel(ComponentParameter entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Constructor for rows backed by ParticularSpecificValue records; Popup parameters collect
         /// every matching value, others take the first match by ParameterId.

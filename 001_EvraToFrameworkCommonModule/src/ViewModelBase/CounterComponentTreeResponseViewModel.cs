@@ -147,6 +147,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public CounterComponentTreeResponseViewModel(CounterComponentTreeResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Builds a node around a fresh, empty entity, so ComponentId is still empty when
         /// OnInitialised runs and IsComponent stays false here.

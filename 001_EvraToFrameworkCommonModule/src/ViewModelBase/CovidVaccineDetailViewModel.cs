@@ -353,6 +353,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public CovidVaccineDetailViewModel(CovidVaccineDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Starts on a new empty CovidVaccineDetail, so a fresh view model edits a new record until
         /// another Entity is assigned.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System.Linq;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;
@@ -114,5 +115,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => Entity != null && Entity.AccumulatorComments != null && Entity.AccumulatorComments.Any();
         }
 
+        public CrewAccumulatorDetailViewModel(CrewAccumulatorDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

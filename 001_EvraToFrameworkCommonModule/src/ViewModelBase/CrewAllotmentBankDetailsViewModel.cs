@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -426,6 +427,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => PpoCancelled);
                 }
             }
+        }
+
+        public CrewAllotmentBankDetailsViewModel(CrewAllotmentBankDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -220,6 +220,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CrewAvailabilityNotificationMainViewModel(CrewAvailabilityNotificationMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// A new, empty notice is always created here, so a caller that edits an existing record
         /// has to replace or fill the entity after construction.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
@@ -388,5 +389,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        public CrewCloudDocumentForLineupDetailViewModel(CrewCloudDocumentForLineupDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

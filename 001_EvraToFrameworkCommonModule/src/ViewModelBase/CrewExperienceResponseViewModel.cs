@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -85,5 +86,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        public CrewExperienceResponseViewModel(CrewExperienceResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

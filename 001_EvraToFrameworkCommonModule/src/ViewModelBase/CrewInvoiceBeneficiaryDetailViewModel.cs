@@ -974,6 +974,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #region constructors
+        public CrewInvoiceBeneficiaryDetailViewModel(CrewInvoiceBeneficiaryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Used for the finalise flow. The chained constructor runs first, and then the selection
         /// callback and the finalise flag are stored.

@@ -329,6 +329,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
 
+        public CrewLineupLightViewModel(CrewLineupLight entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// A fresh empty CrewLineupLight is wrapped, so a new lineup starts with null ids and no
         /// call date.

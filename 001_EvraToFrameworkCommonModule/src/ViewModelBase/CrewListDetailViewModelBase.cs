@@ -650,6 +650,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public CrewListDetailViewModel(EvraTo.DataServices.Shared.Contracts.Crew.CrewListDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Wraps an existing entity. The third base argument is false here and true in the
         /// constructor below, which creates a new entity.

@@ -906,6 +906,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isCrewOnboardLockVisible = true;
 
         #region Constructors
+        public CrewPlanningPreviewViewModel(CrewPlanningPreview entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Wraps an existing entity. The third base argument is false here and true in the
         /// constructor for a new entity.

@@ -412,6 +412,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// of the hiding rules applies.
         /// </summary>
         private bool _isCrewLockVisible = true;
+        public CrewRecruitmentDetailsViewModel(CrewRecruitmentDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Wraps an existing record; the base is given false here, while the other constructor
         /// passes true for a newly created record.

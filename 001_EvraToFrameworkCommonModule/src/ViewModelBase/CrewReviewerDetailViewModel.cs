@@ -168,6 +168,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public CrewReviewerDetailViewModel(CrewReviewerDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The constructor always wraps a fresh, empty CrewReviewerDetail. The isStartMarkingDirty
         /// flag is passed on to the base class. OnInitialised runs here, after the entity is

@@ -540,6 +540,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CrewSalaryTransferLetterDetailViewModel(CrewSalaryTransferLetterDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the CrewSalaryTransferLetterDetailViewModel class.
         /// </summary>

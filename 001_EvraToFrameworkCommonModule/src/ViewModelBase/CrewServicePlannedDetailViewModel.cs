@@ -2646,6 +2646,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public CrewServicePlannedDetailViewModel(Contracts.Custom.Crew.CrewServicePlannedDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public CrewServicePlannedDetailViewModel(Contracts.Custom.Crew.CrewServicePlannedDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

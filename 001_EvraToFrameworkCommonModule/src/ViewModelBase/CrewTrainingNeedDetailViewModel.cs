@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
@@ -238,6 +239,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         /// </summary>
         public bool HasLinkedAppraisal {
             get { return !string.IsNullOrWhiteSpace(AppraisalRecordId) || !string.IsNullOrWhiteSpace(OnboardAppraisalId); }
+        }
+
+        public CrewTrainingNeedDetailViewModel(CrewTrainingNeedDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -143,6 +144,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 return null;
             }
+        }
+
+        public FinanceBatchDetailResponseViewModel(FinanceBatchDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
         }
     }
 }

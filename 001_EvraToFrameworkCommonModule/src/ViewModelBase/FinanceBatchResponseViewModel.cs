@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Account;
@@ -230,5 +231,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        public FinanceBatchResponseViewModel(FinanceBatchResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

@@ -176,6 +176,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public InspectionMaintainerAttributeDetailViewModel(InspectionMaintainerAttributeDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a fresh, empty InspectionMaintainerAttributeDetail, so values must be
         /// set after construction.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -440,6 +441,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _userDefinedListValues = value;
                 RaisePropertyChanged(() => UserDefinedListValues);
             }
+        }
+
+        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
         }
     }
 }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -722,6 +723,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isPermitValidityDateRequired = value;
                 RaisePropertyChanged(() => IsPermitValidityDateRequired);
             }
+        }
+
+        public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -953,6 +953,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        public OBCrewAccountTransactionDetailViewModel(OBCrewAccountTransactionDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always wraps a fresh entity. isStartMarkingDirty controls whether edits made after
         /// construction are tracked as unsaved changes.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
@@ -99,4 +100,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Declared but never read or written in this class.
         /// </summary>
         private bool _isChecked;
+        public OilGradeTypeDetailViewModel(OilGradeTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
     }}

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.ViewModel;
@@ -184,6 +185,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => CrewComplementCount);
                 }
             }
+        }
+
+        public OptResultVesselSummaryViewModel(OptResultVesselSummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

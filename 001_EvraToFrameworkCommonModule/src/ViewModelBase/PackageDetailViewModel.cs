@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Linq.Expressions;
 
@@ -397,5 +398,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+        public PackageDetailViewModel(PackageDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

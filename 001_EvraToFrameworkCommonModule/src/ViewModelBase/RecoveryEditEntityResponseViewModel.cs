@@ -22,6 +22,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RecoveryEditEntityResponseViewModel : BaseEntityWrapper<RecoveryEditEntityResponse>
     {
+        public RecoveryEditEntityResponseViewModel(RecoveryEditEntityResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         ///     RecoveryEditEntityResponseViewModel
         /// </summary>

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -156,6 +157,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             RiskTypeColor = GetColorBrush(RAT_Risk);
             RAShortCode = SetRiskShort(RAT_Type, RAT_Risk);
+        }
+
+        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -892,6 +893,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _totalCost = value;
                 RaisePropertyChanged(() => TotalCost);
             }
+        }
+
+        public SearchPartResponseViewModel(SearchPartResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -1,3 +1,8 @@
+        public TravelInterfaceErrorResponseViewModel(TravelInterfaceErrorResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
 using System;
 using System.Linq.Expressions;
 using System.Windows.Controls;

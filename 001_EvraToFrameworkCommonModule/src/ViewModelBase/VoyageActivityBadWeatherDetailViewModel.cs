@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -688,6 +689,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.SpaId);
                 }
             }
+        }
+
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
     }
 }

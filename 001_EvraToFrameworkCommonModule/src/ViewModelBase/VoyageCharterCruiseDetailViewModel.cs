@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
@@ -322,6 +323,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isCharterOverlapped = value;
                 RaisePropertyChanged(() => IsCharterOverlapped);
             }
+        }
+
+        public VoyageCharterCruiseDetailViewModel(VoyageCharterCruiseDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
     }
 }

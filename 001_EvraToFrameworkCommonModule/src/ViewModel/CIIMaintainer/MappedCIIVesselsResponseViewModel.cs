@@ -158,5 +158,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
             return this.MappedActivitiesCount != 0;
         }
         #endregion
+        public MappedCIIVesselsResponseViewModel(MappedCIIVesselsResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

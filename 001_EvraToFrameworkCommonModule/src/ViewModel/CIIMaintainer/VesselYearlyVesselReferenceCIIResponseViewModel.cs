@@ -241,6 +241,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
 
         #endregion
 
+        public VesselYearlyVesselReferenceCIIResponseViewModel(VesselYearlyVesselReferenceCIIResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Creates a row with a new empty entity, so every value starts out null, default or false.
         /// Rows built by the parent use a different constructor that takes an entity and a context.

@@ -279,6 +279,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
 
         #region Constructors
 
+        public VesselResponsibilityUserDetailViewModel(VesselResponsibilityUserDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// The wrapper always starts with a new empty entity; OnCreated runs before OnInitialised.
         /// </summary>

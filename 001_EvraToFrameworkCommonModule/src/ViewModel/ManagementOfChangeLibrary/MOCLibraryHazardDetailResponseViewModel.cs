@@ -1238,6 +1238,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
 
         #region Constructors
 
+        public MOCLibraryHazardDetailResponseViewModel(MOCLibraryHazardDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always wraps a newly created entity. Callers fill in values through the setters
         /// afterwards, which is what triggers dirty tracking and the change hooks.

@@ -33,6 +33,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
         /// Starts false, so a task is not shown as group-selected until the view sets it.
         /// </summary>
         private bool _isGroupItemSelected = false;
+        public MOCLibraryTaskBreakDownDetailResponseViewModel(MOCLibraryTaskBreakDownDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// For a task record that already exists. Children are built from the entity's ChildDetail
         /// during OnInitialised.

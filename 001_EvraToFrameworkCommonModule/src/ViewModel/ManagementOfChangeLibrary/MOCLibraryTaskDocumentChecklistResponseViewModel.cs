@@ -351,6 +351,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary {
 		partial void OnChecklistStatusIdChanged();
 		partial void OnChecklistStatusDescriptionChanging(ref string value);
 		partial void OnChecklistStatusDescriptionChanged();
+		public MOCLibraryTaskDocumentChecklistResponseViewModel(MOCLibraryTaskDocumentChecklistResponse entity, INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 	}
 	#endregion
 }

@@ -412,6 +412,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary {
 		partial void OnAttachmentCountChanged();
 		partial void OnJjdIdChanging(ref string value);
 		partial void OnJjdIdChanged();
+		public MOCLibraryTaskPermitResponseViewModel(MOCLibraryTaskPermitResponse entity, INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 	}
 	#endregion
 }

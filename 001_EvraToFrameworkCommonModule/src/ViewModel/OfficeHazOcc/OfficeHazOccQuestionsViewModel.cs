@@ -236,6 +236,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 
         #region Constructors
 
+        public OfficeHazOccQuestionsViewModel(OfficeHazOccQuestions entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Both steps run after the base constructor has set Entity to a new OfficeHazOccQuestions,
         /// so OnInitialised sees its LookupCode only if partial OnCreated fills it in.

@@ -267,6 +267,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         /// </summary>
         public Action<OfficeHazOccRootCauseQuestionsViewModel> RootCauseAnswerChanged;
 
+        public OfficeHazOccRootCauseQuestionsViewModel(OfficeHazOccQuestions entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         public OfficeHazOccRootCauseQuestionsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new OfficeHazOccQuestions(), context, true, isStartMarkingDirty, true)
         {

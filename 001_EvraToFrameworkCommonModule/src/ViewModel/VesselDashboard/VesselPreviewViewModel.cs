@@ -889,6 +889,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 
         #region Constructors
 
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The view model always wraps a new empty VesselPreview. Every wrapper property therefore
         /// starts null, and OnInitialised runs against those values unless the partial OnCreated

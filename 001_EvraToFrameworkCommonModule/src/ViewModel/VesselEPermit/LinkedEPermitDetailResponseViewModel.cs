@@ -631,6 +631,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 
 		#endregion Commands
 
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 		/// <summary>
 		/// Initializes a new instance of the <see cref="LinkedEPermitDetailResponseViewModel"/> class.
 		/// </summary>

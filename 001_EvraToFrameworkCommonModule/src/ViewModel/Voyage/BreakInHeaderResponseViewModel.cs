@@ -280,6 +280,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// </summary>
         public RelayCommand NavigateVoyageReportingWithAutoOpenCommand => _navigateVoyageReportingWithAutoOpenCommand ?? (_navigateVoyageReportingWithAutoOpenCommand = new RelayCommand(NavigateVoyageReportWithoutAutoOpen));
 
+        public BreakInHeaderResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         public BreakInHeaderResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new BreakInHeaderResponse(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();

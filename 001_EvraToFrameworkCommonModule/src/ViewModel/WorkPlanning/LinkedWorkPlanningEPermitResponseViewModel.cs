@@ -411,6 +411,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         #endregion
 
         #region Constructor
+        public LinkedWorkPlanningEPermitResponseViewModel(LinkedWorkPlanningEPermitResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Wraps a new, empty LinkedWorkPlanningEPermitResponse, so every property starts null
         /// until values are set. OnCreated runs before OnInitialised.

@@ -226,6 +226,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 
         #region Constructors
 
+        public WorkPlanningStatusTrackerStepDetailResponseViewModel(WorkPlanningStatusTrackerStepDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a new empty entity, so every name field is null when the full name is
         /// built below.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
@@ -287,6 +288,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                     RaisePropertyChanged(() => IsPermanentEmployee);
                 }
             }
+        }
+
+        public PayPeriodDetailsViewModel(PayPeriodDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }
