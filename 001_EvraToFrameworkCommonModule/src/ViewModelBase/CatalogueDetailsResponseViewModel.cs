@@ -1003,6 +1003,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => RequiredQuantity, () => RequiredQuantity == null ? "Quantity required cannot be blank." : RequiredQuantity == 0 ? "Quantity required should be greater than zero." : string.Empty);
         }
 
+        private bool CanViewFile()
+        {
+            return !string.IsNullOrWhiteSpace(EttId);
+        }
+
+        private void ViewFile()
+        {
+            // The download runs in the background; ViewDocument handles busy state.
+            var task = ViewDocument();
+        }
+
         /// <summary>
         /// View the document
         /// </summary>
@@ -1065,6 +1076,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // cleaned up after every attempt.
                 CleanupProgess();
                 RemoveIsBusy();
+            }
+        }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
+        private void CleanupProgess()
+        {
+            if (Progress != null)
+            {
+                Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
+                Progress = null;
             }
         }
 

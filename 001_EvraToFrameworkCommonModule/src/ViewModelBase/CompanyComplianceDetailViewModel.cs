@@ -613,6 +613,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private bool CanOpenFile()
+        {
+            return IsDocument;
+        }
+
+        private void ViewFile()
+        {
+            // The download runs in the background; ViewDocument handles busy state.
+            var task = ViewDocument();
+        }
+
         //This is to check whether user can view or download the file.
         private bool CanViewFile()
         {
@@ -661,6 +672,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // including a cancelled download.
                 CleanupProgess();
                 RemoveIsBusy();
+            }
+        }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
+        private void CleanupProgess()
+        {
+            if (Progress != null)
+            {
+                Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
+                Progress = null;
             }
         }
 

@@ -44,6 +44,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // record. Otherwise it returns the lookup's description.
             get { if (Entity != null) return Entity.CompanyPayments == null || !Entity.CompanyPayments.Any() || Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup == null ? null : Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup.PatDescription; else return null; }
         }
+
+        public string TermsAndConditionDoc
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.TermsAndConditionDoc;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.TermsAndConditionDoc, value)))
+                    {
+                        Entity.TermsAndConditionDoc = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TermsAndConditionDoc);
+                }
+            }
+        }
+
         #endregion
 
         #region Commands 
@@ -169,6 +191,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RemoveIsBusy();
         }
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         /// <summary>
         /// Reuses an existing indicator, so the completion handler is subscribed only once.
         /// </summary>
@@ -180,6 +207,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // The matching unsubscribe is in CleanupProgess.
                 Progress.ProgressComplete += ProgressIndicatorOnProgressComplete;
             }
+        }
+
+        private void ViewFile()
+        {
+            // The download runs in the background; ViewDocumentAsync handles busy state.
+            var task = ViewDocumentAsync();
         }
 
         /// <summary>

@@ -215,6 +215,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         /// <summary>
         /// Subscribes only once; CleanupProgess must unsubscribe before Progress is cleared, or the
         /// handler keeps this instance alive.

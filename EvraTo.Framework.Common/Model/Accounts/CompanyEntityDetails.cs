@@ -140,5 +140,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
         public DateTime? SupplierAuditEndDate { get; set; }
         [DataMember]
         public string CompanyPayments { get; set; }
+        [DataMember]
+        public string TermsAndConditionDoc { get; set; }
     }
 }

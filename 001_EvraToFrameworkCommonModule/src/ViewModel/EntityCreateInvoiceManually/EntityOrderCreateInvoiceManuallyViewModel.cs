@@ -766,6 +766,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                 OpenFileCommand.RaiseCanExecuteChanged();
             RaiseCommandChanges();
         }
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         private void CreateProgess()
         {
             if (ProgressIndicator == null)

@@ -801,6 +801,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
         }
 
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         private void CreateProgess()
         {
             if (ProgressIndicator == null)

@@ -1079,6 +1079,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         public System.Action<LandingPageDetails> ActionCommandMethod;
 
         /// <summary>
+        /// Action to be fired on a tile click
+        /// </summary>
+        /// <param name="details">The details.</param>
+        public void ActionMethod(LandingPageDetails details)
+        {
+            ActionCommandMethod?.Invoke(details);
+        }
+
+        /// <summary>
         /// Action to be fired on header Icon click
         /// </summary>
         /// <param name="details">The details.</param>

@@ -28,6 +28,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         Dictionary<string, object> _parameters;
         bool _isSelected;
         private bool _pmsWorkOrdersCanUseRiskAssessment;
+        private LandingPageDetails _openJobsLowRisk;
+        private LandingPageDetails _openJobsMediumRisk;
+        private LandingPageDetails _openJobsHighRisk;
+        private LandingPageDetails _pendingApproval;
+        private LandingPageDetails _pendingAreaAuthorityApproval;
+        private LandingPageDetails _pendingOfficeApproval;
+        private LandingPageDetails _pendingClosure;
+        private LandingPageDetails _pendingEpermitApproval;
+        private LandingPageDetails _hsePending;
+        private LandingPageDetails _reviewPending;
+        private LandingPageDetails _workStopped;
+        private LandingPageDetails _rejected;
+        private LandingPageDetails _pendingToolboxTalk;
 
         RelayCommand _vesselMasterCommand;
 
@@ -700,6 +713,175 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         public RelayCommand ViewVOIDetailsCommand => _viewVOIDetailsCommand ?? (_viewVOIDetailsCommand = new RelayCommand(ViewVOIDetails));
 
         public RelayCommand NavigateVoyageReportingCommand => _navigateVoyageReportingCommand ?? (_navigateVoyageReportingCommand = new RelayCommand(NavigateVoyageReport));
+
+        public LandingPageDetails OpenJobsLowRisk
+        {
+            get
+            {
+                return _openJobsLowRisk;
+            }
+            set
+            {
+                _openJobsLowRisk = value;
+                RaisePropertyChanged(() => OpenJobsLowRisk);
+            }
+        }
+
+        public LandingPageDetails OpenJobsMediumRisk
+        {
+            get
+            {
+                return _openJobsMediumRisk;
+            }
+            set
+            {
+                _openJobsMediumRisk = value;
+                RaisePropertyChanged(() => OpenJobsMediumRisk);
+            }
+        }
+
+        public LandingPageDetails OpenJobsHighRisk
+        {
+            get
+            {
+                return _openJobsHighRisk;
+            }
+            set
+            {
+                _openJobsHighRisk = value;
+                RaisePropertyChanged(() => OpenJobsHighRisk);
+            }
+        }
+
+        public LandingPageDetails PendingApproval
+        {
+            get
+            {
+                return _pendingApproval;
+            }
+            set
+            {
+                _pendingApproval = value;
+                RaisePropertyChanged(() => PendingApproval);
+            }
+        }
+
+        public LandingPageDetails PendingAreaAuthorityApproval
+        {
+            get
+            {
+                return _pendingAreaAuthorityApproval;
+            }
+            set
+            {
+                _pendingAreaAuthorityApproval = value;
+                RaisePropertyChanged(() => PendingAreaAuthorityApproval);
+            }
+        }
+
+        public LandingPageDetails PendingOfficeApproval
+        {
+            get
+            {
+                return _pendingOfficeApproval;
+            }
+            set
+            {
+                _pendingOfficeApproval = value;
+                RaisePropertyChanged(() => PendingOfficeApproval);
+            }
+        }
+
+        public LandingPageDetails PendingClosure
+        {
+            get
+            {
+                return _pendingClosure;
+            }
+            set
+            {
+                _pendingClosure = value;
+                RaisePropertyChanged(() => PendingClosure);
+            }
+        }
+
+        public LandingPageDetails PendingEpermitApproval
+        {
+            get
+            {
+                return _pendingEpermitApproval;
+            }
+            set
+            {
+                _pendingEpermitApproval = value;
+                RaisePropertyChanged(() => PendingEpermitApproval);
+            }
+        }
+
+        public LandingPageDetails HsePending
+        {
+            get
+            {
+                return _hsePending;
+            }
+            set
+            {
+                _hsePending = value;
+                RaisePropertyChanged(() => HsePending);
+            }
+        }
+
+        public LandingPageDetails ReviewPending
+        {
+            get
+            {
+                return _reviewPending;
+            }
+            set
+            {
+                _reviewPending = value;
+                RaisePropertyChanged(() => ReviewPending);
+            }
+        }
+
+        public LandingPageDetails WorkStopped
+        {
+            get
+            {
+                return _workStopped;
+            }
+            set
+            {
+                _workStopped = value;
+                RaisePropertyChanged(() => WorkStopped);
+            }
+        }
+
+        public LandingPageDetails Rejected
+        {
+            get
+            {
+                return _rejected;
+            }
+            set
+            {
+                _rejected = value;
+                RaisePropertyChanged(() => Rejected);
+            }
+        }
+
+        public LandingPageDetails PendingToolboxTalk
+        {
+            get
+            {
+                return _pendingToolboxTalk;
+            }
+            set
+            {
+                _pendingToolboxTalk = value;
+                RaisePropertyChanged(() => PendingToolboxTalk);
+            }
+        }
 
         /// <summary>
         /// The wrapper always starts with a new empty response entity; the flag controls when dirty

@@ -147,6 +147,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
             return Progress;
         }
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         private void CleanupProgess()
         {
             if (Progress != null)
