@@ -881,6 +881,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CrewAddresses CrewAddressDetails
+        {
+            get
+            {
+                return _crewAddressDetails;
+            }
+            set
+            {
+                _crewAddressDetails = value;
+                RaisePropertyChanged(() => CrewAddressDetails);
+            }
+        }
+
         #endregion
     }
 }

@@ -1,8 +1,3 @@
-        public TravelInterfaceErrorResponseViewModel(TravelInterfaceErrorResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
 using System;
 using System.Linq.Expressions;
 using System.Windows.Controls;
@@ -197,6 +192,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isNotError = value;
                 RaisePropertyChanged(() => IsNotError);
             }
+        }
+
+        public TravelInterfaceErrorResponseViewModel(TravelInterfaceErrorResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
 	}
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class CrewAddressDetails
     {
         [DataMember]
-        public List<object> CrewAddresses { get; set; }
+        public List<CrewAddresses> CrewAddresses { get; set; }
         [DataMember]
         public string AddAddLine1N { get; set; }
         [DataMember]

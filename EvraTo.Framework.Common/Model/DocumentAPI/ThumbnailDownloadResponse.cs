@@ -6,6 +6,6 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
     public class ThumbnailDownloadResponse
     {
         [DataMember]
-        public string DocumentBytes { get; set; }
+        public byte[] DocumentBytes { get; set; }
     }
 }
