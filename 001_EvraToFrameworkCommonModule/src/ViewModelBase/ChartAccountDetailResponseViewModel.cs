@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 #region
 
 using EvraTo.Contracts.Custom.Accounts;
@@ -334,5 +335,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

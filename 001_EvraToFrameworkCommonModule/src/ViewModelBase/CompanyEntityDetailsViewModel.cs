@@ -54,6 +54,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // record. Otherwise it returns the lookup's description.
             get { if (Entity != null) return Entity.CompanyPayments == null || !Entity.CompanyPayments.Any() || Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup == null ? null : Entity.CompanyPayments.FirstOrDefault().PurchAttributeLookup.PatDescription; else return null; }
         }
+
+        public string TermsAndConditionDoc
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.TermsAndConditionDoc;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.TermsAndConditionDoc, value)))
+                    {
+                        Entity.TermsAndConditionDoc = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TermsAndConditionDoc);
+                }
+            }
+        }
+
         #endregion
 
         #region Commands 
@@ -179,6 +201,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RemoveIsBusy();
         }
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         /// <summary>
         /// Reuses an existing indicator, so the completion handler is subscribed only once.
         /// </summary>
@@ -190,6 +217,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // The matching unsubscribe is in CleanupProgess.
                 Progress.ProgressComplete += ProgressIndicatorOnProgressComplete;
             }
+        }
+
+        private void ViewFile()
+        {
+            // The download runs in the background; ViewDocumentAsync handles busy state.
+            var task = ViewDocumentAsync();
         }
 
         /// <summary>
@@ -1589,6 +1622,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        /// <summary>
+        /// The base receives a new empty CompanyEntityDetails, so Entity is non-null from
+        /// construction onward. The property guards matter only if Entity is later replaced with
+        /// null.
+        /// </summary>
         public CompanyEntityDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CompanyEntityDetails(), context, true, isStartMarkingDirty, true)
         {
             // Runs after base construction, so Entity already exists when initialisation logic

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System.Linq;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;
@@ -117,6 +118,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public CrewAccumulatorDetailViewModel(CrewAccumulatorDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
+        public CrewAccumulatorDetailViewModel(CrewAccumulatorDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
         {
         }
     }

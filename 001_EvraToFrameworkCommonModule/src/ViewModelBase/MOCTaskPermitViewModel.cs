@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -754,6 +755,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
+        public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, INavigationContext context)
+            : base(entity, context, false, true, true)
         {
             OnInitialised();
         }

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
@@ -109,4 +110,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsChecked);
             }
         }
+        public OilGradeTypeDetailViewModel(OilGradeTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
     }}

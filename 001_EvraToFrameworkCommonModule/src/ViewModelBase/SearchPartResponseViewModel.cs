@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -1173,6 +1174,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.IsDeleted);
                 }
             }
+
+        public SearchPartResponseViewModel(SearchPartResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
     }
 }

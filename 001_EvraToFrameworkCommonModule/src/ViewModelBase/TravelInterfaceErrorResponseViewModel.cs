@@ -193,5 +193,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsNotError);
             }
         }
+
+        public TravelInterfaceErrorResponseViewModel(TravelInterfaceErrorResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
 	}
 }

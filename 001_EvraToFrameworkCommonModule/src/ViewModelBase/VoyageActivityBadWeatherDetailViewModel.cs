@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -713,5 +714,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
     }
 }

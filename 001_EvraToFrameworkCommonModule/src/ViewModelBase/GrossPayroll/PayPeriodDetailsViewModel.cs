@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
@@ -245,6 +246,53 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                 _statusDescription = value;
                 RaisePropertyChanged(() => StatusDescription);
             }
+        }
+
+        public string PayPeriodStatusId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.PayPeriodStatusId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.PayPeriodStatusId, value)))
+                    {
+                        Entity.PayPeriodStatusId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PayPeriodStatusId);
+                }
+            }
+        }
+
+        public bool IsPermanentEmployee
+        {
+            get
+            {
+                return (Entity == null) ? default(bool) : Entity.IsPermanentEmployee;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IsPermanentEmployee, value)))
+                    {
+                        Entity.IsPermanentEmployee = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IsPermanentEmployee);
+                }
+            }
+        }
+
+        public PayPeriodDetailsViewModel(PayPeriodDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }
