@@ -98,5 +98,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             get { return _sourceModule; }
             set { Set(() => SourceModule, ref _sourceModule, value); }
         }
+
+        private bool _isLogoAvailable;
+        private System.Windows.Media.ImageSource _companyLogo;
+        private bool _isVesselServiceSelected;
+
+        public bool IsLogoAvailable
+        {
+            get { return _isLogoAvailable; }
+            set { Set(() => IsLogoAvailable, ref _isLogoAvailable, value); }
+        }
+
+        public System.Windows.Media.ImageSource CompanyLogo
+        {
+            get { return _companyLogo; }
+            set { Set(() => CompanyLogo, ref _companyLogo, value); }
+        }
+
+        public bool IsVesselServiceSelected
+        {
+            get { return _isVesselServiceSelected; }
+            set { Set(() => IsVesselServiceSelected, ref _isVesselServiceSelected, value); }
+        }
     }
 }

@@ -1386,4 +1386,9 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
 }

@@ -1636,5 +1636,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
                 RaisePropertyChanged(() => JournalType);
             }
         }
+
+        public ProgressIndicator ProgressIndicator
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => ProgressIndicator);
+            }
+        }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
+        public CreateInvoiceOrderDetails CreateInvoiceOrderDetails
+        {
+            get { return _createInvoiceOrderDetails; }
+            set
+            {
+                _createInvoiceOrderDetails = value;
+                RaisePropertyChanged(() => CreateInvoiceOrderDetails);
+            }
+        }
+
+        private bool CanSave()
+        {
+            return NavigationContext != null && NavigationContext.IsDirty;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {
     using ModuleNavigation.Common;

@@ -1,3 +1,4 @@
+using Unity.Resolution;
 namespace EvraTo.Framework.Common.Module.ViewModel.Forms
 {
     using GalaSoft.MvvmLight;

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.DataServices.CoreApiServices;
 
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Contracts.Custom.Purchasing;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.DtoClasses;
 using Unity;
+using Unity.Resolution;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSupplier
 {

@@ -180,5 +180,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
                 RaisePropertyChanged(() => Reason);
             }
         }
+
+        private bool CanSave()
+        {
+            return NavigationContext != null && NavigationContext.IsDirty;
+        }
     }
 }

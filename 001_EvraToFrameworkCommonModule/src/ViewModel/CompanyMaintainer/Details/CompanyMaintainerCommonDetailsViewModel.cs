@@ -24,6 +24,7 @@ using EvraTo.Framework.Common.Model.Company.NodeJs;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
 {
@@ -1543,6 +1544,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
             {
                 _selectedPrimaryCategory = value;
                 RaisePropertyChanged(() => SelectedPrimaryCategory);
+                OnSelectedCategoryChanged();
             }
         }
 
@@ -1553,7 +1555,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
             {
                 _selectedReason = value;
                 RaisePropertyChanged(() => SelectedReason);
+                OnSelectedReasonhanged();
             }
+        }
+
+        public ProgressIndicator ProgressBar
+        {
+            get { return _progress; }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => ProgressBar);
+            }
+        }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
+        public List<TableAttribute> ReasonForInclusion
+        {
+            get { return _reasonsForInclusion; }
+            set
+            {
+                _reasonsForInclusion = value;
+                RaisePropertyChanged(() => ReasonForInclusion);
+            }
+        }
+
+        private bool CanCancel()
+        {
+            return CanSave();
+        }
+
+        private bool CanUpload()
+        {
+            return CanEditCompanyDetails && CompanyDetails != null;
+        }
+
+        /// <summary>
+        /// Edits inside the company details re-evaluate the save, cancel and logo commands.
+        /// </summary>
+        private void CompanyDetailsOnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
         }
     }
 }

@@ -543,5 +543,67 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 RaisePropertyChanged(() => UploadState);
             }
         }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
+        private DateTime? _validFrom;
+        private DateTime? _documentExpiry;
+        private string _thumbnailIdentifier;
+        private bool _isForEdit;
+
+        public DateTime? ValidFrom
+        {
+            get { return _validFrom; }
+            set
+            {
+                _validFrom = value;
+                RaisePropertyChanged(() => ValidFrom);
+            }
+        }
+
+        public DateTime? DocumentExpiry
+        {
+            get { return _documentExpiry; }
+            set
+            {
+                _documentExpiry = value;
+                RaisePropertyChanged(() => DocumentExpiry);
+            }
+        }
+
+        public string ThumbnailIdentifier
+        {
+            get { return _thumbnailIdentifier; }
+            set
+            {
+                _thumbnailIdentifier = value;
+                RaisePropertyChanged(() => ThumbnailIdentifier);
+            }
+        }
+
+        public bool IsForEdit
+        {
+            get { return _isForEdit; }
+            set
+            {
+                _isForEdit = value;
+                RaisePropertyChanged(() => IsForEdit);
+            }
+        }
+
+        /// <summary>
+        /// Opens the chosen file, or this attachment's own file when none is given, with its default program.
+        /// </summary>
+        private void ViewAttachment(string fileName)
+        {
+            var path = string.IsNullOrWhiteSpace(fileName) ? _fileName : fileName;
+            if (!string.IsNullOrWhiteSpace(path) && File.Exists(path))
+            {
+                Process.Start(path);
+            }
+        }
     }
 }

@@ -1488,5 +1488,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
                 RaisePropertyChanged(() => Progress);
             }
         }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgress();
+        }
     }
 }

@@ -6,6 +6,7 @@ using Unity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Unity.Resolution;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.CIIWithCorrection
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using PortActivityDetails = EvraTo.Contracts.Custom.VoyageReporting.PortActivityDetails;
 using PortCallHeaderDetail = EvraTo.Contracts.Custom.VoyageReporting.PortCallHeaderDetail;
 using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;

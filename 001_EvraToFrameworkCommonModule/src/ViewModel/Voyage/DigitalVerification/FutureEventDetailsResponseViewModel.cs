@@ -18,6 +18,7 @@ using EvraTo.Contracts.Enums;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Contracts.Custom.VoyageReporting.EBoreport;
 using System.Threading;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {

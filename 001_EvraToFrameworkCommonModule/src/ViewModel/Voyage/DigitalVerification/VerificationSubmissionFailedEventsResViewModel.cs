@@ -21,6 +21,7 @@ using EvraTo.Framework.Common;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Contracts.Custom;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 #endregion
 

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Model;
 using System.Windows;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {
