@@ -1850,5 +1850,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LTIDetails);
             }
         }
+
+        /// <summary>
+        /// Every tile routes its click here; it goes on to the owner's handler.
+        /// </summary>
+        public void ActionMethod(LandingPageDetails details)
+        {
+            RaiseActionCommandMethod(details);
+        }
     }
 }

@@ -686,5 +686,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedVessel);
             }
         }
+
+        private LandingPageDetails _hdmDue;
+        private LandingPageDetails _hdmOverdue;
+        private LandingPageDetails _hotelDefectCounterCritical;
+        private LandingPageDetails _hotelDefectCounterTemporary;
+        private LandingPageDetails _officeApproval;
+        private LandingPageDetails _vesselApproval;
+        private LandingPageDetails _rescheduleDetail;
+
+        public LandingPageDetails HdmDue
+        {
+            get { return _hdmDue; }
+            set { Set(() => HdmDue, ref _hdmDue, value); }
+        }
+
+        public LandingPageDetails HdmOverdue
+        {
+            get { return _hdmOverdue; }
+            set { Set(() => HdmOverdue, ref _hdmOverdue, value); }
+        }
+
+        public LandingPageDetails HotelDefectCounterCritical
+        {
+            get { return _hotelDefectCounterCritical; }
+            set { Set(() => HotelDefectCounterCritical, ref _hotelDefectCounterCritical, value); }
+        }
+
+        public LandingPageDetails HotelDefectCounterTemporary
+        {
+            get { return _hotelDefectCounterTemporary; }
+            set { Set(() => HotelDefectCounterTemporary, ref _hotelDefectCounterTemporary, value); }
+        }
+
+        public LandingPageDetails OfficeApproval
+        {
+            get { return _officeApproval; }
+            set { Set(() => OfficeApproval, ref _officeApproval, value); }
+        }
+
+        public LandingPageDetails VesselApproval
+        {
+            get { return _vesselApproval; }
+            set { Set(() => VesselApproval, ref _vesselApproval, value); }
+        }
+
+        public LandingPageDetails RescheduleDetail
+        {
+            get { return _rescheduleDetail; }
+            set { Set(() => RescheduleDetail, ref _rescheduleDetail, value); }
+        }
+
+        private void NavigateToComponent()
+        {
+            this.IsActionsOpen = false;
+            VMService.ModuleNavigationService.HotelDefectManager.NavigateToComponentView(this._selectedVessel);
+        }
+
+        private void NavigateManageHierarchy()
+        {
+            this.IsActionsOpen = false;
+            VMService.ModuleNavigationService.HotelDefectManager.NavigateToManageHierarchyView(this._selectedVessel);
+        }
+
+        private void NavigateHdmJobs()
+        {
+            this.IsActionsOpen = false;
+            VMService.ModuleNavigationService.HotelDefectManager.NavigateHdmJobs(this._selectedVessel);
+        }
     }
 }

@@ -33,12 +33,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets EventEntryDate.
         /// </summary>
-        public object EventEntryDate { get; set; }
+        public System.DateTime? EventEntryDate { get; set; }
 
         /// <summary>
         /// Gets or sets EventExitDate.
         /// </summary>
-        public object EventExitDate { get; set; }
+        public System.DateTime? EventExitDate { get; set; }
 
         /// <summary>
         /// Gets or sets IsViewMode.
@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets FaopDate.
         /// </summary>
-        public object FaopDate { get; set; }
+        public System.DateTime? FaopDate { get; set; }
 
         /// <summary>
         /// Gets or sets ParentId.
@@ -158,22 +158,22 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets HeaderDates.
         /// </summary>
-        public object HeaderDates { get; set; }
+        public EvraTo.Contracts.Custom.VoyageReporting.PortCallHeaderDetail HeaderDates { get; set; }
 
         /// <summary>
         /// Gets or sets CurrentNoonDate.
         /// </summary>
-        public object CurrentNoonDate { get; set; }
+        public System.DateTime? CurrentNoonDate { get; set; }
 
         /// <summary>
         /// Gets or sets LastEventDate.
         /// </summary>
-        public object LastEventDate { get; set; }
+        public System.DateTime? LastEventDate { get; set; }
 
         /// <summary>
         /// Gets or sets LastEventDateFromIceConditionEntry.
         /// </summary>
-        public object LastEventDateFromIceConditionEntry { get; set; }
+        public System.DateTime? LastEventDateFromIceConditionEntry { get; set; }
 
         /// <summary>
         /// Gets or sets OnSaveAction.
@@ -193,12 +193,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets EventDateForValidation.
         /// </summary>
-        public object EventDateForValidation { get; set; }
+        public System.DateTime? EventDateForValidation { get; set; }
 
         /// <summary>
         /// Gets or sets ExpectedDistance.
         /// </summary>
-        public object ExpectedDistance { get; set; }
+        public decimal? ExpectedDistance { get; set; }
 
         /// <summary>
         /// Gets or sets IsBunkeringTabSelected.

@@ -2309,5 +2309,83 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnIsDaugherChanged();
         partial void OnIsMotherChanging(ref bool value);
         partial void OnIsMotherChanged();
+
+        private LandingPageDetails _order;
+        private LandingPageDetails _offHireRequired;
+        private LandingPageDetails _openDefect;
+        private LandingPageDetails _defectRescheduled;
+        private LandingPageDetails _pendingCoc;
+        private LandingPageDetails _approvedCoc;
+        private LandingPageDetails _approvedCocInDueDays;
+        private LandingPageDetails _daughterOpenDefect;
+        private LandingPageDetails _daughterOverdueDefect;
+        private LandingPageDetails _daughterDueIn30DaysDefect;
+        private LandingPageDetails _daughterCriticalDefect;
+
+        public LandingPageDetails Order
+        {
+            get { return _order; }
+            set { Set(() => Order, ref _order, value); }
+        }
+
+        public LandingPageDetails OffHireRequired
+        {
+            get { return _offHireRequired; }
+            set { Set(() => OffHireRequired, ref _offHireRequired, value); }
+        }
+
+        public LandingPageDetails OpenDefect
+        {
+            get { return _openDefect; }
+            set { Set(() => OpenDefect, ref _openDefect, value); }
+        }
+
+        public LandingPageDetails DefectRescheduled
+        {
+            get { return _defectRescheduled; }
+            set { Set(() => DefectRescheduled, ref _defectRescheduled, value); }
+        }
+
+        public LandingPageDetails PendingCoc
+        {
+            get { return _pendingCoc; }
+            set { Set(() => PendingCoc, ref _pendingCoc, value); }
+        }
+
+        public LandingPageDetails ApprovedCoc
+        {
+            get { return _approvedCoc; }
+            set { Set(() => ApprovedCoc, ref _approvedCoc, value); }
+        }
+
+        public LandingPageDetails ApprovedCocInDueDays
+        {
+            get { return _approvedCocInDueDays; }
+            set { Set(() => ApprovedCocInDueDays, ref _approvedCocInDueDays, value); }
+        }
+
+        public LandingPageDetails DaughterOpenDefect
+        {
+            get { return _daughterOpenDefect; }
+            set { Set(() => DaughterOpenDefect, ref _daughterOpenDefect, value); }
+        }
+
+        public LandingPageDetails DaughterOverdueDefect
+        {
+            get { return _daughterOverdueDefect; }
+            set { Set(() => DaughterOverdueDefect, ref _daughterOverdueDefect, value); }
+        }
+
+        public LandingPageDetails DaughterDueIn30DaysDefect
+        {
+            get { return _daughterDueIn30DaysDefect; }
+            set { Set(() => DaughterDueIn30DaysDefect, ref _daughterDueIn30DaysDefect, value); }
+        }
+
+        public LandingPageDetails DaughterCriticalDefect
+        {
+            get { return _daughterCriticalDefect; }
+            set { Set(() => DaughterCriticalDefect, ref _daughterCriticalDefect, value); }
+        }
     }
 }

@@ -13,6 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
     public partial class PosFuelCorrectionAttributeDetailViewModel : BaseEntityWrapper<PosFuelCorrectionAttributeDetail>
     {
+        public Action CalculationAction;
 
         #region Private variable
         private bool _isFromSeaPassage;

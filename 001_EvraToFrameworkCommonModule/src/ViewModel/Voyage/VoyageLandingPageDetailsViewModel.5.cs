@@ -266,5 +266,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
             return "#FF0000";
         }
+
+        private List<KeyValuePair<string, int>> _vesselPerformanceTolerances;
+
+        public List<KeyValuePair<string, int>> VesselPerformanceTolerances
+        {
+            get { return _vesselPerformanceTolerances; }
+            set { Set(() => VesselPerformanceTolerances, ref _vesselPerformanceTolerances, value); }
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.DefectManager
@@ -81,18 +82,18 @@ namespace EvraTo.Framework.Common.Model.Marine.DefectManager
         [DataMember]
         public bool IsMother { get; set; }
         [DataMember]
-        public string CategoryDetail { get; set; }
+        public List<EvraTo.Contracts.Custom.DefectManager.DefectCategory> CategoryDetail { get; set; }
         [DataMember]
-        public string PlannedForDetail { get; set; }
+        public List<DefectSiteTypeResponse> PlannedForDetail { get; set; }
         [DataMember]
-        public string SystemAreaDetail { get; set; }
+        public List<DefectSystemArea> SystemAreaDetail { get; set; }
         [DataMember]
-        public string OpenCounts { get; set; }
+        public DefectDetailsCount OpenCounts { get; set; }
         [DataMember]
-        public string OverdueCounts { get; set; }
+        public DefectDetailsCount OverdueCounts { get; set; }
         [DataMember]
-        public string DueInThirtyDaysCounts { get; set; }
+        public DefectDetailsCount DueInThirtyDaysCounts { get; set; }
         [DataMember]
-        public string VOIRatingDetail { get; set; }
+        public List<VOIRatingDetailResponse> VOIRatingDetail { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public string SpaWindForce { get; set; }
         [DataMember]
-        public int SpaSteamD { get; set; }
+        public float? SpaSteamD { get; set; }
         [DataMember]
         public DateTime? SpaDate { get; set; }
         [DataMember]
@@ -19,28 +19,28 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public int SpaSpeed { get; set; }
         [DataMember]
-        public string LngCargoDies { get; set; }
+        public decimal? LngCargoDies { get; set; }
         [DataMember]
-        public string LngCargoMain { get; set; }
+        public decimal? LngCargoMain { get; set; }
         [DataMember]
-        public string SpaDo { get; set; }
+        public float? SpaDo { get; set; }
         [DataMember]
-        public string SpaDoDiesAlt { get; set; }
+        public float? SpaDoDiesAlt { get; set; }
         [DataMember]
-        public string SpaFoDiesAlt { get; set; }
+        public float? SpaFoDiesAlt { get; set; }
         [DataMember]
-        public string SpaFoMe { get; set; }
+        public float? SpaFoMe { get; set; }
         [DataMember]
-        public string SpaGoDiesAlt { get; set; }
+        public float? SpaGoDiesAlt { get; set; }
         [DataMember]
-        public string SpaGoMe { get; set; }
+        public float? SpaGoMe { get; set; }
         [DataMember]
-        public string SpaLngDiesAlt { get; set; }
+        public decimal? SpaLngDiesAlt { get; set; }
         [DataMember]
-        public string SpaLngMainEng { get; set; }
+        public decimal? SpaLngMainEng { get; set; }
         [DataMember]
-        public string SpaLsfoDiesAlt { get; set; }
+        public float? SpaLsfoDiesAlt { get; set; }
         [DataMember]
-        public string SpaLsfoMe { get; set; }
+        public float? SpaLsfoMe { get; set; }
     }
 }
