@@ -2454,20 +2454,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // change is raised for them.
             if (!string.IsNullOrWhiteSpace(RescheduleType))
             {
-                _isPlanned = RescheduleType == EnumsHelper.GetKeyValue(Data.Enumerations.RescheduleType.PlannedFor);
+                _isPlanned = RescheduleType == EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.PlannedFor);
                 RaisePropertyChanged(() => IsPlanned);
 
-                _isPostponementWO = RescheduleType == EnumsHelper.GetKeyValue(Data.Enumerations.RescheduleType.PostponeWorkOrder);
+                _isPostponementWO = RescheduleType == EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.PostponeWorkOrder);
                 RaisePropertyChanged(() => IsPostponememtWO);
 
                 // Three different reschedule kinds are treated as one "rescheduled" state for
                 // display.
-                _isRescheduled = RescheduleType == EnumsHelper.GetKeyValue(Data.Enumerations.RescheduleType.Reschedule) ||
-                                       RescheduleType == EnumsHelper.GetKeyValue(Data.Enumerations.RescheduleType.ReportPerformance)
-                                       || RescheduleType == EnumsHelper.GetKeyValue(Data.Enumerations.RescheduleType.PostponeViaMOC);
+                _isRescheduled = RescheduleType == EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.Reschedule) ||
+                                       RescheduleType == EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.ReportPerformance)
+                                       || RescheduleType == EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.PostponeViaMOC);
                 RaisePropertyChanged(() => IsRescheduled);
 
-                _isTriggeredJob = RescheduleType == EnumsHelper.GetKeyValue(Data.Enumerations.RescheduleType.Triggered);
+                _isTriggeredJob = RescheduleType == EnumsHelper.GetKeyValue(ViewModel.Data.Enumerations.RescheduleType.Triggered);
                 RaisePropertyChanged(() => IsTriggeredJob);
 
                 // Any non-blank RescheduleType sets this, even one that matches none of the known
@@ -3687,6 +3687,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isChecked = value;
                 RaisePropertyChanged(() => IsChecked);
             }
+        }
+
+        private void ViewVOIRatingDetails()
+        {
+            ViewVOIRatingDetailsAsync();
+        }
+
+        /// <summary>
+        /// The reopen history is loaded once; the callout shows it from then on.
+        /// </summary>
+        private void ShowReopenDetails()
+        {
+            if (DefectReopenDetails == null)
+            {
+                GetReopenHistoryDetailsAsync();
+            }
+        }
+
+        private void ShowCOWPreviouslyWorkStoppedDetails()
+        {
+            GetCOWJobPreviousStopWorkDetails();
+        }
+
+        private void CloseOffHireVCalout()
+        {
+            OffhireVCalloutIsOpen = false;
+        }
+
+        public bool OffhireVCalloutIsOpen
+        {
+            get { return _offhireVCalloutIsOpen; }
+            set
+            {
+                _offhireVCalloutIsOpen = value;
+                RaisePropertyChanged(() => OffhireVCalloutIsOpen);
+            }
+        }
+
+        public bool IsPostponememtWO
+        {
+            get { return _isPostponementWO; }
+        }
+
+        /// <summary>
+        /// Opens the requisition dialog to link service requisitions to this work order.
+        /// </summary>
+        private void LinkRequisition()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToLinkVesselRequisitionDialog(NavigationContext, GetRequisitionParameters());
         }
     }
 }

@@ -11,6 +11,9 @@ using EvraTo.Framework.Common.ViewModel.Chat;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Helpers;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Module.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.Patterns.Tabs
 {
@@ -289,5 +292,38 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         #endregion IDisaposable
+
+        /// <summary>
+        /// Points the page address of the tab's screen at the company of the parameter and the tab
+        /// shown, so the page can be opened again on the same company and tab. Nothing is set
+        /// without a company or without a screen to hold the address.
+        /// </summary>
+        protected void CallSetURL(CompanyMaintainerParameterWrapper parameter)
+        {
+            if (parameter == null || parameter.Entity == null || NavigationContext == null || NavigationContext.PageSourceDetails == null)
+            {
+                return;
+            }
+
+            var data = new Dictionary<string, object>
+            {
+                { "CompanyId", parameter.Entity.CmpId },
+                { "SubTabSelected", Title }
+            };
+            NavigationContext.PageSourceDetails.SetURL(new PageSourceParameters
+            {
+                Title = Title,
+                PageTags = ContextDataHelper.GenerateSourceTags(new { CompanyId = parameter.Entity.CmpId, SubTabSelected = Title }),
+                NavigationDetails = data
+            });
+        }
+
+        /// <summary>
+        /// A tab is enabled while it can be selected, as CanSelect tells.
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return CanSelect; }
+        }
     }
 }

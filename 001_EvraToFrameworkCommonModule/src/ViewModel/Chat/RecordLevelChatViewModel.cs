@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Chat
         /// Listens for selection messages. UpdateChatDetailsSection acts only on those whose
         /// context ID matches this view.
         /// </summary>
-        public RecordLevelChatViewModel(INavigationContext context, bool isVisible)
+        public RecordLevelChatViewModel(INavigationContext context, bool isVisible = true)
             : base(context, "Chat", "Chat")
         {
             Messenger.Default.Register<SelectionMessage<NotificationSearchRequest>>(this, UpdateChatDetailsSection);

@@ -639,6 +639,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => Settings);
             }
         }
+
+        private SpecialisedObservableCollection<EmailAddressDetails> _assignedCustomerEmails;
+
+        public SpecialisedObservableCollection<EmailAddressDetails> AssignedCustomerEmails
+        {
+            get { return _assignedCustomerEmails; }
+            set { Set(() => AssignedCustomerEmails, ref _assignedCustomerEmails, value); }
+        }
     }
 
 }

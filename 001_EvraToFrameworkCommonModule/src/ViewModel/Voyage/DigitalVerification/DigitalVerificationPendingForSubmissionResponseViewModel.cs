@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.VoyageReporting;
+using EvraTo.Framework.Common.Module.ViewModel.Port;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification;
 
