@@ -9,6 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class AdvancedNotificationWasteDetailsViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails>
     {
+        public Func<AdvancedNotificationWasteDetailsViewModel, bool> IsDuplicateWasteIdExist;
         #region Variable declaration
 
         private bool _isMaxCapacityReadOnly;
@@ -455,6 +456,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _dischargeTypeItems = value;
                 RaisePropertyChanged(() => DischargeTypeItems);
+            }
+        }
+
+        public string MarPol
+        {
+            get { return Entity != null ? Entity.MarPol : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MarPol, value))
+                    {
+                        Entity.MarPol = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MarPol);
+                }
+            }
+        }
+
+        public string WasteTypeId
+        {
+            get { return Entity != null ? Entity.WasteTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WasteTypeId, value))
+                    {
+                        Entity.WasteTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WasteTypeId);
+                }
+            }
+        }
+
+        public bool DischargeToPort
+        {
+            get { return Entity != null ? Entity.DischargeToPort : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DischargeToPort, value))
+                    {
+                        Entity.DischargeToPort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DischargeToPort);
+                }
             }
         }
     }

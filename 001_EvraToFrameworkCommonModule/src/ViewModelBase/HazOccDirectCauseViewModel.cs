@@ -408,5 +408,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsOtherConditionSelected);
             }
         }
+
+        /// <summary>
+        /// A ticked or unticked cause updates the selected causes and tells the owner.
+        /// </summary>
+        private void RaiseDirectCauseAnswerChanged(HazOccQuestionsViewModel cause)
+        {
+            UpdateDirectCauses(cause);
+            RaiseExternalChanges();
+        }
     }
 }

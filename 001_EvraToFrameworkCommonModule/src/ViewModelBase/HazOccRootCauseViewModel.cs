@@ -330,5 +330,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedCauses);
             }
         }
+
+        /// <summary>
+        /// A changed answer is recorded, the selected causes follow it and the owner is told.
+        /// </summary>
+        private void RaiseRootCauseAnswerChanged(HazOccRootCauseQuestionsViewModel cause)
+        {
+            UpdateAnswer(cause);
+            UpdateSelectedCauses(cause);
+            RaiseExternalChanges();
+        }
     }
 }

@@ -1030,6 +1030,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private OperationalManualsCollectionViewModel _selectedOperationalManuals;
+
+        public OperationalManualsCollectionViewModel SelectedOperationalManuals
+        {
+            get { return _selectedOperationalManuals; }
+            set
+            {
+                _selectedOperationalManuals = value;
+                RaisePropertyChanged(() => SelectedOperationalManuals);
+            }
+        }
+
+        public string InitialHazardRiskFactor
+        {
+            get { return Entity != null ? Entity.InitialHazardRiskFactor : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InitialHazardRiskFactor, value))
+                    {
+                        Entity.InitialHazardRiskFactor = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InitialHazardRiskFactor);
+                }
+            }
+        }
     }
 
     #endregion Public ViewModel Methods

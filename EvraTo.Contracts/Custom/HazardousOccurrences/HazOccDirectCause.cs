@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace EvraTo.Contracts.Custom.HazardousOccurrences
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
     public class HazOccDirectCause
     {
         [DataMember]
-        public string DirectCauses { get; set; }
+        public List<HazOccQuestions> DirectCauses { get; set; }
         [DataMember]
         public string SubStandardActComment { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace EvraTo.Contracts.Custom.HazardousOccurrences
 {
@@ -6,6 +7,6 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
     public class HazOccRootCause
     {
         [DataMember]
-        public string RootCauses { get; set; }
+        public List<HazOccQuestions> RootCauses { get; set; }
     }
 }

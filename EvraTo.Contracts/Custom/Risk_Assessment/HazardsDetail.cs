@@ -48,11 +48,11 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public string ReportedBy { get; set; }
         [DataMember]
-        public string GenHazardBookmarkDetail { get; set; }
+        public List<BookmarkDetail> GenHazardBookmarkDetail { get; set; }
         [DataMember]
         public string UpdatedSite { get; set; }
         [DataMember]
-        public List<object> VesselHazardBookmarkDetails { get; set; }
+        public List<VesselBookmarkDetail> VesselHazardBookmarkDetails { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

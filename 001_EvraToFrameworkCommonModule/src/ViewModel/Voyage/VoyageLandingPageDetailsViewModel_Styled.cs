@@ -343,5 +343,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             base.Cleanup();
         }
         #endregion
+
+        private LandingPageDetails _awtOfficeConfirmation;
+        private LandingPageDetails _awtVesselConfirmation;
+        private LandingPageDetails _avgSpeedCount;
+        private LandingPageDetails _awtEventConfirmation;
+        private LandingPageDetails _awtSignOffActivity;
+
+        public LandingPageDetails AwtOfficeConfirmation
+        {
+            get { return _awtOfficeConfirmation; }
+            set { Set(() => AwtOfficeConfirmation, ref _awtOfficeConfirmation, value); }
+        }
+
+        public LandingPageDetails AwtVesselConfirmation
+        {
+            get { return _awtVesselConfirmation; }
+            set { Set(() => AwtVesselConfirmation, ref _awtVesselConfirmation, value); }
+        }
+
+        public LandingPageDetails AvgSpeedCount
+        {
+            get { return _avgSpeedCount; }
+            set { Set(() => AvgSpeedCount, ref _avgSpeedCount, value); }
+        }
+
+        public LandingPageDetails AwtEventConfirmation
+        {
+            get { return _awtEventConfirmation; }
+            set { Set(() => AwtEventConfirmation, ref _awtEventConfirmation, value); }
+        }
+
+        public LandingPageDetails AwtSignOffActivity
+        {
+            get { return _awtSignOffActivity; }
+            set { Set(() => AwtSignOffActivity, ref _awtSignOffActivity, value); }
+        }
     }
 }
