@@ -1044,6 +1044,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool HazardActiveStatus
         {
             get { return Entity != null ? Entity.HazardActiveStatus : default(bool); }
+
+        private OperationalManualsCollectionViewModel _selectedOperationalManuals;
+
+        public OperationalManualsCollectionViewModel SelectedOperationalManuals
+        {
+            get { return _selectedOperationalManuals; }
+            set
+            {
+                _selectedOperationalManuals = value;
+                RaisePropertyChanged(() => SelectedOperationalManuals);
+            }
+        }
+
+        public string InitialHazardRiskFactor
+        {
+            get { return Entity != null ? Entity.InitialHazardRiskFactor : default(string); }
             set
             {
                 if (Entity != null)
@@ -1100,6 +1116,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.IsControlMeasureMandatory);
                     RaisePropertyChanged(() => ReportedBy);
+                    if (!object.Equals(Entity.InitialHazardRiskFactor, value))
+                    {
+                        Entity.InitialHazardRiskFactor = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InitialHazardRiskFactor);
                 }
             }
         }
