@@ -11,5 +11,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string CmpIso9000 { get; set; }
         public string CmpRatingId { get; set; }
         public string CntId { get; set; }
+        public string CmpAddr { get; set; }
+        public CountryEntity Country { get; set; }
     }
 }

@@ -4,5 +4,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
     public class CountryEntity : EntityBase2
     {
+        public string CntDesc { get; set; }
     }
 }

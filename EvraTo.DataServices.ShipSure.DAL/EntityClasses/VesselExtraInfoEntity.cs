@@ -67,7 +67,13 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public float? VesSpeedLoad { get; set; }
         public decimal? VesStstankerValue { get; set; }
         public string CompanyId { get; set; }
-        public string Vessel { get; set; }
+        public VesselEntity Vessel { get; set; }
         public string LmrId { get; set; }
+        public string VesInsHmlead { get; set; }
+        public string VesInsFddclub { get; set; }
+        public string VesInsBroker { get; set; }
+        public CompanyEntity CompanyInsuranceBroker { get; set; }
+        public CompanyEntity CompanyHullMachineryLead { get; set; }
+        public CompanyEntity CompanyFDDClub { get; set; }
     }
 }

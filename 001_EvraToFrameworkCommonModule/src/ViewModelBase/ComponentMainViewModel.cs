@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.Model.Marine.PMSComponent;
     using EvraTo.Framework.Common.Module.ViewModel.LubeOil;
+    using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
 
     /// <summary>
     /// Component Main Entity Wrapper class.

@@ -34,6 +34,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using MaintenanceSettings = EvraTo.DataServices.Shared.Enumerations.Vessel;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
+using JobIntervalType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.JobIntervalType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

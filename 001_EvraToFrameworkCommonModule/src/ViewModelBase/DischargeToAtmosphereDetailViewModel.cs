@@ -113,6 +113,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return ToDate?.Date; }
             set { ToDate = value; }
         }
+
+        /// <summary>
+        /// Time-only view of the start. Setting it keeps the chosen start date and takes only the
+        /// time of day from the value.
+        /// </summary>
+        public DateTime? StartOnlyTime
+        {
+            get { return StartDateTime; }
+            set
+            {
+                StartDateTime = StartOnlyDate.HasValue && value.HasValue ? StartOnlyDate.Value.Date + value.Value.TimeOfDay : value;
+                RaisePropertyChanged(() => StartOnlyTime);
+            }
+        }
+
+        /// <summary>
+        /// Time-only view of ToDate, combined with the chosen end date in the same way.
+        /// </summary>
+        public DateTime? EndOnlyTime
+        {
+            get { return ToDate; }
+            set
+            {
+                ToDate = EndOnlyDate.HasValue && value.HasValue ? EndOnlyDate.Value.Date + value.Value.TimeOfDay : value;
+                RaisePropertyChanged(() => EndOnlyTime);
+            }
+        }
+
+        private DateTime? _maxValidDate;
+        /// <summary>
+        /// The cut-off date: a start on or before it is refused.
+        /// </summary>
+        public DateTime? MaxValidDate
+        {
+            get { return _maxValidDate; }
+            set
+            {
+                _maxValidDate = value;
+                RaisePropertyChanged(() => MaxValidDate);
+            }
+        }
         public Action<string> DischargeFromIdChanged;
         #endregion
 

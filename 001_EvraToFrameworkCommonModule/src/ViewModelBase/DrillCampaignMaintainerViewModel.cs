@@ -19,6 +19,7 @@ using Telerik.Windows.Documents.FormatProviders.Html;
 using Telerik.Windows.Documents.FormatProviders;
 using Telerik.Windows.Documents.FormatProviders.Txt;
 using Telerik.Windows.Documents.Model;
+using JobIntervalType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.JobIntervalType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

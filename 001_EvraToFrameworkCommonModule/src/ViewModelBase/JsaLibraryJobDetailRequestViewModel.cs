@@ -840,6 +840,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         private bool isExpandable;
 
+        private bool _isExpandable;
+        public bool IsExpandable
+        {
+            get { return _isExpandable; }
+            set { Set(() => IsExpandable, ref _isExpandable, value); }
+        }
+
+        private JSAHazardDetailViewModel _workActivity;
+        /// <summary>
+        /// The work activity row shown above the hazards; SetWorkActivity rebuilds it.
+        /// </summary>
+        public JSAHazardDetailViewModel WorkActivity
+        {
+            get { return _workActivity; }
+            set { Set(() => WorkActivity, ref _workActivity, value); }
+        }
+
         public SpecialisedObservableCollection<JSAHazardDetailViewModel> HazardList
         {
             get { return _hazardList; }

@@ -21,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
+    using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
 
     /// <summary>
     /// Linked Work Order Detail ViewModel

@@ -92,6 +92,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private Lookup _selectedStartUTC;
 
         private string _businessTime;
+        private string _steamTime;
+        private string _breakTime;
+        private string _outServTime;
 
         private float? _businessTimeD;
 
@@ -2343,6 +2346,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Time on passage is kept in the same two forms as break time: SteamD in hours and
+        /// SteamTime as "HH:MM". A null span gives 0 hours and "00:00".
+        /// </summary>
+        public void CalculateTimeOnPassage(TimeSpan? time)
+        {
+            SteamD = time.HasValue ? (float?)time.Value.TotalHours : 0;
+            SteamTime = GetFormattedTimeString(time);
+        }
+
+        /// <summary>
         /// A null span gives 0 hours and "00:00". A negative span is stored as is and is then
         /// caught by the business time rule, which refuses values below 0.
         /// </summary>
@@ -2651,6 +2664,53 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _businessTime = value;
                 RaisePropertyChanged(() => BusinessTime);
+            }
+        }
+
+        /// <summary>
+        /// Steaming time as "HH:MM". A change recalculates business time.
+        /// </summary>
+        public string SteamTime
+        {
+            get { return _steamTime; }
+            set
+            {
+                if (_steamTime != value)
+                {
+                    _steamTime = value;
+                    RaisePropertyChanged(() => SteamTime);
+                    OnSteamTimeChanged();
+                }
+            }
+        }
+
+        public string BreakTime
+        {
+            get { return _breakTime; }
+            set
+            {
+                _breakTime = value;
+                RaisePropertyChanged(() => BreakTime);
+            }
+        }
+
+        public string OutServTime
+        {
+            get { return _outServTime; }
+            set
+            {
+                _outServTime = value;
+                RaisePropertyChanged(() => OutServTime);
+            }
+        }
+
+        public string TotalTimeSailed
+        {
+            get { return _totalTimeSailed; }
+            set
+            {
+                _totalTimeSailed = value;
+                RaisePropertyChanged(() => TotalTimeSailed);
             }
         }
 

@@ -1603,5 +1603,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public VesselEntity Vessel
+        {
+            get { return Entity != null ? Entity.Vessel : default(VesselEntity); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Vessel, value))
+                    {
+                        Entity.Vessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Vessel);
+                }
+            }
+        }
+
+        public string VesInsHmlead
+        {
+            get { return Entity != null ? Entity.VesInsHmlead : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesInsHmlead, value))
+                    {
+                        Entity.VesInsHmlead = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesInsHmlead);
+                }
+            }
+        }
+
+        public string VesInsFddclub
+        {
+            get { return Entity != null ? Entity.VesInsFddclub : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesInsFddclub, value))
+                    {
+                        Entity.VesInsFddclub = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesInsFddclub);
+                }
+            }
+        }
+
+        public string VesInsBroker
+        {
+            get { return Entity != null ? Entity.VesInsBroker : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesInsBroker, value))
+                    {
+                        Entity.VesInsBroker = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesInsBroker);
+                }
+            }
+        }
+
+        public CompanyEntity CompanyInsuranceBroker
+        {
+            get { return Entity != null ? Entity.CompanyInsuranceBroker : default(CompanyEntity); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyInsuranceBroker, value))
+                    {
+                        Entity.CompanyInsuranceBroker = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CompanyInsuranceBroker);
+                }
+            }
+        }
+
+        public CompanyEntity CompanyHullMachineryLead
+        {
+            get { return Entity != null ? Entity.CompanyHullMachineryLead : default(CompanyEntity); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyHullMachineryLead, value))
+                    {
+                        Entity.CompanyHullMachineryLead = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CompanyHullMachineryLead);
+                }
+            }
+        }
+
+        public CompanyEntity CompanyFDDClub
+        {
+            get { return Entity != null ? Entity.CompanyFDDClub : default(CompanyEntity); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyFDDClub, value))
+                    {
+                        Entity.CompanyFDDClub = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CompanyFDDClub);
+                }
+            }
+        }
     }
 }

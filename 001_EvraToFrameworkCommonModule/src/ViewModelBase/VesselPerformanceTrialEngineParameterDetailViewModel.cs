@@ -1,6 +1,6 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
-using VesselPerformanceTrialEngineParameterDetail = EvraTo.Contracts.DtoClasses.VesselPerformanceTrialTypes.VesselPerformanceTrialLoadPointDetailTypes.VesselPerformanceTrialEngineParameterDetail;
+using VesselPerformanceTrialEngineParameterDetail = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesselPerformanceTrialEngineParameterDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

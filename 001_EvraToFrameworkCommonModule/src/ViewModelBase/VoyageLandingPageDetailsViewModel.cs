@@ -3219,5 +3219,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _awtVesselConfirmation; }
             set { Set(() => AwtVesselConfirmation, ref _awtVesselConfirmation, value); }
         }
+
+        private List<KeyValuePair<string, int>> _vesselPerformanceTolerances;
+        /// <summary>
+        /// The fleet's speed tolerance settings, by setting name, used for the speed colours.
+        /// </summary>
+        public List<KeyValuePair<string, int>> VesselPerformanceTolerances
+        {
+            get { return _vesselPerformanceTolerances; }
+            set { Set(() => VesselPerformanceTolerances, ref _vesselPerformanceTolerances, value); }
+        }
   }
 }

@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.ModuleNavigation.Common;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.ViewModel;
+    using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
 
     public partial class WorkBasketDetailResponseViewModel: BaseEntityWrapper<WorkBasketDetailResponse>
     {

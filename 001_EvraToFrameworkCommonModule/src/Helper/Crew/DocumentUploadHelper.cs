@@ -25,6 +25,14 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
         /// </summary>
         public const double AttachmentMaximumUploadSize = 5 * 1024 * 1024;
 
+        private static EvraTo.Framework.Common.Services.IViewModelService _vmService;
+
+        /// <summary>
+        /// Resolved through the service locator on first use, because a static class cannot take
+        /// constructor injection.
+        /// </summary>
+        private static EvraTo.Framework.Common.Services.IViewModelService VMService => _vmService ?? (_vmService = CommonServiceLocator.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.IViewModelService>());
+
         /// <summary>
         /// Matches the file extension against the category's allowed list, ignoring case; with no
         /// extension the first entry that has one is used. Returns null when the list cannot be

@@ -5,6 +5,8 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew;
 
 public partial class VChatNavigationUrlSetter
 {
+    private readonly Dictionary<string, Action<object>> _data = new Dictionary<string, Action<object>>();
+
     /// <summary>
     /// Does nothing when no callback is registered for the id.
     /// </summary>

@@ -40,6 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateEntityMemo
         /// Supplier order id of the order the memo is created for
         /// </summary>
         private string _supplierOrderId;
+        private CreateEntityMemoNavigationParameter _parameter;
         /// <summary>
         /// Selected user name for user recipient
         /// </summary>

@@ -612,6 +612,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// A job's interval type, calendar or counter, in one list. The keys are the ones
+        /// CalendarIntervalTypes and CounterIntervalTypes use for the same intervals.
+        /// </summary>
+        public enum JobIntervalType
+        {
+            [EnumValueData(Name = "Month", KeyValue = "SYST00000001")]
+            Months,
+            [EnumValueData(Name = "Week", KeyValue = "SYST00000002")]
+            Weeks,
+            [EnumValueData(Name = "Hours", KeyValue = "SYST00000004")]
+            Hours,
+            [EnumValueData(Name = "Revolution", KeyValue = "SYST00000005")]
+            RevolutionCount,
+            [EnumValueData(Name = "Event(s)", KeyValue = "SYST00000006")]
+            Event
+        }
+
+        /// <summary>
         /// Identify source of memo
         /// </summary>
         public enum CreateMemoSource
