@@ -388,5 +388,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public int SrNum
+        {
+            get { return _srNum; }
+            set { Set(() => SrNum, ref _srNum, value); }
+        }
     }
 }

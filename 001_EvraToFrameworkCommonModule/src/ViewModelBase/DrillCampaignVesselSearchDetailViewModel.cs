@@ -773,5 +773,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isDeactivatedByOffice; }
             set { Set(() => IsDeactivatedByOffice, ref _isDeactivatedByOffice, value); }
         }
+
+        public bool IsOverDue
+        {
+            get { return _isOverDue; }
+            set { Set(() => IsOverDue, ref _isOverDue, value); }
+        }
+
+        public KPI StatusColor
+        {
+            get { return _statusColor; }
+            set { Set(() => StatusColor, ref _statusColor, value); }
+        }
+
+        public String StatusDescription
+        {
+            get { return _statusDescription; }
+            set { Set(() => StatusDescription, ref _statusDescription, value); }
+        }
+
+        public DrillCampaignStatus? StatusEnum
+        {
+            get { return _statusEnum; }
+            set { Set(() => StatusEnum, ref _statusEnum, value); }
+        }
+
+        public String StatusShortCode
+        {
+            get { return _statusShortCode; }
+            set { Set(() => StatusShortCode, ref _statusShortCode, value); }
+        }
     }
 }

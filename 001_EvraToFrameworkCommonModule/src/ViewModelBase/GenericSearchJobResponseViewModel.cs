@@ -629,5 +629,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsRunningHrsRange);
             }
         }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set { Set(() => IsDeleted, ref _isDeleted, value); }
+        }
     }
 }

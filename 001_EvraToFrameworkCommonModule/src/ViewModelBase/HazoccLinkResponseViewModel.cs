@@ -741,5 +741,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ParentReport);
             }
         }
+
+        public bool IsOffhireIncident
+        {
+            get { return _isOffhireIncident; }
+            set { Set(() => IsOffhireIncident, ref _isOffhireIncident, value); }
+        }
     }
 }

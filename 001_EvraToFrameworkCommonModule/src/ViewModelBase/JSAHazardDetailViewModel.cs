@@ -854,5 +854,71 @@ OnInitialRiskCountChanged();
                 RaisePropertyChanged(() => InitialSeverityColor);
             }
         }
+
+        public string AvgCount
+        {
+            get { return _avgCount; }
+            set { Set(() => AvgCount, ref _avgCount, value); }
+        }
+
+        public string JRaId
+        {
+            get { return _jraId; }
+            set { Set(() => JRaId, ref _jraId, value); }
+        }
+
+        public DateTime? NextAssessment
+        {
+            get { return _nextAssessment; }
+            set { Set(() => NextAssessment, ref _nextAssessment, value); }
+        }
+
+        public KPI ParentRiskColor
+        {
+            get { return _parentRiskColor; }
+            set { Set(() => ParentRiskColor, ref _parentRiskColor, value); }
+        }
+
+        public string ParentriskFactorDescription
+        {
+            get { return _parentRiskFactorDescription; }
+            set { Set(() => ParentriskFactorDescription, ref _parentRiskFactorDescription, value); }
+        }
+
+        public string RAGId
+        {
+            get { return _ragId; }
+            set { Set(() => RAGId, ref _ragId, value); }
+        }
+
+        public int RefNum
+        {
+            get { return _refNum; }
+            set { Set(() => RefNum, ref _refNum, value); }
+        }
+
+        public string SystemAreaDescription
+        {
+            get { return _systemAreaDescription; }
+            set { Set(() => SystemAreaDescription, ref _systemAreaDescription, value); }
+        }
+
+        public string SystemAreaId
+        {
+            get { return _systemAreaId; }
+            set { Set(() => SystemAreaId, ref _systemAreaId, value); }
+        }
+
+        public string WorkActivityDescription
+        {
+            get { return _workActivityDescription; }
+            set { Set(() => WorkActivityDescription, ref _workActivityDescription, value); }
+        }
+
+        public string WorkActivityId
+        {
+            get { return _workActivityId; }
+            set { Set(() => WorkActivityId, ref _workActivityId, value); }
+        }
     }
 }

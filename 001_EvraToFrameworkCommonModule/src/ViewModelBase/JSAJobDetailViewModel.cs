@@ -1483,5 +1483,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCrewListVisible);
             }
         }
+
+        public String CommunicationProtocol
+        {
+            get { return _communicationProtocol; }
+            set { Set(() => CommunicationProtocol, ref _communicationProtocol, value); }
+        }
     }
 }

@@ -127,5 +127,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string FullName
+        {
+            get { return _fullName; }
+            set { Set(() => FullName, ref _fullName, value); }
+        }
     }
 }

@@ -579,5 +579,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public int? NumberFitted
+        {
+            get { return _numberFitted; }
+            set { Set(() => NumberFitted, ref _numberFitted, value); }
+        }
+
+        public string SystemArea
+        {
+            get { return _systemArea; }
+            set { Set(() => SystemArea, ref _systemArea, value); }
+        }
     }
 }

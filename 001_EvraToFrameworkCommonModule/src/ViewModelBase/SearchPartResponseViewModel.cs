@@ -893,5 +893,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TotalCost);
             }
         }
+
+        public bool IsNewRecord
+        {
+            get { return _isNewRecord; }
+            set { Set(() => IsNewRecord, ref _isNewRecord, value); }
+        }
     }
 }

@@ -401,5 +401,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsParentAlreadyAdded
+        {
+            get { return _isParentAlreadyAdded; }
+            set { Set(() => IsParentAlreadyAdded, ref _isParentAlreadyAdded, value); }
+        }
     }
 }

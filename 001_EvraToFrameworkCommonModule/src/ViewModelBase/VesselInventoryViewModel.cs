@@ -1365,5 +1365,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsValidateVesselStock
+        {
+            get { return _isValidateVesselStock; }
+            set { Set(() => IsValidateVesselStock, ref _isValidateVesselStock, value); }
+        }
     }
 }

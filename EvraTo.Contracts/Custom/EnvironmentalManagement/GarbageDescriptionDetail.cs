@@ -17,5 +17,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string CategoryDescription { get; set; }
         [DataMember]
         public string Message { get; set; }
+        [DataMember]
+        public string EgdId { get; set; }
+        [DataMember]
+        public string AreaDescription { get; set; }
+        [DataMember]
+        public decimal? DistanceFromNearestLand { get; set; }
     }
 }

@@ -297,6 +297,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
             get { return _selectedCategoryComponent; }
             set { Set(() => SelectedCategoryComponent, ref _selectedCategoryComponent, value); }
         }
+
+        public bool IsSingleSelect
+        {
+            get { return _isSingleSelect; }
+            set { Set(() => IsSingleSelect, ref _isSingleSelect, value); }
+        }
     }
 
     public partial class JobLinksMaintainerScrollCollectionViewModel : BaseScrollCollection<GenericSearchJobResponseViewModel>

@@ -82,5 +82,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonModuleNavigation
             get { return _wpfViewName; }
             set { Set(() => WPFViewName, ref _wpfViewName, value); }
         }
+
+        public string CommandButtonText
+        {
+            get { return _commandButtonText; }
+            set { Set(() => CommandButtonText, ref _commandButtonText, value); }
+        }
     }
 }

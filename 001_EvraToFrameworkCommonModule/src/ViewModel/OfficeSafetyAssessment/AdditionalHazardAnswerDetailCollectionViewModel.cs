@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeSafetyAssessment
         private List<RiskTypeDetailViewModel> _allRiskTypes;
         private List<GenericHazardAnswerType> _allAnswerTypes;
         private TorvalixHazardDetail _torvalixHazardDetail;
+
+        /// <summary>
+        /// Rows taken out of the list (cancelled), kept so the save can send them.
+        /// </summary>
+        public List<TorvalixAdditionalHazardAnswerDetailViewModel> DeletedRecords { get; set; }
         #endregion
         public List<RiskTypeDetailViewModel> LikelihoodTypes
         {

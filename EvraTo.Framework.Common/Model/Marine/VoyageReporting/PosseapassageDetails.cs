@@ -31,5 +31,9 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         public string SpaLngDiesAlt { get; set; }
         [DataMember]
         public string SpaLngMainEng { get; set; }
+        [DataMember]
+        public string PlaId { get; set; }
+        [DataMember]
+        public string SpaWindForce { get; set; }
     }
 }

@@ -450,6 +450,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.SelectedItem = Items.Where(x => x.ValueId == valueId || x.Description == valueId).FirstOrDefault();
             }
         }
+
+        public GeneralParameterValueResponseViewModel SelectedItem
+        {
+            get { return _selectedItem; }
+            set { Set(() => SelectedItem, ref _selectedItem, value); }
+        }
     }
 
     public partial class ReportNumericUpDown : ReportInput
