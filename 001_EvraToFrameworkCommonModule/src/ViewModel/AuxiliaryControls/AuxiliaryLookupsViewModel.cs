@@ -1009,5 +1009,179 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             // is still intact.
             base.Cleanup();
         }
+
+        public AuxiliaryListLookupControlViewModel Aux7Lookup
+        {
+            get { return _aux7Lookup; }
+            set { Set(() => Aux7Lookup, ref _aux7Lookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux8Lookup
+        {
+            get { return _aux8Lookup; }
+            set { Set(() => Aux8Lookup, ref _aux8Lookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel Aux9Lookup
+        {
+            get { return _aux9Lookup; }
+            set { Set(() => Aux9Lookup, ref _aux9Lookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel DepartmentLookup
+        {
+            get { return _departmentLookup; }
+            set { Set(() => DepartmentLookup, ref _departmentLookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel EmployeeLookup
+        {
+            get { return _employeeLookup; }
+            set { Set(() => EmployeeLookup, ref _employeeLookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel EntityVesselLookup
+        {
+            get { return _entityVesselLookup; }
+            set { Set(() => EntityVesselLookup, ref _entityVesselLookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel ExpenseLookup
+        {
+            get { return _expenseLookup; }
+            set { Set(() => ExpenseLookup, ref _expenseLookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel GroupLookup
+        {
+            get { return _groupLookup; }
+            set { Set(() => GroupLookup, ref _groupLookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel Hfmc1Lookup
+        {
+            get { return _hfmc1Lookup; }
+            set { Set(() => Hfmc1Lookup, ref _hfmc1Lookup, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel Hfmc3Lookup
+        {
+            get { return _hfmc3Lookup; }
+            set { Set(() => Hfmc3Lookup, ref _hfmc3Lookup, value); }
+        }
+
+        public bool IsAuxiliaryAux7Required
+        {
+            get { return _isAuxiliaryAux7Required; }
+            set { Set(() => IsAuxiliaryAux7Required, ref _isAuxiliaryAux7Required, value); }
+        }
+
+        public bool IsAuxiliaryAux8Required
+        {
+            get { return _isAuxiliaryAux8Required; }
+            set { Set(() => IsAuxiliaryAux8Required, ref _isAuxiliaryAux8Required, value); }
+        }
+
+        public bool IsAuxiliaryAux9Required
+        {
+            get { return _isAuxiliaryAux9Required; }
+            set { Set(() => IsAuxiliaryAux9Required, ref _isAuxiliaryAux9Required, value); }
+        }
+
+        public bool IsAuxiliaryDepartmentRequired
+        {
+            get { return _isAuxiliaryDepartmentRequired; }
+            set { Set(() => IsAuxiliaryDepartmentRequired, ref _isAuxiliaryDepartmentRequired, value); }
+        }
+
+        public bool IsAuxiliaryEmployeeRequired
+        {
+            get { return _isAuxiliaryEmployeeRequired; }
+            set { Set(() => IsAuxiliaryEmployeeRequired, ref _isAuxiliaryEmployeeRequired, value); }
+        }
+
+        public bool IsAuxiliaryEntityVesselRequired
+        {
+            get { return _isAuxiliaryEntityVesselRequired; }
+            set { Set(() => IsAuxiliaryEntityVesselRequired, ref _isAuxiliaryEntityVesselRequired, value); }
+        }
+
+        public bool IsAuxiliaryExpenseRequired
+        {
+            get { return _isAuxiliaryExpenseRequired; }
+            set { Set(() => IsAuxiliaryExpenseRequired, ref _isAuxiliaryExpenseRequired, value); }
+        }
+
+        public bool IsAuxiliaryGeneral1Required
+        {
+            get { return _isAuxiliaryGeneral1Required; }
+            set { Set(() => IsAuxiliaryGeneral1Required, ref _isAuxiliaryGeneral1Required, value); }
+        }
+
+        public bool IsAuxiliaryGeneral3Required
+        {
+            get { return _isAuxiliaryGeneral3Required; }
+            set { Set(() => IsAuxiliaryGeneral3Required, ref _isAuxiliaryGeneral3Required, value); }
+        }
+
+        public bool IsAuxiliaryGroupRequired
+        {
+            get { return _isAuxiliaryGroupRequired; }
+            set { Set(() => IsAuxiliaryGroupRequired, ref _isAuxiliaryGroupRequired, value); }
+        }
+
+        public bool IsAuxiliaryHfmc1Required
+        {
+            get { return _isAuxiliaryHfmc1Required; }
+            set { Set(() => IsAuxiliaryHfmc1Required, ref _isAuxiliaryHfmc1Required, value); }
+        }
+
+        public bool IsAuxiliaryHfmc3Required
+        {
+            get { return _isAuxiliaryHfmc3Required; }
+            set { Set(() => IsAuxiliaryHfmc3Required, ref _isAuxiliaryHfmc3Required, value); }
+        }
+
+        public bool IsAuxiliaryInsuranceClaimRequired
+        {
+            get { return _isAuxiliaryInsuranceClaimRequired; }
+            set { Set(() => IsAuxiliaryInsuranceClaimRequired, ref _isAuxiliaryInsuranceClaimRequired, value); }
+        }
+
+        public bool IsAuxiliaryNationalityRequired
+        {
+            get { return _isAuxiliaryNationalityRequired; }
+            set { Set(() => IsAuxiliaryNationalityRequired, ref _isAuxiliaryNationalityRequired, value); }
+        }
+
+        public bool IsAuxiliaryProjectRequired
+        {
+            get { return _isAuxiliaryProjectRequired; }
+            set { Set(() => IsAuxiliaryProjectRequired, ref _isAuxiliaryProjectRequired, value); }
+        }
+
+        public bool IsAuxiliaryRankRequired
+        {
+            get { return _isAuxiliaryRankRequired; }
+            set { Set(() => IsAuxiliaryRankRequired, ref _isAuxiliaryRankRequired, value); }
+        }
+
+        public bool IsAuxiliarySeasonalRequired
+        {
+            get { return _isAuxiliarySeasonalRequired; }
+            set { Set(() => IsAuxiliarySeasonalRequired, ref _isAuxiliarySeasonalRequired, value); }
+        }
+
+        public bool IsAuxiliaryVesselRequired
+        {
+            get { return _isAuxiliaryVesselRequired; }
+            set { Set(() => IsAuxiliaryVesselRequired, ref _isAuxiliaryVesselRequired, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel ProjectLookup
+        {
+            get { return _projectLookup; }
+            set { Set(() => ProjectLookup, ref _projectLookup, value); }
+        }
     }
 }

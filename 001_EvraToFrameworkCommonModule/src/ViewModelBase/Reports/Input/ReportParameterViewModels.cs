@@ -90,7 +90,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 SelectedList(param);
             }
         }
-        
+
+        public List<string> MappedIds
+        {
+            get { return _mappedIds; }
+            set { Set(() => MappedIds, ref _mappedIds, value); }
+        }
+
+        public string Text
+        {
+            get { return _text; }
+            set { Set(() => Text, ref _text, value); }
+        }
     }
 
     public partial class GeneralParameterValueMultiSelectDialog : BaseNavigationViewModel
@@ -299,6 +310,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             base.RaiseCommandChanges();
         }
 
+        public GeneralParameterValueMappingCollectionViewModel AvailableParameterValueList
+        {
+            get { return _availableParameterValueList; }
+            set { Set(() => AvailableParameterValueList, ref _availableParameterValueList, value); }
+        }
+
+        public GeneralParameterValueMappingCollectionViewModel MappedParameterValueList
+        {
+            get { return _mappedParameterValueList; }
+            set { Set(() => MappedParameterValueList, ref _mappedParameterValueList, value); }
+        }
+
+        public string SelectedParameterName
+        {
+            get { return _selectedParameterName; }
+            set { Set(() => SelectedParameterName, ref _selectedParameterName, value); }
+        }
     }
 
     public partial class ReportCurrentUser : ReportInput
@@ -320,6 +348,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             // With no user detail the value is an empty string, not null.
             var userdetail = this.VMService.ModuleService.VesselUserDetail !=null ? this.VMService.ModuleService.VesselUserDetail : null;
             return userdetail != null ? (PassCurrentUserName ? userdetail.UserDisplayName : userdetail.UsrId) : "";
+        }
+
+        public bool PassCurrentUserName
+        {
+            get { return _passCurrentUserName; }
+            set { Set(() => PassCurrentUserName, ref _passCurrentUserName, value); }
         }
     }
 
@@ -509,6 +543,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 }
             }
         }
+
+        public decimal Number
+        {
+            get { return _number; }
+            set { Set(() => Number, ref _number, value); }
+        }
     }
 
     public partial class ReportCheck : ReportInput
@@ -563,6 +603,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                     this.IsChecked = value;
                 }
             }
+        }
+
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set { Set(() => IsChecked, ref _isChecked, value); }
         }
     }
 
@@ -658,6 +704,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             {
                 this.DateTime = Convert.ToDateTime(parameter.Values.FirstOrDefault(x => x.Key == key).Value);
             }
+        }
+
+        public DateTime DateTime
+        {
+            get { return _dateTime; }
+            set { Set(() => DateTime, ref _dateTime, value); }
         }
     }
 }
