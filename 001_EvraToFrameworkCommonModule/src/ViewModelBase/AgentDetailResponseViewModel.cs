@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.LandingForm;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -241,5 +242,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Properties
+
+        public AgentDetailResponseViewModel(AgentDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public AgentDetailResponseViewModel(AgentDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public AgentDetailResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public AgentDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new AgentDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using EvraTo.Framework.Common.Services;
 using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -944,6 +945,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.PlkIdBunkerActivtyType);
                 }
             }
+        }
+
+        public BunkerDetailViewModel(BunkerDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public BunkerDetailViewModel(BunkerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public BunkerDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public BunkerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new BunkerDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

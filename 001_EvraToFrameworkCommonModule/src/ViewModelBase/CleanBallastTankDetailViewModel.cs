@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -943,6 +944,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _maxValidDate = value;
                 RaisePropertyChanged(() => MaxValidDate);
             }
+        }
+
+        public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CleanBallastTankDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public CleanBallastTankDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CleanBallastTankDetail(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

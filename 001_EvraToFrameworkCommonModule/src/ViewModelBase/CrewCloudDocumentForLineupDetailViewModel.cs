@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Constants;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -393,6 +394,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _srNum; }
             set { Set(() => SrNum, ref _srNum, value); }
+        }
+
+        public CrewCloudDocumentForLineupDetailViewModel(CrewCloudDocumentForLineupDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CrewCloudDocumentForLineupDetailViewModel(CrewCloudDocumentForLineupDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CrewCloudDocumentForLineupDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public CrewCloudDocumentForLineupDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CrewCloudDocumentForLineupDetail(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using EvraTo.Contracts.Custom.Crew;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.Services;
 
     /// <summary>
     /// Wraps a CrewMobileDetail entity for binding; every setter is a no-op while Entity is null.
@@ -140,5 +141,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public CrewMobileDetailViewModel(CrewMobileDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CrewMobileDetailViewModel(CrewMobileDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CrewMobileDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public CrewMobileDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CrewMobileDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

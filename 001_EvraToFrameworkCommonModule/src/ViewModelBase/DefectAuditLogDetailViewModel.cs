@@ -182,5 +182,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public DefectAuditLogDetailViewModel(DefectAuditLogDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DefectAuditLogDetailViewModel(DefectAuditLogDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DefectAuditLogDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public DefectAuditLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DefectAuditLogDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

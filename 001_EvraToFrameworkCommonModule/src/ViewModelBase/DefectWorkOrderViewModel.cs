@@ -37,6 +37,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Contracts.Custom.Insurance;
 using EvraTo.Framework.Common.Module.ViewModelBase.DefectManager;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -2890,6 +2891,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _linkedOffhireIncident = value;
                 RaisePropertyChanged(() => LinkedOffhireIncident);
             }
+        }
+
+        public DefectWorkOrderViewModel(DefectWorkOrder entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DefectWorkOrderViewModel(DefectWorkOrder entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DefectWorkOrderViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public DefectWorkOrderViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DefectWorkOrder(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Drydock;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -289,5 +290,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public DrydockDetailResponseViewModel(DrydockDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DrydockDetailResponseViewModel(DrydockDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DrydockDetailResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public DrydockDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DrydockDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -2,6 +2,7 @@ using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using SD.LLBLGen.Pro.ORMSupportClasses;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -276,6 +277,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 return default;
             });
+        }
+
+        public EntityOrderNoteRequestViewModel(EntityOrderNoteRequest entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public EntityOrderNoteRequestViewModel(EntityOrderNoteRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityOrderNoteRequestViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public EntityOrderNoteRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityOrderNoteRequest(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

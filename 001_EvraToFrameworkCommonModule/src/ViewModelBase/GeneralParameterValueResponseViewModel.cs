@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Framework.Common.ViewModel;
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -97,6 +98,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _onChangedAction(Entity);
             }
+        }
+
+        public GeneralParameterValueResponseViewModel(GeneralParameterValueResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GeneralParameterValueResponseViewModel(GeneralParameterValueResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GeneralParameterValueResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public GeneralParameterValueResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new GeneralParameterValueResponse(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -3,6 +3,7 @@ using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -352,6 +353,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isParameterNumeric = value;
                 RaisePropertyChanged(() => IsParameterNumeric);
             }
+        }
+
+        public GenericRoundJobParameterViewModel(GenericRoundJobParameter entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GenericRoundJobParameterViewModel(GenericRoundJobParameter entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public GenericRoundJobParameterViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public GenericRoundJobParameterViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new GenericRoundJobParameter(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

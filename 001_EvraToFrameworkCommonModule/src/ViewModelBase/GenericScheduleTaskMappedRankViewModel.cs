@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -242,5 +243,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GenericScheduleTaskMappedRankViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public GenericScheduleTaskMappedRankViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new GenericScheduleTaskMappedRank(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

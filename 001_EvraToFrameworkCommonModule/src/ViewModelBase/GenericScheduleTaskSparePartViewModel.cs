@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.PMSLibrary;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -295,5 +296,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnQuantityNeededChanged();
         partial void OnIsRenewSparesChanged();
+
+        public GenericScheduleTaskSparePartViewModel(GenericScheduleTaskSparePart entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GenericScheduleTaskSparePartViewModel(GenericScheduleTaskSparePart entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GenericScheduleTaskSparePartViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public GenericScheduleTaskSparePartViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new GenericScheduleTaskSparePart(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -5,6 +5,7 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -634,6 +635,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isDeleted; }
             set { Set(() => IsDeleted, ref _isDeleted, value); }
+        }
+
+        public GenericSearchJobResponseViewModel(GenericSearchJobResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GenericSearchJobResponseViewModel(GenericSearchJobResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public GenericSearchJobResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public GenericSearchJobResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new GenericSearchJobResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -140,5 +141,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion properties
+
+        public GoodReceiptsFeedbackViewModel(GoodReceiptsFeedback entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GoodReceiptsFeedbackViewModel(GoodReceiptsFeedback entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GoodReceiptsFeedbackViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public GoodReceiptsFeedbackViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new GoodReceiptsFeedback(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

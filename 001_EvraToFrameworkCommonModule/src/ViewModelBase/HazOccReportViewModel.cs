@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -156,5 +157,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             IsCheckedChanged?.Invoke();
         }
         #endregion
+
+        public HazOccReportViewModel(HazOccReport entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public HazOccReportViewModel(HazOccReport entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public HazOccReportViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public HazOccReportViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new HazOccReport(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

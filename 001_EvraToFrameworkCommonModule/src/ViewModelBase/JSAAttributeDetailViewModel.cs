@@ -4,6 +4,7 @@ using System.Linq;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -748,7 +749,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public JSAAttributeDetailViewModel(JSAAttributeDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public JSAAttributeDetailViewModel(JSAAttributeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public JSAAttributeDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public JSAAttributeDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new JSAAttributeDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }
-
 /* End of the file */

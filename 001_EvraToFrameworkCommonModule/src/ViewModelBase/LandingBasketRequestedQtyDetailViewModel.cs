@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 
 
@@ -151,6 +152,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => Remarks);
                 }
             }
+        }
+
+        public LandingBasketRequestedQtyDetailViewModel(LandingBasketRequestedQtyDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LandingBasketRequestedQtyDetailViewModel(LandingBasketRequestedQtyDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public LandingBasketRequestedQtyDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public LandingBasketRequestedQtyDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingBasketRequestedQtyDetail(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -197,6 +198,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public LinkedDefectDetailsResponseViewModel(LinkedDefectDetailsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectDetailsResponseViewModel(LinkedDefectDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public LinkedDefectDetailsResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public LinkedDefectDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LinkedDefectDetailsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 
 }

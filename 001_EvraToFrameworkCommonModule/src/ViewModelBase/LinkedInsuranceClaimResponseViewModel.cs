@@ -8,6 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Contracts.Custom.Insurance;
     using ViewModel;
     using GalaSoft.MvvmLight.Command;
+    using EvraTo.Framework.Common.Services;
     #endregion USING STATEMENTS
 
     /// <summary>
@@ -256,6 +257,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             param.Add("ClaimId", ClaimId);
             param.Add("FromDate", ClaimDate);
             VMService.ModuleNavigationService.Insurance.NavigateInsuranceClaimsView(param);
+        }
+
+        public LinkedInsuranceClaimResponseViewModel(LinkedInsuranceClaimResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedInsuranceClaimResponseViewModel(LinkedInsuranceClaimResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public LinkedInsuranceClaimResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public LinkedInsuranceClaimResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LinkedInsuranceClaimResponse(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Model.Purchasing;
 using System.Linq;
 using System.Threading;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -1252,6 +1253,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _accountCodeDescription = value;
                 RaisePropertyChanged(() => AccountCodeDescription);
             }
+        }
+
+        public OrderPreviewViewModel(OrderPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OrderPreviewViewModel(OrderPreview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public OrderPreviewViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public OrderPreviewViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new OrderPreview(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

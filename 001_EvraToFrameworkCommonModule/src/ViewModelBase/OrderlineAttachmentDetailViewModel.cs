@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Contracts.Custom.Purchasing;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -851,6 +852,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _progress = value;
                 RaisePropertyChanged(() => Progress);
             }
+        }
+
+        public OrderlineAttachmentDetailViewModel(OrderlineAttachmentDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OrderlineAttachmentDetailViewModel(OrderlineAttachmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public OrderlineAttachmentDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public OrderlineAttachmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new OrderlineAttachmentDetail(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

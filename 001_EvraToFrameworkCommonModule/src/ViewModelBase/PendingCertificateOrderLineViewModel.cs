@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentViewModels;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -789,6 +790,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isNavigateOrderVisible = value;
                 RaisePropertyChanged(() => IsNavigateOrderVisible);
             }
+        }
+
+        public PendingCertificateOrderLineViewModel(PendingCertificateOrderLine entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PendingCertificateOrderLineViewModel(PendingCertificateOrderLine entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public PendingCertificateOrderLineViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public PendingCertificateOrderLineViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PendingCertificateOrderLine(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

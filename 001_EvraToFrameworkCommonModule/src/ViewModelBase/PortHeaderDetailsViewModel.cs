@@ -8,6 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.DataServices.Shared.Enumerations.Document;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.Services;
 
     public partial class PortHeaderDetailsViewModel : BaseEntityWrapper<PortHeaderDetails>
     {
@@ -442,6 +443,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _guidanceDocumentDetail = value;
                 RaisePropertyChanged(() => GuidanceDocumentDetail);
             }
+        }
+
+        public PortHeaderDetailsViewModel(PortHeaderDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PortHeaderDetailsViewModel(PortHeaderDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PortHeaderDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public PortHeaderDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PortHeaderDetails(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

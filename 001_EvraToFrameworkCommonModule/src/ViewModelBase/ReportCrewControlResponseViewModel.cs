@@ -1,5 +1,6 @@
 using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -132,6 +133,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _fullName; }
             set { Set(() => FullName, ref _fullName, value); }
+        }
+
+        public ReportCrewControlResponseViewModel(ReportCrewControlResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public ReportCrewControlResponseViewModel(ReportCrewControlResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReportCrewControlResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public ReportCrewControlResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ReportCrewControlResponse(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -5,6 +5,7 @@ using System.ComponentModel.DataAnnotations;
 using EvraTo.Framework.Resource.Properties;
 using System;
 using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -156,6 +157,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             RiskTypeColor = GetColorBrush(RAT_Risk);
             RAShortCode = SetRiskShort(RAT_Type, RAT_Risk);
+        }
+
+        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public RiskTypeDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public RiskTypeDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RiskTypeDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -3,6 +3,7 @@ using GalaSoft.MvvmLight.Command;
 using System.Windows;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -590,6 +591,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _systemArea; }
             set { Set(() => SystemArea, ref _systemArea, value); }
+        }
+
+        public SearchJobMapComponentResponseViewModel(SearchJobMapComponentResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SearchJobMapComponentResponseViewModel(SearchJobMapComponentResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SearchJobMapComponentResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public SearchJobMapComponentResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SearchJobMapComponentResponse(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

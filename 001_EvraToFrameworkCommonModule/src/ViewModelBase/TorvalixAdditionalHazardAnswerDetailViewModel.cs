@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -519,6 +520,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _selectedRisk = value;
                 RaisePropertyChanged(() => SelectedRisk);
             }
+        }
+
+        public TorvalixAdditionalHazardAnswerDetailViewModel(TorvalixAdditionalHazardAnswerDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public TorvalixAdditionalHazardAnswerDetailViewModel(TorvalixAdditionalHazardAnswerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public TorvalixAdditionalHazardAnswerDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public TorvalixAdditionalHazardAnswerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TorvalixAdditionalHazardAnswerDetail(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -677,6 +678,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _parentSection = value;
                 RaisePropertyChanged(() => ParentSection);
             }
+        }
+
+        public VesInspectionTemplateSectionViewModel(VesInspectionTemplateSection entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesInspectionTemplateSectionViewModel(VesInspectionTemplateSection entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesInspectionTemplateSectionViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesInspectionTemplateSectionViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesInspectionTemplateSection(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

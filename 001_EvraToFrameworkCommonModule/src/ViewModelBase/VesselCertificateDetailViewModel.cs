@@ -5,6 +5,7 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -406,6 +407,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isParentAlreadyAdded; }
             set { Set(() => IsParentAlreadyAdded, ref _isParentAlreadyAdded, value); }
+        }
+
+        public VesselCertificateDetailViewModel(VesselCertificateDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselCertificateDetailViewModel(VesselCertificateDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselCertificateDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselCertificateDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselCertificateDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -276,5 +277,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        public VesselCharacteristicViewModel(VesselCharacteristic entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselCharacteristicViewModel(VesselCharacteristic entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselCharacteristicViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselCharacteristicViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselCharacteristic(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

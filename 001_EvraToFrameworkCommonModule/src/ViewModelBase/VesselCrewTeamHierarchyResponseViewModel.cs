@@ -12,6 +12,7 @@ using EvraTo.DataServices;
 using EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.Services;
 #endregion
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -169,6 +170,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _childDetails; }
             set { Set(() => ChildDetails, ref _childDetails, value); }
+        }
+
+        public VesselCrewTeamHierarchyResponseViewModel(VesselCrewTeamHierarchyResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselCrewTeamHierarchyResponseViewModel(VesselCrewTeamHierarchyResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselCrewTeamHierarchyResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselCrewTeamHierarchyResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselCrewTeamHierarchyResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

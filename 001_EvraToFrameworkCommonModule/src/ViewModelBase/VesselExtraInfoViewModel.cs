@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -74,6 +75,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => AlternativeVesselId);
                 }
             }
+        }
+
+        public VesselExtraInfoViewModel(VesselExtraInfo entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselExtraInfoViewModel(VesselExtraInfo entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselExtraInfoViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselExtraInfoViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselExtraInfo(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

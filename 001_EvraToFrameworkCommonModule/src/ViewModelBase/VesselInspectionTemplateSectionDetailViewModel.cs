@@ -5,6 +5,7 @@ using System.Linq;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.InspectionComponent;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -565,6 +566,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _reportGrade; }
             set { Set(() => ReportGrade, ref _reportGrade, value); }
+        }
+
+        public VesselInspectionTemplateSectionDetailViewModel(VesselInspectionTemplateSectionDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselInspectionTemplateSectionDetailViewModel(VesselInspectionTemplateSectionDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselInspectionTemplateSectionDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselInspectionTemplateSectionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselInspectionTemplateSectionDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.Services;
 using VoyageActivityBadWeatherDetail = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -694,6 +695,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _posid; }
             set { Set(() => PosId, ref _posid, value); }
+        }
+
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VoyageActivityBadWeatherDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VoyageActivityBadWeatherDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VoyageActivityBadWeatherDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq.Expressions;
 using Telerik.Windows.DragDrop;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -75,6 +76,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _previousData = value;
                 RaisePropertyChanged(() => PreviousData);
             }
+        }
+
+        public VoyageDailyOrderFuelConsResponseViewModel(VoyageDailyOrderFuelConsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VoyageDailyOrderFuelConsResponseViewModel(VoyageDailyOrderFuelConsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VoyageDailyOrderFuelConsResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VoyageDailyOrderFuelConsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VoyageDailyOrderFuelConsResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }
