@@ -369,5 +369,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsChildListValue);
             }
         }
+
+        public AppraisalAnswerListLibraryViewModel(AppraisalAnswerListLibrary entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public AppraisalAnswerListLibraryViewModel(AppraisalAnswerListLibrary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public AppraisalAnswerListLibraryViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -694,7 +694,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Thumbnail);
             }
         }
+
+        public CloudDocumentSearchResponseViewModel(CloudDocumentSearchResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CloudDocumentSearchResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }
-
 #endregion

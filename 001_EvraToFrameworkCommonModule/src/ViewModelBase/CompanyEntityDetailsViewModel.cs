@@ -1611,5 +1611,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Progress);
             }
         }
+
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CompanyEntityDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -818,5 +818,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AverageRating);
             }
         }
+
+        public CompanySearchResponseViewModel(CompanySearchResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CompanySearchResponseViewModel(CompanySearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CompanySearchResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -2510,6 +2510,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
+		public ComponentCategoryTreeResponseViewModel(INavigationContext context) : this(context, true)
+		{
+		}
 	}
 
 }

@@ -1429,5 +1429,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCrewOnboardLockVisible);
             }
         }
+
+        public CrewPlanningPreviewViewModel(CrewPlanningPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CrewPlanningPreviewViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -217,5 +217,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => FullName);
             }
         }
+
+        public CrewReviewerDetailViewModel(CrewReviewerDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CrewReviewerDetailViewModel(CrewReviewerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CrewReviewerDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -1919,5 +1919,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsBookmarkVCallouOpen);
             }
         }
+
+        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DocumentDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public DocumentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DocumentDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
   }
 }

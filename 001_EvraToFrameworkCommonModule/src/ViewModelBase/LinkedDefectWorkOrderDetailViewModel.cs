@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -593,6 +594,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isFinalDelete = value;
                 RaisePropertyChanged(() => IsFinalDelete);
             }
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(INavigationContext context) : this(context, true)
+        {
         }
     }
 

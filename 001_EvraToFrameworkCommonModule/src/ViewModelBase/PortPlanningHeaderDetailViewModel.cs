@@ -726,5 +726,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EndDateLabel);
             }
         }
+
+        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PortPlanningHeaderDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -1100,5 +1100,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EndDateLabel);
             }
         }
+
+        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PortPlanningReportViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -697,5 +697,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Cleanup
         partial void OnIsAttachmentRequiredChanged();
         partial void OnIsCommentRequiredChanged();
+
+        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public UserDefinedListLibraryResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -678,6 +679,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => ResponsibleUser);
                 }
             }
+        }
+
+        public VesselManagementResponsibilityServiceViewModel(VesselManagementResponsibilityService entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementResponsibilityServiceViewModel(VesselManagementResponsibilityService entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementResponsibilityServiceViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselManagementResponsibilityServiceViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementResponsibilityService(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

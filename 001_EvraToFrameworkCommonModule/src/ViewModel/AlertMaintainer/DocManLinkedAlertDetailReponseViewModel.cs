@@ -230,5 +230,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
                 RaisePropertyChanged(() => IsActive);
             }
         }
+
+        public DocManLinkedAlertDetailReponseViewModel(DocManLinkedAlertDetailReponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DocManLinkedAlertDetailReponseViewModel(DocManLinkedAlertDetailReponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DocManLinkedAlertDetailReponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
 	}
 }

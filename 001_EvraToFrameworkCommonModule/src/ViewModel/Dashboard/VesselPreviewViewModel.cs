@@ -1281,5 +1281,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                 RaisePropertyChanged(() => IsBarbs);
             }
         }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

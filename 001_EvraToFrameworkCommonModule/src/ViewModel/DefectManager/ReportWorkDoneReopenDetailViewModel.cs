@@ -84,5 +84,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnReopenedByChanged();
         partial void OnReopenDateChanging(ref DateTime? value);
         partial void OnReopenDateChanged();
+
+        public ReportWorkDoneReopenDetailViewModel(ReportWorkDoneReopenDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public ReportWorkDoneReopenDetailViewModel(ReportWorkDoneReopenDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReportWorkDoneReopenDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -265,5 +265,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         partial void OnParentIdChanged();
         partial void OnIsInheritFromParentChanging(ref Nullable<bool> value);
         partial void OnIsInheritFromParentChanged();
+
+        public DocManFolderTreeNodeResponseViewModel(DocManFolderTreeNodeResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DocManFolderTreeNodeResponseViewModel(DocManFolderTreeNodeResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DocManFolderTreeNodeResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

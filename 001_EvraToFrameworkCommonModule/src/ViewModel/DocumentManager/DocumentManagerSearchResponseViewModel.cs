@@ -553,6 +553,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         partial void OnDmSequenceNoChanged();
         partial void OnUpdatedDateUtcChanging(ref DateTime? value);
         partial void OnUpdatedDateUtcChanged();
+
+        public DocumentManagerSearchResponseViewModel(DocumentManagerSearchResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DocumentManagerSearchResponseViewModel(DocumentManagerSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DocumentManagerSearchResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 
 }

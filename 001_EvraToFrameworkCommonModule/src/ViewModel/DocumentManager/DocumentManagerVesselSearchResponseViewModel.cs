@@ -685,5 +685,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         partial void OnDmSequenceNoChanged();
         partial void OnDmfDocRefNoChanging(ref String value);
         partial void OnDmfDocRefNoChanged();
+
+        public DocumentManagerVesselSearchResponseViewModel(DocumentManagerVesselSearchResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DocumentManagerVesselSearchResponseViewModel(DocumentManagerVesselSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DocumentManagerVesselSearchResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -160,5 +160,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         partial void OnMajorVersionChanged();
         partial void OnMinorVersionChanging(ref String value);
         partial void OnMinorVersionChanged();
+
+        public DocumentVersionDetailsViewModel(DocumentVersionDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DocumentVersionDetailsViewModel(DocumentVersionDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DocumentVersionDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -397,5 +397,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
         partial void OnEformKeyNameChanged();
         partial void OnJsondataChanging(ref string value);
         partial void OnJsondataChanged();
+
+        public LinkedEFormDetailViewModel(EvraTo.Framework.Common.Model.Marine.Eforms.LinkedEFormDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedEFormDetailViewModel(EvraTo.Framework.Common.Model.Marine.Eforms.LinkedEFormDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public LinkedEFormDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -293,5 +293,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
         }
 
         #endregion
+
+        public SEEMPDetailResponseViewModel(SEEMPDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SEEMPDetailResponseViewModel(SEEMPDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SEEMPDetailResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

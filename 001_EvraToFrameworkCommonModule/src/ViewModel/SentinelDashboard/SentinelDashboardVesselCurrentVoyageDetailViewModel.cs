@@ -1043,5 +1043,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnFaopDateChanged();
         partial void OnDisplayAdditionalInfoChanging(ref bool value);
         partial void OnDisplayAdditionalInfoChanged();
+
+        public SentinelDashboardVesselCurrentVoyageDetailViewModel(SentinelDashboardVesselCurrentVoyageDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SentinelDashboardVesselCurrentVoyageDetailViewModel(SentinelDashboardVesselCurrentVoyageDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SentinelDashboardVesselCurrentVoyageDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

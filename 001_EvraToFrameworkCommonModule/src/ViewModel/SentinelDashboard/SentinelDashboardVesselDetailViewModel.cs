@@ -513,5 +513,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnDrydockPortCountryCodeChanged();
         partial void OnDrydockPortAlertAddedChanging(ref bool value);
         partial void OnDrydockPortAlertAddedChanged();
+
+        public SentinelDashboardVesselDetailViewModel(SentinelDashboardVesselDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SentinelDashboardVesselDetailViewModel(SentinelDashboardVesselDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SentinelDashboardVesselDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

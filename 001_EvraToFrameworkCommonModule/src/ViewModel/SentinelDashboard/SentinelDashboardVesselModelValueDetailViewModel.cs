@@ -234,5 +234,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnSortOrderChanged();
         partial void OnHasActiveOverrideChanging(ref bool value);
         partial void OnHasActiveOverrideChanged();
+
+        public SentinelDashboardVesselModelValueDetailViewModel(SentinelDashboardVesselModelValueDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SentinelDashboardVesselModelValueDetailViewModel(SentinelDashboardVesselModelValueDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SentinelDashboardVesselModelValueDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

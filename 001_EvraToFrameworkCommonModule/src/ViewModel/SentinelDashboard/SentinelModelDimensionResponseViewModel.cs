@@ -313,5 +313,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 		partial void OnModelTypeValueChanged();
 		partial void OnIsOverrideChanging(ref bool value);
 		partial void OnIsOverrideChanged();
+
+		public SentinelModelDimensionResponseViewModel(SentinelModelDimensionResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
+		public SentinelModelDimensionResponseViewModel(SentinelModelDimensionResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
+		public SentinelModelDimensionResponseViewModel(INavigationContext context) : this(context, true)
+		{
+		}
 	}
 }

@@ -457,5 +457,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnActiveOverrideNameChanged();
         partial void OnActiveOverrideTypeChanging(ref string value);
         partial void OnActiveOverrideTypeChanged();
+
+        public SentinelOfficeVesselCategoryOverrideDetailResponseViewModel(SentinelOfficeVesselCategoryOverrideDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SentinelOfficeVesselCategoryOverrideDetailResponseViewModel(SentinelOfficeVesselCategoryOverrideDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SentinelOfficeVesselCategoryOverrideDetailResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

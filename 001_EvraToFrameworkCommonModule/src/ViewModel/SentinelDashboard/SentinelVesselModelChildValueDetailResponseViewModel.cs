@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 using EvraTo.Framework.Common.Module.ViewModel.CommonModuleNavigation;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 {
@@ -1078,5 +1079,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnModelTypeChanged();
         partial void OnModelTypeValueChanging(ref int? value);
         partial void OnModelTypeValueChanged();
+
+        public SentinelVesselModelChildValueDetailResponseViewModel(SentinelVesselModelChildValueDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SentinelVesselModelChildValueDetailResponseViewModel(SentinelVesselModelChildValueDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SentinelVesselModelChildValueDetailResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public SentinelVesselModelChildValueDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SentinelVesselModelChildValueDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

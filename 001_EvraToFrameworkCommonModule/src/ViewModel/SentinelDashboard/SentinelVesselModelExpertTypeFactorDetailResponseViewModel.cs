@@ -671,5 +671,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnSymbolSuffixChanged();
         partial void OnThresholdDescriptionChanging(ref string value);
         partial void OnThresholdDescriptionChanged();
+
+        public SentinelVesselModelExpertTypeFactorDetailResponseViewModel(SentinelVesselModelExpertTypeFactorDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SentinelVesselModelExpertTypeFactorDetailResponseViewModel(SentinelVesselModelExpertTypeFactorDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SentinelVesselModelExpertTypeFactorDetailResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

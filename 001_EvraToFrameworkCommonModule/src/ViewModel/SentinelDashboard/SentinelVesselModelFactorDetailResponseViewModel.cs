@@ -552,5 +552,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnSymbolChanged();
         partial void OnSymbolSuffixChanging(ref System.Nullable<System.Boolean> value);
         partial void OnSymbolSuffixChanged();
+
+        public SentinelVesselModelFactorDetailResponseViewModel(SentinelVesselModelFactorDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SentinelVesselModelFactorDetailResponseViewModel(SentinelVesselModelFactorDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public SentinelVesselModelFactorDetailResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

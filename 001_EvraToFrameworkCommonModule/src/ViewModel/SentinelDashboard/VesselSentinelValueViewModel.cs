@@ -259,5 +259,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         partial void OnSentinelTotalValueColorChanged();
         partial void OnStatDateChanging(ref DateTime? value);
         partial void OnStatDateChanged();
+
+        public VesselSentinelValueViewModel(VesselSentinelValue entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselSentinelValueViewModel(VesselSentinelValue entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselSentinelValueViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

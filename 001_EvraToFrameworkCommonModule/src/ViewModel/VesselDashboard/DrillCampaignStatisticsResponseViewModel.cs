@@ -557,5 +557,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnIsMappedToVesselScheduleChanged();
         partial void OnTotalCountChanging(ref Int32 value);
         partial void OnTotalCountChanged();
+
+        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DrillCampaignStatisticsResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }
