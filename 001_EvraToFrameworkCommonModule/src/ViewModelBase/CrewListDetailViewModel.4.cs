@@ -8,6 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     using EvraTo.DataServices.Shared.Contracts.Crew;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.Services;
 
     public partial class CrewListDetailViewModel : BaseEntityWrapper<CrewListDetail>, IDragData
     {
@@ -1074,8 +1075,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        
 
+        public CrewListDetailViewModel(CrewListDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CrewListDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 
 

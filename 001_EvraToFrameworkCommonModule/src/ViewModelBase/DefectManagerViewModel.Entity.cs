@@ -249,5 +249,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Type = DefectManagerType.Order
             };
         }
+
+        private LandingPageDetails _closedDefect;
+        public LandingPageDetails ClosedDefect
+        {
+            get { return _closedDefect; }
+            set { Set(() => ClosedDefect, ref _closedDefect, value); }
+        }
+
+        private LandingPageDetails _defectWithOpenOrder;
+        public LandingPageDetails DefectWithOpenOrder
+        {
+            get { return _defectWithOpenOrder; }
+            set { Set(() => DefectWithOpenOrder, ref _defectWithOpenOrder, value); }
+        }
+
+        private LandingPageDetails _due;
+        public LandingPageDetails Due
+        {
+            get { return _due; }
+            set { Set(() => Due, ref _due, value); }
+        }
+
+        private LandingPageDetails _offHireRequired;
+        public LandingPageDetails OffHireRequired
+        {
+            get { return _offHireRequired; }
+            set { Set(() => OffHireRequired, ref _offHireRequired, value); }
+        }
+
+        private LandingPageDetails _openDefect;
+        public LandingPageDetails OpenDefect
+        {
+            get { return _openDefect; }
+            set { Set(() => OpenDefect, ref _openDefect, value); }
+        }
+
+        private LandingPageDetails _overdue;
+        public LandingPageDetails Overdue
+        {
+            get { return _overdue; }
+            set { Set(() => Overdue, ref _overdue, value); }
+        }
     }
 }

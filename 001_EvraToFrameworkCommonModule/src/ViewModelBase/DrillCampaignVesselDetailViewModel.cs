@@ -990,5 +990,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RankLookup);
             }
         }
+
+        public bool IsInChangeResponsibilityMode
+        {
+            get { return Entity != null ? Entity.IsInChangeResponsibilityMode : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsInChangeResponsibilityMode, value))
+                    {
+                        Entity.IsInChangeResponsibilityMode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsInChangeResponsibilityMode);
+                }
+            }
+        }
     }
 }

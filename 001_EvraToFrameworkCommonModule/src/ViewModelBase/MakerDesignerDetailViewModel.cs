@@ -224,5 +224,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public MakerDesignerDetailViewModel(MakerDesignerDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public MakerDesignerDetailViewModel(MakerDesignerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public MakerDesignerDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -125,5 +125,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 TotalCertificate = null;
             }
         }
+
+        private LandingPageDetails _expiringInThirtyDaysCertificate;
+        public LandingPageDetails ExpiringInThirtyDaysCertificate
+        {
+            get { return _expiringInThirtyDaysCertificate; }
+            set { Set(() => ExpiringInThirtyDaysCertificate, ref _expiringInThirtyDaysCertificate, value); }
+        }
+
+        private LandingPageDetails _overDueCertificate;
+        public LandingPageDetails OverDueCertificate
+        {
+            get { return _overDueCertificate; }
+            set { Set(() => OverDueCertificate, ref _overDueCertificate, value); }
+        }
+
+        private LandingPageDetails _totalCertificate;
+        public LandingPageDetails TotalCertificate
+        {
+            get { return _totalCertificate; }
+            set { Set(() => TotalCertificate, ref _totalCertificate, value); }
+        }
+
+        private LandingPageDetails _unSyncedCertificate;
+        public LandingPageDetails UnSyncedCertificate
+        {
+            get { return _unSyncedCertificate; }
+            set { Set(() => UnSyncedCertificate, ref _unSyncedCertificate, value); }
+        }
+
+        private LandingPageDetails _withinSurveyRangeCertificate;
+        public LandingPageDetails WithinSurveyRangeCertificate
+        {
+            get { return _withinSurveyRangeCertificate; }
+            set { Set(() => WithinSurveyRangeCertificate, ref _withinSurveyRangeCertificate, value); }
+        }
     }
 }

@@ -305,5 +305,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ReplicationSpaceDetails);
             }
         }
+
+        public VesselDatabaseReportViewModel(VesselDatabaseReport entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselDatabaseReportViewModel(VesselDatabaseReport entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselDatabaseReportViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselDatabaseReportViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselDatabaseReport(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -15,6 +15,7 @@ using GalaSoft.MvvmLight.Command;
 using System.Threading;
 using EvraTo.Contracts;
 using EvraTo.Framework.Resource.Dialogs;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -1370,6 +1371,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isValidateVesselStock; }
             set { Set(() => IsValidateVesselStock, ref _isValidateVesselStock, value); }
+        }
+
+        public string CertificateName
+        {
+            get { return Entity != null ? Entity.CertificateName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertificateName, value))
+                    {
+                        Entity.CertificateName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertificateName);
+                }
+            }
+        }
+
+        public VesselInventoryViewModel(VesselInventory entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselInventoryViewModel(VesselInventory entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselInventoryViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselInventoryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselInventory(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -888,5 +888,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedFlag);
             }
         }
+
+        private bool _stautsNew;
+        public bool StautsNew
+        {
+            get { return _stautsNew; }
+            set { Set(() => StautsNew, ref _stautsNew, value); }
+        }
     }
 }

@@ -2611,5 +2611,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private List<RobDetailViewModel> _wasteList;
+        public List<RobDetailViewModel> WasteList
+        {
+            get { return _wasteList; }
+            set { Set(() => WasteList, ref _wasteList, value); }
+        }
     }
 }

@@ -66,5 +66,7 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         public bool VdcIsStanding { get; set; }
         [DataMember]
         public bool VdcIsDeleted { get; set; }
+        [DataMember]
+        public bool IsInChangeResponsibilityMode { get; set; }
     }
 }

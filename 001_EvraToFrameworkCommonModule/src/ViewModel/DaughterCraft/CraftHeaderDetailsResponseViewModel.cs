@@ -121,5 +121,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
         partial void OnVesselIdChanged();
         partial void OnVesselNameChanging(ref string value);
         partial void OnVesselNameChanged();
+
+        public CraftHeaderDetailsResponseViewModel(CraftHeaderDetailsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CraftHeaderDetailsResponseViewModel(CraftHeaderDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CraftHeaderDetailsResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -1178,5 +1178,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
         partial void OnDmSequenceNoChanging(ref decimal? value);
         partial void OnDmSequenceNoChanged();
         partial void OnIsExpandedChanged();
+
+        public OfficeDocManDirectoryResponseViewModel(OfficeDocManDirectoryResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OfficeDocManDirectoryResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

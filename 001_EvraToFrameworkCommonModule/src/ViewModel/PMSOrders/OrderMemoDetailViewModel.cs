@@ -399,5 +399,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         partial void OnCompanyIdChanged();
         partial void OnReceiverNameChanging(ref string value);
         partial void OnReceiverNameChanged();
+
+        public OrderMemoDetailViewModel(OrderMemoDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OrderMemoDetailViewModel(OrderMemoDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public OrderMemoDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

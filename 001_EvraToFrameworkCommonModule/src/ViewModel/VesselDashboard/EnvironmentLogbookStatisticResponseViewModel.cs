@@ -4,6 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
     using global::EvraTo.Framework.Common.Services;
     using global::EvraTo.Framework.Common.ViewModel;
     using System;
+    using EvraTo.Framework.Common.Services;
     using EvraTo.DataServices.Shared; using EvraTo.DataServices.Shared.Enumerations;
     using global::EvraTo.DataServices.Shared.Enumerations.Vessel;
     using global::EvraTo.Framework.Common.Helpers.AppPartNumber;
@@ -804,5 +805,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnIsAttachmentRequiredChanged();
         partial void OnAttachmentOutstandingCountChanging(ref int value);
         partial void OnAttachmentOutstandingCountChanged();
+
+        public EnvironmentLogbookStatisticResponseViewModel(EnvironmentLogbookStatisticResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public EnvironmentLogbookStatisticResponseViewModel(EnvironmentLogbookStatisticResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EnvironmentLogbookStatisticResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

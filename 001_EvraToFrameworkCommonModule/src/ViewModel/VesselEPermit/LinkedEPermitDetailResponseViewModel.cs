@@ -774,6 +774,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             // The base cleanup runs last, after this class has released its own references.
             base.Cleanup();
 		}
+
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public LinkedEPermitDetailResponseViewModel(INavigationContext context) : this(context, true)
+		{
+		}
 	}
 
 }

@@ -298,5 +298,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 	partial void OnviewNameChanged();
 	partial void OnfallbackViewNameChanging(ref string value);
 	partial void OnfallbackViewNameChanged();
+
+        public EventVerificationDetailsResponseViewModel(EventVerificationDetailsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public EventVerificationDetailsResponseViewModel(EventVerificationDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EventVerificationDetailsResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
 }
 }
