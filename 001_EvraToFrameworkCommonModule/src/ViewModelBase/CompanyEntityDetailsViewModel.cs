@@ -1668,6 +1668,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isTermsAndConditionDoc = value;
                 RaisePropertyChanged(() => IsTermsAndConditionDoc);
             }
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CompanyEntityDetailsViewModel(INavigationContext context) : this(context, true)
+        {
         }
     }
 }

@@ -234,6 +234,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canOpenUsageDialog = value;
                 RaisePropertyChanged(() => CanOpenUsageDialog);
             }
+        public MakerDesignerDetailViewModel(MakerDesignerDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public MakerDesignerDetailViewModel(MakerDesignerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public MakerDesignerDetailViewModel(INavigationContext context) : this(context, true)
+        {
         }
     }
 }

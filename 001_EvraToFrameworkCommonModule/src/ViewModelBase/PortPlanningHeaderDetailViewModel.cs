@@ -758,6 +758,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new PortPlanningHeaderDetail(), context, true)
         {
             OnInitialised();
+        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PortPlanningHeaderDetailViewModel(INavigationContext context) : this(context, true)
+        {
         }
     }
 }

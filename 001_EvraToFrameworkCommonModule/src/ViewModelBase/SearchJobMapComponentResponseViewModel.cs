@@ -3,6 +3,7 @@ using GalaSoft.MvvmLight.Command;
 using System.Windows;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -578,6 +579,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
             base.Cleanup();
+        }
+
+        public int? NumberFitted
+        {
+            get { return _numberFitted; }
+            set { Set(() => NumberFitted, ref _numberFitted, value); }
+        }
+
+        public string SystemArea
+        {
+            get { return _systemArea; }
+            set { Set(() => SystemArea, ref _systemArea, value); }
+        }
+
+        public SearchJobMapComponentResponseViewModel(SearchJobMapComponentResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public SearchJobMapComponentResponseViewModel(SearchJobMapComponentResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SearchJobMapComponentResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public SearchJobMapComponentResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SearchJobMapComponentResponse(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -1179,6 +1179,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, true, true)
         {
             OnInitialised();
+
+        public bool IsNewRecord
+        {
+            get { return _isNewRecord; }
+            set { Set(() => IsNewRecord, ref _isNewRecord, value); }
         }
     }
 }

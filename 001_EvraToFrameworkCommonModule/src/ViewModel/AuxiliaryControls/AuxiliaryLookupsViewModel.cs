@@ -1018,6 +1018,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _aux7Lookup = value;
                 RaisePropertyChanged(() => Aux7Lookup);
             }
+            set { Set(() => Aux7Lookup, ref _aux7Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Aux8Lookup
@@ -1028,6 +1029,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _aux8Lookup = value;
                 RaisePropertyChanged(() => Aux8Lookup);
             }
+            set { Set(() => Aux8Lookup, ref _aux8Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Aux9Lookup
@@ -1038,6 +1040,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _aux9Lookup = value;
                 RaisePropertyChanged(() => Aux9Lookup);
             }
+            set { Set(() => Aux9Lookup, ref _aux9Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel DepartmentLookup
@@ -1048,6 +1051,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _departmentLookup = value;
                 RaisePropertyChanged(() => DepartmentLookup);
             }
+            set { Set(() => DepartmentLookup, ref _departmentLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel EmployeeLookup
@@ -1058,6 +1062,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _employeeLookup = value;
                 RaisePropertyChanged(() => EmployeeLookup);
             }
+            set { Set(() => EmployeeLookup, ref _employeeLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel EntityVesselLookup
@@ -1068,6 +1073,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _entityVesselLookup = value;
                 RaisePropertyChanged(() => EntityVesselLookup);
             }
+            set { Set(() => EntityVesselLookup, ref _entityVesselLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel ExpenseLookup
@@ -1078,6 +1084,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _expenseLookup = value;
                 RaisePropertyChanged(() => ExpenseLookup);
             }
+            set { Set(() => ExpenseLookup, ref _expenseLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel GroupLookup
@@ -1088,6 +1095,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _groupLookup = value;
                 RaisePropertyChanged(() => GroupLookup);
             }
+            set { Set(() => GroupLookup, ref _groupLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Hfmc1Lookup
@@ -1098,6 +1106,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _hfmc1Lookup = value;
                 RaisePropertyChanged(() => Hfmc1Lookup);
             }
+            set { Set(() => Hfmc1Lookup, ref _hfmc1Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Hfmc3Lookup
@@ -1108,6 +1117,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _hfmc3Lookup = value;
                 RaisePropertyChanged(() => Hfmc3Lookup);
             }
+            set { Set(() => Hfmc3Lookup, ref _hfmc3Lookup, value); }
         }
 
         public bool IsAuxiliaryAux7Required
@@ -1118,6 +1128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryAux7Required = value;
                 RaisePropertyChanged(() => IsAuxiliaryAux7Required);
             }
+            set { Set(() => IsAuxiliaryAux7Required, ref _isAuxiliaryAux7Required, value); }
         }
 
         public bool IsAuxiliaryAux8Required
@@ -1128,6 +1139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryAux8Required = value;
                 RaisePropertyChanged(() => IsAuxiliaryAux8Required);
             }
+            set { Set(() => IsAuxiliaryAux8Required, ref _isAuxiliaryAux8Required, value); }
         }
 
         public bool IsAuxiliaryAux9Required
@@ -1138,6 +1150,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryAux9Required = value;
                 RaisePropertyChanged(() => IsAuxiliaryAux9Required);
             }
+            set { Set(() => IsAuxiliaryAux9Required, ref _isAuxiliaryAux9Required, value); }
         }
 
         public bool IsAuxiliaryDepartmentRequired
@@ -1148,6 +1161,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryDepartmentRequired = value;
                 RaisePropertyChanged(() => IsAuxiliaryDepartmentRequired);
             }
+            set { Set(() => IsAuxiliaryDepartmentRequired, ref _isAuxiliaryDepartmentRequired, value); }
         }
 
         public bool IsAuxiliaryEmployeeRequired
@@ -1198,6 +1212,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         {
             get { return _isAuxiliaryVesselRequired; }
             set { _isAuxiliaryVesselRequired = value; }
+            set { Set(() => IsAuxiliaryEmployeeRequired, ref _isAuxiliaryEmployeeRequired, value); }
         }
 
         public bool IsAuxiliaryEntityVesselRequired
@@ -1208,6 +1223,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryEntityVesselRequired = value;
                 RaisePropertyChanged(() => IsAuxiliaryEntityVesselRequired);
             }
+            set { Set(() => IsAuxiliaryEntityVesselRequired, ref _isAuxiliaryEntityVesselRequired, value); }
         }
 
         public bool IsAuxiliaryExpenseRequired
@@ -1218,6 +1234,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryExpenseRequired = value;
                 RaisePropertyChanged(() => IsAuxiliaryExpenseRequired);
             }
+            set { Set(() => IsAuxiliaryExpenseRequired, ref _isAuxiliaryExpenseRequired, value); }
+        }
+
+        public bool IsAuxiliaryGeneral1Required
+        {
+            get { return _isAuxiliaryGeneral1Required; }
+            set { Set(() => IsAuxiliaryGeneral1Required, ref _isAuxiliaryGeneral1Required, value); }
+        }
+
+        public bool IsAuxiliaryGeneral3Required
+        {
+            get { return _isAuxiliaryGeneral3Required; }
+            set { Set(() => IsAuxiliaryGeneral3Required, ref _isAuxiliaryGeneral3Required, value); }
         }
 
         public bool IsAuxiliaryGroupRequired
@@ -1228,6 +1257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryGroupRequired = value;
                 RaisePropertyChanged(() => IsAuxiliaryGroupRequired);
             }
+            set { Set(() => IsAuxiliaryGroupRequired, ref _isAuxiliaryGroupRequired, value); }
         }
 
         public bool IsAuxiliaryHfmc1Required
@@ -1238,6 +1268,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 _isAuxiliaryHfmc1Required = value;
                 RaisePropertyChanged(() => IsAuxiliaryHfmc1Required);
             }
+            set { Set(() => IsAuxiliaryHfmc1Required, ref _isAuxiliaryHfmc1Required, value); }
         }
 
         public bool IsAuxiliaryHfmc3Required
@@ -1249,6 +1280,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                 RaisePropertyChanged(() => IsAuxiliaryHfmc3Required);
             }
             set { _isAuxiliaryEntityVesselRequired = value; }
+            set { Set(() => IsAuxiliaryHfmc3Required, ref _isAuxiliaryHfmc3Required, value); }
+        }
+
+        public bool IsAuxiliaryInsuranceClaimRequired
+        {
+            get { return _isAuxiliaryInsuranceClaimRequired; }
+            set { Set(() => IsAuxiliaryInsuranceClaimRequired, ref _isAuxiliaryInsuranceClaimRequired, value); }
+        }
+
+        public bool IsAuxiliaryNationalityRequired
+        {
+            get { return _isAuxiliaryNationalityRequired; }
+            set { Set(() => IsAuxiliaryNationalityRequired, ref _isAuxiliaryNationalityRequired, value); }
         }
 
         public bool IsAuxiliaryProjectRequired
@@ -1302,6 +1346,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         {
             get { return _general3Lookup; }
             set { _general3Lookup = value; }
+            set { Set(() => IsAuxiliaryProjectRequired, ref _isAuxiliaryProjectRequired, value); }
+        }
+
+        public bool IsAuxiliaryRankRequired
+        {
+            get { return _isAuxiliaryRankRequired; }
+            set { Set(() => IsAuxiliaryRankRequired, ref _isAuxiliaryRankRequired, value); }
+        }
+
+        public bool IsAuxiliarySeasonalRequired
+        {
+            get { return _isAuxiliarySeasonalRequired; }
+            set { Set(() => IsAuxiliarySeasonalRequired, ref _isAuxiliarySeasonalRequired, value); }
+        }
+
+        public bool IsAuxiliaryVesselRequired
+        {
+            get { return _isAuxiliaryVesselRequired; }
+            set { Set(() => IsAuxiliaryVesselRequired, ref _isAuxiliaryVesselRequired, value); }
         }
 
         public AuxiliaryListLookupControlViewModel ProjectLookup
@@ -1358,5 +1421,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             set { _hfmc3Lookup = value; }
         }
 
+            set { Set(() => ProjectLookup, ref _projectLookup, value); }
+        }
     }
 }

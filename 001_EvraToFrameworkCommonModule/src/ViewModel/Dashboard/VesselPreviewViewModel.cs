@@ -1290,6 +1290,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                 _lastReported = value;
                 RaisePropertyChanged(() => LastReported);
             }
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
+        {
         }
     }
 }

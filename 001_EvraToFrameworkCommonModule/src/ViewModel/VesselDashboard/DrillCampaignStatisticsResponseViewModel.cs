@@ -594,5 +594,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             }
         }
 
+        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DrillCampaignStatisticsResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
     }
 }

@@ -360,6 +360,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 _details = value;
                 RaisePropertyChanged(() => Details);
             }
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
         }
     }
 }
