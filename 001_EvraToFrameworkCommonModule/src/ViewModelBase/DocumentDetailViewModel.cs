@@ -1951,5 +1951,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        /// <summary>
+        /// Points the document at the file it stands for (a local path or a document-store path).
+        /// </summary>
+        public void SetFileName(string fileName)
+        {
+            FileName = fileName;
+        }
   }
 }

@@ -2171,5 +2171,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        private void GetAccumulativeInfo()
+        {
+            var task = GetAccumulativeInfoAsync();
+        }
+
+        private void GetCrewLogs()
+        {
+            var task = GetCrewLogsAsync();
+        }
     }
 }

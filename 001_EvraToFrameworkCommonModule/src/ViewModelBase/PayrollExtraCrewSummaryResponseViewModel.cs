@@ -839,6 +839,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WarningList);
             }
         }
+
+        private void GetCrewLogs()
+        {
+            var task = GetCrewLogsAsync();
+        }
     }
 
 }

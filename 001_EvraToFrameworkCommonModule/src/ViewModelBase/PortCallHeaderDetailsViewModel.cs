@@ -961,5 +961,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanOpenPortPlanning);
             }
         }
+
+        private void GetCharterDetails()
+        {
+            var task = GetCharterDetailsAsync();
+        }
     }
 }

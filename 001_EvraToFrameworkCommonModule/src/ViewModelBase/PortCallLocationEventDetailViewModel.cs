@@ -1018,5 +1018,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private void GetVerificationDetails()
+        {
+            var task = GetVerificationDetailsAsync();
+        }
+
+        private void OpenEventVerificationWizardDetails()
+        {
+            var task = OpenEventVerificationWizardDetailsAsync();
+        }
     }
 }

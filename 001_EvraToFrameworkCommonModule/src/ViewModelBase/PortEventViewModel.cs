@@ -13,6 +13,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortEventViewModel : BaseEntityWrapper<PortEvent>
     {
+        private DateTime? _lastUpdatedEventDate;
+        private DateTime? _faopOrMaxDate;
+        private bool _isInBoundMandatory;
         private string _psfDur;
         /// <summary>
         /// Supplies the event name for the save and create messages; when null, the messages fall
@@ -620,6 +623,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _psfDur = value;
                 RaisePropertyChanged(() => PsfDur);
+            }
+        }
+
+        public DateTime? LastUpdatedEventDate
+        {
+            get { return _lastUpdatedEventDate; }
+            set
+            {
+                _lastUpdatedEventDate = value;
+                RaisePropertyChanged(() => LastUpdatedEventDate);
+            }
+        }
+
+        public DateTime? FaopOrMaxDate
+        {
+            get { return _faopOrMaxDate; }
+            set
+            {
+                _faopOrMaxDate = value;
+                RaisePropertyChanged(() => FaopOrMaxDate);
+            }
+        }
+
+        public bool IsInBoundMandatory
+        {
+            get { return _isInBoundMandatory; }
+            set
+            {
+                _isInBoundMandatory = value;
+                RaisePropertyChanged(() => IsInBoundMandatory);
             }
         }
     }

@@ -669,6 +669,53 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public DateTime? ArrivalDateTime
+        {
+            get { return _arrivalDateTime; }
+            set
+            {
+                _arrivalDateTime = value;
+                RaisePropertyChanged(() => ArrivalDateTime);
+                OnArrivalDateTimeChanged();
+            }
+        }
+
+        /// <summary>
+        /// The time picker's half of ArrivalDateTime; the picker sends the full value.
+        /// </summary>
+        public DateTime? ArrivalOnlyTime
+        {
+            get => ArrivalDateTime;
+            set
+            {
+                ArrivalDateTime = value;
+            }
+        }
+
+        /// <summary>
+        /// The time picker's half of DepartureDateTime; the picker sends the full value.
+        /// </summary>
+        public DateTime? DepartureOnlyTime
+        {
+            get => DepartureDateTime;
+            set
+            {
+                DepartureDateTime = value;
+            }
+        }
+
+        /// <summary>
+        /// The time picker's half of OccurenceDateTime; the picker sends the full value.
+        /// </summary>
+        public DateTime? OccurenceOnlyTime
+        {
+            get => OccurenceDateTime;
+            set
+            {
+                OccurenceDateTime = value;
+            }
+        }
+
         public DateTime? DepartureDateTime
         {
             get { return _departureDateTime; }
@@ -676,6 +723,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _departureDateTime = value;
                 RaisePropertyChanged(() => DepartureDateTime);
+                OnDepartureDateTimeChanged();
             }
         }
 
@@ -686,6 +734,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _occurenceDateTime = value;
                 RaisePropertyChanged(() => OccurenceDateTime);
+                OnOccurenceDateTimeChanged();
             }
         }
 

@@ -379,5 +379,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PartDetail);
             }
         }
+
+        private void GetVesselPartDetail()
+        {
+            var task = GetVesselPartDetailAsync();
+        }
     }
 }

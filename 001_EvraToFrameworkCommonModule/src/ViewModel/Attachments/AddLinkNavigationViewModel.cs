@@ -764,5 +764,48 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                 RaisePropertyChanged(() => IsDocManTypePdf);
             }
         }
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
+        public string ChildItemId
+        {
+            get { return _childItemId; }
+            set
+            {
+                _childItemId = value;
+                RaisePropertyChanged(() => ChildItemId);
+            }
+        }
+
+        public string BookmarkDisplayString
+        {
+            get { return _bookmarkDisplayString; }
+            set
+            {
+                _bookmarkDisplayString = value;
+                RaisePropertyChanged(() => BookmarkDisplayString);
+            }
+        }
+
+        private bool CanDocumentHierarchyExplorer()
+        {
+            return LinkDetail != null;
+        }
+
+        /// <summary>
+        /// An edit to the link refreshes whether it can be added or tested.
+        /// </summary>
+        private void LinkDetail_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }

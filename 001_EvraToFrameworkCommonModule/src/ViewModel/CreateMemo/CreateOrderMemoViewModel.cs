@@ -878,5 +878,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                 RaisePropertyChanged(() => SelectedOrderNoteType);
             }
         }
+
+        private void Save()
+        {
+            var task = SaveAsync();
+        }
     }
 }

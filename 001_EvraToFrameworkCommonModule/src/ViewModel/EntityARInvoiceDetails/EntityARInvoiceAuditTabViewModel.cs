@@ -371,5 +371,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
         }
 
         #endregion
+
+        private void Print()
+        {
+            var task = PrintAsync();
+        }
     }
 }

@@ -467,5 +467,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             base.Cleanup();
         }
         #endregion
+
+        private void Print()
+        {
+            var task = PrintAsync();
+        }
     }
 }

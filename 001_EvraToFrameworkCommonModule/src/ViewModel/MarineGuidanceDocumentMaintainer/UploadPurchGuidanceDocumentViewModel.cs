@@ -444,5 +444,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                 RaisePropertyChanged(() => EtxId);
             }
         }
+
+        private void ShowDocument()
+        {
+            var task = ShowDocumentAsync();
+        }
     }
 }

@@ -91,5 +91,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             // Own fields are cleared before the base class is cleaned.
             base.Cleanup();
         }
+
+        private void OpenPermits()
+        {
+            var task = OpenPermitsAsync();
+        }
     }
 }

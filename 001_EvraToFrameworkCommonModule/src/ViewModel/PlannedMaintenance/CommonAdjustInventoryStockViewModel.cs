@@ -424,5 +424,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
                 RaisePropertyChanged(() => ComponentId);
             }
         }
+
+        private void AdjustInventory()
+        {
+            var task = AdjustInventoryAsync();
+        }
     }
 }

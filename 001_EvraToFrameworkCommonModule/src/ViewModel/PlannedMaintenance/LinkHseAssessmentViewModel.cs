@@ -565,5 +565,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance {
                 RaisePropertyChanged(() => SystemAreaId);
             }
         }
+
+        private void Save()
+        {
+            var task = SaveAsync();
+        }
     }
 }

@@ -575,5 +575,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 RaisePropertyChanged(() => SelectedIds);
             }
         }
+
+        private void Save()
+        {
+            var task = SaveAsync();
+        }
     }
 }

@@ -609,5 +609,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        private void PrintReports()
+        {
+            var task = PrintReportsAsync();
+        }
     }
 }

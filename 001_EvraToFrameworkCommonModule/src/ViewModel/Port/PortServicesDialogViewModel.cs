@@ -611,5 +611,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 RaisePropertyChanged(() => IsFromPortPlanningHeader);
             }
         }
+
+        private void AcknowledgeAndContinue()
+        {
+            var task = AcknowledgeAndContinueAsync();
+        }
     }
 }

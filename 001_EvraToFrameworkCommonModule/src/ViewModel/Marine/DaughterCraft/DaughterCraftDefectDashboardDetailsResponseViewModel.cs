@@ -2438,5 +2438,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         partial void OnMaxRiskFactorDescChanged();
         partial void OnIsOffHireLinkedChanging(ref System.Boolean? value);
         partial void OnIsOffHireLinkedChanged();
+
+        private void ViewVOIRatingDetails()
+        {
+            var task = ViewVOIRatingDetailsAsync();
+        }
     }
 }

@@ -1079,5 +1079,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
 
 			base.Cleanup();
 		}
+
+		private void GetVesselMaster()
+		{
+			var task = GetVesselMasterAsync();
+		}
 	}
 }

@@ -396,5 +396,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        private void PrintReports()
+        {
+            var task = PrintReportsAsync();
+        }
     }
 }

@@ -593,5 +593,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
                 RaisePropertyChanged(() => HasOnlyPendingAlerts);
             }
         }
+
+        private void PrintReports()
+        {
+            var task = PrintReportsAsync();
+        }
     }
 }
