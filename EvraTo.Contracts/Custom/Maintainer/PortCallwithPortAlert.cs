@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.AlertMaintainer;
 
 namespace EvraTo.Contracts.Custom.Maintainer
 {
@@ -10,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string ActivityId { get; set; }
         [DataMember]
-        public List<object> MappedRank { get; set; }
+        public List<AlertAcknowledgementRankResponse> MappedRank { get; set; }
         [DataMember]
         public string AcitvityName { get; set; }
         [DataMember]

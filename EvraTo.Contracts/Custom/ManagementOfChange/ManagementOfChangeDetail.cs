@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
     public class ManagementOfChangeDetail
     {
         [DataMember]
-        public List<object> AttributeDetail { get; set; }
+        public List<MOCAttributeDetail> AttributeDetail { get; set; }
         [DataMember]
         public List<object> ApproverStakeholderDetail { get; set; }
         [DataMember]

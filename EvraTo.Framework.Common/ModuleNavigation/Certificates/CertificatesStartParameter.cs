@@ -1,3 +1,5 @@
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
 {
     /// <summary>
@@ -13,7 +15,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
         /// <summary>
         /// Gets or sets CertificateFilter.
         /// </summary>
-        public object CertificateFilter { get; set; }
+        public CertificatePreviewFilter CertificateFilter { get; set; }
 
         /// <summary>
         /// Gets or sets IsFromVesselDashboard.

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
     /// <summary>
@@ -8,7 +12,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets DocumentSubModule.
         /// </summary>
-        public object DocumentSubModule { get; set; }
+        public SubModule DocumentSubModule { get; set; }
 
         /// <summary>
         /// Gets or sets Category.
@@ -83,7 +87,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets CloudEntityExtensionDetails.
         /// </summary>
-        public object CloudEntityExtensionDetails { get; set; }
+        public List<CloudEntityExtensionDetail> CloudEntityExtensionDetails { get; set; }
 
         /// <summary>
         /// Gets or sets EditAttachmentSecurityId.
@@ -190,7 +194,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// </summary>
         public void Cleanup()
         {
-            DocumentSubModule = null;
+            DocumentSubModule = default(SubModule);
             CloudEntityExtensionDetails = null;
             SearchTag = null;
             DocumentSourceIds = null;

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
+
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
     /// <summary>
@@ -178,7 +181,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets SelectedUserList.
         /// </summary>
-        public object SelectedUserList { get; set; }
+        public List<UserDetails> SelectedUserList { get; set; }
 
         /// <summary>
         /// Gets or sets SharedObject.

@@ -20,7 +20,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public string RangeType { get; set; }
+        public CertificateRangeType? RangeType { get; set; }
         [DataMember]
         public bool RequireShipVisit { get; set; }
         [DataMember]
@@ -29,5 +29,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public string PosId { get; set; }
         [DataMember]
         public CertificateImpact CertificateImpactId { get; set; }
+        [DataMember]
+        public bool? IsMandatory { get; set; }
+        [DataMember]
+        public CertificateType CertificateType { get; set; }
     }
 }

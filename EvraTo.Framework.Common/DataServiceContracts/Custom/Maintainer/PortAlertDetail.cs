@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.AlertMaintainer;
 
 namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer
     public class PortAlertDetail
     {
         [DataMember]
-        public List<object> MappedRank { get; set; }
+        public List<AlertAcknowledgementRankResponse> MappedRank { get; set; }
         [DataMember]
         public string Description { get; set; }
         [DataMember]
