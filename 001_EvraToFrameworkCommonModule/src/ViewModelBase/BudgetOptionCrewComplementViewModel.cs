@@ -949,5 +949,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SupressNotification);
             }
         }
+
+        public bool IsRankChanged
+        {
+            get { return Entity != null ? Entity.IsRankChanged : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsRankChanged, value))
+                    {
+                        Entity.IsRankChanged = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsRankChanged);
+                }
+            }
+        }
+
+        public bool IsModified
+        {
+            get { return Entity != null ? Entity.IsModified : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsModified, value))
+                    {
+                        Entity.IsModified = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsModified);
+                }
+            }
+        }
+
+        public bool IsContractChanged
+        {
+            get { return Entity != null ? Entity.IsContractChanged : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsContractChanged, value))
+                    {
+                        Entity.IsContractChanged = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsContractChanged);
+                }
+            }
+        }
     }
 }

@@ -1146,5 +1146,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+		public InvoiceMemoResponseViewModel(InvoiceMemoResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context)
+		{
+		}
     }
 }

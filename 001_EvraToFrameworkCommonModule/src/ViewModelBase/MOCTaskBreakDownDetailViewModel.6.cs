@@ -474,5 +474,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 		#endregion
+
+		private bool IsOfType(MOCStaffType type)
+		{
+			return StaffTypeId == type.GetKeyValue();
+		}
 	}
 }

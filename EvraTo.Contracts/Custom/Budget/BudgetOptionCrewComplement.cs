@@ -51,5 +51,11 @@ namespace EvraTo.Contracts.Custom.Budget
         public bool IsActive { get; set; }
         [DataMember]
         public string PayScaleYear { get; set; }
+        [DataMember]
+        public bool IsRankChanged { get; set; }
+        [DataMember]
+        public bool IsModified { get; set; }
+        [DataMember]
+        public bool IsContractChanged { get; set; }
     }
 }

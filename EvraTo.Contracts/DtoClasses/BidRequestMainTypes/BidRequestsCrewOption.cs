@@ -9,5 +9,9 @@ namespace EvraTo.Contracts.DtoClasses.BidRequestMainTypes
         public string BidRequestId { get; set; }
         [DataMember]
         public string OptionNumber { get; set; }
+        [DataMember]
+        public string OfficersNationalityId { get; set; }
+        [DataMember]
+        public string RatingsNationalityId { get; set; }
     }
 }

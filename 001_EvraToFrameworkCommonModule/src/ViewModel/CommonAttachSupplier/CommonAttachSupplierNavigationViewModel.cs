@@ -819,5 +819,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
                 RaisePropertyChanged(() => CountryId);
             }
         }
+
+        /// <summary>
+        /// Drops the indicator as soon as it reports completion.
+        /// </summary>
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 }

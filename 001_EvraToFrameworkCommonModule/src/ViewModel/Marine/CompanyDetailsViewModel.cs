@@ -570,6 +570,14 @@ public override void Cleanup()
     partial void OnCmpAlternateCodeChanged();
     partial void OnCmpAuxiliaryCodeChanging(ref System.String value);
     partial void OnCmpAuxiliaryCodeChanged();
+
+    /// <summary>
+    /// Drops the indicator as soon as it reports completion.
+    /// </summary>
+    private void ProgressIndicatorOnProgressComplete(object sender, System.EventArgs eventArgs)
+    {
+        CleanupProgess();
+    }
 }
 
 }

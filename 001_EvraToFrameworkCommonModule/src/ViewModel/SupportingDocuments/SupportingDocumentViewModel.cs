@@ -559,5 +559,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        /// <summary>
+        /// Drops the indicator as soon as it reports completion.
+        /// </summary>
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 }

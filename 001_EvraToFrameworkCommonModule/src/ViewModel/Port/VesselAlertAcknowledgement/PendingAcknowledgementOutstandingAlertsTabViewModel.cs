@@ -598,5 +598,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
         {
             var task = PrintReportsAsync();
         }
+
+        /// <summary>
+        /// Drops the indicator as soon as it reports completion.
+        /// </summary>
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 }
