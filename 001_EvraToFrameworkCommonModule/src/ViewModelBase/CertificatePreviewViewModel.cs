@@ -552,5 +552,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public CertificatePreviewViewModel(EvraTo.DataServices.Shared.Contracts.Common.CertificatePreview entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -594,6 +594,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsFinalDelete);
             }
         }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 
 }

@@ -591,5 +591,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DuplicateLinks);
             }
         }
+
+        public LinkedOrderRequisitionDetailViewModel(LinkedOrderRequisitionDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
     }
 }

@@ -10,6 +10,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MOCHazardDetailViewModel : BaseEntityWrapper<MOCHazardDetail>
     {
+        private SpecialisedObservableCollection<MOCHazardDetailViewModel> _hazards;
+        private SpecialisedObservableCollection<MOCHazardDetailViewModel> _activeHazards;
+        private SpecialisedObservableCollection<MOCHazardDetailViewModel> _deActiveHazards;
         #region Fields
         private KPI _likelihoodColor;
         private KPI _severityColor;
@@ -914,6 +917,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.MRkId);
                 }
+            }
+        }
+
+        public SpecialisedObservableCollection<MOCHazardDetailViewModel> Hazards
+        {
+            get { return _hazards; }
+            set
+            {
+                _hazards = value;
+                RaisePropertyChanged(() => Hazards);
+            }
+        }
+
+        public SpecialisedObservableCollection<MOCHazardDetailViewModel> ActiveHazards
+        {
+            get { return _activeHazards; }
+            set
+            {
+                _activeHazards = value;
+                RaisePropertyChanged(() => ActiveHazards);
+            }
+        }
+
+        public SpecialisedObservableCollection<MOCHazardDetailViewModel> DeActiveHazards
+        {
+            get { return _deActiveHazards; }
+            set
+            {
+                _deActiveHazards = value;
+                RaisePropertyChanged(() => DeActiveHazards);
             }
         }
     }

@@ -666,17 +666,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public IEnumerable<KeyValuePair<InvoicePaymentTypeEnum, string>>
-        {
-            get { return PaymentTypeList; }
-            set
-            {
-                PaymentTypeList = value;
-                RaisePropertyChanged(() => string>>);
-                _paymentTypeList();
-            }
-        }
-
         public bool IsPaymentTypeManual
         {
             get { return _isPaymentTypeManual; }

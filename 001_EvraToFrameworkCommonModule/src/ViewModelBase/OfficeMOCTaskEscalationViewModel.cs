@@ -559,5 +559,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RiskAssessmentList);
             }
         }
+
+        public OfficeMOCTaskEscalationViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCTaskEscalation(), context, true)
+        {
+            OnInitialised();
+        }
+
+        public OfficeMOCTaskEscalationViewModel(EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCTaskEscalation entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -410,5 +410,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         : string.Empty);
         }
         #endregion
+
+        public OrderMemoDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new OrderMemoDetail(), context, true)
+        {
+        }
+
+        public OrderMemoDetailViewModel(OrderMemoDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -127,16 +127,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 LiveVesselsDetailsForFleet.Add(@"Total", (double?)(parameter.TotalVessels - parameter.LiveVessels));                
             }
         }
-        public Dictionary<string, double?>
-        {
-            get { return LiveVesselsDetailsForFleet; }
-            set
-            {
-                LiveVesselsDetailsForFleet = value;
-                RaisePropertyChanged(() => double?>);
-                _liveVesselsDetailsForFleet();
-            }
-        }
 
         public Dictionary<string, double?> LiveVesselsDetailsForFleet
         {

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets IsDue.
         /// </summary>
-        public bool IsDue { get; set; }
+        public bool? IsDue { get; set; }
 
         /// <summary>
         /// Gets or sets Filter.
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets IsOverDue.
         /// </summary>
-        public bool IsOverDue { get; set; }
+        public bool? IsOverDue { get; set; }
 
         /// <summary>
         /// Gets or sets ToDate.

@@ -55,11 +55,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
         {
             get
             {
-                if (_journalType == JournalType.CreditNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.CreditNote)
                 {
                     return Entity.AmountBase < 0 ? Entity.AccountId : null;
                 }
-                if (_journalType == JournalType.DebitNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.DebitNote)
                 {
                     return Entity.AccountId;
                 }
@@ -75,11 +75,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
         {
             get
             {
-                if (_journalType == JournalType.CreditNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.CreditNote)
                 {
                     return Entity.AmountBase >= 0 ? Entity.AccountId : null;
                 }
-                if (_journalType == JournalType.DebitNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.DebitNote)
                 {
                     return null;
                 }
@@ -95,11 +95,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
         {
             get
             {
-                if (_journalType == JournalType.CreditNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.CreditNote)
                 {
                     return Entity.AmountBase < 0 ? Entity.AuxiliaryCount : 0;
                 }
-                if (_journalType == JournalType.DebitNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.DebitNote)
                 {
                     return Entity.AuxiliaryCount;
                 }
@@ -114,11 +114,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
         {
             get
             {
-                if (_journalType == JournalType.CreditNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.CreditNote)
                 {
                     return Entity.AmountBase >= 0 ? Entity.AuxiliaryCount : 0;
                 }
-                if (_journalType == JournalType.DebitNote)
+                if (_journalType == global::EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.DebitNote)
                 {
                     return 0;
                 }

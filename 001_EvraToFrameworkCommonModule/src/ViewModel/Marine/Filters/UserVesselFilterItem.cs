@@ -13,6 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Filters
 {
     public partial class UserVesselFilterItem: FilterItemTree<UserMenuItem>
     {
+        private bool _isFleetVesselMatchingUserSitId;
         /// <summary>
         /// Raised after a lazy load finishes, before the sit id filtering runs on the new children.
         /// </summary>
@@ -299,6 +300,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Filters
                 Messenger.Default.Send(new SelectionMessage<UserVesselFilterItem>(this, NavigationContext != null ? NavigationContext.ID : String.Empty));
             }
             base.OnIsSelectedChanged();
+        }
+
+        public bool IsFleetVesselMatchingUserSitId
+        {
+            get { return _isFleetVesselMatchingUserSitId; }
+            set
+            {
+                _isFleetVesselMatchingUserSitId = value;
+                RaisePropertyChanged(() => IsFleetVesselMatchingUserSitId);
+            }
         }
     }
 }

@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     {
         private ILookup _lookup;
 
+        /// <summary>
+        /// A report input shown as the given lookup; the lookup's own selection callback sets the
+        /// parameter's value.
+        /// </summary>
+        public ReportLookup(ReportParameter entity, INavigationContext context, ILookup lookup)
+            : base(entity, context, null, null, null)
+        {
+            Lookup = lookup;
+        }
+
         public override void SetDependentProperty(DependentParameterValue parameter, string key)
         {
             // An empty key falls back to "Identifier", the key used for basic parent values.
