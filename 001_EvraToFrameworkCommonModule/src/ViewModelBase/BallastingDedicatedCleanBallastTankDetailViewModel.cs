@@ -889,5 +889,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WasteTypeLookup);
             }
         }
+
+        /// <summary>
+        /// A change in any step is passed on to the owner of the entry.
+        /// </summary>
+        private void TankAction_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseExternalChanges();
+        }
     }
 }

@@ -1021,5 +1021,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RoundJobComponentTitle);
             }
         }
+
+        public string JobName
+        {
+            get { return Entity != null ? Entity.JobName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobName, value))
+                    {
+                        Entity.JobName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobName);
+                }
+            }
+        }
     }
 }

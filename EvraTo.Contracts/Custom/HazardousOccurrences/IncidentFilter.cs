@@ -26,5 +26,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public string IncidentDeleted { get; set; }
         [DataMember]
         public string ShipRefno { get; set; }
+        [DataMember]
+        public List<string> IncidentIds { get; set; }
     }
 }

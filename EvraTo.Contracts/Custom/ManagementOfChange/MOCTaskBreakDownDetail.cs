@@ -52,7 +52,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public decimal? TaskOrderSequence { get; set; }
         [DataMember]
-        public string TaskPermits { get; set; }
+        public List<MOCTaskPermit> TaskPermits { get; set; }
         [DataMember]
         public string TempCrewId { get; set; }
         [DataMember]

@@ -61,5 +61,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string VesId { get; set; }
         [DataMember]
         public string EtpId { get; set; }
+        [DataMember]
+        public string JobName { get; set; }
     }
 }

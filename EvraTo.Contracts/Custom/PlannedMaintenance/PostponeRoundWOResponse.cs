@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -33,6 +34,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public bool ReactivateWorkOrder { get; set; }
         [DataMember]
-        public string ScheduleTasks { get; set; }
+        public List<PostponeWODetail> ScheduleTasks { get; set; }
     }
 }

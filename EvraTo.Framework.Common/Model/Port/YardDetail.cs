@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Port
@@ -39,5 +40,7 @@ namespace EvraTo.Framework.Common.Model.Port
         public string Country { get; set; }
         [DataMember]
         public bool YrdDeleted { get; set; }
+        [DataMember]
+        public List<YardBerthDetail> YardBerthDetails { get; set; }
     }
 }

@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
         /// ignored. Every member except Dispose throws once the object is disposed.
         /// </summary>
         private bool _disposed;
+        private TaskCompletionSource<TResult> _tcs = new TaskCompletionSource<TResult>();
         public Task<TResult> WaitAsync()
         {
             if (_disposed) throw new ObjectDisposedException(nameof(AsyncSignal<TResult>));

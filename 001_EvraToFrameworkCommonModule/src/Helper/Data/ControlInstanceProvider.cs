@@ -10,6 +10,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
     {
         private Action _instanceChanged = null;
         private AsyncSignal<bool> _asyncSignal = null;
+        private readonly System.Collections.Generic.Dictionary<Type, IBehaviorHandler> _behaviorHandlers = new System.Collections.Generic.Dictionary<Type, IBehaviorHandler>();
 
         protected object _instance = null;
         protected bool _isDisposed = false;

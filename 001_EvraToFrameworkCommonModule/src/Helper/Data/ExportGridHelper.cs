@@ -246,5 +246,13 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
                 }
             }
         }
+
+        /// <summary>
+        /// Points to pixels at 96 DPI: 1 pt is 0.75 px.
+        /// </summary>
+        private static double PointToPixelConverter(double point)
+        {
+            return point / .75;
+        }
     }
 }

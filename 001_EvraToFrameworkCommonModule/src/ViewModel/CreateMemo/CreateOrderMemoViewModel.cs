@@ -883,5 +883,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
         {
             var task = SaveAsync();
         }
+
+        public ObservableCollection<string> CCRecipientsList
+        {
+            get { return _cCRecepientsList; }
+            set
+            {
+                _cCRecepientsList = value;
+                RaisePropertyChanged(() => CCRecipientsList);
+            }
+        }
     }
 }

@@ -89,6 +89,66 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
             typeof(GridViewDynamicColumnHelper),
             new PropertyMetadata(false));
 
+        public static IEnumerable<IDataColumn> GetDynamicColumnItemSource(DependencyObject obj)
+        {
+            return (IEnumerable<IDataColumn>)obj.GetValue(DynamicColumnItemSourceProperty);
+        }
+
+        public static void SetDynamicColumnItemSource(DependencyObject obj, IEnumerable<IDataColumn> value)
+        {
+            obj.SetValue(DynamicColumnItemSourceProperty, value);
+        }
+
+        public static int GetDynamicColumnStartIndex(DependencyObject obj)
+        {
+            return (int)obj.GetValue(DynamicColumnStartIndexProperty);
+        }
+
+        public static void SetDynamicColumnStartIndex(DependencyObject obj, int value)
+        {
+            obj.SetValue(DynamicColumnStartIndexProperty, value);
+        }
+
+        public static string GetRowCellsCollectionPath(DependencyObject obj)
+        {
+            return (string)obj.GetValue(RowCellsCollectionPathProperty);
+        }
+
+        public static void SetRowCellsCollectionPath(DependencyObject obj, string value)
+        {
+            obj.SetValue(RowCellsCollectionPathProperty, value);
+        }
+
+        public static bool GetCleanupOnUnload(DependencyObject obj)
+        {
+            return (bool)obj.GetValue(CleanupOnUnloadProperty);
+        }
+
+        public static void SetCleanupOnUnload(DependencyObject obj, bool value)
+        {
+            obj.SetValue(CleanupOnUnloadProperty, value);
+        }
+
+        public static object GetLinkDataSource(DependencyObject obj)
+        {
+            return (object)obj.GetValue(LinkDataSourceProperty);
+        }
+
+        public static void SetLinkDataSource(DependencyObject obj, object value)
+        {
+            obj.SetValue(LinkDataSourceProperty, value);
+        }
+
+        public static bool GetIsDynamicallyAdded(DependencyObject obj)
+        {
+            return (bool)obj.GetValue(IsDynamicallyAddedProperty);
+        }
+
+        public static void SetIsDynamicallyAdded(DependencyObject obj, bool value)
+        {
+            obj.SetValue(IsDynamicallyAddedProperty, value);
+        }
+
         private static void OnCleanupOnUnloadChanged(DependencyObject source, DependencyPropertyChangedEventArgs eventArg)
         {
             RadGridView targetGridView = source as RadGridView;
