@@ -609,6 +609,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LinkedDefectWorkOrderDetailViewModel(INavigationContext context) : this(context, true)
         {
         }
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 
 }

@@ -878,5 +878,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
                 RaisePropertyChanged(() => SelectedOrderNoteType);
             }
         }
+
+        private void Save()
+        {
+            var task = SaveAsync();
+        }
+
+        public ObservableCollection<string> CCRecipientsList
+        {
+            get { return _cCRecepientsList; }
+            set
+            {
+                _cCRecepientsList = value;
+                RaisePropertyChanged(() => CCRecipientsList);
+            }
+        }
     }
 }

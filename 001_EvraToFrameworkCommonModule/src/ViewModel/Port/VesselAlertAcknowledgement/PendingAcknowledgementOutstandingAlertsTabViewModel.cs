@@ -593,5 +593,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
                 RaisePropertyChanged(() => HasOnlyPendingAlerts);
             }
         }
+
+        private void PrintReports()
+        {
+            var task = PrintReportsAsync();
+        }
+
+        /// <summary>
+        /// Drops the indicator as soon as it reports completion.
+        /// </summary>
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
     }
 }
