@@ -38,7 +38,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action CloseSpecificsPopupAction;
         private string _vesselId;
         private string _vesselName;
-        private bool _isDeleted;
 
         /// <summary>
         /// Composed as site/reference - name. With site "V", reference "123" and name "Pump", this

@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OzoneDischargeDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail>
     {
+        private bool _isInitialise;
         #region Variables
         /// <summary>
         /// Nullable so an entity whose OnboardDate is DateTime.MinValue shows an empty picker
@@ -997,6 +998,233 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _dutyOfficerWithRank = value;
                 RaisePropertyChanged(() => DutyOfficerWithRank);
+            }
+        }
+
+        public string DutyOfficerId
+        {
+            get { return Entity == null ? default(string) : Entity.DutyOfficerId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DutyOfficerId, value))
+                    {
+                        Entity.DutyOfficerId = value;
+                        AddConditionalIsDirty();
+                        OnDutyOfficerIdChanged();
+                    }
+                    RaisePropertyChanged(() => DutyOfficerId);
+                }
+            }
+        }
+
+        public string CrwIdTp
+        {
+            get { return Entity == null ? default(string) : Entity.CrwIdTp; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrwIdTp, value))
+                    {
+                        Entity.CrwIdTp = value;
+                        AddConditionalIsDirty();
+                        OnCrwIdTpChanged();
+                    }
+                    RaisePropertyChanged(() => CrwIdTp);
+                }
+            }
+        }
+
+        public string OdsId
+        {
+            get { return Entity == null ? default(string) : Entity.OdsId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OdsId, value))
+                    {
+                        Entity.OdsId = value;
+                        AddConditionalIsDirty();
+                        OnOdsIdChanged();
+                    }
+                    RaisePropertyChanged(() => OdsId);
+                }
+            }
+        }
+
+        public WasteDischargeDetail WasteDischargeDetail
+        {
+            get { return Entity == null ? default(WasteDischargeDetail) : Entity.WasteDischargeDetail; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteDischargeDetail, value))
+                    {
+                        Entity.WasteDischargeDetail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteDischargeDetail);
+                }
+            }
+        }
+
+        public string FacilityName
+        {
+            get { return Entity == null ? default(string) : Entity.FacilityName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FacilityName, value))
+                    {
+                        Entity.FacilityName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FacilityName);
+                }
+            }
+        }
+
+        public string EquipmentId
+        {
+            get { return Entity == null ? default(string) : Entity.EquipmentId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EquipmentId, value))
+                    {
+                        Entity.EquipmentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EquipmentId);
+                }
+            }
+        }
+
+        public string Address
+        {
+            get { return Entity == null ? default(string) : Entity.Address; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Address, value))
+                    {
+                        Entity.Address = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Address);
+                }
+            }
+        }
+
+        public string DutyOfficer
+        {
+            get { return Entity == null ? default(string) : Entity.DutyOfficer; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DutyOfficer, value))
+                    {
+                        Entity.DutyOfficer = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DutyOfficer);
+                }
+            }
+        }
+
+        public string DutyOfficeRank
+        {
+            get { return Entity == null ? default(string) : Entity.DutyOfficeRank; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DutyOfficeRank, value))
+                    {
+                        Entity.DutyOfficeRank = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DutyOfficeRank);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The partner of IsDischargeAtmos: the substance went onboard or ashore rather than into
+        /// the atmosphere. Unchecking is ignored as with the other radio pairs.
+        /// </summary>
+        public bool IsDischargeNonAtmos
+        {
+            get
+            {
+                return this.DischargeAtmos.HasValue ? !this.DischargeAtmos.Value : false;
+            }
+            set
+            {
+                if (value)
+                {
+                    this.DischargeAtmos = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A non-deliberate release to the atmosphere is a leak, and the equipment it came from
+        /// is recharged: then the recharge detail (capacity, mass, equipment, ODS) is required.
+        /// </summary>
+        public bool IsRechargeDetailRequied
+        {
+            get
+            {
+                return this.IsDischargeAtmos && this.IsNonDeliberate;
+            }
+        }
+
+        /// <summary>
+        /// Three bindings share the single OdsId, one per discharge mode, as the duty officer
+        /// bindings do.
+        /// </summary>
+        public string OdsIdFirst
+        {
+            get
+            {
+                return this.IsDischargeAtmos ? this.OdsId : null;
+            }
+            set
+            {
+                this.OdsId = value;
+            }
+        }
+
+        public string OdsIdSecond
+        {
+            get
+            {
+                return this.IsDischargeNonAtmos && this.IsDischargeOnboard ? this.OdsId : null;
+            }
+            set
+            {
+                this.OdsId = value;
+            }
+        }
+
+        public string OdsIdThird
+        {
+            get
+            {
+                return this.IsDischargeNonAtmos && this.IsDischargeShore ? this.OdsId : null;
+            }
+            set
+            {
+                this.OdsId = value;
             }
         }
     }

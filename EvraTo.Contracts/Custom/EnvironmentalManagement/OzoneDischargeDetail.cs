@@ -34,5 +34,17 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string DutyOfficer { get; set; }
         [DataMember]
         public string DutyOfficerId { get; set; }
+        [DataMember]
+        public string CrwIdTp { get; set; }
+        [DataMember]
+        public string OdsId { get; set; }
+        [DataMember]
+        public string EquipmentId { get; set; }
+        [DataMember]
+        public string FacilityName { get; set; }
+        [DataMember]
+        public string Address { get; set; }
+        [DataMember]
+        public WasteDischargeDetail WasteDischargeDetail { get; set; }
     }
 }

@@ -13,6 +13,7 @@ using System.ComponentModel.DataAnnotations;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 {

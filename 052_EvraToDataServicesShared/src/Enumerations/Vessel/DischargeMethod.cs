@@ -30,5 +30,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         PortReception,
         PumpedToShore,
         Transfer,
+        /// <summary>
+        /// The names some callers use for the same two methods.
+        /// </summary>
+        DischargeAtSea = AtSea,
+        DischargeAtPort = AtPort,
+        AtDischargePort = AtPort,
     }
 }
