@@ -1593,6 +1593,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public CompanyEntityDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public CompanyEntityDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CompanyEntityDetails(), context, true, isStartMarkingDirty, true)
         {
             // Runs after base construction, so Entity already exists when initialisation logic

@@ -416,6 +416,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public EntitySparePartDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public EntitySparePartDetailViewModel(INavigationContext context,
             bool isStartMarkingDirty) : base(new EntitySparePartDetail(), context, true, isStartMarkingDirty, true)
         {

@@ -1,5 +1,6 @@
 using System;
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 
@@ -11,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class OrderStatus : BaseViewModel
     {
+        public OrderStatus(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
         private object _subStatus;
         private int _statusNumber;
         private int _alternationCount;

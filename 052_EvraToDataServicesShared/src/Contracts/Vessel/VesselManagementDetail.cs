@@ -162,5 +162,33 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         public DateTime WelnerenPurchStart { get; set; }
         [DataMember]
         public string WelnerenVesselName { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string WelnerenAlternativeCode { get; set; }
+        [DataMember]
+        public string WelnerenBenOwner { get; set; }
+        [DataMember]
+        public string WelnerenOwner { get; set; }
+        [DataMember]
+        public string WelnerenRegOwner { get; set; }
+        [DataMember]
+        public string WelnerenAuxcode { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselBeneficiaryOwner { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselOwner { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselRegisteredOwner { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyGroupEffectiveClient { get; set; }
+        [DataMember]
+        public System.Decimal? WelnerenAuthLevel1 { get; set; }
+        [DataMember]
+        public System.Decimal? WelnerenAuthLevel2 { get; set; }
+        [DataMember]
+        public System.Decimal? WelnerenAuthLevel3 { get; set; }
+        [DataMember]
+        public System.Decimal? WelnerenAuthVesselLimit { get; set; }
     }
 }

@@ -12,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         bool _isDisabled;
         bool _isSelected;
 
+        public VesselLookupWrapper(ManagementVesselDetail entity) : base(entity)
+        {
+        }
+
         /// <summary>
         /// Copies only the vessel id, name and accounting company; every date property of this
         /// wrapper stays null for items built this way.

@@ -167,13 +167,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
         #endregion
         #region Constructors
 
-        public ChangeLogResponseViewModel(ChangeLogResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-            // Runs after the chained constructor has set the entity, so the binding reads the
-            // loaded date.
-            RaisePropertyChanged(() => UpdatedOnDate);
-        }
-
         public ChangeLogResponseViewModel(ChangeLogResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
