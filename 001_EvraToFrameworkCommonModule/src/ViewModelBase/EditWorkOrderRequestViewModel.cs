@@ -2247,11 +2247,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string NewIntervalType
         {
-            get { return newIntervalType; }
+            get { return Entity == null ? default(string) : Entity.NewIntervalType; }
             set
             {
-                newIntervalType = value;
-                RaisePropertyChanged(() => NewIntervalType);
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NewIntervalType, value))
+                    {
+                        Entity.NewIntervalType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NewIntervalType);
+                }
             }
         }
 

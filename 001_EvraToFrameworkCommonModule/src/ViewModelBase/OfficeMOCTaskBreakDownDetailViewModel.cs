@@ -34,6 +34,7 @@ using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrd
 using OfficeMOCTaskPermit = EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCTaskPermit;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
+using OfficeMocTaskDocumentChecklistViewModel = EvraTo.Framework.Common.Module.ViewModelBase.OfficeManagementOfChange.OfficeMocTaskDocumentChecklistViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -3445,6 +3446,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _vesselId = value;
                 RaisePropertyChanged(() => VesselId);
             }
+        }
+
+        private bool IsOfType(MOCStaffType type)
+        {
+            return StaffTypeId == type.GetKeyValue();
         }
     }
 }

@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SewageDischargeDetailViewModel : BaseEntityWrapper<Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail>
     {
+        private bool _isInitialise;
+
 
         #region Methods
 

@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string JsaId { get; set; }
         [DataMember]
-        public List<object> JsaPermitList { get; set; }
+        public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> JsaPermitList { get; set; }
         [DataMember]
         public DateTime? ProposedStartDate { get; set; }
         [DataMember]

@@ -62,7 +62,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public string FurtherControlMeasureSummaries { get; set; }
         [DataMember]
-        public List<object> JsaPermitList { get; set; }
+        public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> JsaPermitList { get; set; }
         [DataMember]
         public string LinkedEPermits { get; set; }
     }

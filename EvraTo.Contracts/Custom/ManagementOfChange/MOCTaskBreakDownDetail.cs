@@ -180,7 +180,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public DateTime? EstimatedStartDate { get; set; }
         [DataMember]
-        public List<object> JsaPermitList { get; set; }
+        public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> JsaPermitList { get; set; }
         [DataMember]
         public string LinkedEPermits { get; set; }
     }

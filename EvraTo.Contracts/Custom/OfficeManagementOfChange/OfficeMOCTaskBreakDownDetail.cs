@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
     public class OfficeMOCTaskBreakDownDetail
     {
         [DataMember]
-        public List<object> ChildDetail { get; set; }
+        public List<OfficeMOCTaskBreakDownDetail> ChildDetail { get; set; }
         [DataMember]
         public DateTime? EstCompletionDateTime { get; set; }
         [DataMember]
@@ -53,7 +53,7 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public decimal? TaskOrderSequence { get; set; }
         [DataMember]
-        public string TaskPermits { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCTaskPermit> TaskPermits { get; set; }
         [DataMember]
         public string TempCrewId { get; set; }
         [DataMember]
@@ -63,7 +63,7 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public string VrtId { get; set; }
         [DataMember]
-        public List<object> TaskDocumentChecklist { get; set; }
+        public List<OfficeMocTaskDocumentChecklist> TaskDocumentChecklist { get; set; }
         [DataMember]
         public string StepDescription { get; set; }
         [DataMember]
@@ -109,7 +109,7 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public bool IsTaskWithExpiredPermit { get; set; }
         [DataMember]
-        public List<object> TaskLinkingDetails { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail> TaskLinkingDetails { get; set; }
         [DataMember]
         public DateTime? OriginalDueDate { get; set; }
         [DataMember]
@@ -141,7 +141,7 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public DateTime? EstimatedStartDate { get; set; }
         [DataMember]
-        public List<object> JsaPermitList { get; set; }
+        public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> JsaPermitList { get; set; }
         [DataMember]
         public string CrewTempId { get; set; }
     }

@@ -8,9 +8,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class EditWorkOrderRequest
     {
         [DataMember]
-        public List<object> NewInterval { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue> NewInterval { get; set; }
         [DataMember]
-        public List<object> OldInterval { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue> OldInterval { get; set; }
         [DataMember]
         public string IntervalChangedStatus { get; set; }
         [DataMember]
@@ -38,7 +38,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string OldJobTypeId { get; set; }
         [DataMember]
-        public DateTime? OtherWorkOrderToUpdate { get; set; }
+        public List<string> OtherWorkOrderToUpdate { get; set; }
         [DataMember]
         public string JobDescriptionChangedStatus { get; set; }
     }

@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string JobId { get; set; }
         [DataMember]
-        public List<object> JsaPermitList { get; set; }
+        public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> JsaPermitList { get; set; }
         [DataMember]
         public int RefNo { get; set; }
         [DataMember]
