@@ -36,5 +36,23 @@ namespace EvraTo.Contracts.DtoClasses
         public decimal? ApprovedHrs { get; set; }
         [DataMember]
         public string FuelConsumptionsAttribute { get; set; }
+        [DataMember]
+        public string SpbId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string SpbOutServ { get; set; }
+        [DataMember]
+        public string PlkIdBreakInPassageType { get; set; }
+        [DataMember]
+        public string PlkIdOffHireType { get; set; }
+        [DataMember]
+        public string PlaId { get; set; }
+        [DataMember]
+        public string PtrId { get; set; }
+        [DataMember]
+        public string EquipmentName { get; set; }
+        [DataMember]
+        public string Comments { get; set; }
     }
 }

@@ -2281,5 +2281,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RequestedJobType);
             }
         }
+
+        public string JobDescriptionChangedStatus
+        {
+            get { return Entity == null ? default(string) : Entity.JobDescriptionChangedStatus; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.JobDescriptionChangedStatus, value))
+                    {
+                        Entity.JobDescriptionChangedStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => JobDescriptionChangedStatus);
+                }
+            }
+        }
+
+        public string NewJobType
+        {
+            get { return Entity == null ? default(string) : Entity.NewJobType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NewJobType, value))
+                    {
+                        Entity.NewJobType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NewJobType);
+                }
+            }
+        }
     }
 }

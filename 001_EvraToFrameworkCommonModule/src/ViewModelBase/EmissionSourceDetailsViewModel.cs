@@ -469,5 +469,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PotentialFuelTypesCount);
             }
         }
+
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> AdditionalColumnsMonitoringMethod
+        {
+            get { return _additionalColumnsMonitoringMethods; }
+            set
+            {
+                _additionalColumnsMonitoringMethods = value;
+                RaisePropertyChanged(() => AdditionalColumnsMonitoringMethod);
+            }
+        }
     }
 }

@@ -21,6 +21,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class EntitySupplierOrderQuoteDetailViewModel : BaseEntityWrapper<EntitySupplierOrderQuoteDetail>, IWizardSharedData
     {
+        private bool _isInProcess;
+
         private string _oldCurrency;
 
         /// <summary>
@@ -1122,6 +1124,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _proformaRequestedNo = value;
                 RaisePropertyChanged(() => ProformaRequestedNo);
+            }
+        }
+
+        /// <summary>
+        /// True while a currency change waits for the user's answer, so the change it triggers is
+        /// not handled a second time.
+        /// </summary>
+        public bool IsInProcess
+        {
+            get { return _isInProcess; }
+            set
+            {
+                _isInProcess = value;
+                RaisePropertyChanged(() => IsInProcess);
             }
         }
     }

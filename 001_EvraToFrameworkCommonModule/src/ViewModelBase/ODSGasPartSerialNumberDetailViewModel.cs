@@ -509,5 +509,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedCondition);
             }
         }
+
+        public string UniqueIdentifier
+        {
+            get { return Entity == null ? default(string) : Entity.UniqueIdentifier; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.UniqueIdentifier, value))
+                    {
+                        Entity.UniqueIdentifier = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => UniqueIdentifier);
+                }
+            }
+        }
     }
 }

@@ -611,5 +611,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string Impact
+        {
+            get { return Entity == null ? default(string) : Entity.Impact; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Impact, value))
+                    {
+                        Entity.Impact = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Impact);
+                }
+            }
+        }
     }
 }

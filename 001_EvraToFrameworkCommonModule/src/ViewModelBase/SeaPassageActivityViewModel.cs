@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
  
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -18,6 +18,7 @@ using EvraTo.Framework.Resource.Helpers;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 
@@ -25,6 +26,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SeaPassageBreakViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.DtoClasses.SeaPassageBreak>
     {
+        private HazoccLinkResponseViewModel _alreadyLinekedIncident;
+
         #region Events
         public event EventHandler BreakTypeChanged;
         public event EventHandler BreakTimeChanged;
@@ -1403,6 +1406,182 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isOffHireRequired = value;
                 RaisePropertyChanged(() => IsOffHireRequired);
             }
+        }
+
+        public string SpbId
+        {
+            get { return Entity == null ? default(string) : Entity.SpbId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SpbId, value))
+                    {
+                        Entity.SpbId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SpbId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity == null ? default(string) : Entity.VesId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+
+        public string SpbOutServ
+        {
+            get { return Entity == null ? default(string) : Entity.SpbOutServ; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SpbOutServ, value))
+                    {
+                        Entity.SpbOutServ = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SpbOutServ);
+                }
+            }
+        }
+
+        public string PlkIdBreakInPassageType
+        {
+            get { return Entity == null ? default(string) : Entity.PlkIdBreakInPassageType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PlkIdBreakInPassageType, value))
+                    {
+                        Entity.PlkIdBreakInPassageType = value;
+                        AddConditionalIsDirty();
+                        OnPlkIdBreakInPassageTypeChanged();
+                    }
+                    RaisePropertyChanged(() => PlkIdBreakInPassageType);
+                }
+            }
+        }
+
+        public string PlkIdOffHireType
+        {
+            get { return Entity == null ? default(string) : Entity.PlkIdOffHireType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PlkIdOffHireType, value))
+                    {
+                        Entity.PlkIdOffHireType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlkIdOffHireType);
+                }
+            }
+        }
+
+        public string PlaId
+        {
+            get { return Entity == null ? default(string) : Entity.PlaId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PlaId, value))
+                    {
+                        Entity.PlaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlaId);
+                }
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity == null ? default(string) : Entity.PtrId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PtrId);
+                }
+            }
+        }
+
+        public string EquipmentName
+        {
+            get { return Entity == null ? default(string) : Entity.EquipmentName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EquipmentName, value))
+                    {
+                        Entity.EquipmentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EquipmentName);
+                }
+            }
+        }
+
+        public string Comments
+        {
+            get { return Entity == null ? default(string) : Entity.Comments; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Comments, value))
+                    {
+                        Entity.Comments = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Comments);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A saved off-hire link the user removed, kept as deleted so the save can drop it.
+        /// </summary>
+        public HazoccLinkResponseViewModel AlreadyLinekedIncident
+        {
+            get { return _alreadyLinekedIncident; }
+            set
+            {
+                _alreadyLinekedIncident = value;
+                RaisePropertyChanged(() => AlreadyLinekedIncident);
+            }
+        }
+
+        /// <summary>
+        /// Called by the add incident dialog with the id of the off-hire report it saved, so the
+        /// new report is linked to this break.
+        /// </summary>
+        private async void LinkCreatedOffhireIncident(string incidentId)
+        {
+            await GetCreatedOffhireIncidentAsync(incidentId);
         }
     }
 }

@@ -710,5 +710,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+		public string IntervalType
+		{
+			get { return Entity == null ? default(string) : Entity.IntervalType; }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Equals(Entity.IntervalType, value))
+					{
+						Entity.IntervalType = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => IntervalType);
+				}
+			}
+		}
 	}
 }

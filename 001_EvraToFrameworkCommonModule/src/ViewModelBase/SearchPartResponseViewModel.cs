@@ -893,5 +893,108 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TotalCost);
             }
         }
+
+        public string ComponentId
+        {
+            get { return Entity == null ? default(string) : Entity.ComponentId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ComponentId);
+                }
+            }
+        }
+
+        public bool IsMappedToJob
+        {
+            get { return Entity == null ? default(bool) : Entity.IsMappedToJob; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsMappedToJob, value))
+                    {
+                        Entity.IsMappedToJob = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsMappedToJob);
+                }
+            }
+        }
+
+        public bool IsMarkedForReorder
+        {
+            get { return Entity == null ? default(bool) : Entity.IsMarkedForReorder; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsMarkedForReorder, value))
+                    {
+                        Entity.IsMarkedForReorder = value;
+                        AddConditionalIsDirty();
+                        OnIsMarkedForReorderChanged();
+                    }
+                    RaisePropertyChanged(() => IsMarkedForReorder);
+                }
+            }
+        }
+
+        public string PtsId
+        {
+            get { return Entity == null ? default(string) : Entity.PtsId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PtsId, value))
+                    {
+                        Entity.PtsId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PtsId);
+                }
+            }
+        }
+
+        public string Remarks
+        {
+            get { return Entity == null ? default(string) : Entity.Remarks; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Remarks);
+                }
+            }
+        }
+
+        public string VesselInventoryId
+        {
+            get { return Entity == null ? default(string) : Entity.VesselInventoryId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselInventoryId, value))
+                    {
+                        Entity.VesselInventoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselInventoryId);
+                }
+            }
+        }
     }
 }

@@ -20,6 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class SeempHeaderResponseViewModel : BaseEntityWrapper<SeempHeaderResponse>
     {
+        private KPI _seempStatusColor;
+
         #region Fields
         UserMenuItem _selectedVessel;
         KPI _SEEMPStatusColor;
@@ -357,6 +359,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _seempStatus = value;
                 RaisePropertyChanged(() => SeempStatus);
+            }
+        }
+
+        public KPI SEEMPStatusColor
+        {
+            get { return _seempStatusColor; }
+            set
+            {
+                _seempStatusColor = value;
+                RaisePropertyChanged(() => SEEMPStatusColor);
             }
         }
     }

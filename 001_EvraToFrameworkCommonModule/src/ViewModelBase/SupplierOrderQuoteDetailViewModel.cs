@@ -22,6 +22,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SupplierOrderQuoteDetailViewModel : BaseEntityWrapper<SupplierOrderQuoteDetail>, IWizardSharedData
     {
+        private bool _isInProcess;
+
         #region properties
 
         /// <summary>
@@ -1166,6 +1168,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _selectedCountry = value;
                 RaisePropertyChanged(() => SelectedCountry);
+            }
+        }
+
+        /// <summary>
+        /// True while a currency change waits for the user's answer, so the change it triggers is
+        /// not handled a second time.
+        /// </summary>
+        public bool IsInProcess
+        {
+            get { return _isInProcess; }
+            set
+            {
+                _isInProcess = value;
+                RaisePropertyChanged(() => IsInProcess);
             }
         }
     }

@@ -131,5 +131,29 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public decimal BaseCurrencyAmount { get; set; }
         [DataMember]
         public bool refetchAfterSave { get; set; }
+        [DataMember]
+        public string AccId { get; set; }
+        [DataMember]
+        public string OrdAuxgen1 { get; set; }
+        [DataMember]
+        public string OrdAuxgen3 { get; set; }
+        [DataMember]
+        public string OrdAuxvessel { get; set; }
+        [DataMember]
+        public string OrdClaims { get; set; }
+        [DataMember]
+        public string OrdNationality { get; set; }
+        [DataMember]
+        public string OrdOrderName { get; set; }
+        [DataMember]
+        public string OrdPriorityJustification { get; set; }
+        [DataMember]
+        public string PatIdPriorityReason { get; set; }
+        [DataMember]
+        public string OrdSeasonal { get; set; }
+        [DataMember]
+        public string OrdRank { get; set; }
+        [DataMember]
+        public global::EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? OrdStatus { get; set; }
     }
 }

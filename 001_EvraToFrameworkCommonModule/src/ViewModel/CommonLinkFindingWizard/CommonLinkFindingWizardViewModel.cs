@@ -30,6 +30,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
 {
     public partial class CommonLinkFindingWizardViewModel : WizardViewModel<CommonViewNavigationParameter>
     {
+        private List<WizardStepViewModel<CommonViewNavigationParameter>> _wizardSteps;
+
         #region Private Feilds
 
         private RelayCommand _addInspectionCommand;
@@ -618,6 +620,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
                 _vesselId = value;
                 RaisePropertyChanged(() => VesselId);
             }
+        }
+
+        public List<WizardStepViewModel<CommonViewNavigationParameter>> WizardSteps
+        {
+            get { return _wizardSteps; }
+            set { Set(() => WizardSteps, ref _wizardSteps, value); }
         }
     }
 }

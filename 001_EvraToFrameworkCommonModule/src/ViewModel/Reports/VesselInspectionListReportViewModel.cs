@@ -1,4 +1,5 @@
 using System;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 {

@@ -1,3 +1,5 @@
+using EvraTo.DataServices.Shared.Helpers;
+
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 {
     using System.Collections.Generic;

@@ -522,5 +522,109 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 RaisePropertyChanged(() => DisplayFromAirport);
             }
         }
+
+        public string OfdId
+        {
+            get { return Entity == null ? default(string) : Entity.OfdId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfdId, value))
+                    {
+                        Entity.OfdId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OfdId);
+                }
+            }
+        }
+
+        public string OfdFlightNo
+        {
+            get { return Entity == null ? default(string) : Entity.OfdFlightNo; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfdFlightNo, value))
+                    {
+                        Entity.OfdFlightNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OfdFlightNo);
+                }
+            }
+        }
+
+        public string OfdFrom
+        {
+            get { return Entity == null ? default(string) : Entity.OfdFrom; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfdFrom, value))
+                    {
+                        Entity.OfdFrom = value;
+                        AddConditionalIsDirty();
+                        OnOfdFromChanged();
+                    }
+                    RaisePropertyChanged(() => OfdFrom);
+                }
+            }
+        }
+
+        public string OfdFromCode
+        {
+            get { return Entity == null ? default(string) : Entity.OfdFromCode; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfdFromCode, value))
+                    {
+                        Entity.OfdFromCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OfdFromCode);
+                }
+            }
+        }
+
+        public string OfdTo
+        {
+            get { return Entity == null ? default(string) : Entity.OfdTo; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfdTo, value))
+                    {
+                        Entity.OfdTo = value;
+                        AddConditionalIsDirty();
+                        OnOfdToChanged();
+                    }
+                    RaisePropertyChanged(() => OfdTo);
+                }
+            }
+        }
+
+        public string OfdToCode
+        {
+            get { return Entity == null ? default(string) : Entity.OfdToCode; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfdToCode, value))
+                    {
+                        Entity.OfdToCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OfdToCode);
+                }
+            }
+        }
     }
 }

@@ -1256,5 +1256,209 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 RaisePropertyChanged(() => IsOrdRollingPo);
             }
         }
+
+        public string AccId
+        {
+            get { return Entity == null ? default(string) : Entity.AccId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AccId, value))
+                    {
+                        Entity.AccId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccId);
+                }
+            }
+        }
+
+        public string OrdAuxgen1
+        {
+            get { return Entity == null ? default(string) : Entity.OrdAuxgen1; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdAuxgen1, value))
+                    {
+                        Entity.OrdAuxgen1 = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdAuxgen1);
+                }
+            }
+        }
+
+        public string OrdAuxgen3
+        {
+            get { return Entity == null ? default(string) : Entity.OrdAuxgen3; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdAuxgen3, value))
+                    {
+                        Entity.OrdAuxgen3 = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdAuxgen3);
+                }
+            }
+        }
+
+        public string OrdAuxvessel
+        {
+            get { return Entity == null ? default(string) : Entity.OrdAuxvessel; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdAuxvessel, value))
+                    {
+                        Entity.OrdAuxvessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdAuxvessel);
+                }
+            }
+        }
+
+        public string OrdClaims
+        {
+            get { return Entity == null ? default(string) : Entity.OrdClaims; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdClaims, value))
+                    {
+                        Entity.OrdClaims = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdClaims);
+                }
+            }
+        }
+
+        public string OrdNationality
+        {
+            get { return Entity == null ? default(string) : Entity.OrdNationality; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdNationality, value))
+                    {
+                        Entity.OrdNationality = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdNationality);
+                }
+            }
+        }
+
+        public string OrdOrderName
+        {
+            get { return Entity == null ? default(string) : Entity.OrdOrderName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdOrderName, value))
+                    {
+                        Entity.OrdOrderName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdOrderName);
+                }
+            }
+        }
+
+        public string OrdPriorityJustification
+        {
+            get { return Entity == null ? default(string) : Entity.OrdPriorityJustification; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdPriorityJustification, value))
+                    {
+                        Entity.OrdPriorityJustification = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdPriorityJustification);
+                }
+            }
+        }
+
+        public string PatIdPriorityReason
+        {
+            get { return Entity == null ? default(string) : Entity.PatIdPriorityReason; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PatIdPriorityReason, value))
+                    {
+                        Entity.PatIdPriorityReason = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PatIdPriorityReason);
+                }
+            }
+        }
+
+        public string OrdSeasonal
+        {
+            get { return Entity == null ? default(string) : Entity.OrdSeasonal; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdSeasonal, value))
+                    {
+                        Entity.OrdSeasonal = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdSeasonal);
+                }
+            }
+        }
+
+        public string OrdRank
+        {
+            get { return Entity == null ? default(string) : Entity.OrdRank; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdRank, value))
+                    {
+                        Entity.OrdRank = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdRank);
+                }
+            }
+        }
+
+        public global::EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? OrdStatus
+        {
+            get { return Entity == null ? default(global::EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus?) : Entity.OrdStatus; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OrdStatus, value))
+                    {
+                        Entity.OrdStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OrdStatus);
+                }
+            }
+        }
     }
 }
