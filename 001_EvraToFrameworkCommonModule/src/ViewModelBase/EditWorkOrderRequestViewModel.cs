@@ -2247,11 +2247,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string NewIntervalType
         {
-            get { return newIntervalType; }
+            get { return Entity == null ? default(string) : Entity.NewIntervalType; }
             set
             {
-                newIntervalType = value;
-                RaisePropertyChanged(() => NewIntervalType);
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NewIntervalType, value))
+                    {
+                        Entity.NewIntervalType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NewIntervalType);
+                }
             }
         }
 
@@ -2272,6 +2279,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _requestedJobType = value;
                 RaisePropertyChanged(() => RequestedJobType);
+            }
+        }
+
+        public string JobDescriptionChangedStatus
+        {
+            get { return Entity == null ? default(string) : Entity.JobDescriptionChangedStatus; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.JobDescriptionChangedStatus, value))
+                    {
+                        Entity.JobDescriptionChangedStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => JobDescriptionChangedStatus);
+                }
+            }
+        }
+
+        public string NewJobType
+        {
+            get { return Entity == null ? default(string) : Entity.NewJobType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.NewJobType, value))
+                    {
+                        Entity.NewJobType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => NewJobType);
+                }
             }
         }
     }

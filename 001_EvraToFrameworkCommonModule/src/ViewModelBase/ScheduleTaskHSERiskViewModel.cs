@@ -616,6 +616,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
             OnInitialised();
+        public string Impact
+        {
+            get { return Entity == null ? default(string) : Entity.Impact; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Impact, value))
+                    {
+                        Entity.Impact = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Impact);
+                }
+            }
         }
     }
 }

@@ -1043,6 +1043,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string ComponentName
         {
             get { return Entity != null ? Entity.ComponentName : default(string); }
+
+        public string ComponentId
+        {
+            get { return Entity == null ? default(string) : Entity.ComponentId; }
             set
             {
                 if (Entity != null)
@@ -1087,6 +1091,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.PwpId);
+                    if (!Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ComponentId);
                 }
             }
         }
@@ -1094,11 +1104,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsMappedToJob
         {
             get { return Entity != null ? Entity.IsMappedToJob : default(bool); }
+            get { return Entity == null ? default(bool) : Entity.IsMappedToJob; }
             set
             {
                 if (Entity != null)
                 {
                     if (!object.Equals(Entity.IsMappedToJob, value))
+                    if (!Equals(Entity.IsMappedToJob, value))
                     {
                         Entity.IsMappedToJob = value;
                         AddConditionalIsDirty();
@@ -1121,6 +1133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.PtsId);
+                    RaisePropertyChanged(() => IsMappedToJob);
                 }
             }
         }
@@ -1128,6 +1141,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsMarkedForReorder
         {
             get { return Entity != null ? Entity.IsMarkedForReorder : default(bool); }
+            get { return Entity == null ? default(bool) : Entity.IsMarkedForReorder; }
             set
             {
                 if (Entity != null)
@@ -1138,6 +1152,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.IsMarkedForReorder);
+                    if (!Equals(Entity.IsMarkedForReorder, value))
+                    {
+                        Entity.IsMarkedForReorder = value;
+                        AddConditionalIsDirty();
+                        OnIsMarkedForReorderChanged();
+                    }
+                    RaisePropertyChanged(() => IsMarkedForReorder);
                 }
             }
         }
@@ -1145,6 +1166,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsPartSelectable
         {
             get { return Entity != null ? Entity.IsPartSelectable : default(bool); }
+        public string PtsId
+        {
+            get { return Entity == null ? default(string) : Entity.PtsId; }
             set
             {
                 if (Entity != null)
@@ -1155,6 +1179,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.IsPartSelectable);
+                    if (!Equals(Entity.PtsId, value))
+                    {
+                        Entity.PtsId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PtsId);
                 }
             }
         }
@@ -1162,6 +1192,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsDeleted
         {
             get { return Entity != null ? Entity.IsDeleted : default(bool); }
+        public string Remarks
+        {
+            get { return Entity == null ? default(string) : Entity.Remarks; }
             set
             {
                 if (Entity != null)
@@ -1184,6 +1217,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isNewRecord; }
             set { Set(() => IsNewRecord, ref _isNewRecord, value); }
+                    if (!Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Remarks);
+                }
+            }
+        }
+
+        public string VesselInventoryId
+        {
+            get { return Entity == null ? default(string) : Entity.VesselInventoryId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselInventoryId, value))
+                    {
+                        Entity.VesselInventoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselInventoryId);
+                }
+            }
         }
     }
 }

@@ -164,6 +164,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew.Generated
         {
             get { return LogCreatedDate.Date; }
         }
+        #endregion
+        #region Constructors
 
         public ChangeLogResponseViewModel(ChangeLogResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
