@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EntitySparePartDetailViewModel: BaseEntityWrapper<EntitySparePartDetail>
     {
+        public EntitySparePartDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public EntitySparePartDetailViewModel(EntitySparePartDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

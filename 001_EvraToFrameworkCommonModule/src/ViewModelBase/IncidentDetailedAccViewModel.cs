@@ -1254,5 +1254,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         /// </summary>
         IncidentCommon _incidentCommon;
         #endregion
+
+        public IncidentCommon IncidentCommon
+        {
+            get { return _incidentCommon; }
+            set
+            {
+                _incidentCommon = value;
+                RaisePropertyChanged(() => IncidentCommon);
+            }
+        }
+
     }
 }

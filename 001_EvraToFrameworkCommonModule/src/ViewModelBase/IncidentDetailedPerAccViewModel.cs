@@ -2319,5 +2319,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => GenderList);
             }
         }
+
+        public IncidentCommon IncidentCommon
+        {
+            get { return _incidentCommon; }
+            set
+            {
+                _incidentCommon = value;
+                RaisePropertyChanged(() => IncidentCommon);
+            }
+        }
+
     }
 }

@@ -859,5 +859,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }, token);
         }
         #endregion
+
+        public IncidentCommon IncidentCommon
+        {
+            get { return _incidentCommon; }
+            set
+            {
+                _incidentCommon = value;
+                RaisePropertyChanged(() => IncidentCommon);
+            }
+        }
+
     }
 }

@@ -3606,5 +3606,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public IncidentCommon IncidentCommon
+        {
+            get { return _incidentCommon; }
+            set
+            {
+                _incidentCommon = value;
+                RaisePropertyChanged(() => IncidentCommon);
+            }
+        }
+
     }
 }

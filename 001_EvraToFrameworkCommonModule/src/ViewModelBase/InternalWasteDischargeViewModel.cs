@@ -1432,5 +1432,179 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsTankCleaned
+        {
+            get { return Entity != null ? Entity.IsTankCleaned : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsTankCleaned, value))
+                    {
+                        Entity.IsTankCleaned = value;
+                        AddConditionalIsDirty();
+                        OnIsTankCleanedChanged();
+                    }
+                    RaisePropertyChanged(() => this.IsTankCleaned);
+                }
+            }
+        }
+
+        public string EalIdMethodApplied
+        {
+            get { return Entity != null ? Entity.EalIdMethodApplied : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EalIdMethodApplied, value))
+                    {
+                        Entity.EalIdMethodApplied = value;
+                        AddConditionalIsDirty();
+                        OnEalIdMethodAppliedChanged();
+                    }
+                    RaisePropertyChanged(() => this.EalIdMethodApplied);
+                }
+            }
+        }
+
+        public string MethodApplied
+        {
+            get { return Entity != null ? Entity.MethodApplied : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MethodApplied, value))
+                    {
+                        Entity.MethodApplied = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MethodApplied);
+                }
+            }
+        }
+
+        public string BerthName
+        {
+            get { return Entity != null ? Entity.BerthName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BerthName, value))
+                    {
+                        Entity.BerthName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.BerthName);
+                }
+            }
+        }
+
+        public string ChemicalType
+        {
+            get { return Entity != null ? Entity.ChemicalType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChemicalType, value))
+                    {
+                        Entity.ChemicalType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ChemicalType);
+                }
+            }
+        }
+
+        public string FromTank
+        {
+            get { return Entity != null ? Entity.FromTank : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FromTank, value))
+                    {
+                        Entity.FromTank = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.FromTank);
+                }
+            }
+        }
+
+        public string TankTypeId
+        {
+            get { return Entity != null ? Entity.TankTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TankTypeId, value))
+                    {
+                        Entity.TankTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TankTypeId);
+                }
+            }
+        }
+
+        public string PortId
+        {
+            get { return Entity != null ? Entity.PortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortId);
+                }
+            }
+        }
+
+        public DateTime? StartOnlyTime
+        {
+            get { return StartDateTime; }
+            set { StartDateTime = value; }
+        }
+
+        public DateTime? EndOnlyTime
+        {
+            get { return ToDate; }
+            set { ToDate = value; }
+        }
+
+        private bool _isToDetailNeedToValidate;
+
+        public bool IsToDetailNeedToValidate
+        {
+            get { return _isToDetailNeedToValidate; }
+            set { Set(() => IsToDetailNeedToValidate, ref _isToDetailNeedToValidate, value); }
+        }
+
+        private bool _isToTankDetailAllowedDuplicate;
+
+        public bool IsToTankDetailAllowedDuplicate
+        {
+            get { return _isToTankDetailAllowedDuplicate; }
+            set { Set(() => IsToTankDetailAllowedDuplicate, ref _isToTankDetailAllowedDuplicate, value); }
+        }
+
+        private int _monthsBackCountForStartDateValidation;
+
+        public int MonthsBackCountForStartDateValidation
+        {
+            get { return _monthsBackCountForStartDateValidation; }
+            set { Set(() => MonthsBackCountForStartDateValidation, ref _monthsBackCountForStartDateValidation, value); }
+        }
     }
 }

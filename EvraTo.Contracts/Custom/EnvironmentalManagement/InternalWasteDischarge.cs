@@ -52,5 +52,21 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string PortIdentifier { get; set; }
         [DataMember]
         public string PortName { get; set; }
+        [DataMember]
+        public bool IsTankCleaned { get; set; }
+        [DataMember]
+        public string BerthName { get; set; }
+        [DataMember]
+        public string ChemicalType { get; set; }
+        [DataMember]
+        public string EalIdMethodApplied { get; set; }
+        [DataMember]
+        public string MethodApplied { get; set; }
+        [DataMember]
+        public string FromTank { get; set; }
+        [DataMember]
+        public string TankTypeId { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
     }
 }

@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Shared
 {
     public partial class MarineVesselMappingDetailViewModel : BaseEntityWrapper<MarineVesselMappingDetail>
     {
+        public MarineVesselMappingDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public MarineVesselMappingDetailViewModel(MarineVesselMappingDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
