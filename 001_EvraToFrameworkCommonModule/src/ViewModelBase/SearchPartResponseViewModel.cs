@@ -990,5 +990,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string SsnId
+        {
+            get { return Entity != null ? Entity.SsnId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SsnId, value))
+                    {
+                        Entity.SsnId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SsnId);
+                }
+            }
+        }
+
+        private bool _isPartSelectable = true;
+
+        public bool IsPartSelectable
+        {
+            get { return _isPartSelectable; }
+            set
+            {
+                _isPartSelectable = value;
+                RaisePropertyChanged(() => IsPartSelectable);
+            }
+        }
+
     }
 }

@@ -101,5 +101,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public decimal? TotalSparesPrice { get; set; }
         [DataMember]
         public int? AlternativePartNumber { get; set; }
+        [DataMember]
+        public string SsnId { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     /// <summary>
@@ -15,6 +17,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set
             {
                 _searchString = value;
+            }
+        }
+
+        private UserMenuItem _menuItem;
+        public UserMenuItem MenuItem
+        {
+            get
+            {
+                return _menuItem;
+            }
+            set
+            {
+                _menuItem = value;
             }
         }
     }

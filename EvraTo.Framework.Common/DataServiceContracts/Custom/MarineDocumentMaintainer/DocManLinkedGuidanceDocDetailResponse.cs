@@ -5,5 +5,11 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.MarineDocumentMain
     [DataContract]
     public class DocManLinkedGuidanceDocDetailResponse
     {
+        [DataMember]
+        public string DctId { get; set; }
+        [DataMember]
+        public string CategoryName { get; set; }
+        [DataMember]
+        public string CategoryDescription { get; set; }
     }
 }

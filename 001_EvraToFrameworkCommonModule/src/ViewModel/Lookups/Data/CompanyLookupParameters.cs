@@ -111,5 +111,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         /// themselves.
         /// </summary>
         public Action OnCompanyRelationChange;
+
+        private bool _isAgent;
+        public bool IsAgent
+        {
+            get { return _isAgent; }
+            set { Set(() => IsAgent, ref _isAgent, value); }
+        }
+
+        private bool _isDlAgent;
+        public bool IsDlAgent
+        {
+            get { return _isDlAgent; }
+            set { Set(() => IsDlAgent, ref _isDlAgent, value); }
+        }
+
+        private bool _clientBasedSupplier;
+        public bool ClientBasedSupplier
+        {
+            get { return _clientBasedSupplier; }
+            set { Set(() => ClientBasedSupplier, ref _clientBasedSupplier, value); }
+        }
+
+        private bool _fetchActiveCompServType;
+        public bool FetchActiveCompServType
+        {
+            get { return _fetchActiveCompServType; }
+            set { Set(() => FetchActiveCompServType, ref _fetchActiveCompServType, value); }
+        }
+
+        private bool _fetchOnlyActivatedAccountingCompanies;
+        public bool FetchOnlyActivatedAccountingCompanies
+        {
+            get { return _fetchOnlyActivatedAccountingCompanies; }
+            set { Set(() => FetchOnlyActivatedAccountingCompanies, ref _fetchOnlyActivatedAccountingCompanies, value); }
+        }
+
+        private bool _fetchInterCompany;
+        public bool FetchInterCompany
+        {
+            get { return _fetchInterCompany; }
+            set { Set(() => FetchInterCompany, ref _fetchInterCompany, value); }
+        }
+
+        private bool _isAccountingCompanyOf;
+        public bool IsAccountingCompanyOf
+        {
+            get { return _isAccountingCompanyOf; }
+            set { Set(() => IsAccountingCompanyOf, ref _isAccountingCompanyOf, value); }
+        }
+
     }
 }

@@ -15,5 +15,11 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary
         public string PjvId { get; set; }
         [DataMember]
         public string PjbId { get; set; }
+        [DataMember]
+        public int? IntervalValue { get; set; }
+        [DataMember]
+        public int? ToIntervalValue { get; set; }
+        [DataMember]
+        public string EventDescription { get; set; }
     }
 }
