@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Shared;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     /// <summary>

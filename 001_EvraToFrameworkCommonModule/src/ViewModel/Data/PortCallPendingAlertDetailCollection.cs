@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Voyage;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public partial class PortCallPendingAlertDetailCollection : BaseEntityCollection<PortCallPendingAlertDetailViewModel>

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Shared;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using ControlPermission = EvraTo.DataServices.Shared.Contracts.Common.ControlPermission;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Model.BaseContracts;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     /// <summary>

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
 
+using EvraTo.Framework.Common.Model.BaseContracts;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public partial class MarineProjectLookupViewModel : BaseNavigationViewModel

@@ -12,6 +12,7 @@ using System;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.Model.BaseContracts;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 { 
     /// <summary>

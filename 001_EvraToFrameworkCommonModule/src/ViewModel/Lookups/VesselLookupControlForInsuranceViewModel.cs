@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using System.Linq;
 
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public class VesselLookupControlForInsuranceViewModel : BaseLookupViewModel<VesselDetailsResponseViewModel>

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared;

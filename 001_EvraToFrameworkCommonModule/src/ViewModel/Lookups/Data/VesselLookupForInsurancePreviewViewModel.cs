@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class VesselLookupForInsurancePreviewViewModel : BaseScrollCollection<EvraTo.Framework.Common.Module.ViewModelBase.VesselDetailsResponseViewModel>

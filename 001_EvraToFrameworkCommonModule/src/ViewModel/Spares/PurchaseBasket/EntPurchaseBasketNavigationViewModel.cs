@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Contracts.Custom.MakerMaintainer;
 namespace EvraTo.Framework.Common.Module.ViewModel.Spares.PurchaseBasket
 {
     public partial class EntPurchaseBasketNavigationViewModel : BaseNavigationViewModel

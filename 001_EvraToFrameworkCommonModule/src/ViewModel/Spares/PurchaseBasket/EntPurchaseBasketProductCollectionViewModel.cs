@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 
+using EvraTo.Contracts.Custom.MakerMaintainer;
 namespace EvraTo.Framework.Common.Module.ViewModel.Spares.PurchaseBasket
 {
     public class EntPurchaseBasketProductCollectionViewModel : BaseEntityCollection<EntPurchaseBasketProductResponseViewModel>
