@@ -676,5 +676,125 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
             }
         }
 
+        private string _authDoneByRole;
+
+        public string AuthDoneByRole
+        {
+            get { return _authDoneByRole; }
+            set
+            {
+                _authDoneByRole = value;
+                RaisePropertyChanged(() => AuthDoneByRole);
+            }
+        }
+
+        private string _authRequiredByRole;
+
+        public string AuthRequiredByRole
+        {
+            get { return _authRequiredByRole; }
+            set
+            {
+                _authRequiredByRole = value;
+                RaisePropertyChanged(() => AuthRequiredByRole);
+            }
+        }
+
+        private string _authoriserName;
+
+        public string AuthoriserName
+        {
+            get { return _authoriserName; }
+            set
+            {
+                _authoriserName = value;
+                RaisePropertyChanged(() => AuthoriserName);
+            }
+        }
+
+        private string _requiredAuthLevel;
+
+        public string RequiredAuthLevel
+        {
+            get { return _requiredAuthLevel; }
+            set
+            {
+                _requiredAuthLevel = value;
+                RaisePropertyChanged(() => RequiredAuthLevel);
+            }
+        }
+
+        private string _requiredAuthLevelDone;
+
+        public string RequiredAuthLevelDone
+        {
+            get { return _requiredAuthLevelDone; }
+            set
+            {
+                _requiredAuthLevelDone = value;
+                RaisePropertyChanged(() => RequiredAuthLevelDone);
+            }
+        }
+
+        private decimal? _vesselLimit;
+
+        public decimal? VesselLimit
+        {
+            get { return _vesselLimit; }
+            set
+            {
+                _vesselLimit = value;
+                RaisePropertyChanged(() => VesselLimit);
+            }
+        }
+
+        private decimal? _officeLimit;
+
+        public decimal? OfficeLimit
+        {
+            get { return _officeLimit; }
+            set
+            {
+                _officeLimit = value;
+                RaisePropertyChanged(() => OfficeLimit);
+            }
+        }
+
+        private decimal? _authLimit1;
+
+        public decimal? AuthLimit1
+        {
+            get { return _authLimit1; }
+            set
+            {
+                _authLimit1 = value;
+                RaisePropertyChanged(() => AuthLimit1);
+            }
+        }
+
+        private decimal? _authLimit2;
+
+        public decimal? AuthLimit2
+        {
+            get { return _authLimit2; }
+            set
+            {
+                _authLimit2 = value;
+                RaisePropertyChanged(() => AuthLimit2);
+            }
+        }
+
+        private decimal? _authLimit3;
+
+        public decimal? AuthLimit3
+        {
+            get { return _authLimit3; }
+            set
+            {
+                _authLimit3 = value;
+                RaisePropertyChanged(() => AuthLimit3);
+            }
+        }
+
     }
 }

@@ -1,0 +1,33 @@
+namespace EvraTo.Framework.Common.Model
+{
+    public enum HierarchySelection
+    {
+        None,
+        Single,
+        Multiple,
+        SingleSelect,
+        MultiSelect,
+        SingleSelection,
+        MultiSelection,
+        MULTI,
+        Component,
+        ComponentSelection,
+        ComponentWindow,
+        ComponentHierarchy,
+        MappedComponent,
+        SystemArea,
+        SystemAreaComponent,
+        Category,
+        Categories,
+        BothCategoryComponent,
+        Hierarchy,
+        BreadCrumb,
+        Folder,
+        Equipment,
+        Equipments,
+        Machinery,
+        PartNumber,
+        VCAL,
+        Additional,
+    }
+}
