@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         public bool? IsSelectAll => _isSelectAll;
         
-        public bool IsCheckable => _isCheckable;
+        public bool IsCheckable { get { return _isCheckable; } set { _isCheckable = value; } }
 
         public int SelectedVesselsCount => _selectedVesselsCount;
 

@@ -52,18 +52,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Properties
 
-        public string PartName { get { return _partName; } }
-        public string MakerReference { get { return _makerReference; } }
-        public string DrawingPosition { get { return _drawingPosition; } }
+        public string PartName { get { return _partName; } set { _partName = value; } }
+        public string MakerReference { get { return _makerReference; } set { _makerReference = value; } }
+        public string DrawingPosition { get { return _drawingPosition; } set { _drawingPosition = value; } }
         public bool IsAllSelected { get { return _isAllSelected; } }
 
-        public string Location { get { return _location; } }
-        public string PlateSheetNo { get { return _plateSheetNo; } }
+        public string Location { get { return _location; } set { _location = value; } }
+        public string PlateSheetNo { get { return _plateSheetNo; } set { _plateSheetNo = value; } }
    
         public bool IsSparePart { get { return _isSparePart; } }
-        public string TopSystemAreaId { get { return _topSystemAreaId; } }
-        public string ComponentId { get { return _componentId; } }
-        public string SystemAreaId { get { return _systemAreaId; } }
+        public string TopSystemAreaId { get { return _topSystemAreaId; } set { _topSystemAreaId = value; } }
+        public string ComponentId { get { return _componentId; } set { _componentId = value; } }
+        public string SystemAreaId { get { return _systemAreaId; } set { _systemAreaId = value; } }
         #endregion
 
         #region Commands

@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             get
             {
                 return _dcdId;
-            }
+            } set { _dcdId = value; }
         }
 
         #endregion Public Variables

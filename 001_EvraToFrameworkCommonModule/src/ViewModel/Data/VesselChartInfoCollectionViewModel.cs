@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string FleetId
         {
             get { return _fleetId; }
+            set { _fleetId = value; }
         }
 
         //request

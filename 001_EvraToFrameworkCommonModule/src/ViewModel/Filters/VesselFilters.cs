@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
         
         public bool IsEnabled => _isEnabled;
         public int IsVesselWithoutCoyRequired => _isVesselWithoutCoyRequired;
-        public bool? IsVesselWithPostFixture => _isVesselWithPostFixture;
+        public bool? IsVesselWithPostFixture { get { return _isVesselWithPostFixture; } set { _isVesselWithPostFixture = value; } }
 
         public event EventHandler<EventArgs> Initialised = (a, b) => { };
 

@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
             get
             {
                 return _imageDetailCount;
-            }
+            } set { _imageDetailCount = value; }
         }
 
         /// <summary>

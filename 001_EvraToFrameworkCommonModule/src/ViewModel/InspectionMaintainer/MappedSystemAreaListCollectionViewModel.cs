@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
             get
             {
                 return _mappedSystemAreaCount;
-            }
+            } set { _mappedSystemAreaCount = value; }
         }
 
         protected override void ExecuteAdd()

@@ -37,6 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
         public int QuestionCount
         {
             get { return _questionCount; }
+            set { _questionCount = value; }
         }
 
         public List<InspectionMaintainerAttributeDetailViewModel> QuestionAnswerTypes

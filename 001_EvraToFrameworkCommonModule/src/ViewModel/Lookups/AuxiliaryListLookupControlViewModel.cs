@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// <summary>
         /// Gets the exclude deleted company services flag.
         /// </summary>
-        public bool? ExcludeDeletedCompanyServices => this._excludeDeletedCompanyServices;
+        public bool? ExcludeDeletedCompanyServices { get { return this._excludeDeletedCompanyServices; } set { this._excludeDeletedCompanyServices = value; } }
 
         #region Constructor/s
 

@@ -34,8 +34,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private string _rankId;
         private Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> _selectionAction;
 
-        public string VesselId { get => _vesselId; }
-        public DateTime SelectedTransactionDate { get => _selectedTransactionDate; }
+        public string VesselId { get => _vesselId; set => _vesselId = value; }
+        public DateTime SelectedTransactionDate { get => _selectedTransactionDate; set => _selectedTransactionDate = value; }
         public string DepartmentId { get => _departmentId; }
         public bool CrewChangedUsingAdvanceLookup { get => _crewChangedUsingAdvanceLookup; }
         public string RankId { get => _rankId; }

@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string DepartmentId
         {
             get { return _departmentId; }
+            set { _departmentId = value; }
         }
 
         private bool? _superNumerariesRequired;

@@ -136,17 +136,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         /// <summary>
         ///     Gets the search criteria for part name.
         /// </summary>
-        public string PartName => _partName;
+        public string PartName { get { return _partName; } set { _partName = value; } }
 
         /// <summary>
         ///     Gets the search criteria for maker reference.
         /// </summary>
-        public string MakerReference => _makerReference;
+        public string MakerReference { get { return _makerReference; } set { _makerReference = value; } }
 
         /// <summary>
         ///     Gets the search criteria for drawing position.
         /// </summary>
-        public string DrawingPosition => _drawingPosition;
+        public string DrawingPosition { get { return _drawingPosition; } set { _drawingPosition = value; } }
 
         /// <summary>
         /// Gets a value indicating whether this instance is all selected.
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         /// <summary>
         /// Gets the plate sheet no.
         /// </summary>
-        public string PlateSheetNo => _plateSheetNo;
+        public string PlateSheetNo { get { return _plateSheetNo; } set { _plateSheetNo = value; } }
 
         /// <summary>
         ///     Gets the search criteria for spare part.
@@ -166,17 +166,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         /// <summary>
         /// Gets the top system area unique identifier.
         /// </summary>
-        public string TopSystemAreaId => _topSystemAreaId;
+        public string TopSystemAreaId { get { return _topSystemAreaId; } set { _topSystemAreaId = value; } }
 
         /// <summary>
         /// Gets the component unique identifier.
         /// </summary>
-        public string ComponentId => _componentId;
+        public string ComponentId { get { return _componentId; } set { _componentId = value; } }
 
         /// <summary>
         /// Gets the system area unique identifier.
         /// </summary>
-        public string SystemAreaId => _systemAreaId;
+        public string SystemAreaId { get { return _systemAreaId; } set { _systemAreaId = value; } }
 
         /// <summary>
         /// Gets the serial number.
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         /// <summary>
         ///     Gets the search criteria for source location.
         /// </summary>
-        public string LocationId => _locationId;
+        public string LocationId { get { return _locationId; } set { _locationId = value; } }
 
         /// <summary>
         ///     Gets the search part command.

@@ -26,11 +26,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string AccountCode
         {
             get { return _accountCode; }
+            set { _accountCode = value; }
         }
 
         public string AccountDesc
         {
             get { return _accountDesc; }
+            set { _accountDesc = value; }
         }        
         #endregion
 

@@ -20,7 +20,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         private CharterSearchRequest _searchRequest;
         public CharterSearchRequest SearchRequest 
         { 
-            get { return _searchRequest; } 
+            get { return _searchRequest; }
+            set { _searchRequest = value; }
         }
         public Action OnSelectedItemChange;
         /// <summary>

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     public class CommonVesselLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>
     {
         private VesselLookupSearchRequest _vesselFilter;
-        public VesselLookupSearchRequest VesselFilter { get { return _vesselFilter; } }
+        public VesselLookupSearchRequest VesselFilter { get { return _vesselFilter; } set { _vesselFilter = value; } }
         public Action OnSelectedItemChange;
         protected override async Task<ScrollResult<List<BaseScrollItem<VesselLookupWrapper>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
         {

@@ -37,6 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public bool IsFullTextSearch
         {
             get { return _isFullTextSearch; }
+            set { _isFullTextSearch = value; }
         }
 
         private readonly List<string> _searchCompanyTypes;
@@ -48,6 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public List<string> ExcludeCompanyTypes
         {
             get { return _excludeCompanyTypes; }
+            set { _excludeCompanyTypes = value; }
         }
 
         private CompanyTypeEnum? _selectedCompanyType;
@@ -70,6 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string CountryId
         {
             get { return _countryId; }
+            set { _countryId = value; }
         }
 
         private bool _showCredit = false;

@@ -23,10 +23,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         /// Both the company and the search text must be non-blank before any query runs.
         /// </summary>
         private string _accountingCompanyId;
-        public string AccountingCompanyId { get { return _accountingCompanyId; } }
+        public string AccountingCompanyId { get { return _accountingCompanyId; } set { _accountingCompanyId = value; } }
 
         private string _searchText;
-        public string SearchText { get { return _searchText; } }
+        public string SearchText { get { return _searchText; } set { _searchText = value; } }
 
         public Action OnSelectedItemChange;
 

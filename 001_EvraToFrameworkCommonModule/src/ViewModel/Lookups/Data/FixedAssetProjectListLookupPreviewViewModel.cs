@@ -15,9 +15,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public Action OnSelectedItemChange;
 
         private string _searchText;
-        public string SearchText { get { return _searchText; } }
+        public string SearchText { get { return _searchText; } set { _searchText = value; } }
         private string _shortCode;
-        public string ShortCode { get { return _shortCode; } }
+        public string ShortCode { get { return _shortCode; } set { _shortCode = value; } }
 
         private string _accountingCompanyId;
         public string AccountingCompanyId { get { return _accountingCompanyId; } }

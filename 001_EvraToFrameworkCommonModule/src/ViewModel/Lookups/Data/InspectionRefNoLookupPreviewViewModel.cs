@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public Action OnSelectedItemChange;
 
         private InspectionChapterReferenceRequest _filter;
-        public InspectionChapterReferenceRequest Filter { get { return _filter; } }
+        public InspectionChapterReferenceRequest Filter { get { return _filter; } set { _filter = value; } }
 
         protected override async Task<ScrollResult<List<BaseScrollItem<InspectionChapterReferenceResponseViewModel>>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
         {

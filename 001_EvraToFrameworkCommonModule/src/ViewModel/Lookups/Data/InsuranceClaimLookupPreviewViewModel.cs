@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         private LinkedInsuranceClaimRequest _searchRequest;
         public LinkedInsuranceClaimRequest SearchRequest
         {
-            get => _searchRequest;
+            get => _searchRequest; set => _searchRequest = value;
         }
         /// <summary>
         /// The vessel id is fixed for the lifetime of this lookup and is stamped onto every search

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         private String _jobName;
 
         public String VesselId => _vesselId;
-        public String JobName => _jobName;
+        public String JobName { get { return _jobName; } set { _jobName = value; } }
         public Action OnSelectedItemChange;
         #endregion
 

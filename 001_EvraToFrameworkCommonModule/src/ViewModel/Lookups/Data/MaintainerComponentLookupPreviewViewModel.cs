@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public Action OnSelectedItemChange;
 
         private string _componentName;
-        public string ComponentName => _componentName;
+        public string ComponentName { get { return _componentName; } set { _componentName = value; } }
 
         /// <summary>
         /// The request is rebuilt from ComponentName on every page, so a name change takes effect

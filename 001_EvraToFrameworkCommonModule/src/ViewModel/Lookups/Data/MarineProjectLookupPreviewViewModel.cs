@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public ProjectLookupSearchRequest ProjectLookupSearchRequest
         {
             get { return _projectLookupSearchRequest; }
+            set { _projectLookupSearchRequest = value; }
         }
         #endregion Public Properties
 

@@ -29,15 +29,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         private String _categoryId;
         private String _objectOfChange;
         private String _vesselId;
-        public List<String> SelectedFilterStatusIds => _selectedFilterStatusIds;
-        public String MocName => _mocName;
+        public List<String> SelectedFilterStatusIds { get { return _selectedFilterStatusIds; } set { _selectedFilterStatusIds = value; } }
+        public String MocName { get { return _mocName; } set { _mocName = value; } }
         public String MocNo
         {
             get { return _mocNo; }
             private set { _mocNo = value; }
         }
-        public String CategoryId => _categoryId;
-        public String ObjectOfChange => _objectOfChange;
+        public String CategoryId { get { return _categoryId; } set { _categoryId = value; } }
+        public String ObjectOfChange { get { return _objectOfChange; } set { _objectOfChange = value; } }
         public Action OnSelectedItemChange;
         #endregion
 

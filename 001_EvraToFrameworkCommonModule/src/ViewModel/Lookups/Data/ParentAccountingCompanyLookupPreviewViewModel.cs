@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public Action OnSelectedItemChange;
         public ParentAccountingCompanyRequest VesselFilter
         {
-            get => _vesselFilter;
+            get => _vesselFilter; set => _vesselFilter = value;
         }
         /// <summary>
         /// A search runs only when the filter has a vessel name or an accounting company id.

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         public VesselSearchItem VesselFilter
         {
-            get => _vesselFilter;
+            get => _vesselFilter; set => _vesselFilter = value;
 
         }
         /// <summary>

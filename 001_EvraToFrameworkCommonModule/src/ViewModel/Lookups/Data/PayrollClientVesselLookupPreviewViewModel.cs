@@ -19,18 +19,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         private string _clientId;
         public string ClientId
         {
-            get => _clientId;
+            get => _clientId; set => _clientId = value;
         }
         private bool _checkTimesheetApplicableFlag;
         public bool  CheckTimesheetApplicableFlag
         {
-            get =>_checkTimesheetApplicableFlag;
+            get =>_checkTimesheetApplicableFlag; set => _checkTimesheetApplicableFlag = value;
         }
 
         private string _searchText;
         public string SearchText
         {
-            get => _searchText;
+            get => _searchText; set => _searchText = value;
         }
 
         /// <summary>

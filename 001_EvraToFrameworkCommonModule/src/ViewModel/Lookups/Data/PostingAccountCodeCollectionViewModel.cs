@@ -30,8 +30,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         #endregion
 
         #region Public Properties
-        public string AccountCode => _accountCode;
-        public string AccountDesc => _accountDesc;
+        public string AccountCode { get { return _accountCode; } set { _accountCode = value; } }
+        public string AccountDesc { get { return _accountDesc; } set { _accountDesc = value; } }
         #endregion
 
         #region Public Method

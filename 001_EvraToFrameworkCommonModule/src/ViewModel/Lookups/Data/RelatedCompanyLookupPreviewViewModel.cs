@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         }
         public bool IsFullTextSearch
         {
-            get => _isFullTextSearch;
+            get => _isFullTextSearch; set => _isFullTextSearch = value;
         }
         public CompanyTypeEnum? SelectedCompanyType
         {
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             private set => _selectedCompanyType = value;
         }
 
-        public string CountryId { get => _countryId; }
+        public string CountryId { get => _countryId; set => _countryId = value; }
 
         public string CompanyId { get => _companyId; private set => _companyId = value; }
 

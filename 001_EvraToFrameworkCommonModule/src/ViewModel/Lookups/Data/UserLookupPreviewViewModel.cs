@@ -25,10 +25,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
 
         // =====  Public  =====
-        public string                           SearchText                  { get { return _searchText; } }
-        public UserDepartmentViewModel          SelectedDepartment          { get { return _selectedDepartment; } }
-        public Lookup                           SelectedDepartmentLookup    { get { return _selectedDepartmentLookup; } }
-        public List<UserDepartmentViewModel>    DepartmentList              { get { return _departmentList; } }
+        public string                           SearchText                  { get { return _searchText; } set { _searchText = value; } }
+        public UserDepartmentViewModel          SelectedDepartment          { get { return _selectedDepartment; } set { _selectedDepartment = value; } }
+        public Lookup                           SelectedDepartmentLookup    { get { return _selectedDepartmentLookup; } set { _selectedDepartmentLookup = value; } }
+        public List<UserDepartmentViewModel>    DepartmentList              { get { return _departmentList; } set { _departmentList = value; } }
 
         // **********************************
         // ***           CTOR             ***

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         #endregion Private & Protected
 
         #region Public Properties
-        public string VesselName => _vesselName;
+        public string VesselName { get { return _vesselName; } set { _vesselName = value; } }
         public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>> StatusTypes => _statusTypes;
         public RelayCommand StatusSelectionChangeCommand => _statusSelectionChangeCommand ?? (_statusSelectionChangeCommand = new RelayCommand(SetSelectedStatusNumber)); 
         #endregion Public Properties

@@ -25,8 +25,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         #region Public Properties
 
-        public string VesselId => _vesselId;
-        public string SearchText => _searchText;
+        public string VesselId { get { return _vesselId; } set { _vesselId = value; } }
+        public string SearchText { get { return _searchText; } set { _searchText = value; } }
 
         #endregion Public Properties
         /// <summary>

@@ -31,8 +31,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         #region Public Properties
 
-        public bool RecordContainingSearchText => _recordContainingSearchText;
-        public bool IsForPostFixture => isForPostFixture;
+        public bool RecordContainingSearchText { get { return _recordContainingSearchText; } set { _recordContainingSearchText = value; } }
+        public bool IsForPostFixture { get { return isForPostFixture; } set { isForPostFixture = value; } }
 
         #endregion Public Properties
 
