@@ -1243,5 +1243,103 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string LocationId
+        {
+            get { return Entity != null ? Entity.LocationId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.LocationId, value))
+                    {
+                        Entity.LocationId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LocationId);
+                }
+            }
+        }
+
+        public string MlaId
+        {
+            get { return Entity != null ? Entity.MlaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MlaId, value))
+                    {
+                        Entity.MlaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MlaId);
+                }
+            }
+        }
+
+        public string PilId
+        {
+            get { return Entity != null ? Entity.PilId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PilId, value))
+                    {
+                        Entity.PilId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PilId);
+                }
+            }
+        }
+
+        public string PartId
+        {
+            get { return Entity != null ? Entity.PartId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PartId, value))
+                    {
+                        Entity.PartId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartId);
+                }
+            }
+        }
+
+        public string SsnId
+        {
+            get { return Entity != null ? Entity.SsnId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SsnId, value))
+                    {
+                        Entity.SsnId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SsnId);
+                }
+            }
+        }
+
+        private bool _isPartSelectable = true;
+
+        public bool IsPartSelectable
+        {
+            get { return _isPartSelectable; }
+            set
+            {
+                _isPartSelectable = value;
+                RaisePropertyChanged(() => IsPartSelectable);
+            }
+        }
+
     }
 }

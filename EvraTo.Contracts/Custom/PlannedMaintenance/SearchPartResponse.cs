@@ -105,5 +105,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public bool IsPartSelectable { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
+        public string SsnId { get; set; }
     }
 }

@@ -12,6 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class VesselLookupForInsurancePreviewViewModel : BaseScrollCollection<EvraTo.Framework.Common.Module.ViewModelBase.VesselDetailsResponseViewModel>
@@ -25,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         #endregion Private & Protected
 
         #region Public Properties
-        public string VesselName => _vesselName;
+        public string VesselName { get { return _vesselName; } set { _vesselName = value; } }
         public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<Lookup>> StatusTypes => _statusTypes;
         public RelayCommand StatusSelectionChangeCommand => _statusSelectionChangeCommand ?? (_statusSelectionChangeCommand = new RelayCommand(SetSelectedStatusNumber)); 
         #endregion Public Properties
