@@ -333,11 +333,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        #endregion
-        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-        }
     }
 }

@@ -988,9 +988,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
-        public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
 
         public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
@@ -998,11 +995,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public CleanBallastTankDetailViewModel(INavigationContext context) : this(context, true)
-        {
-        }
-
-        public CleanBallastTankDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new CleanBallastTankDetail(), context, true, isStartMarkingDirty, true)
         {
         }
     }

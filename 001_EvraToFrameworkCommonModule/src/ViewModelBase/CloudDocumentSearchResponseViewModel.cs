@@ -701,10 +701,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CloudDocumentSearchResponseViewModel(CloudDocumentSearchResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public CloudDocumentSearchResponseViewModel(INavigationContext context) : this(context, true)
         {
         }

@@ -1622,25 +1622,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-        }
-
-        /// <summary>
-        /// The base receives a new empty CompanyEntityDetails, so Entity is non-null from
-        /// construction onward. The property guards matter only if Entity is later replaced with
-        /// null.
-        /// </summary>
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         public CompanyEntityDetailsViewModel(INavigationContext context) : this(context, true)
         {
         }
@@ -1681,17 +1662,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isTermsAndConditionDoc = value;
                 RaisePropertyChanged(() => IsTermsAndConditionDoc);
             }
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public CompanyEntityDetailsViewModel(INavigationContext context) : this(context, true)
-        {
-        }
     }
 }

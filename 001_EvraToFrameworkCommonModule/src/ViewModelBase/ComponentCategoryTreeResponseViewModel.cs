@@ -2543,9 +2543,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				_isRootNode = value;
 				RaisePropertyChanged(() => IsRootNode);
 			}
-		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context) : this(entity, context, true)
-		{
-		}
 
 		public ComponentCategoryTreeResponseViewModel(INavigationContext context) : this(context, true)
 		{

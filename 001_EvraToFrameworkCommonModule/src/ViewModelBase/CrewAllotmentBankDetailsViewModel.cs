@@ -433,10 +433,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public CrewAllotmentBankDetailsViewModel(CrewAllotmentBankDetails entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
     }
 }

@@ -399,10 +399,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => SrNum, ref _srNum, value); }
         }
 
-        public CrewCloudDocumentForLineupDetailViewModel(CrewCloudDocumentForLineupDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public CrewCloudDocumentForLineupDetailViewModel(CrewCloudDocumentForLineupDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -629,32 +629,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public event Action<CrewListDetailViewModel, bool> IsCrewLineupAttachmentPopupOpenChanged;
 
-        #region KPI Properties
-
-
-        #endregion
-
-        #region Commands
-
-
-
-
-
-
-
-
-
-
-
-        #endregion Commands
-
-        #region Constructor
-
-        public CrewListDetailViewModel(EvraTo.DataServices.Shared.Contracts.Crew.CrewListDetail entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         /// <summary>
         /// Wraps an existing entity. The third base argument is false here and true in the
         /// constructor below, which creates a new entity.

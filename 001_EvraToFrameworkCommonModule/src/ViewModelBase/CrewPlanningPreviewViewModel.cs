@@ -1450,10 +1450,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CrewPlanningPreviewViewModel(CrewPlanningPreview entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public CrewPlanningPreviewViewModel(INavigationContext context) : this(context, true)
         {
         }

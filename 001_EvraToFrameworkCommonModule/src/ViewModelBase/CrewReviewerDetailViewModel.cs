@@ -224,10 +224,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CrewReviewerDetailViewModel(CrewReviewerDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public CrewReviewerDetailViewModel(CrewReviewerDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -2905,16 +2905,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        public DefectWorkOrderViewModel(DefectWorkOrder entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public DefectWorkOrderViewModel(INavigationContext context) : this(context, true)
-        {
-        }
-
         public DefectWorkOrderViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new DefectWorkOrder(), context, true, isStartMarkingDirty, true)
         {

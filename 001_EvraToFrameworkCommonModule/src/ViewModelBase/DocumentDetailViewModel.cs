@@ -1959,10 +1959,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        public DocumentDetailViewModel(INavigationContext context) : this(context, true)
-        {
-        }
-
         public DocumentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new DocumentDetail(), context, true, isStartMarkingDirty, true)
         {

@@ -419,10 +419,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public EntitySparePartDetailViewModel(INavigationContext context) : this(context, true)
-        {
-        }
-
         public EntitySparePartDetailViewModel(INavigationContext context,
             bool isStartMarkingDirty) : base(new EntitySparePartDetail(), context, true, isStartMarkingDirty, true)
         {

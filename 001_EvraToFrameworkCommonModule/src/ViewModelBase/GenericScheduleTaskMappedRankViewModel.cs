@@ -252,16 +252,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
-        #endregion
-
-        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
 
         public GenericScheduleTaskMappedRankViewModel(INavigationContext context) : this(context, true)
         {

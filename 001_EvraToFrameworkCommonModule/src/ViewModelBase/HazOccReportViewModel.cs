@@ -162,11 +162,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             IsCheckedChanged?.Invoke();
         }
-        #endregion
-
-        public HazOccReportViewModel(HazOccReport entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
 
         public HazOccReportViewModel(HazOccReport entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)

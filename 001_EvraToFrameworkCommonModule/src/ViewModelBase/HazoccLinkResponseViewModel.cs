@@ -782,21 +782,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isHazoccSelectionEnable = value;
                 RaisePropertyChanged(() => IsHazoccSelectionEnable);
             }
-        public bool IsOffhireIncident
-        {
-            get { return _isOffhireIncident; }
-            set { Set(() => IsOffhireIncident, ref _isOffhireIncident, value); }
-        }
-
-        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public HazoccLinkResponseViewModel(INavigationContext context) : this(context, true)
         {

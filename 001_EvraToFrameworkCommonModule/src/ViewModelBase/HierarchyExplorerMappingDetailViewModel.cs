@@ -311,11 +311,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        #endregion
-
-        public HierarchyExplorerMappingDetailViewModel(EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

@@ -182,14 +182,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        /// <summary>
-        /// Always starts from a fresh, empty InspectionMaintainerAttributeDetail, so values must be
-        /// set after construction.
-        /// </summary>
-        public InspectionMaintainerAttributeDetailViewModel(InspectionMaintainerAttributeDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public InspectionMaintainerAttributeDetailViewModel(InspectionMaintainerAttributeDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();

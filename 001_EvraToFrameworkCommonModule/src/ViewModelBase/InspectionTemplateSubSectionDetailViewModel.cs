@@ -452,10 +452,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => UserDefinedListValues);
             }
         }
-
-        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-        }
     }
 }

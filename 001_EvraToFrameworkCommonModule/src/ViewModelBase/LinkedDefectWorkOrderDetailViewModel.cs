@@ -609,11 +609,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LinkedDefectWorkOrderDetailViewModel(INavigationContext context) : this(context, true)
         {
         }
-        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
     }
 
 }

@@ -269,15 +269,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.Insurance.NavigateInsuranceClaimsView(param);
         }
 
-        public LinkedInsuranceClaimResponseViewModel(LinkedInsuranceClaimResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedInsuranceClaimResponseViewModel(LinkedInsuranceClaimResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
         public LinkedInsuranceClaimResponseViewModel(INavigationContext context) : this(context, true)
         {
         }

@@ -755,10 +755,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
-        public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-            OnInitialised();
-        }
     }
 }

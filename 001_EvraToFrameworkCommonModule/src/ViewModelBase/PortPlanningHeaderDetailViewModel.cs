@@ -758,12 +758,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new PortPlanningHeaderDetail(), context, true)
         {
             OnInitialised();
-        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public PortPlanningHeaderDetailViewModel(INavigationContext context) : this(context, true)
-        {
-        }
     }
 }

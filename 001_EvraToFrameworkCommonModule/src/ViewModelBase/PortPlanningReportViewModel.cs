@@ -1140,9 +1140,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canOpenVoyageReporting = value;
                 RaisePropertyChanged(() => CanOpenVoyageReporting);
             }
-        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
 
         public PortPlanningReportViewModel(INavigationContext context) : this(context, true)
         {

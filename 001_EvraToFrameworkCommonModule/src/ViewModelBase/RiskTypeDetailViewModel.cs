@@ -204,27 +204,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
 
-        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-
-        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         public RiskTypeDetailViewModel(INavigationContext context) : this(context, true)
         {
-        }
-
-        public RiskTypeDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new RiskTypeDetail(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
         }
     }
 }

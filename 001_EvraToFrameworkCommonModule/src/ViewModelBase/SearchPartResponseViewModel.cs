@@ -1044,23 +1044,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return Entity != null ? Entity.ComponentName : default(string); }
 
-        public string ComponentId
-        {
-            get { return Entity == null ? default(string) : Entity.ComponentId; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ComponentName, value))
-                    {
-                        Entity.ComponentName = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ComponentName);
-                }
-            }
-        }
-
         public string PwhId
         {
             get { return Entity != null ? Entity.PwhId : default(string); }
@@ -1166,28 +1149,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsPartSelectable
         {
             get { return Entity != null ? Entity.IsPartSelectable : default(bool); }
-        public string PtsId
-        {
-            get { return Entity == null ? default(string) : Entity.PtsId; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsPartSelectable, value))
-                    {
-                        Entity.IsPartSelectable = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.IsPartSelectable);
-                    if (!Equals(Entity.PtsId, value))
-                    {
-                        Entity.PtsId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PtsId);
-                }
-            }
-        }
 
         public bool IsDeleted
         {
@@ -1207,11 +1168,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.IsDeleted);
                 }
             }
-
-        public SearchPartResponseViewModel(SearchPartResponse entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-            OnInitialised();
 
         public bool IsNewRecord
         {

@@ -710,15 +710,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _selectedColor = value;
                 RaisePropertyChanged(() => SelectedColor);
             }
-        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public UserDefinedListLibraryResponseViewModel(INavigationContext context) : this(context, true)
         {

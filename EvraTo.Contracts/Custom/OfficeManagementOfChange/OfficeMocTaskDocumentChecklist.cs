@@ -19,26 +19,11 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         public string ChecklistDescription { get; set; }
         [DataMember]
         public string Description { get; set; }
-        public string MtcId { get; set; }
-        [DataMember]
-        public string MtdId { get; set; }
-        [DataMember]
-        public string VesId { get; set; }
-        [DataMember]
-        public string MoaIdChecklist { get; set; }
-        [DataMember]
-        public string Description { get; set; }
-        [DataMember]
-        public string ChecklistDescription { get; set; }
-        [DataMember]
-        public string ChecklistStatusId { get; set; }
         [DataMember]
         public string ChecklistStatusDescription { get; set; }
         [DataMember]
         public bool IsRequired { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
-        [DataMember]
-        public string ChecklistStatusDescription { get; set; }
     }
 }

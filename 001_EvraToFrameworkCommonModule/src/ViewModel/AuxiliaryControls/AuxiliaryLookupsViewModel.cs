@@ -1237,18 +1237,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             set { Set(() => IsAuxiliaryExpenseRequired, ref _isAuxiliaryExpenseRequired, value); }
         }
 
-        public bool IsAuxiliaryGeneral1Required
-        {
-            get { return _isAuxiliaryGeneral1Required; }
-            set { Set(() => IsAuxiliaryGeneral1Required, ref _isAuxiliaryGeneral1Required, value); }
-        }
-
-        public bool IsAuxiliaryGeneral3Required
-        {
-            get { return _isAuxiliaryGeneral3Required; }
-            set { Set(() => IsAuxiliaryGeneral3Required, ref _isAuxiliaryGeneral3Required, value); }
-        }
-
         public bool IsAuxiliaryGroupRequired
         {
             get { return _isAuxiliaryGroupRequired; }
@@ -1281,18 +1269,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             }
             set { _isAuxiliaryEntityVesselRequired = value; }
             set { Set(() => IsAuxiliaryHfmc3Required, ref _isAuxiliaryHfmc3Required, value); }
-        }
-
-        public bool IsAuxiliaryInsuranceClaimRequired
-        {
-            get { return _isAuxiliaryInsuranceClaimRequired; }
-            set { Set(() => IsAuxiliaryInsuranceClaimRequired, ref _isAuxiliaryInsuranceClaimRequired, value); }
-        }
-
-        public bool IsAuxiliaryNationalityRequired
-        {
-            get { return _isAuxiliaryNationalityRequired; }
-            set { Set(() => IsAuxiliaryNationalityRequired, ref _isAuxiliaryNationalityRequired, value); }
         }
 
         public bool IsAuxiliaryProjectRequired
@@ -1347,24 +1323,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             get { return _general3Lookup; }
             set { _general3Lookup = value; }
             set { Set(() => IsAuxiliaryProjectRequired, ref _isAuxiliaryProjectRequired, value); }
-        }
-
-        public bool IsAuxiliaryRankRequired
-        {
-            get { return _isAuxiliaryRankRequired; }
-            set { Set(() => IsAuxiliaryRankRequired, ref _isAuxiliaryRankRequired, value); }
-        }
-
-        public bool IsAuxiliarySeasonalRequired
-        {
-            get { return _isAuxiliarySeasonalRequired; }
-            set { Set(() => IsAuxiliarySeasonalRequired, ref _isAuxiliarySeasonalRequired, value); }
-        }
-
-        public bool IsAuxiliaryVesselRequired
-        {
-            get { return _isAuxiliaryVesselRequired; }
-            set { Set(() => IsAuxiliaryVesselRequired, ref _isAuxiliaryVesselRequired, value); }
         }
 
         public AuxiliaryListLookupControlViewModel ProjectLookup

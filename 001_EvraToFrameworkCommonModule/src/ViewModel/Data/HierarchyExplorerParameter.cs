@@ -71,42 +71,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _vesselName = vesselName;
             _selectType = selectType;
         }
-        #endregion
-
-        private string _popupOriginModule;
-        public string PopupOriginModule
-        {
-            get { return _popupOriginModule; }
-            set { Set(() => PopupOriginModule, ref _popupOriginModule, value); }
-        }
-
-        private string _selectedComponentId;
-        public string SelectedComponentId
-        {
-            get { return _selectedComponentId; }
-            set { Set(() => SelectedComponentId, ref _selectedComponentId, value); }
-        }
-
-        private bool _showSelectedComponent;
-        public bool ShowSelectedComponent
-        {
-            get { return _showSelectedComponent; }
-            set { Set(() => ShowSelectedComponent, ref _showSelectedComponent, value); }
-        }
-
-        private bool _showMasterTree;
-        public bool ShowMasterTree
-        {
-            get { return _showMasterTree; }
-            set { Set(() => ShowMasterTree, ref _showMasterTree, value); }
-        }
-
-        private string _hierarchyTemplateId;
-        public string HierarchyTemplateId
-        {
-            get { return _hierarchyTemplateId; }
-            set { Set(() => HierarchyTemplateId, ref _hierarchyTemplateId, value); }
-        }
 
     }
 }

@@ -1184,10 +1184,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
         partial void OnDmSequenceNoChanged();
         partial void OnIsExpandedChanged();
 
-        public OfficeDocManDirectoryResponseViewModel(OfficeDocManDirectoryResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public OfficeDocManDirectoryResponseViewModel(INavigationContext context) : this(context, true)
         {
         }

@@ -169,15 +169,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine {
         partial void OnCategoryChanging(ref String value);
         partial void OnCategoryChanged();
 
-        public ProjectLookupSearchResponseViewModel(ProjectLookupSearchResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public ProjectLookupSearchResponseViewModel(ProjectLookupSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
         public ProjectLookupSearchResponseViewModel(INavigationContext context) : this(context, true)
         {
         }

@@ -1093,11 +1093,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         public SentinelVesselModelChildValueDetailResponseViewModel(INavigationContext context) : this(context, true)
         {
         }
-
-        public SentinelVesselModelChildValueDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new SentinelVesselModelChildValueDetailResponse(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
     }
 }

@@ -637,15 +637,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 		{
 		}
 
-		/// <summary>
-		/// Initializes a new instance of the <see cref="LinkedEPermitDetailResponseViewModel"/> class.
-		/// </summary>
-		/// <param name="context">The context.</param>
-		/// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
-		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context) : this(entity, context, true)
-		{
-		}
-
 		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
 		{
             OnInitialised();
@@ -788,15 +779,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 
             // The base cleanup runs last, after this class has released its own references.
             base.Cleanup();
-		}
-
-		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context) : this(entity, context, true)
-		{
-		}
-
-		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, false, isStartMarkingDirty, true)
-		{
 		}
 
 		public LinkedEPermitDetailResponseViewModel(INavigationContext context) : this(context, true)

@@ -388,10 +388,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         partial void OnPlaIdChanging(ref string value);
         partial void OnPlaIdChanged();
 
-        public BreakInHeaderResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public BreakInHeaderResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -1,17 +1,6 @@
 namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 {
     /// <summary>
-    /// The kinds of staff a management-of-change task can assign; the key is the member name.
-    /// </summary>
-    public enum MOCStaffType
-    {
-        AdditionalStaff,
-        Crew,
-        Office,
-        OnShore,
-        Ship,
-        ThirdParty,
-        VesselStaff,
     /// Who a management of change task is assigned to: the ship's own staff, shore or additional
     /// staff named by person, or a third party. A task stores the key value as its StaffTypeId;
     /// without a KeyValue, GetKeyValue gives the member name.
