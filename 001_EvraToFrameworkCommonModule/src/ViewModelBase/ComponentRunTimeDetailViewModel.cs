@@ -253,8 +253,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private bool _isRunningHours;
+        private bool _isInitialReading;
 
-        public  IsInitialReading
+        public bool IsInitialReading
         {
             get
             {

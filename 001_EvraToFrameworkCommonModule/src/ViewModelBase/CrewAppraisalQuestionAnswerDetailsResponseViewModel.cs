@@ -542,7 +542,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public  SelectedAnswer
+        public CrewAppraisalQuestionAnswerListViewModel SelectedAnswer
         {
             get
             {
