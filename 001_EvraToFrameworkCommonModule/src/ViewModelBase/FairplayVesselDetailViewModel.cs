@@ -143,6 +143,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string ImoNumber
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.ImoNumber;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.ImoNumber, value)))
+                    {
+                        Entity.ImoNumber = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ImoNumber);
+                }
+            }
+        }
+
+        public string VesselName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.VesselName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.VesselName, value)))
+                    {
+                        Entity.VesselName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselName);
+                }
+            }
+        }
+
+        public string VesselFlag
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.VesselFlag;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.VesselFlag, value)))
+                    {
+                        Entity.VesselFlag = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselFlag);
+                }
+            }
+        }
+
+        public string VesselTypeId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.VesselTypeId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.VesselTypeId, value)))
+                    {
+                        Entity.VesselTypeId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselTypeId);
+                }
+            }
+        }
+
         /// <summary>
         /// Wraps an existing record, so it starts as not new.
         /// </summary>

@@ -118,6 +118,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Characters a crew name must not contain; null allows any character.
+        /// </summary>
+        public System.Text.RegularExpressions.Regex InValidLetterRegex { get; set; }
+
+        /// <summary>
         /// Blank parts are dropped before joining, so "Smith" and null give "Smith". A null regex
         /// skips the character check, leaving only the length test.
         /// </summary>
@@ -659,6 +664,69 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     this.RaisePropertyChanged(() => this.IsOnsigner);
+                }
+            }
+        }
+
+        public DateTime? ArrivalDate
+        {
+            get
+            {
+                return (Entity == null) ? default(DateTime?) : Entity.ArrivalDate;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.ArrivalDate, value)))
+                    {
+                        Entity.ArrivalDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => ArrivalDate);
+                }
+            }
+        }
+
+        public DateTime? DepartureDate
+        {
+            get
+            {
+                return (Entity == null) ? default(DateTime?) : Entity.DepartureDate;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.DepartureDate, value)))
+                    {
+                        Entity.DepartureDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => DepartureDate);
+                }
+            }
+        }
+
+        public bool IsOnsignerCrew
+        {
+            get
+            {
+                return (Entity == null) ? default(bool) : Entity.IsOnsignerCrew;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IsOnsignerCrew, value)))
+                    {
+                        Entity.IsOnsignerCrew = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IsOnsignerCrew);
                 }
             }
         }

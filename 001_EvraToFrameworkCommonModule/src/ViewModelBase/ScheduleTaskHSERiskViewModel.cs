@@ -611,5 +611,68 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string HsvId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.HsvId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.HsvId, value)))
+                    {
+                        Entity.HsvId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HsvId);
+                }
+            }
+        }
+
+        public string Impact
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Impact;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Impact, value)))
+                    {
+                        Entity.Impact = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Impact);
+                }
+            }
+        }
+
+        public string TaskName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.TaskName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.TaskName, value)))
+                    {
+                        Entity.TaskName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TaskName);
+                }
+            }
+        }
     }
 }

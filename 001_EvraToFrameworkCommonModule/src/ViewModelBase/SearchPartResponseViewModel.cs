@@ -51,6 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private RelayCommand _viewAllocatedSpareDetailCommand;
         private RelayCommand _navigateStockDetailCommand;
         private RelayCommand _navigateSparesCommand;
+        private bool _isPartSelectable = true;
 
         #endregion
 
@@ -448,6 +449,83 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string LocationId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.LocationId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.LocationId, value)))
+                    {
+                        Entity.LocationId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => LocationId);
+                }
+            }
+        }
+
+        public string MlaId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.MlaId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.MlaId, value)))
+                    {
+                        Entity.MlaId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => MlaId);
+                }
+            }
+        }
+
+        public string VesselInventoryId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.VesselInventoryId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.VesselInventoryId, value)))
+                    {
+                        Entity.VesselInventoryId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => VesselInventoryId);
+                }
+            }
+        }
+
+        public bool IsPartSelectable
+        {
+            get
+            {
+                return _isPartSelectable;
+            }
+            set
+            {
+                _isPartSelectable = value;
+                RaisePropertyChanged(() => IsPartSelectable);
+            }
+        }
+
         #endregion
 
         #region Methods

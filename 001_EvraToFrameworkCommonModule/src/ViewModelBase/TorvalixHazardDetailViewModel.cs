@@ -746,6 +746,72 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#region Hazard selections
 
+		string _riskArea;
+		/// <summary>
+		/// Risk number and work activity shown for a work-activity row
+		/// </summary>
+		public string RiskArea
+		{
+			get { return _riskArea; }
+			set { Set(() => RiskArea, ref _riskArea, value); }
+		}
+
+		DateTime? _nextAssessment;
+		public DateTime? NextAssessment
+		{
+			get { return _nextAssessment; }
+			set { Set(() => NextAssessment, ref _nextAssessment, value); }
+		}
+
+		string _systemAreaId;
+		public string SystemAreaId
+		{
+			get { return _systemAreaId; }
+			set { Set(() => SystemAreaId, ref _systemAreaId, value); }
+		}
+
+		string _systemAreaDescription;
+		public string SystemAreaDescription
+		{
+			get { return _systemAreaDescription; }
+			set { Set(() => SystemAreaDescription, ref _systemAreaDescription, value); }
+		}
+
+		string _workActivityId;
+		public string WorkActivityId
+		{
+			get { return _workActivityId; }
+			set { Set(() => WorkActivityId, ref _workActivityId, value); }
+		}
+
+		string _workActivityDescription;
+		public string WorkActivityDescription
+		{
+			get { return _workActivityDescription; }
+			set { Set(() => WorkActivityDescription, ref _workActivityDescription, value); }
+		}
+
+		string _ragIdOfWorkActivity;
+		public string RAGId
+		{
+			get { return _ragIdOfWorkActivity; }
+			set { Set(() => RAGId, ref _ragIdOfWorkActivity, value); }
+		}
+
+		string _jraIdOfWorkActivity;
+		public string JRaId
+		{
+			get { return _jraIdOfWorkActivity; }
+			set { Set(() => JRaId, ref _jraIdOfWorkActivity, value); }
+		}
+
+		int _refNum;
+		public int RefNum
+		{
+			get { return _refNum; }
+			set { Set(() => RefNum, ref _refNum, value); }
+		}
+
 		string _parentId;
 		/// <summary>
 		/// Risk number of the risk assessment this hazard is listed under

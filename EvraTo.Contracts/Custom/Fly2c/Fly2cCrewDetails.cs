@@ -48,5 +48,11 @@ namespace EvraTo.Contracts.Custom.Fly2c
         public string DocCountryIso2 { get; set; }
         [DataMember]
         public bool IsOnsigner { get; set; }
+        [DataMember]
+        public DateTime? ArrivalDate { get; set; }
+        [DataMember]
+        public DateTime? DepartureDate { get; set; }
+        [DataMember]
+        public bool IsOnsignerCrew { get; set; }
     }
 }

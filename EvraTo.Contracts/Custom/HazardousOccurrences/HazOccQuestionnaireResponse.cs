@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.HazardousOccurrences
@@ -28,6 +29,6 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         [DataMember]
         public string PlanningAuthorisedByUserName { get; set; }
         [DataMember]
-        public string Questions { get; set; }
+        public List<HazOccQuestions> Questions { get; set; }
     }
 }

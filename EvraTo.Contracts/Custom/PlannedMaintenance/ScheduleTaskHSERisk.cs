@@ -36,5 +36,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string VesId { get; set; }
         [DataMember]
         public DateTime? DeletedDate { get; set; }
+        [DataMember]
+        public string TaskName { get; set; }
     }
 }

@@ -148,5 +148,89 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FleetMessageMaintainer
                 RaisePropertyChanged(() => FleetLookup);
             }
         }
+
+        public string FMMId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.FMMId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.FMMId, value)))
+                    {
+                        Entity.FMMId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => FMMId);
+                }
+            }
+        }
+
+        public string FMMMsg
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.FMMMsg;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.FMMMsg, value)))
+                    {
+                        Entity.FMMMsg = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => FMMMsg);
+                }
+            }
+        }
+
+        public string FMPId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.FMPId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.FMPId, value)))
+                    {
+                        Entity.FMPId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => FMPId);
+                }
+            }
+        }
+
+        public string FleetId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.FleetId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.FleetId, value)))
+                    {
+                        Entity.FleetId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => FleetId);
+                }
+            }
+        }
     }
 }

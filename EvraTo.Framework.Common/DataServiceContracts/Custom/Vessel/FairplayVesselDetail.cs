@@ -15,5 +15,13 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel
         public string VesselId { get; set; }
         [DataMember]
         public string VesselStatusId { get; set; }
+        [DataMember]
+        public string ImoNumber { get; set; }
+        [DataMember]
+        public string VesselName { get; set; }
+        [DataMember]
+        public string VesselFlag { get; set; }
+        [DataMember]
+        public string VesselTypeId { get; set; }
     }
 }
