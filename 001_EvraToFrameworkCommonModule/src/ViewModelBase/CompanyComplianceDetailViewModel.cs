@@ -406,6 +406,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public ProgressIndicator Progress
+        {
+            get
+            {
+                return _progress;
+            }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
         #endregion
 
         #region Navigation Properties

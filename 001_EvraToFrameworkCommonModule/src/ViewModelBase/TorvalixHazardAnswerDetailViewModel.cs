@@ -27,6 +27,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private RiskTypeDetailViewModel _selectedLikelihood;
         private RiskTypeDetailViewModel _selectedSeverity;
         private RiskTypeDetailViewModel _selectedRisk;
+        private List<GenericHazardAnswerDetail> _genericHazardAnswerDetails;
+        private List<TorvalixAdditionalHazardAnswerDetail> _additionalHazardAnswerDetails;
         #endregion
 
         #region Event(s)
@@ -63,6 +65,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string JchRiskDescription { get { return Entity != null ? Entity.JchRiskDescription : null; } set { if (Entity != null) { if (!Equals(Entity.JchRiskDescription, value)) { Entity.JchRiskDescription = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => JchRiskDescription); } } }
 
         public bool JchIsDeleted { get { return Entity != null && Entity.JchIsDeleted; } set { if (Entity != null) { if (!Equals(Entity.JchIsDeleted, value)) { Entity.JchIsDeleted = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => JchIsDeleted); } } }
+
+        public List<GenericHazardAnswerDetail> GenericHazardAnswerDetails
+        {
+            get
+            {
+                return _genericHazardAnswerDetails;
+            }
+            set
+            {
+                _genericHazardAnswerDetails = value;
+                RaisePropertyChanged(() => GenericHazardAnswerDetails);
+            }
+        }
+
+        public List<TorvalixAdditionalHazardAnswerDetail> AdditionalHazardAnswerDetails
+        {
+            get
+            {
+                return _additionalHazardAnswerDetails;
+            }
+            set
+            {
+                _additionalHazardAnswerDetails = value;
+                RaisePropertyChanged(() => AdditionalHazardAnswerDetails);
+            }
+        }
 
         #endregion
 

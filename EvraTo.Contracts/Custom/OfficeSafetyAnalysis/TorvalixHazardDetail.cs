@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
     public class TorvalixHazardDetail
     {
         [DataMember]
-        public List<object> AdditionalHazardAnswerDetails { get; set; }
+        public List<TorvalixAdditionalHazardAnswerDetail> AdditionalHazardAnswerDetails { get; set; }
         [DataMember]
         public int? JahLevel { get; set; }
         [DataMember]
@@ -34,7 +34,7 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public string RiskFactorDescription { get; set; }
         [DataMember]
-        public List<object> GenericHazardAnswerDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.Risk_Assessment.GenericHazardAnswerDetail> GenericHazardAnswerDetails { get; set; }
         [DataMember]
         public string RhtId { get; set; }
         [DataMember]
@@ -90,7 +90,7 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public string RAT_Risk { get; set; }
         [DataMember]
-        public List<object> HazardAnswerDetails { get; set; }
+        public List<TorvalixHazardAnswerDetail> HazardAnswerDetails { get; set; }
 
         public TorvalixHazardDetail GetClone()
         {

@@ -29,6 +29,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
 
         private BaseImageViewModel _thumbnail;
 
+        public ProgressIndicator Progress
+        {
+            get
+            {
+                return _progress;
+            }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
         /// <summary>
         /// Wraps a new CloudFile marked for upload. Setting FileName first derives the short name
         /// and file type.
