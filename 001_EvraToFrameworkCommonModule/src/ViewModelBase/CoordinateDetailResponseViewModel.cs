@@ -49,6 +49,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Whole degrees of a decimal coordinate, truncated toward zero: 10.25 gives 10 and -10.25
+        /// gives -10.
+        /// </summary>
+        private int ExtractDegrees(double value)
+        {
+            return (int)Math.Truncate(value);
+        }
+
+        /// <summary>
         /// Works on the absolute value so that south and west inputs give positive minutes. The
         /// fraction of a degree is turned into minutes and rounded to one decimal: 10.25 gives 0.25
         /// * 60 = 15.0.

@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
    public partial class CreateBudgetOptionRequestViewModel : BaseEntityWrapper<CreateBudgetOptionRequest>
     {
+        private bool _fromOperationalBudgets;
         #region Event
         /// <summary>
         /// These are public delegate fields rather than events. Assigning one replaces any earlier
@@ -926,6 +927,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool FromOperationalBudgets
+        {
+            get
+            {
+                return _fromOperationalBudgets;
+            }
+            set
+            {
+                _fromOperationalBudgets = value;
+                RaisePropertyChanged(() => FromOperationalBudgets);
+            }
+        }
+
         #endregion
 
         #region Private Methods      

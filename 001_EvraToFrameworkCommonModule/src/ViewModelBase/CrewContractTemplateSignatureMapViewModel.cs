@@ -207,5 +207,89 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCrewSignature);
             }
         }
+
+        public double HelloSignX
+        {
+            get
+            {
+                return (Entity == null) ? default(double) : Entity.HelloSignX;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.HelloSignX, value)))
+                    {
+                        Entity.HelloSignX = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HelloSignX);
+                }
+            }
+        }
+
+        public double HelloSignY
+        {
+            get
+            {
+                return (Entity == null) ? default(double) : Entity.HelloSignY;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.HelloSignY, value)))
+                    {
+                        Entity.HelloSignY = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HelloSignY);
+                }
+            }
+        }
+
+        public double HelloSignWidth
+        {
+            get
+            {
+                return (Entity == null) ? default(double) : Entity.HelloSignWidth;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.HelloSignWidth, value)))
+                    {
+                        Entity.HelloSignWidth = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HelloSignWidth);
+                }
+            }
+        }
+
+        public double HelloSignHeight
+        {
+            get
+            {
+                return (Entity == null) ? default(double) : Entity.HelloSignHeight;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.HelloSignHeight, value)))
+                    {
+                        Entity.HelloSignHeight = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HelloSignHeight);
+                }
+            }
+        }
     }
 }

@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// compares against it to detect a real change.
         /// </summary>
         private string _mobilisationNotesBeforeEdit;
+
+        /// <summary>
+        /// Raised with the service id and the notes when edited mobilisation notes are saved.
+        /// </summary>
+        public event Action<string, string> OnSaveMobilisationNotesRequested;
         private string _planningStatusShortCode;
         private string _planningStatusDescription;
         private bool _canViewGangway;
@@ -1128,6 +1133,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
             base.RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Keeps the notes as they were before editing, so a save is offered only for a change.
+        /// </summary>
+        private void EditMobilisationNotes()
+        {
+            _mobilisationNotesBeforeEdit = MobilisationServiceNotes;
+
+            RaiseCommandChanges();
         }
 
         /// <summary>

@@ -26,6 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _notesTypeDescription;
         private string _shortNote;
         private bool _isOverrideValidationFromSummary;
+        private string _noteTypesDescription;
 
         public string CrewId
         {
@@ -359,6 +360,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => AttachmentCount);
                 }
+            }
+        }
+
+        public string NoteTypesDescription
+        {
+            get
+            {
+                return _noteTypesDescription;
+            }
+            set
+            {
+                _noteTypesDescription = value;
+                RaisePropertyChanged(() => NoteTypesDescription);
             }
         }
 

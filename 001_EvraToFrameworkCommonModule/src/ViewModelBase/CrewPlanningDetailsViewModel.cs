@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Private Fields
         private bool _isInEditMode;
         private string _mobilisationNotes;
+
+        /// <summary>
+        /// Raised with the service id and the notes when edited mobilisation notes are saved.
+        /// </summary>
+        public event Action<string, string> OnSaveMobilisationNotesRequested;
         private bool _isStatusVisible;
         private string _planningStatusShortCode;
         private string _planningStatusDescription;
@@ -2162,6 +2167,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void NavigateLineup()
         {
             VMService.ModuleNavigationService.Crew.NavigateToCrewlistLineupTab(VesselId, VesselName, LineUpId);
+        }
+
+        /// <summary>
+        /// Keeps the notes as they were before editing, so a save is offered only for a change.
+        /// </summary>
+        private void EditMobilisationNotes()
+        {
+            _mobilisationNotes = MobilisationNotes;
+
+            RaiseCommandChanges();
         }
 
         /// <summary>

@@ -13,5 +13,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         public string FMPId { get; set; }
         [DataMember]
         public string FleetId { get; set; }
+        [DataMember]
+        public string FltDesc { get; set; }
     }
 }

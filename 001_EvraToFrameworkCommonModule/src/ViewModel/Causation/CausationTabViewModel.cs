@@ -26,6 +26,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
 		readonly string _defectWorkOrderId;
 		readonly string _vesId;
 		readonly bool _isDefectCausationMandatory = false;
+		private TabCollectionViewModel _tabItems;
+
+		/// <summary>
+		/// Direct cause, root cause and investigation findings sub-tabs.
+		/// </summary>
+		public TabCollectionViewModel TabItems
+		{
+			get => _tabItems;
+			set => Set(() => TabItems, ref _tabItems, value);
+		}
 
 		/// <summary>
 		/// When causation is optional this returns true at once, without updating IsTabValid or

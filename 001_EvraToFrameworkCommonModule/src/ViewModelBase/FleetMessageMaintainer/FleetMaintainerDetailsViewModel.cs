@@ -232,5 +232,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FleetMessageMaintainer
                 }
             }
         }
+
+        public string FltDesc
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.FltDesc;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.FltDesc, value)))
+                    {
+                        Entity.FltDesc = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => FltDesc);
+                }
+            }
+        }
     }
 }
