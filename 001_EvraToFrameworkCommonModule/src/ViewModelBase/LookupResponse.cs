@@ -547,6 +547,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <seealso cref="BaseEntityWrapper{T}" />
 	public class InvoiceMemoResponseViewModel : BaseEntityWrapper<InvoiceMemoResponse>
 	{ 
+		public InvoiceMemoResponseViewModel(InvoiceMemoResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 		/// <summary>  Gets or sets the entity MemoId. </summary> 
 		public string MemoId
 		{

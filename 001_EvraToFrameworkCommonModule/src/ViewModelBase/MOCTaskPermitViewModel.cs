@@ -725,6 +725,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public MOCTaskPermitViewModel()
+        {
+        }
+
         public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, INavigationContext context)
             : base(entity, context, false, true, true)
         {

@@ -1,4 +1,5 @@
 using System.Runtime.InteropServices.WindowsRuntime;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data {
@@ -14,6 +15,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data {
         /// To know expander is expanded or not 
         /// </summary>
         private bool _isExpanded;
+
+        public ExpanderHeaderViewModel(INavigationContext context, string title)
+            : base(context)
+        {
+            _title = title;
+        }
 
         public string Title {
             get { return _title; }
