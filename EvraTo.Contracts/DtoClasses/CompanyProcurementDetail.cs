@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -24,6 +25,6 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string DummyProperty { get; set; }
         [DataMember]
-        public string WebUserIds { get; set; }
+        public List<WebUserId> WebUserIds { get; set; }
     }
 }

@@ -529,5 +529,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselRotationAngle);
             }
         }
+
+        public Telerik.Windows.Controls.Map.Location Location
+        {
+            get
+            {
+                return _location;
+            }
+            set
+            {
+                _location = value;
+                RaisePropertyChanged(() => Location);
+            }
+        }
     }
 }

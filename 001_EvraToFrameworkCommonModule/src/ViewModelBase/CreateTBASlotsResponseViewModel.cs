@@ -401,6 +401,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public List<PlannedRelieverDetail> PlannedRelieverDetail
+        {
+            get
+            {
+                return _plannedRelieverDetail;
+            }
+            set
+            {
+                _plannedRelieverDetail = value;
+                RaisePropertyChanged(() => PlannedRelieverDetail);
+            }
+        }
+
         #endregion
 
         #region Constructor

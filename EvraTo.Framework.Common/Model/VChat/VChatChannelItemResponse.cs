@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VChat
     public class VChatChannelItemResponse
     {
         [DataMember]
-        public string latestMessage { get; set; }
+        public VChatMessage latestMessage { get; set; }
         [DataMember]
         public string channelId { get; set; }
         [DataMember]

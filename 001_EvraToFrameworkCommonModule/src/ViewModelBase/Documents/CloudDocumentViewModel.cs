@@ -28,6 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
         private UploadStates _uploadState;
 
         private BaseImageViewModel _thumbnail;
+        private DocumentFileType _documentFileType;
 
         public ProgressIndicator Progress
         {
@@ -39,6 +40,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
             {
                 _progress = value;
                 RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public DocumentFileType DocumentFileType
+        {
+            get
+            {
+                return _documentFileType;
+            }
+            set
+            {
+                _documentFileType = value;
+                RaisePropertyChanged(() => DocumentFileType);
             }
         }
 
