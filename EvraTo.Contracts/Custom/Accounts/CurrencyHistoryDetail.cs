@@ -22,7 +22,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public DateTime? CrhAuthorisedOn { get; set; }
         [DataMember]
-        public string UserDetailCreator { get; set; }
+        public UserDetail UserDetailCreator { get; set; }
         [DataMember]
         public RoleDetail Role_ { get; set; }
         [DataMember]

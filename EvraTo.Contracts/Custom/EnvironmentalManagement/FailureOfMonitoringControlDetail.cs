@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public List<object> DefectDetail { get; set; }
         [DataMember]
-        public string OilRecord { get; set; }
+        public OilRecord OilRecord { get; set; }
         [DataMember]
         public string DischargeTypeId { get; set; }
         [DataMember]

@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public CrewPoolEntityDetails CrewPool___ { get; set; }
         [DataMember]
-        public string Fleet { get; set; }
+        public FleetDetails Fleet { get; set; }
         [DataMember]
         public CompanyDetailsEntity CompanyCoordinatingOffice { get; set; }
         [DataMember]

@@ -243,27 +243,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         }
         #endregion
 
-        /// <summary>
-        /// A null or empty childList leaves HaveChild false and gives an empty ChildList, never
-        /// null.
-        /// </summary>
-        public DangerousGoodsTypeViewModel(global::EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType entity, INavigationContext context, Action selectionChange, List<global::EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType> childList) : this(entity, context)
-        {
-            _onSelectionChange = selectionChange;
-            if (childList != null && childList.Any())
-            {
-                HaveChild = true;
-                // Children get a null child list, so the tree is at most two levels deep and every
-                // child is a leaf. Children share this node's context and callback.
-                ChildList = childList.Select(w => new DangerousGoodsTypeViewModel(w, NavigationContext, _onSelectionChange, null))
-                    .ToList();
-            }
-            else
-            {
-                ChildList = new List<DangerousGoodsTypeViewModel>();
-            }
-        }
-
         #endregion
         
 		#region Events

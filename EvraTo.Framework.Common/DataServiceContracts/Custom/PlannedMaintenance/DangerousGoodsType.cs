@@ -9,5 +9,9 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         public string DglParentId { get; set; }
         [DataMember]
         public string DglId { get; set; }
+        [DataMember]
+        public string DglClassification { get; set; }
+        [DataMember]
+        public string DglDescription { get; set; }
     }
 }

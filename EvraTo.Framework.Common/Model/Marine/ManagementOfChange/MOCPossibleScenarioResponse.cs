@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.Common;
 
 namespace EvraTo.Framework.Common.Model.Marine.ManagementOfChange
 {
@@ -11,22 +12,22 @@ namespace EvraTo.Framework.Common.Model.Marine.ManagementOfChange
         [DataMember]
         public string WorkflowName { get; set; }
         [DataMember]
-        public List<object> RequestForChangeList { get; set; }
+        public List<WorkFlowDetailResponse> RequestForChangeList { get; set; }
         [DataMember]
-        public List<object> ApprovalPendingList { get; set; }
+        public List<WorkFlowDetailResponse> ApprovalPendingList { get; set; }
         [DataMember]
-        public List<object> FinalApprovalPendingList { get; set; }
+        public List<WorkFlowDetailResponse> FinalApprovalPendingList { get; set; }
         [DataMember]
-        public List<object> OfficeApprovalPendingList { get; set; }
+        public List<WorkFlowDetailResponse> OfficeApprovalPendingList { get; set; }
         [DataMember]
-        public List<object> ChangeApprovedList { get; set; }
+        public List<WorkFlowDetailResponse> ChangeApprovedList { get; set; }
         [DataMember]
-        public List<object> FinalChangeApprovedList { get; set; }
+        public List<WorkFlowDetailResponse> FinalChangeApprovedList { get; set; }
         [DataMember]
-        public List<object> ClosedList { get; set; }
+        public List<WorkFlowDetailResponse> ClosedList { get; set; }
         [DataMember]
-        public List<object> CancelledList { get; set; }
+        public List<WorkFlowDetailResponse> CancelledList { get; set; }
         [DataMember]
-        public List<object> ChangeImplementedList { get; set; }
+        public List<WorkFlowDetailResponse> ChangeImplementedList { get; set; }
     }
 }
