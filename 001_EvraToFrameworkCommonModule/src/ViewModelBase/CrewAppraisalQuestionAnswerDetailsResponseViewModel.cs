@@ -548,7 +548,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public  SelectedAnswer
+        public CrewAppraisalQuestionAnswerListViewModel SelectedAnswer
         {
             get
             {

@@ -619,6 +619,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string Impact
         {
             get { return Entity == null ? default(string) : Entity.Impact; }
+        public string HsvId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.HsvId;
+            }
             set
             {
                 if (Entity != null)
@@ -628,7 +634,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         Entity.Impact = value;
                         AddConditionalIsDirty();
                     }
+                    if (!(Object.Equals(Entity.HsvId, value)))
+                    {
+                        Entity.HsvId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => HsvId);
+                }
+            }
+        }
+
+        public string Impact
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Impact;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Impact, value)))
+                    {
+                        Entity.Impact = value;
+                        this.AddConditionalIsDirty();
+                    }
+
                     RaisePropertyChanged(() => Impact);
+                }
+            }
+        }
+
+        public string TaskName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.TaskName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.TaskName, value)))
+                    {
+                        Entity.TaskName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TaskName);
                 }
             }
         }

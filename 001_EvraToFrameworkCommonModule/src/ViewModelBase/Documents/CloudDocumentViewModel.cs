@@ -28,6 +28,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
         private UploadStates _uploadState;
 
         private BaseImageViewModel _thumbnail;
+        private DocumentFileType _documentFileType;
+
+        public ProgressIndicator Progress
+        {
+            get
+            {
+                return _progress;
+            }
+            set
+            {
+                _progress = value;
+                RaisePropertyChanged(() => Progress);
+            }
+        }
+
+        public DocumentFileType DocumentFileType
+        {
+            get
+            {
+                return _documentFileType;
+            }
+            set
+            {
+                _documentFileType = value;
+                RaisePropertyChanged(() => DocumentFileType);
+            }
+        }
 
         /// <summary>
         /// Wraps a new CloudFile marked for upload. Setting FileName first derives the short name

@@ -241,6 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
 		public DangerousGoodsTypeViewModel()
         {
         }
+        #endregion
 
         #endregion
         
