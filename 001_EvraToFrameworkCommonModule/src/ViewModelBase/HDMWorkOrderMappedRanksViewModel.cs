@@ -2,11 +2,20 @@ using System;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMWorkOrderMappedRanksViewModel : BaseEntityWrapper<HDMWorkOrderMappedRanks>
     {
+        public HDMWorkOrderMappedRanksViewModel(HDMWorkOrderMappedRanks entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public HDMWorkOrderMappedRanksViewModel(HDMWorkOrderMappedRanks entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Public Fields
 
         /// <summary>

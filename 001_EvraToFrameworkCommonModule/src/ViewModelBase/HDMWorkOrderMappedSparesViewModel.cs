@@ -2,11 +2,21 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMWorkOrderMappedSparesViewModel : BaseEntityWrapper<HDMWorkOrderMappedSpares>
     {
+        public HDMWorkOrderMappedSparesViewModel(HDMWorkOrderMappedSpares entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public HDMWorkOrderMappedSparesViewModel(HDMWorkOrderMappedSpares entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// Callbacks for the owning screen, each invoked only when set. SelectionChanged fires only
         /// through RaiseSelectionChanged, which no shown member calls.

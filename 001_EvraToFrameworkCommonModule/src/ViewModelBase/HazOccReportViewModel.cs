@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -10,6 +11,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HazOccReportViewModel : BaseEntityWrapper<HazOccReport>
     {
+        public HazOccReportViewModel(HazOccReport entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public HazOccReportViewModel(HazOccReport entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         private bool _isChecked;
         public Action IsCheckedChanged;
 

@@ -6,12 +6,22 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UpdateHistoricalCounterReadingResponseViewModel
         : BaseEntityWrapper<UpdateHistoricalCounterReadingResponse>
     {
+        public UpdateHistoricalCounterReadingResponseViewModel(UpdateHistoricalCounterReadingResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public UpdateHistoricalCounterReadingResponseViewModel(UpdateHistoricalCounterReadingResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #region private fields
 
         private int? _lastMeterReading;

@@ -4,11 +4,20 @@ using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UserPreferenceCategoryDetailReposneViewModel : BaseEntityWrapper<UserPreferenceCategoryDetailReposne>
     {
+        public UserPreferenceCategoryDetailReposneViewModel(UserPreferenceCategoryDetailReposne entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public UserPreferenceCategoryDetailReposneViewModel(UserPreferenceCategoryDetailReposne entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Every property here forwards to Entity; with no Entity the getter gives the type's
         /// default and the setter does nothing, not even raise a change notice.
@@ -32,10 +41,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => PcdId);
                 }
             }
-        }
+		}
 		
         public string Name
-        {
+		{
             get { return Entity == null ? default(string) : Entity.Name; }
             set
             {
@@ -49,10 +58,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => Name);
                 }
             }
-        }
+		}
 		
         public string ParameterValue
-        {
+		{
             get { return Entity == null ? default(string) : Entity.ParameterValue; }
             set
             {
@@ -66,10 +75,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => ParameterValue);
                 }
             }
-        }
+		}
 		
         public string UserId
-        {
+		{
             get { return Entity == null ? default(string) : Entity.UserId; }
             set
             {
@@ -83,10 +92,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => UserId);
                 }
             }
-        }
+		}
 		
         public string VesselId
-        {
+		{
             get { return Entity == null ? default(string) : Entity.VesselId; }
             set
             {
@@ -100,10 +109,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => VesselId);
                 }
             }
-        }
+		}
 		
         public string OfficeId
-        {
+		{
             get { return Entity == null ? default(string) : Entity.OfficeId; }
             set
             {
@@ -117,10 +126,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => OfficeId);
                 }
             }
-        }
+		}
 		
         public string CountryId
-        {
+		{
             get { return Entity == null ? default(string) : Entity.CountryId; }
             set
             {
@@ -134,14 +143,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => CountryId);
                 }
             }
-        }
+		}
 		
         /// <summary>
         /// Object.Equals on the nullable date treats two nulls as equal, so clearing an already
         /// empty date does not mark the record dirty.
         /// </summary>
         public DateTime? CreatedDate
-        {
+		{
             get { return Entity == null ? default(DateTime?) : Entity.CreatedDate; }
             set
             {
@@ -155,6 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => CreatedDate);
                 }
             }
-        }
+		}
     }
 }

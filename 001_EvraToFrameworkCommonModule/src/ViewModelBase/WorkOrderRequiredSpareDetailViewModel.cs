@@ -16,6 +16,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkOrderRequiredSpareDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<WorkOrderRequiredSpareDetail>
     {
+        public WorkOrderRequiredSpareDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public WorkOrderRequiredSpareDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new WorkOrderRequiredSpareDetail(), context, true, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #region Fields
 
         private string _vesselId;

@@ -7,6 +7,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
     public partial class ReportWorkDoneReopenDetailViewModel : BaseEntityWrapper<ReportWorkDoneReopenDetail>
     {
+        public ReportWorkDoneReopenDetailViewModel(ReportWorkDoneReopenDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public string ReopenComments
         {
             // Reopen details follow the same rule as the other wrappers: reads give null without

@@ -19,6 +19,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
     public partial class CIICargoDischargeSetupAttributeDetailViewModel : BaseEntityWrapper<CIICargoDischargeSetupAttributeDetail>
     {
+        public CIICargoDischargeSetupAttributeDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         #region Entity Properties/Fields
 
         public string CdaId

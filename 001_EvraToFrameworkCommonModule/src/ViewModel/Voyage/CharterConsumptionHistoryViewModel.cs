@@ -8,6 +8,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
     
     public partial class CharterConsumptionHistoryViewModel : BaseEntityWrapper<CharterConsumptionHistory>
     {
+        public CharterConsumptionHistoryViewModel(CharterConsumptionHistory entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public System.String HccId
         { 
             get {  return Entity != null ? Entity.HccId : null; }

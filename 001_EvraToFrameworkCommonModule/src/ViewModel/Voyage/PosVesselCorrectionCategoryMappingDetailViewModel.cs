@@ -10,6 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
 	public partial class PosVesselCorrectionCategoryMappingDetailViewModel : BaseEntityWrapper<PosVesselCorrectionCategoryMappingDetail>
 	{
+		public PosVesselCorrectionCategoryMappingDetailViewModel(PosVesselCorrectionCategoryMappingDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
 		public Action RaiseExternalChanges;
 		public Action ChildItemSelectionChanged;
 		private bool _isChildAvailable;

@@ -9,6 +9,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
     public partial class VoyageFuelConsumptionDetailsViewModel : BaseEntityWrapper<VoyageFuelConsumptionDetails>
     {
+        public VoyageFuelConsumptionDetailsViewModel(VoyageFuelConsumptionDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Constructors
         /// <summary>
         /// Same construction order as the other wrappers: empty entity, then OnCreated, then

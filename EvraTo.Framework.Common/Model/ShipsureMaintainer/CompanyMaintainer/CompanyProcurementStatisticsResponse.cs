@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
@@ -5,5 +6,9 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
     [DataContract]
     public class CompanyProcurementStatisticsResponse
     {
+        [DataMember]
+        public List<CompanyProcurementStatisticsDetail> IssuedRQF { get; set; }
+        [DataMember]
+        public List<CompanyProcurementStatisticsDetail> IssuedPO { get; set; }
     }
 }

@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
     public partial class AssignedCustomersDetailsViewModel : BaseEntityWrapper<AssignedCustomersDetails>
     {
+        public AssignedCustomersDetailsViewModel(AssignedCustomersDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #region Properties
 
         private bool _isInitialised;

@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
     public partial class CommonBankDetailsCollectionViewModel : BaseEntityCollection<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel>
     {
+        public CommonBankDetailsCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Id of the company whose accounts are listed; Refresh loads nothing while it is null or
         /// blank.

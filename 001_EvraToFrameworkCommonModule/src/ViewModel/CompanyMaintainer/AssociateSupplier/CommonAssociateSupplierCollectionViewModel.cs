@@ -12,11 +12,21 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.DtoClasses;
 using Unity;
 using Unity.Resolution;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSupplier
 {
     public partial class CommonAssociateSupplierCollectionViewModel : BaseEntityCollection<CompanyAssociateViewModel>
     {
+        /// <summary>
+        /// The list of suppliers associated with the given company.
+        /// </summary>
+        public CommonAssociateSupplierCollectionViewModel(INavigationContext navigationContext, string companyId)
+            : base(navigationContext)
+        {
+            CompanyId = companyId;
+        }
+
 
         #region Public Fields
 

@@ -5,11 +5,17 @@ using System.Linq;
 using System.Threading;
 using EvraTo.Framework.Common.Model;
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Contacts
 {
     public partial class CompanyCommonContactCollectionViewModel : BaseEntityCollection<CompanyContactViewModel>
     {
+        public CompanyCommonContactCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         public Action OnRefreshComplete;
 
         private string _companyId;

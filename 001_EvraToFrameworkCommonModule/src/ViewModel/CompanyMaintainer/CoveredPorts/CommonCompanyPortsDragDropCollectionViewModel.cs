@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
     using EvraTo.Contracts.DtoClasses;
     public partial class CommonCompanyPortsDragDropCollectionViewModel : SpecialisedObservableCollection<CompanyPortsViewModel>, IDropTarget
     {
+        public CommonCompanyPortsDragDropCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         public Action<IEnumerable> TransferItemsAction;
         public Action OnDataLoadComplete;
         private string _companyId;

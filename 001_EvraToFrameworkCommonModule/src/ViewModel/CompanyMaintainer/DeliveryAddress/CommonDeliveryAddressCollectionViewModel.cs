@@ -11,11 +11,18 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.DeliveryAddress
 {
     public partial class CommonDeliveryAddressCollectionViewModel : BaseEntityCollection<CompanyDeliveryAddressViewModel>
     {
+        public CommonDeliveryAddressCollectionViewModel(INavigationContext navigationContext, string companyId)
+            : base(navigationContext)
+        {
+            _companyId = companyId;
+        }
+
         /// <summary>
         /// Company whose addresses are listed; every refresh queries by this id.
         /// </summary>

@@ -11,11 +11,18 @@ using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 {
     public partial class CommonDocumentCollectionViewModel : BaseEntityCollection<CommonDocumentViewModel>, IDropTarget
     {
+        public CommonDocumentCollectionViewModel(INavigationContext navigationContext, string companyId)
+            : base(navigationContext)
+        {
+            _companyId = companyId;
+        }
+
         /// <summary>
         /// This holds the server-derived dialog filter, such as "Name|*.ext|Name2|*.ext2". It stays
         /// null until GetAllowedFileExtensions finds at least one extension.

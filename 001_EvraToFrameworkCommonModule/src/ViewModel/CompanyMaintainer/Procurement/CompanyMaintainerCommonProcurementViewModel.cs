@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
 
     public partial class CompanyMaintainerCommonProcurementViewModel : TabItemViewModel<CompanyMaintainerParameterWrapper>
     {
+        private string _companyId;
         #region Local variable
 
         private bool _isModuleRightsLoaded;
@@ -1492,6 +1493,38 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Procurement
         private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
         {
             CleanupProgress();
+        }
+
+        private async void Save()
+        {
+            await this.SaveCompanyProcurementAsync();
+        }
+
+        private async void OpenFile()
+        {
+            await this.OpenDialogAsync();
+        }
+
+        /// <summary>
+        /// A terms and conditions file can be picked unless the tab is read-only.
+        /// </summary>
+        private bool CanOpenFile()
+        {
+            return !this._isReadOnly;
+        }
+
+        private async void ViewFile()
+        {
+            await this.ViewDocumentAsync();
+        }
+
+        /// <summary>
+        /// A file turned down in the preview is dropped, so the stored document shows again.
+        /// </summary>
+        private void RejectDocumentAction()
+        {
+            this.UploadTermsAndConditionFileName = string.Empty;
+            this.RaiseCommandChanges();
         }
     }
 }

@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {
     public partial class DigitalVerificationDetailResponseViewModel : BaseEntityWrapper<DigitalVerificationDetailResponse>
     {
+        public DigitalVerificationDetailResponseViewModel(DigitalVerificationDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #region Properties
 
         /// <summary>

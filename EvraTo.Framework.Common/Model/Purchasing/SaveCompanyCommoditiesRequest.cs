@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class SaveCompanyCommoditiesRequest
+    {
+        [DataMember]
+        public string CompanyId { get; set; }
+        [DataMember]
+        public List<Lookup> SupplierCommodities { get; set; }
+    }
+}
