@@ -1,6 +1,7 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselPreviewViewModel : BaseEntityWrapper<VesselPreview>
     {
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses.FormAssignmentTypes
     public class FormTemplateControl
     {
         [DataMember]
-        public List<object> FormTemplateControlsContents { get; set; }
+        public List<EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes.FormTemplateControlsContent> FormTemplateControlsContents { get; set; }
         [DataMember]
         public string FormTemplateControlId { get; set; }
         [DataMember]

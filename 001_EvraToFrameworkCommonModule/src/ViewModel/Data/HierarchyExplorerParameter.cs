@@ -22,6 +22,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private string _sourceId;
         private string _sourceReferenceId;
         private bool _isDisableComponent;
+        private bool _showSelectedComponent;
+        private string _selectedComponentId;
+        private string _popupOriginModule;
         #endregion
 
         #region Properties...
@@ -35,6 +38,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string SourceId { get { return _sourceId; } set { Set(() => SourceId, ref _sourceId, value); } }
         public string SourceReferenceId { get { return _sourceReferenceId; } set { Set(() => SourceReferenceId, ref _sourceReferenceId, value); } }
         public bool IsDisableComponent { get { return _isDisableComponent; } set { Set(() => IsDisableComponent, ref _isDisableComponent, value); } }
+        public bool ShowSelectedComponent { get { return _showSelectedComponent; } set { Set(() => ShowSelectedComponent, ref _showSelectedComponent, value); } }
+        public string SelectedComponentId { get { return _selectedComponentId; } set { Set(() => SelectedComponentId, ref _selectedComponentId, value); } }
+        public string PopupOriginModule { get { return _popupOriginModule; } set { Set(() => PopupOriginModule, ref _popupOriginModule, value); } }
         #endregion
 
         #region Constructors...

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.ComponentModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
@@ -20,6 +21,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// class assigns it.
         /// </summary>
         string _vesselId;
+
+        public DefectRelatedEquipmentSparesViewModel(INavigationContext navigationContext, string vesselId)
+            : base(navigationContext)
+        {
+            _vesselId = vesselId;
+        }
 
         #region Property
 

@@ -1750,5 +1750,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                 RaisePropertyChanged(() => FormTemplateLight);
             }
         }
+
+        private bool _isLabelPositionTop;
+
+        public bool IsLabelPositionTop
+        {
+            get { return _isLabelPositionTop; }
+            set { Set(() => IsLabelPositionTop, ref _isLabelPositionTop, value); }
+        }
     }
 }

@@ -84,5 +84,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
             Column3.CleanUp();
             Column4.CleanUp();
         }
+
+        private int _rowIndex;
+
+        public int RowIndex
+        {
+            get { return _rowIndex; }
+            set { Set(() => RowIndex, ref _rowIndex, value); }
+        }
     }
 }
