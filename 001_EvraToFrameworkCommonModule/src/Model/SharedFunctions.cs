@@ -1022,5 +1022,70 @@ namespace EvraTo.Framework.Common.Module.Model
 
             return fileName;
         }
+
+        /// <summary>
+        /// Returns the folder for the user's preferences, created when missing; null when no storage
+        /// folder is configured.
+        /// </summary>
+        public static string GetCrewingUserPreferences()
+        {
+            string path = null;
+            string savedRecordsFolderName = System.Configuration.ConfigurationManager.AppSettings.Get("StorageFolderName");
+            if (!string.IsNullOrWhiteSpace(savedRecordsFolderName))
+            {
+                path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), savedRecordsFolderName, "UserPreferences");
+                if (!Directory.Exists(path))
+                {
+                    Directory.CreateDirectory(path);
+                }
+            }
+            return path;
+        }
+
+        /// <summary>
+        /// Returns the folder for the operational working lists the user created, created when missing;
+        /// null when no storage folder is configured.
+        /// </summary>
+        public static string GetOperationalWorkingListDirectoryPath()
+        {
+            string operationalWorkingListDirectoryPath = null;
+            string savedRecordsFolderName = System.Configuration.ConfigurationManager.AppSettings.Get("StorageFolderName");
+            if (!string.IsNullOrWhiteSpace(savedRecordsFolderName))
+            {
+                operationalWorkingListDirectoryPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), savedRecordsFolderName, "UserPreferences", "OperationalWorkingList");
+                if (!Directory.Exists(operationalWorkingListDirectoryPath))
+                {
+                    Directory.CreateDirectory(operationalWorkingListDirectoryPath);
+                }
+            }
+            return operationalWorkingListDirectoryPath;
+        }
+
+        /// <summary>
+        /// The size in megabytes, e.g. "1.5 MB"; an empty string for zero.
+        /// </summary>
+        public static string GetFileSizeInBytes(int size)
+        {
+            string fileSize = string.Empty;
+            if (size != 0)
+            {
+                fileSize = Math.Round((decimal)size / (1024 * 1024), 2) + " MB";
+            }
+
+            return fileSize;
+        }
+
+        public static List<string> GetImageExtensionList()
+        {
+            return new List<string>() { ".jpg", ".jpeg", ".bmp", ".gif", ".png" };
+        }
+
+        /// <summary>
+        /// The extensions a document can be viewed with here: the images and PDF.
+        /// </summary>
+        public static List<string> GetAllowedDocumentExtensionToViewList()
+        {
+            return new List<string>() { ".jpg", ".jpeg", ".bmp", ".gif", ".png", ".pdf" };
+        }
     }
 }

@@ -232,5 +232,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 RaisePropertyChanged(() => IsForComplliance);
             }
         }
+
+        /// <summary>
+        /// A rank was selected or cleared: moving ranks in either direction is re-evaluated.
+        /// </summary>
+        public void SelectionActionChange()
+        {
+            _addRankCommand?.RaiseCanExecuteChanged();
+            _removeRankCommand?.RaiseCanExecuteChanged();
+        }
     }
 }

@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Crew.UserPreference;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {

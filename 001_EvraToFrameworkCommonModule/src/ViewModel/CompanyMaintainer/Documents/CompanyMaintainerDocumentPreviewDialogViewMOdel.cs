@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Crew.UserPreference.Interface;
+using EvraTo.Framework.Common.Module.Model;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew.UserPreference
 {

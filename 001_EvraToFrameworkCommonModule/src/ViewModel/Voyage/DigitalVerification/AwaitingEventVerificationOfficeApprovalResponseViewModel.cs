@@ -2004,6 +2004,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
                 RaisePropertyChanged(() => PortDetails);
             }
         }
+
+        private async void NavigateToEventDetail()
+        {
+            await NavigateToEventDetailAsync();
+        }
     }
 
 

@@ -1649,4 +1649,9 @@ public partial class DigitalVerificationPendingForSubmissionResponseViewModel : 
                 RaisePropertyChanged(() => PortCallHeaderDetail);
             }
         }
+
+    private async void NavigateToEventDetail()
+    {
+        await NavigateToEventDetailAsync();
+    }
 }

@@ -2857,5 +2857,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
                 RaisePropertyChanged(() => PortCallHeaderDetail);
             }
         }
+
+        private async void NavigateToEventDetail()
+        {
+            await NavigateToEventDetailAsync();
+        }
     }
 }
