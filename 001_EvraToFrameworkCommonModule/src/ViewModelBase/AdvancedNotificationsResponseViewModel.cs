@@ -205,5 +205,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.EnvironmentalStatus Status
+        {
+            get { return Entity != null ? Entity.Status : default(EvraTo.DataServices.Shared.Enumerations.Vessel.EnvironmentalStatus); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Status, value))
+                    {
+                        Entity.Status = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Status);
+                }
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        public string CertififerFirstName
+        {
+            get { return Entity != null ? Entity.CertififerFirstName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertififerFirstName, value))
+                    {
+                        Entity.CertififerFirstName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertififerFirstName);
+                }
+            }
+        }
+
+        public string CertifierLastName
+        {
+            get { return Entity != null ? Entity.CertifierLastName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertifierLastName, value))
+                    {
+                        Entity.CertifierLastName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertifierLastName);
+                }
+            }
+        }
+
+        public string CertifiedByRankDescription
+        {
+            get { return Entity != null ? Entity.CertifiedByRankDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertifiedByRankDescription, value))
+                    {
+                        Entity.CertifiedByRankDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertifiedByRankDescription);
+                }
+            }
+        }
     }
 }

@@ -280,5 +280,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string JobIntervalType
+        {
+            get { return Entity != null ? Entity.JobIntervalType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobIntervalType, value))
+                    {
+                        Entity.JobIntervalType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobIntervalType);
+                }
+            }
+        }
     }
 }

@@ -20,5 +20,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string Port { get; set; }
         [DataMember]
         public DateTime CreatedDate { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.EnvironmentalStatus Status { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string CertifiedByRankDescription { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace EvraTo.Contracts.Custom.HazardousOccurrences
 {
@@ -28,6 +29,6 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         [DataMember]
         public string PlanningAuthorisedByUserName { get; set; }
         [DataMember]
-        public string Questions { get; set; }
+        public List<HazOccQuestions> Questions { get; set; }
     }
 }

@@ -18,5 +18,15 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public int? RescheduleCount { get; set; }
         [DataMember]
         public bool? IsCritical { get; set; }
+        [DataMember]
+        public string RescheduleStatusId { get; set; }
+        [DataMember]
+        public string PorRequestId { get; set; }
+        [DataMember]
+        public string PorId { get; set; }
+        [DataMember]
+        public string DueDateIntervalTypeId { get; set; }
+        [DataMember]
+        public string JobIntervalType { get; set; }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
 {
@@ -14,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
         private List<LandingFormItemDetailViewModel> _selectedLandingItems;
         private string _lfdId;
         private List<string> _lfiIds;
+
+        public CommonMapLandingItemSharedData(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
 
         /// <summary>
         /// Cleans up owned child view models before dropping references, so their own resources are
@@ -38,6 +44,46 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
                 _lfiIds = null;
             }
             base.Cleanup();
+        }
+
+        public string LfdId
+        {
+            get { return _lfdId; }
+            set
+            {
+                _lfdId = value;
+                RaisePropertyChanged(() => LfdId);
+            }
+        }
+
+        public List<string> LfiIds
+        {
+            get { return _lfiIds; }
+            set
+            {
+                _lfiIds = value;
+                RaisePropertyChanged(() => LfiIds);
+            }
+        }
+
+        public LandingFormDetailResponseViewModel SelectedLandingForm
+        {
+            get { return _selectedLandingForm; }
+            set
+            {
+                _selectedLandingForm = value;
+                RaisePropertyChanged(() => SelectedLandingForm);
+            }
+        }
+
+        public List<LandingFormItemDetailViewModel> SelectedLandingItems
+        {
+            get { return _selectedLandingItems; }
+            set
+            {
+                _selectedLandingItems = value;
+                RaisePropertyChanged(() => SelectedLandingItems);
+            }
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes
     public class FormResponse
     {
         [DataMember]
-        public string FormTemplateArrangements { get; set; }
+        public List<FormTemplateArrangementResponse> FormTemplateArrangements { get; set; }
         [DataMember]
         public bool IsActive { get; set; }
         [DataMember]

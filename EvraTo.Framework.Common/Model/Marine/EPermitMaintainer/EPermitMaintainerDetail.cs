@@ -17,6 +17,6 @@ namespace EvraTo.Framework.Common.Model.Marine.EPermitMaintainer
         [DataMember]
         public List<object> MappedSectionList { get; set; }
         [DataMember]
-        public string OtherPermits { get; set; }
+        public List<EPermitOtherPermitsResponse> OtherPermits { get; set; }
     }
 }
