@@ -1064,7 +1064,7 @@ namespace EvraTo.Framework.Common.Module.Model
         /// <summary>
         /// The size in megabytes, e.g. "1.5 MB"; an empty string for zero.
         /// </summary>
-        public static string GetFileSizeInBytes(int size)
+        public static string GetFileSizeInBytes(this int size)
         {
             string fileSize = string.Empty;
             if (size != 0)

@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
     using EvraTo.Framework.Common.Model.Marine.PMSComponent;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
     using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
     using EvraTo.Framework.Common.Module.ViewModel.PMSComponent;
     using EvraTo.Framework.Common.Module.ViewModel.Voyage;
@@ -3042,8 +3043,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VesId = _vesselId,
                 RelatedId = null,
                 SourceId = WorkOrderId,
-                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakIn),
-                SourceName = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.WorkOrderSchedule),
+                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.BreakIn),
+                SourceName = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.WorkOrderSchedule),
                 AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.LinkedBreakIn),
                 IsSource = false
             };

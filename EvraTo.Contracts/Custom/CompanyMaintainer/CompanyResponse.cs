@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.CompanyMaintainer
@@ -8,23 +9,23 @@ namespace EvraTo.Contracts.Custom.CompanyMaintainer
         [DataMember]
         public string CmpAddr { get; set; }
         [DataMember]
-        public string CmpB2Baccess { get; set; }
+        public bool? CmpB2Baccess { get; set; }
         [DataMember]
-        public string CmpB2Bcatering { get; set; }
+        public bool? CmpB2Bcatering { get; set; }
         [DataMember]
-        public string CmpB2Bfreight { get; set; }
+        public bool? CmpB2Bfreight { get; set; }
         [DataMember]
-        public string CmpB2Binvoice { get; set; }
+        public bool? CmpB2Binvoice { get; set; }
         [DataMember]
-        public string CmpB2Bquotes { get; set; }
+        public bool? CmpB2Bquotes { get; set; }
         [DataMember]
-        public string CmpBelvito { get; set; }
+        public bool CmpBelvito { get; set; }
         [DataMember]
-        public string CmpDateActive { get; set; }
+        public DateTime? CmpDateActive { get; set; }
         [DataMember]
-        public string CmpDateExpiry { get; set; }
+        public DateTime? CmpDateExpiry { get; set; }
         [DataMember]
-        public string CmpDeleted { get; set; }
+        public bool CmpDeleted { get; set; }
         [DataMember]
         public string CmpEcommerceId { get; set; }
         [DataMember]
@@ -36,7 +37,7 @@ namespace EvraTo.Contracts.Custom.CompanyMaintainer
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]
-        public int? CmpImonumber { get; set; }
+        public string CmpImonumber { get; set; }
         [DataMember]
         public string CmpInvoiceNo { get; set; }
         [DataMember]
@@ -62,7 +63,7 @@ namespace EvraTo.Contracts.Custom.CompanyMaintainer
         [DataMember]
         public string CmpSupportInformation { get; set; }
         [DataMember]
-        public int? CmpTaxnumber { get; set; }
+        public string CmpTaxnumber { get; set; }
         [DataMember]
         public string CmpTelephone { get; set; }
         [DataMember]
@@ -76,7 +77,7 @@ namespace EvraTo.Contracts.Custom.CompanyMaintainer
         [DataMember]
         public bool IsOneTimeSupplier { get; set; }
         [DataMember]
-        public string NonMarine { get; set; }
+        public bool? NonMarine { get; set; }
         [DataMember]
         public string PucId { get; set; }
         [DataMember]

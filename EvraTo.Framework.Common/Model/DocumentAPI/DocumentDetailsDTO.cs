@@ -21,10 +21,10 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public DateTime? ExpiryDate { get; set; }
         [DataMember]
-        public string FileSize { get; set; }
+        public int FileSize { get; set; }
         [DataMember]
         public DateTime? IssueDate { get; set; }
         [DataMember]
-        public string UpdatedOn { get; set; }
+        public System.DateTime? UpdatedOn { get; set; }
     }
 }

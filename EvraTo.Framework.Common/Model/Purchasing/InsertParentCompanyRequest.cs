@@ -10,6 +10,6 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string ParentCompanyId { get; set; }
         [DataMember]
-        public string RelationType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.CompanyRelationType RelationType { get; set; }
     }
 }

@@ -25,7 +25,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
@@ -428,7 +428,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                                 AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.DefectEquipmentLinking),
                                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.DWO),
                                 SourceId = dwoId,
-                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.Component),
+                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.Component),
                                 RelatedId = x.VmaRelatedPkId,
                                 IsDeleted = x.IsDeleted
                             };
@@ -443,7 +443,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                                 AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.DefectSpareLinking),
                                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.DWO),
                                 SourceId = dwoId,
-                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.Spare),
+                                RelatedTo = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.Spare),
                                 RelatedId = x.VmaRelatedPkId,
                                 IsDeleted = x.IsDeleted
                             };

@@ -15,7 +15,7 @@ using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager

@@ -23,6 +23,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public string City { get; set; }
         [DataMember]
-        public string ParentCompany { get; set; }
+        public RelatedCompanyResponse ParentCompany { get; set; }
     }
 }
