@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class FormGroup
     {
         [DataMember]
-        public string Form { get; set; }
+        public EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes.FormResponse Form { get; set; }
         [DataMember]
         public string FormId { get; set; }
     }

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Model.Marine.HazOcc
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public string DirectCauses { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.HazardousOccurrences.HazOccQuestions> DirectCauses { get; set; }
         [DataMember]
         public string HroId { get; set; }
         [DataMember]
@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Model.Marine.HazOcc
         [DataMember]
         public string ReportTitle { get; set; }
         [DataMember]
-        public string RootCauses { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.HazardousOccurrences.HazOccQuestions> RootCauses { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

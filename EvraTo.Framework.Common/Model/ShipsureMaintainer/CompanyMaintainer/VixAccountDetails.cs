@@ -29,5 +29,7 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         public string VixBankDetailId { get; set; }
         [DataMember]
         public bool IsChangeHistory { get; set; }
+        [DataMember]
+        public string VettingStatusId { get; set; }
     }
 }

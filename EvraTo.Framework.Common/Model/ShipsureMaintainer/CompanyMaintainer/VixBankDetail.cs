@@ -49,5 +49,7 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         public string GradsId { get; set; }
         [DataMember]
         public string IBANRequestHistoryId { get; set; }
+        [DataMember]
+        public int? CmbValidateStatus { get; set; }
     }
 }

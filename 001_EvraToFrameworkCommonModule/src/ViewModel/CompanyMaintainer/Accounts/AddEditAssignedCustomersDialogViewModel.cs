@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
+using System.Collections.Specialized;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
@@ -254,6 +255,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 _accountingCompanyTypesList = value;
                 RaisePropertyChanged(() => AccountingCompanyTypesList);
             }
+        }
+
+        private async void Save()
+        {
+            await ExecuteSave();
+        }
+
+        private void AssignedCustomer_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
+        private void AssignedCustomerRaisePropertyChanged()
+        {
+            RaisePropertyChanged(() => AssignedCustomers);
+            RaiseCommandChanges();
         }
     }
 }

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
+using System.Collections.Specialized;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
@@ -232,6 +233,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 _oCRTypesList = value;
                 RaisePropertyChanged(() => OCRTypesList);
             }
+        }
+
+        private async void Save()
+        {
+            await ExecuteSave();
+        }
+
+        private void AssignedEmails_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
+        private void AssignedEmailsRaisePropertyChanged()
+        {
+            RaisePropertyChanged(() => AssignedEmails);
+            RaiseCommandChanges();
         }
     }
 }

@@ -1282,5 +1282,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => CurrencyList);
             }
         }
+
+        /// <summary>
+        /// An edit of the current or requested details marks what differs and re-evaluates the commands.
+        /// </summary>
+        private void BankDetailsPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (CompanyBankDetail != null)
+            {
+                CompanyBankDetail.CompareAllFields();
+            }
+            RaiseCommandChanges();
+        }
     }
 }

@@ -306,5 +306,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => CompanyId);
             }
         }
+
+        /// <summary>
+        /// The company's bank details are loaded again, e.g. after an edit or an IBAN request.
+        /// </summary>
+        private void RefreshDetails()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// A successful change by a child view reloads the list.
+        /// </summary>
+        private void ChildCloseAction(bool success)
+        {
+            if (success)
+            {
+                Refresh();
+            }
+        }
     }
 }

@@ -642,5 +642,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => HasPermission);
             }
         }
+
+        /// <summary>
+        /// A changed company relation reloads the tab for the current company.
+        /// </summary>
+        private void RelationChanged()
+        {
+            Refresh(_currentParameter);
+        }
     }
 }

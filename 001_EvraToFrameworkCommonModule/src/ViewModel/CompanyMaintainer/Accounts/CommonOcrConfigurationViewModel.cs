@@ -647,6 +647,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             get { return _assignedCustomerEmails; }
             set { Set(() => AssignedCustomerEmails, ref _assignedCustomerEmails, value); }
         }
+
+        private void Settings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 
 }

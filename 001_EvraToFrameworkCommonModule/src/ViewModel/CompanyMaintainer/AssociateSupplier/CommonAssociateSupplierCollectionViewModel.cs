@@ -138,5 +138,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
                 RaisePropertyChanged(() => IsReadOnly);
             }
         }
+
+        /// <summary>
+        /// The associate dialog closed after a save: the list is loaded again.
+        /// </summary>
+        private void ChildCloseAction(object result)
+        {
+            Refresh();
+        }
     }
 }

@@ -243,5 +243,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             }
             base.OnSelectedItemChanged();
         }
+
+        private bool _isReadOnly;
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set { Set(() => IsReadOnly, ref _isReadOnly, value); }
+        }
     }
 }

@@ -1069,5 +1069,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 RaisePropertyChanged(() => IsShowDeleteDocumentButton);
             }
         }
+
+        /// <summary>
+        /// After an add or edit the documents and their counts are loaded again.
+        /// </summary>
+        private async void RefreshAfterAddEdit(string companyId)
+        {
+            var token = CreateCurrentCancelationToken();
+            await GetAttachmentList(token);
+            await GetStatusCount(token);
+        }
     }
 }

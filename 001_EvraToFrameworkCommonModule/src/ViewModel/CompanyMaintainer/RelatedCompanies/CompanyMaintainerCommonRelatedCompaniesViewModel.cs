@@ -361,5 +361,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
                 RaisePropertyChanged(() => SelectedItem);
             }
         }
+
+        /// <summary>
+        /// A changed company relation reloads the tab for the current company.
+        /// </summary>
+        private void RelationChanged()
+        {
+            Refresh(_currentParameter);
+        }
     }
 }

@@ -349,5 +349,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
                 RaisePropertyChanged(() => IsForAllOffices);
             }
         }
+
+        /// <summary>
+        /// Offices moved between the lists: the all-offices flag follows the lists and Save is
+        /// re-evaluated.
+        /// </summary>
+        private void RaiseChanges()
+        {
+            SetIsForAllOfficesBasedonCollectionData();
+            RaiseCommandChanges();
+        }
+
+        private void DiscountDetail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }

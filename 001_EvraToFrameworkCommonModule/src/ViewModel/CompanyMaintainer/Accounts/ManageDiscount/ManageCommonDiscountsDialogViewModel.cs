@@ -131,5 +131,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
                 RaisePropertyChanged(() => DiscountCollection);
             }
         }
+
+        private async void Save()
+        {
+            await ExecuteSave();
+        }
     }
 }
