@@ -1487,5 +1487,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnMaxRiskFactorChanged();
         partial void OnMaxRiskFactorDescChanging(ref string value);
         partial void OnMaxRiskFactorDescChanged();
+
+        private async void ViewVOIRatingDetails()
+        {
+            await ViewVOIRatingDetailsAsync();
+        }
     }
 }

@@ -225,5 +225,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnCountChanged();
         partial void OnVOIRatingColorChanging(ref string value);
         partial void OnVOIRatingColorChanged();
+
+        private LandingPageDetails _vOIRatingType;
+
+        public LandingPageDetails VOIRatingType
+        {
+            get { return _vOIRatingType; }
+            set { Set(() => VOIRatingType, ref _vOIRatingType, value); }
+        }
     }
 }

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class RecruitedCandidateDetailRequest
+    {
+        [DataMember]
+        public string RecruitmentId { get; set; }
+    }
+}
