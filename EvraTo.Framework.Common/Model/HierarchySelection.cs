@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Model
     /// <summary>
     /// What the hierarchy explorer lets the user pick. The name also titles the explorer
     /// ("Select Component") and, joined to the parent id, keys the explorer's parameter.
+    /// What the hierarchy explorer lets the user pick, and how many.
     /// </summary>
     public enum HierarchySelection
     {
@@ -33,5 +34,30 @@ namespace EvraTo.Framework.Common.Model
         PartNumber,
         VCAL,
         Additional,
+        SingleSelect,
+        SingleSelection,
+        Multiple,
+        MultiSelect,
+        MultiSelection,
+        MULTI,
+        Component,
+        ComponentSelection,
+        ComponentWindow,
+        ComponentHierarchy,
+        MappedComponent,
+        SystemArea,
+        SystemAreaComponent,
+        Category,
+        Categories,
+        BothCategoryComponent,
+        Equipment,
+        Equipments,
+        Machinery,
+        Hierarchy,
+        BreadCrumb,
+        Folder,
+        PartNumber,
+        Additional,
+        VCAL
     }
 }

@@ -12,6 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HazOccReportViewModel : BaseEntityWrapper<HazOccReport>
     {
+        public HazOccReportViewModel(HazOccReport entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public HazOccReportViewModel(HazOccReport entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         private bool _isChecked;
         public Action IsCheckedChanged;
 

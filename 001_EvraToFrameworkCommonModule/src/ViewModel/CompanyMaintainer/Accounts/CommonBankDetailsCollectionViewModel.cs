@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
     public partial class CommonBankDetailsCollectionViewModel : BaseEntityCollection<ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel>
     {
+        public CommonBankDetailsCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Id of the company whose accounts are listed; Refresh loads nothing while it is null or
         /// blank.
@@ -299,6 +304,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             {
                 _companyId = value;
                 RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
+        /// <summary>
+        /// The company's bank details are loaded again, e.g. after an edit or an IBAN request.
+        /// </summary>
+        private void RefreshDetails()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// A successful change by a child view reloads the list.
+        /// </summary>
+        private void ChildCloseAction(bool success)
+        {
+            if (success)
+            {
+                Refresh();
             }
         }
     }

@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.Model;
 
 #endregion
 
@@ -1067,6 +1068,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 _isShowDeleteDocumentButton = value;
                 RaisePropertyChanged(() => IsShowDeleteDocumentButton);
             }
+        }
+
+        /// <summary>
+        /// After an add or edit the documents and their counts are loaded again.
+        /// </summary>
+        private async void RefreshAfterAddEdit(string companyId)
+        {
+            var token = CreateCurrentCancelationToken();
+            await GetAttachmentList(token);
+            await GetStatusCount(token);
         }
     }
 }
