@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CargoReefer { get; set; }
         [DataMember]
-        public string CounterRollover { get; set; }
+        public byte? CounterRollover { get; set; }
         [DataMember]
         public string CounterRolloverAt { get; set; }
         [DataMember]

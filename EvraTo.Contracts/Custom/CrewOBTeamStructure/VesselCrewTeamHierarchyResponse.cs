@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.CrewOBTeamStructure
@@ -14,6 +15,6 @@ namespace EvraTo.Contracts.Custom.CrewOBTeamStructure
         [DataMember]
         public int TeamSeqNo { get; set; }
         [DataMember]
-        public string ChildDetail { get; set; }
+        public List<VesselCrewTeamHierarchyResponse> ChildDetail { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PMSLibrary
@@ -44,6 +45,6 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
         [DataMember]
         public bool IsRunningHoursCounter { get; set; }
         [DataMember]
-        public string ScheduleTask { get; set; }
+        public List<GenericScheduleTask> ScheduleTask { get; set; }
     }
 }

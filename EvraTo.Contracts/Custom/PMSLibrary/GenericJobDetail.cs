@@ -66,7 +66,7 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
         [DataMember]
         public string PJBOriginSource { get; set; }
         [DataMember]
-        public string ScheduleTask { get; set; }
+        public List<GenericScheduleTask> ScheduleTask { get; set; }
         [DataMember]
         public decimal? JobIntervalValue { get; set; }
     }

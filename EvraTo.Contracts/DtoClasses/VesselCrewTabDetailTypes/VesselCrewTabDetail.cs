@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.Common;
@@ -44,7 +45,7 @@ namespace EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes
         [DataMember]
         public string VesselMaster { get; set; }
         [DataMember]
-        public string VesSafetyInfos { get; set; }
+        public List<VesSafetyInfo> VesSafetyInfos { get; set; }
         [DataMember]
         public string VesAccommodations { get; set; }
     }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string DocId { get; set; }
         [DataMember]
-        public string GltOpen { get; set; }
+        public int? GltOpen { get; set; }
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -31,7 +32,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public DateTime? ExpiryDate { get; set; }
         [DataMember]
-        public string ChildCertificates { get; set; }
+        public List<VesselCertificateDetail> ChildCertificates { get; set; }
         [DataMember]
         public string ParentCertificateId { get; set; }
         [DataMember]

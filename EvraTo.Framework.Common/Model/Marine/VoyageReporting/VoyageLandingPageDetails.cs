@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
 {
@@ -284,6 +285,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public List<object> FuelConsumptionDetails { get; set; }
         [DataMember]
-        public string WeatherDetail { get; set; }
+        public List<VoyageActivityBadWeatherDetail> WeatherDetail { get; set; }
     }
 }
