@@ -17,9 +17,9 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string UpdatedBy { get; set; }
         [DataMember]
-        public string UserDetail { get; set; }
+        public DocManCloudFileCommentsTypes.UserDetail UserDetail { get; set; }
         [DataMember]
-        public string UserDetail1 { get; set; }
+        public DocManCloudFileCommentsTypes.UserDetail1 UserDetail1 { get; set; }
         [DataMember]
         public string UsrId { get; set; }
         [DataMember]

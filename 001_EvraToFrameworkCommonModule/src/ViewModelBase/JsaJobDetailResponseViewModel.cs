@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using SummaryResidualRiskViewModel = EvraTo.Framework.Common.Module.ViewModel.Purchasing.SummaryResidualRiskViewModel;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using VesselDryDockIwsdetailTypes = EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

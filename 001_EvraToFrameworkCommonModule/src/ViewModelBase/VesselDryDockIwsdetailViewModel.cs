@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using VesselDryDockIwsdetailTypes = EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

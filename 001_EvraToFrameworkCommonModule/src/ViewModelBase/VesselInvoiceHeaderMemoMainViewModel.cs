@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared;
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Framework.Common.ViewModel;
+    using VesselInvoiceHeaderMemoMainTypes = EvraTo.Contracts.DtoClasses.VesselInvoiceHeaderMemoMainTypes;
     #endregion
     /// <summary>
     /// Wraps an invoice memo between two users. Every setter requires an attached entity, marks the
