@@ -6,37 +6,37 @@ namespace EvraTo.Contracts.DtoClasses
     public class NoonReportSlipAndPowerOutput
     {
         [DataMember]
-        public string CargoReefer { get; set; }
+        public decimal? CargoReefer { get; set; }
         [DataMember]
         public byte? CounterRollover { get; set; }
         [DataMember]
-        public string CounterRolloverAt { get; set; }
+        public float? CounterRolloverAt { get; set; }
         [DataMember]
-        public string MainEngineLoad { get; set; }
+        public decimal? MainEngineLoad { get; set; }
         [DataMember]
-        public string ObsSlip { get; set; }
+        public float? ObsSlip { get; set; }
         [DataMember]
-        public string PowerOutputDieselEng { get; set; }
+        public float? PowerOutputDieselEng { get; set; }
         [DataMember]
-        public string PowerOutputMe { get; set; }
+        public float? PowerOutputMe { get; set; }
         [DataMember]
-        public string PowerOutputShaftGen { get; set; }
+        public float? PowerOutputShaftGen { get; set; }
         [DataMember]
-        public string PowerOutputTurbGen { get; set; }
+        public float? PowerOutputTurbGen { get; set; }
         [DataMember]
-        public string Rpm { get; set; }
+        public float? Rpm { get; set; }
         [DataMember]
-        public string SpaAvgBhp { get; set; }
+        public decimal? SpaAvgBhp { get; set; }
         [DataMember]
-        public string SpaSfoc { get; set; }
+        public decimal? SpaSfoc { get; set; }
         [DataMember]
-        public string TotRev { get; set; }
+        public float? TotRev { get; set; }
         [DataMember]
-        public string TotRev1 { get; set; }
+        public float? TotRev1 { get; set; }
         [DataMember]
-        public string TotRev2 { get; set; }
+        public float? TotRev2 { get; set; }
         [DataMember]
-        public string TrueSlip { get; set; }
+        public float? TrueSlip { get; set; }
         [DataMember]
         public string VesCountFit { get; set; }
     }

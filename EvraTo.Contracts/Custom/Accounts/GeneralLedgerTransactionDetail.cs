@@ -65,13 +65,13 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CostCentre { get; set; }
         [DataMember]
-        public string UserDetailGltransactionCreatedBy { get; set; }
+        public UserDetail UserDetailGltransactionCreatedBy { get; set; }
         [DataMember]
-        public string UserDetailGLTransactionUpdatedBy { get; set; }
+        public UserDetail UserDetailGLTransactionUpdatedBy { get; set; }
         [DataMember]
         public string GltExcptCost { get; set; }
         [DataMember]
-        public string PaymentType { get; set; }
+        public PaymentTypeDetail PaymentType { get; set; }
         [DataMember]
         public string GltVessel { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -29,7 +30,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public bool IsFetchAccount { get; set; }
         [DataMember]
-        public string StatusCategory { get; set; }
+        public SalesInvoiceStatusViewCategory StatusCategory { get; set; }
         [DataMember]
         public string ChartDetailAccountNo { get; set; }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using System.Text;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class VesselVoucherDetailLine
     {
         [DataMember]
-        public string Errors { get; set; }
+        public StringBuilder Errors { get; set; }
         [DataMember]
         public string DR_Account { get; set; }
         [DataMember]

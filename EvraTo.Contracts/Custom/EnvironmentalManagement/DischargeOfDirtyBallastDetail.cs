@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public InternalWasteDischarge DischargeTankDetail { get; set; }
         [DataMember]
-        public string OilRecord { get; set; }
+        public OilRecord OilRecord { get; set; }
         [DataMember]
         public bool IsAutoApproved { get; set; }
     }

@@ -6,23 +6,23 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class VoyageSetupDetails
     {
         [DataMember]
-        public decimal NewDailyFuelConsump { get; set; }
+        public decimal? NewDailyFuelConsump { get; set; }
         [DataMember]
         public int? ServiceConsumption { get; set; }
         [DataMember]
-        public float DesignconsumptionSpeed { get; set; }
+        public float? DesignconsumptionSpeed { get; set; }
         [DataMember]
-        public decimal NewElectricalLoad { get; set; }
+        public decimal? NewElectricalLoad { get; set; }
         [DataMember]
-        public decimal NewMcr { get; set; }
+        public decimal? NewMcr { get; set; }
         [DataMember]
-        public decimal NewMcrRpm { get; set; }
+        public decimal? NewMcrRpm { get; set; }
         [DataMember]
-        public decimal NewNcr { get; set; }
+        public decimal? NewNcr { get; set; }
         [DataMember]
-        public decimal NewNcrRpm { get; set; }
+        public decimal? NewNcrRpm { get; set; }
         [DataMember]
-        public decimal NewServiceConsumptionSpeed { get; set; }
+        public decimal? NewServiceConsumptionSpeed { get; set; }
         [DataMember]
         public float? DesignConsumption { get; set; }
         [DataMember]

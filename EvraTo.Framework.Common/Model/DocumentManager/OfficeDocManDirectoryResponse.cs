@@ -20,9 +20,9 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public string FileType { get; set; }
         [DataMember]
-        public bool IsAutoDownload { get; set; }
+        public bool? IsAutoDownload { get; set; }
         [DataMember]
-        public bool IsOfficeOnly { get; set; }
+        public bool? IsOfficeOnly { get; set; }
         [DataMember]
         public int? DmLabelTypeId { get; set; }
         [DataMember]

@@ -46,8 +46,8 @@ namespace EvraTo.Framework.Common.Model.Dashboards.HSEQManager
         [DataMember]
         public decimal? ModelOverrideDimensionValue { get; set; }
         [DataMember]
-        public string SortOrder { get; set; }
+        public int? SortOrder { get; set; }
         [DataMember]
-        public decimal? ModelTypeValue { get; set; }
+        public int? ModelTypeValue { get; set; }
     }
 }
