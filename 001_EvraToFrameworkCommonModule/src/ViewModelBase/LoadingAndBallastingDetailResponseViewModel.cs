@@ -153,5 +153,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => OilRecordModel);
             }
         }
+
+        public WasteDischargeDetailViewModel WasteDischargeDetailModel
+        {
+            get { return _wasteDischargeModel; }
+            set { Set(() => WasteDischargeDetailModel, ref _wasteDischargeModel, value); }
+        }
     }
 }

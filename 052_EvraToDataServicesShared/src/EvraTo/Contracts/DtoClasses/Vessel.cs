@@ -38,5 +38,19 @@ namespace EvraTo.Contracts.DtoClasses
         public string CompanyId { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
+        [DataMember]
+        public string VesselFlag { get; set; }
+        [DataMember]
+        public string RegisteredOwner { get; set; }
+        [DataMember]
+        public string BeneficiaryOwner { get; set; }
+        [DataMember]
+        public string PortOfRegistry { get; set; }
+        [DataMember]
+        public string ClassificationSociety { get; set; }
+        [DataMember]
+        public string Client { get; set; }
+        [DataMember]
+        public string PandIclub { get; set; }
     }
 }
