@@ -30,5 +30,7 @@ namespace EvraTo.Contracts.DtoClasses
         public int? EndLongitudeMinutes { get; set; }
         [DataMember]
         public DateTime? EndTime { get; set; }
+        [DataMember]
+        public string PerformanceId { get; set; }
     }
 }

@@ -68,5 +68,9 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public DateTime? MsqCommentDate { get; set; }
         [DataMember]
         public DateTime? FleetManagerCommentDate { get; set; }
+        [DataMember]
+        public string FirstApprovalClosureComment { get; set; }
+        [DataMember]
+        public string SecondApprovalClosureComment { get; set; }
     }
 }

@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         public string RhtId { get; set; }
         [DataMember]
         public decimal? RhtValue { get; set; }
+        [DataMember]
+        public bool RhtRiskApplicable { get; set; }
     }
 }

@@ -8,21 +8,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets AccountingCompanyId.
         /// </summary>
-        public object AccountingCompanyId { get; set; }
+        public string AccountingCompanyId { get; set; }
 
         /// <summary>
         /// Gets or sets EIC_ID.
         /// </summary>
-        public object EIC_ID { get; set; }
+        public string EIC_ID { get; set; }
 
         /// <summary>
         /// Gets or sets OrderNo.
         /// </summary>
-        public object OrderNo { get; set; }
+        public string OrderNo { get; set; }
 
         /// <summary>
         /// Gets or sets SupplierOrderId.
         /// </summary>
-        public object SupplierOrderId { get; set; }
+        public string SupplierOrderId { get; set; }
+
+        /// <summary>
+        /// Gets or sets Title.
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// Gets or sets Selectedcategory.
+        /// </summary>
+        public string Selectedcategory { get; set; }
+
+        /// <summary>
+        /// Gets or sets SelectedMemoTo.
+        /// </summary>
+        public string SelectedMemoTo { get; set; }
+
+        /// <summary>
+        /// Gets or sets IsReplyPending.
+        /// </summary>
+        public bool IsReplyPending { get; set; }
+
+        /// <summary>
+        /// Gets or sets RepliedToMemoId.
+        /// </summary>
+        public string RepliedToMemoId { get; set; }
+
+        /// <summary>
+        /// Gets or sets EosId.
+        /// </summary>
+        public string EosId { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
@@ -35,5 +36,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         public string PlaId { get; set; }
         [DataMember]
         public string SpaWindForce { get; set; }
+        [DataMember]
+        public DateTime? SpaDate { get; set; }
     }
 }
