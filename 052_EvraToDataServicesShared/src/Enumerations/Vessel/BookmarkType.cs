@@ -7,5 +7,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         SafetyCards,
         OperationManuals,
         SEP,
+        OperationalManuals,
     }
 }

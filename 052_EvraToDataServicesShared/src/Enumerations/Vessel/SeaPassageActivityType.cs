@@ -8,5 +8,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         SeaPassage,
         SeaPassageNoonReport,
         WeatherRoutingByThirdParty,
+        SOP,
     }
 }

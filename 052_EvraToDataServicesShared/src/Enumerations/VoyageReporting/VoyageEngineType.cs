@@ -8,5 +8,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
         Gear3,
         Gear4,
         Gear5,
+        ME,
     }
 }
