@@ -21,5 +21,19 @@ namespace EvraTo.Contracts.DtoClasses
         public decimal? SpaTrueWindSpeed { get; set; }
         [DataMember]
         public float? WindSpeed { get; set; }
+        [DataMember]
+        public string SpaCurrent { get; set; }
+        [DataMember]
+        public string SpaPitchRoll { get; set; }
+        [DataMember]
+        public string SwellDir { get; set; }
+        [DataMember]
+        public string SwellHeig { get; set; }
+        [DataMember]
+        public string SwellLen { get; set; }
+        [DataMember]
+        public string WaveDir { get; set; }
+        [DataMember]
+        public string WindDir { get; set; }
     }
 }

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action ExternalChanges;
 
         private bool _isApproveReschedule;
+        private bool _isDueDateMandatory;
 
         /// <summary>
         /// The execute save.
@@ -91,6 +92,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void UpdateIsDueDateMandatory()
         {
             IsDueDateMandatory = RescheduleStatus == DrillRescheduleStatus.Approved;
+        }
+
+        /// <summary>
+        /// An approved reschedule needs a due date; the due date rule reads this flag.
+        /// </summary>
+        public bool IsDueDateMandatory
+        {
+            get { return _isDueDateMandatory; }
+            set { Set(() => IsDueDateMandatory, ref _isDueDateMandatory, value); }
         }
 
 

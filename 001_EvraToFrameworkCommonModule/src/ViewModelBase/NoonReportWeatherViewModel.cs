@@ -693,5 +693,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsEastWestWave);
             }
         }
+
+        public string SpaCurrent
+        {
+            get { return Entity != null ? Entity.SpaCurrent : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SpaCurrent, value))
+                    {
+                        Entity.SpaCurrent = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SpaCurrent);
+                }
+            }
+        }
+
+        public string SpaPitchRoll
+        {
+            get { return Entity != null ? Entity.SpaPitchRoll : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SpaPitchRoll, value))
+                    {
+                        Entity.SpaPitchRoll = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SpaPitchRoll);
+                }
+            }
+        }
+
+        public string SwellDir
+        {
+            get { return Entity != null ? Entity.SwellDir : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SwellDir, value))
+                    {
+                        Entity.SwellDir = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SwellDir);
+                }
+            }
+        }
+
+        public string SwellHeig
+        {
+            get { return Entity != null ? Entity.SwellHeig : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SwellHeig, value))
+                    {
+                        Entity.SwellHeig = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SwellHeig);
+                }
+            }
+        }
+
+        public string SwellLen
+        {
+            get { return Entity != null ? Entity.SwellLen : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SwellLen, value))
+                    {
+                        Entity.SwellLen = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SwellLen);
+                }
+            }
+        }
+
+        public string WaveDir
+        {
+            get { return Entity != null ? Entity.WaveDir : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WaveDir, value))
+                    {
+                        Entity.WaveDir = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WaveDir);
+                }
+            }
+        }
+
+        public string WindDir
+        {
+            get { return Entity != null ? Entity.WindDir : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WindDir, value))
+                    {
+                        Entity.WindDir = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WindDir);
+                }
+            }
+        }
     }
 }

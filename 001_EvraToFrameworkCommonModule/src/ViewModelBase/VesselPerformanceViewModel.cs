@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private double _endLatitude;
         private double _startLongitude;
         private double _endLongitude;
+        private bool _isMainGenerator;
         private double _measuringPeriod;
         private DateTime? _performanceTrialDate;
         private int? _startTimeHours;

@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
         private string _url;
         private IWpfWebBrowser _webBrowser;
         private string _sourceURL;
+        private string _helpId;
         private string _moduleName;
         private string _newLink;
         private string _linkToMap;

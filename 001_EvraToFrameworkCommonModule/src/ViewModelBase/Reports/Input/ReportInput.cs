@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private List<Lookup> _contextVariableValue;
         private bool _isVisible = true;
         private bool _isRequired = true;
+        private object _defaultValue;
 
         public DependentParameterValue DependentParam
         {
