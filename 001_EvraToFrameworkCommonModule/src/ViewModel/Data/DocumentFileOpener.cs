@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.ModuleNavigation.DocumentManager;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using System.Windows;
@@ -38,6 +39,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         protected string _dmfId;
         private ProgressIndicator _progress;
         private bool _showPublishedVersion;
+
+        /// <summary>
+        /// Opens the file with the given id; its details are fetched when first needed.
+        /// </summary>
+        public DocumentFileOpener(INavigationContext navigationContext, string dmfId)
+            : base(navigationContext)
+        {
+            _dmfId = dmfId;
+        }
+
+        public DocumentFileOpener(INavigationContext navigationContext, DocumentManagerFileCommentRequest documentFileCommentRequest)
+            : this(navigationContext, documentFileCommentRequest, false)
+        {
+        }
+
+        /// <summary>
+        /// Opens the file the request names; a file in a controlled folder opens its published
+        /// version rules.
+        /// </summary>
+        public DocumentFileOpener(INavigationContext navigationContext, DocumentManagerFileCommentRequest documentFileCommentRequest, bool isControlledFolder)
+            : base(navigationContext)
+        {
+            _documentFileCommentRequest = documentFileCommentRequest;
+            _dmfId = documentFileCommentRequest != null ? documentFileCommentRequest.DmfId : null;
+            _isControlledFolder = isControlledFolder;
+        }
+
         public string DmfId
         {
             get

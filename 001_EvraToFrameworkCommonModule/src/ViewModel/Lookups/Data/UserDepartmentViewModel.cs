@@ -1,6 +1,7 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
@@ -10,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class UserDepartmentViewModel : BaseWrapper<Departments>
     {
+        public UserDepartmentViewModel(Departments entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// The text shown comes from the enum's description rather than its name.
         /// </summary>
