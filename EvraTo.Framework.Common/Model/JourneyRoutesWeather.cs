@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Model
         [DataMember]
         public string LocationStr { get; set; }
         [DataMember]
-        public string SpeedBeaufort { get; set; }
+        public int SpeedBeaufort { get; set; }
         [DataMember]
         public DateTime? WeatherDate { get; set; }
         [DataMember]

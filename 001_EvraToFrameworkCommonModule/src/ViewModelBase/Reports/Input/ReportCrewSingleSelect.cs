@@ -7,12 +7,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     using EvraTo.Contracts.DtoClasses.ReportLightTypes;
     using EvraTo.Framework.Common.Services;
     using EvraTo.DataServices.Shared.Contracts.Common;
+    using System;
+    using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
 
     public partial class ReportCrewSingleSelect : ReportInput
     {
         private string _text;
         private ReportCrewControlResponseViewModel _selectedCrew;
         private RelayCommand _openCrewSelectDialogCommand;
+
+        public ReportCrewSingleSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, Action<DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+            this.SetContextVariableValue();
+        }
 
         public RelayCommand OpenCrewSelectDialogCommand
         {

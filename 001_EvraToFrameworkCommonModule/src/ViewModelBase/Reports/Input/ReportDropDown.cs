@@ -5,6 +5,8 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
 using EvraTo.Framework.Common.Services;
+using System;
+using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 {
@@ -13,6 +15,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private bool _loaded;
         private List<GeneralParameterValueResponseViewModel> _items;
         private GeneralParameterValueResponseViewModel _selectedItem;
+
+        /// <summary>
+        /// The values are loaded when the view first reads Items.
+        /// </summary>
+        public ReportDropDown(ReportParameter entity, INavigationContext context, Action raiseCommandChange, Action<DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+        }
 
         public List<GeneralParameterValueResponseViewModel> Items
         {

@@ -7,6 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     using EvraTo.Framework.Common.Module.ViewModel.Filters;
     using EvraTo.Framework.Common.Services;
     using EvraTo.DataServices.Shared.Contracts.Common;
+    using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
 
     public partial class ReportFleetTreeControl : ReportInput
     {
@@ -14,6 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private string _text;
         private VesselFilterItem _selectedItem;
         private RelayCommand _openFleetDialogCommand;
+
+        /// <summary>
+        /// The fleet type of the chosen node is handed back through setFleetType.
+        /// </summary>
+        public ReportFleetTreeControl(ReportParameter entity, INavigationContext context, Action raiseCommandChange, Action<DependentParameterValue> setDependentParameter, Action<string> setFleetType)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+            this.SetFleetType = setFleetType;
+            this.SetContextVariableValue();
+        }
 
         public RelayCommand OpenFleetDialogCommand
         {

@@ -24,6 +24,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private string _reportId;
         private List<string> _mappedIds;
 
+        /// <summary>
+        /// The report id goes with the dialog that maps the chosen values.
+        /// </summary>
+        public ReportGeneralParameterValueMultiSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, string reportId, Action<DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+            this._reportId = reportId;
+            this.SetContextVariableValue();
+        }
+
         #region OpenMultiSelectDialogCommand
         private RelayCommand _openMultiSelectDialogCommand;
         public RelayCommand OpenMultiSelectDialogCommand
@@ -362,6 +372,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private bool _loaded;
         private List<GeneralParameterValueResponseViewModel> _items;
         private GeneralParameterValueResponseViewModel _selectedItem;
+
+        /// <summary>
+        /// The values are loaded when the view first reads Items.
+        /// </summary>
+        public ReportGeneralParameterValueSingleSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, Action<DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+        }
 
         public List<GeneralParameterValueResponseViewModel> Items
         {
