@@ -107,5 +107,17 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public string CharterConsumptions { get; set; }
         [DataMember]
         public string TimeSailed { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string SeaPostionActivityId { get; set; }
+        [DataMember]
+        public string PositionListId { get; set; }
+        [DataMember]
+        public string PositionListActivityType { get; set; }
+        [DataMember]
+        public string DvrId { get; set; }
+        [DataMember]
+        public string PlkIdEventVerificationStatus { get; set; }
     }
 }

@@ -1320,5 +1320,107 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
                 }
             }
         }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+
+        public string SeaPostionActivityId
+        {
+            get { return Entity != null ? Entity.SeaPostionActivityId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SeaPostionActivityId, value))
+                    {
+                        Entity.SeaPostionActivityId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SeaPostionActivityId);
+                }
+            }
+        }
+
+        public string PositionListId
+        {
+            get { return Entity != null ? Entity.PositionListId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PositionListId, value))
+                    {
+                        Entity.PositionListId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PositionListId);
+                }
+            }
+        }
+
+        public string PositionListActivityType
+        {
+            get { return Entity != null ? Entity.PositionListActivityType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PositionListActivityType, value))
+                    {
+                        Entity.PositionListActivityType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PositionListActivityType);
+                }
+            }
+        }
+
+        public string DvrId
+        {
+            get { return Entity != null ? Entity.DvrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DvrId, value))
+                    {
+                        Entity.DvrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DvrId);
+                }
+            }
+        }
+
+        public string PlkIdEventVerificationStatus
+        {
+            get { return Entity != null ? Entity.PlkIdEventVerificationStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdEventVerificationStatus, value))
+                    {
+                        Entity.PlkIdEventVerificationStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlkIdEventVerificationStatus);
+                }
+            }
+        }
     }
 }
