@@ -109,9 +109,9 @@ namespace EvraTo.Contracts.Custom.LandingForm
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
-        public List<object> SupplierCompanyDetails { get; set; }
+        public LandingFormCompanyDetail SupplierCompanyDetails { get; set; }
         [DataMember]
-        public List<object> FreightCompanyDetails { get; set; }
+        public LandingFormCompanyDetail FreightCompanyDetails { get; set; }
         [DataMember]
         public string EventCodes { get; set; }
         [DataMember]
