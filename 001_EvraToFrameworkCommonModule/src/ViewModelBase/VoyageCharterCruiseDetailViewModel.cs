@@ -13,6 +13,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _hasCPDates;
         private string _vesselId;
         private bool _isCharterOverlapped;
+        private bool _isValidCharter;
         private bool _isPassengerVessel;
         private bool _isOffShoreVessel;
 
@@ -322,6 +323,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isCharterOverlapped = value;
                 RaisePropertyChanged(() => IsCharterOverlapped);
             }
+        }
+
+        /// <summary>
+        /// True when the charter has crew and does not overlap another charter.
+        /// </summary>
+        public bool IsValidCharter
+        {
+            get { return _isValidCharter; }
         }
     }
 }
