@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _hasCPDates;
         private string _vesselId;
         private bool _isCharterOverlapped;
+        private bool _isValidCharter;
         private bool _isPassengerVessel;
         private bool _isOffShoreVessel;
 
@@ -329,6 +330,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, true, true)
         {
             OnInitialised();
+        /// <summary>
+        /// True when the charter has crew and does not overlap another charter.
+        /// </summary>
+        public bool IsValidCharter
+        {
+            get { return _isValidCharter; }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
 {
@@ -70,7 +71,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public int? Deadweight { get; set; }
         [DataMember]
-        public decimal? GrossTonnage { get; set; }
+        public decimal GrossTonnage { get; set; }
         [DataMember]
         public string VoyId { get; set; }
         [DataMember]
@@ -180,7 +181,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public float? RemainingDistance { get; set; }
         [DataMember]
-        public decimal? DistanceTravelled { get; set; }
+        public decimal DistanceTravelled { get; set; }
         [DataMember]
         public decimal? FWDomesticCapacity { get; set; }
         [DataMember]
@@ -284,6 +285,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public List<object> FuelConsumptionDetails { get; set; }
         [DataMember]
-        public string WeatherDetail { get; set; }
+        public List<VoyageActivityBadWeatherDetail> WeatherDetail { get; set; }
     }
 }

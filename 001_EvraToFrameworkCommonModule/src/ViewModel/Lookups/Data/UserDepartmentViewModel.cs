@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public UserDepartmentViewModel(Departments department, INavigationContext context) : base(department, context)
         public UserDepartmentViewModel(Departments department, INavigationContext context)
             : base(department, context)
+        public UserDepartmentViewModel(Departments entity, INavigationContext context)
+            : base(entity, context)
         {
         }
 
