@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.PositionList;
 
 namespace EvraTo.Contracts.Custom.VoyageReporting
 {
@@ -9,7 +10,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public bool IsEstimatedEventDate { get; set; }
         [DataMember]
-        public string Status { get; set; }
+        public PositionListEventStatus? Status { get; set; }
         [DataMember]
         public DateTime? EventDate { get; set; }
     }

@@ -23,5 +23,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.PositionList
         UF,
         UNBERTHED,
         Unberthed,
+        BTHD,
+        ETS,
+        UNBTHD,
     }
 }
