@@ -67,6 +67,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VESEPermitDetails = 22,
             [EnumValueData(Name = "VESDrillCampaignDetail", KeyValue = "VESDrillCampaignDetail")]
             VESDrillCampaignDetail = 23,
+            [EnumValueData(Name = "InspectionFindings", KeyValue = "InspectionFindings")]
+            InspectionFindings = 24,
+            [EnumValueData(Name = "PMS_FUEL_OIL_GRADES", KeyValue = "PMS_FUEL_OIL_GRADES")]
+            PMS_FUEL_OIL_GRADES = 25,
+            [EnumValueData(Name = "PMS_UPN_UOM_UNITS", KeyValue = "PMS_UPN_UOM_UNITS")]
+            PMS_UPN_UOM_UNITS = 26,
         }
 
 

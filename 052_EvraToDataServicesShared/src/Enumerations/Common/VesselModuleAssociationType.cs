@@ -207,5 +207,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         HAZOCS,
         DefectRWDEnvManagement,
         PlannedMaintenance_Lube_Oil_Supply_Orders__Order_Line_Linking,
+        INSPECTION_OVERVIEWDETAILS_TO_INSPECTION,
+        INSPECTION_OVERVIEWDETAILS_TO_INSPECTIONTYPE,
     }
 }

@@ -856,5 +856,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         YARD_ATTACHMENT = 554,
         corporate_forms_sales_invoice = 555,
         VesselInventoryLandingForm = 556,
+        InspectionRating = 557,
     }
 }

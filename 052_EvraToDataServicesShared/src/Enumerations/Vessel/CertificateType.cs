@@ -24,5 +24,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         TimeLimited = 6,
 
         #endregion
+
+        Certificate = 7,
     }
 }

@@ -8,5 +8,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Landingform,
         NewTasks,
         PortDefectManager,
+        Certificates,
+        Defect,
     }
 }

@@ -420,6 +420,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         VoyageReporting_FetchVerificationDataFromOfficeWhenAlertNotDelivered = 262,
         WOPlanForDaysLimit = 263,
         WeatherAlertAcknowledgmentFunctionalityFrom = 264,
-
+        AlertAcknowledgementStartDate = 265,
     }
 }

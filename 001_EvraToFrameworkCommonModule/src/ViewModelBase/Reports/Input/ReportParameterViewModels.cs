@@ -653,5 +653,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
                 this.DateTime = Convert.ToDateTime(parameter.Values.FirstOrDefault(x => x.Key == key).Value);
             }
         }
+
+        public InputMode InputMode
+        {
+            get { return _inputMode; }
+            set
+            {
+                _inputMode = value;
+                RaisePropertyChanged(() => InputMode);
+            }
+        }
+
+        public DateSelectionMode DateSelectionMode
+        {
+            get { return _dateSelectionMode; }
+            set
+            {
+                _dateSelectionMode = value;
+                RaisePropertyChanged(() => DateSelectionMode);
+            }
+        }
     }
 }
