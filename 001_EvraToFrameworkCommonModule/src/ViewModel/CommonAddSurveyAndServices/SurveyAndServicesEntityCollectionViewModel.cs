@@ -9,6 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using Framework.Common;
     using System.Collections.Generic;
     using Framework.Common.DataServiceContracts.Custom.Vessel;
+    using Framework.Common.DataServiceContracts.Custom.Document;
     using Framework.Common.Model;
     using Framework.Common.Model.Icons;
     using Framework.Common.ModuleNavigation.Vessel;
