@@ -231,5 +231,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsLoadedOnDemand);
             }
         }
+
+        public BelvitoCategoryDetailViewModel(EvraTo.Contracts.Custom.Belvito.BelvitoCategoryDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -1611,5 +1611,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Progress);
             }
         }
+
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

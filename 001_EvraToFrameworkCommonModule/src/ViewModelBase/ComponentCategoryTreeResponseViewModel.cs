@@ -2510,6 +2510,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context)
+		{
+			OnInitialised();
+		}
 	}
 
 }

@@ -1358,5 +1358,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsFinalDelete);
             }
         }
+
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -703,5 +703,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CategoryModuleList);
             }
         }
+
+        public MarineDocumentMaintainerResponseViewModel(MarineDocumentMaintainerResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Model;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using PurchaseOrderPriority = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.PurchaseOrderPriority;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

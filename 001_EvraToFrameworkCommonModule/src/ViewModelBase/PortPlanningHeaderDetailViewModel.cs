@@ -754,5 +754,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

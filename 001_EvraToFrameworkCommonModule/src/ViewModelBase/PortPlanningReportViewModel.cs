@@ -1144,5 +1144,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanOpenVoyageReporting);
             }
         }
+
+        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

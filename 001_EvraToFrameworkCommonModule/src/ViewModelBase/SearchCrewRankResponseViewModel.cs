@@ -171,5 +171,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public SearchCrewRankResponseViewModel(SearchCrewRankResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -697,5 +697,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Cleanup
         partial void OnIsAttachmentRequiredChanged();
         partial void OnIsCommentRequiredChanged();
+
+        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -927,5 +927,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TotalCost);
             }
         }
+
+        public WorkOrderRequiredSpareDetailViewModel(WorkOrderRequiredSpareDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -766,5 +766,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
                 RaisePropertyChanged(() => SequenceNo);
             }
         }
+
+        public QuestionDetailsResponseViewModel(QuestionDetailsResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
 	}
 }

@@ -1226,5 +1226,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         partial void OnDefPIFChanged();
         partial void OnAttributeDetailsChanging(ref List<InspectionAttributeDetails> value);
         partial void OnAttributeDetailsChanged();
+
+        public FindingListForInspectionResponseViewModel(FindingListForInspectionResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

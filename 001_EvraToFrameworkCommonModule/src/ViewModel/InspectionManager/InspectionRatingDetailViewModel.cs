@@ -2170,5 +2170,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
                 RaisePropertyChanged(() => VstVersionNo);
             }
         }
+
+        public InspectionRatingDetailViewModel(InspectionRatingDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -125,5 +125,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LubeOil
 		partial void OnmunIdChanged();
 		partial void OnmunDescChanging(ref System.String value);
 		partial void OnmunDescChanged();
+
+		public GradeConsumableDetailViewModel(GradeConsumableDetail entity, INavigationContext context)
+			: base(entity, context)
+		{
+		}
 	}
 }

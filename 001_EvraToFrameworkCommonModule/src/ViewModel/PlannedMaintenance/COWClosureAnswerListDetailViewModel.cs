@@ -153,5 +153,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         partial void OnCommentsMandatoryChanged();
         partial void OnReasonMandatoryChanging(ref bool value);
         partial void OnReasonMandatoryChanged();
+
+        public COWClosureAnswerListDetailViewModel(COWClosureAnswerListDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -89,5 +89,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         partial void OnMlaIdReasonChanged();
         partial void OnReasonTextChanging(ref string value);
         partial void OnReasonTextChanged();
+
+        public COWClosureQuestionReasonDetailViewModel(COWClosureQuestionReasonDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

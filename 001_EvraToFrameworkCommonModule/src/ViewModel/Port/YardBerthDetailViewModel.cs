@@ -455,5 +455,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         partial void OnDryDockTypeNameChanged();
         partial void OnYbdCranesCapacityChanging(ref string value);
         partial void OnYbdCranesCapacityChanged();
+
+        public YardBerthDetailViewModel(YardBerthDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -402,5 +402,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         partial void OnPortNameChanged();
         partial void OnCountryChanging(ref string value);
         partial void OnCountryChanged();
+
+        public YardDetailViewModel(YardDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

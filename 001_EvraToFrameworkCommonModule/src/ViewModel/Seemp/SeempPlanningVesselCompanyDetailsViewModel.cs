@@ -470,5 +470,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
         partial void OnCompanyIdChanged();
         partial void OnContactIdChanging(ref string value);
         partial void OnContactIdChanged();
+
+        public SeempPlanningVesselCompanyDetailsViewModel(SeempPlanningVesselCompanyDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -188,5 +188,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		partial void OnNetTonnageChanged();
 		partial void OnDeadweightTonnageChanging(ref System.Decimal? value);
 		partial void OnDeadweightTonnageChanged();
+
+		public SeempPlanningVesselDimensionDetailsViewModel(EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDimensionDetails entity, INavigationContext context)
+			: base(entity, context)
+		{
+		}
 	}
 }

@@ -417,5 +417,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		partial void OnEEDIChanged();
 		partial void OnIceClassChanging(ref System.String value);
 		partial void OnIceClassChanged();
+
+		public SeempPlanningVesselGeneralDetailsViewModel(EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselGeneralDetails entity, INavigationContext context)
+			: base(entity, context)
+		{
+			OnInitialised();
+		}
 	}
 }

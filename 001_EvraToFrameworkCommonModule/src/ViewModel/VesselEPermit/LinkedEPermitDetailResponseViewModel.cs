@@ -774,6 +774,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             // The base cleanup runs last, after this class has released its own references.
             base.Cleanup();
 		}
+
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context)
+			: base(entity, context)
+		{
+		}
 	}
 
 }

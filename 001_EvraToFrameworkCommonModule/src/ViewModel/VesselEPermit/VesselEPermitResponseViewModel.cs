@@ -907,5 +907,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
         partial void OnLinkedAttachmentCountChanged();
         partial void OnSsmIdChanging(ref string value);
         partial void OnSsmIdChanged();
+
+        public VesselEPermitResponseViewModel(VesselEPermitResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

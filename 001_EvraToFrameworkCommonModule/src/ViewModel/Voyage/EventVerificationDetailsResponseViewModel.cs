@@ -298,5 +298,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 	partial void OnviewNameChanged();
 	partial void OnfallbackViewNameChanging(ref string value);
 	partial void OnfallbackViewNameChanged();
+
+		public EventVerificationDetailsResponseViewModel(EventVerificationDetailsResponse entity, INavigationContext context)
+			: base(entity, context)
+		{
+		}
 }
 }

@@ -593,5 +593,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
             base.Cleanup();
         }
 
+
+        public LubeOilGradeWiseEquipmentSummaryViewModel(LubeOilGradeWiseEquipmentSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }
