@@ -757,5 +757,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        /// <summary>
+        /// An edit to a document or a change to the list counts as a change to the permit.
+        /// </summary>
+        private void DocumentPropertiesChanged()
+        {
+            AddConditionalIsDirty();
+        }
     }
 }

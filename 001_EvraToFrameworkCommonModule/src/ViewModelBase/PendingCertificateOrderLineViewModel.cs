@@ -790,5 +790,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsNavigateOrderVisible);
             }
         }
+
+        /// <summary>
+        /// An edit to an attachment is passed on as a change to the row.
+        /// </summary>
+        private void OnAttachmentsPropertyChanged()
+        {
+            RaiseExternalChanges();
+        }
     }
 }

@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class RescheduleMappedWODetailViewModel : BaseEntityWrapper<RescheduleMappedWODetail>
     {
+        private bool _isEnabled;
         public virtual void SetIntervalAndDueDateLabels()
         {
         }
@@ -1282,18 +1283,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool IsEnabled
         {
-            get { return Entity != null ? Entity.IsEnabled : default(bool); }
+            get { return _isEnabled; }
             set
             {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsEnabled, value))
-                    {
-                        Entity.IsEnabled = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.IsEnabled);
-                }
+                _isEnabled = value;
+                RaisePropertyChanged(() => IsEnabled);
             }
         }
 

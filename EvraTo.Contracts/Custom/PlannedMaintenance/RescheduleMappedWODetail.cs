@@ -67,8 +67,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? IntervalToValue { get; set; }
         [DataMember]
-        public bool IsEnabled { get; set; }
-        [DataMember]
         public string IntervalTypeId { get; set; }
         [DataMember]
         public string PstId { get; set; }

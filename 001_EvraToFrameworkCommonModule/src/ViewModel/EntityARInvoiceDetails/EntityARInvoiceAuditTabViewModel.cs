@@ -33,6 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
     /// </summary>
     public partial class EntityARInvoiceAuditTabViewModel : TabItemViewModel<EntityInvoiceHeader>
     {
+        private string _reportRequestId;
         #region Private Variables
 
         private EntityARAuditCollectionViewModel _auditLogslist;

@@ -28,6 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
     /// </summary>
     public partial class EntityARInvoiceMemoTabViewModel : TabItemViewModel<EntityInvoiceHeader>
     {
+        private string _reportRequestId;
         #region Global Declaration
         /// <summary>
         /// Memo Items

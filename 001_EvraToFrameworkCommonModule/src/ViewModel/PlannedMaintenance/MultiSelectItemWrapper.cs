@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
         private T _item;
         private bool _isSelected;
+        private bool _isEnabled;
         public T Item
         {
             get => _item;
