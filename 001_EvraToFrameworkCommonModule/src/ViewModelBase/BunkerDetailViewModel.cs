@@ -977,6 +977,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.LubOilGradeType = value;
                         AddConditionalIsDirty();
+                        OnLubOilGradeTypeChanged();
                     }
                     RaisePropertyChanged(() => this.LubOilGradeType);
                 }

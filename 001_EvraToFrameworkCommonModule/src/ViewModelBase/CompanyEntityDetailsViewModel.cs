@@ -1616,5 +1616,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        public CompanyEntityDetailsViewModel(INavigationContext context)
+            : base(new CompanyEntityDetails(), context, true)
+        {
+        }
     }
 }

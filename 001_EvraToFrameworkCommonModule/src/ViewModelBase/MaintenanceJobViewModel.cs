@@ -980,6 +980,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CbtId = value;
                         AddConditionalIsDirty();
+                        OnCbtIdChanged();
                     }
                     RaisePropertyChanged(() => this.CbtId);
                 }
@@ -997,6 +998,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.JobIntervalTypeId = value;
                         AddConditionalIsDirty();
+                        OnJobIntervalTypeIdChanged();
                     }
                     RaisePropertyChanged(() => this.JobIntervalTypeId);
                 }
@@ -1010,6 +1012,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _pjbeFomRequired = value;
                 RaisePropertyChanged(() => PJBEFomRequired);
+                OnPJBEFomRequiredChanged();
             }
         }
 

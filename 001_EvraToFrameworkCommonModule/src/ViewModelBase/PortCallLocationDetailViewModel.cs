@@ -1398,6 +1398,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PortLocType = value;
                         AddConditionalIsDirty();
+                        OnPortLocTypeChanged();
                     }
                     RaisePropertyChanged(() => this.PortLocType);
                 }
@@ -1415,6 +1416,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.ActivityType = value;
                         AddConditionalIsDirty();
+                        OnActivityTypeChanged();
                     }
                     RaisePropertyChanged(() => this.ActivityType);
                 }
@@ -1476,6 +1478,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PortId = value;
                         AddConditionalIsDirty();
+                        OnPortIdChanged();
                     }
                     RaisePropertyChanged(() => this.PortId);
                 }
@@ -1493,6 +1496,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.VoyId = value;
                         AddConditionalIsDirty();
+                        OnVoyIdChanged();
                     }
                     RaisePropertyChanged(() => this.VoyId);
                 }

@@ -738,9 +738,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string PortType
+        public PortOperationType? PortType
         {
-            get { return Entity != null ? Entity.PortType : default(string); }
+            get { return Entity != null ? Entity.PortType : default(PortOperationType?); }
             set
             {
                 if (Entity != null)
@@ -749,6 +749,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PortType = value;
                         AddConditionalIsDirty();
+                        OnPortTypeChanged();
                     }
                     RaisePropertyChanged(() => this.PortType);
                 }
@@ -766,6 +767,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.Confirmation = value;
                         AddConditionalIsDirty();
+                        OnConfirmationChanged();
                     }
                     RaisePropertyChanged(() => this.Confirmation);
                 }
@@ -783,6 +785,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.PriorNotification = value;
                         AddConditionalIsDirty();
+                        OnPriorNotificationChanged();
                     }
                     RaisePropertyChanged(() => this.PriorNotification);
                 }

@@ -471,6 +471,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsContinueWithoutUpate = value;
                         AddConditionalIsDirty();
+                        OnIsContinueWithoutUpateChanged();
                     }
                     RaisePropertyChanged(() => this.IsContinueWithoutUpate);
                 }

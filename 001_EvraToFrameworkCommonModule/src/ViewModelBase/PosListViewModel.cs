@@ -1030,6 +1030,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _plaIdToPcltype = value;
                 RaisePropertyChanged(() => PlaIdToPcltype);
+                OnPlaIdToPcltypeChanged();
             }
         }
 
@@ -1067,6 +1068,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _posPcltype = value;
                 RaisePropertyChanged(() => PosPcltype);
+                OnPosPcltypeChanged();
             }
         }
 
@@ -1091,6 +1093,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.VoyId = value;
                         AddConditionalIsDirty();
+                        OnVoyIdChanged();
                     }
                     RaisePropertyChanged(() => this.VoyId);
                 }

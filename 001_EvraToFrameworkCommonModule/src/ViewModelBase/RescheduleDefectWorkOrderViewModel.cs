@@ -590,9 +590,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string RescheduleStatus
+        public DefectWorkOrderRescheduleStatus? RescheduleStatus
         {
-            get { return Entity != null ? Entity.RescheduleStatus : default(string); }
+            get { return Entity != null ? Entity.RescheduleStatus : default(DefectWorkOrderRescheduleStatus?); }
             set
             {
                 if (Entity != null)

@@ -1108,6 +1108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsMarkedForReorder = value;
                         AddConditionalIsDirty();
+                        OnIsMarkedForReorderChanged();
                     }
                     RaisePropertyChanged(() => this.IsMarkedForReorder);
                 }

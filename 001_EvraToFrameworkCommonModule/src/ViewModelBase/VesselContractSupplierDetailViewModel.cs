@@ -533,6 +533,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CoyId = value;
                         AddConditionalIsDirty();
+                        OnCoyIdChanged();
                     }
                     RaisePropertyChanged(() => this.CoyId);
                 }
@@ -550,6 +551,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.OrderNo = value;
                         AddConditionalIsDirty();
+                        OnOrderNoChanged();
                     }
                     RaisePropertyChanged(() => this.OrderNo);
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.DefectManager
 {
@@ -35,7 +36,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public DateTime? ApprovedOn { get; set; }
         [DataMember]
-        public string RescheduleStatus { get; set; }
+        public DefectWorkOrderRescheduleStatus? RescheduleStatus { get; set; }
         [DataMember]
         public string DwoId { get; set; }
         [DataMember]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -22,7 +23,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string Port { get; set; }
         [DataMember]
-        public string PortType { get; set; }
+        public PortOperationType? PortType { get; set; }
         [DataMember]
         public bool Confirmation { get; set; }
         [DataMember]

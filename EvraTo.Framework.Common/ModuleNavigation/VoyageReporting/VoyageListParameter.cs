@@ -23,12 +23,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets FilterEndDate.
         /// </summary>
-        public System.DateTime FilterEndDate { get; set; }
+        public System.DateTime? FilterEndDate { get; set; }
 
         /// <summary>
         /// Gets or sets FilterStartDate.
         /// </summary>
-        public System.DateTime FilterStartDate { get; set; }
+        public System.DateTime? FilterStartDate { get; set; }
 
         /// <summary>
         /// Gets or sets EventEntryDate.

@@ -407,5 +407,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             : base(entity, context)
         {
         }
+
+        public YardDetailViewModel(INavigationContext context)
+            : base(new YardDetail(), context, true)
+        {
+        }
     }
 }

@@ -475,5 +475,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
             : base(entity, context)
         {
         }
+
+        public SeempPlanningVesselCompanyDetailsViewModel(INavigationContext context)
+            : base(new SeempPlanningVesselCompanyDetails(), context, true)
+        {
+        }
     }
 }

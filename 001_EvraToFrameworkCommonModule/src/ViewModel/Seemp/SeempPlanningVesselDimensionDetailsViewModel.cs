@@ -193,5 +193,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 			: base(entity, context)
 		{
 		}
+
+		public SeempPlanningVesselDimensionDetailsViewModel(INavigationContext context)
+			: base(new EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDimensionDetails(), context, true)
+		{
+		}
 	}
 }

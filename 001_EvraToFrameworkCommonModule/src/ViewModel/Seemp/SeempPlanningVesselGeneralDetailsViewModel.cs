@@ -423,5 +423,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		{
 			OnInitialised();
 		}
+
+		public SeempPlanningVesselGeneralDetailsViewModel(INavigationContext context)
+			: base(new EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselGeneralDetails(), context, true)
+		{
+			OnInitialised();
+		}
 	}
 }

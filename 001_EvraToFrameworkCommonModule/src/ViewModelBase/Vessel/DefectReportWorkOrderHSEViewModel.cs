@@ -321,6 +321,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                     {
                         Entity.HSEImpactId = value;
                         AddConditionalIsDirty();
+                        OnHSEImpactIdChanged();
                     }
                     RaisePropertyChanged(() => this.HSEImpactId);
                 }
@@ -338,6 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                     {
                         Entity.HSELikelihoodId = value;
                         AddConditionalIsDirty();
+                        OnHSELikelihoodIdChanged();
                     }
                     RaisePropertyChanged(() => this.HSELikelihoodId);
                 }
