@@ -731,5 +731,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanViewComponent);
             }
         }
+
+        public bool IsAllocatedToSelectedSource
+        {
+            get { return _isAllocatedToSelectedSource; }
+            set
+            {
+                _isAllocatedToSelectedSource = value;
+                RaisePropertyChanged(() => IsAllocatedToSelectedSource);
+            }
+        }
     }
 }

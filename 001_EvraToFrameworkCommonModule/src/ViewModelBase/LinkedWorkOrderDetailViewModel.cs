@@ -1363,5 +1363,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        public string RescheduleType
+        {
+            get { return Entity != null ? Entity.RescheduleType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleType, value))
+                    {
+                        Entity.RescheduleType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleType);
+                }
+            }
+        }
     }
 }

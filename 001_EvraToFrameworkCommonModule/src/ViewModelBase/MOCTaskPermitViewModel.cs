@@ -765,5 +765,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             AddConditionalIsDirty();
         }
+
+        public string JjpId
+        {
+            get { return Entity != null ? Entity.JjpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JjpId, value))
+                    {
+                        Entity.JjpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JjpId);
+                }
+            }
+        }
+
+        public string PermitId
+        {
+            get { return Entity != null ? Entity.PermitId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PermitId, value))
+                    {
+                        Entity.PermitId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PermitId);
+                }
+            }
+        }
+
+        public string PermitFormName
+        {
+            get { return Entity != null ? Entity.PermitFormName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PermitFormName, value))
+                    {
+                        Entity.PermitFormName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PermitFormName);
+                }
+            }
+        }
     }
 }

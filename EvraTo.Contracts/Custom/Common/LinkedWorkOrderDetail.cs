@@ -62,5 +62,7 @@ namespace EvraTo.Contracts.Custom.Common
         public string SourceId { get; set; }
         [DataMember]
         public string RelatedToId { get; set; }
+        [DataMember]
+        public string RescheduleType { get; set; }
     }
 }

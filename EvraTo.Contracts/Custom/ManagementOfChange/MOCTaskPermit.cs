@@ -36,5 +36,11 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         public string JjdId { get; set; }
         [DataMember]
         public bool IsFromJSA { get; set; }
+        [DataMember]
+        public string JjpId { get; set; }
+        [DataMember]
+        public string PermitId { get; set; }
+        [DataMember]
+        public string PermitFormName { get; set; }
     }
 }

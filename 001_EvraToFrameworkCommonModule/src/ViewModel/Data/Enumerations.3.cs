@@ -132,7 +132,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Job Factors", KeyValue = "DEFJOB")]
             DEFJOB = 3,
             [EnumValueData(Name = "Management Failure", KeyValue = "DEFMAN")]
-            DEFMAN = 4
+            DEFMAN = 4,
+            [EnumValueData(Name = "CLMDC_001", KeyValue = "CLMDC_001")]
+            CLMDC_001 = 5,
+            [EnumValueData(Name = "CLMDC_002", KeyValue = "CLMDC_002")]
+            CLMDC_002 = 6,
+            [EnumValueData(Name = "CLMDC_003", KeyValue = "CLMDC_003")]
+            CLMDC_003 = 7,
+            [EnumValueData(Name = "CLMDC_004", KeyValue = "CLMDC_004")]
+            CLMDC_004 = 8,
+            [EnumValueData(Name = "CLMDC_005", KeyValue = "CLMDC_005")]
+            CLMDC_005 = 9,
         }
 
         /// <summary>

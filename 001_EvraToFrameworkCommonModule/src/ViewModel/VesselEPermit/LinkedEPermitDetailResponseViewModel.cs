@@ -779,6 +779,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 			: base(entity, context)
 		{
 		}
+
+		public string EpmName
+		{
+			get { return Entity != null ? Entity.EpmName : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.EpmName, value))
+					{
+						Entity.EpmName = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => this.EpmName);
+				}
+			}
+		}
 	}
 
 }

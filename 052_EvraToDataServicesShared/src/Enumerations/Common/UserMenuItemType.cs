@@ -553,5 +553,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Yours,
         none,
         LibraryVesselsByFleet = 550,
+        Sparegroup,
     }
 }

@@ -8,5 +8,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Office,
         ThirdParty,
         VesselHead,
+        HO,
     }
 }

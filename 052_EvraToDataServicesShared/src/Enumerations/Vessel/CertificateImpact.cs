@@ -20,6 +20,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         /// Has no key value, unlike the other members.
         /// </summary>
         [EnumValueData(Name = "No Impact")]
-        NoImpact = 3
+        NoImpact = 3,
+        None = 4,
     }
 }

@@ -13,5 +13,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Opening,
         REOPEN,
         SUBMITTED,
+        Submitted,
     }
 }

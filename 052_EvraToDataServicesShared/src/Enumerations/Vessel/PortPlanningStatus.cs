@@ -31,5 +31,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Optional,
         Forecasted,
         Active,
+        PENDING,
     }
 }

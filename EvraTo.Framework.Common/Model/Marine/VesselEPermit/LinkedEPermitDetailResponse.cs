@@ -44,5 +44,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
         public string SourceId { get; set; }
         [DataMember]
         public string JjdId { get; set; }
+        [DataMember]
+        public string EpmName { get; set; }
     }
 }
