@@ -32,6 +32,16 @@ namespace EvraTo.Framework.Common.Module.Helper
         /// </summary>
         public static readonly DependencyProperty UseExportHelperProperty = DependencyProperty.RegisterAttached("UseExportHelper", typeof(bool), typeof(GridViewExportHelper), new PropertyMetadata(false, OnUseUseExportHelperChanged));
         public static readonly DependencyProperty CustomHeaderNameForExportProperty = DependencyProperty.RegisterAttached("CustomHeaderNameForExport", typeof(string), typeof(GridViewExportHelper), new PropertyMetadata(null));
+
+        public static string GetCustomHeaderNameForExport(DependencyObject obj)
+        {
+            return (string)obj.GetValue(CustomHeaderNameForExportProperty);
+        }
+
+        public static void SetCustomHeaderNameForExport(DependencyObject obj, string value)
+        {
+            obj.SetValue(CustomHeaderNameForExportProperty, value);
+        }
         public static readonly DependencyProperty IsDateTimeTypeProperty = DependencyProperty.RegisterAttached("IsDateTimeType", typeof(bool), typeof(GridViewExportHelper), new PropertyMetadata(false));
         public static readonly DependencyProperty IsLongDateTimeTypeProperty = DependencyProperty.RegisterAttached("IsLongDateTimeType", typeof(bool), typeof(GridViewExportHelper), new PropertyMetadata(false));
 

@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BudgetOptionCrewComplementViewModel : BaseEntityWrapper<BudgetOptionCrewComplement>
     {
+        public Action ValidateCrewComplement;
         private bool _supressNotification;
         /// <summary>
         /// For Rank ID have instance variable because

@@ -6,6 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MemoDetailViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Crew.MemoDetail>
     {
+        public Action<MemoDetailViewModel> RemoveNotesReqeusted;
         /// <summary>
         /// Created lazily by RemoveNoteCommand and cleared in Cleanup, so the next access after
         /// cleanup builds a fresh command.

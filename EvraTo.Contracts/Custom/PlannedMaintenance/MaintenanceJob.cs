@@ -40,7 +40,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string IndicationtypeId { get; set; }
         [DataMember]
-        public string ScheduleTask { get; set; }
+        public List<ScheduleTask> ScheduleTask { get; set; }
         [DataMember]
         public decimal? JobIntervalValue { get; set; }
         [DataMember]

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.VoyageReporting;
 
 namespace EvraTo.Contracts.Custom.PortPlanning
 {
@@ -55,6 +57,6 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]
-        public string Events { get; set; }
+        public List<PositionListPreviewEvent> Events { get; set; }
     }
 }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.VoyageReporting;
 
 namespace EvraTo.Contracts.Custom.PortPlanning
 {
@@ -31,7 +33,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string EventDates { get; set; }
         [DataMember]
-        public string Events { get; set; }
+        public List<PositionListPreviewEvent> Events { get; set; }
         [DataMember]
         public bool HasPortAgent { get; set; }
         [DataMember]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.VoyageReporting;
 
 namespace EvraTo.Contracts.Custom.PortPlanning
 {
@@ -66,6 +67,6 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public bool HasPortAlert { get; set; }
         [DataMember]
-        public string Events { get; set; }
+        public List<PositionListPreviewEvent> Events { get; set; }
     }
 }

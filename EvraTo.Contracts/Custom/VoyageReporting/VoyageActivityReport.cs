@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -99,7 +100,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string ActivityStatusName { get; set; }
         [DataMember]
-        public string Events { get; set; }
+        public List<PositionListPreviewEvent> Events { get; set; }
         [DataMember]
         public bool IsSeaPassageEvent { get; set; }
         [DataMember]

@@ -742,5 +742,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
                 RaisePropertyChanged(() => IsWaterSurvey);
             }
         }
+
+        /// <summary>
+        /// An edit to the detail refreshes whether it can be saved.
+        /// </summary>
+        private void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }

@@ -259,5 +259,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
                 RaisePropertyChanged(() => RequiredAllSurveyAndServices);
             }
         }
+
+        /// <summary>
+        /// Reloads the list once a survey, service or yard has been saved.
+        /// </summary>
+        private void RefreshListing()
+        {
+            Refresh();
+        }
     }
 }

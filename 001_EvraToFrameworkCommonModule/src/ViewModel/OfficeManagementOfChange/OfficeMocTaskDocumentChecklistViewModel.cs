@@ -4,6 +4,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
+using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using System;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -9,6 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 {
     public partial class YardBerthDetailViewModel : BaseEntityWrapper<YardBerthDetail>
     {
+        public System.Action OnValueChange;
         #region Public Properties
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
     /// </summary>
     public class LubeOilGradeSupplyDetailViewModel : BaseEntityWrapper<LubeOilGradeSupplyDetail>
     {
+        public Action RaiseExternalChangesAction;
         #region Fields
 
         /// <summary>
