@@ -978,6 +978,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.LubOilGradeType = value;
                         AddConditionalIsDirty();
+                        OnLubOilGradeTypeChanged();
                     }
                     RaisePropertyChanged(() => this.LubOilGradeType);
                 }

@@ -2546,6 +2546,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		public ComponentCategoryTreeResponseViewModel(INavigationContext context) : this(context, true)
 		{
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context)
+		{
+			OnInitialised();
 		}
 	}
 

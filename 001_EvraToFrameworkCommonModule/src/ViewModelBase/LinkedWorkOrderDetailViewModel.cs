@@ -1373,6 +1373,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _mappedJsa; }
             set { Set(() => MappedJsa, ref _mappedJsa, value); }
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public string RescheduleType
+        {
+            get { return Entity != null ? Entity.RescheduleType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleType, value))
+                    {
+                        Entity.RescheduleType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleType);
+                }
+            }
         }
     }
 }

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -979,6 +980,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CbtId = value;
                         AddConditionalIsDirty();
+                        OnCbtIdChanged();
                     }
                     RaisePropertyChanged(() => this.CbtId);
                 }
@@ -996,6 +998,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.JobIntervalTypeId = value;
                         AddConditionalIsDirty();
+                        OnJobIntervalTypeIdChanged();
                     }
                     RaisePropertyChanged(() => this.JobIntervalTypeId);
                 }
@@ -1009,6 +1012,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _pjbeFomRequired = value;
                 RaisePropertyChanged(() => PJBEFomRequired);
+                OnPJBEFomRequiredChanged();
             }
         }
 

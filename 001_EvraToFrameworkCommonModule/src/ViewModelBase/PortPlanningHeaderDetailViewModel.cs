@@ -758,5 +758,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new PortPlanningHeaderDetail(), context, true)
         {
             OnInitialised();
+        }
+
+        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -182,5 +182,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public SearchCrewRankResponseViewModel(SearchCrewRankResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -1211,6 +1211,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IsMarkedForReorder = value;
                         AddConditionalIsDirty();
+                        OnIsMarkedForReorderChanged();
                     }
                     RaisePropertyChanged(() => this.IsMarkedForReorder);
                     if (!Equals(Entity.IsMarkedForReorder, value))

@@ -608,6 +608,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CoyId = value;
                         AddConditionalIsDirty();
+                        OnCoyIdChanged();
                     }
                     RaisePropertyChanged(() => CoyId);
                     RaisePropertyChanged(() => this.CoyId);
@@ -626,6 +627,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.OrderNo = value;
                         AddConditionalIsDirty();
+                        OnOrderNoChanged();
                     }
                     RaisePropertyChanged(() => OrderNo);
                 }

@@ -875,5 +875,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 				RaisePropertyChanged(() => UserDefinedListValues);
 			}
 		}
+
+        public QuestionDetailsResponseViewModel(QuestionDetailsResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
 	}
 }

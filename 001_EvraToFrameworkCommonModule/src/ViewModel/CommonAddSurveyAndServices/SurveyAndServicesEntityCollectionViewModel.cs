@@ -9,6 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using Framework.Common;
     using System.Collections.Generic;
     using Framework.Common.DataServiceContracts.Custom.Vessel;
+    using Framework.Common.DataServiceContracts.Custom.Document;
     using Framework.Common.Model;
     using Framework.Common.Model.Icons;
     using Framework.Common.ModuleNavigation.Vessel;
@@ -257,6 +258,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
                 _requiredAllSurveyAndServices = value;
                 RaisePropertyChanged(() => RequiredAllSurveyAndServices);
             }
+        }
+
+        /// <summary>
+        /// Reloads the list once a survey, service or yard has been saved.
+        /// </summary>
+        private void RefreshListing()
+        {
+            Refresh();
         }
     }
 }

@@ -9,6 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
 {
     public partial class YardBerthDetailViewModel : BaseEntityWrapper<YardBerthDetail>
     {
+        public System.Action OnValueChange;
         #region Public Properties
 
         /// <summary>
@@ -455,5 +456,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         partial void OnDryDockTypeNameChanged();
         partial void OnYbdCranesCapacityChanging(ref string value);
         partial void OnYbdCranesCapacityChanged();
+
+        public YardBerthDetailViewModel(YardBerthDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -402,5 +402,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         partial void OnPortNameChanged();
         partial void OnCountryChanging(ref string value);
         partial void OnCountryChanged();
+
+        public YardDetailViewModel(YardDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public YardDetailViewModel(INavigationContext context)
+            : base(new YardDetail(), context, true)
+        {
+        }
     }
 }

@@ -470,5 +470,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
         partial void OnCompanyIdChanged();
         partial void OnContactIdChanging(ref string value);
         partial void OnContactIdChanged();
+
+        public SeempPlanningVesselCompanyDetailsViewModel(SeempPlanningVesselCompanyDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public SeempPlanningVesselCompanyDetailsViewModel(INavigationContext context)
+            : base(new SeempPlanningVesselCompanyDetails(), context, true)
+        {
+        }
     }
 }

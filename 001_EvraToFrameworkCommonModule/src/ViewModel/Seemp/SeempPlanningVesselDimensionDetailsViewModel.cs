@@ -188,5 +188,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		partial void OnNetTonnageChanged();
 		partial void OnDeadweightTonnageChanging(ref System.Decimal? value);
 		partial void OnDeadweightTonnageChanged();
+
+		public SeempPlanningVesselDimensionDetailsViewModel(EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDimensionDetails entity, INavigationContext context)
+			: base(entity, context)
+		{
+		}
+
+		public SeempPlanningVesselDimensionDetailsViewModel(INavigationContext context)
+			: base(new EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDimensionDetails(), context, true)
+		{
+		}
 	}
 }

@@ -417,5 +417,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		partial void OnEEDIChanged();
 		partial void OnIceClassChanging(ref System.String value);
 		partial void OnIceClassChanged();
+
+		public SeempPlanningVesselGeneralDetailsViewModel(EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselGeneralDetails entity, INavigationContext context)
+			: base(entity, context)
+		{
+			OnInitialised();
+		}
+
+		public SeempPlanningVesselGeneralDetailsViewModel(INavigationContext context)
+			: base(new EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselGeneralDetails(), context, true)
+		{
+			OnInitialised();
+		}
 	}
 }

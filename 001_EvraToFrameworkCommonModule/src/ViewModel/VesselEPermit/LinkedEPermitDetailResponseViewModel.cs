@@ -784,6 +784,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 		public LinkedEPermitDetailResponseViewModel(INavigationContext context) : this(context, true)
 		{
 		}
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context)
+			: base(entity, context)
+		{
+		}
+
+		public string EpmName
+		{
+			get { return Entity != null ? Entity.EpmName : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.EpmName, value))
+					{
+						Entity.EpmName = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => this.EpmName);
+				}
+			}
+		}
 	}
 
 }

@@ -332,6 +332,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                     {
                         Entity.HSEImpactId = value;
                         AddConditionalIsDirty();
+                        OnHSEImpactIdChanged();
                     }
                     RaisePropertyChanged(() => this.HSEImpactId);
                 }
@@ -349,6 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                     {
                         Entity.HSELikelihoodId = value;
                         AddConditionalIsDirty();
+                        OnHSELikelihoodIdChanged();
                     }
                     RaisePropertyChanged(() => this.HSELikelihoodId);
                 }

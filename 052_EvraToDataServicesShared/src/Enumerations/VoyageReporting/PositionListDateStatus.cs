@@ -2,6 +2,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
 {
     /// <summary>
     /// Status of a position-list date: planned or estimated dates against actual events.
+    /// Whether a position-list date is actual, estimated or planned; the key is the member name.
     /// </summary>
     public enum PositionListDateStatus
     {
@@ -16,5 +17,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
         ETB,
         NotProvided,
         Provided,
+        Attained,
+        BTHD,
+        ETB,
+        Estimate,
+        Estimated,
+        Event,
+        NotProvided,
+        Planned,
+        Provided,
+        Scheduled,
     }
 }

@@ -728,6 +728,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             get { return _dateTime; }
             set { Set(() => DateTime, ref _dateTime, value); }
+        public InputMode InputMode
+        {
+            get { return _inputMode; }
+            set
+            {
+                _inputMode = value;
+                RaisePropertyChanged(() => InputMode);
+            }
+        }
+
+        public DateSelectionMode DateSelectionMode
+        {
+            get { return _dateSelectionMode; }
+            set
+            {
+                _dateSelectionMode = value;
+                RaisePropertyChanged(() => DateSelectionMode);
+            }
         }
     }
 }
