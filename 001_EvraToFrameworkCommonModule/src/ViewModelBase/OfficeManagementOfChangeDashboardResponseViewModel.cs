@@ -19,6 +19,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     [Obsolete("Use EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange.OfficeManagementOfChangeDashboardResponseViewModel instead")]
     public partial class OfficeManagementOfChangeDashboardResponseViewModel : BaseEntityWrapper<OfficeManagementOfChangeDashboardResponse>
     {
+        private LandingPageDetails _approvalPending;
+        private LandingPageDetails _ready;
+        private LandingPageDetails _inProgress;
+        private LandingPageDetails _completed;
+        private LandingPageDetails _temporaryClosed;
+        private LandingPageDetails _permanentClosed;
+        private LandingPageDetails _requestForChange;
+        private LandingPageDetails _openEscalations;
+        private LandingPageDetails _approvedEscalations;
+        private LandingPageDetails _expiredPermits;
+
         /// <summary>
         /// Callback the owning view receives when any status tile is clicked; while it is unset,
         /// clicks do nothing.
@@ -644,6 +655,106 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _vesselAge = value;
                 RaisePropertyChanged(() => VesselAge);
+            }
+        }
+
+        public LandingPageDetails ApprovalPending
+        {
+            get { return _approvalPending; }
+            set
+            {
+                _approvalPending = value;
+                RaisePropertyChanged(() => ApprovalPending);
+            }
+        }
+
+        public LandingPageDetails Ready
+        {
+            get { return _ready; }
+            set
+            {
+                _ready = value;
+                RaisePropertyChanged(() => Ready);
+            }
+        }
+
+        public LandingPageDetails InProgress
+        {
+            get { return _inProgress; }
+            set
+            {
+                _inProgress = value;
+                RaisePropertyChanged(() => InProgress);
+            }
+        }
+
+        public LandingPageDetails Completed
+        {
+            get { return _completed; }
+            set
+            {
+                _completed = value;
+                RaisePropertyChanged(() => Completed);
+            }
+        }
+
+        public LandingPageDetails TemporaryClosed
+        {
+            get { return _temporaryClosed; }
+            set
+            {
+                _temporaryClosed = value;
+                RaisePropertyChanged(() => TemporaryClosed);
+            }
+        }
+
+        public LandingPageDetails PermanentClosed
+        {
+            get { return _permanentClosed; }
+            set
+            {
+                _permanentClosed = value;
+                RaisePropertyChanged(() => PermanentClosed);
+            }
+        }
+
+        public LandingPageDetails RequestForChange
+        {
+            get { return _requestForChange; }
+            set
+            {
+                _requestForChange = value;
+                RaisePropertyChanged(() => RequestForChange);
+            }
+        }
+
+        public LandingPageDetails OpenEscalations
+        {
+            get { return _openEscalations; }
+            set
+            {
+                _openEscalations = value;
+                RaisePropertyChanged(() => OpenEscalations);
+            }
+        }
+
+        public LandingPageDetails ApprovedEscalations
+        {
+            get { return _approvedEscalations; }
+            set
+            {
+                _approvedEscalations = value;
+                RaisePropertyChanged(() => ApprovedEscalations);
+            }
+        }
+
+        public LandingPageDetails ExpiredPermits
+        {
+            get { return _expiredPermits; }
+            set
+            {
+                _expiredPermits = value;
+                RaisePropertyChanged(() => ExpiredPermits);
             }
         }
     }

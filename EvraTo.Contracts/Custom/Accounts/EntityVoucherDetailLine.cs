@@ -45,7 +45,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string Text { get; set; }
         [DataMember]
-        public string Errors { get; set; }
+        public System.Text.StringBuilder Errors { get; set; }
         [DataMember]
         public decimal? Func_Amount { get; set; }
     }

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Budget
     public class ExistingBudgetHeaderDetail
     {
         [DataMember]
-        public int? BudgetCrewCompCount { get; set; }
+        public int BudgetCrewCompCount { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]

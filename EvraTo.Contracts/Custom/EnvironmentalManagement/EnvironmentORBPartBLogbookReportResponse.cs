@@ -41,12 +41,12 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public DateTime? LogbookDate { get; set; }
         [DataMember]
-        public string LogbookDateForReport { get; set; }
+        public DateTime? LogbookDateForReport { get; set; }
         [DataMember]
-        public string RecordTypeCode { get; set; }
+        public int? RecordTypeCode { get; set; }
         [DataMember]
         public string DischargeType { get; set; }
         [DataMember]
-        public string DeletedRecord { get; set; }
+        public bool? DeletedRecord { get; set; }
     }
 }

@@ -12,6 +12,6 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public decimal? InitialVolume { get; set; }
         [DataMember]
-        public string SewageType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeWasteType SewageType { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.OfficeInspection
         [DataMember]
         public string Adjustment { get; set; }
         [DataMember]
-        public string EndRange { get; set; }
+        public global::System.Int32 EndRange { get; set; }
         [DataMember]
         public string RiskRatingDescription { get; set; }
         [DataMember]
@@ -18,6 +18,6 @@ namespace EvraTo.Contracts.Custom.OfficeInspection
         [DataMember]
         public string RitId { get; set; }
         [DataMember]
-        public string StartRange { get; set; }
+        public global::System.Int32 StartRange { get; set; }
     }
 }

@@ -7,38 +7,38 @@ namespace EvraTo.Contracts.Custom.OfficeInspection
     public class OfficeInspectionSummaries
     {
         [DataMember]
-        public string FindingsOutstanding { get; set; }
+        public global::System.Int32 FindingsOutstanding { get; set; }
         [DataMember]
-        public string FindingsOverdue { get; set; }
+        public global::System.Int32 FindingsOverdue { get; set; }
         [DataMember]
-        public string InspectionsDue { get; set; }
+        public global::System.Int32 InspectionsDue { get; set; }
         [DataMember]
-        public string InspectionsOverdue { get; set; }
+        public global::System.Int32 InspectionsOverdue { get; set; }
         [DataMember]
-        public string InspectionsWithFindingsOutstanding { get; set; }
+        public global::System.Int32 InspectionsWithFindingsOutstanding { get; set; }
         [DataMember]
-        public string InspectionsWithFindingsOverdue { get; set; }
+        public global::System.Int32 InspectionsWithFindingsOverdue { get; set; }
         [DataMember]
         public bool IsNextPositionAvailable { get; set; }
         [DataMember]
-        public string RiskProfile { get; set; }
+        public global::System.Int32 RiskProfile { get; set; }
         [DataMember]
         public string ShipMaster { get; set; }
         [DataMember]
-        public string TotalActions { get; set; }
+        public global::System.Int32 TotalActions { get; set; }
         [DataMember]
-        public string TotalFindings { get; set; }
+        public global::System.Int32 TotalFindings { get; set; }
         [DataMember]
-        public string TotalInspections { get; set; }
+        public global::System.Int32 TotalInspections { get; set; }
         [DataMember]
         public string VesselAge { get; set; }
         [DataMember]
-        public string VesselBuilt { get; set; }
+        public global::System.Nullable<System.DateTime> VesselBuilt { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
-        public VesselType VesselType { get; set; }
+        public global::System.String VesselType { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string SireOfficeId { get; set; }
         [DataMember]
-        public string Type { get; set; }
+        public System.UInt16 Type { get; set; }
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]

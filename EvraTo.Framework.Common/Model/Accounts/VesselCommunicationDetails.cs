@@ -7,9 +7,9 @@ namespace EvraTo.Framework.Common.Model.Accounts
     public class VesselCommunicationDetails
     {
         [DataMember]
-        public bool ComPrimaryContact { get; set; }
+        public bool? ComPrimaryContact { get; set; }
         [DataMember]
-        public DateTime ComExpiryDate { get; set; }
+        public DateTime? ComExpiryDate { get; set; }
         [DataMember]
         public string ComId { get; set; }
         [DataMember]
@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
         [DataMember]
         public string ComProvider { get; set; }
         [DataMember]
-        public DateTime ComStartDate { get; set; }
+        public DateTime? ComStartDate { get; set; }
         [DataMember]
         public bool ComDeleted { get; set; }
         [DataMember]

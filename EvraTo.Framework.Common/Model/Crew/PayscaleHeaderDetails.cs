@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public bool IsPayscaleHeaderActive { get; set; }
         [DataMember]
-        public List<object> PayscaleItems { get; set; }
+        public List<PayScaleItemDetails> PayscaleItems { get; set; }
         [DataMember]
         public int SeniorityType { get; set; }
         [DataMember]

@@ -6,13 +6,13 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class SeniorityBandingDetails
     {
         [DataMember]
-        public int FromYear { get; set; }
+        public int? FromYear { get; set; }
         [DataMember]
         public int? ToYear { get; set; }
         [DataMember]
         public string SeniorityBandingsId { get; set; }
         [DataMember]
-        public int SeniorityType { get; set; }
+        public int? SeniorityType { get; set; }
         [DataMember]
         public decimal? Amount { get; set; }
         [DataMember]

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string SourceId { get; set; }
         [DataMember]
-        public string DocCategory { get; set; }
+        public DocCategoryEntityDetail DocCategory { get; set; }
         [DataMember]
         public string CategoryName { get; set; }
         [DataMember]

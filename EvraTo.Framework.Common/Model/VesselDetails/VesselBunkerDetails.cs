@@ -6,13 +6,13 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class VesselBunkerDetails
     {
         [DataMember]
-        public int? BntCapacity { get; set; }
+        public decimal? BntCapacity { get; set; }
         [DataMember]
         public decimal? BntSg { get; set; }
         [DataMember]
         public string BntName { get; set; }
         [DataMember]
-        public decimal BntWeight { get; set; }
+        public decimal? BntWeight { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

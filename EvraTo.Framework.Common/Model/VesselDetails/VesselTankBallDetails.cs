@@ -6,15 +6,15 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class VesselTankBallDetails
     {
         [DataMember]
-        public int? VtbVolume { get; set; }
+        public decimal? VtbVolume { get; set; }
         [DataMember]
-        public int? VtbSg { get; set; }
+        public decimal? VtbSg { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
         public string VtbCompart { get; set; }
         [DataMember]
-        public int VtbWeight { get; set; }
+        public decimal? VtbWeight { get; set; }
         [DataMember]
         public string VctId { get; set; }
         [DataMember]

@@ -6,13 +6,13 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class VesselTankBilgeDetails
     {
         [DataMember]
-        public int? TbgVolume { get; set; }
+        public decimal? TbgVolume { get; set; }
         [DataMember]
         public decimal? TbgSg { get; set; }
         [DataMember]
         public string TbgCompart { get; set; }
         [DataMember]
-        public decimal TbgWeight { get; set; }
+        public decimal? TbgWeight { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

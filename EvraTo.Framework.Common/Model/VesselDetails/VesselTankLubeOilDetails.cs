@@ -6,13 +6,13 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class VesselTankLubeOilDetails
     {
         [DataMember]
-        public int TloCapacity { get; set; }
+        public decimal? TloCapacity { get; set; }
         [DataMember]
-        public decimal TloSg { get; set; }
+        public decimal? TloSg { get; set; }
         [DataMember]
         public string TloName { get; set; }
         [DataMember]
-        public decimal TloWeight { get; set; }
+        public decimal? TloWeight { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

@@ -6,13 +6,13 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class VesselTankSludgeOilDetails
     {
         [DataMember]
-        public int TslVolume { get; set; }
+        public decimal? TslVolume { get; set; }
         [DataMember]
-        public decimal TslSg { get; set; }
+        public decimal? TslSg { get; set; }
         [DataMember]
         public string TslCompart { get; set; }
         [DataMember]
-        public decimal TslWeight { get; set; }
+        public decimal? TslWeight { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

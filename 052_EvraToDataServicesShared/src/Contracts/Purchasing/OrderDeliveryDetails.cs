@@ -56,6 +56,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         [DataMember]
         public string Top1Currency { get; set; }
         [DataMember]
-        public string SupplierRating { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Common.SupplierRating SupplierRating { get; set; }
     }
 }

@@ -149,17 +149,17 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string WelnerenId { get; set; }
         [DataMember]
-        public DateTime WelnerenManEstdateEnd { get; set; }
+        public System.DateTime? WelnerenManEstdateEnd { get; set; }
         [DataMember]
-        public DateTime WelnerenManEstdateStart { get; set; }
+        public System.DateTime? WelnerenManEstdateStart { get; set; }
         [DataMember]
-        public DateTime WelnerenManageEnd { get; set; }
+        public System.DateTime? WelnerenManageEnd { get; set; }
         [DataMember]
-        public DateTime WelnerenManageStart { get; set; }
+        public System.DateTime? WelnerenManageStart { get; set; }
         [DataMember]
-        public DateTime WelnerenPurchEnd { get; set; }
+        public System.DateTime? WelnerenPurchEnd { get; set; }
         [DataMember]
-        public DateTime WelnerenPurchStart { get; set; }
+        public System.DateTime? WelnerenPurchStart { get; set; }
         [DataMember]
         public string WelnerenVesselName { get; set; }
         [DataMember]

@@ -148,17 +148,17 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         [DataMember]
         public PortDetails Port { get; set; }
         [DataMember]
-        public string CompanySecondClassSociety { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanySecondClassSociety { get; set; }
         [DataMember]
-        public string InsuranceCompany { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails InsuranceCompany { get; set; }
         [DataMember]
-        public string ClassSocietyCompany { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails ClassSocietyCompany { get; set; }
         [DataMember]
-        public string YardBuiltCompany { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails YardBuiltCompany { get; set; }
         [DataMember]
         public VesCountryDetails Country { get; set; }
         [DataMember]
-        public string VesselTypeDimensionGroup { get; set; }
+        public EvraTo.Contracts.Response.Marine.VesselManagement.VesselTypeDimensionGroupDetails VesselTypeDimensionGroup { get; set; }
         [DataMember]
         public string Vessaccomps { get; set; }
         [DataMember]

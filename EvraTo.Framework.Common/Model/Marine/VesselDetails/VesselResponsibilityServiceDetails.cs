@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         [DataMember]
         public bool? VrsKeyContact { get; set; }
         [DataMember]
-        public string UserDetail { get; set; }
+        public EvraTo.Contracts.Custom.Accounts.UserDetail UserDetail { get; set; }
         [DataMember]
         public VesselResponsibilityTypeDetails VesselResponsibilityType { get; set; }
     }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         [DataMember]
         public decimal? CompPressure { get; set; }
         [DataMember]
-        public int CylinderNumber { get; set; }
+        public int? CylinderNumber { get; set; }
         [DataMember]
         public decimal? ExhaustGasTemperature { get; set; }
         [DataMember]
@@ -16,27 +16,27 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         [DataMember]
         public decimal? MaxPressure { get; set; }
         [DataMember]
-        public decimal CompPressureCorrected { get; set; }
+        public decimal? CompPressureCorrected { get; set; }
         [DataMember]
-        public bool Deleted { get; set; }
+        public bool? Deleted { get; set; }
         [DataMember]
         public decimal? FuelRackCorrected { get; set; }
         [DataMember]
-        public string MFIOffset { get; set; }
+        public decimal? MFIOffset { get; set; }
         [DataMember]
-        public decimal MaxPressureCorrected { get; set; }
+        public decimal? MaxPressureCorrected { get; set; }
         [DataMember]
-        public string PFIOffset { get; set; }
+        public decimal? PFIOffset { get; set; }
         [DataMember]
         public string PtrId { get; set; }
         [DataMember]
-        public decimal TcexhaustCorrected { get; set; }
+        public decimal? TcexhaustCorrected { get; set; }
         [DataMember]
         public decimal? AreaOfDiagram { get; set; }
         [DataMember]
-        public string CylinderVITIndex { get; set; }
+        public decimal? CylinderVITIndex { get; set; }
         [DataMember]
-        public decimal IndicativePower { get; set; }
+        public decimal? IndicativePower { get; set; }
         [DataMember]
         public decimal? IndicativePressure { get; set; }
         [DataMember]
@@ -44,14 +44,14 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         [DataMember]
         public decimal? LengthOfDiagram { get; set; }
         [DataMember]
-        public decimal MeanEffectivePower { get; set; }
+        public decimal? MeanEffectivePower { get; set; }
         [DataMember]
-        public decimal MeanEffectivePressure { get; set; }
+        public decimal? MeanEffectivePressure { get; set; }
         [DataMember]
         public string CylinderId { get; set; }
         [DataMember]
         public string PerformanceId { get; set; }
         [DataMember]
-        public string TscavengeCorrected { get; set; }
+        public decimal? TscavengeCorrected { get; set; }
     }
 }
