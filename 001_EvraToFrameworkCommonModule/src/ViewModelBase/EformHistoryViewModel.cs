@@ -366,5 +366,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string EformHistoryId
+        {
+            get { return Entity == null ? default(string) : Entity.EformHistoryId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EformHistoryId, value))
+                    {
+                        Entity.EformHistoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EformHistoryId);
+                }
+            }
+        }
+
+        public string Interval
+        {
+            get { return Entity == null ? default(string) : Entity.Interval; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Interval, value))
+                    {
+                        Entity.Interval = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Interval);
+                }
+            }
+        }
+
+        public string UpdatedBy
+        {
+            get { return Entity == null ? default(string) : Entity.UpdatedBy; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.UpdatedBy, value))
+                    {
+                        Entity.UpdatedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => UpdatedBy);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity == null ? default(string) : Entity.VesId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
     }
 }

@@ -628,5 +628,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string HsvId
+        {
+            get { return Entity == null ? default(string) : Entity.HsvId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HsvId, value))
+                    {
+                        Entity.HsvId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => HsvId);
+                }
+            }
+        }
+
+        public string PstId
+        {
+            get { return Entity == null ? default(string) : Entity.PstId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PstId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity == null ? default(string) : Entity.VesId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
     }
 }

@@ -996,5 +996,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string DrawingPosition
+        {
+            get { return Entity == null ? default(string) : Entity.DrawingPosition; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DrawingPosition, value))
+                    {
+                        Entity.DrawingPosition = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DrawingPosition);
+                }
+            }
+        }
+
+        public string MakerReferenceNumber
+        {
+            get { return Entity == null ? default(string) : Entity.MakerReferenceNumber; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MakerReferenceNumber);
+                }
+            }
+        }
+
+        public string PartName
+        {
+            get { return Entity == null ? default(string) : Entity.PartName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PartName, value))
+                    {
+                        Entity.PartName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartName);
+                }
+            }
+        }
+
+        public string PlateSheetNumber
+        {
+            get { return Entity == null ? default(string) : Entity.PlateSheetNumber; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlateSheetNumber);
+                }
+            }
+        }
     }
 }

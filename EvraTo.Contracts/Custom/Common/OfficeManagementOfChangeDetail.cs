@@ -9,9 +9,9 @@ namespace EvraTo.Contracts.Custom.Common
     public class OfficeManagementOfChangeDetail
     {
         [DataMember]
-        public List<object> AttributeDetail { get; set; }
+        public List<OfficeMOCAttributeDetail> AttributeDetail { get; set; }
         [DataMember]
-        public List<object> ApproverStakeholderDetail { get; set; }
+        public List<EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCApproverStakeholderDetail> ApproverStakeholderDetail { get; set; }
         [DataMember]
         public string Category { get; set; }
         [DataMember]
@@ -23,7 +23,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public DateTime? EstimatedEndDate { get; set; }
         [DataMember]
-        public List<object> HierarchyExplorerMapping { get; set; }
+        public List<HierarchyExplorerMappingDetail> HierarchyExplorerMapping { get; set; }
         [DataMember]
         public string ImpactId { get; set; }
         [DataMember]

@@ -44,5 +44,19 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public string CompanyId { get; set; }
         [DataMember]
         public string CompanyName { get; set; }
+        [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string CntId { get; set; }
+        [DataMember]
+        public string SecondaryPortId { get; set; }
+        [DataMember]
+        public string SecondaryPortName { get; set; }
+        [DataMember]
+        public string SecondaryCntId { get; set; }
+        [DataMember]
+        public string CmpId { get; set; }
+        [DataMember]
+        public string CmpName { get; set; }
     }
 }

@@ -311,6 +311,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnInitialised();
         }
 
+        public OfficeMOCApproverStakeholderDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public OfficeMOCApproverStakeholderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Contracts.Custom.OfficeManagementOfChange.OfficeMOCApproverStakeholderDetail(), context, true, isStartMarkingDirty, true)
         {
             this.OnCreated();

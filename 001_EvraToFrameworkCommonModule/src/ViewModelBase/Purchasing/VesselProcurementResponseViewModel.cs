@@ -628,6 +628,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
+        public VesselProcurementResponseViewModel(EvraTo.Framework.Common.Model.Purchasing.VesselProcurementResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Chains to the base-style constructor first, so the entity is attached before the
         /// preference lists and selections are set here.
@@ -1206,6 +1212,154 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 _isEnableFleetSpares = value;
                 RaisePropertyChanged(() => IsEnableFleetSpares);
+            }
+        }
+
+        public string PortName
+        {
+            get { return Entity == null ? default(string) : Entity.PortName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PortName, value))
+                    {
+                        Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortName);
+                }
+            }
+        }
+
+        public string PortId
+        {
+            get { return Entity == null ? default(string) : Entity.PortId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                        OnPortIdChanged();
+                    }
+                    RaisePropertyChanged(() => PortId);
+                }
+            }
+        }
+
+        public string CntId
+        {
+            get { return Entity == null ? default(string) : Entity.CntId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CntId, value))
+                    {
+                        Entity.CntId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CntId);
+                }
+            }
+        }
+
+        public string SecondaryPortId
+        {
+            get { return Entity == null ? default(string) : Entity.SecondaryPortId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SecondaryPortId, value))
+                    {
+                        Entity.SecondaryPortId = value;
+                        AddConditionalIsDirty();
+                        OnSecondaryPortIdChanged();
+                    }
+                    RaisePropertyChanged(() => SecondaryPortId);
+                }
+            }
+        }
+
+        public string SecondaryPortName
+        {
+            get { return Entity == null ? default(string) : Entity.SecondaryPortName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SecondaryPortName, value))
+                    {
+                        Entity.SecondaryPortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SecondaryPortName);
+                }
+            }
+        }
+
+        public string SecondaryCntId
+        {
+            get { return Entity == null ? default(string) : Entity.SecondaryCntId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SecondaryCntId, value))
+                    {
+                        Entity.SecondaryCntId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SecondaryCntId);
+                }
+            }
+        }
+
+        public string CmpId
+        {
+            get { return Entity == null ? default(string) : Entity.CmpId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CmpId, value))
+                    {
+                        Entity.CmpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CmpId);
+                }
+            }
+        }
+
+        public string CmpName
+        {
+            get { return Entity == null ? default(string) : Entity.CmpName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CmpName, value))
+                    {
+                        Entity.CmpName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CmpName);
+                }
+            }
+        }
+
+        public bool ExcludeOpexNonPo
+        {
+            get { return _excludeOpexnonpo; }
+            set
+            {
+                _excludeOpexnonpo = value;
+                RaisePropertyChanged(() => ExcludeOpexNonPo);
             }
         }
     }

@@ -8,5 +8,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Office,
         ThirdParty,
         VesselHead,
+        Approver,
+        Stakeholder,
+        HO,
     }
 }

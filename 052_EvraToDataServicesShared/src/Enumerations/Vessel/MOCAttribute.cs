@@ -1,0 +1,13 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    /// <summary>
+    /// The kinds of attribute a management of change record carries in its attribute list (an
+    /// attribute row's MoaId): the areas the change affects and the approvals it needs. Without a
+    /// KeyValue, GetKeyValue gives the member name.
+    /// </summary>
+    public enum MOCAttribute
+    {
+        AffectedArea,
+        ApprovalRequired,
+    }
+}
