@@ -78,5 +78,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public decimal ConvertedPackaging { get; set; }
         [DataMember]
         public string CmpId { get; set; }
+        [DataMember]
+        public CompanyInfoDetail Company { get; set; }
     }
 }

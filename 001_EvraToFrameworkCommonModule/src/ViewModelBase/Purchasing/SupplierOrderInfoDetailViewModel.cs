@@ -915,7 +915,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 // Only calendar dates are compared, so a quote valid until today is not yet
                 // flagged. It becomes true from the next day onwards. A missing date is never
                 // flagged.
-                return (SupplierOrderValidTill.HasValue && Convert.ToDateTime(SupplierOrderValidTill).Date < DateTime.Now.Date) ? true : false;
+                return (RspOrderValidTill.HasValue && Convert.ToDateTime(RspOrderValidTill).Date < DateTime.Now.Date) ? true : false;
             }
         }
 
@@ -1126,6 +1126,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             {
                 _averageRating = value;
                 RaisePropertyChanged(() => AverageRating);
+            }
+        }
+
+        public CompanyInfoDetail Company
+        {
+            get { return Entity == null ? default(CompanyInfoDetail) : Entity.Company; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Company, value))
+                    {
+                        Entity.Company = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Company);
+                }
             }
         }
     }
