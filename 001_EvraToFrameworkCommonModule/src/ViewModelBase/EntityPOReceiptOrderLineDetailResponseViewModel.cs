@@ -540,5 +540,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EntityPartDetails);
             }
         }
+
+        /// <summary>
+        /// Blank ids are ignored. The load is not awaited; the part arrives through the
+        /// EntityPartDetails change notification.
+        /// </summary>
+        private void GetSparePartDetail(string selectedPartId)
+        {
+            if (!string.IsNullOrWhiteSpace(selectedPartId))
+            {
+                Task dummyFuncAsync = GetPartDetailAsync(selectedPartId);
+            }
+        }
     }
 }

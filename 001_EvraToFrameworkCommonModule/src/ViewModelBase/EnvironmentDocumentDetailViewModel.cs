@@ -246,17 +246,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        /// <summary>
-        /// Once the download completes the indicator is detached and dropped, so the next
-        /// download builds a fresh one.
-        /// </summary>
         private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
         {
-            if (Progress != null)
+            CleanupProgess();
+        }
+
+        /// <summary>
+        /// Detaches and drops the indicator, so the next download builds a fresh one. Runs on the
+        /// UI dispatcher because it can follow an await and Progress is bound to the view.
+        /// </summary>
+        private void CleanupProgess()
+        {
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
-                Progress = null;
-            }
+                if (Progress != null)
+                {
+                    Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
+                    Progress = null;
+                }
+            });
         }
     }
 }

@@ -846,5 +846,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PendingQuantity);
             }
         }
+
+        /// <summary>
+        /// The spare can only be opened when the row has an inventory id.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VivId);
+        }
     }
 }

@@ -22,6 +22,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class OfficeInspectionSummariesViewModel : BaseEntityWrapper<OfficeInspectionSummaries>
     {
+        private LandingPageDetails _inspectionsOverdueCount;
+        private LandingPageDetails _allOutStandingCount;
+        private LandingPageDetails _allOverDueCount;
+
 
         #region Property Created
         /// <summary>
@@ -565,6 +569,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _chiefEnggName = value;
                 RaisePropertyChanged(() => ChiefEnggName);
+            }
+        }
+
+        public LandingPageDetails InspectionsOverdueCount
+        {
+            get { return _inspectionsOverdueCount; }
+            set
+            {
+                _inspectionsOverdueCount = value;
+                RaisePropertyChanged(() => InspectionsOverdueCount);
+            }
+        }
+
+        public LandingPageDetails AllOutStandingCount
+        {
+            get { return _allOutStandingCount; }
+            set
+            {
+                _allOutStandingCount = value;
+                RaisePropertyChanged(() => AllOutStandingCount);
+            }
+        }
+
+        public LandingPageDetails AllOverDueCount
+        {
+            get { return _allOverDueCount; }
+            set
+            {
+                _allOverDueCount = value;
+                RaisePropertyChanged(() => AllOverDueCount);
             }
         }
     }

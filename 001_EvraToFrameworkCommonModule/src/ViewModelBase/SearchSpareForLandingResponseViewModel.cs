@@ -456,5 +456,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsLocationAvailable);
             }
         }
+
+        /// <summary>
+        /// The spare can only be opened when the row has an inventory id.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(this.VivId);
+        }
     }
 }

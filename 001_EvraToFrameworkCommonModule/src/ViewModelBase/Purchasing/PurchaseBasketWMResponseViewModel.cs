@@ -331,5 +331,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 RaisePropertyChanged(() => IsPendingOrderCountZero);
             }
         }
+
+        /// <summary>
+        /// The spare can only be opened when the row has an inventory id.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(PartId);
+        }
     }
 }

@@ -504,5 +504,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 RaisePropertyChanged(() => HasPartDetailViewRights);
             }
         }
+
+        /// <summary>
+        /// The spare can only be opened when the row has an inventory id.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VivId);
+        }
     }
 }
