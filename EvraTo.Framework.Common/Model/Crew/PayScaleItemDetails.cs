@@ -15,6 +15,6 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public string PayscaleWageId { get; set; }
         [DataMember]
-        public List<object> EarningAndContributions { get; set; }
+        public List<EarningAndContribution> EarningAndContributions { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using EvraTo.Framework.Common.Model.Crew;
+
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 {
     #region Using Directives
