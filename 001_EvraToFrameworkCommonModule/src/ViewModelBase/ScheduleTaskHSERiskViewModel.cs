@@ -672,6 +672,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return (Entity == null) ? default(string) : Entity.TaskName;
             }
+        public string HsvId
+        {
+            get { return Entity == null ? default(string) : Entity.HsvId; }
             set
             {
                 if (Entity != null)
@@ -683,6 +686,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
 
                     RaisePropertyChanged(() => TaskName);
+                    if (!Equals(Entity.HsvId, value))
+                    {
+                        Entity.HsvId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => HsvId);
+                }
+            }
+        }
+
+        public string PstId
+        {
+            get { return Entity == null ? default(string) : Entity.PstId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PstId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity == null ? default(string) : Entity.VesId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
                 }
             }
         }

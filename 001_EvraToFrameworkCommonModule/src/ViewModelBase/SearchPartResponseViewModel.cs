@@ -1282,6 +1282,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string LocationId
         {
             get { return Entity != null ? Entity.LocationId : default(string); }
+        public string DrawingPosition
+        {
+            get { return Entity == null ? default(string) : Entity.DrawingPosition; }
             set
             {
                 if (Entity != null)
@@ -1292,6 +1295,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => LocationId);
+                    if (!Equals(Entity.DrawingPosition, value))
+                    {
+                        Entity.DrawingPosition = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DrawingPosition);
                 }
             }
         }
@@ -1299,6 +1308,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string MlaId
         {
             get { return Entity != null ? Entity.MlaId : default(string); }
+        public string MakerReferenceNumber
+        {
+            get { return Entity == null ? default(string) : Entity.MakerReferenceNumber; }
             set
             {
                 if (Entity != null)
@@ -1309,6 +1321,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => MlaId);
+                    if (!Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MakerReferenceNumber);
                 }
             }
         }
@@ -1316,6 +1334,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string PilId
         {
             get { return Entity != null ? Entity.PilId : default(string); }
+        public string PartName
+        {
+            get { return Entity == null ? default(string) : Entity.PartName; }
             set
             {
                 if (Entity != null)
@@ -1326,6 +1347,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PilId);
+                    if (!Equals(Entity.PartName, value))
+                    {
+                        Entity.PartName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartName);
                 }
             }
         }
@@ -1333,6 +1360,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string PartId
         {
             get { return Entity != null ? Entity.PartId : default(string); }
+        public string PlateSheetNumber
+        {
+            get { return Entity == null ? default(string) : Entity.PlateSheetNumber; }
             set
             {
                 if (Entity != null)
@@ -1343,6 +1373,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PartId);
+                    if (!Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlateSheetNumber);
                 }
             }
         }
@@ -1376,5 +1412,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The spare can only be opened when the row has an inventory id.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VesselInventoryId);
+        }
     }
 }
