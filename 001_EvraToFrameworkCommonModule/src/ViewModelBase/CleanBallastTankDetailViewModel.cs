@@ -435,6 +435,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set => EndDate = value;
         }
 
+        public DateTime? StartOnlyTime
+        {
+            get => StartDate;
+            set => StartDate = value;
+        }
+
+        public DateTime? EndOnlyTime
+        {
+            get => EndDate;
+            set => EndDate = value;
+        }
+
         #endregion
 
         #region Methods
@@ -944,5 +956,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MaxValidDate);
             }
         }
+
+        private string _validEvent;
+
+        public string ValidEvent
+        {
+            get { return _validEvent; }
+            set
+            {
+                _validEvent = value;
+                RaisePropertyChanged(() => ValidEvent);
+            }
+        }
+
     }
 }

@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IllnessReportViewModel: BaseEntityWrapper<IllnessReport>

@@ -15,6 +15,8 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 
+using JobType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobType;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ImportJobDetailViewModel : BaseEntityWrapper<ImportJobDetail>

@@ -11,6 +11,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselPreviewViewModel : BaseEntityWrapper<VesselPreview>
     {
+        public VesselPreviewViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselPreviewViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

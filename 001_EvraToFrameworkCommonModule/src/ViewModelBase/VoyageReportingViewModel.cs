@@ -25,6 +25,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class VoyageReportingViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting>
     {
+        public VoyageReportingViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VoyageReportingViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Private Fields
         private string _vesselId;
         private List<SeempAttributeLookup> _robSortingList;

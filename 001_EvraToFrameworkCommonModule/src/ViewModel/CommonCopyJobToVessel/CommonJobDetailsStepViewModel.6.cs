@@ -33,6 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
     using JobType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobType;
     using WorkOrderIndicationType = EvraTo.DataServices.Shared.Enumerations.Vessel.WorkOrderIndicationType;
 
+    using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
     #endregion Using Directives
 
     public partial class CommonJobDetailsStepViewModel : WizardStepViewModel<CommonJobCopyToVesselViewModel>

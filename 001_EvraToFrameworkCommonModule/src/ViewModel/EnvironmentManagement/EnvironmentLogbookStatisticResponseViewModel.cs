@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
 {
     public partial class EnvironmentLogbookStatisticResponseViewModel : BaseEntityWrapper<EnvironmentLogbookStatisticResponse>
     {
+        public EnvironmentLogbookStatisticResponseViewModel(EnvironmentLogbookStatisticResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Properties
 
         public string VesselId

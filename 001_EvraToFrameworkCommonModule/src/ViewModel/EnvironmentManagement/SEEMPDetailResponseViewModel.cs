@@ -12,6 +12,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
 {
     public partial class SEEMPDetailResponseViewModel : BaseEntityWrapper<SEEMPDetailResponse>
     {
+        public SEEMPDetailResponseViewModel(SEEMPDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Private fields
         KPI _SEEMPStatusColor;
         Dictionary<string, object> _paramters;

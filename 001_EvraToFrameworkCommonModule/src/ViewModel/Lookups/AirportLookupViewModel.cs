@@ -268,14 +268,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
         #endregion
 
-        public List<CountryDetails> Countries
-        {
-            get { return _countries; }
-            set
-            {
-                _countries = value;
-                RaisePropertyChanged(() => Countries);
-            }
-        }
     }
 }

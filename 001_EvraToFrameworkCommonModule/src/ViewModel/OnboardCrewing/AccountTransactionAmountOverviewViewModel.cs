@@ -380,6 +380,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing
             this.OnInitialised();
         }
 
+        public AccountTransactionAmountOverviewViewModel(ModelMarine.OnboardCrewing.AccountTransactionAmountOverview entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public AccountTransactionAmountOverviewViewModel(ModelMarine.OnboardCrewing.AccountTransactionAmountOverview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #endregion
 
         #region Partial Methods

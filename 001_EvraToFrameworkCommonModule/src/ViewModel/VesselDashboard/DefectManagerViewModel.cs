@@ -332,5 +332,78 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 		partial void OnOpenCountChanged();
 		partial void OnDueInThirtyDaysCountChanging(ref Int32 value);
 		partial void OnDueInThirtyDaysCountChanged();
+
+		private LandingPageDetails _due;
+
+		public LandingPageDetails Due
+		{
+			get { return _due; }
+			set
+			{
+				_due = value;
+				RaisePropertyChanged(() => Due);
+			}
+		}
+
+		private LandingPageDetails _overdue;
+
+		public LandingPageDetails Overdue
+		{
+			get { return _overdue; }
+			set
+			{
+				_overdue = value;
+				RaisePropertyChanged(() => Overdue);
+			}
+		}
+
+		private LandingPageDetails _openDefect;
+
+		public LandingPageDetails OpenDefect
+		{
+			get { return _openDefect; }
+			set
+			{
+				_openDefect = value;
+				RaisePropertyChanged(() => OpenDefect);
+			}
+		}
+
+		private LandingPageDetails _closedDefect;
+
+		public LandingPageDetails ClosedDefect
+		{
+			get { return _closedDefect; }
+			set
+			{
+				_closedDefect = value;
+				RaisePropertyChanged(() => ClosedDefect);
+			}
+		}
+
+		private LandingPageDetails _offHireRequired;
+
+		public LandingPageDetails OffHireRequired
+		{
+			get { return _offHireRequired; }
+			set
+			{
+				_offHireRequired = value;
+				RaisePropertyChanged(() => OffHireRequired);
+			}
+		}
+
+		private LandingPageDetails _defectWithOpenOrder;
+
+		public LandingPageDetails DefectWithOpenOrder
+		{
+			get { return _defectWithOpenOrder; }
+			set
+			{
+				_defectWithOpenOrder = value;
+				RaisePropertyChanged(() => DefectWithOpenOrder);
+			}
+		}
+
 	}
 }

@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.ViewModel;
 using VoyageReporting = EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting;
 using VoyageActivityBadWeatherDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.VoyageActivityBadWeatherDetailViewModel;
 
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
     public partial class VoyageReportingViewModel : BaseEntityWrapper<VoyageReporting>

@@ -5,6 +5,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System;
 
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance
 {
     public partial class SQLJobDatabaseItemViewModel : BaseEntityWrapper<SQLJobDatabaseContract>

@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class VesselAgentViewModel : BaseWrapper<VesselAgent>
     {
+        public VesselAgentViewModel(VesselAgent entity)
+            : base(entity)
+        {
+        }
+
         public string FormattedAddress
         {
             // Windows line breaks in the address become comma separators: "1 Quay\r\nPort" gives
