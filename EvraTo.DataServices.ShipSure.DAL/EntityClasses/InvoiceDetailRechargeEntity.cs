@@ -15,7 +15,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string AccId { get; set; }
         public CompanyEntity Company { get; set; }
         public string CurId { get; set; }
-        public string DateEntered { get; set; }
+        public DateTime? DateEntered { get; set; }
         public string IdrId { get; set; }
         public string IdrRechargeCode { get; set; }
         public string IdrRechargeType { get; set; }
@@ -28,7 +28,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string IndId { get; set; }
         public string IndPoaccType { get; set; }
         public string IndText2 { get; set; }
-        public string IndVatable { get; set; }
+        public byte? IndVatable { get; set; }
         public string IndVessel { get; set; }
         public bool IsNew { get; set; }
         public int LineNumber { get; set; }
@@ -40,7 +40,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public CurrencyEntity Currency { get; set; }
         public InvoiceDetailTemporaryRechargeMappingEntity InvoiceDetailTemporaryRechargeMapping { get; set; }
         public bool ByPassAutoAuditing { get; set; }
-        public decimal? LineItemQty { get; set; }
+        public double? LineItemQty { get; set; }
         public decimal? LineItemRate { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -79,23 +80,23 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string ProjectDesc { get; set; }
         [DataMember]
-        public string InhDateSupInv { get; set; }
+        public DateTime? InhDateSupInv { get; set; }
         [DataMember]
-        public string InhDateSupPay { get; set; }
+        public DateTime? InhDateSupPay { get; set; }
         [DataMember]
-        public string InhDateRec { get; set; }
+        public DateTime? InhDateRec { get; set; }
         [DataMember]
-        public string InhTotalCurr { get; set; }
+        public decimal? InhTotalCurr { get; set; }
         [DataMember]
-        public string InhTotalBase { get; set; }
+        public decimal? InhTotalBase { get; set; }
         [DataMember]
-        public string InhTotalUsd { get; set; }
+        public decimal? InhTotalUsd { get; set; }
         [DataMember]
-        public string InhTotalEuro { get; set; }
+        public decimal? InhTotalEuro { get; set; }
         [DataMember]
-        public string InhTotalLocal { get; set; }
+        public decimal? InhTotalLocal { get; set; }
         [DataMember]
-        public string InhStartedAsCommitment { get; set; }
+        public bool? InhStartedAsCommitment { get; set; }
         [DataMember]
         public decimal? NetValue { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public WasteDischargeDetail WasteDischargeDetail { get; set; }
         [DataMember]
-        public string OilRecord { get; set; }
+        public OilRecord OilRecord { get; set; }
         [DataMember]
         public InternalWasteDischarge InternalWasteDischarge { get; set; }
         [DataMember]

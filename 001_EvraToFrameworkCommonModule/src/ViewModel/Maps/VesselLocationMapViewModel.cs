@@ -38,6 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
         private int _zoomLevel;
         private LocationActionEnum? _selectedLocationAction;
         private bool _isDetailBusy;
+        private string _vesselId;
         private bool _isPlottingEnabled;
         private EvraTo.Framework.Common.Module.ViewModelBase.VoyageReportingViewModel _voyageReportingDetail;
         private VesselHeaderDetailViewModel _vesselHeaderDetail;

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Model.Marine.CertificateManager
         [DataMember]
         public string ScrCertificateAnnotation { get; set; }
         [DataMember]
-        public string ScrCertExtendedNo { get; set; }
+        public int? ScrCertExtendedNo { get; set; }
         [DataMember]
         public string ScrCode { get; set; }
         [DataMember]
@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Model.Marine.CertificateManager
         [DataMember]
         public DateTime? ScrIssueDate { get; set; }
         [DataMember]
-        public string ScrValidity { get; set; }
+        public int? ScrValidity { get; set; }
         [DataMember]
         public string ScrCertNo { get; set; }
         [DataMember]
@@ -54,19 +54,19 @@ namespace EvraTo.Framework.Common.Model.Marine.CertificateManager
         [DataMember]
         public CompanyDetails CompanyIssuor { get; set; }
         [DataMember]
-        public string ScrSection1 { get; set; }
+        public int? ScrSection1 { get; set; }
         [DataMember]
-        public string ScrSection2 { get; set; }
+        public int? ScrSection2 { get; set; }
         [DataMember]
-        public string ScrSection3 { get; set; }
+        public int? ScrSection3 { get; set; }
         [DataMember]
-        public string ScrWindowBeforeExpiry { get; set; }
+        public int? ScrWindowBeforeExpiry { get; set; }
         [DataMember]
-        public string ScrWindowAfterExpiry { get; set; }
+        public int? ScrWindowAfterExpiry { get; set; }
         [DataMember]
-        public string ScrDeleted { get; set; }
+        public bool? ScrDeleted { get; set; }
         [DataMember]
-        public string ScrIsActive { get; set; }
+        public bool? ScrIsActive { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
         [DataMember]
