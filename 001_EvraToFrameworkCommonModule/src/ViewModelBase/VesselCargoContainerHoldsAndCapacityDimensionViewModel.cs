@@ -562,5 +562,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+
+        public string VchId
+        {
+            get { return Entity != null ? Entity.VchId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VchId, value))
+                    {
+                        Entity.VchId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VchId);
+                }
+            }
+        }
+
     }
 }

@@ -393,5 +393,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             base.Cleanup();
         }
+
+        private bool _isChildItemsLoaded;
+
+        public bool IsChildItemsLoaded
+        {
+            get { return _isChildItemsLoaded; }
+            set
+            {
+                _isChildItemsLoaded = value;
+                RaisePropertyChanged(() => IsChildItemsLoaded);
+            }
+        }
+
     }
 }

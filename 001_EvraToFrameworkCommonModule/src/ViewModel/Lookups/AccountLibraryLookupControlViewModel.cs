@@ -22,6 +22,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class AccountLibraryLookupControlViewModel:BaseLookupViewModel<AccountMasterSearchResponseViewModel>
     {
+        public AccountLibraryLookupControlViewModel(INavigationContext navigationContext, Action<AccountMasterSearchResponseViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         #region Methods
 
         /// <summary>

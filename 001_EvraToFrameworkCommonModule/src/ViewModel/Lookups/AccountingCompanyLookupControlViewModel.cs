@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public class AccountingCompanyLookupControlViewModel : BaseLookupViewModel<AccountingCompanyPreviewViewModel>
     {
+        public AccountingCompanyLookupControlViewModel(Services.INavigationContext navigationContext, Action<AccountingCompanyPreviewViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override void Lookup()
         {
             if (CanLookup())

@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class AllEntityAccountingCompanyLookupControlViewModel : BaseLookupViewModel<AccountingCompanyPreviewViewModel>
     {
+        public AllEntityAccountingCompanyLookupControlViewModel(Services.INavigationContext navigationContext, Action<AccountingCompanyPreviewViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override async Task<ScrollResult<List<AccountingCompanyPreviewViewModel>>> GetItems(PagedRequest request, string searchText, CancellationToken token)
         {
             var searchRequest = new AccountingCompanySearchRequest

@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public class AllPostingAccountCodeLookupControlViewModel : BaseLookupViewModel<LookupViewModel>
     {
+        public AllPostingAccountCodeLookupControlViewModel(Services.INavigationContext navigationContext, Action<LookupViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         private void SelectedItemChanged(object selectedAccountCode)
         {
             if (selectedAccountCode is LookupViewModel selectedItem)

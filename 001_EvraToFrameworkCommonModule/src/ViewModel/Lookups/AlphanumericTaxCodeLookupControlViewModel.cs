@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public class AlphanumericTaxCodeLookupControlViewModel : BaseLookupViewModel<ATCMaintainerResponseViewModel>
     {
+        public AlphanumericTaxCodeLookupControlViewModel(Services.INavigationContext navigationContext, Action<ATCMaintainerResponseViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override void Lookup()
         {
             if (CanLookup())

@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public class BankNameLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<Lookup>>
     {
+        public BankNameLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<Lookup>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         #region  Field
 
         private Action<BaseScrollItem<Lookup>> _selectionAction;

@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class ContractFormFieldLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<ContractFormField>>
     {
+        public ContractFormFieldLookupControlViewModel(INavigationContext navigationContext, System.Action<BaseScrollItem<ContractFormField>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<ContractFormField>>>> GetItems(PagedRequest request, string searchText, CancellationToken token)
         {
             List<ContractFormField> response = null;

@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class CrewContractTemplateLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<VesselContractTemplateDetailsViewModel>>
     {
+        public CrewContractTemplateLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<VesselContractTemplateDetailsViewModel>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         private Action<BaseScrollItem<VesselContractTemplateDetailsViewModel>> _selectionAction;
         private string _employmentType;
         private string _vesselId;

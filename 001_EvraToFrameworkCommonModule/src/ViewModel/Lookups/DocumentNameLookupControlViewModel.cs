@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public partial class DocumentNameLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<CrewDocumentTypeLookup>>
     {
+        public DocumentNameLookupControlViewModel(Services.INavigationContext navigationContext, System.Action<BaseScrollItem<CrewDocumentTypeLookup>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         #region Members
 
         private System.Action<BaseScrollItem<CrewDocumentTypeLookup>> _selectionAction;

@@ -23,6 +23,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class MaintainerComponentLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<GenericComponentSearchResponse>>
     {
+        public MaintainerComponentLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<GenericComponentSearchResponse>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<GenericComponentSearchResponse>>>> GetItems(PagedRequest request, string searchText, CancellationToken token)
         {
             // Busy is raised before the request and always lowered in finally, so every call pairs

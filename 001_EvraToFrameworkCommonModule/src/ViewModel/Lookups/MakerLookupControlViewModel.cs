@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class MakerLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<Lookup>>
     {
+        public MakerLookupControlViewModel(Services.INavigationContext navigationContext, Action<BaseScrollItem<Lookup>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         public Action OnSelectedItemChange;
         protected async override Task<ScrollResult<List<BaseScrollItem<Lookup>>>> GetItems(PagedRequest request, string searchText, CancellationToken cancellationToken)
         {

@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class MarineFleetLookupViewModel : BaseLookupViewModel<BaseScrollItem<FleetDetailResponseViewModel>>
     {
+        public MarineFleetLookupViewModel(Services.INavigationContext navigationContext, Action<BaseScrollItem<FleetDetailResponseViewModel>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<FleetDetailResponseViewModel>>>> GetItems(PagedRequest request, string searchText,
             CancellationToken token)
         {

@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public partial class MarlinsInterviewerLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<Lookup>>
     {
+        public MarlinsInterviewerLookupControlViewModel(Services.INavigationContext navigationContext, Action<BaseScrollItem<Lookup>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         #region Variable
 
         private Action<BaseScrollItem<Lookup>> _selectionAction;

@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class MotoMocoVesselLookupConotrolViewModel : BaseLookupViewModel<BaseScrollItem<VesselLookupWrapper>>
     {
+        public MotoMocoVesselLookupConotrolViewModel(INavigationContext navigationContext, System.Action<BaseScrollItem<VesselLookupWrapper>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<VesselLookupWrapper>>>> GetItems(PagedRequest request, string searchText,System.Threading.CancellationToken token)
         {
             // An empty search returns nothing and makes no service call.

@@ -22,6 +22,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class NationalityLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<MasterTableMappingResponseViewModel>>
     {
+        public NationalityLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<MasterTableMappingResponseViewModel>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<MasterTableMappingResponseViewModel>>>> GetItems(PagedRequest request, string searchText, System.Threading.CancellationToken token)
         {
             // An empty search returns nothing without calling the service.

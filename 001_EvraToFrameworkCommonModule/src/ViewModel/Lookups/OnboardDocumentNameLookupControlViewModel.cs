@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 	/// </summary>
 	public class OnboardDocumentNameLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<OBCrewDocumentTypeLookup>>
 	{
+        public OnboardDocumentNameLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<OBCrewDocumentTypeLookup>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
 		/// <summary>
 		/// These are static, so the cache and any load in progress are shared by every instance in
 		/// the process until CleanupPersitentCache is called.

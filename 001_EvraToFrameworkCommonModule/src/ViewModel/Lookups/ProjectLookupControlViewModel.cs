@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class ProjectLookupControlViewModel : BaseLookupViewModel<LookupViewModel>
     {
+        public ProjectLookupControlViewModel(Services.INavigationContext navigationContext, Action<LookupViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected async override Task<ScrollResult<List<LookupViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
         {
             // Blank or whitespace text returns an empty result without calling the service.

@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class ReplicationOfficeLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<RepCompanyDetail>>
     {
+        public ReplicationOfficeLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<RepCompanyDetail>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
 
         /// <summary>
         /// Asynchronously Get Items

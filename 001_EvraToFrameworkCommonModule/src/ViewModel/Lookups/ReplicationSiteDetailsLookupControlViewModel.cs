@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class ReplicationSiteDetailsLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<SiteDetail>>
     {
+        public ReplicationSiteDetailsLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<SiteDetail>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         
         /// <summary>
         /// Cleared in Cleanup along with the selection callback so subscribers are released.

@@ -20,6 +20,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class SiteDetailLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<SiteInfoViewModel>>
     {
+        public SiteDetailLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<SiteInfoViewModel>> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         private string _searchText;
 
         private void SelectedItemChanged(object selectedSite)

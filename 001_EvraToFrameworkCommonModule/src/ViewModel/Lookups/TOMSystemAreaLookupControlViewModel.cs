@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class TOMSystemAreaLookupControlViewModel : BaseLookupViewModel<LookupViewModel>
     {
+        public TOMSystemAreaLookupControlViewModel(INavigationContext navigationContext, Action<LookupViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         #region Methods
         /// <summary>
         /// System area lookup. The server returns every match in one call, so the result is

@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class VesselCompanyLookupControlViewModel : BaseLookupViewModel<VesselCompanySearchResponseViewModel>
     {
+        public VesselCompanyLookupControlViewModel(Services.INavigationContext navigationContext, Action<VesselCompanySearchResponseViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         protected override async Task<ScrollResult<List<VesselCompanySearchResponseViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, string searchText, CancellationToken token)
         {
             if (!string.IsNullOrWhiteSpace(searchText))

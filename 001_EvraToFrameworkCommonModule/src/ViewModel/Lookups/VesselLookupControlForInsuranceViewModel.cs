@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public class VesselLookupControlForInsuranceViewModel : BaseLookupViewModel<VesselDetailsResponseViewModel>
     {
+        public VesselLookupControlForInsuranceViewModel(INavigationContext navigationContext, Action<VesselDetailsResponseViewModel> selectionAction = null)
+            : base(navigationContext, selectionAction)
+        {
+        }
+
         /// <summary>
         /// An empty search text returns an empty result without calling the service. A cancelled
         /// call is swallowed and also yields an empty result.

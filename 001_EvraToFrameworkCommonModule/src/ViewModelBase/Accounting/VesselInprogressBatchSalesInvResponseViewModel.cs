@@ -211,5 +211,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             }
         }
 
+        public bool IsSelectAllBatch
+        {
+            get { return _isSelectAllBatch; }
+            set
+            {
+                _isSelectAllBatch = value;
+                RaisePropertyChanged(() => IsSelectAllBatch);
+            }
+        }
+
+        public bool IsSelectBatch
+        {
+            get { return _isSelectBatch; }
+            set
+            {
+                _isSelectBatch = value;
+                RaisePropertyChanged(() => IsSelectBatch);
+                if (SetAllBatchSelected != null)
+                {
+                    SetAllBatchSelected();
+                }
+                RaiseCommandChanges();
+            }
+        }
     }
 }
