@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private BaseIconViewModel _icon;
         private bool _isInitialised;
         private bool _isDataLoaded;
+        private bool _showTransparentBackground;
         private object _pageSource;
         private string _pageTags;
         private EvraTo.DataServices.Shared.Contracts.Common.User _userDetail;
@@ -121,6 +122,15 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _isDataLoaded; }
             set { Set(() => IsDataLoaded, ref _isDataLoaded, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the dialog that shows the view is drawn over a transparent background.
+        /// </summary>
+        public bool ShowTransparentBackground
+        {
+            get { return _showTransparentBackground; }
+            set { Set(() => ShowTransparentBackground, ref _showTransparentBackground, value); }
         }
 
         /// <summary>

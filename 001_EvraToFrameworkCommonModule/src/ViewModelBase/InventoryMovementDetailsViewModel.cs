@@ -817,5 +817,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsJournalDateRequired);
             }
         }
+
+        public bool IsWareHouseEnabled
+        {
+            get { return _isWarehouseEnabled; }
+            set
+            {
+                _isWarehouseEnabled = value;
+                RaisePropertyChanged(() => IsWareHouseEnabled);
+            }
+        }
+
     }
 }

@@ -489,5 +489,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
                 RaisePropertyChanged(() => ShowOtherSymptoms);
             }
         }
+
+        private string _symptomsObeserved;
+
+        public string SymptomsObeserved
+        {
+            get { return _symptomsObeserved; }
+            set
+            {
+                _symptomsObeserved = value;
+                RaisePropertyChanged(() => SymptomsObeserved);
+            }
+        }
+
     }
 }

@@ -872,5 +872,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
                 RaisePropertyChanged(() => OriginalSourceIdentifier);
             }
         }
+
+        private bool _canUpdateInvervalValues;
+
+        public bool CanUpdateInvervalValues
+        {
+            get { return _canUpdateInvervalValues; }
+            set
+            {
+                _canUpdateInvervalValues = value;
+                RaisePropertyChanged(() => CanUpdateInvervalValues);
+            }
+        }
+
+        private bool _isScheduleTaskBasedOnEnabled;
+
+        public bool IsScheduleTaskBasedOnEnabled
+        {
+            get { return _isScheduleTaskBasedOnEnabled; }
+            set
+            {
+                _isScheduleTaskBasedOnEnabled = value;
+                RaisePropertyChanged(() => IsScheduleTaskBasedOnEnabled);
+            }
+        }
+
     }
 }

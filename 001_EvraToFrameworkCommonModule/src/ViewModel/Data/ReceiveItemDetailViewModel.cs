@@ -615,5 +615,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         private RelayCommand _allocateLocationCommand;
         #endregion
+
+        private bool _isComponent;
+
+        public bool IsComponent
+        {
+            get { return _isComponent; }
+            set
+            {
+                _isComponent = value;
+                RaisePropertyChanged(() => IsComponent);
+            }
+        }
+
+        private bool _isInventory;
+
+        public bool IsInventory
+        {
+            get { return _isInventory; }
+            set
+            {
+                _isInventory = value;
+                RaisePropertyChanged(() => IsInventory);
+            }
+        }
+
     }
 }
