@@ -48,5 +48,9 @@ namespace EvraTo.Contracts.DtoClasses
         public string VesName { get; set; }
         [DataMember]
         public string CoyId { get; set; }
+        [DataMember]
+        public string PosId { get; set; }
+        [DataMember]
+        public string TypeId { get; set; }
     }
 }

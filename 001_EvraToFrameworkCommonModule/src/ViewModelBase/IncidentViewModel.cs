@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
     #endregion
 
     public partial class IncidentViewModel : BaseEntityWrapper<Incident>

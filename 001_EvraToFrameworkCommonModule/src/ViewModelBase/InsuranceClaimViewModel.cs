@@ -768,5 +768,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string PosId
+        {
+            get { return Entity != null ? Entity.PosId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PosId, value))
+                    {
+                        Entity.PosId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PosId);
+                }
+            }
+        }
+
+        public string TypeId
+        {
+            get { return Entity != null ? Entity.TypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TypeId, value))
+                    {
+                        Entity.TypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TypeId);
+                }
+            }
+        }
+
     }
 }

@@ -219,5 +219,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InternalWasteDischargeModel);
             }
         }
+
+		public WasteDischargeDetailViewModel WasteDischargeDetailModel
+		{
+			get { return _wasteDischargeModel; }
+			set
+			{
+				_wasteDischargeModel = value;
+				RaisePropertyChanged(() => WasteDischargeDetailModel);
+			}
+		}
+
 	}
 }

@@ -1226,5 +1226,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
             set { _hfmc3Lookup = value; }
         }
 
+        public AuxiliaryDetail AuxiliaryBeforeEdit { get; set; }
+
     }
 }

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
 {
     public partial class MapOdsGasLandedItemsViewModel : BaseNavigationViewModel

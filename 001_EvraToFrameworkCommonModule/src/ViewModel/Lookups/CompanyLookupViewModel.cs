@@ -559,5 +559,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
         }
 
+        private bool _fetchAPValid;
+
+        public bool FetchAPValid
+        {
+            get { return _fetchAPValid; }
+            set
+            {
+                _fetchAPValid = value;
+                RaisePropertyChanged(() => FetchAPValid);
+            }
+        }
+
     }
 }

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Command;
 
+using EvraTo.DataServices.Shared.Enumerations;
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
     public partial class DrillCampaignStatisticsResponseViewModel : BaseEntityWrapper<DrillCampaignStatisticsResponse>
