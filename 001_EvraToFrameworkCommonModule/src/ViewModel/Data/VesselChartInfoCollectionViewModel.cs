@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class VesselChartInfoCollectionViewModel : BaseScrollCollection<VesselChartInfoViewModel>
     {
+        public VesselChartInfoCollectionViewModel(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         //filter
 
         private string _fleetId;

@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class AccountCodeLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<AccountLookupWrapper>>
     {
+        public AccountCodeLookupPreviewViewModel(SearchAccountCodeRequest accountCodeRequest)
+        {
+            _accountCodeRequest = accountCodeRequest;
+        }
+
         private SearchAccountCodeRequest _accountCodeRequest;
         public Action OnSelectedItemChange;
 

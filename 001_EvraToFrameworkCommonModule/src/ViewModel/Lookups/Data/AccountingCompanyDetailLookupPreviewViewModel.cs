@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class AccountingCompanyDetailLookupPreviewViewModel : BaseScrollCollection<AccountingCompanyPreviewViewModel>
     {
+        public AccountingCompanyDetailLookupPreviewViewModel(AccountingCompanySearchRequest searchRequest)
+        {
+            _searchRequest = searchRequest;
+        }
+
         private AccountingCompanySearchRequest _searchRequest;
         private string _searchText;
 

@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class AllVesselLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<VesselDetails>>
     {
+        public AllVesselLookupPreviewViewModel(VesselSearchItem vesselFilter)
+        {
+            _vesselFilter = vesselFilter;
+        }
+
         /// <summary>
         /// Gets the vessel filter.
         /// </summary>

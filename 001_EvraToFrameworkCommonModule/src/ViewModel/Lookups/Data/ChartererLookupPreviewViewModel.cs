@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class ChartererLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<CharterDetailLookupViewModel>>
     {
+        public ChartererLookupPreviewViewModel(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         private CharterSearchRequest _searchRequest;
         public CharterSearchRequest SearchRequest 
         { 

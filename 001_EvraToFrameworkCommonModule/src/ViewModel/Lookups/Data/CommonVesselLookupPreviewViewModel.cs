@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class CommonVesselLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>
     {
+        public CommonVesselLookupPreviewViewModel(VesselLookupSearchRequest vesselFilter)
+        {
+            _vesselFilter = vesselFilter;
+        }
+
         private VesselLookupSearchRequest _vesselFilter;
         public VesselLookupSearchRequest VesselFilter { get { return _vesselFilter; } set { _vesselFilter = value; } }
         public Action OnSelectedItemChange;

@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class CrewUserVesselLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<VesselDetails>>
     {
+        public CrewUserVesselLookupPreviewViewModel(VesselSearchItem vesselFilter)
+        {
+            _vesselFilter = vesselFilter;
+        }
+
         #region Properties
 
         private VesselSearchItem _vesselFilter;

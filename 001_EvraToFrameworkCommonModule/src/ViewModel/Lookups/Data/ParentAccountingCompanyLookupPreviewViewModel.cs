@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public partial class ParentAccountingCompanyLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<ParentAccountingCompanyLookupWrapper>>
     {
+        public ParentAccountingCompanyLookupPreviewViewModel(ParentAccountingCompanyRequest vesselFilter)
+        {
+            _vesselFilter = vesselFilter;
+        }
+
         private ParentAccountingCompanyRequest _vesselFilter;
         public Action OnSelectedItemChange;
         public ParentAccountingCompanyRequest VesselFilter

@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public partial class PayrollAllVesselLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<VesselDetails>>
     {
+        public PayrollAllVesselLookupPreviewViewModel(VesselSearchItem vesselFilter)
+        {
+            _vesselFilter = vesselFilter;
+        }
+
 
         private VesselSearchItem _vesselFilter;
 

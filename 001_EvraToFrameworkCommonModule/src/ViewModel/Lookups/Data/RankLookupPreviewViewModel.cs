@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class RankLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<SearchCrewRankResponse>>
     {
+        public RankLookupPreviewViewModel(SearchCrewRankRequest rankFilter)
+        {
+            _rankFilter = rankFilter;
+        }
+
         
         private SearchCrewRankRequest _rankFilter;
 

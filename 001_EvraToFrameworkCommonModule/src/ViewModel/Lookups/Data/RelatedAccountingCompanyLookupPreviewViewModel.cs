@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// <seealso cref="EvraTo.Framework.Common.ViewModel.BaseScrollCollection{EvraTo.Framework.Common.ViewModel.BaseScrollItem{RelatedAccountingCompanyLookupWrapper}}" />
     public class RelatedAccountingCompanyLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<RelatedAccountingCompanyLookupWrapper>>
     {
+        public RelatedAccountingCompanyLookupPreviewViewModel(RelatedAccountingCompanyRequest relatedAccountingCompany)
+        {
+            _relatedAccountingCompany = relatedAccountingCompany;
+        }
+
         #region Private members
 
         private RelatedAccountingCompanyRequest _relatedAccountingCompany;

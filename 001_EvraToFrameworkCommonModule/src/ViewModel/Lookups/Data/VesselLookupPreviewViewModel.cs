@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public partial class VesselLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<VesselLookupWrapper>>
     {
+        public VesselLookupPreviewViewModel(ManagementVesselFilter vesselFilter)
+        {
+            _vesselFilter = vesselFilter;
+        }
+
         // =====  Private  =====
         ManagementVesselFilter _vesselFilter;
 

@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class VoyageLookupPreviewViewModel : BaseScrollCollection<VoyageSearchResponseViewModel>
     {
+        public VoyageLookupPreviewViewModel(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         #region Private & Protected
 
         public Action OnSelectedItemChange;
