@@ -1087,5 +1087,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public int RghNumber
+        {
+            get { return Entity != null ? Entity.RghNumber : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RghNumber, value))
+                    {
+                        Entity.RghNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RghNumber);
+                }
+            }
+        }
+
     }
 }

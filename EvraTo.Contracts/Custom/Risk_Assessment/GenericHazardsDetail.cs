@@ -47,5 +47,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         public string RAT_Description { get; set; }
         [DataMember]
         public string RAT_Risk { get; set; }
+        [DataMember]
+        public int RghNumber { get; set; }
     }
 }

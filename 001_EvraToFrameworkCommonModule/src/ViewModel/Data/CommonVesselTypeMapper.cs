@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         protected CommonVesselMappingCollection _localVesselList;
         private List<UserMenuItemType> menuItemTypeExclusionList;
         private List<MarineVesselDetailResponseViewModel> _filterOfficesList;
-        private List<CheckableUserMenuItem> _selectedMenuItems;
+        private List<CommonCheckableUserMenuItem> _selectedMenuItems;
         private List<Tuple<string, string, string>> _parentChildTupleList;
         private bool _showAllVesselsGroup = false;
         private List<string> _selectedVesIds;
@@ -62,8 +62,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
 
-        private VesselGroupItemsViewModel _vesselGroups;
-        public VesselGroupItemsViewModel VesselGroups
+        private CommonVesselGroupItemsViewModel _vesselGroups;
+        public CommonVesselGroupItemsViewModel VesselGroups
         {
             get { return _vesselGroups; }
             set { Set(() => VesselGroups, ref _vesselGroups, value); }
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RaiseExternalChanges();
         }
 
-        private MarineTreeNodeMappingResponse GetMarineTreeNodeMappingResponse(CheckableUserMenuItem menu)
+        private MarineTreeNodeMappingResponse GetMarineTreeNodeMappingResponse(CommonCheckableUserMenuItem menu)
         {
             if (menu != null)
                 return new MarineTreeNodeMappingResponse()
@@ -510,7 +510,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 return;
             }
-            VesselGroups.AddRange(topLevelTreeItems.Select(userMenu => new CheckableUserMenuItem(userMenu, !IsViewMode, NavigationContext)));
+            VesselGroups.AddRange(topLevelTreeItems.Select(userMenu => new CommonCheckableUserMenuItem(userMenu, !IsViewMode, NavigationContext)));
 
             foreach (var item in VesselGroups)
             {
@@ -536,7 +536,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             if (_vesselGroups == null)
             {
-                VesselGroups = new VesselGroupItemsViewModel(NavigationContext);
+                VesselGroups = new CommonVesselGroupItemsViewModel(NavigationContext);
             }
         }
 
@@ -572,11 +572,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
-        /// Need to find the correct identifier of MenuItem mostly for the VesselType, as well as for any custom Enum from CheckableUserMenuItem
+        /// Need to find the correct identifier of MenuItem mostly for the VesselType, as well as for any custom Enum from CommonCheckableUserMenuItem
         /// </summary>
         /// <param name="menuItem"></param>
-        /// <returns>identifier for the CheckableUserMenuItem </returns>
-        private string GetMenuItemIdentifier(CheckableUserMenuItem menuItem)
+        /// <returns>identifier for the CommonCheckableUserMenuItem </returns>
+        private string GetMenuItemIdentifier(CommonCheckableUserMenuItem menuItem)
         {
             //Considering the menuItem = NULL to be Vessel Indicator
             if (menuItem != null && menuItem.MenuItem != null && string.IsNullOrWhiteSpace(menuItem.MenuItem.Identifier))
@@ -605,13 +605,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
-        private void ExpandParentChildNodes(CheckableUserMenuItem source = null)
+        private void ExpandParentChildNodes(CommonCheckableUserMenuItem source = null)
         {
             if (source == null)
             {
                 foreach (var parentMenu in _parentChildTupleList.Where(x => x.Item1 != null))
                 {
-                    CheckableUserMenuItem sourceMenu = VesselGroups.FindMenuItem(parentMenu.Item1);
+                    CommonCheckableUserMenuItem sourceMenu = VesselGroups.FindMenuItem(parentMenu.Item1);
                     if (sourceMenu != null && !sourceMenu.IsDummyItem)
                     {
                         if (parentMenu.Item2 == null && parentMenu.Item3 == null)
@@ -639,7 +639,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     {
                         if (checkTuple.Item2 != null)
                         {
-                            CheckableUserMenuItem child = source.ChildItems.FindMenuItem(checkTuple.Item2);
+                            CommonCheckableUserMenuItem child = source.ChildItems.FindMenuItem(checkTuple.Item2);
                             if (child != null && !child.IsDummyItem)
                             {
                                 child.UpdateIsCheckedInternally(null);
@@ -648,7 +648,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                         }
                         else
                         {
-                            CheckableUserMenuItem subChild = source.ChildItems.FindMenuItem(checkTuple.Item3);
+                            CommonCheckableUserMenuItem subChild = source.ChildItems.FindMenuItem(checkTuple.Item3);
                             if (subChild != null && !subChild.IsDummyItem)
                             {
                                 subChild.UpdateIsCheckedInternally(true);
@@ -661,7 +661,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 {
                     foreach (var checkTuple in _parentChildTupleList.Where(x => x.Item2 != null && x.Item3 != null && x.Item2 == source.MenuItem.Identifier))
                     {
-                        CheckableUserMenuItem child = source.ChildItems.FindMenuItem(checkTuple.Item3);
+                        CommonCheckableUserMenuItem child = source.ChildItems.FindMenuItem(checkTuple.Item3);
                         if (child != null && !child.IsDummyItem)
                         {
                             child.UpdateIsCheckedInternally(true);
@@ -672,7 +672,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
-        private void OnActualChildItemsAdded(object sender, CheckableUserMenuItem source)
+        private void OnActualChildItemsAdded(object sender, CommonCheckableUserMenuItem source)
         {
             if (source != null && !source.IsDummyItem)
             {
@@ -684,7 +684,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// While the skip counter is positive the event is only consumed, and one is taken off the
         /// counter. External listeners are still told about the change.
         /// </summary>
-        private void OnIsCheckedChanged(object sender, CheckableUserMenuItem source)
+        private void OnIsCheckedChanged(object sender, CommonCheckableUserMenuItem source)
         {
             if (!CanSkipCheck() && VesselGroups != null)
             {
@@ -746,13 +746,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// ticked items. Each programmatic change raises IsCheckedChanged again, so the skip
         /// counter is raised once per expected event to stop the handler from acting on them.
         /// </summary>
-        protected void OnAllVesselGroupCheckOrUncheck(CheckableUserMenuItem source)
+        protected void OnAllVesselGroupCheckOrUncheck(CommonCheckableUserMenuItem source)
         {
             if (source != null && Convert.ToBoolean(source.IsChecked) && source.MenuItem != null && source.MenuItem.UserMenuItemType != UserMenuItemType.Vessel)
             {
                 if (VesselGroups != null && VesselGroups.Any(menu => menu.MenuItem.UserMenuItemType == UserMenuItemType.Vessel))
                 {
-                    CheckableUserMenuItem vesselItem = VesselGroups.First(menu => menu.MenuItem.UserMenuItemType == UserMenuItemType.Vessel);
+                    CommonCheckableUserMenuItem vesselItem = VesselGroups.First(menu => menu.MenuItem.UserMenuItemType == UserMenuItemType.Vessel);
                     AddSkipCheck();
                     vesselItem.IsChecked = false;
                     IsAllVessel = false;
@@ -765,7 +765,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     // With, say, 3 ticked items, 2 others get unticked, so 2 events are skipped.
                     // This assumes SetIsChecked raises exactly one event per item it changes.
                     AddSkipCheck(_selectedMenuItems.Count - 1);
-                    VesselGroups.SetIsChecked(new List<CheckableUserMenuItem>() { source }, false);
+                    VesselGroups.SetIsChecked(new List<CommonCheckableUserMenuItem>() { source }, false);
                 }
             }
             else if (IsAllVessel)
@@ -773,7 +773,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 if (_selectedMenuItems != null && _selectedMenuItems.Count > 1)
                 {
                     AddSkipCheck(_selectedMenuItems.Count - 1);
-                    VesselGroups.SetIsChecked(new List<CheckableUserMenuItem>() { source }, false);
+                    VesselGroups.SetIsChecked(new List<CommonCheckableUserMenuItem>() { source }, false);
                 }
             }
         }

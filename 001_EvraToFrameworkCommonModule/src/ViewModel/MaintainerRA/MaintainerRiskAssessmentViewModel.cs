@@ -18,6 +18,7 @@ using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts;
 using RiskAssessment = EvraTo.DataServices.Shared.Enumerations.Vessel.RiskAssessment;
 
+using Icons = EvraTo.Framework.Common.Model.Icons;
 namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
 {
     public partial class MaintainerRiskAssessmentViewModel : BaseViewModel
@@ -721,6 +722,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
                 default:
                     return KPI.Green;
             }
+        }
+
+        /// <summary>
+        /// Mapping a risk assessment and adding a hazard need no selection; only the view mode
+        /// stops them.
+        /// </summary>
+        bool CanMapRiskAssessment()
+        {
+            return !IsViewMode;
+        }
+
+        bool CanAddHazard()
+        {
+            return !IsViewMode;
         }
 
         /// <summary>
