@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class GenericSpareSearchResponseViewModel : BaseEntityWrapper<GenericSpareSearchResponse>
     {
+        public GenericSpareSearchResponseViewModel(GenericSpareSearchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Properties
         /// <summary>
         /// Wraps one GenericSpareSearchResponse row. The mapped properties below follow the same

@@ -17,6 +17,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedDefectWorkOrderDetailViewModel : BaseEntityWrapper<LinkedDefectWorkOrderDetail>
     {
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Field declared in this part; any use of it lies outside what is shown here.
         /// </summary>

@@ -14,6 +14,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedJsaDetailViewModel : BaseEntityWrapper<Contracts.Custom.Common.LinkedJsaDetail>
     {
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Properties
 
         public Action CloseSpecificsPopupAction;

@@ -19,6 +19,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedOrderRequisitionDetailViewModel : BaseEntityWrapper<LinkedOrderRequisitionDetail>    
     {
+        public LinkedOrderRequisitionDetailViewModel(LinkedOrderRequisitionDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedOrderRequisitionDetailViewModel(LinkedOrderRequisitionDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public Action CloseSpecificsPopupAction;
 
         private string _vesselId;

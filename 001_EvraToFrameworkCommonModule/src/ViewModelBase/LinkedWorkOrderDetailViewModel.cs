@@ -27,6 +27,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class LinkedWorkOrderDetailViewModel : BaseEntityWrapper<LinkedWorkOrderDetail>
     {
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Public Properties
         public string SourceId
         {

@@ -183,5 +183,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         public RelayCommand InvoiceInfoCommand { get; set; }
 
+        private InvoiceLookupRequestViewModel _lookupRequest;
+
+        public InvoiceLookupRequestViewModel LookupRequest
+        {
+            get { return _lookupRequest; }
+            set
+            {
+                _lookupRequest = value;
+                RaisePropertyChanged(() => LookupRequest);
+            }
+        }
+
+        private string _searchVoucher;
+
+        public string SearchVoucher
+        {
+            get { return _searchVoucher; }
+            set
+            {
+                _searchVoucher = value;
+                RaisePropertyChanged(() => SearchVoucher);
+            }
+        }
+
+        private string _searchInvoice;
+
+        public string SearchInvoice
+        {
+            get { return _searchInvoice; }
+            set
+            {
+                _searchInvoice = value;
+                RaisePropertyChanged(() => SearchInvoice);
+            }
+        }
+
     }
 }
