@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Module.View.EntityARInvoiceDetails
     using System.Windows.Controls;
     using System.Windows.Navigation;
 
+    using Microsoft.Practices.Prism.Regions;
     /// <summary>
     /// Interaction logic for EntityARInvoiceDetailTabView.xaml
     /// </summary>

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 
+using EvraTo.DataServices.Shared;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     /// <summary>

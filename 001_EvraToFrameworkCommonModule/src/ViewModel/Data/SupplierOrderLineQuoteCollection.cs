@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.DataServices.Shared;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     /// <summary>

@@ -15,6 +15,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 
+using EvraTo.DataServices.Shared;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     /// <summary>

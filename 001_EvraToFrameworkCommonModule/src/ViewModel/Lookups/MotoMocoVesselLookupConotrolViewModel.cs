@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Messaging;
 
+using EvraTo.DataServices.Shared;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     /// <summary>

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Module.ViewModelBase;
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public class PortLookupVesselPositionViewModel : LookupViewModel<PositionListViewModel>

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
+using EvraTo.Contracts.Custom.VesselDashboard;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
