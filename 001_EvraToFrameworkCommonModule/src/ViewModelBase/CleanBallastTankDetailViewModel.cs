@@ -997,5 +997,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CleanBallastTankDetailViewModel(INavigationContext context) : this(context, true)
         {
         }
+        private string _validEvent;
+
+        public string ValidEvent
+        {
+            get { return _validEvent; }
+            set
+            {
+                _validEvent = value;
+                RaisePropertyChanged(() => ValidEvent);
+            }
+        }
+
     }
 }

@@ -22,6 +22,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }

@@ -49,5 +49,6 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         public string RAT_Risk { get; set; }
         [DataMember]
         public bool IsOfficeTemplate { get; set; }
+        public int RghNumber { get; set; }
     }
 }

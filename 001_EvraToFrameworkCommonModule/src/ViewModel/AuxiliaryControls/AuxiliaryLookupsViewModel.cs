@@ -1381,5 +1381,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
 
             set { Set(() => ProjectLookup, ref _projectLookup, value); }
         }
+        public AuxiliaryDetail AuxiliaryBeforeEdit { get; set; }
+
     }
 }

@@ -266,5 +266,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             base.Cleanup();
         }
+        #endregion
+
     }
 }

@@ -142,5 +142,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.MarineMaintenance.AlertMa
             }
             base.Cleanup();
         }
+        #endregion
     }
 }
