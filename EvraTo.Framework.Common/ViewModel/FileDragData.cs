@@ -1,14 +1,6 @@
 namespace EvraTo.Framework.Common.ViewModel
 {
     /// <summary>
-    /// A file dragged from outside the program and dropped on an <see cref="IDropTarget"/>.
-    /// </summary>
-    public class FileDragData : IDragData
-    {
-        /// <summary>
-        /// The full path of the dropped file.
-        /// </summary>
-        public string FileName { get; set; }
     /// A file dragged from outside the application, e.g. from the file explorer, and dropped on an
     /// <see cref="IDropTarget"/>.
     /// </summary>

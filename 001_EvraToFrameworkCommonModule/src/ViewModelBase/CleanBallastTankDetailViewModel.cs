@@ -997,17 +997,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CleanBallastTankDetailViewModel(INavigationContext context) : this(context, true)
         {
         }
-        private string _validEvent;
-
-        public string ValidEvent
-        {
-            get { return _validEvent; }
-            set
-            {
-                _validEvent = value;
-                RaisePropertyChanged(() => ValidEvent);
-            }
-        }
 
     }
 }

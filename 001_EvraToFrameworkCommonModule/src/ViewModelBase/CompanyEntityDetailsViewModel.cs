@@ -1662,14 +1662,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isTermsAndConditionDoc = value;
                 RaisePropertyChanged(() => IsTermsAndConditionDoc);
             }
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
-
-        public CompanyEntityDetailsViewModel(INavigationContext context)
-            : base(new CompanyEntityDetails(), context, true)
-        {
-        }
     }
 }

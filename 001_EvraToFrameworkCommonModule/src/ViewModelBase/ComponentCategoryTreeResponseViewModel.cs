@@ -2546,11 +2546,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		public ComponentCategoryTreeResponseViewModel(INavigationContext context) : this(context, true)
 		{
-		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
-			: base(entity, context)
-		{
-			OnInitialised();
-		}
 	}
 
 }

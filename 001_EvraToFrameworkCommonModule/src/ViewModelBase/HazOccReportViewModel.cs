@@ -23,11 +23,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isChecked;
         public Action IsCheckedChanged;
 
-        public HazOccReportViewModel(HazOccReport entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
-
         #region Properties
 
         public string ReportTypeId
@@ -169,11 +164,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void RaiseIsCheckedChanged()
         {
             IsCheckedChanged?.Invoke();
-        }
-
-        public HazOccReportViewModel(HazOccReport entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
         }
 
         public HazOccReportViewModel(INavigationContext context) : this(context, true)

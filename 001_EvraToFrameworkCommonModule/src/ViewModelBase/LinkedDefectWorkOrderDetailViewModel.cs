@@ -607,16 +607,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         public LinkedDefectWorkOrderDetailViewModel(INavigationContext context) : this(context, true)
         {
         }

@@ -22,16 +22,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
-        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public LinkedJsaDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Contracts.Custom.Common.LinkedJsaDetail(), context, true, isStartMarkingDirty, true)
         {
@@ -809,32 +799,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isDeleted = value;
                 RaisePropertyChanged(() => IsDeleted);
-            }
-        }
-
-        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
-
-        public string VesselId
-        {
-            get { return _vesselId; }
-            set
-            {
-                _vesselId = value;
-                RaisePropertyChanged(() => VesselId);
-            }
-        }
-
-        public string VesselName
-        {
-            get { return _vesselName; }
-            set
-            {
-                _vesselName = value;
-                RaisePropertyChanged(() => VesselName);
             }
         }
     }

@@ -602,12 +602,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public LinkedOrderRequisitionDetailViewModel(LinkedOrderRequisitionDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
-
         public bool IsDeleted
         {
             get { return _isDeleted; }

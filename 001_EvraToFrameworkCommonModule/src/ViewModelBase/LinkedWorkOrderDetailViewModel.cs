@@ -702,25 +702,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Action<bool> OnWorkOrderUnmapped;
 
-        #endregion Command
-
-        #endregion ViewModel Public Properties
-
-        #region Constructor
-
-        /// <summary>
-        /// A fresh, empty entity is used, so every wrapped property reads null until data is
-        /// loaded. The flags are only worked out when SetDetails is called.
-        /// </summary>
-        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            this.OnInitialised();
-        }
-
         public LinkedWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedWorkOrderDetail(), context, true, isStartMarkingDirty, true)
         {
             this.OnInitialised();
@@ -1383,10 +1364,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _mappedJsa; }
             set { Set(() => MappedJsa, ref _mappedJsa, value); }
-        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-        }
 
         public string RescheduleType
         {

@@ -216,12 +216,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsLookupEnabled);
             }
         }
-
-        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
     }
 }
 

@@ -759,12 +759,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
-
         /// <summary>
         /// An edit to a document or a change to the list counts as a change to the permit.
         /// </summary>

@@ -759,11 +759,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
-
-        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
     }
 }

@@ -1144,10 +1144,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PortPlanningReportViewModel(INavigationContext context) : this(context, true)
         {
         }
-
-        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

@@ -645,56 +645,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string Impact
-        {
-            get
-            {
-                return (Entity == null) ? default(string) : Entity.Impact;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Object.Equals(Entity.Impact, value)))
-                    {
-                        Entity.Impact = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => Impact);
-                }
-            }
-        }
-
         public string TaskName
         {
             get
             {
                 return (Entity == null) ? default(string) : Entity.TaskName;
             }
-        public string HsvId
-        {
-            get { return Entity == null ? default(string) : Entity.HsvId; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Object.Equals(Entity.TaskName, value)))
-                    {
-                        Entity.TaskName = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => TaskName);
-                    if (!Equals(Entity.HsvId, value))
-                    {
-                        Entity.HsvId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => HsvId);
-                }
-            }
-        }
 
         public string PstId
         {

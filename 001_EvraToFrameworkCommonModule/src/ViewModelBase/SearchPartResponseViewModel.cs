@@ -1017,76 +1017,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string VesselInventoryId
-        {
-            get { return Entity != null ? Entity.VesselInventoryId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VesselInventoryId, value))
-                    if (!Equals(Entity.VesselInventoryId, value))
-                    {
-                        Entity.VesselInventoryId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.VesselInventoryId);
-                    RaisePropertyChanged(() => VesselInventoryId);
-                }
-            }
-        }
-
         public string MakerReferenceNumber
         {
             get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
-        public string LocationId
-        {
-            get { return Entity != null ? Entity.LocationId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.MakerReferenceNumber, value))
-                    {
-                        Entity.MakerReferenceNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.MakerReferenceNumber);
-                    if (!Equals(Entity.LocationId, value))
-                    {
-                        Entity.LocationId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LocationId);
-                }
-            }
-        }
 
         public string DrawingPosition
         {
             get { return Entity != null ? Entity.DrawingPosition : default(string); }
-        public string MlaId
-        {
-            get { return Entity != null ? Entity.MlaId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DrawingPosition, value))
-                    {
-                        Entity.DrawingPosition = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.DrawingPosition);
-                    if (!Equals(Entity.MlaId, value))
-                    {
-                        Entity.MlaId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MlaId);
-                }
-            }
-        }
 
         public string PlateSheetNumber
         {
@@ -1224,10 +1161,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public bool IsPartSelectable
-        {
-            get { return Entity != null ? Entity.IsPartSelectable : default(bool); }
 
         public bool IsDeleted
         {

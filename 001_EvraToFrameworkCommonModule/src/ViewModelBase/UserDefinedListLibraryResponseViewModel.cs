@@ -713,10 +713,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public UserDefinedListLibraryResponseViewModel(INavigationContext context) : this(context, true)
         {
-        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
     }
 }

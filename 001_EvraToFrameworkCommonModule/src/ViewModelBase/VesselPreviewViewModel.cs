@@ -25,25 +25,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public VesselPreviewViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
-        public VesselPreviewViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
-        {
-        }
-
-        public VesselPreviewViewModel(Services.INavigationContext context)
-            : this(context, true)
-        {
-        }
-
-        public VesselPreviewViewModel(VesselPreview entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public VesselPreviewViewModel(VesselPreview entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
 
         #region Public Properties
 
@@ -440,19 +421,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         private string _vcsId;
-
-        #endregion Public Properties
-
-        public VesselPreviewViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(new VesselPreview(), context, true)
-        {
-            OnInitialised();
-        }
-
-        public VesselPreviewViewModel(VesselPreview entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
     }
 }

@@ -12,15 +12,10 @@ namespace EvraTo.Framework.Common.Model.Crew
         public List<string> CrewIds { get; set; }
         [DataMember]
         public bool IsVesselInShipMoney { get; set; }
-        public List<string> CrewIds { get; set; }
-        [DataMember]
-        public string SubTypeId { get; set; }
         [DataMember]
         public string SourceId { get; set; }
         [DataMember]
         public string VesselId { get; set; }
-        [DataMember]
-        public bool IsVesselInShipMoney { get; set; }
         [DataMember]
         public bool IsOnlyAmountDetailsChanged { get; set; }
         [DataMember]

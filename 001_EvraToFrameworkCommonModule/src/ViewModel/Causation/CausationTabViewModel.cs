@@ -182,7 +182,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
 			base.Cleanup();
 		}
 
-        public TabCollectionViewModel TabItems { get; set; }
-
 	}
 }

@@ -31,9 +31,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private string _selectedTopSystemAreaId;
         private bool _isPopupOpen;
         private bool? _showMarketPlaceIcon;
-        private bool _showSelectedComponent;
-        private string _selectedComponentId;
-        private string _popupOriginModule;
         #endregion
 
         #region Properties...
@@ -57,9 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string SelectedTopSystemAreaId { get { return _selectedTopSystemAreaId; } set { Set(() => SelectedTopSystemAreaId, ref _selectedTopSystemAreaId, value); } }
         public bool IsPopupOpen { get { return _isPopupOpen; } set { Set(() => IsPopupOpen, ref _isPopupOpen, value); } }
         public bool? ShowMarketPlaceIcon { get { return _showMarketPlaceIcon; } set { Set(() => ShowMarketPlaceIcon, ref _showMarketPlaceIcon, value); } }
-        public bool ShowSelectedComponent { get { return _showSelectedComponent; } set { Set(() => ShowSelectedComponent, ref _showSelectedComponent, value); } }
-        public string SelectedComponentId { get { return _selectedComponentId; } set { Set(() => SelectedComponentId, ref _selectedComponentId, value); } }
-        public string PopupOriginModule { get { return _popupOriginModule; } set { Set(() => PopupOriginModule, ref _popupOriginModule, value); } }
         #endregion
 
         #region Constructors...

@@ -93,11 +93,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
         }
 
-        public ReportWorkDoneReopenDetailViewModel(ReportWorkDoneReopenDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
         public ReportWorkDoneReopenDetailViewModel(INavigationContext context) : this(context, true)
         {
         }

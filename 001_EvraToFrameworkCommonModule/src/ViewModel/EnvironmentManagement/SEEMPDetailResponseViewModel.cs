@@ -304,12 +304,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
         {
         }
 
-        public SEEMPDetailResponseViewModel(SEEMPDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         public SEEMPDetailResponseViewModel(INavigationContext context) : this(context, true)
         {
         }

@@ -784,10 +784,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 		public LinkedEPermitDetailResponseViewModel(INavigationContext context) : this(context, true)
 		{
 		}
-		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context)
-			: base(entity, context)
-		{
-		}
 
 		public string EpmName
 		{

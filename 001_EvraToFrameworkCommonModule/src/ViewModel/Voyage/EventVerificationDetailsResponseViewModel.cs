@@ -311,9 +311,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         public EventVerificationDetailsResponseViewModel(INavigationContext context) : this(context, true)
         {
         }
-		public EventVerificationDetailsResponseViewModel(EventVerificationDetailsResponse entity, INavigationContext context)
-			: base(entity, context)
-		{
-		}
 }
 }

@@ -546,10 +546,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         partial void OnVersionChanged();
         partial void OnParentEpmIdChanging(ref string value);
         partial void OnParentEpmIdChanged();
-
-        public LinkedWorkPlanningEPermitResponseViewModel(LinkedWorkPlanningEPermitResponse entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

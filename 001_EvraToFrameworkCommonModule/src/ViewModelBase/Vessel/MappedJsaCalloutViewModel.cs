@@ -365,15 +365,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             get { return _vesselName; }
             set { Set(() => VesselName, ref _vesselName, value); }
         }
-
-        public string VesselName
-        {
-            get { return _vesselName; }
-            set
-            {
-                _vesselName = value;
-                RaisePropertyChanged(() => VesselName);
-            }
-        }
     }
 }

@@ -17,15 +17,5 @@ namespace EvraTo.DataServices.Shared.Enumerations.VoyageReporting
         ETB,
         NotProvided,
         Provided,
-        Attained,
-        BTHD,
-        ETB,
-        Estimate,
-        Estimated,
-        Event,
-        NotProvided,
-        Planned,
-        Provided,
-        Scheduled,
     }
 }

@@ -154,20 +154,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             set { Set(() => FetchActiveCompServType, ref _fetchActiveCompServType, value); }
         }
 
-        private bool _fetchOnlyActivatedAccountingCompanies;
-        public bool FetchOnlyActivatedAccountingCompanies
-        {
-            get { return _fetchOnlyActivatedAccountingCompanies; }
-            set { Set(() => FetchOnlyActivatedAccountingCompanies, ref _fetchOnlyActivatedAccountingCompanies, value); }
-        }
-
-        private bool _fetchInterCompany;
-        public bool FetchInterCompany
-        {
-            get { return _fetchInterCompany; }
-            set { Set(() => FetchInterCompany, ref _fetchInterCompany, value); }
-        }
-
         private bool _isAccountingCompanyOf;
         public bool IsAccountingCompanyOf
         {

@@ -12,12 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     public class UserDepartmentViewModel : BaseWrapper<Departments>
     {
         public UserDepartmentViewModel(Departments department, INavigationContext context) : base(department, context)
-        public UserDepartmentViewModel(Departments department, INavigationContext context)
-            : base(department, context)
-        public UserDepartmentViewModel(Departments entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
 
         /// <summary>
         /// The text shown comes from the enum's description rather than its name.
