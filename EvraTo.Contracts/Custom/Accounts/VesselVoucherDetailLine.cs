@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using System.Text;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -8,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class VesselVoucherDetailLine
     {
         [DataMember]
-        public StringBuilder Errors { get; set; }
+        public string Errors { get; set; }
         [DataMember]
         public string DR_Account { get; set; }
         [DataMember]

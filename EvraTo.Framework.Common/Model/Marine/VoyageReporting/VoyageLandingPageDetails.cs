@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public int? Deadweight { get; set; }
         [DataMember]
-        public decimal GrossTonnage { get; set; }
+        public decimal? GrossTonnage { get; set; }
         [DataMember]
         public string VoyId { get; set; }
         [DataMember]
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public float? RemainingDistance { get; set; }
         [DataMember]
-        public decimal DistanceTravelled { get; set; }
+        public decimal? DistanceTravelled { get; set; }
         [DataMember]
         public decimal? FWDomesticCapacity { get; set; }
         [DataMember]
