@@ -366,5 +366,73 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string EformHistoryId
+        {
+            get { return Entity != null ? Entity.EformHistoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EformHistoryId, value))
+                    {
+                        Entity.EformHistoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EformHistoryId);
+                }
+            }
+        }
+
+        public string EformTemplateId
+        {
+            get { return Entity != null ? Entity.EformTemplateId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EformTemplateId, value))
+                    {
+                        Entity.EformTemplateId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EformTemplateId);
+                }
+            }
+        }
+
+        public string Jsondata
+        {
+            get { return Entity != null ? Entity.Jsondata : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Jsondata, value))
+                    {
+                        Entity.Jsondata = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Jsondata);
+                }
+            }
+        }
+
+        public string UpdatedBy
+        {
+            get { return Entity != null ? Entity.UpdatedBy : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UpdatedBy, value))
+                    {
+                        Entity.UpdatedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => UpdatedBy);
+                }
+            }
+        }
     }
 }

@@ -899,5 +899,175 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isNewRecord; }
             set { Set(() => IsNewRecord, ref _isNewRecord, value); }
         }
+
+        public string DrawingPosition
+        {
+            get { return Entity != null ? Entity.DrawingPosition : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DrawingPosition, value))
+                    {
+                        Entity.DrawingPosition = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DrawingPosition);
+                }
+            }
+        }
+
+        public bool IsMarkedForReorder
+        {
+            get { return Entity != null ? Entity.IsMarkedForReorder : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsMarkedForReorder, value))
+                    {
+                        Entity.IsMarkedForReorder = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsMarkedForReorder);
+                }
+            }
+        }
+
+        public string MakerReferenceNumber
+        {
+            get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MakerReferenceNumber);
+                }
+            }
+        }
+
+        public string MeasurUnit
+        {
+            get { return Entity != null ? Entity.MeasurUnit : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MeasurUnit, value))
+                    {
+                        Entity.MeasurUnit = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MeasurUnit);
+                }
+            }
+        }
+
+        public int MinimunStock
+        {
+            get { return Entity != null ? Entity.MinimunStock : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MinimunStock, value))
+                    {
+                        Entity.MinimunStock = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MinimunStock);
+                }
+            }
+        }
+
+        public string PartId
+        {
+            get { return Entity != null ? Entity.PartId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartId, value))
+                    {
+                        Entity.PartId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartId);
+                }
+            }
+        }
+
+        public string PartName
+        {
+            get { return Entity != null ? Entity.PartName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartName, value))
+                    {
+                        Entity.PartName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartName);
+                }
+            }
+        }
+
+        public string PlateSheetNumber
+        {
+            get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlateSheetNumber);
+                }
+            }
+        }
+
+        public string Remarks
+        {
+            get { return Entity != null ? Entity.Remarks : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Remarks, value))
+                    {
+                        Entity.Remarks = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Remarks);
+                }
+            }
+        }
+
+        public string VesselInventoryId
+        {
+            get { return Entity != null ? Entity.VesselInventoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselInventoryId, value))
+                    {
+                        Entity.VesselInventoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselInventoryId);
+                }
+            }
+        }
     }
 }

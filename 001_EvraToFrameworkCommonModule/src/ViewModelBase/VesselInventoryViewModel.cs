@@ -1407,5 +1407,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new VesselInventory(), context, true, isStartMarkingDirty, true)
         {
         }
+
+        public string Comments
+        {
+            get { return Entity != null ? Entity.Comments : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Comments, value))
+                    {
+                        Entity.Comments = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Comments);
+                }
+            }
+        }
+
+        public string ParId
+        {
+            get { return Entity != null ? Entity.ParId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParId, value))
+                    {
+                        Entity.ParId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ParId);
+                }
+            }
+        }
     }
 }

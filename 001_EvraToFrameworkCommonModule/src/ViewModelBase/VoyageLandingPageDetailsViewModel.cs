@@ -3229,5 +3229,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _vesselPerformanceTolerances; }
             set { Set(() => VesselPerformanceTolerances, ref _vesselPerformanceTolerances, value); }
         }
+
+        public string VesselName
+        {
+            get { return Entity != null ? Entity.VesselName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselName, value))
+                    {
+                        Entity.VesselName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselName);
+                }
+            }
+        }
   }
 }
