@@ -17,5 +17,7 @@ namespace EvraTo.Contracts.DtoClasses
         public decimal? Weight { get; set; }
         [DataMember]
         public bool? IsIoppTank { get; set; }
+        [DataMember]
+        public string VlkIdTankType { get; set; }
     }
 }

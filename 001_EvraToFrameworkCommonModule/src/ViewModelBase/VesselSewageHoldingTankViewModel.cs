@@ -267,5 +267,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string VlkIdTankType
+        {
+            get { return Entity != null ? Entity.VlkIdTankType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VlkIdTankType, value))
+                    {
+                        Entity.VlkIdTankType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VlkIdTankType);
+                }
+            }
+        }
     }
 }

@@ -244,5 +244,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _fuelConsumptionList; }
             set { Set(() => FuelConsumptionList, ref _fuelConsumptionList, value); }
         }
+
+        public string PlkIdReason
+        {
+            get { return Entity != null ? Entity.PlkIdReason : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlkIdReason, value))
+                    {
+                        Entity.PlkIdReason = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlkIdReason);
+                }
+            }
+        }
     }
 }

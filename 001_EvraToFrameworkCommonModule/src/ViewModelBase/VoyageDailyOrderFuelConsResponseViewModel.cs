@@ -97,5 +97,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public string PLK_ID_FuelType
+        {
+            get { return Entity != null ? Entity.PLK_ID_FuelType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PLK_ID_FuelType, value))
+                    {
+                        Entity.PLK_ID_FuelType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PLK_ID_FuelType);
+                }
+            }
+        }
     }
 }

@@ -17,5 +17,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public decimal? OrderedRPM { get; set; }
         [DataMember]
         public List<object> FuelConsumptionDetails { get; set; }
+        [DataMember]
+        public string PlkIdReason { get; set; }
     }
 }

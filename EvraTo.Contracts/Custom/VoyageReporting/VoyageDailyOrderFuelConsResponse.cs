@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     {
         [DataMember]
         public decimal? VocValue { get; set; }
+        [DataMember]
+        public string PLK_ID_FuelType { get; set; }
     }
 }

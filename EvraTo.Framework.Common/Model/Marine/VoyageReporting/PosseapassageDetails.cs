@@ -38,5 +38,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         public string SpaWindForce { get; set; }
         [DataMember]
         public DateTime? SpaDate { get; set; }
+        [DataMember]
+        public decimal? SpaSpeed { get; set; }
     }
 }
