@@ -14,5 +14,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public byte? VcsTier { get; set; }
         public DateTime? VcsUpdatedOn { get; set; }
         public string CompanyId { get; set; }
+        public string VcsCmpId { get; set; }
+        public CompanyEntity Company { get; set; }
     }
 }

@@ -276,5 +276,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CompanyLookupData);
             }
         }
+
+        public string VcsCmpId
+        {
+            get { return Entity != null ? Entity.VcsCmpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VcsCmpId, value))
+                    {
+                        Entity.VcsCmpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VcsCmpId);
+                }
+            }
+        }
+
+        public CompanyEntity Company
+        {
+            get { return Entity != null ? Entity.Company : default(CompanyEntity); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Company, value))
+                    {
+                        Entity.Company = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Company);
+                }
+            }
+        }
     }
 }

@@ -1427,6 +1427,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CompanySearchResponse ManagementContractingCompany
+        {
+            get { return Entity != null ? Entity.ManagementContractingCompany : default(CompanySearchResponse); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ManagementContractingCompany, value))
+                    {
+                        Entity.ManagementContractingCompany = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ManagementContractingCompany);
+                }
+            }
+        }
+
         public CompanySearchResponse RegisteredOwner
         {
             get { return Entity != null ? Entity.RegisteredOwner : default(CompanySearchResponse); }

@@ -59,5 +59,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string CompanyId { get; set; }
         [DataMember]
         public string CoyId { get; set; }
+        [DataMember]
+        public CompanySearchResponse ManagementContractingCompany { get; set; }
     }
 }
