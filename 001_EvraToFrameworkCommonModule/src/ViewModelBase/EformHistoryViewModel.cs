@@ -370,11 +370,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string EformHistoryId
         {
             get { return Entity == null ? default(string) : Entity.EformHistoryId; }
+            get { return Entity != null ? Entity.EformHistoryId : default(string); }
             set
             {
                 if (Entity != null)
                 {
                     if (!Equals(Entity.EformHistoryId, value))
+                    if (!object.Equals(Entity.EformHistoryId, value))
                     {
                         Entity.EformHistoryId = value;
                         AddConditionalIsDirty();
@@ -387,6 +389,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string Interval
         {
             get { return Entity == null ? default(string) : Entity.Interval; }
+        public string EformTemplateId
+        {
+            get { return Entity != null ? Entity.EformTemplateId : default(string); }
             set
             {
                 if (Entity != null)
@@ -397,6 +402,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => Interval);
+                    if (!object.Equals(Entity.EformTemplateId, value))
+                    {
+                        Entity.EformTemplateId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EformTemplateId);
+                }
+            }
+        }
+
+        public string Jsondata
+        {
+            get { return Entity != null ? Entity.Jsondata : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Jsondata, value))
+                    {
+                        Entity.Jsondata = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Jsondata);
                 }
             }
         }
@@ -404,11 +432,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string UpdatedBy
         {
             get { return Entity == null ? default(string) : Entity.UpdatedBy; }
+            get { return Entity != null ? Entity.UpdatedBy : default(string); }
             set
             {
                 if (Entity != null)
                 {
                     if (!Equals(Entity.UpdatedBy, value))
+                    if (!object.Equals(Entity.UpdatedBy, value))
                     {
                         Entity.UpdatedBy = value;
                         AddConditionalIsDirty();
