@@ -1353,23 +1353,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return !string.IsNullOrWhiteSpace(VesselInventoryId);
         }
 
-        public string DrawingPosition
-        {
-            get { return Entity != null ? Entity.DrawingPosition : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.DrawingPosition, value))
-                    {
-                        Entity.DrawingPosition = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => DrawingPosition);
-                }
-            }
-        }
-
         public bool IsMarkedForReorder
         {
             get { return Entity != null ? Entity.IsMarkedForReorder : default(bool); }
@@ -1383,23 +1366,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsMarkedForReorder);
-                }
-            }
-        }
-
-        public string MakerReferenceNumber
-        {
-            get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.MakerReferenceNumber, value))
-                    {
-                        Entity.MakerReferenceNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MakerReferenceNumber);
                 }
             }
         }
@@ -1438,57 +1404,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string PartId
-        {
-            get { return Entity != null ? Entity.PartId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PartId, value))
-                    {
-                        Entity.PartId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PartId);
-                }
-            }
-        }
-
-        public string PartName
-        {
-            get { return Entity != null ? Entity.PartName : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PartName, value))
-                    {
-                        Entity.PartName = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PartName);
-                }
-            }
-        }
-
-        public string PlateSheetNumber
-        {
-            get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PlateSheetNumber, value))
-                    {
-                        Entity.PlateSheetNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PlateSheetNumber);
-                }
-            }
-        }
-
         public string Remarks
         {
             get { return Entity != null ? Entity.Remarks : default(string); }
@@ -1505,22 +1420,3 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public string VesselInventoryId
-        {
-            get { return Entity != null ? Entity.VesselInventoryId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.VesselInventoryId, value))
-                    {
-                        Entity.VesselInventoryId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VesselInventoryId);
-                }
-            }
-        }
-    }
-}
