@@ -557,5 +557,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        public string Vessel
+        {
+            get { return Entity != null ? Entity.Vessel : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Vessel, value))
+                    {
+                        Entity.Vessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Vessel);
+                }
+            }
+        }
+
+        public string VesselCertificateLogId
+        {
+            get { return Entity != null ? Entity.VesselCertificateLogId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselCertificateLogId, value))
+                    {
+                        Entity.VesselCertificateLogId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselCertificateLogId);
+                }
+            }
+        }
+
+        public string PosId
+        {
+            get { return Entity != null ? Entity.PosId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PosId, value))
+                    {
+                        Entity.PosId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PosId);
+                }
+            }
+        }
+
+        public string CountryCode
+        {
+            get { return Entity != null ? Entity.CountryCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CountryCode, value))
+                    {
+                        Entity.CountryCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CountryCode);
+                }
+            }
+        }
+
+        public string PortName
+        {
+            get { return Entity != null ? Entity.PortName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PortName, value))
+                    {
+                        Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PortName);
+                }
+            }
+        }
+
+        public string IssuedIn
+        {
+            get { return Entity != null ? Entity.IssuedIn : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IssuedIn, value))
+                    {
+                        Entity.IssuedIn = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IssuedIn);
+                }
+            }
+        }
+
+        public string Annotation
+        {
+            get { return Entity != null ? Entity.Annotation : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Annotation, value))
+                    {
+                        Entity.Annotation = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Annotation);
+                }
+            }
+        }
     }
 }

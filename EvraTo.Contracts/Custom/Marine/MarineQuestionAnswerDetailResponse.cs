@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -55,6 +56,6 @@ namespace EvraTo.Contracts.Custom.Marine
         [DataMember]
         public string QuestionRemarks { get; set; }
         [DataMember]
-        public string UserDefinedListAnswer { get; set; }
+        public List<MarineQuestionListAnswerResponse> UserDefinedListAnswer { get; set; }
     }
 }

@@ -82,7 +82,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string AssociatedJobs { get; set; }
         [DataMember]
-        public string WorkOrdersToReschedule { get; set; }
+        public List<RescheduleMappedWODetail> WorkOrdersToReschedule { get; set; }
         [DataMember]
         public string PwrId { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -19,7 +20,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime? UpdatedOn { get; set; }
         [DataMember]
-        public string Parameters { get; set; }
+        public List<RoundsJobParameter> Parameters { get; set; }
         [DataMember]
         public bool IsShipsWorkOrderCreated { get; set; }
         [DataMember]

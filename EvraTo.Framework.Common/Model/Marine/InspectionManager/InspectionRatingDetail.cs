@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.InspectionManager
@@ -8,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Marine.InspectionManager
         [DataMember]
         public string SectionName { get; set; }
         [DataMember]
-        public string ChildSectionRatings { get; set; }
+        public List<InspectionRatingDetail> ChildSectionRatings { get; set; }
         [DataMember]
         public bool? HasAttachmentAddedForSection { get; set; }
         [DataMember]
