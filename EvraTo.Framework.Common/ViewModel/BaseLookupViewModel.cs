@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ViewModel
     /// receives the text) and the selected item is handed to the selection action.
     /// </summary>
     /// <typeparam name="T">The item type.</typeparam>
-    public abstract class BaseLookupViewModel<T> : BaseScrollCollection<T>
+    public abstract class BaseLookupViewModel<T> : BaseScrollCollection<T>, ILookup
     {
         private readonly bool _enableFirstResultDefaultSelection;
         private Action<T> _selectionAction;

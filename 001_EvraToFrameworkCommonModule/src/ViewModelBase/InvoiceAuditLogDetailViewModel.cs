@@ -243,5 +243,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LocalDate);
             }
         }
+
+        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private ReportCrewControlResponseViewModel _selectedCrew;
         private RelayCommand _openCrewSelectDialogCommand;
 
+        public ReportCrewSingleSelect(EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter entity, EvraTo.Framework.Common.Services.INavigationContext context, System.Action raiseCommandChange, System.Action<EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data.DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+        }
+
         public RelayCommand OpenCrewSelectDialogCommand
         {
             get { return this._openCrewSelectDialogCommand ?? (this._openCrewSelectDialogCommand = new RelayCommand(this.OpenCrewDialog)); }

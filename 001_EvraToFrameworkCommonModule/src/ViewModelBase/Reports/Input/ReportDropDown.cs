@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private List<GeneralParameterValueResponseViewModel> _items;
         private GeneralParameterValueResponseViewModel _selectedItem;
 
+        public ReportDropDown(EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter entity, EvraTo.Framework.Common.Services.INavigationContext context, System.Action raiseCommandChange, System.Action<EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data.DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+        }
+
         public List<GeneralParameterValueResponseViewModel> Items
         {
             get

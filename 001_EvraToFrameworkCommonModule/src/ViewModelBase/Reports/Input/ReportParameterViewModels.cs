@@ -24,6 +24,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private string _reportId;
         private List<string> _mappedIds;
 
+        public ReportGeneralParameterValueMultiSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, string reportId, List<string> mappedIds)
+            : base(entity, context, raiseCommandChange, null, string.Empty)
+        {
+            _reportId = reportId;
+            _mappedIds = mappedIds;
+        }
+
         #region OpenMultiSelectDialogCommand
         private RelayCommand _openMultiSelectDialogCommand;
         public RelayCommand OpenMultiSelectDialogCommand
@@ -328,6 +335,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private bool _loaded;
         private List<GeneralParameterValueResponseViewModel> _items;
         private GeneralParameterValueResponseViewModel _selectedItem;
+
+        public ReportGeneralParameterValueSingleSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, Action<DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+        }
 
         public List<GeneralParameterValueResponseViewModel> Items
         {
