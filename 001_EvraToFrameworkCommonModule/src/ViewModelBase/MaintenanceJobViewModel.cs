@@ -936,9 +936,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string ScheduleTask
+        public List<ScheduleTask> ScheduleTask
         {
-            get { return Entity != null ? Entity.ScheduleTask : default(string); }
+            get { return Entity != null ? Entity.ScheduleTask : default(List<ScheduleTask>); }
             set
             {
                 if (Entity != null)

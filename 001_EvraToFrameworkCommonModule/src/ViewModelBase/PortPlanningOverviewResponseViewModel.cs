@@ -21,7 +21,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _canOpenDueNowCertificates;
         private bool _canOpenCrewLineupSignOn;
         private bool _canOpenCrewLineupSignOff;
-        private bool _isAckAlert;
         #region Constructors
 
         /// <summary>

@@ -30,7 +30,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _canAddImage;
         private bool _canEditImage;
         private string _componentImageSelectionMessage;
-        private BitmapImage _renteviaEquipmentImage;
         private string errorServiceFOMessage;
         private string errorConsumptionMessage;
         public Action RaiseExternalChange;

@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.Custom.Marine
     {
         [DataMember]
         public string QalId { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
     }
 }
