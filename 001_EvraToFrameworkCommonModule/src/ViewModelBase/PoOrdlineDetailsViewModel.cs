@@ -195,5 +195,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string OrdOrderStatus
+        {
+            get { return Entity != null ? Entity.OrdOrderStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdOrderStatus, value))
+                    {
+                        Entity.OrdOrderStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrdOrderStatus);
+                }
+            }
+        }
     }
 }

@@ -718,5 +718,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsPrintSelected);
             }
         }
+
+        private void GetCompanyDetail(string companyId)
+        {
+            var task = GetCompanyDetailId(companyId);
+        }
     }
 }

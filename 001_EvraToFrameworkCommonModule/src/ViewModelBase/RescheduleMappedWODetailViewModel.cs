@@ -1347,5 +1347,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public int MaximumExtensionMonth
+        {
+            get { return _maximumExtensionMonth; }
+            set
+            {
+                _maximumExtensionMonth = value;
+                RaisePropertyChanged(() => MaximumExtensionMonth);
+            }
+        }
+
+        /// <summary>
+        /// The short unit of the job's counter interval (H, EVE or REV), empty for calendar jobs.
+        /// </summary>
+        public string IntervalType => GetIntervalType();
     }
 }

@@ -16,5 +16,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public string CoyId { get; set; }
         [DataMember]
         public string OrdOrderNo { get; set; }
+        [DataMember]
+        public string OrdOrderStatus { get; set; }
     }
 }
