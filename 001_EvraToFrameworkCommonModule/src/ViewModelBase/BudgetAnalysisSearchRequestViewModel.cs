@@ -537,5 +537,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private BaseScrollItem<CompanySearchResponse> _tempSelectedCompany;
 
         #endregion
+
+        /// <summary>
+        /// The rules are registered on the first change; then every property with a rule is raised
+        /// again, because each rule reads the year fields the others set.
+        /// </summary>
+        private void AddValidationAndRaiseAllPropertiesChanged<T>(System.Linq.Expressions.Expression<Func<T>> propertyExpression)
+        {
+            if (ValidationRules.Count == 0)
+            {
+                AddPropertyValidation();
+            }
+
+            foreach (var propertyName in new System.Collections.Generic.List<string>(ValidationRules.Keys))
+            {
+                RaisePropertyChanged(propertyName);
+            }
+        }
     }
 }

@@ -465,5 +465,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrec
                 RaisePropertyChanged(() => SourceId);
             }
         }
+
+        /// <summary>
+        /// Points the view model at another source record, as when its rows are copied to a new one.
+        /// </summary>
+        public void SetSourceAndSourceTypeId(string sourceId, string mlaSourceId)
+        {
+            _sourceId = sourceId;
+            _mlaSourceId = mlaSourceId;
+        }
     }
 }
