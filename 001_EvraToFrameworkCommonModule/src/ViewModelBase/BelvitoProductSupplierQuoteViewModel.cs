@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _subTotalKPI; }
             set
             {
-                this.RaisePropertyChanged(() => SubTotalKPI, ref _subTotalKPI, value, true);
+                this.Set(() => SubTotalKPI, ref _subTotalKPI, value, true);
             }
         }
 
@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isLowestPrice; }
             set
             {
-                this.RaisePropertyChanged(() => IsLowestPrice, ref _isLowestPrice, value, true);
+                this.Set(() => IsLowestPrice, ref _isLowestPrice, value, true);
             }
         }
 
@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // Setting the quantity raises no change notification for BaseSubTotal or
                 // SupplierLocalSubTotal, so bindings to those need a separate refresh.
-                this.RaisePropertyChanged(() => OrderLineQuantity, ref _orderLineQuantity, value, true);
+                this.Set(() => OrderLineQuantity, ref _orderLineQuantity, value, true);
             }
         }
 
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _orderLineSubTolal; }
             set
             {
-                this.RaisePropertyChanged(() => OrderLineSubTolal, ref _orderLineSubTolal, value, true);
+                this.Set(() => OrderLineSubTolal, ref _orderLineSubTolal, value, true);
             }
         }
 
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public int SequenceNumber
         {
             get { return this._sequenceNumber; }
-            set { RaisePropertyChanged(() => SequenceNumber, ref _sequenceNumber, value, true); }
+            set { Set(() => SequenceNumber, ref _sequenceNumber, value, true); }
         }
 
         private string _leadTime;
@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string LeadTime
         {
             get { return this._leadTime; }
-            set { RaisePropertyChanged(() => LeadTime, ref _leadTime, value, true); }
+            set { Set(() => LeadTime, ref _leadTime, value, true); }
         }
 
         #region Entity Properties

@@ -676,5 +676,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public CertificatePreviewViewModel()
+        {
+        }
     }
 }

@@ -954,5 +954,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        public CleanBallastTankDetailViewModel()
+        {
+        }
     }
 }

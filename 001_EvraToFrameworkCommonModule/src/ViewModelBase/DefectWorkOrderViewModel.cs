@@ -2897,5 +2897,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public DefectWorkOrderViewModel()
+        {
+        }
     }
 }

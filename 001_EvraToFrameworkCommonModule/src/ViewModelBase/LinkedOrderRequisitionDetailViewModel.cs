@@ -607,5 +607,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsDeleted);
             }
         }
+
+        public LinkedOrderRequisitionDetailViewModel()
+        {
+        }
     }
 }

@@ -816,5 +816,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public MOCTaskPermitViewModel()
+        {
+        }
     }
 }

@@ -571,5 +571,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public OfficeMOCTaskEscalationViewModel()
+        {
+        }
     }
 }

@@ -4298,5 +4298,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public ReportWorkOrderViewModel()
+        {
+        }
     }
 }

@@ -1362,5 +1362,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The short unit of the job's counter interval (H, EVE or REV), empty for calendar jobs.
         /// </summary>
         public string IntervalType => GetIntervalType();
+
+        public RescheduleMappedWODetailViewModel()
+        {
+        }
     }
 }

@@ -413,5 +413,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new TechnicalDocument(), context, true, isStartMarkingDirty)
         {
         }
+
+        public TechnicalDocumentViewModel()
+        {
+        }
     }
 }

@@ -580,5 +580,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public VesselContractSupplierDetailViewModel()
+        {
+        }
     }
 }

@@ -420,5 +420,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public VesselPreviewViewModel()
+        {
+        }
     }
 }

@@ -410,5 +410,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
             : base(entity, context)
         {
         }
+
+        public VesselLubeOilGradeDetailViewModel()
+        {
+        }
     }
 }
