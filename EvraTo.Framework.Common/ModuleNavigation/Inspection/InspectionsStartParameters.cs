@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets InDays.
         /// </summary>
-        public int InDays { get; set; }
+        public int? InDays { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedTab.

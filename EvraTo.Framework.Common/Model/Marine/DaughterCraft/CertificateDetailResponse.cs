@@ -40,11 +40,11 @@ namespace EvraTo.Framework.Common.Model.Marine.DaughterCraft
         [DataMember]
         public DateTime? EndOfWindowDate { get; set; }
         [DataMember]
-        public string Validity { get; set; }
+        public int? Validity { get; set; }
         [DataMember]
-        public string WindowBeforeExpiry { get; set; }
+        public int? WindowBeforeExpiry { get; set; }
         [DataMember]
-        public string WindowAfterExpiry { get; set; }
+        public int? WindowAfterExpiry { get; set; }
         [DataMember]
         public bool IsActive { get; set; }
         [DataMember]
