@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Document
@@ -14,7 +15,7 @@ namespace EvraTo.Contracts.Custom.Document
         [DataMember]
         public bool IsVeselView { get; set; }
         [DataMember]
-        public string DctIds { get; set; }
+        public List<string> DctIds { get; set; }
         [DataMember]
         public string DocumentSourceIds { get; set; }
     }

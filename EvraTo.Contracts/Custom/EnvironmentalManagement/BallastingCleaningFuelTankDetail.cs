@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public InternalWasteDischarge CleaningTankDetail { get; set; }
         [DataMember]
-        public string OilRecord { get; set; }
+        public OilRecord OilRecord { get; set; }
         [DataMember]
         public bool IsAutoApproved { get; set; }
         [DataMember]
