@@ -24,6 +24,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
+using GetMemoRecipientDetailsRequest = EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing.GetMemoRecipientDetailsRequest;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
 {
