@@ -998,5 +998,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public CleanBallastTankDetailViewModel()
+        {
+        }
     }
 }

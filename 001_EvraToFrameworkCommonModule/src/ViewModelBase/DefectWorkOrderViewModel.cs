@@ -2910,5 +2910,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public DefectWorkOrderViewModel()
+        {
+        }
     }
 }

@@ -265,5 +265,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
     }
 }

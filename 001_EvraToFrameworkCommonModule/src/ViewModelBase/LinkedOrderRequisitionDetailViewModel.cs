@@ -611,5 +611,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsDeleted);
             }
         }
+
+        public LinkedOrderRequisitionDetailViewModel()
+        {
+        }
     }
 }

@@ -817,5 +817,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public MOCTaskPermitViewModel()
+        {
+        }
     }
 }

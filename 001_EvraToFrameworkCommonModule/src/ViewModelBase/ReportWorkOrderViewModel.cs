@@ -4299,5 +4299,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public ReportWorkOrderViewModel()
+        {
+        }
     }
 }

@@ -660,5 +660,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public VesselContractSupplierDetailViewModel()
+        {
+        }
     }
 }

@@ -32,6 +32,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             this._reportId = reportId;
             this.SetContextVariableValue();
+        public ReportGeneralParameterValueMultiSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, string reportId, List<string> mappedIds)
+            : base(entity, context, raiseCommandChange, null, string.Empty)
+        {
+            _reportId = reportId;
+            _mappedIds = mappedIds;
         }
 
         #region OpenMultiSelectDialogCommand
