@@ -264,11 +264,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => UTCDate);
             }
         }
-
-        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
     }
 }

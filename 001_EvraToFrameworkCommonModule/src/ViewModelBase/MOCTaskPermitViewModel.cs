@@ -817,9 +817,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public MOCTaskPermitViewModel()
-        {
-        }
     }
 }

@@ -422,20 +422,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private string _vcsId;
 
-        #endregion Public Properties
-
-        public VesselPreviewViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(new VesselPreview(), context, true)
-        {
-            OnInitialised();
-        }
-
-        public VesselPreviewViewModel(VesselPreview entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        }
-
         public VesselPreviewViewModel()
         {
         }

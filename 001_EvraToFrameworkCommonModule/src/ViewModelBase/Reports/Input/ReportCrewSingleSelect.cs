@@ -20,10 +20,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
         {
             this.SetContextVariableValue();
-        public ReportCrewSingleSelect(EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter entity, EvraTo.Framework.Common.Services.INavigationContext context, System.Action raiseCommandChange, System.Action<EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data.DependentParameterValue> setDependentParameter)
-            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
-        {
-        }
 
         public RelayCommand OpenCrewSelectDialogCommand
         {

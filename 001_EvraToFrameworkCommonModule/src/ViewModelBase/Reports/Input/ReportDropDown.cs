@@ -20,10 +20,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         /// The values are loaded when the view first reads Items.
         /// </summary>
         public ReportDropDown(ReportParameter entity, INavigationContext context, Action raiseCommandChange, Action<DependentParameterValue> setDependentParameter)
-        public ReportDropDown(EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter entity, EvraTo.Framework.Common.Services.INavigationContext context, System.Action raiseCommandChange, System.Action<EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data.DependentParameterValue> setDependentParameter)
-            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
-        {
-        }
 
         public List<GeneralParameterValueResponseViewModel> Items
         {
