@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using System.Threading.Tasks;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Annotations;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
