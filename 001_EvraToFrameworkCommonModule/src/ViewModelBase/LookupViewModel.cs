@@ -156,6 +156,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// A new empty Lookup starts with IsAccessible false, so OnInitialised always enables it
         /// without checking the permission.
