@@ -1282,6 +1282,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Set Compliance Status
         #region Cleanup
 
+        private EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings _globalSettings;
+
+        /// <summary>
+        /// The application settings the outcome notes read; taken from the module service when
+        /// first needed.
+        /// </summary>
+        public EvraTo.DataServices.Shared.Contracts.Common.GlobalSettings GlobalSettings
+        {
+            get { return _globalSettings ?? (_globalSettings = VMService.ModuleService.GlobalSettings); }
+            set { _globalSettings = value; }
+        }
+
         /// <summary>
         /// Cleans up each outcome before dropping the list, then releases GlobalSettings before the
         /// base cleanup.

@@ -12,5 +12,9 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
         public DateTime? LeaveStartDate { get; set; }
         [DataMember]
         public int? LeaveType { get; set; }
+        [DataMember]
+        public string CrewFirstName { get; set; }
+        [DataMember]
+        public string CrewLastName { get; set; }
     }
 }

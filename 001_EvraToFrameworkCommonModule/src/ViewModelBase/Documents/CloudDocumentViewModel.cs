@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
 
         private BaseImageViewModel _thumbnail;
         private DocumentFileType _documentFileType;
+        private string _shortFileName;
 
         public ProgressIndicator Progress
         {
@@ -53,6 +54,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
             {
                 _documentFileType = value;
                 RaisePropertyChanged(() => DocumentFileType);
+            }
+        }
+
+        public string ShortFileName
+        {
+            get
+            {
+                return _shortFileName;
+            }
+            set
+            {
+                _shortFileName = value;
+                RaisePropertyChanged(() => ShortFileName);
             }
         }
 

@@ -71,5 +71,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                 }
             }
         }
+
+        public string CrewFirstName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.CrewFirstName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.CrewFirstName, value)))
+                    {
+                        Entity.CrewFirstName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => CrewFirstName);
+                }
+            }
+        }
+
+        public string CrewLastName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.CrewLastName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.CrewLastName, value)))
+                    {
+                        Entity.CrewLastName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => CrewLastName);
+                }
+            }
+        }
     }
 }
