@@ -21,6 +21,6 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public DateTime? UpdatedOnUtc { get; set; }
         [DataMember]
-        public string UserDetail { get; set; }
+        public EvraTo.Contracts.Custom.Accounts.UserDetail UserDetail { get; set; }
     }
 }

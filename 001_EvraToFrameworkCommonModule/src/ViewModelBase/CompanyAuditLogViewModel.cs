@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 		
-		public CompanyAuditLogTypes.Role Role
+		public EvraTo.DataServices.Shared.Contracts.Common.Role Role
 		{
 			get { return (Entity != null) ? Entity.Role : null; }
 			set
@@ -148,7 +148,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 		
-		public CompanyAuditLogTypes.UserDetail UserDetail
+		public EvraTo.Contracts.Custom.Accounts.UserDetail UserDetail
 		{
 			get { return (Entity != null) ? Entity.UserDetail : null; }
 			set

@@ -36,5 +36,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public string UsrUpdatedBy { get; set; }
         [DataMember]
         public DateTime UsrUpdatedOn { get; set; }
+        [DataMember]
+        public string UserName { get; set; }
     }
 }

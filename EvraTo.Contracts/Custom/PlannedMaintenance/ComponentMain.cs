@@ -147,9 +147,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public bool EquipmentUsesLubeOil { get; set; }
         [DataMember]
-        public string ScheduleTask { get; set; }
+        public List<ComponentScheduleTask> ScheduleTask { get; set; }
         [DataMember]
-        public string ComponentRunTimeDetail { get; set; }
+        public List<ComponentRunTimeDetail> ComponentRunTimeDetail { get; set; }
         [DataMember]
         public List<ComponentAttributeDetail> ComponentAttributes { get; set; }
         [DataMember]

@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public List<string> VesselIds { get; set; }
         [DataMember]
-        public string CrewIds { get; set; }
+        public List<string> CrewIds { get; set; }
         [DataMember]
         public List<string> SvlIds { get; set; }
     }
