@@ -79,6 +79,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Counts the mapped components; a missing list counts as none.
+        /// </summary>
+        private void UpdateMappedComponentsCount()
+        {
+            MappedComponentsCount = _mappedComponents != null ? _mappedComponents.Count : 0;
+        }
+
+        /// <summary>
         /// Appends components without checking for duplicates, so mapping the same component twice
         /// adds it twice and counts it twice.
         /// </summary>

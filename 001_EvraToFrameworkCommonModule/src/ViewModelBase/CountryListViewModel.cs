@@ -92,6 +92,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             };
         }
 
+        /// <summary>
+        /// The port dialog opens only for a country that has ports.
+        /// </summary>
+        private bool CanOpenSelectPortDialog()
+        {
+            return Entity != null && NumberOfPorts > 0;
+        }
+
+        /// <summary>
+        /// Takes the ports picked in the dialog for this country and refreshes the count text.
+        /// </summary>
+        private void OnPortsSelected(List<string> selectedPorts)
+        {
+            _portList = selectedPorts;
+            SetNoOfPorts();
+            SelectionChanged?.Invoke();
+        }
+
         private void SetNoOfPorts()
         {
             if (Entity != null)

@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewApprovalMemoDetailViewModel : BaseEntityWrapper<CrewApprovalMemoDetail>
     {
+        /// <summary>
+        /// Asks the owner to take this note out of its list.
+        /// </summary>
+        public System.Action<CrewApprovalMemoDetailViewModel> RemoveNotesReqeusted;
+
         #region properties
 
         /// <summary>

@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewCentralisedRequestMemoDetailViewModel : BaseEntityWrapper<CrewCentralisedRequestMemoDetail>
     {
+        /// <summary>
+        /// Asks the owner to take this note out of its list.
+        /// </summary>
+        public System.Action<CrewCentralisedRequestMemoDetailViewModel> RemoveNotesReqeusted;
+
         private RelayCommand _removeNotesCommand;
         public RelayCommand RemoveNotesCommand
         {

@@ -419,6 +419,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.RaiseCommandChanges();
         }
 
+        /// <summary>
+        /// A stored attachment or a locally picked file can be opened.
+        /// </summary>
+        private bool CanViewFile()
+        {
+            return this.Id != 0 || !string.IsNullOrWhiteSpace(FileName);
+        }
+
+        private void DocumentDetail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(FileName) || e.PropertyName == nameof(Id))
+            {
+                RaiseCommandChanges();
+            }
+        }
+
         protected override Task<UpdateResponse<CrewExpenseDetailsAttachments>> ExecuteSave(CrewExpenseDetailsAttachments entity, CancellationToken token)
         {
             // Guarded by the upload state so repeated saves send the add message to the parent

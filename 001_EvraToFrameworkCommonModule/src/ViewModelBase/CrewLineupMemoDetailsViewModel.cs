@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class CrewLineupMemoDetailsViewModel : BaseEntityWrapper<CrewLineupMemoDetails>
     {
         /// <summary>
+        /// Asks the owner to take this note out of its list.
+        /// </summary>
+        public System.Action<CrewLineupMemoDetailsViewModel> RemoveNotesRequested;
+
+        /// <summary>
         /// Clears the removal handler and the command before the base teardown, so a leftover
         /// binding cannot raise removal on a cleaned-up note.
         /// </summary>

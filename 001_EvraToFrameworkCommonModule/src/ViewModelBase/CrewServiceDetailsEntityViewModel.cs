@@ -427,5 +427,68 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InitialOnboardNotes);
             }
         }
+
+        public string LastClosedPayPeriod
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.LastClosedPayPeriod;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.LastClosedPayPeriod, value)))
+                    {
+                        Entity.LastClosedPayPeriod = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => LastClosedPayPeriod);
+                }
+            }
+        }
+
+        public bool IsLeaveLockApplicable
+        {
+            get
+            {
+                return (Entity == null) ? default(bool) : Entity.IsLeaveLockApplicable;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IsLeaveLockApplicable, value)))
+                    {
+                        Entity.IsLeaveLockApplicable = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IsLeaveLockApplicable);
+                }
+            }
+        }
+
+        public bool IsOneDayOvelapPresent
+        {
+            get
+            {
+                return (Entity == null) ? default(bool) : Entity.IsOneDayOvelapPresent;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.IsOneDayOvelapPresent, value)))
+                    {
+                        Entity.IsOneDayOvelapPresent = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => IsOneDayOvelapPresent);
+                }
+            }
+        }
     }
 }

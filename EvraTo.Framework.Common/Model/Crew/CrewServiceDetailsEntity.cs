@@ -219,5 +219,11 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string PayId { get; set; }
         [DataMember]
         public bool IsPermanentEmployee { get; set; }
+        [DataMember]
+        public string LastClosedPayPeriod { get; set; }
+        [DataMember]
+        public bool IsLeaveLockApplicable { get; set; }
+        [DataMember]
+        public bool IsOneDayOvelapPresent { get; set; }
     }
 }

@@ -104,6 +104,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
         }
 
         /// <summary>
+        /// A document can be viewed once one is selected.
+        /// </summary>
+        private bool CanViewDocument()
+        {
+            return SelectedItem != null;
+        }
+
+        /// <summary>
         /// Re-checks CanViewDocument because the command may run after the selection changed.
         /// </summary>
         private async void ViewDocument()
