@@ -48,5 +48,13 @@ namespace EvraTo.Contracts.DtoClasses
         public DateTime? SpaOldEospDate { get; set; }
         [DataMember]
         public float? AvgSpeed { get; set; }
+        [DataMember]
+        public string SpaComment { get; set; }
+        [DataMember]
+        public string SpaLat3 { get; set; }
+        [DataMember]
+        public string SpaLong3 { get; set; }
+        [DataMember]
+        public string SpaPortNew { get; set; }
     }
 }

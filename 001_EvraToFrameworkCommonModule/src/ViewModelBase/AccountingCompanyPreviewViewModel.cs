@@ -492,6 +492,15 @@ public partial class AccountingCompanyPreviewViewModel : BaseEntityWrapper<Accou
     }
 
     /// <summary>
+    /// A preview used as a selected item: dirty marking starts at once, with no selection
+    /// callback and not in view mode.
+    /// </summary>
+    public AccountingCompanyPreviewViewModel(AccountingCompanyPreview entity, INavigationContext context)
+        : this(entity, context, true, null, false)
+    {
+    }
+
+    /// <summary>
     /// The base call always passes false and true for its fixed flags; only isStartMarkingDirty
     /// comes from the caller.
     /// </summary>

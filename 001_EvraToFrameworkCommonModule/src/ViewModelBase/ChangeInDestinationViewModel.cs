@@ -398,6 +398,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string SpaComment
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.SpaComment;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.SpaComment, value)))
+                    {
+                        Entity.SpaComment = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SpaComment);
+                }
+            }
+        }
+
+        public string SpaLat3
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.SpaLat3;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.SpaLat3, value)))
+                    {
+                        Entity.SpaLat3 = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SpaLat3);
+                }
+            }
+        }
+
+        public string SpaLong3
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.SpaLong3;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.SpaLong3, value)))
+                    {
+                        Entity.SpaLong3 = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SpaLong3);
+                }
+            }
+        }
+
+        public string SpaPortNew
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.SpaPortNew;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.SpaPortNew, value)))
+                    {
+                        Entity.SpaPortNew = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => SpaPortNew);
+                }
+            }
+        }
+
         #endregion
 
         #region Member Method implementations

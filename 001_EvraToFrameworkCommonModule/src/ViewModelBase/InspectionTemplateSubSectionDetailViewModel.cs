@@ -447,5 +447,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, true, true)
         {
         }
+
+        public InspectionTemplateSubSectionDetailViewModel(INavigationContext context)
+            : base(new InspectionTemplateSubSectionDetail(), context, true, true, true)
+        {
+        }
     }
 }

@@ -398,6 +398,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+
+        public PackageDetailViewModel(PackageDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public PackageDetailViewModel(PackageDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -48,6 +48,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
             }
         }
 
+        /// <summary>
+        /// Wraps a new, empty log entry; used for design-time sample rows.
+        /// </summary>
+        public InvoiceAuditLogDetailWrapperViewModel()
+            : base(new InvoiceAuditLogDetail())
+        {
+        }
+
         public InvoiceAuditLogDetailWrapperViewModel(InvoiceAuditLogDetail entity, INavigationContext context)
             : base(entity, context)
         {
