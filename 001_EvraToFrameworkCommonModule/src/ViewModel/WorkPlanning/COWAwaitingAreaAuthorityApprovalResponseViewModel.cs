@@ -794,6 +794,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         /// <summary>
+        /// Always available: work orders open their precautions, other jobs open the job view.
+        /// </summary>
+        private bool CanViewSafetyPrecautions()
+        {
+            return true;
+        }
+
+        /// <summary>
         /// Opens the safety precautions in view mode for this row. Work orders go to the linked HSE
         /// assessment with the safety precautions tab selected. Other rows open the job view
         /// instead.

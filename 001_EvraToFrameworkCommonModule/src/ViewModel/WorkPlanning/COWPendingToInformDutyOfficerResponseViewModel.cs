@@ -247,6 +247,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         /// <summary>
+        /// Always available: work orders open their precautions, other jobs open the job view.
+        /// </summary>
+        private bool CanViewSafetyPrecautions()
+        {
+            return true;
+        }
+
+        /// <summary>
         /// Safety precautions are opened through the HSE assessment link only for work orders.
         /// Other jobs open the job itself instead, and the parameter built here is then unused.
         /// </summary>

@@ -777,6 +777,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
 
+        /// <summary>
+        /// Precautions are added against a work order that has a scheduled task.
+        /// </summary>
+        private bool CanAddSafetyPrecautions()
+        {
+            return !string.IsNullOrWhiteSpace(PwoId) && !string.IsNullOrWhiteSpace(PstId);
+        }
+
         private void AddSafetyPrecautions()
         {
             // The work order id is sent both as WorkOrderId and as SourceId, and both source types

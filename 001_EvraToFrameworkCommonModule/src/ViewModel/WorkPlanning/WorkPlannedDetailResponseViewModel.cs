@@ -3255,6 +3255,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
 
+        private bool CanViewRelatedJobs()
+        {
+            return HasRelatedJobs;
+        }
+
+        private bool CanExpandCollapseRelatedJobs()
+        {
+            return HasRelatedJobs;
+        }
+
+        private void ExpandCollapseRelatedJobs()
+        {
+            IsExpanded = !IsExpanded;
+        }
+
+        /// <summary>
+        /// Precautions are added against a work order that has a scheduled task.
+        /// </summary>
+        private bool CanAddSafetyPrecautions()
+        {
+            return !string.IsNullOrWhiteSpace(SourceId) && !string.IsNullOrWhiteSpace(PstId);
+        }
+
         /// <summary>
         /// Opens the related-jobs dialog read-only for this job.
         /// </summary>
