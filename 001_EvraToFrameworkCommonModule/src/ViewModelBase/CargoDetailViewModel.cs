@@ -572,6 +572,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CargoTypeLookupControlViewModel CargoTypeLookupControl
+        {
+            get
+            {
+                return _cargoTypeLookupControl;
+            }
+            set
+            {
+                _cargoTypeLookupControl = value;
+                RaisePropertyChanged(() => CargoTypeLookupControl);
+            }
+        }
+
+        public string Unit
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Unit;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Unit, value)))
+                    {
+                        Entity.Unit = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Unit);
+                }
+            }
+        }
+
+        public string CargoTypeName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.CargoTypeName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.CargoTypeName, value)))
+                    {
+                        Entity.CargoTypeName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => CargoTypeName);
+                }
+            }
+        }
+
+        public bool IsCargoTypeAndUnitReadOnly
+        {
+            get
+            {
+                return _isCargoTypeAndUnitReadOnly;
+            }
+            set
+            {
+                _isCargoTypeAndUnitReadOnly = value;
+                RaisePropertyChanged(() => IsCargoTypeAndUnitReadOnly);
+            }
+        }
+
         #endregion
 
         #region private methods

@@ -106,6 +106,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Validation
 
         /// <summary>
+        /// Raised when the answer of this question changes.
+        /// </summary>
+        public System.Action AnswerChanged;
+
+        /// <summary>
         /// Notifies any AnswerChanged subscriber first and then marks the record dirty. If there
         /// are no subscribers, only the dirty mark happens.
         /// </summary>

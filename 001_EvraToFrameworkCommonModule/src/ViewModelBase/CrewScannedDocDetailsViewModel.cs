@@ -115,6 +115,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The scanned date without time.
         /// </summary>
         private DateTime? _scannedDateFilter;
+        private string _deleteConfirmationMessage;
 
         #endregion
 
@@ -1329,6 +1330,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                     this.RaisePropertyChanged(() => this.CadetProgramDetailsLinkkDesc);
                 }
+            }
+        }
+
+        public string DeleteConfirmationMessage
+        {
+            get
+            {
+                return _deleteConfirmationMessage;
+            }
+            set
+            {
+                _deleteConfirmationMessage = value;
+                RaisePropertyChanged(() => DeleteConfirmationMessage);
             }
         }
 

@@ -58,6 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private Action _setStatusOverlapFlag;
 
         private Action _onStatusChanged;
+        private bool _isOneDayOverlapPresent;
 
         #endregion Private Member Variable
 
@@ -604,6 +605,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     this.RaisePropertyChanged(() => this.SetExternalRecordId);
                 }
+            }
+        }
+
+        public bool IsOneDayOverlapPresent
+        {
+            get
+            {
+                return _isOneDayOverlapPresent;
+            }
+            set
+            {
+                _isOneDayOverlapPresent = value;
+                RaisePropertyChanged(() => IsOneDayOverlapPresent);
             }
         }
 

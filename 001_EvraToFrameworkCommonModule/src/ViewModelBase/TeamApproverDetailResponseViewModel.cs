@@ -21,6 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isUnsyncCrewMember;
         private bool _appraiserFlag;
         private int _serialNumber;
+        private bool _isUnsycnCrewMember;
         #endregion
 
         /// <summary>
@@ -417,6 +418,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             SetResponsibility();
             SetFullName();
             SetAppraiserFlag();
+
+        public bool IsUnsycnCrewMember
+        {
+            get
+            {
+                return _isUnsycnCrewMember;
+            }
+            set
+            {
+                _isUnsycnCrewMember = value;
+                RaisePropertyChanged(() => IsUnsycnCrewMember);
+            }
+        }
+
             #endregion
         }
         private RelayCommand _navigateCrewPersonalDetailsCommand;

@@ -243,5 +243,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        public bool IsAlreadyLinked
+        {
+            get
+            {
+                return _isAlreadyLinked;
+            }
+            set
+            {
+                _isAlreadyLinked = value;
+                RaisePropertyChanged(() => IsAlreadyLinked);
+            }
+        }
     }
 }

@@ -60,5 +60,9 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public string PortCountryCode { get; set; }
         [DataMember]
         public string LetterOfProtest { get; set; }
+        [DataMember]
+        public string Unit { get; set; }
+        [DataMember]
+        public string CargoTypeName { get; set; }
     }
 }

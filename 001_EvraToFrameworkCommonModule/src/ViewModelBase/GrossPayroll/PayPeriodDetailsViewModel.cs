@@ -290,6 +290,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
             }
         }
 
+        public string PayId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.PayId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.PayId, value)))
+                    {
+                        Entity.PayId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => PayId);
+                }
+            }
+        }
+
         public PayPeriodDetailsViewModel(PayPeriodDetails entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
