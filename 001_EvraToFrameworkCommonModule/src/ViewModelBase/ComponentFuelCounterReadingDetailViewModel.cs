@@ -8,6 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class ComponentFuelCounterReadingDetailViewModel : BaseEntityWrapper<ComponentFuelCounterReadingDetail>
     {
+        private bool _isReadOnly;
         bool _isReadingDateEdit;
         SearchCounterHistoryResponseViewModel _lastCounterReading;
 
@@ -257,6 +258,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _lastCounterReading = value;
                 RaisePropertyChanged(() => LastCounterReading);
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get
+            {
+                return _isReadOnly;
+            }
+            set
+            {
+                _isReadOnly = value;
+                RaisePropertyChanged(() => IsReadOnly);
             }
         }
 
