@@ -1061,6 +1061,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.AddPropertyValidations();
         }
 
+        /// <summary>
+        /// A memo added to or removed from the request counts as a change to save.
+        /// </summary>
+        private void Memos_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            AddConditionalIsDirty();
+            RaiseCommandChanges();
+        }
+
         #endregion
 
         #region Events

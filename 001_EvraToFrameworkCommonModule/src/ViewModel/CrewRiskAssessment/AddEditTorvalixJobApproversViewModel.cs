@@ -108,6 +108,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CrewRiskAssessment
 			}
 		}
 
+		private void OnItemPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			RaiseCommandChanges();
+		}
+
+		private void OnItemIsSelectedChanged(object sender, EventArgs e)
+		{
+			UpdateSelectedApproversCount();
+			RaiseCommandChanges();
+		}
+
 		private void UpdateSelectedApproversCount()
 		{
 			SelectedApproversCount = ApplicableRoles.Count(x => x.IsSelected);

@@ -126,6 +126,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
         }
 
         private bool CanPrint() => AuditLogsList != null && AuditLogsList.Any();
+
+        private void Print()
+        {
+            // Fire-and-forget, as Refresh does; PrintAsync handles busy state and cancellation.
+            _ = PrintAsync();
+        }
+
+        private bool CanClearFilters(VGridView dataGrid) => AuditLogsList != null && AuditLogsList.Any();
         private async Task PrintAsync()
         {
             this.AddIsBusy();

@@ -213,6 +213,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
 
         #region Print
 
+        private void Print()
+        {
+            // Fire-and-forget; PrintAsync handles busy state and cancellation.
+            _ = PrintAsync();
+        }
+
         /// <summary>
         /// Queues a PDF print of the selected memo. The result comes back later, through the queue
         /// request message sent below.

@@ -135,6 +135,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
             // Printing is allowed only when at least one audit entry is loaded.
             return AuditLogsList != null && AuditLogsList.Any();
         }
+        private void Print()
+        {
+            // Fire-and-forget; PrintAsync handles busy state and cancellation.
+            _ = PrintAsync();
+        }
+
         private async Task PrintAsync()
         {
             AddIsBusy();

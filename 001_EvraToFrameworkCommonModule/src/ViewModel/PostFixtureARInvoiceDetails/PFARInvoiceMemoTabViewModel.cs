@@ -159,6 +159,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
 
         #region Print Memo
 
+        private void Print()
+        {
+            // Fire-and-forget; PrintAsync handles busy state and cancellation.
+            _ = PrintAsync();
+        }
+
         /// <summary>
         /// The previous token is released before a new one is made so a second print cancels the
         /// first instead of letting both queue.
