@@ -160,6 +160,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             };
         }
 
+        /// <summary>
+        /// Reloads the list from the first page with the current criteria.
+        /// </summary>
+        private void Search()
+        {
+            Refresh();
+        }
+
         private void ClearSearchParameters()
         {
             // Clearing PartName also makes CanSearch false until a name is entered again.
