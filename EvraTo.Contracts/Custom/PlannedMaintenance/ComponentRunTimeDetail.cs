@@ -9,9 +9,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string PjiId { get; set; }
         [DataMember]
-        public string InitialRunningHours { get; set; }
+        public int? InitialRunningHours { get; set; }
         [DataMember]
-        public string ForecastAverage { get; set; }
+        public int? ForecastAverage { get; set; }
         [DataMember]
         public DateTime InitialDate { get; set; }
         [DataMember]
@@ -23,7 +23,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime? ReadingDate { get; set; }
         [DataMember]
-        public string CumulativeRunningHours { get; set; }
+        public int? CumulativeRunningHours { get; set; }
         [DataMember]
         public bool? IsDeleted { get; set; }
         [DataMember]

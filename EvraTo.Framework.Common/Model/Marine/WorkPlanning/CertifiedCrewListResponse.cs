@@ -21,11 +21,11 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string CamId { get; set; }
         [DataMember]
-        public string CrewDueRelief { get; set; }
+        public DateTime? CrewDueRelief { get; set; }
         [DataMember]
         public string CrewMiddleName { get; set; }
         [DataMember]
-        public string CrewSignOn { get; set; }
+        public DateTime? CrewSignOn { get; set; }
         [DataMember]
         public string DepartmentName { get; set; }
         [DataMember]
