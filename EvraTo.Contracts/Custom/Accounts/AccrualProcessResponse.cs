@@ -8,6 +8,6 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string AccrualPrintIdentifier { get; set; }
         [DataMember]
-        public string PrintType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.AccrualPrintType PrintType { get; set; }
     }
 }
