@@ -219,6 +219,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public CrewAppraisalQuestionDetailsViewModel(CrewAppraisalQuestionDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CrewAppraisalQuestionDetailsViewModel(CrewAppraisalQuestionDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         #region Methods

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.DtoClasses.CrewAppraisalMainTypes
@@ -91,6 +92,6 @@ namespace EvraTo.Contracts.DtoClasses.CrewAppraisalMainTypes
         [DataMember]
         public DateTime ReviewFrom { get; set; }
         [DataMember]
-        public string CrewAppraisalResults { get; set; }
+        public List<CrewAppraisalResult> CrewAppraisalResults { get; set; }
     }
 }
