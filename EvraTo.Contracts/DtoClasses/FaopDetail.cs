@@ -82,5 +82,9 @@ namespace EvraTo.Contracts.DtoClasses
         public int? NoOfSupernumeraries { get; set; }
         [DataMember]
         public decimal? RobSewageGreyWater { get; set; }
+        [DataMember]
+        public string LatDirection { get; set; }
+        [DataMember]
+        public string LongDirection { get; set; }
     }
 }

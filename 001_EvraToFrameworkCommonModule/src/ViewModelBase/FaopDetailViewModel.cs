@@ -15,6 +15,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private bool _spaRouteChangedYes;
         private bool _spaRouteChangedNo;
+        private bool? _canValidateCargo;
+        private bool? _canValidateBallast;
 
         //for validatiion
         DateTime? _eventDateForValidation;
@@ -38,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _robPrevBilge; }
             // Unlike most RobPrev values, this one notifies bindings when set.
-            set { _robPrevBilge = value; OnPropertyChanged(() => RobPrevBilge); }
+            set { _robPrevBilge = value; RaisePropertyChanged(() => RobPrevBilge); }
         }
 
         float? _robPrevSlops;
@@ -70,7 +72,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public float? RobPrevGeneralLubeOil
         {
             get { return _robPrevGeneralLubeOil; }
-            set { _robPrevGeneralLubeOil = value; OnPropertyChanged(() => RobPrevGeneralLubeOil); }
+            set { _robPrevGeneralLubeOil = value; RaisePropertyChanged(() => RobPrevGeneralLubeOil); }
         }
 
         float? _robPrevDo;
@@ -217,7 +219,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _spaRouteChangedYes = value;
-                OnPropertyChanged(() => SpaRouteChangedYes);
+                RaisePropertyChanged(() => SpaRouteChangedYes);
             }
         }
         public bool SpaRouteChangedNo
@@ -226,7 +228,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set
             {
                 _spaRouteChangedNo = value;
-                OnPropertyChanged(() => SpaRouteChangedNo);
+                RaisePropertyChanged(() => SpaRouteChangedNo);
             }
         }
         public bool? SpaRouteChanged
@@ -1282,6 +1284,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _vesMaxDraft = value;
                 RaisePropertyChanged(() => VesMaxDraft);
+            }
+        }
+
+        public string LatDirection
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.LatDirection;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.LatDirection, value)))
+                    {
+                        Entity.LatDirection = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => LatDirection);
+                }
+            }
+        }
+
+        public string LongDirection
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.LongDirection;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.LongDirection, value)))
+                    {
+                        Entity.LongDirection = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => LongDirection);
+                }
+            }
+        }
+
+        public bool? CanValidateCargo
+        {
+            get
+            {
+                return _canValidateCargo;
+            }
+            set
+            {
+                _canValidateCargo = value;
+                RaisePropertyChanged(() => CanValidateCargo);
+            }
+        }
+
+        public bool? CanValidateBallast
+        {
+            get
+            {
+                return _canValidateBallast;
+            }
+            set
+            {
+                _canValidateBallast = value;
+                RaisePropertyChanged(() => CanValidateBallast);
             }
         }
     }
