@@ -452,5 +452,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => UserDefinedListValues);
             }
         }
+
+        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public InspectionTemplateSubSectionDetailViewModel(INavigationContext context)
+            : base(new InspectionTemplateSubSectionDetail(), context, true, true, true)
+        {
+        }
     }
 }

@@ -165,6 +165,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        #region Constructor
+        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// A new empty Lookup starts with IsAccessible false, so OnInitialised always enables it
+        /// without checking the permission.
+        /// </summary>
         public LookupViewModel(INavigationContext context, Boolean isStartMarkingDirty)
             : base(new EvraTo.DataServices.Shared.Contracts.Common.Lookup(), context, true, isStartMarkingDirty, true)
         {
