@@ -453,11 +453,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-        }
-
         public InspectionTemplateSubSectionDetailViewModel(INavigationContext context)
             : base(new InspectionTemplateSubSectionDetail(), context, true, true, true)
         {

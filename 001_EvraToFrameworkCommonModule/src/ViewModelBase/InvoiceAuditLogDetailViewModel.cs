@@ -218,12 +218,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context = null)
-            : base(entity, context, false, true, true)
-        {
-            OnInitialised();
-        }
-
         /// <summary>
         /// Starts from a new, empty InvoiceAuditLogDetail. The flags passed to the base decide
         /// whether edits start being tracked as dirty.

@@ -165,13 +165,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        #region Constructor
-        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-            OnInitialised();
-        }
-
         /// <summary>
         /// A new empty Lookup starts with IsAccessible false, so OnInitialised always enables it
         /// without checking the permission.
