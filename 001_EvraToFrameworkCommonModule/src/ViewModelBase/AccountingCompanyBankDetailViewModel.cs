@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AccountingCompanyBankDetailViewModel : BaseEntityWrapper<AccountingCompanyBankDetail>
     {
+        public AccountingCompanyBankDetailViewModel(AccountingCompanyBankDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public AccountingCompanyBankDetailViewModel(AccountingCompanyBankDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Cached flag for electronic payment mode, set only in OnInitialised from the entity's
         /// payment type id. Later changes to InvoicePaymentTypeId through its setter do not update

@@ -16,6 +16,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AppraisalAnswerListLibraryViewModel : BaseEntityWrapper<AppraisalAnswerListLibrary>
     {
+        public AppraisalAnswerListLibraryViewModel(AppraisalAnswerListLibrary entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public AppraisalAnswerListLibraryViewModel(AppraisalAnswerListLibrary entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Public  Members
     
         /// <summary>

@@ -22,6 +22,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazoccLinkResponseViewModel : BaseEntityWrapper<HazoccLinkResponse>
     {
+        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #region Members
 
         public Action OnIsSelected;

@@ -1291,5 +1291,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                 RaisePropertyChanged(() => LastReported);
             }
         }
+
+        public Location Location
+        {
+            get { return _location; }
+            set
+            {
+                _location = value;
+                RaisePropertyChanged(() => Location);
+            }
+        }
+
+        public bool IsPositionValid
+        {
+            get { return _isPositionValid; }
+            set
+            {
+                _isPositionValid = value;
+                RaisePropertyChanged(() => IsPositionValid);
+            }
+        }
+
+        public bool IsOutwithCharter
+        {
+            get { return _isOutwithCharter; }
+            set
+            {
+                _isOutwithCharter = value;
+                RaisePropertyChanged(() => IsOutwithCharter);
+            }
+        }
+
+        public bool IsSevereWeather
+        {
+            get { return _isSevereWeather; }
+            set
+            {
+                _isSevereWeather = value;
+                RaisePropertyChanged(() => IsSevereWeather);
+            }
+        }
+
+        /// <summary>
+        /// The vessel dashboard opens only for a vessel the preview knows.
+        /// </summary>
+        private bool CanNavigateVesselDashboard()
+        {
+            return Entity != null && !string.IsNullOrWhiteSpace(Entity.Id);
+        }
     }
 }

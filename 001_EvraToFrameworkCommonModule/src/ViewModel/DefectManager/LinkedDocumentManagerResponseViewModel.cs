@@ -15,6 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
     public partial class LinkedDocumentManagerResponseViewModel : BaseEntityWrapper<LinkedDocumentManagerResponse>
     {
+        public LinkedDocumentManagerResponseViewModel(LinkedDocumentManagerResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDocumentManagerResponseViewModel(LinkedDocumentManagerResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
         #region Properties
 
         #region MasterEntityProperties

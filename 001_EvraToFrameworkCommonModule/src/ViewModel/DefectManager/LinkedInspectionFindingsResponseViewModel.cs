@@ -29,6 +29,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
     /// </summary>
     public partial class LinkedInspectionFindingsResponseViewModel : BaseEntityWrapper<LinkedInspectionFindingsResponse>
     {
+        public LinkedInspectionFindingsResponseViewModel(LinkedInspectionFindingsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedInspectionFindingsResponseViewModel(LinkedInspectionFindingsResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
         #region properties
 
         /// <summary>

@@ -22,6 +22,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {
     public partial class MarineCorrectiveActionDetailViewModel : BaseEntityWrapper<MarineCorrectiveActionDetail>
     {
+        public MarineCorrectiveActionDetailViewModel(MarineCorrectiveActionDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public MarineCorrectiveActionDetailViewModel(MarineCorrectiveActionDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Every entity-backed property follows the same pattern. When Entity is null, the getter
         /// returns null or default and the setter does nothing. The Changing hook may replace the

@@ -9,6 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
     {
         public ReportWorkDoneReopenDetailViewModel(ReportWorkDoneReopenDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnCreated();
+            OnInitialised();
         }
 
         public string ReopenComments

@@ -8,6 +8,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeStakeholdersSetup
     using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
     public partial class OfficeKeyStakeholderDetailViewModel : BaseEntityWrapper<OfficeKeyStakeholderDetail>
     {
+        public OfficeKeyStakeholderDetailViewModel(OfficeKeyStakeholderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OfficeKeyStakeholderDetailViewModel(OfficeKeyStakeholderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         #region External Events Handlers
         /// <summary>
         /// Invoked on every change of the dirty state, before the base class handles it, so an

@@ -7,6 +7,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeStakeholdersSetup
     using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
     public partial class OfficeStakeholdersSetupResponseViewModel : BaseEntityWrapper<OfficeStakeholdersSetupResponse>
     {
+        public OfficeStakeholdersSetupResponseViewModel(OfficeStakeholdersSetupResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OfficeStakeholdersSetupResponseViewModel(OfficeStakeholdersSetupResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         #region Properties
         /// <summary>
         /// Each property copies the detail pattern. A Changing hook may coerce the value. The row

@@ -11,6 +11,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
     /// </summary>
     public partial class BreakInHeaderResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse>
     {
+        public BreakInHeaderResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public BreakInHeaderResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Public field set by the owner. Both navigation commands invoke it first, so any open
         /// popup is closed before the new view opens. Cleanup clears it to release the owner.

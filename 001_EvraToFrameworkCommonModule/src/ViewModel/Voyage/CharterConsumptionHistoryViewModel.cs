@@ -10,6 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
     {
         public CharterConsumptionHistoryViewModel(CharterConsumptionHistory entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnCreated();
+            OnInitialised();
         }
 
         public System.String HccId

@@ -12,6 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 	{
 		public PosVesselCorrectionCategoryMappingDetailViewModel(PosVesselCorrectionCategoryMappingDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
 		{
+			OnCreated();
+			OnInitialised();
 		}
 
 		public Action RaiseExternalChanges;

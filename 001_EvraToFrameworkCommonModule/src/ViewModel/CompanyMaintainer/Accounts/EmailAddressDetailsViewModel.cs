@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
     /// </summary>
     public class EmailAddressDetailsViewModel : BaseEntityWrapper<EmailAddressDetails>
     {        
+        public EmailAddressDetailsViewModel(EmailAddressDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// OrcId.
         /// </summary>

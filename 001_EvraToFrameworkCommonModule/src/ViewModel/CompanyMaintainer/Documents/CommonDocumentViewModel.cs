@@ -564,5 +564,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
         {
             CleanupProgess();
         }
+
+        public bool CanView
+        {
+            get { return _canView; }
+            set
+            {
+                _canView = value;
+                RaisePropertyChanged(() => CanView);
+            }
+        }
     }
 }

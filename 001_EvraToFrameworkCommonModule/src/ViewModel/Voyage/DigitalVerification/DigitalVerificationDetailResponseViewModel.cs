@@ -12,7 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
     {
         public DigitalVerificationDetailResponseViewModel(DigitalVerificationDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
-            this.OnInitialised();
+            OnCreated();
+            OnInitialised();
         }
 
         #region Properties

@@ -7,6 +7,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {
     public partial class DigitalVerificationOfficeRemarksDetailResponseViewModel : BaseEntityWrapper<DigitalVerificationOfficeRemarksDetailResponse>
     {
+        public DigitalVerificationOfficeRemarksDetailResponseViewModel(DigitalVerificationOfficeRemarksDetailResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DigitalVerificationOfficeRemarksDetailResponseViewModel(DigitalVerificationOfficeRemarksDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         #region Properties
 
         /// <summary>

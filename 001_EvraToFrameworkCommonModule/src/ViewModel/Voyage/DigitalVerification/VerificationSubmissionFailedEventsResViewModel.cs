@@ -33,6 +33,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
     /// </summary>
     public partial class VerificationSubmissionFailedEventsResViewModel : BaseEntityWrapper<VerificationSubmissionFailedEventsRes>
     {
+        public VerificationSubmissionFailedEventsResViewModel(VerificationSubmissionFailedEventsRes entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VerificationSubmissionFailedEventsResViewModel(VerificationSubmissionFailedEventsRes entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
 
         #region Private Fields
 
