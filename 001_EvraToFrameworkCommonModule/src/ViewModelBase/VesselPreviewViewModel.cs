@@ -20,6 +20,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public VesselPreviewViewModel()
+        {
+        }
+
         public VesselPreviewViewModel(INavigationContext context) : this(context, true)
         {
         }
