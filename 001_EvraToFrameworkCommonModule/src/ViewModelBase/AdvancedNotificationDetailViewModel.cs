@@ -732,5 +732,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string LastPortId
+        {
+            get { return Entity != null ? Entity.LastPortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LastPortId, value))
+                    {
+                        Entity.LastPortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LastPortId);
+                }
+            }
+        }
+
+        public string NextPortId
+        {
+            get { return Entity != null ? Entity.NextPortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NextPortId, value))
+                    {
+                        Entity.NextPortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NextPortId);
+                }
+            }
+        }
+
+        public string NextDischargePortId
+        {
+            get { return Entity != null ? Entity.NextDischargePortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.NextDischargePortId, value))
+                    {
+                        Entity.NextDischargePortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.NextDischargePortId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Date part of ArrivalDateTime for the date picker; assigning it sets the whole value.
+        /// </summary>
+        public DateTime? ArrivalDate
+        {
+            get { return ArrivalDateTime; }
+            set { ArrivalDateTime = value; }
+        }
+
+        /// <summary>
+        /// Time part of ArrivalDateTime for the time picker; assigning it sets the whole value.
+        /// </summary>
+        public DateTime? ArrivalTime
+        {
+            get { return ArrivalDateTime; }
+            set { ArrivalDateTime = value; }
+        }
     }
 }

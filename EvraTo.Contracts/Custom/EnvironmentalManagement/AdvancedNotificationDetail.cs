@@ -55,5 +55,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string PortName { get; set; }
         [DataMember]
         public string EnnId { get; set; }
+        [DataMember]
+        public string LastPortId { get; set; }
+        [DataMember]
+        public string NextPortId { get; set; }
+        [DataMember]
+        public string NextDischargePortId { get; set; }
     }
 }

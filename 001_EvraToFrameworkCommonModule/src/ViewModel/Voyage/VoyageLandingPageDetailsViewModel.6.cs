@@ -24,6 +24,7 @@ using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 
 
 #endregion
