@@ -17,12 +17,22 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Model;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {
     public partial class WorkingListViewModel : BaseScrollCollection<BaseScrollItem<CrewWorkingList>>
     {
         public Action<int> UpdateListCountInCrewSearch;
+
+        /// <summary>
+        /// The owner passes the callback that receives the number of crew found on each load.
+        /// </summary>
+        public WorkingListViewModel(INavigationContext navigationContext, Action<int> updateListCount)
+            : base(navigationContext)
+        {
+            UpdateListCountInCrewSearch = updateListCount;
+        }
         protected override async Task<ScrollResult<List<BaseScrollItem<CrewWorkingList>>>> GetItems(PagedRequest request, CancellationToken token)
         {
             // No working-list type selected means either the recent list or an operational list,

@@ -608,5 +608,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 RaisePropertyChanged(() => IsAnyOWLTypeItemExists);
             }
         }
+
+        /// <summary>
+        /// The working list reports how many crew it found.
+        /// </summary>
+        private void UpdateWorkingListCount(int count)
+        {
+            WorkingListCount = count;
+        }
     }
 }

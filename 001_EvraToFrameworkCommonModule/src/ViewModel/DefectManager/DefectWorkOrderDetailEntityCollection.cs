@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.Services;
 using Common = EvraTo.Framework.Common;
 using ViewModelBase = EvraTo.Framework.Common.Module.ViewModelBase;
 
@@ -13,6 +14,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
     public class DefectWorkOrderDetailEntityCollection : Common.ViewModel.BaseEntityCollection<ViewModelBase.DefectWorkOrderDetailResponseViewModel>
     {
         private DefectWorkOrderDetailRequest _request;
+
+        public DefectWorkOrderDetailEntityCollection(INavigationContext navigationContext, DefectWorkOrderDetailRequest request)
+            : base(navigationContext)
+        {
+            _request = request;
+        }
         public DefectWorkOrderDetailEntityCollection() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
         }

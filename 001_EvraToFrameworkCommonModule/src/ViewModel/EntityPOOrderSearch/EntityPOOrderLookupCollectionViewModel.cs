@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOOrderSearch
 {
@@ -34,6 +35,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOOrderSearch
 
         private EntPurchSearchOrderReq _searchRequest;
         #endregion
+
+        public EntityPOOrderLookupCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
 
         #region	Public Properties
 

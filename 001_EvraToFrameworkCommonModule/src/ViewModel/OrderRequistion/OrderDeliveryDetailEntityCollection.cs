@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 {
 	/// <summary>
@@ -19,6 +20,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 	public class OrderDeliveryDetailEntityCollection : BaseEntityCollection<OrderDeliveryDetailResponseViewModel>
 	{
 		private OrderDeliveryDetailRequest _request;
+
+		public OrderDeliveryDetailEntityCollection(INavigationContext navigationContext, OrderDeliveryDetailRequest request)
+			: base(navigationContext)
+		{
+			_request = request;
+		}
 		/// <summary>
 		/// The parameterless constructor exists for the designer; it uses a design-time navigation
 		/// context and loads nothing.

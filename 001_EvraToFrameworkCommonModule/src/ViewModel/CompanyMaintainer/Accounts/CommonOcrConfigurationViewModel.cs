@@ -13,6 +13,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.CompanyMaintainer.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {
@@ -32,6 +33,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 
         #endregion
 
+
+        public CommonOcrConfigurationViewModel(INavigationContext navigationContext) : base(navigationContext, "OCR CONFIGURATION", false)
+        {
+        }
 
         #region Commands
 
@@ -640,12 +645,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             }
         }
 
-        private SpecialisedObservableCollection<EmailAddressDetails> _assignedCustomerEmails;
-
         public SpecialisedObservableCollection<EmailAddressDetails> AssignedCustomerEmails
         {
-            get { return _assignedCustomerEmails; }
-            set { Set(() => AssignedCustomerEmails, ref _assignedCustomerEmails, value); }
+            get { return _assignedCustomersEmails; }
+            set { Set(() => AssignedCustomerEmails, ref _assignedCustomersEmails, value); }
         }
 
         private void Settings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
