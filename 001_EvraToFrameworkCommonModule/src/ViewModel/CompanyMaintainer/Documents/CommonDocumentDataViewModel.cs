@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
 {
@@ -11,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
         private Action _refresh;
         private string _certificateId;
         private string _companyId;
+
+        /// <summary>
+        /// The parameter carries the company and certificate ids; after a save the owner's
+        /// after-save action runs and the refresh callback reloads the documents.
+        /// </summary>
+        public CommonDocumentDataViewModel(INavigationContext navigationContext, object parameter, List<string> files, Action closeAfterSaveAction, Action refresh)
+            : base(navigationContext, null, closeAfterSaveAction, files, parameter)
+        {
+            _refresh = refresh;
+        }
 
         /// <summary>
         /// Each key is optional and a missing key leaves the field null. The casts throw if a value
