@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Enumerations.Crew
@@ -7,5 +8,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
     {
         [DataMember]
         public CrewWorkingListType DefaultTypeSelectionOnLoad { get; set; }
+
+        /// <summary>
+        /// Receives the type the user applied, or null when none was chosen.
+        /// </summary>
+        public Action<CrewWorkingListType?> OnApplyType { get; set; }
     }
 }
