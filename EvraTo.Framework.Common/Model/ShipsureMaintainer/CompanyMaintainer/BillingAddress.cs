@@ -5,5 +5,9 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
     [DataContract]
     public class BillingAddress
     {
+        [DataMember]
+        public bool IsBillingCopany { get; set; }
+        [DataMember]
+        public string CmpPreferredCom { get; set; }
     }
 }

@@ -263,5 +263,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => IsView);
             }
         }
+
+        public ViewModelBase.ShipsureMaintainer.VixAccountDetailsViewModel RequestedDetailsSelectedItem
+        {
+            get { return _requestDetailsSelectedItem; }
+            set
+            {
+                _requestDetailsSelectedItem = value;
+                RaisePropertyChanged(() => RequestedDetailsSelectedItem);
+                OnRequestDetailsSelectedItemChanged(value);
+            }
+        }
     }
 }

@@ -650,5 +650,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         {
             Refresh(_currentParameter);
         }
+
+        /// <summary>
+        /// The company picked in the lookup becomes this company's accounting (billing) company.
+        /// </summary>
+        private void LinkAccountingChild(CompanySearchResponse selectedCompany)
+        {
+            if (selectedCompany != null)
+            {
+                LinkCompany(new List<CompanySearchResponse> { selectedCompany }, false);
+            }
+        }
     }
 }
