@@ -741,6 +741,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                 RaisePropertyChanged(() => AccountingCompanyLookup);
             }
         }
+
+        /// <summary>
+        /// Turns the selection handlers on once the row is built.
+        /// </summary>
+        public void SetIsInitialised(bool isInitialised)
+        {
+            _isInitialised = isInitialised;
+        }
     }
 }
 #endregion
