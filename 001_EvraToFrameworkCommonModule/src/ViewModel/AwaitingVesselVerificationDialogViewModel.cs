@@ -21,12 +21,14 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using ControlPermission = EvraTo.DataServices.Shared.Contracts.Common.ControlPermission;
 
 namespace EvraTo.Framework.Common.Module.ViewModel
 {
     public partial class AwaitingVesselVerificationDialogViewModel : BaseNavigationViewModel
     {
+        private List<Lookup> _attributes;
         #region Properties
 
         private Action _refreshEventVerificationTab;
@@ -297,8 +299,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             try
             {
                 IVesselServiceCoreAPI dataService = VMService.DataService.VesselServiceCoreAPI;
-                List<PosAttributeLookupCode> attributeLookupCode = new List<PosAttributeLookupCode>();
-                attributeLookupCode.Add(PosAttributeLookupCode.IMO);
+                List<Enumerations.PosAttributeLookupCode> attributeLookupCode = new List<Enumerations.PosAttributeLookupCode>();
+                attributeLookupCode.Add(Enumerations.PosAttributeLookupCode.IMO);
                 _attributes = await dataService.GetPosAttributeLookup(attributeLookupCode, token);
             }
             catch (OperationCanceledException) { }
