@@ -539,5 +539,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnInitialQtyChanged();
         partial void OnDischargeQtyChanged();
         partial void OnFinalQtyChanged();
+
+        /// <summary>
+        /// The factor that turns the entered quantity into a change of the tank's content: positive for
+        /// a loading, negative for a discharge.
+        /// </summary>
+        protected virtual int GetQuantityCalculation()
+        {
+            return QuantityCalculation;
+        }
     }
 }
