@@ -407,5 +407,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Paramters);
             }
         }
+
+        private LandingPageDetails _accountTransactionType;
+
+        public LandingPageDetails AccountTransactionType
+        {
+            get { return _accountTransactionType; }
+            set
+            {
+                _accountTransactionType = value;
+                RaisePropertyChanged(() => AccountTransactionType);
+            }
+        }
     }
 }
