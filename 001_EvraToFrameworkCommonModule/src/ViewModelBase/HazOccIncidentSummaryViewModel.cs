@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazOccIncidentSummaryViewModel : BaseEntityWrapper<Contracts.Custom.HazardousOccurrences.HazOccIncidentSummary>
     {
+        private bool _isEquipmentFailureEnabled;
         #region Members
 
         private string _vesselId;
@@ -2188,6 +2189,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isTwoApprovalClosureComment = value;
                 RaisePropertyChanged(() => IsTwoApprovalClosureComment);
             }
+        }
+
+        public bool IsEquipmentFailureEnabled
+        {
+            get { return _isEquipmentFailureEnabled; }
         }
     }
 }

@@ -1,11 +1,15 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
+using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WasteCountResponseViewModel : BaseEntityWrapper<WasteCountResponse>
     {
+        public Action TotalDischargeCountSelected;
+        public Action AtSeaDischargeCountSelected;
+        public Action AtPortDischargeCountSelected;
         /// <summary>
         /// Commands are created lazily on first access and reused afterwards, so a binding always
         /// receives the same instance until Cleanup.

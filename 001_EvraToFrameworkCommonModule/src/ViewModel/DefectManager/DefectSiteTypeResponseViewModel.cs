@@ -253,5 +253,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnSiteTypeChanged();
         partial void OnCountChanging(ref int value);
         partial void OnCountChanged();
+
+        private LandingPageDetails _plannedForType;
+
+        public LandingPageDetails PlannedForType
+        {
+            get { return _plannedForType; }
+            set { Set(() => PlannedForType, ref _plannedForType, value); }
+        }
     }
 }
