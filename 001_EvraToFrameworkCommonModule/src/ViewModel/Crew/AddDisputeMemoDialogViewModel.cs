@@ -486,5 +486,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 RaisePropertyChanged(() => IsSubStatusRequired);
             }
         }
+
+        private void Memos_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }

@@ -686,5 +686,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
                 RaisePropertyChanged(() => PromotionDetails);
             }
         }
+
+        private void Memos_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
+        private void NavigationContext_IsDirtyChanged(object sender, EventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }
