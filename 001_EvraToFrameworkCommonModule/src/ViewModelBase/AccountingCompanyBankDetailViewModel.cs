@@ -530,12 +530,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public AccountingCompanyBankDetailViewModel(AccountingCompanyBankDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-            OnInitialised();
-        }
-
         /// <summary>
         /// Always wraps a fresh, empty entity, so every field starts null or default. The
         /// isStartMarkingDirty value is passed to the base to control when edits begin counting as

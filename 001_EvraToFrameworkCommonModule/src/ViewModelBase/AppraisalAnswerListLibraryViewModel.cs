@@ -379,16 +379,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public AppraisalAnswerListLibraryViewModel(AppraisalAnswerListLibrary entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public AppraisalAnswerListLibraryViewModel(AppraisalAnswerListLibrary entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         public AppraisalAnswerListLibraryViewModel(INavigationContext context) : this(context, true)
         {
         }

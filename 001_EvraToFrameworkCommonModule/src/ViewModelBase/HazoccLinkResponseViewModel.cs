@@ -31,14 +31,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
-        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            this.OnInitialised();
-        }
 
         #region Members
 

@@ -425,9 +425,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         private string _vcsId;
-
-        public VesselPreviewViewModel()
-        {
-        }
     }
 }

@@ -304,19 +304,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 return _navigateToFileCommand ?? (_navigateToFileCommand = new RelayCommand(this.NavigateToFile));
             }
         }
-        #endregion
-
-        #region Constructors
-
-        // Constructors
-        public LinkedDocumentManagerResponseViewModel(LinkedDocumentManagerResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedDocumentManagerResponseViewModel(LinkedDocumentManagerResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            this.OnInitialised();
-        }
 
         public LinkedDocumentManagerResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LinkedDocumentManagerResponse(), context, true, isStartMarkingDirty, true)

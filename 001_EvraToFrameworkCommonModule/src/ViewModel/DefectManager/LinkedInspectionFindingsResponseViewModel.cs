@@ -895,22 +895,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 Responsibility = AssignedToName;
             }
         }
-        #endregion commands
-        #region construction and destruction
-
-        /// <summary>
-        /// Creates a new instance of the LinkedInspectionFindingsResponseViewModel class, and creates the underlying Entity using 'new'
-        /// </summary>
-        /// <param name="context">NavigationContext which will be used to create the VMService member of this class</param>
-        /// <param name="isStartMarkingDirty">Whether instance should start marking itself as Dirty. Used when this instance is created during a props set operation, so new record will then start as dirty.</param>
-        public LinkedInspectionFindingsResponseViewModel(LinkedInspectionFindingsResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedInspectionFindingsResponseViewModel(LinkedInspectionFindingsResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            this.OnInitialised();
-        }
 
         public LinkedInspectionFindingsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new LinkedInspectionFindingsResponse(), context, true, isStartMarkingDirty, true)

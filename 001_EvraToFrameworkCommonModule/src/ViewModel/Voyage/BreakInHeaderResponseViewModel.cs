@@ -290,11 +290,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// </summary>
         public RelayCommand NavigateVoyageReportingWithAutoOpenCommand => _navigateVoyageReportingWithAutoOpenCommand ?? (_navigateVoyageReportingWithAutoOpenCommand = new RelayCommand(NavigateVoyageReportWithoutAutoOpen));
 
-        public BreakInHeaderResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-        }
-
         public BreakInHeaderResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new BreakInHeaderResponse(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
@@ -397,11 +392,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         partial void OnImpactChanged();
         partial void OnPlaIdChanging(ref string value);
         partial void OnPlaIdChanged();
-
-        public BreakInHeaderResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
 
         public BreakInHeaderResponseViewModel(INavigationContext context) : this(context, true)
         {

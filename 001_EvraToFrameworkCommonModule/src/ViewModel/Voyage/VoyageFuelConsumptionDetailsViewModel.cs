@@ -11,11 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
     {
         public VoyageFuelConsumptionDetailsViewModel(VoyageFuelConsumptionDetails entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
-        public VoyageFuelConsumptionDetailsViewModel(VoyageFuelConsumptionDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnCreated();
-            OnInitialised();
-        }
 
         #region Constructors
         /// <summary>
