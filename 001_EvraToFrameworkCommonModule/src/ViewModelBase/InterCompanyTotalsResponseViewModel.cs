@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -12,6 +13,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InterCompanyTotalsResponseViewModel : BaseEntityWrapper<InterCompanyTotalsResponse>
     {
+        #region Constructors
+
+        public InterCompanyTotalsResponseViewModel(InterCompanyTotalsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public InterCompanyTotalsResponseViewModel(InterCompanyTotalsResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InterCompanyTotalsResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new InterCompanyTotalsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        #endregion
+
         public string AccountingCompanyId
         {
             get

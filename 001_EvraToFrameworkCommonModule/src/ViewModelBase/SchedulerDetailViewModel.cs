@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Diagnostics;
+using System.ServiceProcess;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -1,5 +1,6 @@
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
@@ -10,6 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class ViewDocumentsParameters : BaseViewModel
     {
+        public ViewDocumentsParameters(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
         #region Properties
 
         private bool _hideAddAttachmentsButton;

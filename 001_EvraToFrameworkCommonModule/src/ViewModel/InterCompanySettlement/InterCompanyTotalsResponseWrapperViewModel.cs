@@ -44,6 +44,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
             }
         }
 
+        /// <summary>
+        /// An empty row, as the design-time sample data builds.
+        /// </summary>
+        public InterCompanyTotalsResponseWrapperViewModel()
+            : this(new InterCompanyTotalsResponse(), null)
+        {
+        }
+
         public InterCompanyTotalsResponseWrapperViewModel(InterCompanyTotalsResponse entity, INavigationContext navigationContext)
             : base(entity, navigationContext)
         {

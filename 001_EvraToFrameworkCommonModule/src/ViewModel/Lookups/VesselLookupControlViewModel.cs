@@ -45,6 +45,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public bool IsFetchActiveUserResVesselFlag { get => _isFetchActiveUserResVesselFlag; }
 
         /// <summary>
+        /// Looks up every vessel, not only those currently in management.
+        /// </summary>
+        public VesselLookupControlViewModel(INavigationContext context)
+            : this(context, null)
+        {
+        }
+
+        public VesselLookupControlViewModel(INavigationContext context,
+            System.Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged)
+            : this(context, selectedVesselChanged, false)
+        {
+        }
+
+        /// <summary>
         /// The first two constructors always show the purchasing date columns; only the later
         /// overloads let the caller turn them off.
         /// </summary>
