@@ -604,5 +604,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+
+        public double? VesselAge
+        {
+            get { return _vesselAge; }
+            set
+            {
+                _vesselAge = value;
+                RaisePropertyChanged(() => VesselAge);
+            }
+        }
     }
 }

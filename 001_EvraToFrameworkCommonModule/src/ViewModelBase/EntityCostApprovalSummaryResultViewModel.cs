@@ -16,6 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public partial class EntityCostApprovalSummaryResultViewModel : BaseEntityWrapper<EntityCostApprovalSummaryResult>
     {
+        private List<OverviewPiechartDetailsViewModel> _costApprovalList;
+
         /// <summary>
         /// This field backs the pie chart slice list. The constructor fills it through
         /// CostApprovalList only when the entity has a non-zero disputed, non-coded or awaiting
@@ -318,6 +320,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => UnmactedInvoiceCount);
                 }
+            }
+        }
+
+        public List<OverviewPiechartDetailsViewModel> CostApprovalList
+        {
+            get { return _costApprovalList; }
+            set
+            {
+                _costApprovalList = value;
+                RaisePropertyChanged(() => CostApprovalList);
             }
         }
     }

@@ -18,6 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// <seealso cref="EvraTo.Framework.Common.ViewModel.BaseEntityWrapper&lt;EvraTo.Contracts.Custom.EntityPurchasing.EntityRFQSupplierDetail&gt;" />
     public partial class EntityRFQSupplierDetailViewModel : BaseEntityWrapper<EntityRFQSupplierDetail>
     {
+        private ObservableCollection<string> _ccRecipientsList;
+
         /// <summary>
         /// Invoked when the CC recipients list changes
         /// </summary>
@@ -662,6 +664,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _documentsList = value;
                 RaisePropertyChanged(() => DocumentsList);
+            }
+        }
+
+        public ObservableCollection<string> CCRecipientsList
+        {
+            get { return _ccRecipientsList; }
+            set
+            {
+                _ccRecipientsList = value;
+                RaisePropertyChanged(() => CCRecipientsList);
             }
         }
     }

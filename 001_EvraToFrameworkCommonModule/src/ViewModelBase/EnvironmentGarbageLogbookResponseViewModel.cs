@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EnvironmentGarbageLogbookResponseViewModel : BaseEntityWrapper<EnvironmentGarbageLogbookResponse>
     {   
+        private readonly string _dateFormat = EvraTo.Framework.Resource.Helpers.Constants.ApplicationDateFormat;
            
         #region call backs
         /// <summary>

@@ -951,5 +951,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewStatus);
             }
         }
+
+        public int? MaxStaticTravelDays
+        {
+            get { return _maxStaticTravelDays; }
+            set
+            {
+                _maxStaticTravelDays = value;
+                RaisePropertyChanged(() => MaxStaticTravelDays);
+            }
+        }
+
+        public int? MaxOverTimeHours
+        {
+            get { return _maxOverTimeHours; }
+            set
+            {
+                _maxOverTimeHours = value;
+                RaisePropertyChanged(() => MaxOverTimeHours);
+            }
+        }
     }
 }

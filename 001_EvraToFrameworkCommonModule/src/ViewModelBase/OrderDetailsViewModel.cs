@@ -635,5 +635,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => OrderName);
             }
         }
+
+        public PurchaseOrderType? SelectedOrderType
+        {
+            get { return _selectedOrderType; }
+            set
+            {
+                _selectedOrderType = value;
+                RaisePropertyChanged(() => SelectedOrderType);
+            }
+        }
     }
 }

@@ -13,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OrderPreviewViewModel : BaseEntityWrapper<OrderPreview>
     {
+        private DataState _accountDescriptionState;
+
         #region Properties
 
         #region Database Mapped Properties

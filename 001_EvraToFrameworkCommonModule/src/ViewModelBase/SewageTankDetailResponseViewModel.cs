@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SewageTankDetailResponseViewModel : BaseEntityWrapper<SewageTankDetailResponse>
     {
+        /// <summary>
+        /// Set by the owning list: tells whether another row already uses this row's tank id.
+        /// </summary>
+        public Func<SewageTankDetailResponseViewModel, bool> IsDuplicateTankIdExist;
+
         public Action OnDischargeQtyChange;
         private List<SewageTankDetailResponse> _sewageTanks;
         private int _rowNumber;

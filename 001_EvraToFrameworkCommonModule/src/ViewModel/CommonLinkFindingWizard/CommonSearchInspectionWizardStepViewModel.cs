@@ -25,6 +25,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
 {
     public partial class CommonSearchInspectionWizardStepViewModel : WizardStepViewModel<CommonViewNavigationParameter>
     {
+        private InspectionTypeDetailResponse _inspectionType;
+
         #region Private
 
         private string _vesselId;
@@ -491,6 +493,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             {
                 _systemAreaPath = value;
                 RaisePropertyChanged(() => SystemAreaPath);
+            }
+        }
+
+        public InspectionTypeDetailResponse InspectionType
+        {
+            get { return _inspectionType; }
+            set
+            {
+                _inspectionType = value;
+                RaisePropertyChanged(() => InspectionType);
             }
         }
     }

@@ -28,6 +28,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
 {
     public partial class CreateInvoiceMemoViewModel : BaseWrapper<InvoiceMemo>
     {
+        private ObservableCollection<string> _toCCRecipients;
+
         #region Private fields 
         private bool _isForCrewAccountsPayable = false;
         private bool _isVessel = false;
@@ -651,6 +653,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
             {
                 _supplierDetail = value;
                 RaisePropertyChanged(() => SupplierDetail);
+            }
+        }
+
+        public ObservableCollection<string> ToCCRecipients
+        {
+            get { return _toCCRecipients; }
+            set
+            {
+                _toCCRecipients = value;
+                RaisePropertyChanged(() => ToCCRecipients);
             }
         }
     }

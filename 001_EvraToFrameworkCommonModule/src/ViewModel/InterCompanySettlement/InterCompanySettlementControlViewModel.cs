@@ -31,6 +31,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
 {
     public partial class InterCompanySettlementControlViewModel : BaseViewModel
     {
+        private bool _isSearchRequired;
+
         #region Variable Declaration
 
         bool _showOnlyAssignCoyData = false;
