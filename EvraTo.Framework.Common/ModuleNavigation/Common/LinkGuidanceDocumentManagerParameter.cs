@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets LinkedModuleRequest.
         /// </summary>
-        public object LinkedModuleRequest { get; set; }
+        public EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest LinkedModuleRequest { get; set; }
 
         /// <summary>
         /// Gets or sets ShowLinkTypeTag.

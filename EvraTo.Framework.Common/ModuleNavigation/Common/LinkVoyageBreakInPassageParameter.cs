@@ -33,16 +33,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets the request for the linked break-in-passage records.
         /// </summary>
-        public object LinkedModuleRequest { get; set; }
+        public EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest LinkedModuleRequest { get; set; }
 
         /// <summary>
         /// Gets or sets the request for the linked port records.
         /// </summary>
-        public object LinkedModulePortRequest { get; set; }
+        public EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest LinkedModulePortRequest { get; set; }
 
         /// <summary>
         /// Gets or sets the request for the linked port-break records.
         /// </summary>
-        public object LinkedModulePortBreakRequest { get; set; }
+        public EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest LinkedModulePortBreakRequest { get; set; }
     }
 }

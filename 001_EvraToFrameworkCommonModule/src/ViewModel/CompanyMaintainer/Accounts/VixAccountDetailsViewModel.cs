@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                         case VettingStatusEnum.VettingInProgress:
                             return VettingStatusKPI.VettingInProgress;
                         case VettingStatusEnum.PendingSignOff:
-                            return VettingStatusKPI.PendingSignoff;
+                            return VettingStatusKPI.PendingSignOff;
                         case VettingStatusEnum.Approved:
                             return VettingStatusKPI.Approved;
                         case VettingStatusEnum.Rejected:
