@@ -1929,5 +1929,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsBookmarkVCallouOpen);
             }
         }
+
+    /// <summary>
+    /// The "Show Applicable to Vessel" check box; a change is written to ReplicateToVessel.
+    /// </summary>
+    public bool IsReplicateToVesssel
+    {
+      get { return _isReplicateToVessel; }
+      set
+      {
+        _isReplicateToVessel = value;
+        OnIsReplicateToVesselChanged();
+        RaisePropertyChanged(() => IsReplicateToVesssel);
+      }
+    }
   }
 }

@@ -333,5 +333,125 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsWasteTypeCodeNotToBeValidate);
             }
         }
+
+        public string WasteTypeCodeId
+        {
+            get { return Entity == null ? default(string) : Entity.WasteTypeCodeId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeCodeId, value))
+                    {
+                        Entity.WasteTypeCodeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeCodeId);
+                }
+            }
+        }
+
+        public decimal? EstDischargeQuantity
+        {
+            get { return Entity == null ? default(decimal?) : Entity.EstDischargeQuantity; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EstDischargeQuantity, value))
+                    {
+                        Entity.EstDischargeQuantity = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EstDischargeQuantity);
+                }
+            }
+        }
+
+        public decimal? IncineratedQuantity
+        {
+            get { return Entity == null ? default(decimal?) : Entity.IncineratedQuantity; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IncineratedQuantity, value))
+                    {
+                        Entity.IncineratedQuantity = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IncineratedQuantity);
+                }
+            }
+        }
+
+        public string OfficerId
+        {
+            get { return Entity == null ? default(string) : Entity.OfficerId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfficerId, value))
+                    {
+                        Entity.OfficerId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OfficerId);
+                }
+            }
+        }
+
+        public string OfficerFirstName
+        {
+            get { return Entity == null ? default(string) : Entity.OfficerFirstName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfficerFirstName, value))
+                    {
+                        Entity.OfficerFirstName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OfficerFirstName);
+                }
+            }
+        }
+
+        public string OfficerLastName
+        {
+            get { return Entity == null ? default(string) : Entity.OfficerLastName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OfficerLastName, value))
+                    {
+                        Entity.OfficerLastName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OfficerLastName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The owner decides through ValidateEstDischargeQuantity whether the estimated and
+        /// initial quantities are checked; with no delegate they are not.
+        /// </summary>
+        public bool IsEstDischargeQuantityNeedToValidate
+        {
+            get { return ValidateEstDischargeQuantity != null && ValidateEstDischargeQuantity(); }
+        }
+
+        /// <summary>
+        /// The owner decides through ValidateDischargeQuantity whether the discharged quantity is
+        /// checked; with no delegate it is not.
+        /// </summary>
+        public bool IsDischargeQuantityNeedToValidate
+        {
+            get { return ValidateDischargeQuantity != null && ValidateDischargeQuantity(); }
+        }
     }
 }

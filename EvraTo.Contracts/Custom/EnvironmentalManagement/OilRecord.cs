@@ -15,5 +15,17 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public decimal? InitialQuantity { get; set; }
         [DataMember]
         public string WasteTypeSubItemOptionType { get; set; }
+        [DataMember]
+        public string WasteTypeCodeId { get; set; }
+        [DataMember]
+        public decimal? EstDischargeQuantity { get; set; }
+        [DataMember]
+        public decimal? IncineratedQuantity { get; set; }
+        [DataMember]
+        public string OfficerId { get; set; }
+        [DataMember]
+        public string OfficerFirstName { get; set; }
+        [DataMember]
+        public string OfficerLastName { get; set; }
     }
 }

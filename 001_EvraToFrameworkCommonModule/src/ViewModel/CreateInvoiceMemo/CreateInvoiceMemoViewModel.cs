@@ -28,6 +28,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
 {
     public partial class CreateInvoiceMemoViewModel : BaseWrapper<InvoiceMemo>
     {
+        private bool _isReply;
+
         private ObservableCollection<string> _toCCRecipients;
 
         #region Private fields 
@@ -663,6 +665,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
             {
                 _toCCRecipients = value;
                 RaisePropertyChanged(() => ToCCRecipients);
+            }
+        }
+
+        /// <summary>
+        /// Set by the memo dialog: true when the memo answers an earlier one.
+        /// </summary>
+        public bool IsReply
+        {
+            get { return _isReply; }
+            set
+            {
+                _isReply = value;
+                RaisePropertyChanged(() => IsReply);
             }
         }
     }
