@@ -675,5 +675,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Task dummyFuncAsync = GetPartDetailAsync(selectedPartId);
             }
         }
+
+        public bool IsNotQuoted
+        {
+            get { return Entity == null ? default(bool) : Entity.IsNotQuoted; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsNotQuoted, value))
+                    {
+                        Entity.IsNotQuoted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsNotQuoted);
+                }
+            }
+        }
     }
 }

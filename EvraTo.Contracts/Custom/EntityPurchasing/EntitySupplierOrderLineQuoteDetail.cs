@@ -41,5 +41,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         public string SupplierCurrency { get; set; }
         [DataMember]
         public int ItemNo { get; set; }
+        [DataMember]
+        public bool IsNotQuoted { get; set; }
     }
 }

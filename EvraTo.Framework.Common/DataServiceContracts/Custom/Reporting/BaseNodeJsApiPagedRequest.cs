@@ -5,5 +5,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting
     [DataContract]
     public class BaseNodeJsApiPagedRequest
     {
+        [DataMember]
+        public int? PageNumber { get; set; }
     }
 }

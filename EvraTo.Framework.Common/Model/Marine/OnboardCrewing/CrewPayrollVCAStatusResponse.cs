@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.OnboardCrewing
     {
         [DataMember]
         public string PayrollStatus { get; set; }
+        [DataMember]
+        public string VcaStatus { get; set; }
     }
 }
