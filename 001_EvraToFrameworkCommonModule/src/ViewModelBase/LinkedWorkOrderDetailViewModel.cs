@@ -27,6 +27,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class LinkedWorkOrderDetailViewModel : BaseEntityWrapper<LinkedWorkOrderDetail>
     {
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
+
         #region Public Properties
         public string SourceId
         {
@@ -1367,5 +1373,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsFinalDelete);
             }
         }
+
+        #region Link display
+
+        public bool ShowUnlinkButton
+        {
+            get { return _showUnlinkButton; }
+            set { Set(() => ShowUnlinkButton, ref _showUnlinkButton, value); }
+        }
+
+        public bool ShowLinkTypeTag
+        {
+            get { return _showLinkTypeTag; }
+            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
+        }
+
+        public string TagText
+        {
+            get { return _tagText; }
+            set { Set(() => TagText, ref _tagText, value); }
+        }
+
+        public string ActionTitle
+        {
+            get { return _actionTitle; }
+            set { Set(() => ActionTitle, ref _actionTitle, value); }
+        }
+
+        public bool ShowActionTitle
+        {
+            get { return _showActionTitle; }
+            set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
+        }
+
+        #endregion
     }
 }

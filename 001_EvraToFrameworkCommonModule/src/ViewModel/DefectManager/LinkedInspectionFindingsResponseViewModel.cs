@@ -29,6 +29,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
     /// </summary>
     public partial class LinkedInspectionFindingsResponseViewModel : BaseEntityWrapper<LinkedInspectionFindingsResponse>
     {
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
+
         #region properties
 
         /// <summary>
@@ -1003,5 +1009,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnRoleNameChanged();
         partial void OnThirdPartyPositionChanging(ref string value);
         partial void OnThirdPartyPositionChanged();
+
+        #region Link display
+
+        public bool ShowUnlinkButton
+        {
+            get { return _showUnlinkButton; }
+            set { Set(() => ShowUnlinkButton, ref _showUnlinkButton, value); }
+        }
+
+        public bool ShowLinkTypeTag
+        {
+            get { return _showLinkTypeTag; }
+            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
+        }
+
+        public string TagText
+        {
+            get { return _tagText; }
+            set { Set(() => TagText, ref _tagText, value); }
+        }
+
+        public string ActionTitle
+        {
+            get { return _actionTitle; }
+            set { Set(() => ActionTitle, ref _actionTitle, value); }
+        }
+
+        public bool ShowActionTitle
+        {
+            get { return _showActionTitle; }
+            set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
+        }
+
+        #endregion
     }
 }

@@ -14,6 +14,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
     public partial class LinkedHazoccDetailViewModel
         : BaseEntityWrapper<LinkedHazoccDetail>
     {
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
+
         #region Field Members
         private string _fullDescription;
         private KPI _reportStatusKPI;
@@ -705,6 +711,40 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 
             base.Cleanup();
         }
+        #endregion
+
+        #region Link display
+
+        public bool ShowUnlinkButton
+        {
+            get { return _showUnlinkButton; }
+            set { Set(() => ShowUnlinkButton, ref _showUnlinkButton, value); }
+        }
+
+        public bool ShowLinkTypeTag
+        {
+            get { return _showLinkTypeTag; }
+            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
+        }
+
+        public string TagText
+        {
+            get { return _tagText; }
+            set { Set(() => TagText, ref _tagText, value); }
+        }
+
+        public string ActionTitle
+        {
+            get { return _actionTitle; }
+            set { Set(() => ActionTitle, ref _actionTitle, value); }
+        }
+
+        public bool ShowActionTitle
+        {
+            get { return _showActionTitle; }
+            set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
+        }
+
         #endregion
     }
 }

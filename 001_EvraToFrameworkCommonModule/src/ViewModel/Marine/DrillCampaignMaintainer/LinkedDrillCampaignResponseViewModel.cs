@@ -15,6 +15,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
 {
     public partial class LinkedDrillCampaignResponseViewModel : BaseEntityWrapper<LinkedDrillCampaignResponse>
     {
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
+
         #region Action
 
         public Action OnDeletedChanged;
@@ -816,5 +822,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
             OnDrillCampaignUnmapped = null;
             base.Cleanup();
         }
+
+        #region Link display
+
+        public bool ShowUnlinkButton
+        {
+            get { return _showUnlinkButton; }
+            set { Set(() => ShowUnlinkButton, ref _showUnlinkButton, value); }
+        }
+
+        public bool ShowLinkTypeTag
+        {
+            get { return _showLinkTypeTag; }
+            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
+        }
+
+        public string TagText
+        {
+            get { return _tagText; }
+            set { Set(() => TagText, ref _tagText, value); }
+        }
+
+        public string ActionTitle
+        {
+            get { return _actionTitle; }
+            set { Set(() => ActionTitle, ref _actionTitle, value); }
+        }
+
+        public bool ShowActionTitle
+        {
+            get { return _showActionTitle; }
+            set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
+        }
+
+        #endregion
     }
 }
