@@ -266,5 +266,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             });
         }
+
+        public string EttId
+        {
+            get { return Entity == null ? default(string) : Entity.EttId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EttId, value))
+                    {
+                        Entity.EttId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EttId);
+                }
+            }
+        }
+
+        public string EttFileName
+        {
+            get { return Entity == null ? default(string) : Entity.EttFileName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EttFileName, value))
+                    {
+                        Entity.EttFileName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EttFileName);
+                }
+            }
+        }
     }
 }

@@ -802,5 +802,90 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => OfficeVoyage);
             }
         }
+
+        public string ChtNum
+        {
+            get { return Entity == null ? default(string) : Entity.ChtNum; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ChtNum, value))
+                    {
+                        Entity.ChtNum = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtNum);
+                }
+            }
+        }
+
+        public string ChtType
+        {
+            get { return Entity == null ? default(string) : Entity.ChtType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ChtType, value))
+                    {
+                        Entity.ChtType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtType);
+                }
+            }
+        }
+
+        public string ChtVessel
+        {
+            get { return Entity == null ? default(string) : Entity.ChtVessel; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ChtVessel, value))
+                    {
+                        Entity.ChtVessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtVessel);
+                }
+            }
+        }
+
+        public string ChtVoyage
+        {
+            get { return Entity == null ? default(string) : Entity.ChtVoyage; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ChtVoyage, value))
+                    {
+                        Entity.ChtVoyage = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtVoyage);
+                }
+            }
+        }
+
+        public string ChtCompanyCode
+        {
+            get { return Entity == null ? default(string) : Entity.ChtCompanyCode; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ChtCompanyCode, value))
+                    {
+                        Entity.ChtCompanyCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtCompanyCode);
+                }
+            }
+        }
     }
 }

@@ -23,5 +23,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string EmdId { get; set; }
         [DataMember]
         public Guid UniqueIdentifier { get; set; }
+        [DataMember]
+        public string EttId { get; set; }
+        [DataMember]
+        public string EttFileName { get; set; }
     }
 }

@@ -80,5 +80,15 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public DateTime? LastReportedEventDate { get; set; }
         [DataMember]
         public float? ActualLngCargoPerDay { get; set; }
+        [DataMember]
+        public string ChtNum { get; set; }
+        [DataMember]
+        public string ChtType { get; set; }
+        [DataMember]
+        public string ChtVessel { get; set; }
+        [DataMember]
+        public string ChtVoyage { get; set; }
+        [DataMember]
+        public string ChtCompanyCode { get; set; }
     }
 }

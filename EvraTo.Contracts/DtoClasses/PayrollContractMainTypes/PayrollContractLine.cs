@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.DtoClasses.PayrollContractMainTypes
     {
         [DataMember]
         public string ContractItemNameId { get; set; }
+        [DataMember]
+        public string Value { get; set; }
     }
 }

@@ -22,5 +22,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public int? TotalAllocatedQty { get; set; }
         [DataMember]
         public bool? VivCritical { get; set; }
+        [DataMember]
+        public string PartId { get; set; }
     }
 }

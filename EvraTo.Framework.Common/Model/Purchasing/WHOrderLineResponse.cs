@@ -25,5 +25,11 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public int? RodQuantityRecieved { get; set; }
         [DataMember]
         public PurchaseOrderStatus? RodStatus { get; set; }
+        [DataMember]
+        public string RodQuantityDamagedRemark { get; set; }
+        [DataMember]
+        public string VivId { get; set; }
+        [DataMember]
+        public string RodId { get; set; }
     }
 }

@@ -97,5 +97,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                 }
             }
         }
+
+        public string Value
+        {
+            get { return Entity == null ? default(string) : Entity.Value; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Value, value))
+                    {
+                        Entity.Value = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Value);
+                }
+            }
+        }
     }
 }

@@ -339,5 +339,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             return !string.IsNullOrWhiteSpace(PartId);
         }
+
+        public string PartId
+        {
+            get { return Entity == null ? default(string) : Entity.PartId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PartId, value))
+                    {
+                        Entity.PartId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartId);
+                }
+            }
+        }
     }
 }

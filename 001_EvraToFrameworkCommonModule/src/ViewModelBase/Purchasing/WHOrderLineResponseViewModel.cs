@@ -512,5 +512,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         {
             return !string.IsNullOrWhiteSpace(VivId);
         }
+
+        public string RodQuantityDamagedRemark
+        {
+            get { return Entity == null ? default(string) : Entity.RodQuantityDamagedRemark; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RodQuantityDamagedRemark, value))
+                    {
+                        Entity.RodQuantityDamagedRemark = value;
+                        AddConditionalIsDirty();
+                        OnRodQuantityDamagedRemarkChanged();
+                    }
+                    RaisePropertyChanged(() => RodQuantityDamagedRemark);
+                }
+            }
+        }
+
+        public string VivId
+        {
+            get { return Entity == null ? default(string) : Entity.VivId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VivId, value))
+                    {
+                        Entity.VivId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VivId);
+                }
+            }
+        }
+
+        public string RodId
+        {
+            get { return Entity == null ? default(string) : Entity.RodId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RodId, value))
+                    {
+                        Entity.RodId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RodId);
+                }
+            }
+        }
     }
 }
