@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.VesselSharedService;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -17,6 +18,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedDefectWorkOrderDetailViewModel : BaseEntityWrapper<LinkedDefectWorkOrderDetail>
     {
+        #region Constructors
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        #endregion
+
         private bool _showUnlinkButton;
         private bool _showLinkTypeTag;
         private string _tagText;

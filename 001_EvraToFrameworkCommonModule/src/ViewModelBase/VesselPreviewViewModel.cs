@@ -1,5 +1,6 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -11,6 +12,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselPreviewViewModel : BaseEntityWrapper<VesselPreview>
     {
+        #region Constructors
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        #endregion
+
         #region Public Properties
 
         /// <summary>

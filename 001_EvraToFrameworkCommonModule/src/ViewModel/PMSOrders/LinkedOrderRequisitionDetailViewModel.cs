@@ -185,6 +185,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             OnInitialised();
         }
 
+        /// <summary>
+        /// A new, unsaved link row that the caller fills through an object initializer.
+        /// </summary>
+        public LinkedOrderRequisitionDetailViewModel() : this(null, true)
+        {
+        }
+
         public LinkedOrderRequisitionDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
              : base(new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {

@@ -894,6 +894,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         /// starts null, and OnInitialised runs against those values unless the partial OnCreated
         /// hook fills the entity first.
         /// </summary>
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public VesselPreviewViewModel(INavigationContext context, bool isStartMarkingDirty) 
             : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
         {
