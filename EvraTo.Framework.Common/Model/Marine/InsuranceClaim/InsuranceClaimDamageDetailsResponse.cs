@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.Model.Marine.InsuranceClaim
         [DataMember]
         public string UserId { get; set; }
         [DataMember]
-        public List<object> UserDetailist { get; set; }
+        public List<InsuranceClaimUserDetailslistResponse> UserDetailist { get; set; }
         [DataMember]
         public List<object> Checklist { get; set; }
     }
