@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
 {
     public class InsuranceClaimDamageDetailsResponseViewModel : BaseEntityWrapper<InsuranceClaimDamageDetailsResponse>
     {
+        /// <summary>
+        /// Called whenever the damage report changes, so the owner can refresh its commands.
+        /// </summary>
+        public Action PropertyChangedAction;
+
         #region Private Members
 
         DateTime _date;

@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using CommonServiceLocator;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -19,6 +20,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
 {
     public partial class InsuranceClaimUserDetailslistCollection : BaseEntityCollection<InsuranceClaimUserDetailslistResponseViewModel>
     {
+        #region Constructors
+
+        /// <summary>
+        /// raiseExternalChanges is the owner's change notice, called when a row change leaves the
+        /// list dirty.
+        /// </summary>
+        public InsuranceClaimUserDetailslistCollection(INavigationContext navigationContext, Action raiseExternalChanges)
+            : base(navigationContext)
+        {
+            RaiseExternalChanges = raiseExternalChanges;
+        }
+
+        #endregion
+
         #region Fields
 
         /// <summary>
@@ -30,6 +45,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
         /// dirty, and Cleanup nulls it.
         /// </summary>
         private Action RaiseExternalChanges;
+        private string _vesselId;
+        private string _claimId;
+        private string _damageReportId;
         /// <summary>
         /// Lookups from the vessel attribute list; null until GetVesAttributeLookUp succeeds, and
         /// left unchanged when the call is cancelled.
@@ -241,5 +259,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
             base.Cleanup();
         }
         #endregion
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
+        public string ClaimId
+        {
+            get { return _claimId; }
+            set
+            {
+                _claimId = value;
+                RaisePropertyChanged(() => ClaimId);
+            }
+        }
+
+        public string DamageReportId
+        {
+            get { return _damageReportId; }
+            set
+            {
+                _damageReportId = value;
+                RaisePropertyChanged(() => DamageReportId);
+            }
+        }
     }
 }

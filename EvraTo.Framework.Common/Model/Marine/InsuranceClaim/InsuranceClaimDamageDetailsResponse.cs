@@ -56,6 +56,6 @@ namespace EvraTo.Framework.Common.Model.Marine.InsuranceClaim
         [DataMember]
         public List<InsuranceClaimUserDetailslistResponse> UserDetailist { get; set; }
         [DataMember]
-        public List<object> Checklist { get; set; }
+        public List<InsuranceClaimChecklistResponse> Checklist { get; set; }
     }
 }
