@@ -447,6 +447,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region private members Declarations
 
         private EnvironmentLandingPageDetails _approvalPending;
+        private EnvironmentLandingPageDetails _awaitingVerification;
         private EnvironmentLandingPageDetails _approvalVerification;
         private EnvironmentLandingPageDetails _reopened;
         private EnvironmentLandingPageDetails _event;
@@ -573,6 +574,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _pending = value;
                 RaisePropertyChanged(() => Pending);
+            }
+        }
+
+        public EnvironmentLandingPageDetails AwaitingVerification
+        {
+            get { return _awaitingVerification; }
+            set
+            {
+                _awaitingVerification = value;
+                RaisePropertyChanged(() => AwaitingVerification);
             }
         }
     }

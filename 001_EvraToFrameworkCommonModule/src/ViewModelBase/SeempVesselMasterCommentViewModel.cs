@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class SeempVesselMasterCommentViewModel : BaseEntityWrapper<SeempVesselMasterComment>
     {
+        /// <summary>
+        /// Set by the owner: whether the master's comment is required.
+        /// </summary>
+        public System.Func<bool> ValidateComments;
+
         #region Fields
         private string _targetValueWithUnit;
         private string _totalSludgeValue;
@@ -418,6 +423,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _showEEDICertificate = value;
                 RaisePropertyChanged(() => ShowEEDICertificate);
+            }
+        }
+
+        /// <summary>
+        /// The EEDI value with its unit, for display.
+        /// </summary>
+        public string EEDIUnit
+        {
+            get { return _eediUnit; }
+            set
+            {
+                _eediUnit = value;
+                RaisePropertyChanged(() => EEDIUnit);
+            }
+        }
+
+        /// <summary>
+        /// The certificate EEDI value with its unit, for display.
+        /// </summary>
+        public string EEDICertificateUnit
+        {
+            get { return _eediCertificateUnit; }
+            set
+            {
+                _eediCertificateUnit = value;
+                RaisePropertyChanged(() => EEDICertificateUnit);
             }
         }
     }
