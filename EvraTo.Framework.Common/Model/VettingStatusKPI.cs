@@ -2,6 +2,7 @@ namespace EvraTo.Framework.Common.Model
 {
     /// <summary>
     /// The stage of a vetting request, as the status indicators show it.
+    /// The indicator a company's vetting status is shown with, one value per vetting status.
     /// </summary>
     public enum VettingStatusKPI
     {
@@ -14,5 +15,8 @@ namespace EvraTo.Framework.Common.Model
         Approved,
         Rejected,
         Cancelled
+        Approved,
+        Rejected,
+        Cancelled,
     }
 }

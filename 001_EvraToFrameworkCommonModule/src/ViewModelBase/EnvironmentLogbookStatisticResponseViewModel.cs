@@ -452,6 +452,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region private members Declarations
 
         private EnvironmentLandingPageDetails _approvalPending;
+        private EnvironmentLandingPageDetails _awaitingVerification;
         private EnvironmentLandingPageDetails _approvalVerification;
         private EnvironmentLandingPageDetails _reopened;
         private EnvironmentLandingPageDetails _event;
@@ -578,6 +579,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _pending = value;
                 RaisePropertyChanged(() => Pending);
+            }
+        }
+
+        public EnvironmentLandingPageDetails AwaitingVerification
+        {
+            get { return _awaitingVerification; }
+            set
+            {
+                _awaitingVerification = value;
+                RaisePropertyChanged(() => AwaitingVerification);
             }
         }
     }

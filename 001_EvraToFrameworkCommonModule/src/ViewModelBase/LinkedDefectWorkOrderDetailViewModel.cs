@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.VesselSharedService;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -25,9 +26,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
+        #region Constructors
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
+
+        public LinkedDefectWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        #endregion
+
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
 
         /// <summary>
         /// Field declared in this part; any use of it lies outside what is shown here.
@@ -610,6 +631,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public LinkedDefectWorkOrderDetailViewModel(INavigationContext context) : this(context, true)
         {
         }
+        #region Link display
+
+        public bool ShowUnlinkButton
+        {
+            get { return _showUnlinkButton; }
+            set { Set(() => ShowUnlinkButton, ref _showUnlinkButton, value); }
+        }
+
+        public bool ShowLinkTypeTag
+        {
+            get { return _showLinkTypeTag; }
+            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
+        }
+
+        public string TagText
+        {
+            get { return _tagText; }
+            set { Set(() => TagText, ref _tagText, value); }
+        }
+
+        public string ActionTitle
+        {
+            get { return _actionTitle; }
+            set { Set(() => ActionTitle, ref _actionTitle, value); }
+        }
+
+        public bool ShowActionTitle
+        {
+            get { return _showActionTitle; }
+            set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
+        }
+
+        #endregion
     }
 
 }

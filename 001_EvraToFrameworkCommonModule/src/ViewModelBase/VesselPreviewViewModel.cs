@@ -1,5 +1,6 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 
@@ -12,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselPreviewViewModel : BaseEntityWrapper<VesselPreview>
     {
+        #region Constructors
+
         public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
         {
         }
@@ -29,6 +32,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public VesselPreviewViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        #endregion
 
         #region Public Properties
 

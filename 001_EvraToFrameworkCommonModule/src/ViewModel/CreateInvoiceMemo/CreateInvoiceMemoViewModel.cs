@@ -28,6 +28,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
 {
     public partial class CreateInvoiceMemoViewModel : BaseWrapper<InvoiceMemo>
     {
+        private bool _isReply;
+
+        private ObservableCollection<string> _toCCRecipients;
+
         #region Private fields 
         private bool _isForCrewAccountsPayable = false;
         private bool _isVessel = false;
@@ -651,6 +655,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
             {
                 _supplierDetail = value;
                 RaisePropertyChanged(() => SupplierDetail);
+            }
+        }
+
+        public ObservableCollection<string> ToCCRecipients
+        {
+            get { return _toCCRecipients; }
+            set
+            {
+                _toCCRecipients = value;
+                RaisePropertyChanged(() => ToCCRecipients);
+            }
+        }
+
+        /// <summary>
+        /// Set by the memo dialog: true when the memo answers an earlier one.
+        /// </summary>
+        public bool IsReply
+        {
+            get { return _isReply; }
+            set
+            {
+                _isReply = value;
+                RaisePropertyChanged(() => IsReply);
             }
         }
     }
