@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Common.Model
 {
     /// <summary>
     /// The stage of a vetting request, as the status indicators show it.
-    /// The indicator a company's vetting status is shown with, one value per vetting status.
     /// </summary>
     public enum VettingStatusKPI
     {
@@ -11,10 +10,6 @@ namespace EvraTo.Framework.Common.Model
         ReadyForVetting,
         VettingInProgress,
         PendingSignOff,
-        PendingSignoff = PendingSignOff,
-        Approved,
-        Rejected,
-        Cancelled
         Approved,
         Rejected,
         Cancelled,

@@ -1972,18 +1972,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             FileName = fileName;
         }
-    /// <summary>
-    /// The "Show Applicable to Vessel" check box; a change is written to ReplicateToVessel.
-    /// </summary>
-    public bool IsReplicateToVesssel
-    {
-      get { return _isReplicateToVessel; }
-      set
-      {
-        _isReplicateToVessel = value;
-        OnIsReplicateToVesselChanged();
-        RaisePropertyChanged(() => IsReplicateToVesssel);
-      }
-    }
   }
 }

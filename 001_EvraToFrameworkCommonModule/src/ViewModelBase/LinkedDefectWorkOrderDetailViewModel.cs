@@ -26,16 +26,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
-        #region Constructors
-
-        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public LinkedDefectWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), context, true, isStartMarkingDirty, true)
         {

@@ -661,15 +661,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsUserDefinedAnswerType);
             }
         }
-
-        public bool IsEnabled
-        {
-            get { return _isEnabled; }
-            set
-            {
-                _isEnabled = value;
-                RaisePropertyChanged(() => IsEnabled);
-            }
-        }
     }
 }

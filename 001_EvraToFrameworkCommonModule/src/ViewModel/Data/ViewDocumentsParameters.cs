@@ -27,11 +27,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private string _sourceId;
         private bool _hasLinkButton;
 
-        public ViewDocumentsParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
-            : base(navigationContext)
-        {
-        }
-
         public bool HideAddAttachmentsButton
         {
             get => _hideAddAttachmentsButton;

@@ -895,15 +895,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             OnInitialised();
         }
 
-        /// <summary>
-        /// The view model always wraps a new empty VesselPreview. Every wrapper property therefore
-        /// starts null, and OnInitialised runs against those values unless the partial OnCreated
-        /// hook fills the entity first.
-        /// </summary>
-        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
