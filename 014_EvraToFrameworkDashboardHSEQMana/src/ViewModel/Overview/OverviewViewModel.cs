@@ -1513,7 +1513,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Overview
         private async Task GetJSAVesselApprovals()
         {
             var typeId = GetTypeIdInput();
-            List<Contracts.Custom.JobSafetyAnalysis.JsaJobDetail> data = null;
+            List<Contracts.Custom.JobSafetyAnalysis.JSAJobDetail> data = null;
             try
             {
                 data = await VMService.DataService.SuperintendentDashboardService.GetJobSafetyDashboardOverviewDetails(typeId, 0, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);

@@ -410,7 +410,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview
         private async Task GetJSAVesselApprovals()
         {
             var typeId = GetTypeIdInput();
-            List<JsaJobDetail> jobList = null;
+            List<JSAJobDetail> jobList = null;
             try
             {
                 jobList = await VMService.DataService.SuperintendentDashboardService.GetJobSafetyDashboardOverviewDetails(typeId, 0, _isEnteringMgmt, _isLeftMgmt, _isLeavingMgmt, _selectedId);
