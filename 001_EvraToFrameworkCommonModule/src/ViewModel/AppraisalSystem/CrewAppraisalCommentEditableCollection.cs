@@ -14,6 +14,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalSystem
         public System.Action OnCommentsCollectionChanged;
         private bool _isMandatory;
         private int _actualItemsCount;
+
+        public CrewAppraisalCommentEditableCollection(Services.INavigationContext navigationContext, bool isMandatory)
+            : base(navigationContext)
+        {
+            _isMandatory = isMandatory;
+        }
+
         /// <summary>
         /// New comments take the next sequence number after the non-deleted ones, e.g. three live
         /// comments give 4.

@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class ClosureDocumentTypeEditableCollection : BaseEditableCollection<InspectionClosureDocumentTypeViewModel>
     {
+        public ClosureDocumentTypeEditableCollection(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         #region Public Fields
 
         public Action ExternalChanges;

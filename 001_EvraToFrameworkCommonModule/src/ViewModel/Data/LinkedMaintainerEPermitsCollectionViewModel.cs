@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class LinkedMaintainerEPermitsCollectionViewModel : BaseEntityCollection<LinkedEPermitMaintainerDetailResponseViewModel>
     {
+        public LinkedMaintainerEPermitsCollectionViewModel(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Hides the base member with new, so code holding the base type reaches a different field
         /// than this one.

@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class MappedCertificatesWithJobCollectionViewModel : BaseEntityCollection<CertificateDocumentForMappingResponseViewModel>
     {
+        public MappedCertificatesWithJobCollectionViewModel(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         #region Callbacks
 
         /// <summary>

@@ -8,6 +8,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class PendingActivityExpanderCollection : BaseEntityCollection<AcknowledgeActivityExpanderViewModel>
     {
+        public PendingActivityExpanderCollection(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
 
         /// <summary>
         /// Builds one acknowledgement request per alert ID, taken only from items that have at

@@ -17,6 +17,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     {
         public Action SpecificationChanged;
 
+        private int _sequenceNumber;
+
+        public SpecificationDetailCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         public override Task RefreshItems(CancellationToken token)
         {
             // Items are supplied by the owner, so refresh loads nothing.

@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public partial class YardBerthDetailCollection : BaseEditableCollection<YardBerthDetailViewModel>
     {
+        public YardBerthDetailCollection(Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Passed as SharedObject to the add/edit berth view; it is nulled in Cleanup.
         /// </summary>

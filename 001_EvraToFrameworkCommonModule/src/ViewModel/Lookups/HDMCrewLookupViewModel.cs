@@ -469,5 +469,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectCommand = null;
             base.Cleanup();
         }
+
+        /// <summary>
+        /// The list's selection decides whether Select is enabled.
+        /// </summary>
+        private void OnSelectedItemChange()
+        {
+            RaiseCommandChanges();
+        }
+
     }
 }

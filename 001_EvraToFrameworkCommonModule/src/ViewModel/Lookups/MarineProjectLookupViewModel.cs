@@ -175,5 +175,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        /// <summary>
+        /// The list's selection decides whether Select is enabled.
+        /// </summary>
+        private void OnSelectedItemChange()
+        {
+            RaiseCommandChanges();
+        }
+
     }
 }

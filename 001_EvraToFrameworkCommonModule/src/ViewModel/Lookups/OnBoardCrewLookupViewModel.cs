@@ -578,5 +578,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             Messenger.Default.Unregister<VesselCrewTeamHierarchyResponse>(this, ID, SetSelectedTeam);
             base.Cleanup();
         }
+
+        /// <summary>
+        /// The list's selection decides whether Select is enabled.
+        /// </summary>
+        private void OnSelectedItemChange()
+        {
+            RaiseCommandChanges();
+        }
+
     }
 }

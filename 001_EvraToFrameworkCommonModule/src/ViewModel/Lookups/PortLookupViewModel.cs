@@ -575,5 +575,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             base.Cleanup();
 		}
 		#endregion
+
+        private void OnSelectedPortChange()
+        {
+            RaiseCustomCommandChanged();
+        }
+
 	}
 }
