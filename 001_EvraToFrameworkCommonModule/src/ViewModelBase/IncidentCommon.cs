@@ -164,5 +164,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsDraft { get; set; }
 
         public bool IsPassengerVessel { get; set; }
+
+        public bool IsObservationOrNearMs
+        {
+            get { return IsObservation || IsNearMiss; }
+        }
+
     }
 }

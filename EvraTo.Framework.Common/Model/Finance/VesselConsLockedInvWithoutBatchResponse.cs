@@ -12,5 +12,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         public DateTime? InvoiceDate { get; set; }
         [DataMember]
         public string CoyId { get; set; }
+        [DataMember]
+        public string InvoiceId { get; set; }
     }
 }

@@ -294,6 +294,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #endregion
 
         #region Constructor
+        public OrderLineParameters(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Uses the design-time navigation context so the designer can construct the object without
         /// arguments. The sample values below are filled in only when running in design mode.
@@ -370,5 +375,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             base.Cleanup();
         }
+
+        private bool _isFinalSave;
+        public bool IsFinalSave
+        {
+            get { return _isFinalSave; }
+            set { Set(() => IsFinalSave, ref _isFinalSave, value); }
+        }
+
+        private bool _isShowAddNewPartView;
+        public bool IsShowAddNewPartView
+        {
+            get { return _isShowAddNewPartView; }
+            set { Set(() => IsShowAddNewPartView, ref _isShowAddNewPartView, value); }
+        }
+
     }
 }

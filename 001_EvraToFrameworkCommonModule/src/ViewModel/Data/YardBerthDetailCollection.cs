@@ -22,6 +22,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
         }
 
+        public System.Action OnValueChanges;
+
         /// <summary>
         /// Passed as SharedObject to the add/edit berth view; it is nulled in Cleanup.
         /// </summary>

@@ -18,6 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
         /// notification.
         /// </summary>
         public bool IsForDistanceFromShoreItem = false;
+
+        public Action<FilterButtonViewModel> FilterAction;
         #endregion
         #region Properties
 
@@ -92,5 +94,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
             FilterAction = null;
             base.Cleanup();
         }
+
+        private decimal? _distanceTo;
+        public decimal? DistanceTo
+        {
+            get { return _distanceTo; }
+            set { Set(() => DistanceTo, ref _distanceTo, value); }
+        }
+
     }
 }
