@@ -641,6 +641,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CopyToVessel
             return _skipCheckCount > 0;
         }
 
+        private void AddSkipCheck()
+        {
+            _skipCheckCount++;
+        }
+
+        private void RemoveSkipCheck()
+        {
+            _skipCheckCount--;
+        }
+
         private void AddSkipCheck(int skipCount)
         {
             for(int i = 0; i < skipCount; i++)

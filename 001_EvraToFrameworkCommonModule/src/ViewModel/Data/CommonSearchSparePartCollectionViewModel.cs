@@ -193,6 +193,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Command Methods
 
+        private void SearchParts()
+        {
+            this.Refresh();
+        }
+
+        private void ClearSearchFilters()
+        {
+            PartName = null;
+            MakerReference = null;
+            DrawingPosition = null;
+            Location = null;
+            PlateSheetNo = null;
+        }
+
+        private async void AddParts()
+        {
+            await AddPartsAsync();
+        }
+
         private async Task AddPartsAsync()
         {
             var selectedItems = new List<SearchPartResponseViewModel>();

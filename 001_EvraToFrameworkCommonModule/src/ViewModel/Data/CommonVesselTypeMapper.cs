@@ -732,6 +732,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             return _skipCheckCount > 0;
         }
 
+        private void AddSkipCheck()
+        {
+            _skipCheckCount++;
+        }
+
+        private void RemoveSkipCheck()
+        {
+            _skipCheckCount--;
+        }
+
         private void AddSkipCheck(int skipCount)
         {
             for (int a = 0; a < skipCount; a++)

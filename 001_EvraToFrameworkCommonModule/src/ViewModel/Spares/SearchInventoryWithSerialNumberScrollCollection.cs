@@ -376,6 +376,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
             if (RaiseCommandChanged != null) RaiseCommandChanged();
         }
 
+        private void SearchParts()
+        {
+            this.Refresh();
+        }
+
+        private void ClearSearchFilters()
+        {
+            PartName = null;
+            MakerReference = null;
+            DrawingPosition = null;
+            PlateSheetNo = null;
+            LocationId = null;
+        }
+
+        private async void AddParts()
+        {
+            await AddPartsAsync();
+        }
+
         /// <summary>
         ///     Adds the selected parts to list.
         /// </summary>
