@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Inspections
@@ -32,6 +33,6 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string IalIdConductInspection { get; set; }
         [DataMember]
-        public string ApplicableSectionAttributeIds { get; set; }
+        public List<string> ApplicableSectionAttributeIds { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -49,6 +50,6 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public bool IsFindingRequired { get; set; }
         [DataMember]
-        public string UserDefinedListAnswer { get; set; }
+        public List<UserDefinedListAnswerResponse> UserDefinedListAnswer { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Maintainer
@@ -48,16 +49,16 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string SectionDescription { get; set; }
         [DataMember]
-        public string ChildSections { get; set; }
+        public List<InspectionTemplateSectionDetail> ChildSections { get; set; }
         [DataMember]
-        public string ImageDetail { get; set; }
+        public List<InspectionTemplateSubSectionDetail> ImageDetail { get; set; }
         [DataMember]
-        public string MappedSystemAreaDetail { get; set; }
+        public List<InspectionTemplateSubSectionDetail> MappedSystemAreaDetail { get; set; }
         [DataMember]
-        public string QuestionDetail { get; set; }
+        public List<InspectionTemplateSubSectionDetail> QuestionDetail { get; set; }
         [DataMember]
         public string MappedComponents { get; set; }
         [DataMember]
-        public string SubSectionAttributes { get; set; }
+        public List<InspectionTemplateSectionAttribute> SubSectionAttributes { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 
 namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
 {
@@ -80,6 +81,6 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public decimal? SewagePercent { get; set; }
         [DataMember]
-        public string SeempHeaderDetail { get; set; }
+        public List<SEEMPDetailResponse> SeempHeaderDetail { get; set; }
     }
 }
