@@ -407,6 +407,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _searchText = SearchText;
         }
 
+        public void SetFolderId(string folderId)
+        {
+            _folderId = folderId;
+        }
+
+        public void SetBucketName(string bucketName)
+        {
+            _bucketName = bucketName;
+        }
+
+        public void SetDmLabelTypeId(int? dmLabelTypeId)
+        {
+            _dmLabelTypeId = dmLabelTypeId;
+        }
+
+        public void SetLabelDetailsList(List<SearchLabelResponseDto> labelDetailsList)
+        {
+            _labelDetailsList = labelDetailsList;
+        }
+
+        public void AddAdditionalColumns(SpecialisedObservableCollection<LabelsAdditionalColumn> additionalColumns)
+        {
+            _additionalColumns = additionalColumns;
+            RaisePropertyChanged(() => AdditionalColumns);
+        }
+
         private void AddSearchResultsToSearchedFiles(List<DocumentManagerFileContentScrollItem> data, List<OpenSearchAwsDocumentResponse> searchResponse)
         {
             foreach (var searchDetail in data)

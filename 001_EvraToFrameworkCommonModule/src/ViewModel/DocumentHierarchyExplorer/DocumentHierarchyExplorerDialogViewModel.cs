@@ -398,6 +398,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
         }
 
         /// <summary>
+        /// Reloads the document list with its current request; the list shows the items once the
+        /// load completes.
+        /// </summary>
+        private void RefreshDocumentItems()
+        {
+            if (_items != null)
+            {
+                _items.Refresh();
+            }
+            RaisePropertyChanged(() => Items);
+        }
+
+        /// <summary>
         /// Executes commands once the items have been fetched
         /// </summary>
         private async Task OnCollectionRefreshCompleteAsync()

@@ -4,5 +4,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Marine
     {
         Image,
         SystemArea,
+        Photograph,
+        Document,
     }
 }
