@@ -791,5 +791,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IntervalTypes);
             }
         }
+
+        private bool _canUpdateScheduleBasedOn;
+
+        public bool CanUpdateScheduleBasedOn
+        {
+            get { return _canUpdateScheduleBasedOn; }
+            set
+            {
+                _canUpdateScheduleBasedOn = value;
+                RaisePropertyChanged(() => CanUpdateScheduleBasedOn);
+            }
+        }
+
     }
 }

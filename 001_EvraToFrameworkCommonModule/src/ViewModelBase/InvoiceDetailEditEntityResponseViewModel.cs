@@ -1042,5 +1042,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AdvanceAmount);
             }
         }
+
+        partial void AfterIndAmountCurrChanged();
     }
 }

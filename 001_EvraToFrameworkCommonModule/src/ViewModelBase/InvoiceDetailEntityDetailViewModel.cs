@@ -1320,5 +1320,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AdvanceAmount);
             }
         }
+
+        partial void AfterIndAmountCurrChanged();
     }
 }

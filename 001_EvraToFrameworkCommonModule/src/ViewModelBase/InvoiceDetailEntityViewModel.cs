@@ -1113,5 +1113,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+		partial void AfterIndAmountCurrChanged();
 	}
 }

@@ -1861,5 +1861,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		partial void OnInhTotalCurrChanging(ref decimal? value);
 		partial void OnInhTotalCurrChanged();
 		partial void OnAcccompanyChanged();
+
+		partial void AfterInhDateSupInvChanged();
+		partial void AfterInhDateSupPayChanged();
 	}
 }

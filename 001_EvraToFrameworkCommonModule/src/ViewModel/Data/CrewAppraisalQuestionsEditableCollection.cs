@@ -116,5 +116,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
             base.Cleanup();
         }
+
+        public string AfmId { get; set; }
+
+        public string CahId { get; set; }
+
     }
 }

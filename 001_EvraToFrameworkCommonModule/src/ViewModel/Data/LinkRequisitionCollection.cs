@@ -306,5 +306,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        public List<PurchaseOrderStatus> PurchaseOrderStatuses { get; set; }
+
     }
 }

@@ -39,6 +39,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
+        private bool _isEnabled;
+
         public bool IsEnabled
         {
             get => _isEnabled;

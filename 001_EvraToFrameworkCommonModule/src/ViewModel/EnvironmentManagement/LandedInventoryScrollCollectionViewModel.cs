@@ -108,5 +108,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 RaiseSelectedItemsChanged(selectedItems.ToList());
             }
         }
+
+        public List<string> IdsToBeSelected { get; set; }
+
     }
 }
