@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         public bool IsFindingRequired { get; set; }
         [DataMember]
         public string ListName { get; set; }
+        [DataMember]
+        public bool? IsDeleted { get; set; }
     }
 }

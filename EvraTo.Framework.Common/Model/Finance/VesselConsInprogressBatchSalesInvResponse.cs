@@ -6,8 +6,10 @@ namespace EvraTo.Framework.Common.Model.Finance
     public class VesselConsInprogressBatchSalesInvResponse
     {
         [DataMember]
-        public string InvCount { get; set; }
+        public int? InvCount { get; set; }
         [DataMember]
-        public string SuccessInvCount { get; set; }
+        public int? SuccessInvCount { get; set; }
+        [DataMember]
+        public string BatchNo { get; set; }
     }
 }

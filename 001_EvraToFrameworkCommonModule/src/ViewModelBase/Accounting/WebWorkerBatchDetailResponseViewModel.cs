@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model;
@@ -105,5 +106,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 RaisePropertyChanged(() => FilteredDate);
             }
         }
+
+        public List<string> GeneratedVoucherNo
+        {
+            get { return Entity != null ? Entity.GeneratedVoucherNo : default(List<string>); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.GeneratedVoucherNo, value))
+                    {
+                        Entity.GeneratedVoucherNo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => GeneratedVoucherNo);
+                }
+            }
+        }
+
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -10,5 +11,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
         public DateTime? WrbCreatedOn { get; set; }
         [DataMember]
         public bool? WrbIsSuccess { get; set; }
+        [DataMember]
+        public List<string> GeneratedVoucherNo { get; set; }
     }
 }
