@@ -10,6 +10,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class HierarchyComponentSpareCountResponseViewModel
         : BaseEntityWrapper<HierarchyComponentSpareCountResponse>
     {
+        public HierarchyComponentSpareCountResponseViewModel(HierarchyComponentSpareCountResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public HierarchyComponentSpareCountResponseViewModel(HierarchyComponentSpareCountResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// These flags are not read by the shown members and do not pass through the entity, so
         /// they never mark the record dirty.

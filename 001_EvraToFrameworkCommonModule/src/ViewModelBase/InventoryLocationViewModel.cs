@@ -11,6 +11,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InventoryLocationViewModel : BaseEntityWrapper<InventoryLocation>
     {
+        public InventoryLocationViewModel(InventoryLocation entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InventoryLocationViewModel(InventoryLocation entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InventoryLocationViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public InventoryLocationViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new InventoryLocation(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Public Fields
         /// <summary>
         /// Callback run after a location pick has recalculated the quantities. It is cleared in

@@ -14,6 +14,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MOCTaskEscalationViewModel : BaseEntityWrapper<MOCTaskEscalation>
     {
+        public MOCTaskEscalationViewModel(MOCTaskEscalation entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MOCTaskEscalationViewModel(MOCTaskEscalation entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public MOCTaskEscalationViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public MOCTaskEscalationViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new MOCTaskEscalation(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public Action ExternalChanges;
 
         #region Properties

@@ -23,6 +23,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public partial class VesselInventoryResponseWrapper : VesselInventoryResponseViewModel
     {
+        public VesselInventoryResponseWrapper(EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse entity, Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Public
         /// <summary>
         /// To be called when the item is deleted from view.

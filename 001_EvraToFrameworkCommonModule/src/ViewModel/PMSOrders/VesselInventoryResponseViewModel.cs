@@ -15,6 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
     /// </summary>
     public partial class VesselInventoryResponseViewModel: Common.ViewModel.BaseEntityWrapper<VesselInventoryResponse>
     {
+        public VesselInventoryResponseViewModel(VesselInventoryResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselInventoryResponseViewModel(VesselInventoryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Properties
 
         public string ComponentId

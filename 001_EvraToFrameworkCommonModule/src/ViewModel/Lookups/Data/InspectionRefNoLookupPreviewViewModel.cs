@@ -13,6 +13,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class InspectionRefNoLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<InspectionChapterReferenceResponseViewModel>>
     {
+        public InspectionRefNoLookupPreviewViewModel(Services.INavigationContext navigationContext, InspectionChapterReferenceRequest filter)
+            : base(navigationContext)
+        {
+            _filter = filter;
+        }
+
         public Action OnSelectedItemChange;
 
         private InspectionChapterReferenceRequest _filter;

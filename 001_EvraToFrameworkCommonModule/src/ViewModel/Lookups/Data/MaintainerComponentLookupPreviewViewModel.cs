@@ -12,6 +12,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class MaintainerComponentLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<GenericComponentSearchResponse>>
     {
+        public MaintainerComponentLookupPreviewViewModel(INavigationContext navigationContext, string componentName)
+            : base(navigationContext)
+        {
+            _componentName = componentName;
+        }
+
         public Action OnSelectedItemChange;
 
         private string _componentName;

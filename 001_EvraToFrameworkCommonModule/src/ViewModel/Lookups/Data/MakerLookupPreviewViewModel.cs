@@ -20,6 +20,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class MakerLookupPreviewViewModel : BaseScrollCollection<BaseScrollItem<Lookup>>
     {
+        public MakerLookupPreviewViewModel(INavigationContext navigationContext, string makerName)
+            : base(navigationContext)
+        {
+            _makerName = makerName;
+        }
+
         #region Properties
 
         private string _makerName;
