@@ -2330,5 +2330,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// A report is valid once its type and its vessel with the vessel type are loaded; the
+        /// incident flags are built from them.
+        /// </summary>
+        private bool IsValidReport
+        {
+            get { return !string.IsNullOrWhiteSpace(ReportTypeId) && Vessel != null && Vessel.Vestype != null; }
+        }
+
     }
 }

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (!DateAdv.HasValue)
                 {
-                    return Messages.Messages.DateBlankMessage;
+                    return Messages.DateBlankMessage;
                 }
                 return string.Empty;
             });
@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (string.IsNullOrWhiteSpace(Comments))
                 {
-                    return Messages.Messages.CommentBlankMessage;
+                    return Messages.CommentBlankMessage;
                 }
                 return string.Empty;
             });
