@@ -215,5 +215,78 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnDueInSixtyDaysCountChanged();
         partial void OnDueInNinetyDaysCountChanging(ref int? value);
         partial void OnDueInNinetyDaysCountChanged();
+
+        private LandingPageDetails _allOutStandingCount;
+
+        public LandingPageDetails AllOutStandingCount
+        {
+            get { return _allOutStandingCount; }
+            set
+            {
+                _allOutStandingCount = value;
+                RaisePropertyChanged(() => AllOutStandingCount);
+            }
+        }
+
+        private LandingPageDetails _allOverDueCount;
+
+        public LandingPageDetails AllOverDueCount
+        {
+            get { return _allOverDueCount; }
+            set
+            {
+                _allOverDueCount = value;
+                RaisePropertyChanged(() => AllOverDueCount);
+            }
+        }
+
+        private LandingPageDetails _dueInSevenDays;
+
+        public LandingPageDetails DueInSevenDays
+        {
+            get { return _dueInSevenDays; }
+            set
+            {
+                _dueInSevenDays = value;
+                RaisePropertyChanged(() => DueInSevenDays);
+            }
+        }
+
+        private LandingPageDetails _dueInThirtyDays;
+
+        public LandingPageDetails DueInThirtyDays
+        {
+            get { return _dueInThirtyDays; }
+            set
+            {
+                _dueInThirtyDays = value;
+                RaisePropertyChanged(() => DueInThirtyDays);
+            }
+        }
+
+        private LandingPageDetails _dueInSixtyDays;
+
+        public LandingPageDetails DueInSixtyDays
+        {
+            get { return _dueInSixtyDays; }
+            set
+            {
+                _dueInSixtyDays = value;
+                RaisePropertyChanged(() => DueInSixtyDays);
+            }
+        }
+
+        private LandingPageDetails _dueInNinetyDays;
+
+        public LandingPageDetails DueInNinetyDays
+        {
+            get { return _dueInNinetyDays; }
+            set
+            {
+                _dueInNinetyDays = value;
+                RaisePropertyChanged(() => DueInNinetyDays);
+            }
+        }
+
     }
 }
