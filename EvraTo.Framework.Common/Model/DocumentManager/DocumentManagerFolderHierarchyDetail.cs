@@ -6,8 +6,8 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
     public class DocumentManagerFolderHierarchyDetail
     {
         [DataMember]
-        public string FileCount { get; set; }
+        public int FileCount { get; set; }
         [DataMember]
-        public string FolderCount { get; set; }
+        public int FolderCount { get; set; }
     }
 }

@@ -15,6 +15,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data {
         /// </summary>
         private bool _isExpanded;
 
+        public ExpanderHeaderViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title)
+            : base(navigationContext)
+        {
+            _title = title;
+        }
+
         public string Title {
             get { return _title; }
             set { Set(() => Title, ref _title, value); }

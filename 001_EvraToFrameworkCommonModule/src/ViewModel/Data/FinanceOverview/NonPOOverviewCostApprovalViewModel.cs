@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Resource.DataTemplates;
 using static EvraTo.Framework.Resource.Messages.Finance.Messages;
 
+using static EvraTo.Framework.Common.Module.Messages;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
 {
     public partial class NonPOOverviewCostApprovalViewModel : InvoiceForApprovalViewModel, ICellLinkTemplate
