@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CoordinateDetailResponseViewModel : BaseEntityWrapper<CoordinateDetailResponse>
     {
+        public CoordinateDetailResponseViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public CoordinateDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new CoordinateDetailResponse(), context, true, isStartMarkingDirty, true)
         {

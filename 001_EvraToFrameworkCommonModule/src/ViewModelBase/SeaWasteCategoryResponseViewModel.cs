@@ -15,6 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class SeaWasteCategoryResponseViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.EnvironmentalManagement.Map.SeaWasteCategoryResponse>
 	{
+		public SeaWasteCategoryResponseViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.Map.SeaWasteCategoryResponse entity, Services.INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public SeaWasteCategoryResponseViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.Map.SeaWasteCategoryResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
 		#region Custom Properties
 
 		#region SeaWasteCategoryId
