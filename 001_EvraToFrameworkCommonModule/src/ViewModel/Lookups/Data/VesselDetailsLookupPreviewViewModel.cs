@@ -298,5 +298,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         }
         #endregion
 
+        public string VesselCoyId { get; set; }
+
+        public string VesselName { get; set; }
+
+        public bool CheckCoyId { get; set; }
+
     }
 }
