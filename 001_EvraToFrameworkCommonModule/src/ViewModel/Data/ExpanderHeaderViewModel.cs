@@ -18,11 +18,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data {
 
         public ExpanderHeaderViewModel(INavigationContext context, string title)
             : base(context)
-        public ExpanderHeaderViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string title)
-            : base(navigationContext)
-        {
-            _title = title;
-        }
 
         public string Title {
             get { return _title; }
