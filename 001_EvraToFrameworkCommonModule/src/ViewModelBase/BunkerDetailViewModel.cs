@@ -28,9 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BunkerDetailViewModel : BaseEntityWrapper<BunkerDetail>
     {
-        private bool _isCourier;
-        private bool _canOpenAttachments;
-        private string _pbnMethaneNumberBdn;
         #region Events
 
         public event EventHandler GradeTypeChanged;
@@ -950,6 +947,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public BunkerDetailViewModel(BunkerDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public BunkerDetailViewModel(BunkerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public BunkerDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public BunkerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new BunkerDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+        private bool _isCourier;
+        private bool _canOpenAttachments;
+        private string _pbnMethaneNumberBdn;
+
         public string FuelTypeId
         {
             get { return Entity != null ? Entity.FuelTypeId : default(string); }
@@ -1200,24 +1220,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isCourier = value;
                 RaisePropertyChanged(() => IsCourier);
             }
-        public BunkerDetailViewModel(BunkerDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public BunkerDetailViewModel(BunkerDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public BunkerDetailViewModel(INavigationContext context) : this(context, true)
-        {
-        }
-
-        public BunkerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new BunkerDetail(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
         }
     }
 }

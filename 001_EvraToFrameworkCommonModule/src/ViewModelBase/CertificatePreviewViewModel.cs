@@ -564,6 +564,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _selectableStartDate = value;
                 RaisePropertyChanged(() => SelectableStartDate);
             }
+        }
+
         public CertificatePreviewViewModel(EvraTo.DataServices.Shared.Contracts.Common.CertificatePreview entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.Services;
 
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 #endregion
@@ -16,20 +15,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ChartAccountDetailResponseViewModel : BaseEntityWrapper<ChartAccountDetailResponse>
     {
-        #region Constructors
-
-        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public ChartAccountDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new ChartAccountDetailResponse(), context, true, isStartMarkingDirty, true)
-        {
-        }
-
         /// <summary>
         /// This combined label is computed on every read and never raises its own change
         /// notification. Example: account "4000" with description "Bunkers" gives "4000 - Bunkers",
@@ -332,6 +317,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => IsVoyAccount);
                 }
             }
+        }
+
+        #endregion
+        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public ChartAccountDetailResponseViewModel(ChartAccountDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ChartAccountDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new ChartAccountDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

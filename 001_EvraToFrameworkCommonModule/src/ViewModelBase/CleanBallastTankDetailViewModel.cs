@@ -981,13 +981,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CleanBallastTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(new CleanBallastTankDetail(), context, true, isStartMarkingDirty)
+        public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, INavigationContext context) : this(entity, context, true)
         {
         }
-
-        public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
 
         public CleanBallastTankDetailViewModel(CleanBallastTankDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
@@ -995,6 +991,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public CleanBallastTankDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public CleanBallastTankDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CleanBallastTankDetail(), context, true, isStartMarkingDirty, true)
         {
         }
 

@@ -15,16 +15,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CompanyEntityDetailsViewModel : BaseEntityWrapper<CompanyEntityDetails>
     {
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region PrivateFields
         private bool _hasValidations;
         private bool _canUserUpdateDetails;
@@ -1622,10 +1612,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CompanyEntityDetailsViewModel(INavigationContext context) : this(context, true)
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context)
+            : base(entity, context, false, true, true)
         {
         }
 
+        /// <summary>
+        /// The base receives a new empty CompanyEntityDetails, so Entity is non-null from
+        /// construction onward. The property guards matter only if Entity is later replaced with
+        /// null.
+        /// </summary>
         public CompanyEntityDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new CompanyEntityDetails(), context, true, isStartMarkingDirty, true)
         {
             // Runs after base construction, so Entity already exists when initialisation logic
@@ -1654,6 +1650,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CompanyEntityDetailsViewModel(CompanyEntityDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CompanyEntityDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public bool IsTermsAndConditionDoc
         {
             get { return _isTermsAndConditionDoc; }
@@ -1662,5 +1667,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isTermsAndConditionDoc = value;
                 RaisePropertyChanged(() => IsTermsAndConditionDoc);
             }
+        }
     }
 }

@@ -125,10 +125,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _showBelvitoCatalogAvailableIcon;
 		private bool _isRootNode;
 
-		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context) : this(entity, context, true)
-		{
-		}
-
 		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, bool isStartMarkingDirty) :
 			base(entity, context, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
@@ -2515,6 +2511,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
+		public ComponentCategoryTreeResponseViewModel(INavigationContext context) : this(context, true)
+		{
+		}
+
 		public string BreadCrumb
 		{
 			get { return _breadCrumb; }
@@ -2543,9 +2547,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				_isRootNode = value;
 				RaisePropertyChanged(() => IsRootNode);
 			}
-
-		public ComponentCategoryTreeResponseViewModel(INavigationContext context) : this(context, true)
-		{
+		}
 	}
 
 }

@@ -11,23 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CoordinateDetailResponseViewModel : BaseEntityWrapper<CoordinateDetailResponse>
     {
-        public CoordinateDetailResponseViewModel(Services.INavigationContext context)
-            : this(context, true)
-        {
-        }
-
-        public CoordinateDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(new CoordinateDetailResponse(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public CoordinateDetailResponseViewModel(CoordinateDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         /// <summary>
         /// Read-only and built fresh on each read from City, State and RegionName, so it never goes
         /// stale but raises no change notice of its own. Blank or whitespace parts are dropped
@@ -547,16 +530,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? VesselRotationAngleNegation
-        {
-            get { return _vesselRotationAngleNegation; }
-            set
-            {
-                _vesselRotationAngleNegation = value;
-                RaisePropertyChanged(() => VesselRotationAngleNegation);
-            }
-        }
-
         public Telerik.Windows.Controls.Map.Location Location
         {
             get
@@ -567,6 +540,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _location = value;
                 RaisePropertyChanged(() => Location);
+            }
+        }
+        public CoordinateDetailResponseViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public CoordinateDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CoordinateDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CoordinateDetailResponseViewModel(CoordinateDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public int? VesselRotationAngleNegation
+        {
+            get { return _vesselRotationAngleNegation; }
+            set
+            {
+                _vesselRotationAngleNegation = value;
+                RaisePropertyChanged(() => VesselRotationAngleNegation);
             }
         }
     }

@@ -115,11 +115,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get => Entity != null && Entity.AccumulatorComments != null && Entity.AccumulatorComments.Any();
         }
 
+        public CrewAccumulatorDetailViewModel(CrewAccumulatorDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
 
         public CrewAccumulatorDetailViewModel(CrewAccumulatorDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
-        public CrewAccumulatorDetailViewModel(CrewAccumulatorDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
         {
         }
     }

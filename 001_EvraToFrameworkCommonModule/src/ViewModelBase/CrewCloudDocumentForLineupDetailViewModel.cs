@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Constants;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -392,6 +391,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         public CrewCloudDocumentForLineupDetailViewModel(CrewCloudDocumentForLineupDetail entity, INavigationContext context)
             : base(entity, context, false, true, true)
+        {
+        }
+        #endregion
 
         public int SrNum
         {

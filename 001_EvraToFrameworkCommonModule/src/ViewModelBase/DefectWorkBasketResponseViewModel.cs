@@ -29,12 +29,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectWorkBasketResponseViewModel : BaseEntityWrapper<DefectWorkBasketResponse>
     {
-        public DefectWorkBasketResponseViewModel(DefectWorkBasketResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         private bool _navigateToRwd = false;
         private bool _isSelected = false;
         private bool _isOverDueVisible = false;
@@ -1377,9 +1371,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string CountryCode
         {
             get { return Entity != null ? Entity.CountryCode : default(string); }
-        public string StatusDescription
-        {
-            get { return Entity != null ? Entity.StatusDescription : default(string); }
             set
             {
                 if (Entity != null)
@@ -1441,6 +1432,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PortName);
+                }
+            }
+        }
+        public string StatusDescription
+        {
+            get { return Entity != null ? Entity.StatusDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
                     if (!object.Equals(Entity.StatusDescription, value))
                     {
                         Entity.StatusDescription = value;
@@ -1450,6 +1451,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public DefectWorkBasketResponseViewModel(DefectWorkBasketResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public bool IsAlreadyLinked
         {
             get { return _isAlreadyLinked; }
@@ -1459,6 +1466,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsAlreadyLinked);
             }
         }
-
     }
 }

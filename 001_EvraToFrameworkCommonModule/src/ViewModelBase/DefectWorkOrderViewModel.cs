@@ -43,12 +43,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectWorkOrderViewModel : BaseEntityWrapper<DefectWorkOrder>
     {
-        public DefectWorkOrderViewModel(DefectWorkOrder entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         #region Fields
 
         private string _vesselId;
@@ -2899,9 +2893,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DefectWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(new DefectWorkOrder(), context, true)
         public DefectWorkOrderViewModel(DefectWorkOrder entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DefectWorkOrderViewModel(DefectWorkOrder entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DefectWorkOrderViewModel(INavigationContext context) : this(context, true)
         {
         }
 

@@ -1797,16 +1797,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       _requestDocumentCommand = null;
       CleanupThumbnail();
       base.Cleanup();
-
-        public SubModuleCategory SelectedCategory
-        {
-            get { return _selectedCategory; }
-            set
-            {
-                _selectedCategory = value;
-                RaisePropertyChanged(() => SelectedCategory);
-            }
-        }
     }
     #endregion
 
@@ -1930,6 +1920,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DocumentDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public DocumentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DocumentDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+        public SubModuleCategory SelectedCategory
+        {
+            get { return _selectedCategory; }
+            set
+            {
+                _selectedCategory = value;
+                RaisePropertyChanged(() => SelectedCategory);
+            }
+        }
+
         public bool IsReplicateToVesssel
         {
             get { return Entity != null ? Entity.IsReplicateToVesssel : default(bool); }
@@ -1945,24 +1964,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.IsReplicateToVesssel);
                 }
             }
-        }
-
-        public DocumentDetailViewModel(INavigationContext context)
-            : base(new DocumentDetail(), context, true)
-        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public DocumentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new DocumentDetail(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
         }
 
         /// <summary>

@@ -9,17 +9,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DrillCampaignVesselSearchDetailViewModel : BaseEntityWrapper<DrillCampaignVesselSearchDetail>
     {
-        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         bool _isOverDue;
         DrillCampaignStatus? _statusEnum;
         KPI _statusColor;
@@ -784,16 +773,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isDeactivatedByOffice; }
             set { Set(() => IsDeactivatedByOffice, ref _isDeactivatedByOffice, value); }
         }
-        public bool IsAlreadyLinked
-        {
-            get { return _isAlreadyLinked; }
-            set
-            {
-                _isAlreadyLinked = value;
-                RaisePropertyChanged(() => IsAlreadyLinked);
-            }
-        }
-
 
         public bool IsOverDue
         {
@@ -823,6 +802,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _statusShortCode; }
             set { Set(() => StatusShortCode, ref _statusShortCode, value); }
+        }
+        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DrillCampaignVesselSearchDetailViewModel(DrillCampaignVesselSearchDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public bool IsAlreadyLinked
+        {
+            get { return _isAlreadyLinked; }
+            set
+            {
+                _isAlreadyLinked = value;
+                RaisePropertyChanged(() => IsAlreadyLinked);
+            }
         }
     }
 }

@@ -24,12 +24,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class GenericHazardsDetailViewModel : BaseEntityWrapper<GenericHazardsDetail>
     {
-        public GenericHazardsDetailViewModel(GenericHazardsDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         #region [--Variables ---]
 
         public Action ExternalRaiseCommand;
@@ -1053,6 +1047,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsOfficeTemplate
         {
             get { return Entity != null ? Entity.IsOfficeTemplate : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsOfficeTemplate, value))
+                    {
+                        Entity.IsOfficeTemplate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOfficeTemplate);
+                }
+            }
+        }
+        public GenericHazardsDetailViewModel(GenericHazardsDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public int SerialNumber
         {
             get { return _serialNumber; }
@@ -1070,15 +1083,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.IsOfficeTemplate, value))
-                    {
-                        Entity.IsOfficeTemplate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsOfficeTemplate);
-                }
-            }
-        }
                     if (!Equals(Entity.RagId, value))
                     {
                         Entity.RagId = value;
@@ -1122,6 +1126,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
     }
 }

@@ -11,16 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GenericScheduleTaskMappedRankViewModel : BaseEntityWrapper<GenericScheduleTaskMappedRank>
     {
-        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region Public Properties
 
         /// <summary>
@@ -251,6 +241,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 DeleteCommandChanges = null;
 
             base.Cleanup();
+        }
+        #endregion
+
+        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public GenericScheduleTaskMappedRankViewModel(GenericScheduleTaskMappedRank entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
 
         public GenericScheduleTaskMappedRankViewModel(INavigationContext context) : this(context, true)

@@ -23,17 +23,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazardsDetailViewModel : BaseEntityWrapper<HazardsDetail>
     {
-        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         public Action ExternalRaiseCommand;
 
         /// <summary>
@@ -1041,9 +1030,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public bool HazardActiveStatus
-        {
-            get { return Entity != null ? Entity.HazardActiveStatus : default(bool); }
 
         private OperationalManualsCollectionViewModel _selectedOperationalManuals;
 
@@ -1060,6 +1046,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string InitialHazardRiskFactor
         {
             get { return Entity != null ? Entity.InitialHazardRiskFactor : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InitialHazardRiskFactor, value))
+                    {
+                        Entity.InitialHazardRiskFactor = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InitialHazardRiskFactor);
+                }
+            }
+        }
+        public bool HazardActiveStatus
+        {
+            get { return Entity != null ? Entity.HazardActiveStatus : default(bool); }
             set
             {
                 if (Entity != null)
@@ -1092,7 +1094,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 if (Entity != null)
                 {
                     if (!object.Equals(Entity.ReportedBy, value))
-                    if (!Equals(Entity.ReportedBy, value))
                     {
                         Entity.ReportedBy = value;
                         AddConditionalIsDirty();
@@ -1115,15 +1116,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.IsControlMeasureMandatory);
-                    RaisePropertyChanged(() => ReportedBy);
-                    if (!object.Equals(Entity.InitialHazardRiskFactor, value))
-                    {
-                        Entity.InitialHazardRiskFactor = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.InitialHazardRiskFactor);
                 }
             }
+        }
+        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public HazardsDetailViewModel(HazardsDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
         }
     }
 

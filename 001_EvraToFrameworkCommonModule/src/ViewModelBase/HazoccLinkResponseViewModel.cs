@@ -22,15 +22,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazoccLinkResponseViewModel : BaseEntityWrapper<HazoccLinkResponse>
     {
-        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context)
-            : this(entity, context, true)
+        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context) : this(entity, context, true)
         {
         }
 
-        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+        public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
-            OnInitialised();
+            this.OnInitialised();
+        }
 
         #region Members
 
@@ -683,26 +682,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnAssociationRelatedIdChanging(ref string value);
         partial void OnAssociationRelatedIdChanged();
 
-        public bool IsDeleted
-        {
-            get { return _isDeleted; }
-            set
-            {
-                _isDeleted = value;
-                RaisePropertyChanged(() => IsDeleted);
-            }
-        }
-
-        public bool IsOffhireIncident
-        {
-            get { return _isOffhireIncident; }
-            set
-            {
-                _isOffhireIncident = value;
-                RaisePropertyChanged(() => IsOffhireIncident);
-            }
-        }
-
         public DateTime StartDate
         {
             get { return _startDate; }
@@ -773,6 +752,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
         public bool IsHazoccSelectionEnable
         {
             get { return _isHazoccSelectionEnable; }
@@ -781,6 +770,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isHazoccSelectionEnable = value;
                 RaisePropertyChanged(() => IsHazoccSelectionEnable);
             }
+        }
+
+        public bool IsOffhireIncident
+        {
+            get { return _isOffhireIncident; }
+            set
+            {
+                _isOffhireIncident = value;
+                RaisePropertyChanged(() => IsOffhireIncident);
+            }
+        }
 
         public HazoccLinkResponseViewModel(INavigationContext context) : this(context, true)
         {

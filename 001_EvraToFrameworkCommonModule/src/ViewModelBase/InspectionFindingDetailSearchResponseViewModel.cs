@@ -570,6 +570,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsHidden);
             }
         }
+
         public KPI ManageActionColor
         {
             get { return _manageActionColor; }
@@ -579,6 +580,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ManageActionColor);
             }
         }
-
     }
 }

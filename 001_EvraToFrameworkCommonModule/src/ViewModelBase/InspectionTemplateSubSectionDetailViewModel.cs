@@ -14,16 +14,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InspectionTemplateSubSectionDetailViewModel : BaseEntityWrapper<InspectionTemplateSubSectionDetail>
     {
-        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         /// <summary>
         /// Replaced as a whole on each load rather than filled in place, and torn down in Cleanup.
         /// </summary>
@@ -453,8 +443,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         public InspectionTemplateSubSectionDetailViewModel(INavigationContext context)
             : base(new InspectionTemplateSubSectionDetail(), context, true, true, true)
+        {
+        }
+        public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
         {
         }
     }

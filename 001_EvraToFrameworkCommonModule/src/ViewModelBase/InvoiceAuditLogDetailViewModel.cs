@@ -9,17 +9,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InvoiceAuditLogDetailViewModel : BaseEntityWrapper<InvoiceAuditLogDetail>
     {
-        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         /// <summary>
         /// Formatted date-only text of LogDateUTC, filled once at construction.
         /// </summary>
@@ -218,6 +207,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context = null)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Starts from a new, empty InvoiceAuditLogDetail. The flags passed to the base decide
         /// whether edits start being tracked as dirty.
@@ -253,6 +248,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _localDate = value;
                 RaisePropertyChanged(() => LocalDate);
             }
+        }
+        public InvoiceAuditLogDetailViewModel(InvoiceAuditLogDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
 
         public string UTCDate

@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.VesselSharedService;
-using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -19,27 +18,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedDefectWorkOrderDetailViewModel : BaseEntityWrapper<LinkedDefectWorkOrderDetail>
     {
-        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
-        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-
-        public LinkedDefectWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        #endregion
-
-        private bool _showUnlinkButton;
-        private bool _showLinkTypeTag;
-        private string _tagText;
-        private string _actionTitle;
-        private bool _showActionTitle;
-
         /// <summary>
         /// Field declared in this part; any use of it lies outside what is shown here.
         /// </summary>
@@ -618,9 +596,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectWorkOrderDetailViewModel(LinkedDefectWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public LinkedDefectWorkOrderDetailViewModel(INavigationContext context) : this(context, true)
         {
         }
+
+        public LinkedDefectWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedDefectWorkOrderDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        #endregion
+
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
+
         #region Link display
 
         public bool ShowUnlinkButton
@@ -652,8 +654,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _showActionTitle; }
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
-
-        #endregion
     }
 
 }

@@ -7,29 +7,14 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
-using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedJsaDetailViewModel : BaseEntityWrapper<Contracts.Custom.Common.LinkedJsaDetail>
     {
-        #region Constructors
-
-        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-
-        public LinkedJsaDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Contracts.Custom.Common.LinkedJsaDetail(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        #endregion
-
         #region Properties
 
         public Action CloseSpecificsPopupAction;
@@ -771,6 +756,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DuplicateLinks);
             }
         }
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set
+            {
+                _isDeleted = value;
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
+
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
 
         public string VesselId
         {
@@ -792,14 +792,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool IsDeleted
+        public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
-            get { return _isDeleted; }
-            set
-            {
-                _isDeleted = value;
-                RaisePropertyChanged(() => IsDeleted);
-            }
+            OnInitialised();
+        }
+
+        public LinkedJsaDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Contracts.Custom.Common.LinkedJsaDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -28,21 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class LinkedWorkOrderDetailViewModel : BaseEntityWrapper<LinkedWorkOrderDetail>
     {
-        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
-        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-        private bool _showUnlinkButton;
-        private bool _showLinkTypeTag;
-        private string _tagText;
-        private string _actionTitle;
-        private bool _showActionTitle;
-
         #region Public Properties
         public string SourceId
         {
@@ -707,6 +692,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Action<bool> OnWorkOrderUnmapped;
 
+        #endregion Command
+
+        #endregion ViewModel Public Properties
+
+        #region Constructor
+
+        /// <summary>
+        /// A fresh, empty entity is used, so every wrapped property reads null until data is
+        /// loaded. The flags are only worked out when SetDetails is called.
+        /// </summary>
         public LinkedWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedWorkOrderDetail(), context, true, isStartMarkingDirty, true)
         {
             this.OnInitialised();
@@ -1369,6 +1364,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _mappedJsa; }
             set { Set(() => MappedJsa, ref _mappedJsa, value); }
+        }
+
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
 
         public string RescheduleType
         {
@@ -1386,6 +1387,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
+
+        public LinkedWorkOrderDetailViewModel(LinkedWorkOrderDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #region Link display
 
         public bool ShowUnlinkButton
@@ -1417,7 +1429,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _showActionTitle; }
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
-
-        #endregion
     }
 }

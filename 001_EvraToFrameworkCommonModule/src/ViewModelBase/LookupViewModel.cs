@@ -9,17 +9,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LookupViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Common.Lookup>, IDragData
     {
-        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region public properties
         /// <summary>
         /// This callback is invoked with this instance when selection changes. It stays null unless
@@ -164,6 +153,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        #endregion
+
+        #region Constructor
+        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
 
         /// <summary>
         /// A new empty Lookup starts with IsAccessible false, so OnInitialised always enables it
@@ -219,6 +216,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isLookupEnabled = value;
                 RaisePropertyChanged(() => IsLookupEnabled);
             }
+        }
+
+        public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+           OnInitialised();
         }
     }
 }

@@ -19,7 +19,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /**Additional namespaces can be added***/
     public partial class MOCTaskPermitViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit>
     {
-        private bool _canOpenAttachments;
         /// <summary>
         /// Raised when the entity first becomes dirty (see OnIsDirtyChanged) and on attachment
         /// changes, so the owning screen can react to edits made in this permit.
@@ -726,13 +725,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool IsFromJSA
         public MOCTaskPermitViewModel()
         {
         }
 
         public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, INavigationContext context)
             : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+        private bool _canOpenAttachments;
+
+        public bool IsFromJSA
         {
             get { return Entity != null ? Entity.IsFromJSA : default(bool); }
             set

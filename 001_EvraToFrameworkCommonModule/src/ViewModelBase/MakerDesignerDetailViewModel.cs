@@ -8,7 +8,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MakerDesignerDetailViewModel : BaseEntityWrapper<MakerDesignerDetail>
     {
-        private bool _canOpenUsageDialog;
         #region Private field(s)
 
         /// <summary>
@@ -226,14 +225,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
-        public bool CanOpenUsageDialog
-        {
-            get { return _canOpenUsageDialog; }
-            set
-            {
-                _canOpenUsageDialog = value;
-                RaisePropertyChanged(() => CanOpenUsageDialog);
-            }
         public MakerDesignerDetailViewModel(MakerDesignerDetail entity, INavigationContext context) : this(entity, context, true)
         {
         }
@@ -245,6 +236,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public MakerDesignerDetailViewModel(INavigationContext context) : this(context, true)
         {
+        }
+        private bool _canOpenUsageDialog;
+
+        #endregion
+
+        public bool CanOpenUsageDialog
+        {
+            get { return _canOpenUsageDialog; }
+            set
+            {
+                _canOpenUsageDialog = value;
+                RaisePropertyChanged(() => CanOpenUsageDialog);
+            }
         }
     }
 }

@@ -100,6 +100,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Declared but never read or written in this class.
         /// </summary>
         private bool _isChecked;
+        public OilGradeTypeDetailViewModel(OilGradeTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
 
         public bool IsChecked
         {
@@ -109,10 +113,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isChecked = value;
                 RaisePropertyChanged(() => IsChecked);
             }
-        }
-        public OilGradeTypeDetailViewModel(OilGradeTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
         }
 
     }}

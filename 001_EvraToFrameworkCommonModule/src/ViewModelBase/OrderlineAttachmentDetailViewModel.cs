@@ -854,22 +854,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
-        {
-            CleanupProgess();
-        }
-
-        /// <summary>
-        /// Detaches and drops the indicator, so the next download builds a fresh one. Runs on the
-        /// UI dispatcher because it can follow an await and Progress is bound to the view.
-        /// </summary>
-        private void CleanupProgess()
-        {
-            System.Windows.Application.Current.Dispatcher.Invoke(() =>
-            {
-                Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
-                Progress = null;
-            }
         public OrderlineAttachmentDetailViewModel(OrderlineAttachmentDetail entity, INavigationContext context) : this(entity, context, true)
         {
         }
@@ -886,6 +870,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OrderlineAttachmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new OrderlineAttachmentDetail(), context, true, isStartMarkingDirty, true)
         {
+        }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
+        /// <summary>
+        /// Detaches and drops the indicator, so the next download builds a fresh one. Runs on the
+        /// UI dispatcher because it can follow an await and Progress is bound to the view.
+        /// </summary>
+        private void CleanupProgess()
+        {
+            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            {
                 if (Progress != null)
                 {
                     Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;

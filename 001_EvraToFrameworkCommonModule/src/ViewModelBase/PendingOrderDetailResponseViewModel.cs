@@ -8,16 +8,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PendingOrderDetailResponseViewModel : BaseEntityWrapper<PendingOrderDetailResponse>
     {
-        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region public properties
 
         #region edit command properties
@@ -170,7 +160,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-
         public string VesselId
         {
             get { return _vesselId; }
@@ -189,6 +178,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _componentId = value;
                 RaisePropertyChanged(() => ComponentId);
             }
+        }
+
+        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+        public PendingOrderDetailResponseViewModel(PendingOrderDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

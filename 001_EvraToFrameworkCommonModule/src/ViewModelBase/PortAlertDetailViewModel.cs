@@ -28,17 +28,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PortAlertDetailViewModel : BaseEntityWrapper<PortAlertDetail>
     {
         private bool _canViewLogs;
-        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
-        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         #region Variables
 
         public Action ExternalChanges;
@@ -1081,6 +1070,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PortAlertDetailViewModel(PortAlertDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
 
         public DateTime? StartDate
         {
@@ -1091,6 +1090,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => StartDate);
             }
         }
-
     }
 }

@@ -21,11 +21,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PortCallwithPortAlertViewModel : BaseEntityWrapper<PortCallwithPortAlert>
     {
         private bool _canViewLogs;
-        public PortCallwithPortAlertViewModel(PortCallwithPortAlert entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         /// <summary>
         /// These are taken from the entity at construction and are not refreshed when the entity
         /// changes later.
@@ -615,6 +610,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanViewLogs);
             }
         }
+        public PortCallwithPortAlertViewModel(PortCallwithPortAlert entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public bool HasAcknowledge
         {
             get { return _hasAcknowledge; }
@@ -624,6 +624,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasAcknowledge);
             }
         }
-
     }
 }

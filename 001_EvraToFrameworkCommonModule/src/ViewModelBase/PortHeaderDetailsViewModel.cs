@@ -445,16 +445,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public PortHeaderDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(new PortHeaderDetails(), context, true)
+        public PortHeaderDetailsViewModel(PortHeaderDetails entity, INavigationContext context) : this(entity, context, true)
         {
         }
 
-        public PortHeaderDetailsViewModel(PortHeaderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-
         public PortHeaderDetailsViewModel(PortHeaderDetails entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PortHeaderDetailsViewModel(INavigationContext context) : this(context, true)
         {
         }
 

@@ -13,16 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         private bool _canViewOrder;
         private bool _canNavigateMemo;
-        public PortOrderDetailViewModel(Contracts.Custom.PortPlanning.PortOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
-
-        public PortOrderDetailViewModel(Contracts.Custom.PortPlanning.PortOrderDetail entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         /// <summary>
         /// Every wrapped property below follows one pattern. The setter does nothing while no
         /// entity is attached. It marks the record dirty only when the value actually differs. It
@@ -574,6 +564,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canNavigateMemo = value;
                 RaisePropertyChanged(() => CanNavigateMemo);
             }
+        }
+        public PortOrderDetailViewModel(Contracts.Custom.PortPlanning.PortOrderDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PortOrderDetailViewModel(Contracts.Custom.PortPlanning.PortOrderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
         }
     }
 }

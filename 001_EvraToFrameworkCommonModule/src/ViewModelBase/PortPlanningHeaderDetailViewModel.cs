@@ -15,13 +15,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningHeaderDetailViewModel : BaseEntityWrapper<PortPlanningHeaderDetail>
     {
-        private bool _canOpenPortCall;
-        private bool _canOpenPortServices;
-        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         private int _remainingDays;
         private bool _isActivityStatusVisible;
 
@@ -734,6 +727,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public PortPlanningHeaderDetailViewModel(PortPlanningHeaderDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PortPlanningHeaderDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+        private bool _canOpenPortCall;
+        private bool _canOpenPortServices;
+
         public bool CanOpenPortCall
         {
             get { return _canOpenPortCall; }
@@ -752,12 +755,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canOpenPortServices = value;
                 RaisePropertyChanged(() => CanOpenPortServices);
             }
-        }
-
-        public PortPlanningHeaderDetailViewModel(INavigationContext context)
-            : base(new PortPlanningHeaderDetail(), context, true)
-        {
-            OnInitialised();
         }
     }
 }

@@ -29,15 +29,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningReportViewModel : BaseEntityWrapper<PortPlanningReport>
     {
-        private bool _canOpenPortServices;
-        private bool _canGetCharterDetails;
-        private bool _canOpenPortCall;
-        private bool _canOpenVoyageReporting;
-        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region Fields
 
         /// <summary>
@@ -668,6 +659,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Wraps an existing report entity. The third base argument is false here, while the other
+        /// constructor passes true along with a new entity.
+        /// </summary>
         public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             this.OnInitialised();
@@ -1102,6 +1101,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public PortPlanningReportViewModel(PortPlanningReport entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public PortPlanningReportViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+        private bool _canOpenPortServices;
+        private bool _canGetCharterDetails;
+        private bool _canOpenPortCall;
+        private bool _canOpenVoyageReporting;
+
         public bool CanOpenPortServices
         {
             get { return _canOpenPortServices; }
@@ -1140,9 +1151,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canOpenVoyageReporting = value;
                 RaisePropertyChanged(() => CanOpenVoyageReporting);
             }
-
-        public PortPlanningReportViewModel(INavigationContext context) : this(context, true)
-        {
         }
     }
 }

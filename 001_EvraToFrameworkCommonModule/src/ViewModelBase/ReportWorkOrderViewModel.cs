@@ -35,8 +35,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ReportWorkOrderViewModel : BaseEntityWrapper<ReportWorkOrder>
     {
-        private bool _canNavigateViewPerformanceParameters;
-        private Lookup _selectedSymtom;
         int _linkedHazoccCount;
         public Action OnAttachmentCollectionChanged;
         public Action WorkDoneDateChanged;
@@ -4241,6 +4239,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        private bool _canNavigateViewPerformanceParameters;
+        private Lookup _selectedSymtom;
         public bool IsViewTrendButtonVisible
         {
             get { return _isViewTrendButtonVisible; }

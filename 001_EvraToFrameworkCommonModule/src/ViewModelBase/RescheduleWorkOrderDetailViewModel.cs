@@ -32,9 +32,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RescheduleWorkOrderDetailViewModel : BaseEntityWrapper<RescheduleWorkOrderDetail>, IWizardSharedData
     {
-        private bool _canViewJobHistory;
-        private bool _canEditSupportingWorkOrder;
-        private LinkedDryDockReponse _linkedDrydockDetail;
 
         #region Variables
         #region Actions
@@ -2524,6 +2521,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        private bool _canViewJobHistory;
+        private bool _canEditSupportingWorkOrder;
+        private LinkedDryDockReponse _linkedDrydockDetail;
 
         public bool IsReopenCommentVisible
         {

@@ -1,36 +1,16 @@
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Framework.Resource.Properties;
 using System;
 using EvraTo.Contracts.Custom.Risk_Assessment;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RiskTypeDetailViewModel : BaseEntityWrapper<RiskTypeDetail>
     {
-        #region Constructors
-
-        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public RiskTypeDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new RiskTypeDetail(), context, true, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        #endregion
-
         KPI _riskTypeColor;
         string _raShortCode;
         /// <summary>
@@ -178,6 +158,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RiskTypeColor = GetColorBrush(RAT_Risk);
             RAShortCode = SetRiskShort(RAT_Type, RAT_Risk);
         }
+
+        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        public RiskTypeDetailViewModel(RiskTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public RiskTypeDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public RiskTypeDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RiskTypeDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
         public KPI RiskTypeColor
         {
             get { return _riskTypeColor; }
@@ -203,9 +205,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.RAShortCode);
                 }
             }
-
-        public RiskTypeDetailViewModel(INavigationContext context) : this(context, true)
-        {
         }
     }
 }

@@ -612,13 +612,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public ScheduleTaskHSERiskViewModel(ScheduleTaskHSERisk entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
-        public string Impact
-        {
-            get { return Entity == null ? default(string) : Entity.Impact; }
         public string HsvId
         {
             get
@@ -629,11 +622,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!Equals(Entity.Impact, value))
-                    {
-                        Entity.Impact = value;
-                        AddConditionalIsDirty();
-                    }
                     if (!(Object.Equals(Entity.HsvId, value)))
                     {
                         Entity.HsvId = value;
@@ -645,12 +633,53 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string Impact
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.Impact;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.Impact, value)))
+                    {
+                        Entity.Impact = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Impact);
+                }
+            }
+        }
+
         public string TaskName
         {
             get
             {
                 return (Entity == null) ? default(string) : Entity.TaskName;
             }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.TaskName, value)))
+                    {
+                        Entity.TaskName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TaskName);
+                }
+            }
+        }
+
+        public ScheduleTaskHSERiskViewModel(ScheduleTaskHSERisk entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
 
         public string PstId
         {

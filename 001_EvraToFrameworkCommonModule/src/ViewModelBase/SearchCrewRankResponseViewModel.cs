@@ -172,6 +172,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        public SearchCrewRankResponseViewModel(SearchCrewRankResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+        #endregion
+
         public bool IsSelectionEnable
         {
             get { return _isSelectionEnable; }
@@ -180,11 +186,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isSelectionEnable = value;
                 RaisePropertyChanged(() => IsSelectionEnable);
             }
-        }
-
-        public SearchCrewRankResponseViewModel(SearchCrewRankResponse entity, INavigationContext context)
-            : base(entity, context)
-        {
         }
     }
 }

@@ -418,7 +418,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             SetResponsibility();
             SetFullName();
             SetAppraiserFlag();
-
+            #endregion
+        }
         public bool IsUnsycnCrewMember
         {
             get
@@ -430,9 +431,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isUnsycnCrewMember = value;
                 RaisePropertyChanged(() => IsUnsycnCrewMember);
             }
-        }
-
-            #endregion
         }
         private RelayCommand _navigateCrewPersonalDetailsCommand;
         public RelayCommand NavigateCrewPersonalDetailsCommand

@@ -14,17 +14,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UserDefinedListLibraryResponseViewModel : BaseEntityWrapper<UserDefinedListLibraryResponse>
     {
-        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region Delegates
 
         /// <summary>
@@ -426,7 +415,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        #endregion Public Properties
 
+        #region Constructor
+
+        /// <summary>
+        /// The entity is always a fresh empty object, so on this path QalId, QalIdParent and Param1
+        /// are still empty when OnInitialised reads them.
+        /// </summary>
         public UserDefinedListLibraryResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new UserDefinedListLibraryResponse(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();
@@ -702,6 +698,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnIsAttachmentRequiredChanged();
         partial void OnIsCommentRequiredChanged();
 
+        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public UserDefinedListLibraryResponseViewModel(UserDefinedListLibraryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public UserDefinedListLibraryResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public Lookup SelectedColor
         {
             get { return _selectedColor; }
@@ -710,8 +720,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _selectedColor = value;
                 RaisePropertyChanged(() => SelectedColor);
             }
-
-        public UserDefinedListLibraryResponseViewModel(INavigationContext context) : this(context, true)
-        {
+        }
     }
 }

@@ -550,6 +550,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isTempCrew = value;
                 RaisePropertyChanged(() => IsTempCrew);
             }
+        }
+
         public UserDetailsViewModel(UserDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

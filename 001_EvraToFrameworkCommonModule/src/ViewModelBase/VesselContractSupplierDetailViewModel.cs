@@ -608,10 +608,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.CoyId = value;
                         AddConditionalIsDirty();
-                        OnCoyIdChanged();
                     }
                     RaisePropertyChanged(() => CoyId);
-                    RaisePropertyChanged(() => this.CoyId);
                 }
             }
         }
@@ -627,30 +625,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.OrderNo = value;
                         AddConditionalIsDirty();
-                        OnOrderNoChanged();
                     }
                     RaisePropertyChanged(() => OrderNo);
-                }
-            }
-        }
-                    RaisePropertyChanged(() => this.OrderNo);
-                }
-            }
-        }
-
-        public string AccId
-        {
-            get { return Entity != null ? Entity.AccId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.AccId, value))
-                    {
-                        Entity.AccId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.AccId);
                 }
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 
@@ -13,8 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselPreviewViewModel : BaseEntityWrapper<VesselPreview>
     {
-        #region Constructors
-
         public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
         {
         }
@@ -34,8 +31,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselPreviewViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
         {
         }
-
-        #endregion
 
         #region Public Properties
 
@@ -432,5 +427,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         private string _vcsId;
+
+        #endregion Public Properties
     }
 }

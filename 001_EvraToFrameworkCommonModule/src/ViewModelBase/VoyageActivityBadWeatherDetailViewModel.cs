@@ -10,24 +10,12 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Services;
 using VoyageActivityBadWeatherDetail = EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VoyageActivityBadWeatherDetailViewModel : BaseEntityWrapper<VoyageActivityBadWeatherDetail>
     {
-        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         /// <summary>
         /// Compared with PlaId by string equality; an empty or whitespace PlaId is treated the same
         /// as this value in the alert flags below.
@@ -703,23 +691,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         public string PosId
         {
             get { return _posid; }
             set { Set(() => PosId, ref _posid, value); }
-        }
-            set
-            {
-                _posid = value;
-                RaisePropertyChanged(() => PosId);
-            }
-        }
-
-        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-
-        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context) : this(entity, context, true)
-        {
         }
 
         public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context, bool isStartMarkingDirty)

@@ -14,7 +14,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _hasCPDates;
         private string _vesselId;
         private bool _isCharterOverlapped;
-        private bool _isValidCharter;
         private bool _isPassengerVessel;
         private bool _isOffShoreVessel;
 
@@ -330,6 +329,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, true, true)
         {
             OnInitialised();
+        }
+        private bool _isValidCharter;
+
         /// <summary>
         /// True when the charter has crew and does not overlap another charter.
         /// </summary>

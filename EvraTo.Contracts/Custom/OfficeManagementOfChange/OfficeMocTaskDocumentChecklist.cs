@@ -20,10 +20,10 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public string ChecklistStatusDescription { get; set; }
-        [DataMember]
         public bool IsRequired { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
+        [DataMember]
+        public string ChecklistStatusDescription { get; set; }
     }
 }

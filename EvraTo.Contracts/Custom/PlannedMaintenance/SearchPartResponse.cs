@@ -105,6 +105,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public bool IsPartSelectable { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
+        [DataMember]
         public string SsnId { get; set; }
     }
 }

@@ -49,6 +49,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         public string RAT_Risk { get; set; }
         [DataMember]
         public bool IsOfficeTemplate { get; set; }
+        [DataMember]
         public int RghNumber { get; set; }
     }
 }

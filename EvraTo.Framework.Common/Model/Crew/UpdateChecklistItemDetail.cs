@@ -7,15 +7,15 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class UpdateChecklistItemDetail
     {
         [DataMember]
-        public string SubTypeId { get; set; }
-        [DataMember]
         public List<string> CrewIds { get; set; }
         [DataMember]
-        public bool IsVesselInShipMoney { get; set; }
+        public string SubTypeId { get; set; }
         [DataMember]
         public string SourceId { get; set; }
         [DataMember]
         public string VesselId { get; set; }
+        [DataMember]
+        public bool IsVesselInShipMoney { get; set; }
         [DataMember]
         public bool IsOnlyAmountDetailsChanged { get; set; }
         [DataMember]

@@ -766,6 +766,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
                 RaisePropertyChanged(() => SequenceNo);
             }
         }
+
+        public QuestionDetailsResponseViewModel(QuestionDetailsResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 		public bool BooleanAnswerNo
 		{
 			get { return _booleanAnswerNo; }
@@ -875,10 +881,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
 				RaisePropertyChanged(() => UserDefinedListValues);
 			}
 		}
-
-        public QuestionDetailsResponseViewModel(QuestionDetailsResponse entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
 	}
 }

@@ -1052,7 +1052,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         RelayCommand _viewDocumentRequestHistoryCommand;
 
         #endregion Properties
-
         public AttachmentParameters Parameters
         {
             get { return _parameters; }
@@ -1060,16 +1059,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             {
                 _parameters = value;
                 RaisePropertyChanged(() => Parameters);
-            }
-        }
-
-        public int AttachmentCount
-        {
-            get { return _attachmentCount; }
-            set
-            {
-                _attachmentCount = value;
-                RaisePropertyChanged(() => AttachmentCount);
             }
         }
 
@@ -1090,6 +1079,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
             {
                 _showApplicableToOffice = value;
                 RaisePropertyChanged(() => ShowApplicableToOffice);
+            }
+        }
+
+        public int AttachmentCount
+        {
+            get { return _attachmentCount; }
+            set
+            {
+                _attachmentCount = value;
+                RaisePropertyChanged(() => AttachmentCount);
             }
         }
 
@@ -1130,8 +1129,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                 RaisePropertyChanged(() => CloudEntityExtensionDetails);
             }
         }
-            set { _parameters = value; }
-        }
-
     }
 }

@@ -1013,273 +1013,175 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         public AuxiliaryListLookupControlViewModel Aux7Lookup
         {
             get { return _aux7Lookup; }
-            set
-            {
-                _aux7Lookup = value;
-                RaisePropertyChanged(() => Aux7Lookup);
-            }
             set { Set(() => Aux7Lookup, ref _aux7Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Aux8Lookup
         {
             get { return _aux8Lookup; }
-            set
-            {
-                _aux8Lookup = value;
-                RaisePropertyChanged(() => Aux8Lookup);
-            }
             set { Set(() => Aux8Lookup, ref _aux8Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Aux9Lookup
         {
             get { return _aux9Lookup; }
-            set
-            {
-                _aux9Lookup = value;
-                RaisePropertyChanged(() => Aux9Lookup);
-            }
             set { Set(() => Aux9Lookup, ref _aux9Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel DepartmentLookup
         {
             get { return _departmentLookup; }
-            set
-            {
-                _departmentLookup = value;
-                RaisePropertyChanged(() => DepartmentLookup);
-            }
             set { Set(() => DepartmentLookup, ref _departmentLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel EmployeeLookup
         {
             get { return _employeeLookup; }
-            set
-            {
-                _employeeLookup = value;
-                RaisePropertyChanged(() => EmployeeLookup);
-            }
             set { Set(() => EmployeeLookup, ref _employeeLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel EntityVesselLookup
         {
             get { return _entityVesselLookup; }
-            set
-            {
-                _entityVesselLookup = value;
-                RaisePropertyChanged(() => EntityVesselLookup);
-            }
             set { Set(() => EntityVesselLookup, ref _entityVesselLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel ExpenseLookup
         {
             get { return _expenseLookup; }
-            set
-            {
-                _expenseLookup = value;
-                RaisePropertyChanged(() => ExpenseLookup);
-            }
             set { Set(() => ExpenseLookup, ref _expenseLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel GroupLookup
         {
             get { return _groupLookup; }
-            set
-            {
-                _groupLookup = value;
-                RaisePropertyChanged(() => GroupLookup);
-            }
             set { Set(() => GroupLookup, ref _groupLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Hfmc1Lookup
         {
             get { return _hfmc1Lookup; }
-            set
-            {
-                _hfmc1Lookup = value;
-                RaisePropertyChanged(() => Hfmc1Lookup);
-            }
             set { Set(() => Hfmc1Lookup, ref _hfmc1Lookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel Hfmc3Lookup
         {
             get { return _hfmc3Lookup; }
-            set
-            {
-                _hfmc3Lookup = value;
-                RaisePropertyChanged(() => Hfmc3Lookup);
-            }
             set { Set(() => Hfmc3Lookup, ref _hfmc3Lookup, value); }
         }
 
         public bool IsAuxiliaryAux7Required
         {
             get { return _isAuxiliaryAux7Required; }
-            set
-            {
-                _isAuxiliaryAux7Required = value;
-                RaisePropertyChanged(() => IsAuxiliaryAux7Required);
-            }
             set { Set(() => IsAuxiliaryAux7Required, ref _isAuxiliaryAux7Required, value); }
         }
 
         public bool IsAuxiliaryAux8Required
         {
             get { return _isAuxiliaryAux8Required; }
-            set
-            {
-                _isAuxiliaryAux8Required = value;
-                RaisePropertyChanged(() => IsAuxiliaryAux8Required);
-            }
             set { Set(() => IsAuxiliaryAux8Required, ref _isAuxiliaryAux8Required, value); }
         }
 
         public bool IsAuxiliaryAux9Required
         {
             get { return _isAuxiliaryAux9Required; }
-            set
-            {
-                _isAuxiliaryAux9Required = value;
-                RaisePropertyChanged(() => IsAuxiliaryAux9Required);
-            }
             set { Set(() => IsAuxiliaryAux9Required, ref _isAuxiliaryAux9Required, value); }
         }
 
         public bool IsAuxiliaryDepartmentRequired
         {
             get { return _isAuxiliaryDepartmentRequired; }
-            set
-            {
-                _isAuxiliaryDepartmentRequired = value;
-                RaisePropertyChanged(() => IsAuxiliaryDepartmentRequired);
-            }
             set { Set(() => IsAuxiliaryDepartmentRequired, ref _isAuxiliaryDepartmentRequired, value); }
         }
 
         public bool IsAuxiliaryEmployeeRequired
         {
             get { return _isAuxiliaryEmployeeRequired; }
-            set
-            {
-                _isAuxiliaryEmployeeRequired = value;
-                RaisePropertyChanged(() => IsAuxiliaryEmployeeRequired);
-            }
-        public bool IsAuxiliaryGeneral1Required
-        {
-            get { return _isAuxiliaryGeneral1Required; }
-            set { _isAuxiliaryGeneral1Required = value; }
-        }
-
-        public bool IsAuxiliaryGeneral3Required
-        {
-            get { return _isAuxiliaryGeneral3Required; }
-            set { _isAuxiliaryGeneral3Required = value; }
-        }
-
-        public bool IsAuxiliaryInsuranceClaimRequired
-        {
-            get { return _isAuxiliaryInsuranceClaimRequired; }
-            set { _isAuxiliaryInsuranceClaimRequired = value; }
-        }
-
-        public bool IsAuxiliaryNationalityRequired
-        {
-            get { return _isAuxiliaryNationalityRequired; }
-            set { _isAuxiliaryNationalityRequired = value; }
-        }
-
-        public bool IsAuxiliaryRankRequired
-        {
-            get { return _isAuxiliaryRankRequired; }
-            set { _isAuxiliaryRankRequired = value; }
-        }
-
-        public bool IsAuxiliarySeasonalRequired
-        {
-            get { return _isAuxiliarySeasonalRequired; }
-            set { _isAuxiliarySeasonalRequired = value; }
-        }
-
-        public bool IsAuxiliaryVesselRequired
-        {
-            get { return _isAuxiliaryVesselRequired; }
-            set { _isAuxiliaryVesselRequired = value; }
             set { Set(() => IsAuxiliaryEmployeeRequired, ref _isAuxiliaryEmployeeRequired, value); }
         }
 
         public bool IsAuxiliaryEntityVesselRequired
         {
             get { return _isAuxiliaryEntityVesselRequired; }
-            set
-            {
-                _isAuxiliaryEntityVesselRequired = value;
-                RaisePropertyChanged(() => IsAuxiliaryEntityVesselRequired);
-            }
             set { Set(() => IsAuxiliaryEntityVesselRequired, ref _isAuxiliaryEntityVesselRequired, value); }
         }
 
         public bool IsAuxiliaryExpenseRequired
         {
             get { return _isAuxiliaryExpenseRequired; }
-            set
-            {
-                _isAuxiliaryExpenseRequired = value;
-                RaisePropertyChanged(() => IsAuxiliaryExpenseRequired);
-            }
             set { Set(() => IsAuxiliaryExpenseRequired, ref _isAuxiliaryExpenseRequired, value); }
+        }
+
+        public bool IsAuxiliaryGeneral1Required
+        {
+            get { return _isAuxiliaryGeneral1Required; }
+            set { Set(() => IsAuxiliaryGeneral1Required, ref _isAuxiliaryGeneral1Required, value); }
+        }
+
+        public bool IsAuxiliaryGeneral3Required
+        {
+            get { return _isAuxiliaryGeneral3Required; }
+            set { Set(() => IsAuxiliaryGeneral3Required, ref _isAuxiliaryGeneral3Required, value); }
         }
 
         public bool IsAuxiliaryGroupRequired
         {
             get { return _isAuxiliaryGroupRequired; }
-            set
-            {
-                _isAuxiliaryGroupRequired = value;
-                RaisePropertyChanged(() => IsAuxiliaryGroupRequired);
-            }
             set { Set(() => IsAuxiliaryGroupRequired, ref _isAuxiliaryGroupRequired, value); }
         }
 
         public bool IsAuxiliaryHfmc1Required
         {
             get { return _isAuxiliaryHfmc1Required; }
-            set
-            {
-                _isAuxiliaryHfmc1Required = value;
-                RaisePropertyChanged(() => IsAuxiliaryHfmc1Required);
-            }
             set { Set(() => IsAuxiliaryHfmc1Required, ref _isAuxiliaryHfmc1Required, value); }
         }
 
         public bool IsAuxiliaryHfmc3Required
         {
             get { return _isAuxiliaryHfmc3Required; }
-            set
-            {
-                _isAuxiliaryHfmc3Required = value;
-                RaisePropertyChanged(() => IsAuxiliaryHfmc3Required);
-            }
-            set { _isAuxiliaryEntityVesselRequired = value; }
             set { Set(() => IsAuxiliaryHfmc3Required, ref _isAuxiliaryHfmc3Required, value); }
+        }
+
+        public bool IsAuxiliaryInsuranceClaimRequired
+        {
+            get { return _isAuxiliaryInsuranceClaimRequired; }
+            set { Set(() => IsAuxiliaryInsuranceClaimRequired, ref _isAuxiliaryInsuranceClaimRequired, value); }
+        }
+
+        public bool IsAuxiliaryNationalityRequired
+        {
+            get { return _isAuxiliaryNationalityRequired; }
+            set { Set(() => IsAuxiliaryNationalityRequired, ref _isAuxiliaryNationalityRequired, value); }
         }
 
         public bool IsAuxiliaryProjectRequired
         {
             get { return _isAuxiliaryProjectRequired; }
-            set
-            {
-                _isAuxiliaryProjectRequired = value;
-                RaisePropertyChanged(() => IsAuxiliaryProjectRequired);
-            }
-            set { _isAuxiliaryProjectRequired = value; }
+            set { Set(() => IsAuxiliaryProjectRequired, ref _isAuxiliaryProjectRequired, value); }
+        }
+
+        public bool IsAuxiliaryRankRequired
+        {
+            get { return _isAuxiliaryRankRequired; }
+            set { Set(() => IsAuxiliaryRankRequired, ref _isAuxiliaryRankRequired, value); }
+        }
+
+        public bool IsAuxiliarySeasonalRequired
+        {
+            get { return _isAuxiliarySeasonalRequired; }
+            set { Set(() => IsAuxiliarySeasonalRequired, ref _isAuxiliarySeasonalRequired, value); }
+        }
+
+        public bool IsAuxiliaryVesselRequired
+        {
+            get { return _isAuxiliaryVesselRequired; }
+            set { Set(() => IsAuxiliaryVesselRequired, ref _isAuxiliaryVesselRequired, value); }
+        }
+
+        public AuxiliaryListLookupControlViewModel ProjectLookup
+        {
+            get { return _projectLookup; }
+            set { Set(() => ProjectLookup, ref _projectLookup, value); }
         }
 
         public AuxiliaryListLookupControlViewModel InsuranceClaimsLookup
@@ -1322,66 +1224,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         {
             get { return _general3Lookup; }
             set { _general3Lookup = value; }
-            set { Set(() => IsAuxiliaryProjectRequired, ref _isAuxiliaryProjectRequired, value); }
         }
 
-        public AuxiliaryListLookupControlViewModel ProjectLookup
-        {
-            get { return _projectLookup; }
-            set
-            {
-                _projectLookup = value;
-                RaisePropertyChanged(() => ProjectLookup);
-            }
-        }
-            set { _projectLookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel GroupLookup
-        {
-            get { return _groupLookup; }
-            set { _groupLookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel ExpenseLookup
-        {
-            get { return _expenseLookup; }
-            set { _expenseLookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel Aux7Lookup
-        {
-            get { return _aux7Lookup; }
-            set { _aux7Lookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel Aux8Lookup
-        {
-            get { return _aux8Lookup; }
-            set { _aux8Lookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel Aux9Lookup
-        {
-            get { return _aux9Lookup; }
-            set { _aux9Lookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel Hfmc1Lookup
-        {
-            get { return _hfmc1Lookup; }
-            set { _hfmc1Lookup = value; }
-        }
-
-        public AuxiliaryListLookupControlViewModel Hfmc3Lookup
-        {
-            get { return _hfmc3Lookup; }
-            set { _hfmc3Lookup = value; }
-        }
-
-            set { Set(() => ProjectLookup, ref _projectLookup, value); }
-        }
         public AuxiliaryDetail AuxiliaryBeforeEdit { get; set; }
-
     }
 }

@@ -10,17 +10,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
 {
     public partial class MaintainerRiskAssessmentDetailViewModel : BaseEntityWrapper<MaintainerRiskAssessmentDetail>
     {
-        public MaintainerRiskAssessmentDetailViewModel(MaintainerRiskAssessmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public MaintainerRiskAssessmentDetailViewModel(MaintainerRiskAssessmentDetail entity, INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region Fields
 
         /// <summary>
@@ -662,6 +651,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMaintainerRA
                 isExpandable = value;
                 RaisePropertyChanged(() => IsExpandable);
             }
+        }
+        public MaintainerRiskAssessmentDetailViewModel(MaintainerRiskAssessmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public MaintainerRiskAssessmentDetailViewModel(MaintainerRiskAssessmentDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
         }
     }
 }

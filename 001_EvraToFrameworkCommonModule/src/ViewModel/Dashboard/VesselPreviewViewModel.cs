@@ -1290,18 +1290,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
                 _lastReported = value;
                 RaisePropertyChanged(() => LastReported);
             }
-        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
-        {
         }
 
         public Location Location
@@ -1350,6 +1338,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
         private bool CanNavigateVesselDashboard()
         {
             return Entity != null && !string.IsNullOrWhiteSpace(Entity.Id);
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
+        {
         }
     }
 }

@@ -18,6 +18,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data {
 
         public ExpanderHeaderViewModel(INavigationContext context, string title)
             : base(context)
+        {
+            _title = title;
+        }
 
         public string Title {
             get { return _title; }

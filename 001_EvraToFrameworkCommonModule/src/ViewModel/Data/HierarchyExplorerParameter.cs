@@ -22,15 +22,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private string _sourceId;
         private string _sourceReferenceId;
         private bool _isDisableComponent;
-        private string _popupOriginModule;
-        private string _hierarchyTemplateId;
-        private bool _showMasterTree;
-        private string _componentId;
         private bool _showSelectedComponent;
         private string _selectedComponentId;
-        private string _selectedTopSystemAreaId;
-        private bool _isPopupOpen;
-        private bool? _showMarketPlaceIcon;
+        private string _popupOriginModule;
         #endregion
 
         #region Properties...
@@ -44,16 +38,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string SourceId { get { return _sourceId; } set { Set(() => SourceId, ref _sourceId, value); } }
         public string SourceReferenceId { get { return _sourceReferenceId; } set { Set(() => SourceReferenceId, ref _sourceReferenceId, value); } }
         public bool IsDisableComponent { get { return _isDisableComponent; } set { Set(() => IsDisableComponent, ref _isDisableComponent, value); } }
-
-        public string PopupOriginModule { get { return _popupOriginModule; } set { Set(() => PopupOriginModule, ref _popupOriginModule, value); } }
-        public string HierarchyTemplateId { get { return _hierarchyTemplateId; } set { Set(() => HierarchyTemplateId, ref _hierarchyTemplateId, value); } }
-        public bool ShowMasterTree { get { return _showMasterTree; } set { Set(() => ShowMasterTree, ref _showMasterTree, value); } }
-        public string ComponentId { get { return _componentId; } set { Set(() => ComponentId, ref _componentId, value); } }
         public bool ShowSelectedComponent { get { return _showSelectedComponent; } set { Set(() => ShowSelectedComponent, ref _showSelectedComponent, value); } }
         public string SelectedComponentId { get { return _selectedComponentId; } set { Set(() => SelectedComponentId, ref _selectedComponentId, value); } }
-        public string SelectedTopSystemAreaId { get { return _selectedTopSystemAreaId; } set { Set(() => SelectedTopSystemAreaId, ref _selectedTopSystemAreaId, value); } }
-        public bool IsPopupOpen { get { return _isPopupOpen; } set { Set(() => IsPopupOpen, ref _isPopupOpen, value); } }
-        public bool? ShowMarketPlaceIcon { get { return _showMarketPlaceIcon; } set { Set(() => ShowMarketPlaceIcon, ref _showMarketPlaceIcon, value); } }
+        public string PopupOriginModule { get { return _popupOriginModule; } set { Set(() => PopupOriginModule, ref _popupOriginModule, value); } }
         #endregion
 
         #region Constructors...
@@ -71,6 +58,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _vesselName = vesselName;
             _selectType = selectType;
         }
-
+        private string _hierarchyTemplateId;
+        private bool _showMasterTree;
+        private string _componentId;
+        private string _selectedTopSystemAreaId;
+        private bool _isPopupOpen;
+        private bool? _showMarketPlaceIcon;
+        public string HierarchyTemplateId { get { return _hierarchyTemplateId; } set { Set(() => HierarchyTemplateId, ref _hierarchyTemplateId, value); } }
+        public bool ShowMasterTree { get { return _showMasterTree; } set { Set(() => ShowMasterTree, ref _showMasterTree, value); } }
+        public string ComponentId { get { return _componentId; } set { Set(() => ComponentId, ref _componentId, value); } }
+        public string SelectedTopSystemAreaId { get { return _selectedTopSystemAreaId; } set { Set(() => SelectedTopSystemAreaId, ref _selectedTopSystemAreaId, value); } }
+        public bool IsPopupOpen { get { return _isPopupOpen; } set { Set(() => IsPopupOpen, ref _isPopupOpen, value); } }
+        public bool? ShowMarketPlaceIcon { get { return _showMarketPlaceIcon; } set { Set(() => ShowMarketPlaceIcon, ref _showMarketPlaceIcon, value); } }
+        #endregion
     }
 }

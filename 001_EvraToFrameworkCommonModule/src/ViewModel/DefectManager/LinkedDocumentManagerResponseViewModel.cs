@@ -24,11 +24,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             this.OnCreated();
             this.OnInitialised();
         }
-        private bool _showUnlinkButton;
-        private bool _showLinkTypeTag;
-        private string _tagText;
-        private string _actionTitle;
-        private bool _showActionTitle;
 
         #region Properties
 
@@ -309,7 +304,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 return _navigateToFileCommand ?? (_navigateToFileCommand = new RelayCommand(this.NavigateToFile));
             }
         }
+        #endregion
 
+        #region Constructors
+
+        // Constructors
         public LinkedDocumentManagerResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LinkedDocumentManagerResponse(), context, true, isStartMarkingDirty, true)
         {
@@ -440,6 +439,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnUpdatedByChanged();
         partial void OnUpdatedOnChanging(ref DateTime? value);
         partial void OnUpdatedOnChanged();
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
 
         #region Link display
 
@@ -472,7 +476,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             get { return _showActionTitle; }
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
-
-        #endregion
     }
 }

@@ -38,11 +38,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             this.OnCreated();
             this.OnInitialised();
         }
-        private bool _showUnlinkButton;
-        private bool _showLinkTypeTag;
-        private string _tagText;
-        private string _actionTitle;
-        private bool _showActionTitle;
 
         #region properties
 
@@ -900,7 +895,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 Responsibility = AssignedToName;
             }
         }
+        #endregion commands
+        #region construction and destruction
 
+        /// <summary>
+        /// Creates a new instance of the LinkedInspectionFindingsResponseViewModel class, and creates the underlying Entity using 'new'
+        /// </summary>
+        /// <param name="context">NavigationContext which will be used to create the VMService member of this class</param>
+        /// <param name="isStartMarkingDirty">Whether instance should start marking itself as Dirty. Used when this instance is created during a props set operation, so new record will then start as dirty.</param>
         public LinkedInspectionFindingsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new LinkedInspectionFindingsResponse(), context, true, isStartMarkingDirty, true)
         {
@@ -1002,6 +1004,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnRoleNameChanged();
         partial void OnThirdPartyPositionChanging(ref string value);
         partial void OnThirdPartyPositionChanged();
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
 
         #region Link display
 
@@ -1034,7 +1041,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             get { return _showActionTitle; }
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
-
-        #endregion
     }
 }

@@ -19,12 +19,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
     public partial class VoyActivityDetailsResponseViewModel : BaseEntityWrapper<VoyActivityDetailsResponse>
     {
         private bool _canOpenPortServices;
-        public VoyActivityDetailsResponseViewModel(VoyActivityDetailsResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         #region Fields
 
         /// <summary>
@@ -822,6 +816,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine
                 _canOpenPortServices = value;
                 RaisePropertyChanged(() => CanOpenPortServices);
             }
+        }
+        public VoyActivityDetailsResponseViewModel(VoyActivityDetailsResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

@@ -14,6 +14,7 @@ using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Command;
 
 using EvraTo.DataServices.Shared.Enumerations;
+
 namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
 {
     public partial class DrillCampaignStatisticsResponseViewModel : BaseEntityWrapper<DrillCampaignStatisticsResponse>
@@ -559,6 +560,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         partial void OnTotalCountChanging(ref Int32 value);
         partial void OnTotalCountChanged();
 
+        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DrillCampaignStatisticsResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         private LandingPageDetails _selectedCountDetail;
 
         public LandingPageDetails SelectedCountDetail
@@ -593,20 +608,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
                 _overDueCountDetail = value;
                 RaisePropertyChanged(() => OverDueCountDetail);
             }
-        }
-
-        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public DrillCampaignStatisticsResponseViewModel(INavigationContext context) : this(context, true)
-        {
         }
     }
 }

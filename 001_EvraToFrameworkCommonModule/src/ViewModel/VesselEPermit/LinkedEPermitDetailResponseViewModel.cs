@@ -637,11 +637,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 		{
 		}
 
-		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-		{
-            OnInitialised();
-		}
-
+		/// <summary>
+		/// Initializes a new instance of the <see cref="LinkedEPermitDetailResponseViewModel"/> class.
+		/// </summary>
+		/// <param name="context">The context.</param>
+		/// <param name="isStartMarkingDirty">if set to <c>true</c> [is start marking dirty].</param>
 		public LinkedEPermitDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedEPermitDetailResponse(), context, true, isStartMarkingDirty, true)
 		{
 			// OnCreated runs before OnInitialised, so initialisation code can rely on whatever the
@@ -779,6 +779,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 
             // The base cleanup runs last, after this class has released its own references.
             base.Cleanup();
+		}
+
+		public LinkedEPermitDetailResponseViewModel(LinkedEPermitDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
 		}
 
 		public LinkedEPermitDetailResponseViewModel(INavigationContext context) : this(context, true)

@@ -9,8 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
     public partial class VoyageFuelConsumptionDetailsViewModel : BaseEntityWrapper<VoyageFuelConsumptionDetails>
     {
-        public VoyageFuelConsumptionDetailsViewModel(VoyageFuelConsumptionDetails entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+        public VoyageFuelConsumptionDetailsViewModel(VoyageFuelConsumptionDetails entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
 
         #region Constructors
         /// <summary>

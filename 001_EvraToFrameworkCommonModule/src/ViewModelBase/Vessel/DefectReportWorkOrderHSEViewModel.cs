@@ -14,17 +14,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         private string _responsibility;
         private string _hseImpact;
         private string _hseLikelihood;
-        public DefectReportWorkOrderHSEViewModel(DefectReportWorkOrderHSE entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public DefectReportWorkOrderHSEViewModel(DefectReportWorkOrderHSE entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
     private int _riskLevel;
     private KPI _riskColor;
     private string _riskLevelDescription;
@@ -372,6 +361,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                     RaisePropertyChanged(() => this.RnkId);
                 }
             }
+        }
+        public DefectReportWorkOrderHSEViewModel(DefectReportWorkOrderHSE entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public DefectReportWorkOrderHSEViewModel(DefectReportWorkOrderHSE entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
         }
   }
 }

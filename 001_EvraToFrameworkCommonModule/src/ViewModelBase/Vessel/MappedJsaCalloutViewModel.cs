@@ -352,6 +352,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             }
         }
 
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
+        }
+
         public WorkOrderJsaJobDetailViewModel Details
         {
             get { return _details; }
@@ -360,10 +366,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 _details = value;
                 RaisePropertyChanged(() => Details);
             }
-        public string VesselName
-        {
-            get { return _vesselName; }
-            set { Set(() => VesselName, ref _vesselName, value); }
         }
     }
 }

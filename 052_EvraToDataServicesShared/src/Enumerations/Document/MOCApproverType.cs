@@ -8,8 +8,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         Office,
         ThirdParty,
         VesselHead,
+        HO,
         Approver,
         Stakeholder,
-        HO,
     }
 }

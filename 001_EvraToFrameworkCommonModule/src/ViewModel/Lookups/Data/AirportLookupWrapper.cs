@@ -6,6 +6,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     public class AirportLookupWrapper : BaseScrollItem<SearchAirportResponse>
     {
         public AirportLookupWrapper(SearchAirportResponse entity) : base(entity)
+        {
+        }
 
         /// <summary>
         /// The separator appears only when both code and name are non-blank. Code "ABC" with no

@@ -17,6 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         }
 
         public PortLookupWrapper(PortDetail entity) : base(entity)
+        {
+        }
 
         /// <summary>
         /// Raised through RaiseSelectionChanged. Null means no listener.

@@ -11,7 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class UserDepartmentViewModel : BaseWrapper<Departments>
     {
-        public UserDepartmentViewModel(Departments department, INavigationContext context) : base(department, context)
+        public UserDepartmentViewModel(Departments department, INavigationContext context)
+            : base(department, context)
+        {
+        }
 
         /// <summary>
         /// The text shown comes from the enum's description rather than its name.

@@ -26,6 +26,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         {
         }
 
+        #endregion
+
         #region public Properties
 
         public string Display

@@ -20,12 +20,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         private bool _groupDeleted;
         private bool _categoryDeleted;
         private bool _typeDeleted;
-        private bool _showUnlinkButton;
-        private bool _showLinkTypeTag;
-        private string _tagText;
-        private string _actionTitle;
-        private bool _showActionTitle;
-
         #region Action
 
         public Action OnDeletedChanged;
@@ -392,6 +386,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
                 RaisePropertyChanged(() => TypeDeleted);
             }
         }
+        private bool _showUnlinkButton;
+        private bool _showLinkTypeTag;
+        private string _tagText;
+        private string _actionTitle;
+        private bool _showActionTitle;
     }
 
     public partial class LinkedDrillCampaignResponseViewModel
@@ -629,15 +628,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         /// The wrapped entity starts empty; OnCreated runs before OnInitialised so any entity data
         /// it loads is seen by the status and deactivation checks.
         /// </summary>
-        public LinkedDrillCampaignResponseViewModel(LinkedDrillCampaignResponse entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public LinkedDrillCampaignResponseViewModel(LinkedDrillCampaignResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
         public LinkedDrillCampaignResponseViewModel(INavigationContext context, Boolean isStartMarkingDirty)
             : base(new LinkedDrillCampaignResponse(), context, true, isStartMarkingDirty, true)
         {
@@ -894,39 +884,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
             OnDrillCampaignUnmapped = null;
             base.Cleanup();
         }
-
-        #region Link display
-
-        public bool ShowUnlinkButton
-        {
-            get { return _showUnlinkButton; }
-            set { Set(() => ShowUnlinkButton, ref _showUnlinkButton, value); }
-        }
-
-        public bool ShowLinkTypeTag
-        {
-            get { return _showLinkTypeTag; }
-            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
-        }
-
-        public string TagText
-        {
-            get { return _tagText; }
-            set { Set(() => TagText, ref _tagText, value); }
-        }
-
-        public string ActionTitle
-        {
-            get { return _actionTitle; }
-            set { Set(() => ActionTitle, ref _actionTitle, value); }
-        }
-
-        public bool ShowActionTitle
-        {
-            get { return _showActionTitle; }
-            set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
-        }
-
-        #endregion
     }
 }

@@ -20,6 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
         {
             this.SetContextVariableValue();
+        }
 
         public RelayCommand OpenCrewSelectDialogCommand
         {

@@ -20,6 +20,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         /// The values are loaded when the view first reads Items.
         /// </summary>
         public ReportDropDown(ReportParameter entity, INavigationContext context, Action raiseCommandChange, Action<DependentParameterValue> setDependentParameter)
+            : base(entity, context, raiseCommandChange, setDependentParameter, string.Empty)
+        {
+        }
 
         public List<GeneralParameterValueResponseViewModel> Items
         {

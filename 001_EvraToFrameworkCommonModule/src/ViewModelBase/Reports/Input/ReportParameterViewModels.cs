@@ -32,11 +32,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             this._reportId = reportId;
             this.SetContextVariableValue();
-        public ReportGeneralParameterValueMultiSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, string reportId, List<string> mappedIds)
-            : base(entity, context, raiseCommandChange, null, string.Empty)
-        {
-            _reportId = reportId;
-            _mappedIds = mappedIds;
         }
 
         #region OpenMultiSelectDialogCommand
@@ -116,6 +111,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             get { return _text; }
             set { Set(() => Text, ref _text, value); }
+        }
+
+        public ReportGeneralParameterValueMultiSelect(ReportParameter entity, INavigationContext context, Action raiseCommandChange, string reportId, List<string> mappedIds)
+            : base(entity, context, raiseCommandChange, null, string.Empty)
+        {
+            _reportId = reportId;
+            _mappedIds = mappedIds;
         }
     }
 
@@ -733,6 +735,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             get { return _dateTime; }
             set { Set(() => DateTime, ref _dateTime, value); }
+        }
+
         public InputMode InputMode
         {
             get { return _inputMode; }
