@@ -1377,9 +1377,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string CountryCode
         {
             get { return Entity != null ? Entity.CountryCode : default(string); }
-        public string StatusDescription
-        {
-            get { return Entity != null ? Entity.StatusDescription : default(string); }
             set
             {
                 if (Entity != null)
@@ -1390,6 +1387,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => CountryCode);
+                }
+            }
+        }
+
+        public string StatusDescription
+        {
+            get { return Entity != null ? Entity.StatusDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StatusDescription, value))
+                    {
+                        Entity.StatusDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StatusDescription);
                 }
             }
         }

@@ -2901,6 +2901,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DefectWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : base(new DefectWorkOrder(), context, true)
+        {
+            OnInitialised();
+        }
+
         public DefectWorkOrderViewModel(DefectWorkOrder entity, INavigationContext context) : this(entity, context, true)
         {
         }

@@ -1797,6 +1797,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       _requestDocumentCommand = null;
       CleanupThumbnail();
       base.Cleanup();
+    }
 
         public SubModuleCategory SelectedCategory
         {
@@ -1807,7 +1808,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedCategory);
             }
         }
-    }
     #endregion
 
         public bool IsTransferToOfficeEnabled
@@ -1949,14 +1949,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DocumentDetailViewModel(INavigationContext context)
             : base(new DocumentDetail(), context, true)
-        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context) : this(entity, context, true)
         {
+            OnInitialised();
         }
 
         public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+            : this(entity, context, null, null, isStartMarkingDirty)
         {
-            OnInitialised();
         }
 
         public DocumentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)

@@ -1053,6 +1053,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsOfficeTemplate
         {
             get { return Entity != null ? Entity.IsOfficeTemplate : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsOfficeTemplate, value))
+                    {
+                        Entity.IsOfficeTemplate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOfficeTemplate);
+                }
+            }
+        }
+
         public int SerialNumber
         {
             get { return _serialNumber; }
@@ -1070,15 +1084,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!object.Equals(Entity.IsOfficeTemplate, value))
-                    {
-                        Entity.IsOfficeTemplate = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsOfficeTemplate);
-                }
-            }
-        }
                     if (!Equals(Entity.RagId, value))
                     {
                         Entity.RagId = value;

@@ -252,6 +252,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+        #endregion
 
         public GenericScheduleTaskMappedRankViewModel(INavigationContext context) : this(context, true)
         {

@@ -22,6 +22,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public LinkedJsaDetailViewModel(Contracts.Custom.Common.LinkedJsaDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
 
         public LinkedJsaDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new Contracts.Custom.Common.LinkedJsaDetail(), context, true, isStartMarkingDirty, true)
         {

@@ -1364,6 +1364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _mappedJsa; }
             set { Set(() => MappedJsa, ref _mappedJsa, value); }
+        }
 
         public string RescheduleType
         {

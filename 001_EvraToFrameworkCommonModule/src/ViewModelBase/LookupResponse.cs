@@ -1157,14 +1157,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		} 
 
 
-        public InvoiceMemoResponseViewModel(InvoiceMemoResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+        public InvoiceLedgerStatusCodeViewModel(InvoiceLedgerStatusCode entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
         }
-
-		public InvoiceMemoResponseViewModel(InvoiceMemoResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
-			: base(entity, context)
-		{
-		}
     }
 }

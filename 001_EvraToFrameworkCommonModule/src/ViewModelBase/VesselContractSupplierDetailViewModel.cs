@@ -611,7 +611,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnCoyIdChanged();
                     }
                     RaisePropertyChanged(() => CoyId);
-                    RaisePropertyChanged(() => this.CoyId);
                 }
             }
         }
@@ -630,10 +629,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         OnOrderNoChanged();
                     }
                     RaisePropertyChanged(() => OrderNo);
-                }
-            }
-        }
-                    RaisePropertyChanged(() => this.OrderNo);
                 }
             }
         }

@@ -169,6 +169,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #endregion Public Properties
     }
 
     /// <summary>

@@ -25,6 +25,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public VesselPreviewViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselPreview(), context, true, isStartMarkingDirty, true)
+        {
+        }
 
         #region Public Properties
 
@@ -421,5 +423,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         private string _vcsId;
+
+        #endregion Public Properties
     }
 }

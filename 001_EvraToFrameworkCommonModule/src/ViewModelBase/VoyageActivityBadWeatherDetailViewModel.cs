@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Services;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -707,25 +706,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _posid; }
             set { Set(() => PosId, ref _posid, value); }
-        }
-            set
-            {
-                _posid = value;
-                RaisePropertyChanged(() => PosId);
-            }
-        }
-
-        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-
-        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
-        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
         }
 
         public VoyageActivityBadWeatherDetailViewModel(INavigationContext context) : this(context, true)

@@ -330,6 +330,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, true, true)
         {
             OnInitialised();
+        }
+
         /// <summary>
         /// True when the charter has crew and does not overlap another charter.
         /// </summary>

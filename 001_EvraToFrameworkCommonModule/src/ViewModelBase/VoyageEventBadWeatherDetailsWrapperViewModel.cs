@@ -49,5 +49,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
         }
+        #endregion
     }
 }

@@ -728,6 +728,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         {
             get { return _dateTime; }
             set { Set(() => DateTime, ref _dateTime, value); }
+        }
+
         public InputMode InputMode
         {
             get { return _inputMode; }
