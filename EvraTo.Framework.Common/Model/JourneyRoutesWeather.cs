@@ -21,6 +21,8 @@ namespace EvraTo.Framework.Common.Model
         [DataMember]
         public int SpeedBeaufort { get; set; }
         [DataMember]
+        public decimal SpeedMS { get; set; }
+        [DataMember]
         public DateTime? WeatherDate { get; set; }
         [DataMember]
         public string VesselImo { get; set; }

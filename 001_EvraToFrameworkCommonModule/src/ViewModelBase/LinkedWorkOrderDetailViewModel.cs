@@ -702,6 +702,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Action<bool> OnWorkOrderUnmapped;
 
+        #endregion Command
+
+        #endregion ViewModel Public Properties
+
+        #region Constructor
+
+        /// <summary>
+        /// A fresh, empty entity is used, so every wrapped property reads null until data is
+        /// loaded. The flags are only worked out when SetDetails is called.
+        /// </summary>
         public LinkedWorkOrderDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new LinkedWorkOrderDetail(), context, true, isStartMarkingDirty, true)
         {
             this.OnInitialised();

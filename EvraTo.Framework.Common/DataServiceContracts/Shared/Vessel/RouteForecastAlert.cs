@@ -1,6 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.Serialization;
+using Newtonsoft.Json;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.DataServices.Shared.Contracts.Vessel
 {
@@ -8,11 +9,17 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
     public class RouteForecastAlert
     {
         [DataMember]
-        public string WeatherWarning { get; set; }
+        public JourneyRoutesWeather WeatherWarning { get; set; }
         [DataMember]
         public string Imo { get; set; }
-        [DataMember]
-        public string VesselDetailsObj { get; set; }
+        /// <summary>
+        /// The vessel that VesselDetails describes as JSON; null when there is none.
+        /// </summary>
+        [IgnoreDataMember]
+        public VesselDetails VesselDetailsObj
+        {
+            get { return string.IsNullOrWhiteSpace(VesselDetails) ? null : JsonConvert.DeserializeObject<VesselDetails>(VesselDetails); }
+        }
         [DataMember]
         public string EndPortCoordinate { get; set; }
         [DataMember]
@@ -20,10 +27,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string EndPortName { get; set; }
         [DataMember]
-        public DateTime? JourneyCompletedDate { get; set; }
+        public DateTime JourneyCompletedDate { get; set; }
         [DataMember]
-        public DateTime? JourneyStartDate { get; set; }
-        public static string SpeedBeaufort { get; set; }
+        public DateTime JourneyStartDate { get; set; }
         [DataMember]
         public string StartPortCoordinate { get; set; }
         [DataMember]
@@ -31,7 +37,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public string StartPortName { get; set; }
         [DataMember]
-        public List<object> VesselDetails { get; set; }
+        public string VesselDetails { get; set; }
         [DataMember]
         public string VesselName { get; set; }
     }
