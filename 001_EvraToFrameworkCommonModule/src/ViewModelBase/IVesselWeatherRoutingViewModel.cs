@@ -5,5 +5,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public interface IVesselWeatherRoutingViewModel
     {
+        void NavigateVesselDashboard(string vesselId);
+
+        void NavigateVesselDetails(string vesselId);
+
+        void NavigateVoyageReporting(string vesselId, string vesselName);
     }
 }
