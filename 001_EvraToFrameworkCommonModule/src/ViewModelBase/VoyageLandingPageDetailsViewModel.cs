@@ -1560,6 +1560,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       OnInitialised();
     }
 
+    public VoyageLandingPageDetailsViewModel(VoyageLandingPageDetails entity, INavigationContext context) : this(entity, context, true)
+    {
+    }
+
     public VoyageLandingPageDetailsViewModel()
     {
     }

@@ -73,6 +73,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PMS_FUEL_OIL_GRADES = 25,
             [EnumValueData(Name = "PMS_UPN_UOM_UNITS", KeyValue = "PMS_UPN_UOM_UNITS")]
             PMS_UPN_UOM_UNITS = 26,
+            [EnumValueData(Name = "PMSOrders", KeyValue = "PMSOrders")]
+            PMSOrders = 27,
+            [EnumValueData(Name = "PNDORDERS", KeyValue = "PNDORDERS")]
+            PNDORDERS = 28,
+            [EnumValueData(Name = "VoyageBreakIn", KeyValue = "VoyageBreakIn")]
+            VoyageBreakIn = 29,
+            [EnumValueData(Name = "VST_VSS_ID", KeyValue = "VST_VSS_ID")]
+            VST_VSS_ID = 30,
+            [EnumValueData(Name = "CPR_VCR_ID", KeyValue = "CPR_VCR_ID")]
+            CPR_VCR_ID = 31,
+            [EnumValueData(Name = "VSQ_VQT_ID", KeyValue = "VSQ_VQT_ID")]
+            VSQ_VQT_ID = 32,
         }
 
 

@@ -385,5 +385,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         WaitingForApprover = 357,
         WaitingForSupervisorialApproval = 358,
         WaitingOperations = 359,
+        PartiallyPosted = 360,
+        PostedWithErrors = 361,
+        PendingSeafarersActionRequired = 362,
+        PostingAccepted = 363,
     }
 }
