@@ -348,6 +348,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// The view a drill and campaign statistics row is shown in, as the int ViewType it
+        /// carries; the numbers match DrillCampaignTableViewType (Details, ItemList, Vessel).
+        /// </summary>
+        public enum DrillCampaignLandingViewType
+        {
+            Vessel = 0,
+            Port = 1,
+            VesselDetail = 2
+        }
+
+        /// <summary>
         /// Values are implicit from 0 to 6, so inserting a member renumbers the ones after it. The
         /// first three Names equal their keys rather than being spaced labels.
         /// </summary>

@@ -58,6 +58,30 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache
         }
 
         /// <summary>
+        /// The one cache for this enum type, built on first use.
+        /// </summary>
+        public static EnumMetadataCache<TEnum> Instance
+        {
+            get { return _instance.Value; }
+        }
+
+        /// <summary>
+        /// Looks up the cached key value of an enum value.
+        /// </summary>
+        public bool TryGetKey(TEnum enumVal, out string key)
+        {
+            return _keyCache.TryGetValue(enumVal, out key);
+        }
+
+        /// <summary>
+        /// Looks up the cached description of an enum value.
+        /// </summary>
+        public bool TryGetDescription(TEnum enumVal, out string description)
+        {
+            return _descriptionCache.TryGetValue(enumVal, out description);
+        }
+
+        /// <summary>
         /// Builds a cache of int key values for the enum type if all keys are numeric.
         /// </summary>
         /// <returns>A ConcurrentDictionary mapping enum values to int keys.</returns>
