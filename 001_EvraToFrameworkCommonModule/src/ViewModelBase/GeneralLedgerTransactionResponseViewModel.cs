@@ -1398,22 +1398,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AuxiliaryEditable);
             }
         }
-
-        public string Auxiliary
-        {
-            get { return Entity != null ? Entity.Auxiliary : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.Auxiliary, value))
-                    {
-                        Entity.Auxiliary = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.Auxiliary);
-                }
-            }
-        }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
     public class VesselDischargeResponse
     {
         [DataMember]
-        public List<object> LogbookDetail { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse> LogbookDetail { get; set; }
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
@@ -80,6 +80,6 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public decimal? SewagePercent { get; set; }
         [DataMember]
-        public string SeempHeaderDetail { get; set; }
+        public List<EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP.SEEMPDetailResponse> SeempHeaderDetail { get; set; }
     }
 }

@@ -450,6 +450,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         }
 
         /// <summary>
+        /// The kind of auxiliary code this item was listed for.
+        /// </summary>
+        public Auxiliary AuxType
+        {
+            get { return _auxiliaryName; }
+        }
+
+        /// <summary>
         /// Gets the short code or identifier together with the description.
         /// </summary>
         /// <value>The short code and description.</value>
