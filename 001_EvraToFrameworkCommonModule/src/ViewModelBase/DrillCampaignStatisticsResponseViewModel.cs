@@ -66,6 +66,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public DrillCampaignStatisticsResponseViewModel(DrillCampaignStatisticsResponse entity, Services.INavigationContext navigationContext) : base(entity, navigationContext, false, true)
+        {
+            OnInitialised();
+        }
+
+        public DrillCampaignStatisticsResponseViewModel()
+        {
+        }
+
         #endregion Constructors
         #region Commands
         private int _value;
@@ -507,6 +516,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        public int Value
+        {
+            get { return _value; }
+            set
+            {
+                _value = value;
+                RaisePropertyChanged(() => Value);
+            }
+        }
 
         public int ViewType
         {

@@ -384,6 +384,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ParametersData = Paramters
             };
         }
+
+        private int setInactiveLogbookCount(EnvironmentLogbookStatisticResponse entity)
+        {
+            int count = 0;
+            if (entity != null)
+            {
+                count = entity.TotalEventCount;
+            }
+            return count;
+        }
         #endregion [SET ACTION DETAILS]
 
         #region [SET COLOR DETAILS]
