@@ -9,6 +9,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class JSAHazardDetailViewModel:EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAHazardDetail>
     {	
+        public JSAHazardDetailViewModel(EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAHazardDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public JSAHazardDetailViewModel(EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAHazardDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public JSAHazardDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAHazardDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public JSAHazardDetailViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public JSAHazardDetailViewModel()
+        {
+        }
+
+        /// <summary>
+        /// The risk or group the hazard is listed under (a risk number or a heading).
+        /// </summary>
+        public string ParentId
+        {
+            get { return _parentId; }
+            set
+            {
+                _parentId = value;
+                RaisePropertyChanged(() => ParentId);
+            }
+        }
+
 		#region Property Declaration
 		/// <summary>
 		/// Every wrapped property follows one pattern. With no Entity the getter returns the type
