@@ -50,6 +50,6 @@ namespace EvraTo.Contracts.Custom.InspectionComponent
         [DataMember]
         public string MappedComponents { get; set; }
         [DataMember]
-        public string SubSectionAttributes { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.Maintainer.InspectionTemplateSectionAttribute> SubSectionAttributes { get; set; }
     }
 }

@@ -58,6 +58,6 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string MappedComponents { get; set; }
         [DataMember]
-        public string SubSectionAttributes { get; set; }
+        public System.Collections.Generic.List<InspectionTemplateSectionAttribute> SubSectionAttributes { get; set; }
     }
 }

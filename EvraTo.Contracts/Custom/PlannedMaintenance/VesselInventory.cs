@@ -70,7 +70,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime? LastPurchaseDate { get; set; }
         [DataMember]
-        public string InventoryBarcodes { get; set; }
+        public List<InventoryBarcode> InventoryBarcodes { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]

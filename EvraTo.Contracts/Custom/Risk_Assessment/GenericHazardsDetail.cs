@@ -38,7 +38,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public int? RghLevel { get; set; }
         [DataMember]
-        public string GenHazardsBookmarkDetail { get; set; }
+        public List<GenericBookmarkDetail> GenHazardsBookmarkDetail { get; set; }
         [DataMember]
         public string RAT_ID { get; set; }
         [DataMember]
