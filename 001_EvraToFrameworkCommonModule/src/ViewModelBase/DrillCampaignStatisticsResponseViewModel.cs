@@ -517,6 +517,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Methods
 
+        public int SelectedType
+        {
+            get { return _selectedType; }
+            set
+            {
+                _selectedType = value;
+                RaisePropertyChanged(() => SelectedType);
+            }
+        }
+
         public int Value
         {
             get { return _value; }

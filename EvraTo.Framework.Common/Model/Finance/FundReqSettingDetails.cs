@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Finance
     public class FundReqSettingDetails
     {
         [DataMember]
-        public string ExtraInfo { get; set; }
+        public FundReqSettingExtraInfo ExtraInfo { get; set; }
         [DataMember]
         public DateTime? DueDate { get; set; }
         [DataMember]

@@ -322,9 +322,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             }
         }
 
-        public string ExtraInfo
+        public FundReqSettingExtraInfo ExtraInfo
         {
-            get { return Entity != null ? Entity.ExtraInfo : default(string); }
+            get { return Entity != null ? Entity.ExtraInfo : default(FundReqSettingExtraInfo); }
             set
             {
                 if (Entity != null)
