@@ -32,6 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _showLandedText = false;
         private bool _isReceivedItem = false;
         private bool _showCancelledText = false;
+        private bool _showAwaitingText = false;
 
         #region "Properties"
 
@@ -1015,6 +1016,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _landingFormStatusKPI = value;
                 RaisePropertyChanged(() => LandingFormStatusKPI);
+            }
+        }
+
+        public bool ShowAwaitingText
+        {
+            get { return _showAwaitingText; }
+            set
+            {
+                _showAwaitingText = value;
+                RaisePropertyChanged(() => ShowAwaitingText);
             }
         }
 

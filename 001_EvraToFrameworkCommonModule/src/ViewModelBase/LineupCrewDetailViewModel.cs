@@ -57,6 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private List<CrewCloudDocumentForLineupDetailViewModel> _crewCloudDocumentForLineupDetails;
         private bool _isCrewLineupAttachmentPopupOpen;
         private List<TorvalixJobApproverDetailsViewModel> _torvalixJobApprovers;
+        private bool _canShowOnboardTravelConfirmed;
         private bool _canShowOnboardTravelStatus;
         private bool _canShowOnboardTravelCancelled;
         private bool _canShowRelieverTravelStatus;
@@ -3627,6 +3628,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _torvalixJobApprovers = value;
                 RaisePropertyChanged(() => TorvalixJobApprovers);
+            }
+        }
+
+        public bool CanShowOnboardTravelConfirmed
+        {
+            get { return _canShowOnboardTravelConfirmed; }
+            set
+            {
+                _canShowOnboardTravelConfirmed = value;
+                RaisePropertyChanged(() => CanShowOnboardTravelConfirmed);
             }
         }
 
