@@ -149,21 +149,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
-        public string ChildDetail
+        public SpecialisedObservableCollection<VesselCrewTeamHierarchyResponseViewModel> ChildDetail
         {
-            get { return Entity != null ? Entity.ChildDetail : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ChildDetail, value))
-                    {
-                        Entity.ChildDetail = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ChildDetail);
-                }
-            }
+            get { return _childDetail; }
+            set { Set(() => ChildDetail, ref _childDetail, value); }
         }
 
         public SpecialisedObservableCollection<ITreeNode<VesselCrewTeamHierarchyResponseViewModel>> ChildDetails

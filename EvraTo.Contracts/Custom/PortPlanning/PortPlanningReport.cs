@@ -27,9 +27,9 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string PortName { get; set; }
         [DataMember]
-        public List<object> EventCodes { get; set; }
+        public List<string> EventCodes { get; set; }
         [DataMember]
-        public List<object> EventDates { get; set; }
+        public List<DateTime> EventDates { get; set; }
         [DataMember]
         public string PortId { get; set; }
         [DataMember]
