@@ -149,6 +149,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
+        private bool _isSelectionEnable;
+
+        /// <summary>
+        /// Whether the team can be picked in the hierarchy; worked out by SetSelectionEnable.
+        /// </summary>
+        public bool IsSelectionEnable
+        {
+            get { return _isSelectionEnable; }
+            set { Set(() => IsSelectionEnable, ref _isSelectionEnable, value); }
+        }
+
         public SpecialisedObservableCollection<VesselCrewTeamHierarchyResponseViewModel> ChildDetail
         {
             get { return _childDetail; }

@@ -113,9 +113,9 @@ namespace EvraTo.Contracts.Custom.LandingForm
         [DataMember]
         public LandingFormCompanyDetail FreightCompanyDetails { get; set; }
         [DataMember]
-        public List<string> EventCodes { get; set; }
+        public string EventCodes { get; set; }
         [DataMember]
-        public List<DateTime> EventDates { get; set; }
+        public string EventDates { get; set; }
         [DataMember]
         public string Events { get; set; }
         [DataMember]

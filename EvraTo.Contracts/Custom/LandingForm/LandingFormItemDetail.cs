@@ -168,9 +168,9 @@ namespace EvraTo.Contracts.Custom.LandingForm
         [DataMember]
         public bool IsLinkedWithRWD { get; set; }
         [DataMember]
-        public List<string> EventCodes { get; set; }
+        public string EventCodes { get; set; }
         [DataMember]
-        public List<DateTime> EventDates { get; set; }
+        public string EventDates { get; set; }
         [DataMember]
         public string Events { get; set; }
     }

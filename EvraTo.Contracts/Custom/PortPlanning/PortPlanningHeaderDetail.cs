@@ -29,9 +29,9 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]
-        public string EventCodes { get; set; }
+        public List<string> EventCodes { get; set; }
         [DataMember]
-        public string EventDates { get; set; }
+        public List<DateTime> EventDates { get; set; }
         [DataMember]
         public List<PositionListPreviewEvent> Events { get; set; }
         [DataMember]
