@@ -554,5 +554,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         none,
         LibraryVesselsByFleet = 550,
         Sparegroup,
+        EnvironmentalManagement,
     }
 }
