@@ -1385,6 +1385,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string StatusDescription
+        {
+            get { return Entity != null ? Entity.StatusDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.StatusDescription, value))
+                    {
+                        Entity.StatusDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.StatusDescription);
+                }
+            }
+        }
+
         public string DalIdFlagStatus
         {
             get { return Entity != null ? Entity.DalIdFlagStatus : default(string); }

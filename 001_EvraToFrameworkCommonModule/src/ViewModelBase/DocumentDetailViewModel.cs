@@ -1920,14 +1920,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public DocumentDetailViewModel(DocumentDetail entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+            : this(entity, context, null, null, isStartMarkingDirty)
         {
-            OnInitialised();
         }
 
         public DocumentDetailViewModel(INavigationContext context) : this(context, true)

@@ -149,21 +149,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
 
-        public string ChildDetail
+        private bool _isSelectionEnable;
+
+        /// <summary>
+        /// Whether the team can be picked in the hierarchy; worked out by SetSelectionEnable.
+        /// </summary>
+        public bool IsSelectionEnable
         {
-            get { return Entity != null ? Entity.ChildDetail : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.ChildDetail, value))
-                    {
-                        Entity.ChildDetail = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.ChildDetail);
-                }
-            }
+            get { return _isSelectionEnable; }
+            set { Set(() => IsSelectionEnable, ref _isSelectionEnable, value); }
+        }
+
+        public SpecialisedObservableCollection<VesselCrewTeamHierarchyResponseViewModel> ChildDetail
+        {
+            get { return _childDetail; }
+            set { Set(() => ChildDetail, ref _childDetail, value); }
         }
 
         public SpecialisedObservableCollection<ITreeNode<VesselCrewTeamHierarchyResponseViewModel>> ChildDetails

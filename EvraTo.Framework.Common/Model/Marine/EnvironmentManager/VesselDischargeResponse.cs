@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
     public class VesselDischargeResponse
     {
         [DataMember]
-        public List<object> LogbookDetail { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesselDashboard.EnvironmentLogbookStatisticResponse> LogbookDetail { get; set; }
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
