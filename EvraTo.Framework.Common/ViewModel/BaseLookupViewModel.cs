@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Called with the new text when the search text changes.
         /// </summary>
-        public event Action<string> OnCurrentSearchTextChanged;
+        public Action<string> OnCurrentSearchTextChanged;
 
         /// <summary>
         /// Gets the command that runs the search.

@@ -72,6 +72,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _parenRaiseCommandChanges();
         }
         /// <summary>
+        /// Clearing the lookup's search text clears the chosen item as well, so the blank-item
+        /// check reports it; while text is typed the chosen item stays until another is picked.
+        /// </summary>
+        private void OnCostSplitupTextChanged(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                CrewItemSelectedItemChanged(null);
+            }
+        }
+
+        /// <summary>
         /// Keeps the item name and id in step with the lookup. Clearing the selection blanks both
         /// but does not call the parent callback; only a non-null pick does.
         /// </summary>

@@ -76,6 +76,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Clearing the lookup's search text clears the chosen item as well, so the blank-item
+        /// check reports it; while text is typed the chosen item stays until another is picked.
+        /// </summary>
+        private void OnCostSplitupTextChanged(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                CrewItemSelectedItemChanged(null);
+            }
+        }
+
         private void CrewItemSelectedItemChanged(LookupViewModel item)
         {
             // A null selection clears both the name and the id so the blank-item validation fails,

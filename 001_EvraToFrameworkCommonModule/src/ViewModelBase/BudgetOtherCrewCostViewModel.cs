@@ -48,6 +48,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Method
 
         /// <summary>
+        /// Clearing the lookup's search text clears the chosen item as well, so the blank-item
+        /// check reports it; while text is typed the chosen item stays until another is picked.
+        /// </summary>
+        private void OnCostSplitupTextChanged(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                OnCostSplitupItemSelected(null);
+            }
+        }
+
+        /// <summary>
         /// A null lookup clears both the id and the description. The description then fails the
         /// "Crew Item cannot be blank." check.
         /// </summary>

@@ -88,6 +88,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region item events
 
         /// <summary>
+        /// Clearing the lookup's search text clears the chosen item as well, so the blank-item
+        /// check reports it; while text is typed the chosen item stays until another is picked.
+        /// </summary>
+        private void OnCostSplitupTextChanged(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                OnCostSplitupItemSelected(null);
+            }
+        }
+
+        /// <summary>
         /// A null lookup clears both the identifier and the name.
         /// </summary>
         private void OnCostSplitupItemSelected(LookupViewModel lookup)

@@ -1200,6 +1200,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isCourier = value;
                 RaisePropertyChanged(() => IsCourier);
             }
+        }
+
         public BunkerDetailViewModel(BunkerDetail entity, INavigationContext context) : this(entity, context, true)
         {
         }

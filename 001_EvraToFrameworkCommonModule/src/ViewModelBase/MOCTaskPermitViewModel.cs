@@ -726,13 +726,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public bool IsFromJSA
         public MOCTaskPermitViewModel()
         {
         }
 
         public MOCTaskPermitViewModel(EvraTo.Contracts.Custom.ManagementOfChange.MOCTaskPermit entity, INavigationContext context)
             : base(entity, context, false, true, true)
+        {
+        }
+
+        public bool IsFromJSA
         {
             get { return Entity != null ? Entity.IsFromJSA : default(bool); }
             set

@@ -234,6 +234,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canOpenUsageDialog = value;
                 RaisePropertyChanged(() => CanOpenUsageDialog);
             }
+        }
+
         public MakerDesignerDetailViewModel(MakerDesignerDetail entity, INavigationContext context) : this(entity, context, true)
         {
         }

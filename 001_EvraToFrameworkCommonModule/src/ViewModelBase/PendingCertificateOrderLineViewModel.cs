@@ -810,6 +810,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new PendingCertificateOrderLine(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();
+        }
+
         /// <summary>
         /// An edit to an attachment is passed on as a change to the row.
         /// </summary>

@@ -452,6 +452,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public PortHeaderDetailsViewModel(PortHeaderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
+        {
+        }
 
         public PortHeaderDetailsViewModel(PortHeaderDetails entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)

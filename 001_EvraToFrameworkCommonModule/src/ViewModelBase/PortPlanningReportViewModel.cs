@@ -1140,6 +1140,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canOpenVoyageReporting = value;
                 RaisePropertyChanged(() => CanOpenVoyageReporting);
             }
+        }
 
         public PortPlanningReportViewModel(INavigationContext context) : this(context, true)
         {

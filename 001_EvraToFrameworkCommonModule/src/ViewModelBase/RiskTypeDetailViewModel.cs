@@ -203,6 +203,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.RAShortCode);
                 }
             }
+        }
 
         public RiskTypeDetailViewModel(INavigationContext context) : this(context, true)
         {

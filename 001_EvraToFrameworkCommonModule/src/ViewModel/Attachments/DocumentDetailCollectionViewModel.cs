@@ -1130,8 +1130,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
                 RaisePropertyChanged(() => CloudEntityExtensionDetails);
             }
         }
-            set { _parameters = value; }
-        }
 
     }
 }

@@ -441,6 +441,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
             return SelectedSupplier != null && SelectedSupplier.Entity != null && SelectedCurrency != null &&
                 !string.IsNullOrWhiteSpace(SelectedCurrency.CurId) && !IsBusy;
         }
+        /// <summary>
+        /// Both office lookups report here. The chosen offices are read from the lookups when
+        /// saving, so a change only refreshes the commands.
+        /// </summary>
+        private void CompanyLookupSelectionChanged(BaseScrollItem<CompanySearchResponse> item)
+        {
+            RaiseCommandChanges();
+        }
+
         private void SetSelectedOffices(List<string> selectedOffices)
         {
             SelectedOffices = selectedOffices;

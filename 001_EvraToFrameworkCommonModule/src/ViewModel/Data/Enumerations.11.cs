@@ -73,6 +73,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PMS_FUEL_OIL_GRADES = 25,
             [EnumValueData(Name = "PMS_UPN_UOM_UNITS", KeyValue = "PMS_UPN_UOM_UNITS")]
             PMS_UPN_UOM_UNITS = 26,
+            [EnumValueData(Name = "IPR_VESSEL_INSPECTION", KeyValue = "IPR_VESSEL_INSPECTION")]
+            IPR_VESSEL_INSPECTION = 27,
+            [EnumValueData(Name = "IPR_VESSEL_INSPECTION_TYPE", KeyValue = "IPR_VESSEL_INSPECTION_TYPE")]
+            IPR_VESSEL_INSPECTION_TYPE = 28,
+            [EnumValueData(Name = "IPR_PC_PORT_SERVICE_SCHEDULE", KeyValue = "IPR_PC_PORT_SERVICE_SCHEDULE")]
+            IPR_PC_PORT_SERVICE_SCHEDULE = 29,
         }
 
 

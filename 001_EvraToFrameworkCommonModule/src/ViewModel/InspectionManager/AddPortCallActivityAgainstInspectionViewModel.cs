@@ -19,7 +19,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
 using EvraTo.Framework.Common.ViewModel;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 {
     public class AddPortCallActivityAgainstInspectionViewModel : BaseNavigationViewModel

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using System.Windows.Controls;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
@@ -360,6 +360,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 _details = value;
                 RaisePropertyChanged(() => Details);
             }
+        }
+
         public string VesselName
         {
             get { return _vesselName; }
