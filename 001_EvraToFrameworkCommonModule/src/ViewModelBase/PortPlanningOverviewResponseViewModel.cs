@@ -1696,6 +1696,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The owner opens port planning for this call (see RaiseOnOpenPortPlanning).
+        /// </summary>
+        private void OpenPortPlanning()
+        {
+            RaiseOnOpenPortPlanning();
+        }
+
+        private void OpenPortServices()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetPortServicesDialog());
+        }
+
+        private void ShowAgentInformation()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortCallAgentsDetails(NavigationContext, GetAgentPortCallParameter());
+        }
+
+        /// <summary>
         /// Invoked only when a handler is set. The owner receives this call's PosId.
         /// </summary>
         private void RaiseOnOpenPortPlanning()

@@ -172,6 +172,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             };
         }
         
+        /// <summary>
+        /// Opening the callout fetches the mapped analysis with its permits; when the number is
+        /// shown the constructor has already fetched them, and this fetches them again.
+        /// </summary>
+        private void MappedJsaDetails()
+        {
+            _ = GetJsaDetails();
+        }
+
+        private bool CanMappedJsaDetails()
+        {
+            return !string.IsNullOrWhiteSpace(_mappedJsaId);
+        }
+
+        /// <summary>
+        /// Opens the job safety analysis list filtered to the mapped job (see GetParameters).
+        /// </summary>
+        private void ViewJob()
+        {
+            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateJobSafetyAnalysisView(GetParameters());
+        }
+
+        private bool CanViewJob()
+        {
+            return !string.IsNullOrWhiteSpace(_mappedJsaId) && !IsBusy;
+        }
+
         private void SetJsaTooltip()
         {
             // With no JSA requirement the tooltip is left as it was and no change is raised.
