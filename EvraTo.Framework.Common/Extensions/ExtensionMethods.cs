@@ -154,6 +154,22 @@ namespace EvraTo.Framework.Common.Extensions
         }
 
         /// <summary>
+        /// Awaits the task, treating its cancellation as completion with the default result.
+        /// </summary>
+        public static async Task<T> WithCatchCancellation<T>(this Task<T> task)
+        {
+            try
+            {
+                return await task.ConfigureAwait(false);
+            }
+            catch (OperationCanceledException)
+            {
+                // A cancelled load is not an error; it yields no result.
+                return default(T);
+            }
+        }
+
+        /// <summary>
         /// Lets the task run without awaiting it; its failure is observed so it cannot end the process.
         /// </summary>
         public static void RunAndForget(this Task task)

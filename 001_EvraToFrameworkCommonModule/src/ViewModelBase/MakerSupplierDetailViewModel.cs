@@ -427,6 +427,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public MakerSupplierDetailViewModel(Contracts.Custom.MakerMaintainer.MakerSupplierDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         private void OnInitialised()
         {
             // Only messages sent with this instance's ID as the token reach SetSelectedOffices, so
@@ -465,6 +471,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return _viewOfficeCommand ?? (_viewOfficeCommand = new RelayCommand(NavigateViewOffice));
             }
+        }
+
+        /// <summary>
+        /// The office screen replies with the offices chosen for this supplier row.
+        /// </summary>
+        private void SetSelectedOffices(List<string> selectedOffices)
+        {
+            SelectedOffices = selectedOffices;
+            SetSelectedOfficeCount();
         }
 
         /// <summary>

@@ -35,6 +35,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #endregion
 
         #region Constructor
+        public MapRiskAssessmentDetailViewModel(INavigationContext context, bool isVisible)
+            : base(context)
+        {
+            IsVisible = isVisible;
+        }
+
         public MapRiskAssessmentDetailViewModel()
             : base(Services.Default.NavigationContext.DesignContext())
         {

@@ -403,6 +403,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         partial void OnCountryChanging(ref string value);
         partial void OnCountryChanged();
 
+        public YardDetailViewModel(YardDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public YardDetailViewModel(YardDetail entity, INavigationContext context)
             : base(entity, context)
         {

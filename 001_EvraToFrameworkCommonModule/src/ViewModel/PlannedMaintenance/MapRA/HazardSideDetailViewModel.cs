@@ -20,6 +20,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.MapRA
             }
         }
 
+        public HazardSideDetailViewModel(INavigationContext context, bool isVisible)
+            : base(context)
+        {
+            IsVisible = isVisible;
+        }
+
         public HazardSideDetailViewModel() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)

@@ -1,6 +1,7 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentViewModels
 {
     using EvraTo.Framework.Common.Module.ViewModelBase;
+    using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary> The OrderLine Attachment ViewModel. </summary>
@@ -8,6 +9,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentVie
     {
         /// <summary> backing for order line. </summary>
         private GoodReceiptDetailResponseViewModel _orderLine;
+
+        /// <summary> Wraps the order line whose attachments are shown. </summary>
+        public OrderLineAttachmentViewModel(INavigationContext context, GoodReceiptDetailResponseViewModel orderLine)
+            : base(context)
+        {
+            _orderLine = orderLine;
+        }
 
         /// <summary> property for order line. </summary>
         public GoodReceiptDetailResponseViewModel OrderLine
