@@ -21,6 +21,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// For the designer's sample rows: a new entry in the design context.
+        /// </summary>
+        public InvoiceAuditLogDetailViewModel()
+            : this(new InvoiceAuditLogDetail(), Services.Default.NavigationContext.DesignContext(), false)
+        {
+        }
+
+        /// <summary>
         /// Formatted date-only text of LogDateUTC, filled once at construction.
         /// </summary>
         private string _utcDate;

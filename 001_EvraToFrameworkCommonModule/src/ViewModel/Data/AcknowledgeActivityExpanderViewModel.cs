@@ -108,6 +108,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #endregion
         #region Constructors
 
+        public AcknowledgeActivityExpanderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(context)
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="AcknowledgeActivityExpanderViewModel"/> class.
         /// </summary>

@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             set => _rankFilter = value;
         }
 
+        public RankLookupScrollCollection(SearchCrewRankRequest rankFilter)
+        {
+            _rankFilter = rankFilter;
+        }
+
         /// <summary>
         /// Forwards the base selection change so the owner can refresh command state.
         /// </summary>
