@@ -38,13 +38,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private RelayCommand _showChecklistCommand;
         private RelayCommand<QuestionDetailsResponseViewModel> _openAttachmentCommand;
 
-        public bool IsInViewMode => _isInViewMode;
+        public bool IsInViewMode { get => _isInViewMode; set => _isInViewMode = value; }
 
         public bool IsConfirmationCheckboxVisible => _isConfirmationCheckboxVisible;
 
-        public bool IsPortPlanningVesselView => _isPortPlanningVesselView;
+        public bool IsPortPlanningVesselView { get => _isPortPlanningVesselView; set => _isPortPlanningVesselView = value; }
 
-        public bool IsFromPortPlanningHeader => _isFromPortPlanningHeader;
+        public bool IsFromPortPlanningHeader { get => _isFromPortPlanningHeader; set => _isFromPortPlanningHeader = value; }
 
         public bool IsSummaryVisible => _isSummaryVisible;
 
