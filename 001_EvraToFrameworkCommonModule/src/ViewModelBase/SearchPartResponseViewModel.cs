@@ -494,20 +494,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string VesselInventoryId
         {
-            get
-            {
-                return (Entity == null) ? default(string) : Entity.VesselInventoryId;
-            }
+            get { return Entity != null ? Entity.VesselInventoryId : default(string); }
             set
             {
                 if (Entity != null)
                 {
-                    if (!(Object.Equals(Entity.VesselInventoryId, value)))
+                    if (!object.Equals(Entity.VesselInventoryId, value))
                     {
                         Entity.VesselInventoryId = value;
-                        this.AddConditionalIsDirty();
+                        AddConditionalIsDirty();
                     }
-
                     RaisePropertyChanged(() => VesselInventoryId);
                 }
             }
@@ -515,14 +511,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool IsPartSelectable
         {
-            get
-            {
-                return _isPartSelectable;
-            }
+            get { return Entity != null ? Entity.IsPartSelectable : default(bool); }
             set
             {
-                _isPartSelectable = value;
-                RaisePropertyChanged(() => IsPartSelectable);
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPartSelectable, value))
+                    {
+                        Entity.IsPartSelectable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPartSelectable);
+                }
             }
         }
 
@@ -1302,6 +1302,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => SsnId);
                 }
             }
+        }
+
+        public SearchPartResponseViewModel(SearchPartResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
         }
     }
 }

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
@@ -441,6 +442,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAttachSupplier
             return SelectedSupplier != null && SelectedSupplier.Entity != null && SelectedCurrency != null &&
                 !string.IsNullOrWhiteSpace(SelectedCurrency.CurId) && !IsBusy;
         }
+        /// <summary>
+        /// Both office lookups report here. The chosen offices are read from the lookups when
+        /// saving, so a change only refreshes the commands.
+        /// </summary>
+        private void CompanyLookupSelectionChanged(BaseScrollItem<CompanySearchResponse> item)
+        {
+            RaiseCommandChanges();
+        }
+
         private void SetSelectedOffices(List<string> selectedOffices)
         {
             SelectedOffices = selectedOffices;

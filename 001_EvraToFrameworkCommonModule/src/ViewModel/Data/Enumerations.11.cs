@@ -85,6 +85,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CPR_VCR_ID = 31,
             [EnumValueData(Name = "VSQ_VQT_ID", KeyValue = "VSQ_VQT_ID")]
             VSQ_VQT_ID = 32,
+            [EnumValueData(Name = "IPR_VESSEL_INSPECTION", KeyValue = "IPR_VESSEL_INSPECTION")]
+            IPR_VESSEL_INSPECTION = 27,
+            [EnumValueData(Name = "IPR_VESSEL_INSPECTION_TYPE", KeyValue = "IPR_VESSEL_INSPECTION_TYPE")]
+            IPR_VESSEL_INSPECTION_TYPE = 28,
+            [EnumValueData(Name = "IPR_PC_PORT_SERVICE_SCHEDULE", KeyValue = "IPR_PC_PORT_SERVICE_SCHEDULE")]
+            IPR_PC_PORT_SERVICE_SCHEDULE = 29,
         }
 
 

@@ -19,6 +19,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using System.Windows.Controls;
 using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 {
@@ -366,6 +367,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 _details = value;
                 RaisePropertyChanged(() => Details);
             }
+        }
+        
+        /// <summary>
+        /// Opening the callout fetches the mapped analysis with its permits; when the number is
+        /// shown the constructor has already fetched them, and this fetches them again.
+        /// </summary>
+        private void MappedJsaDetails()
+        {
+            _ = GetJsaDetails();
+        }
+
+        private bool CanMappedJsaDetails()
+        {
+            return !string.IsNullOrWhiteSpace(_mappedJsaId);
+        }
+
+        /// <summary>
+        /// Opens the job safety analysis list filtered to the mapped job (see GetParameters).
+        /// </summary>
+        private void ViewJob()
+        {
+            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateJobSafetyAnalysisView(GetParameters());
+        }
+
+        private bool CanViewJob()
+        {
+            return !string.IsNullOrWhiteSpace(_mappedJsaId) && !IsBusy;
         }
     }
 }
