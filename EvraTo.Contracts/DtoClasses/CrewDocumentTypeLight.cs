@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -28,9 +30,9 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public int? SequenceNumber { get; set; }
         [DataMember]
-        public string CrewTrainingMatrixDocumentEquivalent1 { get; set; }
+        public List<CrewTrainingMatrixDocumentEquivalent1> CrewTrainingMatrixDocumentEquivalent1 { get; set; }
         [DataMember]
-        public string CrewTrainingMatrixFlagDocumentParent { get; set; }
+        public List<CrewTrainingMatrixFlagDocumentParent> CrewTrainingMatrixFlagDocumentParent { get; set; }
         [DataMember]
         public bool? DocAllowFutureIssueDate { get; set; }
         [DataMember]

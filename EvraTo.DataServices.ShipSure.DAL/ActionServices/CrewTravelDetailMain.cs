@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace EvraTo.DataServices.ShipSure.DAL.ActionServices
 {
@@ -33,6 +34,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.ActionServices
         public decimal? OnSignerTargetCost { get; set; }
         public decimal? OffSignerTargetCost { get; set; }
         public decimal? ActualCostInUSD { get; set; }
-        public string CrewTravelSegments { get; set; }
+        public List<CrewTravelSegment> CrewTravelSegments { get; set; }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes;
+using EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes.CrewTrainingMatrixFlagDocumentParentTypes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
@@ -831,9 +832,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string CrewTrainingMatrixDocumentEquivalent1
+        public List<CrewTrainingMatrixDocumentEquivalent1> CrewTrainingMatrixDocumentEquivalent1
         {
-            get { return Entity != null ? Entity.CrewTrainingMatrixDocumentEquivalent1 : default(string); }
+            get { return Entity != null ? Entity.CrewTrainingMatrixDocumentEquivalent1 : default(List<CrewTrainingMatrixDocumentEquivalent1>); }
             set
             {
                 if (Entity != null)

@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes
     public class CrewTrainingMatrixDocumentEquivalent1
     {
         [DataMember]
-        public string Active { get; set; }
+        public bool Active { get; set; }
         [DataMember]
         public string DocumentIdEquivalent2 { get; set; }
         [DataMember]

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes.CrewTrainingMatrixFlagDocumentParentTypes;
 
 namespace EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes
 {
@@ -11,5 +13,7 @@ namespace EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes
         public string Active { get; set; }
         [DataMember]
         public string AllFlags { get; set; }
+        [DataMember]
+        public List<CrewTrainingMatrixFlagDocumentChild> CrewTrainingMatrixFlagDocumentChildren { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Accounts
@@ -139,7 +140,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
         [DataMember]
         public DateTime? SupplierAuditEndDate { get; set; }
         [DataMember]
-        public string CompanyPayments { get; set; }
+        public List<CompanyPaymentDetail> CompanyPayments { get; set; }
         [DataMember]
         public string TermsAndConditionDoc { get; set; }
     }

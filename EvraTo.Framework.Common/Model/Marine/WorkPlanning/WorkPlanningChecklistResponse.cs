@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
@@ -28,8 +29,8 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public int CowRiskCount { get; set; }
         [DataMember]
-        public string Attributes { get; set; }
+        public List<WorkPlanningChecklistAttribute> Attributes { get; set; }
         [DataMember]
-        public string RequiredPermits { get; set; }
+        public List<WorkPlanningChecklistPermit> RequiredPermits { get; set; }
     }
 }
