@@ -13,15 +13,15 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]
-        public string CrewPersonalDetail { get; set; }
+        public CrewMedicalHistoryMainTypes.CrewPersonalDetail CrewPersonalDetail { get; set; }
         [DataMember]
-        public string Department { get; set; }
+        public CrewMedicalHistoryMainTypes.Department Department { get; set; }
         [DataMember]
         public DateTime? ExpiryDate { get; set; }
         [DataMember]
         public string ImrId { get; set; }
         [DataMember]
-        public string IncManReport { get; set; }
+        public CrewMedicalHistoryMainTypes.IncManReport IncManReport { get; set; }
         [DataMember]
         public byte IsCancelled { get; set; }
         [DataMember]
