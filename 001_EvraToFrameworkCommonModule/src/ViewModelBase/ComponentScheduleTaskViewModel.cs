@@ -35,7 +35,7 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using MaintenanceSettings = EvraTo.DataServices.Shared.Enumerations.Vessel;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
-using JobIntervalType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.JobIntervalType;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -35,6 +35,40 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
             }
         }
 
+        private bool CanAdd()
+        {
+            return CanAddEditCII;
+        }
+
+        /// <summary>
+        /// Executes Add
+        /// </summary>
+        private void ExecuteAdd()
+        {
+            // Add opens the setup dialog with no vessel chosen, ready for a new correction setup.
+            MarineMaintenanceParameter param = new MarineMaintenanceParameter()
+            {
+                IsInViewMode = false
+            };
+            VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditCIICorrectionSetupDialogView(NavigationContext, param);
+        }
+
+        /// <summary>
+        /// Executes Edit
+        /// </summary>
+        private void ExecuteEdit()
+        {
+            // Edit opens the setup dialog for the selected vessel in editable mode.
+            MarineMaintenanceParameter param = new MarineMaintenanceParameter()
+            {
+                VesselId = SelectedItem == null ? null : SelectedItem.VesId,
+                VesselName = SelectedItem == null ? null : SelectedItem.VesName,
+                IsEdit = true,
+                IsInViewMode = false
+            };
+            VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditCIICorrectionSetupDialogView(NavigationContext, param);
+        }
+
         private RelayCommand _editCommand;
 
         private bool CanEdit()

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 using EvraTo.Framework.Common.ModuleNavigation.OfficeHazOcc;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.ViewModel.Marine.OfficeHazOcc;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
