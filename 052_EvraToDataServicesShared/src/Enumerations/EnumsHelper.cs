@@ -21,6 +21,12 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return member == null ? null : member.GetCustomAttribute<TAttribute>(false);
         }
 
+        public static TAttribute GetEnumMetadata<TAttribute>(this Enum value) where TAttribute : Attribute
+        {
+            var member = value == null ? null : value.GetType().GetField(value.ToString());
+            return member == null ? null : member.GetCustomAttribute<TAttribute>(false);
+        }
+
         public static string GetKeyValue(this Enum value)
         {
             if (value == null)

@@ -23,7 +23,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string AlternateTemplateId { get; set; }
         [DataMember]
-        public string GetBelvitoCategory { get; set; }
+        public bool GetBelvitoCategory { get; set; }
         [DataMember]
         public string ModuleId { get; set; }
         [DataMember]

@@ -18,5 +18,13 @@ namespace EvraTo.Framework.Common.Model.Crew
         public DateTime? SetExtensionValidUntil { get; set; }
         [DataMember]
         public bool? SetIsExtensionApproved { get; set; }
+        [DataMember]
+        public bool ExtCancelled { get; set; }
+        [DataMember]
+        public string SetJobCode { get; set; }
+        [DataMember]
+        public string SgtIdSignOn { get; set; }
+        [DataMember]
+        public string ExtRankDuty { get; set; }
     }
 }

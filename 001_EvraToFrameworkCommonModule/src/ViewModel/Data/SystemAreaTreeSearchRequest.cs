@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private bool _showMasterTree;
         private bool _refreshTree;
         private bool _useTreeWithComponentHierarchy;
+        private bool _getBelvitoCategory;
 
 
         /// <summary>
@@ -86,6 +87,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             get => _useTreeWithComponentHierarchy;
             set => Set(() => UseTreeWithComponentHierarchy, ref _useTreeWithComponentHierarchy, value);
+        }
+
+        /// <summary>
+        /// Gets or sets whether the marketplace catalogue categories are fetched with the tree.
+        /// </summary>
+        public bool GetBelvitoCategory
+        {
+            get => _getBelvitoCategory;
+            set => Set(() => GetBelvitoCategory, ref _getBelvitoCategory, value);
         }
     }
 }
