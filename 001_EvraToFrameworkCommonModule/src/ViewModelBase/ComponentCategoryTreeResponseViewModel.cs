@@ -2464,6 +2464,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string Code
+        {
+            get { return Entity != null ? Entity.Code : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Code, value))
+                    {
+                        Entity.Code = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Code);
+                }
+            }
+        }
+
+        public string BelvitoCategoryId
+        {
+            get { return Entity != null ? Entity.BelvitoCategoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BelvitoCategoryId, value))
+                    {
+                        Entity.BelvitoCategoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.BelvitoCategoryId);
+                }
+            }
+        }
+
         public bool HasChild
         {
             get { return Entity != null ? Entity.HasChild : default(bool); }

@@ -8,6 +8,10 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string Name { get; set; }
         [DataMember]
+        public string Code { get; set; }
+        [DataMember]
+        public string BelvitoCategoryId { get; set; }
+        [DataMember]
         public string ComponentId { get; set; }
         [DataMember]
         public bool HasChild { get; set; }
