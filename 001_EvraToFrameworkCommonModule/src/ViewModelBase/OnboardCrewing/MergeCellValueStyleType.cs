@@ -1,7 +1,7 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
 {
     /// <summary>
-    /// Each value is a distinct power of two from 2 to 64, so members combine by bitwise OR.
+    /// Each value is a distinct power of two from 2 upward, so members combine by bitwise OR.
     /// </summary>
     public enum MergeCellValueStyleType
     {
@@ -10,6 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
         Wrap = 8, 
         SemiBoldFont = 16,
         BoldFont = 32,
-        CharacterEllipsis = 64
+        CharacterEllipsis = 64,
+        Cargo = 128,
+        Cargo_Grid = 256
     }
 }
