@@ -13,11 +13,41 @@ using System.Threading;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CatalogSupplierDetailsViewModel : BaseEntityWrapper<CatalogSupplierDetails>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CatalogSupplierDetailsViewModel(CatalogSupplierDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CatalogSupplierDetailsViewModel(CatalogSupplierDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CatalogSupplierDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CatalogSupplierDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CatalogSupplierDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CatalogSupplierDetailsViewModel()
+        {
+        }
+
         /// <summary>
         /// Invoked from RaiseCommandChanges before the base class refreshes its own commands, and
         /// cleared in Cleanup so the owner is not kept alive.

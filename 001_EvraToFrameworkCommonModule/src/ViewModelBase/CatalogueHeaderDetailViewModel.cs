@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CatalogueHeaderDetailViewModel : BaseEntityWrapper<CatalogueHeaderDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CatalogueHeaderDetailViewModel(CatalogueHeaderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CatalogueHeaderDetailViewModel(CatalogueHeaderDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CatalogueHeaderDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CatalogueHeaderDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CatalogueHeaderDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CatalogueHeaderDetailViewModel()
+        {
+        }
+
         public string CatCatalogueUrl
         {
             get => Entity?.CatCatalogueUrl;

@@ -12,6 +12,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class CompanyCertificateDocumentDetailViewModel : BaseEntityWrapper<CompanyCertificateDocumentDetail>
 	{
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyCertificateDocumentDetailViewModel(CompanyCertificateDocumentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyCertificateDocumentDetailViewModel(CompanyCertificateDocumentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyCertificateDocumentDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyCertificateDocumentDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CompanyCertificateDocumentDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CompanyCertificateDocumentDetailViewModel()
+        {
+        }
+
 		public string CceId
 		{
 			get { return (Entity != null) ? Entity.CceId : null; }

@@ -1,11 +1,41 @@
 using System;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CompanyContactViewModel : BaseEntityWrapper<CompanyContact>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyContactViewModel(CompanyContact entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyContactViewModel(CompanyContact entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyContactViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyContactViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CompanyContact(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CompanyContactViewModel()
+        {
+        }
+
         /// <summary>
         /// Public field, not an event. A holder assigns it directly, and assigning replaces any
         /// earlier handler.

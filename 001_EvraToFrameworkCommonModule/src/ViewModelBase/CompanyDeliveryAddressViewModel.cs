@@ -1,5 +1,6 @@
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -10,6 +11,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CompanyDeliveryAddressViewModel : BaseEntityWrapper<CompanyDeliveryAddress>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyDeliveryAddressViewModel(CompanyDeliveryAddress entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyDeliveryAddressViewModel(CompanyDeliveryAddress entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyDeliveryAddressViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyDeliveryAddressViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CompanyDeliveryAddress(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CompanyDeliveryAddressViewModel()
+        {
+        }
+
 
         public string CmpId
         {

@@ -11,6 +11,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CompanyPortsViewModel : BaseEntityWrapper<CompanyPorts>, IDragData
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyPortsViewModel(CompanyPorts entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyPortsViewModel(CompanyPorts entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyPortsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyPortsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CompanyPorts(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CompanyPortsViewModel()
+        {
+        }
+
         /// <summary>
         /// All properties share one pattern: with no Entity, get returns null and set does nothing;
         /// a real change marks the record dirty, and the notification fires on every set.

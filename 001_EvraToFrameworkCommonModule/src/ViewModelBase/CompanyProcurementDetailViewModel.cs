@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -18,6 +19,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class CompanyProcurementDetailViewModel : BaseEntityWrapper<CompanyProcurementDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyProcurementDetailViewModel(CompanyProcurementDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyProcurementDetailViewModel(CompanyProcurementDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyProcurementDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyProcurementDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CompanyProcurementDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CompanyProcurementDetailViewModel()
+        {
+        }
+
         private string _b2BuserId;
         private bool _isPortEnabled;
         private bool _isUseQuotes;

@@ -2,11 +2,41 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewApprovalMemoDetailViewModel : BaseEntityWrapper<CrewApprovalMemoDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewApprovalMemoDetailViewModel(CrewApprovalMemoDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewApprovalMemoDetailViewModel(CrewApprovalMemoDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewApprovalMemoDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewApprovalMemoDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CrewApprovalMemoDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public CrewApprovalMemoDetailViewModel()
+        {
+        }
+
         /// <summary>
         /// Asks the owner to take this note out of its list.
         /// </summary>

@@ -3,6 +3,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class DefectWorkOrderDetailResponseViewModel : BaseEntityWrapper<DefectWorkOrderDetailResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public DefectWorkOrderDetailResponseViewModel(DefectWorkOrderDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public DefectWorkOrderDetailResponseViewModel(DefectWorkOrderDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public DefectWorkOrderDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public DefectWorkOrderDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DefectWorkOrderDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public DefectWorkOrderDetailResponseViewModel()
+        {
+        }
+
         /// <summary>
         /// Decided in OnInitialised from GuaranteeClaimNumber; later edits to that number do not
         /// update it.

@@ -2,11 +2,41 @@ using System;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EformHistoryViewModel : BaseEntityWrapper<EformHistory>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EformHistoryViewModel(EformHistory entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EformHistoryViewModel(EformHistory entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EformHistoryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EformHistoryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EformHistory(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public EformHistoryViewModel()
+        {
+        }
+
         /// <summary>
         /// Raw interval text; read back through EformTemplateInterval, which maps "0", null, empty
         /// or whitespace to "Per Event".

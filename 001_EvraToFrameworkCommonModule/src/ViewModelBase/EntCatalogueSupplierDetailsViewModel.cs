@@ -14,11 +14,41 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EntCatalogueSupplierDetailsViewModel : BaseEntityWrapper<EntCatalogueSupplierDetails>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntCatalogueSupplierDetailsViewModel(EntCatalogueSupplierDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntCatalogueSupplierDetailsViewModel(EntCatalogueSupplierDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntCatalogueSupplierDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntCatalogueSupplierDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntCatalogueSupplierDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public EntCatalogueSupplierDetailsViewModel()
+        {
+        }
+
         /// <summary>
         /// Invoked from RaiseCommandChanges before the base call, so a host view can refresh its
         /// own commands whenever this supplier's commands are re-evaluated. Null means no listener.

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntPurchSearchOrderReqViewModel : BaseEntityWrapper<EntPurchSearchOrderReq>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntPurchSearchOrderReqViewModel(EntPurchSearchOrderReq entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntPurchSearchOrderReqViewModel(EntPurchSearchOrderReq entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntPurchSearchOrderReqViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntPurchSearchOrderReqViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntPurchSearchOrderReq(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public EntPurchSearchOrderReqViewModel()
+        {
+        }
+
         #region Custom properties
 
         /// <summary>

@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -14,6 +15,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntPurchSearchOrderResViewModel : BaseEntityWrapper<EntPurchSearchOrderRes>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntPurchSearchOrderResViewModel(EntPurchSearchOrderRes entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntPurchSearchOrderResViewModel(EntPurchSearchOrderRes entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntPurchSearchOrderResViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntPurchSearchOrderResViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntPurchSearchOrderRes(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public EntPurchSearchOrderResViewModel()
+        {
+        }
+
         #region Custom properties
 
         /// <summary>

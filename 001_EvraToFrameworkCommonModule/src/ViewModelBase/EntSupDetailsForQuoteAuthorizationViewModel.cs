@@ -5,6 +5,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -13,6 +14,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class EntSupDetailsForQuoteAuthorizationViewModel : BaseEntityWrapper<EntSupDetailsForQuoteAuthorization>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntSupDetailsForQuoteAuthorizationViewModel(EntSupDetailsForQuoteAuthorization entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntSupDetailsForQuoteAuthorizationViewModel(EntSupDetailsForQuoteAuthorization entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntSupDetailsForQuoteAuthorizationViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntSupDetailsForQuoteAuthorizationViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntSupDetailsForQuoteAuthorization(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public EntSupDetailsForQuoteAuthorizationViewModel()
+        {
+        }
+
         #region Custom properties
 
         /// <summary>

@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -19,6 +20,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityInvoiceComparatorDetailViewModel : BaseEntityWrapper<EntityInvoiceComparatorDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntityInvoiceComparatorDetailViewModel(EntityInvoiceComparatorDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public EntityInvoiceComparatorDetailViewModel(EntityInvoiceComparatorDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntityInvoiceComparatorDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public EntityInvoiceComparatorDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityInvoiceComparatorDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public EntityInvoiceComparatorDetailViewModel()
+        {
+        }
+
         #region Entity Properties
 
         public string EicId

@@ -9,6 +9,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class InspectionFindingDetailSearchResponseViewModel : BaseEntityWrapper<InspectionFindingDetailSearchResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public InspectionFindingDetailSearchResponseViewModel(InspectionFindingDetailSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public InspectionFindingDetailSearchResponseViewModel(InspectionFindingDetailSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public InspectionFindingDetailSearchResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public InspectionFindingDetailSearchResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new InspectionFindingDetailSearchResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public InspectionFindingDetailSearchResponseViewModel()
+        {
+        }
+
         /// <summary>
         /// Raised by code not shown here. Callers subscribe to hear about a change in this row's
         /// check state.

@@ -6,6 +6,7 @@ using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
 using Telerik.Windows.Data;
 using System.Windows;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -15,6 +16,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class InvoiceDetailRechargeEntityViewModel : BaseEntityWrapper<InvoiceDetailRechargeEntity>
         
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public InvoiceDetailRechargeEntityViewModel(InvoiceDetailRechargeEntity entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public InvoiceDetailRechargeEntityViewModel(InvoiceDetailRechargeEntity entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public InvoiceDetailRechargeEntityViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public InvoiceDetailRechargeEntityViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new InvoiceDetailRechargeEntity(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public InvoiceDetailRechargeEntityViewModel()
+        {
+        }
+
 		#region "Properties"
 
 		/// <summary>

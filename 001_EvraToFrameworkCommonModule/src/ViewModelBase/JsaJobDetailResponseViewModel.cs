@@ -24,6 +24,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class JsaJobDetailResponseViewModel : BaseEntityWrapper<JsaJobDetailResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public JsaJobDetailResponseViewModel(JsaJobDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public JsaJobDetailResponseViewModel(JsaJobDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public JsaJobDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public JsaJobDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new JsaJobDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public JsaJobDetailResponseViewModel()
+        {
+        }
+
         #region Events
         /// <summary>
         /// These delegates are set by the owning view and cleared in Cleanup. Callers must expect

@@ -9,11 +9,41 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingBasketResponseViewModel : BaseEntityWrapper<LandingBasketResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingBasketResponseViewModel(LandingBasketResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingBasketResponseViewModel(LandingBasketResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingBasketResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingBasketResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingBasketResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public LandingBasketResponseViewModel()
+        {
+        }
+
         /// <summary>
         /// Backing field for IsSelected; the property itself is declared in another part of this
         /// partial class.

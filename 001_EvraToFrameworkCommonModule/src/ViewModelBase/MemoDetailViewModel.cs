@@ -1,11 +1,41 @@
 using System;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MemoDetailViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Crew.MemoDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public MemoDetailViewModel(EvraTo.Contracts.Custom.Crew.MemoDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public MemoDetailViewModel(EvraTo.Contracts.Custom.Crew.MemoDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public MemoDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public MemoDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.Crew.MemoDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public MemoDetailViewModel()
+        {
+        }
+
         public Action<MemoDetailViewModel> RemoveNotesReqeusted;
         /// <summary>
         /// Created lazily by RemoveNoteCommand and cleared in Cleanup, so the next access after

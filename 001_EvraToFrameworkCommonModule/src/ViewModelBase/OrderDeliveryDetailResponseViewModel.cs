@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -17,6 +18,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class OrderDeliveryDetailResponseViewModel : BaseEntityWrapper<OrderDeliveryDetailResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OrderDeliveryDetailResponseViewModel(OrderDeliveryDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OrderDeliveryDetailResponseViewModel(OrderDeliveryDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OrderDeliveryDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OrderDeliveryDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new OrderDeliveryDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public OrderDeliveryDetailResponseViewModel()
+        {
+        }
+
         #region Private Variables
 
         /// <summary>

@@ -2,11 +2,41 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 using DS=EvraTo.DataServices.Shared.Enumerations.Purchasing;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PurchaseOrderSearchRequestViewModel : BaseEntityWrapper<PurchaseOrderSearchRequest>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PurchaseOrderSearchRequestViewModel(PurchaseOrderSearchRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PurchaseOrderSearchRequestViewModel(PurchaseOrderSearchRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PurchaseOrderSearchRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PurchaseOrderSearchRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PurchaseOrderSearchRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public PurchaseOrderSearchRequestViewModel()
+        {
+        }
+
         /// <summary>
         /// This is an optional callback that SetIsMinimumFiltersSelected invokes when the dependent
         /// filters are cleared. It lets the owning screen reset its own order stage status

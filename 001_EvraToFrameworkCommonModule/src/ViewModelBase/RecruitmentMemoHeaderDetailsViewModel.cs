@@ -2,6 +2,7 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class RecruitmentMemoHeaderDetailsViewModel : BaseEntityWrapper<RecruitmentMemoHeaderDetails>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public RecruitmentMemoHeaderDetailsViewModel(RecruitmentMemoHeaderDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public RecruitmentMemoHeaderDetailsViewModel(RecruitmentMemoHeaderDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public RecruitmentMemoHeaderDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public RecruitmentMemoHeaderDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RecruitmentMemoHeaderDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public RecruitmentMemoHeaderDetailsViewModel()
+        {
+        }
+
         #region Properties
 
         public int RecruitmentStatus

@@ -10,11 +10,41 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RejectLandingRequestViewModel : BaseEntityWrapper<RejectLandingRequest>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public RejectLandingRequestViewModel(RejectLandingRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public RejectLandingRequestViewModel(RejectLandingRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public RejectLandingRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public RejectLandingRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RejectLandingRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public RejectLandingRequestViewModel()
+        {
+        }
+
         #region Save
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -8,6 +9,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SpareUsageHistoryDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.SpareUsageHistoryDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SpareUsageHistoryDetailViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.SpareUsageHistoryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SpareUsageHistoryDetailViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.SpareUsageHistoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SpareUsageHistoryDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SpareUsageHistoryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.PlannedMaintenance.SpareUsageHistoryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public SpareUsageHistoryDetailViewModel()
+        {
+        }
+
         public Nullable<int> QuantityAdjusted
         {
             get

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselDeliveryFeedbackDetailRequestViewModel : BaseEntityWrapper<VesselDeliveryFeedbackDetailRequest>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public VesselDeliveryFeedbackDetailRequestViewModel(VesselDeliveryFeedbackDetailRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public VesselDeliveryFeedbackDetailRequestViewModel(VesselDeliveryFeedbackDetailRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public VesselDeliveryFeedbackDetailRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public VesselDeliveryFeedbackDetailRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselDeliveryFeedbackDetailRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public VesselDeliveryFeedbackDetailRequestViewModel()
+        {
+        }
+
         /// <summary>
         /// The range checks allow MaxYearRange * 366 days, which is 732. A span that covers two
         /// years and includes a leap day is 731 days, so it passes.

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -10,6 +11,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselDeliveryFeedbackDetailResponseViewModel : BaseEntityWrapper<VesselDeliveryFeedbackDetailResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public VesselDeliveryFeedbackDetailResponseViewModel(VesselDeliveryFeedbackDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public VesselDeliveryFeedbackDetailResponseViewModel(VesselDeliveryFeedbackDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public VesselDeliveryFeedbackDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public VesselDeliveryFeedbackDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselDeliveryFeedbackDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public VesselDeliveryFeedbackDetailResponseViewModel()
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

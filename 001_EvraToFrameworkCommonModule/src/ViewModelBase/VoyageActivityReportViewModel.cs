@@ -22,11 +22,41 @@ using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VoyageActivityReportViewModel : BaseEntityWrapper<VoyageActivityReport>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public VoyageActivityReportViewModel(VoyageActivityReport entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public VoyageActivityReportViewModel(VoyageActivityReport entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public VoyageActivityReportViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public VoyageActivityReportViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VoyageActivityReport(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public VoyageActivityReportViewModel()
+        {
+        }
+
         private bool _isOffHireOpen;
         private int _iceEventCount;
         private bool _isDelayOpen;
