@@ -10,6 +10,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AcccompanyAuxMainViewModel : BaseEntityWrapper<AcccompanyAuxMain>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public AcccompanyAuxMainViewModel(AcccompanyAuxMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public AcccompanyAuxMainViewModel(AcccompanyAuxMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AcccompanyAuxMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AcccompanyAuxMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new AcccompanyAuxMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Data Members
         private Action _action;
         private SpecialisedObservableCollection<CrewServiceTypeResponse> _crewServiceTypeLists;

@@ -16,6 +16,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AccidentEventDetailViewModel : BaseEntityWrapper<AccidentEventDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public AccidentEventDetailViewModel(AccidentEventDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public AccidentEventDetailViewModel(AccidentEventDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AccidentEventDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AccidentEventDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new AccidentEventDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// These are the vessel id and incident flags from the constructor. The flags decide which
         /// accident-kind rules are registered.

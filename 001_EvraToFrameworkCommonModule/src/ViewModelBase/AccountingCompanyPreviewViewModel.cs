@@ -7,6 +7,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase;
 
 public partial class AccountingCompanyPreviewViewModel : BaseEntityWrapper<AccountingCompanyPreview>
 {
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AccountingCompanyPreviewViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AccountingCompanyPreviewViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new AccountingCompanyPreview(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
     /// <summary>
     /// Every property below follows one pattern: a null Entity makes the setter a no-op with no
     /// notification, the entity is written and dirty-marked only when the value differs, and

@@ -9,6 +9,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ApplicableAccountAuxiliariesViewModel : BaseEntityWrapper<ApplicableAccountAuxiliaries>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ApplicableAccountAuxiliariesViewModel(ApplicableAccountAuxiliaries entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ApplicableAccountAuxiliariesViewModel(ApplicableAccountAuxiliaries entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ApplicableAccountAuxiliariesViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ApplicableAccountAuxiliariesViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ApplicableAccountAuxiliaries(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Member Variables
         private String _account;
         private Boolean _fixedAssest;

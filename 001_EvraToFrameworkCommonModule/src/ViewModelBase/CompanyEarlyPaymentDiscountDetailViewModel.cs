@@ -8,6 +8,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CompanyEarlyPaymentDiscountDetailViewModel : BaseEntityWrapper<CompanyEarlyPaymentDiscountDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyEarlyPaymentDiscountDetailViewModel(CompanyEarlyPaymentDiscountDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyEarlyPaymentDiscountDetailViewModel(CompanyEarlyPaymentDiscountDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyEarlyPaymentDiscountDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Public Properties
         /// <summary>
         /// Every setter below skips work without an entity, marks dirty only on a real change and

@@ -9,6 +9,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CompanyMainViewModel : BaseEntityWrapper<CompanyMain>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyMainViewModel(CompanyMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyMainViewModel(CompanyMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for an existing entity with the name of its primary category.</summary>
+        public CompanyMainViewModel(CompanyMain entity, string primaryCategoryName, INavigationContext context)
+            : this(entity, context, true)
+        {
+            _primaryCategoryName = primaryCategoryName;
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Case-insensitive and anchored at both ends, so the whole address must match. A quoted
         /// local part or a bracketed numeric host is handled by its own branch.

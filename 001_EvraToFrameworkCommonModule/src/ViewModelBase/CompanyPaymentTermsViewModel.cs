@@ -8,6 +8,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CompanyPaymentTermsViewModel : BaseEntityWrapper<CompanyPaymentTerms>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyPaymentTermsViewModel(CompanyPaymentTerms entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CompanyPaymentTermsViewModel(CompanyPaymentTerms entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CompanyPaymentTermsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Backing value for IsCompanyOnHold, copied from CopIsOnHold only once at construction;
         /// later changes to CopIsOnHold do not update it here.

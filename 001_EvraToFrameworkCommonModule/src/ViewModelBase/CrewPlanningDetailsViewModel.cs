@@ -11,6 +11,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewPlanningDetailsViewModel : BaseEntityWrapper<CrewPlanningDetails>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPlanningDetailsViewModel(CrewPlanningDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPlanningDetailsViewModel(CrewPlanningDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewPlanningDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Private Fields
         private bool _isInEditMode;
         private string _mobilisationNotes;

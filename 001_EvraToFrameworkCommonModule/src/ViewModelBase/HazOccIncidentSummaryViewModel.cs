@@ -24,6 +24,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazOccIncidentSummaryViewModel : BaseEntityWrapper<Contracts.Custom.HazardousOccurrences.HazOccIncidentSummary>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public HazOccIncidentSummaryViewModel(Contracts.Custom.HazardousOccurrences.HazOccIncidentSummary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public HazOccIncidentSummaryViewModel(Contracts.Custom.HazardousOccurrences.HazOccIncidentSummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public HazOccIncidentSummaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public HazOccIncidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new Contracts.Custom.HazardousOccurrences.HazOccIncidentSummary(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         private bool _isEquipmentFailureEnabled;
         #region Members
 

@@ -17,6 +17,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingBasketItemResponseViewModel : BaseEntityWrapper<LandingBasketItemResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingBasketItemResponseViewModel(LandingBasketItemResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingBasketItemResponseViewModel(LandingBasketItemResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingBasketItemResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingBasketItemResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingBasketItemResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public System.Action SelectionChanged;
         private bool _isSelected;
     	private List<MaintenanceAttributeLookup> _landingReasons;

@@ -10,6 +10,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PayrollSummaryResponseViewModel : BaseEntityWrapper<PayrollSummaryResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PayrollSummaryResponseViewModel(PayrollSummaryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PayrollSummaryResponseViewModel(PayrollSummaryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PayrollSummaryResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Backing fields for state worked out in OnInitialised rather than read from the entity.
         /// </summary>

@@ -20,6 +20,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PosEventFuelCorrectionDetailViewModel : BaseEntityWrapper<PosEventFuelCorrectionDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PosEventFuelCorrectionDetailViewModel(PosEventFuelCorrectionDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PosEventFuelCorrectionDetailViewModel(PosEventFuelCorrectionDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PosEventFuelCorrectionDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PosEventFuelCorrectionDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new PosEventFuelCorrectionDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public PosEventFuelCorrectionDetailViewModel()
+        {
+        }
+
         private string _plkIdUnit;
         public Action ExternalChange;
         public Func<PosEventFuelCorrectionDetailViewModel, bool> CheckForDuplicateFuelCorrectionType;        

@@ -17,6 +17,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     #region ViewModel
     public partial class SearchSparePartResponseViewModel : BaseEntityWrapper<SearchSparePartResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SearchSparePartResponseViewModel(SearchSparePartResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SearchSparePartResponseViewModel(SearchSparePartResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SearchSparePartResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SearchSparePartResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SearchSparePartResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Delegate
         /// <summary>
         /// These are plain delegate fields rather than events, so a subscriber replaces any earlier

@@ -7,6 +7,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UnrecordedAssetsResponseViewModel : BaseEntityWrapper<UnrecordedAssetsResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public UnrecordedAssetsResponseViewModel(UnrecordedAssetsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public UnrecordedAssetsResponseViewModel(UnrecordedAssetsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public UnrecordedAssetsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public UnrecordedAssetsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new UnrecordedAssetsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Every setter here follows one pattern: with no wrapped entity it does nothing and raises
         /// no notification; with an entity it writes and marks dirty only when the value differs,

@@ -21,6 +21,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UserTaskDetailsViewModel : BaseEntityWrapper<UserTaskDetails>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public UserTaskDetailsViewModel(UserTaskDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public UserTaskDetailsViewModel(UserTaskDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public UserTaskDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public UserTaskDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new UserTaskDetails(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #region Field declaration
 
         private bool _isTaskCallOutOpen = true;

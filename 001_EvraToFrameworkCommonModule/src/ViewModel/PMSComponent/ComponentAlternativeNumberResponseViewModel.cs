@@ -5,6 +5,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSComponent
 {
     public partial class ComponentAlternativeNumberResponseViewModel : BaseEntityWrapper<ComponentAlternativeNumberResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ComponentAlternativeNumberResponseViewModel(ComponentAlternativeNumberResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ComponentAlternativeNumberResponseViewModel(ComponentAlternativeNumberResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ComponentAlternativeNumberResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// The setter does nothing when no entity is wrapped, and the getter then returns null.
         /// </summary>

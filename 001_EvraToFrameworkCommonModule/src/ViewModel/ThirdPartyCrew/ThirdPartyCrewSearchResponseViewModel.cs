@@ -9,6 +9,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ThirdPartyCrew
 {
     public partial class ThirdPartyCrewSearchResponseViewModel : BaseEntityWrapper<ThirdPartyCrewSearchResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ThirdPartyCrewSearchResponseViewModel(ThirdPartyCrewSearchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ThirdPartyCrewSearchResponseViewModel(ThirdPartyCrewSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ThirdPartyCrewSearchResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Public Properties        
         #region IdentityNumber
         /// <summary>

@@ -19,6 +19,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 {
     public partial class CIICargoDischargeSetupAttributeDetailViewModel : BaseEntityWrapper<CIICargoDischargeSetupAttributeDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CIICargoDischargeSetupAttributeDetailViewModel(CIICargoDischargeSetupAttributeDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CIICargoDischargeSetupAttributeDetailViewModel(CIICargoDischargeSetupAttributeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public CIICargoDischargeSetupAttributeDetailViewModel(INavigationContext context) : this(context, true)
         {
         }

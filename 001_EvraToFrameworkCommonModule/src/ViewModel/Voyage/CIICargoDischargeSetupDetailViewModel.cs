@@ -18,6 +18,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
     /// </summary>
     public partial class CIICargoDischargeSetupDetailViewModel : BaseEntityWrapper<CIICargoDischargeSetupDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CIICargoDischargeSetupDetailViewModel(CIICargoDischargeSetupDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CIICargoDischargeSetupDetailViewModel(CIICargoDischargeSetupDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CIICargoDischargeSetupDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Constructor
         /// <summary>
         /// Called after rows are added to tell the owning screen that something changed. Cleanup

@@ -10,6 +10,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {
     public partial class DigitalVerificationDetailResponseViewModel : BaseEntityWrapper<DigitalVerificationDetailResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public DigitalVerificationDetailResponseViewModel(DigitalVerificationDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public DigitalVerificationDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public DigitalVerificationDetailResponseViewModel(DigitalVerificationDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnCreated();

@@ -16,6 +16,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification;
 
 public partial class DigitalVerificationPendingForSubmissionResponseViewModel : BaseEntityWrapper<DigitalVerificationPendingForSubmissionResponse>
 {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public DigitalVerificationPendingForSubmissionResponseViewModel(DigitalVerificationPendingForSubmissionResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public DigitalVerificationPendingForSubmissionResponseViewModel(DigitalVerificationPendingForSubmissionResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public DigitalVerificationPendingForSubmissionResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
     private Action<DigitalVerificationPendingForSubmissionResponseViewModel> _onSelectionChange;
     private PortActivityDetailsViewModel _portDetails;
     private VesselPreviewViewModel _vesselHeaderDetail;

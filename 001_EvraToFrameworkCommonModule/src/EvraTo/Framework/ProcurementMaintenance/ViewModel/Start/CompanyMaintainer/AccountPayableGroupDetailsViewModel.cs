@@ -9,6 +9,35 @@ namespace EvraTo.Framework.ProcurementMaintenance.ViewModel.Start.CompanyMaintai
     /// </summary>
     public class AccountPayableGroupDetailsViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.AccountPayableGroupDetails>, IDragData
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public AccountPayableGroupDetailsViewModel(EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.AccountPayableGroupDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public AccountPayableGroupDetailsViewModel(EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.AccountPayableGroupDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AccountPayableGroupDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public AccountPayableGroupDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.AccountPayableGroupDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>[For WCF]Default constructor.</summary>
+        public AccountPayableGroupDetailsViewModel()
+        {
+        }
+
         private Action _selectedChangedAction;
         private bool _isAccountPayableSelected;
 
