@@ -17,6 +17,13 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         private bool _canChangeTabOnDirty;
 
         /// <summary>
+        /// Creates the tabs with canChangeTabOnDirty false.
+        /// </summary>
+        public TabCollectionViewModel(INavigationContext context, params TabItemViewModel[] items) : this(context, false, items)
+        {
+        }
+
+        /// <summary>
         /// canChangeTabOnDirty is stored after the selection is set, so any setter logic that runs
         /// during construction sees it as false.
         /// </summary>

@@ -101,6 +101,14 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
     }
 
     /// <summary>
+    /// Runs the view-file command: downloads the attachment and opens it.
+    /// </summary>
+    private async void ViewFile()
+    {
+        await ViewDocument();
+    }
+
+    /// <summary>
     /// View Document
     /// </summary>
     /// <returns></returns>

@@ -192,6 +192,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             return CanDelete;
         }
 
+        /// <summary>
+        /// Downloads the document and opens it; the command and the collection's double-click call this.
+        /// </summary>
+        public async void ViewFileDownload()
+        {
+            await ViewFile();
+        }
+
         public async Task ViewFile()
         {
             if (CanViewFile())
