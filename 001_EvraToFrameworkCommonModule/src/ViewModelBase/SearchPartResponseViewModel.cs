@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Services;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -14,17 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SearchPartResponseViewModel : Framework.Common.ViewModel.BaseEntityWrapper<SearchPartResponse>
     {
-        public SearchPartResponseViewModel(SearchPartResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
-
-        public SearchPartResponseViewModel(SearchPartResponse entity, Services.INavigationContext context)
-            : this(entity, context, true)
-        {
-        }
-
         #region Fields
         private bool _isQuantityRequired;
         public Action SelectionChanged;
@@ -62,7 +50,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private RelayCommand _viewAllocatedSpareDetailCommand;
         private RelayCommand _navigateStockDetailCommand;
         private RelayCommand _navigateSparesCommand;
-        private bool _isPartSelectable = true;
 
         #endregion
 
@@ -460,83 +447,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public string LocationId
-        {
-            get
-            {
-                return (Entity == null) ? default(string) : Entity.LocationId;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Object.Equals(Entity.LocationId, value)))
-                    {
-                        Entity.LocationId = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => LocationId);
-                }
-            }
-        }
-
-        public string MlaId
-        {
-            get
-            {
-                return (Entity == null) ? default(string) : Entity.MlaId;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Object.Equals(Entity.MlaId, value)))
-                    {
-                        Entity.MlaId = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => MlaId);
-                }
-            }
-        }
-
-        public string VesselInventoryId
-        {
-            get
-            {
-                return (Entity == null) ? default(string) : Entity.VesselInventoryId;
-            }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!(Object.Equals(Entity.VesselInventoryId, value)))
-                    {
-                        Entity.VesselInventoryId = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => VesselInventoryId);
-                }
-            }
-        }
-
-        public bool IsPartSelectable
-        {
-            get
-            {
-                return _isPartSelectable;
-            }
-            set
-            {
-                _isPartSelectable = value;
-                RaisePropertyChanged(() => IsPartSelectable);
-            }
-        }
-
         #endregion
 
         #region Methods
@@ -983,252 +893,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TotalCost);
             }
         }
-        public string PartId
-        {
-            get { return Entity != null ? Entity.PartId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PartId, value))
-                    {
-                        Entity.PartId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.PartId);
-                }
-            }
-        }
-
-        public string PartName
-        {
-            get { return Entity != null ? Entity.PartName : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PartName, value))
-                    {
-                        Entity.PartName = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.PartName);
-                }
-            }
-        }
-
-        public string MakerReferenceNumber
-        {
-            get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
-
-        public string DrawingPosition
-        {
-            get { return Entity != null ? Entity.DrawingPosition : default(string); }
-
-        public string PlateSheetNumber
-        {
-            get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
-        public string PilId
-        {
-            get { return Entity != null ? Entity.PilId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PlateSheetNumber, value))
-                    {
-                        Entity.PlateSheetNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.PlateSheetNumber);
-                    if (!Equals(Entity.PilId, value))
-                    {
-                        Entity.PilId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PilId);
-                }
-            }
-        }
-
-        public string ComponentId
-        {
-            get { return Entity != null ? Entity.ComponentId : default(string); }
-
-        public string ComponentName
-        {
-            get { return Entity != null ? Entity.ComponentName : default(string); }
-
-        public string PwhId
-        {
-            get { return Entity != null ? Entity.PwhId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PwhId, value))
-                    {
-                        Entity.PwhId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.PwhId);
-                }
-            }
-        }
-
-        public string PwpId
-        {
-            get { return Entity != null ? Entity.PwpId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PwpId, value))
-                    {
-                        Entity.PwpId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.PwpId);
-                    if (!Equals(Entity.ComponentId, value))
-                    {
-                        Entity.ComponentId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => ComponentId);
-                }
-            }
-        }
-
-        public bool IsMappedToJob
-        {
-            get { return Entity != null ? Entity.IsMappedToJob : default(bool); }
-            get { return Entity == null ? default(bool) : Entity.IsMappedToJob; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsMappedToJob, value))
-                    if (!Equals(Entity.IsMappedToJob, value))
-                    {
-                        Entity.IsMappedToJob = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.IsMappedToJob);
-                }
-            }
-        }
-
-        public string PtsId
-        {
-            get { return Entity != null ? Entity.PtsId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.PtsId, value))
-                    {
-                        Entity.PtsId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.PtsId);
-                    RaisePropertyChanged(() => IsMappedToJob);
-                }
-            }
-        }
-
-        public bool IsMarkedForReorder
-        {
-            get { return Entity != null ? Entity.IsMarkedForReorder : default(bool); }
-            get { return Entity == null ? default(bool) : Entity.IsMarkedForReorder; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsMarkedForReorder, value))
-                    {
-                        Entity.IsMarkedForReorder = value;
-                        AddConditionalIsDirty();
-                        OnIsMarkedForReorderChanged();
-                    }
-                    RaisePropertyChanged(() => this.IsMarkedForReorder);
-                    if (!Equals(Entity.IsMarkedForReorder, value))
-                    {
-                        Entity.IsMarkedForReorder = value;
-                        AddConditionalIsDirty();
-                        OnIsMarkedForReorderChanged();
-                    }
-                    RaisePropertyChanged(() => IsMarkedForReorder);
-                }
-            }
-        }
-
-        public bool IsDeleted
-        {
-            get { return Entity != null ? Entity.IsDeleted : default(bool); }
-        public string Remarks
-        {
-            get { return Entity == null ? default(string) : Entity.Remarks; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.IsDeleted, value))
-                    {
-                        Entity.IsDeleted = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.IsDeleted);
-                }
-            }
 
         public bool IsNewRecord
         {
             get { return _isNewRecord; }
             set { Set(() => IsNewRecord, ref _isNewRecord, value); }
-                    if (!Equals(Entity.Remarks, value))
-                    {
-                        Entity.Remarks = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Remarks);
-                }
-            }
         }
 
-        public string VesselInventoryId
-        {
-            get { return Entity == null ? default(string) : Entity.VesselInventoryId; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VesselInventoryId, value))
-                    {
-                        Entity.VesselInventoryId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VesselInventoryId);
-                }
-            }
-        }
-
-        public string LocationId
-        {
-            get { return Entity != null ? Entity.LocationId : default(string); }
         public string DrawingPosition
         {
-            get { return Entity == null ? default(string) : Entity.DrawingPosition; }
+            get { return Entity != null ? Entity.DrawingPosition : default(string); }
             set
             {
                 if (Entity != null)
                 {
-                    if (!Equals(Entity.LocationId, value))
-                    {
-                        Entity.LocationId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => LocationId);
-                    if (!Equals(Entity.DrawingPosition, value))
+                    if (!object.Equals(Entity.DrawingPosition, value))
                     {
                         Entity.DrawingPosition = value;
                         AddConditionalIsDirty();
@@ -1238,121 +917,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string MlaId
-        {
-            get { return Entity != null ? Entity.MlaId : default(string); }
-        public string MakerReferenceNumber
-        {
-            get { return Entity == null ? default(string) : Entity.MakerReferenceNumber; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.MlaId, value))
-                    {
-                        Entity.MlaId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MlaId);
-                    if (!Equals(Entity.MakerReferenceNumber, value))
-                    {
-                        Entity.MakerReferenceNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => MakerReferenceNumber);
-                }
-            }
-        }
-
-        public string PilId
-        {
-            get { return Entity != null ? Entity.PilId : default(string); }
-        public string PartName
-        {
-            get { return Entity == null ? default(string) : Entity.PartName; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.PilId, value))
-                    {
-                        Entity.PilId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PilId);
-                    if (!Equals(Entity.PartName, value))
-                    {
-                        Entity.PartName = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PartName);
-                }
-            }
-        }
-
-        public string PartId
-        {
-            get { return Entity != null ? Entity.PartId : default(string); }
-        public string PlateSheetNumber
-        {
-            get { return Entity == null ? default(string) : Entity.PlateSheetNumber; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.PartId, value))
-                    {
-                        Entity.PartId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PartId);
-                    if (!Equals(Entity.PlateSheetNumber, value))
-                    {
-                        Entity.PlateSheetNumber = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => PlateSheetNumber);
-                }
-            }
-        }
-
-        public string SsnId
-        {
-            get { return Entity != null ? Entity.SsnId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SsnId, value))
-                    {
-                        Entity.SsnId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SsnId);
-                }
-            }
-        }
-
-        private bool _isPartSelectable = true;
-
-        public bool IsPartSelectable
-        {
-            get { return _isPartSelectable; }
-            set
-            {
-                _isPartSelectable = value;
-                RaisePropertyChanged(() => IsPartSelectable);
-            }
-        }
-
-        /// <summary>
-        /// The spare can only be opened when the row has an inventory id.
-        /// </summary>
-        private bool CanViewSpareDetail()
-        {
-            return !string.IsNullOrWhiteSpace(VesselInventoryId);
-        }
-
         public bool IsMarkedForReorder
         {
             get { return Entity != null ? Entity.IsMarkedForReorder : default(bool); }
@@ -1366,6 +930,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsMarkedForReorder);
+                }
+            }
+        }
+
+        public string MakerReferenceNumber
+        {
+            get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerReferenceNumber, value))
+                    {
+                        Entity.MakerReferenceNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MakerReferenceNumber);
                 }
             }
         }
@@ -1404,6 +985,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string PartId
+        {
+            get { return Entity != null ? Entity.PartId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartId, value))
+                    {
+                        Entity.PartId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartId);
+                }
+            }
+        }
+
+        public string PartName
+        {
+            get { return Entity != null ? Entity.PartName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartName, value))
+                    {
+                        Entity.PartName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartName);
+                }
+            }
+        }
+
+        public string PlateSheetNumber
+        {
+            get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlateSheetNumber);
+                }
+            }
+        }
+
         public string Remarks
         {
             get { return Entity != null ? Entity.Remarks : default(string); }
@@ -1420,3 +1052,243 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string VesselInventoryId
+        {
+            get { return Entity != null ? Entity.VesselInventoryId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselInventoryId, value))
+                    {
+                        Entity.VesselInventoryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselInventoryId);
+                }
+            }
+        }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentId, value))
+                    {
+                        Entity.ComponentId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentId);
+                }
+            }
+        }
+
+        public string ComponentName
+        {
+            get { return Entity != null ? Entity.ComponentName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentName, value))
+                    {
+                        Entity.ComponentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentName);
+                }
+            }
+        }
+
+        public string PwhId
+        {
+            get { return Entity != null ? Entity.PwhId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwhId, value))
+                    {
+                        Entity.PwhId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwhId);
+                }
+            }
+        }
+
+        public string PwpId
+        {
+            get { return Entity != null ? Entity.PwpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwpId, value))
+                    {
+                        Entity.PwpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwpId);
+                }
+            }
+        }
+
+        public bool IsMappedToJob
+        {
+            get { return Entity != null ? Entity.IsMappedToJob : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsMappedToJob, value))
+                    {
+                        Entity.IsMappedToJob = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsMappedToJob);
+                }
+            }
+        }
+
+        public string PtsId
+        {
+            get { return Entity != null ? Entity.PtsId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PtsId, value))
+                    {
+                        Entity.PtsId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PtsId);
+                }
+            }
+        }
+
+        public bool IsPartSelectable
+        {
+            get { return Entity != null ? Entity.IsPartSelectable : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPartSelectable, value))
+                    {
+                        Entity.IsPartSelectable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPartSelectable);
+                }
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        public string LocationId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.LocationId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.LocationId, value)))
+                    {
+                        Entity.LocationId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => LocationId);
+                }
+            }
+        }
+
+        public string MlaId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.MlaId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.MlaId, value)))
+                    {
+                        Entity.MlaId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => MlaId);
+                }
+            }
+        }
+
+        public string PilId
+        {
+            get { return Entity != null ? Entity.PilId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PilId, value))
+                    {
+                        Entity.PilId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PilId);
+                }
+            }
+        }
+
+        public string SsnId
+        {
+            get { return Entity != null ? Entity.SsnId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SsnId, value))
+                    {
+                        Entity.SsnId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SsnId);
+                }
+            }
+        }
+        private bool _isPartSelectable = true;
+
+        /// <summary>
+        /// The spare can only be opened when the row has an inventory id.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VesselInventoryId);
+        }
+    }
+}
