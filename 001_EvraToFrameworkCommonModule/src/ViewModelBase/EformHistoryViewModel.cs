@@ -369,13 +369,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string EformHistoryId
         {
-            get { return Entity == null ? default(string) : Entity.EformHistoryId; }
             get { return Entity != null ? Entity.EformHistoryId : default(string); }
             set
             {
                 if (Entity != null)
                 {
-                    if (!Equals(Entity.EformHistoryId, value))
                     if (!object.Equals(Entity.EformHistoryId, value))
                     {
                         Entity.EformHistoryId = value;
@@ -386,9 +384,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string Interval
-        {
-            get { return Entity == null ? default(string) : Entity.Interval; }
         public string EformTemplateId
         {
             get { return Entity != null ? Entity.EformTemplateId : default(string); }
@@ -396,12 +391,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (Entity != null)
                 {
-                    if (!Equals(Entity.Interval, value))
-                    {
-                        Entity.Interval = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Interval);
                     if (!object.Equals(Entity.EformTemplateId, value))
                     {
                         Entity.EformTemplateId = value;
@@ -431,19 +420,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string UpdatedBy
         {
-            get { return Entity == null ? default(string) : Entity.UpdatedBy; }
             get { return Entity != null ? Entity.UpdatedBy : default(string); }
             set
             {
                 if (Entity != null)
                 {
-                    if (!Equals(Entity.UpdatedBy, value))
                     if (!object.Equals(Entity.UpdatedBy, value))
                     {
                         Entity.UpdatedBy = value;
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => UpdatedBy);
+                }
+            }
+        }
+
+        public string Interval
+        {
+            get { return Entity == null ? default(string) : Entity.Interval; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Interval, value))
+                    {
+                        Entity.Interval = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Interval);
                 }
             }
         }

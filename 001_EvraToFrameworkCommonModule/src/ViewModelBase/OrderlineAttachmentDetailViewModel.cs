@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Contracts.Custom.Purchasing;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -867,9 +866,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             System.Windows.Application.Current.Dispatcher.Invoke(() =>
             {
-                Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
-                Progress = null;
-            }
+                if (Progress != null)
+                {
+                    Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
+                    Progress = null;
+                }
+            });
+        }
+
+        /// <summary>
+        /// The spare can only be opened when the row has an inventory id.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(this.VivId);
+        }
+
         public OrderlineAttachmentDetailViewModel(OrderlineAttachmentDetail entity, INavigationContext context) : this(entity, context, true)
         {
         }
@@ -886,20 +898,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public OrderlineAttachmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new OrderlineAttachmentDetail(), context, true, isStartMarkingDirty, true)
         {
-                if (Progress != null)
-                {
-                    Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
-                    Progress = null;
-                }
-            });
-        }
-
-        /// <summary>
-        /// The spare can only be opened when the row has an inventory id.
-        /// </summary>
-        private bool CanViewSpareDetail()
-        {
-            return !string.IsNullOrWhiteSpace(this.VivId);
         }
     }
 }

@@ -612,19 +612,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public ScheduleTaskHSERiskViewModel(ScheduleTaskHSERisk entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-            OnInitialised();
         public string Impact
         {
             get { return Entity == null ? default(string) : Entity.Impact; }
-        public string HsvId
-        {
-            get
-            {
-                return (Entity == null) ? default(string) : Entity.HsvId;
-            }
             set
             {
                 if (Entity != null)
@@ -634,23 +624,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         Entity.Impact = value;
                         AddConditionalIsDirty();
                     }
-                    if (!(Object.Equals(Entity.HsvId, value)))
-                    {
-                        Entity.HsvId = value;
-                        this.AddConditionalIsDirty();
-                    }
-
-                    RaisePropertyChanged(() => HsvId);
+                    RaisePropertyChanged(() => Impact);
                 }
             }
         }
 
-        public string TaskName
+        public string HsvId
         {
-            get
+            get { return Entity == null ? default(string) : Entity.HsvId; }
+            set
             {
-                return (Entity == null) ? default(string) : Entity.TaskName;
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HsvId, value))
+                    {
+                        Entity.HsvId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => HsvId);
+                }
             }
+        }
 
         public string PstId
         {
@@ -682,6 +676,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
+
+        public ScheduleTaskHSERiskViewModel(ScheduleTaskHSERisk entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public string TaskName
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.TaskName;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.TaskName, value)))
+                    {
+                        Entity.TaskName = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TaskName);
                 }
             }
         }
