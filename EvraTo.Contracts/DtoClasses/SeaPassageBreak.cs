@@ -35,7 +35,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public decimal? ApprovedHrs { get; set; }
         [DataMember]
-        public string FuelConsumptionsAttribute { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.VoyageReporting.POSSeaBreakAttributeData> FuelConsumptionsAttribute { get; set; }
         [DataMember]
         public string SpbId { get; set; }
         [DataMember]
