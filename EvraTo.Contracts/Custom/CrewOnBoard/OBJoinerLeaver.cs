@@ -104,6 +104,6 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         [DataMember]
         public string TeamName { get; set; }
         [DataMember]
-        public string DocumentDetail { get; set; }
+        public System.Collections.Generic.List<UnsyncCrewDocumentDetail> DocumentDetail { get; set; }
     }
 }
