@@ -6,8 +6,8 @@ namespace EvraTo.Framework.Common.Model
     public class FlightItineraryEmailParameters
     {
         [DataMember]
-        public string CcRecipients { get; set; }
+        public System.Collections.Generic.List<string> CcRecipients { get; set; }
         [DataMember]
-        public string Recipients { get; set; }
+        public System.Collections.Generic.List<string> Recipients { get; set; }
     }
 }
