@@ -1264,11 +1264,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return !string.IsNullOrWhiteSpace(VesselInventoryId);
         }
-        public SearchPartResponseViewModel(SearchPartResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-            OnInitialised();
-        }
 
         public string PilId
         {
