@@ -1452,22 +1452,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public string StatusDescription
-        {
-            get { return Entity != null ? Entity.StatusDescription : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!object.Equals(Entity.StatusDescription, value))
-                    {
-                        Entity.StatusDescription = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => this.StatusDescription);
-                }
-            }
-        }
         public DefectWorkBasketResponseViewModel(DefectWorkBasketResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

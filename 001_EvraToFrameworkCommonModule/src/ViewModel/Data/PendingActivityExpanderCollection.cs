@@ -13,12 +13,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
         }
 
-
-        public PendingActivityExpanderCollection(EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(context)
-        {
-        }
-
         /// <summary>
         /// Builds one acknowledgement request per alert ID, taken only from items that have at
         /// least one acknowledged alert. The method returns null rather than an empty list when no
