@@ -40,8 +40,6 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.CrewExpenses;
-using EvraTo.Framework.Common.Model.CrewNotifications;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
@@ -609,9 +607,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<InvoiceSummaryForApproval, InvoiceForApprovalRequest>("api/v1/AccountsAPI/GetCostApprovalInvoiceCountHeader", request, cancellationToken);
         }
 
-        public Task<CrewComplementDetail> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken)
+        public Task<CrewComplementDetail> GetCrewComplementDetailForRank(BudgetOptionCrewComplementRequest objDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CrewComplementDetail, object>("api/v1/AccountsAPI/GetCrewComplementDetailForRank", objDetails, cancellationToken);
+            return this.PostAsJSon<CrewComplementDetail, BudgetOptionCrewComplementRequest>("api/v1/AccountsAPI/GetCrewComplementDetailForRank", objDetails, cancellationToken);
         }
 
         public Task<PagedResponse<List<CrewInvoiceSearchResponse>>> GetCrewInvoiceSearchList(CorePagedRequest<InvoiceSearchRequest> request, CancellationToken cancellationToken)
@@ -694,9 +692,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntProjectNonPoInvoiceResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId", request, cancellationToken);
         }
 
-        public Task<object> GetEntityARInvoiceAuditLogsPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetEntityARInvoiceAuditLogsPaged(CorePagedRequest<GetEntityARInvoiceAuditLogsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<GetEntityARInvoiceAuditLogsRequest>>("api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged", request, cancellationToken);
         }
 
         public Task<object> GetEntityARInvoiceMemoList(string invoiceHeaderId, CancellationToken cancellationToken)
@@ -744,9 +742,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AcccompanyextraInfoResponse>("api/v1/AccountsAPI/GetEntityAuthorisationDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetEntityAuxDetailByIdrId(string idrId, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityAuxDetailByIdrId(string idrId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityAuxDetailByIdrId?idrId={0}", cancellationToken, QueryString.Value(idrId));
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetEntityAuxDetailByIdrId?idrId={0}", cancellationToken, QueryString.Value(idrId));
         }
 
         public Task<List<Lookup>> GetEntityAuxDetailByIndId(string indId, CancellationToken cancellationToken)
@@ -839,9 +837,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailByCoyAndVoucherPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<object> GetEntityInvoiceDetailsPaged(CorePagedRequest<InvoiceDetReq> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<object, CorePagedRequest<InvoiceDetReq>>("api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<InvoiceDisputeReasonDetail>> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken)
@@ -934,9 +932,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken)
+        public Task<EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(EntitySalesInvoiceHeaderDetailRequest requestModel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<EntityInvoiceHeader, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail", requestModel, cancellationToken);
+            return this.PostAsJSon<EntityInvoiceHeader, EntitySalesInvoiceHeaderDetailRequest>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail", requestModel, cancellationToken);
         }
 
         public Task<object> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken)
@@ -1319,9 +1317,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<decimal?>("api/v1/AccountsAPI/GetReverseInvoiceTotal?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(RoundedCurrencyExchangeAmountsRequest request, CancellationToken cancellationToken)
+        public Task<List<AmountConversionDetail>> GetRoundedCurrencyExchangeAmounts(RoundedCurrencyExchangeAmountsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, RoundedCurrencyExchangeAmountsRequest>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
+            return this.PostAsJSon<List<AmountConversionDetail>, RoundedCurrencyExchangeAmountsRequest>("api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts", request, cancellationToken);
         }
 
         public Task<RunningBalanceResponse> GetRunningBalanceUptoTransLine(RunningBalanceRequest request, CancellationToken cancellationToken)
@@ -1804,9 +1802,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AccountMasterSearchResponse>>, CorePagedRequest<AccountMasterSearchRequest>>("api/v1/AccountsAPI/SearchAccountMasterCode", request, cancellationToken);
         }
 
-        public Task<object> SearchFixedAssetProjectPaged(CorePagedRequest<FixedAssetProjectLookupSearchRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<FixedAssetProjectLookupSearchResponse>>> SearchFixedAssetProjectPaged(CorePagedRequest<FixedAssetProjectLookupSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<FixedAssetProjectLookupSearchRequest>>("api/v1/AccountsAPI/SearchFixedAssetProjectPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<FixedAssetProjectLookupSearchResponse>>, CorePagedRequest<FixedAssetProjectLookupSearchRequest>>("api/v1/AccountsAPI/SearchFixedAssetProjectPaged", request, cancellationToken);
         }
 
         public Task<object> SearchInvoiceBasicServiceItemsPaged(CorePagedRequest<BasicLineItemSearchRequest> request, CancellationToken cancellationToken)

@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes", vesManagementDetailsLocal, cancellationToken);
         }
 
-        public Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(object vesselCoyId, CancellationToken cancellationToken)
+        public Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(string vesselCoyId, CancellationToken cancellationToken)
         {
             return this.Get<List<CompanyAuxCodeDetailsResponse>>("api/v1/CompanyAPI/GetCompanyDetailsByCoyId?vesselCoyId={0}", cancellationToken, QueryString.Value(vesselCoyId));
         }

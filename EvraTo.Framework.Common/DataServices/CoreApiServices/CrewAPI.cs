@@ -51,9 +51,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RoleDetailResponse>, TempCrewPersonalDetailsRequest>("api/v1/CrewAPI/GetTempCrewPersonalDetails", crewRequest, cancellationToken);
         }
 
-        public Task<object> GetUnrestrictedCrewDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetUnrestrictedCrewDetails(UnrestrictedCrewDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetUnrestrictedCrewDetails", request, cancellationToken);
+            return this.PostAsJSon<object, UnrestrictedCrewDetailsRequest>("api/v1/CrewAPI/GetUnrestrictedCrewDetails", request, cancellationToken);
         }
 
         public Task<object> SaveMSTMainEngines(object request, CancellationToken cancellationToken)

@@ -10,7 +10,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewHOB;
-using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<HOBGroupVesselSearchResponse>>, HOBGroupVesselSearchRequest>("api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup", vesselFilter, cancellationToken);
         }
 
-        public Task<DaughterCraftTreeResponse> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken)
+        public Task<FundRequestAccountTreeView> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<DaughterCraftTreeResponse, object>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
+            return this.PostAsJSon<FundRequestAccountTreeView, object>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
         }
 
         public Task<string> GetHOBReportStatusList(CancellationToken cancellationToken)

@@ -24,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewContractDetails", request, cancellationToken);
         }
 
-        public Task<List<CrewMovementTypesResponse>> GetCrewMovementTypesDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewMovementTypesResponse>> GetCrewMovementTypesDetails(CrewMovementTypesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewMovementTypesResponse>, object>("api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMovementTypesResponse>, CrewMovementTypesRequest>("api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails", request, cancellationToken);
         }
 
         public Task<List<CrewServiceDetailResponse>> GetCrewServiceDetails(CrewServiceDetailRequest request, CancellationToken cancellationToken)

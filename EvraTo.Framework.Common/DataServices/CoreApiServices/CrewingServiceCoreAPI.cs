@@ -11,6 +11,7 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Contracts.Custom.Reports;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Data;
@@ -32,6 +33,7 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.Crew.SharedResult;
 using EvraTo.Framework.Common.Model.CrewFly2c;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Documents;
@@ -220,9 +222,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.GetCellMaintainerDetailsByType(items, default(object), cancellationToken);
         }
 
-        public Task<object> GetCentralisedRequestDetailsById(string fkMatchId, CancellationToken cancellationToken)
+        public Task<CrewCentralisedRequestMemoDetails> GetCentralisedRequestDetailsById(string fkMatchId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCentralisedRequestDetailsById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
+            return this.Get<CrewCentralisedRequestMemoDetails>("api/v1/CrewingAPI/GetCentralisedRequestDetailsById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
         public Task<List<CMPClientDetail>> GetClientDetailByCompanyId(List<string> items, CancellationToken cancellationToken)
@@ -360,9 +362,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewExpTypeLookups", cancellationToken);
         }
 
-        public Task<List<CrewExperienceDetail>> GetCrewExperience(object request, CancellationToken cancellationToken)
+        public Task<List<CrewExperienceDetail>> GetCrewExperience(GetCrewExperienceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewExperienceDetail>, object>("api/v1/CrewingAPI/GetCrewExperience", request, cancellationToken);
+            return this.PostAsJSon<List<CrewExperienceDetail>, GetCrewExperienceRequest>("api/v1/CrewingAPI/GetCrewExperience", request, cancellationToken);
         }
 
         public Task<List<CrewExperienceResponse>> GetCrewExperienceDetails(FetchCrewExperiencesRequest request, CancellationToken cancellationToken)
@@ -485,9 +487,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewPoolUserDetail>>("api/v1/CrewingAPI/GetCrewPoolUserDetailsByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool value, CancellationToken cancellationToken)
+        public Task<CrewPromotionDetails> GetCrewPromotionDetailsById(string fkMatchId, bool value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewPromotionDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(value));
+            return this.Get<CrewPromotionDetails>("api/v1/CrewingAPI/GetCrewPromotionDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(value));
         }
 
         public Task<List<Lookup>> GetCrewRank(CancellationToken cancellationToken)
@@ -660,9 +662,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewLineupDetail>("api/v1/CrewingAPI/GetLineupDetail?lineupId={0}", cancellationToken, QueryString.Value(lineupId));
         }
 
-        public Task<object> GetLineupMemoHeaderById(string fkMatchId, CancellationToken cancellationToken)
+        public Task<CrewLineupMemoHeaderDetail> GetLineupMemoHeaderById(string fkMatchId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetLineupMemoHeaderById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
+            return this.Get<CrewLineupMemoHeaderDetail>("api/v1/CrewingAPI/GetLineupMemoHeaderById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
         public Task<List<AppraisalDueOverDueDetails>> GetMOActionDetailsByPoolId(GetMOActionDetailsByPoolIdRequest request, CancellationToken cancellationToken)
@@ -820,9 +822,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CRWMPDUnplannedBerthDetail>, object>("api/v1/CrewingAPI/GetMPDUnplannedBerthDetails", request, cancellationToken);
         }
 
-        public Task<object> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken)
+        public Task<List<OptResultVesselSummary>> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds", vesselIds, cancellationToken);
+            return this.PostAsJSon<List<OptResultVesselSummary>, List<string>>("api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds", vesselIds, cancellationToken);
         }
 
         public Task<object> GetMainEngineDetails(string vesselPartDesignId, CancellationToken cancellationToken)
@@ -875,7 +877,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OptResultCostFactorSummary>, List<string>>(string.Format("api/v1/CrewingAPI/GetOptResultCostFactorSummary?requestId={0}", QueryString.Value(requestId)), planningCellIds, cancellationToken);
         }
 
-        public Task<List<OptResultVesselSummary>> GetOptResultVesselSummary(object requestId, string planningCellId, CancellationToken cancellationToken)
+        public Task<List<OptResultVesselSummary>> GetOptResultVesselSummary(string requestId, string planningCellId, CancellationToken cancellationToken)
         {
             return this.Get<List<OptResultVesselSummary>>("api/v1/CrewingAPI/GetOptResultVesselSummary?requestId={0}&planningCellId={1}", cancellationToken, QueryString.Value(requestId), QueryString.Value(planningCellId));
         }
@@ -950,9 +952,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/GetPayscaleRankEquivalentDetails", request, cancellationToken);
         }
 
-        public Task<object> GetPayscaleTemplateDetailById(object identifier, CancellationToken cancellationToken)
+        public Task<PayrollPayscaleTemplateMain> GetPayscaleTemplateDetailById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetPayscaleTemplateDetailById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<PayrollPayscaleTemplateMain>("api/v1/CrewingAPI/GetPayscaleTemplateDetailById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<Lookup>> GetPayscaleTemplates(object all, CancellationToken cancellationToken)
@@ -980,9 +982,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<RecruitmentMemoHeaderDetails>("api/v1/CrewingAPI/GetRecruitmentRequestMemoHeaderDetails?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
-        public Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object value, CancellationToken cancellationToken)
+        public Task<CrewRecruitmentTrackingDetails> GetRecruitmentTrackingDetailsById(string fkMatchId, object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(value));
+            return this.Get<CrewRecruitmentTrackingDetails>("api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById?fkMatchId={0}&value={1}", cancellationToken, QueryString.Value(fkMatchId), QueryString.Value(value));
         }
 
         public Task<CrewReliefRuleTemplateResponse> GetReliefRuleTemplateDetails(string templateId, CancellationToken cancellationToken)
@@ -995,9 +997,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CorePagedRequest<CrewPoolPlanningRequest>>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
         }
 
-        public Task<string> GetReportControlCrewList(object searchRequest, CancellationToken cancellationToken)
+        public Task<string> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/CrewingAPI/GetReportControlCrewList", searchRequest, cancellationToken);
+            return this.PostAsJSon<string, ReportCrewControlSearchRequest>("api/v1/CrewingAPI/GetReportControlCrewList", searchRequest, cancellationToken);
         }
 
         public Task<OptimiserRequestParameterDetails> GetRequestParametersDetailsById(string requestId, CancellationToken cancellationToken)
@@ -1110,9 +1112,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetVesselActiveBerthRanks?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselAppraisersForRank(GetVesselAppraisersForRankRequest request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetVesselAppraisersForRank(GetVesselAppraisersForRankRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetVesselAppraisersForRankRequest>("api/v1/CrewingAPI/GetVesselAppraisersForRank", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetVesselAppraisersForRankRequest>("api/v1/CrewingAPI/GetVesselAppraisersForRank", request, cancellationToken);
         }
 
         public Task<CrewListVesselSummary> GetVesselDetailForCrewList(string vesId, object value, CancellationToken cancellationToken)
@@ -1165,9 +1167,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetWageAgreementTypes", cancellationToken);
         }
 
-        public Task<object> GetWorkingListCount(CrewWorkingListType? selectedCrew, CancellationToken cancellationToken)
+        public Task<int> GetWorkingListCount(CrewWorkingListType? selectedCrew, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetWorkingListCount?selectedCrew={0}", cancellationToken, QueryString.Value(selectedCrew));
+            return this.Get<int>("api/v1/CrewingAPI/GetWorkingListCount?selectedCrew={0}", cancellationToken, QueryString.Value(selectedCrew));
         }
 
         public Task<string> MarkHobGroupReportActiveInactive(object request, CancellationToken cancellationToken)
@@ -1220,9 +1222,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewAddressDetails>("api/v1/CrewingAPI/SaveCrewAddress", entity, cancellationToken);
         }
 
-        public Task<bool> SaveCrewAgentDetail(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewAgentDetail(CrewAgentDetailMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveCrewAgentDetail", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewAgentDetailMain>("api/v1/CrewingAPI/SaveCrewAgentDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewAllotmentDetails(object request, CancellationToken cancellationToken)
@@ -1360,9 +1362,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SaveTransferLetterResponse, CrewSalaryTransferLetterDetail>("api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewSeagullTest(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveCrewSeagullTest(CrewSeagullCmpTestMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewSeagullTest", entity, cancellationToken);
+            return this.PostAsJSon<object, CrewSeagullCmpTestMain>("api/v1/CrewingAPI/SaveCrewSeagullTest", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveCrewServiceDetail(CrewServiceDetailsEntity entity, CancellationToken cancellationToken)
@@ -1385,7 +1387,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewServiceOnBoard>("api/v1/CrewingAPI/SaveCrewServiceOnboardDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, object recruitmentCellId, CancellationToken cancellationToken)
+        public Task<object> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, string recruitmentCellId, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<object, List<CrewServicePlanned>>(string.Format("api/v1/CrewingAPI/SaveCrewServicePlannedDetail?recruitmentCellId={0}", QueryString.Value(recruitmentCellId)), items, cancellationToken);
         }
@@ -1485,9 +1487,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SavePayscaleRankEquivalentDetails", request, cancellationToken);
         }
 
-        public Task<object> SavePayscaleTemplateDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SavePayscaleTemplateDetails(PayrollPayscaleTemplateMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SavePayscaleTemplateDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, PayrollPayscaleTemplateMain>("api/v1/CrewingAPI/SavePayscaleTemplateDetails", entity, cancellationToken);
         }
 
         public Task<bool> SavePortCrewChangeCostDetails(List<PortCrewChangeCostDetail> changedPortCrewCosts, CancellationToken cancellationToken)
@@ -1585,9 +1587,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CBADocDetails>, CBADocDetails>("api/v1/CrewingAPI/UpdateCBADoc", editAttachmentEntity, cancellationToken);
         }
 
-        public Task<bool> UpdateChecklistConfirmationDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> UpdateChecklistConfirmationDetails(UpdateChecklistItemDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/UpdateChecklistConfirmationDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, UpdateChecklistItemDetail>("api/v1/CrewingAPI/UpdateChecklistConfirmationDetails", request, cancellationToken);
         }
 
         public Task<bool> UpdateCrewMemoReadHistoryDetails(string crqId, CancellationToken cancellationToken)

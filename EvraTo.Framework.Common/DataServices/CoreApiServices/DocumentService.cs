@@ -67,9 +67,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ImageSource, CloudDocumentDownloadRequest>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
         }
 
-        public Task<string> GetCompanyDocument(string ettId, string value, object progress, CancellationToken cancellationToken)
+        public Task<string> GetCompanyDocument(string ettId, string value, ProgressIndicator progress, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&value={1}&progress={2}", cancellationToken, QueryString.Value(ettId), QueryString.Value(value), QueryString.Value(progress));
+            return this.PostAsJSon<string, ProgressIndicator>(string.Format("api/v1/DocumentAPI/GetCompanyDocument?ettId={0}&value={1}", QueryString.Value(ettId), QueryString.Value(value)), progress, cancellationToken);
         }
 
         public Task<string> GetDefectWorkOrderDocument(string value, string dwdId, ProgressIndicator progress, CancellationToken cancellationToken)
@@ -97,9 +97,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/DocumentAPI/ProcessDocumentDownload", new { response, progressIndicator, request }, CancellationToken.None);
         }
 
-        public Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, object progressBar, CancellationToken cancellationToken)
+        public Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/DocumentAPI/UploadCompanyMaintainerLogo?companyId={0}&logoFilePath={1}&value={2}&progressBar={3}", cancellationToken, QueryString.Value(companyId), QueryString.Value(logoFilePath), QueryString.Value(value), QueryString.Value(progressBar));
+            return this.PostAsJSon<bool, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadCompanyMaintainerLogo?companyId={0}&logoFilePath={1}&value={2}", QueryString.Value(companyId), QueryString.Value(logoFilePath), QueryString.Value(value)), progressBar, cancellationToken);
         }
 
         public Task<bool> UploadQrCodes(List<QrCodeUploadRequest> qrCodes, CancellationToken cancellationToken)

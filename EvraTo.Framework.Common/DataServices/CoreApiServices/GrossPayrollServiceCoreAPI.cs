@@ -7,6 +7,7 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.ZENNOZA;
+using EvraTo.Contracts.DtoClasses.CrewServiceOnBoardTypes;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -274,9 +275,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayCenterSignCompanyDetail>>("api/v1/GrossPayrollAPI/GetAvailableSigningCompaniesDetail", cancellationToken);
         }
 
-        public Task<BackDateDetailsResponse> GetBackDateDetails(object request, CancellationToken cancellationToken)
+        public Task<BackDateDetailsResponse> GetBackDateDetails(BackDateDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<BackDateDetailsResponse, object>("api/v1/GrossPayrollAPI/GetBackDateDetails", request, cancellationToken);
+            return this.PostAsJSon<BackDateDetailsResponse, BackDateDetailsRequest>("api/v1/GrossPayrollAPI/GetBackDateDetails", request, cancellationToken);
         }
 
         public Task<object> GetBulkAdjustmentConfig(CancellationToken cancellationToken)
@@ -1119,9 +1120,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselManagementDetailForClient>("api/v1/GrossPayrollAPI/GetVesselDetailForClientSetup?vesselManagementId={0}", cancellationToken, QueryString.Value(vesselManagementId));
         }
 
-        public Task<object> GetVesselDetailsByClientId(string clientIdentifier, CancellationToken cancellationToken)
+        public Task<List<ClientVesselDetail>> GetVesselDetailsByClientId(string clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetVesselDetailsByClientId?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
+            return this.Get<List<ClientVesselDetail>>("api/v1/GrossPayrollAPI/GetVesselDetailsByClientId?clientIdentifier={0}", cancellationToken, QueryString.Value(clientIdentifier));
         }
 
         public Task<PortageSignedStampDetails> GetVesselMasterAndSignedDate(string payId, CancellationToken cancellationToken = default)

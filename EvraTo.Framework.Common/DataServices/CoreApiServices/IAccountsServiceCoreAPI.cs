@@ -36,8 +36,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.CrewExpenses;
-using EvraTo.Framework.Common.Model.CrewNotifications;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
@@ -603,7 +601,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewComplementDetailForRank
         /// </summary>
-        Task<CrewComplementDetail> GetCrewComplementDetailForRank(object objDetails, CancellationToken cancellationToken);
+        Task<CrewComplementDetail> GetCrewComplementDetailForRank(BudgetOptionCrewComplementRequest objDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCrewInvoiceSearchList
@@ -688,7 +686,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged
         /// </summary>
-        Task<object> GetEntityARInvoiceAuditLogsPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetEntityARInvoiceAuditLogsPaged(CorePagedRequest<GetEntityARInvoiceAuditLogsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityARInvoiceMemoList
@@ -738,7 +736,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAuxDetailByIdrId
         /// </summary>
-        Task<object> GetEntityAuxDetailByIdrId(string idrId, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityAuxDetailByIdrId(string idrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAuxDetailByIndId
@@ -833,7 +831,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged
         /// </summary>
-        Task<object> GetEntityInvoiceDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<object> GetEntityInvoiceDetailsPaged(CorePagedRequest<InvoiceDetReq> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons
@@ -928,7 +926,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail
         /// </summary>
-        Task<EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(object requestModel, CancellationToken cancellationToken);
+        Task<EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(EntitySalesInvoiceHeaderDetailRequest requestModel, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceLinesPaged
@@ -1313,7 +1311,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRoundedCurrencyExchangeAmounts
         /// </summary>
-        Task<CrewExpenseResult<List<CrewExpenseError>>> GetRoundedCurrencyExchangeAmounts(RoundedCurrencyExchangeAmountsRequest request, CancellationToken cancellationToken);
+        Task<List<AmountConversionDetail>> GetRoundedCurrencyExchangeAmounts(RoundedCurrencyExchangeAmountsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetRunningBalanceUptoTransLine
@@ -1798,7 +1796,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchFixedAssetProjectPaged
         /// </summary>
-        Task<object> SearchFixedAssetProjectPaged(CorePagedRequest<FixedAssetProjectLookupSearchRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<FixedAssetProjectLookupSearchResponse>>> SearchFixedAssetProjectPaged(CorePagedRequest<FixedAssetProjectLookupSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged

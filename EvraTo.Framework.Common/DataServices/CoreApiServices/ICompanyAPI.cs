@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CompanyAPI/GetCompanyDetailsByCoyId
         /// </summary>
-        Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(object vesselCoyId, CancellationToken cancellationToken);
+        Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(string vesselCoyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CompanyAPI/GetCompanyDetailsByCoyIdV2

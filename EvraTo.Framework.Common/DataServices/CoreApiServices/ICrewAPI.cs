@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetUnrestrictedCrewDetails
         /// </summary>
-        Task<object> GetUnrestrictedCrewDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetUnrestrictedCrewDetails(UnrestrictedCrewDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/SaveMSTMainEngines

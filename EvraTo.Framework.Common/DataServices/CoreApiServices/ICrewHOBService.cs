@@ -6,7 +6,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.CrewSS;
 using EvraTo.Framework.Common.Model.CrewHOB;
-using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel
         /// </summary>
-        Task<DaughterCraftTreeResponse> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken);
+        Task<FundRequestAccountTreeView> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewHOBAPI/GetHOBReportStatusList

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails
         /// </summary>
-        Task<List<CrewMovementTypesResponse>> GetCrewMovementTypesDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewMovementTypesResponse>> GetCrewMovementTypesDetails(CrewMovementTypesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPlanningAPI/GetCrewServiceDetails

@@ -10,6 +10,7 @@ using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
+using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Contracts.Custom.Reports;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Data;
@@ -28,6 +29,7 @@ using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Model.Crew.SharedResult;
 using EvraTo.Framework.Common.Model.CrewFly2c;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Documents;
@@ -214,7 +216,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCentralisedRequestDetailsById
         /// </summary>
-        Task<object> GetCentralisedRequestDetailsById(string fkMatchId, CancellationToken cancellationToken);
+        Task<CrewCentralisedRequestMemoDetails> GetCentralisedRequestDetailsById(string fkMatchId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetClientDetailByCompanyId
@@ -354,7 +356,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewExperience
         /// </summary>
-        Task<List<CrewExperienceDetail>> GetCrewExperience(object request, CancellationToken cancellationToken);
+        Task<List<CrewExperienceDetail>> GetCrewExperience(GetCrewExperienceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewExperienceDetails
@@ -479,7 +481,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPromotionDetailsById
         /// </summary>
-        Task<object> GetCrewPromotionDetailsById(string fkMatchId, bool value, CancellationToken cancellationToken);
+        Task<CrewPromotionDetails> GetCrewPromotionDetailsById(string fkMatchId, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewRank
@@ -654,7 +656,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetLineupMemoHeaderById
         /// </summary>
-        Task<object> GetLineupMemoHeaderById(string fkMatchId, CancellationToken cancellationToken);
+        Task<CrewLineupMemoHeaderDetail> GetLineupMemoHeaderById(string fkMatchId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOActionDetailsByPoolId
@@ -814,7 +816,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds
         /// </summary>
-        Task<object> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken);
+        Task<List<OptResultVesselSummary>> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMainEngineDetails
@@ -869,7 +871,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptResultVesselSummary
         /// </summary>
-        Task<List<OptResultVesselSummary>> GetOptResultVesselSummary(object requestId, string planningCellId, CancellationToken cancellationToken);
+        Task<List<OptResultVesselSummary>> GetOptResultVesselSummary(string requestId, string planningCellId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptRunDetailByRequestId
@@ -944,7 +946,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayscaleTemplateDetailById
         /// </summary>
-        Task<object> GetPayscaleTemplateDetailById(object identifier, CancellationToken cancellationToken);
+        Task<PayrollPayscaleTemplateMain> GetPayscaleTemplateDetailById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayscaleTemplates
@@ -974,7 +976,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRecruitmentTrackingDetailsById
         /// </summary>
-        Task<object> GetRecruitmentTrackingDetailsById(string fkMatchId, object value, CancellationToken cancellationToken);
+        Task<CrewRecruitmentTrackingDetails> GetRecruitmentTrackingDetailsById(string fkMatchId, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetReliefRuleTemplateDetails
@@ -989,7 +991,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetReportControlCrewList
         /// </summary>
-        Task<string> GetReportControlCrewList(object searchRequest, CancellationToken cancellationToken);
+        Task<string> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRequestParametersDetailsById
@@ -1104,7 +1106,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetVesselAppraisersForRank
         /// </summary>
-        Task<object> GetVesselAppraisersForRank(GetVesselAppraisersForRankRequest request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetVesselAppraisersForRank(GetVesselAppraisersForRankRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetVesselDetailForCrewList
@@ -1159,7 +1161,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetWorkingListCount
         /// </summary>
-        Task<object> GetWorkingListCount(CrewWorkingListType? selectedCrew, CancellationToken cancellationToken);
+        Task<int> GetWorkingListCount(CrewWorkingListType? selectedCrew, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/MarkHobGroupReportActiveInactive
@@ -1214,7 +1216,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAgentDetail
         /// </summary>
-        Task<bool> SaveCrewAgentDetail(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewAgentDetail(CrewAgentDetailMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAllotmentDetails
@@ -1354,7 +1356,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewSeagullTest
         /// </summary>
-        Task<object> SaveCrewSeagullTest(object entity, CancellationToken cancellationToken);
+        Task<object> SaveCrewSeagullTest(CrewSeagullCmpTestMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceDetail
@@ -1379,7 +1381,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServicePlannedDetail
         /// </summary>
-        Task<object> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, object recruitmentCellId, CancellationToken cancellationToken);
+        Task<object> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, string recruitmentCellId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewTrainingNeedDetail
@@ -1479,7 +1481,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePayscaleTemplateDetails
         /// </summary>
-        Task<object> SavePayscaleTemplateDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SavePayscaleTemplateDetails(PayrollPayscaleTemplateMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePortCrewChangeCostDetails
@@ -1579,7 +1581,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/UpdateChecklistConfirmationDetails
         /// </summary>
-        Task<bool> UpdateChecklistConfirmationDetails(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateChecklistConfirmationDetails(UpdateChecklistItemDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/UpdateCrewMemoReadHistoryDetails

@@ -59,9 +59,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<ImageSource> GetCloudImageEntityDocument(CloudDocumentDownloadRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/DocumentAPI/GetCompanyDocument
+        /// POST api/v1/DocumentAPI/GetCompanyDocument
         /// </summary>
-        Task<string> GetCompanyDocument(string ettId, string value, object progress, CancellationToken cancellationToken);
+        Task<string> GetCompanyDocument(string ettId, string value, ProgressIndicator progress, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/GetDefectWorkOrderDocument
@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> ProcessDocumentDownload(ShipSureDocumentDownloadResponse response, ProgressIndicator progressIndicator, EvraTo.Framework.Common.Model.CustomQueueRequest request);
 
         /// <summary>
-        /// GET api/v1/DocumentAPI/UploadCompanyMaintainerLogo
+        /// POST api/v1/DocumentAPI/UploadCompanyMaintainerLogo
         /// </summary>
-        Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, object progressBar, CancellationToken cancellationToken);
+        Task<bool> UploadCompanyMaintainerLogo(string companyId, string logoFilePath, object value, ProgressIndicator progressBar, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadQrCodes

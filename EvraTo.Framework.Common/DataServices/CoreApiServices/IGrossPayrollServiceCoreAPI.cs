@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.ZENNOZA;
+using EvraTo.Contracts.DtoClasses.CrewServiceOnBoardTypes;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -268,7 +269,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetBackDateDetails
         /// </summary>
-        Task<BackDateDetailsResponse> GetBackDateDetails(object request, CancellationToken cancellationToken);
+        Task<BackDateDetailsResponse> GetBackDateDetails(BackDateDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetBulkAdjustmentConfig
@@ -1113,7 +1114,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselDetailsByClientId
         /// </summary>
-        Task<object> GetVesselDetailsByClientId(string clientIdentifier, CancellationToken cancellationToken);
+        Task<List<ClientVesselDetail>> GetVesselDetailsByClientId(string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesselMasterAndSignedDate

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.Contracts.Custom.MakerMaintainer;
 using EvraTo.DataServices.Shared.API.Common;
 using EvraTo.Framework.Common.ModelBase.Item;
 
@@ -60,6 +61,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/getModelDetail
         /// </summary>
-        Task<object> getModelDetail(List<string> modelId, CancellationToken cancellationToken);
+        Task<List<ModelDetailResponse>> getModelDetail(List<string> modelId, CancellationToken cancellationToken);
     }
 }

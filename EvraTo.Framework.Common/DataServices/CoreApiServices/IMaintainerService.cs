@@ -18,6 +18,7 @@ using EvraTo.DataServices.Shared.Contracts.Filters;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.MarineDocumentMaintainer;
+using EvraTo.Framework.Common.Model.AlertMaintainer;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
@@ -70,17 +71,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAnswerTypeByQalId
         /// </summary>
-        Task<object> GetAnswerTypeByQalId(string qalId, CancellationToken cancellationToken);
+        Task<List<AppraisalAnswerListLibrary>> GetAnswerTypeByQalId(string qalId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryDetail
         /// </summary>
-        Task<object> GetAppraisalAnswerListLibraryDetail(AppraisalAnswerListLibraryRequest request, CancellationToken cancellationToken);
+        Task<List<AppraisalAnswerListLibrary>> GetAppraisalAnswerListLibraryDetail(AppraisalAnswerListLibraryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryForEdit
         /// </summary>
-        Task<object> GetAppraisalAnswerListLibraryForEdit(string listId, CancellationToken cancellationToken);
+        Task<AppraisalAnswerListLibrary> GetAppraisalAnswerListLibraryForEdit(string listId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetAppraisalQuestionLibraryDetail
@@ -105,7 +106,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetDocManLinkedAlertDetail
         /// </summary>
-        Task<object> GetDocManLinkedAlertDetail(string dmfId, CancellationToken cancellationToken);
+        Task<List<DocManLinkedAlertDetailReponse>> GetDocManLinkedAlertDetail(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetDocManLinkedGuidanceDocsDetail
@@ -305,7 +306,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselsForInsurancePaged
         /// </summary>
-        Task<object> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetailsResponse>>> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetYardDetail
@@ -320,7 +321,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary
         /// </summary>
-        Task<object> SaveAppraisalAnswerListLibrary(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AppraisalAnswerListLibrary>> SaveAppraisalAnswerListLibrary(AppraisalAnswerListLibrary entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveAppraisalQuestionLibrary

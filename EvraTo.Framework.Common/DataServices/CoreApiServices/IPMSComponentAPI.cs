@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSComponentAPI/GetLinkedComponentDetails
         /// </summary>
-        Task<object> GetLinkedComponentDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedComponentResponse>> GetLinkedComponentDetails(LinkedComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSComponentAPI/GetOpenDefectsCountForComponent

@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PostponeActivity
         /// </summary>
-        Task<UpdateResponse<bool>> PostponeActivity(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> PostponeActivity(PortPlanningPosponeActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveCertificateStatus

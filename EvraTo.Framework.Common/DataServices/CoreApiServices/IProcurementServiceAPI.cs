@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -28,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetProjectLookupSearch
         /// </summary>
-        Task<List<ProjectLookupSearchResponse>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken);
+        Task<List<ProjectLookupSearchResponse>> GetProjectLookupSearch(ProjectLookupSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetVesselAuxListPaged

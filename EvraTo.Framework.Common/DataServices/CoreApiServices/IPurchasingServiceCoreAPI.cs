@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Common.Queries;
 using EvraTo.Contracts.Custom.Belvito;
-using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.ContractBase;
@@ -35,6 +34,7 @@ using EvraTo.DataServices.Shared.ManagedEnumerations.Agent.CheckIn;
 using EvraTo.DataServices.Shared.Models;
 using EvraTo.DataServices.Shared.QueryParameters;
 using EvraTo.DataServices.Shared.Requests.Purchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
@@ -46,6 +46,7 @@ using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -87,7 +88,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckCatalogueNameExists
         /// </summary>
-        Task<object> CheckCatalogueNameExists(CheckCatalogueNameExistsRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckCatalogueNameExists(CheckCatalogueNameExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckCmpGroupAssociateExists
@@ -97,7 +98,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckEntityCatalogueNameExists
         /// </summary>
-        Task<object> CheckEntityCatalogueNameExists(CheckEntityCatalogueNameExistsRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckEntityCatalogueNameExists(CheckEntityCatalogueNameExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckEntityInventoryPartExist
@@ -137,7 +138,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckProcurementB2BUserExists
         /// </summary>
-        Task<object> CheckProcurementB2BUserExists(CheckProcurementB2BUserExistsRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckProcurementB2BUserExists(CheckProcurementB2BUserExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckServiceOrderLinesExist
@@ -147,12 +148,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckSupplierExistsForCatalogue
         /// </summary>
-        Task<object> CheckSupplierExistsForCatalogue(AttachCatalogueSupplier checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken);
+        Task<bool> CheckSupplierExistsForCatalogue(AttachCatalogueSupplier checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckSupplierExistsForEntCatalog
         /// </summary>
-        Task<object> CheckSupplierExistsForEntCatalog(EntAttachCatalogueSupplier checkSupplierRequest, CancellationToken cancellationToken);
+        Task<bool> CheckSupplierExistsForEntCatalog(EntAttachCatalogueSupplier checkSupplierRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CloseEntityOrder
@@ -252,7 +253,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAttachableRelatedSuppliers
         /// </summary>
-        Task<object> GetAttachableRelatedSuppliers(object attachCompanySearchRequest, CancellationToken cancellationToken);
+        Task<object> GetAttachableRelatedSuppliers(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuditLogs
@@ -312,7 +313,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCatalogsByCompanyId
         /// </summary>
-        Task<List<CatalogueHeaderDetail>> GetCatalogsByCompanyId(object companyId, CancellationToken cancellationToken);
+        Task<List<CatalogueHeaderDetail>> GetCatalogsByCompanyId(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueDetailById
@@ -352,7 +353,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCommoditiesByCompanyId
         /// </summary>
-        Task<object> GetCommoditiesByCompanyId(object request, CancellationToken cancellationToken);
+        Task<object> GetCommoditiesByCompanyId(GetCommoditiesByCompanyIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyAuditLogs
@@ -402,7 +403,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCompanyProcurementStatsById
         /// </summary>
-        Task<object> GetCompanyProcurementStatsById(object request, CancellationToken cancellationToken);
+        Task<CompanyProcurementStatisticsResponse> GetCompanyProcurementStatsById(CompanyProcurementStatisticsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetComponentAccountCode
@@ -422,7 +423,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContactByContactId
         /// </summary>
-        Task<object> GetContactByContactId(string ccoId, CancellationToken cancellationToken);
+        Task<CompanyContact> GetContactByContactId(string ccoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContactListByCompanyId
@@ -437,7 +438,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetContractsByCompanyId
         /// </summary>
-        Task<object> GetContractsByCompanyId(object request, CancellationToken cancellationToken);
+        Task<object> GetContractsByCompanyId(GetContractsByCompanyIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCreditDaysResponsibleOffices
@@ -467,12 +468,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetDeliveryAddressByDeaId
         /// </summary>
-        Task<CompanyDeliveryAddress> GetDeliveryAddressByDeaId(object request, CancellationToken cancellationToken);
+        Task<CompanyDeliveryAddress> GetDeliveryAddressByDeaId(GetDeliveryAddressByDeaIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetDeliveryAddressesByCompanyId
         /// </summary>
-        Task<List<CompanyDeliveryAddress>> GetDeliveryAddressesByCompanyId(object request, CancellationToken cancellationToken);
+        Task<List<CompanyDeliveryAddress>> GetDeliveryAddressesByCompanyId(GetDeliveryAddressesByCompanyIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged
@@ -487,7 +488,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId
         /// </summary>
-        Task<object> GetEntCompRecoveryAuxDetailByErdId(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntCompRecoveryAuxDetailByErdId(GetEntCompRecoveryAuxDetailByErdIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntInvComparatorDetail
@@ -517,7 +518,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByIedId
         /// </summary>
-        Task<object> GetEntityAuxiliaryDetailByIedId(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetEntityAuxiliaryDetailByIedId(GetEntityAuxiliaryDetailByIedIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityCatalogueMappedSuppliers
@@ -727,7 +728,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoNoteTypeList
         /// </summary>
-        Task<bool> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken);
+        Task<bool> GetMemoNoteTypeList(bool isReplied, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMemoRecipientDetails
@@ -737,7 +738,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOfficeDetailByOrder
         /// </summary>
-        Task<CMPTechnicalOfficeFleetDetail> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken);
+        Task<object> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAccountCodeDescription
@@ -842,7 +843,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderReceiptFeedbackRating
         /// </summary>
-        Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedbackRating(object request, CancellationToken cancellationToken);
+        Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedbackRating(GetOrderReceiptFeedbackRatingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderTrackerDetail
@@ -1047,7 +1048,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderLineDetail
         /// </summary>
-        Task<object> GetSupplierOrderLineDetail(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntitySupplierOrderLineQuoteDetail>>> GetSupplierOrderLineDetail(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderLineList
@@ -1062,7 +1063,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderlineQuotes
         /// </summary>
-        Task<object> GetSupplierOrderlineQuotes(CorePagedRequest<GetSupplierOrderlineQuotesRequest> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SupplierOrderLineQuoteDetail>>> GetSupplierOrderlineQuotes(CorePagedRequest<GetSupplierOrderlineQuotesRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierRatingBreakdown
@@ -1132,7 +1133,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetUserEmailForEntityOrderAuthorization
         /// </summary>
-        Task<object> GetUserEmailForEntityOrderAuthorization(EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetUserEmailForEntityOrderAuthorization(EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetVesselAccountCompanyInfo
@@ -1187,7 +1188,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/InsertChildCompanies
         /// </summary>
-        Task<string> InsertChildCompanies(object request, CancellationToken cancellationToken);
+        Task<string> InsertChildCompanies(InsertChildCompaniesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/InsertParentCompany
@@ -1257,12 +1258,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCertificate
         /// </summary>
-        Task<UpdateResponse<CompanyCertificateDocumentDetail>> SaveCompanyCertificate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CompanyCertificateDocumentDetail>> SaveCompanyCertificate(SaveCompanyCertificateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCommodities
         /// </summary>
-        Task<bool> SaveCompanyCommodities(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCompanyCommodities(SaveCompanyCommoditiesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCompliance
@@ -1277,7 +1278,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyContracts
         /// </summary>
-        Task<bool> SaveCompanyContracts(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCompanyContracts(SaveCompanyContractsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCurrency
@@ -1292,12 +1293,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyDiscount
         /// </summary>
-        Task<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>> SaveCompanyDiscount(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>> SaveCompanyDiscount(SaveCompanyDiscountRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyPorts
         /// </summary>
-        Task<bool> SaveCompanyPorts(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCompanyPorts(SaveCompanyPortsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyProcurementDetail
@@ -1352,7 +1353,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveFreightOrderTransportDetails
         /// </summary>
-        Task<object> SaveFreightOrderTransportDetails(object entity, CancellationToken cancellationToken);
+        Task<object> SaveFreightOrderTransportDetails(OrderFreightEntityDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveInvoiceAddress
@@ -1467,7 +1468,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpsertCompanyAssociate
         /// </summary>
-        Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(UpsertCompanyAssociateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ValidateCatalogue

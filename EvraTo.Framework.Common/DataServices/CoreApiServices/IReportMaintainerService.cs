@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportGroup
         /// </summary>
-        Task<bool> SaveReportGroup(object reportGroup, CancellationToken cancellationToken);
+        Task<bool> SaveReportGroup(ReportGroup reportGroup, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportParameterDetails

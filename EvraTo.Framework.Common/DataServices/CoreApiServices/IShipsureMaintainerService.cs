@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices
         /// </summary>
-        Task<bool> CancelOrCloseCompanyServices(object request, CancellationToken cancellationToken);
+        Task<bool> CancelOrCloseCompanyServices(CompanyServiceStatusChangeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId
@@ -55,22 +55,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/DeleteBankDetails
         /// </summary>
-        Task<object> DeleteBankDetails(VixAccountDetails entity);
+        Task<UpdateResponse<bool>> DeleteBankDetails(VixAccountDetails entity);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2
         /// </summary>
-        Task<object> DeleteCompanyDocumentsV2(string documentMetadataId);
+        Task<APIUpdateResponse> DeleteCompanyDocumentsV2(string documentMetadataId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/EditDocumentDetails
         /// </summary>
-        Task<object> EditDocumentDetails(EditDocumentRequest request, CancellationToken cancellationToken);
+        Task<APIUpdateResponse> EditDocumentDetails(EditDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups
         /// </summary>
-        Task<object> GetAccountPayableGroups();
+        Task<List<AccountPayableGroup>> GetAccountPayableGroups();
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAccountPayableGroupsForMap
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId
         /// </summary>
-        Task<bool> GetAssignedCustomerDetailsByCompanyId(object companyId);
+        Task<bool> GetAssignedCustomerDetailsByCompanyId(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser
@@ -110,37 +110,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList
         /// </summary>
-        Task<List<Lookup>> GetBankDetailForChildBankList(object request);
+        Task<List<Lookup>> GetBankDetailForChildBankList(BankAccountRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId
         /// </summary>
-        Task<VixAccountDetails> GetBankDetailsByBadIdAndVRId(object request);
+        Task<VixAccountDetails> GetBankDetailsByBadIdAndVRId(BankAccountRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId
         /// </summary>
-        Task<List<VixAccountDetails>> GetBankDetailsByCompanyId(object request);
+        Task<List<VixAccountDetails>> GetBankDetailsByCompanyId(BankAccountRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId
         /// </summary>
-        Task<object> GetBillingAddressByCompanyId(object request);
+        Task<BillingAddress> GetBillingAddressByCompanyId(BankAccountRequest request);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId
         /// </summary>
-        Task<bool> GetCASApprovedDetailsByCompanyId(object companyId);
+        Task<bool> GetCASApprovedDetailsByCompanyId(string companyId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetChangeHistory
         /// </summary>
-        Task<List<VixAccountDetails>> GetChangeHistory(object request);
+        Task<List<VixAccountDetails>> GetChangeHistory(BankAccountRequest request);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCmpContactTypes
         /// </summary>
-        Task<object> GetCmpContactTypes(CancellationToken cancellationToken);
+        Task<List<CmpContactType>> GetCmpContactTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId
         /// </summary>
-        Task<CreditControlDetails> GetCreditControlDetailsByCompanyId(object request);
+        Task<CreditControlDetails> GetCreditControlDetailsByCompanyId(BankAccountRequest request);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId
         /// </summary>
-        Task<List<CreditControlDetails>> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails);
+        Task<List<CreditControlDetails>> GetCreditControlRequestDetailsByCompanyId(CreditControlRequestDetails creditControlRequestDetails);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId
@@ -245,12 +245,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetDocumentCounts
         /// </summary>
-        Task<object> GetDocumentCounts(object value, CancellationToken cancellationToken);
+        Task<List<DocumentStatusResponse>> GetDocumentCounts(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetFNCrewTypes
         /// </summary>
-        Task<object> GetFNCrewTypes();
+        Task<List<Lookup>> GetFNCrewTypes();
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetIBANDetails
@@ -265,12 +265,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId
         /// </summary>
-        Task<bool> GetOCRAssignedEmailAddressByCompanyId(object companyId);
+        Task<bool> GetOCRAssignedEmailAddressByCompanyId(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId
         /// </summary>
-        Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(object companyId);
+        Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(string companyId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetOfficeListByType
@@ -280,12 +280,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2
         /// </summary>
-        Task<List<SearchCompanyServicesByCompanyIdResponse>> GetServicesByCompanyIdV2(object cmpId);
+        Task<List<SearchCompanyServicesByCompanyIdResponse>> GetServicesByCompanyIdV2(string cmpId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups
         /// </summary>
-        Task<object> GetSubAccountPayableGroups(string parentAccountPayableGroupId);
+        Task<List<AccountPayableGroup>> GetSubAccountPayableGroups(string parentAccountPayableGroupId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing
@@ -295,7 +295,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId
         /// </summary>
-        Task<object> GetTemplateListByCategoryId(string categoryId);
+        Task<List<VettingDefaultTemplate>> GetTemplateListByCategoryId(string categoryId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetVesselVersionList
@@ -305,12 +305,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType
         /// </summary>
-        Task<object> GetVettingAttributeDetailsByType(string value);
+        Task<List<VettingAttributeDetails>> GetVettingAttributeDetailsByType(string value);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType
         /// </summary>
-        Task<List<VettingAttributeDetails>> GetVettingAttributesByType(string value);
+        Task<UpdateResponse<string>> GetVettingAttributesByType(string value);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategories
@@ -325,7 +325,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/IsMakerAttached
         /// </summary>
-        Task<object> IsMakerAttached(object companyId, CancellationToken cancellationToken);
+        Task<bool> IsMakerAttached(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/MapCategoriesToUser
@@ -340,12 +340,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping
         /// </summary>
-        Task<List<Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCmpSupplierClientMapping(CmpClientSupplierMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup
         /// </summary>
-        Task<bool> SaveCompanyAccountPayableGroup(object request);
+        Task<bool> SaveCompanyAccountPayableGroup(SaveCompanyAccountPayableRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails
@@ -353,24 +353,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity);
 
         /// <summary>
-        /// GET api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms
+        /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms
         /// </summary>
-        Task<object> SaveCompanyPaymentTerms(object companyPayment);
+        Task<CompanyPayment> SaveCompanyPaymentTerms(CompanyPayment companyPayment);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2
         /// </summary>
-        Task<bool> SaveCompanyServicesV2(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCompanyServicesV2(SaveCompanyServicesV2Request request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails
         /// </summary>
-        Task<object> SaveCreditControlDetails(object entity);
+        Task<UpdateResponse<bool>> SaveCreditControlDetails(object entity);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails
         /// </summary>
-        Task<object> SaveCrewAdministrationDetails(object entity);
+        Task<UpdateResponse<CrewAdministrationSupplierDetails>> SaveCrewAdministrationDetails(object entity);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails
@@ -380,7 +380,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress
         /// </summary>
-        Task<object> SaveOcrCompanyEmailAddress(object request);
+        Task<UpdateResponse<string>> SaveOcrCompanyEmailAddress(SaveOcrEmailAddressRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SearchCompaniesPaged
@@ -400,16 +400,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/UploadDocument
         /// </summary>
-        Task<object> UploadDocument(object request);
+        Task<APIUpdateResponse> UploadDocument(UploadDocumentRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/ValidateIBANNumber
         /// </summary>
-        Task<IBANValidateResponse> ValidateIBANNumber(object request);
+        Task<IBANValidateResponse> ValidateIBANNumber(IBANNoValidateRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable
         /// </summary>
-        Task<IBANValidateResponse> ValidateIBANNumberAndUpdateSourceTable(object request);
+        Task<IBANValidateResponse> ValidateIBANNumberAndUpdateSourceTable(IBANNoValidateRequest request);
     }
 }

@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,11 +12,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VCompanyAPI/GetCompanyTemplateDetailsByCmpId
         /// </summary>
-        Task<object> GetCompanyTemplateDetailsByCmpId(string companyId, CancellationToken cancellationToken);
+        Task<CompanyDetailTemplateResponse> GetCompanyTemplateDetailsByCmpId(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VCompanyAPI/SaveCompanyDetailTemplate
         /// </summary>
-        Task<object> SaveCompanyDetailTemplate(object request, CancellationToken cancellationToken);
+        Task<CompanyDetailTemplateResponse> SaveCompanyDetailTemplate(CompanyDetailTemplateRequest request, CancellationToken cancellationToken);
     }
 }

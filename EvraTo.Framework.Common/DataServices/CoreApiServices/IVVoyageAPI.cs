@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -16,6 +17,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VVoyageAPI/SaveDigitalNoonVerificationBatchDetail
         /// </summary>
-        Task<bool> SaveDigitalNoonVerificationBatchDetail(object request, CancellationToken cancellationToken);
+        Task<bool> SaveDigitalNoonVerificationBatchDetail(SaveDigitalNoonVerificationBatchDetailRequest request, CancellationToken cancellationToken);
     }
 }

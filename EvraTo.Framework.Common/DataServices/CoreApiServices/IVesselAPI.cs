@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 using EvraTo.Framework.Common.Model.Company.NodeJs;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.Project;
 
@@ -20,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDetails
         /// </summary>
-        Task<object> GetVesselDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselDetailsResponse>> GetVesselDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselManagementDetails

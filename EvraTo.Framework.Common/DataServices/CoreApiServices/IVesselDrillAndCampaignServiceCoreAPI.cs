@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer
         /// </summary>
-        Task<object> AddEditDrillCampaignMaintainer(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<DrillCampaignMaintainer>> AddEditDrillCampaignMaintainer(DrillCampaignMaintainer entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetAllVesselTreeNodeSubLevel

@@ -572,7 +572,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentLight
         /// </summary>
-        Task<object> SaveIncidentLight(IncidentLight entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentLight>> SaveIncidentLight(IncidentLight entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentNotification
@@ -722,7 +722,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/UnMapParentHazOccReport
         /// </summary>
-        Task<object> UnMapParentHazOccReport(string identifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UnMapParentHazOccReport(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/UpdateHazocccReportClosureComments

@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.JSALibrary;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.DTO.Request;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
@@ -95,7 +96,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSAJobDetailById
         /// </summary>
-        Task<object> GetJSAJobDetailById(string jobId, CancellationToken cancellationToken);
+        Task<JSAJobDetail> GetJSAJobDetailById(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails
@@ -115,7 +116,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSASummary
         /// </summary>
-        Task<JsaLibraryJobDetail> GetJSASummary(string jobId, CancellationToken cancellationToken);
+        Task<JSAJobDetail> GetJSASummary(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSATaskBreakDownDetail
@@ -190,7 +191,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail
         /// </summary>
-        Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken);
+        Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(GetMappedRiskAssessmentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetOverdueClosureJSADetail
@@ -245,7 +246,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJSAJobDetail
         /// </summary>
-        Task<object> SaveJSAJobDetail(SaveJSAJobDetailRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<JSAJobDetail>> SaveJSAJobDetail(SaveJSAJobDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/SaveJSATaskBreakdownCompletionDetails
@@ -275,6 +276,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/UpdateJSAJobDetail
         /// </summary>
-        Task<object> UpdateJSAJobDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<JSAJobDetail>> UpdateJSAJobDetail(object entity, bool value, CancellationToken cancellationToken);
     }
 }

@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAgentDetails
         /// </summary>
-        Task<List<AgentDetailResponse>> GetAgentDetails(object request, CancellationToken cancellationToken);
+        Task<List<AgentDetailResponse>> GetAgentDetails(AgentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAvailableCatalogsForVessel
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail
         /// </summary>
-        Task<List<ComponentFuelTypeReadingHistoryDetail>> GetComponentFuelTypeReadingHistoryDetail(object runTimeHistoryId, CancellationToken cancellationToken);
+        Task<List<ComponentFuelTypeReadingHistoryDetail>> GetComponentFuelTypeReadingHistoryDetail(string runTimeHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetComponentHeaderInfo
@@ -861,7 +861,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRequestedQtyDetail
         /// </summary>
-        Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(object mainComponentId, string vesselInventoryId, CancellationToken cancellationToken);
+        Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(string mainComponentId, string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRescheduleRequestLinkedMocId
@@ -1086,7 +1086,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares
         /// </summary>
-        Task<List<WorkOrderRequiredSpareDetail>> GetWorkOrderRequiredSpares(object request, CancellationToken cancellationToken);
+        Task<List<WorkOrderRequiredSpareDetail>> GetWorkOrderRequiredSpares(WorkOrderRequiredSpareRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList
@@ -1336,7 +1336,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateReportedRoundWO
         /// </summary>
-        Task<object> UpdateReportedRoundWO(object entity, bool value, CancellationToken cancellationToken);
+        Task<object> UpdateReportedRoundWO(RoundsScheduleTask entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/UpdateVesCompCounterReading

@@ -69,6 +69,7 @@ using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
@@ -447,7 +448,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteVesselPerformance
         /// </summary>
-        Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(string vmpId, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(string performanceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteWasteDischarge
@@ -657,7 +658,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetBreaksAndBadWeatherDetail
         /// </summary>
-        Task<BreaksAndBadWeatherDetail> GetBreaksAndBadWeatherDetail(object request, CancellationToken cancellationToken);
+        Task<BreaksAndBadWeatherDetail> GetBreaksAndBadWeatherDetail(GetBreaksAndBadWeatherDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetBunkerDetailById
@@ -692,7 +693,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCargoHoldVentilationType
         /// </summary>
-        Task<object> GetCargoHoldVentilationType(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCargoHoldVentilationType(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCargoTypesForVesselPaged
@@ -987,7 +988,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefaultRiskAssesmentDetail
         /// </summary>
-        Task<List<RiskAssessmentDetail>> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken);
+        Task<List<RiskAssessmentDetail>> GetDefaultRiskAssesmentDetail(GetDefaultRiskAssesmentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefaultVESAttributeVlkId
@@ -1442,7 +1443,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetGarbageDescriptionDetail
         /// </summary>
-        Task<object> GetGarbageDescriptionDetail(CancellationToken cancellationToken);
+        Task<List<GarbageDescriptionDetail>> GetGarbageDescriptionDetail(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetGarbageDischargeDetail
@@ -1912,7 +1913,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetJsaDetailForWorkOrder
         /// </summary>
-        Task<WorkOrderJsaJobDetail> GetJsaDetailForWorkOrder(object request, CancellationToken cancellationToken);
+        Task<WorkOrderJsaJobDetail> GetJsaDetailForWorkOrder(GetJsaDetailForWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLatestEformHistoriesPaged
@@ -2352,7 +2353,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortCallPendingAlertDetails
         /// </summary>
-        Task<object> GetPortCallPendingAlertDetails(string vesselId, CancellationToken cancellationToken);
+        Task<List<PortCallPendingAlertDetail>> GetPortCallPendingAlertDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortDetailById
@@ -2497,7 +2498,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetReasonsToRescheduleWorkOrder
         /// </summary>
-        Task<object> GetReasonsToRescheduleWorkOrder(CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.WorkOrderReasonDetail>> GetReasonsToRescheduleWorkOrder(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRegimeDetail
@@ -2567,7 +2568,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportedDefectWOForPreview
         /// </summary>
-        Task<object> GetReportedDefectWOForPreview(GetReportedDefectWOForPreviewRequest request, CancellationToken cancellationToken);
+        Task<PreviewReportedDefectWorkOrder> GetReportedDefectWOForPreview(GetReportedDefectWOForPreviewRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetReportedWODetail
@@ -3347,7 +3348,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselList
         /// </summary>
-        Task<object> GetVesselList(SearchVesselRequest request, CancellationToken cancellationToken);
+        Task<List<SearchVessel>> GetVesselList(SearchVesselRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselListPaged
@@ -3527,7 +3528,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVoyageDetails
         /// </summary>
-        Task<object> GetVoyageDetails(string id, CancellationToken cancellationToken = default);
+        Task<Voyage> GetVoyageDetails(string id, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageDetailsForHeader
@@ -4152,7 +4153,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEvent
         /// </summary>
-        Task<object> SavePortEvent(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PortEvent>> SavePortEvent(PortEvent entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SavePortEventAndRobDetails
@@ -4172,7 +4173,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveRankDefaultHourDetail
         /// </summary>
-        Task<object> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<RankDefaultHours>>> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/SaveRiskAssessmentDetail
@@ -4392,7 +4393,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyage
         /// </summary>
-        Task<object> SaveVoyage(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<Voyage>> SaveVoyage(Voyage entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVoyageSetupDetails

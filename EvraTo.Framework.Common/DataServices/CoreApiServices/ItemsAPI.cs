@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.Contracts.Custom.MakerMaintainer;
 using EvraTo.DataServices.Shared.API.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -66,9 +67,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>("api/v1/ItemsAPI/getMakerDetail", makerId, cancellationToken);
         }
 
-        public Task<object> getModelDetail(List<string> modelId, CancellationToken cancellationToken)
+        public Task<List<ModelDetailResponse>> getModelDetail(List<string> modelId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/ItemsAPI/getModelDetail", modelId, cancellationToken);
+            return this.PostAsJSon<List<ModelDetailResponse>, List<string>>("api/v1/ItemsAPI/getModelDetail", modelId, cancellationToken);
         }
     }
 }

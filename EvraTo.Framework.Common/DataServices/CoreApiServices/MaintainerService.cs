@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.MarineDocumentMaintainer;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.AlertMaintainer;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
@@ -76,19 +77,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/MaintainerAPI/GetAnswerLibrary", cancellationToken);
         }
 
-        public Task<object> GetAnswerTypeByQalId(string qalId, CancellationToken cancellationToken)
+        public Task<List<AppraisalAnswerListLibrary>> GetAnswerTypeByQalId(string qalId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetAnswerTypeByQalId?qalId={0}", cancellationToken, QueryString.Value(qalId));
+            return this.Get<List<AppraisalAnswerListLibrary>>("api/v1/MaintainerAPI/GetAnswerTypeByQalId?qalId={0}", cancellationToken, QueryString.Value(qalId));
         }
 
-        public Task<object> GetAppraisalAnswerListLibraryDetail(AppraisalAnswerListLibraryRequest request, CancellationToken cancellationToken)
+        public Task<List<AppraisalAnswerListLibrary>> GetAppraisalAnswerListLibraryDetail(AppraisalAnswerListLibraryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AppraisalAnswerListLibraryRequest>("api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryDetail", request, cancellationToken);
+            return this.PostAsJSon<List<AppraisalAnswerListLibrary>, AppraisalAnswerListLibraryRequest>("api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryDetail", request, cancellationToken);
         }
 
-        public Task<object> GetAppraisalAnswerListLibraryForEdit(string listId, CancellationToken cancellationToken)
+        public Task<AppraisalAnswerListLibrary> GetAppraisalAnswerListLibraryForEdit(string listId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryForEdit?listId={0}", cancellationToken, QueryString.Value(listId));
+            return this.Get<AppraisalAnswerListLibrary>("api/v1/MaintainerAPI/GetAppraisalAnswerListLibraryForEdit?listId={0}", cancellationToken, QueryString.Value(listId));
         }
 
         public Task<List<AppraisalQuestionLibrary>> GetAppraisalQuestionLibraryDetail(object entity, CancellationToken cancellationToken)
@@ -111,9 +112,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<MarineDocumentMaintainerResponse>("api/v1/MaintainerAPI/GetCrewMeetingGuidelines", cancellationToken);
         }
 
-        public Task<object> GetDocManLinkedAlertDetail(string dmfId, CancellationToken cancellationToken)
+        public Task<List<DocManLinkedAlertDetailReponse>> GetDocManLinkedAlertDetail(string dmfId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetDocManLinkedAlertDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+            return this.Get<List<DocManLinkedAlertDetailReponse>>("api/v1/MaintainerAPI/GetDocManLinkedAlertDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
         public Task<List<DocManLinkedGuidanceDocDetailResponse>> GetDocManLinkedGuidanceDocsDetail(string dmfId, CancellationToken cancellationToken)
@@ -311,9 +312,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged", new { request, insuranceDetailRequest }, cancellationToken);
         }
 
-        public Task<object> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetailsResponse>>> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselsForInsurancePaged", new { request, searchDetails }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDetailsResponse>>, object>("api/v1/MaintainerAPI/GetVesselsForInsurancePaged", new { request, searchDetails }, cancellationToken);
         }
 
         public Task<YardDetail> GetYardDetail(string yardId, CancellationToken cancellationToken)
@@ -326,9 +327,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<AlertMaintainerResponse>, AlertMaintainerResponse>("api/v1/MaintainerAPI/SaveAlertDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveAppraisalAnswerListLibrary(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AppraisalAnswerListLibrary>> SaveAppraisalAnswerListLibrary(AppraisalAnswerListLibrary entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AppraisalAnswerListLibrary>, AppraisalAnswerListLibrary>(string.Format("api/v1/MaintainerAPI/SaveAppraisalAnswerListLibrary?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<AppraisalQuestionLibrary>> SaveAppraisalQuestionLibrary(AppraisalQuestionLibrary entity, bool value, CancellationToken cancellationToken)

@@ -6,6 +6,7 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -30,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/PMSComponentAPI/GetDefectsClosedInLast30DaysCountForComponent?componentId={0}&vesselId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetLinkedComponentDetails(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedComponentResponse>> GetLinkedComponentDetails(LinkedComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PMSComponentAPI/GetLinkedComponentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedComponentResponse>, LinkedComponentRequest>("api/v1/PMSComponentAPI/GetLinkedComponentDetails", request, cancellationToken);
         }
 
         public Task<int> GetOpenDefectsCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)

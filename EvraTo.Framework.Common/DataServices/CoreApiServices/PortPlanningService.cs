@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/PortPlanningOverviewSearch", new { request, pageRequest }, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> PostponeActivity(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> PostponeActivity(PortPlanningPosponeActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/PostponeActivity", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PortPlanningPosponeActivityRequest>("api/v1/PortPlanningAPI/PostponeActivity", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken)

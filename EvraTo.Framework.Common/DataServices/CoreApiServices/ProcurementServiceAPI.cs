@@ -10,6 +10,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -34,9 +35,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ManagementVesselDetail>, ManagementVesselFilter>("api/v1/ProcurementAPI/GetManagementVesselLookup", vesselFilter, cancellationToken);
         }
 
-        public Task<List<ProjectLookupSearchResponse>> GetProjectLookupSearch(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<ProjectLookupSearchResponse>> GetProjectLookupSearch(ProjectLookupSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ProjectLookupSearchResponse>, object>("api/v1/ProcurementAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<ProjectLookupSearchResponse>, ProjectLookupSearchRequest>("api/v1/ProcurementAPI/GetProjectLookupSearch", searchRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<AuxiliaryResponse>>> GetVesselAuxListPaged(PagedRequest request, string searchText, CancellationToken cancellationToken)

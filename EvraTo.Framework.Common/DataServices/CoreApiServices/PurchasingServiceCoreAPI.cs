@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Common.Queries;
 using EvraTo.Contracts.Custom.Belvito;
-using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.ContractBase;
@@ -37,6 +36,7 @@ using EvraTo.DataServices.Shared.Models;
 using EvraTo.DataServices.Shared.QueryParameters;
 using EvraTo.DataServices.Shared.Requests.Purchasing;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
@@ -50,6 +50,7 @@ using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -93,9 +94,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, ChangeEntityAccrualRequest>("api/v1/PurchasingAPI/ChangeEntityAccruals", entity, cancellationToken);
         }
 
-        public Task<object> CheckCatalogueNameExists(CheckCatalogueNameExistsRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckCatalogueNameExists(CheckCatalogueNameExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CheckCatalogueNameExistsRequest>("api/v1/PurchasingAPI/CheckCatalogueNameExists", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckCatalogueNameExistsRequest>("api/v1/PurchasingAPI/CheckCatalogueNameExists", request, cancellationToken);
         }
 
         public Task<bool> CheckCmpGroupAssociateExists(CompanyAssociate companyAssociateRequest, CancellationToken cancellationToken)
@@ -103,9 +104,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CompanyAssociate>("api/v1/PurchasingAPI/CheckCmpGroupAssociateExists", companyAssociateRequest, cancellationToken);
         }
 
-        public Task<object> CheckEntityCatalogueNameExists(CheckEntityCatalogueNameExistsRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckEntityCatalogueNameExists(CheckEntityCatalogueNameExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CheckEntityCatalogueNameExistsRequest>("api/v1/PurchasingAPI/CheckEntityCatalogueNameExists", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckEntityCatalogueNameExistsRequest>("api/v1/PurchasingAPI/CheckEntityCatalogueNameExists", request, cancellationToken);
         }
 
         public Task<bool> CheckEntityInventoryPartExist(EntityInventory part, CancellationToken cancellationToken)
@@ -143,9 +144,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/CheckPortRequiredForSupplier?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> CheckProcurementB2BUserExists(CheckProcurementB2BUserExistsRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckProcurementB2BUserExists(CheckProcurementB2BUserExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CheckProcurementB2BUserExistsRequest>("api/v1/PurchasingAPI/CheckProcurementB2BUserExists", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckProcurementB2BUserExistsRequest>("api/v1/PurchasingAPI/CheckProcurementB2BUserExists", request, cancellationToken);
         }
 
         public Task<bool> CheckServiceOrderLinesExist(CheckServiceOrderLinesExistRequest request, CancellationToken cancellationToken)
@@ -153,14 +154,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CheckServiceOrderLinesExistRequest>("api/v1/PurchasingAPI/CheckServiceOrderLinesExist", request, cancellationToken);
         }
 
-        public Task<object> CheckSupplierExistsForCatalogue(AttachCatalogueSupplier checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken)
+        public Task<bool> CheckSupplierExistsForCatalogue(AttachCatalogueSupplier checkSupplierExistsForCatalogRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AttachCatalogueSupplier>("api/v1/PurchasingAPI/CheckSupplierExistsForCatalogue", checkSupplierExistsForCatalogRequest, cancellationToken);
+            return this.PostAsJSon<bool, AttachCatalogueSupplier>("api/v1/PurchasingAPI/CheckSupplierExistsForCatalogue", checkSupplierExistsForCatalogRequest, cancellationToken);
         }
 
-        public Task<object> CheckSupplierExistsForEntCatalog(EntAttachCatalogueSupplier checkSupplierRequest, CancellationToken cancellationToken)
+        public Task<bool> CheckSupplierExistsForEntCatalog(EntAttachCatalogueSupplier checkSupplierRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EntAttachCatalogueSupplier>("api/v1/PurchasingAPI/CheckSupplierExistsForEntCatalog", checkSupplierRequest, cancellationToken);
+            return this.PostAsJSon<bool, EntAttachCatalogueSupplier>("api/v1/PurchasingAPI/CheckSupplierExistsForEntCatalog", checkSupplierRequest, cancellationToken);
         }
 
         public Task<object> CloseEntityOrder(object request, CancellationToken cancellationToken)
@@ -258,9 +259,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetAssociatedCompanies?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetAttachableRelatedSuppliers(object attachCompanySearchRequest, CancellationToken cancellationToken)
+        public Task<object> GetAttachableRelatedSuppliers(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetAttachableRelatedSuppliers", attachCompanySearchRequest, cancellationToken);
+            return this.PostAsJSon<object, AttachedSupplierSearchRequest>("api/v1/PurchasingAPI/GetAttachableRelatedSuppliers", attachCompanySearchRequest, cancellationToken);
         }
 
         public Task<List<AuditLogDetail>> GetAuditLogs(GetAuditLogsRequest request, CancellationToken cancellationToken)
@@ -318,7 +319,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CatalogSupplierResponse>, object>("api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder", request, cancellationToken);
         }
 
-        public Task<List<CatalogueHeaderDetail>> GetCatalogsByCompanyId(object companyId, CancellationToken cancellationToken)
+        public Task<List<CatalogueHeaderDetail>> GetCatalogsByCompanyId(string companyId, CancellationToken cancellationToken)
         {
             return this.Get<List<CatalogueHeaderDetail>>("api/v1/PurchasingAPI/GetCatalogsByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
@@ -358,9 +359,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<Lookup>("api/v1/PurchasingAPI/GetCmpPrimaryCategory?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCommoditiesByCompanyId(object request, CancellationToken cancellationToken)
+        public Task<object> GetCommoditiesByCompanyId(GetCommoditiesByCompanyIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCommoditiesByCompanyId", request, cancellationToken);
+            return this.PostAsJSon<object, GetCommoditiesByCompanyIdRequest>("api/v1/PurchasingAPI/GetCommoditiesByCompanyId", request, cancellationToken);
         }
 
         public Task<object> GetCompanyAuditLogs(string companyId, CancellationToken cancellationToken)
@@ -408,9 +409,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CompanyProcurementDetail>("api/v1/PurchasingAPI/GetCompanyProcurementDetail?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyProcurementStatsById(object request, CancellationToken cancellationToken)
+        public Task<CompanyProcurementStatisticsResponse> GetCompanyProcurementStatsById(CompanyProcurementStatisticsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetCompanyProcurementStatsById", request, cancellationToken);
+            return this.PostAsJSon<CompanyProcurementStatisticsResponse, CompanyProcurementStatisticsRequest>("api/v1/PurchasingAPI/GetCompanyProcurementStatsById", request, cancellationToken);
         }
 
         public Task<Lookup> GetComponentAccountCode(object request, CancellationToken cancellationToken)
@@ -428,9 +429,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetConsumablesCatalogueRequest>>("api/v1/PurchasingAPI/GetConsumablesCatalogue", request, cancellationToken);
         }
 
-        public Task<object> GetContactByContactId(string ccoId, CancellationToken cancellationToken)
+        public Task<CompanyContact> GetContactByContactId(string ccoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetContactByContactId?ccoId={0}", cancellationToken, QueryString.Value(ccoId));
+            return this.Get<CompanyContact>("api/v1/PurchasingAPI/GetContactByContactId?ccoId={0}", cancellationToken, QueryString.Value(ccoId));
         }
 
         public Task<object> GetContactListByCompanyId(string companyId, CancellationToken cancellationToken)
@@ -443,9 +444,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetContractSupplierTypes", cancellationToken);
         }
 
-        public Task<object> GetContractsByCompanyId(object request, CancellationToken cancellationToken)
+        public Task<object> GetContractsByCompanyId(GetContractsByCompanyIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetContractsByCompanyId", request, cancellationToken);
+            return this.PostAsJSon<object, GetContractsByCompanyIdRequest>("api/v1/PurchasingAPI/GetContractsByCompanyId", request, cancellationToken);
         }
 
         public Task<List<CompanySearchResponse>> GetCreditDaysResponsibleOffices(CancellationToken cancellationToken)
@@ -473,14 +474,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<DefectiveOrderDetailsResponse>>, CorePagedRequest<DefectiveOrderDetailsRequest>>("api/v1/PurchasingAPI/GetDefectiveOrdersByCoyPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<CompanyDeliveryAddress> GetDeliveryAddressByDeaId(object request, CancellationToken cancellationToken)
+        public Task<CompanyDeliveryAddress> GetDeliveryAddressByDeaId(GetDeliveryAddressByDeaIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CompanyDeliveryAddress, object>("api/v1/PurchasingAPI/GetDeliveryAddressByDeaId", request, cancellationToken);
+            return this.PostAsJSon<CompanyDeliveryAddress, GetDeliveryAddressByDeaIdRequest>("api/v1/PurchasingAPI/GetDeliveryAddressByDeaId", request, cancellationToken);
         }
 
-        public Task<List<CompanyDeliveryAddress>> GetDeliveryAddressesByCompanyId(object request, CancellationToken cancellationToken)
+        public Task<List<CompanyDeliveryAddress>> GetDeliveryAddressesByCompanyId(GetDeliveryAddressesByCompanyIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CompanyDeliveryAddress>, object>("api/v1/PurchasingAPI/GetDeliveryAddressesByCompanyId", request, cancellationToken);
+            return this.PostAsJSon<List<CompanyDeliveryAddress>, GetDeliveryAddressesByCompanyIdRequest>("api/v1/PurchasingAPI/GetDeliveryAddressesByCompanyId", request, cancellationToken);
         }
 
         public Task<object> GetEntCatalogueDetailsPaged(CorePagedRequest<EntCatalogueItemRequest> request, CancellationToken cancellationToken)
@@ -493,9 +494,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntCategoryDetails>, EntCategoryRequest>("api/v1/PurchasingAPI/GetEntCategoryDetails", request, cancellationToken);
         }
 
-        public Task<object> GetEntCompRecoveryAuxDetailByErdId(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntCompRecoveryAuxDetailByErdId(GetEntCompRecoveryAuxDetailByErdIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetEntCompRecoveryAuxDetailByErdIdRequest>("api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId", request, cancellationToken);
         }
 
         public Task<EditEntityComparatorInvoiceDetail> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken)
@@ -523,9 +524,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, GetEntityAuxiliaryDetailByEolIdRequest>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId", request, cancellationToken);
         }
 
-        public Task<object> GetEntityAuxiliaryDetailByIedId(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetEntityAuxiliaryDetailByIedId(GetEntityAuxiliaryDetailByIedIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByIedId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetEntityAuxiliaryDetailByIedIdRequest>("api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByIedId", request, cancellationToken);
         }
 
         public Task<List<EntCatalogueSupplierDetails>> GetEntityCatalogueMappedSuppliers(string echId, CancellationToken cancellationToken)
@@ -733,7 +734,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OrderNoteDetails>("api/v1/PurchasingAPI/GetMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
         }
 
-        public Task<bool> GetMemoNoteTypeList(object isReplied, CancellationToken cancellationToken)
+        public Task<bool> GetMemoNoteTypeList(bool isReplied, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
         }
@@ -743,9 +744,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<MemoRecipientDetail, GetMemoRecipientDetailsRequest>("api/v1/PurchasingAPI/GetMemoRecipientDetails", request, cancellationToken);
         }
 
-        public Task<CMPTechnicalOfficeFleetDetail> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken)
+        public Task<object> GetOfficeDetailByOrder(GetOfficeDetailByOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CMPTechnicalOfficeFleetDetail, GetOfficeDetailByOrderRequest>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
+            return this.PostAsJSon<object, GetOfficeDetailByOrderRequest>("api/v1/PurchasingAPI/GetOfficeDetailByOrder", request, cancellationToken);
         }
 
         public Task<string> GetOrderAccountCodeDescription(GetOrderAccountCodeDescriptionRequest request, CancellationToken cancellationToken)
@@ -848,9 +849,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<GoodReceiptsFeedback>>("api/v1/PurchasingAPI/GetOrderReceiptFeedback?orderId={0}", cancellationToken, QueryString.Value(orderId));
         }
 
-        public Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedbackRating(object request, CancellationToken cancellationToken)
+        public Task<List<GoodReceiptsFeedback>> GetOrderReceiptFeedbackRating(GetOrderReceiptFeedbackRatingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<GoodReceiptsFeedback>, object>("api/v1/PurchasingAPI/GetOrderReceiptFeedbackRating", request, cancellationToken);
+            return this.PostAsJSon<List<GoodReceiptsFeedback>, GetOrderReceiptFeedbackRatingRequest>("api/v1/PurchasingAPI/GetOrderReceiptFeedbackRating", request, cancellationToken);
         }
 
         public Task<List<LinkedDefect>> GetOrderTrackerDetail(GetOrderTrackerDetailRequest request, CancellationToken cancellationToken)
@@ -1053,9 +1054,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SupplierOrderDetail>, object>("api/v1/PurchasingAPI/GetSupplierListByPurchaseOrder", request, cancellationToken);
         }
 
-        public Task<object> GetSupplierOrderLineDetail(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntitySupplierOrderLineQuoteDetail>>> GetSupplierOrderLineDetail(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/PurchasingAPI/GetSupplierOrderLineDetail", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntitySupplierOrderLineQuoteDetail>>, CorePagedRequest<string>>("api/v1/PurchasingAPI/GetSupplierOrderLineDetail", corePagedRequest, cancellationToken);
         }
 
         public Task<object> GetSupplierOrderLineList(CorePagedRequest<GetSupplierOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -1068,9 +1069,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/GetSupplierOrderNotes", request, cancellationToken);
         }
 
-        public Task<object> GetSupplierOrderlineQuotes(CorePagedRequest<GetSupplierOrderlineQuotesRequest> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SupplierOrderLineQuoteDetail>>> GetSupplierOrderlineQuotes(CorePagedRequest<GetSupplierOrderlineQuotesRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<GetSupplierOrderlineQuotesRequest>>("api/v1/PurchasingAPI/GetSupplierOrderlineQuotes", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SupplierOrderLineQuoteDetail>>, CorePagedRequest<GetSupplierOrderlineQuotesRequest>>("api/v1/PurchasingAPI/GetSupplierOrderlineQuotes", corePagedRequest, cancellationToken);
         }
 
         public Task<SupplierRatingBreakdown> GetSupplierRatingBreakdown(string cmpId, CancellationToken cancellationToken = default)
@@ -1138,9 +1139,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetTransportModes", cancellationToken);
         }
 
-        public Task<object> GetUserEmailForEntityOrderAuthorization(EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetUserEmailForEntityOrderAuthorization(EntityOrderAuthorizationDetail authorizationDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EntityOrderAuthorizationDetail>("api/v1/PurchasingAPI/GetUserEmailForEntityOrderAuthorization", authorizationDetail, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, EntityOrderAuthorizationDetail>("api/v1/PurchasingAPI/GetUserEmailForEntityOrderAuthorization", authorizationDetail, cancellationToken);
         }
 
         public Task<AccountCompanyInfo> GetVesselAccountCompanyInfo(string vesselId, CancellationToken cancellationToken = default)
@@ -1193,9 +1194,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, FlightItineraryEmailParameters>("api/v1/PurchasingAPI/InitiateFlightItineraryEmail", parameters, cancellationToken);
         }
 
-        public Task<string> InsertChildCompanies(object request, CancellationToken cancellationToken)
+        public Task<string> InsertChildCompanies(InsertChildCompaniesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/InsertChildCompanies", request, cancellationToken);
+            return this.PostAsJSon<string, InsertChildCompaniesRequest>("api/v1/PurchasingAPI/InsertChildCompanies", request, cancellationToken);
         }
 
         public Task<string> InsertParentCompany(InsertParentCompanyRequest request, CancellationToken cancellationToken)
@@ -1263,14 +1264,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveChaseSetting", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<CompanyCertificateDocumentDetail>> SaveCompanyCertificate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CompanyCertificateDocumentDetail>> SaveCompanyCertificate(SaveCompanyCertificateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CompanyCertificateDocumentDetail>, object>("api/v1/PurchasingAPI/SaveCompanyCertificate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CompanyCertificateDocumentDetail>, SaveCompanyCertificateRequest>("api/v1/PurchasingAPI/SaveCompanyCertificate", request, cancellationToken);
         }
 
-        public Task<bool> SaveCompanyCommodities(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCompanyCommodities(SaveCompanyCommoditiesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyCommodities", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveCompanyCommoditiesRequest>("api/v1/PurchasingAPI/SaveCompanyCommodities", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<CompanyComplianceDetail>>> SaveCompanyCompliance(SaveCompanyComplianceRequest request, CancellationToken cancellationToken)
@@ -1283,9 +1284,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyContact", entity, cancellationToken);
         }
 
-        public Task<bool> SaveCompanyContracts(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCompanyContracts(SaveCompanyContractsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyContracts", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveCompanyContractsRequest>("api/v1/PurchasingAPI/SaveCompanyContracts", request, cancellationToken);
         }
 
         public Task<bool> SaveCompanyCurrency(SaveCompanyCurrencyRequest request, CancellationToken cancellationToken)
@@ -1298,14 +1299,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/SaveCompanyDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>> SaveCompanyDiscount(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>> SaveCompanyDiscount(SaveCompanyDiscountRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>, object>("api/v1/PurchasingAPI/SaveCompanyDiscount", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>, SaveCompanyDiscountRequest>("api/v1/PurchasingAPI/SaveCompanyDiscount", req, cancellationToken);
         }
 
-        public Task<bool> SaveCompanyPorts(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCompanyPorts(SaveCompanyPortsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/SaveCompanyPorts", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveCompanyPortsRequest>("api/v1/PurchasingAPI/SaveCompanyPorts", request, cancellationToken);
         }
 
         public Task<object> SaveCompanyProcurementDetail(object entity, CancellationToken cancellationToken)
@@ -1358,9 +1359,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, SaveEntityTechnicalDocumentRequest>("api/v1/PurchasingAPI/SaveEntityTechnicalDocument", request, cancellationToken);
         }
 
-        public Task<object> SaveFreightOrderTransportDetails(object entity, CancellationToken cancellationToken)
+        public Task<object> SaveFreightOrderTransportDetails(OrderFreightEntityDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveFreightOrderTransportDetails", entity, cancellationToken);
+            return this.PostAsJSon<object, OrderFreightEntityDetails>("api/v1/PurchasingAPI/SaveFreightOrderTransportDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<InvoiceAddressDetail>> SaveInvoiceAddress(SaveInvoiceAddressRequest request, CancellationToken cancellationToken)
@@ -1473,9 +1474,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<OrderLineDetail>>, UpdateOrderLinesDetailRequest>("api/v1/PurchasingAPI/UpdateOrderLinesDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(UpsertCompanyAssociateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CompanyAssociate>?, object>("api/v1/PurchasingAPI/UpsertCompanyAssociate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CompanyAssociate>?, UpsertCompanyAssociateRequest>("api/v1/PurchasingAPI/UpsertCompanyAssociate", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ValidateCatalogueResponse>>> ValidateCatalogue(CorePagedRequest<ValidateCatalogueRequest> request, CancellationToken cancellationToken)

@@ -187,9 +187,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles", request, cancellationToken);
         }
 
-        public Task<bool> SaveReportGroup(object reportGroup, CancellationToken cancellationToken)
+        public Task<bool> SaveReportGroup(ReportGroup reportGroup, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/SaveReportGroup", reportGroup, cancellationToken);
+            return this.PostAsJSon<bool, ReportGroup>("api/v1/ReportMaintainerAPI/SaveReportGroup", reportGroup, cancellationToken);
         }
 
         public Task<bool?> SaveReportParameterDetails(object reportParameters, CancellationToken cancellationToken)

@@ -41,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<IBANValidateResponse, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity, CancellationToken.None);
         }
 
-        public Task<bool> CancelOrCloseCompanyServices(object request, CancellationToken cancellationToken)
+        public Task<bool> CancelOrCloseCompanyServices(CompanyServiceStatusChangeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices", request, cancellationToken);
+            return this.PostAsJSon<bool, CompanyServiceStatusChangeRequest>("api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices", request, cancellationToken);
         }
 
         public Task<object> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken)
@@ -61,24 +61,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/DeleteAdministrationSupplierInvoice", administrationList, CancellationToken.None);
         }
 
-        public Task<object> DeleteBankDetails(VixAccountDetails entity)
+        public Task<UpdateResponse<bool>> DeleteBankDetails(VixAccountDetails entity)
         {
-            return this.PostAsJSon<object, VixAccountDetails>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity, CancellationToken.None);
+            return this.PostAsJSon<UpdateResponse<bool>, VixAccountDetails>("api/v1/ShipsureMaintainerAPI/DeleteBankDetails", entity, CancellationToken.None);
         }
 
-        public Task<object> DeleteCompanyDocumentsV2(string documentMetadataId)
+        public Task<APIUpdateResponse> DeleteCompanyDocumentsV2(string documentMetadataId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2?documentMetadataId={0}", QueryString.Value(documentMetadataId));
+            return this.Get<APIUpdateResponse>("api/v1/ShipsureMaintainerAPI/DeleteCompanyDocumentsV2?documentMetadataId={0}", QueryString.Value(documentMetadataId));
         }
 
-        public Task<object> EditDocumentDetails(EditDocumentRequest request, CancellationToken cancellationToken)
+        public Task<APIUpdateResponse> EditDocumentDetails(EditDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EditDocumentRequest>("api/v1/ShipsureMaintainerAPI/EditDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<APIUpdateResponse, EditDocumentRequest>("api/v1/ShipsureMaintainerAPI/EditDocumentDetails", request, cancellationToken);
         }
 
-        public Task<object> GetAccountPayableGroups()
+        public Task<List<AccountPayableGroup>> GetAccountPayableGroups()
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups");
+            return this.Get<List<AccountPayableGroup>>("api/v1/ShipsureMaintainerAPI/GetAccountPayableGroups");
         }
 
         public Task<List<AccountPayableGroupDetails>> GetAccountPayableGroupsForMap(string companyId)
@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetApplicationList");
         }
 
-        public Task<bool> GetAssignedCustomerDetailsByCompanyId(object companyId)
+        public Task<bool> GetAssignedCustomerDetailsByCompanyId(string companyId)
         {
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
@@ -116,39 +116,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
-        public Task<List<Lookup>> GetBankDetailForChildBankList(object request)
+        public Task<List<Lookup>> GetBankDetailForChildBankList(BankAccountRequest request)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request, CancellationToken.None);
+            return this.PostAsJSon<List<Lookup>, BankAccountRequest>("api/v1/ShipsureMaintainerAPI/GetBankDetailForChildBankList", request, CancellationToken.None);
         }
 
-        public Task<VixAccountDetails> GetBankDetailsByBadIdAndVRId(object request)
+        public Task<VixAccountDetails> GetBankDetailsByBadIdAndVRId(BankAccountRequest request)
         {
-            return this.PostAsJSon<VixAccountDetails, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request, CancellationToken.None);
+            return this.PostAsJSon<VixAccountDetails, BankAccountRequest>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByBadIdAndVRId", request, CancellationToken.None);
         }
 
-        public Task<List<VixAccountDetails>> GetBankDetailsByCompanyId(object request)
+        public Task<List<VixAccountDetails>> GetBankDetailsByCompanyId(BankAccountRequest request)
         {
-            return this.PostAsJSon<List<VixAccountDetails>, object>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request, CancellationToken.None);
+            return this.PostAsJSon<List<VixAccountDetails>, BankAccountRequest>("api/v1/ShipsureMaintainerAPI/GetBankDetailsByCompanyId", request, CancellationToken.None);
         }
 
-        public Task<object> GetBillingAddressByCompanyId(object request)
+        public Task<BillingAddress> GetBillingAddressByCompanyId(BankAccountRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId", request, CancellationToken.None);
+            return this.PostAsJSon<BillingAddress, BankAccountRequest>("api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId", request, CancellationToken.None);
         }
 
-        public Task<bool> GetCASApprovedDetailsByCompanyId(object companyId)
+        public Task<bool> GetCASApprovedDetailsByCompanyId(string companyId)
         {
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<List<VixAccountDetails>> GetChangeHistory(object request)
+        public Task<List<VixAccountDetails>> GetChangeHistory(BankAccountRequest request)
         {
-            return this.PostAsJSon<List<VixAccountDetails>, object>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request, CancellationToken.None);
+            return this.PostAsJSon<List<VixAccountDetails>, BankAccountRequest>("api/v1/ShipsureMaintainerAPI/GetChangeHistory", request, CancellationToken.None);
         }
 
-        public Task<object> GetCmpContactTypes(CancellationToken cancellationToken)
+        public Task<List<CmpContactType>> GetCmpContactTypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCmpContactTypes", cancellationToken);
+            return this.Get<List<CmpContactType>>("api/v1/ShipsureMaintainerAPI/GetCmpContactTypes", cancellationToken);
         }
 
         public Task<object> GetCmpNotesByCmpId(object cmpId)
@@ -231,9 +231,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<CreditControlDetails> GetCreditControlDetailsByCompanyId(object request)
+        public Task<CreditControlDetails> GetCreditControlDetailsByCompanyId(BankAccountRequest request)
         {
-            return this.PostAsJSon<CreditControlDetails, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request, CancellationToken.None);
+            return this.PostAsJSon<CreditControlDetails, BankAccountRequest>("api/v1/ShipsureMaintainerAPI/GetCreditControlDetailsByCompanyId", request, CancellationToken.None);
         }
 
         public Task<List<CreditControlDetails>> GetCreditControlHistoryDetailsByCompanyId(string companyId)
@@ -241,9 +241,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CreditControlDetails>>("api/v1/ShipsureMaintainerAPI/GetCreditControlHistoryDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<List<CreditControlDetails>> GetCreditControlRequestDetailsByCompanyId(object creditControlRequestDetails)
+        public Task<List<CreditControlDetails>> GetCreditControlRequestDetailsByCompanyId(CreditControlRequestDetails creditControlRequestDetails)
         {
-            return this.PostAsJSon<List<CreditControlDetails>, object>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails, CancellationToken.None);
+            return this.PostAsJSon<List<CreditControlDetails>, CreditControlRequestDetails>("api/v1/ShipsureMaintainerAPI/GetCreditControlRequestDetailsByCompanyId", creditControlRequestDetails, CancellationToken.None);
         }
 
         public Task<List<CrewAdministrationSupplierDetails>> GetCrewAdministrationListByCompanyId(string companyId)
@@ -251,14 +251,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewAdministrationSupplierDetails>>("api/v1/ShipsureMaintainerAPI/GetCrewAdministrationListByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<object> GetDocumentCounts(object value, CancellationToken cancellationToken)
+        public Task<List<DocumentStatusResponse>> GetDocumentCounts(object value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetDocumentCounts?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<List<DocumentStatusResponse>>("api/v1/ShipsureMaintainerAPI/GetDocumentCounts?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetFNCrewTypes()
+        public Task<List<Lookup>> GetFNCrewTypes()
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetFNCrewTypes");
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetFNCrewTypes");
         }
 
         public Task<List<PurposeCodeResponse>> GetIBANDetails(string history)
@@ -271,12 +271,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
-        public Task<bool> GetOCRAssignedEmailAddressByCompanyId(object companyId)
+        public Task<bool> GetOCRAssignedEmailAddressByCompanyId(string companyId)
         {
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(object companyId)
+        public Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(string companyId)
         {
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
@@ -286,14 +286,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, List<CompanyTypeEnum>>("api/v1/ShipsureMaintainerAPI/GetOfficeListByType", items, cancellationToken);
         }
 
-        public Task<List<SearchCompanyServicesByCompanyIdResponse>> GetServicesByCompanyIdV2(object cmpId)
+        public Task<List<SearchCompanyServicesByCompanyIdResponse>> GetServicesByCompanyIdV2(string cmpId)
         {
             return this.Get<List<SearchCompanyServicesByCompanyIdResponse>>("api/v1/ShipsureMaintainerAPI/GetServicesByCompanyIdV2?cmpId={0}", QueryString.Value(cmpId));
         }
 
-        public Task<object> GetSubAccountPayableGroups(string parentAccountPayableGroupId)
+        public Task<List<AccountPayableGroup>> GetSubAccountPayableGroups(string parentAccountPayableGroupId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups?parentAccountPayableGroupId={0}", QueryString.Value(parentAccountPayableGroupId));
+            return this.Get<List<AccountPayableGroup>>("api/v1/ShipsureMaintainerAPI/GetSubAccountPayableGroups?parentAccountPayableGroupId={0}", QueryString.Value(parentAccountPayableGroupId));
         }
 
         public Task<List<TableAttribute>> GetTableAttributesForInvoicing(int t_ACC_TEMPORARY_INV_HDR)
@@ -301,9 +301,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<TableAttribute>>("api/v1/ShipsureMaintainerAPI/GetTableAttributesForInvoicing?t_ACC_TEMPORARY_INV_HDR={0}", QueryString.Value(t_ACC_TEMPORARY_INV_HDR));
         }
 
-        public Task<object> GetTemplateListByCategoryId(string categoryId)
+        public Task<List<VettingDefaultTemplate>> GetTemplateListByCategoryId(string categoryId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId?categoryId={0}", QueryString.Value(categoryId));
+            return this.Get<List<VettingDefaultTemplate>>("api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId?categoryId={0}", QueryString.Value(categoryId));
         }
 
         public Task<object> GetVesselVersionList(VesselVersionSearchRequest request)
@@ -311,14 +311,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, VesselVersionSearchRequest>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request, CancellationToken.None);
         }
 
-        public Task<object> GetVettingAttributeDetailsByType(string value)
+        public Task<List<VettingAttributeDetails>> GetVettingAttributeDetailsByType(string value)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(value));
+            return this.Get<List<VettingAttributeDetails>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(value));
         }
 
-        public Task<List<VettingAttributeDetails>> GetVettingAttributesByType(string value)
+        public Task<UpdateResponse<string>> GetVettingAttributesByType(string value)
         {
-            return this.Get<List<VettingAttributeDetails>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
+            return this.Get<UpdateResponse<string>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
         }
 
         public Task<object> GetVettingCategories()
@@ -331,9 +331,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingCategoryServices");
         }
 
-        public Task<object> IsMakerAttached(object companyId, CancellationToken cancellationToken)
+        public Task<bool> IsMakerAttached(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/IsMakerAttached?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/IsMakerAttached?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<bool> MapCategoriesToUser(object request, CancellationToken cancellationToken)
@@ -346,14 +346,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity, CancellationToken.None);
         }
 
-        public Task<List<Lookup>> SaveCmpSupplierClientMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCmpSupplierClientMapping(CmpClientSupplierMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, CmpClientSupplierMappingRequest>("api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping", request, cancellationToken);
         }
 
-        public Task<bool> SaveCompanyAccountPayableGroup(object request)
+        public Task<bool> SaveCompanyAccountPayableGroup(SaveCompanyAccountPayableRequest request)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request, CancellationToken.None);
+            return this.PostAsJSon<bool, SaveCompanyAccountPayableRequest>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request, CancellationToken.None);
         }
 
         public Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity)
@@ -361,24 +361,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PurposeCodeResponse>, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity, CancellationToken.None);
         }
 
-        public Task<object> SaveCompanyPaymentTerms(object companyPayment)
+        public Task<CompanyPayment> SaveCompanyPaymentTerms(CompanyPayment companyPayment)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms?companyPayment={0}", QueryString.Value(companyPayment));
+            return this.PostAsJSon<CompanyPayment, CompanyPayment>("api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms", companyPayment, CancellationToken.None);
         }
 
-        public Task<bool> SaveCompanyServicesV2(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCompanyServicesV2(SaveCompanyServicesV2Request request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveCompanyServicesV2Request>("api/v1/ShipsureMaintainerAPI/SaveCompanyServicesV2", request, cancellationToken);
         }
 
-        public Task<object> SaveCreditControlDetails(object entity)
+        public Task<UpdateResponse<bool>> SaveCreditControlDetails(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails", entity, CancellationToken.None);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/SaveCreditControlDetails", entity, CancellationToken.None);
         }
 
-        public Task<object> SaveCrewAdministrationDetails(object entity)
+        public Task<UpdateResponse<CrewAdministrationSupplierDetails>> SaveCrewAdministrationDetails(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity, CancellationToken.None);
+            return this.PostAsJSon<UpdateResponse<CrewAdministrationSupplierDetails>, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity, CancellationToken.None);
         }
 
         public Task<List<VettingAttributeDetails>> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
@@ -386,9 +386,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VettingAttributeDetails>, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request, CancellationToken.None);
         }
 
-        public Task<object> SaveOcrCompanyEmailAddress(object request)
+        public Task<UpdateResponse<string>> SaveOcrCompanyEmailAddress(SaveOcrEmailAddressRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress", request, CancellationToken.None);
+            return this.PostAsJSon<UpdateResponse<string>, SaveOcrEmailAddressRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress", request, CancellationToken.None);
         }
 
         public Task<PagedResponse<List<CompanySearchResponse>>> SearchCompaniesPaged(SearchCompaniesPagedRequest request, CancellationToken cancellationToken)
@@ -406,19 +406,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, SearchRelatedCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged", request, cancellationToken);
         }
 
-        public Task<object> UploadDocument(object request)
+        public Task<APIUpdateResponse> UploadDocument(UploadDocumentRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/UploadDocument", request, CancellationToken.None);
+            return this.PostAsJSon<APIUpdateResponse, UploadDocumentRequest>("api/v1/ShipsureMaintainerAPI/UploadDocument", request, CancellationToken.None);
         }
 
-        public Task<IBANValidateResponse> ValidateIBANNumber(object request)
+        public Task<IBANValidateResponse> ValidateIBANNumber(IBANNoValidateRequest request)
         {
-            return this.PostAsJSon<IBANValidateResponse, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request, CancellationToken.None);
+            return this.PostAsJSon<IBANValidateResponse, IBANNoValidateRequest>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumber", request, CancellationToken.None);
         }
 
-        public Task<IBANValidateResponse> ValidateIBANNumberAndUpdateSourceTable(object request)
+        public Task<IBANValidateResponse> ValidateIBANNumberAndUpdateSourceTable(IBANNoValidateRequest request)
         {
-            return this.PostAsJSon<IBANValidateResponse, object>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request, CancellationToken.None);
+            return this.PostAsJSon<IBANValidateResponse, IBANNoValidateRequest>("api/v1/ShipsureMaintainerAPI/ValidateIBANNumberAndUpdateSourceTable", request, CancellationToken.None);
         }
     }
 }

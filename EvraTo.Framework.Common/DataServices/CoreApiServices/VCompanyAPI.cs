@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,14 +18,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCompanyTemplateDetailsByCmpId(string companyId, CancellationToken cancellationToken)
+        public Task<CompanyDetailTemplateResponse> GetCompanyTemplateDetailsByCmpId(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VCompanyAPI/GetCompanyTemplateDetailsByCmpId?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<CompanyDetailTemplateResponse>("api/v1/VCompanyAPI/GetCompanyTemplateDetailsByCmpId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> SaveCompanyDetailTemplate(object request, CancellationToken cancellationToken)
+        public Task<CompanyDetailTemplateResponse> SaveCompanyDetailTemplate(CompanyDetailTemplateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VCompanyAPI/SaveCompanyDetailTemplate", request, cancellationToken);
+            return this.PostAsJSon<CompanyDetailTemplateResponse, CompanyDetailTemplateRequest>("api/v1/VCompanyAPI/SaveCompanyDetailTemplate", request, cancellationToken);
         }
     }
 }

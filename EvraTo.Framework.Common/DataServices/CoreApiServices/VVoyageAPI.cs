@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VVoyageAPI/GetNationality", nationalityReq, cancellationToken);
         }
 
-        public Task<bool> SaveDigitalNoonVerificationBatchDetail(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveDigitalNoonVerificationBatchDetail(SaveDigitalNoonVerificationBatchDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VVoyageAPI/SaveDigitalNoonVerificationBatchDetail", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveDigitalNoonVerificationBatchDetailRequest>("api/v1/VVoyageAPI/SaveDigitalNoonVerificationBatchDetail", request, cancellationToken);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Company.NodeJs;
@@ -26,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesManagementDetailResponse>, VesManagementDetailRequest>("api/v1/VesselAPI/GetVesManagementDetailByCoyId", request, cancellationToken);
         }
 
-        public Task<object> GetVesselDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselDetailsResponse>> GetVesselDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselDetailsResponse>, object>("api/v1/VesselAPI/GetVesselDetails", request, cancellationToken);
         }
 
         public Task<List<VesWelnerenDetailsResponseV2>> GetVesselManagementDetails(VesselManagementRequestV2 vesselManagementRequestV2, CancellationToken cancellationToken)

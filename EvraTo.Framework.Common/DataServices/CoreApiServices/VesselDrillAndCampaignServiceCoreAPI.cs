@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<DrillCampaignVesselDetail>, DrillCampaignVesselDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> AddEditDrillCampaignMaintainer(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DrillCampaignMaintainer>> AddEditDrillCampaignMaintainer(DrillCampaignMaintainer entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DrillCampaignMaintainer>, DrillCampaignMaintainer>(string.Format("api/v1/VesselDrillAndCampaignAPI/AddEditDrillCampaignMaintainer?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<List<UserMenuItem>> GetAllVesselTreeNodeSubLevel(UserMenuItem menuItem, CancellationToken cancellationToken)

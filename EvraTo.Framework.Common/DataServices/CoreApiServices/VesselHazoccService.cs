@@ -578,9 +578,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, IncidentEventDetail>("api/v1/VesselHazoccAPI/SaveIncidentEventDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentLight(IncidentLight entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentLight>> SaveIncidentLight(IncidentLight entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, IncidentLight>("api/v1/VesselHazoccAPI/SaveIncidentLight", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentLight>, IncidentLight>("api/v1/VesselHazoccAPI/SaveIncidentLight", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<IncidentNotification>> SaveIncidentNotification(IncidentNotification entity, CancellationToken cancellationToken)
@@ -728,9 +728,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/SendHazOccReportForReview?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> UnMapParentHazOccReport(string identifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UnMapParentHazOccReport(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/UnMapParentHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/UnMapParentHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<UpdateResponse<bool>> UpdateHazocccReportClosureComments(UpdateClosureCommentRequest updateClosureCommentRequest, CancellationToken cancellationToken)

@@ -7,6 +7,7 @@ using EvraTo.Contracts.Custom.JSALibrary;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.DTO.Request;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
@@ -101,9 +102,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<JSAHazardDetail>("api/v1/VesselJSAAPI/GetJSAHazardAdditionalDetail?hazardId={0}", cancellationToken, QueryString.Value(hazardId));
         }
 
-        public Task<object> GetJSAJobDetailById(string jobId, CancellationToken cancellationToken)
+        public Task<JSAJobDetail> GetJSAJobDetailById(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselJSAAPI/GetJSAJobDetailById?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<JSAJobDetail>("api/v1/VesselJSAAPI/GetJSAJobDetailById?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<List<RiskAssessmentFilterResponse>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken)
@@ -121,9 +122,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<JsaLibraryJobDetail> GetJSASummary(string jobId, CancellationToken cancellationToken)
+        public Task<JSAJobDetail> GetJSASummary(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<JsaLibraryJobDetail>("api/v1/VesselJSAAPI/GetJSASummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<JSAJobDetail>("api/v1/VesselJSAAPI/GetJSASummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<List<JSATaskBreakdownDetail>> GetJSATaskBreakDownDetail(object jobId, CancellationToken cancellationToken)
@@ -196,9 +197,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedJsaDetail>, LinkedModuleDetailRequest>("api/v1/VesselJSAAPI/GetLinkedJsaDetails", request, cancellationToken);
         }
 
-        public Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(object request, CancellationToken cancellationToken)
+        public Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(GetMappedRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<RiskAssessmentDetail, object>("api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail", request, cancellationToken);
+            return this.PostAsJSon<RiskAssessmentDetail, GetMappedRiskAssessmentDetailRequest>("api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail", request, cancellationToken);
         }
 
         public Task<List<JsaJobDetailResponse>> GetOverdueClosureJSADetail(string vesselId, CancellationToken cancellationToken)
@@ -251,9 +252,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/RemoveAdditionalHazard?jahId={0}", cancellationToken, QueryString.Value(jahId));
         }
 
-        public Task<object> SaveJSAJobDetail(SaveJSAJobDetailRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<JSAJobDetail>> SaveJSAJobDetail(SaveJSAJobDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SaveJSAJobDetailRequest>("api/v1/VesselJSAAPI/SaveJSAJobDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<JSAJobDetail>, SaveJSAJobDetailRequest>("api/v1/VesselJSAAPI/SaveJSAJobDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveJSATaskBreakdownCompletionDetails(object request, CancellationToken cancellationToken)
@@ -281,9 +282,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, UpdateJSAHazardStatusRequest>("api/v1/VesselJSAAPI/UpdateJSAHazardStatus", request, cancellationToken);
         }
 
-        public Task<object> UpdateJSAJobDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<JSAJobDetail>> UpdateJSAJobDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselJSAAPI/UpdateJSAJobDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<JSAJobDetail>, object>(string.Format("api/v1/VesselJSAAPI/UpdateJSAJobDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
     }
 }

@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetAdhocJobsForCopy", request, cancellationToken);
         }
 
-        public Task<List<AgentDetailResponse>> GetAgentDetails(object request, CancellationToken cancellationToken)
+        public Task<List<AgentDetailResponse>> GetAgentDetails(AgentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AgentDetailResponse>, object>("api/v1/VesselPMSAPI/GetAgentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<AgentDetailResponse>, AgentDetailRequest>("api/v1/VesselPMSAPI/GetAgentDetails", request, cancellationToken);
         }
 
         public Task<List<AvailableCatalogResponse>> GetAvailableCatalogsForVessel(AvailableCatalogRequest request, CancellationToken cancellationToken)
@@ -367,7 +367,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SearchCounterResponse>, SearchCounterRequest>("api/v1/VesselPMSAPI/GetComponentCountersForUpdate", request, cancellationToken);
         }
 
-        public Task<List<ComponentFuelTypeReadingHistoryDetail>> GetComponentFuelTypeReadingHistoryDetail(object runTimeHistoryId, CancellationToken cancellationToken)
+        public Task<List<ComponentFuelTypeReadingHistoryDetail>> GetComponentFuelTypeReadingHistoryDetail(string runTimeHistoryId, CancellationToken cancellationToken)
         {
             return this.Get<List<ComponentFuelTypeReadingHistoryDetail>>("api/v1/VesselPMSAPI/GetComponentFuelTypeReadingHistoryDetail?runTimeHistoryId={0}", cancellationToken, QueryString.Value(runTimeHistoryId));
         }
@@ -867,7 +867,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<RoundsReportWorkOrder>("api/v1/VesselPMSAPI/GetReportedRoundWOForEdit?vesselId={0}&workOrderHistoryId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(object mainComponentId, string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(string mainComponentId, string vesselInventoryId, CancellationToken cancellationToken)
         {
             return this.Get<List<PendingOrderDetailResponse>>("api/v1/VesselPMSAPI/GetRequestedQtyDetail?mainComponentId={0}&vesselInventoryId={1}", cancellationToken, QueryString.Value(mainComponentId), QueryString.Value(vesselInventoryId));
         }
@@ -1092,9 +1092,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RescheduleWorkOrderDetail>>("api/v1/VesselPMSAPI/GetWorkOrderReportPerformanceLog?workOrderId={0}&getActiveLogs={1}", cancellationToken, QueryString.Value(workOrderId), QueryString.Value(getActiveLogs));
         }
 
-        public Task<List<WorkOrderRequiredSpareDetail>> GetWorkOrderRequiredSpares(object request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderRequiredSpareDetail>> GetWorkOrderRequiredSpares(WorkOrderRequiredSpareRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WorkOrderRequiredSpareDetail>, object>("api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderRequiredSpareDetail>, WorkOrderRequiredSpareRequest>("api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken)
@@ -1342,9 +1342,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleWorkOrderDetail>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateReportedRoundWO(object entity, bool value, CancellationToken cancellationToken)
+        public Task<object> UpdateReportedRoundWO(RoundsScheduleTask entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<object, RoundsScheduleTask>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> UpdateVesCompCounterReading(object counterComponent, bool value, CancellationToken cancellationToken)

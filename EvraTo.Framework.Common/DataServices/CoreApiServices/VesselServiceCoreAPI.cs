@@ -73,6 +73,7 @@ using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
@@ -453,9 +454,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselManagementDetails>, object>("api/v1/VesselAPI/DeleteVesselManagementDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(string vmpId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformance>> DeleteVesselPerformance(string performanceId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<VesselPerformance>>("api/v1/VesselAPI/DeleteVesselPerformance?vmpId={0}", cancellationToken, QueryString.Value(vmpId));
+            return this.Get<UpdateResponse<VesselPerformance>>("api/v1/VesselAPI/DeleteVesselPerformance?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
         public Task<BaseResponse> DeleteWasteDischarge(DeleteWasteDischargeRecordRequest deleteRequest, CancellationToken cancellationToken)
@@ -663,9 +664,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<BookmarkDetail>>("api/v1/VesselAPI/GetBookmarkDetail?safetyCard={0}", cancellationToken, QueryString.Value(safetyCard));
         }
 
-        public Task<BreaksAndBadWeatherDetail> GetBreaksAndBadWeatherDetail(object request, CancellationToken cancellationToken)
+        public Task<BreaksAndBadWeatherDetail> GetBreaksAndBadWeatherDetail(GetBreaksAndBadWeatherDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<BreaksAndBadWeatherDetail, object>("api/v1/VesselAPI/GetBreaksAndBadWeatherDetail", request, cancellationToken);
+            return this.PostAsJSon<BreaksAndBadWeatherDetail, GetBreaksAndBadWeatherDetailRequest>("api/v1/VesselAPI/GetBreaksAndBadWeatherDetail", request, cancellationToken);
         }
 
         public Task<BunkerDetail> GetBunkerDetailById(string pbnId, CancellationToken cancellationToken)
@@ -698,9 +699,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PosEventFuelCorrectionDetail>, object>("api/v1/VesselAPI/GetCIICorrectionSummaryByPosId", request, cancellationToken);
         }
 
-        public Task<object> GetCargoHoldVentilationType(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCargoHoldVentilationType(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCargoHoldVentilationType", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/VesselAPI/GetCargoHoldVentilationType", cancellationToken);
         }
 
         public Task<PagedResponse<List<Lookup>>> GetCargoTypesForVesselPaged(CorePagedRequest<GetCargoTypesForVesselPagedRequest> pagedRequest, CancellationToken cancellationToken)
@@ -993,9 +994,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<DangerousGoodsType>, List<string>>("api/v1/VesselAPI/GetDangerousGoodsTypeWithParentId", items, cancellationToken);
         }
 
-        public Task<List<RiskAssessmentDetail>> GetDefaultRiskAssesmentDetail(object request, CancellationToken cancellationToken)
+        public Task<List<RiskAssessmentDetail>> GetDefaultRiskAssesmentDetail(GetDefaultRiskAssesmentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RiskAssessmentDetail>, object>("api/v1/VesselAPI/GetDefaultRiskAssesmentDetail", request, cancellationToken);
+            return this.PostAsJSon<List<RiskAssessmentDetail>, GetDefaultRiskAssesmentDetailRequest>("api/v1/VesselAPI/GetDefaultRiskAssesmentDetail", request, cancellationToken);
         }
 
         public Task<object> GetDefaultVESAttributeVlkId(VesselAttributeLookup defaultUserDefinedListSource, CancellationToken cancellationToken)
@@ -1448,9 +1449,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RENTEVIAOilCategory>>("api/v1/VesselAPI/GetFuelCategory", cancellationToken);
         }
 
-        public Task<object> GetGarbageDescriptionDetail(CancellationToken cancellationToken)
+        public Task<List<GarbageDescriptionDetail>> GetGarbageDescriptionDetail(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetGarbageDescriptionDetail", cancellationToken);
+            return this.Get<List<GarbageDescriptionDetail>>("api/v1/VesselAPI/GetGarbageDescriptionDetail", cancellationToken);
         }
 
         public Task<GarbageDischargeDetail> GetGarbageDischargeDetail(string dischargeId, CancellationToken cancellationToken)
@@ -1918,9 +1919,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetJobType?planned={0}", cancellationToken, QueryString.Value(planned));
         }
 
-        public Task<WorkOrderJsaJobDetail> GetJsaDetailForWorkOrder(object request, CancellationToken cancellationToken)
+        public Task<WorkOrderJsaJobDetail> GetJsaDetailForWorkOrder(GetJsaDetailForWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<WorkOrderJsaJobDetail, object>("api/v1/VesselAPI/GetJsaDetailForWorkOrder", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderJsaJobDetail, GetJsaDetailForWorkOrderRequest>("api/v1/VesselAPI/GetJsaDetailForWorkOrder", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EformHistory>>> GetLatestEformHistoriesPaged(CorePagedRequest<EformHistoryRequest> request, CancellationToken cancellationToken)
@@ -2358,9 +2359,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PortCallHeaderDetail, GetPortCallHeaderDetailRequest>("api/v1/VesselAPI/GetPortCallHeaderDetail", request, cancellationToken);
         }
 
-        public Task<object> GetPortCallPendingAlertDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<List<PortCallPendingAlertDetail>> GetPortCallPendingAlertDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetPortCallPendingAlertDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<PortCallPendingAlertDetail>>("api/v1/VesselAPI/GetPortCallPendingAlertDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<PortDetail> GetPortDetailById(string id, CancellationToken cancellationToken)
@@ -2503,9 +2504,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PostponementDetail>, PostponementRequest>("api/v1/VesselAPI/GetReactivationWorkOrders", request, cancellationToken);
         }
 
-        public Task<object> GetReasonsToRescheduleWorkOrder(CancellationToken cancellationToken)
+        public Task<List<WorkOrderReasonDetail>> GetReasonsToRescheduleWorkOrder(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetReasonsToRescheduleWorkOrder", cancellationToken);
+            return this.Get<List<WorkOrderReasonDetail>>("api/v1/VesselAPI/GetReasonsToRescheduleWorkOrder", cancellationToken);
         }
 
         public Task<RegimeDetail> GetRegimeDetail(string vesselId, CancellationToken cancellationToken)
@@ -2573,9 +2574,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ReportWorkdoneDetailList>>("api/v1/VesselAPI/GetReportWorkDoneList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetReportedDefectWOForPreview(GetReportedDefectWOForPreviewRequest request, CancellationToken cancellationToken)
+        public Task<PreviewReportedDefectWorkOrder> GetReportedDefectWOForPreview(GetReportedDefectWOForPreviewRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetReportedDefectWOForPreviewRequest>("api/v1/VesselAPI/GetReportedDefectWOForPreview", request, cancellationToken);
+            return this.PostAsJSon<PreviewReportedDefectWorkOrder, GetReportedDefectWOForPreviewRequest>("api/v1/VesselAPI/GetReportedDefectWOForPreview", request, cancellationToken);
         }
 
         public Task<ReportedWorkOrderDetail> GetReportedWODetail(GetReportedWODetailRequest request, CancellationToken cancellationToken)
@@ -3353,9 +3354,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselDetails>("api/v1/VesselAPI/GetVesselLightById?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselList(SearchVesselRequest request, CancellationToken cancellationToken)
+        public Task<List<SearchVessel>> GetVesselList(SearchVesselRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SearchVesselRequest>("api/v1/VesselAPI/GetVesselList", request, cancellationToken);
+            return this.PostAsJSon<List<SearchVessel>, SearchVesselRequest>("api/v1/VesselAPI/GetVesselList", request, cancellationToken);
         }
 
         public Task<MenuItem> GetVesselListPaged(CorePagedRequest<SearchVesselRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -3533,9 +3534,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<RENTEVIADetail, object>("api/v1/VesselAPI/GetVoyageDetailByDate", request, cancellationToken);
         }
 
-        public Task<object> GetVoyageDetails(string id, CancellationToken cancellationToken = default)
+        public Task<Voyage> GetVoyageDetails(string id, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVoyageDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<Voyage>("api/v1/VesselAPI/GetVoyageDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<VesselVoyageResponse> GetVoyageDetailsForHeader(object request, CancellationToken cancellationToken)
@@ -4158,9 +4159,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<PortCallLocationDetail>, PortCallLocationDetail>(string.Format("api/v1/VesselAPI/SavePortCallLocationDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SavePortEvent(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PortEvent>> SavePortEvent(PortEvent entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SavePortEvent?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PortEvent>, PortEvent>(string.Format("api/v1/VesselAPI/SavePortEvent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<PortEventDetails>> SavePortEventAndRobDetails(PortEventDetails entity, bool value, CancellationToken cancellationToken)
@@ -4178,9 +4179,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RiskAssessmentGeneralDetail>, RiskAssessmentGeneralDetail>(string.Format("api/v1/VesselAPI/SaveRAGeneralDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<RankDefaultHours>>> SaveRankDefaultHourDetail(object workAndRestDetailsList, bool refetchParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveRankDefaultHourDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), workAndRestDetailsList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<RankDefaultHours>>, object>(string.Format("api/v1/VesselAPI/SaveRankDefaultHourDetail?refetchParameter={0}", QueryString.Value(refetchParameter)), workAndRestDetailsList, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveRiskAssessmentDetail(object request, CancellationToken cancellationToken)
@@ -4398,9 +4399,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<VesselSpecificAttribute>>, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributesV2?value={0}", QueryString.Value(value)), saveRequest, cancellationToken);
         }
 
-        public Task<object> SaveVoyage(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Voyage>> SaveVoyage(Voyage entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveVoyage?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Voyage>, Voyage>(string.Format("api/v1/VesselAPI/SaveVoyage?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<VoyageSetupDetails>> SaveVoyageSetupDetails(VoyageSetupDetails entity, bool value, CancellationToken cancellationToken)

@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/FetchCrewMobTaskAdditionalDetails
         /// </summary>
-        Task<object> FetchCrewMobTaskAdditionalDetails(string taskId, CancellationToken cancellationToken);
+        Task<CrewMobTaskAdditionalDetailsResponse> FetchCrewMobTaskAdditionalDetails(string taskId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetAttributeGroups
@@ -64,12 +64,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetBerthMappedDocumentDetails
         /// </summary>
-        Task<object> GetBerthMappedDocumentDetails(string svlId, CancellationToken cancellationToken);
+        Task<List<BerthDocumentDetails>> GetBerthMappedDocumentDetails(string svlId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCadetProgramDetails
         /// </summary>
-        Task<object> GetCadetProgramDetails(string crewId, CancellationToken cancellationToken);
+        Task<CadetProgramDetailsForTimelineResponse> GetCadetProgramDetails(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCellMaintainerDetailsByType
@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewDocumentType
         /// </summary>
-        Task<List<CrewDocumentTypeLookup>> GetCrewDocumentType(object request, CancellationToken cancellationToken);
+        Task<List<CrewDocumentTypeLookup>> GetCrewDocumentType(CrewDocumentTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewExpensesUserAssignedCoyDetails

@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/DownloadFundReqReport
         /// </summary>
-        Task<string> DownloadFundReqReport(object request, CancellationToken cancellationToken);
+        Task<string> DownloadFundReqReport(FundReportDownloadRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/DownloadVesselSalesInvoiceDocumentConsolidated
@@ -346,7 +346,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFRVesselsByFrdId
         /// </summary>
-        Task<List<FRVesselsByFrdIdResponse>> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken);
+        Task<List<FRVesselsByFrdIdResponse>> GetFRVesselsByFrdId(GetFRVesselsByFrdIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFinanceBatchDetailList

@@ -7,6 +7,7 @@ using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Dtos;
@@ -317,7 +318,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMappedVesselListPaged
         /// </summary>
-        Task<object> GetMappedVesselListPaged(MarineVesselDetailRequest searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<MarineVesselDetailResponse>>> GetMappedVesselListPaged(MarineVesselDetailRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMarineCausationDetail
@@ -550,9 +551,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         Task<UpdateResponse<bool>> SaveApplicableBunkerFuelTypes(List<VesselSpecificAttribute> attributeList, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/SSMarineAPI/SaveAuthorizeVesContractSupplierDetail
+        /// POST api/v1/SSMarineAPI/SaveAuthorizeVesContractSupplierDetail
         /// </summary>
-        Task<bool> SaveAuthorizeVesContractSupplierDetail(object authorise, CancellationToken cancellationToken);
+        Task<bool> SaveAuthorizeVesContractSupplierDetail(AuthorizeVesselDetailsRequest authorise, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCIIFuelCorrectionDetails

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged
         /// </summary>
-        Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(MappedCIIVesselsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/GetLinkedEPermitMaintainerDetails

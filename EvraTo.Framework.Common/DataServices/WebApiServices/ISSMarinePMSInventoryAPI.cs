@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLinkedPartDetails
         /// </summary>
-        Task<object> GetLinkedPartDetails(object request, CancellationToken cancellationToken);
+        Task<List<LinkedPartResponse>> GetLinkedPartDetails(LinkedPartRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount

@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetPosSeaPassageList
         /// </summary>
-        Task<List<PosseapassageDetails>> GetPosSeaPassageList(object request, CancellationToken cancellationToken);
+        Task<List<PosseapassageDetails>> GetPosSeaPassageList(PosseapassageRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetVesselApplicableFuelDetails

@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/ReportFluidAnalysisWorkOrder
         /// </summary>
-        Task<object> ReportFluidAnalysisWorkOrder(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<FluidAnalysisReportWorkOrder>> ReportFluidAnalysisWorkOrder(FluidAnalysisReportWorkOrder entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/SaveHSERisksAssessment

@@ -14,37 +14,37 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelAttributeLookup
         /// </summary>
-        Task<object> GetSentinelAttributeLookup(object request, CancellationToken cancellationToken);
+        Task<List<SentinelAttributeLookupResponse>> GetSentinelAttributeLookup(SentinelAttributeLookupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail
         /// </summary>
-        Task<object> GetSentinelCategoryHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken);
+        Task<List<VesselSentinelValue>> GetSentinelCategoryHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail
         /// </summary>
-        Task<List<SentinelCategoryOverrideDetailResponse>> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken);
+        Task<List<SentinelCategoryOverrideDetailResponse>> GetSentinelCategoryOverrideDetail(SentinelCategoryOverrideDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelDashboardDetail
         /// </summary>
-        Task<object> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken);
+        Task<List<VesselSentinelValue>> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride
         /// </summary>
-        Task<object> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken);
+        Task<List<VesselSentinelValue>> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail
         /// </summary>
-        Task<object> GetSentinelVesselHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken);
+        Task<List<VesselSentinelValue>> GetSentinelVesselHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail
         /// </summary>
-        Task<object> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
+        Task<List<SentinelAttributeLookupResponse>> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail
@@ -64,6 +64,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSentinelAPI/GetVesselSentinelValueById
         /// </summary>
-        Task<object> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken);
+        Task<VesselSentinelValue> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken);
     }
 }

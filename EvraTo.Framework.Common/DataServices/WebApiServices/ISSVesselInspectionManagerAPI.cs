@@ -36,6 +36,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport
         /// </summary>
-        Task<UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> IncludeAllPhotographsInReport(IncludeSectionPhotographRequest request, CancellationToken cancellationToken);
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails
         /// </summary>
-        Task<object> GetAttachedSupplierDetails(object attachCompanySearchRequest, CancellationToken cancellationToken);
+        Task<object> GetAttachedSupplierDetails(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSVesselPurchasingAPI/GetCompanyDetailFromCoyId
@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition
         /// </summary>
-        Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken);
+        Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(string coyId, string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSVesselPurchasingAPI/UpdatePoComparatorInvoiceDetail

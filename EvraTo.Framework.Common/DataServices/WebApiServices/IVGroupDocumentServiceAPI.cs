@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetCloudDocumentSearch
         /// </summary>
-        Task<object> GetCloudDocumentSearch(object items, CancellationToken cancellationToken);
+        Task<List<CloudDocumentCountResponse>> GetCloudDocumentSearch(List<CloudDocumentCountRequest> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo
         /// </summary>
-        Task<object> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken);
+        Task<ImageSource> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCrewImage

@@ -54,9 +54,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/FetchApsContributionGroupList", cancellationToken);
         }
 
-        public Task<object> FetchCrewMobTaskAdditionalDetails(string taskId, CancellationToken cancellationToken)
+        public Task<CrewMobTaskAdditionalDetailsResponse> FetchCrewMobTaskAdditionalDetails(string taskId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/FetchCrewMobTaskAdditionalDetails?taskId={0}", cancellationToken, QueryString.Value(taskId));
+            return this.Get<CrewMobTaskAdditionalDetailsResponse>("api/v1/SSCrewingAPI/FetchCrewMobTaskAdditionalDetails?taskId={0}", cancellationToken, QueryString.Value(taskId));
         }
 
         public Task<object> GetAttributeGroups(object request, CancellationToken cancellationToken)
@@ -69,14 +69,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetAttributeTypes", request, cancellationToken);
         }
 
-        public Task<object> GetBerthMappedDocumentDetails(string svlId, CancellationToken cancellationToken)
+        public Task<List<BerthDocumentDetails>> GetBerthMappedDocumentDetails(string svlId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetBerthMappedDocumentDetails?svlId={0}", cancellationToken, QueryString.Value(svlId));
+            return this.Get<List<BerthDocumentDetails>>("api/v1/SSCrewingAPI/GetBerthMappedDocumentDetails?svlId={0}", cancellationToken, QueryString.Value(svlId));
         }
 
-        public Task<object> GetCadetProgramDetails(string crewId, CancellationToken cancellationToken)
+        public Task<CadetProgramDetailsForTimelineResponse> GetCadetProgramDetails(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetCadetProgramDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<CadetProgramDetailsForTimelineResponse>("api/v1/SSCrewingAPI/GetCadetProgramDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
         public Task<List<CrewPoolDetailsAPI>> GetCellMaintainerDetailsByType(CellMaintainerTypesRequest request, CancellationToken cancellationToken)
@@ -114,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<ComplianceTemplateVesselDetails>>("api/v1/SSCrewingAPI/GetComplianceTemplateVesselDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<List<CrewDocumentTypeLookup>> GetCrewDocumentType(object request, CancellationToken cancellationToken)
+        public Task<List<CrewDocumentTypeLookup>> GetCrewDocumentType(CrewDocumentTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewDocumentTypeLookup>, object>("api/v1/SSCrewingAPI/GetCrewDocumentType", request, cancellationToken);
+            return this.PostAsJSon<List<CrewDocumentTypeLookup>, CrewDocumentTypeRequest>("api/v1/SSCrewingAPI/GetCrewDocumentType", request, cancellationToken);
         }
 
         public Task<List<UserAssignedCoyDetails>> GetCrewExpensesUserAssignedCoyDetails(CancellationToken cancellationToken)

@@ -111,9 +111,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool?>("api/v1/SSFinanceAPI/DeleteVoucher?coyId={0}&voucherId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherId));
         }
 
-        public Task<string> DownloadFundReqReport(object request, CancellationToken cancellationToken)
+        public Task<string> DownloadFundReqReport(FundReportDownloadRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/DownloadFundReqReport", request, cancellationToken);
+            return this.PostAsJSon<string, FundReportDownloadRequest>("api/v1/SSFinanceAPI/DownloadFundReqReport", request, cancellationToken);
         }
 
         public Task<string> DownloadVesselSalesInvoiceDocumentConsolidated(string invoiceId, CancellationToken cancellationToken)
@@ -351,9 +351,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<FrJournalVesDetRes>("api/v1/SSFinanceAPI/GetFRDetailsForVocuher?frmId={0}", cancellationToken, QueryString.Value(frmId));
         }
 
-        public Task<List<FRVesselsByFrdIdResponse>> GetFRVesselsByFrdId(object request, CancellationToken cancellationToken)
+        public Task<List<FRVesselsByFrdIdResponse>> GetFRVesselsByFrdId(GetFRVesselsByFrdIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FRVesselsByFrdIdResponse>, object>("api/v1/SSFinanceAPI/GetFRVesselsByFrdId", request, cancellationToken);
+            return this.PostAsJSon<List<FRVesselsByFrdIdResponse>, GetFRVesselsByFrdIdRequest>("api/v1/SSFinanceAPI/GetFRVesselsByFrdId", request, cancellationToken);
         }
 
         public Task<List<FinanceBatchDetailResponse>> GetFinanceBatchDetailList(string batchProcessId, CancellationToken cancellationToken)

@@ -8,6 +8,7 @@ using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
+using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.Dtos;
@@ -322,9 +323,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<string>>("api/v1/SSMarineAPI/GetMappedRolesAndRanksByInspectionTypeId?inspectiontypeId={0}", cancellationToken, QueryString.Value(inspectiontypeId));
         }
 
-        public Task<object> GetMappedVesselListPaged(MarineVesselDetailRequest searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<MarineVesselDetailResponse>>> GetMappedVesselListPaged(MarineVesselDetailRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, MarineVesselDetailRequest>("api/v1/SSMarineAPI/GetMappedVesselListPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<MarineVesselDetailResponse>>, MarineVesselDetailRequest>("api/v1/SSMarineAPI/GetMappedVesselListPaged", searchRequest, cancellationToken);
         }
 
         public Task<List<MarineCausationDetail>> GetMarineCausationDetail(MarineCausationDetailRequest request, CancellationToken cancellationToken)
@@ -557,9 +558,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, List<VesselSpecificAttribute>>("api/v1/SSMarineAPI/SaveApplicableBunkerFuelTypes", attributeList, cancellationToken);
         }
 
-        public Task<bool> SaveAuthorizeVesContractSupplierDetail(object authorise, CancellationToken cancellationToken)
+        public Task<bool> SaveAuthorizeVesContractSupplierDetail(AuthorizeVesselDetailsRequest authorise, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/SSMarineAPI/SaveAuthorizeVesContractSupplierDetail?authorise={0}", cancellationToken, QueryString.Value(authorise));
+            return this.PostAsJSon<bool, AuthorizeVesselDetailsRequest>("api/v1/SSMarineAPI/SaveAuthorizeVesContractSupplierDetail", authorise, cancellationToken);
         }
 
         public Task<UpdateResponse<PosFuelCorrectionDetail>> SaveCIIFuelCorrectionDetails(PosFuelCorrectionDetail entity, CancellationToken cancellationToken)

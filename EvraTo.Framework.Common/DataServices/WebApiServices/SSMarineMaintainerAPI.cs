@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/CalculateAllYearVesselRequiredCII", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(MappedCIIVesselsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<MappedCIIVesselsResponse>>, object>("api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<MappedCIIVesselsResponse>>, MappedCIIVesselsRequest>("api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged", request, cancellationToken);
         }
 
         public Task<List<LinkedEPermitMaintainerDetailResponse>> GetLinkedEPermitMaintainerDetails(LinkedEPermitMaintainerDetailRequest request, CancellationToken cancellationToken)

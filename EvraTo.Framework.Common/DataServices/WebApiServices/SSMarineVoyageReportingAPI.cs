@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PoslistDetails, PoslistRequest>("api/v1/SSMarineVoyageReportingAPI/GetPosListByVesselAndPosId", request, cancellationToken);
         }
 
-        public Task<List<PosseapassageDetails>> GetPosSeaPassageList(object request, CancellationToken cancellationToken)
+        public Task<List<PosseapassageDetails>> GetPosSeaPassageList(PosseapassageRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PosseapassageDetails>, object>("api/v1/SSMarineVoyageReportingAPI/GetPosSeaPassageList", request, cancellationToken);
+            return this.PostAsJSon<List<PosseapassageDetails>, PosseapassageRequest>("api/v1/SSMarineVoyageReportingAPI/GetPosSeaPassageList", request, cancellationToken);
         }
 
         public Task<List<VesselApplicableFuelDetailsResponse>> GetVesselApplicableFuelDetails(VesselApplicableFuelDetailsRequest request, CancellationToken cancellationToken)

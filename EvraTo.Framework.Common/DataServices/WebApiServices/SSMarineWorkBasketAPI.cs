@@ -96,9 +96,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<WorkOrderInsufficientSparesResponse>, WorkOrderInsufficientSparesRequest>("api/v1/SSMarineWorkBasketAPI/GetWorkOrdersWithInsufficientSpares", request, cancellationToken);
         }
 
-        public Task<object> ReportFluidAnalysisWorkOrder(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<FluidAnalysisReportWorkOrder>> ReportFluidAnalysisWorkOrder(FluidAnalysisReportWorkOrder entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/ReportFluidAnalysisWorkOrder", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<FluidAnalysisReportWorkOrder>, FluidAnalysisReportWorkOrder>("api/v1/SSMarineWorkBasketAPI/ReportFluidAnalysisWorkOrder", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<HseRiskDetailRequest>> SaveHSERisksAssessment(HseRiskDetailRequest hseRiskDetailRequest, CancellationToken cancellationToken)

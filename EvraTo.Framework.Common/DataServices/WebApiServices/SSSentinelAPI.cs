@@ -19,39 +19,39 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetSentinelAttributeLookup(object request, CancellationToken cancellationToken)
+        public Task<List<SentinelAttributeLookupResponse>> GetSentinelAttributeLookup(SentinelAttributeLookupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSentinelAPI/GetSentinelAttributeLookup", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelAttributeLookupResponse>, SentinelAttributeLookupRequest>("api/v1/SSSentinelAPI/GetSentinelAttributeLookup", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelCategoryHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselSentinelValue>> GetSentinelCategoryHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselSentinelValue>, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelCategoryHistoryGraphDetail", request, cancellationToken);
         }
 
-        public Task<List<SentinelCategoryOverrideDetailResponse>> GetSentinelCategoryOverrideDetail(object request, CancellationToken cancellationToken)
+        public Task<List<SentinelCategoryOverrideDetailResponse>> GetSentinelCategoryOverrideDetail(SentinelCategoryOverrideDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SentinelCategoryOverrideDetailResponse>, object>("api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelCategoryOverrideDetailResponse>, SentinelCategoryOverrideDetailRequest>("api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselSentinelValue>> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SentinelDashboardDetailRequest>("api/v1/SSSentinelAPI/GetSentinelDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselSentinelValue>, SentinelDashboardDetailRequest>("api/v1/SSSentinelAPI/GetSentinelDashboardDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselSentinelValue>> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SentinelOfficeVesselCategoryOverrideDetailRequest>("api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride", request, cancellationToken);
+            return this.PostAsJSon<List<VesselSentinelValue>, SentinelOfficeVesselCategoryOverrideDetailRequest>("api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselSentinelValue>> GetSentinelVesselHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselSentinelValue>, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail", request, cancellationToken);
         }
 
-        public Task<object> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<SentinelAttributeLookupResponse>> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelAttributeLookupResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
         }
 
         public Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
@@ -69,9 +69,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselSentinelScoreResponse>, List<string>>("api/v1/SSSentinelAPI/GetVesselSentinelScore", vesselIds, cancellationToken);
         }
 
-        public Task<object> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselSentinelValue> GetVesselSentinelValueById(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSentinelAPI/GetVesselSentinelValueById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselSentinelValue>("api/v1/SSSentinelAPI/GetVesselSentinelValueById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
     }
 }

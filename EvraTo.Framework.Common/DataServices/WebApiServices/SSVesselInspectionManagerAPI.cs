@@ -41,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<InspectionFindingResponse>>, object>("api/v1/SSVesselInspectionManagerAPI/GetOutstandingFindings", searchRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> IncludeAllPhotographsInReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> IncludeAllPhotographsInReport(IncludeSectionPhotographRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, IncludeSectionPhotographRequest>("api/v1/SSVesselInspectionManagerAPI/IncludeAllPhotographsInReport", request, cancellationToken);
         }
     }
 }

@@ -23,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetAttachedSupplierDetails(object attachCompanySearchRequest, CancellationToken cancellationToken)
+        public Task<object> GetAttachedSupplierDetails(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails", attachCompanySearchRequest, cancellationToken);
+            return this.PostAsJSon<object, AttachedSupplierSearchRequest>("api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails", attachCompanySearchRequest, cancellationToken);
         }
 
         public Task<CompanyDetailResponse> GetCompanyDetailFromCoyId(string coyId, CancellationToken cancellationToken)
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<OCRDocumentResponse>("api/v1/SSVesselPurchasingAPI/GetOCRDocumentValidation?docId={0}", cancellationToken, QueryString.Value(docId));
         }
 
-        public Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(object coyId, object vesId, CancellationToken cancellationToken)
+        public Task<VesProcurementSetupForRequisitionResponse> GetVesProcurementSetupForRequisition(string coyId, string vesId, CancellationToken cancellationToken)
         {
             return this.Get<VesProcurementSetupForRequisitionResponse>("api/v1/SSVesselPurchasingAPI/GetVesProcurementSetupForRequisition?coyId={0}&vesId={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vesId));
         }

@@ -103,9 +103,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<CloudDocumentData, DownloadDocumentRequest>("api/v1/VGroupDocumentAPI/GetCloudDocumentData", request, cancellationToken);
         }
 
-        public Task<object> GetCloudDocumentSearch(object items, CancellationToken cancellationToken)
+        public Task<List<CloudDocumentCountResponse>> GetCloudDocumentSearch(List<CloudDocumentCountRequest> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/GetCloudDocumentSearch", items, cancellationToken);
+            return this.PostAsJSon<List<CloudDocumentCountResponse>, List<CloudDocumentCountRequest>>("api/v1/VGroupDocumentAPI/GetCloudDocumentSearch", items, cancellationToken);
         }
 
         public Task<object> GetCloudTableDetailByTableName(string etxId, string value, CancellationToken cancellationToken)
@@ -113,9 +113,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName?etxId={0}&value={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(value));
         }
 
-        public Task<object> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken)
+        public Task<ImageSource> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<ImageSource>("api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<ImageSource> GetCrewImage(object crewId, CancellationToken cancellationToken)
