@@ -174,5 +174,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new HazOccReport(), context, true, isStartMarkingDirty, true)
         {
         }
+        #endregion
     }
 }

@@ -615,8 +615,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        #endregion
-
         private bool _showUnlinkButton;
         private bool _showLinkTypeTag;
         private string _tagText;
@@ -654,6 +652,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _showActionTitle; }
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
+        #endregion
     }
 
 }

@@ -1429,5 +1429,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _showActionTitle; }
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
+        #endregion
     }
 }

@@ -1041,5 +1041,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             get { return _showActionTitle; }
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
+        #endregion
     }
 }
