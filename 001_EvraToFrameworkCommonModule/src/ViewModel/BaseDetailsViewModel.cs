@@ -61,6 +61,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             return IsEnabled;
         }
 
+        private void ToggleShowDetails()
+        {
+            IsVisible = !IsVisible;
+        }
+
         private const string _defaultShowDetailsMessage = "Show Details";
 
         public string ShowDetailsMessage => _showDetailsMessage;

@@ -465,6 +465,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The header detail is awaited first so the navigation parameter carries it, rather than a
         /// null header.
         /// </summary>
+        private async void ViewExpectedOrderDeliveries()
+        {
+            await ViewExpectedOrderDeliveriesAsync();
+        }
+
         private async Task ViewExpectedOrderDeliveriesAsync()
         {
             await GetDrydockHeaderDetail();
@@ -512,6 +517,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool CanViewDefects()
         {
             return !string.IsNullOrWhiteSpace(VesselId) && NoOfDefects != null && NoOfDefects > 0;
+        }
+
+        private async void ViewDefects()
+        {
+            await ViewDefectsAsync();
         }
 
         private async Task ViewDefectsAsync()

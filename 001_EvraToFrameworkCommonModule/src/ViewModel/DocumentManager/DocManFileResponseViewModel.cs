@@ -781,6 +781,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return VMService.ModuleService.GetSecurityKey("DocumentManager", "DD1E5321-67B5-4EE4-9EC6-3DA7782B87ED").Permission;
         }
 
+        private async void ViewFile()
+        {
+            await ViewFileAsync();
+        }
+
         private async Task ViewFileAsync()
         {
             // The busy state is raised before the viewer opens and is released only after

@@ -646,6 +646,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return VMService.ModuleService.GetSecurityKey("DocumentManager", "A95621F7-6815-44F4-843F-00A3C139262A").Permission;
         }
 
+        private async void ViewDocumentManagerFile()
+        {
+            await ViewDocumentManagerFileAsync();
+        }
+
         private async Task ViewDocumentManagerFileAsync()
         {
             // The extension is lower-cased before it goes in the request. The name without its

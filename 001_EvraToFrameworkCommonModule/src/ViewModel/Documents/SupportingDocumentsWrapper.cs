@@ -281,6 +281,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             return CanRequestDocument;
         }
 
+        private async void RequestDocument()
+        {
+            await GenerateRequestForDocument();
+        }
+
         /// <summary>
         /// Always ends with one alert and a busy release, even when no identifier exists and no
         /// request was sent.

@@ -105,6 +105,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             this.AvailableCrewList.Clear();
         }
 
+        private async void Save()
+        {
+            await SaveCrewIds();
+        }
+
         /// <summary>
         /// Stores the mapped crew ids on the server, hands the returned result back to the caller
         /// and closes the dialog.

@@ -202,6 +202,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             return (this.MappedParameterValueList != null && this.MappedParameterValueList.Any()) || (this.NavigationContext != null && this.NavigationContext.IsDirty);
         }
 
+        private async void Save()
+        {
+            await SaveRoleModulePermission();
+        }
+
         private async Task SaveRoleModulePermission()
         {
             AddIsBusy();
