@@ -1158,6 +1158,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         RaisePropertyChanged(()=> IsReplicateToVesssel);
       }
     }
+    private async void RequestDocument()
+    {
+      await GenerateRequestForDocument();
+    }
+
     private async Task GenerateRequestForDocument()
     {
       if (CanUserRequestDocument())
@@ -1593,6 +1598,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       return _fileDetails != null && _fileDetails.FileType == ".pdf" && VMService.ModuleService.GetSecurityKey(null, "1F24CC2D-E830-424D-B3C5-7C35E262CB1E").Permission;
     }
+    private async void UpdateBookmark()
+    {
+      await NavigateToBookmarkDialog();
+    }
+
     private async Task NavigateToBookmarkDialog()
     {
       if (_fileDetails != null)

@@ -700,6 +700,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                    && !IsDocumentAvailable;
         }
 
+        private async void RequestDocument()
+        {
+            await RequestDocumentAsync();
+        }
+
         /// <summary>
         /// Blocks a second request while one is marked as pending for this row.
         /// </summary>

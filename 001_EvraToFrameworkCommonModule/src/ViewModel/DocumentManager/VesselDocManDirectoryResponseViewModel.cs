@@ -327,6 +327,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return VMService.ModuleService.GetSecurityKey("DocumentManager", "7F709129-5B17-4356-83A9-9127A1AC076B").Permission && IsFile && !IsURL && !string.IsNullOrWhiteSpace(EttId) && !IsDocumentAvailable;
         }
 
+        private async void RequestDocument()
+        {
+            await RequestDocumentAsync();
+        }
+
         async Task RequestDocumentAsync()
         {
             if (IsFileRequested)
