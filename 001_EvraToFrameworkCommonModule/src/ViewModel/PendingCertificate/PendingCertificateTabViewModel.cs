@@ -27,6 +27,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
 
     public abstract partial class PendingCertificateTabViewModel : TabItemViewModel
     {
+        protected PendingCertificateTabViewModel(INavigationContext context, string title, bool canChangeTabOnDirty, bool isSelected)
+            : base(context, title, canChangeTabOnDirty, isSelected)
+        {
+        }
+
         /// <summary>
         /// Exporting needs a grid.
         /// </summary>
