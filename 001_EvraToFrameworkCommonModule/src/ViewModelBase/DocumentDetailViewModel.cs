@@ -1594,6 +1594,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       }
     }
 
+    private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+    {
+      CleanupProgess();
+    }
+
+    private void CleanupProgess()
+    {
+      if (Progress != null)
+      {
+        Progress.ProgressComplete -= ProgressIndicatorOnProgressComplete;
+        Progress = null;
+      }
+    }
+
     private bool CanUpdateBookmark()
     {
       return _fileDetails != null && _fileDetails.FileType == ".pdf" && VMService.ModuleService.GetSecurityKey(null, "1F24CC2D-E830-424D-B3C5-7C35E262CB1E").Permission;

@@ -709,6 +709,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         /// Runs on the UI thread through the application dispatcher. The handler is removed before
         /// the reference is cleared so the indicator no longer calls back into this view model.
         /// </summary>
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         private void CleanupProgess()
         {
             Application.Current.Dispatcher.Invoke(() =>

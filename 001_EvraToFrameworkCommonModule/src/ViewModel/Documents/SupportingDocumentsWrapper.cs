@@ -564,6 +564,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             }
         }
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         private void CleanupProgess()
         {
             if (Progress != null)

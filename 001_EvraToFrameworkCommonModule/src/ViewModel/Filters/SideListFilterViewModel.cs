@@ -581,6 +581,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
             }
         }
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         private void CleanupProgess()
         {
             if (Progress != null)
