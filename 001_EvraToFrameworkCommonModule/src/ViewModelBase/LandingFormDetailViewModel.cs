@@ -553,6 +553,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnSelectedPortCallChanged(selectedPort);
             }
         }
+        private void OnSelectedPortCallChanged(PortPlanningReportViewModel selectedPortCall)
+        {
+            if (selectedPortCall != null)
+            {
+                SetPortHeader(selectedPortCall);
+            }
+        }
+
+        private void OnSelectedReceivingPortCallChanged(PortPlanningReportViewModel selectedPortCall)
+        {
+            if (selectedPortCall != null)
+            {
+                SetReceivingPortHeader(selectedPortCall);
+            }
+        }
+
         private void LinkReceivingPort()
         {
             LandingFormNavigationParameter navigationParameter = new LandingFormNavigationParameter
@@ -850,6 +866,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string ReceivingAgentCompanyName { get { return Entity?.ReceivingAgentCompanyName; } set { if (Entity != null) { if (!object.Equals(Entity.ReceivingAgentCompanyName, value)) { Entity.ReceivingAgentCompanyName = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ReceivingAgentCompanyName); } } }
         public DateTime? ReceivingEtaDate { get { return Entity?.ReceivingEtaDate; } set { if (Entity != null) { if (!object.Equals(Entity.ReceivingEtaDate, value)) { Entity.ReceivingEtaDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ReceivingEtaDate); } } }
         public string ReceivingPosId { get { return Entity?.ReceivingPosId; } set { if (Entity != null) { if (!object.Equals(Entity.ReceivingPosId, value)) { Entity.ReceivingPosId = value; AddConditionalIsDirty(); OnReceivingPosIdChanged(); } RaisePropertyChanged(() => ReceivingPosId); } } }
+        public bool HasPortDetails => !string.IsNullOrWhiteSpace(PosId);
+
+        public bool HasReceivingPortDetails => !string.IsNullOrWhiteSpace(ReceivingPosId);
+
         /// <summary>
         /// Receiving-port visibility follows whether a receiving port call is linked.
         /// </summary>

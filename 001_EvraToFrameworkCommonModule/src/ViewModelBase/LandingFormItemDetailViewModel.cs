@@ -174,6 +174,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string ReceivingAgentCmpId { get { return Entity?.ReceivingAgentCmpId; } set { if (Entity != null) { if(!Equals(Entity.ReceivingAgentCmpId,value)){ Entity.ReceivingAgentCmpId = value; AddConditionalIsDirty();} RaisePropertyChanged(() => ReceivingAgentCmpId); } } }
         public string ReceivingAgentCompanyName { get { return Entity?.ReceivingAgentCompanyName; } set { if (Entity != null) { if(!Equals(Entity.ReceivingAgentCompanyName,value)){ Entity.ReceivingAgentCompanyName = value; AddConditionalIsDirty();} RaisePropertyChanged(() => ReceivingAgentCompanyName); } } }
         public DateTime? ReceivingEtaDate { get { return Entity?.ReceivingEtaDate; } set { if (Entity != null) { if(!Equals(Entity.ReceivingEtaDate,value)){ Entity.ReceivingEtaDate = value; AddConditionalIsDirty();} RaisePropertyChanged(() => ReceivingEtaDate); } } }
+        public bool HasReceivingPortDetails => !string.IsNullOrWhiteSpace(ReceivingPosId);
+
         /// <summary>
         /// Only a real change updates HasReceivingPortDetails, through OnReceivingPosIdChanged.
         /// </summary>
@@ -521,6 +523,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Refreshes the commands' CanExecute state, including LinkReceivingPort, after the
             // port has changed.
             RaiseCommandChanges();
+        }
+
+        private void OnSelectedReceivingPortCallChanged(PortPlanningReportViewModel selectedPortCall)
+        {
+            if (selectedPortCall != null)
+            {
+                SetReceivingPortHeader(selectedPortCall);
+            }
         }
 
         private void LinkReceivingPort()
