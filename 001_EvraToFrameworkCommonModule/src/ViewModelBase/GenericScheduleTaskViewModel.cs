@@ -2416,6 +2416,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
+		private void MakeScheduleTaskDirty()
+		{
+			AddIsDirty();
+			RaiseExternalChanges();
+		}
+
 		private void OnSelectedRankChanged(BaseScrollItem<SearchCrewRankResponse> selectedRank)
 		{
             if(selectedRank != null && selectedRank.Entity != null)

@@ -221,6 +221,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => IsValidCharter);
         }
 
+        private bool IsBetween(DateTime sourceDate, DateTime startDate, DateTime endDate)
+        {
+            return (sourceDate >= startDate && sourceDate <= endDate);
+        }
+
         /// <summary>
         /// Compares this charter with one other charter. Called once per other charter, the overlap
         /// flag builds up, because it is ORed with the value already held.

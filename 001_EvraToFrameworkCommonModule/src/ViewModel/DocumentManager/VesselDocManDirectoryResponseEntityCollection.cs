@@ -243,6 +243,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return Items != null && Items.Any(x => x.IsFolder && x.IsSelected && !(x.IsAutoDownload.HasValue && x.IsAutoDownload.Value) && (x.IsFolderSubscribed.HasValue && x.IsFolderSubscribed.Value)) && VMService.ModuleService.GetSecurityKey("DocumentManager", "203FE711-FC97-47F6-9294-B426A699FFFD").Permission;
         }
 
+        private void DoNothing()
+        {
+            // The Cancel button only closes the dialog.
+        }
+
         private void UnsubscribeFolder()
         {
             // "Folder Only" and "Sub Folders" decide whether the request includes sub-folders;

@@ -371,6 +371,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             // Subscribe accepts null or false, so the two are never enabled together.
             return VMService.ModuleService.GetSecurityKey("DocumentManager", "203FE711-FC97-47F6-9294-B426A699FFFD").Permission && !IsFile && IsFolderSubscribed == true;
         }
+        private void DoNothing()
+        {
+            // The Cancel button only closes the dialog.
+        }
+
         private void UnsubscribeFolder()
         {
             if(CanUnsubscribeFolder())
