@@ -1322,6 +1322,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       }
       return null;
     }
+    private bool CanUserRequestDocument()
+    {
+      return CanRequestDocument;
+    }
+
+    private void DocumentDetail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+    {
+      if (e.PropertyName == nameof(FileName) || e.PropertyName == nameof(EttId) || e.PropertyName == nameof(CloudDocumentStatus)
+        || e.PropertyName == nameof(DocumentType) || e.PropertyName == nameof(WebAddress) || e.PropertyName == nameof(DmfId)
+        || e.PropertyName == nameof(CanRequestDocument))
+      {
+        RaiseCommandChanges();
+      }
+    }
+
     public bool CanViewFile()
     {
       return (string.IsNullOrWhiteSpace(_moduleName) && string.IsNullOrWhiteSpace(_viewAttachmentSecurityId) || VMService.ModuleService.GetSecurityKey(_moduleName, _viewAttachmentSecurityId).Permission)
