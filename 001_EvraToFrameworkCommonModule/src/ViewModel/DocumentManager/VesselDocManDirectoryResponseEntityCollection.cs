@@ -363,6 +363,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return Items != null && Items.Any(x => x.IsSelected && x.IsFile && !x.IsURL && !x.IsDocumentAvailable && !x.IsFileRequested) && VMService.ModuleService.GetSecurityKey("DocumentManager", "7F709129-5B17-4356-83A9-9127A1AC076B").Permission;
         }
 
+        private async void RequestFile()
+        {
+            await RequestDocumentAsync();
+        }
+
         public async Task RequestDocumentAsync()
         {
             List<DocumentDownloaderDetail> downloaderDetails = new List<DocumentDownloaderDetail>();
@@ -419,6 +424,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return VMService.ModuleService.GetSecurityKey("DocumentManager", "DD1E5321-67B5-4EE4-9EC6-3DA7782B87ED").Permission && this.Count(i => i.IsSelected) == 1 && this.FirstOrDefault(i => i.IsSelected).IsFile && this.FirstOrDefault(i => i.IsSelected).IsDocumentAvailable;
         }
 
+        private async void ViewFile()
+        {
+            await ViewDocumentAsync();
+        }
+
         public async Task ViewDocumentAsync()
         {
             // ViewFileCommand is enabled only when exactly one item is selected.
@@ -454,6 +464,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             // URL entries are never downloaded. At least one selected available file enables the
             // command.
             return VMService.ModuleService.GetSecurityKey("DocumentManager", "A95621F7-6815-44F4-843F-00A3C139262A").Permission && Items != null && Items.Any(x => x.IsSelected && x.IsFile && x.IsDocumentAvailable && !x.IsURL);
+        }
+
+        private async void DownloadFile()
+        {
+            await DownloadDocumentAsync();
         }
 
         public async Task DownloadDocumentAsync()
