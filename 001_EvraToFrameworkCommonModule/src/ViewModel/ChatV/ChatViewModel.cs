@@ -33,7 +33,7 @@ public partial class ChatViewModel : BaseViewModel
     /// <summary>
     /// The url
     /// </summary>
-    private readonly string _url = System.Configuration.ConfigurationManager.AppSettings["VChatListURL"];
+    private string _url = System.Configuration.ConfigurationManager.AppSettings["VChatListURL"];
 
     /// <summary>
     ///     The is initialize
@@ -472,6 +472,11 @@ public partial class ChatViewModel : BaseViewModel
         public string Url
         {
             get { return _url; }
+            set
+            {
+                _url = value;
+                RaisePropertyChanged(() => Url);
+            }
         }
 
         public bool IsInit

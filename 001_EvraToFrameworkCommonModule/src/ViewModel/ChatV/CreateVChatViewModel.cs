@@ -25,7 +25,7 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
     /// <summary>
     /// The url
     /// </summary>
-    private readonly string _url = System.Configuration.ConfigurationManager.AppSettings["VChatListURL"];
+    private string _url = System.Configuration.ConfigurationManager.AppSettings["VChatListURL"];
 
     /// <summary>
     ///     The page source parameters
@@ -203,6 +203,11 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
         public string Url
         {
             get { return _url; }
+            set
+            {
+                _url = value;
+                RaisePropertyChanged(() => Url);
+            }
         }
 
         public CefSharp.Wpf.IWpfWebBrowser WebBrowser

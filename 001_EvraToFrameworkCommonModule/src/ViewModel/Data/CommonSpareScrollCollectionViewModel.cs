@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         public bool IsComponentColumnVisible { get { return _isComponentColumnVisible; } set { _isComponentColumnVisible = value; RaisePropertyChanged(() => IsComponentColumnVisible); } }
 
-        public bool IsComponentCheckboxVisible { get { return _isComponentCheckboxVisible; } }
+        public bool IsComponentCheckboxVisible { get { return _isComponentCheckboxVisible; } set { Set(() => IsComponentCheckboxVisible, ref _isComponentCheckboxVisible, value); } }
 
         public bool IsConsumable { get { return _isConsumable; } }
 
