@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// Read-only: it reports whether every non-deleted row is selected, and
         /// RaiseSelectionChanged recomputes it.
         /// </summary>
-        public bool IsSelectAllStaff { get { return _isSelectAllStaff; } }
+        public bool IsSelectAllStaff { get { return _isSelectAllStaff; } set { _isSelectAllStaff = value; RaisePropertyChanged(() => IsSelectAllStaff); } }
         /// <summary>
         /// Built on first use, so RaiseCommandChanges only refreshes it once something has read
         /// this property.

@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private string _fuelOilSourceId;
         private string _taskTemplateId;
 
-        public string FuelOilGradeId { get { return this._fuelOilGradeId; } }
-        public string FuelOilSourceId { get { return this._fuelOilSourceId; } }
-        public string TaskTemplateId { get { return this._taskTemplateId; } }
+        public string FuelOilGradeId { get { return this._fuelOilGradeId; } set { this._fuelOilGradeId = value; } }
+        public string FuelOilSourceId { get { return this._fuelOilSourceId; } set { this._fuelOilSourceId = value; } }
+        public string TaskTemplateId { get { return this._taskTemplateId; } set { this._taskTemplateId = value; } }
 
         private bool _isReportWorkDone;
         private List<CBMTaskConditionViewModel> _standardValues;

@@ -129,6 +129,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         public bool IsSelectAllThirdParty
         {
             get { return _isSelectAllThirdParty; }
+            set
+            {
+                _isSelectAllThirdParty = value;
+                RaisePropertyChanged(() => IsSelectAllThirdParty);
+            }
         }
         #endregion Members and Properties
 
