@@ -248,6 +248,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             // The Cancel button only closes the dialog.
         }
 
+        private async void UnSubscribeFolderOnly()
+        {
+            await UnSubscribeDirectoryAsync(false);
+        }
+
+        private async void UnSubscribeSubfolders()
+        {
+            await UnSubscribeDirectoryAsync(true);
+        }
+
+        private async void SubscribeFolderOnly()
+        {
+            await SubscribeDirectoryAsync(false);
+        }
+
+        private async void SubscribeSubfolders()
+        {
+            await SubscribeDirectoryAsync(true);
+        }
+
         private void UnsubscribeFolder()
         {
             // "Folder Only" and "Sub Folders" decide whether the request includes sub-folders;
