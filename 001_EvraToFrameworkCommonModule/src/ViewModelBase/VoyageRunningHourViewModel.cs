@@ -20,6 +20,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Func<VoyageRunningHourViewModel, float?> GetMaxTimeInHours;
 
+        public string PartName
+        {
+            get
+            {
+                return Entity != null ? Entity.PartName : null;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.PartName, value))
+                    {
+                        Entity.PartName = value;
+                        AddConditionalIsDirty();
+                    }
+                    this.RaisePropertyChanged(() => PartName);
+                }
+            }
+        }
+
         public decimal? Previous
         {
             get

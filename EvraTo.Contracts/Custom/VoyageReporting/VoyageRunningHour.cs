@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public decimal? Total { get; set; }
         [DataMember]
         public decimal? PowerOutput { get; set; }
+        [DataMember]
+        public string PartName { get; set; }
     }
 }
