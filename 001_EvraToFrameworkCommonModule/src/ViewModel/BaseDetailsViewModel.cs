@@ -217,6 +217,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel
         }
 
         private RelayCommand _closeCommand;
+
+        private void Close()
+        {
+            IsVisible = false;
+        }
+
         partial void OnIsEnabledChanged();
     }
 }
