@@ -484,7 +484,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
-        public public decimal? AccrualAmount
+        public decimal? AccrualAmount
         {
             get
             {

@@ -541,7 +541,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public public int? PreviousDeductionPriprity
+        public int? PreviousDeductionPriprity
         {
             get
             {

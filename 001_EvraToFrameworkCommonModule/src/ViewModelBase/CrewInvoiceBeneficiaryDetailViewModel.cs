@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public public AccountingCompanyBankDetailViewModel BankDetail
+        public AccountingCompanyBankDetailViewModel BankDetail
         {
             get
             {

@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FleetMessageMaintainer
             }
         }
 
-        public public FleetLookupControlViewModel FleetLookup
+        public FleetLookupControlViewModel FleetLookup
         {
             get
             {
