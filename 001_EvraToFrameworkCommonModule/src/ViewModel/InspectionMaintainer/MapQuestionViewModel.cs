@@ -152,6 +152,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
             }
         }
 
+        /// <summary>
+        /// Builds a fresh library list that keeps the already mapped questions out of selection
+        /// and loads its first page; selecting rows re-evaluates this view's commands.
+        /// </summary>
+        private void GetQuestionsLibrary()
+        {
+            if (_questionDetailList != null)
+            {
+                _questionDetailList.Cleanup();
+            }
+
+            QuestionDetailList = new QuestionLibraryScrollCollection(NavigationContext, _mappedQuestionIds)
+            {
+                OnQuestionSelected = RaiseCommandChanges
+            };
+            QuestionDetailList.Refresh();
+        }
+
+        private void SearchQuestion()
+        {
+            GetQuestionsLibrary();
+        }
+
         private bool CanSearchQuestion()
         {
             return _isSearchEnabled;
