@@ -277,6 +277,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Causation
 
         #endregion
 
+        /// <summary>
+        /// A changed cause updates the selection, then the owner's commands and tab validity.
+        /// </summary>
+        private void RaiseRootCauseAnswerChanged(DefectRootCauseViewModel cause)
+        {
+            UpdateSelectedCauses(cause);
+            RaiseCommandChanges();
+        }
+
         #region Command Methods
 
         private void RaiseCommandChanges()

@@ -448,6 +448,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             }
         }
 
+        /// <summary>
+        /// A ticked or unticked act or condition updates the selected causes and "other" flags,
+        /// then tells the owner that the contract changed.
+        /// </summary>
+        private void RaiseDirectCauseAnswerChanged(OfficeHazOccQuestionsViewModel cause)
+        {
+            UpdateDirectCauses(cause);
+            RaiseExternalChanges();
+        }
+
         private void RaiseExternalChanges()
         {
             if (ExternalChanges != null)

@@ -275,6 +275,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Causation
                     OnInitialised();
                 }
 
+                /// <summary>
+                /// Wraps an existing record.
+                /// </summary>
+                public MarineCausationDetailViewModel(INavigationContext context, MarineCausationDetail entity)
+                    : base(entity, context)
+                {
+                    OnInitialised();
+                }
+
         #endregion
 
         #region Private Method

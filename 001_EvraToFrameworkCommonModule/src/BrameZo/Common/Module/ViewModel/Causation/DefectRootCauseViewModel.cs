@@ -124,6 +124,13 @@ namespace BrameZo.Common.Module.ViewModel.Causation
         }
 
 
+        /// <summary>
+        /// Wraps a saved causation record, e.g. for the list of selected causes.
+        /// </summary>
+        public DefectRootCauseViewModel(INavigationContext context, MarineCausationDetail entity) : base(context, entity)
+        {
+        }
+
         public void SetMarineCausationDetailEntity(MarineCausationDetail entity)
         {
             // Copies the saved values onto the node whose IadId matches; otherwise it searches
