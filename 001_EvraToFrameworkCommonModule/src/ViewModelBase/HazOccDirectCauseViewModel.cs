@@ -271,15 +271,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private void UpdateOtherCommentsEnability()
         {
-            IsOtherActSelected = _subStandardActs != null && _subStandardActs.Any(act => act.IadId == EnumsHelper.GetKeyValue(OtherStandards.Act) && act.IsChecked);
+            IsOtherActSelected = _subStandardActs != null && _subStandardActs.Any(act => act.IadId == EnumsHelper.GetKeyValue(OtherStandards.ActOtherOption) && act.IsChecked);
             IsOtherConditionSelected = _subStandardConditions != null && _subStandardConditions.Any(condition =>
-                condition.IadId == EnumsHelper.GetKeyValue(OtherStandards.Condition) && condition.IsChecked);
+                condition.IadId == EnumsHelper.GetKeyValue(OtherStandards.ConditionOtherOption) && condition.IsChecked);
             RaiseOtherSelectedChanged();
         }
 
         private void UpdateOtherCommentsEnability(HazOccQuestionsViewModel cause)
         {
-            if (cause.IadId == EnumsHelper.GetKeyValue(OtherStandards.Act))
+            if (cause.IadId == EnumsHelper.GetKeyValue(OtherStandards.ActOtherOption))
             {
                 IsOtherActSelected = cause.IsChecked;
                 // Unticking "other" empties its comment through the property, so the entity is
@@ -290,7 +290,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 RaiseOtherSelectedChanged();
             }
-            else if (cause.IadId == EnumsHelper.GetKeyValue(OtherStandards.Condition))
+            else if (cause.IadId == EnumsHelper.GetKeyValue(OtherStandards.ConditionOtherOption))
             {
                 IsOtherConditionSelected = cause.IsChecked;
                 if (!_isOtherConditionSelected)

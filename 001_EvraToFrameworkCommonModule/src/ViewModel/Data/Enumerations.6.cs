@@ -501,9 +501,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public enum OtherStandards
         {
             [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Act", KeyValue = "INCMAN003279")]
-            Act = 0,
+            ActOtherOption = 0,
             [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Condition", KeyValue = "INCMAN003300")]
-            Condition = 1,
+            ConditionOtherOption = 1,
         }
 
         /// <summary>
