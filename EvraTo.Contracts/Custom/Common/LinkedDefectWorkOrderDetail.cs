@@ -9,6 +9,8 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string DefectId { get; set; }
         [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
         public DateTime? CurrentDueDate { get; set; }
         [DataMember]
         public string DefectNo { get; set; }

@@ -160,6 +160,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 }
             }
         }
+        public string VesselId
+        {
+            get
+            {
+                return Entity == null ? null : Entity.VesselId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value; AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
         public string VmaId
         {
             get
