@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
