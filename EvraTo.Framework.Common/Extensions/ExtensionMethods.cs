@@ -70,6 +70,19 @@ namespace EvraTo.Framework.Common.Extensions
         }
 
         /// <summary>
+        /// Copies one object (through JSON), so that changing the copy leaves the original alone.
+        /// </summary>
+        public static T GetClone<T>(this T source) where T : class
+        {
+            if (source == null)
+            {
+                return null;
+            }
+
+            return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(source));
+        }
+
+        /// <summary>
         /// Reads the public property <paramref name="propertyName"/> of <paramref name="source"/>.
         /// </summary>
         public static T GetPropValue<T>(this object source, string propertyName)
