@@ -521,6 +521,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         private bool _isAddButton;
         private bool _isFinalDelete;
+        private bool _canUnlinkCocDefect;
         /// <summary>
         /// Sends the delete request, then shows success, calls OnDefectUnmapped(true) and
         /// broadcasts "RefreshLinkedListing", or shows a failure alert.
@@ -583,6 +584,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isCocRequired = value;
                 RaisePropertyChanged(() => IsCocRequired);
+            }
+        }
+
+        /// <summary>
+        /// Lets a defect with a completed certificate be unmapped.
+        /// </summary>
+        public bool CanUnlinkCocDefect
+        {
+            get { return _canUnlinkCocDefect; }
+            set
+            {
+                _canUnlinkCocDefect = value;
+                RaisePropertyChanged(() => CanUnlinkCocDefect);
             }
         }
 

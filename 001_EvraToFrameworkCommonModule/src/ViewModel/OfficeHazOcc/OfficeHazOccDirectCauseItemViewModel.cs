@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
@@ -12,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         private string _iadId;
         private string _subStandardName;
         private string _cause;
+
+        public OfficeHazOccDirectCauseItemViewModel(INavigationContext context) : base(context)
+        {
+        }
 
         public string IadId
         {
