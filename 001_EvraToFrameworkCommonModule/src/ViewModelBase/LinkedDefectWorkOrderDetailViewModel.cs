@@ -600,6 +600,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsCritical
+        {
+            get { return _isCritical; }
+            set
+            {
+                _isCritical = value;
+                RaisePropertyChanged(() => IsCritical);
+            }
+        }
+
         public bool IsFinalDelete
         {
             get { return _isFinalDelete; }
