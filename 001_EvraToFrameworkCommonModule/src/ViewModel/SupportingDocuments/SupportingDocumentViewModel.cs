@@ -11,7 +11,9 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -558,6 +560,52 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
                 _vesselId = value;
                 RaisePropertyChanged(() => VesselId);
             }
+        }
+
+        /// <summary>
+        /// Navigation parameters of the add/edit supporting document dialog: a null DocumentId
+        /// with files to upload means a new document, an identifier means an edit.
+        /// </summary>
+        private string _documentId;
+        public string DocumentId
+        {
+            get { return _documentId; }
+            set { Set(() => DocumentId, ref _documentId, value); }
+        }
+
+        private string _accountingCompanyId;
+        public string AccountingCompanyId
+        {
+            get { return _accountingCompanyId; }
+            set { Set(() => AccountingCompanyId, ref _accountingCompanyId, value); }
+        }
+
+        private SubModule _subModule;
+        public SubModule SubModule
+        {
+            get { return _subModule; }
+            set { Set(() => SubModule, ref _subModule, value); }
+        }
+
+        private List<string> _filesToUpload;
+        public List<string> FilesToUpload
+        {
+            get { return _filesToUpload; }
+            set { Set(() => FilesToUpload, ref _filesToUpload, value); }
+        }
+
+        private PurchaseOrderStage? _purchaseOrderStage;
+        public PurchaseOrderStage? PurchaseOrderStage
+        {
+            get { return _purchaseOrderStage; }
+            set { Set(() => PurchaseOrderStage, ref _purchaseOrderStage, value); }
+        }
+
+        private string _fileExtensions;
+        public string FileExtensions
+        {
+            get { return _fileExtensions; }
+            set { Set(() => FileExtensions, ref _fileExtensions, value); }
         }
 
         /// <summary>
