@@ -414,6 +414,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public TechnicalDocumentViewModel(TechnicalDocument entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         public TechnicalDocumentViewModel()
         {
         }

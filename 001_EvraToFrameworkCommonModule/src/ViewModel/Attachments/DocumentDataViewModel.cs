@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Document;
 using System.Linq;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
@@ -16,6 +18,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         private string _parentId;
         private AttachmentParameters _attachmentParameters;
         #endregion
+
+        /// <summary>
+        /// Creates the view model for the files to upload; the size limit comes in kilobytes and is
+        /// checked in bytes.
+        /// </summary>
+        public DocumentDataViewModel(INavigationContext context, object parameter, List<string> files, Action closeAction, int maxUploadFileCount, int uploadedFileCount, int? maxAttachmentSizeInKb = null)
+            : base(context, closeAction, files, parameter, maxUploadFileCount, uploadedFileCount, maxAttachmentSizeInKb * 1024)
+        {
+            Initialise(parameter);
+        }
 
         /// <summary>
         /// The parameter must be a dictionary with ParentNavigationIdKey and Parameters; a null or
