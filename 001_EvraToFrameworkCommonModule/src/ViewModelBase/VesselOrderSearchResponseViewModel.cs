@@ -557,6 +557,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string DepartmentName
+        {
+            get { return Entity != null ? Entity.DepartmentName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DepartmentName, value))
+                    {
+                        Entity.DepartmentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DepartmentName);
+                }
+            }
+        }
+
+        public string ExpectedDeliveryPort
+        {
+            get { return Entity != null ? Entity.ExpectedDeliveryPort : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ExpectedDeliveryPort, value))
+                    {
+                        Entity.ExpectedDeliveryPort = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ExpectedDeliveryPort);
+                }
+            }
+        }
+
+        public string OrderName
+        {
+            get { return Entity != null ? Entity.OrderName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderName, value))
+                    {
+                        Entity.OrderName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrderName);
+                }
+            }
+        }
+
+        public string AccountId
+        {
+            get { return Entity != null ? Entity.AccountId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccountId, value))
+                    {
+                        Entity.AccountId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.AccountId);
+                }
+            }
+        }
+
         public string FreightOrderNumber
         {
             get { return Entity != null ? Entity.FreightOrderNumber : default(string); }

@@ -210,6 +210,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             get { return _isRecommendedOrderLineOpen; }
             set { Set(() => IsRecommendedOrderLineOpen, ref _isRecommendedOrderLineOpen, value); }
         }
+        private string _vesselCertificateLogId;
+        public string VesselCertificateLogId
+        {
+            get { return _vesselCertificateLogId; }
+            set { Set(() => VesselCertificateLogId, ref _vesselCertificateLogId, value); }
+        }
+        private string _vesselCertificateId;
+        public string VesselCertificateId
+        {
+            get { return _vesselCertificateId; }
+            set { Set(() => VesselCertificateId, ref _vesselCertificateId, value); }
+        }
+        private bool _isFromCertificate;
+        public bool IsFromCertificate
+        {
+            get { return _isFromCertificate; }
+            set { Set(() => IsFromCertificate, ref _isFromCertificate, value); }
+        }
         private string _parentComponentId;
         public string ParentComponentId
         {
