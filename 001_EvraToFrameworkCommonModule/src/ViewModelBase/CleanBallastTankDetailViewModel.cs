@@ -458,6 +458,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool IsDischargeAtPort => DischargeMethod == DischargeMethod.Port;
 
+        /// <summary>
+        /// The electronic logbook lock date becomes the earliest valid date, and the event it
+        /// belongs to is named in the date validation messages.
+        /// </summary>
+        public void SetElectronicLogbookDates(DateTime? electronicLockDate, string validEvent)
+        {
+            MaxValidDate = electronicLockDate;
+            ValidEvent = validEvent;
+        }
+
         public string ValidEvent
         {
             get
