@@ -622,6 +622,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Methods
 
         /// <summary>
+        /// Starts loading the company's details; a blank id loads nothing.
+        /// </summary>
+        /// <param name="companyId">The company identifier.</param>
+        private void GetCompanyDetail(string companyId)
+        {
+            if (!string.IsNullOrWhiteSpace(companyId))
+            {
+                var task = GetCompanyDetailId(companyId);
+            }
+        }
+
+        /// <summary>
         /// Get detail of the company
         /// </summary>
         /// <param name="companyId">company id</param>

@@ -193,6 +193,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         /// <summary>
+        /// Starts loading the supplier company for CompanyId.
+        /// </summary>
+        private void GetCompanyDetail()
+        {
+            var task = GetCompanyDetailId();
+        }
+
+        /// <summary>
         /// Loads the supplier company and sets Company. Every path ends with Company set, either
         /// filled from the loaded record or empty.
         /// </summary>

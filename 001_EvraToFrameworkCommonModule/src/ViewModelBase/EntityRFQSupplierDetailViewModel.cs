@@ -556,6 +556,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Private Methods
 
         /// <summary>
+        /// Starts loading the company's details; a blank id loads nothing.
+        /// </summary>
+        /// <param name="companyId">The company identifier.</param>
+        private void GetCompanyDetail(string companyId)
+        {
+            if (!string.IsNullOrWhiteSpace(companyId))
+            {
+                var task = GetCompanyDetailId(companyId);
+            }
+        }
+
+        /// <summary>
         /// Gets the company detail identifier.
         /// </summary>
         /// <param name="companyId">The company identifier.</param>

@@ -1136,6 +1136,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Privates
 
         /// <summary>
+        /// Starts loading the company's details; a blank id loads nothing.
+        /// </summary>
+        /// <param name="companyId">The company identifier.</param>
+        private void GetCompanyDetail(string companyId)
+        {
+            if (!string.IsNullOrWhiteSpace(companyId))
+            {
+                var task = GetCompanyDetailId(companyId);
+            }
+        }
+
+        /// <summary>
         /// Resets Company first, so a failed or cancelled fetch leaves no stale details from an
         /// earlier company. CompanySDocDetail is rebuilt in every case: from the fetched company,
         /// or as an empty detail view when nothing came back.
