@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class CompanyBankDetail
     {
         [DataMember]
-        public object BankDetail { get; set; }
+        public CompanyBankDetailTypes.BankDetail BankDetail { get; set; }
         [DataMember]
         public object Entity { get; set; }
         [DataMember]

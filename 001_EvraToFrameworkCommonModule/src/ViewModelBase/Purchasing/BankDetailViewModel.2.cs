@@ -1,7 +1,8 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Services;
-using static EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes.BankDetailTypes;
+using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
+using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes.BankDetailTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {

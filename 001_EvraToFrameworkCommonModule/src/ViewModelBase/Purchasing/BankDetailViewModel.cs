@@ -2,6 +2,7 @@ using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {
+    using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>

@@ -1,3 +1,4 @@
+using EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes.BankDetailTypes
+{
+    [DataContract]
+    public class Country
+    {
+        [DataMember]
+        public string CountryName { get; set; }
+    }
+}
