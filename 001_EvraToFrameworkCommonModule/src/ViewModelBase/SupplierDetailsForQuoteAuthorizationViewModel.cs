@@ -692,6 +692,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         /// <summary>
+        /// Starts loading the company's details; a blank id loads nothing.
+        /// </summary>
+        /// <param name="companyId">The company identifier.</param>
+        private void GetCompanyDetail(string companyId)
+        {
+            if (!string.IsNullOrWhiteSpace(companyId))
+            {
+                var task = GetCompanyDetailId(companyId);
+            }
+        }
+
+        /// <summary>
         /// Loads the supplier company for the given id and stores it in Company. Any earlier lookup
         /// still in flight is cancelled first, so only the latest request can finish normally.
         /// </summary>

@@ -1311,6 +1311,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			get => _getCompanyDetailCommand ?? (_getCompanyDetailCommand = new GalaSoft.MvvmLight.Command.RelayCommand<string>(companyId => GetCompanyDetail(companyId)));
 		}
 
+		/// <summary>
+		/// Starts loading the company's details; a blank id loads nothing.
+		/// </summary>
+		/// <param name="companyId">The company identifier.</param>
+		private void GetCompanyDetail(string companyId)
+		{
+		    if (!string.IsNullOrWhiteSpace(companyId))
+		    {
+				var task = GetCompanyDetailId(companyId);
+		    }
+		}
+
 		private async Task GetCompanyDetailId(string companyId)
 		{
 			// The previous detail view model is cleaned up and dropped first, so a failed or

@@ -961,6 +961,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 
         #region Methods
 
+        /// <summary>
+        /// Starts loading the company's details; a blank id loads nothing.
+        /// </summary>
+        /// <param name="companyId">The company identifier.</param>
+        private void GetCompanyDetail(string companyId)
+        {
+            if (!string.IsNullOrWhiteSpace(companyId))
+            {
+                var task = GetCompanyDetailId(companyId);
+            }
+        }
+
         async Task GetCompanyDetailId(string companyId)
         {
             // Marks the view as busy. This must be paired with the RemoveIsBusy call at the end.
