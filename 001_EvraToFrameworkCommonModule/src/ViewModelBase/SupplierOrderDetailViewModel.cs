@@ -1317,10 +1317,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// <param name="companyId">The company identifier.</param>
 		private void GetCompanyDetail(string companyId)
 		{
-		    if (!string.IsNullOrWhiteSpace(companyId))
-		    {
+			if (!string.IsNullOrWhiteSpace(companyId))
+			{
 				var task = GetCompanyDetailId(companyId);
-		    }
+			}
 		}
 
 		private async Task GetCompanyDetailId(string companyId)
