@@ -334,7 +334,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
         {
             // Permission is looked up again on every CanExecute check, so a change in the user's
             // rights applies without reloading the screen.
-            UserSecurityKeyPermission securityContext = base.VMService.ModuleService.GetSecurityKey("MarineMaintenance", "DA3AA8B0-9B65-4BAA-915A-E45EDCE1469B");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityContext = base.VMService.ModuleService.GetSecurityKey("MarineMaintenance", "DA3AA8B0-9B65-4BAA-915A-E45EDCE1469B");
             return securityContext.Permission;
         }
 
@@ -366,7 +366,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
 
         private bool CanEdit()
         {
-            UserSecurityKeyPermission securityContext = base.VMService.ModuleService.GetSecurityKey("MarineMaintenance", "6BD029A3-496F-4C18-9EA7-649C1BF4DD0D");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityContext = base.VMService.ModuleService.GetSecurityKey("MarineMaintenance", "6BD029A3-496F-4C18-9EA7-649C1BF4DD0D");
             // Editing needs both the permission and a selected row.
             return securityContext.Permission && this.SelectedItem != null;
         }
@@ -395,7 +395,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
 
         private bool CanDelete()
         {
-            UserSecurityKeyPermission securityContext = base.VMService.ModuleService.GetSecurityKey("MarineMaintenance", "F6078CCF-1F18-4075-B7ED-6F96A082A5ED");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityContext = base.VMService.ModuleService.GetSecurityKey("MarineMaintenance", "F6078CCF-1F18-4075-B7ED-6F96A082A5ED");
             return securityContext.Permission && this.SelectedItem != null;
         }
 
