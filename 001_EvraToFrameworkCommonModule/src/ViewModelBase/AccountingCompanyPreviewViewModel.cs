@@ -7,6 +7,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase;
 
 public partial class AccountingCompanyPreviewViewModel : BaseEntityWrapper<AccountingCompanyPreview>
 {
+        public AccountingCompanyPreviewViewModel()
+        {
+        }
+
         /// <summary>Creates a wrapper for a new entity.</summary>
         public AccountingCompanyPreviewViewModel(INavigationContext context)
             : this(context, true)

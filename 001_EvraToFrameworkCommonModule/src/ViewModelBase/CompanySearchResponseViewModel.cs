@@ -707,6 +707,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsSelectionEnable
+        {
+            get { return _isSelectionEnable; }
+            set { Set(() => IsSelectionEnable, ref _isSelectionEnable, value); }
+        }
+
         #region Commands
 
         /// <summary>

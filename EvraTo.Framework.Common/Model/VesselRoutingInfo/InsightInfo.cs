@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Model.VesselRoutingInfo
     public class InsightInfo
     {
         [DataMember]
-        public string location { get; set; }
+        public InsightLocation location { get; set; }
         [DataMember]
         public string weather { get; set; }
         [DataMember]

@@ -1,6 +1,7 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -11,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class CompanyLookupWrapper :  CompanySearchResponseViewModel, IDragData
     {
+        public CompanyLookupWrapper(INavigationContext context, CompanySearchResponse entity)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         /// <summary>
