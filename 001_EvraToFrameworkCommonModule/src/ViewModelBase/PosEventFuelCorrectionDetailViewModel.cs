@@ -32,6 +32,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>Creates a wrapper for an existing entity with the given adjustment columns.</summary>
+        public PosEventFuelCorrectionDetailViewModel(PosEventFuelCorrectionDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty, IEnumerable<VoyageAdjustmentParameterGenricColumn> columns)
+            : this(entity, context, isStartMarkingDirty)
+        {
+            SetColumns(columns?.ToList());
+        }
+
         /// <summary>Creates a wrapper for a new entity.</summary>
         public PosEventFuelCorrectionDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
             : this(context, true)
@@ -816,6 +823,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => this.FcdId);
+                }
+            }
+        }
+
+        public string PosId
+        {
+            get { return Entity != null ? Entity.PosId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PosId, value))
+                    {
+                        Entity.PosId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PosId);
+                }
+            }
+        }
+
+        public string SpaId
+        {
+            get { return Entity != null ? Entity.SpaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SpaId, value))
+                    {
+                        Entity.SpaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SpaId);
+                }
+            }
+        }
+
+        public string PlaId
+        {
+            get { return Entity != null ? Entity.PlaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlaId, value))
+                    {
+                        Entity.PlaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlaId);
+                }
+            }
+        }
+
+        public string EquipmentName
+        {
+            get { return Entity != null ? Entity.EquipmentName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.EquipmentName, value))
+                    {
+                        Entity.EquipmentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.EquipmentName);
                 }
             }
         }

@@ -49,5 +49,13 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public string PlkIdFuelCorrectionType { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
+        [DataMember]
+        public string PosId { get; set; }
+        [DataMember]
+        public string SpaId { get; set; }
+        [DataMember]
+        public string PlaId { get; set; }
+        [DataMember]
+        public string EquipmentName { get; set; }
     }
 }
