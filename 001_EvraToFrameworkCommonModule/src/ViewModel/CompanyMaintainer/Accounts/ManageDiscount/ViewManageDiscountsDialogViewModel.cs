@@ -17,6 +17,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
         private CommonOfficeAvailableMappedCollectionViewModel _availableOffices;
         private CompanyEarlyPaymentDiscountDetailViewModel _discountDetail;
         private CompanyEntityDetails _companyDetail;
+        private string _viewTitle;
+
+        /// <summary>
+        /// The dialog's heading, set from the view type of the discount being shown.
+        /// </summary>
+        public string ViewTitle
+        {
+            get { return _viewTitle; }
+            set { Set(() => ViewTitle, ref _viewTitle, value); }
+        }
         /// <summary>
         /// Async void override: exceptions after the first await are not returned to the caller,
         /// and base.Refresh runs only after the company details load finishes.
