@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         private EvraTo.Framework.Common.Model.KPI _areaType;
         private List<EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea> _defectSystemAreaList;
         private int _value;
+        private ViewModel.Data.LandingPageDetails _systemAreaType;
         /// <summary>
         /// Each wrapped property reads and writes the entity. With no entity the getter returns
         /// null (or 0) and the setter ignores the value.
@@ -220,6 +221,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             {
                 base.Set(()=> Value, ref _value, value);
             }
+        }
+        public ViewModel.Data.LandingPageDetails SystemAreaType
+        {
+            get
+            {
+                return _systemAreaType;
+            }
+            set
+            {
+                base.Set(()=> SystemAreaType, ref _systemAreaType, value);
+            }
+        }
+        public DefectSystemAreaViewModel()
+        {
         }
         /// <summary>
         /// Creates an empty entity without a list, so OnInitialised leaves Count, Paramters and
