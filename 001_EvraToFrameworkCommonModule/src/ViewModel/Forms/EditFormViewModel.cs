@@ -6,6 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
     using Unity;
     using System;
     using System.Collections.Generic;
+    using System.Collections.Specialized;
     using System.ComponentModel;
     using System.Linq;
     using System.Text;
@@ -262,6 +263,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                     this.RefreshPreview();
                     break;
             }
+        }
+
+        private void Templates_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            // Items dragged in or out of the form follow the same edit notifications as the
+            // loaded ones.
+            if (e.OldItems != null)
+            {
+                foreach (FormTemplateArrangementLightWrapper item in e.OldItems)
+                {
+                    item.PropertyChanged -= this.item_PropertyChanged;
+                }
+            }
+
+            if (e.NewItems != null)
+            {
+                foreach (FormTemplateArrangementLightWrapper item in e.NewItems)
+                {
+                    item.PropertyChanged += this.item_PropertyChanged;
+                }
+            }
+
+            this.RefreshPreview();
+            this.SaveCommand.RaiseCanExecuteChanged();
+        }
+
+        private void AllAvailableTemplates_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            this.SaveCommand.RaiseCanExecuteChanged();
         }
 
         private async Task PopulateControls()
