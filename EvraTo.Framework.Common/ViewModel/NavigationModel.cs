@@ -1,4 +1,4 @@
-using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.Common.ViewModel
 {
@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.ViewModel
         {
         }
 
-        public NavigationModel(T state, INavigationContext parentContext)
+        public NavigationModel(T state, NavigationContext parentContext)
         {
             State = state;
             ParentContext = parentContext;
@@ -20,6 +20,6 @@ namespace EvraTo.Framework.Common.ViewModel
 
         public T State { get; set; }
 
-        public INavigationContext ParentContext { get; set; }
+        public NavigationContext ParentContext { get; set; }
     }
 }
