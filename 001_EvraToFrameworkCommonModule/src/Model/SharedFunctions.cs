@@ -989,6 +989,14 @@ namespace EvraTo.Framework.Common.Module.Model
 
 
         /// <summary>
+        /// Reads a JSON text (such as a navigation parameter) into an object of the given type.
+        /// </summary>
+        public static T ConvertJsonToObject<T>(string json)
+        {
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json);
+        }
+
+        /// <summary>
         /// Returns the ToString of the first member of an ExpandoObject. Any other input, or an
         /// empty object, gives null.
         /// </summary>
