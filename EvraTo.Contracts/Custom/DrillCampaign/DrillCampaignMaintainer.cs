@@ -62,5 +62,7 @@ namespace EvraTo.Contracts.Custom.DrillCampaign
         public int? DayOfInterval { get; set; }
         [DataMember]
         public List<DrillCampaignVesselMapping> VesselMappingList { get; set; }
+        [DataMember]
+        public List<DrillCampaignTreeNodeMapping> TreeNodeMappingList { get; set; }
     }
 }

@@ -321,6 +321,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             AddIsDirty();
             RaiseValueChanged();
         }
+
+        /// <summary>
+        /// Lets the wizard re-evaluate its commands after a value of this step has changed.
+        /// </summary>
+        private void RaiseValueChanged()
+        {
+            RaiseCommandChanges();
+        }
         #endregion
     }
 }

@@ -127,6 +127,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
         #endregion
 
+        #region Methods
+        /// <summary>
+        /// Reloads the preview list with the search terms already copied into it by the setters.
+        /// </summary>
+        private void Search()
+        {
+            if (SearchedBank != null)
+            {
+                SearchedBank.Refresh();
+            }
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// With no terms the preview shows the whole list, so a search only needs the preview model.
+        /// </summary>
+        private bool CanSearch()
+        {
+            return SearchedBank != null;
+        }
+        #endregion
+
         /// <summary>
         /// Saving needs a selection; the search model check guards the design-time instance.
         /// </summary>

@@ -31,14 +31,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string SearchAccountCode
         {
             get { return _searchAccountCode; }
-            private set { _searchAccountCode = value; }
+            set { _searchAccountCode = value; }
         }
 
         private string _searchAccountName;
         public string SearchAccountName
         {
             get { return _searchAccountName; }
-            private set { _searchAccountName = value; }
+            set { _searchAccountName = value; }
         }
         private List<AccountingCompanyBankDetail> _selectedList;
         public List<AccountingCompanyBankDetail> SelectedList
@@ -67,6 +67,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public BankLookupPreviewModel(INavigationContext context, List<AccountingCompanyBankDetail> searchedItems):base(context)
         {
             SelectedList = searchedItems;
+        }
+
+        public BankLookupPreviewModel()
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        {
         }
         #endregion
 
