@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     OnCogChanging(ref value);
                     // Boxed float comparison, so NaN equals NaN here and setting NaN twice does
                     // not mark the entity dirty again.
-                    if (!Object.Equals(Entity.cog, value))
+                    if (!object.Equals(Entity.cog, value))
                     {
                         Entity.cog = value;
                         AddConditionalIsDirty();
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     // The changing hook may rewrite the speed before the equality check, so the
                     // stored value can differ from the one assigned.
                     OnSogChanging(ref value);
-                    if (!Object.Equals(Entity.sog, value))
+                    if (!object.Equals(Entity.sog, value))
                     {
                         Entity.sog = value;
                         AddConditionalIsDirty();

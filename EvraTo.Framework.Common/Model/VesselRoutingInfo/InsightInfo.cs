@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.VesselRoutingInfo
         [DataMember]
         public string location { get; set; }
         [DataMember]
-        public string weather { get; set; }
+        public Weather weather { get; set; }
         [DataMember]
         public float cog { get; set; }
         [DataMember]
