@@ -32,5 +32,9 @@ namespace EvraTo.Contracts.DtoClasses
         public string Code { get; set; }
         [DataMember]
         public string StartPort { get; set; }
+        [DataMember]
+        public string Id { get; set; }
+        [DataMember]
+        public string Description { get; set; }
     }
 }

@@ -100,6 +100,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         #region Public Method
 
         /// <summary>
+        /// Sets the search text and the optional site type that the next refresh searches by.
+        /// </summary>
+        public void SetFilters(string searchText, GlobalSiteType? siteType)
+        {
+            _searchText = searchText;
+            _selectedSiteType = siteType;
+            if (_siteTypeList == null)
+            {
+                _siteTypeList = new List<GlobalSiteType>();
+            }
+        }
+
+        /// <summary>
         /// Empties and drops the type list, then clears the selection and the callback before the
         /// base cleanup.
         /// </summary>

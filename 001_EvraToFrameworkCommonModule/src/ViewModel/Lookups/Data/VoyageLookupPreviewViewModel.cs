@@ -41,6 +41,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         #endregion Public Properties
 
+        /// <summary>
+        /// Searches the voyages of a vessel with the given request.
+        /// </summary>
+        public void Search(VoyageSearchRequest request)
+        {
+            _searchRequest = request;
+            Refresh();
+        }
+
+        /// <summary>
+        /// Searches the voyage codes of a company with the given request.
+        /// </summary>
+        public void Search(VoyageCodeMaintainerRequest request)
+        {
+            _voyageCodeSearchRequest = request;
+            Refresh();
+        }
+
         protected override async Task<ScrollResult<List<VoyageSearchResponseViewModel>>> GetItems(PagedRequest request, CancellationToken cancellationToken)
         {
             // Post-fixture mode requires a request with a non-blank CoyId; without it nothing is
