@@ -19,6 +19,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     private bool _showFleet;
     private bool _showCalculatedRoute;
     private bool _showCalculatedRouteWeather;
+    private DateTime? _dateFrom;
+    private DateTime? _dateTo;
+
+    public DateTime? DateFrom
+    {
+      get => this._dateFrom;
+      set => this.Set<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>) (() => this.DateFrom), ref this._dateFrom, value);
+    }
+
+    public DateTime? DateTo
+    {
+      get => this._dateTo;
+      set => this.Set<DateTime?>((System.Linq.Expressions.Expression<Func<DateTime?>>) (() => this.DateTo), ref this._dateTo, value);
+    }
 
     public bool ShowWarehouses
     {
@@ -125,6 +139,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     private void OnShowNoonReportsChanged()
     {
       this.VMService.Configuration.Update("PositionListShowNoonReports", this.ShowNoonReports.ToString(), true);
+    }
+
+    private void OnShowHideChanged(string settingName, string value)
+    {
+      this.VMService.Configuration.Update(settingName, value, true);
     }
   }
 }

@@ -298,6 +298,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Private Method
 
+        /// <summary>
+        /// An attachment was added or removed: the owner is told about the change.
+        /// </summary>
+        private void OnDocumentCollectionChanged()
+        {
+            RaiseExternalChanges();
+        }
+
+        /// <summary>
+        /// A property of an attachment changed: the owner is told about the change.
+        /// </summary>
+        private void OnPropertyValuesChanged()
+        {
+            RaiseExternalChanges();
+        }
+
         private void InitialiseRowIdentifier()
         {
             if (!RowIdentifier.HasValue)
