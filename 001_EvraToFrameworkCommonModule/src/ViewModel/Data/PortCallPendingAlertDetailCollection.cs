@@ -64,6 +64,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             this._onRefreshComplete();
         }
 
+        /// <summary>
+        /// Opens the port call whose parameters came with the message; other payloads are ignored.
+        /// </summary>
+        private void OpenPortCall(object parameter)
+        {
+            this._portCallParameters = parameter;
+            var portCallParameter = parameter as EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter;
+            if (portCallParameter != null)
+                this.VMService.ModuleNavigationService.VoyageReporting.CreatePortCall(this.NavigationContext, portCallParameter);
+        }
+
+        /// <summary>
+        /// The port alert header asked for fresh details: the pending alerts are loaded again.
+        /// </summary>
+        private void OnRefreshPendingAckVoyageActivities(bool refresh)
+        {
+            this.Refresh();
+        }
+
         public override void Cleanup()
         {
             // Both registrations must be removed, or the static Messenger keeps delivering to a
