@@ -41,6 +41,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
+
+        public CommonVesselGroupItemsViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         #endregion
 
 
@@ -282,6 +288,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     else if (Equals(menuChild.IsChecked, isChecked) && menuChild.IsChildItemsLoaded)
                     {
                         menuChild.ChildItems.SetIsChecked(itemsToSkip, isChecked);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets whether the items can be checked, through every level whose children are loaded.
+        /// </summary>
+        public void SetIsCheckable(bool isCheckable)
+        {
+            foreach (var menuChild in this)
+            {
+                if (!menuChild.IsDummyItem)
+                {
+                    menuChild.IsCheckable = isCheckable;
+                    if (menuChild.IsChildItemsLoaded)
+                    {
+                        menuChild.ChildItems.SetIsCheckable(isCheckable);
                     }
                 }
             }
