@@ -7,10 +7,10 @@ namespace EvraTo.Framework.Common.Model.Company.NodeJs
     public class VesselManagementRequestV2
     {
         [DataMember]
-        public string AuxCodes { get; set; }
+        public List<string> AuxCodes { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public string VesIds { get; set; }
+        public List<string> VesIds { get; set; }
     }
 }
