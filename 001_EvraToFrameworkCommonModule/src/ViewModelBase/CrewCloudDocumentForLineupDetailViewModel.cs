@@ -393,7 +393,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, true, true)
         {
         }
-        #endregion
 
         public int SrNum
         {

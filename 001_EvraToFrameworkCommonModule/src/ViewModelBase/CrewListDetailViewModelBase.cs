@@ -651,7 +651,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
-        #endregion
 
         #region Cons
 

@@ -239,7 +239,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         private bool _canOpenUsageDialog;
 
-        #endregion
 
         public bool CanOpenUsageDialog
         {

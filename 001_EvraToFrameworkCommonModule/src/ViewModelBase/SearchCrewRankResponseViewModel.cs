@@ -176,7 +176,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
-        #endregion
 
         public bool IsSelectionEnable
         {
