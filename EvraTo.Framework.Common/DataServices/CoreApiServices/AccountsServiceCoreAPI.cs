@@ -9,7 +9,6 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Accounts.V2;
 using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.ExternalRequest;
@@ -682,9 +681,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CurrencyHistoryDetail>, List<string>>(string.Format("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?now={0}", QueryString.Value(now)), currencyIds, cancellationToken);
         }
 
-        public Task<object> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken)
+        public Task<List<object>> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId?iedId={0}", cancellationToken, QueryString.Value(iedId));
+            return this.Get<List<object>>("api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId?iedId={0}", cancellationToken, QueryString.Value(iedId));
         }
 
         public Task<PagedResponse<List<EntProjectNonPoInvoiceResponse>>> GetEntNonPoInvoiceByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
@@ -692,9 +691,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntProjectNonPoInvoiceResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId", request, cancellationToken);
         }
 
-        public Task<object> GetEntityARInvoiceAuditLogsPaged(CorePagedRequest<GetEntityARInvoiceAuditLogsRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceAuditLogDetail>>> GetEntityARInvoiceAuditLogsPaged(CorePagedRequest<GetEntityARInvoiceAuditLogsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<GetEntityARInvoiceAuditLogsRequest>>("api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceAuditLogDetail>>, CorePagedRequest<GetEntityARInvoiceAuditLogsRequest>>("api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged", request, cancellationToken);
         }
 
         public Task<object> GetEntityARInvoiceMemoList(string invoiceHeaderId, CancellationToken cancellationToken)
@@ -1267,14 +1266,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/GetOrderDetailForInvComparator?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetPFFleetTree(CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetPFFleetTree(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetPFFleetTree", cancellationToken);
+            return this.Get<List<UserMenuItem>>("api/v1/AccountsAPI/GetPFFleetTree", cancellationToken);
         }
 
-        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleYear(CancellationToken cancellationToken)
+        public Task<Task<List<Lookup>>> GetPayScaleYear(CancellationToken cancellationToken)
         {
-            return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
+            return this.Get<Task<List<Lookup>>>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
         }
 
         public Task<List<PrepaymentGLVoucherDetailsResponse>> GetPrepaymentGLVoucherDetails(PrepaymentGLVoucherDetailsRequest request, CancellationToken cancellationToken)

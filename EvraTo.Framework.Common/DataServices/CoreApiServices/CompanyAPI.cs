@@ -47,9 +47,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CompanyServiceDetailsResponse>, List<string>>("api/v1/CompanyAPI/GetCompanyServiceDetails", companyDetailsResponses, cancellationToken);
         }
 
-        public Task<bool> GetOcrSettingDetails(CompanyOcrRequest companyOcrRequest, CancellationToken cancellationToken)
+        public Task<List<CompanySettingDetails>> GetOcrSettingDetails(CompanyOcrRequest companyOcrRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, CompanyOcrRequest>("api/v1/CompanyAPI/GetOcrSettingDetails", companyOcrRequest, cancellationToken);
+            return this.PostAsJSon<List<CompanySettingDetails>, CompanyOcrRequest>("api/v1/CompanyAPI/GetOcrSettingDetails", companyOcrRequest, cancellationToken);
         }
 
         public Task<List<PurposeCodeResponse>> GetPurposeCodes(PurposeCodeRequest request, CancellationToken cancellationToken)

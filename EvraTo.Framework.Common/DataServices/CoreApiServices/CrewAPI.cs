@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CrewRanksDetailsRequest>("api/v1/CrewAPI/GetMasterCrewRanks", request, cancellationToken);
         }
 
-        public Task<List<RoleDetailResponse>> GetTempCrewPersonalDetails(TempCrewPersonalDetailsRequest crewRequest, CancellationToken cancellationToken)
+        public Task<List<TempCrewPersonalDetailsResponse>> GetTempCrewPersonalDetails(TempCrewPersonalDetailsRequest crewRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RoleDetailResponse>, TempCrewPersonalDetailsRequest>("api/v1/CrewAPI/GetTempCrewPersonalDetails", crewRequest, cancellationToken);
+            return this.PostAsJSon<List<TempCrewPersonalDetailsResponse>, TempCrewPersonalDetailsRequest>("api/v1/CrewAPI/GetTempCrewPersonalDetails", crewRequest, cancellationToken);
         }
 
         public Task<object> GetUnrestrictedCrewDetails(UnrestrictedCrewDetailsRequest request, CancellationToken cancellationToken)

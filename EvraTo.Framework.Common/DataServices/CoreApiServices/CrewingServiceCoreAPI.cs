@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Configuration;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.AppraisalManagement;
@@ -247,9 +246,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewContractTemplateMain>("api/v1/CrewingAPI/GetContractTemplateDetailsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<List<CrewExperienceResponse>> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken)
+        public Task<List<CovidVaccineDetail>> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewExperienceResponse>>("api/v1/CrewingAPI/GetCovidVaccineDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
+            return this.Get<List<CovidVaccineDetail>>("api/v1/CrewingAPI/GetCovidVaccineDetails?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
         public Task<PagedResponse<List<Lookup>>> GetCrewAllotmentBanksPaged(CorePagedRequest<BankSearchRequest> request, CancellationToken cancellationToken)
@@ -382,9 +381,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<TorvalixCrewHazardAnswerSummary>>("api/v1/CrewingAPI/GetCrewHazardAnswerSummaryByHazardId?hazardDetailId={0}", cancellationToken, QueryString.Value(hazardDetailId));
         }
 
-        public Task<Stream> GetCrewImage(ShipSureDocumentDownloadRequest request, CancellationToken cancellationToken)
+        public Task<ShipSureDocumentDownloadResponse> GetCrewImage(ShipSureDocumentDownloadRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Stream, ShipSureDocumentDownloadRequest>("api/v1/CrewingAPI/GetCrewImage", request, cancellationToken);
+            return this.PostAsJSon<ShipSureDocumentDownloadResponse, ShipSureDocumentDownloadRequest>("api/v1/CrewingAPI/GetCrewImage", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewLOIRejectReason(CancellationToken cancellationToken)
@@ -997,9 +996,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CorePagedRequest<CrewPoolPlanningRequest>>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
         }
 
-        public Task<string> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken)
+        public Task<List<ReportCrewControlResponse>> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, ReportCrewControlSearchRequest>("api/v1/CrewingAPI/GetReportControlCrewList", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<ReportCrewControlResponse>, ReportCrewControlSearchRequest>("api/v1/CrewingAPI/GetReportControlCrewList", searchRequest, cancellationToken);
         }
 
         public Task<OptimiserRequestParameterDetails> GetRequestParametersDetailsById(string requestId, CancellationToken cancellationToken)
@@ -1087,9 +1086,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewTrainingNeedDetail>>("api/v1/CrewingAPI/GetTrainingNeedListByCrewId?onSignerCrewId={0}&allTrainings={1}", cancellationToken, QueryString.Value(onSignerCrewId), QueryString.Value(allTrainings));
         }
 
-        public Task<bool> GetUTAssignedServiceDetails(string serviceId, CancellationToken cancellationToken)
+        public Task<UserTaskAssignedServiceDetails> GetUTAssignedServiceDetails(string serviceId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/CrewingAPI/GetUTAssignedServiceDetails?serviceId={0}", cancellationToken, QueryString.Value(serviceId));
+            return this.Get<UserTaskAssignedServiceDetails>("api/v1/CrewingAPI/GetUTAssignedServiceDetails?serviceId={0}", cancellationToken, QueryString.Value(serviceId));
         }
 
         public Task<List<Lookup>> GetUserMappedHobGroupList(CancellationToken cancellationToken)
@@ -1282,14 +1281,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CrewDocumentEntityResponse>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewDocumentTypeLight>> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewDocumentTypeLight>("api/v1/CrewingAPI/SaveCrewDocumentType", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewDocumentTypeLight>, CrewDocumentTypeLight>("api/v1/CrewingAPI/SaveCrewDocumentType", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken)
+        public Task<Task<UpdateResponse<CrewDocumentTypeGroup>>> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewDocumentTypeGroup>("api/v1/CrewingAPI/SaveCrewDocumentTypeGroup", entity, cancellationToken);
+            return this.PostAsJSon<Task<UpdateResponse<CrewDocumentTypeGroup>>, CrewDocumentTypeGroup>("api/v1/CrewingAPI/SaveCrewDocumentTypeGroup", entity, cancellationToken);
         }
 
         public Task<object> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken)
@@ -1392,9 +1391,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<CrewServicePlanned>>(string.Format("api/v1/CrewingAPI/SaveCrewServicePlannedDetail?recruitmentCellId={0}", QueryString.Value(recruitmentCellId)), items, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(CrewTrainingNeedMain entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewTrainingNeedMain>> SaveCrewTrainingNeedDetail(CrewTrainingNeedMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, CrewTrainingNeedMain>("api/v1/CrewingAPI/SaveCrewTrainingNeedDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewTrainingNeedMain>, CrewTrainingNeedMain>("api/v1/CrewingAPI/SaveCrewTrainingNeedDetail", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewTravelCostDetails(List<CrewTravelCostDetail> changedCrewTravelCosts, CancellationToken cancellationToken)
@@ -1542,9 +1541,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CrewSearchResult>>, CorePagedRequest<CrewSearchRequest>>("api/v1/CrewingAPI/SearchCrewByVesselPaged", request, cancellationToken);
         }
 
-        public Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(CorePagedRequest<CrewNANSearchRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewServicePlannedDetail>>> SearchCrewNANDetailsPaged(CorePagedRequest<CrewNANSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SaveCrewServicePlannedResponse>, CorePagedRequest<CrewNANSearchRequest>>("api/v1/CrewingAPI/SearchCrewNANDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewServicePlannedDetail>>, CorePagedRequest<CrewNANSearchRequest>>("api/v1/CrewingAPI/SearchCrewNANDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<CrewPoolSummary>> SearchCrewPool(SearchCrewPoolRequest searchCrewPoolRequest, CancellationToken cancellationToken)

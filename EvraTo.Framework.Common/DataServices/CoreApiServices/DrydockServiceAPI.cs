@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Drydock;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -45,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedDryDockReponse>, LinkedModuleDetailRequest>("api/v1/DrydockAPI/GetLinkedDryDockDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveDrydockVarianceDetail(DrydockVarianceDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DrydockVarianceDetail>> SaveDrydockVarianceDetail(DrydockVarianceDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DrydockVarianceDetail>("api/v1/DrydockAPI/SaveDrydockVarianceDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DrydockVarianceDetail>, DrydockVarianceDetail>("api/v1/DrydockAPI/SaveDrydockVarianceDetail", entity, cancellationToken);
         }
     }
 }

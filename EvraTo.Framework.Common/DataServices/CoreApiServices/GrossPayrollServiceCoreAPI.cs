@@ -350,9 +350,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CostCenterDetail>, ClientSetUpListFilter>("api/v1/GrossPayrollAPI/GetCostCenterSideDetailsList", searchFilter, cancellationToken);
         }
 
-        public Task<List<PayrollAuditLogResponse>> GetCrewAccumulatorDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<CrewAccumulatorDetail>> GetCrewAccumulatorDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollAuditLogResponse>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAccumulatorDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails", request, cancellationToken);
         }
 
         public Task<List<CrewAccumulatorDetail>> GetCrewAccumulatorDetails_MV(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
@@ -765,9 +765,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PayrollCrewIncludeExcludeDetail>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetPRLPermanentlyExcludeCrewList", request, cancellationToken);
         }
 
-        public Task<object> GetPayNameForOffsignedCrewByContractId(string contractId, CancellationToken cancellationToken)
+        public Task<string> GetPayNameForOffsignedCrewByContractId(string contractId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayNameForOffsignedCrewByContractId?contractId={0}", cancellationToken, QueryString.Value(contractId));
+            return this.Get<string>("api/v1/GrossPayrollAPI/GetPayNameForOffsignedCrewByContractId?contractId={0}", cancellationToken, QueryString.Value(contractId));
         }
 
         public Task<List<PayPeriodDetails>> GetPayPeriodDetails(PayPeriodDetailRequest request, CancellationToken cancellationToken)

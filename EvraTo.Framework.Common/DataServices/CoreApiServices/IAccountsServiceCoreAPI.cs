@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Accounts.V2;
 using EvraTo.Contracts.Custom.Budget;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.ExternalRequest;
@@ -676,7 +675,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId
         /// </summary>
-        Task<object> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken);
+        Task<List<object>> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId
@@ -686,7 +685,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged
         /// </summary>
-        Task<object> GetEntityARInvoiceAuditLogsPaged(CorePagedRequest<GetEntityARInvoiceAuditLogsRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceAuditLogDetail>>> GetEntityARInvoiceAuditLogsPaged(CorePagedRequest<GetEntityARInvoiceAuditLogsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityARInvoiceMemoList
@@ -1261,12 +1260,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetPFFleetTree
         /// </summary>
-        Task<object> GetPFFleetTree(CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetPFFleetTree(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetPayScaleYear
         /// </summary>
-        Task<List<PayRollPayScaleItemDetail>> GetPayScaleYear(CancellationToken cancellationToken);
+        Task<Task<List<Lookup>>> GetPayScaleYear(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails

@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CompanyAPI/GetOcrSettingDetails
         /// </summary>
-        Task<bool> GetOcrSettingDetails(CompanyOcrRequest companyOcrRequest, CancellationToken cancellationToken);
+        Task<List<CompanySettingDetails>> GetOcrSettingDetails(CompanyOcrRequest companyOcrRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CompanyAPI/GetPurposeCodes

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetTempCrewPersonalDetails
         /// </summary>
-        Task<List<RoleDetailResponse>> GetTempCrewPersonalDetails(TempCrewPersonalDetailsRequest crewRequest, CancellationToken cancellationToken);
+        Task<List<TempCrewPersonalDetailsResponse>> GetTempCrewPersonalDetails(TempCrewPersonalDetailsRequest crewRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetUnrestrictedCrewDetails

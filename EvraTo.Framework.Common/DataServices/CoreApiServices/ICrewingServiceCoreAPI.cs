@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.AppraisalManagement;
@@ -241,7 +240,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCovidVaccineDetails
         /// </summary>
-        Task<List<CrewExperienceResponse>> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken);
+        Task<List<CovidVaccineDetail>> GetCovidVaccineDetails(string crewId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewAllotmentBanksPaged
@@ -376,7 +375,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewImage
         /// </summary>
-        Task<Stream> GetCrewImage(ShipSureDocumentDownloadRequest request, CancellationToken cancellationToken);
+        Task<ShipSureDocumentDownloadResponse> GetCrewImage(ShipSureDocumentDownloadRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewLOIRejectReason
@@ -991,7 +990,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetReportControlCrewList
         /// </summary>
-        Task<string> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken);
+        Task<List<ReportCrewControlResponse>> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetRequestParametersDetailsById
@@ -1081,7 +1080,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetUTAssignedServiceDetails
         /// </summary>
-        Task<bool> GetUTAssignedServiceDetails(string serviceId, CancellationToken cancellationToken);
+        Task<UserTaskAssignedServiceDetails> GetUTAssignedServiceDetails(string serviceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetUserMappedHobGroupList
@@ -1276,12 +1275,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentType
         /// </summary>
-        Task<object> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewDocumentTypeLight>> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentTypeGroup
         /// </summary>
-        Task<object> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken);
+        Task<Task<UpdateResponse<CrewDocumentTypeGroup>>> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewFormalWarning
@@ -1386,7 +1385,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewTrainingNeedDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCrewTrainingNeedDetail(CrewTrainingNeedMain entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewTrainingNeedMain>> SaveCrewTrainingNeedDetail(CrewTrainingNeedMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewTravelCostDetails
@@ -1536,7 +1535,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewNANDetailsPaged
         /// </summary>
-        Task<List<SaveCrewServicePlannedResponse>> SearchCrewNANDetailsPaged(CorePagedRequest<CrewNANSearchRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewServicePlannedDetail>>> SearchCrewNANDetailsPaged(CorePagedRequest<CrewNANSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchCrewPool

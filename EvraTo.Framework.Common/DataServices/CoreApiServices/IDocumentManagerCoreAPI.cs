@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Model.Document.SearchTasks;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
-using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetDocManFilesLinkedModulesCount
         /// </summary>
-        Task<List<DocumentManagerRoleMappingDetail>> GetDocManFilesLinkedModulesCount(DocManLinkedModuleCountRequest request, CancellationToken cancellationToken);
+        Task<List<DocManLinkedModuleCountResponse>> GetDocManFilesLinkedModulesCount(DocManLinkedModuleCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetEttIdsForDocumentSearch

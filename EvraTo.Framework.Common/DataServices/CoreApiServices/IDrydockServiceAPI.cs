@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Drydock;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -39,6 +40,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DrydockAPI/SaveDrydockVarianceDetail
         /// </summary>
-        Task<object> SaveDrydockVarianceDetail(DrydockVarianceDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<DrydockVarianceDetail>> SaveDrydockVarianceDetail(DrydockVarianceDetail entity, CancellationToken cancellationToken);
     }
 }

@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails
         /// </summary>
-        Task<List<PayrollAuditLogResponse>> GetCrewAccumulatorDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
+        Task<List<CrewAccumulatorDetail>> GetCrewAccumulatorDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAccumulatorDetails_MV
@@ -759,7 +759,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayNameForOffsignedCrewByContractId
         /// </summary>
-        Task<object> GetPayNameForOffsignedCrewByContractId(string contractId, CancellationToken cancellationToken);
+        Task<string> GetPayNameForOffsignedCrewByContractId(string contractId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayPeriodDetails

@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId
         /// </summary>
-        Task<PortCallHeaderDetails> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken);
+        Task<PortHeaderDetails> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetPortPositionAcknowledgedAlert
@@ -271,7 +271,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree
         /// </summary>
-        Task<UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken);
+        Task<List<UserMenuItem>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetUnitOfMeasure
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselsForInsurancePaged
         /// </summary>
-        Task<PagedResponse<List<VesselDetailsResponse>>> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDetailsResponse>>> GetVesselsForInsurancePaged(PagedRequest request, VesselDetailsRequest searchDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetYardDetail
@@ -351,7 +351,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTemplateDetail
         /// </summary>
-        Task<object> SaveInspectionTemplateDetail(InspectionTemplateDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InspectionTemplateDetail>> SaveInspectionTemplateDetail(InspectionTemplateDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveInspectionTypeMaintainer
@@ -381,7 +381,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SavePortAlertAcknowledgementLog
         /// </summary>
-        Task<List<PortAlertAcknowledgementLogRequest>> SavePortAlertAcknowledgementLog(List<PortAlertAcknowledgementLogRequest> request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<PortAlertAcknowledgementLogRequest>>> SavePortAlertAcknowledgementLog(List<PortAlertAcknowledgementLogRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SavePrimaryCharterDetails

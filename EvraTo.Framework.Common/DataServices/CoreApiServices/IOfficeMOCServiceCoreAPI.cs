@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -29,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits
         /// </summary>
-        Task<OfficeMOCTaskBreakDownDetail> GetOfficeMocTaskPermits(string mtdId, CancellationToken cancellationToken);
+        Task<List<OfficeMOCTaskPermit>> GetOfficeMocTaskPermits(string mtdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/OfficeMOCAPI/OfficeImplementChangeRequest

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
-using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -15,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSComponentAPI/GetAlternativeNumberDetail
         /// </summary>
-        Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(ComponentAlternativeNumberRequest request, CancellationToken cancellationToken);
+        Task<List<ComponentAlternativeNumberResponse>> GetAlternativeNumberDetail(ComponentAlternativeNumberRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSComponentAPI/GetDefectsClosedInLast30DaysCountForComponent

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/AddEditGenericComponent
         /// </summary>
-        Task<object> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<GenericComponentDetail>> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetGenericJobDetail

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/AddEditPOTextDetails
         /// </summary>
-        Task<string> AddEditPOTextDetails(PurchaseOrderTextDetail entity, CancellationToken cancellationToken);
+        Task<bool> AddEditPOTextDetails(PurchaseOrderTextDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/AddEditRequisitionDetail
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(string documentIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<TechnicalDocument>> DeleteTechnicalDocumentDetails(string documentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/DisputeEntityComparatorInvoice
@@ -253,7 +253,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAttachableRelatedSuppliers
         /// </summary>
-        Task<object> GetAttachableRelatedSuppliers(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CompanySearchResponse>>> GetAttachableRelatedSuppliers(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuditLogs
@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAuxiliaryDetailByEinId
         /// </summary>
-        Task<object> GetAuxiliaryDetailByEinId(GetAuxiliaryDetailByEinIdRequest request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAuxiliaryDetailByEinId(GetAuxiliaryDetailByEinIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAvailablePortsForCountry
@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueDetailsPaged
         /// </summary>
-        Task<object> GetCatalogueDetailsPaged(CorePagedRequest<CatalogueDetailsRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CatalogueDetailsResponse>>> GetCatalogueDetailsPaged(CorePagedRequest<CatalogueDetailsRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogueMappedSuppliers
@@ -353,7 +353,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCommoditiesByCompanyId
         /// </summary>
-        Task<object> GetCommoditiesByCompanyId(GetCommoditiesByCompanyIdRequest request, CancellationToken cancellationToken);
+        Task<IEnumerable<Lookup>> GetCommoditiesByCompanyId(GetCommoditiesByCompanyIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyAuditLogs
@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetContractsByCompanyId
         /// </summary>
-        Task<object> GetContractsByCompanyId(GetContractsByCompanyIdRequest request, CancellationToken cancellationToken);
+        Task<IEnumerable<Lookup>> GetContractsByCompanyId(GetContractsByCompanyIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCreditDaysResponsibleOffices
@@ -628,7 +628,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetIHMProviders
         /// </summary>
-        Task<string> GetIHMProviders(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetIHMProviders(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetInvoiceDetailsByEicId
@@ -728,7 +728,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoNoteTypeList
         /// </summary>
-        Task<bool> GetMemoNoteTypeList(bool isReplied, CancellationToken cancellationToken);
+        Task<List<OrderNoteTypeDetails>> GetMemoNoteTypeList(bool isReplied, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMemoRecipientDetails
@@ -848,7 +848,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderTrackerDetail
         /// </summary>
-        Task<List<LinkedDefect>> GetOrderTrackerDetail(GetOrderTrackerDetailRequest request, CancellationToken cancellationToken);
+        Task<OrderTrackerDetail> GetOrderTrackerDetail(GetOrderTrackerDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderlineAuditLogs
@@ -958,7 +958,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetRelatedCompanies
         /// </summary>
-        Task<object> GetRelatedCompanies(string selectedCompanyId, CancellationToken cancellationToken = default);
+        Task<RelatedCompanyResponse> GetRelatedCompanies(string selectedCompanyId, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetRoleNameForEntityOrderAuthorization
@@ -1183,7 +1183,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/InitiateFlightItineraryEmail
         /// </summary>
-        Task<object> InitiateFlightItineraryEmail(EvraTo.Framework.Common.Model.FlightItineraryEmailParameters parameters, CancellationToken cancellationToken);
+        Task<string> InitiateFlightItineraryEmail(EvraTo.Framework.Common.Model.FlightItineraryEmailParameters parameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/InsertChildCompanies
@@ -1288,7 +1288,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyDetails
         /// </summary>
-        Task<List<Lookup>> SaveCompanyDetails(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CompanyMain>> SaveCompanyDetails(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyDiscount
@@ -1348,7 +1348,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveEntityTechnicalDocument
         /// </summary>
-        Task<object> SaveEntityTechnicalDocument(SaveEntityTechnicalDocumentRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EntityTechnicalDocument>> SaveEntityTechnicalDocument(SaveEntityTechnicalDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveFreightOrderTransportDetails
@@ -1458,7 +1458,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateEntityDeliverySummary
         /// </summary>
-        Task<object> UpdateEntityDeliverySummary(EntityUpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken);
+        Task<bool> UpdateEntityDeliverySummary(EntityUpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpdateOrderLinesDetail

@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Replication;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
-using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
@@ -53,7 +52,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateNewDocumentRequest
         /// </summary>
-        Task<DocumentManagerFileCommentRequest> GenerateNewDocumentRequest(ReplicationDocumentRequest requestDetails, CancellationToken cancellationToken);
+        Task<ReplicationNewReqResponse> GenerateNewDocumentRequest(ReplicationDocumentRequest requestDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetAllFieldsByStatus
@@ -118,7 +117,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetDocumentHistoryDetails
         /// </summary>
-        Task<object> GetDocumentHistoryDetails(string documentId, CancellationToken cancellationToken);
+        Task<IEnumerable<DocumentHistoryDetails>> GetDocumentHistoryDetails(string documentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetEventLogDetailPaged
@@ -293,7 +292,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetSitePackageDetailList
         /// </summary>
-        Task<object> GetSitePackageDetailList(CorePagedRequest<SitePackagesRequest> pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PackageDetail>>> GetSitePackageDetailList(CorePagedRequest<SitePackagesRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSupportCategories

@@ -3,10 +3,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.CompanyMaintainer;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.Shipsure.CommonOCR;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.DocumentAPI;
@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest
         /// </summary>
-        Task<IBANValidateResponse> CancelBankDetailsVettingRequest(object entity);
+        Task<UpdateResponse<bool>> CancelBankDetailsVettingRequest(object entity);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId
         /// </summary>
-        Task<bool> GetAssignedCustomerDetailsByCompanyId(string companyId);
+        Task<List<AssignedCustomersDetails>> GetAssignedCustomerDetailsByCompanyId(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAvailableCategoriesForUser
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId
         /// </summary>
-        Task<bool> GetCASApprovedDetailsByCompanyId(string companyId);
+        Task<CompanyOCRDetails> GetCASApprovedDetailsByCompanyId(string companyId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetChangeHistory
@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId
         /// </summary>
-        Task<object> GetCmpNotesByCmpId(object cmpId);
+        Task<IEnumerable<MDMCompanyNotesDetails>> GetCmpNotesByCmpId(object cmpId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups
@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetIBANDetails
         /// </summary>
-        Task<List<PurposeCodeResponse>> GetIBANDetails(string history);
+        Task<IBANValidateResponse> GetIBANDetails(string history);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser
@@ -265,12 +265,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId
         /// </summary>
-        Task<bool> GetOCRAssignedEmailAddressByCompanyId(string companyId);
+        Task<List<EmailAddressDetails>> GetOCRAssignedEmailAddressByCompanyId(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId
         /// </summary>
-        Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(string companyId);
+        Task<List<EmailAddressDetails>> GetOCRBillingCompanyEmailAddressByCompanyId(string companyId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetOfficeListByType
@@ -310,7 +310,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType
         /// </summary>
-        Task<UpdateResponse<string>> GetVettingAttributesByType(string value);
+        Task<List<VettingAttributeDetails>> GetVettingAttributesByType(string value);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategories
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails
         /// </summary>
-        Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity);
+        Task<UpdateResponse<string>> SaveCompanyBankDetails(object entity);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCompanyPaymentTerms
@@ -375,7 +375,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails
         /// </summary>
-        Task<List<VettingAttributeDetails>> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request);
+        Task<UpdateResponse<string>> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveOcrCompanyEmailAddress
@@ -395,7 +395,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged
         /// </summary>
-        Task<object> SearchRelatedCompaniesPaged(SearchRelatedCompaniesPagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RelatedCompanySearchResponse>>> SearchRelatedCompaniesPaged(SearchRelatedCompaniesPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/UploadDocument

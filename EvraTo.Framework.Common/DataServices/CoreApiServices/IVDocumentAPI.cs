@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
 
@@ -15,12 +15,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VDocumentAPI/GetDocumentMetaData
         /// </summary>
-        Task<object> GetDocumentMetaData(VettingKeyValue metaDataRequest, CancellationToken cancellationToken);
+        Task<List<VettingDocumentMetaDataResponse>> GetDocumentMetaData(VettingKeyValue metaDataRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VDocumentAPI/GetLabelDetailsByParentId
         /// </summary>
-        Task<List<DocumentManagerBreadCrumbResponse>> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken);
+        Task<List<SearchLabelResponseDto>> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VDocumentAPI/OpenSearchDocument

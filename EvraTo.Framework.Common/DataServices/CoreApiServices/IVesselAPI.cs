@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDetails
         /// </summary>
-        Task<List<VesselDetailsResponse>> GetVesselDetails(object request, CancellationToken cancellationToken);
+        Task<List<VesselDetailsResponse>> GetVesselDetails(VesselDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselManagementDetails
@@ -31,6 +31,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveProjectDetails
         /// </summary>
-        Task<object> SaveProjectDetails(ProjectDetailsListResponse entity, CancellationToken cancellationToken);
+        Task<ProjectDetailsListResponse> SaveProjectDetails(ProjectDetailsListResponse entity, CancellationToken cancellationToken);
     }
 }

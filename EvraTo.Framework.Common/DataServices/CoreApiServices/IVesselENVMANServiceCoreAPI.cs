@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/CheckRequisitionMappedAgainstODSSupplyLog
         /// </summary>
-        Task<UpdateResponse<bool>> CheckRequisitionMappedAgainstODSSupplyLog(ODSSupplyPartItemRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckRequisitionMappedAgainstODSSupplyLog(ODSSupplyPartItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/DeleteUserDefinedList
@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetEnvManAttributeLookupLabels
         /// </summary>
-        Task<List<CoordinateDetailResponse>> GetEnvManAttributeLookupLabels(CancellationToken cancellationToken);
+        Task<List<MapLabelResponse>> GetEnvManAttributeLookupLabels(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentGarbageLogbookReport
@@ -321,12 +321,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaRuleRegionwithCoordinates
         /// </summary>
-        Task<List<CoordinateDetailResponse>> GetSeaRuleRegionwithCoordinates(GetSeaRuleRegionwithCoordinatesRequest request, CancellationToken cancellationToken);
+        Task<List<SeaRuleRegionResponse>> GetSeaRuleRegionwithCoordinates(GetSeaRuleRegionwithCoordinatesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselENVMANAPI/GetSeaWasteCategories
         /// </summary>
-        Task<List<CoordinateDetailResponse>> GetSeaWasteCategories(object value, CancellationToken cancellationToken);
+        Task<List<SeaWasteCategoryResponse>> GetSeaWasteCategories(object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetSeaWasteDischargeType
@@ -421,22 +421,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAccidentallyOilDischargeTemplateDetails
         /// </summary>
-        Task<object> SaveAccidentallyOilDischargeTemplateDetails(AccidentallyOilDischargeDetailsResponse entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AccidentallyOilDischargeDetailsResponse>> SaveAccidentallyOilDischargeTemplateDetails(AccidentallyOilDischargeDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalGeneralRemark
         /// </summary>
-        Task<object> SaveAdditionalOperationalGeneralRemark(AdditionalOperationalGeneralRemarkDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AdditionalOperationalGeneralRemarkDetail>> SaveAdditionalOperationalGeneralRemark(AdditionalOperationalGeneralRemarkDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveAdditionalOperationalProcedureTemplateDetails
         /// </summary>
-        Task<object> SaveAdditionalOperationalProcedureTemplateDetails(AdditionalOperationalProcedureTemplateDetailsResponse entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<AdditionalOperationalProcedureTemplateDetailsResponse>> SaveAdditionalOperationalProcedureTemplateDetails(AdditionalOperationalProcedureTemplateDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingCleaningFuelTankDetail
         /// </summary>
-        Task<object> SaveBallastingCleaningFuelTankDetail(BallastingCleaningFuelTankDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<BallastingCleaningFuelTankDetail>> SaveBallastingCleaningFuelTankDetail(BallastingCleaningFuelTankDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveBallastingDedicatedCleanBallastTankDetail
@@ -451,12 +451,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeBallastDedicatedCleanTankTemplateDetails
         /// </summary>
-        Task<object> SaveDischargeBallastDedicatedCleanTankTemplateDetails(DischargeBallastDedicatedCleanTankDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<DischargeBallastDedicatedCleanTankDetail>> SaveDischargeBallastDedicatedCleanTankTemplateDetails(DischargeBallastDedicatedCleanTankDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeOfDirtyBallast
         /// </summary>
-        Task<object> SaveDischargeOfDirtyBallast(DischargeOfDirtyBallastDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<DischargeOfDirtyBallastDetail>> SaveDischargeOfDirtyBallast(DischargeOfDirtyBallastDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail
@@ -496,12 +496,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveInternalTransferTemplateDetails
         /// </summary>
-        Task<object> SaveInternalTransferTemplateDetails(InternalTransferViewDetailsResponse entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<InternalTransferViewDetailsResponse>> SaveInternalTransferTemplateDetails(InternalTransferViewDetailsResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveLoadingAndBallastingTemplateDetails
         /// </summary>
-        Task<object> SaveLoadingAndBallastingTemplateDetails(LoadingAndBallastingDetailResponse entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<LoadingAndBallastingDetailResponse>> SaveLoadingAndBallastingTemplateDetails(LoadingAndBallastingDetailResponse entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveODSGasLandingLogDetail
@@ -526,7 +526,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<object> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken);
+        Task<Task<UpdateResponse<VoyageWeeklyROBReportDetail>>> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook

@@ -344,7 +344,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMComponent
         /// </summary>
-        Task<object> SaveHDMComponent(HDMComponentDetails entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HDMComponentDetails>> SaveHDMComponent(HDMComponentDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHDMStandingWorkOrder
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SaveHotelDefectJob
         /// </summary>
-        Task<object> SaveHotelDefectJob(HotelDefectJobDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HotelDefectJobDetail>> SaveHotelDefectJob(HotelDefectJobDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/SearchHDMComponents

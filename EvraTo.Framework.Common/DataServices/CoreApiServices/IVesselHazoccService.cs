@@ -252,7 +252,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentDetailedConditions
         /// </summary>
-        Task<object> GetIncidentDetailedConditions(string codeType, string identifier, CancellationToken cancellationToken);
+        Task<List<IncidentDetConditions>> GetIncidentDetailedConditions(string codeType, string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentEventDetails
@@ -462,7 +462,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveAccidentEventDetail
         /// </summary>
-        Task<object> SaveAccidentEventDetail(AccidentEventDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<AccidentEventDetail>> SaveAccidentEventDetail(AccidentEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveAccidentSummary
@@ -472,7 +472,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewAccidentDetail
         /// </summary>
-        Task<object> SaveCrewAccidentDetail(HazOccCrewAccidentDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccCrewAccidentDetail>> SaveCrewAccidentDetail(HazOccCrewAccidentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewDoctorsReport
@@ -487,32 +487,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail
         /// </summary>
-        Task<object> SaveCrewTreatmentDetail(CrewTreatmentDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewTreatmentDetail>> SaveCrewTreatmentDetail(CrewTreatmentDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccDirectCauses
         /// </summary>
-        Task<object> SaveHazOccDirectCauses(string incidentId, HazOccDirectCause entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccDirectCause>> SaveHazOccDirectCauses(string incidentId, HazOccDirectCause entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccEnvironmentDetails
         /// </summary>
-        Task<object> SaveHazOccEnvironmentDetails(string vesselId, HazoccEnvironmentDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazoccEnvironmentDetail>> SaveHazOccEnvironmentDetails(string vesselId, HazoccEnvironmentDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccInitialFinding
         /// </summary>
-        Task<object> SaveHazOccInitialFinding(string vesselId, HazOccInitialFinding entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccInitialFinding>> SaveHazOccInitialFinding(string vesselId, HazOccInitialFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccInvestigationFinding
         /// </summary>
-        Task<object> SaveHazOccInvestigationFinding(string vesselId, HazOccInvestigationFinding entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccInvestigationFinding>> SaveHazOccInvestigationFinding(string vesselId, HazOccInvestigationFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccQuestionnaires
         /// </summary>
-        Task<object> SaveHazOccQuestionnaires(string incidentId, HazOccQuestionnaireResponse entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccQuestionnaireResponse>> SaveHazOccQuestionnaires(string incidentId, HazOccQuestionnaireResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveHazOccRootCauses
@@ -567,7 +567,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentEventDetail
         /// </summary>
-        Task<object> SaveIncidentEventDetail(IncidentEventDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<IncidentEventDetail>> SaveIncidentEventDetail(IncidentEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentLight
@@ -587,7 +587,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentSummary
         /// </summary>
-        Task<object> SaveIncidentSummary(HazOccIncidentSummary entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccIncidentSummary>> SaveIncidentSummary(HazOccIncidentSummary entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveIncidentWitness
@@ -597,7 +597,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveNearMissEventDetail
         /// </summary>
-        Task<object> SaveNearMissEventDetail(NearMissEventDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<NearMissEventDetail>> SaveNearMissEventDetail(NearMissEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveNearMissSummary
@@ -612,7 +612,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail
         /// </summary>
-        Task<object> SaveOfficeAccidentEventDetail(OfficeAccidentEventDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeAccidentEventDetail>> SaveOfficeAccidentEventDetail(OfficeAccidentEventDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAccidentSummary
@@ -622,7 +622,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeAction
         /// </summary>
-        Task<object> SaveOfficeAction(OfficeAction entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeAction>> SaveOfficeAction(OfficeAction entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOcc
@@ -637,12 +637,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccInitialFinding
         /// </summary>
-        Task<object> SaveOfficeHazOccInitialFinding(OfficeHazOccInitialFinding entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccInitialFinding>> SaveOfficeHazOccInitialFinding(OfficeHazOccInitialFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccInvestigationFinding
         /// </summary>
-        Task<object> SaveOfficeHazOccInvestigationFinding(OfficeHazOccInvestigationFinding entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccInvestigationFinding>> SaveOfficeHazOccInvestigationFinding(OfficeHazOccInvestigationFinding entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccNearMissSummary
@@ -667,7 +667,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses
         /// </summary>
-        Task<object> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccRootCause>> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccWitness

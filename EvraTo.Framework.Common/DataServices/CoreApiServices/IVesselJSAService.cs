@@ -4,12 +4,12 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.JSALibrary;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
-using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.DTO.Request;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Model.Common;
@@ -101,7 +101,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails
         /// </summary>
-        Task<List<RiskAssessmentFilterResponse>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJSANavigationParameterDetail
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetLinkedJsa
         /// </summary>
-        Task<OfficeMOCTaskBreakDownDetail> GetLinkedJsa(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedJsaDetail>> GetLinkedJsa(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetLinkedJsaDetails
@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail
         /// </summary>
-        Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(GetMappedRiskAssessmentDetailRequest request, CancellationToken cancellationToken);
+        Task<MappedRiskAssessmentDetail> GetMappedRiskAssessmentDetail(GetMappedRiskAssessmentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetOverdueClosureJSADetail

@@ -3,9 +3,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.ManagementOfChange;
-using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.ManagementOfChange;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -27,12 +27,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC
         /// </summary>
-        Task<OfficeMOCTaskBreakDownDetail> GetLinkedDefectWorkOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedOrdersForMOC
         /// </summary>
-        Task<OfficeMOCTaskBreakDownDetail> GetLinkedOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/GetLinkedPermits

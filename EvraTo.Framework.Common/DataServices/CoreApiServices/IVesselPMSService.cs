@@ -8,6 +8,7 @@ using EvraTo.Contracts.Custom.CertificateRequirement;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.Custom.Job;
 using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.Contracts.Custom.LandingForm;
@@ -56,7 +57,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AddEditLandingFormDetail
         /// </summary>
-        Task<object> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<LandingFormDetail>> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AddEditReceiveLandingFormDetail
@@ -191,7 +192,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBelvitoProducts
         /// </summary>
-        Task<object> GetBelvitoProducts(BelvitoProductRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CatalogueDetailsResponse>>> GetBelvitoProducts(BelvitoProductRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetBlockedSpareDetail
@@ -576,7 +577,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation
         /// </summary>
-        Task<object> GetLandingFormItemAvailableLocation(string vivId, CancellationToken cancellationToken);
+        Task<List<LandingFormItemLocationDetail>> GetLandingFormItemAvailableLocation(string vivId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormItems
@@ -631,7 +632,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails
         /// </summary>
-        Task<List<CertificatePreview>> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken);
+        Task<List<InspectionFindingDetailSearchResponse>> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent
@@ -786,7 +787,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone
         /// </summary>
-        Task<List<SearchPartResponse>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken);
+        Task<List<DefectReportWorkOrderPartsUsed>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetPartsForWorkOrderReportWorkDone
@@ -861,7 +862,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRequestedQtyDetail
         /// </summary>
-        Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(string mainComponentId, string vesselInventoryId, CancellationToken cancellationToken);
+        Task<List<RequestedQuantityDetail>> GetRequestedQtyDetail(string mainComponentId, string vesselInventoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRescheduleRequestLinkedMocId
@@ -1336,7 +1337,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateReportedRoundWO
         /// </summary>
-        Task<object> UpdateReportedRoundWO(RoundsScheduleTask entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<RoundsScheduleTask>> UpdateReportedRoundWO(RoundsScheduleTask entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/UpdateVesCompCounterReading

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -20,6 +21,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SearchPortsPaged
         /// </summary>
-        Task<object> SearchPortsPaged(string searchText, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PortDetail>>> SearchPortsPaged(string searchText, PagedRequest request, CancellationToken cancellationToken);
     }
 }

@@ -9,7 +9,6 @@ using EvraTo.Contracts.Custom.DocumentManager;
 using EvraTo.Contracts.Custom.DrillCampaign;
 using EvraTo.Contracts.Custom.EngineLogbook;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.InspectionComponent;
@@ -24,6 +23,7 @@ using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VesselManagement;
 using EvraTo.Contracts.Custom.Vessels;
 using EvraTo.Contracts.Custom.VoyageReporting;
@@ -68,6 +68,7 @@ using EvraTo.Framework.Common.Model.Grids.BaseRequest;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.Eforms;
 using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
@@ -79,7 +80,6 @@ using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Port;
 using EvraTo.Framework.Common.Model.PortWeather;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditDocManSubscription
         /// </summary>
-        Task<object> AddEditDocManSubscription(AddEditDocManSubscriptionRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<DocManSubscription>> AddEditDocManSubscription(AddEditDocManSubscriptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/AddEditRAOfficeReview
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CloseDeleteWorkOrderRequest
         /// </summary>
-        Task<WorkOrderHeaderDetail> CloseDeleteWorkOrderRequest(DeleteWorkOrderRequest entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> CloseDeleteWorkOrderRequest(DeleteWorkOrderRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CombineCrewWithOffice
@@ -523,7 +523,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetActivitySpecificDetailsResponses
         /// </summary>
-        Task<List<BunkerDetail>> GetActivitySpecificDetailsResponses(GetActivitySpecificDetailsResponsesRequest request, CancellationToken cancellationToken);
+        Task<List<VoyageActivitySpecificDetailsResponse>> GetActivitySpecificDetailsResponses(GetActivitySpecificDetailsResponsesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetAdditionalJobToMap
@@ -638,7 +638,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetBadWeatherDetailByPosId
         /// </summary>
-        Task<BreaksAndBadWeatherDetail> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken);
+        Task<VoyageEventBadWeatherDetailsWrapper> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB
@@ -758,7 +758,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCharterDetailByCharterId
         /// </summary>
-        Task<object> GetCharterDetailByCharterId(string charterId, CancellationToken cancellationToken);
+        Task<CharterDetailLookup> GetCharterDetailByCharterId(string charterId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCharterDetailLookupPaged
@@ -1413,7 +1413,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetFleetsByTypeAndDept
         /// </summary>
-        Task<object> GetFleetsByTypeAndDept(GetFleetsByTypeAndDeptRequest request, CancellationToken cancellationToken);
+        Task<IEnumerable<Lookup>> GetFleetsByTypeAndDept(GetFleetsByTypeAndDeptRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFluidAnalysisCompanies
@@ -1688,7 +1688,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged
         /// </summary>
-        Task<object> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken);
+        Task<Task<PagedResponse<List<InspectionSectionRatingDocument>>>> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionSystemAreas
@@ -1948,7 +1948,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedEFormDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetLinkedEFormDetails(LinkedEFormRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedEFormDetail>> GetLinkedEFormDetails(LinkedEFormRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedInspectionFindingDetails
@@ -2158,7 +2158,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetNextDryDockIWSDetail
         /// </summary>
-        Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(SurveyAndServiceDetailRequest request, CancellationToken cancellationToken);
+        Task<List<VesselDrydockIwsResponse>> GetNextDryDockIWSDetail(SurveyAndServiceDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetNextInspectionFindingRefNumber
@@ -2343,7 +2343,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortCallDelay
         /// </summary>
-        Task<BreaksAndBadWeatherDetail> GetPortCallDelay(string posId, CancellationToken cancellationToken);
+        Task<List<VoyageActivityDelay>> GetPortCallDelay(string posId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPortCallHeaderDetail
@@ -2848,7 +2848,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSurveyAndServiceDetailsById
         /// </summary>
-        Task<UpdateResponse<YardDetail>> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken);
+        Task<VesselDryDockIwsdetail> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSwellHeightLookup
@@ -3338,7 +3338,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselLastPosition
         /// </summary>
-        Task<object> GetVesselLastPosition(string vesselId, CancellationToken cancellationToken);
+        Task<VesselPosition> GetVesselLastPosition(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselLightById
@@ -3508,7 +3508,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselVoyageDetailByDate
         /// </summary>
-        Task<List<CoordinateDetailResponse>> GetVesselVoyageDetailByDate(GetVesselVoyageDetailByDateRequest request, CancellationToken cancellationToken);
+        Task<VoyageReporting> GetVesselVoyageDetailByDate(GetVesselVoyageDetailByDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVoyageActivityDetails
@@ -3758,7 +3758,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/PlannedForWorkOrder
         /// </summary>
-        Task<object> PlannedForWorkOrder(PlannedForWODetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PlannedForWODetail>> PlannedForWorkOrder(PlannedForWODetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeRoundWorkorder
@@ -3768,7 +3768,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/PostponeWorkorder
         /// </summary>
-        Task<object> PostponeWorkorder(PostponeWODetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PostponeWODetail>> PostponeWorkorder(PostponeWODetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ProcessEditWorkRequest
@@ -3873,7 +3873,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCIICorrectionDetail
         /// </summary>
-        Task<object> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken);
+        Task<Task<UpdateResponse<PosEventFuelCorrectionDetail>>> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoEventDetail
@@ -4108,7 +4108,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveMachineryWasteDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveMachineryWasteDetail(MachineryDischargeDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<MachineryDischargeDetail>> SaveMachineryWasteDetail(MachineryDischargeDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveManagementFleet
@@ -4123,7 +4123,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveNoonReportDetails
         /// </summary>
-        Task<object> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken);
+        Task<Task<UpdateResponse<NoonReportDetails>>> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOfficeFleet
@@ -4248,7 +4248,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUnplannedWorkOrder
         /// </summary>
-        Task<object> SaveUnplannedWorkOrder(UnplannedWorkOrderDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<UnplannedWorkOrderDetail>> SaveUnplannedWorkOrder(UnplannedWorkOrderDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUserFleet
@@ -4348,7 +4348,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail
         /// </summary>
-        Task<object> SaveVesselNonTradingPeriodDetail(VesselNonTradingPeriodDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselNonTradingPeriodDetail>> SaveVesselNonTradingPeriodDetail(VesselNonTradingPeriodDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselPerformance
@@ -4438,7 +4438,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SearchPortsPaged
         /// </summary>
-        Task<object> SearchPortsPaged(CorePagedRequest<SearchPortRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PortDetail>>> SearchPortsPaged(CorePagedRequest<SearchPortRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchVesselCrewPaged

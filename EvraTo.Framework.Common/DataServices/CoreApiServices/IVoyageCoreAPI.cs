@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel
         /// </summary>
-        Task<VoyageSetupValidationDetails> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken);
+        Task<List<VoyActivityDetailsResponse>> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VoyageAPI/GetBreakInPassagesList

@@ -232,9 +232,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PortCallwithPortAlert>, PortCallWithPortAlertRequest>("api/v1/MaintainerAPI/GetPortCallWithPortAlert", request, cancellationToken);
         }
 
-        public Task<PortCallHeaderDetails> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken)
+        public Task<PortHeaderDetails> GetPortHeaderDetailsByPortId(string portId, CancellationToken cancellationToken)
         {
-            return this.Get<PortCallHeaderDetails>("api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId?portId={0}", cancellationToken, QueryString.Value(portId));
+            return this.Get<PortHeaderDetails>("api/v1/MaintainerAPI/GetPortHeaderDetailsByPortId?portId={0}", cancellationToken, QueryString.Value(portId));
         }
 
         public Task<List<PortAlertDetail>> GetPortPositionAcknowledgedAlert(AcknowledgeAlertRequest request, CancellationToken cancellationToken)
@@ -277,9 +277,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<TechnicalVesselListDetail>>, PagedRequest>(string.Format("api/v1/MaintainerAPI/GetTechnicalVesselListPaged?searchText={0}&searchText2={1}&value={2}", QueryString.Value(searchText), QueryString.Value(searchText2), QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken)
+        public Task<List<UserMenuItem>> GetTopLevelVesselModuleNodeTree(CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree", cancellationToken);
+            return this.Get<List<UserMenuItem>>("api/v1/MaintainerAPI/GetTopLevelVesselModuleNodeTree", cancellationToken);
         }
 
         public Task<List<UnitOfMeasureResponse>> GetUnitOfMeasure(UnitOfMeasureRequest request, CancellationToken cancellationToken)
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged", new { request, insuranceDetailRequest }, cancellationToken);
         }
 
-        public Task<PagedResponse<List<VesselDetailsResponse>>> GetVesselsForInsurancePaged(PagedRequest request, object searchDetails, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDetailsResponse>>> GetVesselsForInsurancePaged(PagedRequest request, VesselDetailsRequest searchDetails, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<PagedResponse<List<VesselDetailsResponse>>, object>("api/v1/MaintainerAPI/GetVesselsForInsurancePaged", new { request, searchDetails }, cancellationToken);
         }
@@ -357,9 +357,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<EPermitMaintainerDetail>, EPermitMaintainerDetail>("api/v1/MaintainerAPI/SaveEPermitMaintainerDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveInspectionTemplateDetail(InspectionTemplateDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<InspectionTemplateDetail>> SaveInspectionTemplateDetail(InspectionTemplateDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InspectionTemplateDetail>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<InspectionTemplateDetail>, InspectionTemplateDetail>(string.Format("api/v1/MaintainerAPI/SaveInspectionTemplateDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<InspectionTypeMaintainerDetail>> SaveInspectionTypeMaintainer(InspectionTypeMaintainerDetail entity, bool value, CancellationToken cancellationToken)
@@ -387,9 +387,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OfficeStakeholdersSetupResponse>, OfficeStakeholdersSetupResponse>("api/v1/MaintainerAPI/SaveOfficeKeyUsers", request, cancellationToken);
         }
 
-        public Task<List<PortAlertAcknowledgementLogRequest>> SavePortAlertAcknowledgementLog(List<PortAlertAcknowledgementLogRequest> request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<PortAlertAcknowledgementLogRequest>>> SavePortAlertAcknowledgementLog(List<PortAlertAcknowledgementLogRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortAlertAcknowledgementLogRequest>, List<PortAlertAcknowledgementLogRequest>>("api/v1/MaintainerAPI/SavePortAlertAcknowledgementLog", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<PortAlertAcknowledgementLogRequest>>, List<PortAlertAcknowledgementLogRequest>>("api/v1/MaintainerAPI/SavePortAlertAcknowledgementLog", request, cancellationToken);
         }
 
         public Task<UpdateResponse<PrimaryCharterDetailsListResponse>> SavePrimaryCharterDetails(PrimaryCharterDetailsListResponse entity, CancellationToken cancellationToken)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
@@ -7,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -35,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OfficeMOCTaskBreakDownDetail>("api/v1/OfficeMOCAPI/GetOfficeMOCTaskBreakDownDetail?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
-        public Task<OfficeMOCTaskBreakDownDetail> GetOfficeMocTaskPermits(string mtdId, CancellationToken cancellationToken)
+        public Task<List<OfficeMOCTaskPermit>> GetOfficeMocTaskPermits(string mtdId, CancellationToken cancellationToken)
         {
-            return this.Get<OfficeMOCTaskBreakDownDetail>("api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
+            return this.Get<List<OfficeMOCTaskPermit>>("api/v1/OfficeMOCAPI/GetOfficeMocTaskPermits?mtdId={0}", cancellationToken, QueryString.Value(mtdId));
         }
 
         public Task<UpdateResponse<OfficeMocImplementationDetail>> OfficeImplementChangeRequest(OfficeMocImplementationDetail entity, bool value, CancellationToken cancellationToken)

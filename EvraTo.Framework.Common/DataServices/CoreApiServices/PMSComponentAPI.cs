@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
-using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -21,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<BreakInHeaderResponse>> GetAlternativeNumberDetail(ComponentAlternativeNumberRequest request, CancellationToken cancellationToken)
+        public Task<List<ComponentAlternativeNumberResponse>> GetAlternativeNumberDetail(ComponentAlternativeNumberRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<BreakInHeaderResponse>, ComponentAlternativeNumberRequest>("api/v1/PMSComponentAPI/GetAlternativeNumberDetail", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentAlternativeNumberResponse>, ComponentAlternativeNumberRequest>("api/v1/PMSComponentAPI/GetAlternativeNumberDetail", request, cancellationToken);
         }
 
         public Task<int> GetDefectsClosedInLast30DaysCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)

@@ -24,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<GenericComponentDetail>> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GenericComponentDetail>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<GenericComponentDetail>, GenericComponentDetail>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<GenericSearchJobResponse> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken)

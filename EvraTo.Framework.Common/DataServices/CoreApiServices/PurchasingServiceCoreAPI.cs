@@ -64,9 +64,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<string> AddEditPOTextDetails(PurchaseOrderTextDetail entity, CancellationToken cancellationToken)
+        public Task<bool> AddEditPOTextDetails(PurchaseOrderTextDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, PurchaseOrderTextDetail>("api/v1/PurchasingAPI/AddEditPOTextDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, PurchaseOrderTextDetail>("api/v1/PurchasingAPI/AddEditPOTextDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CreateRequisitionRequest>> AddEditRequisitionDetail(AddEditRequisitionDetailRequest request, CancellationToken cancellationToken)
@@ -234,9 +234,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/PurchasingAPI/DeleteTechnicalDocument?docId={0}", cancellationToken, QueryString.Value(docId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteTechnicalDocumentDetails(string documentIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TechnicalDocument>> DeleteTechnicalDocumentDetails(string documentIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails?documentIdentifier={0}", cancellationToken, QueryString.Value(documentIdentifier));
+            return this.Get<UpdateResponse<TechnicalDocument>>("api/v1/PurchasingAPI/DeleteTechnicalDocumentDetails?documentIdentifier={0}", cancellationToken, QueryString.Value(documentIdentifier));
         }
 
         public Task<UpdateResponse<bool>> DisputeEntityComparatorInvoice(object request, CancellationToken cancellationToken)
@@ -259,9 +259,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/PurchasingAPI/GetAssociatedCompanies?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetAttachableRelatedSuppliers(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CompanySearchResponse>>> GetAttachableRelatedSuppliers(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AttachedSupplierSearchRequest>("api/v1/PurchasingAPI/GetAttachableRelatedSuppliers", attachCompanySearchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, AttachedSupplierSearchRequest>("api/v1/PurchasingAPI/GetAttachableRelatedSuppliers", attachCompanySearchRequest, cancellationToken);
         }
 
         public Task<List<AuditLogDetail>> GetAuditLogs(GetAuditLogsRequest request, CancellationToken cancellationToken)
@@ -279,9 +279,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<OrderPreview>>("api/v1/PurchasingAPI/GetAuthorisePendingOrderByUserId?usrId={0}", cancellationToken, QueryString.Value(usrId));
         }
 
-        public Task<object> GetAuxiliaryDetailByEinId(GetAuxiliaryDetailByEinIdRequest request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAuxiliaryDetailByEinId(GetAuxiliaryDetailByEinIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetAuxiliaryDetailByEinIdRequest>("api/v1/PurchasingAPI/GetAuxiliaryDetailByEinId", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetAuxiliaryDetailByEinIdRequest>("api/v1/PurchasingAPI/GetAuxiliaryDetailByEinId", request, cancellationToken);
         }
 
         public Task<List<CompanyPorts>> GetAvailablePortsForCountry(string portId, CancellationToken cancellationToken)
@@ -329,9 +329,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CatalogueHeaderDetail, GetCatalogueDetailByIdRequest>("api/v1/PurchasingAPI/GetCatalogueDetailById", request, cancellationToken);
         }
 
-        public Task<object> GetCatalogueDetailsPaged(CorePagedRequest<CatalogueDetailsRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CatalogueDetailsResponse>>> GetCatalogueDetailsPaged(CorePagedRequest<CatalogueDetailsRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<CatalogueDetailsRequest>>("api/v1/PurchasingAPI/GetCatalogueDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CatalogueDetailsResponse>>, CorePagedRequest<CatalogueDetailsRequest>>("api/v1/PurchasingAPI/GetCatalogueDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<CatalogSupplierDetails>> GetCatalogueMappedSuppliers(GetCatalogueMappedSuppliersRequest request, CancellationToken cancellationToken)
@@ -359,9 +359,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<Lookup>("api/v1/PurchasingAPI/GetCmpPrimaryCategory?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCommoditiesByCompanyId(GetCommoditiesByCompanyIdRequest request, CancellationToken cancellationToken)
+        public Task<IEnumerable<Lookup>> GetCommoditiesByCompanyId(GetCommoditiesByCompanyIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetCommoditiesByCompanyIdRequest>("api/v1/PurchasingAPI/GetCommoditiesByCompanyId", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<Lookup>, GetCommoditiesByCompanyIdRequest>("api/v1/PurchasingAPI/GetCommoditiesByCompanyId", request, cancellationToken);
         }
 
         public Task<object> GetCompanyAuditLogs(string companyId, CancellationToken cancellationToken)
@@ -444,9 +444,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetContractSupplierTypes", cancellationToken);
         }
 
-        public Task<object> GetContractsByCompanyId(GetContractsByCompanyIdRequest request, CancellationToken cancellationToken)
+        public Task<IEnumerable<Lookup>> GetContractsByCompanyId(GetContractsByCompanyIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetContractsByCompanyIdRequest>("api/v1/PurchasingAPI/GetContractsByCompanyId", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<Lookup>, GetContractsByCompanyIdRequest>("api/v1/PurchasingAPI/GetContractsByCompanyId", request, cancellationToken);
         }
 
         public Task<List<CompanySearchResponse>> GetCreditDaysResponsibleOffices(CancellationToken cancellationToken)
@@ -634,9 +634,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, GetGoodReceiptAttachmentsRequest>("api/v1/PurchasingAPI/GetGoodReceiptAttachments", request, cancellationToken);
         }
 
-        public Task<string> GetIHMProviders(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetIHMProviders(CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/PurchasingAPI/GetIHMProviders", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/PurchasingAPI/GetIHMProviders", cancellationToken);
         }
 
         public Task<List<EntityPOInvoiceOrderLineDetail>> GetInvoiceDetailsByEicId(string eicId, CancellationToken cancellationToken)
@@ -734,9 +734,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OrderNoteDetails>("api/v1/PurchasingAPI/GetMemoDetailById?morId={0}", cancellationToken, QueryString.Value(morId));
         }
 
-        public Task<bool> GetMemoNoteTypeList(bool isReplied, CancellationToken cancellationToken)
+        public Task<List<OrderNoteTypeDetails>> GetMemoNoteTypeList(bool isReplied, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
+            return this.Get<List<OrderNoteTypeDetails>>("api/v1/PurchasingAPI/GetMemoNoteTypeList?isReplied={0}", cancellationToken, QueryString.Value(isReplied));
         }
 
         public Task<MemoRecipientDetail> GetMemoRecipientDetails(GetMemoRecipientDetailsRequest request, CancellationToken cancellationToken)
@@ -854,9 +854,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GoodReceiptsFeedback>, GetOrderReceiptFeedbackRatingRequest>("api/v1/PurchasingAPI/GetOrderReceiptFeedbackRating", request, cancellationToken);
         }
 
-        public Task<List<LinkedDefect>> GetOrderTrackerDetail(GetOrderTrackerDetailRequest request, CancellationToken cancellationToken)
+        public Task<OrderTrackerDetail> GetOrderTrackerDetail(GetOrderTrackerDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedDefect>, GetOrderTrackerDetailRequest>("api/v1/PurchasingAPI/GetOrderTrackerDetail", request, cancellationToken);
+            return this.PostAsJSon<OrderTrackerDetail, GetOrderTrackerDetailRequest>("api/v1/PurchasingAPI/GetOrderTrackerDetail", request, cancellationToken);
         }
 
         public Task<List<OrderlineAuditLogResponse>> GetOrderlineAuditLogs(object request, CancellationToken cancellationToken)
@@ -964,9 +964,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ReceiptFeedbackType>, GetReceiptFeedbackTypeRequest>("api/v1/PurchasingAPI/GetReceiptFeedbackType", request, cancellationToken);
         }
 
-        public Task<object> GetRelatedCompanies(string selectedCompanyId, CancellationToken cancellationToken = default)
+        public Task<RelatedCompanyResponse> GetRelatedCompanies(string selectedCompanyId, CancellationToken cancellationToken = default)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetRelatedCompanies?selectedCompanyId={0}", cancellationToken, QueryString.Value(selectedCompanyId));
+            return this.Get<RelatedCompanyResponse>("api/v1/PurchasingAPI/GetRelatedCompanies?selectedCompanyId={0}", cancellationToken, QueryString.Value(selectedCompanyId));
         }
 
         public Task<List<Lookup>> GetRoleNameForEntityOrderAuthorization(CancellationToken cancellationToken)
@@ -1189,9 +1189,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<WarehouseDetails>, GetWarehousesByVesselRequest>("api/v1/PurchasingAPI/GetWarehousesByVessel", request, cancellationToken);
         }
 
-        public Task<object> InitiateFlightItineraryEmail(FlightItineraryEmailParameters parameters, CancellationToken cancellationToken)
+        public Task<string> InitiateFlightItineraryEmail(FlightItineraryEmailParameters parameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, FlightItineraryEmailParameters>("api/v1/PurchasingAPI/InitiateFlightItineraryEmail", parameters, cancellationToken);
+            return this.PostAsJSon<string, FlightItineraryEmailParameters>("api/v1/PurchasingAPI/InitiateFlightItineraryEmail", parameters, cancellationToken);
         }
 
         public Task<string> InsertChildCompanies(InsertChildCompaniesRequest request, CancellationToken cancellationToken)
@@ -1294,9 +1294,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, SaveCompanyCurrencyRequest>("api/v1/PurchasingAPI/SaveCompanyCurrency", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> SaveCompanyDetails(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CompanyMain>> SaveCompanyDetails(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/PurchasingAPI/SaveCompanyDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CompanyMain>, object>("api/v1/PurchasingAPI/SaveCompanyDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<CompanyEarlyPaymentDiscountDetail>>> SaveCompanyDiscount(SaveCompanyDiscountRequest req, CancellationToken cancellationToken)
@@ -1354,9 +1354,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<EntityInventory>, object>("api/v1/PurchasingAPI/SaveEntitySparePartDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveEntityTechnicalDocument(SaveEntityTechnicalDocumentRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EntityTechnicalDocument>> SaveEntityTechnicalDocument(SaveEntityTechnicalDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SaveEntityTechnicalDocumentRequest>("api/v1/PurchasingAPI/SaveEntityTechnicalDocument", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EntityTechnicalDocument>, SaveEntityTechnicalDocumentRequest>("api/v1/PurchasingAPI/SaveEntityTechnicalDocument", request, cancellationToken);
         }
 
         public Task<object> SaveFreightOrderTransportDetails(OrderFreightEntityDetails entity, CancellationToken cancellationToken)
@@ -1464,9 +1464,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EntityInvoiceResponse, EntityInvoiceRequest>("api/v1/PurchasingAPI/UpdateEntInvUnmatchedInvoice", request, cancellationToken);
         }
 
-        public Task<object> UpdateEntityDeliverySummary(EntityUpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken)
+        public Task<bool> UpdateEntityDeliverySummary(EntityUpdateDeliveryDetailsRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EntityUpdateDeliveryDetailsRequest>("api/v1/PurchasingAPI/UpdateEntityDeliverySummary", entity, cancellationToken);
+            return this.PostAsJSon<bool, EntityUpdateDeliveryDetailsRequest>("api/v1/PurchasingAPI/UpdateEntityDeliverySummary", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<OrderLineDetail>>> UpdateOrderLinesDetail(UpdateOrderLinesDetailRequest request, CancellationToken cancellationToken)

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
-using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
@@ -59,9 +58,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateMultipleDocumentRequest", requestDetails, cancellationToken);
         }
 
-        public Task<DocumentManagerFileCommentRequest> GenerateNewDocumentRequest(ReplicationDocumentRequest requestDetails, CancellationToken cancellationToken)
+        public Task<ReplicationNewReqResponse> GenerateNewDocumentRequest(ReplicationDocumentRequest requestDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<DocumentManagerFileCommentRequest, ReplicationDocumentRequest>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
+            return this.PostAsJSon<ReplicationNewReqResponse, ReplicationDocumentRequest>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
         }
 
         public Task<List<FieldDetails>> GetAllFieldsByStatus(object request, CancellationToken cancellationToken)
@@ -124,9 +123,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<DatabaseHealthRecordDetail>>, CorePagedRequest<DatabaseHealthRecordFilter>>("api/v1/ReplicationAPI/GetDatabaseHealthRecordList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetDocumentHistoryDetails(string documentId, CancellationToken cancellationToken)
+        public Task<IEnumerable<DocumentHistoryDetails>> GetDocumentHistoryDetails(string documentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetDocumentHistoryDetails?documentId={0}", cancellationToken, QueryString.Value(documentId));
+            return this.Get<IEnumerable<DocumentHistoryDetails>>("api/v1/ReplicationAPI/GetDocumentHistoryDetails?documentId={0}", cancellationToken, QueryString.Value(documentId));
         }
 
         public Task<PagedResponse<List<EventLogDetail>>> GetEventLogDetailPaged(object pagedRequest, CancellationToken cancellationToken)
@@ -299,9 +298,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<SiteDetail>>, CorePagedRequest<SiteDetailsWithCompanyRequest>>("api/v1/ReplicationAPI/GetSiteDetailWithCompanyListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSitePackageDetailList(CorePagedRequest<SitePackagesRequest> pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PackageDetail>>> GetSitePackageDetailList(CorePagedRequest<SitePackagesRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<SitePackagesRequest>>("api/v1/ReplicationAPI/GetSitePackageDetailList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PackageDetail>>, CorePagedRequest<SitePackagesRequest>>("api/v1/ReplicationAPI/GetSitePackageDetailList", pagedRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetSupportCategories(CancellationToken cancellationToken)

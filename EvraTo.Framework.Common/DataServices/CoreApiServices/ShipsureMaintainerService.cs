@@ -4,10 +4,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.CompanyMaintainer;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.Shipsure.CommonOCR;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.ShipCoreSetup;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CompanyNotesRequest>("api/v1/ShipsureMaintainerAPI/AddEditCompanyNoteDetails", request, CancellationToken.None);
         }
 
-        public Task<IBANValidateResponse> CancelBankDetailsVettingRequest(object entity)
+        public Task<UpdateResponse<bool>> CancelBankDetailsVettingRequest(object entity)
         {
-            return this.PostAsJSon<IBANValidateResponse, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity, CancellationToken.None);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ShipsureMaintainerAPI/CancelBankDetailsVettingRequest", entity, CancellationToken.None);
         }
 
         public Task<bool> CancelOrCloseCompanyServices(CompanyServiceStatusChangeRequest request, CancellationToken cancellationToken)
@@ -106,9 +106,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetApplicationList");
         }
 
-        public Task<bool> GetAssignedCustomerDetailsByCompanyId(string companyId)
+        public Task<List<AssignedCustomersDetails>> GetAssignedCustomerDetailsByCompanyId(string companyId)
         {
-            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+            return this.Get<List<AssignedCustomersDetails>>("api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<List<Lookup>> GetAvailableCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
@@ -136,9 +136,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<BillingAddress, BankAccountRequest>("api/v1/ShipsureMaintainerAPI/GetBillingAddressByCompanyId", request, CancellationToken.None);
         }
 
-        public Task<bool> GetCASApprovedDetailsByCompanyId(string companyId)
+        public Task<CompanyOCRDetails> GetCASApprovedDetailsByCompanyId(string companyId)
         {
-            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+            return this.Get<CompanyOCRDetails>("api/v1/ShipsureMaintainerAPI/GetCASApprovedDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<List<VixAccountDetails>> GetChangeHistory(BankAccountRequest request)
@@ -151,9 +151,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CmpContactType>>("api/v1/ShipsureMaintainerAPI/GetCmpContactTypes", cancellationToken);
         }
 
-        public Task<object> GetCmpNotesByCmpId(object cmpId)
+        public Task<IEnumerable<MDMCompanyNotesDetails>> GetCmpNotesByCmpId(object cmpId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId?cmpId={0}", QueryString.Value(cmpId));
+            return this.Get<IEnumerable<MDMCompanyNotesDetails>>("api/v1/ShipsureMaintainerAPI/GetCmpNotesByCmpId?cmpId={0}", QueryString.Value(cmpId));
         }
 
         public Task<List<AccountPayableGroupDetails>> GetCompanyAccountPayableGroups(string companyId)
@@ -261,9 +261,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetFNCrewTypes");
         }
 
-        public Task<List<PurposeCodeResponse>> GetIBANDetails(string history)
+        public Task<IBANValidateResponse> GetIBANDetails(string history)
         {
-            return this.Get<List<PurposeCodeResponse>>("api/v1/ShipsureMaintainerAPI/GetIBANDetails?history={0}", QueryString.Value(history));
+            return this.Get<IBANValidateResponse>("api/v1/ShipsureMaintainerAPI/GetIBANDetails?history={0}", QueryString.Value(history));
         }
 
         public Task<List<Lookup>> GetMappedCategoriesForUser(string selectedUserId, CancellationToken cancellationToken)
@@ -271,14 +271,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetMappedCategoriesForUser?selectedUserId={0}", cancellationToken, QueryString.Value(selectedUserId));
         }
 
-        public Task<bool> GetOCRAssignedEmailAddressByCompanyId(string companyId)
+        public Task<List<EmailAddressDetails>> GetOCRAssignedEmailAddressByCompanyId(string companyId)
         {
-            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
+            return this.Get<List<EmailAddressDetails>>("api/v1/ShipsureMaintainerAPI/GetOCRAssignedEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<bool> GetOCRBillingCompanyEmailAddressByCompanyId(string companyId)
+        public Task<List<EmailAddressDetails>> GetOCRBillingCompanyEmailAddressByCompanyId(string companyId)
         {
-            return this.Get<bool>("api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
+            return this.Get<List<EmailAddressDetails>>("api/v1/ShipsureMaintainerAPI/GetOCRBillingCompanyEmailAddressByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<List<Lookup>> GetOfficeListByType(List<CompanyTypeEnum> items, CancellationToken cancellationToken)
@@ -316,9 +316,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VettingAttributeDetails>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType?value={0}", QueryString.Value(value));
         }
 
-        public Task<UpdateResponse<string>> GetVettingAttributesByType(string value)
+        public Task<List<VettingAttributeDetails>> GetVettingAttributesByType(string value)
         {
-            return this.Get<UpdateResponse<string>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
+            return this.Get<List<VettingAttributeDetails>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
         }
 
         public Task<object> GetVettingCategories()
@@ -356,9 +356,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, SaveCompanyAccountPayableRequest>("api/v1/ShipsureMaintainerAPI/SaveCompanyAccountPayableGroup", request, CancellationToken.None);
         }
 
-        public Task<List<PurposeCodeResponse>> SaveCompanyBankDetails(object entity)
+        public Task<UpdateResponse<string>> SaveCompanyBankDetails(object entity)
         {
-            return this.PostAsJSon<List<PurposeCodeResponse>, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity, CancellationToken.None);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/ShipsureMaintainerAPI/SaveCompanyBankDetails", entity, CancellationToken.None);
         }
 
         public Task<CompanyPayment> SaveCompanyPaymentTerms(CompanyPayment companyPayment)
@@ -381,9 +381,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CrewAdministrationSupplierDetails>, object>("api/v1/ShipsureMaintainerAPI/SaveCrewAdministrationDetails", entity, CancellationToken.None);
         }
 
-        public Task<List<VettingAttributeDetails>> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
+        public Task<UpdateResponse<string>> SaveOcrAssignedCustomerDetails(SaveOcrAssignedCustomerRequest request)
         {
-            return this.PostAsJSon<List<VettingAttributeDetails>, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request, CancellationToken.None);
+            return this.PostAsJSon<UpdateResponse<string>, SaveOcrAssignedCustomerRequest>("api/v1/ShipsureMaintainerAPI/SaveOcrAssignedCustomerDetails", request, CancellationToken.None);
         }
 
         public Task<UpdateResponse<string>> SaveOcrCompanyEmailAddress(SaveOcrEmailAddressRequest request)
@@ -401,9 +401,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, SearchMultiCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchMultiCompaniesPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchRelatedCompaniesPaged(SearchRelatedCompaniesPagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RelatedCompanySearchResponse>>> SearchRelatedCompaniesPaged(SearchRelatedCompaniesPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SearchRelatedCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RelatedCompanySearchResponse>>, SearchRelatedCompaniesPagedRequest>("api/v1/ShipsureMaintainerAPI/SearchRelatedCompaniesPaged", request, cancellationToken);
         }
 
         public Task<APIUpdateResponse> UploadDocument(UploadDocumentRequest request)

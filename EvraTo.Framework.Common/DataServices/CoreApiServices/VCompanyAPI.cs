@@ -23,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CompanyDetailTemplateResponse>("api/v1/VCompanyAPI/GetCompanyTemplateDetailsByCmpId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<CompanyDetailTemplateResponse> SaveCompanyDetailTemplate(CompanyDetailTemplateRequest request, CancellationToken cancellationToken)
+        public Task<CompanyDetailTemplateSavedResponse> SaveCompanyDetailTemplate(CompanyDetailTemplateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CompanyDetailTemplateResponse, CompanyDetailTemplateRequest>("api/v1/VCompanyAPI/SaveCompanyDetailTemplate", request, cancellationToken);
+            return this.PostAsJSon<CompanyDetailTemplateSavedResponse, CompanyDetailTemplateRequest>("api/v1/VCompanyAPI/SaveCompanyDetailTemplate", request, cancellationToken);
         }
     }
 }

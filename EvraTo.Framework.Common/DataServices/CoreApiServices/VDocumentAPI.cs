@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.DocumentManager;
+using EvraTo.Framework.Common.Model.Company.NodeJs;
 using EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager;
 
@@ -21,14 +21,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetDocumentMetaData(VettingKeyValue metaDataRequest, CancellationToken cancellationToken)
+        public Task<List<VettingDocumentMetaDataResponse>> GetDocumentMetaData(VettingKeyValue metaDataRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VettingKeyValue>("api/v1/VDocumentAPI/GetDocumentMetaData", metaDataRequest, cancellationToken);
+            return this.PostAsJSon<List<VettingDocumentMetaDataResponse>, VettingKeyValue>("api/v1/VDocumentAPI/GetDocumentMetaData", metaDataRequest, cancellationToken);
         }
 
-        public Task<List<DocumentManagerBreadCrumbResponse>> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken)
+        public Task<List<SearchLabelResponseDto>> GetLabelDetailsByParentId(string labelTypeID, CancellationToken cancellationToken)
         {
-            return this.Get<List<DocumentManagerBreadCrumbResponse>>("api/v1/VDocumentAPI/GetLabelDetailsByParentId?labelTypeID={0}", cancellationToken, QueryString.Value(labelTypeID));
+            return this.Get<List<SearchLabelResponseDto>>("api/v1/VDocumentAPI/GetLabelDetailsByParentId?labelTypeID={0}", cancellationToken, QueryString.Value(labelTypeID));
         }
 
         public Task<List<OpenSearchAwsDocumentResponse>> OpenSearchDocument(OpenSearchAwsDocumentRequest searchRequest, CancellationToken cancellationToken)

@@ -27,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesManagementDetailResponse>, VesManagementDetailRequest>("api/v1/VesselAPI/GetVesManagementDetailByCoyId", request, cancellationToken);
         }
 
-        public Task<List<VesselDetailsResponse>> GetVesselDetails(object request, CancellationToken cancellationToken)
+        public Task<List<VesselDetailsResponse>> GetVesselDetails(VesselDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselDetailsResponse>, object>("api/v1/VesselAPI/GetVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<List<VesselDetailsResponse>, VesselDetailsRequest>("api/v1/VesselAPI/GetVesselDetails", request, cancellationToken);
         }
 
         public Task<List<VesWelnerenDetailsResponseV2>> GetVesselManagementDetails(VesselManagementRequestV2 vesselManagementRequestV2, CancellationToken cancellationToken)
@@ -37,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesWelnerenDetailsResponseV2>, VesselManagementRequestV2>("api/v1/VesselAPI/GetVesselManagementDetails", vesselManagementRequestV2, cancellationToken);
         }
 
-        public Task<object> SaveProjectDetails(ProjectDetailsListResponse entity, CancellationToken cancellationToken)
+        public Task<ProjectDetailsListResponse> SaveProjectDetails(ProjectDetailsListResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ProjectDetailsListResponse>("api/v1/VesselAPI/SaveProjectDetails", entity, cancellationToken);
+            return this.PostAsJSon<ProjectDetailsListResponse, ProjectDetailsListResponse>("api/v1/VesselAPI/SaveProjectDetails", entity, cancellationToken);
         }
     }
 }

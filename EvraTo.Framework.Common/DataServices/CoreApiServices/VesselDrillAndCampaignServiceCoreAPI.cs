@@ -87,9 +87,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserMenuItem>, UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetVesselTreeNodeSubLevel", userMenu, cancellationToken);
         }
 
-        public Task<object> ReportDrillCampaign(DrillCampaignHistoryDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<Task<UpdateResponse<DrillCampaignHistoryDetail>>> ReportDrillCampaign(DrillCampaignHistoryDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DrillCampaignHistoryDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<Task<UpdateResponse<DrillCampaignHistoryDetail>>, DrillCampaignHistoryDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<DrillRescheduleRequest>> RescheduleDrill(RescheduleDrillRequest saveRequest, CancellationToken cancellationToken)

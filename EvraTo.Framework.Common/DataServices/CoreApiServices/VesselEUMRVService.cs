@@ -135,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEmissionSources", equipmentDetails, cancellationToken);
         }
 
-        public Task<List<FuelTypeEmissionFactor>> SaveFuelTypeAndEmissionFactor(FuelTypeEmissionFactor entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<FuelTypeEmissionFactor>> SaveFuelTypeAndEmissionFactor(FuelTypeEmissionFactor entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FuelTypeEmissionFactor>, FuelTypeEmissionFactor>("api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<FuelTypeEmissionFactor>, FuelTypeEmissionFactor>("api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken)

@@ -350,9 +350,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RescheduleHMMWorkOrder>, RescheduleHMMWorkOrder>(string.Format("api/v1/VesselHDMAPI/RescheduleHMMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHDMComponent(HDMComponentDetails entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HDMComponentDetails>> SaveHDMComponent(HDMComponentDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HDMComponentDetails>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HDMComponentDetails>, HDMComponentDetails>(string.Format("api/v1/VesselHDMAPI/SaveHDMComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveHDMStandingWorkOrder(object request, CancellationToken cancellationToken)
@@ -375,9 +375,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<HMMWorkOrderResponsibilityDetail>, object>(string.Format("api/v1/VesselHDMAPI/SaveHMMWorkOrderResponsibility?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHotelDefectJob(HotelDefectJobDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HotelDefectJobDetail>> SaveHotelDefectJob(HotelDefectJobDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HotelDefectJobDetail>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HotelDefectJobDetail>, HotelDefectJobDetail>(string.Format("api/v1/VesselHDMAPI/SaveHotelDefectJob?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<PagedResponse<List<HDMComponentSearchResponse>>> SearchHDMComponents(CorePagedRequest<HDMSearchComponentsRequest> request, CancellationToken cancellationToken)

@@ -258,9 +258,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentDetPerAccById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetIncidentDetailedConditions(string codeType, string identifier, CancellationToken cancellationToken)
+        public Task<List<IncidentDetConditions>> GetIncidentDetailedConditions(string codeType, string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentDetailedConditions?codeType={0}&identifier={1}", cancellationToken, QueryString.Value(codeType), QueryString.Value(identifier));
+            return this.Get<List<IncidentDetConditions>>("api/v1/VesselHazoccAPI/GetIncidentDetailedConditions?codeType={0}&identifier={1}", cancellationToken, QueryString.Value(codeType), QueryString.Value(identifier));
         }
 
         public Task<IncidentEventDetail> GetIncidentEventDetails(string incidentId, CancellationToken cancellationToken)
@@ -468,9 +468,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/RestoreHazOccReport?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> SaveAccidentEventDetail(AccidentEventDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AccidentEventDetail>> SaveAccidentEventDetail(AccidentEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AccidentEventDetail>("api/v1/VesselHazoccAPI/SaveAccidentEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AccidentEventDetail>, AccidentEventDetail>("api/v1/VesselHazoccAPI/SaveAccidentEventDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<AccidentSummary>> SaveAccidentSummary(AccidentSummary entity, CancellationToken cancellationToken)
@@ -478,9 +478,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<AccidentSummary>, AccidentSummary>("api/v1/VesselHazoccAPI/SaveAccidentSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewAccidentDetail(HazOccCrewAccidentDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccCrewAccidentDetail>> SaveCrewAccidentDetail(HazOccCrewAccidentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazOccCrewAccidentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccCrewAccidentDetail>, HazOccCrewAccidentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewDoctorsReport>> SaveCrewDoctorsReport(CrewDoctorsReport entity, bool value, CancellationToken cancellationToken)
@@ -493,34 +493,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CrewIllnessDetail>, CrewIllnessDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewIllnessDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewTreatmentDetail(CrewTreatmentDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewTreatmentDetail>> SaveCrewTreatmentDetail(CrewTreatmentDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewTreatmentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewTreatmentDetail>, CrewTreatmentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveCrewTreatmentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccDirectCauses(string incidentId, HazOccDirectCause entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccDirectCause>> SaveHazOccDirectCauses(string incidentId, HazOccDirectCause entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazOccDirectCause>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccDirectCauses?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccDirectCause>, HazOccDirectCause>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccDirectCauses?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccEnvironmentDetails(string vesselId, HazoccEnvironmentDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazoccEnvironmentDetail>> SaveHazOccEnvironmentDetails(string vesselId, HazoccEnvironmentDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazoccEnvironmentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccEnvironmentDetails?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazoccEnvironmentDetail>, HazoccEnvironmentDetail>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccEnvironmentDetails?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccInitialFinding(string vesselId, HazOccInitialFinding entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccInitialFinding>> SaveHazOccInitialFinding(string vesselId, HazOccInitialFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazOccInitialFinding>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInitialFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccInitialFinding>, HazOccInitialFinding>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInitialFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccInvestigationFinding(string vesselId, HazOccInvestigationFinding entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccInvestigationFinding>> SaveHazOccInvestigationFinding(string vesselId, HazOccInvestigationFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazOccInvestigationFinding>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInvestigationFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccInvestigationFinding>, HazOccInvestigationFinding>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccInvestigationFinding?vesselId={0}", QueryString.Value(vesselId)), entity, cancellationToken);
         }
 
-        public Task<object> SaveHazOccQuestionnaires(string incidentId, HazOccQuestionnaireResponse entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccQuestionnaireResponse>> SaveHazOccQuestionnaires(string incidentId, HazOccQuestionnaireResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazOccQuestionnaireResponse>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccQuestionnaires?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccQuestionnaireResponse>, HazOccQuestionnaireResponse>(string.Format("api/v1/VesselHazoccAPI/SaveHazOccQuestionnaires?incidentId={0}", QueryString.Value(incidentId)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<HazOccRootCause>> SaveHazOccRootCauses(string incidentId, HazOccRootCause entity, CancellationToken cancellationToken)
@@ -573,9 +573,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<IncidentDetailedPerAcc>, IncidentDetailedPerAcc>("api/v1/VesselHazoccAPI/SaveIncidentDetPerAcc", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentEventDetail(IncidentEventDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<IncidentEventDetail>> SaveIncidentEventDetail(IncidentEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, IncidentEventDetail>("api/v1/VesselHazoccAPI/SaveIncidentEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<IncidentEventDetail>, IncidentEventDetail>("api/v1/VesselHazoccAPI/SaveIncidentEventDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<IncidentLight>> SaveIncidentLight(IncidentLight entity, CancellationToken cancellationToken)
@@ -593,9 +593,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, IncidentPreview>("api/v1/VesselHazoccAPI/SaveIncidentPreview", entity, cancellationToken);
         }
 
-        public Task<object> SaveIncidentSummary(HazOccIncidentSummary entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccIncidentSummary>> SaveIncidentSummary(HazOccIncidentSummary entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HazOccIncidentSummary>("api/v1/VesselHazoccAPI/SaveIncidentSummary", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccIncidentSummary>, HazOccIncidentSummary>("api/v1/VesselHazoccAPI/SaveIncidentSummary", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<IncidentWitness>> SaveIncidentWitness(IncidentWitness entity, CancellationToken cancellationToken)
@@ -603,9 +603,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<IncidentWitness>, IncidentWitness>("api/v1/VesselHazoccAPI/SaveIncidentWitness", entity, cancellationToken);
         }
 
-        public Task<object> SaveNearMissEventDetail(NearMissEventDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<NearMissEventDetail>> SaveNearMissEventDetail(NearMissEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, NearMissEventDetail>("api/v1/VesselHazoccAPI/SaveNearMissEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<NearMissEventDetail>, NearMissEventDetail>("api/v1/VesselHazoccAPI/SaveNearMissEventDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<NearMissSummary>> SaveNearMissSummary(NearMissSummary entity, CancellationToken cancellationToken)
@@ -618,9 +618,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ObservationSummary>, ObservationSummary>("api/v1/VesselHazoccAPI/SaveObservationSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeAccidentEventDetail(OfficeAccidentEventDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeAccidentEventDetail>> SaveOfficeAccidentEventDetail(OfficeAccidentEventDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OfficeAccidentEventDetail>("api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeAccidentEventDetail>, OfficeAccidentEventDetail>("api/v1/VesselHazoccAPI/SaveOfficeAccidentEventDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeAccidentSummary>> SaveOfficeAccidentSummary(OfficeAccidentSummary entity, CancellationToken cancellationToken)
@@ -628,9 +628,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OfficeAccidentSummary>, OfficeAccidentSummary>("api/v1/VesselHazoccAPI/SaveOfficeAccidentSummary", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeAction(OfficeAction entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeAction>> SaveOfficeAction(OfficeAction entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OfficeAction>("api/v1/VesselHazoccAPI/SaveOfficeAction", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeAction>, OfficeAction>("api/v1/VesselHazoccAPI/SaveOfficeAction", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeHazOccDetail>> SaveOfficeHazOcc(OfficeHazOccDetail entity, CancellationToken cancellationToken)
@@ -643,14 +643,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OfficeHazOccDirectCause>, SaveOfficeHazOccCausesRequest>("api/v1/VesselHazoccAPI/SaveOfficeHazOccDirectCauses", saverequest, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccInitialFinding(OfficeHazOccInitialFinding entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccInitialFinding>> SaveOfficeHazOccInitialFinding(OfficeHazOccInitialFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OfficeHazOccInitialFinding>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInitialFinding", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccInitialFinding>, OfficeHazOccInitialFinding>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInitialFinding", entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccInvestigationFinding(OfficeHazOccInvestigationFinding entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccInvestigationFinding>> SaveOfficeHazOccInvestigationFinding(OfficeHazOccInvestigationFinding entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OfficeHazOccInvestigationFinding>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInvestigationFinding", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccInvestigationFinding>, OfficeHazOccInvestigationFinding>("api/v1/VesselHazoccAPI/SaveOfficeHazOccInvestigationFinding", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeHazOccNearMissSummary>> SaveOfficeHazOccNearMissSummary(OfficeHazOccNearMissSummary entity, CancellationToken cancellationToken)
@@ -673,9 +673,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<HazOccQuestionnaireResponse>, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires", request, cancellationToken);
         }
 
-        public Task<object> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccRootCause>> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SaveOfficeHazOccRootCausesRequest>("api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccRootCause>, SaveOfficeHazOccRootCausesRequest>("api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses", request, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeHazOccWitness>> SaveOfficeHazOccWitness(OfficeHazOccWitness entity, CancellationToken cancellationToken)

@@ -5,12 +5,12 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.JSALibrary;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
-using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.DTO.Request;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.JobSafetyAnalysis;
@@ -107,9 +107,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<JSAJobDetail>("api/v1/VesselJSAAPI/GetJSAJobDetailById?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<List<RiskAssessmentFilterResponse>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetJSALibrarySystemAreaDetails(List<string> vesselTypes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RiskAssessmentFilterResponse>, List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
         }
 
         public Task<object> GetJSANavigationParameterDetail(JSANavigationParameterRequest request, CancellationToken cancellationToken)
@@ -187,9 +187,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<JsaJobDetailResponse>, JSASimultaneousJobRequest>("api/v1/VesselJSAAPI/GetJsaSimultaneousJobs", request, cancellationToken);
         }
 
-        public Task<OfficeMOCTaskBreakDownDetail> GetLinkedJsa(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedJsaDetail>> GetLinkedJsa(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<OfficeMOCTaskBreakDownDetail, LinkedModuleDetailRequest>("api/v1/VesselJSAAPI/GetLinkedJsa", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedJsaDetail>, LinkedModuleDetailRequest>("api/v1/VesselJSAAPI/GetLinkedJsa", request, cancellationToken);
         }
 
         public Task<List<LinkedJsaDetail>> GetLinkedJsaDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -197,9 +197,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedJsaDetail>, LinkedModuleDetailRequest>("api/v1/VesselJSAAPI/GetLinkedJsaDetails", request, cancellationToken);
         }
 
-        public Task<RiskAssessmentDetail> GetMappedRiskAssessmentDetail(GetMappedRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
+        public Task<MappedRiskAssessmentDetail> GetMappedRiskAssessmentDetail(GetMappedRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<RiskAssessmentDetail, GetMappedRiskAssessmentDetailRequest>("api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail", request, cancellationToken);
+            return this.PostAsJSon<MappedRiskAssessmentDetail, GetMappedRiskAssessmentDetailRequest>("api/v1/VesselJSAAPI/GetMappedRiskAssessmentDetail", request, cancellationToken);
         }
 
         public Task<List<JsaJobDetailResponse>> GetOverdueClosureJSADetail(string vesselId, CancellationToken cancellationToken)

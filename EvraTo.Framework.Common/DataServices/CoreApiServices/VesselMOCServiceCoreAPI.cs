@@ -4,12 +4,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.ManagementOfChange;
-using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.ManagementOfChange;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -33,14 +33,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<MOCApprovalDetail>, MOCApprovalDetail>(string.Format("api/v1/VesselMOCAPI/ApproveMOC?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<OfficeMOCTaskBreakDownDetail> GetLinkedDefectWorkOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedDefectWorkOrderDetail>> GetLinkedDefectWorkOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<OfficeMOCTaskBreakDownDetail, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedDefectWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedDefectWorkOrdersForMOC", request, cancellationToken);
         }
 
-        public Task<OfficeMOCTaskBreakDownDetail> GetLinkedOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrderRequisitionDetail>> GetLinkedOrdersForMOC(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<OfficeMOCTaskBreakDownDetail, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedOrdersForMOC", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, LinkedModuleDetailRequest>("api/v1/VesselMOCAPI/GetLinkedOrdersForMOC", request, cancellationToken);
         }
 
         public Task<List<LinkedPermitDetails>> GetLinkedPermits(LinkedModuleDetailRequest request, CancellationToken cancellationToken)

@@ -170,9 +170,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, OBCrewBankingDetails>("api/v1/VesselOnboardCrewAPI/SaveOBCrewAllotmentDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveSlopchestSaleDetails(OBCrewSlopchestSalesRequest entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OBCrewSlopchestSalesRequest>> SaveSlopchestSaleDetails(OBCrewSlopchestSalesRequest entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OBCrewSlopchestSalesRequest>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OBCrewSlopchestSalesRequest>, OBCrewSlopchestSalesRequest>(string.Format("api/v1/VesselOnboardCrewAPI/SaveSlopchestSaleDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<List<string>>> SaveVesselCashAccountCodeMappingDetails(object request, CancellationToken cancellationToken)

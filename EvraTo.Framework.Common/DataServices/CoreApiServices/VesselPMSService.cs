@@ -9,6 +9,7 @@ using EvraTo.Contracts.Custom.CertificateRequirement;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.Custom.Job;
 using EvraTo.Contracts.Custom.LandingBasket;
 using EvraTo.Contracts.Custom.LandingForm;
@@ -62,9 +63,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone", request, cancellationToken);
         }
 
-        public Task<object> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<LandingFormDetail>> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LandingFormDetail>("api/v1/VesselPMSAPI/AddEditLandingFormDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<LandingFormDetail>, LandingFormDetail>("api/v1/VesselPMSAPI/AddEditLandingFormDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<LandingFormDetail>> AddEditReceiveLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
@@ -197,9 +198,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<BelvitoSupplierDetail>, BelvitoApiRequest>("api/v1/VesselPMSAPI/GetBelvitoProductOffers", request, cancellationToken);
         }
 
-        public Task<object> GetBelvitoProducts(BelvitoProductRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CatalogueDetailsResponse>>> GetBelvitoProducts(BelvitoProductRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, BelvitoProductRequest>("api/v1/VesselPMSAPI/GetBelvitoProducts", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CatalogueDetailsResponse>>, BelvitoProductRequest>("api/v1/VesselPMSAPI/GetBelvitoProducts", request, cancellationToken);
         }
 
         public Task<List<BlockedSpareDetail>> GetBlockedSpareDetail(BlockedSpareDetailRequest request, CancellationToken cancellationToken)
@@ -582,9 +583,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<LandingFormDetail>("api/v1/VesselPMSAPI/GetLandingFormDetail?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
-        public Task<object> GetLandingFormItemAvailableLocation(string vivId, CancellationToken cancellationToken)
+        public Task<List<LandingFormItemLocationDetail>> GetLandingFormItemAvailableLocation(string vivId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation?vivId={0}", cancellationToken, QueryString.Value(vivId));
+            return this.Get<List<LandingFormItemLocationDetail>>("api/v1/VesselPMSAPI/GetLandingFormItemAvailableLocation?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
         public Task<List<LandingFormItemDetail>> GetLandingFormItems(string vesselId, string lfdId, CancellationToken cancellationToken)
@@ -637,9 +638,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedHazoccForComponentResponse>, object>("api/v1/VesselPMSAPI/GetLinkedHazoccForComponent", request, cancellationToken);
         }
 
-        public Task<List<CertificatePreview>> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingDetailSearchResponse>> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<List<CertificatePreview>>("api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
+            return this.Get<List<InspectionFindingDetailSearchResponse>>("api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails?dwoId={0}&vesselId={1}", cancellationToken, QueryString.Value(dwoId), QueryString.Value(vesselId));
         }
 
         public Task<List<LinkedFindingForComponentResponse>> GetLinkedInspectionFindingsForComponent(LinkedFindingForComponentRequest request, CancellationToken cancellationToken)
@@ -792,9 +793,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetParentCounterMeterDetail", request, cancellationToken);
         }
 
-        public Task<List<SearchPartResponse>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken)
+        public Task<List<DefectReportWorkOrderPartsUsed>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SearchPartResponse>, DefectReportWorkDonePartsRequest>("api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone", request, cancellationToken);
+            return this.PostAsJSon<List<DefectReportWorkOrderPartsUsed>, DefectReportWorkDonePartsRequest>("api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<SearchPartResponse>>> GetPartsForWorkOrderReportWorkDone(object pagedRequest, CancellationToken cancellationToken)
@@ -867,9 +868,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<RoundsReportWorkOrder>("api/v1/VesselPMSAPI/GetReportedRoundWOForEdit?vesselId={0}&workOrderHistoryId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<List<PendingOrderDetailResponse>> GetRequestedQtyDetail(string mainComponentId, string vesselInventoryId, CancellationToken cancellationToken)
+        public Task<List<RequestedQuantityDetail>> GetRequestedQtyDetail(string mainComponentId, string vesselInventoryId, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingOrderDetailResponse>>("api/v1/VesselPMSAPI/GetRequestedQtyDetail?mainComponentId={0}&vesselInventoryId={1}", cancellationToken, QueryString.Value(mainComponentId), QueryString.Value(vesselInventoryId));
+            return this.Get<List<RequestedQuantityDetail>>("api/v1/VesselPMSAPI/GetRequestedQtyDetail?mainComponentId={0}&vesselInventoryId={1}", cancellationToken, QueryString.Value(mainComponentId), QueryString.Value(vesselInventoryId));
         }
 
         public Task<string> GetRescheduleRequestLinkedMocId(object porId, CancellationToken cancellationToken)
@@ -1342,9 +1343,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleWorkOrderDetail>(string.Format("api/v1/VesselPMSAPI/UpdateRangeWOReportedPerformanceStatus?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> UpdateReportedRoundWO(RoundsScheduleTask entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RoundsScheduleTask>> UpdateReportedRoundWO(RoundsScheduleTask entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, RoundsScheduleTask>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RoundsScheduleTask>, RoundsScheduleTask>(string.Format("api/v1/VesselPMSAPI/UpdateReportedRoundWO?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> UpdateVesCompCounterReading(object counterComponent, bool value, CancellationToken cancellationToken)

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -26,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, PagedRequest>(string.Format("api/v1/VesselAPI/GetInsuranceClaimsByCoyIdPaged?accountingCompanyId={0}&searchText={1}", QueryString.Value(accountingCompanyId), QueryString.Value(searchText)), request, cancellationToken);
         }
 
-        public Task<object> SearchPortsPaged(string searchText, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PortDetail>>> SearchPortsPaged(string searchText, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>(string.Format("api/v1/VesselAPI/SearchPortsPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PortDetail>>, PagedRequest>(string.Format("api/v1/VesselAPI/SearchPortsPaged?searchText={0}", QueryString.Value(searchText)), request, cancellationToken);
         }
     }
 }

@@ -10,7 +10,6 @@ using EvraTo.Contracts.Custom.DocumentManager;
 using EvraTo.Contracts.Custom.DrillCampaign;
 using EvraTo.Contracts.Custom.EngineLogbook;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Contracts.Custom.InspectionComponent;
@@ -25,6 +24,7 @@ using EvraTo.Contracts.Custom.Requisition;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Contracts.Custom.VesselDashboard;
 using EvraTo.Contracts.Custom.VesselManagement;
 using EvraTo.Contracts.Custom.Vessels;
 using EvraTo.Contracts.Custom.VoyageReporting;
@@ -72,6 +72,7 @@ using EvraTo.Framework.Common.Model.Grids.BaseRequest;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Model.Marine.Eforms;
 using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
@@ -83,7 +84,6 @@ using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Port;
 using EvraTo.Framework.Common.Model.PortWeather;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
@@ -129,9 +129,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<DefectWorkOrder>, DefectWorkOrder>(string.Format("api/v1/VesselAPI/AddEditDefectWorkOrder?sendNotification={0}", QueryString.Value(sendNotification)), entity, cancellationToken);
         }
 
-        public Task<object> AddEditDocManSubscription(AddEditDocManSubscriptionRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DocManSubscription>> AddEditDocManSubscription(AddEditDocManSubscriptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AddEditDocManSubscriptionRequest>("api/v1/VesselAPI/AddEditDocManSubscription", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DocManSubscription>, AddEditDocManSubscriptionRequest>("api/v1/VesselAPI/AddEditDocManSubscription", request, cancellationToken);
         }
 
         public Task<UpdateResponse<RiskAssessmentOfficeReview>> AddEditRAOfficeReview(RiskAssessmentOfficeReview entity, bool value, CancellationToken cancellationToken)
@@ -284,9 +284,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselAPI/CloseDefectWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<WorkOrderHeaderDetail> CloseDeleteWorkOrderRequest(DeleteWorkOrderRequest entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> CloseDeleteWorkOrderRequest(DeleteWorkOrderRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<WorkOrderHeaderDetail, DeleteWorkOrderRequest>("api/v1/VesselAPI/CloseDeleteWorkOrderRequest", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteWorkOrderRequest>("api/v1/VesselAPI/CloseDeleteWorkOrderRequest", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CombineCrewServiceDetail>> CombineCrewWithOffice(CombineCrewServiceDetail crewDetail, bool refetchParameter, CancellationToken cancellationToken)
@@ -529,9 +529,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<IncidentStatusAnalysis>>("api/v1/VesselAPI/GetActionCodes", cancellationToken);
         }
 
-        public Task<List<BunkerDetail>> GetActivitySpecificDetailsResponses(GetActivitySpecificDetailsResponsesRequest request, CancellationToken cancellationToken)
+        public Task<List<VoyageActivitySpecificDetailsResponse>> GetActivitySpecificDetailsResponses(GetActivitySpecificDetailsResponsesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<BunkerDetail>, GetActivitySpecificDetailsResponsesRequest>("api/v1/VesselAPI/GetActivitySpecificDetailsResponses", request, cancellationToken);
+            return this.PostAsJSon<List<VoyageActivitySpecificDetailsResponse>, GetActivitySpecificDetailsResponsesRequest>("api/v1/VesselAPI/GetActivitySpecificDetailsResponses", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<DefectAdditionalJob>>> GetAdditionalJobToMap(CorePagedRequest<DefectAdditionalJobRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -644,9 +644,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/VesselAPI/GetAwaitingRequestCount?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<BreaksAndBadWeatherDetail> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken)
+        public Task<VoyageEventBadWeatherDetailsWrapper> GetBadWeatherDetailByPosId(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<BreaksAndBadWeatherDetail>("api/v1/VesselAPI/GetBadWeatherDetailByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<VoyageEventBadWeatherDetailsWrapper>("api/v1/VesselAPI/GetBadWeatherDetailByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
         public Task<LinkBilgeSludgeEventDetailResponse> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken)
@@ -764,9 +764,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<RENTEVIADetail, object>("api/v1/VesselAPI/GetChangeOverHoursDetail", request, cancellationToken);
         }
 
-        public Task<object> GetCharterDetailByCharterId(string charterId, CancellationToken cancellationToken)
+        public Task<CharterDetailLookup> GetCharterDetailByCharterId(string charterId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetCharterDetailByCharterId?charterId={0}", cancellationToken, QueryString.Value(charterId));
+            return this.Get<CharterDetailLookup>("api/v1/VesselAPI/GetCharterDetailByCharterId?charterId={0}", cancellationToken, QueryString.Value(charterId));
         }
 
         public Task<PagedResponse<List<CharterDetailLookup>>> GetCharterDetailLookupPaged(CorePagedRequest<CharterSearchRequest> corePageRequest, CancellationToken cancellationToken)
@@ -1419,9 +1419,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, GetFleetsBySiteAndTypeRequest>("api/v1/VesselAPI/GetFleetsBySiteAndType", request, cancellationToken);
         }
 
-        public Task<object> GetFleetsByTypeAndDept(GetFleetsByTypeAndDeptRequest request, CancellationToken cancellationToken)
+        public Task<IEnumerable<Lookup>> GetFleetsByTypeAndDept(GetFleetsByTypeAndDeptRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetFleetsByTypeAndDeptRequest>("api/v1/VesselAPI/GetFleetsByTypeAndDept", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<Lookup>, GetFleetsByTypeAndDeptRequest>("api/v1/VesselAPI/GetFleetsByTypeAndDept", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetFluidAnalysisCompanies(CancellationToken cancellationToken)
@@ -1694,9 +1694,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionSectionRatingDocument>, InspectionRatingDocumentRequest>("api/v1/VesselAPI/GetInspectionSectionRatingDocument", request, cancellationToken);
         }
 
-        public Task<object> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken)
+        public Task<Task<PagedResponse<List<InspectionSectionRatingDocument>>>> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<InspectionRatingDocumentRequest>>("api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged", request, cancellationToken);
+            return this.PostAsJSon<Task<PagedResponse<List<InspectionSectionRatingDocument>>>, CorePagedRequest<InspectionRatingDocumentRequest>>("api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged", request, cancellationToken);
         }
 
         public Task<List<InspectionSystemAreaResponse>> GetInspectionSystemAreas(InspectionSystemAreaRequest request, CancellationToken cancellationToken)
@@ -1954,9 +1954,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedDryDockDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLinkedEFormDetails(LinkedEFormRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedEFormDetail>> GetLinkedEFormDetails(LinkedEFormRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, LinkedEFormRequest>("api/v1/VesselAPI/GetLinkedEFormDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedEFormDetail>, LinkedEFormRequest>("api/v1/VesselAPI/GetLinkedEFormDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedInspectionFindingsResponse>> GetLinkedInspectionFindingDetails(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
@@ -2164,9 +2164,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserMenuItem>, GetNavigationTreeTopLevelRequest>("api/v1/VesselAPI/GetNavigationTreeTopLevel", request, cancellationToken);
         }
 
-        public Task<VesselNonTradingPeriodDetail> GetNextDryDockIWSDetail(SurveyAndServiceDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselDrydockIwsResponse>> GetNextDryDockIWSDetail(SurveyAndServiceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<VesselNonTradingPeriodDetail, SurveyAndServiceDetailRequest>("api/v1/VesselAPI/GetNextDryDockIWSDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesselDrydockIwsResponse>, SurveyAndServiceDetailRequest>("api/v1/VesselAPI/GetNextDryDockIWSDetail", request, cancellationToken);
         }
 
         public Task<string> GetNextInspectionFindingRefNumber(object inspectionId, CancellationToken cancellationToken)
@@ -2349,9 +2349,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PortCallAgentDetail>("api/v1/VesselAPI/GetPortAgentDetail?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<BreaksAndBadWeatherDetail> GetPortCallDelay(string posId, CancellationToken cancellationToken)
+        public Task<List<VoyageActivityDelay>> GetPortCallDelay(string posId, CancellationToken cancellationToken)
         {
-            return this.Get<BreaksAndBadWeatherDetail>("api/v1/VesselAPI/GetPortCallDelay?posId={0}", cancellationToken, QueryString.Value(posId));
+            return this.Get<List<VoyageActivityDelay>>("api/v1/VesselAPI/GetPortCallDelay?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
         public Task<PortCallHeaderDetail> GetPortCallHeaderDetail(GetPortCallHeaderDetailRequest request, CancellationToken cancellationToken)
@@ -2854,9 +2854,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UnplannedWorkOrderDetail>, GetSupportingShipsWODetailRequest>("api/v1/VesselAPI/GetSupportingShipsWODetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<YardDetail>> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken)
+        public Task<VesselDryDockIwsdetail> GetSurveyAndServiceDetailsById(string vdiId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<YardDetail>>("api/v1/VesselAPI/GetSurveyAndServiceDetailsById?vdiId={0}", cancellationToken, QueryString.Value(vdiId));
+            return this.Get<VesselDryDockIwsdetail>("api/v1/VesselAPI/GetSurveyAndServiceDetailsById?vdiId={0}", cancellationToken, QueryString.Value(vdiId));
         }
 
         public Task<List<SwellHeight>> GetSwellHeightLookup(CancellationToken cancellationToken)
@@ -3344,9 +3344,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselAPI/GetVesselJobDescription?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetVesselLastPosition(string vesselId, CancellationToken cancellationToken)
+        public Task<VesselPosition> GetVesselLastPosition(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselLastPosition?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VesselPosition>("api/v1/VesselAPI/GetVesselLastPosition?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<VesselDetails> GetVesselLightById(string id, CancellationToken cancellationToken = default)
@@ -3514,9 +3514,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetVesselTypeGroups", cancellationToken);
         }
 
-        public Task<List<CoordinateDetailResponse>> GetVesselVoyageDetailByDate(GetVesselVoyageDetailByDateRequest request, CancellationToken cancellationToken)
+        public Task<VoyageReporting> GetVesselVoyageDetailByDate(GetVesselVoyageDetailByDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CoordinateDetailResponse>, GetVesselVoyageDetailByDateRequest>("api/v1/VesselAPI/GetVesselVoyageDetailByDate", request, cancellationToken);
+            return this.PostAsJSon<VoyageReporting, GetVesselVoyageDetailByDateRequest>("api/v1/VesselAPI/GetVesselVoyageDetailByDate", request, cancellationToken);
         }
 
         public Task<VoyageActivityReport> GetVoyageActivityDetails(string posId, CancellationToken cancellationToken)
@@ -3764,9 +3764,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ReportFormDetail>, ReportFormDetail>(string.Format("api/v1/VesselAPI/MoveReportForm?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> PlannedForWorkOrder(PlannedForWODetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PlannedForWODetail>> PlannedForWorkOrder(PlannedForWODetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PlannedForWODetail>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PlannedForWODetail>, PlannedForWODetail>(string.Format("api/v1/VesselAPI/PlannedForWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> PostponeRoundWorkorder(object entity, CancellationToken cancellationToken)
@@ -3774,9 +3774,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/PostponeRoundWorkorder", entity, cancellationToken);
         }
 
-        public Task<object> PostponeWorkorder(PostponeWODetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PostponeWODetail>> PostponeWorkorder(PostponeWODetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PostponeWODetail>(string.Format("api/v1/VesselAPI/PostponeWorkorder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PostponeWODetail>, PostponeWODetail>(string.Format("api/v1/VesselAPI/PostponeWorkorder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ProcessEditWorkRequest(PMSRequest request, CancellationToken cancellationToken)
@@ -3879,9 +3879,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SeaPassageBreak>, SeaPassageBreak>("api/v1/VesselAPI/SaveBreakInPassage", entity, cancellationToken);
         }
 
-        public Task<object> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<Task<UpdateResponse<PosEventFuelCorrectionDetail>>> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PosEventFuelCorrectionDetail>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<Task<UpdateResponse<PosEventFuelCorrectionDetail>>, PosEventFuelCorrectionDetail>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CargoEventDetail>> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken)
@@ -4114,9 +4114,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<InsuranceClaimActions>, InsuranceClaimActions>(string.Format("api/v1/VesselAPI/SaveInsuranceClaimAction?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveMachineryWasteDetail(MachineryDischargeDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MachineryDischargeDetail>> SaveMachineryWasteDetail(MachineryDischargeDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, MachineryDischargeDetail>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MachineryDischargeDetail>, MachineryDischargeDetail>(string.Format("api/v1/VesselAPI/SaveMachineryWasteDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<bool> SaveManagementFleet(List<VesselManageFleetDetail> requestList, CancellationToken cancellationToken)
@@ -4129,9 +4129,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, MappedSafetyPrecautionRequest>("api/v1/VesselAPI/SaveMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<object> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken)
+        public Task<Task<UpdateResponse<NoonReportDetails>>> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, NoonReportDetails>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<Task<UpdateResponse<NoonReportDetails>>, NoonReportDetails>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<List<Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken)
@@ -4254,9 +4254,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<TransactionComments>, TransactionComments>(string.Format("api/v1/VesselAPI/SaveTransactionComment?refetchParameter={0}", QueryString.Value(refetchParameter)), comment, cancellationToken);
         }
 
-        public Task<object> SaveUnplannedWorkOrder(UnplannedWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<UnplannedWorkOrderDetail>> SaveUnplannedWorkOrder(UnplannedWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UnplannedWorkOrderDetail>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<UnplannedWorkOrderDetail>, UnplannedWorkOrderDetail>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<FleetDetail> SaveUserFleet(SaveUserFleetRequest request, CancellationToken cancellationToken)
@@ -4354,9 +4354,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<VesselManagementDetails>, VesselManagementDetails>(string.Format("api/v1/VesselAPI/SaveVesselManagementDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselNonTradingPeriodDetail(VesselNonTradingPeriodDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselNonTradingPeriodDetail>> SaveVesselNonTradingPeriodDetail(VesselNonTradingPeriodDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselNonTradingPeriodDetail>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselNonTradingPeriodDetail>, VesselNonTradingPeriodDetail>(string.Format("api/v1/VesselAPI/SaveVesselNonTradingPeriodDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselPerformance>> SaveVesselPerformance(VesselPerformance entity, bool value, CancellationToken cancellationToken)
@@ -4444,9 +4444,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<InspectionReferenceQuestionResponse>>, CorePagedRequest<InspectionReferenceQuestionRequest>>("api/v1/VesselAPI/SearchInspectionQuestionDetail", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchPortsPaged(CorePagedRequest<SearchPortRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PortDetail>>> SearchPortsPaged(CorePagedRequest<SearchPortRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<SearchPortRequest>>("api/v1/VesselAPI/SearchPortsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PortDetail>>, CorePagedRequest<SearchPortRequest>>("api/v1/VesselAPI/SearchPortsPaged", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<OnboardCrewSearchResponse>>> SearchVesselCrewPaged(CorePagedRequest<OnboardCrewSearchRequest> corePagedRequest, CancellationToken cancellationToken)

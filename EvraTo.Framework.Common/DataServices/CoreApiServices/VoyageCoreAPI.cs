@@ -3,12 +3,12 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Contracts.VoyageReporting;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VoyageAPI/CheckForFutureConfirmedPortCallExists?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<VoyageSetupValidationDetails> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken)
+        public Task<List<VoyActivityDetailsResponse>> GetAwaitingConfirmationsOnPortCallForVessel(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<VoyageSetupValidationDetails>("api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<VoyActivityDetailsResponse>>("api/v1/VoyageAPI/GetAwaitingConfirmationsOnPortCallForVessel?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<LinkedBreakInPassageWithComponentResponse>> GetBreakInPassagesList(LinkedBreakInPassageWithComponentRequest request, CancellationToken cancellationToken)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Approval;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
 using EvraTo.Contracts.Custom.Reports;
@@ -129,7 +130,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists
         /// </summary>
-        Task<List<CrewCloudDocumentForLineupDetail>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken);
+        Task<List<CrewPolicyOrBriefingRecordsResponse>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPoolMappedVesselDetails

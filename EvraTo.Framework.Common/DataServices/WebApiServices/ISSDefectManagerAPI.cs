@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetReportWorkDoneLastReopenDetail
         /// </summary>
-        Task<List<DefectAuditLogDetail>> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken);
+        Task<ReportWorkDoneReopenDetail> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder

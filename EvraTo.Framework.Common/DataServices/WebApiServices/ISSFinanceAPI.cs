@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetParentAccountingCompany
         /// </summary>
-        Task<object> GetParentAccountingCompany(ParentAccountingCompanyRequest searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ParentAccountingCompanyResponse>>> GetParentAccountingCompany(ParentAccountingCompanyRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged

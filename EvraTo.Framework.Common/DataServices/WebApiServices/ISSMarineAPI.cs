@@ -23,7 +23,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
-using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Model.Marine.Eforms;
 using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
@@ -358,7 +357,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSecRoles
         /// </summary>
-        Task<bool> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken);
+        Task<List<SecRoleResponse>> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails
@@ -528,7 +527,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVoiRatingBySourceId
         /// </summary>
-        Task<ReportWorkDoneReopenDetail> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken);
+        Task<VoiRatingDetailResponse> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVoiRatingDetailByRatingId

@@ -122,7 +122,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance
         /// </summary>
-        Task<object> SaveVesselPerformance(VesselPerformance entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformance>> SaveVesselPerformance(VesselPerformance entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformanceTrial

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVoyageReportingAPI/GetPendingDigitalVerificationVesselConfirmation
         /// </summary>
-        Task<object> GetPendingDigitalVerificationVesselConfirmation(string vesselId, CancellationToken cancellationToken);
+        Task<VoyageDigitalVerificationDetail> GetPendingDigitalVerificationVesselConfirmation(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetPosListByVesselAndPosId

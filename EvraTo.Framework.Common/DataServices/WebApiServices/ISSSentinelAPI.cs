@@ -29,12 +29,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelDashboardDetail
         /// </summary>
-        Task<List<VesselSentinelValue>> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken);
+        Task<SentinelDashboardDetailResponse> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride
         /// </summary>
-        Task<List<VesselSentinelValue>> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken);
+        Task<List<SentinelOfficeVesselCategoryOverrideDetailResponse>> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail
@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail
         /// </summary>
-        Task<List<SentinelAttributeLookupResponse>> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
+        Task<List<SentinelVesselModelChildValueDetailResponse>> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail
         /// </summary>
-        Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
+        Task<List<SentinelVesselModelFactorDetailResponse>> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSentinelAPI/GetVesselSentinelScore

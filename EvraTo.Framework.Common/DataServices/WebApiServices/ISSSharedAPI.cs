@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetTableAttributesForTableList
         /// </summary>
-        Task<List<Lookup>> GetTableAttributesForTableList(List<string> items, CancellationToken cancellationToken);
+        Task<List<TableAttribute>> GetTableAttributesForTableList(List<string> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUnMappedVesselForPFFleet

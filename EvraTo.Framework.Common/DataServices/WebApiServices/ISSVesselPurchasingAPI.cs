@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.NotificationContext;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -18,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails
         /// </summary>
-        Task<object> GetAttachedSupplierDetails(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CompanySearchResponse>>> GetAttachedSupplierDetails(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSVesselPurchasingAPI/GetCompanyDetailFromCoyId

@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail
         /// </summary>
-        Task<object> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<WorkPlanningDetailResponse>> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail

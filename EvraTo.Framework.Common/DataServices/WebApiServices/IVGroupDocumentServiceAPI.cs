@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation
         /// </summary>
-        Task<VesselReportDetails> GenerateDocumentOnExternalLocation(DownloadExternalDocumentImplementationRequest docRequest, CancellationToken cancellationToken);
+        Task<ExternalDocumentImplementationResponse> GenerateDocumentOnExternalLocation(DownloadExternalDocumentImplementationRequest docRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetAllDocuments

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Approval;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
 using EvraTo.Contracts.Custom.Reports;
@@ -134,9 +135,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<CrewCloudDocumentForLineupDetail>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken)
+        public Task<List<CrewPolicyOrBriefingRecordsResponse>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewCloudDocumentForLineupDetail>, List<string>>("api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists", items, cancellationToken);
+            return this.PostAsJSon<List<CrewPolicyOrBriefingRecordsResponse>, List<string>>("api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists", items, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewPoolMappedVesselDetails(string hobGroupId, CancellationToken cancellationToken)

@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<RelatedDefectListResponse>>, RelatedDefectListRequest>("api/v1/SSDefectManagerAPI/GetRelatedDefectList", request, cancellationToken);
         }
 
-        public Task<List<DefectAuditLogDetail>> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken)
+        public Task<ReportWorkDoneReopenDetail> GetReportWorkDoneLastReopenDetail(string vesselId, string dwoId, CancellationToken cancellationToken)
         {
-            return this.Get<List<DefectAuditLogDetail>>("api/v1/SSDefectManagerAPI/GetReportWorkDoneLastReopenDetail?vesselId={0}&dwoId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(dwoId));
+            return this.Get<ReportWorkDoneReopenDetail>("api/v1/SSDefectManagerAPI/GetReportWorkDoneLastReopenDetail?vesselId={0}&dwoId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(dwoId));
         }
 
         public Task<UpdateResponse<bool>> ReopenReportedDefectWorkOrder(ReopenReportedDefectWorkOrderRequest request, CancellationToken cancellationToken)

@@ -24,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<bool> DeleteDocumentManagerFolderHierarchy(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteDocumentManagerFolderHierarchy(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, DocumentManagerFolderFileActionRequest>("api/v1/SSDocumentManagerAPI/DeleteDocumentManagerFolderHierarchy", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DocumentManagerFolderFileActionRequest>("api/v1/SSDocumentManagerAPI/DeleteDocumentManagerFolderHierarchy", request, cancellationToken);
         }
 
         public Task<object> DocumentManagerSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken)
@@ -64,14 +64,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<DocumentManagerBreadCrumbResponse>, DocumentManagerBreadCrumbRequest>("api/v1/SSDocumentManagerAPI/GetDocumentBreadCrumb", request, cancellationToken);
         }
 
-        public Task<List<OfficeDocManDirectoryResponse>> GetDocumentManagerFolderHierarchyDetail(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken)
+        public Task<DocumentManagerFolderHierarchyDetail> GetDocumentManagerFolderHierarchyDetail(DocumentManagerFolderFileActionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OfficeDocManDirectoryResponse>, DocumentManagerFolderFileActionRequest>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
+            return this.PostAsJSon<DocumentManagerFolderHierarchyDetail, DocumentManagerFolderFileActionRequest>("api/v1/SSDocumentManagerAPI/GetDocumentManagerFolderHierarchyDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetFileVesselMappings(MarineVesselMappingRequest request, CancellationToken cancellationToken)
+        public Task<List<MarineVesselMappingResponse>> GetFileVesselMappings(MarineVesselMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, MarineVesselMappingRequest>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
+            return this.PostAsJSon<List<MarineVesselMappingResponse>, MarineVesselMappingRequest>("api/v1/SSDocumentManagerAPI/GetFileVesselMappings", request, cancellationToken);
         }
 
         public Task<List<OfficeDocManDirectoryResponse>> GetFolderStructureForOfficeByFolderId(DocumentManagerSearchRequest searchRequest, CancellationToken cancellationToken)

@@ -481,9 +481,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<AccountingCompanyPreview>, AccountingCompanySearchRequest>("api/v1/SSFinanceAPI/GetParentAccCompanysForUser", request, cancellationToken);
         }
 
-        public Task<object> GetParentAccountingCompany(ParentAccountingCompanyRequest searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ParentAccountingCompanyResponse>>> GetParentAccountingCompany(ParentAccountingCompanyRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ParentAccountingCompanyRequest>("api/v1/SSFinanceAPI/GetParentAccountingCompany", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ParentAccountingCompanyResponse>>, ParentAccountingCompanyRequest>("api/v1/SSFinanceAPI/GetParentAccountingCompany", searchRequest, cancellationToken);
         }
 
         public Task<object> GetRNRAndHOBDetailsPaged(RNRAndHOBDetailsPagedRequest rnrHobRequest, CancellationToken cancellationToken)

@@ -26,7 +26,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
-using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Model.Marine.Eforms;
 using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
@@ -363,9 +362,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
         }
 
-        public Task<bool> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken)
+        public Task<List<SecRoleResponse>> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, SecRoleRequest>("api/v1/SSMarineAPI/GetSecRoles", request, cancellationToken);
+            return this.PostAsJSon<List<SecRoleResponse>, SecRoleRequest>("api/v1/SSMarineAPI/GetSecRoles", request, cancellationToken);
         }
 
         public Task<SeempPlanningVesselDetails> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken)
@@ -533,9 +532,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<VesselVoiRatingDetail>>, object>("api/v1/SSMarineAPI/GetVesselVoiRatingDetails", searchRequest, cancellationToken);
         }
 
-        public Task<ReportWorkDoneReopenDetail> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken)
+        public Task<VoiRatingDetailResponse> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ReportWorkDoneReopenDetail, VoiRatingDetailRequest>("api/v1/SSMarineAPI/GetVoiRatingBySourceId", request, cancellationToken);
+            return this.PostAsJSon<VoiRatingDetailResponse, VoiRatingDetailRequest>("api/v1/SSMarineAPI/GetVoiRatingBySourceId", request, cancellationToken);
         }
 
         public Task<VoiRatingResponse> GetVoiRatingDetailByRatingId(string ratingId, CancellationToken cancellationToken)

@@ -127,9 +127,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<bool>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
         }
 
-        public Task<object> SaveVesselPerformance(VesselPerformance entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformance>> SaveVesselPerformance(VesselPerformance entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselPerformance>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPerformance>, VesselPerformance>("api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselPerformanceTrial>> SaveVesselPerformanceTrial(VesselPerformanceTrial entity, CancellationToken cancellationToken)

@@ -42,9 +42,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<BunkerDetail>, PosListSpecificRequest>("api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity", request, cancellationToken);
         }
 
-        public Task<object> GetPendingDigitalVerificationVesselConfirmation(string vesselId, CancellationToken cancellationToken)
+        public Task<VoyageDigitalVerificationDetail> GetPendingDigitalVerificationVesselConfirmation(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVoyageReportingAPI/GetPendingDigitalVerificationVesselConfirmation?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<VoyageDigitalVerificationDetail>("api/v1/SSMarineVoyageReportingAPI/GetPendingDigitalVerificationVesselConfirmation?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<PoslistDetails> GetPosListByVesselAndPosId(PoslistRequest request, CancellationToken cancellationToken)

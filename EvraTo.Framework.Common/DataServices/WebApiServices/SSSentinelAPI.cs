@@ -34,14 +34,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<SentinelCategoryOverrideDetailResponse>, SentinelCategoryOverrideDetailRequest>("api/v1/SSSentinelAPI/GetSentinelCategoryOverrideDetail", request, cancellationToken);
         }
 
-        public Task<List<VesselSentinelValue>> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken)
+        public Task<SentinelDashboardDetailResponse> GetSentinelDashboardDetail(SentinelDashboardDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselSentinelValue>, SentinelDashboardDetailRequest>("api/v1/SSSentinelAPI/GetSentinelDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<SentinelDashboardDetailResponse, SentinelDashboardDetailRequest>("api/v1/SSSentinelAPI/GetSentinelDashboardDetail", request, cancellationToken);
         }
 
-        public Task<List<VesselSentinelValue>> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<SentinelOfficeVesselCategoryOverrideDetailResponse>> GetSentinelOfficeVesselCategoryOverride(SentinelOfficeVesselCategoryOverrideDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselSentinelValue>, SentinelOfficeVesselCategoryOverrideDetailRequest>("api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelOfficeVesselCategoryOverrideDetailResponse>, SentinelOfficeVesselCategoryOverrideDetailRequest>("api/v1/SSSentinelAPI/GetSentinelOfficeVesselCategoryOverride", request, cancellationToken);
         }
 
         public Task<List<VesselSentinelValue>> GetSentinelVesselHistoryGraphDetail(SentinelVesselHistoryGraphDetailRequest request, CancellationToken cancellationToken)
@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselSentinelValue>, SentinelVesselHistoryGraphDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselHistoryGraphDetail", request, cancellationToken);
         }
 
-        public Task<List<SentinelAttributeLookupResponse>> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<SentinelVesselModelChildValueDetailResponse>> GetSentinelVesselModelChildValueDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SentinelAttributeLookupResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelVesselModelChildValueDetailResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelChildValueDetail", request, cancellationToken);
         }
 
         public Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelExpertTypeFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
@@ -59,9 +59,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<SentinelVesselModelExpertTypeFactorDetailResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelExpertTypeFactorDetail", request, cancellationToken);
         }
 
-        public Task<List<SentinelVesselModelExpertTypeFactorDetailResponse>> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<SentinelVesselModelFactorDetailResponse>> GetSentinelVesselModelFactorDetail(SentinelVesselModelChildValueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SentinelVesselModelExpertTypeFactorDetailResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
+            return this.PostAsJSon<List<SentinelVesselModelFactorDetailResponse>, SentinelVesselModelChildValueDetailRequest>("api/v1/SSSentinelAPI/GetSentinelVesselModelFactorDetail", request, cancellationToken);
         }
 
         public Task<List<VesselSentinelScoreResponse>> GetVesselSentinelScore(List<string> vesselIds, CancellationToken cancellationToken)

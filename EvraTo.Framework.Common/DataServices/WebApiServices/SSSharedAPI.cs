@@ -204,9 +204,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<TableAttribute>>("api/v1/SSSharedAPI/GetTableAttributesByName?invoiceHeader={0}", cancellationToken, QueryString.Value(invoiceHeader));
         }
 
-        public Task<List<Lookup>> GetTableAttributesForTableList(List<string> items, CancellationToken cancellationToken)
+        public Task<List<TableAttribute>> GetTableAttributesForTableList(List<string> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/SSSharedAPI/GetTableAttributesForTableList", items, cancellationToken);
+            return this.PostAsJSon<List<TableAttribute>, List<string>>("api/v1/SSSharedAPI/GetTableAttributesForTableList", items, cancellationToken);
         }
 
         public Task<PagedResponse<List<PFFleetVesselDetails>>> GetUnMappedVesselForPFFleet(string fleetId)

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
@@ -23,9 +24,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetAttachedSupplierDetails(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CompanySearchResponse>>> GetAttachedSupplierDetails(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AttachedSupplierSearchRequest>("api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails", attachCompanySearchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CompanySearchResponse>>, AttachedSupplierSearchRequest>("api/v1/SSVesselPurchasingAPI/GetAttachedSupplierDetails", attachCompanySearchRequest, cancellationToken);
         }
 
         public Task<CompanyDetailResponse> GetCompanyDetailFromCoyId(string coyId, CancellationToken cancellationToken)

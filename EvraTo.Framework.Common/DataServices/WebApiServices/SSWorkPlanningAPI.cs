@@ -210,9 +210,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping", request, cancellationToken);
         }
 
-        public Task<object> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<WorkPlanningDetailResponse>> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<WorkPlanningDetailResponse>, WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail", entity, cancellationToken);
         }
 
         public Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(WorkPlanningMappingDetailRequest request, CancellationToken cancellationToken)

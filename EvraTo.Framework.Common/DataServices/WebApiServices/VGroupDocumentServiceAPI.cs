@@ -78,9 +78,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ThumbnailDownloadResponse, ThumbnailDownloadRequestNew>("api/v1/VGroupDocumentAPI/DownloadThumbnail", request, cancellationToken);
         }
 
-        public Task<VesselReportDetails> GenerateDocumentOnExternalLocation(DownloadExternalDocumentImplementationRequest docRequest, CancellationToken cancellationToken)
+        public Task<ExternalDocumentImplementationResponse> GenerateDocumentOnExternalLocation(DownloadExternalDocumentImplementationRequest docRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<VesselReportDetails, DownloadExternalDocumentImplementationRequest>("api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation", docRequest, cancellationToken);
+            return this.PostAsJSon<ExternalDocumentImplementationResponse, DownloadExternalDocumentImplementationRequest>("api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation", docRequest, cancellationToken);
         }
 
         public Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken)

@@ -44,7 +44,7 @@ namespace EvraTo.Tests.DataServices
         [Fact]
         public async Task PostsTheRequestAsJsonToTheMethodsRouteAndReadsTheReply()
         {
-            var serving = _server.Serve(1, HttpStatusCode.OK, "[{\"Identifier\":\"A1\",\"Description\":\"Alpha\"}]");
+            var serving = _server.Serve(1, HttpStatusCode.OK, "[{\"AttributeName\":\"A1\",\"AttributeDescription\":\"Alpha\"}]");
             var client = new SSSharedAPI(_logger, _token);
 
             var result = await client.GetTableAttributesForTableList(new List<string> { "Ports", "Flags" }, CancellationToken.None);
@@ -56,8 +56,8 @@ namespace EvraTo.Tests.DataServices
             Assert.Equal("Bearer token-2", request.Authorization);
             Assert.Equal(new[] { "Ports", "Flags" }, JArray.Parse(request.Body).ToObject<string[]>());
             Assert.Single(result);
-            Assert.Equal("A1", result[0].Identifier);
-            Assert.Equal("Alpha", result[0].Description);
+            Assert.Equal("A1", result[0].AttributeName);
+            Assert.Equal("Alpha", result[0].AttributeDescription);
         }
 
         [Fact]
