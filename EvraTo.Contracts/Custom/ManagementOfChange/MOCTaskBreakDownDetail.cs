@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
     public class MOCTaskBreakDownDetail
     {
         [DataMember]
-        public List<object> ChildDetail { get; set; }
+        public List<MOCTaskBreakDownDetail> ChildDetail { get; set; }
         [DataMember]
         public DateTime? EstCompletionDateTime { get; set; }
         [DataMember]

@@ -34,7 +34,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public DateTime RghUpdatedOn { get; set; }
         [DataMember]
-        public List<object> GenericHazardAnswerDetails { get; set; }
+        public List<GenericHazardAnswerDetail> GenericHazardAnswerDetails { get; set; }
         [DataMember]
         public int? RghLevel { get; set; }
         [DataMember]

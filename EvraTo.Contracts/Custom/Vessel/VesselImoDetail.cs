@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Contracts.Custom.Vessel
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Vessel
     public class VesselImoDetail
     {
         [DataMember]
-        public List<object> VesselSummaryDetails { get; set; }
+        public List<VesselSummary> VesselSummaryDetails { get; set; }
         [DataMember]
         public bool? IsImoExists { get; set; }
     }

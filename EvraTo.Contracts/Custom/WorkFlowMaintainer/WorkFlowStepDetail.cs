@@ -15,6 +15,6 @@ namespace EvraTo.Contracts.Custom.WorkFlowMaintainer
         [DataMember]
         public string WalId { get; set; }
         [DataMember]
-        public List<object> RoleList { get; set; }
+        public List<WorkFlowRoleDetail> RoleList { get; set; }
     }
 }

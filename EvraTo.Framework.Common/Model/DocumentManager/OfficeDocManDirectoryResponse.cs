@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public int? FileVersion { get; set; }
         [DataMember]
-        public List<object> FolderHierarchy { get; set; }
+        public List<DocumentManagerBreadCrumbResponse> FolderHierarchy { get; set; }
         [DataMember]
         public bool IsControlledFolder { get; set; }
         [DataMember]

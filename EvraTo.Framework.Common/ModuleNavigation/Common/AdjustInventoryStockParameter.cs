@@ -1,3 +1,4 @@
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
     /// <summary>
@@ -8,7 +9,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets SelectedSpare.
         /// </summary>
-        public object SelectedSpare { get; set; }
+        public SearchPartResponse SelectedSpare { get; set; }
 
         /// <summary>
         /// Gets or sets IsFinalSave.

@@ -147,7 +147,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets SearchTag.
         /// </summary>
-        public object SearchTag { get; set; }
+        public DocumentTypeSearchTag? SearchTag { get; set; }
 
         /// <summary>
         /// Gets or sets ShowSuccessMessage.
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets DocumentSourceIds.
         /// </summary>
-        public object DocumentSourceIds { get; set; }
+        public string DocumentSourceIds { get; set; }
 
         /// <summary>
         /// Gets or sets DctIds.

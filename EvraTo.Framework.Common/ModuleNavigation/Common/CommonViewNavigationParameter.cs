@@ -1,5 +1,10 @@
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
@@ -81,7 +86,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets TemplateViewModel.
         /// </summary>
-        public object TemplateViewModel { get; set; }
+        public BaseViewModel TemplateViewModel { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedIds.
@@ -156,7 +161,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets HeaderDetail.
         /// </summary>
-        public object HeaderDetail { get; set; }
+        public BaseViewModel HeaderDetail { get; set; }
 
         /// <summary>
         /// Gets or sets ImportantNote.
@@ -166,7 +171,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OrderDeliveryRequest.
         /// </summary>
-        public object OrderDeliveryRequest { get; set; }
+        public OrderDeliveryDetailRequest OrderDeliveryRequest { get; set; }
 
         /// <summary>
         /// Gets or sets ParentSourceId.
@@ -226,7 +231,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets DefectListRequest.
         /// </summary>
-        public object DefectListRequest { get; set; }
+        public DefectWorkOrderDetailRequest DefectListRequest { get; set; }
 
         /// <summary>
         /// Gets or sets IsEditMode.
@@ -286,7 +291,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets RescheduleViaMocDetails.
         /// </summary>
-        public object RescheduleViaMocDetails { get; set; }
+        public RescheduleWorkOrderViaMocDetail RescheduleViaMocDetails { get; set; }
 
         /// <summary>
         /// Gets or sets SaveModuleAssociation.
@@ -316,7 +321,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets SourceType.
         /// </summary>
-        public object SourceType { get; set; }
+        public MarineVesselMapping SourceType { get; set; }
 
         /// <summary>
         /// Gets or sets SourceTypeId.
@@ -326,7 +331,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets VesModuleAssociation.
         /// </summary>
-        public object VesModuleAssociation { get; set; }
+        public VesModuleAssociationDetail VesModuleAssociation { get; set; }
 
         /// <summary>
         /// Gets or sets VlkIdSource.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Model.Marine;
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
     /// <summary>
@@ -53,12 +54,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ActionTitle.
         /// </summary>
-        public object ActionTitle { get; set; }
+        public string ActionTitle { get; set; }
 
         /// <summary>
         /// Gets or sets Association.
         /// </summary>
-        public object Association { get; set; }
+        public VesModuleAssociationDetail Association { get; set; }
 
         /// <summary>
         /// Gets or sets DefectIds.

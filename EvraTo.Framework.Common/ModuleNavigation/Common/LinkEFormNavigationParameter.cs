@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
@@ -26,7 +27,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets the module association of the record.
         /// </summary>
-        public object VesModuleAssociation { get; set; }
+        public VesModuleAssociationDetail VesModuleAssociation { get; set; }
 
         /// <summary>
         /// Gets or sets whether the dialog only shows the links.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Model.Marine;
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
     /// <summary>
@@ -33,16 +34,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets SourceIdPortCall.
         /// </summary>
-        public object SourceIdPortCall { get; set; }
+        public VesModuleAssociationDetail SourceIdPortCall { get; set; }
 
         /// <summary>
         /// Gets or sets SourceIdPortCallBreak.
         /// </summary>
-        public object SourceIdPortCallBreak { get; set; }
+        public VesModuleAssociationDetail SourceIdPortCallBreak { get; set; }
 
         /// <summary>
         /// Gets or sets SourceIdSeaBreak.
         /// </summary>
-        public object SourceIdSeaBreak { get; set; }
+        public VesModuleAssociationDetail SourceIdSeaBreak { get; set; }
     }
 }

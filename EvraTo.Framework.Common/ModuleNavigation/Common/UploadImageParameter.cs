@@ -1,3 +1,4 @@
+using System.Windows.Media.Imaging;
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
 {
     /// <summary>
@@ -43,7 +44,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets MaxSizeAllowed.
         /// </summary>
-        public object MaxSizeAllowed { get; set; }
+        public double? MaxSizeAllowed { get; set; }
 
         /// <summary>
         /// Gets or sets ParentId.
@@ -68,7 +69,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets Image.
         /// </summary>
-        public object Image { get; set; }
+        public BitmapSource Image { get; set; }
 
         /// <summary>
         /// Gets or sets RefreshImageDetail.

@@ -1,3 +1,4 @@
+using System;
 namespace EvraTo.Framework.Common.ModuleNavigation.Crew
 {
     /// <summary>
@@ -33,12 +34,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Gets or sets CrewDueRelief.
         /// </summary>
-        public object CrewDueRelief { get; set; }
+        public DateTime? CrewDueRelief { get; set; }
 
         /// <summary>
         /// Gets or sets CrewSignOn.
         /// </summary>
-        public object CrewSignOn { get; set; }
+        public DateTime? CrewSignOn { get; set; }
 
         /// <summary>
         /// Gets or sets DefaultTypeSelectionOnLoad.
@@ -63,7 +64,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Gets or sets PlanningStatusShortCode.
         /// </summary>
-        public object PlanningStatusShortCode { get; set; }
+        public string PlanningStatusShortCode { get; set; }
 
         /// <summary>
         /// Gets or sets SaveExecutedFromPMD.

@@ -1,3 +1,5 @@
+using EvraTo.Contracts.Custom.Inspections;
+using System.Collections.Generic;
 namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
 {
     /// <summary>
@@ -243,7 +245,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets HistoricalRatingDetails.
         /// </summary>
-        public object HistoricalRatingDetails { get; set; }
+        public List<HistoricalInspectionReportResponse> HistoricalRatingDetails { get; set; }
 
         /// <summary>
         /// Gets or sets ImageType.

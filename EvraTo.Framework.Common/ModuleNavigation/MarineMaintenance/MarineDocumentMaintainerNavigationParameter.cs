@@ -1,3 +1,6 @@
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.Document;
 namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
 {
     /// <summary>
@@ -53,7 +56,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets Document.
         /// </summary>
-        public object Document { get; set; }
+        public DocumentDetail Document { get; set; }
 
         /// <summary>
         /// Gets or sets FileFilter.
@@ -88,11 +91,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets CloudEntityExtensionDetails.
         /// </summary>
-        public object CloudEntityExtensionDetails { get; set; }
+        public List<CloudEntityExtensionDetail> CloudEntityExtensionDetails { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedDocumentEntity.
         /// </summary>
-        public object SelectedDocumentEntity { get; set; }
+        public DocumentDetail SelectedDocumentEntity { get; set; }
     }
 }

@@ -1,3 +1,8 @@
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
+using System;
+using System.Collections.Generic;
+using EvraTo.Framework.Common.Model.Port;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
 {
     /// <summary>
@@ -38,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets SubFoldersRoleMappingDetail.
         /// </summary>
-        public object SubFoldersRoleMappingDetail { get; set; }
+        public List<DocumentManagerRoleMappingDetail> SubFoldersRoleMappingDetail { get; set; }
 
         /// <summary>
         /// Gets or sets VrpId.
@@ -53,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets AddLinkedEPermitItemAction.
         /// </summary>
-        public object AddLinkedEPermitItemAction { get; set; }
+        public Action<List<EPermitMaintainerResponse>> AddLinkedEPermitItemAction { get; set; }
 
         /// <summary>
         /// Gets or sets EPermitId.
@@ -158,7 +163,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets SelectedCompanyOnPort.
         /// </summary>
-        public object SelectedCompanyOnPort { get; set; }
+        public CompanyPortMapResponse SelectedCompanyOnPort { get; set; }
 
         /// <summary>
         /// Gets or sets ShowSaveConfirmation.

@@ -1,3 +1,4 @@
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
 {
     /// <summary>
@@ -243,7 +244,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets PopupOrigin.
         /// </summary>
-        public object PopupOrigin { get; set; }
+        public VesselModules PopupOrigin { get; set; }
 
         /// <summary>
         /// Gets or sets ToDate.

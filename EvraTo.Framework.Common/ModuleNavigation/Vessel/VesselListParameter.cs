@@ -1,3 +1,5 @@
+using EvraTo.Contracts.Custom.Vessel;
+using System.Collections.Generic;
 namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
 {
     /// <summary>
@@ -143,7 +145,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Gets or sets SurveyServicesList.
         /// </summary>
-        public object SurveyServicesList { get; set; }
+        public List<VesselDrydockIwsResponse> SurveyServicesList { get; set; }
 
         /// <summary>
         /// Gets or sets TechnicalOffice.

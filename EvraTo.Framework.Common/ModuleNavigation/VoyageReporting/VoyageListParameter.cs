@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
 {
     /// <summary>
@@ -343,7 +344,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets VerificationResponseEntity.
         /// </summary>
-        public object VerificationResponseEntity { get; set; }
+        public VoyageDigitalVerificationDetail VerificationResponseEntity { get; set; }
 
         /// <summary>
         /// Gets or sets VoyCode.

@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting.Interfaces
         [DataMember]
         public float? TotalGo { get; set; }
         [DataMember]
-        public List<object> ActivityDetails { get; set; }
+        public List<SeaPassageReportDetails> ActivityDetails { get; set; }
         [DataMember]
         public string TotalTime { get; set; }
     }

@@ -7,20 +7,20 @@ namespace EvraTo.Framework.Common.Model.Marine.JSA
     public class JsaPossibleScenarioResponse
     {
         [DataMember]
-        public List<object> ApprovalPendingList { get; set; }
+        public List<JsaWorkflowDetail> ApprovalPendingList { get; set; }
         [DataMember]
-        public List<object> OfficeApprovalPendingList { get; set; }
+        public List<JsaWorkflowDetail> OfficeApprovalPendingList { get; set; }
         [DataMember]
-        public List<object> ApprovedList { get; set; }
+        public List<JsaWorkflowDetail> ApprovedList { get; set; }
         [DataMember]
         public string WfdId { get; set; }
         [DataMember]
         public string WorkflowName { get; set; }
         [DataMember]
-        public List<object> PlannedList { get; set; }
+        public List<JsaWorkflowDetail> PlannedList { get; set; }
         [DataMember]
-        public List<object> CompletedList { get; set; }
+        public List<JsaWorkflowDetail> CompletedList { get; set; }
         [DataMember]
-        public List<object> CancelledList { get; set; }
+        public List<JsaWorkflowDetail> CancelledList { get; set; }
     }
 }
