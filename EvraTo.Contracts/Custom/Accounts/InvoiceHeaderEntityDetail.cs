@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class InvoiceHeaderEntityDetail
     {
         [DataMember]
-        public List<object> InvoiceDetails { get; set; }
+        public List<InvoiceDetailEntityDetail> InvoiceDetails { get; set; }
         [DataMember]
         public AccCompanyDetail Acccompany { get; set; }
         [DataMember]

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
     public class ReportedScheduledHotelWODetail
     {
         [DataMember]
-        public List<object> PartsUsed { get; set; }
+        public List<HotelDefectComponentSpares> PartsUsed { get; set; }
         [DataMember]
         public List<HDMReportWorkOrderSymptom> WorkOrderSymptoms { get; set; }
         [DataMember]

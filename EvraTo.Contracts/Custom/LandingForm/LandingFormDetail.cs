@@ -119,6 +119,6 @@ namespace EvraTo.Contracts.Custom.LandingForm
         [DataMember]
         public string Events { get; set; }
         [DataMember]
-        public List<object> LandingItems { get; set; }
+        public List<LandingFormItemDetail> LandingItems { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public EditWorkOrderRequest EditRequest { get; set; }
         [DataMember]
-        public List<object> OtherMappedComponents { get; set; }
+        public List<MappedWorkOrder> OtherMappedComponents { get; set; }
         [DataMember]
         public string OldJobDescription { get; set; }
         [DataMember]

@@ -71,7 +71,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string Remark { get; set; }
         [DataMember]
-        public List<object> VesselInventoryLocationDetails { get; set; }
+        public List<VesselInventoryLocation> VesselInventoryLocationDetails { get; set; }
         [DataMember]
         public int? NewStockValue { get; set; }
         [DataMember]

@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.Security
         [DataMember]
         public List<object> OfficeFleet { get; set; }
         [DataMember]
-        public List<object> Roles { get; set; }
+        public List<UserRoleDetail> Roles { get; set; }
         [DataMember]
         public string Title { get; set; }
         [DataMember]

@@ -426,9 +426,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<GetAllPostingAccountCodeRequest>>("api/v1/AccountsAPI/GetAllPostingAccountCode", request, cancellationToken);
         }
 
-        public Task<object> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken)
+        public Task<ApplicableAccountAuxiliaries> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetApplicableAuxiliaries?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<ApplicableAccountAuxiliaries>("api/v1/AccountsAPI/GetApplicableAuxiliaries?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<List<ApplicableForRateScheduleResponse>> GetApplicableForDetailsRateSchedule(object isrId, CancellationToken cancellationToken)
@@ -526,9 +526,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CurrencyHistoryDetail>, List<CurrencyRateRequest>>("api/v1/AccountsAPI/GetBulkEffectiveCurrRateByDate", distinctrequest, cancellationToken);
         }
 
-        public Task<object> GetCanEditGLUndoneVoucher(VoucherRequest request, CancellationToken cancellationToken)
+        public Task<bool> GetCanEditGLUndoneVoucher(VoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VoucherRequest>("api/v1/AccountsAPI/GetCanEditGLUndoneVoucher", request, cancellationToken);
+            return this.PostAsJSon<bool, VoucherRequest>("api/v1/AccountsAPI/GetCanEditGLUndoneVoucher", request, cancellationToken);
         }
 
         public Task<List<CashAccountHeaderDocumentRes>> GetCashAccountDocByVoucherAndCoy(List<CashAccountHeaderReq> apiRequestPayload, CancellationToken cancellationToken)
@@ -541,9 +541,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ChartAccountDetailResponse>>, CorePagedRequest<ChartAccountDetailRequest>>("api/v1/AccountsAPI/GetChartAccountDetailListPaged", request, cancellationToken);
         }
 
-        public Task<object> GetChartAccountDetailListPagedV2(CorePagedRequest<ChartAccountDetailRequestV2> pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ChartAccountDetailResponse>>> GetChartAccountDetailListPagedV2(CorePagedRequest<ChartAccountDetailRequestV2> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<ChartAccountDetailRequestV2>>("api/v1/AccountsAPI/GetChartAccountDetailListPagedV2", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ChartAccountDetailResponse>>, CorePagedRequest<ChartAccountDetailRequestV2>>("api/v1/AccountsAPI/GetChartAccountDetailListPagedV2", pagedRequest, cancellationToken);
         }
 
         public Task<ChartHeader> GetChartHeader(object chartHeaderId, CancellationToken cancellationToken)
@@ -641,9 +641,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GetCustGroupAccMappingResponse>, object>("api/v1/AccountsAPI/GetCustGroupAccMappingList", request, cancellationToken);
         }
 
-        public Task<object> GetCustGroupMappedListByCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<List<CustGroupMappedResponse>> GetCustGroupMappedListByCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetCustGroupMappedListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<CustGroupMappedResponse>>("api/v1/AccountsAPI/GetCustGroupMappedListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<List<AuxiliaryParameter>> GetDefaultAuxByCustomerId(object request, CancellationToken cancellationToken)
@@ -716,9 +716,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TableAttribute>, AccountingCompanySearchRequestV2>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
         }
 
-        public Task<object> GetEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<AccountingCompanySearchRequest>>("api/v1/AccountsAPI/GetEntityAccCompanyPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, CorePagedRequest<AccountingCompanySearchRequest>>("api/v1/AccountsAPI/GetEntityAccCompanyPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<AccountingCompanySearchRequest> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
@@ -876,9 +876,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<GeneralLedgerTransactionResponse>("api/v1/AccountsAPI/GetEntityLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<object> GetEntityMultiVesselAuxList(MultiAuxiliarySearchReq request, CancellationToken cancellationToken)
+        public Task<IEnumerable<AuxiliaryResponse>> GetEntityMultiVesselAuxList(MultiAuxiliarySearchReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, MultiAuxiliarySearchReq>("api/v1/AccountsAPI/GetEntityMultiVesselAuxList", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<AuxiliaryResponse>, MultiAuxiliarySearchReq>("api/v1/AccountsAPI/GetEntityMultiVesselAuxList", request, cancellationToken);
         }
 
         public Task<EntityInvoiceOrderDetails> GetEntityOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
@@ -891,9 +891,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EntityInvoiceOrderDetails>("api/v1/AccountsAPI/GetEntityOrderDetailForInvUnmatched?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetEntityPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken)
+        public Task<int> GetEntityPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+            return this.Get<int>("api/v1/AccountsAPI/GetEntityPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
         }
 
         public Task<PagedResponse<List<EntityPrepaymentLineDetailResponse>>> GetEntityPrepaymentsPaged(CorePagedRequest<EntityPrepaymentLineDetailRequest> request, CancellationToken cancellationToken)
@@ -1036,9 +1036,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<GetInsuranceClaimsByCoyIdRequest>>("api/v1/AccountsAPI/GetInsuranceClaimsByCoyIdPaged", request, cancellationToken);
         }
 
-        public Task<object> GetInvComparatorListByMenuItem(CorePagedRequest<InvoiceComparatorSearchRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceComparatorDetail>>> GetInvComparatorListByMenuItem(CorePagedRequest<InvoiceComparatorSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<InvoiceComparatorSearchRequest>>("api/v1/AccountsAPI/GetInvComparatorListByMenuItem", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceComparatorDetail>>, CorePagedRequest<InvoiceComparatorSearchRequest>>("api/v1/AccountsAPI/GetInvComparatorListByMenuItem", request, cancellationToken);
         }
 
         public Task<object> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken)
@@ -1251,9 +1251,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, MappedPrepaymentGLVoucherRequest>("api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher", request, cancellationToken);
         }
 
-        public Task<object> GetMultipleAuxByCodes(MultiAuxiliarySearchReq request, CancellationToken cancellationToken)
+        public Task<IEnumerable<AuxiliaryResponse>> GetMultipleAuxByCodes(MultiAuxiliarySearchReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, MultiAuxiliarySearchReq>("api/v1/AccountsAPI/GetMultipleAuxByCodes", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<AuxiliaryResponse>, MultiAuxiliarySearchReq>("api/v1/AccountsAPI/GetMultipleAuxByCodes", request, cancellationToken);
         }
 
         public Task<object> GetNationalityLookup(AuxiliarySearchRequestForLookUp searchRequest, CancellationToken cancellationToken)
@@ -1786,9 +1786,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PostingResult, object>("api/v1/AccountsAPI/SaveVesselSalesInvoice", entity, cancellationToken);
         }
 
-        public Task<object> SaveVesselSalesInvoiceTemplate(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> SaveVesselSalesInvoiceTemplate(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate", entity, cancellationToken);
         }
 
         public Task<bool> ScheduleSalesInvoice(object entity, CancellationToken cancellationToken)
@@ -1831,9 +1831,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselBasicServiceItemDetail>, BasicLineItemSearchRequest>("api/v1/AccountsAPI/SearchVesselInvoiceBasicServiceItems", request, cancellationToken);
         }
 
-        public Task<object> SearchVesselSalesLedgerInvoicePaged(CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselSalesLedgerInvoiceDetail>>> SearchVesselSalesLedgerInvoicePaged(CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest>>("api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselSalesLedgerInvoiceDetail>>, CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest>>("api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged", request, cancellationToken);
         }
 
         public Task<object> SetDocumentLogsForEntitySalesInvoice(DocumentLoggerRequest request, CancellationToken cancellationToken)
@@ -1846,9 +1846,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, DocumentLoggerRequest>("api/v1/AccountsAPI/SetDocumentLogsForSalesInvoice", request, cancellationToken);
         }
 
-        public Task<object> UndoEntityVoucher(UndoVoucherRequest request, CancellationToken cancellationToken)
+        public Task<UndoVoucherResponse> UndoEntityVoucher(UndoVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UndoVoucherRequest>("api/v1/AccountsAPI/UndoEntityVoucher", request, cancellationToken);
+            return this.PostAsJSon<UndoVoucherResponse, UndoVoucherRequest>("api/v1/AccountsAPI/UndoEntityVoucher", request, cancellationToken);
         }
 
         public Task<string> UndoEntityVoucherCopyDocProcess(object copyRequest, CancellationToken cancellationToken)

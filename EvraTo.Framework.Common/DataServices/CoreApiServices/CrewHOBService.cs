@@ -34,9 +34,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails", request, cancellationToken);
         }
 
-        public Task<object> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken)
+        public Task<Task<PagedResponse<List<HobReportsVesselDetailsResponse>>>> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HobReportsVesselDetailsRequest>("api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails", req, cancellationToken);
+            return this.PostAsJSon<Task<PagedResponse<List<HobReportsVesselDetailsResponse>>>, HobReportsVesselDetailsRequest>("api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails", req, cancellationToken);
         }
 
         public Task<CrewHobCrewReportResponse> GetCrewDataDetails(CrewHobCrewReportRequest request, CancellationToken cancellationToken)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Contracts.Models.CrewOnboard;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -29,9 +28,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, ApproveCashAccountHeaderRequest>("api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader", request, cancellationToken);
         }
 
-        public Task<List<AppraisalScaleFactor>> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken)
+        public Task<AppraisalMaintainerFormDetailsResponse> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken)
         {
-            return this.Get<List<AppraisalScaleFactor>>("api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm?afmId={0}", cancellationToken, QueryString.Value(afmId));
+            return this.Get<AppraisalMaintainerFormDetailsResponse>("api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm?afmId={0}", cancellationToken, QueryString.Value(afmId));
         }
 
         public Task<List<MarineLookup>> GetCrewGender(CancellationToken cancellationToken)

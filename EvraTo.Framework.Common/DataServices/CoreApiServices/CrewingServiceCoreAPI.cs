@@ -38,6 +38,7 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Documents;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Lookups.Common;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -641,9 +642,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<HobGroupReportRuleDetails>>("api/v1/CrewingAPI/GetHobGroupVesselMappedRules?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<HobReportMasterRuleDetails> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken)
         {
-            return this.Get<HobReportMasterRuleDetails>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById?hmrId={0}", cancellationToken, QueryString.Value(hmrId));
+            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById?hmrId={0}", cancellationToken, QueryString.Value(hmrId));
         }
 
         public Task<List<HobReportMasterRuleDetails>> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken)
@@ -666,9 +667,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewLineupMemoHeaderDetail>("api/v1/CrewingAPI/GetLineupMemoHeaderById?fkMatchId={0}", cancellationToken, QueryString.Value(fkMatchId));
         }
 
-        public Task<List<AppraisalDueOverDueDetails>> GetMOActionDetailsByPoolId(GetMOActionDetailsByPoolIdRequest request, CancellationToken cancellationToken)
+        public Task<CrewCellDocActionResponse> GetMOActionDetailsByPoolId(GetMOActionDetailsByPoolIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AppraisalDueOverDueDetails>, GetMOActionDetailsByPoolIdRequest>("api/v1/CrewingAPI/GetMOActionDetailsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<CrewCellDocActionResponse, GetMOActionDetailsByPoolIdRequest>("api/v1/CrewingAPI/GetMOActionDetailsByPoolId", request, cancellationToken);
         }
 
         public Task<List<MOOverdueContractDetails>> GetMOContractODDetailsByPoolId(object request, CancellationToken cancellationToken)
@@ -991,9 +992,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewReliefRuleTemplateResponse>("api/v1/CrewingAPI/GetReliefRuleTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken)
+        public Task<Task<PagedResponse<List<CrewPoolPlanningResult>>>> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<CrewPoolPlanningRequest>>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
+            return this.PostAsJSon<Task<PagedResponse<List<CrewPoolPlanningResult>>>, CorePagedRequest<CrewPoolPlanningRequest>>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
         }
 
         public Task<List<ReportCrewControlResponse>> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken)
@@ -1511,9 +1512,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveSeniorityBandingDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveTORVALIXRiskAssessmentDetails(TorvalixJobDetail torvalixJobDetail, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TorvalixJobDetail>> SaveTORVALIXRiskAssessmentDetails(TorvalixJobDetail torvalixJobDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, TorvalixJobDetail>("api/v1/CrewingAPI/SaveTORVALIXRiskAssessmentDetails", torvalixJobDetail, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<TorvalixJobDetail>, TorvalixJobDetail>("api/v1/CrewingAPI/SaveTORVALIXRiskAssessmentDetails", torvalixJobDetail, cancellationToken);
         }
 
         public Task<UpdateResponse<TorvalixJobDetail>> SaveTorvalixJobDetail(object entity, CancellationToken cancellationToken)

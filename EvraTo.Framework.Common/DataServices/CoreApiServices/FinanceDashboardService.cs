@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<AwaitingApprovalSalesInvoiceCountResponse, AwaitingApprovalSalesInvoicesRequest>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceCount", request, cancellationToken);
         }
 
-        public Task<object> GetAwaitingApprovalSalesInvoiceDetails(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken)
+        public Task<List<AwaitingApprovalSalesInvoicesResponse>> GetAwaitingApprovalSalesInvoiceDetails(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AwaitingApprovalSalesInvoicesRequest>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails", request, cancellationToken);
+            return this.PostAsJSon<List<AwaitingApprovalSalesInvoicesResponse>, AwaitingApprovalSalesInvoicesRequest>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails", request, cancellationToken);
         }
 
         public Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)

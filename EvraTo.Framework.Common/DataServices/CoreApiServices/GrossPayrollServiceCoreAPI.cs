@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.SharedAPI;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -330,9 +331,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ContributionTypeResponse>>("api/v1/GrossPayrollAPI/GetContributionPayscaleItems", cancellationToken);
         }
 
-        public Task<CostCenterDetail> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken)
         {
-            return this.Get<CostCenterDetail>("api/v1/GrossPayrollAPI/GetCostCenterDetailById?cenId={0}", cancellationToken, QueryString.Value(cenId));
+            return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetCostCenterDetailById?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
         public Task<CostCenterDetail> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken)
@@ -695,9 +696,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ExtraCrewTransactionSummaryResponse>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetOpenPayrollExtraCrewEarningDeductionSummary_MV", fetchExtraCrewSummaryRequest, cancellationToken);
         }
 
-        public Task<OpenPayrollRequest> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<OpenPayrollRequest>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<object> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
@@ -715,9 +716,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<OverallPayrollStatusVesselCount, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount?seletedMonth={0}", QueryString.Value(seletedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallShipManOfficeAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<OverallPayrollAllotmentCount> GetOverallShipManOfficeAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
+            return this.PostAsJSon<OverallPayrollAllotmentCount, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
         public Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
@@ -755,9 +756,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayrollCrewIncludeExcludeDetail>>("api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList?payId={0}&default={1}", cancellationToken, QueryString.Value(payId), QueryString.Value(@default));
         }
 
-        public Task<IncludeExcludeCrewSummaryDetail?> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken)
+        public Task<IncludeExcludeCrewSummaryDetail> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<IncludeExcludeCrewSummaryDetail?>("api/v1/GrossPayrollAPI/GetPRLIncludeExcludeCrewSummary_MV?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<IncludeExcludeCrewSummaryDetail>("api/v1/GrossPayrollAPI/GetPRLIncludeExcludeCrewSummary_MV?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
         public Task<PagedResponse<List<PayrollCrewIncludeExcludeDetail>>> GetPRLPermanentlyExcludeCrewList(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
@@ -885,9 +886,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PayrollCrewContractDetails>("api/v1/GrossPayrollAPI/GetPayrollCrewContractDetails?contractId={0}", cancellationToken, QueryString.Value(contractId));
         }
 
-        public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewServiceById(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewServiceDetail>> GetPayrollCrewServiceById(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewServiceById", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewServiceDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewServiceById", request, cancellationToken);
         }
 
         public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
@@ -965,9 +966,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ValidationMaster>>("api/v1/GrossPayrollAPI/GetPayrollValidations?cliId={0}", cancellationToken, QueryString.Value(cliId));
         }
 
-        public Task<IncludeExcludeCrewSummaryDetail> GetPayrollYearsById(string clientId, CancellationToken cancellationToken)
+        public Task<List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<IncludeExcludeCrewSummaryDetail>("api/v1/GrossPayrollAPI/GetPayrollYearsById?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<List<int>>("api/v1/GrossPayrollAPI/GetPayrollYearsById?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken)
@@ -1325,9 +1326,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments_MV", request, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewInPayoll(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveExtraCrewResponse>> SaveExtraCrewInPayoll(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveExtraCrewResponse>, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<SaveExtraCrewResponse>> SaveExtraCrewInPayoll_MV(object entity, CancellationToken cancellationToken)

@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetApplicableAuxiliaries
         /// </summary>
-        Task<object> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken);
+        Task<ApplicableAccountAuxiliaries> GetApplicableAuxiliaries(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetApplicableForDetailsRateSchedule
@@ -520,7 +520,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCanEditGLUndoneVoucher
         /// </summary>
-        Task<object> GetCanEditGLUndoneVoucher(VoucherRequest request, CancellationToken cancellationToken);
+        Task<bool> GetCanEditGLUndoneVoucher(VoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCashAccountDocByVoucherAndCoy
@@ -535,7 +535,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetChartAccountDetailListPagedV2
         /// </summary>
-        Task<object> GetChartAccountDetailListPagedV2(CorePagedRequest<ChartAccountDetailRequestV2> pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ChartAccountDetailResponse>>> GetChartAccountDetailListPagedV2(CorePagedRequest<ChartAccountDetailRequestV2> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetChartHeader
@@ -635,7 +635,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetCustGroupMappedListByCoyId
         /// </summary>
-        Task<object> GetCustGroupMappedListByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<List<CustGroupMappedResponse>> GetCustGroupMappedListByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDefaultAuxByCustomerId
@@ -710,7 +710,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyPaged
         /// </summary>
-        Task<object> GetEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId
@@ -870,7 +870,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityMultiVesselAuxList
         /// </summary>
-        Task<object> GetEntityMultiVesselAuxList(MultiAuxiliarySearchReq request, CancellationToken cancellationToken);
+        Task<IEnumerable<AuxiliaryResponse>> GetEntityMultiVesselAuxList(MultiAuxiliarySearchReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityOrderDetailForInvComparator
@@ -885,7 +885,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityPrepaymentsCount
         /// </summary>
-        Task<object> GetEntityPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken);
+        Task<int> GetEntityPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityPrepaymentsPaged
@@ -1030,7 +1030,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvComparatorListByMenuItem
         /// </summary>
-        Task<object> GetInvComparatorListByMenuItem(CorePagedRequest<InvoiceComparatorSearchRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceComparatorDetail>>> GetInvComparatorListByMenuItem(CorePagedRequest<InvoiceComparatorSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo
@@ -1245,7 +1245,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMultipleAuxByCodes
         /// </summary>
-        Task<object> GetMultipleAuxByCodes(MultiAuxiliarySearchReq request, CancellationToken cancellationToken);
+        Task<IEnumerable<AuxiliaryResponse>> GetMultipleAuxByCodes(MultiAuxiliarySearchReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetNationalityLookup
@@ -1780,7 +1780,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveVesselSalesInvoiceTemplate
         /// </summary>
-        Task<object> SaveVesselSalesInvoiceTemplate(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> SaveVesselSalesInvoiceTemplate(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ScheduleSalesInvoice
@@ -1825,7 +1825,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchVesselSalesLedgerInvoicePaged
         /// </summary>
-        Task<object> SearchVesselSalesLedgerInvoicePaged(CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselSalesLedgerInvoiceDetail>>> SearchVesselSalesLedgerInvoicePaged(CorePagedRequest<VesselSalesLedgerInvoiceSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SetDocumentLogsForEntitySalesInvoice
@@ -1840,7 +1840,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoEntityVoucher
         /// </summary>
-        Task<object> UndoEntityVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
+        Task<UndoVoucherResponse> UndoEntityVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoEntityVoucherCopyDocProcess

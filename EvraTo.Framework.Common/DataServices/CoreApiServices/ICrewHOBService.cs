@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails
         /// </summary>
-        Task<object> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken);
+        Task<Task<PagedResponse<List<HobReportsVesselDetailsResponse>>>> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetCrewDataDetails

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.AppraisalManagement;
 using EvraTo.Contracts.Models.CrewOnboard;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Login;
@@ -23,7 +22,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm
         /// </summary>
-        Task<List<AppraisalScaleFactor>> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
+        Task<AppraisalMaintainerFormDetailsResponse> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetCrewGender

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails
         /// </summary>
-        Task<object> GetAwaitingApprovalSalesInvoiceDetails(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken);
+        Task<List<AwaitingApprovalSalesInvoicesResponse>> GetAwaitingApprovalSalesInvoiceDetails(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail

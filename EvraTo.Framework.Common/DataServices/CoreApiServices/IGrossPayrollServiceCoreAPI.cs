@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.SharedAPI;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -324,7 +325,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterDetailById
         /// </summary>
-        Task<CostCenterDetail> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails
@@ -689,7 +690,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOpenPayrollPeriod
         /// </summary>
-        Task<OpenPayrollRequest> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount
@@ -709,7 +710,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount
         /// </summary>
-        Task<object> GetOverallShipManOfficeAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<OverallPayrollAllotmentCount> GetOverallShipManOfficeAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails
@@ -749,7 +750,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPRLIncludeExcludeCrewSummary_MV
         /// </summary>
-        Task<IncludeExcludeCrewSummaryDetail?> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken);
+        Task<IncludeExcludeCrewSummaryDetail> GetPRLIncludeExcludeCrewSummary_MV(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRLPermanentlyExcludeCrewList
@@ -879,7 +880,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewServiceById
         /// </summary>
-        Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewServiceById(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewServiceDetail>> GetPayrollCrewServiceById(PayrollCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById
@@ -959,7 +960,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollYearsById
         /// </summary>
-        Task<IncludeExcludeCrewSummaryDetail> GetPayrollYearsById(string clientId, CancellationToken cancellationToken);
+        Task<List<int>> GetPayrollYearsById(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping
@@ -1319,7 +1320,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll
         /// </summary>
-        Task<object> SaveExtraCrewInPayoll(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveExtraCrewResponse>> SaveExtraCrewInPayoll(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll_MV

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.Custom.PreArrivalPlanning;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
@@ -132,7 +133,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PortPlanningOverviewSearch
         /// </summary>
-        Task<object> PortPlanningOverviewSearch(PortPlanningOverviewRequest request, PagedRequest pageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PortPlanningOverviewResponse>>> PortPlanningOverviewSearch(PortPlanningOverviewRequest request, PagedRequest pageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/PostponeActivity

@@ -47,6 +47,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -583,7 +584,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit
         /// </summary>
-        Task<EditEntityComparatorInvoiceDetail> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged
@@ -808,7 +809,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineList
         /// </summary>
-        Task<object> GetOrderLineList(CorePagedRequest<GetOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OrderLineDetail>>> GetOrderLineList(CorePagedRequest<GetOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments
@@ -1053,7 +1054,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderLineList
         /// </summary>
-        Task<object> GetSupplierOrderLineList(CorePagedRequest<GetSupplierOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SupplierOrderLineQuoteDetail>>> GetSupplierOrderLineList(CorePagedRequest<GetSupplierOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderNotes
@@ -1468,7 +1469,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/UpsertCompanyAssociate
         /// </summary>
-        Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(UpsertCompanyAssociateRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CompanyAssociate>> UpsertCompanyAssociate(UpsertCompanyAssociateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ValidateCatalogue

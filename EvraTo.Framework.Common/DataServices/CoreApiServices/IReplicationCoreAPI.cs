@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetControlRoomDetail
         /// </summary>
-        Task<object> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ControlRoomDetail>>> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetControlRoomRptFltrViewValue
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetTablesWithPKForFailedRecord
         /// </summary>
-        Task<object> GetTablesWithPKForFailedRecord(string failedRecordIds, CancellationToken cancellationToken);
+        Task<IEnumerable<FailedRecordDetail>> GetTablesWithPKForFailedRecord(string failedRecordIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetTechnicalOfficeListPaged

@@ -300,7 +300,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetVesselVersionList
         /// </summary>
-        Task<object> GetVesselVersionList(VesselVersionSearchRequest request);
+        Task<IEnumerable<VesselVersionDetails>> GetVesselVersionList(VesselVersionSearchRequest request);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingAttributeDetailsByType

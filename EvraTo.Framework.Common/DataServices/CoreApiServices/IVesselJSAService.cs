@@ -106,12 +106,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJSANavigationParameterDetail
         /// </summary>
-        Task<object> GetJSANavigationParameterDetail(JSANavigationParameterRequest request, CancellationToken cancellationToken);
+        Task<JSANavigationParameterResponse> GetJSANavigationParameterDetail(JSANavigationParameterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary
         /// </summary>
-        Task<UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken);
+        Task<List<JSARiskAssessmentDetail>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJSASummary

@@ -30,7 +30,6 @@ using EvraTo.Framework.Common.Model.Event;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.Data;
-using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
@@ -422,7 +421,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetDashboardCOWDetails
         /// </summary>
-        Task<PagedResponse<List<ControlOfWorkDashboardDetails>>?> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ControlOfWorkDashboardDetails>>> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetDefectCOCDetailsResponse
@@ -642,12 +641,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory
         /// </summary>
-        Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedWorkOrderHistory(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<WorkOrderHistoryResponse>> GetLinkedWorkOrderHistory(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails
         /// </summary>
-        Task<List<LinkedWorkPlanningDetailResponse>> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
+        Task<List<LinkedWorkOrderDetailHistoryResponse>> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedWorkOrders
@@ -897,7 +896,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareForecastStatistic
         /// </summary>
-        Task<List<SpareForecastStatistic>?> GetSpareForecastStatistic(SpareForecastStatisticRequest request, CancellationToken cancellationToken);
+        Task<List<SpareForecastStatistic>> GetSpareForecastStatistic(SpareForecastStatisticRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSpareForecastSummary
@@ -1097,7 +1096,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrdersToPostpone
         /// </summary>
-        Task<object> GetWorkOrdersToPostpone(PostponeBulkWorkOrderRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PostponeWODetail>>> GetWorkOrdersToPostpone(PostponeBulkWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ImportComponentDetails

@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempVoyageDetails
         /// </summary>
-        Task<object> GetSeempVoyageDetails(string sphId, CancellationToken cancellationToken);
+        Task<List<SEEMPVoyageDetail>> GetSeempVoyageDetails(string sphId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselSEEMPAPI/GetSeempVoyageMissingDetails

@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookCompleted
         /// </summary>
-        Task<object> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
+        Task<Task<bool>> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookSaved
@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookSubmitted
         /// </summary>
-        Task<object> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
+        Task<Task<bool>> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEventExistAgainstActivity
@@ -568,7 +568,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetAllCertificatesOnVesselDetails
         /// </summary>
-        Task<object> GetAllCertificatesOnVesselDetails(CancellationToken cancellationToken);
+        Task<List<CertificatesOnVesselDetailsResponse>> GetAllCertificatesOnVesselDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAllregs4ShipsFeed
@@ -673,7 +673,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetCBMTaskParamByScheduleTask
         /// </summary>
-        Task<List<WorkOrderHistoryForCompareReponse>> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken);
+        Task<List<CBMTaskParameterValue>> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCBMTaskTemplate
@@ -803,7 +803,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentDetailForRoundJob
         /// </summary>
-        Task<object> GetComponentDetailForRoundJob(RoundsScheduleTaskRequest request, CancellationToken cancellationToken);
+        Task<List<RoundsScheduleTask>> GetComponentDetailForRoundJob(RoundsScheduleTaskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentHeaderDetails
@@ -833,7 +833,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentQRDetailPaged
         /// </summary>
-        Task<object> GetComponentQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ComponentSearchResponse>>> GetComponentQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentRotationDetails
@@ -1303,7 +1303,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookByLogDate
         /// </summary>
-        Task<List<ControlPermission>> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
+        Task<EngineLogbookLogDateResponse> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogbookLinkedReportedTest
@@ -1708,7 +1708,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionTypeByName
         /// </summary>
-        Task<object> GetInspectionTypeByName(string name, CancellationToken cancellationToken);
+        Task<InspectionTypeLookup> GetInspectionTypeByName(string name, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionTypeDetailResponse
@@ -1778,7 +1778,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInvStockDetailByComponent
         /// </summary>
-        Task<object> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
+        Task<Task<PagedResponse<List<InventoryDetailResponse>>>> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInvStockDetailByLocation
@@ -2778,7 +2778,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetSparePartsQRDetailPaged
         /// </summary>
-        Task<object> GetSparePartsQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<FindSpareResponse>>> GetSparePartsQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetSparesRequisitionMasterSysAreaComponentTree

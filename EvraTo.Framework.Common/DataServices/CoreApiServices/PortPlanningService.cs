@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.Custom.PreArrivalPlanning;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -138,9 +139,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserPreferenceCategoryDetailReposne>, UserPreferenceCategoryDetailRequest>("api/v1/PortPlanningAPI/GetUserPreferenceTemplate", request, cancellationToken);
         }
 
-        public Task<object> PortPlanningOverviewSearch(PortPlanningOverviewRequest request, PagedRequest pageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PortPlanningOverviewResponse>>> PortPlanningOverviewSearch(PortPlanningOverviewRequest request, PagedRequest pageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/PortPlanningOverviewSearch", new { request, pageRequest }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PortPlanningOverviewResponse>>, object>("api/v1/PortPlanningAPI/PortPlanningOverviewSearch", new { request, pageRequest }, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> PostponeActivity(PortPlanningPosponeActivityRequest request, CancellationToken cancellationToken)

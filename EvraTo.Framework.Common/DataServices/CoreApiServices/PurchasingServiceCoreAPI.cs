@@ -51,6 +51,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -589,9 +590,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EntitySparePartDetail>("api/v1/PurchasingAPI/GetEntitySparePartDetail?selectedPartId={0}", cancellationToken, QueryString.Value(selectedPartId));
         }
 
-        public Task<EditEntityComparatorInvoiceDetail> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<EditEntityComparatorInvoiceDetail>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<INavigationContext>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<PagedResponse<List<ExceptionInvoiceResponse>>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -814,9 +815,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OrderLineHistoryResponse>, object>("api/v1/PurchasingAPI/GetOrderLineHistoryByInvId", request, cancellationToken);
         }
 
-        public Task<object> GetOrderLineList(CorePagedRequest<GetOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OrderLineDetail>>> GetOrderLineList(CorePagedRequest<GetOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<GetOrderLineListRequest>>("api/v1/PurchasingAPI/GetOrderLineList", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OrderLineDetail>>, CorePagedRequest<GetOrderLineListRequest>>("api/v1/PurchasingAPI/GetOrderLineList", corePagedRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken)
@@ -1059,9 +1060,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntitySupplierOrderLineQuoteDetail>>, CorePagedRequest<string>>("api/v1/PurchasingAPI/GetSupplierOrderLineDetail", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSupplierOrderLineList(CorePagedRequest<GetSupplierOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SupplierOrderLineQuoteDetail>>> GetSupplierOrderLineList(CorePagedRequest<GetSupplierOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<GetSupplierOrderLineListRequest>>("api/v1/PurchasingAPI/GetSupplierOrderLineList", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SupplierOrderLineQuoteDetail>>, CorePagedRequest<GetSupplierOrderLineListRequest>>("api/v1/PurchasingAPI/GetSupplierOrderLineList", corePagedRequest, cancellationToken);
         }
 
         public Task<string> GetSupplierOrderNotes(object request, CancellationToken cancellationToken)
@@ -1474,9 +1475,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<OrderLineDetail>>, UpdateOrderLinesDetailRequest>("api/v1/PurchasingAPI/UpdateOrderLinesDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<CompanyAssociate>?> UpsertCompanyAssociate(UpsertCompanyAssociateRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CompanyAssociate>> UpsertCompanyAssociate(UpsertCompanyAssociateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CompanyAssociate>?, UpsertCompanyAssociateRequest>("api/v1/PurchasingAPI/UpsertCompanyAssociate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CompanyAssociate>, UpsertCompanyAssociateRequest>("api/v1/PurchasingAPI/UpsertCompanyAssociate", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ValidateCatalogueResponse>>> ValidateCatalogue(CorePagedRequest<ValidateCatalogueRequest> request, CancellationToken cancellationToken)

@@ -103,9 +103,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ConflictRuleDetail>>, object>("api/v1/ReplicationAPI/GetConflictRulesList", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ControlRoomDetail>>> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetControlRoomDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ControlRoomDetail>>, object>("api/v1/ReplicationAPI/GetControlRoomDetail", pagedRequest, cancellationToken);
         }
 
         public Task<decimal?> GetControlRoomRptFltrViewValue(ReplicationPackageFilter reportViewFilter, CancellationToken cancellationToken)
@@ -343,9 +343,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<TableDetail>>("api/v1/ReplicationAPI/GetTableList?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
-        public Task<object> GetTablesWithPKForFailedRecord(string failedRecordIds, CancellationToken cancellationToken)
+        public Task<IEnumerable<FailedRecordDetail>> GetTablesWithPKForFailedRecord(string failedRecordIds, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetTablesWithPKForFailedRecord?failedRecordIds={0}", cancellationToken, QueryString.Value(failedRecordIds));
+            return this.Get<IEnumerable<FailedRecordDetail>>("api/v1/ReplicationAPI/GetTablesWithPKForFailedRecord?failedRecordIds={0}", cancellationToken, QueryString.Value(failedRecordIds));
         }
 
         public Task<PagedResponse<List<RepCompanyDetail>>> GetTechnicalOfficeListPaged(CorePagedRequest<string> request, CancellationToken cancellationToken)

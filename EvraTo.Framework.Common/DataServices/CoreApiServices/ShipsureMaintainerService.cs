@@ -306,9 +306,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VettingDefaultTemplate>>("api/v1/ShipsureMaintainerAPI/GetTemplateListByCategoryId?categoryId={0}", QueryString.Value(categoryId));
         }
 
-        public Task<object> GetVesselVersionList(VesselVersionSearchRequest request)
+        public Task<IEnumerable<VesselVersionDetails>> GetVesselVersionList(VesselVersionSearchRequest request)
         {
-            return this.PostAsJSon<object, VesselVersionSearchRequest>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request, CancellationToken.None);
+            return this.PostAsJSon<IEnumerable<VesselVersionDetails>, VesselVersionSearchRequest>("api/v1/ShipsureMaintainerAPI/GetVesselVersionList", request, CancellationToken.None);
         }
 
         public Task<List<VettingAttributeDetails>> GetVettingAttributeDetailsByType(string value)

@@ -93,9 +93,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewTreatmentDetail>("api/v1/VesselHazoccAPI/GetCrewTreatmentDetail?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetFilteredIncidentPreviewGroupInfo(object incidentFilter, GroupInfo item, CancellationToken cancellationToken)
+        public Task<List<GroupedItemSummary>> GetFilteredIncidentPreviewGroupInfo(object incidentFilter, GroupInfo item, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetFilteredIncidentPreviewGroupInfo", new { incidentFilter, item }, cancellationToken);
+            return this.PostAsJSon<List<GroupedItemSummary>, object>("api/v1/VesselHazoccAPI/GetFilteredIncidentPreviewGroupInfo", new { incidentFilter, item }, cancellationToken);
         }
 
         public Task<List<string>> GetHazOccControlRights(PagedRequest request, CancellationToken cancellationToken)

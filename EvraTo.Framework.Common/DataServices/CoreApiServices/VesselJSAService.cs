@@ -112,14 +112,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, List<string>>("api/v1/VesselJSAAPI/GetJSALibrarySystemAreaDetails", vesselTypes, cancellationToken);
         }
 
-        public Task<object> GetJSANavigationParameterDetail(JSANavigationParameterRequest request, CancellationToken cancellationToken)
+        public Task<JSANavigationParameterResponse> GetJSANavigationParameterDetail(JSANavigationParameterRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, JSANavigationParameterRequest>("api/v1/VesselJSAAPI/GetJSANavigationParameterDetail", request, cancellationToken);
+            return this.PostAsJSon<JSANavigationParameterResponse, JSANavigationParameterRequest>("api/v1/VesselJSAAPI/GetJSANavigationParameterDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken)
+        public Task<List<JSARiskAssessmentDetail>> GetJSARiskAssessmentSummary(object jobId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<List<JSARiskAssessmentDetail>>("api/v1/VesselJSAAPI/GetJSARiskAssessmentSummary?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<JSAJobDetail> GetJSASummary(string jobId, CancellationToken cancellationToken)

@@ -34,7 +34,6 @@ using EvraTo.Framework.Common.Model.Event;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.Data;
-using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
@@ -428,9 +427,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LandingFormItemDetail>>("api/v1/VesselPMSAPI/GetDamagedGoodsOrderLines?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<PagedResponse<List<ControlOfWorkDashboardDetails>>?> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ControlOfWorkDashboardDetails>>> GetDashboardCOWDetails(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<ControlOfWorkDashboardDetails>>?, object>("api/v1/VesselPMSAPI/GetDashboardCOWDetails", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ControlOfWorkDashboardDetails>>, object>("api/v1/VesselPMSAPI/GetDashboardCOWDetails", pagedRequest, cancellationToken);
         }
 
         public Task<UpdateDefectCOCDetailsResponse> GetDefectCOCDetailsResponse(string defectWorkCatalogueId, string defectWorkOrderId, string vesselId, CancellationToken cancellationToken)
@@ -648,14 +647,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedFindingForComponentResponse>, LinkedFindingForComponentRequest>("api/v1/VesselPMSAPI/GetLinkedInspectionFindingsForComponent", request, cancellationToken);
         }
 
-        public Task<List<LinkedDefectCorrectiveActionResponse>> GetLinkedWorkOrderHistory(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<WorkOrderHistoryResponse>> GetLinkedWorkOrderHistory(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedDefectCorrectiveActionResponse>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory", request, cancellationToken);
+            return this.PostAsJSon<List<WorkOrderHistoryResponse>, LinkedModuleDetailRequest>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistory", request, cancellationToken);
         }
 
-        public Task<List<LinkedWorkPlanningDetailResponse>> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
+        public Task<List<LinkedWorkOrderDetailHistoryResponse>> GetLinkedWorkOrderHistoryDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedWorkPlanningDetailResponse>, VesModuleAssociationDetail>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedWorkOrderDetailHistoryResponse>, VesModuleAssociationDetail>("api/v1/VesselPMSAPI/GetLinkedWorkOrderHistoryDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedWorkOrderDetail>> GetLinkedWorkOrders(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -903,9 +902,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PPMAuditLogDetail>, GetSpareAuditLogDetailRequest>("api/v1/VesselPMSAPI/GetSpareAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<List<SpareForecastStatistic>?> GetSpareForecastStatistic(SpareForecastStatisticRequest request, CancellationToken cancellationToken)
+        public Task<List<SpareForecastStatistic>> GetSpareForecastStatistic(SpareForecastStatisticRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SpareForecastStatistic>?, SpareForecastStatisticRequest>("api/v1/VesselPMSAPI/GetSpareForecastStatistic", request, cancellationToken);
+            return this.PostAsJSon<List<SpareForecastStatistic>, SpareForecastStatisticRequest>("api/v1/VesselPMSAPI/GetSpareForecastStatistic", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<SpareForecastSummaryDetail>>> GetSpareForecastSummary(object pagedRequest, CancellationToken cancellationToken)
@@ -1103,9 +1102,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, object>("api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrdersToPostpone(PostponeBulkWorkOrderRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PostponeWODetail>>> GetWorkOrdersToPostpone(PostponeBulkWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PostponeBulkWorkOrderRequest>("api/v1/VesselPMSAPI/GetWorkOrdersToPostpone", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PostponeWODetail>>, PostponeBulkWorkOrderRequest>("api/v1/VesselPMSAPI/GetWorkOrdersToPostpone", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<ImportComponentDetail>>> ImportComponentDetails(object components, CancellationToken cancellationToken)

@@ -68,9 +68,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<SeempVesselParameters>("api/v1/VesselSEEMPAPI/GetSeempVesselParameters?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetSeempVoyageDetails(string sphId, CancellationToken cancellationToken)
+        public Task<List<SEEMPVoyageDetail>> GetSeempVoyageDetails(string sphId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselSEEMPAPI/GetSeempVoyageDetails?sphId={0}", cancellationToken, QueryString.Value(sphId));
+            return this.Get<List<SEEMPVoyageDetail>>("api/v1/VesselSEEMPAPI/GetSeempVoyageDetails?sphId={0}", cancellationToken, QueryString.Value(sphId));
         }
 
         public Task<SeempVoyageMissingRecord> GetSeempVoyageMissingDetails(string sphId, CancellationToken cancellationToken)

@@ -204,9 +204,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckClientFleetDoesNotExists", entity, cancellationToken);
         }
 
-        public Task<object> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
+        public Task<Task<bool>> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookCompleted", request, cancellationToken);
+            return this.PostAsJSon<Task<bool>, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookCompleted", request, cancellationToken);
         }
 
         public Task<bool> CheckEngineLogBookSaved(EngineLogDetailsRequest request, CancellationToken cancellationToken)
@@ -214,9 +214,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSaved", request, cancellationToken);
         }
 
-        public Task<object> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
+        public Task<Task<bool>> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSubmitted", request, cancellationToken);
+            return this.PostAsJSon<Task<bool>, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSubmitted", request, cancellationToken);
         }
 
         public Task<bool> CheckEventExistAgainstActivity(CheckActivityEventRequest request, CancellationToken cancellationToken)
@@ -574,9 +574,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CertificateDetailsByVesselIdsResponse>, CertificateDetailsByVesselIdsRequest>("api/v1/VesselAPI/GetAllCertificateDetailsByVesselIds", vesselIds, cancellationToken);
         }
 
-        public Task<object> GetAllCertificatesOnVesselDetails(CancellationToken cancellationToken)
+        public Task<List<CertificatesOnVesselDetailsResponse>> GetAllCertificatesOnVesselDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetAllCertificatesOnVesselDetails", cancellationToken);
+            return this.Get<List<CertificatesOnVesselDetailsResponse>>("api/v1/VesselAPI/GetAllCertificatesOnVesselDetails", cancellationToken);
         }
 
         public Task<List<Regs4ShipsFeed>> GetAllregs4ShipsFeed(CancellationToken cancellationToken)
@@ -679,9 +679,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<BunkerDetail>>("api/v1/VesselAPI/GetBunkerDetails?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<List<WorkOrderHistoryForCompareReponse>> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken)
+        public Task<List<CBMTaskParameterValue>> GetCBMTaskParamByScheduleTask(object pstId, CancellationToken cancellationToken)
         {
-            return this.Get<List<WorkOrderHistoryForCompareReponse>>("api/v1/VesselAPI/GetCBMTaskParamByScheduleTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
+            return this.Get<List<CBMTaskParameterValue>>("api/v1/VesselAPI/GetCBMTaskParamByScheduleTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
         public Task<List<Lookup>> GetCBMTaskTemplate(string cbtId, CancellationToken cancellationToken)
@@ -809,9 +809,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ComponentMain>("api/v1/VesselAPI/GetComponentDetailForEdit?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<object> GetComponentDetailForRoundJob(RoundsScheduleTaskRequest request, CancellationToken cancellationToken)
+        public Task<List<RoundsScheduleTask>> GetComponentDetailForRoundJob(RoundsScheduleTaskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, RoundsScheduleTaskRequest>("api/v1/VesselAPI/GetComponentDetailForRoundJob", request, cancellationToken);
+            return this.PostAsJSon<List<RoundsScheduleTask>, RoundsScheduleTaskRequest>("api/v1/VesselAPI/GetComponentDetailForRoundJob", request, cancellationToken);
         }
 
         public Task<ComponentSearchResponse> GetComponentHeaderDetails(string componentId, CancellationToken cancellationToken)
@@ -839,9 +839,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<DefaultHomePortResponse>, ComponentPurchaseDetailRequest>("api/v1/VesselAPI/GetComponentPurchaseDetail", request, cancellationToken);
         }
 
-        public Task<object> GetComponentQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ComponentSearchResponse>>> GetComponentQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/VesselAPI/GetComponentQRDetailPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ComponentSearchResponse>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetComponentQRDetailPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<ComponentRotationDetails> GetComponentRotationDetails(object pvrId, CancellationToken cancellationToken)
@@ -1309,9 +1309,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EngineLogbookDocumentResponse>, object>("api/v1/VesselAPI/GetEngineLogbookApprovedDocuments", entity, cancellationToken);
         }
 
-        public Task<List<ControlPermission>> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
+        public Task<EngineLogbookLogDateResponse> GetEngineLogbookByLogDate(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ControlPermission>, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetEngineLogbookByLogDate", request, cancellationToken);
+            return this.PostAsJSon<EngineLogbookLogDateResponse, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetEngineLogbookByLogDate", request, cancellationToken);
         }
 
         public Task<List<ELBReportedTestDetailResponse>> GetEngineLogbookLinkedReportedTest(ELBReportedTestDetailRequest request, CancellationToken cancellationToken)
@@ -1714,9 +1714,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InspectionTypeDetail>("api/v1/VesselAPI/GetInspectionTypeAttributes?inspectionTypeId={0}", cancellationToken, QueryString.Value(inspectionTypeId));
         }
 
-        public Task<object> GetInspectionTypeByName(string name, CancellationToken cancellationToken)
+        public Task<InspectionTypeLookup> GetInspectionTypeByName(string name, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionTypeByName?name={0}", cancellationToken, QueryString.Value(name));
+            return this.Get<InspectionTypeLookup>("api/v1/VesselAPI/GetInspectionTypeByName?name={0}", cancellationToken, QueryString.Value(name));
         }
 
         public Task<List<InspectionTypeDetailResponse>> GetInspectionTypeDetailResponse(InspectionTypeDetailRequest request, CancellationToken cancellationToken)
@@ -1784,9 +1784,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InsuranceType>>("api/v1/VesselAPI/GetInsuranceTypeLookup", cancellationToken);
         }
 
-        public Task<object> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
+        public Task<Task<PagedResponse<List<InventoryDetailResponse>>>> GetInvStockDetailByComponent(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByComponent", request, cancellationToken);
+            return this.PostAsJSon<Task<PagedResponse<List<InventoryDetailResponse>>>, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByComponent", request, cancellationToken);
         }
 
         public Task<object> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
@@ -2784,9 +2784,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, CorePagedRequest<SearchPartRequest>>("api/v1/VesselAPI/GetSpareParts", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSparePartsQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<FindSpareResponse>>> GetSparePartsQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<string>>("api/v1/VesselAPI/GetSparePartsQRDetailPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<FindSpareResponse>>, CorePagedRequest<string>>("api/v1/VesselAPI/GetSparePartsQRDetailPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<List<ComponentCategoryTreeResponse>> GetSparesRequisitionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)

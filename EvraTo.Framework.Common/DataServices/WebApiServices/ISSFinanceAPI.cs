@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/CheckBankFileAvailableforUser
         /// </summary>
-        Task<object> CheckBankFileAvailableforUser(CancellationToken cancellationToken);
+        Task<bool> CheckBankFileAvailableforUser(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/CheckIsParentVesselConsolidated
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers
         /// </summary>
-        Task<object> GetEntSalesLedgerInvCustomers(SalesLedgerInvPagedRequest salesLedgerInvPagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesLedgerInvoiceWithOtherDetailResponse>>> GetEntSalesLedgerInvCustomers(SalesLedgerInvPagedRequest salesLedgerInvPagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices
@@ -341,7 +341,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFRDetailsForVocuher
         /// </summary>
-        Task<FrJournalVesDetRes> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken);
+        Task<FRDetailsForVocuherResponse> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFRVesselsByFrdId
@@ -481,7 +481,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged
         /// </summary>
-        Task<object> GetRNRAndHOBDetailsPaged(RNRAndHOBDetailsPagedRequest rnrHobRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RNRAndHOBDetailsResponse>>> GetRNRAndHOBDetailsPaged(RNRAndHOBDetailsPagedRequest rnrHobRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetRNRAndHOBSummaryPaged

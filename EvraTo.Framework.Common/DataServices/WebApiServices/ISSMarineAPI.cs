@@ -46,6 +46,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.Widget;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -402,7 +403,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail
         /// </summary>
-        Task<object> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselDashboardEngineLogbookDetail
@@ -467,7 +468,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail
         /// </summary>
-        Task<VesselCrewProfileResponse> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken);
+        Task<INavigationContext> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselManagementOfficeHistory

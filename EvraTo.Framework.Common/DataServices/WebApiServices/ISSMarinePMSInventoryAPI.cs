@@ -84,6 +84,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport
         /// </summary>
-        Task<object> ValidateSpareBulkImport(ValidateSpareBulkImportRequest request, CancellationToken cancellationToken);
+        Task<IEnumerable<ValidateSpareBulkImportResponse>> ValidateSpareBulkImport(ValidateSpareBulkImportRequest request, CancellationToken cancellationToken);
     }
 }

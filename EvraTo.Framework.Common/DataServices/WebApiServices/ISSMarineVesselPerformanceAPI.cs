@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/DeleteVesPerformanceTrial
         /// </summary>
-        Task<bool?> DeleteVesPerformanceTrial(object performanceTrialId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesPerformanceTrial(object performanceTrialId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/DeleteVesselPerformance
@@ -77,7 +77,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetPerformanceDetailForEdit
         /// </summary>
-        Task<string> GetPerformanceDetailForEdit(object performanceId, CancellationToken cancellationToken);
+        Task<VesselPerformance> GetPerformanceDetailForEdit(object performanceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetPerformanceTrialDate
@@ -107,7 +107,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial
         /// </summary>
-        Task<UpdateResponse<VesselPerformanceTrial>?> SaveMainEngineTrial(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselPerformanceTrial>> SaveMainEngineTrial(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -140,7 +141,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail
         /// </summary>
-        Task<WorkPlanningDetailResponse> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy
@@ -155,7 +156,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail
         /// </summary>
-        Task<WorkPlanningHeaderDetailResponse> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations

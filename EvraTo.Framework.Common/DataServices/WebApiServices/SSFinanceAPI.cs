@@ -51,9 +51,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<Dictionary<string, List<string>>, ChangeAttributesForSalesRequest>("api/v1/SSFinanceAPI/ChangeConsolidatedVesSalesInvoiceAttribute", request, cancellationToken);
         }
 
-        public Task<object> CheckBankFileAvailableforUser(CancellationToken cancellationToken)
+        public Task<bool> CheckBankFileAvailableforUser(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/CheckBankFileAvailableforUser", cancellationToken);
+            return this.Get<bool>("api/v1/SSFinanceAPI/CheckBankFileAvailableforUser", cancellationToken);
         }
 
         public Task<bool> CheckIsParentVesselConsolidated(object accountingCompanyId, CancellationToken cancellationToken)
@@ -306,9 +306,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<SalesLedgerGroupDetail>>, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerGroup", pagedReq, cancellationToken);
         }
 
-        public Task<object> GetEntSalesLedgerInvCustomers(SalesLedgerInvPagedRequest salesLedgerInvPagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesLedgerInvoiceWithOtherDetailResponse>>> GetEntSalesLedgerInvCustomers(SalesLedgerInvPagedRequest salesLedgerInvPagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers", salesLedgerInvPagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesLedgerInvoiceWithOtherDetailResponse>>, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers", salesLedgerInvPagedRequest, cancellationToken);
         }
 
         public Task<object> GetEntSalesLedgerInvoices(SalesLedgerInvPagedRequest req, CancellationToken cancellationToken)
@@ -346,9 +346,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<FleetMsgResponse>>("api/v1/SSFinanceAPI/GetFMMMessages", cancellationToken);
         }
 
-        public Task<FrJournalVesDetRes> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken)
+        public Task<FRDetailsForVocuherResponse> GetFRDetailsForVocuher(object frmId, CancellationToken cancellationToken)
         {
-            return this.Get<FrJournalVesDetRes>("api/v1/SSFinanceAPI/GetFRDetailsForVocuher?frmId={0}", cancellationToken, QueryString.Value(frmId));
+            return this.Get<FRDetailsForVocuherResponse>("api/v1/SSFinanceAPI/GetFRDetailsForVocuher?frmId={0}", cancellationToken, QueryString.Value(frmId));
         }
 
         public Task<List<FRVesselsByFrdIdResponse>> GetFRVesselsByFrdId(GetFRVesselsByFrdIdRequest request, CancellationToken cancellationToken)
@@ -486,9 +486,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<ParentAccountingCompanyResponse>>, ParentAccountingCompanyRequest>("api/v1/SSFinanceAPI/GetParentAccountingCompany", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetRNRAndHOBDetailsPaged(RNRAndHOBDetailsPagedRequest rnrHobRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RNRAndHOBDetailsResponse>>> GetRNRAndHOBDetailsPaged(RNRAndHOBDetailsPagedRequest rnrHobRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, RNRAndHOBDetailsPagedRequest>("api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged", rnrHobRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RNRAndHOBDetailsResponse>>, RNRAndHOBDetailsPagedRequest>("api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged", rnrHobRequest, cancellationToken);
         }
 
         public Task<object> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken)

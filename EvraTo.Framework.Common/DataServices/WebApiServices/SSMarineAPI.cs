@@ -49,6 +49,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.Widget;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -407,9 +408,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVesselCommunications?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<VesselDashboardEngineLogbookResponse> GetVesselDashboardEngineLogbookDetail(VesselDashboardRequest request, CancellationToken cancellationToken)
@@ -472,9 +473,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<ManagementVesselDetail>, VesselLookupSearchRequest>("api/v1/SSMarineAPI/GetVesselLookupSearch", vesselFilter, cancellationToken);
         }
 
-        public Task<VesselCrewProfileResponse> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<VesselCrewProfileResponse, VesselCrewProfileRequest>("api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail", request, cancellationToken);
+            return this.PostAsJSon<INavigationContext, VesselCrewProfileRequest>("api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail", request, cancellationToken);
         }
 
         public Task<List<VesselManagementOfficeHistoryResponse>> GetVesselManagementOfficeHistory(VesselManagementOfficeHistoryRequest request, CancellationToken cancellationToken)

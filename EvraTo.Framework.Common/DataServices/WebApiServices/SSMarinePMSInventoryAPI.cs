@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSInventoryAPI/SearchSparePartDetail", requestParameters, cancellationToken);
         }
 
-        public Task<object> ValidateSpareBulkImport(ValidateSpareBulkImportRequest request, CancellationToken cancellationToken)
+        public Task<IEnumerable<ValidateSpareBulkImportResponse>> ValidateSpareBulkImport(ValidateSpareBulkImportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ValidateSpareBulkImportRequest>("api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<ValidateSpareBulkImportResponse>, ValidateSpareBulkImportRequest>("api/v1/SSMarinePMSInventoryAPI/ValidateSpareBulkImport", request, cancellationToken);
         }
     }
 }

@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<EngineParameterValidityCheck, ComponentParameterValueRequest>("api/v1/SSMarineVesselPerformanceAPI/CheckSysAreaParamValForTrial", request, cancellationToken);
         }
 
-        public Task<bool?> DeleteVesPerformanceTrial(object performanceTrialId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesPerformanceTrial(object performanceTrialId, CancellationToken cancellationToken)
         {
-            return this.Get<bool?>("api/v1/SSMarineVesselPerformanceAPI/DeleteVesPerformanceTrial?performanceTrialId={0}", cancellationToken, QueryString.Value(performanceTrialId));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineVesselPerformanceAPI/DeleteVesPerformanceTrial?performanceTrialId={0}", cancellationToken, QueryString.Value(performanceTrialId));
         }
 
         public Task<object> DeleteVesselPerformance(string performanceId, CancellationToken cancellationToken)
@@ -82,9 +82,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSMarineVesselPerformanceAPI/GetOilGradeByBrandId?brandId={0}", cancellationToken, QueryString.Value(brandId));
         }
 
-        public Task<string> GetPerformanceDetailForEdit(object performanceId, CancellationToken cancellationToken)
+        public Task<VesselPerformance> GetPerformanceDetailForEdit(object performanceId, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/SSMarineVesselPerformanceAPI/GetPerformanceDetailForEdit?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
+            return this.Get<VesselPerformance>("api/v1/SSMarineVesselPerformanceAPI/GetPerformanceDetailForEdit?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
         public Task<object> GetPerformanceTrialDate(string vesselId, CancellationToken cancellationToken)
@@ -112,9 +112,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselEngineDetailResponse>, ComponentParameterValueRequest>("api/v1/SSMarineVesselPerformanceAPI/GetVesselSystemAreaParamDetl", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselPerformanceTrial>?> SaveMainEngineTrial(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselPerformanceTrial>> SaveMainEngineTrial(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VesselPerformanceTrial>?, object>("api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselPerformanceTrial>, object>("api/v1/SSMarineVesselPerformanceAPI/SaveMainEngineTrial", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -145,9 +146,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<WorkPlanningDashboardResponse>, WorkPlanningDashboardRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDashboardDetails", request, cancellationToken);
         }
 
-        public Task<WorkPlanningDetailResponse> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<INavigationContext>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
         public Task<WorkPlanningDetailResponse> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
@@ -160,9 +161,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<WorkPlanningDetailForWorkOrderResponse, WorkPlanningDetailForWorkOrderRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder", request, cancellationToken);
         }
 
-        public Task<WorkPlanningHeaderDetailResponse> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetWorkPlanningHeaderDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<WorkPlanningHeaderDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<INavigationContext>("api/v1/SSWorkPlanningAPI/GetWorkPlanningHeaderDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
         public Task<List<WorkPlanningLocationDetail>> GetWorkPlanningLocations(CancellationToken cancellationToken)

@@ -1,3 +1,4 @@
+using System;
 namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
 {
     /// <summary>
@@ -63,7 +64,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <summary>
         /// Gets or sets DateOfJoining.
         /// </summary>
-        public object DateOfJoining { get; set; }
+        public DateTime? DateOfJoining { get; set; }
 
         /// <summary>
         /// Gets or sets LineUpId.
@@ -73,17 +74,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <summary>
         /// Gets or sets DepartureDate.
         /// </summary>
-        public object DepartureDate { get; set; }
+        public DateTime? DepartureDate { get; set; }
 
         /// <summary>
         /// Gets or sets LineUpPortId.
         /// </summary>
-        public object LineUpPortId { get; set; }
+        public string LineUpPortId { get; set; }
 
         /// <summary>
         /// Gets or sets LineUpPortName.
         /// </summary>
-        public object LineUpPortName { get; set; }
+        public string LineUpPortName { get; set; }
 
         /// <summary>
         /// Gets or sets ParentId.

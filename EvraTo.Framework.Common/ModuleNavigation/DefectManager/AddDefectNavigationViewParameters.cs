@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Model.Marine;
 namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
 {
     /// <summary>
@@ -143,7 +144,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets AssociationDetail.
         /// </summary>
-        public object AssociationDetail { get; set; }
+        public VesModuleAssociationDetail AssociationDetail { get; set; }
 
         /// <summary>
         /// Gets or sets BreakInPassageEndTime.

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
 {
     /// <summary>
@@ -93,7 +94,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets RequisitionDetail.
         /// </summary>
-        public object RequisitionDetail { get; set; }
+        public VesselOrderSearchResponse RequisitionDetail { get; set; }
 
         /// <summary>
         /// Gets or sets IsForSearchAndLink.

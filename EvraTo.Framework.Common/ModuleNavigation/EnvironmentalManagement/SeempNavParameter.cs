@@ -1,3 +1,5 @@
+using EvraTo.Contracts.DtoClasses;
+using System.Collections.Generic;
 namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
 {
     /// <summary>
@@ -23,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets GraphDetails.
         /// </summary>
-        public object GraphDetails { get; set; }
+        public List<VoyageSummarySeemp> GraphDetails { get; set; }
 
         /// <summary>
         /// Gets or sets SharedObj.

@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.Contracts.DtoClasses;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
 {
@@ -190,7 +191,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Gets or sets SelectedNotification.
         /// </summary>
-        public object SelectedNotification { get; set; }
+        public IncidentNotification SelectedNotification { get; set; }
 
         /// <summary>
         /// Gets or sets IsSeverityFilterAll.

@@ -1,5 +1,8 @@
 using EvraTo.Contracts.Custom.Inspections;
 using System.Collections.Generic;
+using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Model.Marine.InspectionManager;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
 {
     /// <summary>
@@ -100,7 +103,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets Detail.
         /// </summary>
-        public object Detail { get; set; }
+        public InspectionFindingDetail Detail { get; set; }
 
         /// <summary>
         /// Gets or sets CommentSource.
@@ -280,12 +283,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets SeniorCrewList.
         /// </summary>
-        public object SeniorCrewList { get; set; }
+        public List<OnboardSeniorOfficer> SeniorCrewList { get; set; }
 
         /// <summary>
         /// Gets or sets CloudEntityExtensionDetails.
         /// </summary>
-        public object CloudEntityExtensionDetails { get; set; }
+        public List<CloudEntityExtensionDetail> CloudEntityExtensionDetails { get; set; }
 
         /// <summary>
         /// Gets or sets CloudFileName.

@@ -1,3 +1,5 @@
+using EvraTo.Contracts.Custom.LandingForm;
+using System.Collections.Generic;
 namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
 {
     /// <summary>
@@ -23,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <summary>
         /// Gets or sets LandingItems.
         /// </summary>
-        public object LandingItems { get; set; }
+        public List<LandingFormItemDetail> LandingItems { get; set; }
 
         /// <summary>
         /// Gets or sets LandingFormTitle.
@@ -58,7 +60,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <summary>
         /// Gets or sets AddedSpares.
         /// </summary>
-        public object AddedSpares { get; set; }
+        public List<LandingFormItemDetail> AddedSpares { get; set; }
 
         /// <summary>
         /// Gets or sets SearchText.
@@ -148,7 +150,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <summary>
         /// Gets or sets AddedComponents.
         /// </summary>
-        public object AddedComponents { get; set; }
+        public List<LandingFormItemDetail> AddedComponents { get; set; }
 
         /// <summary>
         /// Gets or sets AddedDamagedGoods.
@@ -193,7 +195,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <summary>
         /// Gets or sets ComponentAction.
         /// </summary>
-        public object ComponentAction { get; set; }
+        public ReceiveComponentAction ComponentAction { get; set; }
 
         /// <summary>
         /// Gets or sets ComponentClassCode.

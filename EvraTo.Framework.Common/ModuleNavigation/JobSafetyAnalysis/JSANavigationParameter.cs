@@ -1,3 +1,7 @@
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Model.Marine.JSA;
 namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
 {
     /// <summary>
@@ -28,7 +32,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Gets or sets status.
         /// </summary>
-        public object status { get; set; }
+        public string status { get; set; }
 
         /// <summary>
         /// Gets or sets vesselName.
@@ -83,7 +87,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Gets or sets LinkedAdhocJobPermits.
         /// </summary>
-        public object LinkedAdhocJobPermits { get; set; }
+        public List<LinkedWorkPlanningEPermitResponse> LinkedAdhocJobPermits { get; set; }
 
         /// <summary>
         /// Gets or sets WorkOrderId.
@@ -143,7 +147,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Gets or sets RecommendedPermits.
         /// </summary>
-        public object RecommendedPermits { get; set; }
+        public List<PPMJobParameterMap> RecommendedPermits { get; set; }
 
         /// <summary>
         /// Gets or sets FromDate.
@@ -173,6 +177,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Gets or sets TrackerList.
         /// </summary>
-        public object TrackerList { get; set; }
+        public List<JsaStatusTrackerResponse> TrackerList { get; set; }
     }
 }

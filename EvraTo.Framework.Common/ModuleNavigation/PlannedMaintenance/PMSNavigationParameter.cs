@@ -1,4 +1,10 @@
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using System.Collections.Generic;
+using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
+using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
 {
     /// <summary>
@@ -69,7 +75,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets UserAuthorityDetail.
         /// </summary>
-        public object UserAuthorityDetail { get; set; }
+        public WorkPlanningCurrentUserDetail UserAuthorityDetail { get; set; }
 
         /// <summary>
         /// Gets or sets JobName.
@@ -274,7 +280,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets SpareDetail.
         /// </summary>
-        public object SpareDetail { get; set; }
+        public SearchSparePartRequest SpareDetail { get; set; }
 
         /// <summary>
         /// Gets or sets ComponentRuntimeId.
@@ -344,7 +350,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets MarketPlaceTexts.
         /// </summary>
-        public object MarketPlaceTexts { get; set; }
+        public List<MarketPlaceTextResponse> MarketPlaceTexts { get; set; }
 
         /// <summary>
         /// Gets or sets NewInventoryAddedOrUpdated.
@@ -359,12 +365,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets SelectedCatalogue.
         /// </summary>
-        public object SelectedCatalogue { get; set; }
+        public CatalogueDetailsResponse SelectedCatalogue { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedInventory.
         /// </summary>
-        public object SelectedInventory { get; set; }
+        public VesselInventoryResponse SelectedInventory { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedWorkOrders.
@@ -379,12 +385,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ePermitHierarchyResponse.
         /// </summary>
-        public object ePermitHierarchyResponse { get; set; }
+        public VesselEPermitHierarchyResponse ePermitHierarchyResponse { get; set; }
 
         /// <summary>
         /// Gets or sets ePermitResponse.
         /// </summary>
-        public object ePermitResponse { get; set; }
+        public VesselEPermitResponse ePermitResponse { get; set; }
 
         /// <summary>
         /// Gets or sets ComponentRuntimeHistoryId.
@@ -469,7 +475,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ComponentRequest.
         /// </summary>
-        public object ComponentRequest { get; set; }
+        public CopyComponentRequest ComponentRequest { get; set; }
 
         /// <summary>
         /// Gets or sets DialogQuestion.
@@ -534,7 +540,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets LocationDetails.
         /// </summary>
-        public object LocationDetails { get; set; }
+        public List<VesselInventoryLocation> LocationDetails { get; set; }
 
         /// <summary>
         /// Gets or sets LvdId.
@@ -544,7 +550,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets MappedRelatedJobs.
         /// </summary>
-        public object MappedRelatedJobs { get; set; }
+        public List<COWRelatedJobsDetailResponse> MappedRelatedJobs { get; set; }
 
         /// <summary>
         /// Gets or sets OnCloseOrCancelAction.
@@ -569,7 +575,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets Parameters.
         /// </summary>
-        public object Parameters { get; set; }
+        public List<RoundsJobParameter> Parameters { get; set; }
 
         /// <summary>
         /// Gets or sets PermitName.
@@ -619,7 +625,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets AwatingApprovalDetails.
         /// </summary>
-        public object AwatingApprovalDetails { get; set; }
+        public List<PMSAwatingApprovalDetail> AwatingApprovalDetails { get; set; }
 
         /// <summary>
         /// Gets or sets COWEstCompletionDate.

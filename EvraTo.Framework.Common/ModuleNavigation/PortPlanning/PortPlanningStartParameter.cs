@@ -1,3 +1,4 @@
+using EvraTo.Contracts.Custom.PortPlanning;
 namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
 {
     /// <summary>
@@ -33,7 +34,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         /// <summary>
         /// Gets or sets PortHeaderDetails.
         /// </summary>
-        public object PortHeaderDetails { get; set; }
+        public PortPlanningHeaderDetails PortHeaderDetails { get; set; }
 
         /// <summary>
         /// Gets or sets VesselId.

@@ -1,5 +1,6 @@
 using EvraTo.Contracts.Custom.Vessel;
 using System.Collections.Generic;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
 {
     /// <summary>
@@ -190,7 +191,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Gets or sets Filter.
         /// </summary>
-        public object Filter { get; set; }
+        public VesselPreviewFilter Filter { get; set; }
 
         /// <summary>
         /// Gets or sets HasElevatedAccess.

@@ -1,3 +1,4 @@
+using EvraTo.Contracts.Custom.WorkAndRest;
 namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
 {
     /// <summary>
@@ -8,7 +9,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <summary>
         /// Gets or sets CrewMemberDetail.
         /// </summary>
-        public object CrewMemberDetail { get; set; }
+        public VesselCrewMember CrewMemberDetail { get; set; }
 
         /// <summary>
         /// Gets or sets VesselId.

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.HDM
     public class CopyComponentAcrossCabinRequest
     {
         [DataMember]
-        public List<object> ComponentList { get; set; }
+        public List<HDMComponentStructureResponse> ComponentList { get; set; }
         [DataMember]
         public string SourcePtrId { get; set; }
         [DataMember]

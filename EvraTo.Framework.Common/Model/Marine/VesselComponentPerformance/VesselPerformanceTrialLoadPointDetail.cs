@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
     public class VesselPerformanceTrialLoadPointDetail
     {
         [DataMember]
-        public List<object> VesselPerformanceTrialEngineParameterDetails { get; set; }
+        public List<VesselPerformanceTrialEngineParameterDetail> VesselPerformanceTrialEngineParameterDetails { get; set; }
         [DataMember]
         public string LpdId { get; set; }
         [DataMember]
