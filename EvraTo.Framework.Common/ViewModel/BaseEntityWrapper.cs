@@ -71,6 +71,7 @@ namespace EvraTo.Framework.Common.ViewModel
             _original = Snapshot(entity);
             AddAttributeValidationRules();
             PropertyChanged += OnWrapperPropertyChanged;
+            RunInitialisers(InitType.OnEntityAssignment);
         }
 
         /// <summary>
@@ -98,6 +99,7 @@ namespace EvraTo.Framework.Common.ViewModel
                 _entity = value;
                 _original = Snapshot(value);
                 OnEntityChanged();
+                RunInitialisers(InitType.OnEntityAssignment);
                 RaisePropertyChanged(string.Empty);
             }
         }
@@ -514,6 +516,40 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         #endregion
+
+        /// <summary>
+        /// Runs the methods that the class's <see cref="InitialiserAttribute"/>s name for the given time, once an
+        /// entity is there.
+        /// </summary>
+        /// <param name="initType">The time that has come.</param>
+        private void RunInitialisers(InitType initType)
+        {
+            if (_entity == null)
+            {
+                return;
+            }
+
+            foreach (InitialiserAttribute initialiser in GetType().GetCustomAttributes(typeof(InitialiserAttribute), true))
+            {
+                if (initialiser.InitType != initType)
+                {
+                    continue;
+                }
+
+                MethodInfo method = null;
+                for (var type = GetType(); type != null && method == null; type = type.BaseType)
+                {
+                    method = type.GetMethod(initialiser.MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                }
+
+                if (method == null)
+                {
+                    throw new MissingMethodException(GetType().FullName, initialiser.MethodName);
+                }
+
+                method.Invoke(this, null);
+            }
+        }
 
         private void OnWrapperPropertyChanged(object sender, PropertyChangedEventArgs e)
         {

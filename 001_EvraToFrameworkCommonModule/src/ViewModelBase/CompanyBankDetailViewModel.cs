@@ -4,6 +4,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	using System.Linq.Expressions;
 
 	using EvraTo.Contracts.DtoClasses;
+	using CompanyBankDetailTypes = EvraTo.Contracts.DtoClasses.CompanyBankDetailTypes;
 	using EvraTo.Framework.Common.ViewModel;
 	/// <summary>
 	/// Wraps a CompanyBankDetail for editing. Setters only mark the record dirty when the value

@@ -6,6 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Contracts.DtoClasses;
+    using CrewMedicalHistoryMainTypes = EvraTo.Contracts.DtoClasses.CrewMedicalHistoryMainTypes;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;

@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using EvraTo.Contracts.Custom.Crew;
     using EvraTo.Framework.Common.Services;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.ViewModel;
 
     public partial class CrewMobilisationChecklistQuestionViewModel : BaseEntityWrapper<CrewMobilisationChecklistQuestion>

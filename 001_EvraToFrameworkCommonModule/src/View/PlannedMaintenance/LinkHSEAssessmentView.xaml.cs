@@ -2,11 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using VCommon = EvraTo.Framework.Common.Resources;
 using VHConstant = EvraTo.Framework.Common.Module.Constant;
-using VSConstants = EvraTo.Resource.Constants;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
-using VHApplicationStateHelper = EvraTo.Framework.Common.Module.Helper.ApplicationStateHelper;
 
 namespace EvraTo.Framework.Common.Module.View.PlannedMaintenance
 {

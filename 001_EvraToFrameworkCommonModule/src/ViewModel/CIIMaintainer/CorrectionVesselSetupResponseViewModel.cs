@@ -112,6 +112,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
         /// Four-digit years sort the same as numbers. If the entity or that list is null, the
         /// collection is left as it was.
         /// </summary>
+        /// <summary>
+        /// Runs each time the setup is given an entity (see the class's Initialiser): the yearly rows are built
+        /// from it.
+        /// </summary>
+        private void OnInitiated()
+        {
+            InitialiseVesselReferenceCIIResponseCollection();
+        }
+
         private void InitialiseVesselReferenceCIIResponseCollection()
         {
             if (this.Entity != null && this.Entity.AllYearRequiredCII != null)

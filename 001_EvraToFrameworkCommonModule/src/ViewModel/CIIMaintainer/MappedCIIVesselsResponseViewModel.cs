@@ -153,6 +153,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
         /// A negative count would still enable navigation, because only zero disables it. The
         /// command's CanExecute state is re-evaluated only when the framework queries it again.
         /// </summary>
+        /// <summary>
+        /// Runs each time the row is given an entity (see the class's Initialiser): the mapped activities count
+        /// may have changed, so the command is told to query CanExecute again.
+        /// </summary>
+        private void OnInitiated()
+        {
+            _openMappedActivities?.RaiseCanExecuteChanged();
+        }
+
         private bool CanNavigateToMappedActivities()
         {
             return this.MappedActivitiesCount != 0;

@@ -271,6 +271,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
             base.OnIsDirtyChanged();
         }
 
+
+        /// <summary>
+        /// Runs each time the row is given an entity (see the class's Initialiser): the CalculatedCII rules.
+        /// </summary>
+        private void OnInitiated()
+        {
+            AddValidations();
+        }
         
         /// <summary>
         /// All rules sit on CalculatedCII and the first failing rule wins. The order is: null, then

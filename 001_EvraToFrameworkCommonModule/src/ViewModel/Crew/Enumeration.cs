@@ -1,10 +1,21 @@
 namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {
     /// <summary>
-    /// Holds no members.
+    /// Crew enumerations that callers reach with a using static of this class.
     /// </summary>
     public class Enumeration
     {
         public Enumeration() { }
+
+        /// <summary>
+        /// The sub type of a bank or payment detail, sent as its SubTypeId. The code does not show
+        /// the keys, so none is declared here.
+        /// </summary>
+        public enum SubTypeCode
+        {
+            PaymentCard,
+            SalaryAccount,
+            MICQ,
+        }
     }
 }

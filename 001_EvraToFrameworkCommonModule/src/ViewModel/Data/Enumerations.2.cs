@@ -166,6 +166,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           RelieverReport
       }
       /// <summary>
+      /// The data type of a crew mobilisation checklist answer, compared with the question's
+      /// AnswerDataType number. The code does not show the numbers, so they follow declaration
+      /// order.
+      /// </summary>
+      public enum AnswerDataTypes
+      {
+          Boolean,
+          Text,
+          Date,
+          Number,
+      }
+      /// <summary>
+      /// The group a scanned crew document is filed under. The code does not show the group keys,
+      /// so each key is the member's own name.
+      /// </summary>
+      public enum CrewDocumentScannedGroup
+      {
+          Attachment,
+          Document,
+          Others,
+          Appraisal,
+          Medicals,
+          Notes,
+          PersonalDetails,
+          Sea,
+          Service,
+      }
+      /// <summary>
       /// KeyValue codes are unique within this enum, but most use one prefix and two,
       /// CrewContractDetails and CRWWaiver, use another. Name mixes display text with table-style
       /// identifiers, so it cannot be relied on as either. The members carry no explicit numbers,

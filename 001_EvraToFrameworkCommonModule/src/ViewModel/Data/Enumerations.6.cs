@@ -392,6 +392,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// The stored answer of an office HazOcc questionnaire question, the same numbers the vessel
+        /// questionnaire writes: 1 Yes, 2 No, 3 Not applicable. A direct-cause checkbox stores 1 when
+        /// checked, so it reads as Yes.
+        /// </summary>
+        public enum OfficeHazOccAnswer
+        {
+            Yes = 1,
+            No = 2,
+            NotApplicable = 3,
+        }
+
+        /// <summary>
         /// These four keys are the same as the matching members of OfficeHazOccTypeCodes, but the
         /// numbers differ. For example, NearMiss is 3 here and NM is 4 there. Converting between
         /// the two enums must go through the key, since casting the integer gives the wrong member.

@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts;
-using HazOccQuestionnaireResponse = EvraTo.Contracts.Custom.HazardousOccurrences.HazOccQuestionnaireResponse;
+using HazOccQuestionnaireResponse = EvraTo.Framework.Common.Model.Marine.OfficeHazOcc.OfficeHazOccQuestionnaireResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
 {
