@@ -35,9 +35,9 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CatSerial { get; set; }
         [DataMember]
-        public string Ppmmaker { get; set; }
+        public CatalogueHeaderDetailTypes.Ppmmaker Ppmmaker { get; set; }
         [DataMember]
-        public string PTOMCategory { get; set; }
+        public CatalogueHeaderDetailTypes.PTOMCategory PTOMCategory { get; set; }
         [DataMember]
         public string Currency { get; set; }
         [DataMember]

@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ActionId { get; set; }
         [DataMember]
-        public Inspection Inspection { get; set; }
+        public FindingActionSummaryTypes.Inspection Inspection { get; set; }
         [DataMember]
         public string InspectionId { get; set; }
         [DataMember]

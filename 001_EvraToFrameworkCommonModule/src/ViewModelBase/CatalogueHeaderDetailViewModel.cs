@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
+using CatalogueHeaderDetailTypes = EvraTo.Contracts.DtoClasses.CatalogueHeaderDetailTypes;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 

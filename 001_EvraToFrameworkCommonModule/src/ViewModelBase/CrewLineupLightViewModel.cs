@@ -4,6 +4,7 @@ using System.Linq;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.DtoClasses;
+using CrewLineupLightTypes = EvraTo.Contracts.DtoClasses.CrewLineupLightTypes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
+using FindingActionSummaryTypes = EvraTo.Contracts.DtoClasses.FindingActionSummaryTypes;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

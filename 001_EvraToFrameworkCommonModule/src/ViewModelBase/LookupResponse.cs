@@ -768,6 +768,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <seealso cref="BaseEntityWrapper{T}" />
 	public class InvoiceOrderDetailsViewModel : BaseEntityWrapper<InvoiceOrderDetails>
 	{ 
+		public InvoiceOrderDetailsViewModel(InvoiceOrderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 		/// <summary>  Gets or sets the entity AccountingCompanyId. </summary> 
 		public string AccountingCompanyId
 		{

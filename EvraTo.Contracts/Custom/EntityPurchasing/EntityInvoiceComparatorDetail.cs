@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public decimal? OrderGoodsServiceAmount { get; set; }
         [DataMember]
-        public List<object> WarningList { get; set; }
+        public List<EntityComparatorWarning> WarningList { get; set; }
         [DataMember]
         public string EicId { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
     public class EntityOrderInvoiceComparatorDetail
     {
         [DataMember]
-        public List<object> ComparatorWarningDetails { get; set; }
+        public List<EntityComparatorWarning> ComparatorWarningDetails { get; set; }
         [DataMember]
         public int? InvoiceStatus { get; set; }
         [DataMember]

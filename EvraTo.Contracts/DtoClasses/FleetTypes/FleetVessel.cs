@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.DtoClasses.FleetTypes
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
-        public global::EvraTo.Contracts.DtoClasses.Vessel Vessel { get; set; }
+        public FleetVesselTypes.Vessel Vessel { get; set; }
         [DataMember]
         public string FltId { get; set; }
         [DataMember]

@@ -7,6 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewComparatorInvoice
     using System.Threading;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
+    using EvraTo.Contracts.Custom.Accounts;
     using EvraTo.Contracts.Custom.Common;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.DocumentAPI;

@@ -26,6 +26,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         PositionAccount = 12,
         Profit = 13,
         TradeDebtor = 14,
+        Revenue = 15,
 
     }
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member

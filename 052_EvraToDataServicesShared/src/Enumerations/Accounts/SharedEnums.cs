@@ -245,6 +245,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Unapproved = 69,
         WaitingApproval = 70,
         WaitingForApproval = 71,
+        ReceivedInvoice = 72,
     }
     /// <summary>
     /// Each category pairs a grouping label in KeyValue with a LiveKeyValue that matches a KeyValue

@@ -66,6 +66,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         RequiredRelief = 21,
         WaitingForVessel = 22,
         Reliever = 23,
+        BERTH_EXPIRED = 24,
     }
 
 }

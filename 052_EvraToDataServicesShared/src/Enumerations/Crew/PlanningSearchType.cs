@@ -36,5 +36,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         ShortMatch = 12,
         Substitute = 13,
         Supplementary = 14,
+        InOffice = 15,
+        Onboard = 16,
+        Internet = 17,
     }
 }

@@ -108,5 +108,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Years,
         MonthJob,
         WeekJob,
+        Date,
     }
 }

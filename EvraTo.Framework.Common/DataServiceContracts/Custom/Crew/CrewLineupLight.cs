@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
         [DataMember]
         public string PortName { get; set; }
         [DataMember]
-        public string UserDetail { get; set; }
+        public EvraTo.Contracts.DtoClasses.CrewLineupLightTypes.UserDetail UserDetail { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
