@@ -194,6 +194,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
+        /// Wraps a loaded header.
+        /// </summary>
+        public ChartMasterHeaderMainViewModel(ChartMasterHeaderMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// The parameter order here (context, then entity) is the reverse of the detail wrapper's.
         /// Starting at None means the first real selection always counts as a change.
         /// </summary>

@@ -190,6 +190,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isEditItem;
 
         #endregion
+        public ClientChartMapLinkMainViewModel(ClientChartMapLinkMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Chains to the base wrapper first, so Entity and NavigationContext are set before the
         /// lookups are built. Both lookups are limited to the given chart type and accept posting

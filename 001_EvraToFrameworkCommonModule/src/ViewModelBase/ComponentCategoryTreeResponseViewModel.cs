@@ -114,6 +114,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _isParentSystemArea;
 
 		private bool _isChildSystemArea;
+		private bool _canAddComponent;
 
 		private bool _isTopLevelSystemArea;
 
@@ -2093,6 +2094,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
+		/// A component can be added only to a system area that has no system area below it: a
+		/// component node, the vessel root, or an area whose loaded children include an area
+		/// cannot take one.
+		/// </summary>
+		private void CheckIsHdmChildSystemArea()
+		{
+			var isSystemArea = IsChildSystemArea || IsTopLevelSystemArea || IsParentSystemArea;
+			CanAddComponent = isSystemArea
+				&& (ChildCategoryComponent == null || ChildCategoryComponent.All(child => child.IsComponent || child.IsLastComponent));
+		}
+
+		/// <summary>
 		/// The null check makes raising safe when no listener is attached.
 		/// </summary>
 		private void RaiseOnChildCategoryComponentLoaded()
@@ -2283,6 +2296,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isComponentView = value;
                 RaisePropertyChanged(() => IsComponentView);
+            }
+        }
+
+        public bool CanAddComponent
+        {
+            get { return _canAddComponent; }
+            set
+            {
+                _canAddComponent = value;
+                RaisePropertyChanged(() => CanAddComponent);
             }
         }
 

@@ -18,6 +18,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructors
+        public ComponentRunTimeDetailViewModel(ComponentRunTimeDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// A record counts as an initial reading only when it has no PprId and is not being copied
         /// from another maintenance.

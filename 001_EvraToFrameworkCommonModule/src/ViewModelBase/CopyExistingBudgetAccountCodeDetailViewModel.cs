@@ -238,6 +238,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region constructor
 
+        public CopyExistingBudgetAccountCodeDetailViewModel(CopyExistingBudgetAccountCodeDetail entity, StandardServices.INavigationContext context, bool isStartMarkingDirty)  // LOAD
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public CopyExistingBudgetAccountCodeDetailViewModel(CopyExistingBudgetAccountCodeDetail entity, StandardServices.INavigationContext context, Action<object> onBudgetAmountChanged, Action onChildBudgetAmountChanged) // LOAD
             : this(entity, context, false)
         {

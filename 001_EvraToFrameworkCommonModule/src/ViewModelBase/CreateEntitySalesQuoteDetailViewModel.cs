@@ -299,6 +299,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _isCopy;
 		private bool _isCopyNote;
 
+		public CreateEntitySalesQuoteDetailViewModel(CreateEntitySalesQuoteDetail entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
 		/// <summary>
 		/// Validations are registered before any property is loaded. The token is renewed before
 		/// the currency fetch, so the fetch and the later calls that read the current token share

@@ -727,6 +727,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#region  # Constructor[s].
 
+		public CrewAccountsPayableInvoiceViewModel(CrewAccountsPayableInvoice entity, INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 		/// <summary>
 		/// Chains to the base entity constructor first, so Entity and NavigationContext are set
 		/// before this body runs.

@@ -34,6 +34,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        public CrewAwaitingAcceptanceDetailsViewModel(CrewAwaitingAcceptanceDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="CrewAwaitingAcceptanceDetailsViewModel"/> class.
         /// </summary>

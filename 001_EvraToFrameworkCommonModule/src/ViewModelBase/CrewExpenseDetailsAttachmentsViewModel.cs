@@ -63,6 +63,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
+        public CrewExpenseDetailsAttachmentsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Chains to a constructor taking only the context, which must create the entity before the
         /// properties below are set, since every setter ignores writes when Entity is null.

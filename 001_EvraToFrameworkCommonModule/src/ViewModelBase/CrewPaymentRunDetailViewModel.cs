@@ -586,6 +586,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         #region Constructor
 
+        public CrewPaymentRunDetailViewModel(CrewPaymentRunDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Chains to the two-argument constructor first, so Entity and the base state exist before
         /// the callout and the permission are set up.

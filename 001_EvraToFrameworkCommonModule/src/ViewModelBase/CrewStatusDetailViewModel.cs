@@ -74,6 +74,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.OnInitialised();
         }
 
+        public CrewStatusDetailViewModel(CrewStatusDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public CrewStatusDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new CrewStatusDetail(), context, true, isStartMarkingDirty, true)
         {

@@ -644,6 +644,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Ctor & Inits
 
         /// <summary>
+        /// A wrapper over a new entity with no navigation context, e.g. to name the type in a message.
+        /// </summary>
+        public CrewTravelDetailMainViewModel()
+        {
+        }
+
+        /// <summary>
         /// The wrapper always starts from a new entity, so initialisation works from that entity's
         /// defaults.
         /// </summary>

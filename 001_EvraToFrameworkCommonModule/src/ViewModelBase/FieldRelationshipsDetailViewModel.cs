@@ -223,6 +223,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region constructor
+        public FieldRelationshipsDetailViewModel(FieldRelationshipsDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Chains to the base constructor first, so Entity is in place before the selected table is
         /// looked up from it.

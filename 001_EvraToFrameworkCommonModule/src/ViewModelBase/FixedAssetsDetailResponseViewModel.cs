@@ -577,6 +577,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool IsCreditAmount { get { return (Entity != null && Entity.CreditAmount.HasValue) ? (Entity.CreditAmount > 0) : false; } }
 
+        /// <summary>
+        /// Wraps a loaded record.
+        /// </summary>
+        public FixedAssetsDetailResponseViewModel(FixedAssetsDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public FixedAssetsDetailResponseViewModel(INavigationContext context, FixedAssetsDetailResponse entity) : this(entity, context, false)
         {
             // Status holds a key value that EnumsHelper maps back to an enum member name before

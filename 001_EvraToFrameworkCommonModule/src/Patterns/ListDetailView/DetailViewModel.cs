@@ -20,6 +20,21 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
     public abstract partial class DetailViewModel : BaseViewModel, INavigationChild
     {
         /// <summary>
+        /// Creates a detail view model with no navigation context.
+        /// </summary>
+        protected DetailViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Creates a detail view model in the given navigation context.
+        /// </summary>
+        protected DetailViewModel(INavigationContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>
         /// The child collection built at once; null when the detail builds it asynchronously.
         /// </summary>
         protected virtual INavigationChildCollection InitialiseItems()

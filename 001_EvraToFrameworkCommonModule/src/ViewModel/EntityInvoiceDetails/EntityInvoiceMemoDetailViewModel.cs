@@ -34,6 +34,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
             }
         }
 
+        /// <summary>
+        /// Whether the detail pane starts visible is decided by the caller.
+        /// </summary>
+        public EntityInvoiceMemoDetailViewModel(INavigationContext context, bool isDetailVisible)
+            : base(context)
+        {
+            IsVisible = isDetailVisible;
+        }
+
         public EntityInvoiceMemoDetailViewModel()
         {
             if (IsInDesignMode)

@@ -280,6 +280,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary {
 		#endregion
 			
 		#region Constructors
+		public MOCLibraryTaskDocumentChecklistResponseViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
 			/// <summary>
 			/// With a fresh empty entity, every wrapper property reads null or false until values
 			/// are assigned.

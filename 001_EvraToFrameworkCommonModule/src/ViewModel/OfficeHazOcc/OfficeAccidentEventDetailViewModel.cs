@@ -501,6 +501,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         #endregion
 
         #region Constructors
+        public OfficeAccidentEventDetailViewModel(OfficeAccidentEventDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Starts from a new empty entity, so every wrapped property has a backing object and its
         /// setter applies.

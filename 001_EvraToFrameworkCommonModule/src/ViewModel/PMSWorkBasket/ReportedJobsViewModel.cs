@@ -87,6 +87,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             }
         }
         #endregion
+        public ReportedJobsViewModel(ReportedJobs entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
         public ReportedJobsViewModel(ReportedJobs entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();

@@ -18,6 +18,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
                 Set(() => MemoDetail, ref _memoDetail, value);
             }
         }
+        /// <summary>
+        /// Whether the detail pane starts visible is decided by the caller.
+        /// </summary>
+        public PFARInvoiceMemoDetailViewModel(INavigationContext context, bool isDetailVisible)
+            : base(context)
+        {
+            IsVisible = isDetailVisible;
+        }
+
         public PFARInvoiceMemoDetailViewModel()
         {
             if (IsInDesignMode)

@@ -312,6 +312,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         /// <summary>
+        /// Wraps a loaded entity.
+        /// </summary>
+        public LinkedWorkPlanningHseResponseViewModel(LinkedWorkPlanningHseResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Use this constructor when edits must come back: it keeps the work plan id and the
         /// callback passed to the assessment screen, and listens for the edited assessment under a
         /// token unique to this wrapper's ID.

@@ -603,6 +603,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         /// <summary>
+        /// Wraps a loaded entity; the name and validations are built from it.
+        /// </summary>
+        public WorkPlanningCrewListResponseViewModel(WorkPlanningCrewListResponse entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Wraps a fresh, empty entity that marks changes dirty from the start.
+        /// </summary>
+        public WorkPlanningCrewListResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        /// <summary>
         /// Chains to the constructor taking an entity, so the name and validations are built before
         /// the PIN flag and dates below are set. The PIN flag is therefore still false if anything
         /// in that constructor changes attendance.

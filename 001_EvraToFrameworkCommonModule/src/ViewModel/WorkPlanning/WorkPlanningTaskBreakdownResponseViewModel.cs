@@ -403,6 +403,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         /// <summary>
+        /// Wraps a loaded entity; the derived fields are computed from it.
+        /// </summary>
+        public WorkPlanningTaskBreakdownResponseViewModel(WorkPlanningTaskBreakdownResponse entity, INavigationContext context) :
+            base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// CrewLookup is created only by this constructor; with the other constructor it stays
         /// null, and SelectedCrew skips updating the lookup.
         /// </summary>

@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FleetMessageMaintainer
 {
     public partial class FleetMaintainerDetailsViewModel : BaseEntityWrapper<FleetMaintainerDetails>
     {
+        public FleetMaintainerDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new FleetMaintainerDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
 
 
         #region Data Members
