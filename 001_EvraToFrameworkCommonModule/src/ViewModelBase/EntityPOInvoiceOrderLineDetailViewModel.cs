@@ -969,7 +969,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// A supplied list that is non-empty is used as is. Otherwise the list is fetched for the
         /// accounting company. If the fetch is cancelled or returns nothing, the list is blanked.
         /// </summary>
-        public async Task SetTaxCodeList(List<Lookup> taxCodeParam, bool setSelectedItem)
+        public async Task SetTaxCodeList(List<Lookup> taxCodeParam, bool setSelectedItem = false)
         {
             IsForTax = true;
             if (taxCodeParam != null && taxCodeParam.Any())

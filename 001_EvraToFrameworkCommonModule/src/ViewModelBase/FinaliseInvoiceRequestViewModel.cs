@@ -213,6 +213,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#region ReceivedAmount
 
 		partial void OnReceivedAmountChanged();
+		partial void BeforeReceivedAmountChanging(ref decimal? value);
 		
 		/// <summary>
 		/// Gets or sets the value of the field ReceivedAmount.
@@ -298,6 +299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#region BankCharges
 
 		partial void OnBankChargesChanged();
+		partial void BeforeBankChargesChanging(ref decimal? value);
 		
 		/// <summary>
 		/// Gets or sets the value of the field BankCharges.
@@ -603,6 +605,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#region WithholdingTax
 
 		partial void OnWithholdingTaxChanged();
+		partial void BeforeWithholdingTaxChanging(ref decimal? value);
 		
 		/// <summary>
 		/// Gets or sets the value of the field WithholdingTax.

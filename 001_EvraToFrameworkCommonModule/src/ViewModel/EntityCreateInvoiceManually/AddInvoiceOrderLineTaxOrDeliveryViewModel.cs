@@ -112,6 +112,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             Title = _poAccType == InvoicePOAccountType.Tax ? "Add Tax" : "Add Delivery";
         }
 
+        private bool CanAddLineDetail()
+        {
+            return !IsBusy && LineDetail != null;
+        }
+
         private void AddLineDetail()
         {
             if (_poAccType == InvoicePOAccountType.Delivery)

@@ -866,6 +866,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
                 !OrderLines.Any(x => x.POAccType == InvoicePOAccountType.Delivery.GetKeyValue());
         }
 
+        private void AddTax()
+        {
+            NavigateTaxDeliveryDialogView(InvoicePOAccountType.Tax);
+        }
+
+        private void AddDelivery()
+        {
+            NavigateTaxDeliveryDialogView(InvoicePOAccountType.Delivery);
+        }
+
         private void NavigateTaxDeliveryDialogView(InvoicePOAccountType accountType)
         {
             Dictionary<string, object> parameters = new Dictionary<string, object>
@@ -1056,6 +1066,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
 
             // The saved total is the header amount the user entered, not the sum of the lines.
             InvoiceDetails.TotalAmount = InvoiceDetails.TotalInvoiceHeaderAmount;
+        }
+
+        private void OpenFile()
+        {
+            OpenFileWithDrag(false);
+        }
+
+        private void OpenFileWithDrag(bool isDrag)
+        {
+            OpenFileAsync(false, isDrag);
         }
 
         private void OpenFileAsync(bool isFetchDocument, bool isDrop)

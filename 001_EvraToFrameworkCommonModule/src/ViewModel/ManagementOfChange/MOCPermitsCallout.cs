@@ -26,6 +26,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         private bool _isVesselConfigEPermitChecked;
         private string _vesselId;
 
+        /// <summary>
+        /// The callout of the permits of one task detail.
+        /// </summary>
+        public MOCPermitsCallout(EvraTo.Framework.Common.Services.INavigationContext context, string mtdId)
+            : base(context)
+        {
+            _mtdId = mtdId;
+        }
+
         public SpecialisedObservableCollection<MOCTaskPermitViewModel> TaskPermits
         {
             get => _taskPermits;
@@ -62,6 +71,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
                 // task is discarded.
                 _ = OpenPermitsAsync();
             }
+        }
+
+        /// <summary>
+        /// Permits can be opened only for a saved task detail, one that has its id.
+        /// </summary>
+        private bool CanOpenPermits()
+        {
+            return !string.IsNullOrWhiteSpace(_mtdId);
         }
 
         private async System.Threading.Tasks.Task OpenPermitsAsync()

@@ -248,6 +248,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
             UserList.SelectedItem = null;
         }
 
+        /// <summary>
+        /// A search needs the user list, built once Refresh has the navigation parameter, and some
+        /// text to search for; the command is queried again whenever SearchText changes.
+        /// </summary>
+        private bool CanSearch()
+        {
+            return UserList != null && !string.IsNullOrWhiteSpace(SearchText);
+        }
+
         private void Search()
         {
 

@@ -162,6 +162,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
             UpdateChecklistCount();
         }
 
+        bool CanAddCheckList() {
+            return !IsBusy && !IsInEditMode;
+        }
+
+        /// <summary>
+        /// Editing opens the checklist dialog over the items there are, so it needs one that is not deleted.
+        /// </summary>
+        bool CanEdit() {
+            return !IsBusy && !IsInEditMode && Items != null && Items.Any(item => !item.IsDeleted);
+        }
+
         void AddCheckList() {
             VMService.ModuleNavigationService.MarineMaintenance.NavigateMOCLChecklistDialogView(NavigationContext, GetCheckListParameters());
         }

@@ -1299,6 +1299,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
         }
         private MOCLCheckListEditableCollection _checkList;
 
+        public bool IsInitialized { get; private set; }
+
         public bool IsPermitsVisible
         {
             get
@@ -1501,6 +1503,48 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
         private bool CanEditPermit()
         {
             return _selectedPermit != null;
+        }
+
+        /// <summary>
+        /// The library task has one link panel, the permits; a link type shows it or hides it.
+        /// </summary>
+        private void ToggleLinks( TaskLinkType linkType )
+        {
+            IsPermitsVisible = linkType == TaskLinkType.Permits;
+
+            // Link and Unlink depend on the panel shown, so both are queried again.
+            RaiseCommandChanges();
+        }
+
+        private bool CanLink()
+        {
+            return IsPermitsVisible;
+        }
+
+        private void Link()
+        {
+            if ( IsPermitsVisible )
+            {
+                LinkPermit();
+            }
+        }
+
+        private string GetConfirmationContent()
+        {
+            if ( IsPermitsVisible )
+            {
+                return "Are you sure you want to unlink selected permit?";
+            }
+
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Permits are stored only for a saved task without pending edits (see OpenPermits).
+        /// </summary>
+        private bool CanOpenPermits()
+        {
+            return !string.IsNullOrWhiteSpace( MtdId ) && !IsDirty;
         }
 
         private void EditPermit()
@@ -2020,6 +2064,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChangeLibrary
             base.Cleanup();
         }
         #endregion Methods
+        partial void OnTaskBreakDownDetailInitialised();
         partial void OnMtdIdChanging(ref string value);
         partial void OnMtdIdChanged();
         partial void OnModIdChanging(ref string value);

@@ -825,7 +825,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                     // control can show it as selected.
                     hazOccLookup.SelectedItem = new BaseScrollItem<hazOccLookupWrapper>()
                     {
-                        Entity = new hazOccLookupWrapper() { Entity = inc }
+                        Entity = new hazOccLookupWrapper(inc)
                     };
                 }
             }

@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         #endregion
 
         #region Public Properties
-        public string SearchText { get => _searchText; private set => _searchText = value; }
-        public Lookup SelectedDepartment => _selectedDepartment;
-        public Lookup SelectedDepartmentLookup => _selectedDepartmentLookup;
+        public string SearchText { get => _searchText; set => _searchText = value; }
+        public Lookup SelectedDepartment { get => _selectedDepartment; set => _selectedDepartment = value; }
+        public Lookup SelectedDepartmentLookup { get => _selectedDepartmentLookup; set => _selectedDepartmentLookup = value; }
         public bool IsAlreadySelected { get => _isAlreadySelected; }
         #endregion
 
