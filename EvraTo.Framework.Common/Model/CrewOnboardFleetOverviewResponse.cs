@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Model
         [DataMember]
         public List<object> TotalDeductions { get; set; }
         [DataMember]
-        public List<object> TotalEarnings { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.OnboardCrewing.AccountTransactionAmountOverview> TotalEarnings { get; set; }
         [DataMember]
         public CashAccountOverview TotalSpending { get; set; }
         [DataMember]

@@ -59,6 +59,6 @@ namespace EvraTo.Contracts.Custom.Catalogue
         [DataMember]
         public string ShelfLifeUnitDescription { get; set; }
         [DataMember]
-        public List<object> ChildItems { get; set; }
+        public List<CatalogItemSectionDetail> ChildItems { get; set; }
     }
 }

@@ -19,6 +19,6 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public bool IsCombindExpDetDeleted { get; set; }
         [DataMember]
-        public List<object> CrewRankCombinedExperienceMappingList { get; set; }
+        public List<CrewRankCombinedExperienceMapping> CrewRankCombinedExperienceMappingList { get; set; }
     }
 }

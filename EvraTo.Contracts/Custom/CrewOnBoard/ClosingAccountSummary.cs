@@ -22,6 +22,6 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         [DataMember]
         public bool IsCompleted { get; set; }
         [DataMember]
-        public List<object> SummaryDetails { get; set; }
+        public List<OBCrewAccountTransactionDetail> SummaryDetails { get; set; }
     }
 }

@@ -124,6 +124,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string CmtTaskDescription { get; set; }
         [DataMember]
-        public List<object> WorkOrderRankHourDetails { get; set; }
+        public List<WorkOrderRank> WorkOrderRankHourDetails { get; set; }
     }
 }

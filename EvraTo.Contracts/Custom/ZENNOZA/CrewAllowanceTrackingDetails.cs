@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.ZENNOZA
     public class CrewAllowanceTrackingDetails
     {
         [DataMember]
-        public List<object> PayscaleDays { get; set; }
+        public List<CrewAllowanceTrackerPayscaleDays> PayscaleDays { get; set; }
         [DataMember]
         public List<CrewAllowanceTrackerPayscaleColumns> DynamicColumns { get; set; }
         [DataMember]

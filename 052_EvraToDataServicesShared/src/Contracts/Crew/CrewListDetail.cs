@@ -485,7 +485,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Crew
         [DataMember]
         public bool IsRelieverNotRequired { get; set; }
         [DataMember]
-        public List<object> BerthNationalityMappingList { get; set; }
+        public List<CRWBerthNationalityMapping> BerthNationalityMappingList { get; set; }
         [DataMember]
         public string GetClone { get; set; }
     }

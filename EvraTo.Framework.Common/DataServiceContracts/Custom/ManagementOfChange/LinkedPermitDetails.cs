@@ -9,6 +9,6 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.ManagementOfChange
         [DataMember]
         public string SourceId { get; set; }
         [DataMember]
-        public List<object> EPermits { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesselEPermit.LinkedEPermitDetailResponse> EPermits { get; set; }
     }
 }

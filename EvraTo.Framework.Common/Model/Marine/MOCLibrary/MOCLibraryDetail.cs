@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.MOCLibrary
     public class MOCLibraryDetail
     {
         [DataMember]
-        public List<object> AttributeDetail { get; set; }
+        public List<MOCLibraryAttributeDetailResponse> AttributeDetail { get; set; }
         [DataMember]
         public string ApplicableForId { get; set; }
         [DataMember]

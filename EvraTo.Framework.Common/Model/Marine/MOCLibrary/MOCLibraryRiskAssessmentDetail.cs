@@ -48,6 +48,6 @@ namespace EvraTo.Framework.Common.Model.Marine.MOCLibrary
         [DataMember]
         public string StatusId { get; set; }
         [DataMember]
-        public List<object> HazardList { get; set; }
+        public List<MOCLibraryHazardDetailResponse> HazardList { get; set; }
     }
 }

@@ -56,6 +56,6 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
         [DataMember]
         public bool HasVesselLeftManagement { get; set; }
         [DataMember]
-        public List<object> OpenAccidentDetails { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.HazOcc.HazoccDashboardCountDetail> OpenAccidentDetails { get; set; }
     }
 }

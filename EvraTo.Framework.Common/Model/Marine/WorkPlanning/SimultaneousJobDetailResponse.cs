@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string JobTypeId { get; set; }
         [DataMember]
-        public List<object> LinkedEPermitDetails { get; set; }
+        public List<LinkedWorkPlanningEPermitResponse> LinkedEPermitDetails { get; set; }
         [DataMember]
         public string LinkedJsaStatusId { get; set; }
         [DataMember]

@@ -240,8 +240,8 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public bool? IsPreviouslyWorkStopped { get; set; }
         [DataMember]
-        public List<object> LinkedEPermitDetails { get; set; }
+        public List<LinkedWorkPlanningEPermitResponse> LinkedEPermitDetails { get; set; }
         [DataMember]
-        public List<object> AwaitingAuthorityApprovalDetails { get; set; }
+        public List<WorkPlanningApprovalDetailResponse> AwaitingAuthorityApprovalDetails { get; set; }
     }
 }
