@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -17,7 +18,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string InvoiceScheduleId { get; set; }
         [DataMember]
-        public string CopyType { get; set; }
+        public ScheduleGroupType CopyType { get; set; }
         [DataMember]
         public List<CreateScheduleChildInvoiceDetail> ChildInvoices { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.Contracts.Custom.Crew
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Crew
     public class CrewDebriefingQuestion
     {
         [DataMember]
-        public string AnswerDataType { get; set; }
+        public CrewDebriefingAnswerType AnswerDataType { get; set; }
         [DataMember]
         public string DbqId { get; set; }
         [DataMember]
@@ -18,6 +19,6 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string Question { get; set; }
         [DataMember]
-        public string QuestionType { get; set; }
+        public CrewDebriefingQuestionType QuestionType { get; set; }
     }
 }

@@ -2,8 +2,7 @@ using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Crew
 {
-    [DataContract]
-    public class CrewDebriefingQuestionType
+    public enum CrewDebriefingQuestionType
     {
     }
 }

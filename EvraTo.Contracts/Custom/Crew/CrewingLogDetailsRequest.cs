@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.Contracts.Custom.Crew
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Crew
     public class CrewingLogDetailsRequest
     {
         [DataMember]
-        public string DetailsType_FkMatchType { get; set; }
+        public CrewingLogDetailsType DetailsType_FkMatchType { get; set; }
         [DataMember]
         public string Fk_MatchId { get; set; }
     }

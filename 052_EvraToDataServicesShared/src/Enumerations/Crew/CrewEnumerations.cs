@@ -460,6 +460,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         inservice = 197,
         released = 198,
         servicecomplete = 199,
+        PlannedinActive = 200,
+        PlannedinSTS = 201,
+        PlannedinApproval = 202,
     }
     
     /// <summary>

@@ -67,6 +67,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         WaitingForVessel = 22,
         Reliever = 23,
         BERTH_EXPIRED = 24,
+        Upcoming = 25,
     }
 
 }
