@@ -1263,6 +1263,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The document number rules by document type: each attribute names a document id and holds
+        /// a JSON list of <see cref="Crew.RegexValidationRuleForCrewDetails"/> in its description.
+        /// </summary>
+        public List<TableAttribute> RegexValidationRuleForCrewDetails { get; set; }
+
         public CrewDocumentStatus SelectedDocStatus
         {
             get { return _selectedDocStatus; }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Crew
@@ -6,6 +7,8 @@ namespace EvraTo.Contracts.Custom.Crew
     [DataContract]
     public class CrewCentralisedRequestDetail
     {
+        [DataMember]
+        public List<SaveCrewMemoDetailsRequest> MemoDetails { get; set; }
         [DataMember]
         public string CrqId { get; set; }
         [DataMember]
