@@ -4,6 +4,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 
 using EvraTo.Contracts;
+using CharterCruiseDetailTypes = EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -1405,6 +1406,72 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsCPEndDateMandatory
+        {
+            get { return _isCPEndMandatory; }
+            set
+            {
+                _isCPEndMandatory = value;
+                RaisePropertyChanged(() => IsCPEndDateMandatory);
+            }
+        }
+
+        /// <summary>
+        /// Choosing no charter wipes both C/P dates and drops both mandatory flags before raising
+        /// TypeChanged, so listeners see the cleared state.
+        /// </summary>
+        public bool? IsNoCharter
+        {
+            get { return isNoCharter; }
+            set
+            {
+                if (Set(() => IsNoCharter, ref isNoCharter, value))
+                {
+                    if (value.HasValue && value == true)
+                    {
+                        CharterType = EnumsHelper.GetKeyValue(VoyageCharterType.NoCharter);
+                        IsCharterNumberMandatory = false;
+                        IsCPEndDateMandatory = false;
+                        CpDate = null;
+                        ChtCpendDate = null;
+                        if (TypeChanged != null)
+                        {
+                            TypeChanged(this, EventArgs.Empty);
+                        }
+                    }
+                }
+            }
+        }
+
+        public bool IsCharterCruiseNumberEnabled
+        {
+            get { return _isCharterCruiseNumberEnabled; }
+            set { Set(() => IsCharterCruiseNumberEnabled, ref _isCharterCruiseNumberEnabled, value); }
+        }
+
+        public int AttachmentCount
+        {
+            get { return _attachmentCount; }
+            set { Set(() => AttachmentCount, ref _attachmentCount, value); }
+        }
+
+        /// <summary>
+        /// The number field is editable only in an editable view and only for cruise or project
+        /// order modes.
+        /// </summary>
+        public void SetCharterCruiseEnability()
+        {
+            IsCharterCruiseNumberEnabled = CanEditView && (_isCruiseCharter || _isProjectOrder);
+        }
+
+        /// <summary>
+        /// A missing collection counts as zero attachments.
+        /// </summary>
+        private void RaiseDocChanges()
+        {
+            AttachmentCount = Items != null ? Items.AttachmentCount : 0;
+        }
+
         public bool CanEditView
         {
             get { return _canEditView; }
@@ -1568,9 +1635,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public List<object> PosCharterHistories
+        public List<CharterCruiseDetailTypes.PosCharterHistory> PosCharterHistories
         {
-            get { return Entity != null ? Entity.PosCharterHistories : default(List<object>); }
+            get { return Entity != null ? Entity.PosCharterHistories : default(List<CharterCruiseDetailTypes.PosCharterHistory>); }
             set
             {
                 if (Entity != null)

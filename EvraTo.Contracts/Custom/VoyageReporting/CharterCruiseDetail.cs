@@ -106,7 +106,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string UniqueIdentifier { get; set; }
         [DataMember]
-        public List<object> PosCharterHistories { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.PosCharterHistory> PosCharterHistories { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
     }
