@@ -423,6 +423,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnDescriptionChanged();
         partial void OnCTSSequenceNumberChanged();
 
+        /// <summary>
+        /// Set by the owning list when another row has the same sort order.
+        /// </summary>
+        public bool IsDuplicateSequecne
+        {
+            get { return _isDuplicateSequence; }
+            set
+            {
+                _isDuplicateSequence = value;
+                RaisePropertyChanged(() => IsDuplicateSequecne);
+            }
+        }
+
+        /// <summary>
+        /// The key of the budget menu item the row is edited from; a group is mandatory when it is
+        /// the budget copy.
+        /// </summary>
+        public string ParentViewId { get; set; }
+
         public bool IsDuplicate
         {
             get { return _isDuplicate; }

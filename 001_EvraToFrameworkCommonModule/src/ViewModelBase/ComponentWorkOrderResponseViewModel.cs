@@ -1262,6 +1262,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsPostponememtWO
+        {
+            get { return _isPostponementWO; }
+        }
+
         public bool IsRescheduled
         {
             get

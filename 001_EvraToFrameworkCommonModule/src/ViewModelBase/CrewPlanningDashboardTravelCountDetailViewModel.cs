@@ -822,6 +822,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         /// <summary>
+        /// The travel cost with its currency, e.g. "EUR 1,234.50"; empty without both.
+        /// </summary>
+        public string ActualCostFormatted
+        {
+            get { return _travelCostFormatted; }
+            set { Set(() => ActualCostFormatted, ref _travelCostFormatted, value); }
+        }
+
+        /// <summary>
         /// Builds every derived display string in one pass. The order does not matter between steps
         /// because each reads only entity fields.
         /// </summary>

@@ -17,5 +17,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             SalaryAccount,
             MICQ,
         }
+
+        /// <summary>
+        /// A crew attribute, compared by its key with a saved attribute's id. The code does not show
+        /// the keys, so none is declared here.
+        /// </summary>
+        public enum CrewAttributesType
+        {
+            ShipMoneyPayDECLINED,
+        }
+
+        /// <summary>
+        /// A field of a crew screen whose value can come from another source application, compared by
+        /// its key with the source's column name. The code does not show the keys, so none is
+        /// declared here.
+        /// </summary>
+        public enum CrewScreenField
+        {
+            ContactValue,
+        }
     }
 }

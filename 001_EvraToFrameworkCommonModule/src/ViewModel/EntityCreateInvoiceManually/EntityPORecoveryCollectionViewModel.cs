@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
+using Default = EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.DataServices.Shared.Enumerations.Common;

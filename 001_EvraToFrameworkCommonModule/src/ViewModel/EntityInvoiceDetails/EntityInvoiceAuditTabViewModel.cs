@@ -92,6 +92,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
             }
         }
 
+        /// <summary>
+        /// A new memo is written to the invoice's audit log, so the log of the current invoice is
+        /// loaded again.
+        /// </summary>
+        private void MemoCreated(string message)
+        {
+            if (message == "RefreshEntityMemo")
+            {
+                Refresh(Parameter);
+            }
+        }
+
         private async Task GetInvoiceAuditLogAsync(EntityInvoiceHeader parameter)
         {
             List<InvoiceAuditLogDetail> auditLogs = null;

@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Services;
+using Default = EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Messaging;

@@ -116,6 +116,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// The loaded invoice decides what the commands can do, so they are queried again.
+        /// </summary>
+        private void RaiseCommandChanges()
+        {
+            _supplierDetailCommand?.RaiseCanExecuteChanged();
+        }
         private void ViewSupplierDetail(object parameter)
         {
             // Navigation needs a non-blank supplier id string. Other parameter types are ignored.
