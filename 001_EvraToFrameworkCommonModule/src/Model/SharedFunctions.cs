@@ -278,6 +278,18 @@ namespace EvraTo.Framework.Common.Module.Model
         }
 
         /// <summary>
+        /// Converts a size in bytes to the given unit, whose key is its size in bytes; e.g. 1048576
+        /// bytes is 1 MB.
+        /// </summary>
+        /// <param name="sizeInBytes">The size in bytes.</param>
+        /// <param name="memoryUnit">The unit to convert to.</param>
+        /// <returns>The size in that unit.</returns>
+        public static double ConvertFileSizeFromBytes(double sizeInBytes, EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.MemoryUnitInBytes memoryUnit)
+        {
+            return sizeInBytes / Convert.ToDouble(EnumsHelper.GetKeyValue(memoryUnit));
+        }
+
+        /// <summary>
         /// Calculates the vessel age.
         /// </summary>
         /// <returns>The vessel age.</returns>

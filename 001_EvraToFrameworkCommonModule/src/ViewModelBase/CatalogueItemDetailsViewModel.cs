@@ -123,6 +123,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // raised here.
             this.RaisePropertyChanged(() => this.DangerousGoodDiscription);
         }
+        /// <summary>
+        /// An item with an EAN number shows it as a link.
+        /// </summary>
+        public bool IsEANNumberLink => !string.IsNullOrWhiteSpace(EANNumber);
+
         void OnEANNumberChanged()
         {
             this.RaisePropertyChanged(() => this.IsEANNumberLink);

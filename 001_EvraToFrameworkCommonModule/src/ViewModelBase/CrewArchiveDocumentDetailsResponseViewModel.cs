@@ -733,5 +733,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Entity Propertiees
+
+        /// <summary>
+        /// Tells the listeners in this navigation context that this document changed.
+        /// </summary>
+        private void RaiseEntityChangeMessage(ChangeTypes changeType)
+        {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new EntityChangedMessage<CrewArchiveDocumentDetailsResponseViewModel>(this, changeType, NavigationContext?.ID ?? string.Empty));
+        }
     }
 }

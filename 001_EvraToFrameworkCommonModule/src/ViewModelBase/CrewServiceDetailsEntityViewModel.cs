@@ -308,6 +308,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private string _rankDuty;
+
+        /// <summary>
+        /// The rank duty of the service's first extension that is not cancelled.
+        /// </summary>
+        public string RankDuty
+        {
+            get { return _rankDuty; }
+            set { Set(() => RankDuty, ref _rankDuty, value); }
+        }
+
         public void SetCrewServiceRankDuty()
         {
             if (Entity.CrewServiceDetailExtensions != null && Entity.CrewServiceDetailExtensions.Any(x => x.ExtCancelled == false))

@@ -7,5 +7,9 @@ namespace EvraTo.Framework.Common.Model.Documents
     {
         [DataMember]
         public bool IsSaveSuccesful { get; set; }
+        [DataMember]
+        public string CrewSalaryTransferId { get; set; }
+        [DataMember]
+        public string Message { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         [DataMember]
         public int PageSize { get; set; }
         [DataMember]
-        public int TotalRecords { get; set; }
+        public int? TotalRecords { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }
