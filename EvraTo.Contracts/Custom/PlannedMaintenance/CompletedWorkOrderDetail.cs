@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
-        public DateTime CompletedDate { get; set; }
+        public DateTime? CompletedDate { get; set; }
         [DataMember]
         public string ComponentName { get; set; }
         [DataMember]

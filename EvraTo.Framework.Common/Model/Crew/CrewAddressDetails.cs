@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public string AddTownN { get; set; }
         [DataMember]
-        public bool AddCancelled { get; set; }
+        public bool? AddCancelled { get; set; }
         [DataMember]
         public string AddComments { get; set; }
         [DataMember]

@@ -11,13 +11,13 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string MlaIdAttribute { get; set; }
         [DataMember]
-        public bool BoolValue { get; set; }
+        public bool? BoolValue { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
         public string PpwId { get; set; }
         [DataMember]
-        public bool IsDeleted { get; set; }
+        public bool? IsDeleted { get; set; }
         [DataMember]
         public string PwvId { get; set; }
         [DataMember]

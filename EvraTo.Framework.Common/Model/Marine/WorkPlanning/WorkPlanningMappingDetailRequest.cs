@@ -10,11 +10,11 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public bool IsJsaMapped { get; set; }
+        public bool? IsJsaMapped { get; set; }
         [DataMember]
-        public bool IsPermitMapped { get; set; }
+        public bool? IsPermitMapped { get; set; }
         [DataMember]
-        public bool IsHseMapped { get; set; }
+        public bool? IsHseMapped { get; set; }
         [DataMember]
         public bool? IsMocMapped { get; set; }
         [DataMember]
