@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public bool IsDebtorAccountRequired { get; set; }
         [DataMember]
-        public string RestrictRetEarningsAccounts { get; set; }
+        public bool RestrictRetEarningsAccounts { get; set; }
         [DataMember]
         public string SearchParameter { get; set; }
         [DataMember]

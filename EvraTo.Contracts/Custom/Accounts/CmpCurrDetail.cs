@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
-        public string CmcDefault { get; set; }
+        public bool? CmcDefault { get; set; }
         [DataMember]
         public string CmcId { get; set; }
         [DataMember]

@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public DateTime? FromDate { get; set; }
         [DataMember]
-        public string IncludeInHeader { get; set; }
+        public bool IncludeInHeader { get; set; }
         [DataMember]
         public bool IsActive { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Finance
@@ -8,8 +9,8 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string SetId { get; set; }
         [DataMember]
-        public string SignOff { get; set; }
+        public DateTime? SignOff { get; set; }
         [DataMember]
-        public string SignOn { get; set; }
+        public DateTime? SignOn { get; set; }
     }
 }

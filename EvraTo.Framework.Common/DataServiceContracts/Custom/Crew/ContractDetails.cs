@@ -12,9 +12,9 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
         [DataMember]
         public string ContractDetailId { get; set; }
         [DataMember]
-        public string ContractLength { get; set; }
+        public int? ContractLength { get; set; }
         [DataMember]
-        public ContractLengthUnit ContractLengthUnit { get; set; }
+        public string ContractLengthUnit { get; set; }
         [DataMember]
         public string ContractStatusId { get; set; }
         [DataMember]
@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
         [DataMember]
         public DateTime? JoiningDate { get; set; }
         [DataMember]
-        public string LastSeniority { get; set; }
+        public DateTime? LastSeniority { get; set; }
         [DataMember]
         public string LineupId { get; set; }
         [DataMember]
@@ -68,6 +68,6 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
         [DataMember]
         public string Version { get; set; }
         [DataMember]
-        public string WageStart { get; set; }
+        public DateTime? WageStart { get; set; }
     }
 }

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Model.Marine.OnboardCrewing
     public class TransactionThresholdLimit
     {
         [DataMember]
-        public string ThresholdLimit { get; set; }
+        public decimal ThresholdLimit { get; set; }
         [DataMember]
         public string Currency { get; set; }
     }
