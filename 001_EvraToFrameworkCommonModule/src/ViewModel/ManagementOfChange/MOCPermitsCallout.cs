@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
 {
@@ -25,6 +25,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         private RelayCommand _openEPermitsCommand;
         private bool _isVesselConfigEPermitChecked;
         private string _vesselId;
+
+        /// <summary>
+        /// The callout of the permits of one task detail.
+        /// </summary>
+        public MOCPermitsCallout(EvraTo.Framework.Common.Services.INavigationContext context, string mtdId)
+            : base(context)
+        {
+            _mtdId = mtdId;
+        }
 
         public SpecialisedObservableCollection<MOCTaskPermitViewModel> TaskPermits
         {
@@ -62,6 +71,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
                 // task is discarded.
                 _ = OpenPermitsAsync();
             }
+        }
+
+        /// <summary>
+        /// Permits can be opened only for a saved task detail, one that has its id.
+        /// </summary>
+        private bool CanOpenPermits()
+        {
+            return !string.IsNullOrWhiteSpace(_mtdId);
         }
 
         private async System.Threading.Tasks.Task OpenPermitsAsync()
