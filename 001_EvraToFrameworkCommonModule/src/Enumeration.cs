@@ -36,5 +36,13 @@ namespace EvraTo.Framework.Common.Module
             UnderReview,
             Approved
         }
+
+        /// <summary>
+        /// How a company's purchases are made; the company's ProcurementType holds the member's key.
+        /// The members and their keys come with the procurement lookups, which the code doesn't list.
+        /// </summary>
+        public enum ProcurementMethod
+        {
+        }
     }
 }

@@ -15,13 +15,13 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string TemplateXaml { get; set; }
         [DataMember]
-        public bool IsSplitVertically { get; set; }
+        public bool? IsSplitVertically { get; set; }
         [DataMember]
         public bool? IsTopLabel { get; set; }
         [DataMember]
-        public int NumberOfColumns { get; set; }
+        public int? NumberOfColumns { get; set; }
         [DataMember]
-        public int NumberOfRows { get; set; }
+        public int? NumberOfRows { get; set; }
         [DataMember]
         public List<object> FormTemplateArrangements { get; set; }
         [DataMember]

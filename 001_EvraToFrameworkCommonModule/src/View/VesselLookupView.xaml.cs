@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using EvraTo.ResourceStrings;
 
 namespace EvraTo.Framework.Common.Module.View
 {

@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
+using EvraTo.ResourceStrings;
 
 namespace EvraTo.Framework.Common.Module.View
 {

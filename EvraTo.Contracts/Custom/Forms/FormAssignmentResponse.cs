@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Forms
         [DataMember]
         public string FormId { get; set; }
         [DataMember]
-        public int ParentTableId { get; set; }
+        public string ParentTableId { get; set; }
         [DataMember]
         public string ParentId { get; set; }
     }

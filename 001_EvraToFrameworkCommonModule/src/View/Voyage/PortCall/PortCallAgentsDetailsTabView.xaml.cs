@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Controls;
 using System.Windows.Navigation;
+using EvraTo.ResourceStrings;
 
 namespace EvraTo.Framework.Common.Module.View.Voyage.PortCall
 {
