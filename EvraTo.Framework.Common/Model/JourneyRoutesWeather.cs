@@ -9,9 +9,9 @@ namespace EvraTo.Framework.Common.Model
         [DataMember]
         public int Distance { get; set; }
         [DataMember]
-        public string Longitude { get; set; }
+        public double Longitude { get; set; }
         [DataMember]
-        public string Latitude { get; set; }
+        public double Latitude { get; set; }
         [DataMember]
         public long TrackDistance { get; set; }
         [DataMember]

@@ -7,13 +7,13 @@ namespace EvraTo.Framework.Common.Model.VesselRoutingInfo
     public class RouteDetails
     {
         [DataMember]
-        public decimal? averageNoonReportFuelOil { get; set; }
+        public double? averageNoonReportFuelOil { get; set; }
         [DataMember]
-        public decimal? averageNoonReportSpeed { get; set; }
+        public double? averageNoonReportSpeed { get; set; }
         [DataMember]
-        public decimal? charterFuelOil { get; set; }
+        public double? charterFuelOil { get; set; }
         [DataMember]
-        public decimal? charterSpeed { get; set; }
+        public double? charterSpeed { get; set; }
         [DataMember]
         public bool journeyCompleted { get; set; }
         [DataMember]
@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Model.VesselRoutingInfo
         [DataMember]
         public string endPortName { get; set; }
         [DataMember]
-        public string eta { get; set; }
+        public DateTime? eta { get; set; }
         [DataMember]
         public string imo { get; set; }
         [DataMember]

@@ -14,6 +14,26 @@ namespace Telerik.Windows.Controls.Map
 
         public double Longitude { get; set; }
 
+        public static bool operator ==(Location left, Location right)
+        {
+            return left.Latitude == right.Latitude && left.Longitude == right.Longitude;
+        }
+
+        public static bool operator !=(Location left, Location right)
+        {
+            return !(left == right);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is Location other && this == other;
+        }
+
+        public override int GetHashCode()
+        {
+            return Latitude.GetHashCode() ^ (Longitude.GetHashCode() * 397);
+        }
+
         public override string ToString()
         {
             return Latitude.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + Longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);

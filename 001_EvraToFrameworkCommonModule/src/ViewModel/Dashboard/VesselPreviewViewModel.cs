@@ -1340,17 +1340,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
             return Entity != null && !string.IsNullOrWhiteSpace(Entity.Id);
         }
 
-        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(entity, context, true)
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(context, entity, null)
         {
         }
 
-        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+        public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty) : this(context, entity, null)
         {
-            OnInitialised();
         }
 
-        public VesselPreviewViewModel(INavigationContext context) : this(context, true)
+        public VesselPreviewViewModel(INavigationContext context) : this(context, null, null)
         {
         }
     }
