@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 
 namespace EvraTo.Framework.Common.Module.View
 {

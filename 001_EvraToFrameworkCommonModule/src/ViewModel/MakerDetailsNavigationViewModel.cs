@@ -11,6 +11,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel
 {
     public class MakerDetailsNavigationViewModel : BaseNavigationViewModel
     {
+        private static MakerDetailsNavigationViewModel _instance;
+
+        /// <summary>
+        /// Gets the shared instance that the view binds to when it is created outside navigation, which
+        /// gives each opened view a view model of its own.
+        /// </summary>
+        public static MakerDetailsNavigationViewModel Instance
+        {
+            get { return _instance ?? (_instance = new MakerDetailsNavigationViewModel()); }
+        }
+
         #region Constructor
         #endregion
 

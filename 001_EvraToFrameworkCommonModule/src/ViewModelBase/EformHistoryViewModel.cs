@@ -363,6 +363,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Gets or sets whether the record is already linked to the item the link dialog was opened
+        /// for.
+        /// </summary>
+        public bool IsAlreadyLinked
+        {
+            get { return _isAlreadyLinked; }
+            set
+            {
+                _isAlreadyLinked = value;
+                RaisePropertyChanged(() => IsAlreadyLinked);
+            }
+        }
+
         public string KeyName
         {
             get { return Entity != null ? Entity.KeyName : default(string); }

@@ -8,8 +8,8 @@ namespace EvraTo.Contracts.DtoClasses.FormAssignmentTypes
         [DataMember]
         public string FieldName { get; set; }
         [DataMember]
-        public decimal? FieldValue { get; set; }
+        public string FieldValue { get; set; }
         [DataMember]
-        public string RowIndex { get; set; }
+        public int? RowIndex { get; set; }
     }
 }

@@ -214,9 +214,50 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
             }
         }
 
+        /// <summary>
+        /// Empties the search text and shows every loaded template again.
+        /// </summary>
+        private void ClearSearch()
+        {
+            SearchText = string.Empty;
+            Search();
+            RaiseCommandChanges();
+        }
+
         #endregion Action Methods
 
         #region Helper Methods
+
+        /// <summary>
+        /// Keeps the loaded templates, so that a search filters them without calling the service again.
+        /// </summary>
+        private void SetAllTemplates()
+        {
+            _allTemplates = this.ToList();
+        }
+
+        /// <summary>
+        /// A search needs loaded templates to filter.
+        /// </summary>
+        private bool CanSearch()
+        {
+            return _allTemplates != null && _allTemplates.Any();
+        }
+
+        private bool CanClearSearch()
+        {
+            return !string.IsNullOrWhiteSpace(SearchText);
+        }
+
+        private bool CanDelete()
+        {
+            return SelectedItem != null;
+        }
+
+        private string GetDeleteMessage()
+        {
+            return $"Are you sure you want to delete the template '{SelectedItem?.Name}'?";
+        }
 
         /// <summary>
         /// Only commands that have already been created are raised; a command the view never read

@@ -153,6 +153,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         }
 
         /// <summary>
+        /// The wizard can be cancelled while no step is busy.
+        /// </summary>
+        /// <returns>The <see cref="bool"/></returns>
+        protected virtual bool CanCancel()
+        {
+            return !IsBusy;
+        }
+
+        /// <summary>
         /// The Cancel
         /// </summary>
         protected void Cancel()
@@ -491,6 +500,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The wizard can be cancelled while no step is busy.
+        /// </summary>
+        /// <returns>The <see cref="bool"/></returns>
+        protected virtual bool CanCancel()
+        {
+            return !IsBusy;
         }
 
         /// <summary>

@@ -135,6 +135,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             NewItem = "";
         }
 
+        private bool CanDelete(FormTemplateControlsContent param)
+        {
+            return param != null;
+        }
+
+        private void Delete(FormTemplateControlsContent param)
+        {
+            Items.Remove(param);
+        }
+
+        /// <summary>
+        /// A dropdown needs at least one item to save.
+        /// </summary>
+        private bool CanSave()
+        {
+            return Items != null && Items.Any();
+        }
+
         private void Save()
         {
             // Save builds a new collection sorted by ItemIndex, so the caller receives a fresh

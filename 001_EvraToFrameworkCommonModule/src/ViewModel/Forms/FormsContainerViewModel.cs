@@ -106,6 +106,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
             }
         }
 
+        /// <summary>
+        /// Rebuilds the tabs after a form was added, saved or removed on one of them.
+        /// </summary>
+        private async void ReloadTabs()
+        {
+            CleanupItems();
+            await GetTabContents();
+        }
+
         private void CleanupItems()
         {
             if (Tabs != null)

@@ -396,8 +396,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                             columns.Add(column as GridViewDataColumn);
                         }
 
-                        var controlName = templateControl.Label.Replace(" ", "");
-                        controlName = Regex.Replace(controlName, @"[^a-zA-Z0-9_]+", "", RegexOptions.Compiled);
+                        var gridControlName = templateControl.Label.Replace(" ", "");
+                        gridControlName = Regex.Replace(gridControlName, @"[^a-zA-Z0-9_]+", "", RegexOptions.Compiled);
 
                         var rows = templateControl.FormTemplateControlsContents
                             .Where(x => x.RowIndex.HasValue)
@@ -405,7 +405,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                             .ThenBy(x => x.RowIndex)
                             .Select(x => new FormData
                             {
-                                FieldName = templateControl.FormTemplateControlsContents.Where(y => y.ItemIndex == x.ItemIndex && y.RowIndex.HasValue == false).Select(y => y.Name).FirstOrDefault().Replace(controlName,""),
+                                FieldName = templateControl.FormTemplateControlsContents.Where(y => y.ItemIndex == x.ItemIndex && y.RowIndex.HasValue == false).Select(y => y.Name).FirstOrDefault().Replace(gridControlName,""),
                                 FieldValue = x.Label,
                                 RowIndex = x.RowIndex
                             })
@@ -414,7 +414,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms
                         if (_formAssignment.FormDatas.Any())
                             rows.AddRange(_formAssignment.FormDatas.Select(x => new FormData
                             {
-                                FieldName = x.FieldName.Replace(controlName, ""),
+                                FieldName = x.FieldName.Replace(gridControlName, ""),
                                 FieldValue = x.FieldValue,
                                 RowIndex = x.RowIndex,
                             }));

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Forms;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;

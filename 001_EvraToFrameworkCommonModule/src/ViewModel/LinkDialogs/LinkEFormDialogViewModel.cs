@@ -475,7 +475,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
                         VesId = _vesselId,
                         AssociationTypeId = _sourceDetail.AssociationTypeId,
                         SourceName = _sourceDetail.SourceName,
-                        RelatedTo = global::Contracts.Enums.EnumsHelper.GetKeyValue(VesselModuleAssociationTable.EFormHistory),
+                        RelatedTo = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(VesselModuleAssociationTable.EFormHistory),
                         RelatedId = EformList.SelectedItem.EformHistoryId,
                         IsDeleted = false
                     }
@@ -523,6 +523,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             {
                 SelectedEformTemplate = EformTemplateHierarchy.FirstOrDefault();
             }
+        }
+
+        //---------- Form search: reloads the history with the form name and date filters ---------
+        private async void SearchForm()
+        {
+            await GetEforms();
+        }
+
+        private bool CanSearchForm() => SelectedEformTemplate != null;
+
+        private bool CanClearSearch() => !string.IsNullOrWhiteSpace(SearchText) || !string.IsNullOrWhiteSpace(FormName) || FromDate.HasValue || ToDate.HasValue;
+
+        //---------- The selected row decides whether a form can be mapped ---------
+        private void OnSelectedItemsChanged()
+        {
+            RaiseCommandChanges();
         }
 
         //---------- Search bar Sample Data ---------

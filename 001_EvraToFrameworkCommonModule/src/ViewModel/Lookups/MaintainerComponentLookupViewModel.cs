@@ -20,6 +20,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public class MaintainerComponentLookupViewModel : BaseNavigationViewModel
     {
+        private static MaintainerComponentLookupViewModel _instance;
+
+        /// <summary>
+        /// Gets the shared instance that the view binds to when it is created outside navigation, which
+        /// gives each opened view a view model of its own.
+        /// </summary>
+        public static MaintainerComponentLookupViewModel Instance
+        {
+            get { return _instance ?? (_instance = new MaintainerComponentLookupViewModel()); }
+        }
+
 
         private bool _isInitialLoad;
         private MaintainerComponentLookupPreviewViewModel _componentsList;

@@ -14,6 +14,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     /// </summary>
     public partial class MakerLookupViewModel : BaseNavigationViewModel
     {
+        private static MakerLookupViewModel _instance;
+
+        /// <summary>
+        /// Gets the shared instance that the view binds to when it is created outside navigation, which
+        /// gives each opened view a view model of its own.
+        /// </summary>
+        public static MakerLookupViewModel Instance
+        {
+            get { return _instance ?? (_instance = new MakerLookupViewModel()); }
+        }
+
         #region Constructors
 
         /// <summary>

@@ -15,6 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
     public partial class MarineProjectLookupViewModel : BaseNavigationViewModel
     {
+        private static MarineProjectLookupViewModel _instance;
+
+        /// <summary>
+        /// Gets the shared instance that the view binds to when it is created outside navigation, which
+        /// gives each opened view a view model of its own.
+        /// </summary>
+        public static MarineProjectLookupViewModel Instance
+        {
+            get { return _instance ?? (_instance = new MarineProjectLookupViewModel()); }
+        }
+
         #region Variables
 
         /// <summary>

@@ -1342,6 +1342,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         /// </summary>
         public VesselOrderSearchResponseViewModel(Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchResponse entity, Framework.Common.Services.INavigationContext context, string vesselId) : base(entity, context, true, true) { 	VesselId = vesselId; 	OnInitialised(); }
 
+        public VesselOrderSearchResponseViewModel(Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchResponse entity, Framework.Common.Services.INavigationContext context) : this(entity, context, null)
+        {
+        }
+
 
         private void OnInitialised()
         {

@@ -22,6 +22,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
     /// </summary>
     public class ManagementDateGuidelinesNavigationViewModel : BaseNavigationViewModel
     {
+        private static ManagementDateGuidelinesNavigationViewModel _instance;
+
+        /// <summary>
+        /// Gets the shared instance that the view binds to when it is created outside navigation, which
+        /// gives each opened view a view model of its own.
+        /// </summary>
+        public static ManagementDateGuidelinesNavigationViewModel Instance
+        {
+            get { return _instance ?? (_instance = new ManagementDateGuidelinesNavigationViewModel()); }
+        }
+
         private ImageSource _imageSource;
         private FixedDocumentStreamSource _document;
         private RelayCommand _downloadCommand;

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes
         [DataMember]
         public string ColumnType { get; set; }
         [DataMember]
-        public string ColumnIndex { get; set; }
+        public int ColumnIndex { get; set; }
         [DataMember]
         public string ColumnName { get; set; }
         [DataMember]

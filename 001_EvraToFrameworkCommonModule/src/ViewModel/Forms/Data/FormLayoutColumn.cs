@@ -187,6 +187,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
             }
         }
 
+        /// <summary>
+        /// Adding or removing a grid column or dropdown item changes the layout, so the owner is told.
+        /// </summary>
+        private void _gridColumns_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            OnChanged();
+        }
+
         private void OnChanged()
         {
             if (!_blockOnChanged)
