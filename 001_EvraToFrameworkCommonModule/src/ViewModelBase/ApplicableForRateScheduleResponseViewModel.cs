@@ -250,6 +250,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public ApplicableForRateScheduleResponseViewModel(ApplicableForRateScheduleResponse entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a new, empty entity; the tooltip company text stays null on this
         /// path.
@@ -334,6 +339,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsTopLevel);
             }
         }
+
+        public string SupplierCompanyFullName
+        {
+            get { return _supplierCompanyFullName; }
+            set
+            {
+                _supplierCompanyFullName = value;
+                RaisePropertyChanged(() => SupplierCompanyFullName);
+            }
+        }
+
+        public string CustomerCompanyFullName
+        {
+            get { return _customerCompanyFullName; }
+            set
+            {
+                _customerCompanyFullName = value;
+                RaisePropertyChanged(() => CustomerCompanyFullName);
+            }
+        }
+
+        public string ClientCompanyFullName
+        {
+            get { return _clientCompanyFullName; }
+            set
+            {
+                _clientCompanyFullName = value;
+                RaisePropertyChanged(() => ClientCompanyFullName);
+            }
+        }
+
+        private string _supplierCompanyFullName;
+        private string _customerCompanyFullName;
+        private string _clientCompanyFullName;
 
         public string DisplayText
         {

@@ -102,6 +102,71 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.Common.NavigateViewAttachmentsDialog(NavigationContext, dicPara);
         }
 
+        private bool CanOpenAttachments()
+        {
+            return !string.IsNullOrWhiteSpace(DWC_ID);
+        }
+
+        /// <summary>
+        /// Loads the inspection findings linked to the defect and shows them in the finding callout.
+        /// </summary>
+        private async void OpenFinding()
+        {
+            await GetDefectFindingDetails(CancellationToken.None);
+            IsFindingCalloutOpen = true;
+        }
+
+        private bool CanOpenFinding()
+        {
+            return LinkFindingCount > 0;
+        }
+
+        /// <summary>
+        /// Loads the certificates linked to the defect and shows them in the certificate callout.
+        /// </summary>
+        private async void OpenCertificate()
+        {
+            await GetDefectCertificateDetails(CancellationToken.None);
+            IsCertificatesCalloutOpen = true;
+        }
+
+        private bool CanOpenCertificate()
+        {
+            return LinkCertificateCount > 0;
+        }
+
+        private void CloseFindingCallout()
+        {
+            IsFindingCalloutOpen = false;
+        }
+
+        private void CloseCertificateCallout()
+        {
+            IsCertificatesCalloutOpen = false;
+        }
+
+        /// <summary>
+        /// Shows the class approval questions: neither the flag approval nor the attachment links are
+        /// selected.
+        /// </summary>
+        private void ToggleClassApproval()
+        {
+            IsFlagApprovalSelected = false;
+            IsAttachmentLinksSelected = false;
+        }
+
+        private void ToggleFlagApproval()
+        {
+            IsFlagApprovalSelected = true;
+            IsAttachmentLinksSelected = false;
+        }
+
+        private void ToggleAttachmentLinks()
+        {
+            IsFlagApprovalSelected = false;
+            IsAttachmentLinksSelected = true;
+        }
+
         private async Task GetDefectFindingDetails(CancellationToken token)
         {
             // Linked findings cannot be queried without a DwoId, so the existing FindingList is
@@ -988,6 +1053,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isCommentRequired = value;
                 RaisePropertyChanged(() => IsCommentRequired);
+            }
+        }
+
+        public bool IsFindingCalloutOpen
+        {
+            get { return _isFindingCalloutOpen; }
+            set
+            {
+                _isFindingCalloutOpen = value;
+                RaisePropertyChanged(() => IsFindingCalloutOpen);
+            }
+        }
+
+        public bool IsCertificatesCalloutOpen
+        {
+            get { return _isCertificatesCalloutOpen; }
+            set
+            {
+                _isCertificatesCalloutOpen = value;
+                RaisePropertyChanged(() => IsCertificatesCalloutOpen);
+            }
+        }
+
+        public bool IsFlagApprovalSelected
+        {
+            get { return _isFlagApprovalSelected; }
+            set
+            {
+                _isFlagApprovalSelected = value;
+                RaisePropertyChanged(() => IsFlagApprovalSelected);
+            }
+        }
+
+        public bool IsAttachmentLinksSelected
+        {
+            get { return _isAttachmentLinksSelected; }
+            set
+            {
+                _isAttachmentLinksSelected = value;
+                RaisePropertyChanged(() => IsAttachmentLinksSelected);
             }
         }
 

@@ -2396,6 +2396,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _reportEformMappedToJob = false;
         private bool _isReportFormHistoryComplete = false;
 
+        public WorkBasketDetailResponseViewModel()
+        {
+        }
+
+        public WorkBasketDetailResponseViewModel(WorkBasketDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public WorkBasketDetailResponseViewModel(WorkBasketDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// This derives every display flag from the entity. Entity must be set before this runs,
         /// because Entity.WorkOrderRankHourDetails is read without a null check. Several backing

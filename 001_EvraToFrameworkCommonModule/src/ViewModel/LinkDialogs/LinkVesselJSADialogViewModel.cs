@@ -689,6 +689,51 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             }
         }
 
+        /// <summary>
+        /// Runs the job search with the current filters; the task is not awaited, GetJobs reports
+        /// its own busy state.
+        /// </summary>
+        private void Search()
+        {
+            _ = GetJobs();
+        }
+
+        private bool CanSearch()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId);
+        }
+
+        /// <summary>
+        /// Clears the job name, system area and dates, ticks every status again and searches anew.
+        /// </summary>
+        private void Clear()
+        {
+            JobName = null;
+            SelectedSystemArea = null;
+            FromDate = null;
+            ToDate = null;
+            if (StatusList != null)
+            {
+                foreach (var status in StatusList.Where(x => x.IsSelectionEnable))
+                {
+                    status.IsSelected = true;
+                }
+            }
+
+            StatusChecked();
+            Search();
+        }
+
+        private bool CanClear()
+        {
+            return !string.IsNullOrWhiteSpace(JobName) || SelectedSystemArea != null || FromDate.HasValue || ToDate.HasValue;
+        }
+
+        private bool CanAddJob()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId);
+        }
+
         private bool CanCopyJob()
         {
             return _selectedJob != null;

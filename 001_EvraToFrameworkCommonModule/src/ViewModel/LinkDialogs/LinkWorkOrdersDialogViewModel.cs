@@ -850,6 +850,50 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         }
 
         /// <summary>
+        /// Loads the vessel's work orders for the selected node, job type, status and dates, keeps
+        /// those matching the search name, and lists them.
+        /// </summary>
+        private async void Search()
+        {
+            ResetWorkOrderList();
+            this.ReleaseCurrentCancelationToken();
+            var token = this.CreateCurrentCancelationToken();
+            PagedResponse<List<WorkBasketDetailResponse>> response = null;
+
+            this.AddIsBusy();
+            try
+            {
+                response = await this.VMService.DataService.VesselPMSService.GetVesselWorkBasketDetail(this.GetWorkOrderRequest(), token);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                this.RemoveIsBusy();
+            }
+
+            var workOrders = this.GetFilteredWorkOrders(response?.Result);
+            this.WorkOrderList = new SpecialisedObservableCollection<WorkBasketDetailResponseViewModel>(this.NavigationContext);
+            if (workOrders != null)
+            {
+                this.WorkOrderList.AddRange(workOrders.Select(x => new WorkBasketDetailResponseViewModel(x, this.NavigationContext)));
+            }
+
+            this.RaiseCommandChanges();
+        }
+
+        private bool CanSearch()
+        {
+            return !string.IsNullOrWhiteSpace(this._vesselId);
+        }
+
+        private bool CanClear()
+        {
+            return this.SelectedJobType != null || (this.SelectedStatus != null && string.IsNullOrWhiteSpace(this._statusId)) || !string.IsNullOrWhiteSpace(this.SearchName);
+        }
+
+        /// <summary>
         /// Description: Reset WorkOrder list.
         /// Date: 15/08/2017
         /// </summary>

@@ -57,6 +57,98 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
             }
         }
 
+        public string EpmId
+        {
+            get
+            {
+                return Entity?.EpmId;
+            }
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Equals(Entity.EpmId, value))
+                {
+                    Entity.EpmId = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => EpmId);
+            }
+        }
+
+        public string EpmName
+        {
+            get
+            {
+                return Entity?.EpmName;
+            }
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Equals(Entity.EpmName, value))
+                {
+                    Entity.EpmName = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => EpmName);
+            }
+        }
+
+        public string MlaIdAuthorityApproval
+        {
+            get
+            {
+                return Entity?.MlaIdAuthorityApproval;
+            }
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Equals(Entity.MlaIdAuthorityApproval, value))
+                {
+                    Entity.MlaIdAuthorityApproval = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => MlaIdAuthorityApproval);
+            }
+        }
+
+        public string Version
+        {
+            get
+            {
+                return Entity?.Version;
+            }
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Equals(Entity.Version, value))
+                {
+                    Entity.Version = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => Version);
+            }
+        }
+
         protected override Task<UpdateResponse<EPermitMaintainerDetail>> ExecuteSave(EPermitMaintainerDetail entity, CancellationToken token)
         {
             return VMService.DataService.MaintainerService.SaveEPermitMaintainerDetail(entity, token);
@@ -252,6 +344,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EPermitMaintainer
 
             if (CowSectionList != null)
                 CowSectionList.Initialise();
+        }
+
+        /// <summary>
+        /// Builds the section list from the saved sections that belong to no COW (SsmId null) and,
+        /// where permits with COW sections are enabled, the COW section list from those that do.
+        /// </summary>
+        private void InitialiseSectionList()
+        {
+            SectionList = new CommonEPermitSectionCollection(NavigationContext, FetchMappedSectionList());
+            SectionList.ExternalChanges = RaiseExternalChanges;
+
+            if (_isEnablePermitWithCOWSections)
+            {
+                CowSectionList = new CommonEPermitSectionCollection(NavigationContext, Entity?.MappedSectionList?.Where(x => !string.IsNullOrWhiteSpace(x.SsmId)).ToList());
+                CowSectionList.ExternalChanges = RaiseExternalChanges;
+            }
         }
 
         public bool CheckIsDirty()
