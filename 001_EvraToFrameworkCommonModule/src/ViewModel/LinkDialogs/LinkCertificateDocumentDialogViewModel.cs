@@ -303,6 +303,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         }
 
         /// <summary>
+        /// Gets the dialog's current cancellation token; cancelling it stops the loads made with it.
+        /// </summary>
+        private CancellationToken Token
+        {
+            get { return GetCurrentCancellationToken(); }
+        }
+
+        /// <summary>
+        /// Re-evaluates the map command whenever the selection in the available documents changes.
+        /// </summary>
+        private void RegisterNotification()
+        {
+            if (CertificateDocumentsList != null)
+            {
+                CertificateDocumentsList.OnSelectedItemsChanged = RaiseCommandChanges;
+            }
+        }
+
+        /// <summary>
         /// Executes Initialise
         /// </summary>
         protected override void Initialise()

@@ -73,6 +73,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 
 		#region CommandActions
 
+        private void OnSelectedContactChange(CompanyContactViewModel contact)
+        {
+            RaiseCommandChanges();
+        }
+
+        private void OnRefreshComplete()
+        {
+            RaiseCommandChanges();
+        }
+
 		public override void RaiseCommandChanges()
 		{
 			if (LinkContactCommand != null)

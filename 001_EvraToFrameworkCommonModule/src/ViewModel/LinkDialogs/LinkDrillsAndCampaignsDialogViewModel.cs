@@ -86,6 +86,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         }
         #endregion
 
+        /// <summary>
+        /// Builds the drill and campaign list for the vessel, with the already linked entries marked,
+        /// and loads it.
+        /// </summary>
+        private void InitialiseDrillsList()
+        {
+            DrillAndCampaignList = new LinkDrillAndCampaignCollection(NavigationContext, _vesselId, _linkedDrills);
+            DrillAndCampaignList.OnSelectedItemsChanged = RaiseCommandChanges;
+            DrillAndCampaignList.Refresh();
+        }
+
         #region Command Changes
         public override void RaiseCommandChanges()
         {

@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         /// not read here.
         /// </summary>
         private VesModuleAssociationDetail _sourceIdPortCall,_sourceIdPortCallBreak,_sourceIdSeaBreak;
+        private string _vesselId;
         private List<string> _linkedOffHires;
         private DateTime? _occurenaceDate;
         private LinkOffHireCollection _linkOffHire;
@@ -75,6 +76,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             InitialiseList();
         }
         
+        /// <summary>
+        /// Builds the off-hire list for the vessel and the occurrence date, with the already linked
+        /// entries marked, and loads it.
+        /// </summary>
+        private void InitialiseList()
+        {
+            LinkOffHire = new LinkOffHireCollection(NavigationContext, _vesselId, _linkedOffHires, _occurenaceDate);
+            LinkOffHire.OnSelectedItemsChanged = RaiseCommandChanges;
+            LinkOffHire.Refresh();
+        }
+
         private bool CanLinkOffHires()
         {
             // Enabled only when at least one picked entry is not already linked, so re-picking

@@ -372,6 +372,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             return !(string.IsNullOrWhiteSpace(FormName) && string.IsNullOrWhiteSpace(PermitNumber) && string.IsNullOrWhiteSpace(SelectedLocationId)) || (PermitStatus != null && PermitStatus.SelectedItemCount > 0);
         }
 
+        /// <summary>
+        /// Runs the permit search with the current filters; not awaited, the list reports its own
+        /// busy state.
+        /// </summary>
+        private void SearchEPermit()
+        {
+            _ = SearchEPermitAsync();
+        }
+
         private async Task SearchEPermitAsync()
         {
             var request = new VesselEPermitRequest

@@ -514,6 +514,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
         #endregion link command
 
         #region Data
+        /// <summary>
+        /// Creates the requisition list on first use for the vessel, the selected node, the linked
+        /// requisitions and the status filter; a later call keeps the list and its parameters are
+        /// set again before each refresh.
+        /// </summary>
+        private void InitialiseRequisitionList()
+        {
+            if (RequisitionList == null)
+            {
+                RequisitionList = new LinkRequisitionCollection(NavigationContext, _selectedSystemAreaId, _selectedComponentId, _vesselId, _linkedRequisitions, _filteredStatus);
+                RequisitionList.OnSelectedItemsChanged = RaiseCommandChanges;
+            }
+        }
+
         private void SetRequisitionListParameters()
         {
             if (_requisitionList != null)

@@ -858,7 +858,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             ResetWorkOrderList();
             this.ReleaseCurrentCancelationToken();
             var token = this.CreateCurrentCancelationToken();
-            PagedResponse<List<WorkBasketDetailResponse>> response = null;
+            EvraTo.DataServices.Shared.PagedResponse<List<WorkBasketDetailResponse>> response = null;
 
             this.AddIsBusy();
             try

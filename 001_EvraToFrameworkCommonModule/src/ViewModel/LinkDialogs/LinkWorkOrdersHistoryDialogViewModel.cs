@@ -524,6 +524,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             }
         }
 
+        /// <summary>
+        /// Loads the work order history for the selected node and filters; not awaited, the load
+        /// reports its own busy state.
+        /// </summary>
+        private void Search()
+        {
+            _ = GetWorkOrderHistory();
+        }
+
         private void ResetWorkOrderList()
         {
             if (_workOrderHistoryList != null)

@@ -103,6 +103,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs.InsuranceClaim
         }
 
         /// <summary>
+        /// Reloads the claims from the first page with the current search request.
+        /// </summary>
+        private void Search()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// Starts a new, empty search request and reloads the claims.
+        /// </summary>
+        private void ClearSearch()
+        {
+            SearchRequest = new LinkedInsuranceClaimRequest();
+            Refresh();
+        }
+
+        /// <summary>
         /// Relays row selection to the parent so it can re-evaluate its commands.
         /// </summary>
         private void OnSelected()
