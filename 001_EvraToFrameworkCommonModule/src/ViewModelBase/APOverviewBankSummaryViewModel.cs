@@ -150,6 +150,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+        /// <summary>
+        /// Gets or sets the sum of the bank balances of the company's banks.
+        /// </summary>
+        public decimal TotalBankBalance
+        {
+            get { return _toatlBankBalance; }
+            set
+            {
+                _toatlBankBalance = value;
+                RaisePropertyChanged(() => TotalBankBalance);
+            }
+        }
+
         public SpecialisedObservableCollection<AccountingCompanyBankDetailViewModel> BankDetailCollection
         {
             get { return _bankDetailCollection; }

@@ -43,6 +43,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string Port
+        {
+            get { return Entity?.Port; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Port, value))
+                    {
+                        Entity.Port = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => Port);
+                }
+            }
+        }
+
         public DateTime? StartDate
         {
             get { return Entity?.StartDate; }

@@ -778,6 +778,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Gets or sets whether the component is under warranty; while it is, the warranty end date
+        /// is required.
+        /// </summary>
+        public bool IsWarantyPresent
+        {
+            get { return _isWarrantyPresent; }
+            set
+            {
+                _isWarrantyPresent = value;
+                RaisePropertyChanged(() => IsWarantyPresent);
+                RaisePropertyChanged(() => WarrantyEndDate);
+            }
+        }
+
+        /// <summary>
         /// Recomputes warranty presence from the current end date, but only for a copied component;
         /// in every other case the flag set at load stays as it was.
         /// </summary>

@@ -1162,6 +1162,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Gets or sets the symptom chosen for the reported work.
+        /// </summary>
+        public Lookup SelectedSymtom
+        {
+            get { return _selectedSymptom; }
+            set { Set(() => SelectedSymtom, ref _selectedSymptom, value); }
+        }
+
+        /// <summary>
         /// Used by CanNavigateRescheduleHistory to decide whether the history command is enabled.
         /// </summary>
         public bool HasRescheduled

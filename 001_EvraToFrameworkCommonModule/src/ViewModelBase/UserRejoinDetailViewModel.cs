@@ -131,6 +131,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
 
+        private bool _isPassportChecked;
+
+        /// <summary>
+        /// Gets or sets whether the crew member is identified by passport; otherwise by seaman book.
+        /// The number of the chosen document becomes required, so both are announced again.
+        /// </summary>
+        public bool IsPassportChecked
+        {
+            get { return _isPassportChecked; }
+            set
+            {
+                _isPassportChecked = value;
+                RaisePropertyChanged(() => IsPassportChecked);
+                RaisePropertyChanged(() => PassportNumber);
+                RaisePropertyChanged(() => SeamanBookNumber);
+            }
+        }
+
         #region Methods
 
         /// <summary>

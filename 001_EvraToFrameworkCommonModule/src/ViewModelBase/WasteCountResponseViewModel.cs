@@ -7,6 +7,52 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WasteCountResponseViewModel : BaseEntityWrapper<WasteCountResponse>
     {
+        public int AtSeaDischargeCount
+        {
+            get { return Entity != null ? Entity.AtSeaDischargeCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AtSeaDischargeCount, value))
+                    {
+                        Entity.AtSeaDischargeCount = value;
+                        AddConditionalIsDirty();
+                        OnAtSeaDischargeCountChanged();
+                    }
+
+                    RaisePropertyChanged(() => AtSeaDischargeCount);
+                }
+            }
+        }
+
+        public int AtPortDischargeCount
+        {
+            get { return Entity != null ? Entity.AtPortDischargeCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AtPortDischargeCount, value))
+                    {
+                        Entity.AtPortDischargeCount = value;
+                        AddConditionalIsDirty();
+                        OnAtPortDischargeCountChanged();
+                    }
+
+                    RaisePropertyChanged(() => AtPortDischargeCount);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets the discharges at sea and in port together.
+        /// </summary>
+        public int TotalDischargeCount
+        {
+            get { return AtSeaDischargeCount + AtPortDischargeCount; }
+        }
+
         public Action TotalDischargeCountSelected;
         public Action AtSeaDischargeCountSelected;
         public Action AtPortDischargeCountSelected;

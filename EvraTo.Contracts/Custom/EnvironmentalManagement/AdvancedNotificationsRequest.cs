@@ -10,5 +10,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public DateTime? EndDate { get; set; }
         [DataMember]
         public DateTime? StartDate { get; set; }
+        [DataMember]
+        public string Port { get; set; }
     }
 }

@@ -34,8 +34,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Public Properties
 
-        public CertificateDocumentForMappingRequest SearchRequest => _searchRequest;
-        public List<string> LinkedDocsIds => _linkedDocsIds;
+        public CertificateDocumentForMappingRequest SearchRequest { get => _searchRequest; set => _searchRequest = value; }
+        public List<string> LinkedDocsIds { get => _linkedDocsIds; set => _linkedDocsIds = value; }
 
         #endregion Public Properties
 

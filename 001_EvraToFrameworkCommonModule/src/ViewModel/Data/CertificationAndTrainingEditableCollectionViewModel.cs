@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #region Public Properties
 
         public SpecialisedObservableCollection<MaintenanceAttributeLookup> RequiredByCertificatesList => _requiredByCertificatesList;
-        public int MappedCertCount => _mappedCertCount;
+        public int MappedCertCount { get => _mappedCertCount; set => _mappedCertCount = value; }
 
         #endregion Public Properties
 

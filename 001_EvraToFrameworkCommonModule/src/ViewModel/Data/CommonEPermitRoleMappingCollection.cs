@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Properties
 
-        public string EspId => _espId;
+        public string EspId { get => _espId; set => _espId = value; }
 
         #endregion
 

@@ -29,10 +29,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string DamagerFormLabel { get { return _damageFormLabel; } private set { _damageFormLabel = value; } }
         public string VesselId { get { return _vesselId; } }
         public string VesselName { get { return _vesselName; } }
-        public ComponentCategoryTreeResponseViewModel SelectedCategoryComponent { get { return _selectedCategoryComponent; } private set { _selectedCategoryComponent = value; } }
-        public string SystemAreaId { get { return _systemAreaId; } }
+        public ComponentCategoryTreeResponseViewModel SelectedCategoryComponent { get { return _selectedCategoryComponent; } set { _selectedCategoryComponent = value; } }
+        public string SystemAreaId { get { return _systemAreaId; } set { _systemAreaId = value; } }
         public string DefectSystemAreaId { get { return _defectSystemAreaId; } }
-        public string ComponentId { get { return _componentId; } }
+        public string ComponentId { get { return _componentId; } set { _componentId = value; } }
         public DateTime? FromDate { get { return _fromDate; } }
         public DateTime? ToDate { get { return _toDate; } }
         public bool ShowDue { get { return _showDue; } }
@@ -42,15 +42,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public List<string> Priority { get { return _priority; } private set { _priority = value; } }
         public List<string> Status { get { return _status; } private set { _status = value; } }
         public List<string> Type { get { return _type; } private set { _type = value; } }
-        public string TopSystemAreaId { get { return _topSystemAreaId; } }
+        public string TopSystemAreaId { get { return _topSystemAreaId; } set { _topSystemAreaId = value; } }
         public bool IsGuaranteeClaim { get { return _isGuaranteeClaim; } }
         public bool IsDefect { get { return _isDefect; } }
         public List<string> Category { get { return _category; } }
         public bool IsOffHire { get { return _isOffHire; } }
         public string DefectWorkOrderId { get { return _defectWorkOrderId; } }
-        public List<string> DefectIds { get { return _defectIds; } }
+        public List<string> DefectIds { get { return _defectIds; } set { _defectIds = value; } }
         public string DefectName { get { return _defectName; } }
-        public string AssociationTypeId { get { return _associationTypeId; } }
+        public string AssociationTypeId { get { return _associationTypeId; } set { _associationTypeId = value; } }
         public List<string> MappedDefectsIds { get { return _mappedDefectsIds; } private set { _mappedDefectsIds = value; } }
 
         public RelayCommand SearchCommand

@@ -49,11 +49,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string ComponentId
         {
             get { return _componentId; }
+            set { _componentId = value; }
         }
 
         public string SystemAreaId
         {
             get { return _systemAreaId; }
+            set { _systemAreaId = value; }
         }
 
         public string AccountId
@@ -86,7 +88,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set => Set(() => LinkedRequisitions, ref _linkedRequisitions, value);
         }
 
-        public string TopSystemAreaId => _topSystemAreaId;
+        public string TopSystemAreaId { get => _topSystemAreaId; set => _topSystemAreaId = value; }
         
         #endregion
 

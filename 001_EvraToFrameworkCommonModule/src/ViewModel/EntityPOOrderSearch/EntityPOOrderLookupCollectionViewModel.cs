@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOOrderSearch
 
         #region	Public Properties
 
-        public EntPurchSearchOrderReq SearchRequest { get { return _searchRequest; } }
+        public EntPurchSearchOrderReq SearchRequest { get { return _searchRequest; } set { _searchRequest = value; } }
         #endregion
 
         #region	Constructor

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 
         private readonly string _departmentId;
 
-        public string DepartmentId => _departmentId;
+        public string DepartmentId { get => _departmentId; set => _departmentId = value; }
 
         private int _totalRowCount;
 
@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 
         public Action StaffCollectionUpdated;
 
-        public bool IsSelectAllStaff => _isSelectAllStaff;
+        public bool IsSelectAllStaff { get => _isSelectAllStaff; set => _isSelectAllStaff = value; }
 
         private RelayCommand _deleteStaffCommand;
         public RelayCommand DeleteStaffCommand => _deleteStaffCommand ?? (

@@ -25,12 +25,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs.InsuranceClaim
         public LinkedInsuranceClaimRequest SearchRequest
         {
             get => _searchRequest;
+            set => _searchRequest = value;
         }
 
         private List<InsuranceType> _claimTypesList;
         public List<InsuranceType> ClaimTypesList
         {
             get => _claimTypesList;
+            set => _claimTypesList = value;
         }
 
         private RelayCommand _clearCommand;
