@@ -64,7 +64,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         [DataMember]
         public string MlaIdIconType { get; set; }
         [DataMember]
-        public string WorkOrder { get; set; }
+        public List<HDMWorkOrder> WorkOrder { get; set; }
         [DataMember]
         public List<ComponentRunTimeDetail> ComponentRunTimeDetail { get; set; }
         [DataMember]
