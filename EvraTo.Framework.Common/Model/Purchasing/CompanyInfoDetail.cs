@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CmpEmail { get; set; }
         [DataMember]
-        public decimal? AvRating { get; set; }
+        public int? AvRating { get; set; }
         [DataMember]
         public string CmpAddr { get; set; }
         [DataMember]

@@ -6,6 +6,6 @@ namespace EvraTo.Framework.Common.Model.Purchasing
     public class SupplierAssessmentDetails
     {
         [DataMember]
-        public string AvRating { get; set; }
+        public int? AvRating { get; set; }
     }
 }

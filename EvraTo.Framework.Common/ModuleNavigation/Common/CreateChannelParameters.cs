@@ -39,5 +39,20 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// Gets or sets UserId.
         /// </summary>
         public string UserId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the title the channel view shows.
+        /// </summary>
+        public string Title { get; set; }
+
+        /// <summary>
+        /// Gets or sets the icon the channel view shows.
+        /// </summary>
+        public EvraTo.Framework.Common.Model.Icons.BaseIconViewModel Icon { get; set; }
+
+        /// <summary>
+        /// Gets or sets the kind of update announced when the channel view closes.
+        /// </summary>
+        public EvraTo.Framework.Common.ViewModel.Data.Enumerations.UpdatesType UpdatesType { get; set; }
     }
 }

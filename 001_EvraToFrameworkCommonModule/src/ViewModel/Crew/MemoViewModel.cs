@@ -145,6 +145,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             }
         }
 
+        /// <summary>
+        /// Gets or sets the callback run once the memo history has been loaded.
+        /// </summary>
+        public System.Action OnGetMemoHistoryCompleted { get; set; }
+
         private void RaiseGetMemoHistoryCompleted()
         {
             if (OnGetMemoHistoryCompleted != null)

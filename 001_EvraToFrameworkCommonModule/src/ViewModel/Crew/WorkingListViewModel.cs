@@ -28,6 +28,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         /// <summary>
         /// The owner passes the callback that receives the number of crew found on each load.
         /// </summary>
+        /// <summary>
+        /// Gets or sets the server working list to show; null for the recent or an operational list.
+        /// </summary>
+        public EvraTo.DataServices.Shared.Enumerations.Crew.CrewWorkingListType? SelectedWorkingListType { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the list shown is an operational list read from its shared file.
+        /// </summary>
+        public bool IsTypeOperationalWL { get; set; }
+
+        /// <summary>
+        /// Gets or sets the name of the operational list's file, without ".json".
+        /// </summary>
+        public string OperationalWLFileName { get; set; }
+
         public WorkingListViewModel(INavigationContext navigationContext, Action<int> updateListCount)
             : base(navigationContext)
         {

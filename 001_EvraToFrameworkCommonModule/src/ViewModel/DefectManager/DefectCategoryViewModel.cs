@@ -161,6 +161,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
 
         #endregion
+        #region CategoryType
+        /// <summary>
+        /// The landing-page tile that shows this category and its count.
+        /// </summary>
+        private LandingPageDetails _categoryType;
+        public LandingPageDetails CategoryType
+        {
+            get { return _categoryType; }
+            set { Set(() => CategoryType, ref _categoryType, value); }
+        }
+
+        #endregion
 
         #endregion
         #region Constructors

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public DateTime? SpaDate { get; set; }
         [DataMember]
-        public int SpaDisToGr { get; set; }
+        public int? SpaDisToGr { get; set; }
         [DataMember]
         public int SpaSpeed { get; set; }
         [DataMember]
