@@ -165,6 +165,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool IsPassengerVessel { get; set; }
 
+        /// <summary>
+        /// True for an accident to crew or to a third party.
+        /// </summary>
+        public bool IsCrewOrThirtyPrtyAccident
+        {
+            get { return IsCrewAccident || IsThirdPartyAccident; }
+        }
+
+        /// <summary>
+        /// True for an accident of any kind or an incident.
+        /// </summary>
+        public bool IsAccidentIncident
+        {
+            get { return IsAccident || IsIncident; }
+        }
+
         public bool IsObservationOrNearMs
         {
             get { return IsObservation || IsNearMiss; }

@@ -5,5 +5,9 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
     [DataContract]
     public class ApplicableDocumentTypeResponseDTO
     {
+        [DataMember]
+        public bool IsExpiryDateMandatory { get; set; }
+        [DataMember]
+        public bool IsIssueDateMandatory { get; set; }
     }
 }

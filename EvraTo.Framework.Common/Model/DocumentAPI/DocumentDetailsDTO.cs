@@ -26,5 +26,9 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         public DateTime? IssueDate { get; set; }
         [DataMember]
         public System.DateTime? UpdatedOn { get; set; }
+        [DataMember]
+        public string Source { get; set; }
+        [DataMember]
+        public string ThumbnailId { get; set; }
     }
 }

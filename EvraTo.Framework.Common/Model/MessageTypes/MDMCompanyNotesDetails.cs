@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.MessageTypes
     {
         [DataMember]
         public string NoteDescription { get; set; }
+        [DataMember]
+        public string NoteIdentifier { get; set; }
     }
 }

@@ -364,6 +364,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             DaughterLaunchReturnType = 41,
             [EnumValueData(Name = "CrewType", KeyValue = "CrewType")]
             CrewType = 42,
+            IMO = 43,
         }
 
         /// <summary>

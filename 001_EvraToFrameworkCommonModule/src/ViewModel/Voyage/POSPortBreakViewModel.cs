@@ -1935,8 +1935,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 Request = new LinkHazzocRequest()
                 {
                     AssociationType = VesselModuleAssociationType.OffHire,
-                    RelatedEntity = VesselModuleAssociationTable.VesselHazardousOccurrenceReport,
-                    SourceEntity = VesselModuleAssociationTable.BreakInPassage,
+                    RelatedEntity = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.VesselHazardousOccurrenceReport,
+                    SourceEntity = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.BreakInPassage,
                     SourceId = this.PpbId,
                     VesselId = this.VesId
                 },

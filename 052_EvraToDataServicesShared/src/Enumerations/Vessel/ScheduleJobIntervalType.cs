@@ -198,5 +198,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         UnPlanned = 163,
         Usage = 164,
         WorkSurveyCODE = 165,
+        CalanderHourRange = 166,
     }
 }

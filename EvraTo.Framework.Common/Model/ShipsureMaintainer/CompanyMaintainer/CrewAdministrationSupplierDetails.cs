@@ -9,5 +9,7 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         public string SericeTypeId { get; set; }
         [DataMember]
         public bool IsExcelRecoveryTemplate { get; set; }
+        [DataMember]
+        public string CompanyId { get; set; }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Icons;

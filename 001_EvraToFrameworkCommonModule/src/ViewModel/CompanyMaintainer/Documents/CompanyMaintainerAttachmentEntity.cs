@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;

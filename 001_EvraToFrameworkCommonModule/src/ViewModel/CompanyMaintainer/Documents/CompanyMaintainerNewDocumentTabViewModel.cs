@@ -17,6 +17,7 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
