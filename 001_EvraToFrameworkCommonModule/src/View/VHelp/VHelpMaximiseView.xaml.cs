@@ -1,5 +1,7 @@
 using System.Windows;
+using EvraTo.Framework.Common.Core.Application.Bootstrappers;
 using EvraTo.Framework.Common.Module.ViewModel.VHelp;
+using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Resource;
 using Unity;
 

@@ -1427,9 +1427,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             // scope as this basket.
             VMService.ModuleNavigationService.Common.NavigateLinkedVesselRequisitionDialog(NavigationContext, GetRequisitionParameters());
         }
+
+        /// <summary>
+        /// The dialog lists the requisitions linked to this defect work, so it opens only when there
+        /// are some.
+        /// </summary>
+        private bool CanLinkedRequisition()
+        {
+            return LinkedRequisitionCount > 0;
+        }
         #endregion
 
         #region View Technical Defect Details
+        /// <summary>
+        /// Opens the technical defect raised for this hotel defect; the task is not awaited.
+        /// </summary>
+        private void ViewTechnicalDefectDetails()
+        {
+            _ = ViewTechnicalDefectDetailsAsync();
+        }
+
+        /// <summary>
+        /// Only a hotel defect that has raised a technical defect has one to show.
+        /// </summary>
+        private bool CanViewTechnicalDefectDetails()
+        {
+            return RaiseTechnicalDefect && !string.IsNullOrWhiteSpace(TechnicalDefectDwoId);
+        }
+
         /// <summary>
         /// For view technical defect for the HDM details
         /// </summary>
@@ -1539,6 +1564,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             _viewTechnicalDefectDetailsCommand = null;
             base.Cleanup();
         }
+        partial void OnIsTechnicalDefectRaised(ref bool value);
+        partial void OnIsTechnicalDefectRaised();
+        partial void OnIsTechnicalDefectDwoId(ref string value);
+        partial void OnIsTechnicalDefectDwoIdRaised();
+        partial void OnIsTechnicalDefectNumber(ref string value);
+        partial void OnIsTechnicalDefectNumberRaised();
         partial void OnHdwIdChanging(ref string value);
         partial void OnHdwIdChanged();
         partial void OnPtrIdChanging(ref string value);

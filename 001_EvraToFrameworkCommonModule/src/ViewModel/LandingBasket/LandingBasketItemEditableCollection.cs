@@ -105,6 +105,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             VMService.ModuleNavigationService.Common.NavigateToAddNewLandingBasketItemView(NavigationContext, parameter);
         }
 
+        /// <summary>
+        /// Items can be added once the basket knows what it lands, from its request.
+        /// </summary>
+        private bool CanAddNewItem()
+        {
+            return _request != null;
+        }
+
+        /// <summary>
+        /// Takes the items the add-item view sent under this collection's ID into the basket as new
+        /// items, each watched for edits like the items the basket creates itself.
+        /// </summary>
+        private void AddNewLandingBasketItems(List<LandingBasketItemResponseViewModel> items)
+        {
+            if (items == null || !items.Any())
+            {
+                return;
+            }
+
+            foreach (var item in items)
+            {
+                item.PropertyChanged += (sender, eventArgs) => RaiseExternalChanged();
+                Add(item);
+            }
+
+            AddIsDirty();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A change to an item, such as its selection, refreshes the basket's commands.
+        /// </summary>
+        private void Item_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
         private bool CanNavigateRejectLandingView()
         {
             // Reject is enabled when anything is selected, including manual items, which are only
