@@ -25,12 +25,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs.InsuranceClaim
         public LinkedInsuranceClaimRequest SearchRequest
         {
             get => _searchRequest;
+            set => _searchRequest = value;
         }
 
         private List<InsuranceType> _claimTypesList;
         public List<InsuranceType> ClaimTypesList
         {
             get => _claimTypesList;
+            set => _claimTypesList = value;
         }
 
         private RelayCommand _clearCommand;
@@ -100,6 +102,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs.InsuranceClaim
             // Reached when SearchRequest is null, the call was cancelled or the service returned
             // no result.
             return ScrollResult<List<LinkedInsuranceClaimResponseViewModel>>.EmptyResult();
+        }
+
+        /// <summary>
+        /// Reloads the claims from the first page with the current search request.
+        /// </summary>
+        private void Search()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// Starts a new, empty search request and reloads the claims.
+        /// </summary>
+        private void ClearSearch()
+        {
+            SearchRequest = new LinkedInsuranceClaimRequest();
+            Refresh();
         }
 
         /// <summary>
