@@ -5,6 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using CommonServiceLocator;
+using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight;
@@ -103,6 +104,14 @@ namespace EvraTo.Framework.Common.ViewModel
         public bool IsVesselView
         {
             get { return InstallationSettings.IsVesselView; }
+        }
+
+        /// <summary>
+        /// Gets the page addresses of the chat, from the "VChatVLinkURLReferences" application setting.
+        /// </summary>
+        public VChatVLinkURLReferences VChatVLinkURLReferences
+        {
+            get { return InstallationSettings.VChatVLinkURLReferences; }
         }
 
         /// <summary>

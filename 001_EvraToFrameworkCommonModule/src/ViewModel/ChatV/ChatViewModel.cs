@@ -11,6 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Chromium;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
@@ -522,10 +523,5 @@ public partial class ChatViewModel : BaseViewModel
         public VChatReferences VChatReferences
         {
             get { return _vChatReferences; }
-            set
-            {
-                _vChatReferences = value;
-                RaisePropertyChanged(() => VChatReferences);
-            }
         }
 }

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Chromium;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
@@ -223,10 +224,5 @@ public partial class CreateVChatViewModel : BaseNavigationViewModel
         public VChatReferences VChatReferences
         {
             get { return _vChatReferences; }
-            set
-            {
-                _vChatReferences = value;
-                RaisePropertyChanged(() => VChatReferences);
-            }
         }
 }

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Chromium;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
@@ -187,10 +188,5 @@ public partial class VChatMaximiseViewModel : BaseNavigationViewModel
         public VChatReferences VChatReferences
         {
             get { return _vChatReferences; }
-            set
-            {
-                _vChatReferences = value;
-                RaisePropertyChanged(() => VChatReferences);
-            }
         }
 }

@@ -39,6 +39,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Gets the script run in the chat page's main frame after each load: it hands every message the page
+        /// posts to its window on to the host (CefSharp.PostMessage), as text, so that the view model receives
+        /// the chat's channel events. It registers its listener once per page.
+        /// </summary>
+        public static string GetScriptForMainFrame()
+        {
+            return "(function () {" +
+                   " if (window.vChatHostBridge) { return; }" +
+                   " window.vChatHostBridge = true;" +
+                   " window.addEventListener('message', function (event) {" +
+                   " if (!window.CefSharp || event.data === undefined || event.data === null) { return; }" +
+                   " CefSharp.PostMessage(typeof event.data === 'string' ? event.data : JSON.stringify(event.data));" +
+                   " });" +
+                   " })();";
+        }
+
+        /// <summary>
         /// Gives null when the service, its security service, or the current access token is
         /// missing or blank. Callers must handle that case.
         /// </summary>
