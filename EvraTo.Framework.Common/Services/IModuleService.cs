@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Services
         /// <summary>
         /// Gets the permission of the control <paramref name="securityKey"/> in <paramref name="moduleName"/>.
         /// </summary>
-        ControlPermission GetSecurityKey(string moduleName, string securityKey);
+        ControlPermission GetSecurityKey(string moduleName = null, string securityKey = null);
 
         /// <summary>
         /// Replaces the permissions of the signed-in user.

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.Helper
                 {
                     // Characters that are invalid in XML are removed first, because XmlTextReader
                     // would throw on them.
-                    xmlData = RemoveInvalidXMLCharacters(xmlData);
+                    xmlData = EvraTo.DataServices.Shared.Helpers.StaticMethods.RemoveInvalidXMLCharacters(xmlData);
                     reader = new StringReader(xmlData);
                     deserializer = new XmlSerializer(typeof(List<T>), new XmlRootAttribute(rootNode));
                     xmlReader = new System.Xml.XmlTextReader(reader);

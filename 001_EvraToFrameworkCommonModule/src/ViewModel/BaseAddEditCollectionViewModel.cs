@@ -246,6 +246,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             }
         }
 
+        /// <summary>
+        /// When not reloading, the row of the entity gets a new wrapper over the updated entity.
+        /// </summary>
+        protected virtual void Updated( TEntity entity )
+        {
+            if ( RefreshOnUpdate )
+            {
+                Refresh();
+            }
+            else
+            {
+                TWrapper wrapper = Items.FirstOrDefault( x => Equals( x.Entity, entity ) );
+                if ( wrapper != null )
+                {
+                    var index = IndexOf( wrapper );
+                    TWrapper updated = CreateEditWrapper( entity );
+                    this[index] = updated;
+                    SelectedItem = updated;
+                }
+            }
+        }
+
         protected virtual void Deleted( TEntity entity )
         {
             if ( RefreshOnUpdate )
@@ -343,6 +365,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             }
         }
 
+        /// <summary>
+        /// Shows the entity for editing: the details of the entity are requested for this context.
+        /// </summary>
+        protected virtual void ShowEdit( TEntity entity )
+        {
+            Messenger.Default.Send( new ShowDetailsMessage<TEntity>( entity, NavigationContext.ID, "" ) );
+        }
+
         #endregion
 
         #region Add
@@ -357,6 +387,36 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             if ( CanAdd() )
             {
                 ShowAdd();
+            }
+        }
+
+        /// <summary>
+        /// Runs the add action when one is set; otherwise a new wrapper is added in place and selected.
+        /// </summary>
+        protected virtual void ShowAdd()
+        {
+            if ( AddMethodAction != null )
+            {
+                AddMethodAction();
+            }
+            else
+            {
+                TWrapper wrapper = CreateAddWrapper();
+                Add( wrapper );
+                SelectedItem = wrapper;
+            }
+        }
+
+        /// <summary>
+        /// Saves the edited item.
+        /// </summary>
+        public virtual void Update( TWrapper item )
+        {
+            if ( item != null )
+            {
+                AddIsBusy();
+                item.Save();
+                RemoveIsBusy();
             }
         }
 

@@ -1,6 +1,9 @@
 namespace EvraTo.Framework.Common.Module.ViewModel
 {
     using System;
+    using System.Threading;
+    using System.Threading.Tasks;
+    using GalaSoft.MvvmLight.Messaging;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.Framework.Common.Messaging;
@@ -292,6 +295,54 @@ namespace EvraTo.Framework.Common.Module.ViewModel
                 RemoveIsBusy();
                 DeleteExecuted(this, new EventArgs<bool>(success));
             }
+        }
+
+        /// <summary>
+        /// Creates the new entity of a view model that adds one.
+        /// </summary>
+        protected virtual void InitialiseEntity()
+        {
+            Entity = new TEntity();
+        }
+
+        /// <summary>
+        /// Saves the entity through the data service; the default keeps it as it is.
+        /// </summary>
+        protected virtual Task<UpdateResponse<TEntity>> ExecuteSave(TEntity entity, bool refreshOnSave, CancellationToken token)
+        {
+            return Task.FromResult(new UpdateResponse<TEntity> { Result = entity });
+        }
+
+        /// <summary>
+        /// Deletes the entity through the data service; the default deletes nothing remote.
+        /// </summary>
+        protected virtual Task<UpdateResponse<TEntity>> ExecuteDelete(TEntity entity, CancellationToken token)
+        {
+            return Task.FromResult(new UpdateResponse<TEntity> { Result = entity });
+        }
+
+        /// <summary>
+        /// Gets the question asked before the entity is deleted; blank deletes without asking.
+        /// </summary>
+        protected virtual string GetConfirmDeleteMessage(TEntity entity)
+        {
+            return "Are you sure you want to delete this record?";
+        }
+
+        /// <summary>
+        /// Tells the lists that show the entity that it has changed.
+        /// </summary>
+        protected void RaiseEntityChangeMessage(ChangeTypes changeType)
+        {
+            RaiseEntityChangeMessage(changeType, Entity);
+        }
+
+        /// <summary>
+        /// Tells the lists that show the entity that it has changed, naming this view's navigation context.
+        /// </summary>
+        protected virtual void RaiseEntityChangeMessage(ChangeTypes changeType, TEntity entity)
+        {
+            Messenger.Default.Send(new EntityChangedMessage<TEntity>(entity, changeType, NavigationContext?.ID));
         }
 
         public override void Cleanup()

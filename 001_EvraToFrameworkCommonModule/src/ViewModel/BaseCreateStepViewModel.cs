@@ -95,6 +95,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             }
         }
 
+        /// <summary>
+        /// Called when the wizard leaves this step.
+        /// </summary>
+        protected virtual void OnUnSelected()
+        {
+        }
+
+        /// <summary>
+        /// Tells the wizard to re-evaluate whether it can go next or back.
+        /// </summary>
+        protected void RaiseNavigationChanged()
+        {
+            NavigationChanged(this, System.EventArgs.Empty);
+        }
+
         public event EventHandler<System.EventArgs> SelectionChanged = delegate { };
 
         public event EventHandler<System.EventArgs> NavigationChanged = delegate { };

@@ -284,6 +284,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel
             }
         }
 
+        private void StepOnNavigationChanged(object sender, System.EventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
+        private void NavigationContextOnIsDirtyChanged(object sender, System.EventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
+        private void NavigationContextOnIsBusyChanged(object sender, System.EventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// True if the user is asked to confirm before the wizard finishes.
+        /// </summary>
+        protected virtual bool ValidateShowConfirmBeforeFinish()
+        {
+            return false;
+        }
+
         private void StepOnStepComplete(object sender, System.EventArgs e)
         {
             // Only the step currently shown may advance the wizard; completion from other steps is

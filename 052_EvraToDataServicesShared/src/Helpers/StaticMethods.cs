@@ -1031,7 +1031,7 @@ namespace EvraTo.DataServices.Shared.Helpers
             return element;
         }
 
-        private static String RemoveInvalidXMLCharacters(String textIn)
+        public static String RemoveInvalidXMLCharacters(String textIn)
         {
             var result = textIn.Replace("&#x1A;", "");
             return result;

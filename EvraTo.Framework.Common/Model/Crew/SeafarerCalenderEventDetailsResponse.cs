@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class SeafarerCalenderEventDetailsResponse
     {
         [DataMember]
-        public string Request { get; set; }
+        public SeafarerCalenderEventRequest Request { get; set; }
         [DataMember]
         public DateTime? EndDateTime { get; set; }
         [DataMember]

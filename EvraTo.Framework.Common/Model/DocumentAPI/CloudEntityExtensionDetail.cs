@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string DetName { get; set; }
         [DataMember]
-        public long CteMaxUploadSize { get; set; }
+        public int CteMaxUploadSize { get; set; }
         [DataMember]
         public string DetGroupName { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Shared
@@ -20,6 +21,6 @@ namespace EvraTo.Framework.Common.Model.Shared
         [DataMember]
         public bool IsOverride { get; set; }
         [DataMember]
-        public string ChildModelDimensions { get; set; }
+        public List<SentinelModelDimensionResponse> ChildModelDimensions { get; set; }
     }
 }

@@ -8,9 +8,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Certificates
     public class CertificatesStartParameter
     {
         /// <summary>
-        /// Gets or sets Filter.
+        /// Gets or sets the filter the view opens with; created with the parameter, so callers set its members.
         /// </summary>
-        public object Filter { get; set; }
+        public CertificatesStartFilter Filter { get; set; } = new CertificatesStartFilter();
 
         /// <summary>
         /// Gets or sets CertificateFilter.

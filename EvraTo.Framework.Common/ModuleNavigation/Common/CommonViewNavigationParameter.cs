@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets PortActivityDetail.
         /// </summary>
-        public object PortActivityDetail { get; set; }
+        public EvraTo.Contracts.Custom.PortPlanning.PortPlanningHeaderDetail PortActivityDetail { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedUserList.

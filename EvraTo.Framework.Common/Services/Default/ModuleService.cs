@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Services.Default
         public EvraTo.Contracts.DtoClasses.VesselUserMain VesselUserDetail { get; set; } = new EvraTo.Contracts.DtoClasses.VesselUserMain();
 
         /// <inheritdoc />
-        public ControlPermission GetSecurityKey(string moduleName, string securityKey)
+        public ControlPermission GetSecurityKey(string moduleName = null, string securityKey = null)
         {
             Guid.TryParse(securityKey, out var controlId);
             bool permission;

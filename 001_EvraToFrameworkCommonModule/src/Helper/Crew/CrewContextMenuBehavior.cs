@@ -29,6 +29,40 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
         /// </summary>
         public static readonly DependencyProperty CrewContextMenuTypeProperty = DependencyProperty.RegisterAttached("CrewContextMenuType", typeof(CrewContextMenuType?), typeof(GridViewDataColumn), new PropertyMetadata((PropertyChangedCallback)null));
         public static readonly DependencyProperty ContextMenuTargetCollectionProperty = DependencyProperty.RegisterAttached("ContextMenuTargetCollection", typeof(IContextMenuTargetCollection), typeof(CrewContextMenuBehavior), new PropertyMetadata(null, OnItemsSourcePropertyChanged));
+        public static RadContextMenu GetContextMenu(DependencyObject obj)
+        {
+            return (RadContextMenu)obj.GetValue(ContextMenuProperty);
+        }
+        public static void SetContextMenu(DependencyObject obj, RadContextMenu value)
+        {
+            obj.SetValue(ContextMenuProperty, value);
+        }
+        public static CrewContextMenuType? GetCrewContextMenuType(DependencyObject obj)
+        {
+            return (CrewContextMenuType?)obj.GetValue(CrewContextMenuTypeProperty);
+        }
+        public static void SetCrewContextMenuType(DependencyObject obj, CrewContextMenuType? value)
+        {
+            obj.SetValue(CrewContextMenuTypeProperty, value);
+        }
+        public static IContextMenuTargetCollection GetContextMenuTargetCollection(DependencyObject obj)
+        {
+            return (IContextMenuTargetCollection)obj.GetValue(ContextMenuTargetCollectionProperty);
+        }
+        public static void SetContextMenuTargetCollection(DependencyObject obj, IContextMenuTargetCollection value)
+        {
+            obj.SetValue(ContextMenuTargetCollectionProperty, value);
+        }
+        /// <summary>
+        /// A collection newly set on a grid starts with no menu state, so the first open builds its menu.
+        /// </summary>
+        private static void OnItemsSourcePropertyChanged(DependencyObject source, DependencyPropertyChangedEventArgs eventArg)
+        {
+            if (eventArg.NewValue is IContextMenuTargetCollection targetCollection)
+            {
+                targetCollection.CurrentSate = null;
+            }
+        }
         #endregion
         #region Constructor
         public CrewContextMenuBehavior(RadContextMenu contextMenu)

@@ -15,6 +15,8 @@ namespace EvraTo.Framework.Common.Module.Helper.Crew
     public static class CurrencyLookupCacheHelper
     {
         private static List<Lookup> _currencyListPersistent;
+        private static EvraTo.Framework.Common.Services.IViewModelService _vmService;
+        private static EvraTo.Framework.Common.Services.IViewModelService VMService => _vmService ?? (_vmService = CommonServiceLocator.ServiceLocator.Current.GetInstance<EvraTo.Framework.Common.Services.IViewModelService>());
 
         /// <summary>
         /// A cancelled request yields null, which the caller treats as having no preferred

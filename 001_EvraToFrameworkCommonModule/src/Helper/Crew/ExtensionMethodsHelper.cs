@@ -121,4 +121,21 @@ public static partial class ExtensionMethodsHelper
             TrainingType = "Service Record"
         };
     }
+
+    /// <summary>
+    /// A training booking as a row of the list: the crew member, the booked dates and the vessel of its
+    /// service, if any.
+    /// </summary>
+    private static CrewTraingBookingDetails MapToTrainingBookingDetails(this SeafarerCalenderEventDetailsResponse trainingRecord)
+    {
+        if (trainingRecord == null) return null;
+        return new CrewTraingBookingDetails
+        {
+            CrewId = trainingRecord.CrewDetail?.CrewId,
+            StartDateTime = trainingRecord.StartDateTime,
+            EndDateTime = trainingRecord.EndDateTime,
+            VesselId = trainingRecord.CrewServiceDetail?.VesselId,
+            TrainingType = "Training Booking"
+        };
+    }
 }

@@ -1093,5 +1093,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         public SentinelVesselModelChildValueDetailResponseViewModel(INavigationContext context) : this(context, true)
         {
         }
+
+        /// <summary>
+        /// A row of the vessel's module, keeping the vessel's id for the calls the row makes when its
+        /// entity has none.
+        /// </summary>
+        public SentinelVesselModelChildValueDetailResponseViewModel(SentinelVesselModelChildValueDetailResponse entity, string vesselId, INavigationContext context) : this(entity, context, true)
+        {
+            _vesselId = vesselId;
+        }
     }
 }

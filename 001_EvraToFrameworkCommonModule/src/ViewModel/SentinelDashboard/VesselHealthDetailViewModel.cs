@@ -332,6 +332,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         }
 
         /// <summary>
+        /// A category's details show once a category is chosen.
+        /// </summary>
+        private bool CanShowModuleDetails(SentinelDashboardVesselModelValueDetailViewModel selectedVesselModule)
+        {
+            return selectedVesselModule != null;
+        }
+
+        /// <summary>
         /// Fire-and-forget: the graph load is discarded, so exceptions other than cancellation are
         /// not observed here.
         /// </summary>

@@ -218,6 +218,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
 
         #region commands
         /// <summary>
+        /// The vessel's health detail opens for a row with a vessel, when the user may see the rating.
+        /// </summary>
+        private bool CanNavigateVesselHealthDetail()
+        {
+            return CanShowVesselSentinelRating && !string.IsNullOrWhiteSpace(VesselId);
+        }
+
+        /// <summary>
         /// Only the vessel id is passed on; the detail view loads everything else from it.
         /// </summary>
         private void NavigateVesselHealthDetail()

@@ -224,6 +224,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         }
 
         /// <summary>
+        /// The vessel's health detail opens for a row with a vessel, when the user may see the rating.
+        /// </summary>
+        private bool CanNavigateVesselHealthDetail()
+        {
+            return CanShowVesselSentinelRating && !string.IsNullOrWhiteSpace(VesselId);
+        }
+
+        /// <summary>
         /// Navigates with just the vessel id; nothing else about the row is passed.
         /// </summary>
         private void NavigateVesselHealthDetail()

@@ -7,10 +7,10 @@ namespace EvraTo.Framework.Common.Model.Dashboards.HSEQManager
     public class SentinelDashboardDetailResponse
     {
         [DataMember]
-        public List<object> ModelValueDetail { get; set; }
+        public List<SentinelDashboardVesselModelValueDetail> ModelValueDetail { get; set; }
         [DataMember]
-        public List<object> VesselCurrentVoyageDetail { get; set; }
+        public List<SentinelDashboardVesselCurrentVoyageDetail> VesselCurrentVoyageDetail { get; set; }
         [DataMember]
-        public List<object> VesselDetail { get; set; }
+        public List<SentinelDashboardVesselDetail> VesselDetail { get; set; }
     }
 }

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Model.Dashboards.HSEQManager
         [DataMember]
         public decimal? ModelDimensionValue { get; set; }
         [DataMember]
-        public string ModelDimensionValueChangeStatus { get; set; }
+        public int? ModelDimensionValueChangeStatus { get; set; }
         [DataMember]
         public decimal? VesselModelCombinedValue { get; set; }
         [DataMember]

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.View.Voyage.PortCall
             DataContext = viewModel;
             // The grid gets the same view model as DataContext through ViewModelLocator, so
             // whatever reads it from GridAdvancedNotification sees this instance.
-            ViewModelLocator.SetViewModel(GridAdvancedNotification, viewModel);
+            EvraTo.Framework.Common.View.Shell.SetViewModel(GridAdvancedNotification, viewModel);
             ProviderFactory.Logging.Debug("Exited PortCallAgentsDetailsView()");
         }
         #endregion

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Crew
+{
+    [DataContract]
+    public class SeafarerCalenderEventRequest
+    {
+        [DataMember]
+        public string ServiceRecordId { get; set; }
+    }
+}
