@@ -273,6 +273,48 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
 
+        /// <summary>
+        /// Opens the reschedule history of the defect.
+        /// </summary>
+        private void NavigateRescheduleHistory()
+        {
+            VMService.ModuleNavigationService.DefectManager.NavigateDefectRescheduleHistory(NavigationContext, DwoId);
+        }
+
+        private async void ViewVOIRatingDetails()
+        {
+            await ViewVOIRatingDetailsAsync();
+        }
+
+        /// <summary>
+        /// The reopen history is loaded once; the callout shows it from then on.
+        /// </summary>
+        private void ShowReopenDetails()
+        {
+            if (DefectReopenDetails == null)
+            {
+                _ = GetReopenHistoryDetailsAsync();
+            }
+        }
+
+        /// <summary>
+        /// The rejection of the risk and safety acknowledgement is loaded when its callout opens.
+        /// </summary>
+        private void ShowRiskRejectedDetails()
+        {
+            _ = GetDefectAuditLogDetail();
+        }
+
+        private bool CanAddHseSafetyPrecautions()
+        {
+            return !string.IsNullOrWhiteSpace(DwoId);
+        }
+
+        private void CloseOffHireVCalout()
+        {
+            OffhireVCalloutIsOpen = false;
+        }
+
         private async Task ViewVOIRatingDetailsAsync()
         {
             DefectWorkOrder defectDetails = null;
@@ -795,6 +837,152 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => OriginalDueDate);
                 }
+            }
+        }
+
+        public string DamageFormNumber
+        {
+            get => Entity?.DamageFormNumber;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DamageFormNumber, value))
+                    {
+                        Entity.DamageFormNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DamageFormNumber);
+                }
+            }
+        }
+
+        public string OffHirePeriod
+        {
+            get => Entity?.OffHirePeriod;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OffHirePeriod, value))
+                    {
+                        Entity.OffHirePeriod = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OffHirePeriod);
+                }
+            }
+        }
+
+        public int? RelatedEquipmentSpareCount
+        {
+            get => Entity?.RelatedEquipmentSpareCount;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RelatedEquipmentSpareCount, value))
+                    {
+                        Entity.RelatedEquipmentSpareCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RelatedEquipmentSpareCount);
+                }
+            }
+        }
+
+        public string PosId
+        {
+            get => Entity?.PosId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PosId, value))
+                    {
+                        Entity.PosId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PosId);
+                }
+            }
+        }
+
+        public string HdwId
+        {
+            get => Entity?.HdwId;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HdwId, value))
+                    {
+                        Entity.HdwId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => HdwId);
+                }
+            }
+        }
+
+        public string HotelDefectStatus
+        {
+            get => Entity?.HotelDefectStatus;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.HotelDefectStatus, value))
+                    {
+                        Entity.HotelDefectStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => HotelDefectStatus);
+                }
+            }
+        }
+
+        public int? AllActionsCount
+        {
+            get => Entity?.AllActionsCount;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AllActionsCount, value))
+                    {
+                        Entity.AllActionsCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AllActionsCount);
+                }
+            }
+        }
+
+        public int? OpenActionsCount
+        {
+            get => Entity?.OpenActionsCount;
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OpenActionsCount, value))
+                    {
+                        Entity.OpenActionsCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OpenActionsCount);
+                }
+            }
+        }
+
+        public bool OffhireVCalloutIsOpen
+        {
+            get { return _offhireVCalloutIsOpen; }
+            set
+            {
+                _offhireVCalloutIsOpen = value;
+                RaisePropertyChanged(() => OffhireVCalloutIsOpen);
             }
         }
 

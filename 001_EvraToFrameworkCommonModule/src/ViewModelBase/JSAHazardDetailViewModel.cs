@@ -613,6 +613,10 @@ OnInitialRiskCountChanged();
         private DateTime? _nextAssessment;
 
         private string _parentRiskFactorDescription;
+        private string _riskArea;
+        private SpecialisedObservableCollection<JSAHazardDetailViewModel> _hazards;
+        private SpecialisedObservableCollection<JSAHazardDetailViewModel> _activeHazards;
+        private SpecialisedObservableCollection<JSAHazardDetailViewModel> _deActiveHazards;
 
         private bool _isInitialRiskVisible;
 
@@ -922,6 +926,42 @@ OnInitialRiskCountChanged();
         {
             get { return _parentRiskFactorDescription; }
             set { Set(() => ParentriskFactorDescription, ref _parentRiskFactorDescription, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the risk area of a work activity: its risk number and description.
+        /// </summary>
+        public string RiskArea
+        {
+            get { return _riskArea; }
+            set { Set(() => RiskArea, ref _riskArea, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets every hazard of the work activity.
+        /// </summary>
+        public SpecialisedObservableCollection<JSAHazardDetailViewModel> Hazards
+        {
+            get { return _hazards; }
+            set { Set(() => Hazards, ref _hazards, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the active hazards of the work activity.
+        /// </summary>
+        public SpecialisedObservableCollection<JSAHazardDetailViewModel> ActiveHazards
+        {
+            get { return _activeHazards; }
+            set { Set(() => ActiveHazards, ref _activeHazards, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the hazards of the work activity that are no longer active.
+        /// </summary>
+        public SpecialisedObservableCollection<JSAHazardDetailViewModel> DeActiveHazards
+        {
+            get { return _deActiveHazards; }
+            set { Set(() => DeActiveHazards, ref _deActiveHazards, value); }
         }
 
         public string RAGId

@@ -1110,6 +1110,62 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The crew, attendee and guideline panels can be switched while the job is loaded.
+        /// </summary>
+        private bool CanShowCrewList()
+        {
+            return Entity != null;
+        }
+
+        private bool CanShowOtherAttendees()
+        {
+            return Entity != null;
+        }
+
+        private bool CanShowMeetingGuidelines()
+        {
+            return Entity != null;
+        }
+
+        /// <summary>
+        /// The safety precautions and the mapped components share one panel; one of them is shown at a time.
+        /// </summary>
+        private void ShowSafetyPrecautions()
+        {
+            this.IsMappedComponentsVisible = false;
+            this.IsSafetyPrecautionsVisible = true;
+        }
+
+        private bool CanShowSafetyPrecautions()
+        {
+            return Entity != null;
+        }
+
+        private void ShowMappedComponents()
+        {
+            this.IsSafetyPrecautionsVisible = false;
+            this.IsMappedComponentsVisible = true;
+        }
+
+        private bool CanShowMappedComponents()
+        {
+            return Entity != null;
+        }
+
+        /// <summary>
+        /// The hazards list and the hazard identification share one panel: IsHazardsVisible shows the list.
+        /// </summary>
+        private void ShowHazardsList()
+        {
+            this.IsHazardsVisible = true;
+        }
+
+        private void ShowHazardsIdentification()
+        {
+            this.IsHazardsVisible = false;
+        }
+
+        /// <summary>
         /// Rebuilds the required-field rules. Each rule is removed before it is added again, so
         /// calling this more than once does not stack duplicate rules on one property.
         /// </summary>
@@ -1192,7 +1248,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Private Variables
         private SummaryResidualRiskViewModel _maxRisk = null;
 
-        private EvraTo.Framework.Common.Model.KPI _jobStatusKPI = null;
+        private EvraTo.Framework.Common.Model.KPI _jobStatusKPI;
         private string _jobNumber = null;
         private string _jobStatusDescription = null;
 
@@ -1471,6 +1527,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _oldEPermitList = value;
                 RaisePropertyChanged(() => OldEPermitList);
+            }
+        }
+
+        public Boolean IsSafetyPrecautionsVisible
+        {
+            get { return _isSafetyPrecautionsVisible; }
+            set
+            {
+                _isSafetyPrecautionsVisible = value;
+                RaisePropertyChanged(() => IsSafetyPrecautionsVisible);
+            }
+        }
+
+        public Boolean IsMappedComponentsVisible
+        {
+            get { return _isMappedComponentsVisible; }
+            set
+            {
+                _isMappedComponentsVisible = value;
+                RaisePropertyChanged(() => IsMappedComponentsVisible);
+            }
+        }
+
+        public Boolean IsHazardsVisible
+        {
+            get { return _isHazardsVisible; }
+            set
+            {
+                _isHazardsVisible = value;
+                RaisePropertyChanged(() => IsHazardsVisible);
             }
         }
 

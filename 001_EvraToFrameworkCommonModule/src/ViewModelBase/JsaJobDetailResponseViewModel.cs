@@ -590,6 +590,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the job safety analysis view on this job of the vessel.
+        /// </summary>
+        private void ViewJob()
+        {
+            var parameters = new Dictionary<string, object>
+            {
+                { "VesselId", VesselId },
+                { "IsVesselClickedKey", false },
+                { "JobId", JobId }
+            };
+            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateJobSafetyAnalysisView(parameters);
+        }
+
+        private bool CanViewJob()
+        {
+            return !string.IsNullOrWhiteSpace(JobId);
+        }
+
+        /// <summary>
         /// Builds the before/after risk summary from the further control measures. It does nothing
         /// when Entity or its summary list is null.
         /// </summary>

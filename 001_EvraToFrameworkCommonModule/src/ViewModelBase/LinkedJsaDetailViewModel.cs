@@ -421,6 +421,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The job opens in the job safety analysis view of its vessel.
+        /// </summary>
+        private bool CanViewJob()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId);
+        }
+
+        /// <summary>
         /// Builds the filter handed to the job safety analysis view: the vessel, this job, and the
         /// proposed period. The status filter lists published, active, open, planned, ready and
         /// closed, so pending-review and rejected analyses are left out of the list.

@@ -32,7 +32,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string UpdatedSite { get; set; }
         [DataMember]
-        public string LinkedEPermits { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesselEPermit.LinkedEPermitDetailResponse> LinkedEPermits { get; set; }
         [DataMember]
         public string VmaId { get; set; }
         [DataMember]

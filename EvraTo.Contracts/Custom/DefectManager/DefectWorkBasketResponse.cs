@@ -98,5 +98,21 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string MaxRiskFactorRatId { get; set; }
         [DataMember]
         public string PortName { get; set; }
+        [DataMember]
+        public string DamageFormNumber { get; set; }
+        [DataMember]
+        public string OffHirePeriod { get; set; }
+        [DataMember]
+        public int? RelatedEquipmentSpareCount { get; set; }
+        [DataMember]
+        public string PosId { get; set; }
+        [DataMember]
+        public string HdwId { get; set; }
+        [DataMember]
+        public string HotelDefectStatus { get; set; }
+        [DataMember]
+        public int? AllActionsCount { get; set; }
+        [DataMember]
+        public int? OpenActionsCount { get; set; }
     }
 }

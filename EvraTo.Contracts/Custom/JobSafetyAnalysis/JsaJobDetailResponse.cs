@@ -60,10 +60,10 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public int OpenTaskCount { get; set; }
         [DataMember]
-        public string FurtherControlMeasureSummaries { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.Job.JSAFurtherControlMeasureSummary> FurtherControlMeasureSummaries { get; set; }
         [DataMember]
         public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> JsaPermitList { get; set; }
         [DataMember]
-        public string LinkedEPermits { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesselEPermit.LinkedEPermitDetailResponse> LinkedEPermits { get; set; }
     }
 }

@@ -182,6 +182,6 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> JsaPermitList { get; set; }
         [DataMember]
-        public string LinkedEPermits { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesselEPermit.LinkedEPermitDetailResponse> LinkedEPermits { get; set; }
     }
 }
