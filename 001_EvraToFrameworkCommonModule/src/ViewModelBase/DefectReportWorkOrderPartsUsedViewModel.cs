@@ -881,6 +881,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Navigation
         /// <summary>
+        /// The spare opens when the row names its inventory item.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VivId);
+        }
+
+        /// <summary>
         /// The menu item is keyed by vessel and typed as work orders. The spare screen opens for
         /// this part's inventory item and component, with the final argument passed as true.
         /// </summary>

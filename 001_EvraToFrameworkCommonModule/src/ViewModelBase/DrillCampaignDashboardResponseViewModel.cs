@@ -47,6 +47,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The master's name is loaded the first time the callout asks for it.
+        /// </summary>
+        private void GetVesselMaster()
+        {
+            if (!_isVesselMasterDetailsLoaded)
+            {
+                _ = SetVesselMasterAsync();
+            }
+        }
+
+        /// <summary>
         /// Does nothing when VesselId is blank. Any earlier request still running is cancelled
         /// first, so the latest call decides the names shown.
         /// </summary>

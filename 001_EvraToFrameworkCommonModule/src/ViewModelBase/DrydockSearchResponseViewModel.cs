@@ -453,6 +453,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the vessel of the dry dock.
+        /// </summary>
+        private void NavigateVessel()
+        {
+            if (!string.IsNullOrWhiteSpace(VesselId))
+            {
+                VMService.ModuleNavigationService.Vessel.VesselNavigationListingItem(VesselId);
+            }
+        }
+
+        private bool CanNavigateVessel()
+        {
+            return !string.IsNullOrWhiteSpace(VesselId);
+        }
+
+        /// <summary>
         /// Enabled only for a row with a vessel and at least one expected delivery; a null or zero
         /// count disables the command.
         /// </summary>

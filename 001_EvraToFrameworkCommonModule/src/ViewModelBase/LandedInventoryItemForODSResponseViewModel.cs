@@ -646,6 +646,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The spare opens when the row names its inventory item.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VivId);
+        }
+
+        /// <summary>
         /// Opens the spare-part editor for this row's vessel, passing VivId and ComponentId so the
         /// editor starts on the matching spare.
         /// </summary>
@@ -660,6 +668,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The null and true arguments are passed as they stand to the planned-maintenance
             // navigation.
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, item, VivId, ComponentId, null, true);
+        }
+
+        /// <summary>
+        /// The landing form opens when the row was landed under one.
+        /// </summary>
+        private bool CanNavigateLandingForm()
+        {
+            return !string.IsNullOrWhiteSpace(LfdId);
         }
 
         /// <summary>

@@ -81,6 +81,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The landing form opens when the item was landed under one.
+        /// </summary>
+        private bool CanNavigateLandingForm()
+        {
+            return !string.IsNullOrWhiteSpace(LandingFormId);
+        }
+
+        /// <summary>
+        /// The title of the landing form dialog: the form number and the port it was landed at, for example
+        /// "LF-12 Rotterdam".
+        /// </summary>
+        private string GetLandingFormTitle()
+        {
+            return (FormNumber + " " + PortName).Trim();
+        }
+
+        /// <summary>
         /// Opens the landing form this row came from in read-only mode, so the history grid cannot
         /// change the form.
         /// </summary>

@@ -151,6 +151,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateViewVesselOrderDetails(VesId, OrderNumber, CoyId, ID, ComponentId, PgrId);
         }
 
+        /// <summary>
+        /// The spare opens when the item names its inventory item.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VivId);
+        }
+
         private void ViewSpareDetail()
         {
             var userMenuItem = new UserMenuItem
@@ -159,6 +167,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 UserMenuItemType = UserMenuItemType.Vessel
             };
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(NavigationContext, userMenuItem, VivId, ComponentId, null, true);
+        }
+
+        private void GetRequestedQtyDetail()
+        {
+            _ = GetRequestedQtyDetailAsync();
         }
 
         /// <summary>
@@ -342,6 +355,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // that reads the dirty state sees the new value.
             AddConditionalIsDirty();
             RaiseOnSelectionChange();
+        }
+
+        /// <summary>
+        /// The component opens when the item names its landing component.
+        /// </summary>
+        private bool CanNavigateComponentDetail()
+        {
+            return !string.IsNullOrWhiteSpace(LandingComponentId);
         }
 
         private void NavigateComponentDetail()

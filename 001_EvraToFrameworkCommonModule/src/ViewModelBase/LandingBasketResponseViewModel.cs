@@ -67,6 +67,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
+        /// The spare opens when the row names its inventory item.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(VivId);
+        }
+
+        /// <summary>
         /// Opens the spare's add-or-edit screen scoped to this row's vessel, with VivId and PtrId
         /// passed to identify the item and its maintenance context.
         /// </summary>

@@ -181,6 +181,83 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public bool IsAnyAttachmentDirty() => _attachments != null && (_attachments.IsDirty || _attachments.Any(attachment => attachment.IsDirty));
        
+        private void GetLandedWithCompanyDetails()
+        {
+            _ = GetLandedWithCompanyDetailsAsync();
+        }
+
+        private void GetForwardingCompanyDetails()
+        {
+            _ = GetForwardingCompanyDetailsAsync();
+        }
+
+        private void GetSupplierCompanyDetails()
+        {
+            _ = GetSupplierCompanyDetailsAsync();
+        }
+
+        private void GetReceivingCompanyDetails()
+        {
+            _ = GetReceivingCompanyDetailsAsync();
+        }
+
+        /// <summary>
+        /// A company's details can be copied once the form names its agent or company.
+        /// </summary>
+        private bool CanCopyLandedWithDetails()
+        {
+            return HasLandedWithDetails;
+        }
+
+        private bool CanCopyForwardingCompanyDetails()
+        {
+            return HasForwardingDetails;
+        }
+
+        private bool CanCopySupplierCompanyDetails()
+        {
+            return HasSupplierDetails;
+        }
+
+        private bool CanCopyReceivingCompanyDetails()
+        {
+            return !string.IsNullOrWhiteSpace(ReceivingAgentCompanyName);
+        }
+
+        /// <summary>
+        /// Agent details need a linked port call.
+        /// </summary>
+        private bool CanCopyAgentDetails()
+        {
+            return !string.IsNullOrWhiteSpace(PosId);
+        }
+
+        /// <summary>
+        /// A port call can be linked once the form knows its vessel.
+        /// </summary>
+        private bool CanLinkPortCall()
+        {
+            return !string.IsNullOrWhiteSpace(VesId);
+        }
+
+        private bool CanLinkReceivingPort()
+        {
+            return !string.IsNullOrWhiteSpace(VesId);
+        }
+
+        /// <summary>
+        /// An attachment was added or removed, or one of its values changed: the form has unsaved changes.
+        /// </summary>
+        private void OnDocumentCollectionChanged()
+        {
+            AddConditionalIsDirty();
+        }
+
+        private void OnPropertyValuesChanged()
+        {
+            AddConditionalIsDirty();
+        }
+
         private void CopyLandedWithDetails()
         {
             if (_landedWithCompanyDetails != null)

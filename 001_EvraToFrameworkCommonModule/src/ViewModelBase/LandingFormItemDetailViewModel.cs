@@ -533,6 +533,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// A receiving port can be linked once the item knows its vessel.
+        /// </summary>
+        private bool CanLinkReceivingPort()
+        {
+            return !string.IsNullOrWhiteSpace(VesId);
+        }
+
+        private void GetReceivingCompanyDetails()
+        {
+            _ = GetReceivingCompanyDetailsAsync();
+        }
+
         private void LinkReceivingPort()
         {
             // The dialog reports the chosen port call back through OnReceivingPortCallSelected.

@@ -1156,6 +1156,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
+        /// Gets whether agents are mapped to the port of the activity.
+        /// </summary>
+        public bool HasPortAgent
+        {
+            get { return Entity != null && Entity.HasPortAgent == true; }
+        }
+
+        /// <summary>
+        /// Reports are edited on board only; the office sees them read-only.
+        /// </summary>
+        private bool _isEditable => IsVesselView;
+
+        private bool CanOpenPortServices(object parameter)
+        {
+            return !string.IsNullOrWhiteSpace(FromPortId);
+        }
+
+        private void OpenToPortServices()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetToPortServicesDialog());
+        }
+
+        private bool CanOpenToPortServices()
+        {
+            return !string.IsNullOrWhiteSpace(ToPortId);
+        }
+
+        /// <summary>
+        /// Opens the carbon intensity of the activity with its corrections.
+        /// </summary>
+        private void CIIWithCorrections()
+        {
+            if (!string.IsNullOrWhiteSpace(VesselId) && !string.IsNullOrWhiteSpace(ActivityId))
+            {
+                var parameters = new EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter()
+                {
+                    VesselId = VesselId,
+                    PosId = ActivityId
+                };
+                VMService.ModuleNavigationService.Common.NavigateToCIIWithCorrectionDialogView(NavigationContext, parameters);
+            }
+        }
+
+        private void CloseLCVVcallOut()
+        {
+            IsBunkeringCallOutCloseLCV = false;
+        }
+
+        /// <summary>
         /// The command parameter may arrive as a bool or as its string form from XAML; anything
         /// else, or an unparsable string, leaves the view mode null.
         /// </summary>
@@ -2053,6 +2102,159 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _vesselId; }
             set { Set(() => VesselId, ref _vesselId, value); }
+        }
+
+        public string PlkIdActivityStatus
+        {
+            get { return Entity != null ? Entity.PlkIdActivityStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PlkIdActivityStatus, value))
+                    {
+                        Entity.PlkIdActivityStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlkIdActivityStatus);
+                }
+            }
+        }
+
+        public string ActivityDescription
+        {
+            get { return Entity != null ? Entity.ActivityDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ActivityDescription, value))
+                    {
+                        Entity.ActivityDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ActivityDescription);
+                }
+            }
+        }
+
+        public string FromPortName
+        {
+            get { return Entity != null ? Entity.FromPortName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FromPortName, value))
+                    {
+                        Entity.FromPortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromPortName);
+                }
+            }
+        }
+
+        public string FromPortCountryCode
+        {
+            get { return Entity != null ? Entity.FromPortCountryCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FromPortCountryCode, value))
+                    {
+                        Entity.FromPortCountryCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromPortCountryCode);
+                }
+            }
+        }
+
+        public string CharterSwellLengthDescription
+        {
+            get { return Entity != null ? Entity.CharterSwellLengthDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CharterSwellLengthDescription, value))
+                    {
+                        Entity.CharterSwellLengthDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CharterSwellLengthDescription);
+                }
+            }
+        }
+
+        public string MaxSeaPassageSwellLengthDescription
+        {
+            get { return Entity != null ? Entity.MaxSeaPassageSwellLengthDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MaxSeaPassageSwellLengthDescription, value))
+                    {
+                        Entity.MaxSeaPassageSwellLengthDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MaxSeaPassageSwellLengthDescription);
+                }
+            }
+        }
+
+        public string FromPortId
+        {
+            get { return Entity != null ? Entity.FromPortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FromPortId, value))
+                    {
+                        Entity.FromPortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromPortId);
+                }
+            }
+        }
+
+        public string ToPortId
+        {
+            get { return Entity != null ? Entity.ToPortId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ToPortId, value))
+                    {
+                        Entity.ToPortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ToPortId);
+                }
+            }
+        }
+
+        public string PlaId
+        {
+            get { return Entity != null ? Entity.PlaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PlaId, value))
+                    {
+                        Entity.PlaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PlaId);
+                }
+            }
         }
 
         public string Agent1Id

@@ -2116,6 +2116,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       }
     }
 
+    private void OpenFromPortServices()
+    {
+        VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetFromPortServicesDialog());
+    }
+
+    private void OpenToPortServices()
+    {
+        VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetToPortServicesDialog());
+    }
+
     private Dictionary<string, object> GetFromPortServicesDialog()
     {
       return new Dictionary<string, object>()
@@ -2207,6 +2217,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       }
 
       return null;
+    }
+
+    /// <summary>
+    /// The master's name is loaded the first time the callout asks for it.
+    /// </summary>
+    private void GetVesselMaster()
+    {
+        if (!_isVesselMasterDetailsLoaded)
+        {
+            _ = SetVesselMasterAsync();
+        }
     }
 
     /// <summary>

@@ -1665,6 +1665,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         
+        private void OpenFromPortServices()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetFromPortServicesDialog());
+        }
+
+        private void OpenToPortServices()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetToPortServicesDialog());
+        }
+
         /// <summary>
         /// Parameters for the from-port services dialog. The alert tab is shown only when
         /// HasFromPortAlert is true; null counts as false.

@@ -135,5 +135,25 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public string ToPortName { get; set; }
         [DataMember]
         public string ToPortPriorityId { get; set; }
+        [DataMember]
+        public string PlkIdActivityStatus { get; set; }
+        [DataMember]
+        public string ActivityDescription { get; set; }
+        [DataMember]
+        public string FromPortName { get; set; }
+        [DataMember]
+        public string FromPortCountryCode { get; set; }
+        [DataMember]
+        public string CharterSwellLengthDescription { get; set; }
+        [DataMember]
+        public string MaxSeaPassageSwellLengthDescription { get; set; }
+        [DataMember]
+        public string FromPortId { get; set; }
+        [DataMember]
+        public string ToPortId { get; set; }
+        [DataMember]
+        public string PlaId { get; set; }
+        [DataMember]
+        public bool? HasPortAgent { get; set; }
     }
 }
