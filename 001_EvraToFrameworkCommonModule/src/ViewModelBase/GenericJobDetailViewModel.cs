@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Windows.Documents;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 using System.Windows;
 using EvraTo.Framework.Common.Services;
 

@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model.VesselSharedService;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;

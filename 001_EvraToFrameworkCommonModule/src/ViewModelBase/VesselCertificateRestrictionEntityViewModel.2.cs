@@ -4,6 +4,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using RestrictionOperator = EvraTo.DataServices.Shared.Enumerations.Vessel.RestrictionOperator;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

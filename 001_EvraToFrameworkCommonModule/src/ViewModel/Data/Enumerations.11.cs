@@ -91,6 +91,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IPR_VESSEL_INSPECTION_TYPE = 28,
             [EnumValueData(Name = "IPR_PC_PORT_SERVICE_SCHEDULE", KeyValue = "IPR_PC_PORT_SERVICE_SCHEDULE")]
             IPR_PC_PORT_SERVICE_SCHEDULE = 29,
+            DefectManager = 33,
+            EFormHistory = 34,
         }
 
 
