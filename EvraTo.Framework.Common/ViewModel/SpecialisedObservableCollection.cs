@@ -407,6 +407,25 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Marks every running operation of the collection as ended.
+        /// </summary>
+        public void ClearIsBusy()
+        {
+            if (_busyCount == 0)
+            {
+                return;
+            }
+
+            while (_busyCount > 0)
+            {
+                _busyCount--;
+                _navigationContext?.RemoveIsBusy();
+            }
+
+            RaiseIsBusyChanged();
+        }
+
+        /// <summary>
         /// Called when <see cref="IsBusy"/> changes.
         /// </summary>
         protected virtual void OnIsBusyChanged()

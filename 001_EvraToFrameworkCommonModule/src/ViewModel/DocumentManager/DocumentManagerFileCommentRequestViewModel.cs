@@ -562,6 +562,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                 Progress.ProgressComplete += ProgressIndicatorOnProgressComplete;
             }
         }
+        private void ViewDocument()
+        {
+            _ = ViewFileAsync();
+        }
+
         /// <summary>
         /// Builds a separate request that holds only the fields the opener needs, so the entity
         /// being edited is not passed on.

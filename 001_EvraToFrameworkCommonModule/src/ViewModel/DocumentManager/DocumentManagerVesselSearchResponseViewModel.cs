@@ -585,6 +585,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         }
 
         /// <summary>
+        /// Set by the list that shows the document, so that it reloads after the document was opened.
+        /// </summary>
+        public Action RefreshFileListing;
+
+        private void ViewDocument()
+        {
+            _ = ViewDocumentAsync();
+        }
+
+        /// <summary>
         /// Sets the busy indicator around the download and viewer launch. RemoveIsBusy runs only
         /// after OpenDocumentViewer completes.
         /// </summary>

@@ -987,6 +987,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager {
         
         #region Asynchronous Calls
 
+        private void ViewFile() {
+            _ = this.ViewFileAsync();
+        }
+
+        /// <summary>
+        /// Only files open; folders don't.
+        /// </summary>
+        private bool CanViewFile() {
+            return this.Entity != null && this.IsFile;
+        }
+
         /// <summary>
         /// The busy notifications are paired so that RemoveIsBusy always runs in the finally block.
         /// If opening the file throws, RaiseOnRemoveIsBusyCalled is skipped, even though the

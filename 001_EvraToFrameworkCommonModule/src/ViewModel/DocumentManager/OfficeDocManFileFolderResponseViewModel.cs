@@ -1159,6 +1159,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
         }
         #region Commands.
 
+        private void ViewFile()
+        {
+            _ = this.ViewFileAsync();
+        }
+
+        /// <summary>
+        /// Only files open; folders don't.
+        /// </summary>
+        private bool CanViewFile()
+        {
+            return this.Entity != null && this.IsFile;
+        }
+
+        /// <summary>
+        /// The searched text opens for a file whose name has an extension.
+        /// </summary>
+        private bool CanOpenSelectedTextView(OfficeDocManFileFolderResponseViewModel file)
+        {
+            return file != null && !string.IsNullOrWhiteSpace(file.FileName) && !string.IsNullOrWhiteSpace(Path.GetExtension(file.FileName));
+        }
+
         /// <summary>
         /// Views the file.
         /// </summary>

@@ -840,6 +840,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 			set { Set(() => IsURL, ref _isURL, value); }
 		}
 		#endregion
+		public RetrieveDocumentFileDetailResponseViewModel(RetrieveDocumentFileDetailResponse entity, INavigationContext context) : this(entity, context, true)
+		{
+		}
+
 		public RetrieveDocumentFileDetailResponseViewModel(RetrieveDocumentFileDetailResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
 		{
 			OnInitialised();
@@ -1025,6 +1029,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 			}
 		}
 
+
+		private void ViewFile()
+		{
+			_ = ViewFileAsync();
+		}
+
+		/// <summary>
+		/// Only files open; folders don't.
+		/// </summary>
+		private bool CanViewFile()
+		{
+			return Entity != null && !IsFolder;
+		}
 
 		/// <summary>
 		/// Raises the outer busy callback and adds the local busy state before the viewer opens,

@@ -371,6 +371,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             ClearIsBusy();
         }
 
+        /// <summary>
+        /// Selecting or clearing a row re-evaluates the file commands.
+        /// </summary>
+        private void OnSelectionChanged()
+        {
+            RaiseCommandChanges();
+        }
+
         private bool CanActionFile()
         {
             return Items != null && Items.Any(x => x.IsSelected && x.IsFile);

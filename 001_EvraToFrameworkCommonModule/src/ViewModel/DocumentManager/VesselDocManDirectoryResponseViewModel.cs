@@ -592,6 +592,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
                 RaisePropertyChanged(() => VlkIdCriticalityColorCode);
             }
         }
+void ViewDocument()
+{
+    _ = ViewDocumentAsync();
+}
+
 
         bool CanViewDocument()
         {

@@ -150,6 +150,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
 																											new FrameworkPropertyMetadata(OnRichTextBoxChanged));
 		private static RadRichTextBox richTextBox = null;
 
+		/// <summary>
+		/// Keeps the rich text box the view attaches, so that previews load into it.
+		/// </summary>
+		private static void OnRichTextBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+		{
+			richTextBox = e.NewValue as RadRichTextBox;
+		}
+
 		public static RadRichTextBox GetRichTextBox(DependencyObject element)
 		{
 			return (RadRichTextBox)element.GetValue(RichTextBoxProperty);

@@ -39,6 +39,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             set => Set(() => Items, ref _items, value);
         }
 
+        public ImageDocumentDetailPreviewerViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string ettId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string datId, string localFilePath)
+            : base(navigationContext, ettId, documentCategory, datId, localFilePath)
+        {
+        }
+
         public override async Task LoadDocumentPreview(bool isLocalFile)
         {
             // A local file path takes precedence over the cloud stream.

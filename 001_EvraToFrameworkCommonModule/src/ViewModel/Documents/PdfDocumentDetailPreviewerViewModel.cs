@@ -109,6 +109,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
             }
         }
 
+        /// <summary>
+        /// Keeps the PDF viewer the view attaches, so that bookmark commands run against it.
+        /// </summary>
+        private static void OnRadPdfViewerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            pdfViewer = e.NewValue as RadPdfViewer;
+        }
+
         public static RadPdfViewer GetRadPdfViewer(DependencyObject element)
         {
             return (RadPdfViewer)element.GetValue(RadPdfViewerProperty);

@@ -26,6 +26,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Documents
         /// </summary>
         private static RadRichTextBox richTextBox = null;
 
+        public WordDocumentDetailPreviewerViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string ettId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string datId, string localFilePath)
+            : base(navigationContext, ettId, documentCategory, datId, localFilePath)
+        {
+        }
+
+        /// <summary>
+        /// Keeps the rich text box the view attaches, so that previews load into it.
+        /// </summary>
+        private static void OnRichTextBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            richTextBox = e.NewValue as RadRichTextBox;
+        }
+
         public static RadRichTextBox GetRichTextBox(DependencyObject element)
         {
             return (RadRichTextBox)element.GetValue(RichTextBoxProperty);

@@ -282,6 +282,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeSafetyAssessment
                 this.Where((item) => !object.Equals(item, selectedItem)).ToList().ForEach((item) => item.JarDefault = false);
             }
         }
+        /// <summary>
+        /// A change on a row re-evaluates the list's commands.
+        /// </summary>
+        private void OnItemPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            this.RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Selecting or clearing a row updates the select-all box.
+        /// </summary>
+        private void OnItemIsSelectedChanged(object sender, EventArgs e)
+        {
+            this.UpdateIsAllSelectedInternally();
+        }
+
+        /// <summary>
+        /// Removes every handler AddItem attached to the row.
+        /// </summary>
+        private void DetachEventsFromItem(TorvalixAdditionalHazardAnswerDetailViewModel item)
+        {
+            item.PropertyChanged -= this.OnItemPropertyChanged;
+            item.IsSelectedChanged -= this.OnItemIsSelectedChanged;
+            item.JarDefaultChanged -= this.OnItemRhaDefaultChanged;
+            item.AnswerTypeValidating -= this.IsAnswerTypeAlreadyExist;
+            item.RiskTypeDetailRequested -= this.OnRiskTypeDetailRequested;
+            item.AnswerTypeDetailRequested -= this.OnAnswerTypeDetailRequested;
+        }
+
         private void UpdateIsAllSelectedInternally()
         {
             // With no active rows, select-all is false rather than the true that All would give on

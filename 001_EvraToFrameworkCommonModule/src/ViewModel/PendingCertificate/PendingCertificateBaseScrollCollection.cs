@@ -37,6 +37,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PendingCertificate
         }
 
         /// <summary>
+        /// A list of the pending certificates of one order type: services or spare parts.
+        /// </summary>
+        public PendingCertificateBaseScrollCollection(INavigationContext navigationContext, PurchaseOrderType type) : base(navigationContext, true)
+        {
+            _type = type;
+        }
+
+        /// <summary>
+        /// Loads the pending certificates of the fleet or vessel the menu item stands for.
+        /// </summary>
+        public void RefreshWithMenuItem(UserMenuItem menuItem)
+        {
+            _menuItem = menuItem;
+            Refresh();
+        }
+
+        /// <summary>
         /// No request is made until a menu item has been set; until then this returns an empty
         /// result.
         /// </summary>
