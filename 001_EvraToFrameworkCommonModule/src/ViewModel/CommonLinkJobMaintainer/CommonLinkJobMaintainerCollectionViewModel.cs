@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkJobMaintainer
         RelayCommand<string> _unmapJobLinkCommand;
         #endregion
 
+        /// <summary>
+        /// Raised after the map and unmap commands were re-evaluated, so the owner can update its own actions.
+        /// </summary>
+        public Action OnRaiseActionChange;
+
         #region Commands
         public RelayCommand MapJobLinkCommand
         {

@@ -38,6 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         private SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel> _categoryComponent;
         private ComponentCategoryTreeResponseViewModel _selectedCategoryComponent;
         private bool _isJobDetails;
+        private bool _isForCriticalWidget;
 
         #endregion Fields
 
@@ -50,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             {
                 #region Test Data
 
-                var designContext = Default.NavigationContext.DesignContext();
+                var designContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
                 CategoryComponent = new SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel>(designContext)
                     {
                                  new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse()
@@ -460,6 +461,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
                 _selectedCategoryComponent = value;
                 RaisePropertyChanged(() => SelectedCategoryComponent);
             }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the components are mapped for the critical components widget.
+        /// </summary>
+        public bool IsForCriticalWidget
+        {
+            get { return _isForCriticalWidget; }
+            set { Set(() => IsForCriticalWidget, ref _isForCriticalWidget, value); }
         }
 
         public bool IsJobDetails

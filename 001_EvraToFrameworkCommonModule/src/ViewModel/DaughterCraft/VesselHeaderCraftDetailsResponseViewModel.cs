@@ -77,6 +77,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
             get { return _isVcalloutOpen; }
             set { Set(() => IsVcalloutOpen, ref _isVcalloutOpen, value); }
         }
+
+        /// <summary>
+        /// Closes the callout; a craft row calls it once a craft has been chosen.
+        /// </summary>
+        private void SetVcalloutOpen()
+        {
+            IsVcalloutOpen = false;
+        }
         #endregion Datamembers
 
         #region Constructors

@@ -312,6 +312,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
         }
 
         /// <summary>
+        /// A form opens when the row names its template and the user is known.
+        /// </summary>
+        private bool CanViewEform()
+        {
+            return !string.IsNullOrWhiteSpace(EformTemplateId) && UserDetail != null;
+        }
+
+        /// <summary>
         /// This is async void because it is the handler of a RelayCommand. An exception thrown
         /// after the await is not returned to any caller.
         /// </summary>

@@ -329,6 +329,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.FleetLookup
 
         #region Configure CheckableMenuItemTupleHelper
 
+        /// <summary>
+        /// Children loaded under a node take the selection the dialog was opened with.
+        /// </summary>
+        private void OnActualChildItemsAdded(object sender, CommonCheckableUserMenuItem source)
+        {
+            if (_parentChildIdPairs != null && _parentChildIdPairs.Any())
+            {
+                StartSettingIsCheckedTrueForParentChildIdPairs(_parentChildIdPairs);
+            }
+        }
+
         private void StartSettingIsCheckedTrueForParentChildIdPairs(List<Tuple<string, string>> checkableMenuItemPairs)
         {
             // Pairs are grouped by parent id. A group of several pairs means several children of

@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
     /// </summary>
     public partial class LinkedHDMResponseViewModel : BaseEntityWrapper<LinkedHDMResponse>
     {
+        private string _vesselId;
 
         #region Properties
 
@@ -39,6 +40,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
                 RaisePropertyChanged(() => VmaId);
             }
         }
+        /// <summary>
+        /// Gets or sets the vessel of the defect; set by the list that shows the row.
+        /// </summary>
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
+        }
+
 
         public string HdwId
         {

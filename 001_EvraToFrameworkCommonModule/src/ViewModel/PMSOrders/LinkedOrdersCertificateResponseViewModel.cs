@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
     {
         #region Members
         private RelayCommand _viewCertificateDetailsCommand;
+        private string _windowFormattedString;
         #endregion
         #region Properties
 
@@ -289,6 +290,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         /// </summary>
         public bool IsPermanent => DateFrom == null || DateTo == null;
         /// <summary>
+        /// Gets the survey window around the expiry, for example "-30 / +15".
+        /// </summary>
+        public string WindowFormattedString
+        {
+            get { return _windowFormattedString; }
+            private set { Set(() => WindowFormattedString, ref _windowFormattedString, value); }
+        }
+
+        /// <summary>
         /// The command is created lazily on first access, and the same instance is reused
         /// afterwards. Bindings therefore keep one object and its CanExecute state.
         /// </summary>
@@ -322,6 +332,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
         #endregion
         #region Methods
+        /// <summary>
+        /// The certificate opens for a row with a vessel.
+        /// </summary>
+        private bool CanViewCertificateDetails()
+        {
+            return !string.IsNullOrWhiteSpace(VesselId);
+        }
+
         private void ViewCertificateDetails()
         {
             // This opens the vessel certificates module filtered to the order's vessel, with the

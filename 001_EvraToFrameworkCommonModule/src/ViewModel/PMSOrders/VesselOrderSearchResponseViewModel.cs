@@ -1505,6 +1505,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             }
         }
 
+        /// <summary>
+        /// The links dialog opens for an order with a vessel and an order number.
+        /// </summary>
+        private bool CanNaviagteSSLinksDialog()
+        {
+            return !string.IsNullOrWhiteSpace(this.VesselId) && !string.IsNullOrWhiteSpace(OrderNumber);
+        }
+
+        /// <summary>
+        /// A mapped defect is being opened: the defects callout closes first.
+        /// </summary>
+        private void OnNavigatingViewDefects(object sender, System.EventArgs e)
+        {
+            IsOpen = false;
+        }
+
         private void NaviagteSSLinksDialog()
         {
             // The navigation parameter carries the order's identity: vessel, order number,

@@ -8,6 +8,6 @@ namespace EvraTo.DataServices.Shared.Contracts.FormManagement
         [DataMember]
         public string key { get; set; }
         [DataMember]
-        public decimal? value { get; set; }
+        public string value { get; set; }
     }
 }
