@@ -2483,6 +2483,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.DefectCurrentVoiRating = null;
             }
         }
+        private async void ViewVOIRatingDetails()
+        {
+            await ViewVOIRatingDetailsAsync();
+        }
+
         private async Task ViewVOIRatingDetailsAsync()
         {
             DefectWorkOrder defectDetails = null;
@@ -2518,6 +2523,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Show Reopen details
+
+        /// <summary>
+        /// The reopen history is loaded once; the callout shows it from then on.
+        /// </summary>
+        private void ShowReopenDetails()
+        {
+            if (this.DefectReopenDetails == null)
+            {
+                _ = ShowDefectReopenDetailsAsync();
+            }
+        }
+
+        /// <summary>
+        /// An off-hire incident created from the defect is linked to it once it is saved.
+        /// </summary>
+        private async void LinkCreatedOffhireIncident(string incidentId)
+        {
+            await GetCreatedOffhireIncidentAsync(incidentId);
+        }
 
         private async Task ShowDefectReopenDetailsAsync()
         {

@@ -127,6 +127,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The linked defects load the first time their callout opens.
+        /// </summary>
+        private void ShowLinkedDefect()
+        {
+            _ = GetLinkedDefects();
+        }
+
+        /// <summary>
         /// Loads on first demand only. A non-null LinkedDefectList skips the whole load, so
         /// reloading means setting the list back to null first.
         /// </summary>

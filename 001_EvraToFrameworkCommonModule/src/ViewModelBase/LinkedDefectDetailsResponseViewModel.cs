@@ -12,10 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
    public class LinkedDefectDetailsResponseViewModel : BaseEntityWrapper<LinkedDefectDetailsResponse>
     {
 
-        /// <summary>
-        /// Declared but never read or written here, so no property exposes it.
-        /// </summary>
         private Boolean _isCorrectiveActionLinked;
+
+        /// <summary>
+        /// Gets or sets whether the defect is linked as a corrective action rather than directly.
+        /// </summary>
+        public Boolean IsCorrectiveActionLinked
+        {
+            get { return _isCorrectiveActionLinked; }
+            set { Set(() => IsCorrectiveActionLinked, ref _isCorrectiveActionLinked, value); }
+        }
 
         public String DefectWorkNumber
         {

@@ -71,5 +71,11 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public decimal? TotalSparesPrice { get; set; }
         [DataMember]
         public bool IsMarkedForReorder { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string SourceTypeId { get; set; }
+        [DataMember]
+        public string SourceId { get; set; }
     }
 }

@@ -116,6 +116,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
         }
 
         /// <summary>
+        /// A link the help page asks to open is opened in the default browser; only absolute http and https
+        /// addresses are started, and every other message is ignored.
+        /// </summary>
+        /// <param name="sender">Source of the event.</param>
+        /// <param name="e">Event Parameters.</param>
+        private void OnReceiveNotification(object sender, JavascriptMessageReceivedEventArgs e)
+        {
+            var messageRecieved = VChatUtilities.ExtractVChatChannelEvent(e.Message as string);
+
+            if (messageRecieved != null && messageRecieved.Response != null &&
+                messageRecieved.MessageType == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VChatChannelEventType.URL) &&
+                System.Uri.TryCreate(messageRecieved.Response.Url, System.UriKind.Absolute, out var uri) &&
+                (uri.Scheme == System.Uri.UriSchemeHttp || uri.Scheme == System.Uri.UriSchemeHttps))
+            {
+                System.Diagnostics.Process.Start(uri.AbsoluteUri);
+            }
+        }
+
+        /// <summary>
         /// Injects the main frame script when the loading state changes.
         /// </summary>
         /// <param name="sender">Source of the event.</param>

@@ -222,6 +222,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VHelp
             }
         }
 
+        private void Save()
+        {
+            _ = this.SaveAsync();
+        }
+
         /// <summary>
         /// Adds a mapping when no help id is known yet, otherwise updates the existing one. The
         /// address saved is the page now shown if it differs from the mapping, else the current
