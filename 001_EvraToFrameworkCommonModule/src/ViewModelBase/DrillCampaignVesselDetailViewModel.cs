@@ -59,6 +59,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return IsInChangeResponsibilityMode ? "Responsibility changed successfully." : string.Format("{0} details updated sucessfully.", GroupLabel);
         }
 
+        /// <summary>
+        /// The rank picked in the lookup becomes the rank responsible; clearing the lookup clears it.
+        /// </summary>
+        private void OnSelectedRankChanged(BaseScrollItem<SearchCrewRankResponse> selectedItem)
+        {
+            if (selectedItem != null && selectedItem.Entity != null)
+            {
+                this.RnkIDResponsibility = selectedItem.Entity.RankId;
+                this.RnkIDResponsibilityDesc = selectedItem.Entity.RankDescription;
+            }
+            else
+            {
+                this.RnkIDResponsibility = null;
+                this.RnkIDResponsibilityDesc = null;
+            }
+        }
+
         private void InitLookups()
         {
             // The lookup is rebuilt on every call and reports picks through OnSelectedRankChanged.

@@ -647,6 +647,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Methods
         /// <summary>
+        /// The spare opens when the row names it.
+        /// </summary>
+        private bool CanViewSpare()
+        {
+            return !string.IsNullOrWhiteSpace(this.SpareId);
+        }
+
+        /// <summary>
         /// Opens the add/edit spare screen for this row's SpareId with IsViewMode set, so the spare
         /// is shown read-only. The screen receives a null SpareId if none is set.
         /// </summary>

@@ -117,6 +117,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Commands
 
         /// <summary>
+        /// The actions of a finding open once the finding and its inspection are known.
+        /// </summary>
+        private bool CanNavigateManageActions()
+        {
+            return !string.IsNullOrWhiteSpace(InspectionId) && !string.IsNullOrWhiteSpace(FindingId);
+        }
+
+        /// <summary>
         /// Opens the manage-actions dialog in view mode within this row's NavigationContext,
         /// instead of navigating to the inspection screen. It carries the vessel name for display.
         /// </summary>
@@ -131,6 +139,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 IsViewMode = true
             };
             base.VMService.ModuleNavigationService.Inspection.NavigateManageActionDialog(NavigationContext, inspectionNavigationParameter);
+        }
+
+        /// <summary>
+        /// A finding can be unlinked when the owner listens for it.
+        /// </summary>
+        private bool CanDeleteFinding()
+        {
+            return OnDeleted != null;
         }
 
         /// <summary>

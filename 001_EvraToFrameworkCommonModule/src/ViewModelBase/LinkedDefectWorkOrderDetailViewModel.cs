@@ -316,6 +316,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         /// <summary>
+        /// Opens the reschedule history of the defect.
+        /// </summary>
+        private void NavigateRescheduleHistory()
+        {
+            if (Entity != null)
+            {
+                VMService.ModuleNavigationService.DefectManager.NavigateDefectRescheduleHistory(NavigationContext, Entity.DefectId);
+            }
+        }
+
+        /// <summary>
         /// Builds a minimal work-basket item from the defect's number, id and title, which is all
         /// the requisition screen is given; nothing happens without an Entity.
         /// </summary>

@@ -73,6 +73,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Private methods
 
         /// <summary>
+        /// A finding is all cleared when it has actions and every one of them is cleared.
+        /// </summary>
+        private void SetIsAllCleared()
+        {
+            IsAllCleared = ManageActionCount > 0 && ClearedActionCount == ManageActionCount;
+        }
+
+        /// <summary>
         /// Maps action progress to a status colour: green when everything is cleared, white when
         /// there are no actions at all, amber when actions exist but are not all cleared. The
         /// cleared check takes precedence over the count.
@@ -162,6 +170,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             };
 
             VMService.ModuleNavigationService.Inspection.InspectionNavigateStartExisting(parameters);
+        }
+
+        private bool CanViewLinkedDefects()
+        {
+            return IsDefectLinked;
+        }
+
+        private void ViewLinkedDefects()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkedVesselDefectsDialog(NavigationContext, GetDefectParameters());
+        }
+
+        private bool CanViewLinkedRequisition()
+        {
+            return IsRequisitionLinked;
+        }
+
+        private void ViewLinkedRequisition()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkedVesselRequisitionDialog(NavigationContext, GetRequisitionParameters());
         }
 
         /// <summary>
