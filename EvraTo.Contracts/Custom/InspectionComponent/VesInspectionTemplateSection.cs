@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.InspectionComponent
@@ -46,7 +47,7 @@ namespace EvraTo.Contracts.Custom.InspectionComponent
         [DataMember]
         public string ItcId { get; set; }
         [DataMember]
-        public string ChildSections { get; set; }
+        public List<VesInspectionTemplateSection> ChildSections { get; set; }
         [DataMember]
         public string MappedComponents { get; set; }
         [DataMember]

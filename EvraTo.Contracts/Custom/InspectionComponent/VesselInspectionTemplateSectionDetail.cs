@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.InspectionComponent
@@ -28,6 +29,6 @@ namespace EvraTo.Contracts.Custom.InspectionComponent
         [DataMember]
         public decimal? MaintainerSectionStandardScale { get; set; }
         [DataMember]
-        public string ChildSectionDetail { get; set; }
+        public List<VesselInspectionTemplateSectionDetail> ChildSectionDetail { get; set; }
     }
 }

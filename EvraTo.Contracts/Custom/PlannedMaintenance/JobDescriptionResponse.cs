@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -28,6 +29,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string JobIntervalType { get; set; }
         [DataMember]
-        public string JobIntervalValues { get; set; }
+        public List<JobIntervalValue> JobIntervalValues { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -41,6 +42,6 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string ActivityStatusName { get; set; }
         [DataMember]
-        public string Events { get; set; }
+        public List<EvraTo.Contracts.Custom.VoyageReporting.PositionListPreviewEvent> Events { get; set; }
     }
 }

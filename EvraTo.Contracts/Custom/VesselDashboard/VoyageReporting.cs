@@ -278,7 +278,7 @@ namespace EvraTo.Contracts.Custom.VesselDashboard
         [DataMember]
         public int AwtVesselConfirmationCount { get; set; }
         [DataMember]
-        public string WeatherDetail { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail> WeatherDetail { get; set; }
         [DataMember]
         public List<object> FuelConsumptionDetails { get; set; }
     }

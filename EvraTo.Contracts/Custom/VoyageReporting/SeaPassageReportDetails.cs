@@ -104,7 +104,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string CharterId { get; set; }
         [DataMember]
-        public string CharterConsumptions { get; set; }
+        public List<EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting.PortEventAttributeData> CharterConsumptions { get; set; }
         [DataMember]
         public string TimeSailed { get; set; }
         [DataMember]

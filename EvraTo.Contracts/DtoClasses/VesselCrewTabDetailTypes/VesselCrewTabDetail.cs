@@ -47,6 +47,6 @@ namespace EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes
         [DataMember]
         public List<VesSafetyInfo> VesSafetyInfos { get; set; }
         [DataMember]
-        public string VesAccommodations { get; set; }
+        public List<VesAccommodation> VesAccommodations { get; set; }
     }
 }

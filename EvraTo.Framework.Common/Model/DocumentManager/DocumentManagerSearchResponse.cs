@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -43,6 +44,6 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public DateTime? UpdatedDateUtc { get; set; }
         [DataMember]
-        public string ChildDocuments { get; set; }
+        public List<DocumentManagerSearchResponse> ChildDocuments { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -15,7 +16,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public string ActivityId { get; set; }
         [DataMember]
-        public string BreakInPassageAttributes { get; set; }
+        public List<EvraTo.Contracts.Custom.VoyageReporting.POSSeaBreakAttributeData> BreakInPassageAttributes { get; set; }
         [DataMember]
         public string ComponentName { get; set; }
         [DataMember]
