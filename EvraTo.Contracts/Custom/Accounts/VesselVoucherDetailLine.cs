@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class VesselVoucherDetailLine
     {
         [DataMember]
-        public string Errors { get; set; }
+        public System.Text.StringBuilder Errors { get; set; }
         [DataMember]
         public string DR_Account { get; set; }
         [DataMember]

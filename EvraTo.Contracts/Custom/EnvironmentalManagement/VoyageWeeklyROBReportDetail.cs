@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool IsAutoApproved { get; set; }
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType DischargeType { get; set; }
         [DataMember]
         public List<WasteROBTankDetailResponse> WasteROBDetail { get; set; }
     }

@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public decimal EEOI { get; set; }
         [DataMember]
-        public decimal CoEmission { get; set; }
+        public float CoEmission { get; set; }
         [DataMember]
         public decimal NoEmission { get; set; }
         [DataMember]
@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public int InadequaciesCount { get; set; }
         [DataMember]
-        public decimal? BilgePercent { get; set; }
+        public float? BilgePercent { get; set; }
         [DataMember]
         public decimal? SludgePercent { get; set; }
         [DataMember]
