@@ -18,7 +18,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public CompanySearchResponse GroupEffectiveClient { get; set; }
         [DataMember]
-        public string ManagementCompany { get; set; }
+        public VesselManagementCompanyDetail ManagementCompany { get; set; }
         [DataMember]
         public DateTime? ManagementEndDate { get; set; }
         [DataMember]

@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public bool IsPrimary { get; set; }
         [DataMember]
-        public string ServiceCompany { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse ServiceCompany { get; set; }
         [DataMember]
         public DateTime? ValidToDate { get; set; }
         [DataMember]

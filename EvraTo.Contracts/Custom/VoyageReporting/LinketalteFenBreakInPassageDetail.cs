@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.Common;
@@ -42,6 +43,6 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public LinkedDefectWorkOrderDetail LinkedDefectWorkOrderDetail { get; set; }
         [DataMember]
-        public string Attributes { get; set; }
+        public List<EvraTo.Contracts.Custom.VoyageReporting.POSSeaBreakAttributeData> Attributes { get; set; }
     }
 }

@@ -24,7 +24,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public NoonReportFreshWaterLubeOil NoonReportFreshWaterLubeOil { get; set; }
         [DataMember]
-        public string FuelRob { get; set; }
+        public EvraTo.Framework.Common.Model.Marine.Vessel.NoonReportFuelRob FuelRob { get; set; }
         [DataMember]
         public EventXMLDetails EventDetails { get; set; }
         [DataMember]
