@@ -36,5 +36,7 @@ namespace EvraTo.Contracts.DtoClasses
         public string Id { get; set; }
         [DataMember]
         public string Description { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

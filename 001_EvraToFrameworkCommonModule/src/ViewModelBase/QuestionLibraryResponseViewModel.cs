@@ -331,6 +331,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => IsUserDefinedAnswerType);
         }
 
+        /// <summary>
+        /// Shows the values of the question's user-defined list; they are loaded when the callout opens.
+        /// </summary>
+        private void ViewUserDefinedListDetail()
+        {
+            _ = GetUserDefinedListValues();
+        }
+
         private void OnQalIdChanged()
         {
             if (!string.IsNullOrWhiteSpace(QalId))

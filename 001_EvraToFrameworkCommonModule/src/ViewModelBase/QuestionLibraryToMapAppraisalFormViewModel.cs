@@ -53,6 +53,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _navigateViewQuestionLibraryCommand ?? (_navigateViewQuestionLibraryCommand = new RelayCommand(NavigateViewQuestionLibrary));
 
         /// <summary>
+        /// Shows the values of the question's user-defined list; they are loaded when the callout opens.
+        /// </summary>
+        private void ViewUserDefinedListDetail()
+        {
+            _ = GetUserDefinedListValues();
+        }
+
+        /// <summary>
         /// Loads the answer list values for the current QalId and always replaces
         /// UserDefinedListValues afterwards. A blank QalId, a cancelled call or a null result all
         /// leave an empty collection rather than the previous one.

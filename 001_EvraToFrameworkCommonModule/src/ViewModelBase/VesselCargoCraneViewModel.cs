@@ -416,6 +416,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string MakerName
+        {
+            get { return Entity != null ? Entity.MakerName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MakerName, value))
+                    {
+                        Entity.MakerName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MakerName);
+                }
+            }
+        }
+
+        public string CmpId
+        {
+            get { return Entity != null ? Entity.CmpId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CmpId, value))
+                    {
+                        Entity.CmpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CmpId);
+                }
+            }
+        }
+
+        public string Model
+        {
+            get { return Entity != null ? Entity.Model : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Model, value))
+                    {
+                        Entity.Model = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Model);
+                }
+            }
+        }
+
         public string Designer
         {
             get { return Entity != null ? Entity.Designer : default(string); }

@@ -383,6 +383,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        /// <summary>
+        /// The links dialog opens for an order with a vessel and an order number.
+        /// </summary>
+        private bool CanNaviagteSSLinksDialog()
+        {
+            return !string.IsNullOrWhiteSpace(this.VesselId) && !string.IsNullOrWhiteSpace(this.OrderNumber);
+        }
+
         private void NaviagteSSLinksDialog()
         {
             // Builds the parameters from the same ids that order detail navigation uses; no

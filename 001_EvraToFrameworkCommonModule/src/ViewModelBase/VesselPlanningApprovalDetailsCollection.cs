@@ -12,6 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class VesselPlanningApprovalDetailsCollection : BaseEditableCollection<VesselPanningApprovalDetailsViewModel>
     {
+        /// <summary>
+        /// The approval rows of a planning rule.
+        /// </summary>
+        public VesselPlanningApprovalDetailsCollection(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         #region Implement
         #region Abstract Methods
 
@@ -80,6 +88,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 this.ToList().ForEach(entity => entity.PropertyChanged -= this.OnEntityPropertyChanged);
             }
+        }
+
+        /// <summary>
+        /// A change on a loaded row is passed on to the rule.
+        /// </summary>
+        private void OnEntityPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseItemsPropertyChanged();
+        }
+
+        /// <summary>
+        /// A change on a row added here is passed on to the rule.
+        /// </summary>
+        private void Item_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseItemsPropertyChanged();
         }
 
         private void RaiseItemsPropertyChanged()

@@ -467,7 +467,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Validation rules are registered last, once the collection and the flags are in
             // place.
             CreateValidationRules();
+            Initialised = true;
         }
+
+        /// <summary>
+        /// Gets whether the rule has been loaded from its entity; changes after that are the user's.
+        /// </summary>
+        private bool Initialised { get; set; }
 
         /// <summary>
         /// Called when [active from changed].

@@ -253,6 +253,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Expose Methods
 
+        public string Id
+        {
+            get { return Entity != null ? Entity.Id : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Id, value))
+                    {
+                        Entity.Id = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Id);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+
         public string PortBegName
         {
             // Gives "country - name" when both are present and the country id alone when the name
