@@ -286,6 +286,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        /// <summary>
+        /// Gets whether the replication database's disk has less than a tenth of its size free.
+        /// </summary>
+        public bool IsLowReplicationFreeSpace
+        {
+            get { return ReplicationDiskTotalSize > 0 && ReplicationFreeSize < ReplicationDiskTotalSize / 10; }
+        }
+
+        /// <summary>
+        /// Gets whether the main database's disk has less than a tenth of its size free.
+        /// </summary>
+        public bool IsLowShipsureFreeSpace
+        {
+            get { return ShipsureDiskTotalSize > 0 && ShipsureFreeSize < ShipsureDiskTotalSize / 10; }
+        }
+
         public Dictionary<string, double?> ShipsureSpaceDetails
         {
             get { return _shipsureSpaceDetails; }

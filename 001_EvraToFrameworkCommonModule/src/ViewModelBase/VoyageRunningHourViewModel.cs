@@ -10,6 +10,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VoyageRunningHourViewModel : BaseEntityWrapper<VoyageRunningHour>
     {
+        private bool _isRunningHrsInvalid;
+
+        /// <summary>
+        /// Gets or sets the running-hours validity flag the view shows once the form was validated.
+        /// </summary>
+        public bool IsRunningHrsInvalid
+        {
+            get { return _isRunningHrsInvalid; }
+            set { Set(() => IsRunningHrsInvalid, ref _isRunningHrsInvalid, value); }
+        }
+
         private bool _isReadOnlyPowerOutput;
 
         #region Properties

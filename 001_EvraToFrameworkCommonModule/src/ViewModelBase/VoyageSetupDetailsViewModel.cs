@@ -1205,6 +1205,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
 
+        /// <summary>
+        /// With no subscriber the collections pass; otherwise the subscriber validates the setup's lists.
+        /// </summary>
+        private bool IsValidCollections
+        {
+            get { return ValidateCollections == null || ValidateCollections(); }
+        }
+
         private bool IsValidParameters(bool isValid)
         {
             // With no subscriber the parameter check passes. With several subscribers, a multicast
