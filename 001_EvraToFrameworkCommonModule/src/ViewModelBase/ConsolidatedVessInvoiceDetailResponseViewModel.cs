@@ -458,6 +458,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region "Private Methods"
 
         /// <summary>
+        /// Called after the quantity or the rate changed and the total was worked out again; a derived line
+        /// reacts to it, for example by recalculating its tax.
+        /// </summary>
+        protected virtual void AfterQtyOrRateChanged()
+        {
+        }
+
+        /// <summary>
         /// This assigns through the property, not the entity. A changed total is therefore marked
         /// dirty and triggers OnLineItemTotalChanged. A null quantity converts to 0, which gives a
         /// total of 0 when a rate is present. A null rate makes the total null through lifted

@@ -724,6 +724,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isLineTotalNeg;
         /// <summary>
+        /// Called after the quantity or the rate changed and the total was worked out again; a derived line
+        /// reacts to it, for example by recalculating its tax.
+        /// </summary>
+        protected virtual void AfterQtyOrRateChanged()
+        {
+        }
+
+        /// <summary>
         /// Line total = rate × quantity. Discount and tax are not part of this product.
         /// </summary>
         private void CalculateTotal()

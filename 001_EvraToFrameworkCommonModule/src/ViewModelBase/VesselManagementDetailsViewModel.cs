@@ -1393,9 +1393,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string ManagementCompany
+        public VesselManagementCompanyDetail ManagementCompany
         {
-            get { return Entity != null ? Entity.ManagementCompany : default(string); }
+            get { return Entity != null ? Entity.ManagementCompany : null; }
             set
             {
                 if (Entity != null)

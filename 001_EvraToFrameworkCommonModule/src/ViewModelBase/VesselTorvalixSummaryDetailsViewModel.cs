@@ -14,6 +14,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselTorvalixSummaryDetailsViewModel : BaseEntityWrapper<VesselTorvalixSummaryDetails>
     {
+        private string _riskFactorDescription;
+
+        /// <summary>
+        /// Raised after the job of the summary has been opened.
+        /// </summary>
+        public Action OnNavigated;
+
+        /// <summary>
+        /// Gets or sets the description of the summary's risk factor.
+        /// </summary>
+        public string RiskFactorDescription
+        {
+            get { return _riskFactorDescription; }
+            set { Set(() => RiskFactorDescription, ref _riskFactorDescription, value); }
+        }
+
         #region Private Properties
 
         private string _riskFactoreDescription;

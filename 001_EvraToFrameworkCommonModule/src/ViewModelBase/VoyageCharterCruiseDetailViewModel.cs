@@ -17,6 +17,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isPassengerVessel;
         private bool _isOffShoreVessel;
 
+        public string ChtId
+        {
+            get { return Entity != null ? Entity.ChtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ChtId, value))
+                    {
+                        Entity.ChtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtId);
+                }
+            }
+        }
+
+        public string Company
+        {
+            get { return Entity != null ? Entity.Company : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Company, value))
+                    {
+                        Entity.Company = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Company);
+                }
+            }
+        }
+
+        public string ChtChartererRef
+        {
+            get { return Entity != null ? Entity.ChtChartererRef : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ChtChartererRef, value))
+                    {
+                        Entity.ChtChartererRef = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtChartererRef);
+                }
+            }
+        }
+
+        public string CharterType
+        {
+            get { return Entity != null ? Entity.CharterType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CharterType, value))
+                    {
+                        Entity.CharterType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CharterType);
+                }
+            }
+        }
+
         /// <summary>
         /// Setters only write when the value changed, so the dirty flag is raised only on a real
         /// edit, but change notification is sent even when the value is the same, and neither

@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool IsAutoApproved { get; set; }
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public List<VesModuleAssociationDetail> DefectLinkingDetail { get; set; }
         [DataMember]

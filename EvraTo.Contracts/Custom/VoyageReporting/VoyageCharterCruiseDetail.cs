@@ -24,5 +24,13 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public DateTime? CPEndDate { get; set; }
         [DataMember]
         public DateTime? CPStartDate { get; set; }
+        [DataMember]
+        public string ChtId { get; set; }
+        [DataMember]
+        public string Company { get; set; }
+        [DataMember]
+        public string ChtChartererRef { get; set; }
+        [DataMember]
+        public string CharterType { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class GetCargoWasteTypeRequest
     {
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public DischargeMethod Method { get; set; }
     }

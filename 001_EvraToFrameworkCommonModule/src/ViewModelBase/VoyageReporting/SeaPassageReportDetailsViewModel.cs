@@ -1042,6 +1042,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             return false;
         }
         /// <summary>
+        /// Reports are edited on board only; the office sees them read-only.
+        /// </summary>
+        private bool _isEditable => IsVesselView;
+
+        private void GetVerificationDetails()
+        {
+            _ = GetVerificationDetailsAsync();
+        }
+
+        private void OpenEventVerificationWizardDetails()
+        {
+            _ = OpenEventVerificationWizardDetailsAsync();
+        }
+
+        /// <summary>
         /// Loads the verification details for this sea-passage activity and caches them.
         /// </summary>
         private async Task GetVerificationDetailsAsync()
