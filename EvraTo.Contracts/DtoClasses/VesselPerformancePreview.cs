@@ -32,5 +32,13 @@ namespace EvraTo.Contracts.DtoClasses
         public DateTime? EndTime { get; set; }
         [DataMember]
         public string PerformanceId { get; set; }
+        [DataMember]
+        public string StartLatitudeDirection { get; set; }
+        [DataMember]
+        public string StartLongitudeDirection { get; set; }
+        [DataMember]
+        public string EndLatitudeDirection { get; set; }
+        [DataMember]
+        public string EndLongitudeDirection { get; set; }
     }
 }

@@ -1191,6 +1191,14 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
             }
         }
 
+        /// <summary>
+        /// Gets whether the work order was rescheduled by postponing it.
+        /// </summary>
+        public bool IsPostponememtWO
+        {
+            get { return _isPostponementWO; }
+        }
+
         public bool IsPlanned
         {
             get { return _isPlanned; }

@@ -56,6 +56,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#region Methods
 
 		/// <summary>
+		/// Throws the argument exception of a configuration name the list doesn't hold.
+		/// </summary>
+		private static void ThrowArgumentExecption(string paramName, string message)
+		{
+			throw new ArgumentException(message, paramName);
+		}
+
+		/// <summary>
 		/// Returns the configuration value whose ConfigurationName matches source exactly, with
 		/// ordinal, case-sensitive string equality. When the list is null or holds no such name,
 		/// ThrowArgumentExecption is called first so the caller gets a message naming the missing

@@ -311,6 +311,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _isSelected = true;
             this.RaisePropertyChanged(() => this.IsSelected);
         }
+        /// <summary>
+        /// A child was selected or cleared: this certificate tells its owner again, so it is saved as a
+        /// parent when a child of it is picked.
+        /// </summary>
+        private void OnChildSelectionChanged()
+        {
+            RaiseSelectionChanged();
+        }
+
         private void RaiseSelectionChanged()
         {
             // Marks this certificate for saving as a parent only when it cannot be toggled itself
@@ -366,6 +375,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isEnabled = value;
                 RaisePropertyChanged(() => IsEnabled);
+            }
+        }
+
+        public string CertificateId
+        {
+            get { return Entity != null ? Entity.CertificateId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CertificateId, value))
+                    {
+                        Entity.CertificateId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertificateId);
+                }
             }
         }
 

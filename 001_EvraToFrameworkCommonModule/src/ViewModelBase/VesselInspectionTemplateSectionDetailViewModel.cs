@@ -330,6 +330,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The scale can be copied once it is set and the section has subsections.
+        /// </summary>
+        private bool CanCopyToSubSection()
+        {
+            return StandardScale.HasValue && ChildSectionDetail != null && ChildSectionDetail.Any();
+        }
+
+        /// <summary>
+        /// Takes the agreed standard scale of the parent section.
+        /// </summary>
+        public void SetAgreedStandardScale(decimal? standardScale)
+        {
+            StandardScale = standardScale;
+        }
+
         private void CopyToSubSection()
         {
             if (ChildSectionDetail != null && ChildSectionDetail.Any())

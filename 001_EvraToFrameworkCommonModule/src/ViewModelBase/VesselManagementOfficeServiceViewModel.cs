@@ -248,6 +248,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return string.Empty;
         }
 
+        /// <summary>
+        /// Two periods overlap when each starts no later than the other ends; the end days count as part of
+        /// their periods.
+        /// </summary>
+        private static bool IsOverlapping(DateTime startDate, DateTime endDate, DateTime otherStartDate, DateTime otherEndDate)
+        {
+            return startDate <= otherEndDate && otherStartDate <= endDate;
+        }
+
         private string ValidateValidToDate()
         {
             // ValidToDate is only required when IsValidateValidTodate is set. Otherwise an empty

@@ -64,6 +64,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string StartLatitudeDirection
+        {
+            get { return Entity != null ? Entity.StartLatitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.StartLatitudeDirection, value))
+                    {
+                        Entity.StartLatitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => StartLatitudeDirection);
+                }
+            }
+        }
+
+        public string StartLongitudeDirection
+        {
+            get { return Entity != null ? Entity.StartLongitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.StartLongitudeDirection, value))
+                    {
+                        Entity.StartLongitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => StartLongitudeDirection);
+                }
+            }
+        }
+
+        public string EndLatitudeDirection
+        {
+            get { return Entity != null ? Entity.EndLatitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EndLatitudeDirection, value))
+                    {
+                        Entity.EndLatitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EndLatitudeDirection);
+                }
+            }
+        }
+
+        public string EndLongitudeDirection
+        {
+            get { return Entity != null ? Entity.EndLongitudeDirection : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EndLongitudeDirection, value))
+                    {
+                        Entity.EndLongitudeDirection = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EndLongitudeDirection);
+                }
+            }
+        }
+
         /// <summary>
         /// The position is held as whole degrees and whole minutes in separate nullable fields. The
         /// hemisphere is not stored here; it comes from the direction members used in the

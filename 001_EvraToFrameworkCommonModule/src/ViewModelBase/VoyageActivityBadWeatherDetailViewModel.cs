@@ -630,6 +630,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Gets or sets whether the break-in callout of the row is open.
+        /// </summary>
+        public bool IsOpenBreakInCallout
+        {
+            get { return _isOpenBreakInCallout; }
+            set { Set(() => IsOpenBreakInCallout, ref _isOpenBreakInCallout, value); }
+        }
+
+        private void CloseBreakInCallout()
+        {
+            IsOpenBreakInCallout = false;
+        }
+
         public JourneyRoutesWeather RouteForecastAlert
         {
             get { return _routeForecastAlert; }
@@ -706,6 +720,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// A row of a weather alert forecast on the route ahead of the vessel.
+        /// </summary>
+        public VoyageActivityBadWeatherDetailViewModel(VoyageActivityBadWeatherDetail entity, JourneyRoutesWeather routeForecastAlert, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            _routeForecastAlert = routeForecastAlert;
             OnInitialised();
         }
 

@@ -37,5 +37,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         public string ParentCertificateId { get; set; }
         [DataMember]
         public string VesselCertificateId { get; set; }
+        [DataMember]
+        public string CertificateId { get; set; }
     }
 }
