@@ -52,6 +52,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         }
 
         /// <summary>
+        /// Clears the chosen crew and the parameter's value.
+        /// </summary>
+        private void ClearSelectedItems()
+        {
+            this.Text = "";
+            this.MappedCrews.Clear();
+            this.SetValues(new List<object>());
+        }
+
+        private bool CanClearSelectedItems()
+        {
+            return this.MappedCrews != null && this.MappedCrews.Any();
+        }
+
+        /// <summary>
         /// Expects a dictionary with "SelectedCrews" and "Result" keys, as built by both
         /// SaveCrewIds methods.
         /// </summary>

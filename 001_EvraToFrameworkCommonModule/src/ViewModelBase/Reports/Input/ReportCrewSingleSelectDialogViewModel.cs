@@ -89,6 +89,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             this.CrewList.Clear();
         }
 
+        /// <summary>
+        /// A crew member must be picked before saving.
+        /// </summary>
+        private bool CanSave()
+        {
+            return this.SelectedCrew != null;
+        }
+
+        /// <summary>
+        /// The selection can be cleared when the dialog was opened with a caller to tell.
+        /// </summary>
+        private bool CanClearSelectedItems()
+        {
+            return this.SelectedCrewChanged != null;
+        }
+
         private void Save()
         {
             Dictionary<string, object> param = new Dictionary<string, object>();

@@ -54,6 +54,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             }
         }
 
+        /// <summary>
+        /// The selection can be cleared when the dialog was opened with a caller to tell.
+        /// </summary>
+        private bool CanClearSelectedItems()
+        {
+            return this.selectedItemChanged != null;
+        }
+
         private void ClearSelectedItems()
         {
             if (this.selectedItemChanged != null)

@@ -256,6 +256,64 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
             DependentParam.Value = Entity.ValueToSet;
         }
 
+        /// <summary>
+        /// Sets the value of a parameter chosen as an object (a lookup row or a menu item): the value goes to
+        /// the report, and the object's fields are published to the parameters that depend on this one.
+        /// </summary>
+        protected void SetValuesForCustomDataType(object selectedItem, object value)
+        {
+            if (Entity != null)
+            {
+                Entity.ValueToSet = value != null ? new List<object> { value } : new List<object>();
+            }
+
+            SetDependentParamForCustomType(selectedItem);
+            RaiseValuesChanged();
+        }
+
+        /// <summary>
+        /// Sets the values of a parameter that takes several choices; null clears them.
+        /// </summary>
+        protected void SetValuesForCustomDataType(List<object> values)
+        {
+            if (Entity != null)
+            {
+                Entity.ValueToSet = values ?? new List<object>();
+            }
+
+            SetDependentParamForBasicType(values);
+            RaiseValuesChanged();
+        }
+
+        /// <summary>
+        /// Sets the value of a parameter of a plain type (text, number, flag, date).
+        /// </summary>
+        protected void SetValuesForBasicDataType(object value)
+        {
+            if (Entity != null)
+            {
+                Entity.ValueToSet = value != null ? new List<object> { value } : new List<object>();
+            }
+
+            SetDependentParamForBasicType(value);
+            RaiseValuesChanged();
+        }
+
+        /// <summary>
+        /// Sets a date that bounds a period: a start date counts from the beginning of its day, an end date
+        /// up to the end of its day.
+        /// </summary>
+        protected void SetValuesForBasicDataType(DateTime date, bool isStartDate)
+        {
+            SetValuesForBasicDataType(isStartDate ? date.Date : date.Date.AddDays(1).AddTicks(-1));
+        }
+
+        private void RaiseValuesChanged()
+        {
+            RaiseCommandChange?.Invoke();
+            SetDependentParameter?.Invoke(DependentParam);
+        }
+
         private void SetDefaultValue()
         {
             // Only nullable parameters start with the default, given as a one-item list; for

@@ -11,6 +11,7 @@ using Telerik.Windows.Controls.Calendar;
 using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ReportMaintainer;
 using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
@@ -182,6 +183,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
         private bool CanRemoveModuleAccess(IEnumerable selectedModules)
         {
             return this.MappedParameterValueList != null && !this.MappedParameterValueList.IsBusy && this.MappedParameterValueList.SelectedItems != null && this.MappedParameterValueList.SelectedItems.OfType<GeneralParameterValueResponseViewModel>().Any();
+        }
+
+        /// <summary>
+        /// Values can go back to the available list when some of them are picked.
+        /// </summary>
+        private bool CanUnMapModule(IEnumerable selectedModules)
+        {
+            return selectedModules != null && selectedModules.OfType<GeneralParameterValueResponseViewModel>().Any();
         }
 
         private void RemoveModuleAccess(IEnumerable selectedModules)
