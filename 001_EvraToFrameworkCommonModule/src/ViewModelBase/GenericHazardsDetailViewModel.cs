@@ -665,6 +665,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// A change in the answers refreshes this hazard's commands, and through them the parent's.
+        /// </summary>
+        private void OnHazardAnswersExternalRaiseCommand()
+        {
+            RaiseCommandChanges();
+        }
+
         public void InitialiseHazardAnswers()
         {
             // Entity must be set before this is called. The answer collection receives cloned

@@ -205,6 +205,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Recounts the components mapped to the job.
+        /// </summary>
+        private void UpdateMappedComponentsCount()
+        {
+            MappedComponentsCount = _mappedComponents != null ? _mappedComponents.Count : 0;
+        }
+
+        /// <summary>
         /// Appends without checking for duplicates, so the same component can be added twice. If
         /// the list was never initialised, nothing is added, but the count is still recalculated.
         /// </summary>
@@ -272,6 +280,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     DepartmentId = ResponsibleDepartmentId
                 };
             }
+        }
+
+        /// <summary>
+        /// Clears the rank responsible for the job.
+        /// </summary>
+        void ClearRank()
+        {
+            ResponsibleRank = null;
+            ResponsibleRankId = null;
+            ResponsibleRankShortCode = null;
         }
 
         /// <summary>

@@ -859,6 +859,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             }
         }
 
+        /// <summary>
+        /// Loads every matching snippet of the document, not only the first ones shown.
+        /// </summary>
+        private void ViewMore()
+        {
+            _ = GetAllSearchedContents();
+        }
+
         private async Task GetAllSearchedContents()
         {
             // With no search text there is nothing to highlight, so no request is made and no busy

@@ -10,6 +10,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data
         public System.Action<IEnumerable> TransferMapping;
         public System.Func<IEnumerable, bool> CheckCanUnMap;
 
+        /// <summary>
+        /// A list of crew that items can be dragged into.
+        /// </summary>
+        public CrewMappingCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
+        /// <summary>
+        /// Dragged items can be dropped when the owner allows them to be mapped.
+        /// </summary>
+        public bool CanDrop(IEnumerable<IDragData> data)
+        {
+            return CheckCanUnMap == null || CheckCanUnMap(data);
+        }
+
+        /// <summary>
+        /// Dropped items are mapped into the list.
+        /// </summary>
+        public void Drop(IEnumerable<IDragData> data)
+        {
+            MapSelectedItems(data);
+        }
+
         public void MapSelectedItems(IEnumerable selectedItems)
         {
             // With no check delegate every mapping is allowed.

@@ -10,6 +10,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data
         public System.Action<IEnumerable> TransferMapping;
         public System.Func<IEnumerable, bool> CheckCanUnMap;
 
+        /// <summary>
+        /// Dragged items can be dropped when the owner allows them to be mapped.
+        /// </summary>
+        public bool CanDrop(IEnumerable<IDragData> data)
+        {
+            return CheckCanUnMap == null || CheckCanUnMap(data);
+        }
+
+        /// <summary>
+        /// Dropped items are mapped into the list.
+        /// </summary>
+        public void Drop(IEnumerable<IDragData> data)
+        {
+            MapSelectedItems(data);
+        }
+
         public void MapSelectedItems(IEnumerable selectedItems)
         {
             if (CheckCanUnMap == null || CheckCanUnMap != null && CheckCanUnMap(selectedItems))
