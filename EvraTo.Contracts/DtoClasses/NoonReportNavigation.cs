@@ -88,5 +88,9 @@ namespace EvraTo.Contracts.DtoClasses
         public string PlkIdRouteChangeReason { get; set; }
         [DataMember]
         public string SpaComment { get; set; }
+        [DataMember]
+        public float? ActualPrevDistanceTravelled { get; set; }
+        [DataMember]
+        public float? TotalCharterDistance { get; set; }
     }
 }

@@ -39,5 +39,7 @@ namespace EvraTo.Contracts.DtoClasses
         public float? TrueSlip { get; set; }
         [DataMember]
         public string VesCountFit { get; set; }
+        [DataMember]
+        public float? VesPropellerPitch { get; set; }
     }
 }

@@ -2627,6 +2627,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public float? ActualPrevDistanceTravelled
+        {
+            get { return Entity != null ? Entity.ActualPrevDistanceTravelled : default(float?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ActualPrevDistanceTravelled, value))
+                    {
+                        Entity.ActualPrevDistanceTravelled = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ActualPrevDistanceTravelled);
+                }
+            }
+        }
+
+        public float? TotalCharterDistance
+        {
+            get { return Entity != null ? Entity.TotalCharterDistance : default(float?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalCharterDistance, value))
+                    {
+                        Entity.TotalCharterDistance = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalCharterDistance);
+                }
+            }
+        }
+
         public float? TotalDistance
         {
             get { return _totalDistance; }

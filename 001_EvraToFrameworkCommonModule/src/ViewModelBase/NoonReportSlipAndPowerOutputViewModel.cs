@@ -234,6 +234,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return Entity?.SpaSfoc; }
         }
 
+        public float? VesPropellerPitch
+        {
+            get { return Entity != null ? Entity.VesPropellerPitch : default(float?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesPropellerPitch, value))
+                    {
+                        Entity.VesPropellerPitch = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesPropellerPitch);
+                }
+            }
+        }
+
         public float? TotRev
         {
             set

@@ -523,6 +523,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private string _accId;
+        public string AccountCodeDescription
+        {
+            get { return Entity != null ? Entity.AccountCodeDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AccountCodeDescription, value))
+                    {
+                        Entity.AccountCodeDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccountCodeDescription);
+                }
+            }
+        }
+
         public string AccId
         {
             get { return _accId; }

@@ -1393,6 +1393,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string VlkIdInvoiceType
+        {
+            get { return Entity != null ? Entity.VlkIdInvoiceType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VlkIdInvoiceType, value))
+                    {
+                        Entity.VlkIdInvoiceType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VlkIdInvoiceType);
+                }
+            }
+        }
+
+        public string AuxiliaryCode
+        {
+            get { return Entity != null ? Entity.AuxiliaryCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.AuxiliaryCode, value))
+                    {
+                        Entity.AuxiliaryCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AuxiliaryCode);
+                }
+            }
+        }
+
         public VesselManagementCompanyDetail ManagementCompany
         {
             get { return Entity != null ? Entity.ManagementCompany : null; }

@@ -138,6 +138,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             UpdateIsNameReadOnly();
         }
 
+        /// <summary>
+        /// Gets whether the name is read-only: it is, once a user of the program holds the responsibility.
+        /// </summary>
+        public bool IsNameReadOnly
+        {
+            get { return _isNameReadOnly; }
+            private set { Set(() => IsNameReadOnly, ref _isNameReadOnly, value); }
+        }
+
+        private void UpdateIsNameReadOnly()
+        {
+            IsNameReadOnly = ResponsibleUser != null;
+        }
+
         private void CreateValidationRules()
         {
             AddPropertyValidation<UserSearchResponse>(() => ResponsibleUser, () => ResponsibleUser == null

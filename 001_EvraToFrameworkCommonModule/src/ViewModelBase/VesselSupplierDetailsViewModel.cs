@@ -112,6 +112,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void GetCompanyDetail(string companyId)
+        {
+            _ = GetCompanyDetailId(companyId);
+        }
+
         /// <summary>
         /// Only one lookup runs at a time: the previous token is released before a new one is made,
         /// so a second click drops the first request.

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
     public class ChangeWasteDischargeStatusRequest
     {
         [DataMember]
-        public DischargeType? DischargeType { get; set; }
+        public DischargeType DischargeType { get; set; }
         [DataMember]
         public string WasteId { get; set; }
         [DataMember]

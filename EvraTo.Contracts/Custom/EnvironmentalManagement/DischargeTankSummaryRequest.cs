@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public DateTime DischargeDate { get; set; }
         [DataMember]
-        public DischargeType? DischargeType { get; set; }
+        public DischargeType DischargeType { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public DischargeMethod DischargeMethod { get; set; }
         [DataMember]
-        public DischargeType? DischargeType { get; set; }
+        public DischargeType DischargeType { get; set; }
         [DataMember]
         public bool IsOws { get; set; }
     }

@@ -54,5 +54,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string OrderNo { get; set; }
         [DataMember]
         public string AccId { get; set; }
+        [DataMember]
+        public string AccountCodeDescription { get; set; }
     }
 }

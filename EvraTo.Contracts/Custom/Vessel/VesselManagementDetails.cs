@@ -61,5 +61,9 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string CoyId { get; set; }
         [DataMember]
         public CompanySearchResponse ManagementContractingCompany { get; set; }
+        [DataMember]
+        public string VlkIdInvoiceType { get; set; }
+        [DataMember]
+        public string AuxiliaryCode { get; set; }
     }
 }
