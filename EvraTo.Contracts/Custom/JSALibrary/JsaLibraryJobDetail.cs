@@ -31,6 +31,6 @@ namespace EvraTo.Contracts.Custom.JSALibrary
         [DataMember]
         public string PassengerSystemAreaName { get; set; }
         [DataMember]
-        public List<object> AttributeList { get; set; }
+        public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> AttributeList { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
     public class JSAJobDetail
     {
         [DataMember]
-        public List<object> AttributeList { get; set; }
+        public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> AttributeList { get; set; }
         [DataMember]
         public List<object> AdditionalHazardList { get; set; }
         [DataMember]

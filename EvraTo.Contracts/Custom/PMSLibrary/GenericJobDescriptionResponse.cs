@@ -25,7 +25,7 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
         [DataMember]
         public string JobIntervalTypeId { get; set; }
         [DataMember]
-        public List<object> JobIntervalValues { get; set; }
+        public List<EvraTo.Contracts.Custom.PlannedMaintenance.JobIntervalValue> JobIntervalValues { get; set; }
         [DataMember]
         public string JobName { get; set; }
         [DataMember]

@@ -19,6 +19,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public List<object> GroupLocationDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.PlannedMaintenance.VesselInventoryLocationDetail> GroupLocationDetails { get; set; }
     }
 }

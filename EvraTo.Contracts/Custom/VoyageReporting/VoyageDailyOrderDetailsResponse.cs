@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public decimal? OrderedRPM { get; set; }
         [DataMember]
-        public List<object> FuelConsumptionDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.VoyageReporting.VoyageDailyOrderFuelConsResponse> FuelConsumptionDetails { get; set; }
         [DataMember]
         public string PlkIdReason { get; set; }
     }

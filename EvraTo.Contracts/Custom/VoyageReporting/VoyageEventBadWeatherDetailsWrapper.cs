@@ -27,6 +27,6 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string PlaId { get; set; }
         [DataMember]
-        public List<object> BadWeatherDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.VoyageReporting.VoyageEventBadWeatherDetails> BadWeatherDetails { get; set; }
     }
 }

@@ -29,6 +29,6 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public bool IsInboundOutboundEvent { get; set; }
         [DataMember]
-        public List<object> ChildMenuItems { get; set; }
+        public List<EvraTo.Contracts.Custom.VoyageReporting.VoyageReportingMenuItem> ChildMenuItems { get; set; }
     }
 }

@@ -63,6 +63,6 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public bool DmcIsDeleted { get; set; }
         [DataMember]
-        public List<object> VersionDetails { get; set; }
+        public DocumentVersionDetails VersionDetails { get; set; }
     }
 }

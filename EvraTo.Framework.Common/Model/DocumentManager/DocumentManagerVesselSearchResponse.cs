@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public string Author { get; set; }
         [DataMember]
-        public List<object> ChildDocuments { get; set; }
+        public List<DocumentManagerVesselSearchResponse> ChildDocuments { get; set; }
         [DataMember]
         public string DatId { get; set; }
         [DataMember]

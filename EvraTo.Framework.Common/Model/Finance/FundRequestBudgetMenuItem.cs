@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]
-        public List<object> Children { get; set; }
+        public List<EvraTo.Framework.Common.Model.Finance.FundRequestBudgetMenuItem> Children { get; set; }
         [DataMember]
         public string Description { get; set; }
         [DataMember]

@@ -9,6 +9,6 @@ namespace EvraTo.Framework.Common.Model.Company.NodeJs
         [DataMember]
         public List<object> tags { get; set; }
         [DataMember]
-        public List<object> labels { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.FormManagement.DMLabelTag> labels { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.DaughterCraft
     public class VesselHeaderCraftDetailsResponse
     {
         [DataMember]
-        public List<object> DaughterVessels { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.DaughterCraft.CraftHeaderDetailsResponse> DaughterVessels { get; set; }
         [DataMember]
         public CraftHeaderDetailsResponse MotherVessel { get; set; }
     }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager
     public class SearchLabelResponseDto
     {
         [DataMember]
-        public List<object> Tags { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.FormManagement.DMLabelTag> Tags { get; set; }
         [DataMember]
         public string LabelName { get; set; }
         [DataMember]
