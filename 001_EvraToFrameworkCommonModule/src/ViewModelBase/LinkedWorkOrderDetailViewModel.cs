@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Model.VesselSharedService;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
@@ -1188,6 +1189,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isOverduePeriodVisible = value;
                 RaisePropertyChanged(() => IsOverduePeriodVisible);
             }
+        }
+
+        /// <summary>
+        /// Gets whether the work order was rescheduled by postponing it.
+        /// </summary>
+        public bool IsPostponememtWO
+        {
+            get { return _isPostponementWO; }
         }
 
         public bool IsPlanned

@@ -18,7 +18,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public CompanySearchResponse GroupEffectiveClient { get; set; }
         [DataMember]
-        public string ManagementCompany { get; set; }
+        public VesselManagementCompanyDetail ManagementCompany { get; set; }
         [DataMember]
         public DateTime? ManagementEndDate { get; set; }
         [DataMember]
@@ -61,5 +61,9 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string CoyId { get; set; }
         [DataMember]
         public CompanySearchResponse ManagementContractingCompany { get; set; }
+        [DataMember]
+        public string VlkIdInvoiceType { get; set; }
+        [DataMember]
+        public string AuxiliaryCode { get; set; }
     }
 }
