@@ -72,6 +72,11 @@ namespace EvraTo.Framework.Common.Services.Default
         }
 
         /// <summary>
+        /// Gets whether the context is the one the user works in (the navigation service's active context).
+        /// </summary>
+        public bool IsActive { get; internal set; }
+
+        /// <summary>
         /// Gets whether the context has been closed.
         /// </summary>
         public bool IsClosed
