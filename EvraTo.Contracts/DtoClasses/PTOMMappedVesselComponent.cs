@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string PgrName { get; set; }
         [DataMember]
-        public string PTOMCategory { get; set; }
+        public PTOMCategory PTOMCategory { get; set; }
         [DataMember]
         public PTOMType PTOMType { get; set; }
         [DataMember]

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.PurchasingVesselInsuranceTypes;
 using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -158,7 +158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets SelectedCompanyOnPort.
         /// </summary>
-        public object SelectedCompanyOnPort { get; set; }
+        public EvraTo.Framework.Common.Model.Port.CompanyPortMapResponse SelectedCompanyOnPort { get; set; }
 
         /// <summary>
         /// Gets or sets ShowSaveConfirmation.

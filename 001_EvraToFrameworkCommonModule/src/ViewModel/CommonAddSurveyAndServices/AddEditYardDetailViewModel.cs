@@ -7,6 +7,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
     using System.Threading.Tasks;
     using Microsoft.Practices.ObjectBuilder2;
     using Model;
+    using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Port;
     using EvraTo.Framework.Common.Model.Shared;
     using ModuleNavigation.MarineMaintenance;
@@ -252,6 +253,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
             InitYardDetail(yardDetail);
         }
 
+        /// <summary>
+        /// The yard always ends up non-null; a new yard takes the port and the company it is added
+        /// for. Changes to the yard or to its berths re-evaluate the save command.
+        /// </summary>
+        private void InitYardDetail(YardDetail yardDetail)
+        {
+            if (yardDetail != null)
+            {
+                Yard = new YardDetailViewModel(yardDetail, NavigationContext, false);
+            }
+            else
+            {
+                Yard = new YardDetailViewModel(new YardDetail
+                {
+                    PrtId = _portId,
+                    CmpId = SelectedCompanyOnPort != null ? SelectedCompanyOnPort.CmpId : null,
+                    CpoId = SelectedCompanyOnPort != null ? SelectedCompanyOnPort.CpoId : null
+                }, NavigationContext, false);
+            }
+
+            Yard.OnValueChange = RaiseCommandChanges;
+            Yard.SaveExecuted += SaveExecuted;
+            YardBerthDetailList = new YardBerthDetailCollection(NavigationContext);
+            if (Yard.Entity != null && Yard.Entity.YardBerthDetails != null && Yard.Entity.YardBerthDetails.Any())
+            {
+                YardBerthDetailList.AddRange(Yard.Entity.YardBerthDetails.Select(x => new YardBerthDetailViewModel(x, NavigationContext)));
+            }
+
+            YardBerthDetailList.OnValueChanges = RaiseCommandChanges;
+        }
+
         #endregion Data Retrieve Methods
 
         #region Save Method
@@ -372,6 +404,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
 
         #region Attachment Methods
 
+        /// <summary>
+        /// The attachments of the yard; a new yard starts with an empty list, and its documents are
+        /// uploaded once the save has given it an id.
+        /// </summary>
+        private void InitialiseAttachments()
+        {
+            Items = new DocumentDetailCollectionViewModel(NavigationContext,
+                                                          new EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters
+                                                          {
+                                                              SourceId = _yardId,
+                                                              DocumentSubModule = EvraTo.DataServices.Shared.Enumerations.Common.SubModule.DATAMAINTAINER_YARD,
+                                                              Category = DocumentCategory.YARD_ATTACHMENT,
+                                                              EtxId = "METX00000001"
+                                                          });
+            Items.Refresh();
+        }
+
         private async Task UploadAttachments()
         {
             AddIsBusy();
@@ -379,7 +428,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices
             {
                 // Errors here are swallowed, so a failed upload does not stop the dialog from
                 // closing.
-                await Items.UploadAttachments(null, _yardId, DocumentCategory.YardDocument);
+                await Items.UploadAttachments(null, _yardId, DocumentCategory.YARD_ATTACHMENT);
             }
             catch (Exception)
             {

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.View.PlannedMaintenance;
+using EvraTo.Framework.Common.Module.ViewModel.Risklibrary;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -271,5 +271,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         EC = 266,
         OA = 267,
         OW = 268,
+        SHIP_YARD,
+        BOTH,
     }
 }

@@ -16,7 +16,7 @@ using System.Windows.Controls;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-	public partial class ProjectLinkedDefectCountResViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedDefectCountRes>
+	public partial class ProjectLinkedDefectCountResViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.ProjectList.ProjectLinkedDefectCountRes>
 	{
 		#region Data Members
 
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 		/// OnInitialised hooks run in that order after the base setup.
 		/// </summary>
 		public ProjectLinkedDefectCountResViewModel(INavigationContext context, Boolean isStartMarkingDirty): 
-			base(new Model.ProjectLinkedDefectCountRes(), context, true, isStartMarkingDirty, true)
+			base(new EvraTo.Framework.Common.Model.Marine.ProjectList.ProjectLinkedDefectCountRes(), context, true, isStartMarkingDirty, true)
 		{
 			OnCreated();
 			OnInitialised();

@@ -21,7 +21,7 @@ using System.Windows.Controls;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-	public partial class ProjectLinkedDefectDetailsViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedDefectDetails>
+	public partial class ProjectLinkedDefectDetailsViewModel: BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.ProjectList.ProjectLinkedDefectDetails>
 	{
 		#region Data Members
 
@@ -436,7 +436,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 		/// Each row wraps a new, empty defect-details model.
 		/// </summary>
 		public ProjectLinkedDefectDetailsViewModel(INavigationContext context, Boolean isStartMarkingDirty): 
-			base(new Model.ProjectLinkedDefectDetails(), context, true, isStartMarkingDirty, true)
+			base(new EvraTo.Framework.Common.Model.Marine.ProjectList.ProjectLinkedDefectDetails(), context, true, isStartMarkingDirty, true)
 		{
 			OnCreated();
 			OnInitialised();

@@ -10,7 +10,7 @@ using Model=EvraTo.Framework.Common.Model.Marine.ProjectList;
 using EvraTo.Contracts.Custom.Catalogue;
 namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
 {
-    public partial class ProjectLinkedInvoiceCountResViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.ProjectLinkedInvoiceCountRes>
+    public partial class ProjectLinkedInvoiceCountResViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.ProjectList.ProjectLinkedInvoiceCountRes>
     {
         #region Data Members
 
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.ProjectList
         /// The wrapper always starts with a new, empty invoice-count model.
         /// </summary>
         public ProjectLinkedInvoiceCountResViewModel(INavigationContext context, Boolean isStartMarkingDirty) :
-            base(new Model.ProjectLinkedInvoiceCountRes(), context, true, isStartMarkingDirty, true)
+            base(new EvraTo.Framework.Common.Model.Marine.ProjectList.ProjectLinkedInvoiceCountRes(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();
             OnInitialised();
