@@ -432,5 +432,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ChildBudgetTemplateHierarchy);
             }
         }
+
+        public BudgetTemplateHierarchyViewModel(BudgetTemplateHierarchy entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -705,5 +705,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WorkActivity);
             }
         }
+
+        public MOCRiskAssessmentDetailViewModel(MOCRiskAssessmentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

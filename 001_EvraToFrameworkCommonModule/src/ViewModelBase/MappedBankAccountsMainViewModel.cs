@@ -714,5 +714,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PaymentTypeList);
             }
         }
+
+        public MappedBankAccountsMainViewModel(MappedBankAccountsMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

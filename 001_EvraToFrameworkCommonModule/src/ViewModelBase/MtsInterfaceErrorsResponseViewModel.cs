@@ -123,5 +123,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsNotError);
             }
         }
+
+        public MtsInterfaceErrorsResponseViewModel(MtsInterfaceErrorsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -366,5 +366,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AccrualTotalCount);
             }
         }
+
+        public PeriodEndProcessOverviewCountResponseViewModel(PeriodEndProcessOverviewCountResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -301,5 +301,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+
+        public PortAlertLogDetailViewModel(PortAlertLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

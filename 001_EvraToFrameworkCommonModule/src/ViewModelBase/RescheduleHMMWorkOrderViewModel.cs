@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region Fields
 
-        private SpecialisedObservableCollection<HmmRescheduleHistoryDetails> _rescheduleHistoryList;
+        private SpecialisedObservableCollection<RescheduleHistoryDetails> _rescheduleHistoryList;
         private string _intervalType;
         private int _interval;
         private KPI _statusColour;
@@ -445,11 +445,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Replaced with a new collection instead of cleared, so bindings see a new list.
                 // It holds at most two rows: the request first, then the approval, each only when
                 // its name is filled in.
-                RescheduleHistoryList = new SpecialisedObservableCollection<HmmRescheduleHistoryDetails>();
+                RescheduleHistoryList = new SpecialisedObservableCollection<RescheduleHistoryDetails>();
 
                 if (!string.IsNullOrWhiteSpace(rescheduleHistory.RequestedBy))
                 {
-                    RescheduleHistoryList.Add(new HmmRescheduleHistoryDetails(NavigationContext)
+                    RescheduleHistoryList.Add(new RescheduleHistoryDetails(NavigationContext)
                     {
                         ApproveOrRequestedBy = rescheduleHistory.RequestedBy,
                         ApproveOrRequestedDate = rescheduleHistory.RequestedOn,
@@ -459,7 +459,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 if (!string.IsNullOrWhiteSpace(rescheduleHistory.ApprovedBy))
                 {
-                    RescheduleHistoryList.Add(new HmmRescheduleHistoryDetails(NavigationContext)
+                    RescheduleHistoryList.Add(new RescheduleHistoryDetails(NavigationContext)
                     {
                         ApproveOrRequestedBy = rescheduleHistory.ApprovedBy,
                         ApproveOrRequestedDate = rescheduleHistory.ApprovedOn,
@@ -646,7 +646,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
-        public SpecialisedObservableCollection<HmmRescheduleHistoryDetails> RescheduleHistoryList
+        public SpecialisedObservableCollection<RescheduleHistoryDetails> RescheduleHistoryList
         {
             get { return _rescheduleHistoryList; }
             set

@@ -31,7 +31,34 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 
         #endregion Fields
 
+        #region Constructors
+
+        protected SideListViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Creates the side list of <paramref name="navigationContext"/> under the heading
+        /// <paramref name="title"/>.
+        /// </summary>
+        protected SideListViewModel(INavigationContext navigationContext, string title)
+            : base(navigationContext)
+        {
+            _title = title;
+        }
+
+        #endregion Constructors
+
         #region Properties
+
+        /// <summary>
+        /// Gets or sets the heading of the side list.
+        /// </summary>
+        public string Title
+        {
+            get { return _title; }
+            set { Set(() => Title, ref _title, value); }
+        }
 
         public MenuItem Actions
         {

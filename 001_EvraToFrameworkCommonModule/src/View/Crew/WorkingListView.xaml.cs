@@ -33,5 +33,13 @@ namespace EvraTo.Framework.Common.Module.View.Crew
         }
 
         #endregion
+
+        /// <summary>
+        /// The working list drops down at the height this view is given (the button opens it).
+        /// </summary>
+        private void PathDropDownWorkingList_OnClick(object sender, RoutedEventArgs e)
+        {
+            PathDropDownWorkingList.DropDownHeight = DropDownHeight;
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -10,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class AdditionalBallastCleaningTankViewModel:CleanBallastTankDetailViewModel
     {
+        public AdditionalBallastCleaningTankViewModel(CleanBallastTankDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public AdditionalBallastCleaningTankViewModel(INavigationContext context)
+            : base(context)
+        {
+        }
+
         #region Validation
         /// <summary>
         /// Every rule returns null while IsAttributeChecked is false, so an unchecked entry never

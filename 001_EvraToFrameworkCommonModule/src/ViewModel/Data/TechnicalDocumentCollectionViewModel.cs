@@ -7,6 +7,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class TechnicalDocumentCollectionViewModel : SpecialisedObservableCollection<SupportingDocumentViewModel>
     {
+        public TechnicalDocumentCollectionViewModel()
+        {
+        }
+
+        public TechnicalDocumentCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Only documents stored in the cloud may remain selected; those are re-marked as selected,
         /// and if none qualify the selection passes on as empty.

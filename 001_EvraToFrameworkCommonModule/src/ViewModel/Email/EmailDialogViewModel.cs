@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
+using MessageBodyTypes = EvraTo.DataServices.Shared.Enumerations.Common.EmailBodyType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Email
 {
@@ -452,6 +453,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Email
                 // Null rather than an empty collection, which is why GetMessageInstance checks for
                 // null and the Bcc add path recreates the collection.
                 BccRecipients = null;
+            }
+        }
+
+        /// <summary>
+        /// Attachments can be added once the list exists (it is created when the dialog refreshes).
+        /// </summary>
+        private bool CanAddAttachment()
+        {
+            return Attachments != null;
+        }
+
+        private void RemoveAttachment(FileViewModel attachment)
+        {
+            if (attachment != null && Attachments != null && Attachments.Remove(attachment))
+            {
+                attachment.Cleanup();
             }
         }
 

@@ -12,6 +12,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
     {
         private EntityARInvoiceMemoTabViewModel _entityARInvoiceMemoTabViewModel;
 
+        public EntityARInvoiceDetailViewModel()
+        {
+        }
+
+        public EntityARInvoiceDetailViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// The memo tab is kept in a field so the detail tab's callback can toggle it; it starts
         /// hidden until an invoice id is known.

@@ -54,6 +54,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
             set => Set(() => VesselId, ref _vesselId, value);
         }
 
+        /// <summary>
+        /// Creates the permits callout of the task detail <paramref name="mtdId"/>.
+        /// </summary>
+        public MOCPermitsCallout(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string mtdId)
+            : base(navigationContext)
+        {
+            _mtdId = mtdId;
+        }
+
+        /// <summary>
+        /// The permits of a task can be listed once the task has a detail id.
+        /// </summary>
+        private bool CanOpenPermits()
+        {
+            return !string.IsNullOrWhiteSpace(_mtdId);
+        }
+
         private void OpenPermits()
         {
             if (!IsVesselConfigEPermitChecked)

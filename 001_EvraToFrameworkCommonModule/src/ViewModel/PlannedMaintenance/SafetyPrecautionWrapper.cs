@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         private string _pspComment;
         private string _vesId;
 
+        public SafetyPrecautionWrapper(EvraTo.Framework.Common.Services.INavigationContext context, EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup entity)
+            : base(entity, context, false)
+        {
+        }
+
         public bool IsSelected
         {
             get => _isSelected;

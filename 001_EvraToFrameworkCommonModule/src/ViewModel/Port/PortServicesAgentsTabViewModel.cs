@@ -41,6 +41,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             {
             }
         }
+
+        public PortServicesAgentsTabViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(context, "AGENTS", false)
+        {
+        }
         #endregion Constructors
 
         /// <summary>

@@ -43,6 +43,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             {
             }
         }
+
+        public PortServicesCompaniesTabViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(context, "COMPANIES AT PORT/LOCATION", false)
+        {
+        }
         #endregion Constructors
 
         /// <summary>

@@ -302,6 +302,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselConsolidatedInvoiceDeta
                 RaisePropertyChanged(() => InvoiceAmountFunctional);
             }
         }
+
+        public VesselConsARInvoiceDetailTabViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(context, "DETAILS", false)
+        {
+        }
         #endregion
 
         #region Public Methods

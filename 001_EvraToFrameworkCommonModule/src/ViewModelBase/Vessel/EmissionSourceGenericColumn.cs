@@ -24,6 +24,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
     private int _width;
     #endregion
 
+    #region Constructors
+
+    public EmissionSourceGenericColumn()
+    {
+    }
+
+    public EmissionSourceGenericColumn(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+      : base(navigationContext)
+    {
+    }
+    #endregion
+
 
     #region Methods
 

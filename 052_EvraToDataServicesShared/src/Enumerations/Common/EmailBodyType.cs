@@ -2,6 +2,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
 {
     public enum EmailBodyType
     {
-
+        HTML,
     }
 }
