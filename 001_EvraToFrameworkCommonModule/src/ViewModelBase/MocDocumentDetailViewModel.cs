@@ -432,6 +432,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Detaches the completion handler and drops the indicator.
+        /// </summary>
+        private void CleanupProgess()
+        {
+            if (this.Progress != null)
+            {
+                this.Progress.ProgressComplete -= this.ProgressIndicatorOnProgressComplete;
+                this.Progress = null;
+            }
+        }
+
         #endregion
 
         public ProgressIndicator Progress

@@ -233,6 +233,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return base.Validate() && isValidHistory;
         }
 
+
+        private bool CanRemove()
+        {
+            return SelectedComponentJobHistory != null;
+        }
+
+        private bool CanRemoveSupportingWorkOrder()
+        {
+            return SelectedSupportingWO != null;
+        }
+
+        /// <summary>
+        /// Whether a job history is mapped (rows marked deleted do not count).
+        /// </summary>
+        private bool HasMappedJob()
+        {
+            return ComponentJobHistoryList != null && ComponentJobHistoryList.Any(history => !history.IsDeleted);
+        }
+
+        /// <summary>
+        /// Whether a supporting work order is mapped (rows marked deleted do not count).
+        /// </summary>
+        private bool HasSupportingWOCreated()
+        {
+            return SupportingWorkOrders != null && SupportingWorkOrders.Any(workOrder => !workOrder.IsDeleted);
+        }
+
+        /// <summary>
+        /// A component was selected or cleared: select-all follows.
+        /// </summary>
+        private void OnComponentSelected()
+        {
+            CheckIsSelectAllComponents();
+        }
+
+        private void ShowMoreThanTwentyPercentWarning()
+        {
+            VMService.DialogService.AlertOnUI(MessageType.Warning, "The interval is more than 20% above the current interval.");
+        }
         
         private void Remove()
         {

@@ -1032,6 +1032,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The info label names the interval the new due date was projected from.
+        /// </summary>
+        protected void UpdatePercentageExtensionLabel(int interval)
+        {
+            PercentageExtensionLabel = string.Format("Based on New Interval ({0} {1})", interval, GetIntervalType());
+        }
+
+        /// <summary>
+        /// Takes the interval the request asks for.
+        /// </summary>
+        private void UpdateNewIntervals(decimal? newInterval)
+        {
+            RequestedInterval = newInterval;
+        }
+
+        /// <summary>
+        /// Takes the interval the approver set; the new due date is only recalculated for selected
+        /// rows, as for the requested interval.
+        /// </summary>
+        public void UpdateApprovedIntervalAndDate(decimal? newInterval)
+        {
+            RescheduledInterval = newInterval;
+
+            if (IsSelected)
+            {
+                UpdateApprovedDate();
+            }
+        }
+
+        /// <summary>
         /// Get Interval Type
         /// </summary>
         private string GetIntervalType()

@@ -1430,6 +1430,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private bool CanRemove()
+        {
+            return SelectedComponentJobHistory != null;
+        }
+
+        private bool CanRemoveSupportingWorkOrder()
+        {
+            return SelectedSupportingWO != null;
+        }
+
+        /// <summary>
+        /// Loads the request and approval history of this reschedule.
+        /// </summary>
+        private void GetSelectedHistoryDetails()
+        {
+            var task = LoadSelectedHistoryDetails();
+        }
+
         private void Remove()
         {
             if (CanRemove())
@@ -1868,6 +1886,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _surveyAndServiceDetailAvailable = DrydockDetail != null ? true : false;
             RaisePropertyChanged(() => SurveyAndServiceDetailAvailable);
             DrydockEndDate = DrydockDetail?.EstimatedEndDate;
+        }
+
+        /// <summary>
+        /// The survey was edited in its dialog: its dates are read again.
+        /// </summary>
+        private void UpdateDrydockDetails()
+        {
+            var task = GetDryDockDetailsAsync();
         }
 
         private void NavigateDryDock()
@@ -2539,6 +2565,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     RaisePropertyChanged(() => this.IsReopenCommentVisible);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the share of the interval (in percent) a counter-based job may be extended by.
+        /// </summary>
+        public int? MaxCounterExtentionPercentage
+        {
+            get { return _maxCounterExtensionPercentage; }
+            set
+            {
+                _maxCounterExtensionPercentage = value;
+                RaisePropertyChanged(() => MaxCounterExtentionPercentage);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the most months a counter-based job may be extended by.
+        /// </summary>
+        public int? MaximumExtensionMonths
+        {
+            get { return _maximumExtentionMonths; }
+            set
+            {
+                _maximumExtentionMonths = value;
+                RaisePropertyChanged(() => MaximumExtensionMonths);
             }
         }
 

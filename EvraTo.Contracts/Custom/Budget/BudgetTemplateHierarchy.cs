@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
@@ -45,6 +46,6 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public bool IsNationalityApplicable { get; set; }
         [DataMember]
-        public string ChildBudgetTemplateHierarchy { get; set; }
+        public List<BudgetTemplateHierarchy> ChildBudgetTemplateHierarchy { get; set; }
     }
 }

@@ -50,7 +50,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public List<object> HazardList { get; set; }
+        public List<MOCHazardDetail> HazardList { get; set; }
         [DataMember]
         public bool IsExpandable { get; set; }
     }

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
     public class MOCTaskBreakDownDetail
     {
         [DataMember]
-        public List<object> ChildDetail { get; set; }
+        public List<MOCTaskBreakDownDetail> ChildDetail { get; set; }
         [DataMember]
         public DateTime? EstCompletionDateTime { get; set; }
         [DataMember]
@@ -62,7 +62,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public string VrtId { get; set; }
         [DataMember]
-        public List<object> TaskDocumentChecklist { get; set; }
+        public List<MocTaskDocumentChecklist> TaskDocumentChecklist { get; set; }
         [DataMember]
         public bool? IsEscalationTaskApproved { get; set; }
         [DataMember]

@@ -40,8 +40,8 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public string EscalationTypeId { get; set; }
         [DataMember]
-        public List<object> EscalateTaskList { get; set; }
+        public List<MOCTaskBreakDownDetail> EscalateTaskList { get; set; }
         [DataMember]
-        public List<object> EscalateRiskAssessmentList { get; set; }
+        public List<MOCRiskAssessmentDetail> EscalateRiskAssessmentList { get; set; }
     }
 }

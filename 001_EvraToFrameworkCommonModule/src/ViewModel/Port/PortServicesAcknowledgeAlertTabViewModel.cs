@@ -9,6 +9,7 @@ using CommonServiceLocator;
 using Newtonsoft.Json;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Model;
@@ -608,6 +609,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
                 _vesselId = value;
                 RaisePropertyChanged(() => VesselId);
             }
+        }
+
+        /// <summary>
+        /// The alert report is printed for the vessel once the tab has alerts to show.
+        /// </summary>
+        private bool CanPrintReports()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId) && AlertsList != null && AlertsList.Any();
         }
 
         private void PrintReports()

@@ -206,6 +206,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
             }
         }
 
+        /// <summary>
+        /// An alert was acknowledged or un-acknowledged: the confirmation checkbox and the commands
+        /// follow the new state.
+        /// </summary>
+        private void OnHasAcknowledgeChanged()
+        {
+            UpdateConfirmationCheckboxVisibility();
+            RaiseCommandChanges();
+        }
+
         private void RaiseCommandChanges()
         {
             _printReportsCommand?.RaiseCanExecuteChanged();

@@ -351,6 +351,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
         /// <summary>
         /// Raise the commands when it has a changes
         /// </summary>
+        /// <summary>
+        /// An alert was acknowledged or un-acknowledged: the confirmation checkbox and the commands
+        /// follow the new state.
+        /// </summary>
+        private void OnHasAcknowledgeChanged()
+        {
+            UpdateConfirmationCheckboxVisibility();
+            RaiseCommandChanges();
+        }
+
         private void RaiseCommandChanges()
         {
             if (this._printReportsCommand != null)
