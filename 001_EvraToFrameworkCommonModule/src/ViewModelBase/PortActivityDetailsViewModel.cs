@@ -48,6 +48,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Gets whether the end of sea passage date is an actual or an estimated one.
+        /// </summary>
+        public PositionListDateStatus? EospStatus
+        {
+            get { return Entity?.EospStatus; }
+        }
+
+        /// <summary>
+        /// Gets whether the first arrival at the port date is an actual or an estimated one.
+        /// </summary>
+        public PositionListDateStatus? FaopStatus
+        {
+            get { return Entity?.FaopStatus; }
+        }
+
+        /// <summary>
+        /// Gets whether the berthing date is an actual or an estimated one.
+        /// </summary>
+        public PositionListDateStatus? BerthStatus
+        {
+            get { return Entity?.BerthStatus; }
+        }
+
+        /// <summary>
+        /// Gets whether the unberthing date is an actual or an estimated one.
+        /// </summary>
+        public PositionListDateStatus? UnBerthStatus
+        {
+            get { return Entity?.UnBerthStatus; }
+        }
+
         public DateTime? Berthed
         {
             get { return Entity?.Berthed; }

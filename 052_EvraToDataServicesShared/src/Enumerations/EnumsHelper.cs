@@ -13,7 +13,7 @@ namespace EvraTo.DataServices.Shared.Enumerations
     /// </summary>
     public static class EnumsHelper
     {
-        public static TAttribute GetEnumMetadata<TEnum, TAttribute>(TEnum value) where TAttribute : Attribute
+        public static TAttribute GetEnumMetadata<TEnum, TAttribute>(this TEnum value) where TAttribute : Attribute
         {
             var member = typeof(TEnum).IsEnum || Nullable.GetUnderlyingType(typeof(TEnum)) != null
                 ? value.GetType().GetField(value.ToString())

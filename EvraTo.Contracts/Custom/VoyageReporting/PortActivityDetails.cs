@@ -1,11 +1,20 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 
 namespace EvraTo.Contracts.Custom.VoyageReporting
 {
     [DataContract]
     public class PortActivityDetails
     {
+        [DataMember]
+        public PositionListDateStatus? EospStatus { get; set; }
+        [DataMember]
+        public PositionListDateStatus? FaopStatus { get; set; }
+        [DataMember]
+        public PositionListDateStatus? BerthStatus { get; set; }
+        [DataMember]
+        public PositionListDateStatus? UnBerthStatus { get; set; }
         [DataMember]
         public string ChtCompany { get; set; }
         [DataMember]

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Document;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Document;

@@ -242,6 +242,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         }
 
         /// <summary>
+        /// Shows the ranks already mapped, as received (rows marked deleted included, so that they
+        /// are sent back with their flag).
+        /// </summary>
+        private void SetMappedRanks()
+        {
+            StaffList.AddRange(_recievedStaffList.Select(rank => new GenericScheduleTaskMappedRankViewModel(rank, NavigationContext, false)));
+        }
+
+        /// <summary>
         /// This task is not awaited by SetStaffData, so DepartmentList fills in later and any
         /// exception after the await goes unobserved.
         /// </summary>
@@ -332,6 +341,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
             // The command argument is ignored; only the selection state of the available ranks
             // matters.
             return AvailableResourceRequiredList != null && AvailableResourceRequiredList.Any((x) => x.IsSelected);
+        }
+
+        /// <summary>
+        /// Maps the selected available ranks: a rank removed earlier in this dialog is restored, a
+        /// rank already mapped is left as it is, any other is added. The selection is cleared.
+        /// </summary>
+        /// <param name="selectedResource">Object Enumerable</param>
+        private void AddResourceMapping(IEnumerable<object> selectedResource)
+        {
+            if (AvailableResourceRequiredList == null || StaffList == null)
+            {
+                return;
+            }
+
+            foreach (var rank in AvailableResourceRequiredList.Where(x => x.IsSelected).ToList())
+            {
+                var mapped = StaffList.FirstOrDefault(x => x.RnkId == rank.RankId);
+                if (mapped == null)
+                {
+                    StaffList.Add(new GenericScheduleTaskMappedRankViewModel(new GenericScheduleTaskMappedRank
+                    {
+                        RnkId = rank.RankId,
+                        Rank = rank.RankDescription
+                    }, NavigationContext));
+                }
+                else if (mapped.IsDeleted)
+                {
+                    mapped.IsDeleted = false;
+                }
+
+                rank.IsSelected = false;
+            }
+
+            SelectionChangeAction();
+            RaiseCommandChanges();
         }
 
         /// <summary>
@@ -490,6 +534,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
             CleanupCommands();
 
             base.Cleanup();
+        }
+
+        /// <summary>
+        /// Drops the commands; a later read creates them again.
+        /// </summary>
+        private void CleanupCommands()
+        {
+            _addResourceMappingCommand = null;
+            _addCommand = null;
         }
 
         /// <summary>

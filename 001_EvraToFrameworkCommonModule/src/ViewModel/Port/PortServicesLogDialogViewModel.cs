@@ -271,6 +271,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
         }
 
         /// <summary>
+        /// Replaces the shown logs with a new, empty collection (the caller fills it); the earlier
+        /// one is cleaned up first.
+        /// </summary>
+        private void InitialiseLogs()
+        {
+            CleanupLogs();
+            _logs = new SpecialisedObservableCollection<PortAlertLogDetailViewModel>(NavigationContext);
+        }
+
+        /// <summary>
         /// Nulls the field directly, without raising a change, so bindings keep the old reference
         /// until the next Logs notification.
         /// </summary>

@@ -14,6 +14,8 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public bool FetchAPValid { get; set; }
         [DataMember]
+        public bool FetchIsSupplierCompliance { get; set; }
+        [DataMember]
         public string CountryId { get; set; }
         [DataMember]
         public bool FetchDefaultCredit { get; set; }

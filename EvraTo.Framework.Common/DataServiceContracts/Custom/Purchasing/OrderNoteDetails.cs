@@ -27,6 +27,8 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing
         [DataMember]
         public int? MorReplied { get; set; }
         [DataMember]
+        public int? OntReplyRequested { get; set; }
+        [DataMember]
         public string MorToUserId { get; set; }
         [DataMember]
         public string MorId { get; set; }

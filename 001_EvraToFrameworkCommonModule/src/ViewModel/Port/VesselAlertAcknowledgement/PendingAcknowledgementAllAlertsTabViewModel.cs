@@ -22,6 +22,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
     {
         public Action ExternalCommandChanges;
 
+        public PendingAcknowledgementAllAlertsTabViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext, "ALL ALERTS")
+        {
+        }
+
         private string _vesselId;
          private bool _isInViewMode;
         private bool _hasOnlyPendingAlerts;

@@ -312,6 +312,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
             RemoveIsBusy();
         }
 
+        /// <summary>
+        /// Builds the tabs once, the alerts still outstanding for the user's rank first (selected),
+        /// then all alerts; both offer the pending-count choices just loaded.
+        /// </summary>
+        private void InitialiseTabs()
+        {
+            if (_tabItems == null)
+            {
+                _outstandingAlertsTabViewModel = new PendingAcknowledgementOutstandingAlertsTabViewModel(NavigationContext)
+                {
+                    ExternalCommandChanges = RaiseCommandChanges
+                };
+                _allAlertsTabViewModel = new PendingAcknowledgementAllAlertsTabViewModel(NavigationContext)
+                {
+                    ExternalCommandChanges = RaiseCommandChanges
+                };
+                TabItems = new TabCollectionViewModel(NavigationContext, _outstandingAlertsTabViewModel, _allAlertsTabViewModel);
+            }
+
+            _outstandingAlertsTabViewModel.PendingCountList = _pendingCountList;
+            _allAlertsTabViewModel.PendingCountList = _pendingCountList;
+        }
+
         private void AssignTabProperties()
         {
             if (_allAlertsTabViewModel != null)

@@ -37,6 +37,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
 
         #endregion // Public Variables
 
+        #region Constructor
+
+        public PendingAcknowledgementOutstandingAlertsTabViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext, "OUTSTANDING ALERTS", true)
+        {
+        }
+
+        #endregion // Constructor
+
         #region Private Variables
 
         /// <summary>
