@@ -200,6 +200,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.BlockSpares
         }
 
         /// <summary>
+        /// Builds the spare part list of the work order from the extracted ids and loads it; a
+        /// change to a part re-evaluates the save command.
+        /// </summary>
+        private void InitialisePartList()
+        {
+            var parameter = new PMSNavigationParameter
+            {
+                VesselId = _vesselId,
+                ScheduleTaskId = _scheduleTaskId,
+                SourceId = _sourceId,
+                ComponentId = _componentId,
+                ParentId = _parentId,
+                SourceTypeId = _allocateSpareSourceId
+            };
+            PartList = new WorkOrderRequiredPartCollection(NavigationContext, parameter)
+            {
+                OnValueChanged = RaiseCommandChanges
+            };
+            PartList.Refresh();
+        }
+
+        /// <summary>
         /// Raises the command changes.
         /// </summary>
         public override void RaiseCommandChanges()

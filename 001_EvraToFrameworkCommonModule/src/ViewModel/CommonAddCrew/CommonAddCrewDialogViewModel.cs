@@ -146,6 +146,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddCrew
             VMService.ModuleNavigationService.Common.NavigateCrewTeamHierarchyDialog(NavigationContext, param);
         }
 
+        /// <summary>
+        /// Clears the team chosen for the crew being added.
+        /// </summary>
+        private void RemoveTeam()
+        {
+            SelectedTeam = null;
+        }
+
         private void SetSelectedTeam(VesselCrewTeamHierarchyResponse team)
         {
             if(team!= null)

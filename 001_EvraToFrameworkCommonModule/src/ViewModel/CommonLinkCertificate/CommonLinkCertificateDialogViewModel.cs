@@ -172,6 +172,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             return new CertificateSummaryItemViewModel(new CertificateSummaryItem { VesselId = _vesselId }, NavigationContext);
         }
 
+        /// <summary>
+        /// Creates the certificate list of the vessel once, with the default filter; the list only
+        /// selects certificates, so its actions are off.
+        /// </summary>
+        private void InitialiseCertificates()
+        {
+            if (Certificates == null)
+            {
+                Certificates = new CommonCertificatesScrollCollectionViewModel(NavigationContext, GetDefaultFilter(), GetDefaultParameter(), OnRefreshComplete, false);
+            }
+        }
+
+        /// <summary>
+        /// Searches with the chosen type and dates.
+        /// </summary>
+        private void SearchEvent()
+        {
+            SetParameters();
+            RefreshCertificates();
+        }
+
+        private bool CanSearch()
+        {
+            return Certificates != null && _selectedType != null;
+        }
+
+        private bool CanClear()
+        {
+            return Certificates != null;
+        }
+
         private void RefreshCertificates()
         {
             if (_certificates != null)

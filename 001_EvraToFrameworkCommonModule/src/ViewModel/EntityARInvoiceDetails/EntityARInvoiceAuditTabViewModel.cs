@@ -197,6 +197,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
         /// Clears the filter in the <paramref name="dataGrid"/> if there is a filter else no behaviour
         /// </summary>
         /// <param name="dataGrid">Data grid whose filter is to be removed</param>
+        private bool CanClearFilters(VGridView dataGrid) => AuditLogsList != null && AuditLogsList.Any();
+
+        /// <summary>
+        /// A memo was added to an invoice: the audit logs, which record it, are loaded again.
+        /// </summary>
+        private async void MemoCreated(string message)
+        {
+            if (AuditLogsList != null)
+            {
+                await AuditLogsList.RefreshAsync();
+            }
+        }
+
         private void ClearFilters(VGridView dataGrid)
         {
             if (dataGrid != null && dataGrid.FilterDescriptors != null)

@@ -269,6 +269,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUser
             }
         }
 
+        /// <summary>
+        /// Creates the two lists once: the users found by the search (paged as the user scrolls)
+        /// and the users mapped in this dialog (filled here only, so it does not page). Changes in
+        /// either re-evaluate the commands.
+        /// </summary>
+        private void InitialiseUserCollection()
+        {
+            if (UserCollection == null)
+            {
+                UserCollection = new CommonUserCollectionViewModel(NavigationContext)
+                {
+                    RaiseExternalCommandChange = RaiseCommandChanges
+                };
+            }
+
+            if (MappedUserCollection == null)
+            {
+                MappedUserCollection = new CommonUserCollectionViewModel(NavigationContext)
+                {
+                    AutoPage = false,
+                    RaiseExternalCommandChange = RaiseCommandChanges
+                };
+            }
+        }
+
         private void SetUserCollectionRequest()
         {
             if (UserCollection != null)

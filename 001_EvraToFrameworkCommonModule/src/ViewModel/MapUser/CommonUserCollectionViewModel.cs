@@ -56,6 +56,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUser
             return ScrollResult<List<UserDetailsViewModel>>.EmptyResult();            
         }
 
+        /// <summary>
+        /// Sets the search the next page requests are made with.
+        /// </summary>
+        public void SetRequest(UserSearchRequest request)
+        {
+            _userRequest = request;
+        }
+
         public void UnMapSelectedItems(IEnumerable selectedItems)
         {
             List<UserDetailsViewModel> itemsToRemoved = selectedItems.OfType<UserDetailsViewModel>().ToList();

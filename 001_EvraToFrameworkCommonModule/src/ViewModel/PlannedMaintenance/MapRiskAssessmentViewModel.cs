@@ -451,6 +451,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             CloseAfterSave();
         }
 
+        /// <summary>
+        /// There is something to clear once a description or a system area is entered.
+        /// </summary>
+        private bool CanClearDetails()
+        {
+            return !string.IsNullOrWhiteSpace(ActivityDescription) || SelectedSystemArea != null;
+        }
+
         private void ClearDetails()
         {
             ActivityDescription = null;

@@ -184,6 +184,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SearchLocation
             var task = GetExistingMappedLocations();
         }
 
+        /// <summary>
+        /// A search needs a location group or a name to look for.
+        /// </summary>
+        private bool CanSearch()
+        {
+            return _selectedLocationGroup != null || !string.IsNullOrWhiteSpace(LocationName);
+        }
+
         private void Search()
         {
             ClearMappedLocations();

@@ -22,7 +22,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             OnInitialised();
         }
         /// <summary>
-        /// Every entity-backed property follows the same pattern: with no entity the getter returns
+        /// Every entity-backed property follows the same pattern            OnInitialised();
+        }
+
+        /// <summary>
+        /// Wraps a crew member already on the permit.
+        /// </summary>
+        public VesselEPermitCrewDetailsViewModel(VesselEPermitCrewDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// A new crew row on a new entity; its values are set by the caller.
+        /// </summary>
+        public VesselEPermitCrewDetailsViewModel()
+        {
+        }
+: with no entity the getter returns
         /// null or false and the setter does nothing at all, not even a change notification.
         /// </summary>
         public string EcdId

@@ -89,6 +89,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.Postpone
             return item.Validate();
         }
 
+        /// <summary>
+        /// A work order was selected or cleared: the owner re-evaluates its commands.
+        /// </summary>
+        private void OnSelectionChanged(string workOrderId)
+        {
+            RaiseExternalChanges();
+        }
+
         private void RaiseExternalChanges()
         {
             if (ExternalChange != null)

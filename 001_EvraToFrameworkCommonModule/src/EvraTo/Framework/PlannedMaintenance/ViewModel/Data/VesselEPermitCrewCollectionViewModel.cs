@@ -62,6 +62,17 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data {
 
         #region METHODS
 
+        /// <summary>
+        /// Shows the crew already on the permit.
+        /// </summary>
+        private void InitialiseData(List<VesselEPermitCrewDetails> crewList) {
+            if (crewList != null && crewList.Any()) {
+                this.AddRange(crewList.Select(crew => new VesselEPermitCrewDetailsViewModel(crew, NavigationContext, false)));
+            }
+
+            RaisePropertyChanged(() => CrewCount);
+        }
+
         #region COMMANDS
 
         protected override void ExecuteAdd() {
