@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets DocumentCategoryHeader.
         /// </summary>
-        public object DocumentCategoryHeader { get; set; }
+        public EvraTo.Contracts.Custom.MarineDocumentMaintainer.MarineDocumentMaintainerResponse DocumentCategoryHeader { get; set; }
 
         /// <summary>
         /// Gets or sets DocumentCategory.
@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets Document.
         /// </summary>
-        public object Document { get; set; }
+        public EvraTo.Contracts.Custom.Document.DocumentDetail Document { get; set; }
 
         /// <summary>
         /// Gets or sets FileFilter.
@@ -88,11 +88,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets CloudEntityExtensionDetails.
         /// </summary>
-        public object CloudEntityExtensionDetails { get; set; }
+        public System.Collections.Generic.List<EvraTo.Framework.Common.Model.DocumentAPI.CloudEntityExtensionDetail> CloudEntityExtensionDetails { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedDocumentEntity.
         /// </summary>
-        public object SelectedDocumentEntity { get; set; }
+        public EvraTo.Contracts.Custom.Document.DocumentDetail SelectedDocumentEntity { get; set; }
     }
 }

@@ -637,6 +637,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateMemo
 
         #region Public Methods
 
+        /// <summary>
+        /// Any edit of the memo re-evaluates the save command.
+        /// </summary>
+        private void OrderMemo_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
         public override void RaiseCommandChanges()
         {
             // The command is created lazily on first binding. Before that there is nothing to

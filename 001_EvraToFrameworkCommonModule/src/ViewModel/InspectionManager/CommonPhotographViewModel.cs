@@ -540,6 +540,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
             RaiseCoverPhotgraphSelected(selectedCoverPhotograph);
         }
 
+        /// <summary>
+        /// A photograph's details were saved: the photographs are loaded again.
+        /// </summary>
+        async void OnPhotographUpdated()
+        {
+            await RefreshPhotographs();
+        }
+
         void RaiseSelectedSectionChanged()
         {
             if (SelectedSectionChanged != null)

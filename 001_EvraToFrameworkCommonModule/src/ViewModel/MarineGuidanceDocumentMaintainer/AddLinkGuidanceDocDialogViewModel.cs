@@ -159,6 +159,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             RaiseCommandChanges();
         }
 
+        /// <summary>
+        /// Any edit of the link re-evaluates the commands.
+        /// </summary>
+        private void LinkDetail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
         public override void RaiseCommandChanges()
         {
             if(_addCommand is not null)

@@ -151,6 +151,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 
         #region Methods
         /// <summary>
+        /// Shows the hazard in the further-control-measure shape; without a hazard there is none.
+        /// </summary>
+        private void GetHazardData(HazardDetailViewModel hazard)
+        {
+            SelectedHazard = hazard != null && hazard.Entity != null
+                ? new HazardsDetailViewModel(MapHazardDetailEntity(hazard.Entity), NavigationContext, false)
+                : null;
+        }
+
+        /// <summary>
         /// Copies a hazard into the outgoing contract shape. Dates are converted with
         /// Convert.ToDateTime, and the measure list is created only when there is at least one
         /// measure, so an empty source leaves AdditionalControlMeasureDetails unset rather than

@@ -147,6 +147,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #endregion
 
         partial void OnContentChanging(ref string value);
+        partial void OnContentChanged();
         partial void OnValueOnSelectedChanging(ref Nullable<bool> value);
         partial void OnValueOnSelectedChanged();
         partial void OnCommentsMandatoryChanging(ref bool value);

@@ -41,6 +41,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         /// Passes on the format of the first row marked IsSelected. Refresh selects the first row,
         /// so a selection exists once formats have been loaded.
         /// </summary>
+        /// <summary>
+        /// Hands the chosen format to the caller, then closes the dialog.
+        /// </summary>
+        private void Print()
+        {
+            RaisePrintAction();
+            CloseAfterSave();
+        }
+
         private void RaisePrintAction()
         {
             if (PrintAction != null)

@@ -272,6 +272,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance {
             }
         }
 
+        /// <summary>
+        /// Builds the two tabs once, the HSE assessment first, then the safety precautions.
+        /// </summary>
+        private void InitialiseTab() {
+            if (_tabItems == null) {
+                LinkHseTab = new LinkHseAssessmentTabViewModel(NavigationContext, _param);
+                SafetyPrecautionsTab = new SafetyPrecautionsTabViewModel(NavigationContext, _param);
+                TabItems = new TabCollectionViewModel(NavigationContext, _linkHseTab, _safetyPrecautionsTab);
+            }
+        }
+
         private void RefreshTabs() {
             if (_linkHseTab != null) {
                 _linkHseTab.Refresh(_param);

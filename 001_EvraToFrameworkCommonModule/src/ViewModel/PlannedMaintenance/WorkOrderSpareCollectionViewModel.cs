@@ -267,6 +267,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             }
         }
 
+        /// <summary>
+        /// Adds the linked parts not listed yet; they count as changes, so the next save sends
+        /// them.
+        /// </summary>
+        private void AddPartList(List<SearchPartResponseViewModel> parts)
+        {
+            var newParts = parts.Where(part => !this.Any(x => !x.IsDeleted && x.PartId == part.PartId)).ToList();
+            newParts.ForEach(part => part.AddIsDirty());
+            AddRange(newParts);
+            CheckAnySpareMarkedForReorder();
+        }
+
         private void LinkPart()
         {
             // Stays null when the list is empty. Otherwise it holds the PartIds of the rows not

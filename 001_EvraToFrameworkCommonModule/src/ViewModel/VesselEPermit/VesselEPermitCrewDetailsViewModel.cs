@@ -21,9 +21,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
             // when the display name is built.
             OnInitialised();
         }
-        /// <summary>
-        /// Every entity-backed property follows the same pattern            OnInitialised();
-        }
 
         /// <summary>
         /// Wraps a crew member already on the permit.
@@ -40,7 +37,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
         public VesselEPermitCrewDetailsViewModel()
         {
         }
-: with no entity the getter returns
+
+        /// <summary>
+        /// Every entity-backed property follows the same pattern: with no entity the getter returns
         /// null or false and the setter does nothing at all, not even a change notification.
         /// </summary>
         public string EcdId
