@@ -287,6 +287,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        /// <summary>
+        /// Loads the request and approval history of this reschedule.
+        /// </summary>
+        private void GetSelectedHistoryDetails()
+        {
+            var task = LoadSelectedHistoryDetails();
+        }
+
         private async Task LoadSelectedHistoryDetails()
         {
             RescheduleDefectWorkOrder result = null;

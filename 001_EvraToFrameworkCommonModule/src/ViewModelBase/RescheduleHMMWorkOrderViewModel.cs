@@ -417,6 +417,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
+        /// Loads the request and approval history of this reschedule.
+        /// </summary>
+        private void GetSelectedHistoryDetails()
+        {
+            LoadSelectedHistoryDetails();
+        }
+
+        /// <summary>
         /// async void, so nothing can await it or catch its errors; only cancellation is swallowed,
         /// and any other exception from the service goes unobserved.
         /// </summary>

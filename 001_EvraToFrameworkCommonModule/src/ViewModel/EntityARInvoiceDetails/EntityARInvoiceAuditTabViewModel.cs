@@ -193,10 +193,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             }
         }
 
-        /// <summary>
-        /// Clears the filter in the <paramref name="dataGrid"/> if there is a filter else no behaviour
-        /// </summary>
-        /// <param name="dataGrid">Data grid whose filter is to be removed</param>
         private bool CanClearFilters(VGridView dataGrid) => AuditLogsList != null && AuditLogsList.Any();
 
         /// <summary>
@@ -210,6 +206,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             }
         }
 
+        /// <summary>
+        /// Clears the filter in the <paramref name="dataGrid"/> if there is a filter else no behaviour
+        /// </summary>
+        /// <param name="dataGrid">Data grid whose filter is to be removed</param>
         private void ClearFilters(VGridView dataGrid)
         {
             if (dataGrid != null && dataGrid.FilterDescriptors != null)

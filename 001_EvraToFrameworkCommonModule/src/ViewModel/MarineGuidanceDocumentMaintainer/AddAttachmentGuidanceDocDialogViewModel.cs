@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
         {
             get
             {
-                return _browseCommand ?? (_browseCommand = new RelayCommand(Browse, CanBrowse));
+                return _browseCommand ?? (_browseCommand = new RelayCommand(AddDocument, CanBrowse));
             }
         }
 

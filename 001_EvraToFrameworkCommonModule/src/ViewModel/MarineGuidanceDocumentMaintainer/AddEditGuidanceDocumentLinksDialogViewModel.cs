@@ -182,6 +182,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
                 SetTitle();
             }
         }
+        /// <summary>
+        /// Creates the list of the category's guidance documents once; the rows can be deleted
+        /// unless the dialog only views them.
+        /// </summary>
+        private void InitializeAttachments()
+        {
+            if (_guidanceDocLinksCollection == null)
+            {
+                GuidanceDocLinksCollection = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters()
+                {
+                    DocumentSubModule = (SubModule)Enum.Parse(typeof(SubModule), EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(SubModule), _subModuleId)),
+                    Category = _documentCategory,
+                    SourceId = _sourceId,
+                    DctId = _documentCategoryTypeId,
+                    IsFinalSave = false,
+                    EtxId = _etxId,
+                    CanDeleteFunc = x => !_isViewMode,
+                });
+            }
+        }
+
+        private void SaveLinks()
+        {
+            var task = SaveGuidanceDocLinks();
+        }
+
+        private void ViewSelectedLinks()
+        {
+            ViewLinks(_guidanceDocLinksCollection.SelectedItem);
+        }
+
         private void SetTitle()
         {
             Title = IsViewMode ? "View" : (_navigationParameters.IsEditMode ? "Edit" : "Add");

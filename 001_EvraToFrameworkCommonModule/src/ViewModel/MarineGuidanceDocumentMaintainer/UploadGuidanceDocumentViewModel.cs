@@ -236,6 +236,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             }
         }
 
+        /// <summary>
+        /// A previewer is made for the document once its details are known.
+        /// </summary>
+        private void InitializePreviewer()
+        {
+            if (_docDetail != null)
+            {
+                CreatePreviewer();
+            }
+        }
+
         private void CreatePreviewer()
         {
             if (!string.IsNullOrWhiteSpace(_docDetail.DocumentFileType))

@@ -57,6 +57,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
         }
 
         /// <summary>
+        /// Keeps the viewer the view attaches, so that the shown document can be handed to it.
+        /// </summary>
+        private static void OnRadPdfViewerChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            pdfViewer = e.NewValue as RadPdfViewer;
+        }
+
+        /// <summary>
         /// Items
         /// </summary>
         public DocumentDetailCollectionViewModel Items
@@ -279,6 +287,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
         private bool CanDownload()
         {
             return _pdfDocument is not null;
+        }
+
+        /// <summary>
+        /// Downloads the shown document to the user's download folder, with its progress shown.
+        /// </summary>
+        private void DownloadDocument()
+        {
+            var task = DownloadDocumentAsync(false);
+        }
+
+        /// <summary>
+        /// A document can be added unless the dialog hides the add button.
+        /// </summary>
+        private bool CanAddGuidanceDocument()
+        {
+            return !HideAddButton && Items != null;
         }
 
         private async Task<string> DownloadDocumentAsync(bool hideProgressBar, string downloadFolderPath = null)

@@ -38,10 +38,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #region Action
 
         /// <summary>
-        /// Passes on the format of the first row marked IsSelected. Refresh selects the first row,
-        /// so a selection exists once formats have been loaded.
-        /// </summary>
-        /// <summary>
         /// Hands the chosen format to the caller, then closes the dialog.
         /// </summary>
         private void Print()
@@ -50,6 +46,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             CloseAfterSave();
         }
 
+        /// <summary>
+        /// Passes on the format of the first row marked IsSelected. Refresh selects the first row,
+        /// so a selection exists once formats have been loaded.
+        /// </summary>
         private void RaisePrintAction()
         {
             if (PrintAction != null)

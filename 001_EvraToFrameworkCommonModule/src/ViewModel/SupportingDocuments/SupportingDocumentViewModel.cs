@@ -253,6 +253,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SupportingDocuments
         }
 
         /// <summary>
+        /// Opens the document from the command (the download runs on).
+        /// </summary>
+        private void ViewFileDownload()
+        {
+            var task = ViewFile();
+        }
+
+        /// <summary>
         /// Downloads the stored file and opens it with the shell's default handler. A cancelled
         /// download is swallowed and nothing is opened.
         /// </summary>

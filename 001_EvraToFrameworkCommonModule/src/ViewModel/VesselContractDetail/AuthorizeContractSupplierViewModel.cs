@@ -320,6 +320,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselContractDetail
             }
         }
 
+        private void AuthoriseAsync()
+        {
+            var task = Authorise();
+        }
+
+        /// <summary>
+        /// The supplier chosen in the attach-supplier dialog becomes the contract's supplier.
+        /// </summary>
+        private void AddSuppliers(MakerSupplierDetailViewModel supplier)
+        {
+            if (supplier != null && ContractSupplierEntity != null)
+            {
+                ContractSupplierEntity.CmpId = supplier.SupplierId;
+                ContractSupplierEntity.CompanyName = supplier.SupplierName;
+            }
+        }
+
         private void SelectRollingPO()
         {
             // Account, supplier, currency and vessel must all be set, because the order picker

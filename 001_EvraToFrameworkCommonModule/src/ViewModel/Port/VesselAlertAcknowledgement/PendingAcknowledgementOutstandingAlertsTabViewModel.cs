@@ -358,9 +358,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
         }
 
         /// <summary>
-        /// Raise the commands when it has a changes
-        /// </summary>
-        /// <summary>
         /// An alert was acknowledged or un-acknowledged: the confirmation checkbox and the commands
         /// follow the new state.
         /// </summary>
@@ -370,6 +367,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
             RaiseCommandChanges();
         }
 
+        /// <summary>
+        /// Raise the commands when it has a changes
+        /// </summary>
         private void RaiseCommandChanges()
         {
             if (this._printReportsCommand != null)
