@@ -9,6 +9,8 @@ namespace EvraTo.Contracts.DtoClasses
     public class BunkerDetail
     {
         [DataMember]
+        public int AttachmentCount { get; set; }
+        [DataMember]
         public List<POSBunkeringFuelDetailResponse> BunkeringFuelDetail { get; set; }
         [DataMember]
         public DateTime? SupplyStarted { get; set; }

@@ -64,6 +64,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool IsLng => GradeType != null && GradeType.PlkId == FuelType.L.GetKeyValue();
 
         /// <summary>
+        /// Gets the number of attachments stored with the bunker record.
+        /// </summary>
+        public int AttachmentCount => Entity != null ? Entity.AttachmentCount : 0;
+
+        /// <summary>
         /// Counts only items not marked deleted when the collection is loaded; if no such item
         /// exists it falls back to the stored AttachmentCount.
         /// </summary>

@@ -595,6 +595,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.Common.NavigateToUploadGuidanceDocumentView(this.NavigationContext, dataModel);
         }
 
+        /// <summary>
+        /// The crew-meeting guidelines open from a record shown in a parent view (its id goes along).
+        /// </summary>
+        private bool CanUpdateCrewMeetingGuidance()
+        {
+            return !string.IsNullOrWhiteSpace(_parentNavigationId);
+        }
+
         private void UpdateCrewMeetingGuidance()
         {
             // The crew-meeting guidelines view only gets the parent navigation id. No category or

@@ -193,6 +193,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
 
+        /// <summary>
+        /// The usage list opens for a model that is in use somewhere.
+        /// </summary>
+        private bool CanOpenUsageDialog()
+        {
+            return UsageCount > 0;
+        }
+
         private void OpenUsageDialog()
         {
             // The dialog gets a fresh snapshot built from the current values, not this wrapper.

@@ -59,6 +59,42 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _cancelTechnicalDescriptionCommand ?? (_cancelTechnicalDescriptionCommand = new RelayCommand(CancelTechnicalDescription)); }
         }
 
+        /// <summary>
+        /// Gets or sets the description being typed in the technical description popup.
+        /// </summary>
+        public string TempTechnicalDescription
+        {
+            get { return _tempTechnicalDescription; }
+            set { Set(() => TempTechnicalDescription, ref _tempTechnicalDescription, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the technical description popup is open.
+        /// </summary>
+        public bool IsTechnicalDescriptionOpen
+        {
+            get { return _isTechnicalDescriptionOpen; }
+            set { Set(() => IsTechnicalDescriptionOpen, ref _isTechnicalDescriptionOpen, value); }
+        }
+
+        /// <summary>
+        /// Takes the description typed in the popup and closes it.
+        /// </summary>
+        private void AddTechnicalDescription()
+        {
+            TechnicalDescription = TempTechnicalDescription;
+            IsTechnicalDescriptionOpen = false;
+        }
+
+        /// <summary>
+        /// Closes the popup; the typed text is dropped and the description kept.
+        /// </summary>
+        private void CancelTechnicalDescription()
+        {
+            TempTechnicalDescription = TechnicalDescription;
+            IsTechnicalDescriptionOpen = false;
+        }
+
         public RelayCommand PossibleFuelSelectionCommand
         {
             get { return _possibleFuelSelectionCommand ?? (_possibleFuelSelectionCommand = new RelayCommand(PossibleFuelSelectionChanged)); }

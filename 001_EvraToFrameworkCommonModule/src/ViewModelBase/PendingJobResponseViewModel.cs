@@ -1266,6 +1266,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The comment dialog was closed without saving: the chosen review action is cleared.
+        /// </summary>
+        void ResetReviewSelection(object parameter)
+        {
+            IsApproveSelectedVessel = false;
+            IsApproveMarkDistribution = false;
+            IsReject = false;
+        }
+
+        /// <summary>
         /// The dialog's comment is stored first so each process method sends it. Routing order
         /// matters: a missing RequestId means add job, then delete work order, then edit request.
         /// The tasks are not awaited, so their exceptions (other than cancellation) are not
@@ -1649,6 +1659,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _requestMode = value;
                 RaisePropertyChanged(() => RequestMode);
             }
+        }
+
+        /// <summary>
+        /// Gets whether the requestor or the approver left a comment to show in the callout.
+        /// </summary>
+        public bool ShowCommentVcallout
+        {
+            get { return _showCommentVCallout; }
         }
 
         public bool IsApproveMarkDistribution

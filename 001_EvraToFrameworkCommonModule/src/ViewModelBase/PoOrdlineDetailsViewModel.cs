@@ -135,6 +135,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        /// <summary>
+        /// Gets the quantity the vessel requested on the order line.
+        /// </summary>
+        public decimal? RodQtyEnquired
+        {
+            get { return Entity?.RodQtyEnquired; }
+        }
+
         public int AllocatedQtyRequested
         {
             get { return _allocatedQtyRequested; }

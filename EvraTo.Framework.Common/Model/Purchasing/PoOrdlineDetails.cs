@@ -18,5 +18,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public string OrdOrderNo { get; set; }
         [DataMember]
         public string OrdOrderStatus { get; set; }
+        [DataMember]
+        public decimal? RodQtyEnquired { get; set; }
     }
 }

@@ -39,15 +39,15 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         [DataMember]
         public string PropertyChanged { get; set; }
         [DataMember]
-        public string PossibleFuelTypes { get; set; }
+        public List<string> PossibleFuelTypes { get; set; }
         [DataMember]
         public bool IsChecked { get; set; }
         [DataMember]
         public string AttributeName { get; set; }
         [DataMember]
-        public string MonitoringMethods { get; set; }
+        public List<string> MonitoringMethods { get; set; }
         [DataMember]
-        public string DensityMethods { get; set; }
+        public List<string> DensityMethods { get; set; }
         [DataMember]
         public string Entity { get; set; }
     }
