@@ -279,6 +279,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Methods
 
+        /// <summary>
+        /// Lists the permits stored with the task (paper permits only; e-permits are loaded apart);
+        /// each one forwards its changes to the task.
+        /// </summary>
+        private void RefreshTaskPermits()
+        {
+            InitialiseTaskPermits();
+            if (TaskPermits != null && Entity != null && Entity.TaskPermits != null && Entity.TaskPermits.Any())
+            {
+                TaskPermits.AddRange(Entity.TaskPermits.Select(permit => new MOCTaskPermitViewModel(permit, NavigationContext)
+                {
+                    ExternalChanges = RaiseExternalChanges
+                }));
+            }
+        }
+
         private void OnCrewLastNameChanged()
         {
             RaisePropertyChanged(() => CrewFullName);

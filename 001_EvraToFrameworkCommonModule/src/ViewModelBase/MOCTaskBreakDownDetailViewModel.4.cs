@@ -498,6 +498,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 LinkRequisition();
             }
         }
+        /// <summary>
+        /// Opens the job safety analyses of the vessel to link to the task.
+        /// </summary>
+        private void LinkJSA()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkJSADialog(NavigationContext, GetJSAParameters());
+        }
+
+        /// <summary>
+        /// Opens the vessel's defects to link to the task.
+        /// </summary>
+        private void LinkDefect()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkVesselDefectsDialog(NavigationContext, GetDefectParameters());
+        }
+
+        /// <summary>
+        /// Opens the vessel's work orders to link to the task.
+        /// </summary>
+        private void LinkWorkOrder()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkWorkOrdersDialog(NavigationContext, GetWorkOrderParameters());
+        }
+
+        /// <summary>
+        /// Opens the vessel's requisitions to link to the task.
+        /// </summary>
+        private void LinkRequisition()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkVesselRequisitionDialog(NavigationContext, GetRequisitionParameters());
+        }
+
         private void LinkEPermit()
         {
             List<string> linkedEPermitList = null;

@@ -502,6 +502,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// A linked requisition's specifics were acted on: its callout closes.
+        /// </summary>
+        private void CloseRequisitionSpecificsPopup()
+        {
+            IsRequisitionSpecificsVCalloutOpen = false;
+        }
+
+        /// <summary>
+        /// A linked job safety analysis's specifics were acted on: its callout closes.
+        /// </summary>
+        private void CloseJsaSpecificsPopup()
+        {
+            IsJsaSpecificsVCalloutOpen = false;
+        }
+
+        /// <summary>
+        /// A linked defect's specifics were acted on: its callout closes.
+        /// </summary>
+        private void CloseDefectSpecificsPopup()
+        {
+            IsDefectSpecificsVCalloutOpen = false;
+        }
+
         private void InitialiseTaskPermits()
         {
             // Only the collection that matches the vessel's e-permit setting is created. The other

@@ -700,6 +700,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseExternalChanges();
         }
         #endregion
+        partial void OnTaskBreakDownDetailInitialised();
         partial void OnSelectedJSAChanged();
         partial void OnSelectedWorkOrderChanged();
         partial void OnSelectedRequisitionChanged();

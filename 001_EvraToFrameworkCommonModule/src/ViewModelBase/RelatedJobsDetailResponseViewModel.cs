@@ -687,6 +687,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Drops the risk assessment kept for this job and its lists.
+        /// </summary>
+        private void CleanUpRiskAssessment()
+        {
+            if (_riskAssessment != null)
+            {
+                _riskAssessment.RiskAssessmentDetailList?.Clear();
+                _riskAssessment.AdditionalHazardDetailList?.Clear();
+                _riskAssessment = null;
+            }
+        }
+
+        /// <summary>
+        /// Drops the safety precautions kept for this job.
+        /// </summary>
+        private void CleanUpSafetyPrecautions()
+        {
+            if (_safetyPrecautions != null)
+            {
+                _safetyPrecautions.SafetyPrecautionList?.Clear();
+                _safetyPrecautions = null;
+            }
+        }
+
         public override void Cleanup()
         {
             CleanUpRiskAssessment();

@@ -14,5 +14,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public DateTime? RequestedDueDate { get; set; }
         [DataMember]
         public string PwoId { get; set; }
+        [DataMember]
+        public int PwoPlannedForCount { get; set; }
     }
 }

@@ -233,6 +233,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             }
         }
 
+        /// <summary>
+        /// Gets how many times the work order has already been planned for.
+        /// </summary>
+        public int PwoPlannedForCount
+        {
+            get { return Entity != null ? Entity.PwoPlannedForCount : 0; }
+        }
+
         public string PwoId
         {
             get { return Entity != null ? Entity.PwoId : default(string); }
