@@ -741,5 +741,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsAllocatedToSelectedSource);
             }
         }
+
+        public BlockedSpareDetailViewModel(BlockedSpareDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

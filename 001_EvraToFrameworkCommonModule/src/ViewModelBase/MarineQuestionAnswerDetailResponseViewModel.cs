@@ -1023,5 +1023,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedUserDefinedListValue);
             }
         }
+
+        public MarineQuestionAnswerDetailResponseViewModel(MarineQuestionAnswerDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -137,5 +137,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
         #endregion
+
+        public MatchEntityARDetailViewModel(MatchEntityARDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -278,5 +278,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsExpanded);
             }
         }
+
+        public ReportGroupLightViewModel(GalReportGroup entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

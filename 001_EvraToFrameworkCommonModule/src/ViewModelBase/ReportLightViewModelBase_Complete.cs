@@ -1231,5 +1231,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             CleanupProgess();
         }
+
+        public ReportLightViewModel(ReportLight entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -1147,5 +1147,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedFileParameter);
             }
         }
+
+        public ReportParameterDetailsViewModel(ReportParameterDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -59,6 +59,21 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return value == null ? null : GetDescription((Enum)(object)value);
         }
 
+        /// <summary>
+        /// Returns the message an exception member carries (its <see cref="EnumExceptionDataAttribute"/>),
+        /// or the member's name when it has none.
+        /// </summary>
+        public static string GetErrorMessageFromValue(Enum value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            var data = GetEnumMetadata<EnumExceptionDataAttribute>(value);
+            return data != null && data.Message != null ? data.Message : value.ToString();
+        }
+
         public static int GetIntValue<T>(T value)
         {
             return Convert.ToInt32(value);

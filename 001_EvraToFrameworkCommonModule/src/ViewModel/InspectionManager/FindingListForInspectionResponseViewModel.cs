@@ -1232,5 +1232,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         {
             OnInitialised();
         }
+
+        public FindingListForInspectionResponseViewModel(FindingListForInspectionResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -18,7 +18,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using System.Windows.Controls;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel

@@ -10,5 +10,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         ReceiveItem,
         UpdateEquipment,
         WorkOrder,
+        New,
+        InventoryOverReceipt,
     }
 }
