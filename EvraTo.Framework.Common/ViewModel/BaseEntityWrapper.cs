@@ -391,7 +391,13 @@ namespace EvraTo.Framework.Common.ViewModel
             _saveCommand?.RaiseCanExecuteChanged();
             _deleteCommand?.RaiseCanExecuteChanged();
             _editCommand?.RaiseCanExecuteChanged();
+            CommandsChanged?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// Raised after the commands' CanExecute has been re-evaluated, so an owner can follow.
+        /// </summary>
+        public event EventHandler<EventArgs> CommandsChanged;
 
         #endregion
 

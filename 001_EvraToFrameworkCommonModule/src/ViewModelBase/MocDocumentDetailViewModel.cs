@@ -351,6 +351,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
 
+        /// <summary>
+        /// Opens the document from the command (the download runs on).
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = this.ViewDocument();
+        }
+
         public bool CanViewFile()
         {
             //PRGE-65: if both FilePath and EttId are empty -> disable this button.

@@ -96,6 +96,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         }
 
         /// <summary>
+        /// Loads the ranks of <paramref name="departmentId"/> from the first page.
+        /// </summary>
+        public void GetRanks(string departmentId)
+        {
+            _departmentId = departmentId;
+            Refresh();
+        }
+
+        /// <summary>
         /// The SelectedItemChanged callback fires before the base handling; it is a single public
         /// delegate field, so assigning it replaces any earlier listener.
         /// </summary>

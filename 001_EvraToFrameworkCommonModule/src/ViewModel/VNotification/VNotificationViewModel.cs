@@ -115,6 +115,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VNotification
         }
 
         /// <summary>
+        /// Hides the notification dialog.
+        /// </summary>
+        private void CloseNotification()
+        {
+            this.IsVnotificationVisible = false;
+        }
+
+        /// <summary>
         /// Gets the refresh data command.
         /// </summary>
         public RelayCommand RefreshNotificationsCommand

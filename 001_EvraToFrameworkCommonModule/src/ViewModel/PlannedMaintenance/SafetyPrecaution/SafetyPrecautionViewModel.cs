@@ -266,6 +266,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrec
         }
 
         /// <summary>
+        /// Takes the precautions already chosen (kept by the caller while unsaved); the next
+        /// refresh marks them instead of loading the stored ones.
+        /// </summary>
+        public void SetSafetyPrecautionsList(List<MappedSafetyPrecautionResponse> safetyPrecautions)
+        {
+            _localSaveSafetyPrecautionList = safetyPrecautions;
+        }
+
+        /// <summary>
         /// Marks Safety Precautions as selected for the Corresponding Request
 		/// Called after receiving from LLBL on module initialization
 		/// Called after SafetyPrecaution list are mapped from local saved list
