@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public List<object> Reports { get; set; }
         [DataMember]
-        public List<object> Children { get; set; }
+        public List<ReportGroupLight> Children { get; set; }
         [DataMember]
         public bool Deleted { get; set; }
         [DataMember]

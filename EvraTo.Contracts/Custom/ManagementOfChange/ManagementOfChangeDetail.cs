@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public List<MOCAttributeDetail> AttributeDetail { get; set; }
         [DataMember]
-        public List<object> ApproverStakeholderDetail { get; set; }
+        public List<MOCApproverStakeholderDetail> ApproverStakeholderDetail { get; set; }
         [DataMember]
         public bool? BudgetInPlace { get; set; }
         [DataMember]

@@ -52,7 +52,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? CounterReading { get; set; }
         [DataMember]
-        public List<object> JobIntervalValues { get; set; }
+        public List<JobIntervalValue> JobIntervalValues { get; set; }
         [DataMember]
         public string PtrId { get; set; }
         [DataMember]

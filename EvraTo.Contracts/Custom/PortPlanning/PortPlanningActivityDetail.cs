@@ -91,7 +91,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public bool IsAuditType { get; set; }
         [DataMember]
-        public List<object> CommentHistoryList { get; set; }
+        public List<PortPlanningComment> CommentHistoryList { get; set; }
         [DataMember]
         public string CrewTempId { get; set; }
         [DataMember]

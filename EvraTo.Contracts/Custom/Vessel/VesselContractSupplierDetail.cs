@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Vessel
     public class VesselContractSupplierDetail
     {
         [DataMember]
-        public List<object> ContractValueDetails { get; set; }
+        public List<VesselContractValueDetails> ContractValueDetails { get; set; }
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]

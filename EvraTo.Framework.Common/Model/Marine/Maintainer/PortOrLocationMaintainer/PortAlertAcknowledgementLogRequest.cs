@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintain
         [DataMember]
         public string AlertId { get; set; }
         [DataMember]
-        public List<object> AnswerList { get; set; }
+        public List<EvraTo.Framework.Common.Model.AlertMaintainer.QuestionDetailsResponse> AnswerList { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
