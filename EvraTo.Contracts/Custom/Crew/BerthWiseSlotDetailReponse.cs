@@ -15,6 +15,6 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public int SlotCount { get; set; }
         [DataMember]
-        public List<object> SlotDetailList { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> SlotDetailList { get; set; }
     }
 }

@@ -11,8 +11,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string Question { get; set; }
         [DataMember]
-        public List<object> AnswerList { get; set; }
+        public List<COWClosureAnswerListDetail> AnswerList { get; set; }
         [DataMember]
-        public List<object> ReasonDetails { get; set; }
+        public List<COWClosureQuestionReasonDetail> ReasonDetails { get; set; }
     }
 }

@@ -48,7 +48,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string PriorityId { get; set; }
         [DataMember]
-        public List<object> AgentDetailList { get; set; }
+        public List<AgentDetail> AgentDetailList { get; set; }
         [DataMember]
         public bool IsPortLocationSelect { get; set; }
         [DataMember]

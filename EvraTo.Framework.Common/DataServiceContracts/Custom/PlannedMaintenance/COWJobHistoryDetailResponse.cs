@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         [DataMember]
         public string JobTypeId { get; set; }
         [DataMember]
-        public List<object> LinkedEPermitDetails { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.WorkPlanning.LinkedWorkPlanningEPermitResponse> LinkedEPermitDetails { get; set; }
         [DataMember]
         public string LinkedJsaNumber { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
@@ -15,6 +16,6 @@ namespace EvraTo.Framework.Common.Model.Marine.DaughterCraft
         [DataMember]
         public bool HasChildren { get; set; }
         [DataMember]
-        public string Children { get; set; }
+        public List<DaughterCraftTreeResponse> Children { get; set; }
     }
 }

@@ -73,6 +73,6 @@ namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
         [DataMember]
         public bool AverageBHPApplicable { get; set; }
         [DataMember]
-        public List<object> LubeOilGradeConsumptionRobDetails { get; set; }
+        public List<LubeOilGradeConsumptionRobDetail> LubeOilGradeConsumptionRobDetails { get; set; }
     }
 }

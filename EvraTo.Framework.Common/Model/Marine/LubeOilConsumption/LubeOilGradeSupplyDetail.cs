@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
@@ -26,6 +27,6 @@ namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
         [DataMember]
         public int? OrderLinesCount { get; set; }
         [DataMember]
-        public string GradeSupplyData { get; set; }
+        public List<LubeOilGradeConsumptionRobDetail> GradeSupplyData { get; set; }
     }
 }

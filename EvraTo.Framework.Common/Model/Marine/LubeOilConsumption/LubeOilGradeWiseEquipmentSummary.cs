@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
@@ -50,6 +51,6 @@ namespace EvraTo.Framework.Common.Model.Marine.LubeOilConsumption
         [DataMember]
         public decimal? AverageBHP { get; set; }
         [DataMember]
-        public string EquipmentWiseGradeData { get; set; }
+        public List<LubeOilGradeWiseEquipmentSummary> EquipmentWiseGradeData { get; set; }
     }
 }

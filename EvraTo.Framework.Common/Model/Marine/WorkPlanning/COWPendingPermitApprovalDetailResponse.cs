@@ -90,6 +90,6 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string WorkOrderStatus { get; set; }
         [DataMember]
-        public List<object> LinkedEPermitDetails { get; set; }
+        public List<LinkedWorkPlanningEPermitResponse> LinkedEPermitDetails { get; set; }
     }
 }
