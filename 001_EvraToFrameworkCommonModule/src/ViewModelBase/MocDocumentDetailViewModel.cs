@@ -351,6 +351,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
 
+        /// <summary>
+        /// Opens the document from the command (the download runs on).
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = this.ViewDocument();
+        }
+
         public bool CanViewFile()
         {
             //PRGE-65: if both FilePath and EttId are empty -> disable this button.
@@ -429,6 +437,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 this.Progress = new ProgressIndicator();
                 this.Progress.ProgressComplete += this.ProgressIndicatorOnProgressComplete;
+            }
+        }
+
+        /// <summary>
+        /// Detaches the completion handler and drops the indicator.
+        /// </summary>
+        private void CleanupProgess()
+        {
+            if (this.Progress != null)
+            {
+                this.Progress.ProgressComplete -= this.ProgressIndicatorOnProgressComplete;
+                this.Progress = null;
             }
         }
 

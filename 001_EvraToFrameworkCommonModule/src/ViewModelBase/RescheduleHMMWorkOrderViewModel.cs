@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region Fields
 
-        private SpecialisedObservableCollection<HmmRescheduleHistoryDetails> _rescheduleHistoryList;
+        private SpecialisedObservableCollection<RescheduleHistoryDetails> _rescheduleHistoryList;
         private string _intervalType;
         private int _interval;
         private KPI _statusColour;
@@ -417,6 +417,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
+        /// Loads the request and approval history of this reschedule.
+        /// </summary>
+        private void GetSelectedHistoryDetails()
+        {
+            LoadSelectedHistoryDetails();
+        }
+
+        /// <summary>
         /// async void, so nothing can await it or catch its errors; only cancellation is swallowed,
         /// and any other exception from the service goes unobserved.
         /// </summary>
@@ -445,11 +453,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // Replaced with a new collection instead of cleared, so bindings see a new list.
                 // It holds at most two rows: the request first, then the approval, each only when
                 // its name is filled in.
-                RescheduleHistoryList = new SpecialisedObservableCollection<HmmRescheduleHistoryDetails>();
+                RescheduleHistoryList = new SpecialisedObservableCollection<RescheduleHistoryDetails>();
 
                 if (!string.IsNullOrWhiteSpace(rescheduleHistory.RequestedBy))
                 {
-                    RescheduleHistoryList.Add(new HmmRescheduleHistoryDetails(NavigationContext)
+                    RescheduleHistoryList.Add(new RescheduleHistoryDetails(NavigationContext)
                     {
                         ApproveOrRequestedBy = rescheduleHistory.RequestedBy,
                         ApproveOrRequestedDate = rescheduleHistory.RequestedOn,
@@ -459,7 +467,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 if (!string.IsNullOrWhiteSpace(rescheduleHistory.ApprovedBy))
                 {
-                    RescheduleHistoryList.Add(new HmmRescheduleHistoryDetails(NavigationContext)
+                    RescheduleHistoryList.Add(new RescheduleHistoryDetails(NavigationContext)
                     {
                         ApproveOrRequestedBy = rescheduleHistory.ApprovedBy,
                         ApproveOrRequestedDate = rescheduleHistory.ApprovedOn,
@@ -646,7 +654,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
-        public SpecialisedObservableCollection<HmmRescheduleHistoryDetails> RescheduleHistoryList
+        public SpecialisedObservableCollection<RescheduleHistoryDetails> RescheduleHistoryList
         {
             get { return _rescheduleHistoryList; }
             set

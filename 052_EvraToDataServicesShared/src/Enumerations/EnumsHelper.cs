@@ -13,7 +13,7 @@ namespace EvraTo.DataServices.Shared.Enumerations
     /// </summary>
     public static class EnumsHelper
     {
-        public static TAttribute GetEnumMetadata<TEnum, TAttribute>(TEnum value) where TAttribute : Attribute
+        public static TAttribute GetEnumMetadata<TEnum, TAttribute>(this TEnum value) where TAttribute : Attribute
         {
             var member = typeof(TEnum).IsEnum || Nullable.GetUnderlyingType(typeof(TEnum)) != null
                 ? value.GetType().GetField(value.ToString())
@@ -57,6 +57,21 @@ namespace EvraTo.DataServices.Shared.Enumerations
         public static string GetDescription<T>(this T value)
         {
             return value == null ? null : GetDescription((Enum)(object)value);
+        }
+
+        /// <summary>
+        /// Returns the message an exception member carries (its <see cref="EnumExceptionDataAttribute"/>),
+        /// or the member's name when it has none.
+        /// </summary>
+        public static string GetErrorMessageFromValue(Enum value)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+
+            var data = GetEnumMetadata<EnumExceptionDataAttribute>(value);
+            return data != null && data.Message != null ? data.Message : value.ToString();
         }
 
         public static int GetIntValue<T>(T value)

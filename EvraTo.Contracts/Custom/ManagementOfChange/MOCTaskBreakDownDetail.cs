@@ -62,7 +62,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public string VrtId { get; set; }
         [DataMember]
-        public List<object> TaskDocumentChecklist { get; set; }
+        public List<MocTaskDocumentChecklist> TaskDocumentChecklist { get; set; }
         [DataMember]
         public bool? IsEscalationTaskApproved { get; set; }
         [DataMember]

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets DocumentCategoryHeader.
         /// </summary>
-        public object DocumentCategoryHeader { get; set; }
+        public EvraTo.Contracts.Custom.MarineDocumentMaintainer.MarineDocumentMaintainerResponse DocumentCategoryHeader { get; set; }
 
         /// <summary>
         /// Gets or sets DocumentCategory.

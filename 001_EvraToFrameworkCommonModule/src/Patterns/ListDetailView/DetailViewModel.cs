@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 {
     public abstract partial class DetailViewModel : BaseViewModel, INavigationChild
     {
+        protected DetailViewModel()
+        {
+        }
+
+        protected DetailViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Creates a detail view model with no navigation context.
         /// </summary>

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.View.PlannedMaintenance;
+using EvraTo.Framework.Common.Module.ViewModel.Risklibrary;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
@@ -149,6 +150,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         #endregion Command Changes
 
         #region Methods
+        /// <summary>
+        /// Shows the hazard in the further-control-measure shape; without a hazard there is none.
+        /// </summary>
+        private void GetHazardData(HazardDetailViewModel hazard)
+        {
+            SelectedHazard = hazard != null && hazard.Entity != null
+                ? new HazardsDetailViewModel(MapHazardDetailEntity(hazard.Entity), NavigationContext, false)
+                : null;
+        }
+
         /// <summary>
         /// Copies a hazard into the outgoing contract shape. Dates are converted with
         /// Convert.ToDateTime, and the measure list is created only when there is at least one

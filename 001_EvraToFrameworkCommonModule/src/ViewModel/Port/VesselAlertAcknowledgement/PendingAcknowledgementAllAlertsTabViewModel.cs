@@ -22,6 +22,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
     {
         public Action ExternalCommandChanges;
 
+        public PendingAcknowledgementAllAlertsTabViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext, "ALL ALERTS")
+        {
+        }
+
         private string _vesselId;
          private bool _isInViewMode;
         private bool _hasOnlyPendingAlerts;
@@ -204,6 +209,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
                     SelectedAlert = null;
                 }
             }
+        }
+
+        /// <summary>
+        /// An alert was acknowledged or un-acknowledged: the confirmation checkbox and the commands
+        /// follow the new state.
+        /// </summary>
+        private void OnHasAcknowledgeChanged()
+        {
+            UpdateConfirmationCheckboxVisibility();
+            RaiseCommandChanges();
         }
 
         private void RaiseCommandChanges()

@@ -37,6 +37,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
 
         #endregion // Public Variables
 
+        #region Constructor
+
+        public PendingAcknowledgementOutstandingAlertsTabViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext, "OUTSTANDING ALERTS", true)
+        {
+        }
+
+        #endregion // Constructor
+
         #region Private Variables
 
         /// <summary>
@@ -346,6 +355,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port.VesselAlertAcknowledgeme
                     this.SelectedAlert = null;
                 }
             }
+        }
+
+        /// <summary>
+        /// An alert was acknowledged or un-acknowledged: the confirmation checkbox and the commands
+        /// follow the new state.
+        /// </summary>
+        private void OnHasAcknowledgeChanged()
+        {
+            UpdateConfirmationCheckboxVisibility();
+            RaiseCommandChanges();
         }
 
         /// <summary>
