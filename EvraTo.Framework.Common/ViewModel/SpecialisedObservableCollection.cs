@@ -524,6 +524,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Raises the change of a property given by an expression.
+        /// </summary>
+        protected void OnPropertyChanged<TProperty>(Expression<Func<TProperty>> propertyExpression)
+        {
+            RaisePropertyChanged(propertyExpression);
+        }
+
+        /// <summary>
         /// Sets a field and raises the change when the value differs.
         /// </summary>
         protected bool Set<TProperty>(Expression<Func<TProperty>> propertyExpression, ref TProperty field, TProperty newValue)

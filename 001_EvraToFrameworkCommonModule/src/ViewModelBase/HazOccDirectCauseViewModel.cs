@@ -8,6 +8,7 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
@@ -25,6 +26,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public Action ExternalChanges;
         public Action OtherSelectedChanged;
+
+        public HazOccDirectCauseViewModel(HazOccDirectCause entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        public HazOccDirectCauseViewModel(INavigationContext context)
+            : base(new HazOccDirectCause(), context, true, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// The selected-cause list must exist before the ticked acts and conditions are added to it.
+        /// </summary>
+        private void OnInitialised()
+        {
+            InitialiseDirectCauses();
+            InitialiseSubStandardActs();
+            InitialiseSubStandardConditions();
+            AddDirectCauses();
+            UpdateOtherCommentsEnability();
+        }
 
         public string SubStandardActComment
         {

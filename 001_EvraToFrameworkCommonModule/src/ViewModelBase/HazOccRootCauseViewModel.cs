@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -25,6 +26,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private string _incidentId;
         private SpecialisedObservableCollection<DirectCauseItemViewModel> _selectedCauses;
+
+        public HazOccRootCauseViewModel(HazOccRootCause entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        public HazOccRootCauseViewModel(INavigationContext context)
+            : base(new HazOccRootCause(), context, true, true, true)
+        {
+            OnInitialised();
+        }
 
         #region Methods
         /// <summary>

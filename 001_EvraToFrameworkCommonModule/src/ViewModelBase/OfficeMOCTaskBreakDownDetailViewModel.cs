@@ -973,6 +973,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public OfficeMOCTaskBreakDownDetailViewModel(OfficeMOCTaskBreakDownDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         private void OnInitialised()
         {
             CreateValidations();

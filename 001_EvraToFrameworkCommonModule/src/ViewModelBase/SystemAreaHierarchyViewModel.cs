@@ -151,6 +151,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public SystemAreaHierarchyViewModel(SystemAreaHierarchy entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SystemAreaHierarchyViewModel(SystemAreaHierarchy entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
 

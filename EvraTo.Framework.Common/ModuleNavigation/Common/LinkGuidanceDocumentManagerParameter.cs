@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ActionTitle.
         /// </summary>
-        public object ActionTitle { get; set; }
+        public string ActionTitle { get; set; }
 
         /// <summary>
         /// Gets or sets DmfIds.
@@ -73,6 +73,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnGuidanceDocumentsMappingSaved.
         /// </summary>
-        public object OnGuidanceDocumentsMappingSaved { get; set; }
+        public System.Action<bool> OnGuidanceDocumentsMappingSaved { get; set; }
     }
 }

@@ -28,17 +28,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ActionTitle.
         /// </summary>
-        public object ActionTitle { get; set; }
+        public string ActionTitle { get; set; }
 
         /// <summary>
         /// Gets or sets HazoccIds.
         /// </summary>
-        public object HazoccIds { get; set; }
+        public System.Collections.Generic.List<string> HazoccIds { get; set; }
 
         /// <summary>
         /// Gets or sets IsFinalDelete.
         /// </summary>
-        public object IsFinalDelete { get; set; }
+        public bool IsFinalDelete { get; set; }
 
         /// <summary>
         /// Gets or sets IsFinalSave.
@@ -48,21 +48,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnHazoccMappingSaved.
         /// </summary>
-        public object OnHazoccMappingSaved { get; set; }
+        public System.Action<bool> OnHazoccMappingSaved { get; set; }
 
         /// <summary>
         /// Gets or sets OnHazoccsSelected.
         /// </summary>
-        public object OnHazoccsSelected { get; set; }
+        public System.Action<object> OnHazoccsSelected { get; set; }
 
         /// <summary>
         /// Gets or sets ShowActionTitle.
         /// </summary>
-        public object ShowActionTitle { get; set; }
+        public bool ShowActionTitle { get; set; }
 
         /// <summary>
         /// Gets or sets TagText.
         /// </summary>
-        public object TagText { get; set; }
+        public string TagText { get; set; }
     }
 }

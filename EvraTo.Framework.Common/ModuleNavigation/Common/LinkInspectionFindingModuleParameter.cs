@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ActionTitle.
         /// </summary>
-        public object ActionTitle { get; set; }
+        public string ActionTitle { get; set; }
 
         /// <summary>
         /// Gets or sets InspectionFindingIds.

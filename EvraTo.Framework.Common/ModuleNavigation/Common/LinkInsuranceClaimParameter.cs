@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ActionTitle.
         /// </summary>
-        public object ActionTitle { get; set; }
+        public string ActionTitle { get; set; }
 
         /// <summary>
         /// Gets or sets IsFinalDelete.
@@ -53,11 +53,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ShowActionTitle.
         /// </summary>
-        public object ShowActionTitle { get; set; }
+        public bool ShowActionTitle { get; set; }
 
         /// <summary>
         /// Gets or sets TagText.
         /// </summary>
-        public object TagText { get; set; }
+        public string TagText { get; set; }
     }
 }

@@ -31,6 +31,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 
         #endregion Fields
 
+        #region Constructors
+
+        protected SideListViewModel(INavigationContext context, string title)
+            : base(context)
+        {
+            _title = title;
+        }
+
+        #endregion Constructors
+
         #region Properties
 
         public MenuItem Actions

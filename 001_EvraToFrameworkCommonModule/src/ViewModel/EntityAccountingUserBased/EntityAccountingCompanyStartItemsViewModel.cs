@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased
         /// <summary>
         /// Design-time constructor. It loads sample data only inside the designer.
         /// </summary>
-        public EntityAccountingCompanyStartItemsViewModel() : base(NavigationContext.DesignContext(), "Entity Accounting Companies")
+        public EntityAccountingCompanyStartItemsViewModel() : base(Services.Default.NavigationContext.DesignContext(), "Entity Accounting Companies")
         {
             if (IsInDesignMode)
             {
@@ -415,6 +415,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased
                 }
             }
             return Ischecked;
+        }
+
+        /// <summary>
+        /// The ledgers open only for a user who has the Ledger module.
+        /// </summary>
+        private bool CanGetPurchaseLedger()
+        {
+            return CheckIfModuleIsAssigned("Ledger");
+        }
+
+        private bool CanGetSalesLedger()
+        {
+            return CheckIfModuleIsAssigned("Ledger");
+        }
+
+        /// <summary>
+        /// Filter callback: reloads the list with the filter's parameter.
+        /// </summary>
+        private void RefreshMiddleList(EntityAccountingCompanyStartParameter param)
+        {
+            base.Refresh(param);
         }
 
         private void GetPurchaseLedger()

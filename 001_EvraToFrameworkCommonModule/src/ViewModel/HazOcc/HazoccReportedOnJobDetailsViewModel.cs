@@ -368,6 +368,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
             OnInitialised();
         }
 
+        public HazoccReportedOnJobDetailsViewModel(HazoccReportedOnJobDetails entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public HazoccReportedOnJobDetailsViewModel(HazoccReportedOnJobDetails entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         #region Methods

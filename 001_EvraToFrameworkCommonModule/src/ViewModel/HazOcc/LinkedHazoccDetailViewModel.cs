@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         private string _tagText;
         private string _actionTitle;
         private bool _showActionTitle;
+        private bool _isFinalDelete;
 
         #region Field Members
         private string _fullDescription;
@@ -41,6 +42,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         /// </summary>
         public LinkedHazoccDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new LinkedHazoccDetail(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public LinkedHazoccDetailViewModel(LinkedHazoccDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedHazoccDetailViewModel(LinkedHazoccDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }
@@ -711,9 +723,79 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 
             base.Cleanup();
         }
+
+        /// <summary>
+        /// Asks before unlinking. A saved link is deleted on the server when this is a final
+        /// delete; otherwise the row is marked deleted and the owner is told.
+        /// </summary>
+        private void UnmapHazocc()
+        {
+            VMService.DialogService.Confirm("Do you want to unlink selected link?", obj =>
+            {
+                if (obj != null && obj.Value)
+                {
+                    if (IsFinalDelete && !string.IsNullOrWhiteSpace(VmaId))
+                    {
+                        var task = DeleteHazoccModuleAssociationAsync();
+                    }
+                    else
+                    {
+                        IsDeleted = true;
+                        OnDeletedChanged?.Invoke();
+                    }
+                }
+            });
+        }
+
+        private async System.Threading.Tasks.Task DeleteHazoccModuleAssociationAsync()
+        {
+            EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool> response = null;
+            ReleaseCurrentCancelationToken();
+            var token = GetCurrentCancellationToken();
+            var request = new EvraTo.Framework.Common.Model.VesselSharedService.DeleteVesModuleAssociationLinkRequest()
+            {
+                VesId = VesselId,
+                VmaId = VmaId,
+                VlkId = AssociationTypeId
+            };
+            AddIsBusy();
+            try
+            {
+                response = await VMService.DataService.VesselServiceCoreAPI.DeleteVesModuleAssociationLink(request, token);
+            }
+            catch (OperationCanceledException)
+            {
+                //Indicates Cancelled request.
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+
+            if (response != null)
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Success, "Selected Hazocc unmapped successfully.");
+                OnHazoccUnmapped?.Invoke(true);
+                GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(true, "RefreshLinkedListing");
+            }
+            else
+            {
+                VMService.DialogService.AlertOnUI(MessageType.Failure, "Selected Hazocc could not be unmapped.");
+            }
+        }
         #endregion
 
         #region Link display
+
+        /// <summary>
+        /// When true, unlinking a saved link deletes it on the server at once; otherwise the row
+        /// is only marked deleted and saved later with its parent.
+        /// </summary>
+        public bool IsFinalDelete
+        {
+            get { return _isFinalDelete; }
+            set { Set(() => IsFinalDelete, ref _isFinalDelete, value); }
+        }
 
         public bool ShowUnlinkButton
         {

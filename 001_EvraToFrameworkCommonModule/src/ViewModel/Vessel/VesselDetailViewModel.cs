@@ -2160,6 +2160,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnInitialised();
         }
 
+        public VesselDetailViewModel(VesselDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public VesselDetailViewModel()
         {
         }

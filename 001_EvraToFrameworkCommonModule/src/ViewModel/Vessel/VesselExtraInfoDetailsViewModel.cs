@@ -803,6 +803,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnInitialised();
         }
 
+        public VesselExtraInfoDetailsViewModel(VesselExtraInfoDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselExtraInfoDetailsViewModel(VesselExtraInfoDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         #region WrapperOverrides

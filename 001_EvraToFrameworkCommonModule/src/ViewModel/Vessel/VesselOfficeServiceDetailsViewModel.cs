@@ -197,6 +197,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnInitialised();
         }
 
+        public VesselOfficeServiceDetailsViewModel(VesselOfficeServiceDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselOfficeServiceDetailsViewModel(VesselOfficeServiceDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         private void OnInitialised()
         {
             // Must run before any lookup selection, since a selection changes CmpId and the

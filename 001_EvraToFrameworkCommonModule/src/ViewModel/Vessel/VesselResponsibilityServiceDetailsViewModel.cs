@@ -217,6 +217,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnCreated();
             OnInitialised();
         }
+
+        public VesselResponsibilityServiceDetailsViewModel(VesselResponsibilityServiceDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselResponsibilityServiceDetailsViewModel(VesselResponsibilityServiceDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
         partial void OnVrsIdChanging(ref string value);
         partial void OnVrsIdChanged();
         partial void OnUsrIdChanging(ref string value);

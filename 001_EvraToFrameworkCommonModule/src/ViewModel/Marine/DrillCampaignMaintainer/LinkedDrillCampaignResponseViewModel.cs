@@ -391,6 +391,157 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         private string _tagText;
         private string _actionTitle;
         private bool _showActionTitle;
+
+        public bool ShowUnlinkButton
+        {
+            get { return _showUnlinkButton; }
+            set { Set(() => ShowUnlinkButton, ref _showUnlinkButton, value); }
+        }
+
+        public bool ShowLinkTypeTag
+        {
+            get { return _showLinkTypeTag; }
+            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
+        }
+
+        public string TagText
+        {
+            get { return _tagText; }
+            set { Set(() => TagText, ref _tagText, value); }
+        }
+
+        public string ActionTitle
+        {
+            get { return _actionTitle; }
+            set { Set(() => ActionTitle, ref _actionTitle, value); }
+        }
+
+        public bool ShowActionTitle
+        {
+            get { return _showActionTitle; }
+            set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
+        }
+
+        // Details of a drill or campaign picked in the link dialog, shown on rows not saved yet.
+        private DrillCampaignCategory? _category;
+        private String _groupName;
+        private String _groupId;
+        private String _refNo;
+        private DateTime? _rescheduledDate;
+        private DateTime? _reqRescheduledDate;
+        private String _responsibilityShortCode;
+        private Boolean _isStanding;
+        private String _vdcDescription;
+        private Boolean _isCritical;
+        private DateTime? _dueDateBeforeResc;
+        private DateTime? _lastDoneDate;
+        private String _dcdId;
+        private String _remark;
+        private String _typeName;
+        private String _reason;
+        private String _reasonToDelete;
+
+        public DrillCampaignCategory? Category
+        {
+            get { return _category; }
+            set { Set(() => Category, ref _category, value); }
+        }
+
+        public String GroupName
+        {
+            get { return _groupName; }
+            set { Set(() => GroupName, ref _groupName, value); }
+        }
+
+        public String GroupId
+        {
+            get { return _groupId; }
+            set { Set(() => GroupId, ref _groupId, value); }
+        }
+
+        public String RefNo
+        {
+            get { return _refNo; }
+            set { Set(() => RefNo, ref _refNo, value); }
+        }
+
+        public DateTime? RescheduledDate
+        {
+            get { return _rescheduledDate; }
+            set { Set(() => RescheduledDate, ref _rescheduledDate, value); }
+        }
+
+        public DateTime? ReqRescheduledDate
+        {
+            get { return _reqRescheduledDate; }
+            set { Set(() => ReqRescheduledDate, ref _reqRescheduledDate, value); }
+        }
+
+        public String ResponsibilityShortCode
+        {
+            get { return _responsibilityShortCode; }
+            set { Set(() => ResponsibilityShortCode, ref _responsibilityShortCode, value); }
+        }
+
+        public Boolean IsStanding
+        {
+            get { return _isStanding; }
+            set { Set(() => IsStanding, ref _isStanding, value); }
+        }
+
+        public String VdcDescription
+        {
+            get { return _vdcDescription; }
+            set { Set(() => VdcDescription, ref _vdcDescription, value); }
+        }
+
+        public Boolean IsCritical
+        {
+            get { return _isCritical; }
+            set { Set(() => IsCritical, ref _isCritical, value); }
+        }
+
+        public DateTime? DueDateBeforeResc
+        {
+            get { return _dueDateBeforeResc; }
+            set { Set(() => DueDateBeforeResc, ref _dueDateBeforeResc, value); }
+        }
+
+        public DateTime? LastDoneDate
+        {
+            get { return _lastDoneDate; }
+            set { Set(() => LastDoneDate, ref _lastDoneDate, value); }
+        }
+
+        public String DcdId
+        {
+            get { return _dcdId; }
+            set { Set(() => DcdId, ref _dcdId, value); }
+        }
+
+        public String Remark
+        {
+            get { return _remark; }
+            set { Set(() => Remark, ref _remark, value); }
+        }
+
+        public String TypeName
+        {
+            get { return _typeName; }
+            set { Set(() => TypeName, ref _typeName, value); }
+        }
+
+        public String Reason
+        {
+            get { return _reason; }
+            set { Set(() => Reason, ref _reason, value); }
+        }
+
+        public String ReasonToDelete
+        {
+            get { return _reasonToDelete; }
+            set { Set(() => ReasonToDelete, ref _reasonToDelete, value); }
+        }
     }
 
     public partial class LinkedDrillCampaignResponseViewModel
@@ -633,6 +784,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintaine
         {
             OnCreated();
 
+            OnInitialised();
+        }
+
+        public LinkedDrillCampaignResponseViewModel(LinkedDrillCampaignResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedDrillCampaignResponseViewModel(LinkedDrillCampaignResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
             OnInitialised();
         }
 

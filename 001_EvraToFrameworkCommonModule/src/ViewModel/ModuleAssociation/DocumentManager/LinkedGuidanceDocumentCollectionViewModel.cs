@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DocumentMan
         }
 
         public LinkedGuidanceDocumentCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

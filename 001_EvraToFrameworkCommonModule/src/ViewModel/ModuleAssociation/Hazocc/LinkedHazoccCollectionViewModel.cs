@@ -138,6 +138,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Hazocc
             _request.OnHazoccsSelected = AddHazoccsToLink;
         }
 
+        /// <summary>
+        /// Dialog callback. Anything other than a list of linked hazocc details is treated as an
+        /// empty selection; pending rows are still merged and the header refreshed.
+        /// </summary>
+        private void AddHazoccsToLink(object selectedHazoccsToLink)
+        {
+            var hazoccs = selectedHazoccsToLink as List<EvraTo.Contracts.Custom.HazardousOccurrences.LinkedHazoccDetail>;
+
+            if (_addedItems == null)
+            {
+                _addedItems = new List<LinkedHazoccDetailViewModel>();
+            }
+
+            if (hazoccs != null && hazoccs.Any())
+            {
+                // Picked rows have no VmaId, so unlinking them removes the row locally.
+                _addedItems.AddRange(hazoccs.Select(x => new LinkedHazoccDetailViewModel(x, NavigationContext)
+                {
+                    VesselId = _vesselId,
+                    IsFinalDelete = _request.IsFinalDelete,
+                    ShowUnlinkButton = _request.ShowUnlinkButton,
+                    ShowLinkTypeTag = _request.ShowLinkTypeTag,
+                    TagText = _request.TagText,
+                    ActionTitle = _request.ActionTitle,
+                    ShowActionTitle = _request.ShowActionTitle,
+                    OnDeletedChanged = RemoveItemOnUnmap,
+                }));
+            }
+
+            AddNewlyLinkedHazoccs();
+            RaiseOnRefreshComplete();
+        }
+
         private void AddNewlyLinkedHazoccs()
         {
             if (_addedItems != null && _addedItems.Any())

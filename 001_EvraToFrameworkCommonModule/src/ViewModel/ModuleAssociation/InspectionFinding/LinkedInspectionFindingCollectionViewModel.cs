@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InspectionF
         }
 
         public LinkedInspectionFindingCollectionViewModel()
-        : base(NavigationContext.DesignContext())
+        : base(Services.Default.NavigationContext.DesignContext())
         {
         }
 

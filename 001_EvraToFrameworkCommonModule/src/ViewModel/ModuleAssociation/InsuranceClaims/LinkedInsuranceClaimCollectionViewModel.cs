@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
         }
 
         public LinkedInsuranceClaimCollectionViewModel()
-        : base(NavigationContext.DesignContext())
+        : base(Services.Default.NavigationContext.DesignContext())
         {
         }
 

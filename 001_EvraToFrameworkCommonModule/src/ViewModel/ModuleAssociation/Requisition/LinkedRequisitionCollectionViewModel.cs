@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
                 _linkedModuleRequest = _request.LinkedModuleRequest;
             }
         }
-        public LinkedRequisitionCollectionViewModel() : base(NavigationContext.DesignContext())
+        public LinkedRequisitionCollectionViewModel() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

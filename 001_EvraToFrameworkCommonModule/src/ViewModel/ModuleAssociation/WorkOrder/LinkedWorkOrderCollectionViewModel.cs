@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.WorkOrder
                 _linkedModuleRequest = _request.LinkedModuleRequest;
             }
         }
-        public LinkedWorkOrderCollectionViewModel() : base(NavigationContext.DesignContext())
+        public LinkedWorkOrderCollectionViewModel() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
