@@ -68,7 +68,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public decimal? SvdWindForce { get; set; }
         [DataMember]
-        public List<object> Poslist { get; set; }
+        public SEEMPVoyageDetailTypes.Poslist Poslist { get; set; }
         [DataMember]
         public decimal? SvdBreakHrs { get; set; }
         [DataMember]

@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]
-        public Inspection Inspection { get; set; }
+        public SireImportLogLightTypes.Inspection Inspection { get; set; }
         [DataMember]
         public string UpdatedById { get; set; }
     }

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Purchasing;
 using System.Diagnostics.CodeAnalysis;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.DataServices;
 

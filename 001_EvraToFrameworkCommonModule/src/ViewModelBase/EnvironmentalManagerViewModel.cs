@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.VesselDashboard;
+using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

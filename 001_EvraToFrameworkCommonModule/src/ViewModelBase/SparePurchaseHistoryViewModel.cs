@@ -688,7 +688,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             };
             // The view model is passed false for its last argument. It wraps the receipt detail so
             // the order line attachment template can show the part's header fields.
-            var viewModel = new EvraTo.Framework.Common.Module.ViewModel.Data.GoodReceiptDetailResponseViewModel(goodReceiptDetailResponse, NavigationContext, false);
+            var viewModel = new EvraTo.Framework.Common.Module.ViewModelBase.GoodReceiptDetailResponseViewModel(goodReceiptDetailResponse, NavigationContext, false);
             // The dialog is opened without a delete button and without preloaded attachments.
             // Attachments are looked up by the order line: ParentId is this row's ID and SourceId
             // is its OrderLineId.

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string DocumentKey { get; set; }
         [DataMember]
-        public global::EvraTo.Contracts.DtoClasses.Inspection Inspection { get; set; }
+        public global::EvraTo.Contracts.DtoClasses.SireImportLogLightTypes.Inspection Inspection { get; set; }
         [DataMember]
         public DateTime? InspectionDate { get; set; }
         [DataMember]

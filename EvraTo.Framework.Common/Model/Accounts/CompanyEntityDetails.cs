@@ -142,6 +142,8 @@ namespace EvraTo.Framework.Common.Model.Accounts
         [DataMember]
         public List<CompanyPaymentDetail> CompanyPayments { get; set; }
         [DataMember]
+        public List<Purchasing.CompservDetails> Compservs { get; set; }
+        [DataMember]
         public string TermsAndConditionDoc { get; set; }
     }
 }

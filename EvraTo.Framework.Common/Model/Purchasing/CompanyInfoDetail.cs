@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]
-        public List<object> Compservs { get; set; }
+        public List<CompservDetails> Compservs { get; set; }
         [DataMember]
         public string CmpName { get; set; }
         [DataMember]
@@ -40,19 +40,19 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CmpAuxiliaryCode { get; set; }
         [DataMember]
-        public string CmpBelvitoTier { get; set; }
+        public int? CmpBelvitoTier { get; set; }
         [DataMember]
-        public string CmpBlocked { get; set; }
+        public bool? CmpBlocked { get; set; }
         [DataMember]
         public string CmpCoyId { get; set; }
         [DataMember]
-        public string CmpCurrent { get; set; }
+        public byte? CmpCurrent { get; set; }
         [DataMember]
-        public string CmpDateActive { get; set; }
+        public DateTime? CmpDateActive { get; set; }
         [DataMember]
-        public string CmpDateExpiry { get; set; }
+        public DateTime? CmpDateExpiry { get; set; }
         [DataMember]
-        public string CmpDeleted { get; set; }
+        public bool CmpDeleted { get; set; }
         [DataMember]
         public string CmpEcommerceId { get; set; }
         [DataMember]
@@ -64,11 +64,11 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CmpHoldingCoy { get; set; }
         [DataMember]
-        public int? CmpImonumber { get; set; }
+        public string CmpImonumber { get; set; }
         [DataMember]
         public string CmpInvTravelType { get; set; }
         [DataMember]
-        public string CmpIso9000 { get; set; }
+        public byte CmpIso9000 { get; set; }
         [DataMember]
         public string CmpLegalEntity { get; set; }
         [DataMember]
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CmpLocaloffice { get; set; }
         [DataMember]
-        public string CmpLogo { get; set; }
+        public byte[] CmpLogo { get; set; }
         [DataMember]
         public string CmpLogoName { get; set; }
         [DataMember]
@@ -102,9 +102,9 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string CmpSuptype { get; set; }
         [DataMember]
-        public string CmpTaxRegistered { get; set; }
+        public bool? CmpTaxRegistered { get; set; }
         [DataMember]
-        public int? CmpTaxnumber { get; set; }
+        public string CmpTaxnumber { get; set; }
         [DataMember]
         public string CmpTelex { get; set; }
         [DataMember]
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public bool IsSupplierAuditCompleted { get; set; }
         [DataMember]
-        public string NonMarine { get; set; }
+        public bool? NonMarine { get; set; }
         [DataMember]
         public string ProcurementType { get; set; }
         [DataMember]
@@ -137,5 +137,9 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public DateTime? SupplierAuditEndDate { get; set; }
         [DataMember]
         public DateTime? SupplierAuditStartDate { get; set; }
+        [DataMember]
+        public Crew.CountryDetails Country { get; set; }
+        [DataMember]
+        public List<Accounts.CompanyPaymentDetail> CompanyPayments { get; set; }
     }
 }

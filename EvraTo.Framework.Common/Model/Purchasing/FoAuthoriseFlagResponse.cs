@@ -6,6 +6,6 @@ namespace EvraTo.Framework.Common.Model.Purchasing
     public class FoAuthoriseFlagResponse
     {
         [DataMember]
-        public string AuthLevel { get; set; }
+        public int? AuthLevel { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.SharedAPI
     public class GetMaxAuthLevelOfUserByWorkRequest
     {
         [DataMember]
-        public string Functionality { get; set; }
+        public WorkFlowFunctionalityEnum Functionality { get; set; }
         [DataMember]
         public ModuleEnum Module { get; set; }
     }

@@ -232,6 +232,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             set => Set(() => IsFinalDelete, ref _isFinalDelete, value);
         }
         private RelayCommand _viewInsuranceClaimCommand;
+        public LinkedInsuranceClaimsResponseViewModel(LinkedInsuranceClaimsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         public RelayCommand ViewInsuranceClaimCommand
         {
             get

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
                 // on a real change and only for the boolean answer type.
                 if (Set<bool>(() => BooleanAnswerYes, ref _booleanAnswerYes, value))
                 {
-                    if (AnswerTypeId.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.QuestionAnswerType.BOOLEAN.GetKeyValue()))
+                    if (AnswerTypeId.Equals(EvraTo.DataServices.Shared.Enumerations.QuestionAnswerType.Boolean.GetKeyValue()))
                     {
                         BooleanAnswer = value;
                     }
@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
                 // true.
                 if (Set<bool>(() => BooleanAnswerNo, ref _booleanAnswerNo, value))
                 {
-                    if (AnswerTypeId.Equals(EvraTo.DataServices.Shared.Enumerations.Vessel.QuestionAnswerType.BOOLEAN.GetKeyValue()))
+                    if (AnswerTypeId.Equals(EvraTo.DataServices.Shared.Enumerations.QuestionAnswerType.Boolean.GetKeyValue()))
                     {
                         // Both options write to the same BooleanAnswer, so the last radio button
                         // to change decides the stored value.
@@ -350,7 +350,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim
         /// </summary>
         private void OnInitialised()
         {
-            if (BooleanAnswer !=null && AnswerTypeId == EvraTo.DataServices.Shared.Enumerations.Vessel.QuestionAnswerType.BOOLEAN.GetKeyValue())
+            if (BooleanAnswer !=null && AnswerTypeId == EvraTo.DataServices.Shared.Enumerations.QuestionAnswerType.Boolean.GetKeyValue())
             {
                 _booleanAnswerYes = Convert.ToBoolean(BooleanAnswer);
                 RaisePropertyChanged(() => BooleanAnswerYes);

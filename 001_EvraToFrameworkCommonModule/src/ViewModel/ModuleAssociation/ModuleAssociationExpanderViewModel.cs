@@ -193,6 +193,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation
         #endregion Constructor
 
 
+        #region Module Commands
+        protected virtual bool CanNavigateModule()
+        {
+            return true;
+        }
+
+        protected virtual void NavigateModule()
+        {
+        }
+
+        /// <summary>
+        /// Edit and delete are disabled by default; a subclass overrides both the Can method and
+        /// the action to enable them.
+        /// </summary>
+        protected virtual bool CanDeleteTask()
+        {
+            return false;
+        }
+
+        protected virtual void DeleteTask()
+        {
+        }
+
+        protected virtual bool CanEditTask()
+        {
+            return false;
+        }
+
+        protected virtual void EditTask()
+        {
+        }
+        #endregion Module Commands
+
         #region Protected Methods
         protected void ShowDeleteIcon()
         {
@@ -237,7 +270,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation
         /// <summary>
         /// Whitespace-only or null text hides the icon, e.g. "  " gives no icon.
         /// </summary>
-        protected void SetInfoIconText(string infoIconText)
+        protected void SetInfoIconText(string infoIconText = null)
         {
             _infoIconText = infoIconText;
             _isInfoIconVisible = !string.IsNullOrWhiteSpace(infoIconText);

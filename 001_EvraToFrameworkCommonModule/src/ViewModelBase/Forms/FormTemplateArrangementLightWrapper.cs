@@ -1,4 +1,5 @@
 using Unity;
+using Unity.Resolution;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;

@@ -3,6 +3,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses;
 using Unity;
+using Unity.Resolution;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Forms
 {

@@ -1079,10 +1079,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                         // populated only when the source has at least one entry.
                         if (_company.CompanyPayments != null && _company.CompanyPayments.Any())
                         {
-                            Company.CompanyPayments = new List<CompanyPaymentDetail>();
+                            Company.CompanyPayments = new List<EvraTo.Framework.Common.Model.Accounts.CompanyPaymentDetail>();
                             // When a payment has no purchase attribute lookup, its description
                             // becomes an empty string instead of null.
-                            _company.CompanyPayments.ToList().ForEach(x => { Company.CompanyPayments.Add(new CompanyPaymentDetail { CmpId = x.CmpId, CopCreditDays = x.CopCreditDays, CopCreditLimit = x.CopCreditLimit, CopId = x.CopId, CopIsOnHold = x.CopIsOnHold, CopLocCode = x.CopLocCode, CopPayAddress = x.CopPayAddress, CopPayCntId = x.CopPayCntId, CopPayEmail = x.CopPayEmail, CopPayFax = x.CopPayFax, CopPayName = x.CopPayName, CopPayPostCode = x.CopPayPostCode, CopPayTown = x.CopPayTown, CopPreferredComm = x.CopPreferredComm, CopStartDate = x.CopStartDate, CopState = x.CopState, PatIdHoldReason = x.PatIdHoldReason, PurchAttributeLookup = new EvraTo.Framework.Common.Model.Accounts.PurchattributeLookupEntityDetails { PatDescription = x.PurchAttributeLookup != null ? x.PurchAttributeLookup.PatDescription : string.Empty } }); });
+                            _company.CompanyPayments.ToList().ForEach(x => { Company.CompanyPayments.Add(new EvraTo.Framework.Common.Model.Accounts.CompanyPaymentDetail { CmpId = x.CmpId, CopCreditDays = x.CopCreditDays, CopCreditLimit = x.CopCreditLimit, CopId = x.CopId, CopIsOnHold = x.CopIsOnHold, CopLocCode = x.CopLocCode, CopPayAddress = x.CopPayAddress, CopPayCntId = x.CopPayCntId, CopPayEmail = x.CopPayEmail, CopPayFax = x.CopPayFax, CopPayName = x.CopPayName, CopPayPostCode = x.CopPayPostCode, CopPayTown = x.CopPayTown, CopPreferredComm = x.CopPreferredComm, CopStartDate = x.CopStartDate, CopState = x.CopState, PatIdHoldReason = x.PatIdHoldReason, PurchAttributeLookup = new EvraTo.Framework.Common.Model.Accounts.PurchattributeLookupEntityDetails { PatDescription = x.PurchAttributeLookup != null ? x.PurchAttributeLookup.PatDescription : string.Empty } }); });
                         }
                     }
                 }

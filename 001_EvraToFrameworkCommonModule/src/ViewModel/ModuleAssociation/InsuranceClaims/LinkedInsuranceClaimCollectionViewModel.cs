@@ -145,6 +145,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
             VMService.ModuleNavigationService.Common.NavigateToLinkInsuranceClaimDialogView(NavigationContext, _request);
         }
 
+        private bool CanUnmapInsuranceClaim(LinkedInsuranceClaimsResponseViewModel item)
+        {
+            return item != null;
+        }
+
         private void UnmapInsuranceClaim(LinkedInsuranceClaimsResponseViewModel item)
         {
             // A row with a VmaId is deleted through the row itself; a row without one is only

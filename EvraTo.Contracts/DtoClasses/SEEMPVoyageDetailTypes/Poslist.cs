@@ -1,0 +1,25 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.SEEMPVoyageDetailTypes
+{
+    [DataContract]
+    public class Poslist
+    {
+        [DataMember]
+        public string ChtChartererRef { get; set; }
+        [DataMember]
+        public string FromPortName { get; set; }
+        [DataMember]
+        public string ToPortName { get; set; }
+        [DataMember]
+        public string ChtCompany { get; set; }
+        [DataMember]
+        public string ChtVessel { get; set; }
+        [DataMember]
+        public string ChtType { get; set; }
+        [DataMember]
+        public string ChtNumber { get; set; }
+        [DataMember]
+        public int? ChtVoyage { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class GetOrderAuthorisersRequest
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string OrderNumber { get; set; }
+    }
+}
