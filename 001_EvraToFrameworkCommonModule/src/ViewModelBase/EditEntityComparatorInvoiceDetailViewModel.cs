@@ -195,6 +195,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private decimal? _totalOrderLinesAmount;
+
+        /// <summary>
+        /// The sum of the order line amounts, set by the screen; null when the lines are not
+        /// compared with the header total.
+        /// </summary>
+        public decimal? TotalOrderLinesAmount
+        {
+            get { return _totalOrderLinesAmount; }
+            set { Set(() => TotalOrderLinesAmount, ref _totalOrderLinesAmount, value); }
+        }
+
         public decimal? TotalAmount
         {
             get { return Entity?.TotalAmount; }

@@ -932,6 +932,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        /// <summary>
+        /// The highest PF percentage allowed while the PF column is shown; null or zero sets no
+        /// limit.
+        /// </summary>
+        public Decimal? PFMax
+        {
+            get { return _pfMax; }
+            set
+            {
+                _pfMax = value;
+                RaisePropertyChanged(() => PFMax);
+            }
+        }
+
         public String CrewFullName
         {
             get { return _crewFullName; }

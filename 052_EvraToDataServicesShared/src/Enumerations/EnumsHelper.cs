@@ -102,7 +102,7 @@ namespace EvraTo.DataServices.Shared.Enumerations
         /// <summary>
         /// Returns the member whose key is <paramref name="id"/>; throws ArgumentException when none has it.
         /// </summary>
-        public static T GetEnumById<T>(string id)
+        public static T GetEnumById<T>(this string id)
         {
             var name = GetEnumItemFromKeyValue(typeof(T), id);
             if (name == null)

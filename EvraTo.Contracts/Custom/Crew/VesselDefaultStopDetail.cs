@@ -8,6 +8,10 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public double? CrewPenalty { get; set; }
         [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
+        public string PortName { get; set; }
+        [DataMember]
         public int? DurationInDays { get; set; }
         [DataMember]
         public int? FrequencyInDays { get; set; }

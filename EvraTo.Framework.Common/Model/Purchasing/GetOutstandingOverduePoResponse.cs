@@ -36,5 +36,13 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public decimal? WelnerenAuthOfficeLimit { get; set; }
         [DataMember]
         public decimal? WelnerenAuthVesselLimit { get; set; }
+        [DataMember]
+        public string OrdStage { get; set; }
+        [DataMember]
+        public string OrdStatus { get; set; }
+        [DataMember]
+        public string OrdOrderStatus { get; set; }
+        [DataMember]
+        public string OrdType { get; set; }
     }
 }

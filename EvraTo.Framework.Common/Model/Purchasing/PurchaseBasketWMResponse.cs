@@ -24,5 +24,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         public bool? VivCritical { get; set; }
         [DataMember]
         public string PartId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
     }
 }

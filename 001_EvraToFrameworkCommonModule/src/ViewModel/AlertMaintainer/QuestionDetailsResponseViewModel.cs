@@ -276,6 +276,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
             OnChanged?.Invoke();
         }
 
+        /// <summary>
+        /// Loads the values of the question's user defined list, so the detail can show them.
+        /// </summary>
+        private async void ViewUserDefinedListDetail()
+        {
+            await GetUserDefinedListValues();
+        }
+
+        /// <summary>
+        /// Wires the answer checks: the comment a selected list value asks for, and a mandatory
+        /// answer for date, numeric, yes/no and user defined list questions.
+        /// </summary>
+        private void CreateValidations()
+        {
+            AddPropertyValidation(() => Comment, irw);
+            AddPropertyValidation(() => DateAnswer, irx);
+            AddPropertyValidation(() => NumericAnswer, iry);
+            AddPropertyValidation(() => BooleanAnswer, irz);
+            AddPropertyValidation(() => SelectedUserDefinedListValue, isa);
+        }
 
         /// <summary>
         /// Gets the values of the user defined list of the question

@@ -124,6 +124,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 				UserDefinedListValues = new SpecialisedObservableCollection<AppraisalAnswerListLibraryViewModel>(NavigationContext);
 			}
 		}
+		/// <summary>
+		/// Loads the answer values of the question's user defined list, so the detail can show them.
+		/// </summary>
+		private async void ViewUserDefinedListDetail()
+		{
+			await GetUserDefinedListValues();
+		}
 		private void NavigateViewQuestionLibrary()
 		{
 			// Opens the question editor for the library question AqlId, passing this row's ID. The

@@ -435,6 +435,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
         }
 
         /// <summary>
+        /// A new inspection can be added only for a known vessel.
+        /// </summary>
+        private bool CanAddInspection()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId);
+        }
+
+        /// <summary>
         /// On Click Of Add New Button
         /// </summary>
         private void AddInspection()

@@ -66,6 +66,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard
             }
         }
 
+        /// <summary>
+        /// A new selection changes whether the wizard can move on.
+        /// </summary>
+        private void RaiseSelectedItemChanges()
+        {
+            RaiseCommandChanges();
+        }
+
         public void SetSharedData()
         {
             if (this.InspectionDetails != null && this.InspectionDetails.SelectedItem != null && this.SharedData != null)

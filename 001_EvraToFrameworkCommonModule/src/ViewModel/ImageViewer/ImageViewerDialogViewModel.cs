@@ -87,6 +87,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ImageViewer
 
             base.RaiseCommandChanges();
         }
+        /// <summary>
+        /// Each reload of the images selects the first one again.
+        /// </summary>
+        private void OnImagesRefreshed()
+        {
+            SelectFirstImage();
+        }
+
         private void SelectFirstImage()
         {
             if (Images != null && Images.Any())

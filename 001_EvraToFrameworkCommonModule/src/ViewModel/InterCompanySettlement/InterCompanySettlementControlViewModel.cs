@@ -539,6 +539,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement
             return result;
         }
 
+        /// <summary>
+        /// The commands depend on the selected balances, so they re-evaluate on each change.
+        /// </summary>
+        private void OnSelectedItemChanged()
+        {
+            RaiseCommandChanges();
+        }
+
         private void RaiseCommandChanges()
         {
             if (_companyDetailsCommand != null)

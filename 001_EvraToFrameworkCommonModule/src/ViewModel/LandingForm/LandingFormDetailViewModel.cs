@@ -833,6 +833,55 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
             return _attachments != null && (_attachments.IsDirty || _attachments.Any(attachment => attachment.IsDirty));
         }
 
+        private void GetLandedWithCompanyDetails()
+        {
+            var task = GetLandedWithCompanyDetailsAsync();
+        }
+
+        private void GetForwardingCompanyDetails()
+        {
+            var task = GetForwardingCompanyDetailsAsync();
+        }
+
+        /// <summary>
+        /// Company details can be copied only when the form names that company.
+        /// </summary>
+        private bool CanCopyLandedWithDetails()
+        {
+            return !string.IsNullOrWhiteSpace(LandedWithAgentCmpId);
+        }
+
+        private bool CanCopyForwardingCompanyDetails()
+        {
+            return !string.IsNullOrWhiteSpace(ForwardingAgentCmpId);
+        }
+
+        /// <summary>
+        /// A port call can be picked only for a known vessel.
+        /// </summary>
+        private bool CanLinkPortCall()
+        {
+            return !string.IsNullOrWhiteSpace(VesId);
+        }
+
+        /// <summary>
+        /// An attachment was added or removed: the form has changes to save.
+        /// </summary>
+        private void OnDocumentCollectionChanged()
+        {
+            AddIsDirty();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A property of an attachment changed: the form has changes to save.
+        /// </summary>
+        private void OnPropertyValuesChanged()
+        {
+            AddIsDirty();
+            RaiseCommandChanges();
+        }
+
         /// <summary>
         /// A cached company view model is copied straight away. Otherwise the details are fetched
         /// first, and the copy runs after the fetch without being awaited. If no company id is set,

@@ -90,6 +90,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                 }
             }
         }
+
+
+        public string PortId
+        {
+            get { return Entity?.PortId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.PortId, value))
+                    {
+                        Entity.PortId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortId);
+                }
+            }
+        }
+
+        public string PortName
+        {
+            get { return Entity?.PortName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.PortName, value))
+                    {
+                        Entity.PortName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortName);
+                }
+            }
+        }
         #endregion
 
         #region Constructor

@@ -115,6 +115,78 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
+        public string OrdStage
+        {
+            get { return (this.Entity == null) ? default(string) : this.Entity.OrdStage; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.OrdStage, value))
+                    {
+                        this.Entity.OrdStage = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => OrdStage);
+                }
+            }
+        }
+
+        public string OrdStatus
+        {
+            get { return (this.Entity == null) ? default(string) : this.Entity.OrdStatus; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.OrdStatus, value))
+                    {
+                        this.Entity.OrdStatus = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => OrdStatus);
+                }
+            }
+        }
+
+        public string OrdOrderStatus
+        {
+            get { return (this.Entity == null) ? default(string) : this.Entity.OrdOrderStatus; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.OrdOrderStatus, value))
+                    {
+                        this.Entity.OrdOrderStatus = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => OrdOrderStatus);
+                }
+            }
+        }
+
+        public string OrdType
+        {
+            get { return (this.Entity == null) ? default(string) : this.Entity.OrdType; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!object.Equals(this.Entity.OrdType, value))
+                    {
+                        this.Entity.OrdType = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => OrdType);
+                }
+            }
+        }
+
         public decimal? OrdAmountCurr
         {
             get { return (this.Entity == null) ? default(decimal?) : this.Entity.OrdAmountCurr; }

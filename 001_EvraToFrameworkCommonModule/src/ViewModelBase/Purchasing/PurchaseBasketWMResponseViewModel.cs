@@ -249,6 +249,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
+        /// <summary>
+        /// Loads the pending orders of this part; a list already loaded is kept.
+        /// </summary>
+        private void GetPendingOrderDetail()
+        {
+            var task = GetPendingOrder();
+        }
+
         private async Task GetPendingOrder()
         {
             List<PendingOrderDetailResponse> data = null;
@@ -353,6 +361,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => PartId);
+                }
+            }
+        }
+
+
+        public string VesId
+        {
+            get { return Entity == null ? default(string) : Entity.VesId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
                 }
             }
         }

@@ -129,12 +129,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// The stored priority key is mapped to an enum member name and then parsed. A missing
         /// value gives the default 0. A key with no match makes Enum.Parse throw.
         /// </summary>
-        public PurchaseOrderPriority WHOrderPriority => Entity?.OrderPriority != null ? (PurchaseOrderPriority)Enum.Parse(typeof(PurchaseOrderPriority), global::Contracts.Enums.EnumsHelper.GetEnumItemFromKeyValue(typeof(PurchaseOrderPriority), Entity.OrderPriority)) : 0;
+        public PurchaseOrderPriority WHOrderPriority => Entity?.OrderPriority != null ? (PurchaseOrderPriority)Enum.Parse(typeof(PurchaseOrderPriority), global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(PurchaseOrderPriority), Entity.OrderPriority)) : 0;
         /// <summary>
         /// The status is mapped the same way as the priority. A null status gives 0, which may not
         /// be a defined PurchaseOrderStatus member.
         /// </summary>
-        public PurchaseOrderStatus WhOrderStatus => Entity?.OrderStatus != null ? (PurchaseOrderStatus)Enum.Parse(typeof(PurchaseOrderStatus), global::Contracts.Enums.EnumsHelper.GetEnumItemFromKeyValue(typeof(PurchaseOrderStatus), Entity.OrderStatus)) : 0;
+        public PurchaseOrderStatus WhOrderStatus => Entity?.OrderStatus != null ? (PurchaseOrderStatus)Enum.Parse(typeof(PurchaseOrderStatus), global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetEnumItemFromKeyValue(typeof(PurchaseOrderStatus), Entity.OrderStatus)) : 0;
 
         /// <summary>
         /// Stores number of days from the delivery date of an order to current date

@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                     // The enum is parsed from its name and then turned into its key value, so the
                     // code can differ from the stored status text.
                     var status = (PurchaseOrderStatus)Enum.Parse(typeof(PurchaseOrderStatus), this.OrderStatus);
-                    var statusvalue = global::Contracts.Enums.EnumsHelper.GetKeyValue(status);
+                    var statusvalue = global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(status);
                     return statusvalue;
                 }
                 else

@@ -39,10 +39,10 @@ namespace EvraTo.Framework.Common.Model.Marine.Enumerations
         [DataMember]
         public string Title { get; set; }
         [DataMember]
-        public string MappedCountryPortList { get; set; }
+        public System.Collections.Generic.List<global::EvraTo.Framework.Common.Model.AlertMaintainer.CountryPortResponse> MappedCountryPortList { get; set; }
         [DataMember]
-        public string MappedQuestionList { get; set; }
+        public System.Collections.Generic.List<global::EvraTo.Framework.Common.Model.AlertMaintainer.QuestionDetailsResponse> MappedQuestionList { get; set; }
         [DataMember]
-        public string MappedRank { get; set; }
+        public System.Collections.Generic.List<global::EvraTo.Framework.Common.Model.AlertMaintainer.AlertAcknowledgementRankResponse> MappedRank { get; set; }
     }
 }
