@@ -653,6 +653,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Loads the pending orders of the selected part.
+        /// </summary>
+        private void GenPendingOrders(string selectedPartId)
+        {
+            var task = GetPendingOrderDetailAsync(selectedPartId);
+        }
+
+        /// <summary>
         /// Get pending orders of the spare part for the accounting company
         /// </summary>
         private async Task GetPendingOrderDetailAsync(string selectedPartId)
@@ -706,49 +714,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 switch (selectedAux.AuxType)
                 {
-                    case Auxiliary.EntityVessel:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.EntityVessel:
                         AuxiliaryDetail.EntityVesselId = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.EntityVesselId = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Department:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Department:
                         AuxiliaryDetail.DepartmentId = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.DepartmentId = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Employee:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Employee:
                         AuxiliaryDetail.EmployeeId = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.EmployeeId = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Project:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Project:
                         AuxiliaryDetail.ProjectId = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.ProjectId = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Group:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Group:
                         AuxiliaryDetail.GroupId = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.GroupId = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Expense:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Expense:
                         AuxiliaryDetail.ExpenseId = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.ExpenseId = selectedAux.Entity.ShortCode;
                         break;
                     // Aux7 is stored in AuxiliaryDetail.Aux7Id but in NationalityId on the
                     // lookups' object. Every other case uses a field with the same name on both.
-                    case Auxiliary.Aux7:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux7:
                         AuxiliaryDetail.Aux7Id = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.NationalityId = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Aux8:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux8:
                         AuxiliaryDetail.Aux8Id = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.Aux8Id = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Aux9:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Aux9:
                         AuxiliaryDetail.Aux9Id = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.Aux9Id = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Hfmc1:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Hfmc1:
                         AuxiliaryDetail.Hfmc1ShortCode = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.Hfmc1ShortCode = selectedAux.Entity.ShortCode;
                         break;
-                    case Auxiliary.Hfmc3:
+                    case EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary.Hfmc3:
                         AuxiliaryDetail.Hfmc3ShortCode = selectedAux.Entity.ShortCode;
                         AuxiliaryLookups.Entity.Auxiliary.Hfmc3ShortCode = selectedAux.Entity.ShortCode;
                         break;

@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         private string _coyId;
 
+        public PendingEntityOrderSpareDetailViewModel(PendingEntityOrderSpareDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Every setter follows the same pattern: it only marks the record dirty when the value
         /// actually differs, so assigning an equal value leaves unsaved-change tracking as it was.

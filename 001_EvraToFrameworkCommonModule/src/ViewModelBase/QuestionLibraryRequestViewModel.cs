@@ -8,6 +8,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     ///</summary> 
     public class QuestionLibraryRequestViewModel : BaseEntityWrapper<QuestionLibraryRequest>
     {
+        public QuestionLibraryRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public QuestionLibraryRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new QuestionLibraryRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Get or Set Question Description. 
         /// </summary>

@@ -47,6 +47,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public QuestionLibraryResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public QuestionLibraryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new QuestionLibraryResponse(), context, true, isStartMarkingDirty, true)
         {

@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class UserDefinedListLibraryResponseViewModel : BaseEntityWrapper<UserDefinedListLibraryResponse>
     {
+        /// <summary>
+        /// The name of the IsCaptureRiskRating property, for PropertyChanged listeners.
+        /// </summary>
+        public const string IS_CAPTURE_RISK_RATING_PROPERTY = nameof(IsCaptureRiskRating);
+
         #region Delegates
 
         /// <summary>
@@ -646,7 +651,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Set only in OnInitialised, so it keeps the value worked out when the wrapper was built.
         /// </summary>
-        private bool IsChildListValue
+        public bool IsChildListValue
         {
             get
             {

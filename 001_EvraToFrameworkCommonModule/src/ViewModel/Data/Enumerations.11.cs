@@ -91,6 +91,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IPR_VESSEL_INSPECTION_TYPE = 28,
             [EnumValueData(Name = "IPR_PC_PORT_SERVICE_SCHEDULE", KeyValue = "IPR_PC_PORT_SERVICE_SCHEDULE")]
             IPR_PC_PORT_SERVICE_SCHEDULE = 29,
+            [EnumValueData(Name = "HAZARDOUSOCCURRENCE", KeyValue = "HAZARDOUSOCCURRENCE")]
+            HAZARDOUSOCCURRENCE = 33,
+            [EnumValueData(Name = "SEAPASSAGEBREAK", KeyValue = "SEAPASSAGEBREAK")]
+            SEAPASSAGEBREAK = 34,
         }
 
 

@@ -80,6 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Outstanding = 2,
             [DataAttributes.EnumValueData(Name = "Overdue", KeyValue = "3")]
             Overdue = 3,
+            Cleared = 4,
         }
 
         /// <summary>

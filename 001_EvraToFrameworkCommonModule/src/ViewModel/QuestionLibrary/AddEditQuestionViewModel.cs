@@ -205,6 +205,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
             Question.SaveExecuted += Question_SaveExecuted;
         }
 
+        /// <summary>
+        /// Any change of the question re-evaluates the commands that follow its dirty state.
+        /// </summary>
+        private void Question_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
         private void Question_SaveExecuted(object sender, EventArgs<bool> eventArgs)
         {
 

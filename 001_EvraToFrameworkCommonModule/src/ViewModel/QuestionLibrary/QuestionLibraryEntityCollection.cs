@@ -241,6 +241,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
             }
         }
 
+        /// <summary>
+        /// Runs the search with the current criteria.
+        /// </summary>
+        private void SearchQuestion()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// A change of the search criteria enables the search.
+        /// </summary>
+        private void RaiseSearchCommandChanges(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            _isSearchEnabled = true;
+            RaiseCommandChanges();
+        }
+
         private bool CanSearchQuestion()
         {
             return _isSearchEnabled;

@@ -129,20 +129,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
         {
             // True when another live value has the same ListName. The entity itself is excluded by
             // ID, and a deleted entity never reports a clash.
-            return entity != null && !entity.IsDeleted && Any() && this.Any(x => !x.IsDeleted && !Equals(x.ID, entity.ID) &&
+            return entity != null && !entity.IsDeleted && this.Any() && this.Any(x => !x.IsDeleted && !Equals(x.ID, entity.ID) &&
             x.ListName == entity.ListName);
         }
         private bool OnCheckForDuplicateListSequence(UserDefinedListLibraryResponseViewModel entity)
         {
-            return entity != null && !entity.IsDeleted && Any() && this.Any(x => !x.IsDeleted && !Equals(x.ID, entity.ID) && x.Sequence == entity.Sequence);
+            return entity != null && !entity.IsDeleted && this.Any() && this.Any(x => !x.IsDeleted && !Equals(x.ID, entity.ID) && x.Sequence == entity.Sequence);
         }
         private bool OnCheckForDuplicateColor(UserDefinedListLibraryResponseViewModel entity)
         {
             // Blank colours never count as duplicates, so several values may leave the colour
             // unset.
-            return entity != null && !entity.IsDeleted && Any() && this.Any(x => !x.IsDeleted && !Equals(x.ID, entity.ID) && !string.IsNullOrWhiteSpace(x.ColorId) && !string.IsNullOrWhiteSpace(entity.ColorId)
+            return entity != null && !entity.IsDeleted && this.Any() && this.Any(x => !x.IsDeleted && !Equals(x.ID, entity.ID) && !string.IsNullOrWhiteSpace(x.ColorId) && !string.IsNullOrWhiteSpace(entity.ColorId)
                  && x.ColorId == entity.ColorId);
         }
+        /// <summary>
+        /// A change of any value is a change of the list; a value marked deleted also changes the
+        /// visible count.
+        /// </summary>
+        private void OnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e != null && e.PropertyName == nameof(UserDefinedListLibraryResponseViewModel.IsDeleted))
+            {
+                UpdateListValuesCount();
+            }
+            RaiseExternalChanges();
+        }
+
         private void RaiseExternalChanges()
         {
             if (ExternalChanges != null)

@@ -224,6 +224,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
                 return _searchCommand ?? (_searchCommand = new GalaSoft.MvvmLight.Command.RelayCommand(SearchList, CanSearchList));
             }
         }
+        /// <summary>
+        /// Reloads the lists with the chosen active filter.
+        /// </summary>
+        private void SearchList()
+        {
+            Refresh();
+        }
+
         private bool CanSearchList()
         {
             // Searching needs a filter choice; SearchList is not shown here.

@@ -12,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.OnboardCrewing
         BoldFont = 32,
         CharacterEllipsis = 64,
         Cargo = 128,
-        Cargo_Grid = 256
+        Cargo_Grid = 256,
+        NameDeptColumn = 512,
+        ReadOnlyHyperLinkLight = 1024,
+        ReadOnlyRankJobViewRank = 2048,
+        SupplierColumn = 4096,
     }
 }

@@ -245,5 +245,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         WorkPlanning,
         sections,
         MarineInventoryLandingForm,
+        EntityRequisition,
     }
 }

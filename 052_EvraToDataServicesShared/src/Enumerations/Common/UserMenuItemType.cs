@@ -555,5 +555,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         LibraryVesselsByFleet = 550,
         Sparegroup,
         EnvironmentalManagement,
+        OrderItem,
     }
 }

@@ -209,5 +209,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         PlannedMaintenance_Lube_Oil_Supply_Orders__Order_Line_Linking,
         INSPECTION_OVERVIEWDETAILS_TO_INSPECTION,
         INSPECTION_OVERVIEWDETAILS_TO_INSPECTIONTYPE,
+        SEABREAK_TO_HOIR,
     }
 }

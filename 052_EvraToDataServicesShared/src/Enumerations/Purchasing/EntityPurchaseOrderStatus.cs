@@ -124,5 +124,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         Reconciled = 46,
         UnderReconciliation = 47,
         Cancelled = 48,
+        QuoteReceived,
+        QuotePartiallyReceived,
     }
 }

@@ -114,5 +114,10 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Waiting_for_Approval = 89,
 
         #endregion
+        E_EnvironmentalEvent,
+        E_ApprovalPending,
+        E_VerificationPending,
+        E_ApprovedVerification,
+        E_ReOpened,
     }
 }

@@ -207,6 +207,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary.AlertMaintain
             }
         }
 
+        /// <summary>
+        /// A change of the list's capture-risk-rating flag is passed on to its values.
+        /// </summary>
+        private void UserDefinedListDetail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == UserDefinedListLibraryResponseViewModel.IS_CAPTURE_RISK_RATING_PROPERTY)
+            {
+                SetListValuesRiskRatings();
+            }
+        }
+
         private void UserDefinedListDetail_SaveExecuted(object sender, EventArgs<bool> eventArgs)
         {
             // Dirty flags on the values are cleared on every save result, not only success, since
