@@ -326,6 +326,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The stored status preselects the approve or reject button, with the keys the buttons
+        /// themselves report.
+        /// </summary>
+        private bool CheckApprovedStatus(string status)
+        {
+            return status == EnumsHelper.GetKeyValue(PMSRequestStatus.APPROVED);
+        }
+
+        private bool CheckRejectedStatus(string status)
+        {
+            return status == EnumsHelper.GetKeyValue(PMSRequestStatus.REJECTED);
+        }
+
+        /// <summary>
+        /// Any approve or reject choice is a change of the request.
+        /// </summary>
+        private void OnRadioButtonChanged()
+        {
+            AddIsDirty();
+            RaiseExternalChanges();
+        }
+
+        /// <summary>
+        /// The message shown when a changed field has neither approve nor reject chosen.
+        /// </summary>
+        private string ValidatationMsg(string fieldName)
+        {
+            return $"Kindly choose an action for {fieldName}: Approve or Reject.";
+        }
+
+        /// <summary>
+        /// Re-evaluates which changed fields need an approve or reject choice.
+        /// </summary>
+        private void CheckUpdateButtonsEnabilities()
+        {
+            CheckCanUpdateName();
+            CheckCanUpdateType();
+            CheckCanUpdateInterval();
+        }
+
+        /// <summary>
         /// Creates the radio button values.
         /// </summary>
         /// <param name="status">Status.</param>
@@ -1689,6 +1730,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _descriptionApproval = value;
                 RaisePropertyChanged(() => DescriptionApproval);
+            }
+        }
+
+        public bool CanUpdateName
+        {
+            get { return _canUpdatedName; }
+            set
+            {
+                _canUpdatedName = value;
+                RaisePropertyChanged(() => CanUpdateName);
             }
         }
 

@@ -2003,6 +2003,43 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// A task's attachments can always be opened; an unsaved task shows the ones held locally.
+        /// </summary>
+        private bool CanOpenAttachments()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Permits are loaded only for a saved task without pending edits, as OpenPermits requires.
+        /// </summary>
+        private bool CanOpenPermits()
+        {
+            return !string.IsNullOrWhiteSpace(MtdId) && !IsDirty;
+        }
+
+        /// <summary>
+        /// A completed task takes no new links.
+        /// </summary>
+        private bool CanLink()
+        {
+            return !IsCompleted;
+        }
+
+        /// <summary>
+        /// Asks before unlinking the selected item of the visible list.
+        /// </summary>
+        private void Unlink()
+        {
+            VMService.DialogService.Confirm(GetUnlinkConfirmationDialog());
+        }
+
+        /// <summary>
+        /// Hook run once the task's lists, children and permits are set up.
+        /// </summary>
+        partial void OnTaskBreakDownDetailInitialised();
+
         private void OpenAttachments()
         {
             var parameters = new ViewDocumentsParameters(NavigationContext)

@@ -22,6 +22,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         private SpecialisedObservableCollection<OfficeMOCTaskPermitViewModel> _taskPermits;
         private RelayCommand _openPermitsCommand;
 
+        public OfficeMOCPermitsCallout(INavigationContext context, string mtdId)
+            : base(context)
+        {
+            _mtdId = mtdId;
+        }
+
         public SpecialisedObservableCollection<OfficeMOCTaskPermitViewModel> TaskPermits
         {
             get { return _taskPermits; }

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Marine.Common;
+using CompanyDetails = EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -254,6 +254,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        public VesselBunkerDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// The entity always starts as a fresh empty VesselBunkerDetails.
         /// </summary>

@@ -554,6 +554,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnCreated();
             OnInitialised();
         }
+
+        public VesselCharacteristicDetailsViewModel(VesselCharacteristicDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselCharacteristicDetailsViewModel(VesselCharacteristicDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
         partial void OnVesIdChanging(ref string value);
         partial void OnVesIdChanged();
         partial void OnVcsIdChanging(ref string value);

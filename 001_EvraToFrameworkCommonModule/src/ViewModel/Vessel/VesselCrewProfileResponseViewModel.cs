@@ -633,6 +633,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnInitialised();
         }
         #endregion
+        partial void PaymentLimitChanging(ref VesselSpecificAttribute value);
+        partial void PaymentLimitChanged();
+
         partial void OnVesselManagementIdChanging(ref string value);
         partial void OnVesselManagementIdChanged();
         partial void OnVesselIdChanging(ref string value);

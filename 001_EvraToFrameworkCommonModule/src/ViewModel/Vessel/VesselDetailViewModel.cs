@@ -2149,6 +2149,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnInitialised();
         }
 
+        public VesselDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Starts from an empty VesselDetail and runs the creation hook before the shared
         /// initialisation.
@@ -2828,6 +2833,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             } else {
                 VesSecondClassSociety = null;
             }
+        }
+
+        /// <summary>
+        /// The class society lookups hand their choice to the selected-item properties, which keep
+        /// the stored society ids in step.
+        /// </summary>
+        private void OnPrimaryClassSelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedItem)
+        {
+            PrimaryClassSocietySelectedItem = selectedItem;
+        }
+
+        private void OnSecondaryClassSelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedItem)
+        {
+            SecondaryClassSocietySelectedItem = selectedItem;
         }
 
         private void PiClubLookupOnSelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedItem)

@@ -791,6 +791,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region Constructors
 
+        public VesselExtraInfoDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the VesselExtraInfoDetailsViewModel class
         /// </summary>
@@ -1301,11 +1306,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnVesInsLhDeductChanged();
         partial void OnVesInsValidChanging(ref DateTime? value);
         partial void OnVesInsValidChanged();
-        partial void OnCompanyFDDClubChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyFDDClubChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnCompanyFDDClubChanged();
-        partial void OnCompanyHullMachineryLeadChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyHullMachineryLeadChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnCompanyHullMachineryLeadChanged();
-        partial void OnCompanyInsuranceBrokerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyInsuranceBrokerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnCompanyInsuranceBrokerChanged();
         partial void OnLmrIdChanging(ref string value);
         partial void OnLmrIdChanged();

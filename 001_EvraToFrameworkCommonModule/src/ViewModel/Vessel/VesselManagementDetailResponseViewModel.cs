@@ -842,13 +842,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnVesselChanged();
         partial void OnVesselManagementOfficeTypeChanging(ref EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementOfficeTypeDetails value);
         partial void OnVesselManagementOfficeTypeChanged();
-        partial void OnVesselBeneficiaryOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselBeneficiaryOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnVesselBeneficiaryOwnerChanged();
-        partial void OnVesselOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnVesselOwnerChanged();
-        partial void OnVesselRegisteredOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselRegisteredOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnVesselRegisteredOwnerChanged();
-        partial void OnCompanyGroupEffectiveClientChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyGroupEffectiveClientChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnCompanyGroupEffectiveClientChanged();
         partial void OnWelnerenAuthOfficeLimitChanging(ref System.Decimal? value);
         partial void OnWelnerenAuthOfficeLimitChanged();

@@ -258,6 +258,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        public VesselTankBallDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="VesselTankBallDetailsViewModel"/> class.
         /// </summary>

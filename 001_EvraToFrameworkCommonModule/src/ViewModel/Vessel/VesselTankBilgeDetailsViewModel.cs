@@ -250,6 +250,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        public VesselTankBilgeDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="VesselTankBilgeDetailsViewModel"/> class.
         /// </summary>

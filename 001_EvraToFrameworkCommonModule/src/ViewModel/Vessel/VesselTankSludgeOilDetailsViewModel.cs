@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         public bool IsDuplicate { get { return _isDuplicate; } set { Set(() => IsDuplicate, ref _isDuplicate, value); } }
         #endregion
         #region Constructors
+        public VesselTankSludgeOilDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// The base wrapper takes ownership of a fresh entity, so Entity is never null for view
         /// models built here; the partial hooks run once it exists.

@@ -41,7 +41,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         [DataMember]
         public string CntId { get; set; }
         [DataMember]
-        public string Country { get; set; }
+        public CompanyCountry Country { get; set; }
         [DataMember]
         public string Telephone { get; set; }
         [DataMember]

@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         [DataMember]
         public EvraTo.Contracts.Response.Marine.VesselManagement.VesselTypeDimensionGroupDetails VesselTypeDimensionGroup { get; set; }
         [DataMember]
-        public string Vessaccomps { get; set; }
+        public System.Collections.Generic.List<VessaccompDetails> Vessaccomps { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
         [DataMember]

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         [DataMember]
         public string VesShipsureVesrion { get; set; }
         [DataMember]
-        public string Vessel { get; set; }
+        public VesselDetail Vessel { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
     }

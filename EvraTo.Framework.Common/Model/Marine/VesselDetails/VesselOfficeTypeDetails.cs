@@ -5,5 +5,9 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
     [DataContract]
     public class VesselOfficeTypeDetails
     {
+        [DataMember]
+        public string VotDesc { get; set; }
+        [DataMember]
+        public bool? VotPrimary { get; set; }
     }
 }
