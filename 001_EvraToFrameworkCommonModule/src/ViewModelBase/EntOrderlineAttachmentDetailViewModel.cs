@@ -674,6 +674,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         //Command logic methods
 
+        /// <summary>
+        /// A file can be viewed when it has a stored copy, a local path or a web address.
+        /// </summary>
+        public bool CanViewFile()
+        {
+            return !string.IsNullOrWhiteSpace(EttId) || !string.IsNullOrWhiteSpace(FileName) || !string.IsNullOrWhiteSpace(WebAddress);
+        }
+
         public async Task ViewDocument()
         {
             // This check is repeated because the method is public and can be called without going

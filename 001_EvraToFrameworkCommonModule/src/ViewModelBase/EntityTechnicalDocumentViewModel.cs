@@ -264,6 +264,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Only a document saved to the cloud (with an EttId) can be downloaded and viewed.
+        /// </summary>
+        private bool CanViewFile()
+        {
+            return !string.IsNullOrWhiteSpace(EttId);
+        }
+
+        private void ViewFileDownload()
+        {
+            var task = ViewFile();
+        }
+
+        /// <summary>
         /// Downloads the cloud copy by EttId and opens it with the program registered for its file
         /// type.
         /// </summary>

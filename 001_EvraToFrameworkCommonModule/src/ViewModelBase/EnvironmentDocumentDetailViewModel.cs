@@ -72,6 +72,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return !string.IsNullOrWhiteSpace(EttId) || !string.IsNullOrWhiteSpace(FilePath);
         }
 
+        /// <summary>
+        /// Opens the document: a stored copy is downloaded first, a local file opens as it is.
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = ViewDocument();
+        }
+
         private async Task ViewDocument()
         {
             if (CanViewFile())

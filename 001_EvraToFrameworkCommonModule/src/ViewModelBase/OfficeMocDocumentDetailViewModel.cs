@@ -321,6 +321,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the document: a stored copy is downloaded first, a local file opens as it is.
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = ViewDocument();
+        }
+
+        /// <summary>
         /// The cloud copy is preferred. When EttId is set, FilePath is not used even if it is also
         /// filled in.
         /// </summary>

@@ -763,6 +763,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// A file can be viewed when it has a stored copy, a local path or a web address.
+        /// </summary>
+        public bool CanViewFile()
+        {
+            return !string.IsNullOrWhiteSpace(EttId) || !string.IsNullOrWhiteSpace(FileName) || !string.IsNullOrWhiteSpace(WebAddress);
+        }
+
+        /// <summary>
         /// Open file
         /// </summary>
         public async Task ViewDocument()

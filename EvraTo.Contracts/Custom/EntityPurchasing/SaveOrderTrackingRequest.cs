@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public bool RefetchAfterSave { get; set; }
     }

@@ -63,6 +63,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 
 		#region [Functions]  
 
+		/// <summary>
+		/// Hands the chosen format to the caller's print action and closes the dialog.
+		/// </summary>
+		private void Print()
+		{
+			RaisePrintAction();
+			Close();
+		}
+
 		void RaisePrintAction()
         {
             if(PrintAction != null)

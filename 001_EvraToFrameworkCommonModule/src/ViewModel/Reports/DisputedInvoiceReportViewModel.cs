@@ -153,6 +153,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
 
         #region Command Methods
         private bool CanPrint() => SelectedOffice != null;
+        /// <summary>
+        /// Requests the report for the selected office; the result arrives through the report queue.
+        /// </summary>
+        private void Print()
+        {
+            var task = PrintReportAsync();
+        }
+
         public async Task PrintReportAsync()
         {
             AddIsBusy();

@@ -89,6 +89,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         #region Private Methods
 
         /// <summary>
+        /// Requests the order details report for the order the screen was opened with.
+        /// </summary>
+        private void ExportReport()
+        {
+            var task = PrintDetailAsync();
+        }
+
+        /// <summary>
         /// Print Details.
         /// </summary>
         private async Task PrintDetailAsync()

@@ -108,6 +108,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
         }
 
         /// <summary>
+        /// Requests the report for the selected office; the result arrives through the report queue.
+        /// </summary>
+        private void Print()
+        {
+            var task = PrintReportAsync();
+        }
+
+        /// <summary>
         /// Gets the report request from the service.
         /// </summary>
         public async Task PrintReportAsync()

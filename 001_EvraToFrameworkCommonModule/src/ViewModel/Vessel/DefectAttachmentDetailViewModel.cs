@@ -315,6 +315,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             return Entity != null && (!string.IsNullOrWhiteSpace(Entity.EttId) || !string.IsNullOrWhiteSpace(FileName));
         }
 
+        /// <summary>
+        /// Opens the document: a stored copy is downloaded first, a local file opens as it is.
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = ViewDocument();
+        }
+
         public async Task ViewDocument()
         {
             if (CanViewFile())

@@ -6,6 +6,6 @@ namespace EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager
     public class DmFIleLabel
     {
         [DataMember]
-        public string LabelId { get; set; }
+        public int LabelId { get; set; }
     }
 }
