@@ -148,10 +148,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Write-only: it sets the category on Entity and notifies, but has no getter.
+        /// Reads and sets the category on Entity, and notifies.
         /// </summary>
         public EnvironmentDocumentCategory DocumentCategory
         {
+            get { return Entity != null ? Entity.DocumentCategory : default(EnvironmentDocumentCategory); }
             set
             {
                 if (Entity != null)

@@ -83,10 +83,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Setter only; there is no getter to bind against.
+        /// Reads and sets the category on Entity, and notifies.
         /// </summary>
         public MOCDocumentCategory DocumentCategory
         {
+            get { return Entity != null ? Entity.DocumentCategory : default(MOCDocumentCategory); }
             set
             {
                 if (Entity != null)

@@ -328,11 +328,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// Has a setter but no getter, so a binding can write this value but never read it back;
-        /// reading it in code does not compile.
+        /// Reads and sets the supplier rating on Entity.
         /// </summary>
         public EvraTo.DataServices.Shared.Enumerations.Common.SupplierRating SupplierRating
         {
+            get { return Entity != null ? Entity.SupplierRating : default(EvraTo.DataServices.Shared.Enumerations.Common.SupplierRating); }
             set
             {
                 if (Entity != null)

@@ -12,11 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region Properties
         /// <summary>
-        /// Has only a setter, so a binding can write the priority but never read it back from this
-        /// wrapper, and the PropertyChanged it raises has no getter to fetch.
+        /// Reads and sets the warning priority on Entity.
         /// </summary>
         public WarningPriority ComparatorWarningPriority
         {
+            get { return this.Entity != null ? this.Entity.ComparatorWarningPriority : default(WarningPriority); }
             set
             {
                 if (this.Entity != null)

@@ -647,6 +647,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Attachments belong to a saved serial number.
+        /// </summary>
+        private bool CanViewAttachments()
+        {
+            return !string.IsNullOrWhiteSpace(SsnId);
+        }
+
+        /// <summary>
+        /// Keeps the shown attachment count in step with the loaded documents.
+        /// </summary>
+        private void OnDocumentCollectionChanged()
+        {
+            if (_attachments != null)
+            {
+                AttachmentCount = _attachments.Count;
+            }
+        }
+
+        /// <summary>
         /// The dialog gets the live _attachments field, which is null until InitialiseAttachments
         /// has run. It also gets a fresh parameter set with IsFinalSave false.
         /// </summary>

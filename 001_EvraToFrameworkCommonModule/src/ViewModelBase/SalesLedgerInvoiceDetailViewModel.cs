@@ -848,6 +848,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             BeforeReceivedAmountChanging(ref value);
         }
+        partial void BeforeReceivedAmountChanging(ref decimal? value);
+
         partial void OnReceivedAmountChanged();
     }
 }

@@ -123,10 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public SalesInvoiceStatusViewCategory StatusCategory
         {
-         
-            // This property has only a setter, so a binding can write to it but never read it
-            // back. The RaisePropertyChanged call below tells listeners about a value they cannot
-            // fetch through this wrapper.
+            get { return Entity != null ? Entity.StatusCategory : default(SalesInvoiceStatusViewCategory); }
             set
             {
                 if (Entity != null)
