@@ -551,6 +551,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			return false;
 		}
 
+		private void GetSelectedFormGroups()
+		{
+			var task = GetEFormDetailsAsync();
+		}
+
 		private async Task GetEFormDetailsAsync()
 		{
 			// Cancels any earlier load before starting, so overlapping requests cannot both fill

@@ -416,6 +416,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         /// <summary>
+        /// The noted condition can be opened only when the owner handles it.
+        /// </summary>
+        private bool CanNavigateToNotedCondition()
+        {
+            return NavigateToNotedConditionAction != null;
+        }
+
+        /// <summary>
         /// A null action makes the command a no-op rather than an error.
         /// </summary>
         private void NavigateToNotedCondition()

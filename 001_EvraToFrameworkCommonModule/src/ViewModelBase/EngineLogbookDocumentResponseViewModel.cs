@@ -184,6 +184,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Methods
+        private void DownloadLogbookReport()
+        {
+            var task = DownloadLogbookReportAsync();
+        }
+
         /// <summary>
         /// Any earlier download is cancelled first so each row runs one download at a time.
         /// </summary>

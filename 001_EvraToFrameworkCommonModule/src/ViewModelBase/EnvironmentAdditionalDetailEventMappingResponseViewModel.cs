@@ -633,6 +633,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			});
 		}
 
+		/// <summary>
+		/// Counter shared by all rows, so each yes/no row gets its own radio button group.
+		/// </summary>
+		private static int _index;
+
 		public void SetRadioButtonGroupName()
 		{
 			// Each yes/no detail gets its own group name from the counter, so radio buttons of
@@ -650,6 +655,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		{
 			// Opening the mapped events is allowed only when at least one event is mapped.
 			return MappedEventCount != 0;
+		}
+
+		/// <summary>
+		/// Loads the user defined list and its values, so the choices can be shown.
+		/// </summary>
+		private void ViewUserDefinedListDetail()
+		{
+			var task = GetUserDefinedListData();
 		}
 
 		private async Task GetUserDefinedListData()

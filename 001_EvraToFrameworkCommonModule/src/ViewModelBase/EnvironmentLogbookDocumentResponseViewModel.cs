@@ -29,6 +29,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void DownloadLogbookReport()
+        {
+            var task = DownloadLogbookReportAsync();
+        }
+
         /// <summary>
         /// Downloads the report for this row and opens it with the program the shell associates
         /// with the file type.

@@ -376,6 +376,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private bool _isLogbookSelected;
+
+        /// <summary>
+        /// Whether the logbook is ticked for setup; a ticked logbook needs a start date, so the
+        /// start date is re-validated on each change.
+        /// </summary>
+        public bool IsLogbookSelected
+        {
+            get { return _isLogbookSelected; }
+            set
+            {
+                if (Set(() => IsLogbookSelected, ref _isLogbookSelected, value))
+                {
+                    RaisePropertyChanged(() => LogbookStartDate);
+                }
+            }
+        }
+
         /// <summary>
         /// Controls setup in OnInitialised: an activated logbook keeps its stored start date and is
         /// not held to the minimum date rule.

@@ -1009,6 +1009,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The status short code shown for the discharge.
+        /// </summary>
+        public string DischargeStatus
+        {
+            get { return _dischargeStatus; }
+            set
+            {
+                _dischargeStatus = value;
+                RaisePropertyChanged(() => DischargeStatus);
+            }
+        }
+
+        public string DischargeStatusDescription
+        {
+            get { return _dischargeStatusDescription; }
+            set
+            {
+                _dischargeStatusDescription = value;
+                RaisePropertyChanged(() => DischargeStatusDescription);
+            }
+        }
+
         public KPI DischargeStatusColor
         {
             get { return _dischargeStatusColor; }

@@ -86,6 +86,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
+        private System.Collections.Generic.List<string> _errorsList;
+
+        /// <summary>
+        /// The error messages of a batch that did not post, one per line of its description.
+        /// </summary>
+        public System.Collections.Generic.List<string> ErrorsList
+        {
+            get { return _errorsList; }
+            set { Set(() => ErrorsList, ref _errorsList, value); }
+        }
+
+        public ExchangeRevalBatchDetailResponseViewModel(ExchangeRevalBatchDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Wraps an existing batch result. The other constructor it calls receives the same entity
         /// first.

@@ -78,6 +78,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
 
+        void ViewItemHistory()
+        {
+            var task = ViewItemHistoryAsync();
+        }
+
+        /// <summary>
+        /// Only an item that came in on a landing form can open it.
+        /// </summary>
+        bool CanNavigateLandingForm()
+        {
+            return !string.IsNullOrWhiteSpace(LandingFormId);
+        }
+
+        /// <summary>
+        /// Only an item tied to a component (PtrId) can open it.
+        /// </summary>
+        bool CanViewComponent()
+        {
+            return !string.IsNullOrWhiteSpace(PtrId);
+        }
+
+        /// <summary>
+        /// The landing form dialog is titled with the form's reference number.
+        /// </summary>
+        string GetLandingFormTitle()
+        {
+            return LandingFormReferenceNumber;
+        }
+
         /// <summary>
         /// Loads the movement history of this expected item, rebuilds ItemHistory from it and
         /// derives PendingQuantity.

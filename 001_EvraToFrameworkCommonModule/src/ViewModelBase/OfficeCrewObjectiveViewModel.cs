@@ -1083,6 +1083,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
 
         }
+        /// <summary>
+        /// History exists only for a saved objective.
+        /// </summary>
+        private bool CanGetObjectiveHistory()
+        {
+            return !string.IsNullOrWhiteSpace(CojId);
+        }
+
         private void GetObjectiveHistory()
         {
             // Opens the history view for this objective, keyed by CojId and scoped to the vessel.

@@ -406,6 +406,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Validation Rules
         
         /// <summary>
+        /// The delivery date asked for the order; it is required before the order is raised.
+        /// </summary>
+        public DateTime? DeliveryDate
+        {
+            get { return _deliveryDate; }
+            set
+            {
+                _deliveryDate = value;
+                RaisePropertyChanged(() => DeliveryDate);
+            }
+        }
+
+        /// <summary>
         /// Registers one rule per property name. Each rule returns an error message, or null when
         /// the value is acceptable. Rules read the current property values each time they run, so a
         /// rule sees whatever the view model holds at that moment, not what it held at
