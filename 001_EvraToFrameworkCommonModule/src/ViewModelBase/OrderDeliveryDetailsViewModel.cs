@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderDeliveryDetailsViewModel: BaseEntityWrapper<OrderDeliveryDetails>
     {
+        public OrderDeliveryDetailsViewModel(OrderDeliveryDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Declared but not read or written anywhere in this class.
         /// </summary>

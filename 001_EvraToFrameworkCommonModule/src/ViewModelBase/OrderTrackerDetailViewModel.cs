@@ -23,6 +23,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderTrackerDetailViewModel : BaseEntityWrapper<OrderTrackerDetail>
     {
+        public OrderTrackerDetailViewModel(OrderTrackerDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public OrderTrackerDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new OrderTrackerDetail(), context, true, true, true)
+        {
+        }
+
         /// <summary>
         /// The setter writes to the record first and only then calls AddConditionalIsDirty, so any
         /// logic run while marking the record changed already sees the new value.

@@ -681,6 +681,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public ScheduleTaskHSERiskViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new ScheduleTaskHSERisk(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public string PstId
         {
             get { return Entity == null ? default(string) : Entity.PstId; }

@@ -1,6 +1,7 @@
 using System.Linq;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Extensions;
 using Microsoft.Practices.ObjectBuilder2;
 using System.Linq.Expressions;
 

@@ -272,6 +272,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             RaiseCommandChanges();
         }
 
+        /// <summary>
+        /// Attachments belong to a saved order line.
+        /// </summary>
+        private bool CanViewAttachments()
+        {
+            return !string.IsNullOrWhiteSpace(RodId);
+        }
+
         private void ViewAttachments()
         {
             ViewDocumentsParameters param = new ViewDocumentsParameters(NavigationContext)

@@ -567,6 +567,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
             }
         }
 
+        private bool _isCommentsReadOnly = true;
+
+        /// <summary>
+        /// The comment fields open only while a stock adjustment is entered.
+        /// </summary>
+        public bool IsCommentsReadOnly
+        {
+            get { return _isCommentsReadOnly; }
+            set
+            {
+                _isCommentsReadOnly = value;
+                RaisePropertyChanged(() => IsCommentsReadOnly);
+            }
+        }
+
+        public string PartConditionid
+        {
+            get { return Entity == null ? default(string) : Entity.PartConditionid; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PartConditionid, value))
+                    {
+                        Entity.PartConditionid = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PartConditionid);
+                    RaisePropertyChanged(() => ConditionName);
+                }
+            }
+        }
+
         public bool IsCommentsRequired
         {
             get { return _isCommentsRequired; }

@@ -26,6 +26,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
         private decimal? _otherConsumption;
         private List<PortEventAttributeData> _otherConsumptionList;
         private EventVerificationDetailsResponseViewModel _verificationDetails;
+
+        /// <summary>
+        /// Wraps a loaded sea passage activity; the fuel columns are shared with the owning list.
+        /// </summary>
+        public SeaPassageReportDetailsViewModel(Contracts.Custom.VoyageReporting.SeaPassageReportDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, SpecialisedObservableCollection<BunkeringFuelAdditionalColumn> columns)
+            : base(entity, context, false, true, true)
+        {
+            _columns = columns;
+            OnInitialised();
+        }
         public DateTime? Date
         {
             get => Entity != null ? Entity.Date : default;

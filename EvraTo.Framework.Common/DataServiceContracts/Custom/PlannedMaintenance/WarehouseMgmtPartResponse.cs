@@ -25,5 +25,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         public int? TotalAllocatedQty { get; set; }
         [DataMember]
         public bool? VivCritical { get; set; }
+        [DataMember]
+        public string PartConditionid { get; set; }
     }
 }
