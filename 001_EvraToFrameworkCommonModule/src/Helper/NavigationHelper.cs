@@ -17,6 +17,13 @@ namespace EvraTo.Framework.Common.Module.Helper
 {
     public static partial class NavigationHelper
     {
+        private static IViewModelService _vmService;
+
+        /// <summary>
+        /// The view model services, taken from the container on first use.
+        /// </summary>
+        private static IViewModelService VMService => _vmService ?? (_vmService = CommonServiceLocator.ServiceLocator.Current.GetInstance<IViewModelService>());
+
         /// <summary>
         /// Opens the working-list picker and polls every 300 ms until OnApplyType runs. If the
         /// callback never runs, this never completes.

@@ -29,6 +29,36 @@ namespace EvraTo.Framework.Common.Module.Helper
         public static readonly DependencyProperty DisposeCefsharpBrowserOnUnloadProperty = DependencyProperty.RegisterAttached(
             "DisposeCefsharpBrowserOnUnload", typeof(bool), typeof(UIHelper), new PropertyMetadata(false, OnDisposeCef̣sharpBrowserOnUnload));
 
+        public static IControlInstanceProvider GetBindControlInstanceProvider(DependencyObject element)
+        {
+            return (IControlInstanceProvider)element.GetValue(BindControlInstanceProviderProperty);
+        }
+
+        public static void SetBindControlInstanceProvider(DependencyObject element, IControlInstanceProvider value)
+        {
+            element.SetValue(BindControlInstanceProviderProperty, value);
+        }
+
+        public static bool GetDisposeCefsharpBrowserOnUnload(DependencyObject element)
+        {
+            return (bool)element.GetValue(DisposeCefsharpBrowserOnUnloadProperty);
+        }
+
+        public static void SetDisposeCefsharpBrowserOnUnload(DependencyObject element, bool value)
+        {
+            element.SetValue(DisposeCefsharpBrowserOnUnloadProperty, value);
+        }
+
+        public static IConvertibleCollection GetSelectedItemsSource(DependencyObject element)
+        {
+            return (IConvertibleCollection)element.GetValue(SelectedItemsSourceProperty);
+        }
+
+        public static void SetSelectedItemsSource(DependencyObject element, IConvertibleCollection value)
+        {
+            element.SetValue(SelectedItemsSourceProperty, value);
+        }
+
         /// <summary>
         /// Only a ControlInstanceProvider receives the instance; other IControlInstanceProvider
         /// implementations are ignored.

@@ -16,13 +16,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
     public class DocManLinkedJobDetailCollection : SpecialisedObservableCollection<DocManLinkedJobDetailResponseViewModel>, IDocManLinkedModuleDetailList
     {
         /// <summary>
-        /// Stays empty because no constructor here sets it; the service is called with this value.
+        /// The document folder whose links are listed; the service is called with this value.
         /// </summary>
         private string _dmfId = string.Empty;
 
         private bool _isInitialized = false;
 
         public bool IsInitialized => _isInitialized;
+
+        public DocManLinkedJobDetailCollection(INavigationContext navigationContext, string dmfId) : base(navigationContext)
+        {
+            _dmfId = dmfId;
+        }
 
         public async Task LoadListing()
         {
