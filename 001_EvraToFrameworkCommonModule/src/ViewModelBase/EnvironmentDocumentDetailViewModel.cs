@@ -72,6 +72,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return !string.IsNullOrWhiteSpace(EttId) || !string.IsNullOrWhiteSpace(FilePath);
         }
 
+        /// <summary>
+        /// Opens the document: a stored copy is downloaded first, a local file opens as it is.
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = ViewDocument();
+        }
+
         private async Task ViewDocument()
         {
             if (CanViewFile())
@@ -140,10 +148,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Write-only: it sets the category on Entity and notifies, but has no getter.
+        /// Reads and sets the category on Entity, and notifies.
         /// </summary>
         public EnvironmentDocumentCategory DocumentCategory
         {
+            get { return Entity != null ? Entity.DocumentCategory : default(EnvironmentDocumentCategory); }
             set
             {
                 if (Entity != null)

@@ -83,10 +83,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
-        /// Setter only; there is no getter to bind against.
+        /// Reads and sets the category on Entity, and notifies.
         /// </summary>
         public MOCDocumentCategory DocumentCategory
         {
+            get { return Entity != null ? Entity.DocumentCategory : default(MOCDocumentCategory); }
             set
             {
                 if (Entity != null)
@@ -318,6 +319,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool CanViewFile()
         {
             return !string.IsNullOrWhiteSpace(EttId) || !string.IsNullOrWhiteSpace(FilePath);
+        }
+
+        /// <summary>
+        /// Opens the document: a stored copy is downloaded first, a local file opens as it is.
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = ViewDocument();
         }
 
         /// <summary>

@@ -73,6 +73,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnGuidanceDocumentsMappingSaved.
         /// </summary>
-        public object OnGuidanceDocumentsMappingSaved { get; set; }
+        public System.Action<bool> OnGuidanceDocumentsMappingSaved { get; set; }
     }
 }

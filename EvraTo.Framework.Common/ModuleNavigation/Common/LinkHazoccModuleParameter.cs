@@ -33,12 +33,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets HazoccIds.
         /// </summary>
-        public object HazoccIds { get; set; }
+        public System.Collections.Generic.List<string> HazoccIds { get; set; }
 
         /// <summary>
         /// Gets or sets IsFinalDelete.
         /// </summary>
-        public object IsFinalDelete { get; set; }
+        public bool IsFinalDelete { get; set; }
 
         /// <summary>
         /// Gets or sets IsFinalSave.
@@ -48,12 +48,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnHazoccMappingSaved.
         /// </summary>
-        public object OnHazoccMappingSaved { get; set; }
+        public System.Action<bool> OnHazoccMappingSaved { get; set; }
 
         /// <summary>
         /// Gets or sets OnHazoccsSelected.
         /// </summary>
-        public object OnHazoccsSelected { get; set; }
+        public System.Action<object> OnHazoccsSelected { get; set; }
 
         /// <summary>
         /// Gets or sets ShowActionTitle.

@@ -93,6 +93,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IPR_PC_PORT_SERVICE_SCHEDULE = 29,
             DefectManager = 33,
             EFormHistory = 34,
+            [EnumValueData(Name = "HAZARDOUSOCCURRENCE", KeyValue = "HAZARDOUSOCCURRENCE")]
+            HAZARDOUSOCCURRENCE = 33,
+            [EnumValueData(Name = "SEAPASSAGEBREAK", KeyValue = "SEAPASSAGEBREAK")]
+            SEAPASSAGEBREAK = 34,
         }
 
 

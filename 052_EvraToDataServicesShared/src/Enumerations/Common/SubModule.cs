@@ -246,5 +246,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         sections,
         MarineInventoryLandingForm,
         Charter_Cruise,
+        EntityRequisition,
     }
 }

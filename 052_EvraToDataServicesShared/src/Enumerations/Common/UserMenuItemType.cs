@@ -556,5 +556,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Sparegroup,
         EnvironmentalManagement,
         Certificates,
+        OrderItem,
     }
 }

@@ -858,5 +858,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         VesselInventoryLandingForm = 556,
         InspectionRating = 557,
         SupportingDocument = 558,
+        Technical,
     }
 }

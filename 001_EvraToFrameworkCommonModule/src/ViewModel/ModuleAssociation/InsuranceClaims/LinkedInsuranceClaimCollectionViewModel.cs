@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
         }
 
         public LinkedInsuranceClaimCollectionViewModel()
-        : base(NavigationContext.DesignContext())
+        : base(Services.Default.NavigationContext.DesignContext())
         {
         }
 
@@ -143,6 +143,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceCl
             _request.ClaimIds = Items != null ? Items.Select(x => x.ClaimId).ToList() : new System.Collections.Generic.List<string>();
             _request.OnInsuranceClaimMappingSaved = RefreshInsuranceClaimsList;
             VMService.ModuleNavigationService.Common.NavigateToLinkInsuranceClaimDialogView(NavigationContext, _request);
+        }
+
+        private bool CanUnmapInsuranceClaim(LinkedInsuranceClaimsResponseViewModel item)
+        {
+            return item != null;
         }
 
         private void UnmapInsuranceClaim(LinkedInsuranceClaimsResponseViewModel item)
