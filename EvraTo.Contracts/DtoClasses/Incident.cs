@@ -251,11 +251,11 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public DateTime UpdatedOn { get; set; }
         [DataMember]
-        public string UserDetail { get; set; }
+        public IncidentTypes.UserDetail UserDetail { get; set; }
         [DataMember]
-        public string UserDetail1 { get; set; }
+        public IncidentTypes.UserDetail1 UserDetail1 { get; set; }
         [DataMember]
-        public Vessel Vessel { get; set; }
+        public IncidentTypes.Vessel Vessel { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

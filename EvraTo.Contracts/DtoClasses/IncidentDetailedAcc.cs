@@ -61,7 +61,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ImrId { get; set; }
         [DataMember]
-        public string IncManDetAccReports { get; set; }
+        public IncidentDetailedAccTypes.IncManDetAccReports IncManDetAccReports { get; set; }
         [DataMember]
         public string IncManDetAccReportsCrwId { get; set; }
         [DataMember]
@@ -163,7 +163,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string Ventilation { get; set; }
         [DataMember]
-        public Vessel Vessel { get; set; }
+        public IncidentDetailedAccTypes.Vessel Vessel { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

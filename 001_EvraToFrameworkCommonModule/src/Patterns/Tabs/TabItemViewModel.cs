@@ -142,6 +142,27 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether the user may close it and whether its content is kept while
+        /// another tab is shown; it never changes on dirty.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool allowClose, bool cacheContent = false, bool isSelected = false)
+            : this(navigationContext, title, false, isSelected)
+        {
+            AllowClose = allowClose;
+            CacheContent = cacheContent;
+        }
+
+        /// <summary>
+        /// Whether the tab may be closed by the user.
+        /// </summary>
+        public bool AllowClose { get; }
+
+        /// <summary>
+        /// Whether the tab's content is kept while another tab is shown.
+        /// </summary>
+        public bool CacheContent { get; }
+
+        /// <summary>
         /// Design-time constructor; it uses a design context and never subscribes to
         /// IsDirtyChanged.
         /// </summary>

@@ -77,6 +77,70 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 }
             }
         }
+        public string CoyId
+        {
+            get { return Entity?.CoyId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CoyId);
+                }
+            }
+        }
+        public string FK_MatchId
+        {
+            get { return Entity?.FK_MatchId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.FK_MatchId, value))
+                    {
+                        Entity.FK_MatchId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FK_MatchId);
+                }
+            }
+        }
+        public string ModuleId
+        {
+            get { return Entity?.ModuleId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ModuleId, value))
+                    {
+                        Entity.ModuleId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ModuleId);
+                }
+            }
+        }
+        public string LPD_Remark
+        {
+            get { return Entity?.LPD_Remark; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LPD_Remark, value))
+                    {
+                        Entity.LPD_Remark = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LPD_Remark);
+                }
+            }
+        }
         #endregion
 
         #region Command Defines
@@ -168,6 +232,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
             base.RaiseCommandChanges();
         }
 
+
+        /// <summary>
+        /// Expands the row passed in to show its records; a null argument is ignored.
+        /// </summary>
+        private void ShowLockInProcessDataList(FNLockInProcessDetailsResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// Collapses the row passed in; a null argument is ignored.
+        /// </summary>
+        private void HideLockInProcessDataList(FNLockInProcessDetailsResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = false;
+            }
+        }
 
         /// <summary>
         /// Select-all turns on only when every child is ticked; an empty or missing list always

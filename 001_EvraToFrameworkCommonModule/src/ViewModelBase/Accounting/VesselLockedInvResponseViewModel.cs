@@ -64,6 +64,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
         }
 
         /// <summary>
+        /// Expands the company row passed in to show its locked invoices; a null argument is ignored.
+        /// </summary>
+        private void ShowCoyLockedInvList(VesselLockedInvResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// Collapses the company row passed in; a null argument is ignored.
+        /// </summary>
+        private void HideCoyLockedInvList(VesselLockedInvResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = false;
+            }
+        }
+
+        /// <summary>
         /// Select-all is true only when every invoice is selected; an empty list leaves it false.
         /// </summary>
         private void SetAllInvoiceSelectedOnSingleInvoiceSelection()
