@@ -1017,6 +1017,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a loaded invoice; the callback is kept for the row's selection changes.
+        /// </summary>
+        public InvoiceForApprovalViewModel(InvoiceForApproval entity, INavigationContext context, Action onSelectionChanged)
+            : base(entity, context, false, true, true)
+        {
+            _onSelectionChanged = onSelectionChanged;
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Writes the selection flag straight into the backing field instead of going through the
         /// IsSelected property, so the entity is not touched, AddConditionalIsDirty is not called
         /// and _onSelectionChanged is not invoked here. The change notification is still raised so

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalSystem
     public class CrewObjectiveReviewCollection : BaseEntityCollection<CrewObjectiveReviewViewModel>
     {
         private Action RaiseExternalChanges;
-        public CrewObjectiveReviewCollection() : base(NavigationContext.DesignContext())
+        public CrewObjectiveReviewCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             // Sample row exists only for the designer; at run time the collection starts empty and
             // is filled by the caller.

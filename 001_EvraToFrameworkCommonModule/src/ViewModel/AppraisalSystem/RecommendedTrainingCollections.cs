@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalSystem
         private DateTime _signedOffDate;
         private string _afmId;
 
-        public RecommendedTrainingCollections() : base(NavigationContext.DesignContext())
+        public RecommendedTrainingCollections() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -19,6 +19,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             this._dmcId = dmcId;
         }
 
+        /// <summary>
+        /// Opens the cloud document of a document manager row; a file in a controlled folder
+        /// follows the published version rules.
+        /// </summary>
+        public CloudDocumentFileOpener(INavigationContext context, string ettId, string dmcId, bool isControlledFolder) : base(context, (string)null)
+        {
+            this._ettId = ettId;
+            this._dmcId = dmcId;
+            this._isControlledFolder = isControlledFolder;
+        }
+
         protected override LogFileDownloadRequest GetLogFileDownloadRequest()
         {
             // A blank or whitespace cloud id falls back to the base request, so the download is

@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         //Note: for design
-        public CommonEPermitRoleMappingCollection() : base(NavigationContext.DesignContext())
+        public CommonEPermitRoleMappingCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

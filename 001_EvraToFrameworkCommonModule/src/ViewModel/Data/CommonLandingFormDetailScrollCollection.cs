@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Initializes a new instance of the <see cref="CommonLandingFormDetailScrollCollection"/> class.
         /// </summary>
-        public CommonLandingFormDetailScrollCollection() : base(NavigationContext.DesignContext(), false)
+        public CommonLandingFormDetailScrollCollection() : base(Services.Default.NavigationContext.DesignContext(), false)
         {
         }
 

@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Initializes a new instance of the <see cref="CommonMOCCheckListEditableCollection"/> class.
         /// </summary>
-        public CommonMOCCheckListEditableCollection() : base(NavigationContext.DesignContext())
+        public CommonMOCCheckListEditableCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (this.IsInDesignMode)
             {

@@ -318,6 +318,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             #endregion
         }
         /// <summary>
+        /// Logs the download without waiting for the reply.
+        /// </summary>
+        private void LogFileDownload()
+        {
+            var task = LogFileDownloadAsync();
+        }
+
+        /// <summary>
+        /// The name the downloaded file is saved under, in place of the stored one.
+        /// </summary>
+        public void SetCustomFileName(string fileName)
+        {
+            _fileName = fileName;
+        }
+
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
+        /// <summary>
         /// Log the file download, if required.
         /// </summary>
         protected async Task LogFileDownloadAsync()

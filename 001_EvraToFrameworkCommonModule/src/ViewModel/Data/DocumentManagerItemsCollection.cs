@@ -779,7 +779,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                     DMId = _searchRequest.FolderId,
                     ParentId = ID,
                     ShowTemplates = true,
-                    FileTypes = new List<string> { EnumsHelper.GetKeyValue(FileType.WORDX) }
+                    FileTypes = new List<string> { EnumsHelper.GetKeyValue(Enumerations.FileType.WORDX) }
                 };
 
                 VMService.ModuleNavigationService.DocumentManager.NavigateAddFileDialogView(NavigationContext, param);
@@ -922,6 +922,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 ViewFile();
             }
+        }
+
+        /// <summary>
+        /// Opens the selected file in the viewer under its folder name.
+        /// </summary>
+        private void ViewFile()
+        {
+            CloseManageMenuButton();
+
+            var selectedItem = this.FirstOrDefault(i => i.IsSelected && i.IsFile);
+            if (selectedItem != null)
+            {
+                var documentFileOpener = new CloudDocumentFileOpener(NavigationContext, selectedItem.EttId, selectedItem.DmcId, selectedItem.IsControlledFolder);
+                documentFileOpener.DmfId = selectedItem.DmfId;
+                documentFileOpener.SetCustomFileName(selectedItem.FolderFileName);
+                documentFileOpener.SelectedFileType = selectedItem.FileType;
+                Task viewFile = documentFileOpener.ViewDocumentManagerFileAsync(true);
+            }
+        }
+
+        /// <summary>
+        /// Closes the manage drop-down once one of its actions is chosen.
+        /// </summary>
+        private void CloseManageMenuButton()
+        {
+            _isManageMenuButtonOpen = false;
+            RaisePropertyChanged(() => IsManageMenuButtonOpen);
         }
 
         private bool IsSingleItemSelected()

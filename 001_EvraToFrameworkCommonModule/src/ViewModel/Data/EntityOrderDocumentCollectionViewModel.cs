@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Initializes a new instance of the <see cref="EntityOrderDocumentCollectionViewModel" /> class.
         /// </summary>
-        public EntityOrderDocumentCollectionViewModel() : base(NavigationContext.DesignContext())
+        public EntityOrderDocumentCollectionViewModel() : base(Services.Default.NavigationContext.DesignContext())
         {
         }
 

@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// Design-mode sample rows exist only for the designer. At run time the collection starts
         /// empty and the totals stay zero until ranks are added.
         /// </summary>
-        public GenericStaffEditableCollection() : base(NavigationContext.DesignContext())
+        public GenericStaffEditableCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -19,6 +20,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private string _fileName;
         private List<DocumentDownloaderDetail> _downloadItems;
         #endregion
+
+        /// <summary>
+        /// The batch is treated as controlled when any of its files is.
+        /// </summary>
+        public MultipleDocumentFileDownloader(INavigationContext context, List<DocumentDownloaderDetail> downloadItems, bool isOffline)
+            : base(context, null, null, isOffline)
+        {
+            _downloadItems = downloadItems;
+        }
 
         #region Voids
         /// <summary>

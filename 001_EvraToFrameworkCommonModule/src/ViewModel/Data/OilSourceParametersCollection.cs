@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Parameterless constructor for the designer. It uses the design navigation context.
         /// </summary>
-        public OilSourceParametersCollection() : base(NavigationContext.DesignContext())
+        public OilSourceParametersCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             int currentParamValue = 20,
                 currentParamValue1 = 30;

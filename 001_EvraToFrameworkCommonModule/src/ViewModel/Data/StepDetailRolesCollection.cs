@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// Design-time constructor only.
         /// </summary>
         public StepDetailRolesCollection()
-            : base(NavigationContext.DesignContext())
+            : base(Services.Default.NavigationContext.DesignContext())
         {
         }
 

@@ -349,6 +349,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
+        private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
+        {
+            CleanupProgess();
+        }
+
         private void CleanupProgess()
         {
             // The continuation after an await may resume off the UI thread. Clearing the bound

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
         #region Constructor
 
         public CommonWorkHistoryScrollCollectionViewModel()
-            : base(NavigationContext.DesignContext(), false)
+            : base(Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

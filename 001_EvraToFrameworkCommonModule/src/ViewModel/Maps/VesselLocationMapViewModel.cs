@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.Map;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 
@@ -40,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
         private bool _isDetailBusy;
         private string _vesselId;
         private bool _isPlottingEnabled;
-        private EvraTo.Framework.Common.Module.ViewModelBase.VoyageReportingViewModel _voyageReportingDetail;
+        private EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageReportingViewModel _voyageReportingDetail;
         private VesselHeaderDetailViewModel _vesselHeaderDetail;
         private ExpanderHeaderViewModel _keysExpanderHeader;
         private EvraTo.Framework.Common.Module.ViewModelBase.CoordinateDetailResponseViewModel _nearestCoordinate;
@@ -151,7 +152,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
             set { Set(() => IsPlottingEnabled, ref _isPlottingEnabled, value); }
         }
 
-        public VoyageReportingViewModel VoyageReportingDetail
+        public EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageReportingViewModel VoyageReportingDetail
         {
             get { return _voyageReportingDetail; }
             set { Set(() => VoyageReportingDetail, ref _voyageReportingDetail, value); }
@@ -393,6 +394,59 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
         {
             value = Math.Abs(value);
             return Math.Round((value - ExtractDegrees(value)) * 60, 1);
+        }
+
+        /// <summary>
+        /// Whole degrees of a decimal coordinate, truncated toward zero.
+        /// </summary>
+        private int ExtractDegrees(double value)
+        {
+            return (int)Math.Truncate(value);
+        }
+
+        /// <summary>
+        /// A typed position can be checked once degrees are entered for both latitude and
+        /// longitude.
+        /// </summary>
+        private bool CanCheckVesselLocation()
+        {
+            return VesselPosition != null && VesselPosition.LatitudeDeg.HasValue && VesselPosition.LongitudeDeg.HasValue;
+        }
+
+        /// <summary>
+        /// While plotting, the vessel follows the mouse so the user sees where a click will place
+        /// it; the radar and the coastline lookup wait for the click.
+        /// </summary>
+        private void MapMouseMoveEventHandler(Object obj)
+        {
+            var args = obj as MapMouseRoutedEventArgs;
+            if (IsPlottingEnabled && args != null && VesselPosition != null)
+            {
+                VesselPosition.SetUpIndividualLatLongProperties(new CoordinateDetailResponse()
+                {
+                    Latitude = args.Location.Latitude,
+                    Longitude = args.Location.Longitude
+                });
+                VesselPosition.SetLatLongFromIndividualProperties();
+                IsVesselVisible = true;
+            }
+        }
+
+        /// <summary>
+        /// Switches plotting on; the next click on the map places the vessel.
+        /// </summary>
+        private void ExecuteLocateOnMap()
+        {
+            IsPlottingEnabled = true;
+        }
+
+        /// <summary>
+        /// The position is typed into the fields and checked with the check command, so plotting
+        /// is off.
+        /// </summary>
+        private void ExecuteManualLocation()
+        {
+            IsPlottingEnabled = false;
         }
 
         private void ExecuteLocationAction(LocationActionEnum? enumValue)
@@ -653,11 +707,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Maps
 
             if (response != null)
             {
-                VoyageReportingDetail = new VoyageReportingViewModel(response, NavigationContext, _vesselId);
+                VoyageReportingDetail = new EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageReportingViewModel(response, NavigationContext, _vesselId);
             }
             else
             {
-                VoyageReportingDetail = new VoyageReportingViewModel(NavigationContext);
+                VoyageReportingDetail = new EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VoyageReportingViewModel(NavigationContext);
             }
         }
 

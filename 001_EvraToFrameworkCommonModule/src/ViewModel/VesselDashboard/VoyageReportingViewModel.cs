@@ -2778,6 +2778,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
             this.OnCreated();
             this.OnInitialised();
         }
+
+        public VoyageReportingViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a loaded voyage report of the given vessel; the vessel id is what the agent
+        /// lookup sends.
+        /// </summary>
+        public VoyageReportingViewModel(VoyageReporting entity, INavigationContext context, string vesselId)
+            : base(entity, context, false, true, true)
+        {
+            _vesselId = vesselId;
+            this.OnCreated();
+            this.OnInitialised();
+        }
         #endregion
         #region Protected(initialise and handle property changed)
         private void OnInitialised()

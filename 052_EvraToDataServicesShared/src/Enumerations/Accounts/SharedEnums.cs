@@ -991,6 +991,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         WIPReversal = 389,
         WireTransferJournal = 390,
         WorkOnboard = 391,
+        NonPOCostAccrualJournal = 392,
+        BunkerFuelCostAccrualJournal = 393,
     }
     /// <summary>
     /// Single-letter codes for the two ledgers; any new ledger needs a letter not already used

@@ -44,6 +44,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
         private string _vesselEntityName;
         private List<VesselManagementDetailEntity> _vesManagementDetailsList;
 
+        /// <summary>
+        /// Keeps the grid the attached property was set on.
+        /// </summary>
+        public static void OnDataGridChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            _dataGrid = obj as VGridView;
+        }
+
         public static VGridView GetDataGrid(DependencyObject element)
         {
             return (VGridView)element.GetValue(VGridViewProperty);

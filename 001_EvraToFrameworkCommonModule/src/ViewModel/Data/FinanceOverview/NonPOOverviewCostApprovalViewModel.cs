@@ -31,6 +31,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
         private CrewAllotmentBankDetailsViewModel _beneficaiaryDetails;
         private RelayCommand<string> _getBeneficiaryDetailCommand;
 
+        /// <summary>
+        /// Wraps a loaded non-PO invoice; the supplier, matched invoice and dispute callouts load
+        /// their details when opened.
+        /// </summary>
+        public NonPOOverviewCostApprovalViewModel(InvoiceForApproval entity, EvraTo.Framework.Common.Services.INavigationContext context, Action onSelectionChanged,
+            List<EvraTo.DataServices.ShipSure.DAL.EntityClasses.VesselManagementDetailEntity> vesManagementDetailsList, bool isForEntity = false)
+            : base(entity, context, onSelectionChanged)
+        {
+            _isForEntity = isForEntity;
+            SupplierDetail = new CalloutViewModel<string, EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails>(context, GetSupplierDetails);
+            MatchedInvoiceDetail = new CalloutViewModel<InvoiceForApprovalViewModel, List<AccountsPayableInvoiceViewModel>>(context, GetMatchedInvoiceDetails);
+            DisputeDetail = new CalloutViewModel<InvoiceApprovalStatus, InvoiceAuditLogDetailViewModel>(context, GetDisputeDetails);
+            InitializeInvoice(vesManagementDetailsList);
+        }
+
+        public CalloutViewModel<string, EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails> SupplierDetail { get; private set; }
+
+        public CalloutViewModel<InvoiceForApprovalViewModel, List<AccountsPayableInvoiceViewModel>> MatchedInvoiceDetail { get; private set; }
+
+        public CalloutViewModel<InvoiceApprovalStatus, InvoiceAuditLogDetailViewModel> DisputeDetail { get; private set; }
+
+        private Task<EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails> GetSupplierDetails(string supplierId, CancellationToken token)
+        {
+            return VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(supplierId, token);
+        }
+
         public bool IsInvoiceCreatedInInvoiceApproval
         {
             get

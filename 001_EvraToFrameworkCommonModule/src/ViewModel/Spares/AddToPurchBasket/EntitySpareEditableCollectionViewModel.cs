@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares.AddToPurchBasket
         /// Parameterless constructor for the designer; it always uses a design navigation context
         /// and only adds sample rows in design mode.
         /// </summary>
-        public EntitySpareEditableCollectionViewModel() : base(NavigationContext.DesignContext())
+        public EntitySpareEditableCollectionViewModel() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
