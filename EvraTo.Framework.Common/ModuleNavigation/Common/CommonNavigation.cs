@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
             Navigate(nameof(CrewingHOBGroupVesselLookupViewNavigate), navigationContext, value, callback);
         }
@@ -184,13 +184,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        public void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
             Navigate(nameof(NavigateAccountLibraryCodeLookup), navigationContext, callback);
         }
 
         /// <inheritdoc />
-        public void NavigateAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        public void NavigateAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
             Navigate(nameof(NavigateAccountingCompanyLookup), navigationContext, callback);
         }
@@ -274,13 +274,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateAllPostingAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        public void NavigateAllPostingAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
             Navigate(nameof(NavigateAllPostingAccountCodeLookup), navigationContext, callback);
         }
 
         /// <inheritdoc />
-        public void NavigateAlphanumericTaxCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        public void NavigateAlphanumericTaxCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
             Navigate(nameof(NavigateAlphanumericTaxCodeLookup), navigationContext, callback);
         }
@@ -304,13 +304,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Delegate callback)
+        public void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Action<object> callback)
         {
             Navigate(nameof(NavigateCategoryLookupView), navigationContext, flag, number, callback);
         }
 
         /// <inheritdoc />
-        public void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback)
+        public void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Action<object> callback)
         {
             Navigate(nameof(NavigateChartDetailAccountLookup), navigationContext, value, text, callback);
         }
@@ -424,7 +424,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Delegate callback)
+        public void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object> callback)
         {
             Navigate(nameof(NavigateCrewExpenseAllVesselLookup), navigationContext, flag, callback);
         }
@@ -718,7 +718,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
             Navigate(nameof(NavigateMarineRankLookupView), navigationContext, value, callback);
         }
@@ -784,19 +784,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
+        public void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
             Navigate(nameof(NavigatePFVoyageLookup), navigationContext, callback, text, value, flag, navigationContext2);
         }
 
         /// <inheritdoc />
-        public void NavigateParentAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        public void NavigateParentAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
             Navigate(nameof(NavigateParentAccountingCompanyLookup), navigationContext, callback);
         }
 
         /// <inheritdoc />
-        public void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Delegate callback)
+        public void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Action<object> callback)
         {
             Navigate(nameof(NavigatePayrollClientVesselLookupView), navigationContext, text, flag, callback);
         }
@@ -808,7 +808,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
             Navigate(nameof(NavigateRankLookupView), navigationContext, value, callback);
         }
@@ -856,7 +856,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
             Navigate(nameof(NavigateSiteLookupView), navigationContext, text, callback);
         }
@@ -874,7 +874,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateTOMSystemAreaLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        public void NavigateTOMSystemAreaLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
             Navigate(nameof(NavigateTOMSystemAreaLookupView), navigationContext, callback);
         }
@@ -1120,7 +1120,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
             Navigate(nameof(NavigateToInsuranceClaimLookup), navigationContext, text, callback);
         }
@@ -1240,7 +1240,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
             Navigate(nameof(NavigateToPayrollVesselLookupView), navigationContext, value, callback);
         }
@@ -1306,7 +1306,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
             Navigate(nameof(NavigateToVesselLookupForInsuranceView), navigationContext, value, callback);
         }
@@ -1330,7 +1330,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
+        public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
             Navigate(nameof(NavigateTypeLookupView), navigationContext, value, callback);
         }
@@ -1348,7 +1348,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselCompaniesLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
+        public void NavigateVesselCompaniesLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
             Navigate(nameof(NavigateVesselCompaniesLookup), navigationContext, callback);
         }
@@ -1396,7 +1396,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
             Navigate(nameof(NavigateVesselServiceLookupView), navigationContext, text, callback);
         }
@@ -1432,7 +1432,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
+        public void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
             Navigate(nameof(NavigateVoyageLookup), navigationContext, callback, text, value, flag, flag2, flag3, navigationContext2);
         }

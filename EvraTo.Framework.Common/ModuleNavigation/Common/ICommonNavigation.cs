@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CrewingHOBGroupVesselLookupViewNavigate stands for.
         /// </summary>
-        void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view CrewingUserVesselLookupViewNavigate stands for.
@@ -148,12 +148,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAccountLibraryCodeLookup stands for.
         /// </summary>
-        void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+        void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateAccountingCompanyLookup stands for.
         /// </summary>
-        void NavigateAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+        void NavigateAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateAddAttachments stands for.
@@ -223,12 +223,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateAllPostingAccountCodeLookup stands for.
         /// </summary>
-        void NavigateAllPostingAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+        void NavigateAllPostingAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateAlphanumericTaxCodeLookup stands for.
         /// </summary>
-        void NavigateAlphanumericTaxCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+        void NavigateAlphanumericTaxCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateAuthorisationOrderTrackDialog stands for.
@@ -248,12 +248,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCategoryLookupView stands for.
         /// </summary>
-        void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Delegate callback);
+        void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateChartDetailAccountLookup stands for.
         /// </summary>
-        void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback);
+        void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateClientMappingDialog stands for.
@@ -348,7 +348,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateCrewExpenseAllVesselLookup stands for.
         /// </summary>
-        void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Delegate callback);
+        void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateCrewLookupView stands for.
@@ -593,7 +593,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateMarineRankLookupView stands for.
         /// </summary>
-        void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateMarineRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateMexpHrsView stands for.
@@ -648,17 +648,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigatePFVoyageLookup stands for.
         /// </summary>
-        void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
+        void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
 
         /// <summary>
         /// Opens the view NavigateParentAccountingCompanyLookup stands for.
         /// </summary>
-        void NavigateParentAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+        void NavigateParentAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigatePayrollClientVesselLookupView stands for.
         /// </summary>
-        void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Delegate callback);
+        void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigatePreviewDocument stands for.
@@ -668,7 +668,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateRankLookupView stands for.
         /// </summary>
-        void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateRelatedAccountingCompanyLookup stands for.
@@ -708,7 +708,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateSiteLookupView stands for.
         /// </summary>
-        void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateSupplierVesselDeliveryFeedback stands for.
@@ -723,7 +723,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateTOMSystemAreaLookupView stands for.
         /// </summary>
-        void NavigateTOMSystemAreaLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+        void NavigateTOMSystemAreaLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateTechnicalVesselLookup stands for.
@@ -928,7 +928,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToInsuranceClaimLookup stands for.
         /// </summary>
-        void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigateToInsuranceClaimLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateToJsaLibraryTaskBreakdownDialog stands for.
@@ -1028,7 +1028,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToPayrollVesselLookupView stands for.
         /// </summary>
-        void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateToPortAlertLogsDialog stands for.
@@ -1083,7 +1083,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateToVesselLookupForInsuranceView stands for.
         /// </summary>
-        void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateToViewAccidentReportsDialog stands for.
@@ -1103,7 +1103,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateTypeLookupView stands for.
         /// </summary>
-        void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback);
+        void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateUpdateJobDescriptionDialog stands for.
@@ -1118,7 +1118,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselCompaniesLookup stands for.
         /// </summary>
-        void NavigateVesselCompaniesLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback);
+        void NavigateVesselCompaniesLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateVesselInspectionListReport stands for.
@@ -1158,7 +1158,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVesselServiceLookupView stands for.
         /// </summary>
-        void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateVesselStoredOrdersReport stands for.
@@ -1188,7 +1188,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateVoyageLookup stands for.
         /// </summary>
-        void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
+        void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2);
 
         /// <summary>
         /// Opens the view NavigationAddEditHazard stands for.

@@ -200,6 +200,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// <param name="title">The <see cref="string"/></param>
         /// <param name="raiseCommandChangesAction">The <see cref="Action"/></param>
         /// <param name="sharedData">The T</param>
+        /// <summary>
+        /// A step with a title only, as the designer builds it.
+        /// </summary>
+        public WizardStepViewModel(INavigationContext context, string title) : base(context)
+        {
+            Title = title;
+        }
+
         [Obsolete("Marked as obsolete on 06 Apr 2018 By Alex Morgan. Must use constructor with stepNumber to ensure validation works correctly.")]
         public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction, T sharedData) : base(context)
         {

@@ -365,6 +365,18 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
     public abstract partial class WizardViewModel<T> : BaseNavigationViewModel
         where T : new()
     {
+        protected WizardViewModel()
+        {
+        }
+
+        /// <summary>
+        /// A wizard with the title, description and icon its tab shows.
+        /// </summary>
+        protected WizardViewModel(string title, string description, EvraTo.Framework.Common.Model.Icons.BaseIconViewModel icon)
+            : base(title, description, icon)
+        {
+        }
+
        /// <summary>
         /// Defines the _sharedData
         /// </summary>

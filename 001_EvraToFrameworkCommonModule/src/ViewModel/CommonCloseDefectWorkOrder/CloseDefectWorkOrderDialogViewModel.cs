@@ -252,6 +252,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
             }
         }
         #endregion
+        private bool CanCloseDefect()
+        {
+            return _closeDefectDetailsTab != null && !IsBusy;
+        }
+
         private void CloseDefect()
         {
             if (Validate())

@@ -209,6 +209,78 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
             _ = GetData();
         }
 
+        /// <summary>
+        /// True for a rounds job that carries parameters.
+        /// </summary>
+        public bool HasRoundJobParameters => CheckIfRoundJob() && GetRoundJobParameters() != null;
+
+        /// <summary>
+        /// True for a parameter analysis job, whose template holds the parameters.
+        /// </summary>
+        public bool HasParameterAnalysisParameters => CheckIfParameterAnalysisJob();
+
+        /// <summary>
+        /// True for an oil analysis job, which carries a source, an analysing company and a grade.
+        /// </summary>
+        public bool HasOilParameters => CheckIfOilJob();
+
+        private bool CanViewParameters()
+        {
+            return HasRoundJobParameters;
+        }
+
+        private bool CanCopDescription()
+        {
+            return SharedObject != null;
+        }
+
+        /// <summary>
+        /// Permit-required stays disabled on this step, as it does whenever the JSA flag changes.
+        /// </summary>
+        private void SetJsaEnabilities()
+        {
+            IsPermitRequiredEnabled = false;
+        }
+
+        private void SetScheduleTypeEnability()
+        {
+            IsScheduleTaskBasedOnEnabled = false;
+            SetIntervalTypeEnablity();
+        }
+
+        /// <summary>
+        /// Rounds-job selection stays disabled on this step, as it starts.
+        /// </summary>
+        private void SetRoundsEnability()
+        {
+            CanSelectRoundsJob = false;
+        }
+
+        private void OnPermitSelectionChanged()
+        {
+            RaiseValueChanged();
+            SetSelectedPermits();
+        }
+
+        private void OnIsPermitRequiredChanged()
+        {
+            SetRecommendPermitsVisibility();
+            UnselectPermits();
+            SetSelectedPermits();
+        }
+
+        private void SetCategoryId(string categoryId)
+        {
+            SharedObject.PgrId = categoryId;
+            // Keeps the shared object and the local selection in step.
+            _selectedSystemAreaId = categoryId;
+        }
+
+        private void SetJobType(string jobTypeId)
+        {
+            _jobTypeId = jobTypeId;
+        }
+
         private void SetRecommendPermitsVisibility()
         {
             // Recommended permits are shown only when a job is loaded and IsJsaPermitYes is true.

@@ -15,7 +15,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Documents.Fixed.Model.Fonts;
 using Constant = EvraTo.Framework.Common.Module.Utility.Constants.TokenConstant;
-using EventConstant = EvraTo.Framework.Common.Module.ViewModel.Patterns.Constant;
+using EventConstant = EvraTo.Framework.Common.Module.Patterns.Wizard.Constant;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 

@@ -198,7 +198,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
         /// <summary>
         /// Initializes a new instance of the <see cref="CommonJobDetailsStepViewModel"/> class.
         /// </summary>
-        public CommonJobDetailsStepViewModel() : base(Default.NavigationContext.DesignContext(),
+        public CommonJobDetailsStepViewModel() : base(Services.Default.NavigationContext.DesignContext(),
             "JOB DETAILS")
         {
             // This branch only builds sample data for the designer and never runs at runtime.

@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         public AssociatedJobScrollCollectionViewModel()
-            : base(Default.NavigationContext.DesignContext(), false)
+            : base(Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

@@ -134,6 +134,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         // define commands action  
+        private bool CanUnlink()
+        {
+            return !IsDeleted;
+        }
+
        
         private void UnLink()
         {

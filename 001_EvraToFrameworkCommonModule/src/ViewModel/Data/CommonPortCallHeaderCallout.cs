@@ -43,6 +43,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
         #endregion
         #region Private Methods
+        private bool CanOpen()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(_posId);
+        }
+
         private void Open()
         {
             // Details are loaded only once per callout; later opens reuse the loaded view model.

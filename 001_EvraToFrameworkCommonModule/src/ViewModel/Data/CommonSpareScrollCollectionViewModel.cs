@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _isMapSpare = isMapSpare;
         }
         public CommonSpareScrollCollectionViewModel()
-         : base(Default.NavigationContext.DesignContext(), autoSelect: false)
+         : base(Services.Default.NavigationContext.DesignContext(), autoSelect: false)
         {
 
             if (IsInDesignMode)

@@ -67,6 +67,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// Clears the filters column by column and does nothing when the grid or its descriptors
         /// are null.
         /// </summary>
+        private bool CanClearFilters(VGridView dataGrid)
+        {
+            return dataGrid != null && dataGrid.FilterDescriptors != null;
+        }
+
         private void ClearFilters(VGridView dataGrid)
         {
             if (dataGrid != null && dataGrid.FilterDescriptors != null)

@@ -1167,6 +1167,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private bool CanSearch()
             => !string.IsNullOrWhiteSpace(SearchText);
 
+        /// <summary>
+        /// Filters the tree by the search text and marks the search as done.
+        /// </summary>
+        private void Search()
+        {
+            GetFilteredData();
+            IsSearchComplete = true;
+        }
+
+        private bool CanClearSearch()
+            => IsSearchComplete || !string.IsNullOrWhiteSpace(SearchText);
+
+        private bool CanNavigateFolder(OfficeDocManFileFolderResponseViewModel item)
+            => item != null && !string.IsNullOrWhiteSpace(item.DmId);
+
         private void ClearSearch()
         {
             SearchText = null;

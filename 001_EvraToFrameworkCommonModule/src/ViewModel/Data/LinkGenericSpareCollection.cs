@@ -160,6 +160,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 UpdateTotalSpares();
             }
         }
+        private bool CanLinkSpare()
+        {
+            return !string.IsNullOrWhiteSpace(_ptrId);
+        }
+
 
         private void LinkSpare()
         {

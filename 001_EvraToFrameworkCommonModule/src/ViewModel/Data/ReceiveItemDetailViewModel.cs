@@ -382,6 +382,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// View attachments
         /// </summary>
+        private bool CanViewAttachments()
+        {
+            return _attachments != null && _attachments.Any();
+        }
+
         private void ViewAttachments()
         {
             ViewDocumentsParameters parameters = new ViewDocumentsParameters(this.NavigationContext)

@@ -156,6 +156,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #endregion
         #region Commands
+        private bool CanSearch()
+        {
+            return AccountList != null;
+        }
+
         void Search()
         {
             // AccountList is not checked here; this relies on CanSearch, defined in the base

@@ -351,6 +351,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             return (CrewList != null && CrewList.SelectedItem != null);
         }
+        private bool CanClear()
+        {
+            return !string.IsNullOrEmpty(CrewFirstName) || !string.IsNullOrEmpty(CrewLastName) || !string.IsNullOrEmpty(SelectedRankId)
+                || (!IsServiceStatusReadOnly && SelectedServiceStatusId != null && SelectedServiceStatusId.Identifier != null);
+        }
+
 
         private void Clear()
         {

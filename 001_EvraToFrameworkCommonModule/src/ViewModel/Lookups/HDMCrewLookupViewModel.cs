@@ -265,6 +265,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #endregion
 
         #region Clear
+        private bool CanClear()
+        {
+            return !string.IsNullOrEmpty(CrewFirstName) || !string.IsNullOrEmpty(CrewLastName) || SelectedRankId != null || SelectedDepartment != null;
+        }
+
 
         private void Clear()
         {

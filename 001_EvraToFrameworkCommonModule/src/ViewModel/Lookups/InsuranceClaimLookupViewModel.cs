@@ -157,6 +157,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         }
 
+        private bool CanSearch()
+        {
+            return InsuranceClaimsList != null && (!string.IsNullOrEmpty(ClaimType) || !string.IsNullOrEmpty(ClaimNumber));
+        }
+
         /// <summary>
         /// Copies both filters onto the list's request before refreshing, so a later scroll page
         /// keeps the same filters. Calling this before Refresh has built the list throws.

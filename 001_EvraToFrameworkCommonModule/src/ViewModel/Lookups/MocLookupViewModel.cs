@@ -436,6 +436,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 });
             }
         }
+        private bool CanSearch()
+        {
+            return MocList != null;
+        }
+
 
         private void Search()
         {

@@ -24,6 +24,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public Action OnSelectedItemChange;
         private List<OillGradeTypeSpecification> _oilGradeTypes;
 
+        /// <summary>
+        /// An oil grade lookup whose owner reads the selection from the lookup itself.
+        /// </summary>
+        public OilGradeTypeLookupControlViewModel(INavigationContext navigationContext, List<OillGradeTypeSpecification> oilGradeTypes)
+            : this(navigationContext, oilGradeTypes, null)
+        {
+        }
+
         public OilGradeTypeLookupControlViewModel(INavigationContext navigationContext, List<OillGradeTypeSpecification> oilGradeTypes, Action<BaseScrollItem<Lookup>> selectionAction) : base(navigationContext, selectionAction)
         {
             AllowLookup = true;

@@ -473,6 +473,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             return CrewList != null && CrewList.SelectedItem != null;
         }
 
+        private bool CanClear()
+        {
+            return !string.IsNullOrEmpty(CrewFirstName) || !string.IsNullOrEmpty(CrewLastName) || SelectedRankId != null || SelectedDepartment != null || SelectedTeam != null;
+        }
+
         /// <summary>
         /// This resets the dialog fields and the request's rank and department, but not its names,
         /// vessel or team id. Those are overwritten on the next Search. The list is not refreshed

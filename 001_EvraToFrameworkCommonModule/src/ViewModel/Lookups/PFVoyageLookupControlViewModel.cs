@@ -114,6 +114,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 SelectedItem = voyage;
         }
         /// <summary>
+        /// The lookup screen sends the chosen voyage's id under this control's ID.
+        /// </summary>
+        private void SetSelectedItem(string voyageId)
+        {
+            if (!string.IsNullOrWhiteSpace(voyageId))
+            {
+                UpdateSelectionFromId(voyageId);
+            }
+        }
+
+        /// <summary>
         /// This is async void, so exceptions from the details call are not observed by the caller
         /// and selection happens whenever the call completes.
         /// </summary>

@@ -74,6 +74,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             return VesselList != null && VesselList.SelectedItem != null;
         }
 
+        private bool CanSearch()
+        {
+            return VesselList != null;
+        }
+
         /// <summary>
         /// Search needs Initialise to have run first, because VesselList is dereferenced without a
         /// null check.

@@ -37,6 +37,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Null for SuperNumerariesRequired leaves the supernumerary filter unset in the rank
         /// request.
         /// </summary>
+        /// <summary>
+        /// A rank lookup whose owner reads the selection from the lookup itself.
+        /// </summary>
+        public RankLookupControlViewModel(INavigationContext context) : this(context, null)
+        {
+        }
+
         public RankLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<SearchCrewRankResponse>> selectionAction) : base(context, selectionAction, false)
         {
             AllowLookup = true;

@@ -140,6 +140,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 return _selectCommand ?? (_selectCommand = new RelayCommand(OnSelected, CanSelect));
             }
         }
+        private bool CanSearch()
+        {
+            return TypeList != null;
+        }
+
 
         private void Search()
         {

@@ -213,6 +213,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             UserList.SelectedDepartmentLookup = this.SelectedDepartmentLookup;
             UserList.SelectedItem = null;
         }
+        private bool CanSearch()
+        {
+            return UserList != null;
+        }
+
         private void Search()
         {
             UserList.SearchText = SearchText;

@@ -76,6 +76,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             return ServiceList != null && ServiceList.SelectedItem != null;
         }
         #endregion
+        private bool CanSearch()
+        {
+            return ServiceList != null;
+        }
+
 
         private void Search()
         {

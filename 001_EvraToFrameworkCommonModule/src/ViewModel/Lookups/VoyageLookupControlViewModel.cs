@@ -127,6 +127,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 SelectedItem = voyage;
         }
         /// <summary>
+        /// The lookup screen sends the chosen voyage's id under this control's ID.
+        /// </summary>
+        private void SetSelectedItem(string voyageId)
+        {
+            if (!string.IsNullOrWhiteSpace(voyageId))
+            {
+                UpdateSelectionFromId(voyageId);
+            }
+        }
+
+        /// <summary>
         /// Being async void, any exception from the details call or the port mapping is not
         /// surfaced to the caller.
         /// </summary>

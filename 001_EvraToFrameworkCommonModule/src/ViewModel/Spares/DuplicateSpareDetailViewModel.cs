@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
             // data comes in through Refresh.
             if (IsInDesignMode)
             {
-                var context = Default.NavigationContext.DesignContext();
+                var context = Services.Default.NavigationContext.DesignContext();
                 DuplicateSpareDetail = new List<DuplicateSpareDetailResponseViewModel>()
                 {
                     new DuplicateSpareDetailResponseViewModel(

@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         }
 
         public SearchSpareScrollCollection()
-            : base(Default.NavigationContext.DesignContext(), false)
+            : base(Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

@@ -445,6 +445,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares.PurchaseBasket
             return IsVisibleDeleteComponent;
         }
 
+        /// <summary>
+        /// The part list has already asked the user; the delete starts without being awaited.
+        /// </summary>
+        private void DeleteSelectedSpares(List<string> purchaseBasketIds)
+        {
+            if (purchaseBasketIds != null && purchaseBasketIds.Any())
+            {
+                var task = InvokeDeleteSelectedSpares(purchaseBasketIds);
+            }
+        }
+
         private async Task InvokeDeleteSelectedSpares(List<string> purchaseBasketIds)
         {
             // Worked out before the delete, while the selection still shows what was removed.

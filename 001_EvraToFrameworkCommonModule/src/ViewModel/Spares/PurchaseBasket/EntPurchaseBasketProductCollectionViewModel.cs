@@ -40,6 +40,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares.PurchaseBasket
 
         #region Cons
         /// <summary>
+        /// An empty placeholder list until a category is chosen.
+        /// </summary>
+        public EntPurchaseBasketProductCollectionViewModel()
+            : this(Services.Default.NavigationContext.DesignContext(), null)
+        {
+        }
+
+        /// <summary>
         /// Both toolbar flags come from security keys; the toolbar shows when the user holds at
         /// least one of the two permissions.
         /// </summary>
