@@ -508,6 +508,22 @@ namespace EvraTo.Framework.Common.ViewModel
         #region Notification helpers
 
         /// <summary>
+        /// Stores a new value in a backing field and raises the change of the calling property;
+        /// an equal value changes nothing. Returns whether the value changed.
+        /// </summary>
+        protected bool SetProperty<TValue>(ref TValue storage, TValue value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<TValue>.Default.Equals(storage, value))
+            {
+                return false;
+            }
+
+            storage = value;
+            RaisePropertyChanged(propertyName);
+            return true;
+        }
+
+        /// <summary>
         /// Raises the change of a property.
         /// </summary>
         public void RaisePropertyChanged(string propertyName)

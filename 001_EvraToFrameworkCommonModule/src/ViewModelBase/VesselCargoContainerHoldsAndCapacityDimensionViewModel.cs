@@ -408,7 +408,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// and more than one set can be registered at once.
         /// </summary>
         public VesselCargoContainerHoldsAndCapacityDimensionViewModel(VesselCargoContainerHoldsAndCapacityDimension entity,
-        INavigationContext context, bool isCapacityAndDimensionVisible, bool isContainerHoldVisible, bool isCarDeckLoadAndDeckArea = false) :
+        INavigationContext context, bool isCapacityAndDimensionVisible, bool isContainerHoldVisible = false, bool isCarDeckLoadAndDeckArea = false) :
         base(entity, context, false, isStartMarkingDirty: true)
         {
             // Needed for Intialised property to be triggered when the model object is complete.
@@ -436,7 +436,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// and the third flag passed to the base.
         /// </summary>
         public VesselCargoContainerHoldsAndCapacityDimensionViewModel(INavigationContext context, bool isCapacityAndDimensionVisible,
-        bool isContainerHoldVisible, bool isCarDeckLoadAndDeckArea = false) :
+        bool isContainerHoldVisible = false, bool isCarDeckLoadAndDeckArea = false) :
         base(new VesselCargoContainerHoldsAndCapacityDimension(), context, true, isStartMarkingDirty: true)
         {
             // Needed for Intialised property to be triggered when the model object is complete.

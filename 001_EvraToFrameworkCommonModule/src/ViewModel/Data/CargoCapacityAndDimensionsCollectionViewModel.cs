@@ -238,6 +238,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
             base.RaiseCommandChanges();
         }
+        /// <summary>
+        /// Hook run once the list is created; the rows come later from RefreshItems.
+        /// </summary>
+        private void OnInitialised()
+        {
+        }
+
 
         private void CheckIsMaximumRows()
         {

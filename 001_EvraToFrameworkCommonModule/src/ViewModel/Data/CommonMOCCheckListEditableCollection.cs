@@ -196,6 +196,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Adding and editing open the same dialog: it adds while the list is empty and edits
+        /// once it holds rows.
+        /// </summary>
+        private bool CanAddCheckList()
+        {
+            return !this.Any();
+        }
+
+        private bool CanEdit()
+        {
+            return this.Any();
+        }
+
+        /// <summary>
         /// Edits this instance.
         /// </summary>
         private void Edit()

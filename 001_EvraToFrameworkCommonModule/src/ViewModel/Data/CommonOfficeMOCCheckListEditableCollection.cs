@@ -136,6 +136,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
+        /// <summary>
+        /// Adding and editing open the same dialog: it adds while the list is empty and edits
+        /// once it holds rows.
+        /// </summary>
+        private bool CanAddCheckList()
+        {
+            return !this.Any();
+        }
+
+        private bool CanEdit()
+        {
+            return this.Any();
+        }
+
         private void Edit()
         { 
             VMService.ModuleNavigationService.OfficeManagementOfChange.NavigateOfficeChecklistDialogView(NavigationContext,GetCheckListParameters());

@@ -237,6 +237,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #endregion OVERRIDES
 
         #region PRIVATE METHODS
+        /// <summary>
+        /// Hook run once the list is created; the rows come later from RefreshItems.
+        /// </summary>
+        private void OnInitialised()
+        {
+        }
+
 
         private void CheckIsMaximumRows()
         {

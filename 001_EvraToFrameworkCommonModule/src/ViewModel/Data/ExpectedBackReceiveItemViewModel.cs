@@ -116,6 +116,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Starts loading the item's receipt history without waiting for it.
+        /// </summary>
+        private void ViewItemHistory()
+        {
+            var task = ViewItemHistoryAsync();
+        }
+
+        /// <summary>
         /// Loads receipt history for this item and recomputes PendingQuantity from it. Busy is
         /// removed in finally so a cancelled or failed call still clears the indicator.
         /// </summary>

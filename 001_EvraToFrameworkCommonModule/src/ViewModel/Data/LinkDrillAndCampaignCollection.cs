@@ -154,6 +154,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.RaiseCommandChanges();
         }
 
+        /// <summary>
+        /// Reloads the drills for the current filters; a search can then be cleared.
+        /// </summary>
+        private void SearchDrills()
+        {
+            _canClear = true;
+            Refresh();
+            RaiseCommandChanges();
+        }
+
         private bool CanClear()
         {
             return _canClear;

@@ -240,6 +240,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ClearCommand?.RaiseCanExecuteChanged();
         }
 
+        /// <summary>
+        /// Reloads the orders for the current filters; a search can then be cleared.
+        /// </summary>
+        private void SearchOrder()
+        {
+            _canClear = true;
+            Refresh();
+            RaiseCommandChanges();
+        }
+
         private bool CanClear()
         {
             return _canClear;

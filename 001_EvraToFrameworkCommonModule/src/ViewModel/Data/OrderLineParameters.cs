@@ -46,6 +46,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             get { return _isPopupOriginComponent; }
             set { Set(() => IsPopupOriginComponent, ref _isPopupOriginComponent, value); }
         }
+        private VesselInventoryResponseWrapper _selectedPart;
+
+        /// <summary>
+        /// The inventory part the order line is raised for.
+        /// </summary>
+        public VesselInventoryResponseWrapper SelectedPart
+        {
+            get { return _selectedPart; }
+            set { Set(() => SelectedPart, ref _selectedPart, value); }
+        }
         private string _parentId;
 
         public string ParentId

@@ -156,6 +156,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.OnSelectedItemChanged();
         }
 
+        /// <summary>
+        /// The summary and the checklist share one place; showing one hides the other.
+        /// </summary>
+        private void ShowSummary()
+        {
+            _isSummaryVisible = true;
+            _isChecklistVisible = false;
+            RaisePropertyChanged(() => IsSummaryVisible);
+            RaisePropertyChanged(() => IsChecklistVisible);
+        }
+
+        private void ShowChecklist()
+        {
+            _isSummaryVisible = false;
+            _isChecklistVisible = true;
+            RaisePropertyChanged(() => IsSummaryVisible);
+            RaisePropertyChanged(() => IsChecklistVisible);
+        }
+
         private void UpdateConfirmationCheckboxVisibility()
         {
             // The checkbox shows only outside view mode, for an unacknowledged alert that still

@@ -91,6 +91,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
 
 
+        private string _countryId;
+
+        /// <summary>
+        /// Limits the search and the dialog to the airports of one country; null searches all.
+        /// </summary>
+        public string CountryId
+        {
+            get { return _countryId; }
+            set { Set(() => CountryId, ref _countryId, value); }
+        }
+
         #region Constructor
         public AirportLookupControlViewModel(INavigationContext context, AirportLookupWrapper airport, Action<AirportLookupWrapper> selectionAction)
             : base(context, selectionAction, false)

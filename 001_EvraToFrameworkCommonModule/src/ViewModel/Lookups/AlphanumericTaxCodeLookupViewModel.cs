@@ -252,6 +252,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             var searchTask = GetAtcCodeListAsync(searchRequest);
             RaiseCommandChanges();
         }
+        /// <summary>
+        /// A new row selection changes whether Select can run.
+        /// </summary>
+        private void OnSelectedItemChg(ATCMaintainerResponseViewModel selectedItem)
+        {
+            RaiseCommandChanges();
+        }
+
         private bool CanSelect()
         {
             return AtcList != null && AtcList.SelectedItem != null;

@@ -95,6 +95,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         /// <summary>
+        /// The bank chosen in the dialog becomes this control's selection; none leaves it as it
+        /// is.
+        /// </summary>
+        private void OnChartSelection(BankLookupWrapper selectedBank)
+        {
+            if (selectedBank != null)
+            {
+                SelectedItem = selectedBank;
+            }
+        }
+
+        /// <summary>
         /// Preloaded mode filters in memory: a prefix match on the account number or a substring
         /// match on the description, case-insensitive. "%" returns every row, and blank text
         /// returns nothing. All results come back as one page. A null searchText throws on Trim.

@@ -149,6 +149,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         /// <summary>
+        /// Loads the company's details for the callout without waiting for them.
+        /// </summary>
+        private void GetCompanyDetail(CompanySearchResponse company)
+        {
+            var task = GetAsyncCompanyDetail(company);
+        }
+
+        /// <summary>
         /// Loads supplier details for the given company into CompanyDetail. A null company only
         /// clears the previous detail.
         /// </summary>

@@ -370,6 +370,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 SelectedServiceStatusId = new Lookup();
             }
         }
+        /// <summary>
+        /// A new row selection changes whether Select can run.
+        /// </summary>
+        private void OnSelectedItemChange()
+        {
+            RaiseCommandChanges();
+        }
+
 
         private void OnCrewListRefreshComplete()
         {

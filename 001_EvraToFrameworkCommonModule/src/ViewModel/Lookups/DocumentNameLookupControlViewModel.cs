@@ -23,6 +23,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #endregion
 
+        #region Properties
+
+        /// <summary>
+        /// Limits the names to these document types; null lists every type.
+        /// </summary>
+        public System.Collections.Generic.List<string> DocumentTypeIdList { get; set; }
+
+        /// <summary>
+        /// Lists only the documents that can be waived.
+        /// </summary>
+        public bool FetchOnlyWaiverDocs { get; set; }
+
+        /// <summary>
+        /// Limits the names to these documents; null lists every document.
+        /// </summary>
+        public System.Collections.Generic.List<string> DocumentIds { get; set; }
+
+        #endregion
+
         #region Methods
 
         /// <summary>

@@ -59,6 +59,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             RaisePropertyChanged(() => LookupText);
         }
 
+        /// <summary>
+        /// The dialog opens while the lookup is not busy.
+        /// </summary>
+        private bool CanOpenFleetSelectionDialog()
+        {
+            return !IsBusy;
+        }
+
         private void OpenFleetSelectionDialog()
         {
             var param = new PMSNavigationParameter()

@@ -124,6 +124,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 VMService.ModuleNavigationService.Common.NavigateRelatedCompanyLookupView(NavigationContext, _companySearchParameters);
             }
         }
+        /// <summary>
+        /// Loads the company's details for the callout without waiting for them.
+        /// </summary>
+        private void GetCompanyDetail(RelatedCompanySearchResponse company)
+        {
+            var task = GetAsyncCompanyDetail(company);
+        }
+
         private async Task GetAsyncCompanyDetail(RelatedCompanySearchResponse company)
         {
             // The previous detail is cleared first, so a failed or cancelled fetch leaves

@@ -277,6 +277,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         /// <summary>
+        /// Clears the previous results and loads the matching categories.
+        /// </summary>
+        private void Search()
+        {
+            this.CategoryList.Clear();
+            this.GetSearchResult();
+        }
+
+        private bool CanSearch()
+        {
+            return this.CategoryList != null;
+        }
+
+        /// <summary>
         /// The can select.
         /// </summary>
         /// <returns>

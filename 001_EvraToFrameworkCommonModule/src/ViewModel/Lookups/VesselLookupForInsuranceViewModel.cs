@@ -111,6 +111,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                     );
         }
 
+        private void Search()
+        {
+            VesselList.Refresh();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A changed filter or row selection changes whether Search and Select can run.
+        /// </summary>
+        private void OnPropertyOrSelectedItemChange()
+        {
+            RaiseCommandChanges();
+        }
+
         private bool CanSelect()
         {
             return VesselList != null && VesselList.SelectedItem != null;

@@ -62,6 +62,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 		/// </summary>
 		private SpecialisedObservableCollection<MenuItem> _masterContextMenu;
 
+        /// <summary>
+        /// Asks the search for the voyages of advance port planning.
+        /// </summary>
+        public bool IsAdvancePortPlanning { get; set; }
+
         public bool IsSeaPassage
         {
             get

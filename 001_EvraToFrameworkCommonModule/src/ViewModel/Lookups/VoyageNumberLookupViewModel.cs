@@ -60,6 +60,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #endregion
 
         #region Methods
+        private bool CanSelect()
+        {
+            return OfficeVoyageNumberList != null && OfficeVoyageNumberList.SelectedItem != null;
+        }
+
         /// <summary>
         /// Close runs whether or not anything was selected, so the select command also ends the
         /// dialog with no item.

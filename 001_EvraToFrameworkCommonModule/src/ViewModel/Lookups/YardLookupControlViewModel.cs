@@ -155,6 +155,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #region Async Methods
         /// <summary>
+        /// Loads the company's details for the callout without waiting for them.
+        /// </summary>
+        private void GetCompanyDetail(ShipyardCompanyDetailResponse company)
+        {
+            var task = GetAsyncCompanyDetail(company);
+        }
+
+        /// <summary>
         /// Clears the previous detail first, so a null company leaves CompanyDetail empty.
         /// </summary>
         private async System.Threading.Tasks.Task GetAsyncCompanyDetail(ShipyardCompanyDetailResponse company)

@@ -75,6 +75,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
             set { _countryId = value; }
         }
 
+        private VesselManOffType? _vesselManagementType;
+
+        /// <summary>
+        /// Narrows the search to crew vessel or technical vessel companies; null narrows neither.
+        /// </summary>
+        public VesselManOffType? VesselManagementType
+        {
+            get { return _vesselManagementType; }
+            set { _vesselManagementType = value; }
+        }
+
         private bool _showCredit = false;
 
         private bool _fetchAPValid;

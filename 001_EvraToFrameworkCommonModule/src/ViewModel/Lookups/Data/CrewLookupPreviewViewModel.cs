@@ -27,6 +27,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public Action OnSelectedItemChange;
         #endregion
 
+        #region Constructor
+
+        /// <summary>
+        /// The list searches the crew of the filter's vessel.
+        /// </summary>
+        public CrewLookupPreviewViewModel(CrewSearchRequest crewSearchFilter)
+        {
+            _crewSearchFilter = crewSearchFilter;
+        }
+
+        #endregion
+
         #region Method
 
         /// <summary>

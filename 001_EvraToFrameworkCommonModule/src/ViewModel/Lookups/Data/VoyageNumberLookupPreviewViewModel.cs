@@ -20,6 +20,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public VoyageNumberDetails SelectetalteFenNumber => _selectetalteFenNumber;
 
         /// <summary>
+        /// The voyage numbers of the given vessel.
+        /// </summary>
+        public VoyageNumberLookupPreviewViewModel(string vesselId)
+        {
+            _vesselId = vesselId;
+        }
+
+        /// <summary>
         /// Returns a fixed pair of entries with delivery dates relative to today; the request, the
         /// token and the vessel id are not used.
         /// </summary>
