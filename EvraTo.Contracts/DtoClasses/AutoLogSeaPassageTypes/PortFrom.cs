@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.AutoLogSeaPassageTypes
+{
+    [DataContract]
+    public class PortFrom
+    {
+    }
+}
