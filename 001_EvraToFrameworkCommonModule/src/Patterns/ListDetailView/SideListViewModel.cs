@@ -31,7 +31,25 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 
         #endregion Fields
 
+        #region Constructors
+
+        /// <summary>
+        /// A side list with the title its header shows.
+        /// </summary>
+        protected SideListViewModel(INavigationContext context, string title)
+            : base(context)
+        {
+            _title = title;
+        }
+
+        #endregion Constructors
+
         #region Properties
+
+        public string Title
+        {
+            get { return _title; }
+        }
 
         public MenuItem Actions
         {

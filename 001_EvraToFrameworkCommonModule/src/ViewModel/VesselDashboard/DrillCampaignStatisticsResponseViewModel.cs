@@ -574,6 +574,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         {
         }
 
+        /// <summary>
+        /// A statistics item over a new entity, for a chart's selection marker.
+        /// </summary>
+        public DrillCampaignStatisticsResponseViewModel()
+        {
+        }
+
         private LandingPageDetails _selectedCountDetail;
 
         public LandingPageDetails SelectedCountDetail

@@ -8,11 +8,11 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDashboard
     public class DrillAndCampaignOverviewDetail
     {
         [DataMember]
-        public List<object> DueDetail { get; set; }
+        public List<EvraTo.DataServices.Shared.Enumerations.Vessel.DrillCampaignStatisticsResponse> DueDetail { get; set; }
         [DataMember]
-        public List<object> NotPlannedDetail { get; set; }
+        public List<EvraTo.DataServices.Shared.Enumerations.Vessel.DrillCampaignStatisticsResponse> NotPlannedDetail { get; set; }
         [DataMember]
-        public List<object> OverdueDetail { get; set; }
+        public List<EvraTo.DataServices.Shared.Enumerations.Vessel.DrillCampaignStatisticsResponse> OverdueDetail { get; set; }
         [DataMember]
         public bool IsNextPositionAvailable { get; set; }
         [DataMember]
