@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public int SelectedVesselsCount
         {
             get { return _selectedVesselsCount; }
-            private set
+            set
             {
                 _selectedVesselsCount = value;
                 RaisePropertyChanged(() => SelectedVesselsCount);

@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class CommonVesselVChatListDetailViewModel : VChat.CommonVChatListDetailViewModel
     {
+        public CommonVesselVChatListDetailViewModel(INavigationContext context, EvraTo.Framework.Common.Model.VChat.VChatChannelItemRequest request)
+            : base(context, request)
+        {
+        }
+
         protected override VChatChannelCollection GetVChatsListObject()
         {
 

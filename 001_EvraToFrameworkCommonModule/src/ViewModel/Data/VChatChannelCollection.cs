@@ -48,6 +48,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
+        /// <summary>
+        /// The channels the request names; they load with GetShipsureChannels.
+        /// </summary>
+        public VChatChannelCollection(VChatChannelItemRequest request, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(context)
+        {
+            _request = request;
+        }
+
         //command
         private RelayCommand _createNewChatCommand;
         private RelayCommand _replyCommand;
@@ -157,6 +166,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         //validation
+        /// <summary>
+        /// The owner adds the draft row and opens the create form.
+        /// </summary>
+        private void CreateNewChat()
+        {
+            RaiseOnCreateNewChatClick();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A reply opens the selected chat.
+        /// </summary>
+        private void Reply()
+        {
+            if (_selectedChat != null && OnViewChatClick != null)
+            {
+                OnViewChatClick(_selectedChat.channelId);
+            }
+        }
+
         private bool CanReply()
         {
             return _selectedChat != null && !_selectedChat.IsNewChat;

@@ -7,6 +7,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class VesselVChatChannelCollection : VChatChannelCollection
     {
+        /// <summary>
+        /// The vessel's channels the request names.
+        /// </summary>
+        public VesselVChatChannelCollection(EvraTo.Framework.Common.Model.VChat.VChatChannelItemRequest request, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(request, context)
+        {
+        }
 
         #region Public Methods        
 

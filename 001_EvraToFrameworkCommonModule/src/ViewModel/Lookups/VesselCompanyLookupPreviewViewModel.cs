@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// The private setter has no callers apart from Cleanup, so _searchRequest stays null here
         /// and GetItems returns an empty result.
         /// </summary>
-        public VesselCompanySearchRequest SearchRequest { get { return _searchRequest; } private set { _searchRequest = value; } }
+        public VesselCompanySearchRequest SearchRequest { get { return _searchRequest; } set { _searchRequest = value; } }
 
         /// <summary>
         /// Public delegate field that the owner sets; it fires on every selection change.

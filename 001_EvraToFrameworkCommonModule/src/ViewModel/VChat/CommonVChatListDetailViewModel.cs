@@ -260,6 +260,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VChat
                 _vChats.SelectedChat = _vChats.FirstOrDefault(x => x.channelId == id);
         }
 
+        /// <summary>
+        /// Opening a channel from its row selects it and shows its details.
+        /// </summary>
+        protected void OpenChannel(string channelId)
+        {
+            if (!string.IsNullOrWhiteSpace(channelId))
+            {
+                SelectVChat(channelId);
+                OpenVChatChannel(channelId);
+            }
+        }
+
         private void SelectVChat(string channelId)
         {
             if (_vChats != null && (_vChats.SelectedChat == null || _vChats.SelectedChat.channelId != channelId))

@@ -52,6 +52,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         }
 
         /// <summary>
+        /// An empty list whose filters are set before the first search.
+        /// </summary>
+        public AirportLookupPreviewViewModel() : base(false)
+        {
+        }
+
+        /// <summary>
         /// Filters are stored once here, and every page request reuses them.
         /// </summary>
         public AirportLookupPreviewViewModel(string searchText, CountryDetails selectedCountry, string state) : base(false)

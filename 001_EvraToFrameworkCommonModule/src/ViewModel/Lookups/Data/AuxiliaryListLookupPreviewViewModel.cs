@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string SearchText
         {
             get { return _searchText; }
-            private set { _searchText = value; }
+            set { _searchText = value; }
         }
         private string _searchText;
 
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string ShortCode
         {
             get { return _shortCode; }
-            private set { _shortCode = value; }
+            set { _shortCode = value; }
         }
         private string _shortCode;
 

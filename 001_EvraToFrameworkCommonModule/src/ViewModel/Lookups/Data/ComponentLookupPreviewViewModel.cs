@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string SearchText
         {
             get { return _searchText; }
-            private set { _searchText = value; }
+            set { _searchText = value; }
         }
 
         private Enumerations.ComponentFilter? _selectedFilter;
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public Enumerations.ComponentFilter? SelectedFilter
         {
             get { return _selectedFilter; }
-            private set { _selectedFilter = value; }
+            set { _selectedFilter = value; }
         }
         private string _vesselId;
 

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public VesselSearchItem VesselFilter
         {
             get { return _vesselFilter; }
-            private set { _vesselFilter = value; }
+            set { _vesselFilter = value; }
         }
         public Action OnSelectedItemChange;
         #endregion

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string DesignerName
         {
             get { return _designerName; }
-            private set { _designerName = value; }
+            set { _designerName = value; }
         }
 
         public string ComponentCategoryId

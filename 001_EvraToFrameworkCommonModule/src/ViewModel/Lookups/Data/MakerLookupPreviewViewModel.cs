@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string MakerName
         {
             get { return _makerName; }
-            private set { _makerName = value; }
+            set { _makerName = value; }
         }
 
         public Action OnSelectedItemChange;

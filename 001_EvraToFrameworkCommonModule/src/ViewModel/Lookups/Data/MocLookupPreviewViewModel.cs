@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public String MocNo
         {
             get { return _mocNo; }
-            private set { _mocNo = value; }
+            set { _mocNo = value; }
         }
         public String CategoryId { get { return _categoryId; } set { _categoryId = value; } }
         public String ObjectOfChange { get { return _objectOfChange; } set { _objectOfChange = value; } }

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public String ModelName
         {
             get { return _modelName; }
-            private set { _modelName = value; }
+            set { _modelName = value; }
         }
         public String ComponentCategoryId
         {

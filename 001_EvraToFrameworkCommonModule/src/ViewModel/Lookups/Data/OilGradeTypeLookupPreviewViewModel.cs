@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public String SearchText
         {
             get { return _searchText; }
-            private set { _searchText = value; }
+            set { _searchText = value; }
         }
 
         private List<OillGradeTypeSpecification> _oilGradeSpecificValues;

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public SearchPortRequest SearchPortRequest
         {
             get { return _searchPortRequest; }
-            private set { _searchPortRequest = value; }
+            set { _searchPortRequest = value; }
         }
         #endregion
 

@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         #region Public Properties
 
-        public RelatedAccountingCompanyRequest RelatedAccountingCompany { get => _relatedAccountingCompany; private set => _relatedAccountingCompany = value; }
+        public RelatedAccountingCompanyRequest RelatedAccountingCompany { get => _relatedAccountingCompany; set => _relatedAccountingCompany = value; }
 
         public Action OnSelectedItemChange;
         #endregion

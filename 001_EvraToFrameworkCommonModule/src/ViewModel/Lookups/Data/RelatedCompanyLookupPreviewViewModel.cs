@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public string SearchText
         {
             get => _searchText;
-            private set => _searchText = value;
+            set => _searchText = value;
         }
         public bool IsFullTextSearch
         {
@@ -38,12 +38,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public CompanyTypeEnum? SelectedCompanyType
         {
             get => _selectedCompanyType;
-            private set => _selectedCompanyType = value;
+            set => _selectedCompanyType = value;
         }
 
         public string CountryId { get => _countryId; set => _countryId = value; }
 
-        public string CompanyId { get => _companyId; private set => _companyId = value; }
+        public string CompanyId { get => _companyId; set => _companyId = value; }
+
+        /// <summary>
+        /// An empty list whose filters are set before the first search.
+        /// </summary>
+        public RelatedCompanyLookupPreviewViewModel() : base(false)
+        {
+        }
 
         /// <summary>
         /// base(false) is passed on to BaseScrollCollection; its effect is decided there.

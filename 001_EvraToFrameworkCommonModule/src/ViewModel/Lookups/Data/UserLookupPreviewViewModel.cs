@@ -33,6 +33,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         // **********************************
         // ***           CTOR             ***
         // **********************************
+        /// <summary>
+        /// An empty list whose filters are set before the first search.
+        /// </summary>
+        public UserLookupPreviewViewModel() : base(false)
+        {
+        }
+
         public UserLookupPreviewViewModel(string searchText, UserDepartmentViewModel selectedDepartment, List<UserSecurityRole> userRoles) : base(false)
         {
             _searchText = searchText;
