@@ -13,6 +13,7 @@ using System.Timers;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
 using System.Reflection;
+using AutoLogSeaPassageTypes = EvraTo.Contracts.DtoClasses.AutoLogSeaPassageTypes;
 namespace EvraTo.Framework.Common.Module
 {
     /// <summary>

@@ -158,7 +158,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string UpdatedBy { get; set; }
         [DataMember]
-        public Vessel Vessel { get; set; }
+        public IncidentDetailedPerAccTypes.Vessel Vessel { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

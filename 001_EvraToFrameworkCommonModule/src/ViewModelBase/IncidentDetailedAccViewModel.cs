@@ -7,6 +7,7 @@ using System.Windows;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using IncidentDetailedAccTypes = EvraTo.Contracts.DtoClasses.IncidentDetailedAccTypes;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase {
     public partial class IncidentDetailedAccViewModel : BaseEntityWrapper<IncidentDetailedAcc> {

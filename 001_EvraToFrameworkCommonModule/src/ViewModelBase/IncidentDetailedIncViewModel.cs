@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using Telerik.Windows.Controls;
 
     using System.Threading;
+    using IncidentDetailedIncTypes = EvraTo.Contracts.DtoClasses.IncidentDetailedIncTypes;
 
     public partial class IncidentDetailedIncViewModel : BaseEntityWrapper<IncidentDetailedInc>
     {

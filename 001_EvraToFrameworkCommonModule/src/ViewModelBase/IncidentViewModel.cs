@@ -15,6 +15,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
+    using IncidentTypes = EvraTo.Contracts.DtoClasses.IncidentTypes;
     #endregion
 
     public partial class IncidentViewModel : BaseEntityWrapper<Incident>

@@ -89,7 +89,7 @@ namespace EvraTo.DataServices.Shared.Common
         [DataMember]
         public string VesparticularPtrName { get; set; }
         [DataMember]
-        public global::EvraTo.Contracts.DtoClasses.Vessel Vessel { get; set; }
+        public global::EvraTo.Contracts.DtoClasses.IncidentDetailedIncTypes.Vessel Vessel { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

@@ -91,6 +91,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IPR_VESSEL_INSPECTION_TYPE = 28,
             [EnumValueData(Name = "IPR_PC_PORT_SERVICE_SCHEDULE", KeyValue = "IPR_PC_PORT_SERVICE_SCHEDULE")]
             IPR_PC_PORT_SERVICE_SCHEDULE = 29,
+            DefectManager = 33,
+            Defects = 34,
+            Findings = 35,
+            Requisition = 36,
+            BreakInPassage = 37,
+            EFormHistory = 38,
+            HAZARDOUSOCCURRENCE = 39,
+            Job = 40,
+            MocElectronicPermits = 41,
+            SEAPASSAGEBREAK = 42,
+            VesselHazardousOccurrenceReport = 43,
+            VesselMocTaskDetails = 44,
         }
 
 

@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
                    {
                        DisplayText = !string.IsNullOrWhiteSpace(selectedItem.AccountingCompanyId) ? selectedItem.AccountingCompanyName + " - " + selectedItem.AccountingCompanyId : "Responsibilities",
                        Identifier = selectedItem.AccountingCompanyId,
-                       UserMenuItemType = !string.IsNullOrWhiteSpace(selectedItem.AccountingCompanyId) ? EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.EntityCompany : EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Reponsibility,
+                       UserMenuItemType = !string.IsNullOrWhiteSpace(selectedItem.AccountingCompanyId) ? EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.EntityCompany : EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Responsibility,
                        OtherIdentifiers = otherIdentifiers,
                    }, _fromNavigation), NavigationContext != null ? NavigationContext.ID : string.Empty, null));
                 // Like a tree pick, this clears the tree highlight and ends navigation mode, so

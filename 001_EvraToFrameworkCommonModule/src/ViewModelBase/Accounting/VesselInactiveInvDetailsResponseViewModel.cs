@@ -310,5 +310,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 RaisePropertyChanged(() => IsSelectInvoice);
             }
         }
+
+        /// <summary>
+        /// Expands the company row passed in to show its inactive invoices; a null argument is ignored.
+        /// </summary>
+        private void ShowInactiveInvoiceList(VesselInactiveInvDetailsResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// Collapses the company row passed in; a null argument is ignored.
+        /// </summary>
+        private void HideInactiveInvoiceList(VesselInactiveInvDetailsResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = false;
+            }
+        }
     }
 }

@@ -235,5 +235,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 RaiseCommandChanges();
             }
         }
+
+        /// <summary>
+        /// Expands the company row passed in to show its locked invoices; a null argument is ignored.
+        /// </summary>
+        private void ShowCoyLockedInvList(VesselInprogressBatchSalesInvResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// Collapses the company row passed in; a null argument is ignored.
+        /// </summary>
+        private void HideCoyLockedInvList(VesselInprogressBatchSalesInvResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = false;
+            }
+        }
     }
 }

@@ -320,5 +320,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
                 RaisePropertyChanged(() => RegenerateDocList);
             }
         }
+
+        /// <summary>
+        /// Expands the company row passed in to show its document regeneration requests; a null argument is ignored.
+        /// </summary>
+        private void ShowCoyRegenerateDocReqList(VesselSalesInvToRegenerateDocResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = true;
+            }
+        }
+
+        /// <summary>
+        /// Collapses the company row passed in; a null argument is ignored.
+        /// </summary>
+        private void HideCoyRegenerateDocReqList(VesselSalesInvToRegenerateDocResponseViewModel selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                selectedItem.IsSelected = false;
+            }
+        }
     }
 }

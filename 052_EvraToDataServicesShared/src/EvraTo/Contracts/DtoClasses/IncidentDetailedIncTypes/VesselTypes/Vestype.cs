@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.IncidentDetailedIncTypes.VesselTypes
+{
+    [DataContract]
+    public class Vestype
+    {
+        [DataMember]
+        public string VtyDesc { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.DtoClasses.IncidentDetailedPerAccTypes
+{
+    [DataContract]
+    public class Vessel
+    {
+        [DataMember]
+        public global::EvraTo.Contracts.DtoClasses.IncidentDetailedPerAccTypes.VesselTypes.Vestype Vestype { get; set; }
+    }
+}
