@@ -121,6 +121,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Lookups
 
         #region Command Methods
+        /// <summary>
+        /// The hierarchy of a vessel can be explored once the vessel is known.
+        /// </summary>
+        private bool CanOpenHierarchyExplorer()
+        {
+            return !string.IsNullOrWhiteSpace(VesselId);
+        }
+
         private void HierarchyExplorer()
         {
             // ID is passed so the explorer can answer on the same Messenger token this row

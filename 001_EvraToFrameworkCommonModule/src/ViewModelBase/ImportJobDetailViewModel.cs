@@ -457,6 +457,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     EnumsHelper.GetKeyValue(JobScheduleBasedOn.ScheduleDueDate);
             }
         }
+        /// <summary>
+        /// The hierarchy of a vessel can be explored once the vessel is known.
+        /// </summary>
+        private bool CanOpenHierarchyExplorer()
+        {
+            return !string.IsNullOrWhiteSpace(VesId);
+        }
+
 
         private void HierarchyExplorer()
         {

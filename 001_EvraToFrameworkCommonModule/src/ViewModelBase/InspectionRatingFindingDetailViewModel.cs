@@ -77,6 +77,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ManageActionColor = KPI.Medium;
             }
         }
+        /// <summary>
+        /// Only a finding with a linked technical defect can show it.
+        /// </summary>
+        private bool CanViewTechnicalDefect()
+        {
+            return HasTechDefect;
+        }
+
+        /// <summary>
+        /// Actions are managed on a saved finding.
+        /// </summary>
+        private bool CanNavigateManageActions()
+        {
+            return !string.IsNullOrWhiteSpace(FindingId);
+        }
+
 
         private void ViewTechnicalDefect()
         {

@@ -229,6 +229,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The comment editor opens for a known rating; in view mode it opens read-only.
+        /// </summary>
+        private bool CanNavigateUpdateCommentView()
+        {
+            return !string.IsNullOrWhiteSpace(RatingId);
+        }
+
+        /// <summary>
         /// Navigates the update comment view.
         /// </summary>
         private void NavigateUpdateCommentView()

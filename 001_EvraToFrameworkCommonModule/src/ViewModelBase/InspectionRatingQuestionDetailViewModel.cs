@@ -98,6 +98,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.RaiseCommandChanges();
         }
+        /// <summary>
+        /// The answer editors open for a known rating question.
+        /// </summary>
+        private bool CanNavigateUpdateTextAnswer()
+        {
+            return !string.IsNullOrWhiteSpace(VisId);
+        }
+
+        private bool CanNavigateUpdateAnswerComment()
+        {
+            return !string.IsNullOrWhiteSpace(VisId);
+        }
+
 
 
         private void NavigateUpdateTextAnswer()

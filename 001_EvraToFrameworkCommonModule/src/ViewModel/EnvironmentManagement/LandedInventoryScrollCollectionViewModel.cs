@@ -23,6 +23,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
         public Action<List<LandedInventoryItemForODSResponseViewModel>> RaiseSelectedItemsChanged;
         #endregion
 
+        /// <summary>
+        /// The search the pages are fetched for; the owner replaces it before each refresh.
+        /// </summary>
+        public LandedInventoryItemForODSRequest SearchRequest { get; set; }
+
         #region Ctor
 
         private string _vesId;

@@ -163,6 +163,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
             Close();
         }
 
+        /// <summary>
+        /// A changed row selection changes whether Map can run.
+        /// </summary>
+        private void RaiseSelectedItemsChanged(List<LandedInventoryItemForODSResponseViewModel> selectedItems)
+        {
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A search needs the vessel the dialog was opened for.
+        /// </summary>
+        private bool CanExecuteSearch()
+        {
+            return _parameter != null && _parameter.MenuItem != null;
+        }
+
         private bool CanExecuteMap()
         {
             // Map stays disabled until at least one row is selected.

@@ -335,6 +335,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList
                 return _viewPurchaseLedgerCommand ?? (_viewPurchaseLedgerCommand = new RelayCommand(GetPurchaseLedger, CanGetPurchaseLedger));
             }
         }
+        /// <summary>
+        /// The purchase ledger opens while the list is not loading.
+        /// </summary>
+        private bool CanGetPurchaseLedger()
+        {
+            return !IsBusy;
+        }
+
         private void GetPurchaseLedger()
         {
             VMService.ModuleNavigationService.Ledger.OpenVesselPurchaseLedger();

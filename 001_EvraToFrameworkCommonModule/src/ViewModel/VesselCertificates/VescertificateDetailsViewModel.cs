@@ -1113,6 +1113,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
             }
         }
 
+        /// <summary>
+        /// The issuing place chosen in the port lookup becomes the selected port.
+        /// </summary>
+        private void OnLocationChanged(PortLookupWrapper port)
+        {
+            SelectedPort = port;
+        }
+
+        /// <summary>
+        /// The issuer chosen in the company lookup becomes the selected company.
+        /// </summary>
+        private void OnCompanyChanged(BaseScrollItem<CompanySearchResponse> company)
+        {
+            SelectedCompany = company;
+        }
+
         private void OnSelectedCompanyChanged()
         {
             // Only the company id is written to the entity. Clearing the selection, or choosing an

@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
 {
     public partial class VOIModuleHeaderTemplateSelector : DataTemplateSelector
     {
+        /// <summary>
+        /// The header template of a defect work order.
+        /// </summary>
+        public DataTemplate DefectDetailsTemplate { get; set; }
+
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
             DataTemplate context = null;

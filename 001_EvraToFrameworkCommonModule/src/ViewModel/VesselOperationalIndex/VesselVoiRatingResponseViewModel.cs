@@ -206,6 +206,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         partial void OnExampleChanging(ref System.String value);
         partial void OnExampleChanged();
         partial void OnIconChanging(ref System.String value);
+        partial void OnIconChanged();
     }
 
 }

@@ -215,5 +215,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselOperationalIndex
         partial void OnExampleChanging(ref string value);
         partial void OnExampleChanged();
         partial void OnIconChanging(ref string value);
+        partial void OnIconChanged();
     }
 }

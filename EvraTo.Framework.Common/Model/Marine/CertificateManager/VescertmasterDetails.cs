@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.CertificateManager
@@ -48,12 +49,12 @@ namespace EvraTo.Framework.Common.Model.Marine.CertificateManager
         [DataMember]
         public int? CrtWindowAfterExpiry { get; set; }
         [DataMember]
-        public string CertificateAssociations { get; set; }
+        public List<CertificateAssociationDetails> CertificateAssociations { get; set; }
         [DataMember]
-        public string ChildCertificates { get; set; }
+        public List<VescertrelationDetails> ChildCertificates { get; set; }
         [DataMember]
-        public string VesselCertificateRestriction { get; set; }
+        public List<VesselCertificateRestrictionDetails> VesselCertificateRestriction { get; set; }
         [DataMember]
-        public string VesselCertificateMasterTypeRelations { get; set; }
+        public List<VesselCertificateMasterTypeRelationDetails> VesselCertificateMasterTypeRelations { get; set; }
     }
 }

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.CertificateManager
+{
+    [DataContract]
+    public class VescertmasterRequest
+    {
+        [DataMember]
+        public VescertmasterDetails VescertDetail { get; set; }
+    }
+}
