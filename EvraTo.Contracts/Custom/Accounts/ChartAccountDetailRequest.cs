@@ -33,7 +33,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public bool IsAccountTaxOutRequired { get; set; }
         [DataMember]
-        public string SortDetail { get; set; }
+        public global::EvraTo.Framework.Common.Model.PagingSortsFieldCore SortDetail { get; set; }
         [DataMember]
         public bool IsForEntityCrewInvoice { get; set; }
         [DataMember]

@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.Model.Common
         [DataMember]
         public string SearchParameter { get; set; }
         [DataMember]
-        public string SortDetail { get; set; }
+        public global::EvraTo.Framework.Common.Model.PagingSortsFieldCore SortDetail { get; set; }
     }
 }

@@ -19,6 +19,6 @@ namespace EvraTo.Framework.Common.Model.SalesOrder
         [DataMember]
         public PagingGroupsFieldCore GroupDetail { get; set; }
         [DataMember]
-        public string SortDetail { get; set; }
+        public global::EvraTo.Framework.Common.Model.PagingSortsFieldCore SortDetail { get; set; }
     }
 }

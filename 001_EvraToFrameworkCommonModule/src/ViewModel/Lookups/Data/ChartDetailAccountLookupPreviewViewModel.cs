@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         protected override async Task<ScrollResult<List<ChartAccountDetailResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)
         {
-            PagingSortsFieldCore sortRequest = new Model.PagingSortsFieldCore();
+            PagingSortsFieldCore sortRequest = new PagingSortsFieldCore();
             sortRequest.ColumnName = "AccId";
             sortRequest.EntityName = "ChartDetail";
             sortRequest.SortDirection = EvraTo.DataServices.Shared.Enumerations.Common.SortDirection.Ascending;
