@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.ModelBase.Item
     public class EntProductDetailsResponse
     {
         [DataMember]
-        public string EpiDangerousGoods { get; set; }
+        public bool? EpiDangerousGoods { get; set; }
         [DataMember]
         public string EpiDrawingPos { get; set; }
         [DataMember]
@@ -14,15 +14,15 @@ namespace EvraTo.Framework.Common.ModelBase.Item
         [DataMember]
         public string EpiMakersRef { get; set; }
         [DataMember]
-        public string EpiOperationalMinStock { get; set; }
+        public int? EpiOperationalMinStock { get; set; }
         [DataMember]
-        public int? EpiPlateSheetNumber { get; set; }
+        public string EpiPlateSheetNumber { get; set; }
         [DataMember]
-        public string EppEpiMinStock { get; set; }
+        public int? EppEpiMinStock { get; set; }
         [DataMember]
         public string EppName { get; set; }
         [DataMember]
-        public string EppRob { get; set; }
+        public int? EppRob { get; set; }
         [DataMember]
         public string Mun_Id { get; set; }
     }

@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.Model.Company.NodeJs
         [DataMember]
         public DateTime? ManagementStartDate { get; set; }
         [DataMember]
-        public string VesselManagementPurchasingDateEnd { get; set; }
+        public DateTime? VesselManagementPurchasingDateEnd { get; set; }
         [DataMember]
-        public string VesselManagementPurchasingDateStart { get; set; }
+        public DateTime? VesselManagementPurchasingDateStart { get; set; }
         [DataMember]
         public string VmoId { get; set; }
     }
