@@ -507,8 +507,8 @@ public partial class AccountingCompanyPreviewViewModel : BaseEntityWrapper<Accou
         }
     }
 
-    public AccountingCompanyPreviewViewModel(AccountingCompanyPreview entity, INavigationContext context, bool isStartMarkingDirty)
-        : this(entity, context, isStartMarkingDirty, null, false)
+    public AccountingCompanyPreviewViewModel(AccountingCompanyPreview entity, INavigationContext context, bool isMutable)
+        : this(entity, context, isMutable, null, false)
     {
     }
 

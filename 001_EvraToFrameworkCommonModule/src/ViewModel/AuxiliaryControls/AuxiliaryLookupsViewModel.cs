@@ -463,7 +463,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                     // The selection callback and the validation setting are handed to every
                     // lookup. Changing either after construction does not affect lookups already
                     // built.
-                    InsuranceClaimsLookup = new AuxiliaryListLookupControlViewModel(NavigationContext, null, Auxiliary.INS, _accountingCompanyId, _selectionAction, !isFocused, _isValidationRequired);
+                    InsuranceClaimsLookup = new AuxiliaryListLookupControlViewModel(NavigationContext, null, Auxiliary.Claims, _accountingCompanyId, _selectionAction, !isFocused, _isValidationRequired);
                     InsuranceClaimsLookup.AllowLookup = true;
                     isFocused = true;
                     if (auxiliary != null && !string.IsNullOrWhiteSpace(auxiliary.ClaimsId))
@@ -471,7 +471,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
                         // Insurance claim codes are matched by ShortCode. Nationality and rank
                         // below use Identifier instead, so the field used must match how each
                         // lookup compares items.
-                        InsuranceClaimsLookup.SelectedItem = new AuxiliaryListLookupWrapper(new AuxiliaryResponse() { ShortCode = auxiliary.ClaimsId, Description = auxiliary.ClaimsDescription }, Auxiliary.INS);
+                        InsuranceClaimsLookup.SelectedItem = new AuxiliaryListLookupWrapper(new AuxiliaryResponse() { ShortCode = auxiliary.ClaimsId, Description = auxiliary.ClaimsDescription }, Auxiliary.Claims);
                     }
                 }
                 if (_isAuxiliarySeasonalRequired)
@@ -786,7 +786,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         {
             switch (type)
             {
-                case Auxiliary.INS:
+                case Auxiliary.Claims:
                     if (_isAuxiliaryInsuranceClaimRequired && string.IsNullOrEmpty(Entity.Auxiliary.ClaimsId))
                     {
                         return "Insurance claims aux is missing.";

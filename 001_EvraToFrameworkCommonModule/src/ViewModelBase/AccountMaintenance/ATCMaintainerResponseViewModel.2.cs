@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance
         {
         }
 
-        public ATCMaintainerResponseViewModel(ATCMaintainerResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        public ATCMaintainerResponseViewModel(ATCMaintainerResponse entity, INavigationContext context, bool isMutable) : base(entity, context, false, isMutable, true)
         {
         }
 

@@ -30,6 +30,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         PortReception,
         PumpedToShore,
         Transfer,
+        Shore,
         /// <summary>
         /// The names some callers use for the same two methods.
         /// </summary>
