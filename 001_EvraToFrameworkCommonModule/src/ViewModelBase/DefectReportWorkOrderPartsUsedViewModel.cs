@@ -41,6 +41,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Properties
 
+        private string _vesselId;
+        private string _sourceTypeId;
+        private string _sourceId;
+
+        /// <summary>
+        /// The vessel the part was used on; set by the list that loads the parts.
+        /// </summary>
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
+        }
+
+        /// <summary>
+        /// The kind of record the part was allocated to, such as planned maintenance.
+        /// </summary>
+        public string SourceTypeId
+        {
+            get { return _sourceTypeId; }
+            set { Set(() => SourceTypeId, ref _sourceTypeId, value); }
+        }
+
+        /// <summary>
+        /// The record the part was allocated to, such as the defect work order.
+        /// </summary>
+        public string SourceId
+        {
+            get { return _sourceId; }
+            set { Set(() => SourceId, ref _sourceId, value); }
+        }
+
         public string DrpId
         {
             get

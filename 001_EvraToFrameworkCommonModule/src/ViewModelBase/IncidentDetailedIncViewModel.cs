@@ -1029,6 +1029,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The report's rules are the event detail rules; each applies only when its own
+        /// conditions hold.
+        /// </summary>
+        private void CreateValidations()
+        {
+            this.CreateEventDetailsValidations();
+        }
+
+        /// <summary>
         /// Attaches the spill and damage validators to their properties, so each one is
         /// re-evaluated when its property raises a change.
         /// </summary>

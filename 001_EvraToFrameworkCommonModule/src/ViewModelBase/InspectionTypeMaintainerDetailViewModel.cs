@@ -1026,6 +1026,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Whether inspections of this type can be added through the application; saved as
+        /// VrpOther2.
+        /// </summary>
+        public bool IsAddInspectionThroughApplication
+        {
+            get { return _isAddInspecitonThroughApplication; }
+            set
+            {
+                _isAddInspecitonThroughApplication = value;
+                RaisePropertyChanged(() => IsAddInspectionThroughApplication);
+            }
+        }
+
         public bool IsUsedInMobileApplication
         {
             get { return _isUsedInMobileApplication; }

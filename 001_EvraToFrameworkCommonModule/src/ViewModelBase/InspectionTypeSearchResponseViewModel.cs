@@ -942,6 +942,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The mapped roles are listed only when the type is not applicable to all roles of that
+        /// kind; otherwise the "All ... Roles" text stands in for the list.
+        /// </summary>
+        private bool CanNavigateToMappedVesselRoles()
+        {
+            return IsApplicableForAllVesselRoles != true;
+        }
+
+        private bool CanNavigateToMappedOfficeRoles()
+        {
+            return IsApplicableForAllOfficeRoles != true;
+        }
+
+        /// <summary>
         /// Hands the dialog a separate wrapper around the same Entity, created with dirty marking
         /// off. Edits made through that wrapper act on the shared entity object. IsShowRolesGrid
         /// false selects the vessel-role side of the shared dialog.

@@ -857,6 +857,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string LandingFormReferenceNumber { get { return Entity?.LandingFormReferenceNumber; } set { if (Entity != null) { if (!object.Equals(Entity.LandingFormReferenceNumber, value)) { Entity.LandingFormReferenceNumber = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => LandingFormReferenceNumber); } } }
         public CompanyMain ForwardingCompanyDetail { get { return Entity?.ForwardingCompanyDetail; } set { if (Entity != null) { if (!object.Equals(Entity.ForwardingCompanyDetail, value)) { Entity.ForwardingCompanyDetail = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ForwardingCompanyDetail); } } }
         public string CancellationRemark { get { return Entity?.CancellationRemark; } set { if (Entity != null) { if (!object.Equals(Entity.CancellationRemark, value)) { Entity.CancellationRemark = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => CancellationRemark); } } }
+        private string _responsiblePersonId;
+
+        /// <summary>
+        /// The person responsible for the landing.
+        /// </summary>
+        public string ResponsiblePersonId
+        {
+            get => _responsiblePersonId;
+            set => Set(() => ResponsiblePersonId, ref _responsiblePersonId, value);
+        }
+
         public string SupplierAgentName { get { return Entity?.SupplierAgentName; } set { if (Entity != null) { if (!object.Equals(Entity.SupplierAgentName, value)) { Entity.SupplierAgentName = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => SupplierAgentName); } } }
         public string SupplierAgentCmpId { get { return Entity?.SupplierAgentCmpId; } set { if (Entity != null) { if (!object.Equals(Entity.SupplierAgentCmpId, value)) { Entity.SupplierAgentCmpId = value; AddConditionalIsDirty(); OnSupplierAgentCmpIdChanged(); } RaisePropertyChanged(() => SupplierAgentCmpId); } } }
         public string SupplierAgentCompanyName { get { return Entity?.SupplierAgentCompanyName; } set { if (Entity != null) { if (!object.Equals(Entity.SupplierAgentCompanyName, value)) { Entity.SupplierAgentCompanyName = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => SupplierAgentCompanyName); } } }

@@ -6,6 +6,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class CertificateMappingDetail
     {
         [DataMember]
+        public string CmdId { get; set; }
+        [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
         public string MlaIdAttribute { get; set; }

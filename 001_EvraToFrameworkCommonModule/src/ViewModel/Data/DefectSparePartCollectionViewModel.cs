@@ -283,6 +283,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Refreshes the parts once the adjust stock screen reports its save, without waiting.
+        /// </summary>
+        private void UpdatePartList(bool success)
+        {
+            var task = UpdatePartListAsync(success);
+        }
+
+        /// <summary>
         /// After a successful stock save, the selected row is refreshed with the saved location
         /// data. A failed save leaves the list unchanged.
         /// </summary>

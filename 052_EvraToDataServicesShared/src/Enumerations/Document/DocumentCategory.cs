@@ -857,5 +857,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         corporate_forms_sales_invoice = 555,
         VesselInventoryLandingForm = 556,
         InspectionRating = 557,
+        sections = 558,
     }
 }

@@ -6,6 +6,6 @@ namespace EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager
     public class OpenSearchAwsDocumentResponse
     {
         [DataMember]
-        public string _source { get; set; }
+        public OpenSearchAwsDocumentSource _source { get; set; }
     }
 }
