@@ -90,6 +90,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
         }
 
         /// <summary>
+        /// The shared copy data holds the vessel selection, so its rules decide whether components
+        /// can be mapped or unmapped.
+        /// </summary>
+        private bool CanMapComponents()
+        {
+            return this.SharedData != null && this.SharedData.MapComponentsCommand.CanExecute(null);
+        }
+
+        private bool CanUnmapComponents()
+        {
+            return this.SharedData != null && this.SharedData.UnmapComponentsCommand.CanExecute(null);
+        }
+
+        /// <summary>
+        /// Unmapping works on the shared data's current vessel.
+        /// </summary>
+        private void UnmapComponents()
+        {
+            if (this.CanUnmapComponents())
+            {
+                this.SharedData.UnmapComponentsCommand.Execute(null);
+            }
+        }
+
+        /// <summary>
         /// Navigates to PMS library dialog to select components.
         /// </summary>
         private void MapComponents()

@@ -102,12 +102,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Private Methods
 
-        private void OnIsCheckedChanged(CommonCheckableUserMenuItem source)
+        private void OnIsCheckedChanged(object sender, CommonCheckableUserMenuItem source)
         {
             IsCheckedChanged?.Invoke(this, source);
         }
 
-        private void OnActualChildItemsAdded(CommonCheckableUserMenuItem source)
+        private void OnActualChildItemsAdded(object sender, CommonCheckableUserMenuItem source)
         {
             ActualChildItemsAdded?.Invoke(this, source);
         }
