@@ -299,6 +299,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                                           });
         }
 
+        private string _warrantyYesNo;
+
+        /// <summary>
+        /// The Yes or No answer chosen for the warranty; a change sets Warranty from it.
+        /// </summary>
+        public string WarrantyYesNo
+        {
+            get { return _warrantyYesNo; }
+            set
+            {
+                if (Set(() => WarrantyYesNo, ref _warrantyYesNo, value))
+                {
+                    OnWarrantyYesNoChanged();
+                }
+            }
+        }
+
         private void OnWarrantyYesNoChanged()
         {
             // The comparison is exact and case-sensitive. Any other value, including null, sets

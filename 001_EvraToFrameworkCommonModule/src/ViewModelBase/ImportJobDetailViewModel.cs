@@ -622,6 +622,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The description dialog sends the edited description back under this row's ID.
+        /// </summary>
+        private void OnJobDescriptionUpdated(string description)
+        {
+            GuidelineDescription = description;
+        }
+
         private void UpdateJobDescription()
         {
             var pmsNavigationParameter = new PMSNavigationParameter

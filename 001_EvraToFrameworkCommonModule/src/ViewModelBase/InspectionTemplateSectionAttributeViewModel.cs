@@ -176,6 +176,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnSectionAttributeChanging(ref string value);
         partial void OnSectionAttributeChanged();
         partial void OnIsCheckedChanging(ref bool value);
+        partial void OnIsCheckedChanged();
         partial void OnIsDeletedChanging(ref bool value);
         partial void OnIsDeletedChanged();
 

@@ -276,6 +276,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// A port call can be added once the vessel is known and the user may create port calls.
+        /// </summary>
+        private bool CanAddNewPort()
+        {
+            return _hasCreatePortCallPermission && !string.IsNullOrWhiteSpace(VesId);
+        }
+
+        /// <summary>
         /// Opens the add-port-call view for this claim's vessel, starting from the claim date; the
         /// picked call comes back through OnPortCallSelected.
         /// </summary>

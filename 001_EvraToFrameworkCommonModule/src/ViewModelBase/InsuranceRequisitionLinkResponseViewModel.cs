@@ -375,6 +375,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return result;
         }
         /// <summary>
+        /// Only a linked order can be opened.
+        /// </summary>
+        private bool CanViewOrder()
+        {
+            return !string.IsNullOrWhiteSpace(OrderId);
+        }
+
+        /// <summary>
         /// In vessel view this navigates without checking purchasing access. In office view it
         /// shows an alert and stops when access is missing.
         /// </summary>

@@ -472,6 +472,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IsCheckedChanged?.Invoke();
         }
 
+        /// <summary>
+        /// Opens the file without waiting for it.
+        /// </summary>
+        private void ViewFile()
+        {
+            var task = ViewFileAsync();
+        }
+
+        /// <summary>
+        /// Only a named file with an extension can be shown at its matching text.
+        /// </summary>
+        private bool CanOpenSelectedTextView(DocumentManagerFileContent file)
+        {
+            return file != null && !string.IsNullOrWhiteSpace(file.Name) && !string.IsNullOrWhiteSpace(Path.GetExtension(file.Name));
+        }
+
         private async Task ViewFileAsync()
         {
             // Every AddIsBusy is paired with RemoveIsBusy in the finally block, so the busy

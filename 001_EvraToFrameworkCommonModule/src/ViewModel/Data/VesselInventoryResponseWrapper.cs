@@ -267,6 +267,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #endregion
 
+        private EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem _selectedVessel;
+
+        /// <summary>
+        /// The vessel the inventory item belongs to, as chosen in the owning screen.
+        /// </summary>
+        public EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set { Set(() => SelectedVessel, ref _selectedVessel, value); }
+        }
+
         #region ICommand
 
         public RelayCommand GetPendingOrderDetailCommand => _getPendingOrderDetailCommand ?? (_getPendingOrderDetailCommand = new RelayCommand(GetPendingOrderDetail));
@@ -292,6 +303,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 // A blank component id is passed as null rather than as an empty string.
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateToPendingOrdersView(NavigationContext, VesselInventoryId, SelectedVessel?.Identifier, !string.IsNullOrWhiteSpace(ComponentId) ? ComponentId : null);
             }
+        }
+
+        /// <summary>
+        /// Loads the item's pending orders without waiting for them.
+        /// </summary>
+        private void GetPendingOrderDetail()
+        {
+            var task = GetPendingOrder();
         }
 
         private async Task GetPendingOrder()

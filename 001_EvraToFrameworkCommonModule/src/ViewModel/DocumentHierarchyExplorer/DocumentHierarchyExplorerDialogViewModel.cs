@@ -251,6 +251,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
         static RadTreeView treeView = null;
         private bool _isInitialLoad = true;
 
+        /// <summary>
+        /// Keeps the tree the attached property was set on.
+        /// </summary>
+        public static void OnRadTreeViewChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            treeView = obj as RadTreeView;
+        }
+
         public static RadTreeView GetTreeView(DependencyObject element)
         {
             return (RadTreeView)element.GetValue(RadTreeViewProperty);
@@ -408,6 +416,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
                 _items.Refresh();
             }
             RaisePropertyChanged(() => Items);
+        }
+
+        private void OnCollectionRefreshComplete()
+        {
+            var task = OnCollectionRefreshCompleteAsync();
         }
 
         /// <summary>
@@ -863,6 +876,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
                     SelectedChildTreeNode = parentFolder;
                 }
             }
+        }
+
+        /// <summary>
+        /// Locates the folder in the tree without waiting for it.
+        /// </summary>
+        private void LocateFolder(string folderId)
+        {
+            var task = LocateFolderAsync(folderId);
         }
 
         /// <summary>
@@ -1355,6 +1376,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
         #endregion
 
         #region Search Methods
+
+        /// <summary>
+        /// Filters the folder tree by the search text and marks the search as done.
+        /// </summary>
+        private void SearchFolder()
+        {
+            GetFilteredData();
+            IsSearchComplete = true;
+        }
+
+        private bool CanClearFolderSearch()
+        {
+            return IsSearchComplete || !string.IsNullOrWhiteSpace(SearchFolderText);
+        }
 
         /// <summary>
         /// To check if the search folder tree command can be executed
