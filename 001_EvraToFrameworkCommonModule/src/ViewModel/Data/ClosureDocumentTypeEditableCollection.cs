@@ -31,6 +31,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
         }
 
+        /// <summary>
+        /// An edit to a row marks the list dirty and refreshes the commands.
+        /// </summary>
+        private void ItemPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            AddIsDirty();
+            RaiseCommandChanges();
+        }
+
         public override object Create()
         {
             var vm = new InspectionClosureDocumentTypeViewModel(NavigationContext);

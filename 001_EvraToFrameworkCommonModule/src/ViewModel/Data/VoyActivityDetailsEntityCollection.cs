@@ -266,6 +266,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // Adding needs no selected item, only the create permission.
             return this._hasCreatePortCallPermission;
         }
+        private void AddPortCallLocation()
+        {
+            var task = AddPortCallLocationAsync();
+        }
+
+        /// <summary>
+        /// A port call opened from elsewhere arrives with its parameters, which the create view is
+        /// seeded with.
+        /// </summary>
+        private void OpenPortCall(object portCallParameters)
+        {
+            this._portCallParameters = portCallParameters;
+            if (CanAddPortCallLocation())
+            {
+                AddPortCallLocation();
+            }
+            else
+            {
+                this._portCallParameters = null;
+            }
+        }
+
+        private void OnRefereshVoyageActivities(string message)
+        {
+            this.Refresh();
+        }
+
         private async Task AddPortCallLocationAsync()
         {
             // The setup check must finish before the create view opens. The callback runs even if
@@ -402,6 +429,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             return this._hasDeletePortCallPermission && this.SelectedItem != null;
         }
+        /// <summary>
+        /// The activity is checked for events before the delete is confirmed.
+        /// </summary>
+        private void DeletePortCallLocation()
+        {
+            var task = CheckEventsAgainstActivity();
+        }
+
         private async Task CheckEventsAgainstActivity()
         {
             // If nothing is selected, or the check is cancelled, eventExists stays false and the

@@ -142,6 +142,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// A berth returned by the add view is added as a copy, and the count follows.
+        /// </summary>
+        private void OnAddBerthDetail(object obj)
+        {
+            if (obj != null && obj is YardBerthDetail)
+            {
+                this.Add(new YardBerthDetailViewModel(GetEntity((YardBerthDetail)obj), NavigationContext));
+                UpdateCount();
+            }
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// Copies every field of the returned berth onto the selected row; anything that is not a
         /// YardBerthDetail, or no selection, leaves the row unchanged, and the commands are
         /// refreshed either way.

@@ -7,5 +7,9 @@ namespace EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager
     {
         [DataMember]
         public OpenSearchAwsDocumentSource _source { get; set; }
+        [DataMember]
+        public decimal? _score { get; set; }
+        [DataMember]
+        public OpenSearchAwsDocumentHighlight highlight { get; set; }
     }
 }
