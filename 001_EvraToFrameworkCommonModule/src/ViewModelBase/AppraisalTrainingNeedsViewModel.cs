@@ -23,6 +23,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// IsMandatory and DocumentDescription from it.
 			OnInitialised();
 		} 
+
+		/// <summary>
+		/// A training need over a new entity in a design context, as the designer's sample rows
+		/// are built.
+		/// </summary>
+		public AppraisalTrainingNeedsViewModel()
+			: this(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
+		{
+		}
 		#endregion
 
 		#region Properties

@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isSelected;
 
         /// <summary>
+        /// Wraps a loaded InspectionComponentSearchResponse; isStartMarkingDirty says whether changes mark the row dirty from
+        /// the start.
+        /// </summary>
+        public InspectionComponentSearchResponseViewModel(InspectionComponentSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// Chains to the entity constructor first, so Entity is set before ComponentId is read
         /// below to work out the preselection.
         /// </summary>

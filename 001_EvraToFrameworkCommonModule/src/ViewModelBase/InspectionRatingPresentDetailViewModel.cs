@@ -41,6 +41,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// Wraps a loaded InspectionRatingPresentDetail.
+        /// </summary>
+        public InspectionRatingPresentDetailViewModel(InspectionRatingPresentDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
 
         public InspectionRatingPresentDetailViewModel(INavigationContext navigationContext, InspectionRatingPresentDetail entity, string vesselId, string inspectionTypeName) : this(entity, navigationContext)
         {

@@ -70,6 +70,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// Wraps a loaded InspectionRatingQuestionDetail.
+        /// </summary>
+        public InspectionRatingQuestionDetailViewModel(InspectionRatingQuestionDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         public InspectionRatingQuestionDetailViewModel(Services.INavigationContext navigationContext, InspectionRatingQuestionDetail entity, string vesselId,string inspectionTypeName)
             : this(entity, navigationContext)
         {

@@ -42,6 +42,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _addPhotographCommand ?? (_addPhotographCommand = new RelayCommand(AddPhotograph, CanAddPhotograph)); }
         }
+        /// <summary>
+        /// Wraps a loaded InspectionSectionPhotographDetail.
+        /// </summary>
+        public InspectionSectionPhotographDetailViewModel(InspectionSectionPhotographDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
 
         public InspectionSectionPhotographDetailViewModel(INavigationContext navigationContext, InspectionSectionPhotographDetail entity, InspectionNavigationParameter parameters) : this(entity, navigationContext)
         {

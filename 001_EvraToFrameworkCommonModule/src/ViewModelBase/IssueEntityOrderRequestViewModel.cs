@@ -323,6 +323,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a loaded IssueEntityOrderRequest; isStartMarkingDirty says whether changes mark the row dirty from
+        /// the start.
+        /// </summary>
+        public IssueEntityOrderRequestViewModel(IssueEntityOrderRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// The supplier is assigned before any DeliveryDate write because the DeliveryDate setter
         /// calls OnDeliveryDateChanged, which reads AuthorisedSupplierDetails. Reversing these
         /// lines would compute the warning without a lead time.

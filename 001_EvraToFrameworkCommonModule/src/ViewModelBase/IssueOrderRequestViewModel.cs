@@ -307,6 +307,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a loaded IssueOrderRequest; isStartMarkingDirty says whether changes mark the row dirty from
+        /// the start.
+        /// </summary>
+        public IssueOrderRequestViewModel(IssueOrderRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// The agent flag, the change-status flag and the supplier are all set before any
         /// DeliveryDate write. The setter's past-date clearing and both warnings depend on them.
         /// </summary>

@@ -15,6 +15,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCopyJobToVessel
     {
         #region Constructor
         /// <summary>
+        /// The last step of the copy, over the shared copy data.
+        /// </summary>
+        public CommonJobSummaryStepViewModel(INavigationContext context, System.Action commandChangesAction, CommonJobCopyToVesselViewModel sharedObject)
+            : base(context, "Summary", commandChangesAction, sharedObject, 3)
+        {
+        }
+
+        /// <summary>
         /// Design-time constructor only: it uses a design navigation context and passes no command
         /// callback or shared data.
         /// </summary>

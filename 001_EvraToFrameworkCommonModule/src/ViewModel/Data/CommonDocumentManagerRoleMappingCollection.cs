@@ -37,6 +37,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
             get { return _selectAll; }
         }
+        /// <summary>
+        /// An empty role list in the given context.
+        /// </summary>
+        public CommonDocumentManagerRoleMappingCollection(INavigationContext context) : base(context)
+        {
+        }
+
         public CommonDocumentManagerRoleMappingCollection(INavigationContext context, List<DocumentManagerRoleMappingDetail> items, bool isEdit) : this(context)
         {
             // With no stored roles, an edit starts with one Not Applicable row; a new entry starts

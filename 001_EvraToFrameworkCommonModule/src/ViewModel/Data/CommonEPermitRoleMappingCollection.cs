@@ -29,6 +29,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #region Ctr
 
         /// <summary>
+        /// An empty role list in the given context.
+        /// </summary>
+        public CommonEPermitRoleMappingCollection(INavigationContext context) : base(context)
+        {
+        }
+
+        /// <summary>
         /// Non-empty items are wrapped as they are and nothing else is added; only when editing
         /// with no items does a single "Not Applicable" role stand in.
         /// </summary>

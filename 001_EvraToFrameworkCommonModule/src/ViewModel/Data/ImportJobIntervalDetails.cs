@@ -270,6 +270,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Constructors
 
+        /// <summary>
+        /// Interval details with no interval type yet; the rules apply from the start.
+        /// </summary>
+        public ImportJobIntervalDetails(INavigationContext context)
+            : base(context)
+        {
+            CreateValidations();
+        }
+
         // <summary>
         // Initializes a new instance of the <see cref="ImportJobIntervalDetails"/> class.
         // </summary>

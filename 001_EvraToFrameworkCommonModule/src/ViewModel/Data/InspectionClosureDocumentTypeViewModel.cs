@@ -42,6 +42,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Constructors
 
+        /// <summary>
+        /// A closure document type with no name yet; the name is validated from the start.
+        /// </summary>
+        public InspectionClosureDocumentTypeViewModel(INavigationContext context)
+            : base(context)
+        {
+            CreateValidations();
+        }
+
         // <summary>
         // Initializes a new instance of the <see cref="InspectionClosureDocumentTypeViewModel"/> class.
         // </summary>

@@ -13,6 +13,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     public partial class StepDetailRolesCollection : SpecialisedObservableCollection<WorkFlowRoleDetailViewModel>
     {
         /// <summary>
+        /// An empty role list in the given context.
+        /// </summary>
+        public StepDetailRolesCollection(INavigationContext context) : base(context)
+        {
+        }
+
+        /// <summary>
         /// Builds the roles from existing details, or in edit mode with no details seeds one "Not
         /// Applicable" role so the step is never left without a role.
         /// </summary>

@@ -25,6 +25,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         private int _actionListCount;
         public int ActionListCount => _actionListCount;
 
+        /// <summary>
+        /// The actions the request names, for an owner that does not follow their links.
+        /// </summary>
+        public MarineCorrectiveActionDetailCollection(INavigationContext context,
+            MarineCorrectiveActionDetailRequest request) : this(context, request, null)
+        {
+        }
+
         public MarineCorrectiveActionDetailCollection(INavigationContext context,
             MarineCorrectiveActionDetailRequest request, Action onLinksDataLoaded) : base(context)
 
