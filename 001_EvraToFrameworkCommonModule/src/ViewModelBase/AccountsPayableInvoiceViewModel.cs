@@ -19,6 +19,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 /// </summary>
 public class AccountsPayableInvoiceViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice>
 {
+        /// <summary>
+        /// A placeholder invoice over a new entity.
+        /// </summary>
+        public AccountsPayableInvoiceViewModel()
+        {
+        }
+
         public AccountsPayableInvoiceViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.AccountsPayableInvoice entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

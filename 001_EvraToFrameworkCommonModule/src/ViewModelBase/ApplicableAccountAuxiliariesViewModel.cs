@@ -9,6 +9,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ApplicableAccountAuxiliariesViewModel : BaseEntityWrapper<ApplicableAccountAuxiliaries>
     {
+        /// <summary>
+        /// A placeholder set of auxiliaries over a new entity.
+        /// </summary>
+        public ApplicableAccountAuxiliariesViewModel()
+        {
+        }
+
         /// <summary>Creates a wrapper for an existing entity.</summary>
         public ApplicableAccountAuxiliariesViewModel(ApplicableAccountAuxiliaries entity, INavigationContext context)
             : this(entity, context, true)

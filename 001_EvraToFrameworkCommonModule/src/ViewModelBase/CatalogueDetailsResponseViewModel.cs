@@ -25,6 +25,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class CatalogueDetailsResponseViewModel : BaseEntityWrapper<CatalogueDetailsResponse>, IDragData
     {
         /// <summary>
+        /// Wraps a loaded CatalogueDetailsResponse.
+        /// </summary>
+        public CatalogueDetailsResponseViewModel(CatalogueDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Wraps a loaded CatalogueDetailsResponse.
+        /// </summary>
+        public CatalogueDetailsResponseViewModel(CatalogueDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// This is invoked after a real change to RequiredQuantity, once the estimated cost is
         /// updated. Cleanup sets it back to null.
         /// </summary>

@@ -10,6 +10,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingFormItemLocationDetailViewModel : BaseEntityWrapper<LandingFormItemLocationDetail>
     {
+        /// <summary>
+        /// Wraps a loaded LandingFormItemLocationDetail.
+        /// </summary>
+        public LandingFormItemLocationDetailViewModel(LandingFormItemLocationDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public LandingFormItemLocationDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
             : base(new LandingFormItemLocationDetail(), context, true, isStartMarkingDirty, true)
         {

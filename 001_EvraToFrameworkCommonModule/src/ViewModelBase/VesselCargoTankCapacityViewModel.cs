@@ -7,6 +7,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselCargoTankCapacityViewModel : BaseEntityWrapper<VesselCargoTankCapacity>
     {
+        /// <summary>
+        /// Wraps a loaded VesselCargoTankCapacity.
+        /// </summary>
+        public VesselCargoTankCapacityViewModel(VesselCargoTankCapacity entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         public Action RaiseExternalCommandChanges;
         private bool _isDuplicate;
 

@@ -32,6 +32,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
     /// </summary>
     public class ImageDetailListCollectionViewModel : BaseEditableCollection<InspectionTemplateSubSectionDetailViewModel>
     {
+        /// <summary>
+        /// An empty image list in the given context.
+        /// </summary>
+        public ImageDetailListCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(context)
+        {
+        }
+
         public ImageDetailListCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)

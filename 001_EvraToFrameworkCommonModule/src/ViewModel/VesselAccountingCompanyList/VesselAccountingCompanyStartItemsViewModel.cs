@@ -41,6 +41,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList
         public VesselAccountingCompanyStartItemsFilterViewModel SideListFilter { get { return _sideListFilter; } set { Set(() => SideListFilter, ref _sideListFilter, value); } }
 
 
+        /// <summary>
+        /// A side list with no title, as the designer builds it.
+        /// </summary>
+        public VesselAccountingCompanyStartItemsViewModel(INavigationContext context)
+            : base(context, string.Empty)
+        {
+        }
+
         public VesselAccountingCompanyStartItemsViewModel(INavigationContext context, string title, string geometry, bool isManagementType)
             : base(context, title)
         {

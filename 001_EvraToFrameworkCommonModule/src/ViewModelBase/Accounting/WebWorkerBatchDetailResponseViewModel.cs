@@ -10,6 +10,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Accounting
 {
     public partial class WebworkerBatchDetailResponseViewModel : BaseEntityWrapper<WebworkerBatchDetailResponse>
     {
+        /// <summary>
+        /// Wraps a loaded WebworkerBatchDetailResponse.
+        /// </summary>
+        public WebworkerBatchDetailResponseViewModel(WebworkerBatchDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         private string _voucherNo;
         private string _filteredDate;
 

@@ -15,6 +15,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares.AddToPurchBasket
     public class EntitySpareEditableCollectionViewModel : BaseEditableCollection<SearchEntitySparePartResponseViewModel>
     {
         /// <summary>
+        /// An empty spare list in the given context.
+        /// </summary>
+        public EntitySpareEditableCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(context)
+        {
+        }
+
+        /// <summary>
         /// Parameterless constructor for the designer; it always uses a design navigation context
         /// and only adds sample rows in design mode.
         /// </summary>
