@@ -121,6 +121,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Lookups
 
         #region Command Methods
+        /// <summary>
+        /// The hierarchy of a vessel can be explored once the vessel is known.
+        /// </summary>
+        private bool CanOpenHierarchyExplorer()
+        {
+            return !string.IsNullOrWhiteSpace(VesselId);
+        }
+
         private void HierarchyExplorer()
         {
             // ID is passed so the explorer can answer on the same Messenger token this row
@@ -289,6 +297,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                                                               }
                                                               return string.Empty;
                                                           });
+        }
+
+        private string _warrantyYesNo;
+
+        /// <summary>
+        /// The Yes or No answer chosen for the warranty; a change sets Warranty from it.
+        /// </summary>
+        public string WarrantyYesNo
+        {
+            get { return _warrantyYesNo; }
+            set
+            {
+                if (Set(() => WarrantyYesNo, ref _warrantyYesNo, value))
+                {
+                    OnWarrantyYesNoChanged();
+                }
+            }
         }
 
         private void OnWarrantyYesNoChanged()

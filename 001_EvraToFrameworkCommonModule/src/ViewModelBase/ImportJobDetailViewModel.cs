@@ -457,6 +457,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     EnumsHelper.GetKeyValue(JobScheduleBasedOn.ScheduleDueDate);
             }
         }
+        /// <summary>
+        /// The hierarchy of a vessel can be explored once the vessel is known.
+        /// </summary>
+        private bool CanOpenHierarchyExplorer()
+        {
+            return !string.IsNullOrWhiteSpace(VesId);
+        }
+
 
         private void HierarchyExplorer()
         {
@@ -612,6 +620,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Entity.Criticality = !string.IsNullOrWhiteSpace(CriticalityId) &&
                                      CriticalityId == EnumsHelper.GetKeyValue(YesNo.Yes);
             }
+        }
+
+        /// <summary>
+        /// The description dialog sends the edited description back under this row's ID.
+        /// </summary>
+        private void OnJobDescriptionUpdated(string description)
+        {
+            GuidelineDescription = description;
         }
 
         private void UpdateJobDescription()

@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using Telerik.Windows.Controls;
 
     using System.Threading;
+    using IncidentDetailedIncTypes = EvraTo.Contracts.DtoClasses.IncidentDetailedIncTypes;
 
     public partial class IncidentDetailedIncViewModel : BaseEntityWrapper<IncidentDetailedInc>
     {
@@ -1025,6 +1026,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The report's rules are the event detail rules; each applies only when its own
+        /// conditions hold.
+        /// </summary>
+        private void CreateValidations()
+        {
+            this.CreateEventDetailsValidations();
         }
 
         /// <summary>

@@ -41,6 +41,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// Wraps a loaded InspectionRatingPresentDetail.
+        /// </summary>
+        public InspectionRatingPresentDetailViewModel(InspectionRatingPresentDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
 
         public InspectionRatingPresentDetailViewModel(INavigationContext navigationContext, InspectionRatingPresentDetail entity, string vesselId, string inspectionTypeName) : this(entity, navigationContext)
         {
@@ -226,6 +235,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 UpdateCommentCommand.RaiseCanExecuteChanged();
             }
             base.RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// The comment editor opens for a known rating; in view mode it opens read-only.
+        /// </summary>
+        private bool CanNavigateUpdateCommentView()
+        {
+            return !string.IsNullOrWhiteSpace(RatingId);
         }
 
         /// <summary>

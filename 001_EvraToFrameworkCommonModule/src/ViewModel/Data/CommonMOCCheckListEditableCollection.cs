@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Initializes a new instance of the <see cref="CommonMOCCheckListEditableCollection"/> class.
         /// </summary>
-        public CommonMOCCheckListEditableCollection() : base(NavigationContext.DesignContext())
+        public CommonMOCCheckListEditableCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (this.IsInDesignMode)
             {
@@ -193,6 +193,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 this.ExternalChanges();
             }
+        }
+
+        /// <summary>
+        /// Adding and editing open the same dialog: it adds while the list is empty and edits
+        /// once it holds rows.
+        /// </summary>
+        private bool CanAddCheckList()
+        {
+            return !this.Any();
+        }
+
+        private bool CanEdit()
+        {
+            return this.Any();
         }
 
         /// <summary>

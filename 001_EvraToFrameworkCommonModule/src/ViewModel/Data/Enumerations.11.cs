@@ -97,6 +97,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             HAZARDOUSOCCURRENCE = 33,
             [EnumValueData(Name = "SEAPASSAGEBREAK", KeyValue = "SEAPASSAGEBREAK")]
             SEAPASSAGEBREAK = 34,
+            Defects = 34,
+            Findings = 35,
+            Requisition = 36,
+            BreakInPassage = 37,
+            Job = 40,
+            MocElectronicPermits = 41,
+            VesselHazardousOccurrenceReport = 43,
+            VesselMocTaskDetails = 44,
         }
 
 

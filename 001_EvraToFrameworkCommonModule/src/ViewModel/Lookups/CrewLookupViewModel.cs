@@ -351,6 +351,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         {
             return (CrewList != null && CrewList.SelectedItem != null);
         }
+        private bool CanClear()
+        {
+            return !string.IsNullOrEmpty(CrewFirstName) || !string.IsNullOrEmpty(CrewLastName) || !string.IsNullOrEmpty(SelectedRankId)
+                || (!IsServiceStatusReadOnly && SelectedServiceStatusId != null && SelectedServiceStatusId.Identifier != null);
+        }
+
 
         private void Clear()
         {
@@ -364,6 +370,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 SelectedServiceStatusId = new Lookup();
             }
         }
+        /// <summary>
+        /// A new row selection changes whether Select can run.
+        /// </summary>
+        private void OnSelectedItemChange()
+        {
+            RaiseCommandChanges();
+        }
+
 
         private void OnCrewListRefreshComplete()
         {

@@ -41,6 +41,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList
         public VesselAccountingCompanyStartItemsFilterViewModel SideListFilter { get { return _sideListFilter; } set { Set(() => SideListFilter, ref _sideListFilter, value); } }
 
 
+        /// <summary>
+        /// A side list with no title, as the designer builds it.
+        /// </summary>
+        public VesselAccountingCompanyStartItemsViewModel(INavigationContext context)
+            : base(context, string.Empty)
+        {
+        }
+
         public VesselAccountingCompanyStartItemsViewModel(INavigationContext context, string title, string geometry, bool isManagementType)
             : base(context, title)
         {
@@ -335,6 +343,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList
                 return _viewPurchaseLedgerCommand ?? (_viewPurchaseLedgerCommand = new RelayCommand(GetPurchaseLedger, CanGetPurchaseLedger));
             }
         }
+        /// <summary>
+        /// The purchase ledger opens while the list is not loading.
+        /// </summary>
+        private bool CanGetPurchaseLedger()
+        {
+            return !IsBusy;
+        }
+
         private void GetPurchaseLedger()
         {
             VMService.ModuleNavigationService.Ledger.OpenVesselPurchaseLedger();

@@ -15,10 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares.AddToPurchBasket
     public class EntitySpareEditableCollectionViewModel : BaseEditableCollection<SearchEntitySparePartResponseViewModel>
     {
         /// <summary>
+        /// An empty spare list in the given context.
+        /// </summary>
+        public EntitySpareEditableCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(context)
+        {
+        }
+
+        /// <summary>
         /// Parameterless constructor for the designer; it always uses a design navigation context
         /// and only adds sample rows in design mode.
         /// </summary>
-        public EntitySpareEditableCollectionViewModel() : base(NavigationContext.DesignContext())
+        public EntitySpareEditableCollectionViewModel() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -6,6 +6,10 @@ namespace EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager
     public class OpenSearchAwsDocumentResponse
     {
         [DataMember]
-        public string _source { get; set; }
+        public OpenSearchAwsDocumentSource _source { get; set; }
+        [DataMember]
+        public decimal? _score { get; set; }
+        [DataMember]
+        public OpenSearchAwsDocumentHighlight highlight { get; set; }
     }
 }
