@@ -135,56 +135,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public string VesselId
-        {
-            get { return Entity != null ? Entity.VesselId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.VesselId, value))
-                    {
-                        Entity.VesselId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => VesselId);
-                }
-            }
-        }
-
-        public string SourceTypeId
-        {
-            get { return Entity != null ? Entity.SourceTypeId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SourceTypeId, value))
-                    {
-                        Entity.SourceTypeId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SourceTypeId);
-                }
-            }
-        }
-
-        public string SourceId
-        {
-            get { return Entity != null ? Entity.SourceId : default(string); }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.SourceId, value))
-                    {
-                        Entity.SourceId = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => SourceId);
-                }
-            }
-        }
 
         public string VivId
         {

@@ -934,7 +934,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public string LandingFormReferenceNumber { get { return Entity?.LandingFormReferenceNumber; } set { if (Entity != null) { if (!object.Equals(Entity.LandingFormReferenceNumber, value)) { Entity.LandingFormReferenceNumber = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => LandingFormReferenceNumber); } } }
         public CompanyMain ForwardingCompanyDetail { get { return Entity?.ForwardingCompanyDetail; } set { if (Entity != null) { if (!object.Equals(Entity.ForwardingCompanyDetail, value)) { Entity.ForwardingCompanyDetail = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ForwardingCompanyDetail); } } }
         public string CancellationRemark { get { return Entity?.CancellationRemark; } set { if (Entity != null) { if (!object.Equals(Entity.CancellationRemark, value)) { Entity.CancellationRemark = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => CancellationRemark); } } }
-        private string _responsiblePersonId;
 
         /// <summary>
         /// The person responsible for the landing.

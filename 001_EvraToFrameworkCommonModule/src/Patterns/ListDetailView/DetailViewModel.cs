@@ -29,21 +29,6 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         }
 
         /// <summary>
-        /// Creates a detail view model with no navigation context.
-        /// </summary>
-        protected DetailViewModel()
-        {
-        }
-
-        /// <summary>
-        /// Creates a detail view model in the given navigation context.
-        /// </summary>
-        protected DetailViewModel(INavigationContext context)
-            : base(context)
-        {
-        }
-
-        /// <summary>
         /// The child collection built at once; null when the detail builds it asynchronously.
         /// </summary>
         protected virtual INavigationChildCollection InitialiseItems()

@@ -20,14 +20,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             AgentId = agentId;
             AgentType = agentType;
         }
-
-        /// <summary>
-        /// Gets the agent's position in the port call's agent list.
-        /// </summary>
-        public int AgentIndex { get; private set; }
-
-        public string AgentId { get; private set; }
-
-        public string AgentType { get; private set; }
     }
 }

@@ -64,15 +64,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         }
 
         /// <summary>
-        /// Creates the permits callout of the task detail <paramref name="mtdId"/>.
-        /// </summary>
-        public MOCPermitsCallout(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string mtdId)
-            : base(navigationContext)
-        {
-            _mtdId = mtdId;
-        }
-
-        /// <summary>
         /// The permits of a task can be listed once the task has a detail id.
         /// </summary>
         private bool CanOpenPermits()
@@ -88,14 +79,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
                 // task is discarded.
                 _ = OpenPermitsAsync();
             }
-        }
-
-        /// <summary>
-        /// Permits can be opened only for a saved task detail, one that has its id.
-        /// </summary>
-        private bool CanOpenPermits()
-        {
-            return !string.IsNullOrWhiteSpace(_mtdId);
         }
 
         private async System.Threading.Tasks.Task OpenPermitsAsync()

@@ -99,15 +99,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         }
 
         /// <summary>
-        /// Creates the permits callout of the task detail <paramref name="mtdId"/>.
-        /// </summary>
-        public OfficeMOCPermitsCallout(INavigationContext navigationContext, string mtdId)
-            : base(navigationContext)
-        {
-            _mtdId = mtdId;
-        }
-
-        /// <summary>
         /// The permits of a task can be listed once the task has a detail id.
         /// </summary>
         private bool CanOpenPermits()

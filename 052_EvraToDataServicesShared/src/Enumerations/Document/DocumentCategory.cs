@@ -859,6 +859,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Document
         InspectionRating = 557,
         SupportingDocument = 558,
         Technical,
-        sections = 558,
+        sections = 560,
     }
 }
