@@ -6,8 +6,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.DataRequest;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
@@ -15,7 +13,6 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.CDS;
-using EvraTo.Framework.Common.PMS.Constants;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel
 {

@@ -1,23 +1,18 @@
 using EvraTo.Contracts.Base;
-using EvraTo.Contracts.Custom.Planning;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Service.Converter;
 using EvraTo.DataServices.Shared;
 using EvraTo.Contracts;
-using EvraTo.Framework.CustomControl.Lookup;
 using System.Linq;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.Framework.Common.Service.Default;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Filters;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
@@ -20,9 +20,7 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
-using EvraTo.Framework.PlannedMaintenance.Services;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Work;
 using System.Collections.Specialized;
 using System.Threading;
 using EvraTo.Framework.Common.Model.Marine.Common;
@@ -48,16 +46,12 @@ using System.Windows.Forms;
 using Telerik.Windows.Data;
 using System.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Document;
 using EvraTo.Contracts.Custom.Marine;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Document.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Document.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Document.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.Data;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

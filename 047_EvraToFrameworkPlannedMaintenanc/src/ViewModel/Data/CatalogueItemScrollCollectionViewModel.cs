@@ -1,23 +1,18 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Service.Base;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using EvraTo.DataServices.Shared.Filters;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using System.Threading;
-using EvraTo.Framework.Common.Service.Helper;
-using LLBLGen.FrameworkHelper.ExtensionMethods;
 using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Module.ViewModel.Catalogue;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ViewModel.UIFilter;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.ViewModel.Services;
 using EvraTo.Framework.Common.Services;
 using CommonServiceLocator;
 

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Services.Default;
 using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

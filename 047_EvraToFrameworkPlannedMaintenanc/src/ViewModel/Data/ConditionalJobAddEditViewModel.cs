@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Behaviours;
 using EvraTo.Framework.Common.ViewModel.Data;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

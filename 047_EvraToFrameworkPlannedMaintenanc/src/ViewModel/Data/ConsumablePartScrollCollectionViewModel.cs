@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Behaviours;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

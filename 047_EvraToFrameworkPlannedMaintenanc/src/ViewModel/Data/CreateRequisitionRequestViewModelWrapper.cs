@@ -9,10 +9,7 @@ using Microsoft.Practices.ObjectBuilder2;
 using CommonServiceLocator;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Hvar;
-using EvraTo.Framework.Common.Entity;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Model.Certificate;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
@@ -22,13 +19,11 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Local;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.CertificateManagement;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Model.DefectAndJob;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.ViewModel.Common;
+using SparePartScrollCollectionViewModel = EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition.SparePartScrollCollectionViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -1,5 +1,4 @@
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;

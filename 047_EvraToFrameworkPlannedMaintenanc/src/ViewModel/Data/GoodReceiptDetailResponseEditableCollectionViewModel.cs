@@ -1,10 +1,8 @@
-using EvraTo.Framework.Common.Base;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
 using System.Diagnostics.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.Parts.Data;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -18,7 +16,6 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using System.Linq;
 using EvraTo.Framework.Common.Model;
 using System;
-using EvraTo.Framework.PlannedMaintenance.Components.Views.Popupviews;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

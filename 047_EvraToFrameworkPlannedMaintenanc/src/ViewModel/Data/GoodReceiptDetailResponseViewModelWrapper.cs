@@ -3,15 +3,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.EventArgs;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.Utility.FormHistory;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Singleton;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ConsumableSpares;
 using EvraTo.Framework.Resource.Properties;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Document;
@@ -23,8 +19,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.ModuleNavigation.JobPlan;
-using EvraTo.Framework.Common.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
 #endregion
 

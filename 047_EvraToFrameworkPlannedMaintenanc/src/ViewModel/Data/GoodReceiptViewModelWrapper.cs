@@ -10,31 +10,22 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using System.Threading;
-using EvraTo.DataServices.Shared.LiteEntities;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.Module.Base;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Services.Enumerations;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.Framework.Common.Module.ModuleCoordinator;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVendor;
-using EvraTo.DataServices.Shared.Contracts.Authentication;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Model.Inventory;
 using EvraTo.DataServices.Shared.ManagedEnumerations.Agent.CheckIn;
 using EvraTo.Framework.Common.Model.Approval;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using System.Net.Http;
-using EvraTo.DataServices.ShipSure.DTO.Purchasing;
 using System.Net.Http.Headers;
 using EvraTo.Framework.Common.Model.Document;
-using EvraTo.Framework.PlannedMaintenance.Styles.Resource;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -1,15 +1,10 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Attachments;
-using EvraTo.Framework.Common.Module.Base;
-using EvraTo.Framework.Common.Module.Enumerations;
-using EvraTo.Framework.Common.Module.ModuleCoordinator;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Styles.Resource;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.IO;
-using EvraTo.Framework.Common.Module.Base;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.Model.Port;
-using EvraTo.Framework.Common.Module.ViewModel.Components;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.LubeOil;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Request.Custom;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -16,6 +15,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

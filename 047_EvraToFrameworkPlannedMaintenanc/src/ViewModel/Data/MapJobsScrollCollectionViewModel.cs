@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -13,13 +13,11 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.BaseContracts;
-using EvraTo.Framework.Common.Model.CommonInterface;
-using EvraTo.Framework.Common.Model.SideView;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.MapCertificateForCommonUsage;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

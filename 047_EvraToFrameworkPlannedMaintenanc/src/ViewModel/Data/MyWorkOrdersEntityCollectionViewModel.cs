@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using GalaSoft.MvvmLight.Command;
 

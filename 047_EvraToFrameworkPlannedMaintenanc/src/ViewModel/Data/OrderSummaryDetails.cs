@@ -1,24 +1,15 @@
-using EvraTo.Framework.Common.Interface.IViewModel;
-using EvraTo.Framework.Common.Interface.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.QueryServices.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Accounting;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Accounting;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.DataServices.Shared.Purchasing.Contracts.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Action;
 using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Enumerations.Push;
-using EvraTo.DataServices.Shared.Purchasing.Contracts.Push;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

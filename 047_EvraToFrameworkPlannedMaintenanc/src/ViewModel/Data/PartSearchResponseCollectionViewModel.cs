@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Spares.Purchasing;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

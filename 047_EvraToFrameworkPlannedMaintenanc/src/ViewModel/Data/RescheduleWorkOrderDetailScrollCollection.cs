@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.VesselPMS;
-using EvraTo.Framework.Common.Module.PlannedMaintenance.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -5,14 +5,12 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Module.Navigation;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Properties;
 using EvraTo.Framework.Resource.Module.Constants;
 using EvraTo.Framework.Resource.Module.Constants.PlannedMaintenance;
 using System.Collections.Generic;
@@ -22,11 +20,8 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
-using EvraTo.Framework.Common.TranslationExt;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Framework.Common.ViewModel.Helper;
 using EvraTo.Framework.Resource.Module.Helpers;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

@@ -13,26 +13,19 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Documents;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.FleetManagement;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Model.VesselPlanMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Controls;
-using EvraTo.Framework.PlannedMaintenance.View.Data;
 using EvraTo.Framework.Resource;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using ScheduledJobType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduledJobType;
-using EvraTo.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.ManagePartRequest;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -4,12 +4,13 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -13,10 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Model;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Entity.Data.SpareParts;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Entity.Data.ThirdParty;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.PlannedMaintenance;
 
 #endregion
 

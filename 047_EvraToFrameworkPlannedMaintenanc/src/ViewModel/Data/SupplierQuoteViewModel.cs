@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.Framework.Resource;
 
 #endregion

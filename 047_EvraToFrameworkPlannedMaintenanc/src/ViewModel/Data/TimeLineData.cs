@@ -10,7 +10,6 @@ using Telerik.Windows.Controls.Scheduling;
 using Telerik.Windows.Core;
 using Telerik.Windows.Rendering;
 using Telerik.Windows.Rendering.Virtualization;
-using EvraTo.Contracts.Jobs;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Services;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls.Timeline;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Utils;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

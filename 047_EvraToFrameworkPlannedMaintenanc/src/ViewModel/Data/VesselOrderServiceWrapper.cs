@@ -1,7 +1,6 @@
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {
 	using GalaSoft.MvvmLight;
-	using EvraTo.DataServices.Shared.Contracts.FleetHubData.Services;
 	using EvraTo.DataServices.Shared.Contracts.Purchasing;
 	using EvraTo.Framework.Common.Model.Purchasing;
 	using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using VibrationAnalysisParameters = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -1,7 +1,5 @@
 using GalaSoft.MvvmLight.Command;
-using ProductsDAL.InterfaceLayer;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Mail;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,21 +1,15 @@
 using System;
-using EvraTo.Contracts.Custom.DisplayData;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Helper;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource.Module.Constants.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
-using EvraTo.Framework.Common.DataService.ModulesService;
 using EvraTo.Framework.Common.ModuleNavigation.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
-using EvraTo.Framework.Common.Services.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Settings;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.ViewModel.Commands;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

@@ -15,9 +15,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.DataServices.APIServices;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.DataServices.SharedAPIServices;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
@@ -30,7 +28,6 @@ using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket;
-using EvraTo.Framework.Common.Module.ViewModel.Templates;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
@@ -41,6 +38,10 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using MaintenanceDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket.MaintenanceDashboardResponseViewModel;
+using PMSHeaderDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket.PMSHeaderDetailViewModel;
+using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
 {

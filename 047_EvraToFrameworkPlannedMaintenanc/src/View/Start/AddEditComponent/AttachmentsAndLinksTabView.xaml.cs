@@ -1,12 +1,8 @@
 using System.Windows.Controls;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.Admin;
-using EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob.Admin;
 using EvraTo.Framework.Resource.Controls;
 using System.Windows;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.BusinessWorks;
-using EvraTo.Framework.PlannedMaintenance.DataAccess.Start.LibraryJob.Admin;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditComponent

@@ -1,7 +1,6 @@
 #region Namespace Directives
 
 using EvraTo.Framework.Common.Core;
-using EvraTo.Framework.Common.WPF;
 using EvraTo.Framework.Resource.Views;
 using System.Windows.Controls;
 

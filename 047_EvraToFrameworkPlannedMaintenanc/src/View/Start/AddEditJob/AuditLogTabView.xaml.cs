@@ -1,11 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.ServiceInterfaces;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views.Interfaces;
-using EvraTo.Framework.PlannedMaintenance.Enum;
-using EvraTo.Framework.PlannedMaintenance.Service;
-using EvraTo.Framework.PlannedMaintenance.ServiceInterfaces;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob
 {

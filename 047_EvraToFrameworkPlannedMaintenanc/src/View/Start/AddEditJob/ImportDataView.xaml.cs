@@ -1,10 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.ServiceInterfaces;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views.Interfaces;
-using EvraTo.Framework.PlannedMaintenance.Enum;
-using EvraTo.Framework.PlannedMaintenance.Service;
 using Telerik.Windows.Controls;
 
 

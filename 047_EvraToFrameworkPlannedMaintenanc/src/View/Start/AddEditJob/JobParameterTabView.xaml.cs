@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.Enum;
 using EvraTo.Framework.Resource.Common;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob

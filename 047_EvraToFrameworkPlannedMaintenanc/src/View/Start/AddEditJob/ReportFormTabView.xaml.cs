@@ -5,12 +5,6 @@ using Telerik.Windows.Documents.Fixed.Model;
 using Telerik.Windows.Documents.Fixed.UI;
 using Telerik.Windows.Documents.FormatProviders.Xaml;
 using Telerik.Windows.Documents.Model;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Services;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views.Interfaces;
-using EvraTo.Framework.PlannedMaintenance.Enum;
-using EvraTo.Framework.PlannedMaintenance.Service;
-using EvraTo.Framework.PlannedMaintenance.ServiceInterfaces;
 using EvraTo.Framework.Resource.Common;
 
 

@@ -1,11 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
 
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.ServiceInterfaces;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views;
-using EvraTo.Framework.PlannedMaintenance.ApplicationLayer.Views.Interfaces;
-using EvraTo.Framework.PlannedMaintenance.Enum;
-using EvraTo.Framework.PlannedMaintenance.Service;
 
 using Telerik.Windows.Controls;
 

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.PlannedMaintenance.View.Common;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Class;
 using EvraTo.Framework.Resource.Common;
@@ -9,7 +7,6 @@ using EvraTo.Framework.Resource.Controls.Validations;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Gauge;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.PlannedMaintenance.Resources;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddJobs
 {

@@ -1,12 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.ViewModels;
-using EvraTo.Framework.PlannedMaintenance.View.Common;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.Resources;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Common;
 using GalaSoft.MvvmLight.Messaging;

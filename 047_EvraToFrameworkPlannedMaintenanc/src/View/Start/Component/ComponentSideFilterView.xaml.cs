@@ -1,6 +1,5 @@
 using System.Windows;
 using Telerik.Windows;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.FirstLevel;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.Component
 {

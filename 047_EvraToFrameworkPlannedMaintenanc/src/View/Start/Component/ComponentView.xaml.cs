@@ -3,7 +3,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.FirstLevel;
 using System.Windows.Controls;
 
 

@@ -2,11 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.Framework.Common.Controls.Documents;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Management;
-using EvraTo.Framework.Common.ViewModels;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 using Telerik.Windows.Controls;
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.CreateVesselRequisition

@@ -4,11 +4,8 @@ using System.Windows.Controls;
 using Telerik.Windows.Documents.Spreadsheet.Commands;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.Framework.Common.Controls.Documents;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Management;
-using EvraTo.Framework.Common.ViewModels;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.CreateVesselRequisition

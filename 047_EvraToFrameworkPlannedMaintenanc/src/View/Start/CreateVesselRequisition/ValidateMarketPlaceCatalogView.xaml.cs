@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Contract;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.CreateVesselRequisition
 {

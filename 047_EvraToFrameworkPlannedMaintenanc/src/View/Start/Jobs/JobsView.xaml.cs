@@ -3,9 +3,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.Presenter;
-using EvraTo.Framework.PlannedMaintenance.View.AdditionalDetailsPanels;
-using EvraTo.Framework.PlannedMaintenance.ViewHooks;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.Jobs
 {

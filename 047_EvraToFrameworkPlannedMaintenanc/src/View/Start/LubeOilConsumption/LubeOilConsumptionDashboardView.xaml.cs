@@ -7,7 +7,6 @@ using EvraTo.Framework.Resource.View;
 using EvraTo.Framework.Resource.Property;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Serialize;
-using EvraTo.Framework.PlannedMaintenance.Core.Constant;
 using System.IO;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.LubeOilConsumption

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.Resources.Language;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.LubeOilConsumption

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.Resources.Language;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.LubeOilConsumption

@@ -2,10 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Helpers.Events;
-using EvraTo.Framework.Common.Helpers.WPF;
 using EvraTo.Framework.Resource.Helpers.View;
-using EvraTo.Framework.PlannedMaintenance.ViewModels.Start.MapJob;
 using EntitySortExpression = SD.LLBLGen.Pro.ORMSupportClasses.SortExpression;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.MapJob

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Helpers.View;
-using EvraTo.Framework.PlannedMaintenance.ViewModels.Start.MapJob;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.MapJob
 {

@@ -5,8 +5,6 @@ using EntitySortExpression = SD.LLBLGen.Pro.ORMSupportClasses.SortExpression;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Helpers.View;
 using EvraTo.Framework.Resource.ViewModels;
-using EvraTo.Framework.PlannedMaintenance.ViewModels.Start;
-using EvraTo.Framework.PlannedMaintenance.ViewModels.Start.MapJob;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.MapJob
 {

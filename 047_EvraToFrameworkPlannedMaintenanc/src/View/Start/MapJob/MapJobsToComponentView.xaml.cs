@@ -5,12 +5,10 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.MapJob
     using Unity;
     using System.Windows.Controls;
 
-    using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MapJob;
     using System.Runtime.CompilerServices;
     using EvraTo.Framework.Resource.Utilities;
-    using EvraTo.DataServices.Infrastructure;
 
     /// <summary>
     /// Interaction logic for Map job To Component View

@@ -1,5 +1,3 @@
-using EvraTo.Framework.PlannedMaintenance.Model;
-using EvraTo.Framework.PlannedMaintenance.Validation;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 

@@ -1,6 +1,3 @@
-using EvraTo.Framework.PlannedMaintenance.Channels;
-using EvraTo.Framework.PlannedMaintenance.Enumeration;
-using EvraTo.Framework.PlannedMaintenance.Validation;
 using EvraTo.Framework.Resource.Caching;
 using EvraTo.Framework.Resource.Controls;
 

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.ViewModels.Start.PurchaseBasket;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.PurchaseBasket
 {

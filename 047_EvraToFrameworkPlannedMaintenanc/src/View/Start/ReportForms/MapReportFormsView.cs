@@ -2,16 +2,13 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms
 {
     using System;
     using System.Runtime.CompilerServices;
-    using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
     using System.Windows.Controls;
     using Telerik.Windows.Controls;
     using System.Windows;
     using Unity;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;
-    using EvraTo.DataServices.Infrastructure;
     using GalaSoft.MvvmLight;
-    using EvraTo.Contracts.Userpreferences;
     
     
     /// <summary>

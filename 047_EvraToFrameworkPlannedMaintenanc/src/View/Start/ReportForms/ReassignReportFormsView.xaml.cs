@@ -3,12 +3,10 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms {
     using System.Windows.Controls;
     using System.Windows;
     using Telerik.Windows.Controls;
-    using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
     using System.Windows.Controls.Primitives;
     using Unity;
     using System.Runtime.CompilerServices;
-    using EvraTo.DataServices.Infrastructure;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;
 
     /// <summary>

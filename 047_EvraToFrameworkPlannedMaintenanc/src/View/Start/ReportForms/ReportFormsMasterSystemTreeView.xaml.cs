@@ -3,7 +3,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms {
     using System.Windows.Controls;
     using System.Windows;
     using Telerik.Windows.Controls;
-    using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
 
     /// <summary>

@@ -5,7 +5,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms {
     using Telerik.Windows.Controls;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;
     using Unity;
-    using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
 
     /// <summary>

@@ -2,14 +2,12 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportForms
 {
     using System;
     using System.Runtime.CompilerServices;
-    using EvraTo.Framework.PlannedMaintenance.Resource.Resource;
     using EvraTo.Framework.Resource.Controls;
     using System.Windows;
     using System.Windows.Controls;
     using Unity;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms;
     using EvraTo.Framework.Resource.Utilities;
-    using EvraTo.DataServices.Infrastructure;
     
     
     /// <summary>

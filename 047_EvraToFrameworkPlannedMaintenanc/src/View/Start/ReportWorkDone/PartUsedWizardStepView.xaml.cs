@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.PlannedMaintenance.Event.Start;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportWorkDone

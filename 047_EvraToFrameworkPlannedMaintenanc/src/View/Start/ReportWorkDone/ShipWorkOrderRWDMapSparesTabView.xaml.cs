@@ -4,7 +4,6 @@ using System.Windows;
 using EvraTo.Framework.Resource.Util;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Common.Util;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.ReportWorkDone
 {

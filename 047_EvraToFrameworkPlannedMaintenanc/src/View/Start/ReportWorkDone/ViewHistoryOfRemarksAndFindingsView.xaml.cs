@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using System.Windows;
 
 using EvraTo.Framework.Resource.Util;
-using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
 using Telerik.Windows.Documents.Model;
 using EvraTo.Framework.Common.Events;

@@ -5,17 +5,10 @@ using System.Windows.Markup;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Module.Controls;
-using EvraTo.Framework.PlannedMaintenance.DataModel;
-using EvraTo.Framework.PlannedMaintenance.Entity;
-using EvraTo.Framework.PlannedMaintenance.Service;
-using EvraTo.Framework.PlannedMaintenance.View.Controls.Element;
-using EvraTo.Framework.PlannedMaintenance.View.Start.JobSafetyAssessment.Element;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RoundsWorkOrder;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 using System.Windows.Interop;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.RoundsWorkOrder
 {

@@ -1,18 +1,11 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using EvraTo.Framework.PlannedMaintenance.DataModel;
-using EvraTo.Framework.PlannedMaintenance.View.ControlHandler.Element;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Job;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.PlannedMaintenance.AppCode;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.PlannedMaintenance.Helper;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.PlannedMaintenance.Entity;
-using EvraTo.Framework.PlannedMaintenance.Service;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.RoundsWorkOrder
 {

@@ -3,14 +3,10 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 using EvraTo.Framework.Resource.Controls;
-using System.Printing;
-using EvraTo.Framework.Common.Display;
-using EvraTo.Framework.Common.Translation;
 using System.Windows.Forms;
 using EvraTo.Framework.Resource;
 using Telerik.Charting;
 using Telerik.Windows.Controls;
-using System.Windows.Xps.Packaging;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.SpareForecast

@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight.Messaging;
-using VS.Framework.Common.Library;
-using EvraTo.Framework.Common.Library.StockLocation;
-using EvraTo.Framework.PlannedMaintenance.Constants.Start.Spares;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.Spares

@@ -1,12 +1,4 @@
 using System.Windows.Controls;
-using VS.Framework.Common.Library;
-using EvraTo.Framework.Common.Library;
-using EvraTo.Framework.Common.Library.MappedComponents;
-using EvraTo.Framework.Common.Library.StockLocation;
-using EvraTo.Framework.PlannedMaintenance.Constants.Start.Spares;
-using EvraTo.Framework.PlannedMaintenance.CustomControl.Start.Spares;
-using EvraTo.Framework.PlannedMaintenance.Library;
-using EvraTo.Framework.PlannedMaintenance.TDO.Start.Spares;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares;
 
 

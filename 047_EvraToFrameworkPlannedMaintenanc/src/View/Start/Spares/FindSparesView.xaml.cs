@@ -2,9 +2,7 @@ using EvraTo.Framework.Resource.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Library;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares;
-using EvraTo.Framework.PlannedMaintenance.TDO.Start.Spares;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.Spares

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.ChartView;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewGraph;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.ViewParameterPerformance
 {

@@ -16,7 +16,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Controls.Primitives;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.DataServices.ShipSure.DAL.DatabaseSpecific;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.UtilityClasses;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkBasket

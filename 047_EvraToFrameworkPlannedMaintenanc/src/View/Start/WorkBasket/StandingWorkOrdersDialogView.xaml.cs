@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.UtilityClasses;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkBasket
 {

@@ -2,7 +2,6 @@ using System;
 using ModuleNavigation = EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Contracts.Documents.BaseClass;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.ViewModel;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Model.CounterRequest;
 using EvraTo.Framework.Common.Model.Event;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;

@@ -10,7 +10,6 @@ using EvraTo.Framework.Resource.Services.Default;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel;
 using System.Windows.Threading;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent;
 

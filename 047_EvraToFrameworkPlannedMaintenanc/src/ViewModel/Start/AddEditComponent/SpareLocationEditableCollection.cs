@@ -3,9 +3,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Services.Default;
-using EvraTo.Framework.Common.Module.Base;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.DataServices.Shared.Vms;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent

@@ -14,13 +14,10 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Component;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.HistoryRequests;
 using EvraTo.Contracts.DtoClasses;
 using System.Threading;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Module.Enumeration.PlannedMaintenance;
 using EvraTo.Framework.Common;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent

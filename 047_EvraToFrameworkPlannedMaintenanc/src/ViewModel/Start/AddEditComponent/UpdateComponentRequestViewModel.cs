@@ -11,8 +11,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
-using EvraTo.Framework.Common.Model.Marine.Requisition;
-using EvraTo.Framework.Common.Module.ViewModel.Caching;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;

@@ -1,21 +1,12 @@
 #region Namespace
 
-using EvraTo.Framework.Common.Data;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.Data;
-using EvraTo.Framework.Common.Module.ViewModel.AttachmentUpload;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Documents.FileTile;
-using EvraTo.Framework.Common.Module.ViewModel.LinkedEquipment;
-using EvraTo.Framework.Common.Module.ViewModel.Planning;
-using EvraTo.Framework.Common.Module.ViewModel.ViewModelBase.Attachment;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Helpers;
 using EvraTo.Framework.PlannedMaintenance.View.Start;
 using EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
@@ -35,7 +26,6 @@ using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.System;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
@@ -43,12 +33,11 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
-using EvraTo.Framework.Common.Module.ViewModel.Globals;
-using EvraTo.Framework.Common.Module.ViewModel.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.NonCBM;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 #endregion Namespace
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {

@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Enumerations.Job;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using GalaSoft.MvvmLight.Messaging;
 

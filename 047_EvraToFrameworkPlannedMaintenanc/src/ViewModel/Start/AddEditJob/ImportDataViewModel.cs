@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Constants.Resource;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Service;
 

@@ -7,32 +7,25 @@ using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Email;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Interface.Patterns;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Messages;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Messages;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Components.FileUpload;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using System.Net.Http;
-using EvraTo.Contracts.Customs.Custom.PlannedMaintenance.Migration;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.PlannedMaintenance.Migration;
 using System.Linq;
-using EvraTo.Framework.Common.API;
-using EvraTo.Framework.Email;
+using JobScheduleMaintenanceType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobScheduleMaintenanceType;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {

@@ -1,21 +1,14 @@
 using System;
 using System.Linq;
-using EvraTo.Framework.Common.Module.Attribute;
-using EvraTo.Framework.Common.Module.Parameters.Dialog;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.NavigationService;
-using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.Global;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Parameters.Tab;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {

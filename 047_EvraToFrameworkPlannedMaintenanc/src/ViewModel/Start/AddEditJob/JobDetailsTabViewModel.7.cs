@@ -3,27 +3,22 @@ using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Resource;
 using System.Windows;
-using EvraTo.Framework.Common.Module.Patterns.Navigation;
-using EvraTo.Framework.Common.Module.ProxyAccess;
-using log4net;
 using DA = EvraTo.DataServices.Shared;
 using System.Collections.Generic;
 using System.Linq;
 using C = EvraTo.Contracts.Custom.PlannedMaintenance;
 using System;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight.Messaging;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Wrappers;
 using DS = EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.Linq.Expressions;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {

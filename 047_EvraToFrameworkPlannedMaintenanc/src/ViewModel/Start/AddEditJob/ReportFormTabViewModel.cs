@@ -16,7 +16,6 @@ using EvraTo.Contracts.DtoClasses.FormAssignmentTypes;
 using EvraTo.Contracts.DtoClasses.FormTemplateTypes;
 using EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Model.JsonRequestBodies.JobLayout;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
@@ -32,6 +31,7 @@ using EvraTo.Framework.Resource.Helpers;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Data;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {

@@ -13,24 +13,25 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using Model = EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Helper;
-using EvraTo.Framework.Common.Module.Services.DataWriteBack;
-using EvraTo.Contracts.Custom.Marine.Common.TaskManagement;
 using Telerik.Windows.Diagrams.Extensions;
 using Telerik.Windows.Controls.DataVisualization;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+using JobType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobType;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
     public class RequiredComponentListViewModel : BaseEntityCollection<ScheduleTaskViewModel> {

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.PlannedMaintenance.Service.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;

@@ -9,7 +9,8 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt

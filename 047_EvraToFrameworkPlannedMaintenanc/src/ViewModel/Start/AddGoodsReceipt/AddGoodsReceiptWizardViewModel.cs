@@ -23,11 +23,12 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.IO;
 using EvraTo.Framework.Common.Events;
+using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
 {

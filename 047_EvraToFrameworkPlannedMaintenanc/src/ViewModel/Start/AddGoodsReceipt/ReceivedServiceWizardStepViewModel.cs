@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
 {

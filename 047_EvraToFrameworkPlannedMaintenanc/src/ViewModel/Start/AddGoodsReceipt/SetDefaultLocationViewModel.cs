@@ -2,7 +2,6 @@
 
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Implementation.TypeActivator;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Resource.Properties;
@@ -12,16 +11,12 @@ using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Interface;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Module.Patterns.Router;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.DataServices.Shared.Contracts.Worklist;
-using EvraTo.DataServices.Shared.Enumerations.GoodsReceiptNote;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Enumerations.Adjustment;
 
 #endregion
 

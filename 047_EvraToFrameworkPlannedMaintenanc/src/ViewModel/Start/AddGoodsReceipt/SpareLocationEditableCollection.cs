@@ -9,19 +9,13 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.Resource.Properties;
-using EvraTo.DataServices.Shared.Contracts.Worklist;
-using EvraTo.Framework.Common.View.Design.DesignData;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Adjustment;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Module.Patterns.List;
-using EvraTo.Framework.Common.Module.Patterns.Detail;
 
 #endregion
 

@@ -19,10 +19,11 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.Model.Marine.Document;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Events;
 using System.IO;
+using JobType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobType;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {
     [Obsolete]

@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.ViewModel.Validations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {

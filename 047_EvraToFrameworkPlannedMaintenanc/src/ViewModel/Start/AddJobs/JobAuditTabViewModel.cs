@@ -1,4 +1,3 @@
-using EvraTo.Contracts.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -4,15 +4,11 @@ using System.Linq.Expressions;
 using System.Windows;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Patterns.Commanding;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Utilities;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Views.Start.AddJobs;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs

@@ -2,20 +2,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using Unity;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Contracts.Custom.Administration;
-    using Data.Service;
-    using EvraTo.Framework.Common.AppContext;
     using System.Windows.Forms;
     using Telerik.Windows.Controls.ScheduleView.ViewModels;
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
-    using EvraTo.Contracts.Custom.PlannedMaintenance.Tables;
     using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
     public partial class JobDetailsTabViewModel : TabItemViewModel {

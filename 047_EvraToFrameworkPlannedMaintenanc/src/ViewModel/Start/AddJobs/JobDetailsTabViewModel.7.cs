@@ -6,25 +6,17 @@ using System.Windows;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Global;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Logging;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Patterns.Modules;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Context;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.MappingHelpers;
-using EvraTo.Framework.Common.Module.ViewModel.Interfaces;
-using EvraTo.Framework.Common.Module.ViewModel.Search.LookupSearch;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MaintenanceCore;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Schedule;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using JobType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {

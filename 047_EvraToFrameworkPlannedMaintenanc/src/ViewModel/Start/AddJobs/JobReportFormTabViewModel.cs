@@ -14,7 +14,6 @@ using System.Windows.Markup;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Interface.ViewModels;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -28,6 +27,7 @@ using EvraTo.Contracts.DtoClasses.FormTemplateTypes;
 using EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {

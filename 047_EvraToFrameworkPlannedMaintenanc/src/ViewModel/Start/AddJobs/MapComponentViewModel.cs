@@ -3,7 +3,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.Service;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -16,14 +16,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
     using EvraTo.DataServices.Shared.Enumerations.Document;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Menu;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.ModuleNavigation.Common;
     using EvraTo.Framework.Common.Model;
@@ -33,6 +33,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
     using System.Threading;
     using EvraTo.Framework.Common.Model.Icons;
     using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
+    using JobType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobType;
+    using StaffType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.StaffType;
 
     /// <summary>
     /// Holds the components mapped to one maintenance job. It reacts to messages from the

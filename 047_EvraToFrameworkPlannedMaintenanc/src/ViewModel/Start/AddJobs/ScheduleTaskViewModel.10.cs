@@ -12,38 +12,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
     using EvraTo.Contracts;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Contracts.Crew;
-    using EvraTo.DataServices.Shared.Contracts.Crew.Views;
-    using EvraTo.DataServices.Shared.Contracts.Shore.Datasets;
-    using EvraTo.DataServices.Shared.Contracts.Ship.Datasets;
-    using EvraTo.DataServices.Shared.Contracts.Ship.Views;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Framework.Common.Constants;
-    using EvraTo.Framework.Common.Middlewares.Proxies;
-    using EvraTo.Framework.Common.Module.Constants;
-    using EvraTo.Framework.Common.Module.DataServices.Interface;
-    using EvraTo.Framework.Common.Module.Services;
     using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
-    using EvraTo.Framework.Common.Services.Dialog;
-    using EvraTo.Framework.Common.Services.Navigation;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Datasets.Crew;
-    using EvraTo.Framework.Models;
-    using EvraTo.Framework.Models.Ship.PlannedMaintenance.AddEditFormResources;
-    using EvraTo.Framework.Shared;
-    using EvraTo.Framework.Views;
-    using EvraTo.Framework.PlannedMaintenance.Models.ShipPACPlanning;
-    using EvraTo.Framework.PlannedMaintenance.Models;
-    using EvraTo.Framework.PlannedMaintenance.Models.ShipPACPlanning.AddEditCBMTask;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-    using EvraTo.DataServices.Shared.Contracts.Ship.PlannedMaintenance.HistoryList;
     using static EvraTo.Framework.PlannedMaintenance.Constants.GlobalConstants;
-    using EvraTo.Framework.Common.Module.Constants.ApplicationConstants;
-    using EvraTo.Framework.Common.ViewModel.Commons;
-    using EvraTo.Framework.Models.Ship.PlannedMaintenance;
     #endregion
 
     public partial class ScheduleTaskViewModel : BaseEntityWrapper<ScheduleTask>

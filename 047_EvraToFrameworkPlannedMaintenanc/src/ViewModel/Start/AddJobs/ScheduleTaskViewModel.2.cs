@@ -11,12 +11,10 @@ using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.ServiceClients.CommonServices;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Helpers;
-using EvraTo.Framework.PlannedMaintenance.Messages;
+using static EvraTo.Framework.PlannedMaintenance.Messages;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using CBMTaskColumnTypes = EvraTo.Contracts.Custom.PlannedMaintenance.CBMTaskColumnTypes;
 

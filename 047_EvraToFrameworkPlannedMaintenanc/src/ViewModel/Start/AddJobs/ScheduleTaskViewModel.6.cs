@@ -1,5 +1,5 @@
 using System.Linq;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.ViewModel;
@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {

@@ -6,15 +6,10 @@ using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Shared;
-using EvraTo.Framework.Common.Module.Constants.Marine.Shared;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Shared;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Message;
-using EvraTo.Framework.Common.ViewModel.Output;
-using EvraTo.Framework.Common.ViewModel.Validator;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Shared;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechnicalApproval
 {

@@ -13,8 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.ExtensionMethods;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Contracts.Custom.PMSLibrary;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechnicalApproval

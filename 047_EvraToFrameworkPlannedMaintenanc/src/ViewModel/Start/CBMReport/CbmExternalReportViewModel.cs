@@ -8,13 +8,11 @@ using EvraTo.Framework.Common.Chromium;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.ModuleBase;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.ServiceLocation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CBMReport

@@ -19,6 +19,8 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
+using JobsToTriggerViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket.JobsToTriggerViewModel;
+using LandingFormDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.LandingFormDetailViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CompleteWorkOrder
 {

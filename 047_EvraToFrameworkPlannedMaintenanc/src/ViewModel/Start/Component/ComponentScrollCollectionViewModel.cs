@@ -15,7 +15,9 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using EvraTo.DataServices.Shared;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component
 {

@@ -13,9 +13,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Utility.Constants;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 
     /// <summary>

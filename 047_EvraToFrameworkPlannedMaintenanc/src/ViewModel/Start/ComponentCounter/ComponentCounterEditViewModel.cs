@@ -26,7 +26,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Module.ViewModel.Marine;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
     public class ComponentCounterEditViewModel : BaseNavigationViewModel
     {

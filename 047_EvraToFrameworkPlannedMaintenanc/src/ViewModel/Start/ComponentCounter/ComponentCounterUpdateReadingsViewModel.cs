@@ -10,13 +10,12 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Model;
-using EvraTo.Framework.PlannedMaintenance.Properties;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
 {

@@ -3,27 +3,26 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Contracts.Custom.EntityClasses;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.MapperHelper;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.ViewModelBase;
 using Enums = EvraTo.DataServices.Shared.Enumerations;
 using ReportCommon = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter
 {

@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PMSPlanner;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentGrouping
 {

@@ -1,11 +1,10 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Module.Functions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs;
 using System;
 using System.Collections.Generic;

@@ -14,26 +14,20 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
-using EvraTo.Framework.Common.Module.CommonCommandImplementation;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Catalogue;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Telerik;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Services;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateCompanyRequisition;
 using System.IO;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.DataServices.Shared.Options.VesselService;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Common.Marine.PMSOrders;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

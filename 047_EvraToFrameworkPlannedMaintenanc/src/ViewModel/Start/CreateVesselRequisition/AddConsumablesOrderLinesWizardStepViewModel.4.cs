@@ -16,11 +16,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
     using EvraTo.Framework.Common.Model.Marine.PMSOrders;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Master.Item;
-    using EvraTo.Framework.Common.Module.ViewModel.Master.Supplier;
     using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Services.DataService.TSA.Interface;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;

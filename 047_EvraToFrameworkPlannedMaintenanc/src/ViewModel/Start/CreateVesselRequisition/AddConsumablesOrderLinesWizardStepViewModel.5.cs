@@ -11,26 +11,15 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Helper.Wizard;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Model.Wizard.Base;
 using EvraTo.Framework.Common.Module.Helper;
-using EvraTo.Framework.Common.Module.Model.ChartPanel;
-using EvraTo.Framework.Common.Module.Model.Operations;
-using EvraTo.Framework.Common.Module.ModuleConstants;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
-using EvraTo.Framework.Common.Module.ViewModel.SelectionSheetViewModels;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Templates.Views;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition.PurchaseOrderTab;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.replicateOrder;
-using EvraTo.Framework.Common.Module.Model.AsyncOperations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

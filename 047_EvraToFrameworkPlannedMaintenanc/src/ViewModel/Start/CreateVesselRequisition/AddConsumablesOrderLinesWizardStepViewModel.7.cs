@@ -6,31 +6,22 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Belvito;
-using EvraTo.Contracts.Purchasing.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.EventCore;
 using EvraTo.Framework.Common.Model.Catalogue;
-using EvraTo.Framework.Common.Model.Marine.General;
 using EvraTo.Framework.Common.Model.Marketplace;
 using EvraTo.Framework.Common.Module.Helper;
-using EvraTo.Framework.Common.Module.Interface.Service;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.MaintenanceTask;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.Infrastructure.NavigationParameter.PlannedMaintenance;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Module.Infrastructure.NavigationParameter.Admin;
-using EvraTo.Framework.Common.Module.AppRegion;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.Module.Interface.Registry;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

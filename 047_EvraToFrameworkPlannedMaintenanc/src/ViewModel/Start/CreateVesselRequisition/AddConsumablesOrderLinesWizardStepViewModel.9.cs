@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Catalogue;
-using EvraTo.Framework.Common.Model.Marine.Agencies;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Catalogue;

@@ -9,18 +9,15 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.PMS;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Common.Linq;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Resource.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares;
 using EvraTo.Framework.Resource.Enum;
+using DocumentFormat.OpenXml.EMMA;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

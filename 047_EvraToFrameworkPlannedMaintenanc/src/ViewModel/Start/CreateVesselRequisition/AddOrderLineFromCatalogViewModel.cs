@@ -36,6 +36,8 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using VesselInventoryResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselInventoryResponseViewModel;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {
     /// <summary>

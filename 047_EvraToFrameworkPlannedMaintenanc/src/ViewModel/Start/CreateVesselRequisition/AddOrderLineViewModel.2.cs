@@ -3,30 +3,20 @@ using System.Linq;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddOrderLine;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Import;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.Common;
 using GalaSoft.MvvmLight.Ioc;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Threading;
 using EvraTo.Framework.PlannedMaintenance.View.Start.CreateVesselRequisition;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.MasterList;
-using EvraTo.Framework.Common.ScreenMessage;
-using EvraTo.Framework.Common.Module.View.MasterList;
 using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.DataServices.Shared.Contracts.Marine.Common;
-using EvraTo.Framework.PlannedMaintenance.View.Start.WorkingOrderLine;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

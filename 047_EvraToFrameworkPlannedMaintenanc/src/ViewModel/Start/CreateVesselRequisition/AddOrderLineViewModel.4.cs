@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Extentions;
 
 using EvraTo.Framework.Resource;
 
@@ -16,8 +14,6 @@ using EvraTo.Contracts.Custom.Catalogue;
 
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
-using EvraTo.Framework.Common.Module.ViewModel.Data.IntegrationSetting;
-using EvraTo.Framework.Common.Module.ViewModel.Data.IntegrationSetting.Central;
 using static EvraTo.DataServices.Shared.Contracts.Common.ComponentModel;
 using Microsoft.Practices.ObjectBuilder2;
 using System;

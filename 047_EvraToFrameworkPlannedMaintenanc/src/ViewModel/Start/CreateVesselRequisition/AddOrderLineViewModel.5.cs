@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.DataServices.Shared.Contracts.Marine.PMSOrders;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.ShipSure;
-using EvraTo.Framework.Common.Module.ViewModel.UserSettings;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;

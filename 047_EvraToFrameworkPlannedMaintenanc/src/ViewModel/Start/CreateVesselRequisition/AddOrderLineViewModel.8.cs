@@ -18,7 +18,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
     using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.PlannedMaintenance.Model.Data;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
     using EvraTo.Framework.Resource;
 

@@ -11,27 +11,18 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Extension;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.ApplicationSetting;
-using EvraTo.Framework.Common.Dialog;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.Helper.Paging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Marine.PMSCatalogs;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
-using EvraTo.Framework.Common.Model.Marine.PMSSuppliers;
-using EvraTo.Framework.Common.Model.Marine.PMSVessels;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Helpers.Paging;
-using EvraTo.Framework.Service.Service.DataServicesHelper;
 using EvraTo.Framework.Common.Module.ViewModel.Catalogue;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.Catalogue;
-using EvraTo.DataServices.Shared.Enumerations.PMS.Catalogue;
 using Telerik.Windows.Controls.GridView;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

@@ -3,13 +3,8 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Core.Cultures;
-using EvraTo.Framework.Common.Core.DynamicText;
-using EvraTo.Framework.Common.Core.Text;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Model.Marine.SpareManager;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.ViewModel.CatalogModelToViewModels;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Shared;
@@ -24,13 +19,8 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Core.Structure.Extension;
-using EvraTo.Framework.Common.Model.Marine.MySpareAllowanceList;
 using EvraTo.Framework.Common.Model.Marketplace;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.ViewModelBase.Extension;
-using EvraTo.Framework.Common.Wrapper.PlannedMaintenance;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Shared;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

@@ -8,17 +8,9 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.Base.Service;
-using EvraTo.Framework.Common.Base.Event;
-using EvraTo.Framework.Common.Base.Security;
-using EvraTo.Framework.Common.Base.Serialization;
-using EvraTo.Framework.Common.Base.Settings;
 using EvraTo.Framework.Common.Model.Catalogue;
-using EvraTo.Framework.Common.Model.Marine.Components;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Module.Patterns.Event;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.ServiceAgents;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -26,9 +18,9 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Utility;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.PlannedMaintenance.Event;
 using Telerik.Windows.Data;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using VesselInventoryResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselInventoryResponseViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

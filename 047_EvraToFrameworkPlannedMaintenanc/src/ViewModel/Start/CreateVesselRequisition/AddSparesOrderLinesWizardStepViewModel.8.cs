@@ -6,13 +6,10 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Module.Constants;
-using EvraTo.Framework.Common.Module.Extensions;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Services.UI;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
@@ -22,13 +19,10 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.Resource.Language;
 using System.Linq;
 using System.Collections.Generic;
-using EvraTo.DataServices.Shared.Enumerations.Marine.PMSOrders;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Belvito;
-using EvraTo.Framework.Common.Model.Marketplace.MarketPlace;
 using EvraTo.Framework.Common.Model.Marketplace;
-using EvraTo.Framework.Common.Model.ShoreStores;
-using EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection;
+using VesselInventoryResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselInventoryResponseViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

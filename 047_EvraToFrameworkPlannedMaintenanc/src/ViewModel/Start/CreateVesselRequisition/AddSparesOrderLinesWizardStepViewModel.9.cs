@@ -15,10 +15,8 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using System.Threading;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.PlannedMaintenance.Views.Start.CreateVesselRequisition;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using System.Windows;
-using EvraTo.DataServices.Shared.Exceptions;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -20,7 +20,6 @@ using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Contracts.Custom.Document;
 using System.Collections;
-using EvraTo.Framework.Common.Handler;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

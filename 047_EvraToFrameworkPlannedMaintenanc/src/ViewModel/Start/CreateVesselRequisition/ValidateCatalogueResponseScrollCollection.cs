@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 using EvraTo.DataServices.Shared;
 using EvraTo.Contracts;
 using System.Threading;
@@ -13,14 +12,13 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using GalaSoft.MvvmLight.CommandWpf;
 using Telerik.Windows.Controls.Data.DataFilter;
-using EvraTo.Framework.Common.Helper;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Spreadsheet.Model;
-using EvraTo.Framework.Common.Model.Report;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using EvraTo.Contracts.Custom.Catalogue;
+using DocumentFormat.OpenXml.EMMA;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.ModuleTab.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard

@@ -4,19 +4,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Components.Services.Invoker.Base;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.EventAggregator.IntertabPMSEvents;
-using EvraTo.DataServices.Shared.Services.SS.Office.Marine.PMS;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.BaseContracts;
-using EvraTo.Framework.Common.Module.SortOrder;
-using EvraTo.Framework.Common.Module.Validation.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.ModuleTab.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard

@@ -13,12 +13,10 @@ using EvraTo.Framework.Common.Module.ViewModel.LandingForm;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Model.OtherClass;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.DataServices.Shared.Enumerations.Marine.ShipSure;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -33,6 +31,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.DataServices.Shared.Enumerations;
 using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
+using LandingFormDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.LandingFormDetailViewModel;
 
 #endregion
 

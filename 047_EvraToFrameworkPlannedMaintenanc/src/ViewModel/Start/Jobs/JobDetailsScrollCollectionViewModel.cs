@@ -8,7 +8,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
 
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.ViewModel.Interfaces;
     using EvraTo.Framework.Common.ViewModel.Menu;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using GalaSoft.MvvmLight.Command;
@@ -18,15 +17,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module;
-    using EvraTo.Framework.Common.ViewModel.Interface;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.Model;
     using System.Linq;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.Common.ViewModel.Messaging;
     using EvraTo.DataServices.Shared;
     using System.Collections.Specialized;
     using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;

@@ -14,13 +14,10 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Model.VesselReports;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.ModuleNavigationService.Data;
-using EvraTo.Framework.Common.Module.ModuleNavigationService.Data.Marine.PlannedMaintenanceData;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
@@ -30,8 +27,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Pmsbuilder;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs;
 using System.ComponentModel;
 using EvraTo.Framework.Resource;
@@ -41,9 +37,11 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using SystemArea = EvraTo.DataServices.Shared.Constant.SystemArea;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using Criticality = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.Criticality;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Core;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
@@ -16,6 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModel.PMSJobs;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 #endregion
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs

@@ -6,9 +6,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
 
-    using EvraTo.Framework.Common.ModuleNavigation.Defects;
-    using EvraTo.Framework.Common.ModuleNavigation.VesselDetails;
-    using EvraTo.Framework.Common.Module.ModelBase;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Contracts.Custom.PlannedMaintenance;

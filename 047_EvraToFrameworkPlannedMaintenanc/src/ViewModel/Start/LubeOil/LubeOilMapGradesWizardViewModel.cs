@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
 {

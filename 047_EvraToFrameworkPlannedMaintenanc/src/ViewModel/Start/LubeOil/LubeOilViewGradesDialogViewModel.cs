@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.LubeOil;
-using EvraTo.Framework.Common.ViewModel.Resource.Static;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
@@ -19,7 +18,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Vessel.PlannedMaintenance.LubeOil;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOil
 {

@@ -12,9 +12,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Bookmark;
-using EvraTo.Framework.Common.ViewModel.Icons;
-using EvraTo.Framework.Common.Model.UserSessions;
-using EvraTo.Framework.Common.Module.ControlData;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts;
@@ -23,11 +20,9 @@ using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
 
 
-using EvraTo.Framework.Common.Model.Marine.Vessels;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Shared;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption;

@@ -8,8 +8,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.CylinderCondition;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.PlannedMaintenanceSystem;
 using GalaSoft.MvvmLight.Command;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.DataServices.Shared.Enumerations.Marine.Inventory;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
@@ -11,16 +10,12 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Translation;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.PermissionManager;
-using EvraTo.Framework.Common.Messages.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using static EvraTo.DataServices.Shared.Constants.CommonConstants;
-using EvraTo.Framework.Common.Model.Marine.Inventory;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Navigation;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 {

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.DataServices.Shared.Enumerations.Marine.Inventory;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
@@ -12,14 +11,11 @@ using EvraTo.Framework.Resource.Translation;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Navigation;
-using EvraTo.Framework.Common.Module.PermissionManager;
-using EvraTo.Framework.Common.Messages.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Navigation;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 {

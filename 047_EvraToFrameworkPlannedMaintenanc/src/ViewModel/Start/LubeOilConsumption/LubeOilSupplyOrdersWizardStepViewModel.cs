@@ -21,8 +21,10 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.InventoryComponent;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 {

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
-using EvraTo.Framework.Common.Module.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

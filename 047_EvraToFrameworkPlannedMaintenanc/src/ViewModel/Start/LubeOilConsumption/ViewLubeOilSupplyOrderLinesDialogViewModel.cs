@@ -6,19 +6,10 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Commands;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Model.Marine.SpecialisedScroll;
-using EvraTo.Framework.Common.Model.MarketPlace.Marpot;
-using EvraTo.Framework.Common.Module.Service;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.Inventory;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.MachineSpare;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.Machinery;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.PMSOrders;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.SpecialisedScroll;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
@@ -26,7 +17,6 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Grid;
 using EvraTo.Framework.PlannedMaintenance.View;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption

@@ -12,13 +12,8 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.CommonModel;
-using EvraTo.Framework.Common.DataService;
-using EvraTo.Framework.Common.Model.ShipSureCore;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Model.MachineryVocabulary;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.VesselDetails;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageLocations

@@ -1,14 +1,11 @@
 using System.Threading;
 using System.Threading.Tasks;
 
-using EvraTo.Framework.Common.Module.Lookups;
-using EvraTo.Framework.Common.Model.EntityWrapper;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.EventArguments;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 

@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.View.PlannedMaintenance.InventorySetup;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;

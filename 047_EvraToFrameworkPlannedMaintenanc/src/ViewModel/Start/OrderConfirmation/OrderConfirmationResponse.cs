@@ -1,5 +1,4 @@
 using System;
-using EvraTo.DataServices.Shared.Enumerations.OOInspections;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

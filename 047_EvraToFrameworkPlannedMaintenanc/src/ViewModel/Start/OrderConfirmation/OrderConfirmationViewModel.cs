@@ -6,16 +6,10 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Model.Module;
 using GalaSoft.MvvmLight.Ioc;
-using EvraTo.Framework.Common.Model.Common.Authority;
-using EvraTo.Framework.Common.Module.ViewModel.Const;
-using EvraTo.Framework.Common.Module.ViewModel.PMSModule;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Requests;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Responses;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.OrderConfirmation
 {

@@ -16,10 +16,8 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
-using EvraTo.Contracts.Custom.PlannedMaintenance.SupportingClasses.Shared;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ManageRequisitions;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

@@ -28,7 +28,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
@@ -41,6 +41,7 @@ using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
 using MessageType = EvraTo.Framework.Common.Model.MessageType;
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

@@ -25,8 +25,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedFor
     using global::EvraTo.Framework.Common.Model.VesselDetails;
     using global::EvraTo.Framework.Common.Module.ViewModel.Marine;
     using global::EvraTo.Framework.Common.Module.ViewModelBase;
-    using global::EvraTo.Framework.Common.Services.SR.Service;
-    using global::EvraTo.Framework.Common.Services.SR.Service.PlannedMaintenance;
     using global::EvraTo.Framework.Common.ViewModel;
 
     #endregion

@@ -17,7 +17,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Document;
-    using EvraTo.Framework.Common.Critical;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.BaseContracts;
     using EvraTo.Framework.Common.Model.Common;
@@ -25,10 +24,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Module.ViewModel.Marine;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.PhoneDirectory;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Base;
 
     /// <summary>
     /// The generate QR code view model.

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedule;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;

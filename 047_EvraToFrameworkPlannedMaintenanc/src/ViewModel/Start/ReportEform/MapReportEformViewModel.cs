@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.ViewModel.EntityCollection;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportEform
 {

@@ -11,7 +11,6 @@ using EvraTo.Contracts.DtoClasses.FormTemplateTypes.FormTemplateControlTypes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -19,7 +18,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Forms;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Forms;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
 using Telerik.Documents.Spreadsheet.Utilities;
@@ -32,6 +30,7 @@ using System.Windows;
 using System.Windows.Markup;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using FormData = EvraTo.Contracts.DtoClasses.FormAssignmentTypes.FormData;
+using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm
 {

@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts;
-using EvraTo.DataServices.Enumerations;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.CoreAPI;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
  

@@ -9,13 +9,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
     using GalaSoft.MvvmLight.Command;
     using System;
-    using EvraTo.Framework.Common.Module.NavigationParameter;
-    using EvraTo.Framework.Common.Services.Messages.Marine;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Session;
-    using EvraTo.Framework.Common.Services.Messages.PlannedMaintenance.ScheduleTask;
-    using EvraTo.Framework.PlannedMaintenance.Model;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ModuleNavigation;

@@ -10,7 +10,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
     using GalaSoft.MvvmLight.Command;
     using System;
     using System.Threading.Tasks;
-    using EvraTo.Framework.Common.Module.NavigationParameter;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.DataServices.Shared.Contracts;
@@ -18,10 +17,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.ModuleNavigation;
     using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
-    using EvraTo.Framework.Common.Session;
-    using EvraTo.Framework.Common.Module.ViewModelBase.RelatedJob;
-    using EvraTo.Contracts.Objects;
-    using EvraTo.Framework.Common.Services.Messages.Marine;
 
     /// <summary>
     /// Adds, edits or views one HSE risk assessment for a scheduled task. It either saves directly

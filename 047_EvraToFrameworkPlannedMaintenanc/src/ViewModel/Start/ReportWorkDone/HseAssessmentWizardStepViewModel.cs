@@ -15,10 +15,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.PlannedMaintenance.AppStarter;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone

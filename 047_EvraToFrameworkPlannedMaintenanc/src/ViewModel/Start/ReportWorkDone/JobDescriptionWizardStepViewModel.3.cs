@@ -5,14 +5,11 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Module.Enumerations;
-using EvraTo.Framework.Common.Module.Patterns.Operation;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Helper;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 

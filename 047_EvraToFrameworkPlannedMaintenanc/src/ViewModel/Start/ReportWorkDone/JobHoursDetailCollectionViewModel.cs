@@ -13,16 +13,10 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.Menu;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Base;
 using EvraTo.Framework.Common.Extensions;
 using Telerik.Windows.Controls;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Module.ViewModelBase.Marine.Search.Component;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone.Detail;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.Resources;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
 

@@ -12,7 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.DataServices.Shared.Models.Common;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 {

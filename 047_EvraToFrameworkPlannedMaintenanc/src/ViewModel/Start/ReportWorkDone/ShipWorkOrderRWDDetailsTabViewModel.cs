@@ -11,18 +11,11 @@ using System;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
-using EvraTo.DataServices.Shared.Enumerations.SpecialisedSearch;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.Common.Module.ViewModelBase.SpecialisedSearch;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Enumerations.Common.Validator.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Resource.Localisation;
-using EvraTo.Framework.PlannedMaintenance.Message.Status;
-using EvraTo.Contracts.Custom.Common.ModuleNavInfo;
-using EvraTo.Framework.Common.Model.MessageCenter;
-using EvraTo.Framework.Common.ViewModel.AddEdit;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 {

@@ -14,16 +14,11 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
-using EvraTo.DataServices.Shared.Enumerations.SpecialisedSearch;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.Common.Module.ViewModelBase.SpecialisedSearch;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.SpecialisedMenu.Part;
 using EvraTo.Framework.Resource.Localisation;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone;
-using EvraTo.DataServices.Shared.Enumerations.Common.Validator;
-using EvraTo.DataServices.Shared.Enumerations.Common.Validator.PlannedMaintenance;
 
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;

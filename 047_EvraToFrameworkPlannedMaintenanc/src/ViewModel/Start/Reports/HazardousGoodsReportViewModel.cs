@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;

@@ -6,29 +6,19 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Model.Events;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Validator;
-using EvraTo.Framework.PlannedMaintenance.Resource.Strings;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts.VesselService;
-using EvraTo.Resource;
 using System.Windows.Threading;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Helpers;
 using DataGridView = EvraTo.Framework.Common.ViewModel.Mask.DataGridView;
 using System.Net.NetworkInformation;
-using EvraTo.Framework.Common.View.TriggeredMessage;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.DataServices.Shared.Contracts.PortSpendingLimit;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ViewModel.Patterns;
-using EvraTo.Framework.Common.Model.IconsSupport;
 using Telerik.Windows.Controls.RichTextBoxUI;
-using EvraTo.Framework.Common.Helpers.DataGrids;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrder
 {

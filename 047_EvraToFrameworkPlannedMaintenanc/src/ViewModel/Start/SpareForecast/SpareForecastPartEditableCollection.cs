@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Ribbon;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -26,11 +25,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.PlannedMaintenance.View.Start.SpareForecast;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance.Components;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Enumerations.PMS;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance.Components.Spares;
 using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast

@@ -11,8 +11,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.VDockFloatPane;
-using EvraTo.Framework.PlannedMaintenance.Views.Start.Spares;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

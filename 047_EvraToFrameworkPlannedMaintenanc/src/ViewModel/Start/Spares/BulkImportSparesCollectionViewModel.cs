@@ -16,21 +16,16 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.Services.Model.Actions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.IO;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModelBase.Emails;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Filters.Marine.PMSInventory;
-using EvraTo.Framework.Common.Module.ViewModelBase.Attachments;
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.Framework.Common.ViewModel.Document;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Common;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares

@@ -3,13 +3,10 @@ using System;
 using System.Linq;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.DataGrid;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Utilities;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

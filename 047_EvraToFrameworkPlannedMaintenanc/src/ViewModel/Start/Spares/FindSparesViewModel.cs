@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.PMSScrollCollection;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

@@ -10,15 +10,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
     using EvraTo.DataServices.Shared;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.DataServices.Shared.Enumerations.PlanedMaintenance;
     using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-    using EvraTo.Framework.Common.Custom;
     using EvraTo.Framework.Common.Model.Marine.PMSInventory;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance.Inventory;
-    using EvraTo.Framework.Common.Module.ViewModelBase.Purchases;
-    using EvraTo.Framework.Common.Module.ViewModelBase.ShipPlan;
-    using EvraTo.Framework.Common.Module.Views.PlannedMaintenance.Inventory;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Services;

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

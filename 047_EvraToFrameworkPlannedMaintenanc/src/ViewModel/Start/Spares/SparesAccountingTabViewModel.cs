@@ -4,10 +4,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance.Inventory;
-    using EvraTo.Framework.Common.Module.ViewModelBase.Purchases;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Contracts.Custom.PlannedMaintenance.PMSInventory;
     using Telerik.Windows.Documents.Spreadsheet.Theming.NamedStyles;
     using EvraTo.DataServices.Shared;
 

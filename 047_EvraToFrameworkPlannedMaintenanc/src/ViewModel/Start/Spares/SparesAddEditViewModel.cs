@@ -25,7 +25,6 @@ using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Document;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -42,12 +41,10 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
-using EvraTo.Framework.Common.Module.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.Module.Patterns.Repositories;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Spares;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
@@ -61,11 +58,13 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using KPI = EvraTo.Framework.Common.Model.KPI;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 using Directories = EvraTo.Framework.Common.Services.Default.Directories;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
+using ReportMaster = EvraTo.DataServices.Shared.Enumerations.Purchasing.ReportMaster;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

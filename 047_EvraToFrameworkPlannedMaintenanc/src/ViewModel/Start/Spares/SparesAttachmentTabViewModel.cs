@@ -10,13 +10,10 @@ using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ModuleCatalogParameters.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.CommonClasses;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Purchasing;
-using EvraTo.Framework.Common.Module.CommonClasses.PurchaseOrder;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares

@@ -1,12 +1,9 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Contracts.CoreDB.ShipSure;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.DataService;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.Framework.Common.Model.App;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -4,16 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Contracts.CoreDB.ShipSure;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.DataService;
-using EvraTo.Framework.Common.DataService.Interface;
-using EvraTo.Framework.Common.Model.App;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 

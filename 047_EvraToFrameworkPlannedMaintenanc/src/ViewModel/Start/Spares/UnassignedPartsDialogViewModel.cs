@@ -1,5 +1,4 @@
 using EvraTo.Contracts.Custom;
-using EvraTo.DataServices.Contracts.CoreDB.ShipSure;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
@@ -7,8 +6,6 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Start.PlannedMaintenance.Data;
-using EvraTo.Framework.Common.DataService;
 using EvraTo.Framework.Common.Model.Icons;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares

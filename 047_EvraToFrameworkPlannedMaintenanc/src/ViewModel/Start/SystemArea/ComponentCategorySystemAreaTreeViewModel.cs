@@ -19,6 +19,8 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Maintainer;
+using EvraTo.Framework.Common.Module.ViewModelBase.Shared;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SystemArea
 {

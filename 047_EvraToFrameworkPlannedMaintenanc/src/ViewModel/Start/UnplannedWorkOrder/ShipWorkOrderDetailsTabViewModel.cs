@@ -23,13 +23,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.UnplannedWorkOrder
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Module.Model;
-    using EvraTo.Framework.Common.Module.Model.Events;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 
     #endregion
 

@@ -32,8 +32,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
     using Microsoft.Practices.ObjectBuilder2;
-    using Module;
-    using Native;
     using Newtonsoft.Json;
     using DataServices.Shared.Contracts;
     using DataServices.Shared.Enumerations;
@@ -42,6 +40,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
     using DataServices.Shared.Enumerations.Vessel;
     using ViewModel;
     using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
+    using EvraTo.DataServices.Shared.Contracts.Common;
 
     public class AddVesselEPermitDetailViewModel : BaseNavigationViewModel
     {

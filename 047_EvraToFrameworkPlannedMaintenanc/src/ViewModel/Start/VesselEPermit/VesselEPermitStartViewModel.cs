@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Messaging;

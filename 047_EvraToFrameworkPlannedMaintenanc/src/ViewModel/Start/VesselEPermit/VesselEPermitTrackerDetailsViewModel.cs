@@ -6,11 +6,13 @@ using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using TrackerStatus = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.TrackerStatus;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
 {

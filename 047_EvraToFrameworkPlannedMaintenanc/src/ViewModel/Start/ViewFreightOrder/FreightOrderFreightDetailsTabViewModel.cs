@@ -2,8 +2,6 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
-using EvraTo.Framework.Common.Module.ViewModelBase.Root;
-using EvraTo.Framework.Common.Module.ViewModelBase.Sales;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -12,8 +10,6 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.DataServiceContracts.Custom;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Module.ViewModel.Masterdata.LookupTables;
-using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing.Financial;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
 {

@@ -5,7 +5,6 @@ using System.Windows;
 using Telerik.Windows.Controls.TreeView;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.VChat;
-using EvraTo.Framework.Common.Module.BusinessConcepts;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.VChat;
 using EvraTo.Framework.Common.Services;

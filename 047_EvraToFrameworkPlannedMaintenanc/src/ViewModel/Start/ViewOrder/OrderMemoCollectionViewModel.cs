@@ -4,7 +4,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Messages.Utility;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Messages.Utility;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;

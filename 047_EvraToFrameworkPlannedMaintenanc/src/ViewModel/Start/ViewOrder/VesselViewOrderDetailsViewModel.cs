@@ -22,7 +22,7 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
@@ -31,14 +31,14 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.PagingViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using EvraTo.Framework.PlannedMaintenance.View.Dialogs;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Contracts;
 using CefSharp.Wpf;
-using EvraTo.Framework.Common.Module.ViewModel.MarketPlaceView;
-using EvraTo.DataServices.Shared.Contracts.CommonAPIs;
+using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
+using ReportMaster = EvraTo.DataServices.Shared.Enumerations.Purchasing.ReportMaster;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 {

@@ -1,7 +1,6 @@
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.CollectionView.Wrapper;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.View.SupportingDocuments;

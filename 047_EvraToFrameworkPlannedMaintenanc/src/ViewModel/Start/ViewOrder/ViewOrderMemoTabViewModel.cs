@@ -15,11 +15,7 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.ModuleNavigation.Interface;
-using EvraTo.Framework.Common.Module.ViewModel.ModuleNavigation.Interface.Common;
-using EvraTo.Framework.Common.Module.ViewModel.ModuleNavigation.Interface.Supervisor;
-using EvraTo.Framework.Common.Module.ViewModel.ModuleNavigation.Interface.Vessel;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
@@ -28,6 +24,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
+using ReportMaster = EvraTo.DataServices.Shared.Enumerations.Purchasing.ReportMaster;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 {

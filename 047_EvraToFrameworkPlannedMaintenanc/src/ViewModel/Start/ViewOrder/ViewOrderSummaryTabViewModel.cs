@@ -12,24 +12,21 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.Framework.Common.DataServices.CoreApiServices.Data;
-using EvraTo.Framework.Common.Model.Marine.OrderManager.UrgentSpareEscalation;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Model.Shore;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Localization.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 {

@@ -12,7 +12,6 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
@@ -24,16 +23,15 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.Defect;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.DataServices.Shared.Contracts.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.PMSOrders.Article;
 using EvraTo.Framework.Resource.Common;
 using static EvraTo.Framework.Common.DataServices.CoreApiServices.IPurchasingServiceCoreAPI;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 {

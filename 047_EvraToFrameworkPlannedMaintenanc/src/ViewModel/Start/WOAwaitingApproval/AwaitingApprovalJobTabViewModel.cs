@@ -9,23 +9,17 @@ using System.Threading;
 using System.Threading.Tasks;
 using Telerik.Windows;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Contracts.Common.Request;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Behaviour;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Validation;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ModuleLoader;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.WOApproval;
 using static EvraTo.Framework.Common.Constant.SSGenericConstants;
 
 
@@ -35,6 +29,7 @@ using EvraTo.Framework.Resource;
 
 
 using Newtonsoft.Json;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
 {

@@ -18,12 +18,10 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Providers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 

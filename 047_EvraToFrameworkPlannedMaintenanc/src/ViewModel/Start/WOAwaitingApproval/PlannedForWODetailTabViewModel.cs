@@ -1,6 +1,5 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Custom.PMSPlan;
-using EvraTo.DataServices.Shared.Contracts.Custom.QuestionnaireForm;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
@@ -15,24 +14,17 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
-using EvraTo.Framework.Common.Providers;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 
-using EvraTo.DataServices.Shared.Contracts.Custom.AdditionalTasks;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.DataServices.Shared.Contracts.Custom.Module;
-using EvraTo.DataServices.Shared.Contracts.Custom.RCM;
-using EvraTo.Framework.Common.DataServices.CashAPIServices;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Navigation;
 
 
-using EvraTo.Framework.Common.Utility;
 
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

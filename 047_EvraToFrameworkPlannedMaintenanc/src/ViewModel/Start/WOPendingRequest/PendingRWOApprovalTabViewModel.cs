@@ -11,14 +11,11 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ViewModel.Grid;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Enumerations.System;
 using EvraTo.Contracts;
-using EvraTo.DataServices.Shared.Enumerations.Generic;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 

@@ -15,7 +15,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
     using DataServices.Shared.Contracts.Common;    
     using Framework.Common.ViewModel.Menu;
     using Framework.Common.Model.Icons;
-    using Contracts.PlannedMaintenance;
     using Contracts.Custom.PlannedMaintenance;
     using GalaSoft.MvvmLight.Messaging;
 

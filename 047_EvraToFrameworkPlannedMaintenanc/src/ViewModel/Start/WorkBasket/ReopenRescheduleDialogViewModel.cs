@@ -3,7 +3,6 @@ using GalaSoft.MvvmLight.Messaging;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Wizards.Fleet;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.PlannedMaintenance;
@@ -14,9 +13,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System;
 using System.Threading.Tasks;
 using System.Threading;
-using EvraTo.DataServices.Shared.Contracts.TimeSync;
-using EvraTo.Framework.Common.ModuleNavigation.CentralOffice;
-using EvraTo.Framework.Common.Enumerations.Start;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

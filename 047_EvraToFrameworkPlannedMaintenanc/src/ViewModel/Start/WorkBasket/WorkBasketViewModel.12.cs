@@ -3,28 +3,24 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Extentions.ManageAttribute;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Constant;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using System.Windows;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.Common.Model.UserPreference;
 using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.Custom.Common;
 
 #region Wizard
-using EvraTo.Framework.Common.Module.Wizard;
 #endregion Wizard
 
 #region Module Navigation
@@ -32,8 +28,10 @@ using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using System.Windows.Navigation;
 #endregion Module Navigation
 
-using EvraTo.Framework.Tenant.ModuleNavigation;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

@@ -10,9 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Documents;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Marine;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Documents;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
@@ -21,6 +19,9 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using PMSRescheduleRulesRequest = EvraTo.Contracts.Custom.PlannedMaintenance.PMSRescheduleRulesRequest;
 using PMSRescheduleRulesResponse = EvraTo.Contracts.Custom.PlannedMaintenance.PMSRescheduleRulesResponse;
+using EvraTo.DataServices.Shared.Enumerations;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+using JobType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

@@ -13,23 +13,16 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.View.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Authorization;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Start;
 using EvraTo.Framework.PlannedMaintenance.View.Start.WorkBasket;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.PlannedMaintenance.View;
 using EvraTo.Framework.Resource.Language;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.PlannedMaintenance.View.Start.WorkOrders;
 using System.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.View.Start.PlannedMaintenanceViews;
-using EvraTo.Framework.Common.ModuleNavigation.Authorization;
-using EvraTo.Framework.PlannedMaintenance.View.Start.HistoricWorkOrders;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket

@@ -12,14 +12,11 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.PlannedMaintenance.Messages;
+using static EvraTo.Framework.PlannedMaintenance.Messages;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Module;
 using Telerik.Windows.Controls.Scheduling;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PlannedMaintenance;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DefectAndBreakdown;
-using EvraTo.Contracts.Custom.JSABoard;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

@@ -16,23 +16,18 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.GenerateWorkOrders;
 using EvraTo.Framework.Resource.Helpers;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.WorkBasket.WorkOrderTasks;
 using EvraTo.Framework.Common.Module.View;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Management;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

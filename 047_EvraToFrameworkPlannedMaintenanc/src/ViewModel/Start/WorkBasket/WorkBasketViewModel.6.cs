@@ -6,40 +6,30 @@ using System.Threading.Tasks;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.ShipSure;
 
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.UIExtension;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Base;
-using EvraTo.Framework.Common.Module.ViewModel.Transfer;
-using EvraTo.Framework.Common.Utility;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.ComboBoxControl;
 using Telerik.Windows.Controls.Emulation;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.PlannedMaintenance.Export;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Popup;
-using EvraTo.Framework.PlannedMaintenance.Module;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Popup.WorkBasket;
 using EvraTo.Framework.Resource;
 using System.Windows;
 using EvraTo.DataServices.Shared.Utility;
 using System.Linq.Expressions;
 using SD.LLBLGen.Pro.LinqSupportClasses;
 using EvraTo.Framework.Resource.Utility.Enumerations;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Shared.WorkBasket;
 using EvraTo.Framework.Common.Module.Model;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Notifications;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

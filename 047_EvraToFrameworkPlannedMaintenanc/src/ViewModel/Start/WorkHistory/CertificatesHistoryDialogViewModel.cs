@@ -16,10 +16,8 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.DataServices.Shared.Contracts.Document;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Services.Interface.Navigation;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
 {

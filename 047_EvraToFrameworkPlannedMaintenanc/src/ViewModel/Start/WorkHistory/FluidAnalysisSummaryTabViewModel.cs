@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using LandingFormDetail = EvraTo.Contracts.Custom.LandingForm.LandingFormDetail;
+using LandingFormDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.LandingFormDetailViewModel;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory;
 
 public class FluidAnalysisSummaryTabViewModel : TabItemViewModel

@@ -1,9 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Common.Enum;
-using EvraTo.Framework.Common.Common.Extensions;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Default;

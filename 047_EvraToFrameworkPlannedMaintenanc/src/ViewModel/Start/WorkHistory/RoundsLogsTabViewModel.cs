@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight;
 using System.Linq.Expressions;
-using EvraTo.Contracts.Custom.Crm;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;

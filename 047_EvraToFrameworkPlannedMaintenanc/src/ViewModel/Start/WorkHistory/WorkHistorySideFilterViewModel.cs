@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Vessel.Scr;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
@@ -25,8 +24,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.PlannedMaintenance.Resources;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Maintenance.Job;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
 {

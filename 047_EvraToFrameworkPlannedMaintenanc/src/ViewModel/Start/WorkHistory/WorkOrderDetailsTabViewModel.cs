@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Search;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 
 #endregion

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared.Constants;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel.Eforms;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
@@ -20,7 +19,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.ViewModel.DynamicTabs;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using Telerik.Windows.Controls.Docking;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
@@ -33,6 +31,7 @@ using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDet
 using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
 using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
 {

@@ -5,17 +5,12 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Injection;
-using EvraTo.Framework.Common.Message;
-using EvraTo.Framework.Common.Model.Marine.PMS;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.EvraToOperations;
-using EvraTo.Framework.PlannedMaintenance.Utility.Utils;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJobs;
 using EvraTo.Framework.Resource.Globalization;
@@ -24,11 +19,7 @@ using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enums;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.EvraToOperations.Marine.WorkOrder;
-using EvraTo.Framework.PlannedMaintenance.ModuleNavigation;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJobs.WPWOModal;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
 {

@@ -5,26 +5,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Common.PlannedMaintenance;
-using EvraTo.Contracts.Domain;
-using EvraTo.Contracts.Domain.ShipSure.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.CommonContract;
-using EvraTo.Framework.Common.Module.PlannedMaintenanceCommonContract;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.General.Searching.General;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.General;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.WorkOrder;
-using EvraTo.Framework.PlannedMaintenance.View.Start.HandOverList;
-using EvraTo.Framework.PlannedMaintenance.View.Start.JobList;
 using EvraTo.Framework.PlannedMaintenance.View.Start.WorkOrder;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder

@@ -3,17 +3,9 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Domain.ShipSure.PlannedMaintenance;
-using EvraTo.Contracts.Domain.ShipSure.PlannedMaintenance.Custom_Entity;
-using EvraTo.Framework.Common.Module.CommonContract;
-using EvraTo.Framework.Common.Module.PlannedMaintenanceCommonContract;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModelBase.General;
-using EvraTo.Framework.Common.Module.ViewModelBase.Jobs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.ViewModel.WorkOrder;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Hierarchy;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
 {

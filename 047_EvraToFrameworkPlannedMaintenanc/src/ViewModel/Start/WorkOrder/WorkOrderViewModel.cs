@@ -15,41 +15,34 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Helpers;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Model.DRIB;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.ModuleNavigation;
     using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-    using EvraTo.Framework.Common.CustomModel.Common;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Marine;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Properties;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Menu;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-    using EvraTo.Framework.Common.CustomModel.PlannedMaintenance;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-    using EvraTo.Framework.Common.Conditions;
-    using EvraTo.Framework.Common.Module.Library;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel;
     using System.Diagnostics.CodeAnalysis;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.Framework.Common.Module.Storage;
-    using EvraTo.Framework.Common.CustomModel.Vessel;
     using EvraTo.Contracts.Custom.Vessel;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.DataServices.Shared.Enumerations.Report;
     using JobStatus = EvraTo.DataServices.Shared.Enumerations.Vessel.JobStatus;
     using JobType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobType;
+    using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+    using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
     public class WorkOrderViewModel : BaseNavigationViewModel
     {

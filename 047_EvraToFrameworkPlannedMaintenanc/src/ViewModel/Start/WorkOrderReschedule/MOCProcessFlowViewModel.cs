@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared.Enumerations.Document;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedule
 {

@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
@@ -18,6 +17,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Documents;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
+using EvraTo.Framework.Common.Model;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedule
 {
     public class RescheduleDetailWizardStepViewModel : WizardStepViewModel<RescheduleWorkOrderDetailViewModel>

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
     using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.ViewModel;

@@ -7,39 +7,19 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Utility;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Resource.Catalog.Position;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Contracts.Marine.Certification;
-using EvraTo.DataServices.Shared.Contracts.Common.Requisition;
-using EvraTo.DataServices.Shared.Enumerations.Marine.Certification;
-using EvraTo.DataServices.Shared.Enumerations.Catalog.Position;
-using EvraTo.DataServices.Shared.Enumerations.Marine.JobSafetyAnalysis;
 
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 
-using EvraTo.Framework.Common.Module.ViewModel.Marine.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Resource.Global;
-using EvraTo.Framework.Common.Module.ViewModel.Resource.Configuration.CertificateListing;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.AddReference;
-using EvraTo.Framework.Common.Module.ViewModel.AddReference.WorkOrder;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Config;
 using EvraTo.Framework.Common.Model.Data;
-using EvraTo.Framework.Common.Model.Marine.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
-using EvraTo.Framework.Common.Model.WorkPlanning;
-using EvraTo.Framework.Common.Model.Resource.Catalog.Position;
-using EvraTo.Framework.Common.Model.Resource.Configuration.CertificateListing;
-using EvraTo.Framework.Common.Model.AddReference;
 
-using EvraTo.Framework.Common.EnumConstants.Module;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.MessageConstants;
 using EvraTo.Framework.Common.ViewModel;
 
 using Telerik.Windows.Controls.DragDrop;
@@ -51,56 +31,18 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Functions.WorkPermit;
-using EvraTo.Contracts.Custom.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.SMS;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Functions.General;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Permissions.Interface;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Function.SafetyManagement;
 using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Functions.Jsa;
 using CefSharp.DevTools.DOM;
-using EvraTo.DataServices.Shared.Enumerations.Vessel.SafetyManagement;
-using EvraTo.Hermes.Client.Interface;
-using EvraTo.Framework.Common.DragDrop;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewDetailsEH;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Vessel.Functions.Jsa;
-using EvraTo.Framework.Common.Model.Vessel.Functions.Jsa.SafetyReport;
-using EvraTo.Framework.Common.Module.ViewModel.Vessel.Functions.PlannedMaintenance.AddReference.WorkOrder;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Functions.PMS.MarineOrder.WorkOrder;
-using EvraTo.Contracts.Module.Common;
 using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
 using EvraTo.Contracts.Custom;
-using EvraTo.Framework.Common.Model.Module.Resource.Data;
-using EvraTo.Framework.Common.EnumConstants.Resource.Data.Enumerations.ConfigurationEH;
-using EvraTo.Framework.Common.Module.ViewModel.Resource.Data.Enumerations.ConfigurationEH;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 
 using Newtonsoft.Json;
-using EvraTo.Contracts.Framework.Common.Module.Contract;
 using System.Net.Http;
 
 //DMS Related using
-using EvraTo.Framework.Common.Model.Sms;
-using EvraTo.Framework.Common.Model.Resource.Configuration.DMS;
-using EvraTo.Framework.Common.ModuleNavigation.Resource;
-using EvraTo.Framework.Common.ModuleNavigation.Resource.Global;
-using EvraTo.DataServices.Shared.Contracts.Resource.Configuration.DMS;
-using EvraTo.DataServices.Shared.Enumerations.Marine.General;
-using EvraTo.DataServices.Shared.Contracts.Marine.General;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Functions.Dms;
-using EvraTo.DataServices.Shared.Contracts.Resource.Configuration;
-using EvraTo.Framework.Common.Module.ViewModel.Vessel.Functions.Dms;
-using EvraTo.Framework.Common.Module.ViewModel.Module.Resource;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.Framework.Common.EnumConstants.Resource.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Resource.Data.Enumerations;
-using EvraTo.DataServices.Shared.Contracts.Vessel.InspectionManagement;
-using EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionManagement;
-using EvraTo.DataServices.Shared.Enumerations.Vessel.Dms;
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.Framework.Common.ModuleService.Vessel.Ship.Ship;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 {

@@ -8,9 +8,8 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
-using EvraTo.Framework.Common.ViewModel.List;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 {

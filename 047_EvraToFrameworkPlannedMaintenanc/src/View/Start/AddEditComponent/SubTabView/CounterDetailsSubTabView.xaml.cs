@@ -1,12 +1,9 @@
 using CommonServiceLocator;
-using Resources.Localization;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel;
 

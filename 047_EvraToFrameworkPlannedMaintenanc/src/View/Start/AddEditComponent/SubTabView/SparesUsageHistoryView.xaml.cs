@@ -6,7 +6,6 @@ using Unity;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Security;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditComponent.SubTabView

@@ -1,11 +1,9 @@
 using Telerik.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.View.Start.LibraryJob.Standard.CBM;
 using EvraTo.Framework.Resource.Controls;
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob;
 using EvraTo.Framework.Resource.Global;
-using EvraTo.Framework.PlannedMaintenance.View.Global;
 using Telerik.Windows;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob.CBM

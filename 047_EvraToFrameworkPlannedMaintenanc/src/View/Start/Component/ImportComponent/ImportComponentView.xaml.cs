@@ -1,5 +1,4 @@
 using Telerik.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.Utilities;
 using EvraTo.Framework.Resource.Manager;
 using System.Windows;
 using System.ComponentModel;

@@ -1,14 +1,9 @@
-using DataServices.ShipSure.DAL.DBQueryFactory;
-using DataServices.ShipSure.DAL.EntityClasses;
-using DataServices.ShipSure.DAL.HelperClasses;
-using DataServices.ShipSure.DAL.TypedLists;
 using GalaSoft.MvvmLight.Messaging;
 using System.Diagnostics.CodeAnalysis;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.DockingView;
 using Telerik.Windows.Controls.GanttView;
-using EvraTo.Framework.Common.Module.MessageBox.PredefinedBox;
 using EvraTo.Framework.Resource.Localization;
 using EvraTo.Framework.PlannedMaintenance.ViewModel;
 using EvraTo.Framework.Resource.Manager;
@@ -21,8 +16,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.ArchivalSearch;
-using EvraTo.Framework.Common.LandingExtension;
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.Component.LandingBasket
 {

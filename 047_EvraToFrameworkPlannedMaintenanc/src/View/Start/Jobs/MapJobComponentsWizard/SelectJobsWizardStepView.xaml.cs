@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Telerik.Windows;
-using EvraTo.Framework.PlannedMaintenance.ViewHooks;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.Jobs.MapJobComponentsWizard

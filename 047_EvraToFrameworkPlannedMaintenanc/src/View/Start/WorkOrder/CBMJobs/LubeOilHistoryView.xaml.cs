@@ -4,8 +4,6 @@ namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkOrder.CBMJobs
 
     using Telerik.Windows.Controls;
 
-    using EvraTo.Framework.PlannedMaintenance.Resource;
-    using EvraTo.Framework.PlannedMaintenance.View.Start.WorkOrder.CBMJobs.ViewModel;
     using EvraTo.Framework.Resource;
     using EvraTo.Framework.Resource.Controls;
 

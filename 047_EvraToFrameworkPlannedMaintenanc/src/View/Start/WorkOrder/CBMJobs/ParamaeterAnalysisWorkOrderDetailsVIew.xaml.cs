@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Constant;
 using System.Windows;
 using System.Windows.Controls;
 namespace EvraTo.Framework.PlannedMaintenance.View.Start.WorkOrder.CBMJobs

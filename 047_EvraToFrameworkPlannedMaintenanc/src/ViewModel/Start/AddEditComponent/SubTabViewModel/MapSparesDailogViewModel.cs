@@ -8,8 +8,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ModuleIntegration.ViewModel;
-using EvraTo.Framework.Common.Module.ModuleIntegration.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;

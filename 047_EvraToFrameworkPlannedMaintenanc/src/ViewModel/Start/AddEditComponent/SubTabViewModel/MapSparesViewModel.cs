@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Module.Data;
-using EvraTo.Framework.Common.Module.ModuleIntegration.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

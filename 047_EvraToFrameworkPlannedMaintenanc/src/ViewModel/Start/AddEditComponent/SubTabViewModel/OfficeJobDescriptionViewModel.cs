@@ -1,11 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.Data;
-using EvraTo.Framework.Common.Module.ModuleIntegration.ViewModel;
-using EvraTo.Framework.Common.Module.ModuleIntegration.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.ObservableWrapper;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.Common.Module.Data.SharedDataEnums;
 

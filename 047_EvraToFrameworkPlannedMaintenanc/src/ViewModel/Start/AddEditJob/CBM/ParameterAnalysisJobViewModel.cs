@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Common.Helpers;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;

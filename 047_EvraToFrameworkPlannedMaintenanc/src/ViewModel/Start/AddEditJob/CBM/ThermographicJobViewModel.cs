@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Common.Helpers;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using System.Threading.Tasks;
 

@@ -8,7 +8,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component.ImportCo
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.DataAccess;
 
     /// <summary>
     /// Editable list of imported components. Items are added by callers, not loaded, so a refresh

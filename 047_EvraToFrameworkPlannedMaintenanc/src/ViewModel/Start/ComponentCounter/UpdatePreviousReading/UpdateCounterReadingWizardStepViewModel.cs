@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Resource;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
@@ -15,8 +14,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.Constants;
-using EvraTo.Framework.Common.Module.Message.Sender;
 
 #endregion Namespaces
 

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.ImportJobs
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.Model;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Marine;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

@@ -6,7 +6,6 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;
@@ -15,10 +14,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Services.Dialog;
     using EvraTo.Framework.PlannedMaintenance;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using System;
     using System.Linq;

@@ -6,9 +6,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.PlannedMaintenance;

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs.MapJobCompone
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using System;
     using System.Collections.Generic;
 

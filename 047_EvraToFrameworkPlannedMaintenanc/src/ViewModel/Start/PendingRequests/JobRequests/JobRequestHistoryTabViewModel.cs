@@ -32,6 +32,7 @@ using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using PMSRequestStatus = EvraTo.DataServices.Shared.Enumerations.Vessel.PMSRequestStatus;
 using PMSRequestType = EvraTo.Contracts.Custom.PlannedMaintenance.PMSRequestType;
 using PendingJobResponse = EvraTo.Contracts.Custom.PlannedMaintenance.PendingJobResponse;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.JobRequests
 {

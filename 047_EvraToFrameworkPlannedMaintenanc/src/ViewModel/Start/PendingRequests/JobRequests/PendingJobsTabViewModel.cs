@@ -34,6 +34,7 @@ using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.DataServices.Shared.Enumerations;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.PendingRequests.JobRequests
 {

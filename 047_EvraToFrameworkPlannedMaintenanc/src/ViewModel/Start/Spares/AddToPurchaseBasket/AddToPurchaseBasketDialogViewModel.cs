@@ -6,20 +6,16 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.PlannedMaintenance.CommandQueries;
-using EvraTo.Contracts.Custom.PlannedMaintenance.CommandResponses;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Enumerations.ConstructionTypes;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
-using EvraTo.Framework.Common.Properties;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.DataServices.ShipSure.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.AddToPurchaseBasket
 {

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Contracts.Custom.PlannedMaintenance.CommandQueries;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;

@@ -4,16 +4,10 @@ using System.Linq;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
-using EvraTo.DataServices.Shared.Enumerations.Supplier;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Resource;
-using EvraTo.Framework.Common.Model.Exceptions;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using GalaSoft.MvvmLight.Messaging;
 

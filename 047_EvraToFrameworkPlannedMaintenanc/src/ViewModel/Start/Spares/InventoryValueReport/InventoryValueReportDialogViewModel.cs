@@ -4,21 +4,18 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.PlannedMaintenance.CommandQueries;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
-using EvraTo.Framework.Common.Module.ViewModel.BaseViewModel.Global;
-using EvraTo.Framework.Common.Module.ViewModelBase.Global;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.NavigationContext;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryValueReport
 {

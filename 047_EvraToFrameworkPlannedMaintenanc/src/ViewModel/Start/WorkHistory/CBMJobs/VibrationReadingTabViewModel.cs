@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.BusinessValidation.CommonEntity;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.HelperClasses;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -16,11 +14,14 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJobs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using System.Threading;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using AttachmentCollectionViewModel = EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Attachments.AttachmentCollectionViewModel;
+using VibrationAnalysisParameters = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory.CBMJobs
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.Common.SafetyPrecautions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;

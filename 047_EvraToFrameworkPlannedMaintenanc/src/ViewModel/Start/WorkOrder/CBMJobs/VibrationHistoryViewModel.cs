@@ -12,7 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -20,6 +20,10 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Attachments;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Vessel;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using AttachmentCollectionViewModel = EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Attachments.AttachmentCollectionViewModel;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+using VibrationAnalysisParameters = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
 {

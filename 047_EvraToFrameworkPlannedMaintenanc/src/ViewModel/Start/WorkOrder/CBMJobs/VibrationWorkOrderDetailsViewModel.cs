@@ -10,7 +10,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Common;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;

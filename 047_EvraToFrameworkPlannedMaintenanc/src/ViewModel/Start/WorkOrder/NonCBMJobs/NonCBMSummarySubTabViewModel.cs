@@ -39,15 +39,17 @@ using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Documents;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModelBase.Marine;
 using System.Windows.Controls;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Base;
 using TextAlignment = System.Windows.TextAlignment;
 using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
+using EvraTo.DataServices.Shared.Contracts;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
+using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJobs
 {

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;

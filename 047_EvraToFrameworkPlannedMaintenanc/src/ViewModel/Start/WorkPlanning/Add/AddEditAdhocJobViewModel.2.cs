@@ -19,6 +19,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
     using EvraTo.Framework.Common.Model.Common;
     using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
     #endregion
 

@@ -1,31 +1,28 @@
-using System.Linq; using System.Threading.Tasks; using GalaSoft.MvvmLight.CommandWpf; using CommonServiceLocator; using Newtonsoft.Json; using System.Net.Http; using System.Runtime.CompilerServices; using System.Windows; using System.Windows.Media; using Telerik.Windows.Controls; using Telerik.Windows.Controls.GridView; using EvraTo.Framework.Common.Model; using EvraTo.Framework.Common.ViewModel; using EvraTo.Framework.Common.Application; using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; using EvraTo.Framework.Common.Module.ViewModel.Data.Modules; using EvraTo.Framework.Common.Module.Bookmark; using EvraTo.Framework.Common.Extensions; using EvraTo.Framework.Common.ViewModel.Identity;
+using System.Linq;
+using System.Threading.Tasks;
+using GalaSoft.MvvmLight.CommandWpf;
+using CommonServiceLocator;
+using Newtonsoft.Json;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Media;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.Bookmark;
+using EvraTo.Framework.Common.Extensions;
 using Unity;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Identity;
-using EvraTo.Framework.Common.Service.Authentication;
-using EvraTo.Framework.Common.ViewModel.Controls;
-using EvraTo.Framework.Common.ViewModel.Services;
-using EvraTo.Framework.Common.ViewModel.Services.PredefinedTask;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using EvraTo.Framework.Resource.Language;
-using EvraTo.Contracts.Permission;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.Framework.Common.Model.Marine.PredefinedTask;
-using EvraTo.Framework.Common.Model.Marine.PredefinedTask.Requisition;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.ViewModel.Controls.Dialog;
-using EvraTo.Framework.Common.ViewModel.Services.PredefinedTask.Requisition;
-using EvraTo.Framework.Common.ViewModel.Services.Requisition;
-using EvraTo.Framework.Common.ViewModel.Services.Requisition.Picker;
-using EvraTo.Framework.PlannedMaintenance.Model.Report;
-using EvraTo.Framework.PlannedMaintenance.View.Start.Widget.Planning.PredefinedTask;
-using EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning.Adhoc;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Widget.Requisition.Picker;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.WorkPermit;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.PlannedJob.WorkCessation;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

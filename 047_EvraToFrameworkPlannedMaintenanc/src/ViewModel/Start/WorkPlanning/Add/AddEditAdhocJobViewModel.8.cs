@@ -4,18 +4,13 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-using EvraTo.DataServices.Shared.Configuration;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Model.Exception;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Bookmark;
-using EvraTo.Framework.PlannedMaintenance.Service;
 using EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning.Add;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Grid;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add

@@ -9,15 +9,11 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.Bookmark;
-using EvraTo.Framework.Common.Module.NavigationManagement;
-using EvraTo.Framework.Common.Module.View.Custom;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Model.WorkPlanning;
-using EvraTo.Framework.PlannedMaintenance.View.Start.Add.WorkPlanning;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ObjectBuilder2;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Helper.Exceptions;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Services;
@@ -25,18 +24,7 @@ using AttachmentParameters = EvraTo.Framework.Common.ModuleNavigation.Common.Att
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Helper.Enumerations;
-using EvraTo.Framework.Common.Module.Model.WorkPlanning;
-using EvraTo.Framework.Common.Module.ModuleEnums;
-using EvraTo.Framework.Common.Module.ViewModel.Employees;
-using EvraTo.Framework.Common.Module.ViewModel.JobSafetyAnalysis;
-using EvraTo.Framework.Common.Module.ViewModel.PmsSupervisor;
-using EvraTo.Framework.Common.Module.ViewModel.Vessels;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Data;
-using EvraTo.Framework.Common.Module.ViewModelBase.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModelBase.WorkPlanning.Manage;
 using EvraTo.Framework.Common.Services.Default;
 
 #endregion namespaces

@@ -5,30 +5,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Constants.Enumerations;
-using EvraTo.Framework.Common.DAL.Entity;
-using EvraTo.Framework.Common.HelperClass;
-using EvraTo.Framework.Common.Model.Infrastructure.AdvancedFilter;
-using EvraTo.Framework.Common.Model.Mail;
-using EvraTo.Framework.Common.Model.Marine.CrewFatigueHour;
-using EvraTo.Framework.Common.Model.Marine.ImageRequest;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Model.Marine.Users;
 using EvraTo.Framework.Common.Module.Bookmark;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Service;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Interface;
-using EvraTo.Framework.Common.ViewService;
-using EvraTo.Framework.PlannedMaintenance.View.Start.JobPlanning.Checklist.Add;
 using EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning.Add;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Model.Marine.Signoff;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.Model.Infrastructure.Mnemonic;
-using EvraTo.Framework.Common.Model.Marine.VesselSides;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

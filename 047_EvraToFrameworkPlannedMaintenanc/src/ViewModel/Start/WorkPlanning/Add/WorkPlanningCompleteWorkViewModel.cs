@@ -9,22 +9,16 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Framework.Common.Module.Services.VesselServices.Common;
-using EvraTo.Framework.Common.Module.Services.VesselServices.Stores;
-using EvraTo.Framework.Common.Module.ViewModel.User;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Stores;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Resource;
 using System.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;

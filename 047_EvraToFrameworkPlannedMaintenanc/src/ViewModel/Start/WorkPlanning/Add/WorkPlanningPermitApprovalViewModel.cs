@@ -13,8 +13,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.Framework.Common.Model.Marine.Common;
     using EvraTo.Framework.Common.Module.Helper;
-    using EvraTo.Framework.Common.Module.ViewModel.Common;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;

@@ -8,11 +8,8 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.IViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.PlannedMaintenance.Responses;
-using EvraTo.Contracts.CustomSearch;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

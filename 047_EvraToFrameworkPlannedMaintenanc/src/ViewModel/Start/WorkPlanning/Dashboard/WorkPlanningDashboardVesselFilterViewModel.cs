@@ -9,9 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Interface;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ControlViewModels;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashboard

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Model.Marine.WorkPlanning.Data;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;

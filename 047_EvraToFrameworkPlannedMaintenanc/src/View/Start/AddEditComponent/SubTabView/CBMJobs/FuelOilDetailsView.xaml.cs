@@ -6,8 +6,6 @@ using Unity;
 using Telerik.Windows.Controls;
 
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.UnityFactory;
-using EvraTo.Framework.PlannedMaintenance.Properties;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel;
 using EvraTo.Framework.Resource.Controls;
 

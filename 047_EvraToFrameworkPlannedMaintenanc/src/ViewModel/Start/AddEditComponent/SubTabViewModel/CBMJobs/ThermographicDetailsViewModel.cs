@@ -5,13 +5,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.Services.Default;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Resources;
-using EvraTo.Framework.Common.Types.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Resources;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel.CBMJobs

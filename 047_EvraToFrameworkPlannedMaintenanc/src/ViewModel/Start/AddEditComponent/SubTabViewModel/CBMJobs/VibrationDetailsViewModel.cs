@@ -13,7 +13,7 @@ using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -24,6 +24,8 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Model;
 using System.IO;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using VibrationAnalysisParameters = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel.CBMJobs
 {

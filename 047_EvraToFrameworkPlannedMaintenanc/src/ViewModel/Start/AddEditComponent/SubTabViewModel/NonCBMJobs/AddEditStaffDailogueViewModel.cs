@@ -11,12 +11,10 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Departments;
-using EvraTo.Framework.PlannedMaintenance.Common;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs;
-using EvraTo.Framework.Common.Core.ViewModel;
 using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel.NonCBMJobs
