@@ -2203,7 +2203,7 @@ namespace EvraTo.Framework.PlannedMaintenance
         /// Same rule as the two status ids above: it is computed once during type initialization
         /// and stays writable afterwards.
         /// </summary>
-        public static string ToolboxTalkStatusId = EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalk);
+        public static string ToolboxTalkStatusId = EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending);
 
         /// <summary>
         /// The tile height

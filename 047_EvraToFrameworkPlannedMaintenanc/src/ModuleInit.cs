@@ -78,6 +78,8 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTa
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.SubTabViewModel.NonCBMJobs;
 using EvraTo.Framework.PlannedMaintenance.View.Start.AwaitingGroupTechnicalApproval;
 using EvraTo.Framework.PlannedMaintenance.View.Start.LubeOil;
+using EvraTo.Framework.PlannedMaintenance.View.Start.ImageEditor;
+using EvraTo.Framework.PlannedMaintenance.View.Start.ManageLocations;
 using EvraTo.Framework.PlannedMaintenance.View.Start.LubeOilConsumption;
 using EvraTo.Framework.PlannedMaintenance.View.Start.DashBoard;
 using EvraTo.Framework.PlannedMaintenance.View.Start.Spares.GlobalSearch;

@@ -305,7 +305,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     if (data is not null)
                     {
                         isRunningHours = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.RunningHours) && interval.IntervalValue is not null && interval.IntervalValue > 0);
-                        isRevolutions = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolutions) && interval.IntervalValue is not null && interval.IntervalValue > 0);
+                        isRevolutions = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolution) && interval.IntervalValue is not null && interval.IntervalValue > 0);
                         isEvents = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Events) && interval.IntervalValue is not null && interval.IntervalValue > 0);
                     }
                 }

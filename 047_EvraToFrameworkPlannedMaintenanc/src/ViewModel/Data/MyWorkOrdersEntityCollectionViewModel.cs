@@ -127,7 +127,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 else if (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Posted) ||
                     SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected) ||
                     SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.NCApproved) ||
-                    SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.JobStarted))
+                    SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted))
                 {
                     isAllowed = _userAuthorityDetail != null
                         && _userAuthorityDetail.UserAuthorityDetail != null
@@ -444,7 +444,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private bool CanCompleteWorkPlan()
         {
-            if (SelectedJob != null && SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.JobStarted)
+            if (SelectedJob != null && SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)
                 && _userAuthorityDetail != null && _userAuthorityDetail.CrwId == SelectedJob.PerformingAuthorityCrwId)
             {
                 return true;
@@ -476,7 +476,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private bool CanStopWorkPlan()
         {
-            if (SelectedJob != null && (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.JobStarted)
+            if (SelectedJob != null && (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)
                     || SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.IHActionCompleted))
                 && _userAuthorityDetail != null && _userAuthorityDetail.CrwId == SelectedJob.PerformingAuthorityCrwId)
             {

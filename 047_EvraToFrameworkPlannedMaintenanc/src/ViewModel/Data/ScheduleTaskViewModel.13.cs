@@ -67,7 +67,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             if (_isAnOilJob)
             {
                 if (String.IsNullOrWhiteSpace(SelectedOilSourceId))
-                    return _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FUEL_OIL) ? "Fuel oil source cannot be blank." : "Lube oil source cannot be blank.";
+                    return _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ? "Fuel oil source cannot be blank." : "Lube oil source cannot be blank.";
             }
             return string.Empty;
         }
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             // empty Identifier, even on a non-oil job. The placeholder grade made in
             // SetParameterAnalysisExtraInfo fails this check if its Identifier is empty.
             if ((_isAnOilJob && SelectedOilGrade == null) || (SelectedOilGrade != null && SelectedOilGrade.Entity != null && string.IsNullOrWhiteSpace(SelectedOilGrade.Entity.Identifier)))
-                return _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FUEL_OIL) ? "Fuel oil grade cannot be blank." : "Lube oil grade cannot be blank.";
+                return _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ? "Fuel oil grade cannot be blank." : "Lube oil grade cannot be blank.";
             return string.Empty;
         }
 
@@ -102,9 +102,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private string GetParameterEmptyMessage()
         {
-            if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FUEL_OIL))
+            if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
                 return "At least one fuel oil parameter should be present.";
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LUBE_OIL))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                 return "At least one lube oil parameter should be present.";
             else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Unspecified))
                 return "At least one parameter should be present.";

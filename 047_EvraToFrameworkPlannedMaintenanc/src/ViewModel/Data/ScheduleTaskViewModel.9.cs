@@ -67,7 +67,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         this.SetSaveForNonCBM();
       else if (this._isAnOilJob)
         this.SetSaveForFluidAnalysis();
-      else if (this._cbmTaskId == EnumsHelper.GetKeyValue<ConditionBasedMonitoringParameters>(ConditionBasedMonitoringParameters.Vibration))
+      else if (this._cbmTaskId == EnumsHelper.GetKeyValue<ConditionBasedMonitoringParameters>(ConditionBasedMonitoringParameters.VibrationAnalysis))
         this.SetSaveForVibration();
       else if (this._cbmTaskId == EnumsHelper.GetKeyValue<ConditionBasedMonitoringParameters>(ConditionBasedMonitoringParameters.MachineryParameter))
         this.SetConditionalTrigger();

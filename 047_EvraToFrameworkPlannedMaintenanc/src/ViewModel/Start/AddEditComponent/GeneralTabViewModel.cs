@@ -2232,9 +2232,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
         /// </summary>
         private void SetParentMeterId()
         {
-            if (SharedObject.Entity != null && SharedObject.Entity.ComponentRunTimeDetail != null && SharedObject.Entity.ComponentRunTimeDetail.Any(x => string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == CounterIntervalTypes.HoursCounter.GetKeyValue()))
+            if (SharedObject.Entity != null && SharedObject.Entity.ComponentRunTimeDetail != null && SharedObject.Entity.ComponentRunTimeDetail.Any(x => string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue()))
             {
-                var item = SharedObject.Entity.ComponentRunTimeDetail.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == CounterIntervalTypes.HoursCounter.GetKeyValue());
+                var item = SharedObject.Entity.ComponentRunTimeDetail.FirstOrDefault(x => string.IsNullOrWhiteSpace(x.PjiId) || x.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue());
 
                 if (item != null)
                 {

@@ -481,7 +481,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     ((NonConditionBasedJobViewModel)SelectedComponent).Initialize();
 
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     SelectedComponent = new FuelOilJobViewModel(NavigationContext, GetSelectedComponent(), _vesselId, SharedObject.CbtId)
                     {
@@ -494,7 +494,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     };
                     ((FuelOilJobViewModel)SelectedComponent).SetIntervalDetails();
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.LubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     // Lube oil reuses the fuel oil view with its own CbtId and its own permission
                     // flag.
@@ -509,7 +509,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     };
                     ((FuelOilJobViewModel)SelectedComponent).SetIntervalDetails();
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Thermographic.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.ThermographicAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     SelectedComponent = new ThermographicJobViewModel(NavigationContext, GetSelectedComponent(), _vesselId, SharedObject.CbtId)
                     {
@@ -521,7 +521,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     };
                     ((ThermographicJobViewModel)SelectedComponent).SetIntervalDetails();
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibrations.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     SelectedComponent = new VibrationJobViewModel(NavigationContext, GetSelectedComponent(), _vesselId, SharedObject.CbtId)
                     {
@@ -612,7 +612,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     isDirty |= scheduleTask.IsDirty;
                     // Vibration rows also carry child Items whose changes are not reflected in the
                     // row's IsDirty, so any dirty child makes the whole tab dirty.
-                    if (scheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.Vibrations.GetKeyValue<ConditionBasedMonitoringParameters>())
+                    if (scheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                     {
                         isDirty = scheduleTask.Items != null && scheduleTask.Items.Any(item => item.IsDirty) || isDirty;
                     }
@@ -639,7 +639,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         ((NonConditionBasedJobViewModel)SelectedComponent).Initialize();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     if (SelectedComponent is FuelOilJobViewModel)
                     {
@@ -647,7 +647,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         ((FuelOilJobViewModel)SelectedComponent).SetExtraInfo();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.LubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     if (SelectedComponent is FuelOilJobViewModel)
                     {
@@ -655,7 +655,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         ((FuelOilJobViewModel)SelectedComponent).SetExtraInfo();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Thermographic.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.ThermographicAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     ThermographicJobViewModel thermographicJobViewModel = SelectedComponent as ThermographicJobViewModel;
                     if (thermographicJobViewModel != null)
@@ -667,7 +667,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         thermographicJobViewModel.SetIntervalDetails();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibrations.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     VibrationJobViewModel vibrationJobviewModel = SelectedComponent as VibrationJobViewModel;
                     if (vibrationJobviewModel != null)

@@ -645,11 +645,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         {
             if(SelectedCounter != null)
             {
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Hours) && Counter > 99999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours) && Counter > 99999)
                 {
                     return "Hours should be between 1 to 99,999.";
                 }
-                else if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions) && Counter > 999999999)
+                else if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution) && Counter > 999999999)
                 {
                     return "Revolution should be between 1 to 999,999,999.";
                 }

@@ -490,7 +490,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             {
                 // Fuel and lube oil tests force head of department approval, lock the vessel
                 // approver and allow only Months and RunningHour intervals, listed in that order.
-                if (SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.Fuel) || SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.LubeOil))
+                if (SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.Fuel) || SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                 {
                     SharedObject.IsHeadofDepartmentYes = true;
                     IsVesselApproverEnabled = false;

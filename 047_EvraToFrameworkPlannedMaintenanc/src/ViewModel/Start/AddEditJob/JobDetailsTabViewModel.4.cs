@@ -343,7 +343,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             {
                 // Vibration, noise, temperature, pressure and lube oil analysis tasks are removed,
                 // so they can never be chosen or restored from SharedObject.CbtId.
-                cbmTypeList.RemoveAll(x => (x.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue() || x.CbtId == ConditionBasedMonitoringParameters.Noise.GetKeyValue() || x.CbtId == ConditionBasedMonitoringParameters.Temperature.GetKeyValue() || x.CbtId == ConditionBasedMonitoringParameters.Pressure.GetKeyValue()) || (x.CbtId == ConditionBasedMonitoringParameters.LubeOilAnalysis.GetKeyValue()));
+                cbmTypeList.RemoveAll(x => (x.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue() || x.CbtId == ConditionBasedMonitoringParameters.AcousticAnalysis.GetKeyValue() || x.CbtId == ConditionBasedMonitoringParameters.Temperature.GetKeyValue() || x.CbtId == ConditionBasedMonitoringParameters.Pressure.GetKeyValue()) || (x.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue()));
 
                 CbmTaskTypeList = new SpecialisedObservableCollection<CBMTask>(NavigationContext, cbmTypeList);
 

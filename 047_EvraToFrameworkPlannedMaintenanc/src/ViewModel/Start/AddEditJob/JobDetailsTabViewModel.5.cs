@@ -246,11 +246,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         {
             if (SelectedCalendar != null)
             {
-                if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Months.GetKeyValue()) && Calendar > 240)
+                if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Month.GetKeyValue()) && Calendar > 240)
                 {
                     return string.Format("Months should be between {0} to {1}.", 1, 240);
                 }
-                else if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Weeks.GetKeyValue()) && Calendar > 6)
+                else if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Week.GetKeyValue()) && Calendar > 6)
                 {
                     return string.Format("Weeks should be between {0} to {1}.", 1, 6);
                 }

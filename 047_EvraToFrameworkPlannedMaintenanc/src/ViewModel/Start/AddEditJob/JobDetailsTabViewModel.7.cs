@@ -260,7 +260,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         }
                         else
                         {
-                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Event), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Events), IsCalendarBased = false, IsDeleted = false });
                         }
 
                         // The event description is shown only when a positive event count was
@@ -363,7 +363,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         }
                         else
                         {
-                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Event), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Events), IsCalendarBased = false, IsDeleted = false });
                         }
 
                         if (_eventsValue.HasValue && _eventsValue.Value > 0)

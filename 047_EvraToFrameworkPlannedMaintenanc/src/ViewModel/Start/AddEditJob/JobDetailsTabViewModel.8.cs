@@ -179,7 +179,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             }
 
             if (SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.VibrationAnalysis)
-                || SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographyAnalysis))
+                || SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
             {
                 return EnumsHelper.GetKeyValue(WorkOrderIndicationType.Condition_Monitoring);
             }

@@ -469,7 +469,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
                 intervals = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsCalendarBased && !x.IsDeleted).ToList();
                 if(intervals != null) {
                     _isRunningHours =  intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.RunningHours) && interval.IntervalValue > 0) ;
-                    _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolutions) && interval.IntervalValue > 0);
+                    _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolution) && interval.IntervalValue > 0);
                     _isEvents = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Events) && interval.IntervalValue > 0);
                 }
             }
@@ -485,7 +485,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             if (intervals != null)
             {
                 _isRunningHours = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.RunningHours));
-                _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolutions));
+                _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolution));
                 _isEvents = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Events));
             }
         }
@@ -619,7 +619,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
                     }
                     else
                     {
-                        if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                        if (SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                         {
                             CopyDetailsForCBMVibration(sourceComponent);
                         }
@@ -868,7 +868,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             {
                 SelectedItem.Items.Parameters.VesselId = _vesselId;
                 SelectedItem.Items.Parameters.SourceId = SelectedItem.PstId;
-                if (SharedObject != null && SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                if (SharedObject != null && SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                 {
                     SelectedItem.Items.Parameters.FileFilter = null;
                     SelectedItem.Items.Parameters.MaxUploadFileCount = 0;

@@ -147,8 +147,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                             // Long calendar intervals, more than 6 weeks or more than 25 months,
                             // must be scheduled from the completion date. For example, 8 weeks
                             // based on due date gives a warning, while 6 weeks does not.
-                            if ((jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Weeks)) && jobIntervalValue.IntervalValue > 6) ||
-                                    (jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months)) && jobIntervalValue.IntervalValue > 25))
+                            if ((jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week)) && jobIntervalValue.IntervalValue > 6) ||
+                                    (jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month)) && jobIntervalValue.IntervalValue > 25))
                             {
                                 if (ScheduleBasedOnIdentifier != EnumsHelper.GetKeyValue(JobScheduleBasedOn.CompletionDate))
                                 {
@@ -299,7 +299,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCounter != null)
             {
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Hours) && Counter > 99999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours) && Counter > 99999)
                     return "Hours should be between 1 to 99,999.";
 
                 if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution) && Counter > 999999999)

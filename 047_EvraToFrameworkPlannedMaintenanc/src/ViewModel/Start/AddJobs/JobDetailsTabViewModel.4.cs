@@ -184,7 +184,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCalendar != null)
             {
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months) && Calendar > maxCalendarInMonth)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month) && Calendar > maxCalendarInMonth)
                 {
                     return string.Format("Months should be between 1 to {0}.", maxCalendarInMonth);
                 }
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             if (SelectedCounter != null)
             {
                 // The event description field is shown only when the counter type is Event.
-                IsDecriptionOfEventVisible = SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event);
+                IsDecriptionOfEventVisible = SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events);
 
                 var currentModelOfInterValue1 = SharedObject.Entity.JobIntervalValue.Where(x => x.IsCalendarBased == false && x.PjvId == null && !x.IsDeleted).FirstOrDefault();
                 if (currentModelOfInterValue1 != null)

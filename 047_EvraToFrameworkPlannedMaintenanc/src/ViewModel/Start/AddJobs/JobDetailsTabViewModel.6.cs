@@ -147,7 +147,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         RaisePropertyChanged(() => RunningHoursToValue);
                     } else {
                         // The unit is fixed to hours here, so the range has no unit picker.
-                        SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { IsCalendarBased = false, IsDeleted = false, PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours) });
+                        SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { IsCalendarBased = false, IsDeleted = false, PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours) });
                     }
 
                     IsCounterBased = false;
@@ -178,7 +178,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         } else {
                             // This runs during the initial load, so it changes the saved job's
                             // list before the user edits anything.
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RunningHoursValue);
 
@@ -187,7 +187,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         if (revolutionValue != null && revolutionValue > 0) {
                             _revolutionValue = revolutionValue;
                         } else {
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolutions), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolution), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RevolutionValue);
 
@@ -262,7 +262,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         if (runningHoursValue != null && runningHoursValue > 0) {
                             _runningHoursValue = runningHoursValue;
                         } else {
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RunningHoursValue);
 
@@ -271,7 +271,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         if (revolutionValue != null && revolutionValue > 0) {
                             _revolutionValue = revolutionValue;
                         } else {
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolutions), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolution), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RevolutionValue);
 

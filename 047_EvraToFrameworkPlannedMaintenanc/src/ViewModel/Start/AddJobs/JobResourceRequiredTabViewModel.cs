@@ -399,7 +399,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     if (intervalData != null && intervalData.Any())
                     {
                         ishmCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours)));
-                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions)));
+                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution)));
                         iscntCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.EventPerMonth)));
                     }
                 }
@@ -436,7 +436,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     if (intervalData != null && intervalData.Any())
                     {
                         ishmCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours))).IntervalValue > 0 : false;
-                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))).IntervalValue > 0 : false;
+                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))).IntervalValue > 0 : false;
                         iscntCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.EventPerMonth))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.EventPerMonth))).IntervalValue > 0 : false;
                     }
                 }

@@ -326,11 +326,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                             // loaded yet.
                             sourceComponent.OnDataLoadComplete = () =>
                             {
-                                if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                                if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                                 {
                                     this.CopyDetailsForCBMVibration(sourceComponent);
                                 }
-                                else if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.FuelOil.GetKeyValue())
+                                else if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue())
                                 {
                                     this.CopyDetailsForCBMFluidAnalysisFuelOil(sourceComponent);
                                 }
@@ -345,11 +345,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                         }
                         else
                         {
-                            if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                            if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                             {
                                 this.CopyDetailsForCBMVibration(sourceComponent);
                             }
-                            else if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.FuelOil.GetKeyValue())
+                            else if (this.SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue())
                             {
                                 this.CopyDetailsForCBMFluidAnalysisFuelOil(sourceComponent);
                             }
@@ -596,7 +596,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     this.SelectedItem.Items.Parameters.Category = DocumentCategory.CbmFluidAttachments;
                     this.SelectedItem.Items.Parameters.EtxId = "GLAS00000085";
                 }
-                else if (this.SharedObject != null && this.SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                else if (this.SharedObject != null && this.SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                 {
                     this.SelectedItem.Items.Parameters.FileFilter = null;
                     this.SelectedItem.Items.Parameters.MaxUploadFileCount = 0;
@@ -1082,7 +1082,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 // that PjiId and an interval value above 0. For example, a running-hours entry of
                 // 0 leaves isRunningHours false.
                 isRunningHours = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.RunningHours.GetKeyValue()) && (x.IntervalValue > 0));
-                isRevolutions = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.Revolutions.GetKeyValue()) && (x.IntervalValue > 0));
+                isRevolutions = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.Revolution.GetKeyValue()) && (x.IntervalValue > 0));
                 isEvents = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.Events.GetKeyValue()) && (x.IntervalValue > 0));
             }
 
@@ -1137,7 +1137,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 {
                     intervalValues = this.SharedObject.Entity.JobIntervalValue.Where(x => !x.IsCalendarBased && !x.IsDeleted).ToList();
                     isRunningHours = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.RunningHours.GetKeyValue()) && (x.IntervalValue > 0));
-                    isRevolutions = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.Revolutions.GetKeyValue()) && (x.IntervalValue > 0));
+                    isRevolutions = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.Revolution.GetKeyValue()) && (x.IntervalValue > 0));
                     isEvents = intervalValues != null && intervalValues.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(CounterIntervalTypes.Events.GetKeyValue()) && (x.IntervalValue > 0));
                 }
 

@@ -427,7 +427,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     }
                 }
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographyAnalysis))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
             {
                 if (Items == null || !Items.Any(x => !x.IsDeleted))
                 {

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             // analysis gets the lube wording.
             AddPropertyValidation(() => SelectedFuelOilSourceId, () =>
                 string.IsNullOrWhiteSpace(SelectedFuelOilSourceId)
-                    ? _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelAnalysis) ? "Fuel oil source cannot be blank." : "Lube oil source cannot be blank."
+                    ? _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ? "Fuel oil source cannot be blank." : "Lube oil source cannot be blank."
                     : string.Empty);
 
             AddPropertyValidation(() => SelectedAnalyseCompanyId, () =>
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             AddPropertyValidation(() => SelectedOilGrade, () =>
                 SelectedOilGrade != null && (SelectedOilGrade?.Entity == null || !string.IsNullOrWhiteSpace(SelectedOilGrade.Entity.Identifier))
                     ? string.Empty
-                    : _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelAnalysis) ? "Fuel oil grade cannot be blank." : "Lube oil grade cannot be blank.");
+                    : _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ? "Fuel oil grade cannot be blank." : "Lube oil grade cannot be blank.");
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 
             // Fuel and lube analysis show their thresholds as a coloured scale. Every other task
             // type writes the ranges into the editable standard rows instead.
-            if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelAnalysis) || _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeAnalysis))
+            if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) || _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
             {
                 // If either list is empty, the scale is not rebuilt, and any StandardThresholdList
                 // from before stays as it was.
@@ -407,7 +407,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                 // to rows by TcmId.
                 SetConditionValues();
 
-                if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelAnalysis) || _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeAnalysis))
+                if (_cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) || _cbmTaskId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                 {
                     // These tasks are started without waiting for them. The load counter below
                     // goes up before they finish.

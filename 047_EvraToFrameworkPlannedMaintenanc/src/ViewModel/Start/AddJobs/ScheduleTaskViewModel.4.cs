@@ -275,12 +275,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCounter != null)
             {
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Hours) && Counter > 99999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours) && Counter > 99999)
                 {
                     return "Hours should be between 1 to 99,999.";
                 }
 
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions) && Counter > 999999999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution) && Counter > 999999999)
                 {
                     return "Revolution should be between 1 to 999,999,999.";
                 }
@@ -302,12 +302,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCalendar != null)
             {
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months) && Calendar > 240)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month) && Calendar > 240)
                 {
                     return string.Format("Months should be between 1 to {0}.", 240);
                 }
 
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Weeks) && Calendar > 6)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week) && Calendar > 6)
                 {
                     return "Weeks should be between 1 to 6.";
                 }

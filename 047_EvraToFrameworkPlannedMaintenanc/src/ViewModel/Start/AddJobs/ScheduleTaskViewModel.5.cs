@@ -130,7 +130,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             {
                 // Only the first Monthly or Yearly entry is used. A second calendar entry is
                 // ignored.
-                TaskIntervalValue calendarInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CalendarIntervalTypes.Monthly.GetKeyValue() || interval.PjiId == CalendarIntervalTypes.Yearly.GetKeyValue());
+                TaskIntervalValue calendarInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CalendarIntervalTypes.Month.GetKeyValue() || interval.PjiId == CalendarIntervalTypes.Year.GetKeyValue());
                 if (calendarInterval != null)
                 {
                     _calendar = calendarInterval.IntervalValue;
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             {
                 // Event-based entries count as a counter here, but OnCounterChanged writes back
                 // only to running-hours or revolution entries.
-                TaskIntervalValue counterInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() || interval.PjiId == CounterIntervalTypes.RevolutionCount.GetKeyValue() || interval.PjiId == CounterIntervalTypes.EventBasedCounter.GetKeyValue());
+                TaskIntervalValue counterInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() || interval.PjiId == CounterIntervalTypes.Revolution.GetKeyValue() || interval.PjiId == CounterIntervalTypes.Events.GetKeyValue());
                 if (counterInterval != null)
                 {
                     _counter = counterInterval.IntervalValue;
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     }
 
                     // event based list
-                    if (counterInterval.PjiId == CounterIntervalTypes.EventBasedCounter.GetKeyValue())
+                    if (counterInterval.PjiId == CounterIntervalTypes.Events.GetKeyValue())
                     {
                         _descriptionOfEvent = counterInterval.EventDescription;
                         RaisePropertyChanged(() => DescriptionOfEvent);
@@ -179,20 +179,20 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             RaisePropertyChanged(() => RunningHoursValue);
 
             // set revolution type value
-            _revolutionValue = Entity.TaskIntervalValues.Where(interval => interval.PjiId == CounterIntervalTypes.RevolutionCount.GetKeyValue()).Select(interval => interval.IntervalValue).FirstOrDefault();
+            _revolutionValue = Entity.TaskIntervalValues.Where(interval => interval.PjiId == CounterIntervalTypes.Revolution.GetKeyValue()).Select(interval => interval.IntervalValue).FirstOrDefault();
             RaisePropertyChanged(() => RevolutionValue);
 
             // set running hours range type value
-            _runningHoursFromValue = Entity.TaskIntervalValues.Where(interval => interval.PjiId != CalendarIntervalTypes.Monthly.GetKeyValue() || interval.PjiId != CalendarIntervalTypes.Yearly.GetKeyValue()).Select(interval => interval.IntervalValue).FirstOrDefault();
+            _runningHoursFromValue = Entity.TaskIntervalValues.Where(interval => interval.PjiId != CalendarIntervalTypes.Month.GetKeyValue() || interval.PjiId != CalendarIntervalTypes.Year.GetKeyValue()).Select(interval => interval.IntervalValue).FirstOrDefault();
             RaisePropertyChanged(() => RunningHoursFromValue);
 
             // set running hours range type value
-            _runningHoursToValue = Entity.TaskIntervalValues.Where(interval => interval.PjiId != CalendarIntervalTypes.Monthly.GetKeyValue() || interval.PjiId != CalendarIntervalTypes.Yearly.GetKeyValue()).Select(interval => interval.IntervalToValue).FirstOrDefault();
+            _runningHoursToValue = Entity.TaskIntervalValues.Where(interval => interval.PjiId != CalendarIntervalTypes.Month.GetKeyValue() || interval.PjiId != CalendarIntervalTypes.Year.GetKeyValue()).Select(interval => interval.IntervalToValue).FirstOrDefault();
             RaisePropertyChanged(() => RunningHoursToValue);
 
             // set event based type value
-            TaskIntervalValue eventInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.EventBasedCounter.GetKeyValue());
-            if (eventInterval != null && eventInterval.PjiId == CounterIntervalTypes.EventBasedCounter.GetKeyValue())
+            TaskIntervalValue eventInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.Events.GetKeyValue());
+            if (eventInterval != null && eventInterval.PjiId == CounterIntervalTypes.Events.GetKeyValue())
             {
                 _eventsValue = eventInterval.IntervalValue;
                 RaisePropertyChanged(() => EventsValue);
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             IsDecriptionOfEventVisible = (EventsValue.HasValue && EventsValue.Value > 0);
 
 
-            TaskIntervalValue counterInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.EventBasedCounter.GetKeyValue());
+            TaskIntervalValue counterInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.Events.GetKeyValue());
             // A null EventsValue leaves the stored value unchanged rather than clearing it.
             if (counterInterval != null && EventsValue.HasValue)
             {
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         private void OnCalendarChanged()
         {
             // calendar interval
-            TaskIntervalValue calendarInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CalendarIntervalTypes.Monthly.GetKeyValue() || interval.PjiId == CalendarIntervalTypes.Yearly.GetKeyValue());
+            TaskIntervalValue calendarInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CalendarIntervalTypes.Month.GetKeyValue() || interval.PjiId == CalendarIntervalTypes.Year.GetKeyValue());
             // Clearing Calendar to null does not clear the stored interval value.
             if (calendarInterval != null && Calendar.HasValue)
             {
@@ -232,7 +232,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         private void OnCounterChanged()
         {
             // counter interval
-            TaskIntervalValue counterInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() || interval.PjiId == CounterIntervalTypes.RevolutionCount.GetKeyValue());
+            TaskIntervalValue counterInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.RunningHours.GetKeyValue() || interval.PjiId == CounterIntervalTypes.Revolution.GetKeyValue());
             if (counterInterval != null && Counter.HasValue)
             {
                 counterInterval.IntervalValue = Counter.Value;
@@ -277,7 +277,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             // Deleted revolution entries are skipped, and a null value leaves the stored count
             // unchanged.
-            TaskIntervalValue revolutionInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.RevolutionCount.GetKeyValue() && !interval.IsDeleted);
+            TaskIntervalValue revolutionInterval = Entity.TaskIntervalValues.FirstOrDefault(interval => interval.PjiId == CounterIntervalTypes.Revolution.GetKeyValue() && !interval.IsDeleted);
             if (revolutionInterval != null && RevolutionValue.HasValue)
             {
                 revolutionInterval.IntervalValue = RevolutionValue.Value;

@@ -165,19 +165,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 
             // Only the vibration, acoustic, fuel oil and lube oil monitoring types have a save
             // step. For any other _cbmTaskId, only the already saved parameter values remain.
-            if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.Vibration))
+            if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.VibrationAnalysis))
             {
                 SetSaveForCbmVibration();
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.Acoustic))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.AcousticAnalysis))
             {
                 SetSaveForCbmAcoustic();
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.FluidandSampleAnalysis_Fo))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
             {
                 SetSaveForFluidAnalysisFuelOil();
             }
-            else if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.FluidandSampleAnalysis_Lo))
+            else if (_cbmTaskId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
             {
                 SetSaveForFluidAnalysisLubeOil();
             }

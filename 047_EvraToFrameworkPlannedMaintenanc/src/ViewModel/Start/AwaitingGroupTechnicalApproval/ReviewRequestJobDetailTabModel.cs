@@ -729,11 +729,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 // Because && binds tighter than ||, this removes every task whose id is none of
                 // the four listed types, and always removes Thermography as well. Example: a list
                 // of LubeOilAnalysis, Thermography and one other type keeps only LubeOilAnalysis.
-                cbmTypeList.RemoveAll(x => x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) &&
+                cbmTypeList.RemoveAll(x => x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) &&
                                              x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ExternalVibrationCheck) &&
                                              x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ProcessParameterAlarm) &&
                                              x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.RoundsAlarm) ||    //remove all except these
-                                             x.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography));    //but dont remove this
+                                             x.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis));    //but dont remove this
 
                 // The CBM selection is written to the field and raised by hand, and the chosen
                 // task's name is copied to the shared job as its sub-type name.
@@ -1142,7 +1142,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                         {
                             SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue
                             {
-                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions),
+                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution),
                                 IsCalendarBased = false,
                                 IsDeleted = false,
                             });
@@ -1248,7 +1248,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                         {
                             SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue
                             {
-                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions),
+                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution),
                                 IsCalendarBased = false,
                                 IsDeleted = false,
                             });
@@ -1387,7 +1387,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 IntervalTypes.AddRange(calendarBasedIntervals);
 
             }
-            else if (_isCBMSelected && (SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis)
+            else if (_isCBMSelected && (SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil)
                                          || SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.WaterIngressTest)))
             {
                 var calendarBasedIntervals = JobIntervalTypeList.Where(x => x.AttributeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarBased));
@@ -1523,7 +1523,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             {
                 return DataConstant.EnumsHelper.GetKeyValue(WorkOrderIndicationType.MultipleCounters);
             }
-            else if (SharedObject.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis)
+            else if (SharedObject.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil)
                     || SharedObject.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.WaterIngressTest))
             {
                 return DataConstant.EnumsHelper.GetKeyValue(WorkOrderIndicationType.CBMLubeOil);

@@ -353,7 +353,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                                 && VibrationParameterValueList.Frequency.HasValue;
                     }
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography))
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                 {
                     // Thermography needs at least one image that is not marked deleted, plus one
                     // selected condition. Without a live image the step can never advance.
@@ -363,9 +363,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     else
                         valid = false;
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                          SharedData.CbtId ==
-                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) ||
+                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) ||
                          SharedData.CbtId ==
                          EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.MainGeneratorEngineAnalysis))
                 {
@@ -407,7 +407,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     }
                     SetVibrationAnalysisDataForSave();
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography))
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                 {
                     if (StandardValues != null && StandardValues.Any())
                     {
@@ -422,9 +422,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         }
                     }
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                          SharedData.CbtId ==
-                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) ||
+                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) ||
                          SharedData.CbtId ==
                          EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.MainGeneratorEngineAnalysis))
                 {
@@ -456,9 +456,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         // Fuel and lube oil store grade, component and source IDs. The main
                         // generator engine analysis stores template data instead.
                         if (SharedData.CbtId ==
-                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                             SharedData.CbtId ==
-                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis))
+                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                         {
                             SharedData.GrdId = FluidAnalysisDetail.GrdId;
                             SharedData.CmpId = FluidAnalysisDetail.CmpId;
@@ -518,19 +518,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 }
                 CBMAttachments.Refresh();
             }
-            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography))
+            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
             {
-                SharedData.JobTaskName = ConditionBasedMonitoringParameters.Thermography;
+                SharedData.JobTaskName = ConditionBasedMonitoringParameters.ThermographicAnalysis;
                 var task = GetThermographicsAnalysisData();
             }
-            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis))
+            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
             {
-                SharedData.JobTaskName = ConditionBasedMonitoringParameters.FuelOilAnalysis;
+                SharedData.JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisFuelOil;
                 var task = GetFluidAnalysisData();
             }
-            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis))
+            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
             {
-                SharedData.JobTaskName = ConditionBasedMonitoringParameters.LubeOilAnalysis;
+                SharedData.JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisLubeOil;
                 var task = GetFluidAnalysisData();
 
             }
@@ -569,9 +569,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 
             // Fluid jobs rebuild the list ordered by FromValue, because the stacked bar below
             // takes each segment's width from the gap to the next band.
-            if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+            if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                          SharedData.CbtId ==
-                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) ||
+                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) ||
                          SharedData.CbtId ==
                          EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.MainGeneratorEngineAnalysis))
             {

@@ -642,7 +642,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 // The parameter list is cast to the collection type that matches the task kind. If
                 // the runtime type differs, the "as" cast yields null and that section stays
                 // empty.
-                if (SharedData.JobTaskName == ConditionBasedMonitoringParameters.VIB)
+                if (SharedData.JobTaskName == ConditionBasedMonitoringParameters.VibrationAnalysis)
                 {
                     CbmParametersList = SharedData.CbmParamtersList as SpecialisedObservableCollection<VibrationMeasurementPoints>;
                 }

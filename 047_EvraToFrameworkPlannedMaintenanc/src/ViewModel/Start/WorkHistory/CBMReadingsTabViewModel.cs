@@ -92,24 +92,24 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
             Summary = null;
             if (this.WorkOrderDetail != null)
             {
-                if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                 {
-                    JobTaskName = ConditionBasedMonitoringParameters.Vibration.GetDescription();
+                    JobTaskName = ConditionBasedMonitoringParameters.VibrationAnalysis.GetDescription();
                     Summary = new VibrationReadingTabViewModel(this.NavigationContext, this.WorkOrderDetail, this._selectedVessel);
                 }
-                else if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.Thermographic.GetKeyValue())
+                else if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.ThermographicAnalysis.GetKeyValue())
                 {
-                    JobTaskName = ConditionBasedMonitoringParameters.Thermographic.GetDescription();
+                    JobTaskName = ConditionBasedMonitoringParameters.ThermographicAnalysis.GetDescription();
                     Summary = new ThermographicReadingTabViewModel(this.NavigationContext, this.WorkOrderDetail, this._selectedVessel);
                 }
-                else if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.LubeOilAnalysis.GetKeyValue())
+                else if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue())
                 {
-                    JobTaskName = ConditionBasedMonitoringParameters.LubeOilAnalysis.GetDescription();
+                    JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetDescription();
                     Summary = new LubeOilReadingTabViewModel(this.NavigationContext, this.WorkOrderDetail, this._selectedVessel);
                 }
-                else if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.FuelOilAnalysis.GetKeyValue())
+                else if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue())
                 {
-                    JobTaskName = ConditionBasedMonitoringParameters.FuelOilAnalysis.GetDescription();
+                    JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetDescription();
                     Summary = new FuelOilReadingTabViewModel(this.NavigationContext, this.WorkOrderDetail, this._selectedVessel);
                 }
                 else if (WorkOrderDetail.CbtId == ConditionBasedMonitoringParameters.ParameterAnalysisHistory.GetKeyValue())

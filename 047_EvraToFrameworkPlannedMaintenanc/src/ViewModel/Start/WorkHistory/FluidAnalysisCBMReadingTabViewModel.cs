@@ -128,7 +128,7 @@ public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
     /// </summary>
     private void CheckTabVisible()
     {
-        if (_workOrderDetails.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOil))
+        if (_workOrderDetails.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
         {
             IsParameterVisible = (!(ParametersList == null || !ParametersList.Any()) ? _isEnableFuelOilParameter : false);
         }

@@ -428,15 +428,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                     Summary = new NonCBMSummarySubTabViewModel();
                 else
                 {
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermographic))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Thermographic);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.ThermographicAnalysis);
                         Summary = new ThermographicWorkOrderDetailsViewModel();
                     }
 
-                    else if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Vibration))
+                    else if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.VibrationAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Vibration);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.VibrationAnalysis);
                         Summary = new VibrationWorkOrderDetailsViewModel();
                     }
                 }
@@ -463,14 +463,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                 }
                 else
                 {
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermographic))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Thermographic);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.ThermographicAnalysis);
                         Summary = new ThermographicWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOil))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FuelOil);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil);
                         Summary = new FuelOilWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
                     if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ParameterAnalysis))
@@ -478,14 +478,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                         JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.ParameterAnalysis);
                         Summary = new ParamaeterAnalysisWorkOrderDetailsVIewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOil))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FuelOil);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil);
                         Summary = new FuelOilWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Vibration))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.VibrationAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Vibration);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.VibrationAnalysis);
                         Summary = new VibrationWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
                 }                    

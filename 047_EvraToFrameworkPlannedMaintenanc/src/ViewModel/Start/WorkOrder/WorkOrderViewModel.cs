@@ -1372,7 +1372,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                     && (_workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkDone)
                         && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkDonePendingDefectRectification)
                         && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned)
-                        && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCommenced)))
+                        && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)))
             {
                 var dialogParameters = new DialogParameters
                 {
@@ -1438,7 +1438,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                     && (_workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkDone)
                         && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkDonePendingDefectRectification)
                         && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned)
-                        && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCommenced)))
+                        && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)))
             {
                 var dialogParameters = new DialogParameters
                 {
@@ -1612,7 +1612,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
             // While a Control of Work record exists and is not Draft, Rejected or Archived, work
             // done cannot be reported from here.
             if (_hasWorkPlanningAccess && !string.IsNullOrWhiteSpace(_workPlanningStatusId)
-                && (_workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Draft)
+                && (_workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned)
                     && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected)
                     && _workPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Archived)))
             {

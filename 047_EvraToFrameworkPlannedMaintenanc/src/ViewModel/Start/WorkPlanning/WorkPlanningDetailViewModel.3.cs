@@ -336,7 +336,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
             {
                 // Stop requires a PpwId and a non-blank status that is not Stopped, Cancelled or
                 // Completed, together with the stop permission key.
-                if (!string.IsNullOrWhiteSpace(selectedJob.StatusId) && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Stopped)
+                if (!string.IsNullOrWhiteSpace(selectedJob.StatusId) && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork)
                     && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Cancelled)
                     && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed)
                     && VMService.ModuleService.GetSecurityKey("PlannedMaintenance", "47DFAC74-BFCB-4515-9916-AAE9015E116E").Permission)
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                 && !string.IsNullOrWhiteSpace(selectedJob.PpwId))
             {
                 // Cancel has the same status rules as Stop but is limited to non-work-order jobs.
-                if (!string.IsNullOrWhiteSpace(selectedJob.StatusId) && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Stopped)
+                if (!string.IsNullOrWhiteSpace(selectedJob.StatusId) && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork)
                     && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Cancelled)
                     && selectedJob.StatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed)
                     && selectedJob.IsWorkOrder == false

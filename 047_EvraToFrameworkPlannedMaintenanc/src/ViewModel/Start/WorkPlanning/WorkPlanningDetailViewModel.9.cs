@@ -259,7 +259,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                 ViewDocumentsParameters parameters = new ViewDocumentsParameters(base.NavigationContext)
                 {
                     AttachmentsParameters = GetAttachmentParameters(current.PpwId, current.VesselId,
-                        !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.COMPLETED))),
+                        !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed))),
                     ParentId = this.ID,
                     SourceId = current.PpwId,
                     TemplateViewModel = new ControlOfWorkAttachmentViewModel(this.NavigationContext) 
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                         WorkPlannedDetail = current,
                         VesselHeaderDetail = VesselHeaderDetail
                     },
-                    HasDeleteButton = !isInDialog && !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.COMPLETED)),
+                    HasDeleteButton = !isInDialog && !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed)),
                     HasLinkButton = !isInDialog,
                     OnSaveAction = RefreshList,
                     HideAddAttachmentsButton = isInDialog

@@ -219,7 +219,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                             // AwaitingApproval.
                             TrackerDetails.FirstOrDefault(s => s.AuditLogStatusId == log.StatusId || s.AuditLogStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingApproval))?.SetCurrentStepReopened(true, log);
                         }
-                        else if (log.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Stopped))
+                        else if (log.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork))
                         {
                             // A stop goes on the first step not yet completed, which is the step
                             // the work halted at.
@@ -252,11 +252,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                             startWorkStep.AdditionalDateDetail = entity.ActualStartDate.HasValue ? entity.ActualStartDate : entity.PlanDate;
                         }
                     }
-                    WorkPlanningTrackerDataResponseViewModel completeWorkStep = TrackerDetails.FirstOrDefault(x => x.AuditLogStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.CompleteWork));
+                    WorkPlanningTrackerDataResponseViewModel completeWorkStep = TrackerDetails.FirstOrDefault(x => x.AuditLogStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed));
                     if (completeWorkStep != null)
                     {
                         completeWorkStep.LogDateTime = null;
-                        if (completeWorkStep.IsCurrentStepCompleted && completeWorkStep.AuditLogNewId == EnumsHelper.GetKeyValue(WorkPlanningStatus.CompleteWork))
+                        if (completeWorkStep.IsCurrentStepCompleted && completeWorkStep.AuditLogNewId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed))
                         {
                             completeWorkStep.AdditionalDateDetailLabel = "Actual Completion Date:";
                             // Falls back to ToDate when no actual completion date was recorded.
@@ -270,8 +270,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                         }
                         // The note appears only when the complete-work step was reached but the
                         // order's own status is Stopped.
-                        ShowNotReportedNote = (completeWorkStep.AuditLogNewId == EnumsHelper.GetKeyValue(WorkPlanningStatus.CompleteWork)) &&
-                                              (_statusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Stopped));
+                        ShowNotReportedNote = (completeWorkStep.AuditLogNewId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed)) &&
+                                              (_statusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork));
                     }
                 }
                 // Must run after the loop above has set the rejected, stopped and cancelled flags,

@@ -134,7 +134,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                         StatusIds = new List<string>()
                         {
                             WorkPlanningStatus.Pending.GetKeyValue(),
-                            WorkPlanningStatus.InProgress.GetKeyValue(),
+                            WorkPlanningStatus.WorkStarted.GetKeyValue(),
                             WorkPlanningStatus.Overdue.GetKeyValue(),
                             WorkPlanningStatus.RiskArea1.GetKeyValue(),
                             WorkPlanningStatus.RiskArea2.GetKeyValue(),

@@ -509,7 +509,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                     if (RunningHoursDetails == null)
                     {
                         // This is a new unsaved record with no PprId, typed as running hours.
-                        RunningHoursDetails = new ComponentRunTimeDetailViewModel(new ComponentRunTimeDetail { PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RUNNING_HOURS) }, NavigationContext);
+                        RunningHoursDetails = new ComponentRunTimeDetailViewModel(new ComponentRunTimeDetail { PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RunningHours) }, NavigationContext);
                     }
                     RunningHoursDetails.IsRunningHours = true;
                     RunningHoursDetails.IsDeleted = false;
@@ -555,7 +555,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 {
                     if (RevolutionDetails == null)
                     {
-                        RevolutionDetails = new ComponentRunTimeDetailViewModel(new ComponentRunTimeDetail { PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.REVOLUTION_COUNTER) }, NavigationContext);
+                        RevolutionDetails = new ComponentRunTimeDetailViewModel(new ComponentRunTimeDetail { PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.Revolution) }, NavigationContext);
                     }
                     RevolutionDetails.IsRunningHours = true;
                     RevolutionDetails.IsDeleted = false;
@@ -590,7 +590,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 {
                     if (EventsDetails == null)
                     {
-                        EventsDetails = new ComponentRunTimeDetailViewModel(new ComponentRunTimeDetail { PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.EVENT_COUNTER) }, NavigationContext);
+                        EventsDetails = new ComponentRunTimeDetailViewModel(new ComponentRunTimeDetail { PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.Events) }, NavigationContext);
                     }
                     EventsDetails.IsRunningHours = true;
                     EventsDetails.IsDeleted = false;
@@ -631,7 +631,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                 {
                     _pprIds.Add(componentRunTimeDetail.PprId);
                     // A record with a blank PjiId is treated as a running-hours counter.
-                    if (string.IsNullOrWhiteSpace(componentRunTimeDetail.PjiId) || componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RUNNING_HOURS))
+                    if (string.IsNullOrWhiteSpace(componentRunTimeDetail.PjiId) || componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RunningHours))
                     {
                         RunningHoursDetails = new ComponentRunTimeDetailViewModel(NavigationContext, componentRunTimeDetail, _isCopyMaintenance);
                         RunningHoursDetails.OnInitialValueChange = SetParentvalueForFuel;
@@ -677,11 +677,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                             LastFuelReadingDetailsList.AddRange(RunningHoursDetails.Entity.ComponentFuelLastReadings.Select(x => new ComponentFuelCounterReadingDetailViewModel(x, NavigationContext) { ParentCumulativeReading = RunningHoursDetails.TotalMeterReading }));
                         }
                     }
-                    else if (componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.REVOLUTION_COUNTER))
+                    else if (componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.Revolution))
                     {
                         RevolutionDetails = new ComponentRunTimeDetailViewModel(NavigationContext, componentRunTimeDetail, _isCopyMaintenance);
                     }
-                    else if (componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.EVENT_COUNTER))
+                    else if (componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.Events))
                     {
                         EventsDetails = new ComponentRunTimeDetailViewModel(NavigationContext, componentRunTimeDetail, _isCopyMaintenance);
                     }
@@ -845,9 +845,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             {
                 foreach (var detail in SharedObject.Entity.ComponentRunTimeDetail)
                 {
-                    if ((SharedObject.IsRunningHoursCounter != true && detail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RUNNING_HOURS))
-                        || (SharedObject.IsRevolutionCounter != true && detail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.REVOLUTION_COUNTER))
-                        || (SharedObject.IsEventCounter != true && detail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.EVENT_COUNTER)))
+                    if ((SharedObject.IsRunningHoursCounter != true && detail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RunningHours))
+                        || (SharedObject.IsRevolutionCounter != true && detail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.Revolution))
+                        || (SharedObject.IsEventCounter != true && detail.PjiId == EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.Events)))
                     {
                         detail.IsDeleted = true;
                     }
@@ -921,7 +921,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
         /// </summary>
         private void InheritAnotherComponentMeter()
         {
-            var navigationParameter = new PMSNavigationParameter { VesselId = _vesselId, IntervalTypeId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RUNNING_HOURS), ParentComponentId = _topLevelComponentId, OnSelectedAction = UpdateParentMeter };
+            var navigationParameter = new PMSNavigationParameter { VesselId = _vesselId, IntervalTypeId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RunningHours), ParentComponentId = _topLevelComponentId, OnSelectedAction = UpdateParentMeter };
 
             VMService.ModuleNavigationService.PlannedMaintenance.NavigateToUpdateInheritParentCounter(NavigationContext, navigationParameter);
         }
@@ -970,7 +970,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
                             ForecastAverage = RunningHoursDetails.ForecastAverage,
                             ReadingDate = RunningHoursDetails.ReadingDate,
                             MeterRunningHours = RunningHoursDetails.MeterRunningHours,
-                            PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RUNNING_HOURS),
+                            PjiId = EnumsHelper.GetKeyValue(CH.CounterIntervalTypes.RunningHours),
                             IsDeleted = true
                         }, NavigationContext);
                         if (SharedObject != null)

@@ -246,7 +246,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionB
             if (IsInDesignMode)
             {
                 Initialise();
-                JobTaskName = ConditionBasedMonitoringParameters.LubricatingOil;
+                JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisLubeOil;
 
                 IsAcousticAnalysis = true;
                 GetComponents();
@@ -448,9 +448,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionB
                 if (ComponentMappedList != null && ComponentMappedList.Any())
                     ComponentMappedList.ToList().ForEach(x => x.SetCBMTaskId(jobClassID));
 
-                if (jobClassId == ConditionBasedMonitoringParameters.Vibration)
+                if (jobClassId == ConditionBasedMonitoringParameters.VibrationAnalysis)
                 {
-                    JobTaskName = ConditionBasedMonitoringParameters.Vibration;
+                    JobTaskName = ConditionBasedMonitoringParameters.VibrationAnalysis;
 
                     // Started without awaiting, so the visibility flag is set before the standards
                     // arrive. VibrationStandards is replaced when the call completes, and a
@@ -465,15 +465,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionB
                     IsEquipmentSectionColumnVisible = true;
                     IsUltrasonicThicknessMeasurement = false;
                 }
-                else if (jobClassId == ConditionBasedMonitoringParameters.FuelOil)
+                else if (jobClassId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil)
                 {
-                    JobTaskName = ConditionBasedMonitoringParameters.FuelOil;
+                    JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisFuelOil;
                     var setupTask = SetUpFliudAnalysisFuelOil(false);
 
                 }
-                else if (jobClassId == ConditionBasedMonitoringParameters.LubricatingOil)
+                else if (jobClassId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil)
                 {
-                    JobTaskName = ConditionBasedMonitoringParameters.LubricatingOil;
+                    JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisLubeOil;
                     var setupTask = SetUpFliudAnalysisFuelOil(true);
                 }
                 else if (jobClassId == ConditionBasedMonitoringParameters.AcousticAnalysis)
@@ -540,11 +540,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionB
                 // SetUpFliudAnalysisFuelOil starts. GetJobTaskName does this by assigning it
                 // before the call. For any other task, conditionData stays null and the list ends
                 // up empty.
-                if (JobTaskName == ConditionBasedMonitoringParameters.LubricatingOil)
+                if (JobTaskName == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil)
                 {
                     conditionData = await VMService.DataService.VesselServiceCoreAPI.GetMaintenanceAttributes(new List<MaintenanceAttributeLookupCode>() { MaintenanceAttributeLookupCode.LubOilSource }, token);
                 }
-                else if (JobTaskName == ConditionBasedMonitoringParameters.FuelOil)
+                else if (JobTaskName == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil)
                 {
                     conditionData = await VMService.DataService.VesselServiceCoreAPI.GetMaintenanceAttributes(new List<MaintenanceAttributeLookupCode>() { MaintenanceAttributeLookupCode.FuelOilSource }, token);
 

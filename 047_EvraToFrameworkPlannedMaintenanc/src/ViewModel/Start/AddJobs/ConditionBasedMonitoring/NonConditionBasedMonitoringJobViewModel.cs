@@ -455,11 +455,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionB
                     }
 
                     if (jobIntervalValue != null && jobIntervalValue.Any() && jobIntervalValue.Where(x => !string.IsNullOrWhiteSpace(x.PjiId) &&
-                                                                           x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))).Any())
+                                                                           x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))).Any())
                     {
                         if (!(SharedObject.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarBased) || SharedObject.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.ContinuousMonitoring))
                                     && jobIntervalValue.Where(x => !string.IsNullOrWhiteSpace(x.PjiId) &&
-                                                                            x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))).FirstOrDefault().IntervalValue > 0)
+                                                                            x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))).FirstOrDefault().IntervalValue > 0)
                         {
                             hasRevolutionMethod = true;
                         }

@@ -311,7 +311,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs
             // Only lub oil analysis, phosphate and water distillate jobs get a stacked threshold
             // bar; every other condition type gets an empty collection so the view still has
             // something to bind to.
-            if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Lub_Oil_Analysis) ||
+            if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) ||
                 WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Phosphate) ||
                 WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Water_Distillate))
             {

@@ -441,7 +441,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.EditJob
         private bool IsCalendarBasedInterval(TaskIntervalValue interval)
         {
             return interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Days) ||
-                   interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months);
+                   interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month);
         }
 
         private async Task GetDropDowns(CancellationToken token)

@@ -687,7 +687,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
             {
                 // Previous stop details are requested only while the planning status is set and is
                 // not Work Stopped, Cancelled, Completed or Closed.
-                if (request != null && !string.IsNullOrWhiteSpace(_workPlanningStatusId) && _workPlanningStatusId != EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStopped)
+                if (request != null && !string.IsNullOrWhiteSpace(_workPlanningStatusId) && _workPlanningStatusId != EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork)
                                                                                          && _workPlanningStatusId != EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(WorkPlanningStatus.Cancelled)
                                                                                          && _workPlanningStatusId != EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed)
                                                                                          && _workPlanningStatusId != EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(WorkPlanningStatus.Closed))
@@ -1414,7 +1414,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
                     SourceId = WorkOrderDetail.PwoId,
                     SourceTypeId = EnumsHelper.GetKeyValue(RiskAssessmentSource.WorkOrder),
                     SafetyPrecautionSourceTypeId = EnumsHelper.GetKeyValue(SafetyPrecautionSource.JobGuideline),
-                    IsInViewMode = !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningId) && !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningStatusId) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted_NotApproved) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.New) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected)
+                    IsInViewMode = !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningId) && !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningStatusId) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted_NotApproved) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.New) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected)
                 };
                 VMService.ModuleNavigationService.Common.NavigateToLinkHSEAssessment(NavigationContext, extraParams);
             }
@@ -1427,7 +1427,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJo
                     ComponentId = _componentId,
                     WorkOrderId = WorkOrderDetail.PwoId,
                     ParentId = ID,
-                    IsInViewMode = !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningId) && !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningStatusId) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted_NotApproved) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.New) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected)
+                    IsInViewMode = !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningId) && !string.IsNullOrWhiteSpace(WorkOrderDetail.WorkPlanningStatusId) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted_NotApproved) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.New) && WorkOrderDetail.WorkPlanningStatusId != EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected)
                 };
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateToViewHSEAssessment(NavigationContext, extraParams);
             }

@@ -685,8 +685,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 InitialiseAreaAuthorityView();
             }
 
-            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ReadyToStartWork)
-                || (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.ReadyToStartWork))))
+            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ReadyToWork)
+                || (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.ReadyToWork))))
             {
                 Bookmarks.ToList().ForEach(x => { x.IsValidItem = true; });
 
@@ -703,7 +703,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 InitialiseToolboxTalkView();
             }
 
-            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InProgress) || (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.InProgress))))
+            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted) || (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted))))
             {
                 Bookmarks.ToList().ForEach(x => { x.IsValidItem = true; });
 
@@ -724,7 +724,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // Start Work appears when the status is WorkCompleted, or when the performing
             // authority's detail is HandedOver. These are the status values the code tests here,
             // so keep them aligned with the matching cases in SetButtonsVisibilityBasedOnStatus.
-            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted)
+            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed)
                 || (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.HandedOver) && x.MlaIdPermitAuthority == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PerformingAuthority))))
             {
                 Bookmarks.ToList().ForEach(x => { x.IsValidItem = true; });
@@ -1396,7 +1396,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// </summary>
         private void SetButtonsVisibilityBasedOnStatus()
         {
-            if (string.IsNullOrWhiteSpace(_workPlanningStatusId) || _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Draft))
+            if (string.IsNullOrWhiteSpace(_workPlanningStatusId) || _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned))
             {
                 _isInitialStage = true;
                 _canUpdateJobDetails = !IsInViewMode;
@@ -1421,15 +1421,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isOfficeApproval = true;
             }
-            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ReadyToStartWork))
+            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ReadyToWork))
             {
                 _isToolboxTalkStage = true;
             }
-            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InProgress))
+            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted))
             {
                 _isApprovalToStartWorkStage = true;
             }
-            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkCompleted))
+            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed))
             {
                 _isStartWorkStage = true;
             }

@@ -164,7 +164,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             //Area Authority Approval Bookmark
             if (
-                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AreaAuthorityApprovalPending) ||
+                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingAreaAuthorityApproval) ||
                 (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approved) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Rejected))))
               )
             {
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // This is only for editing while area approval is pending. SelectedItem is cleared
                 // first so that setting the same item again still raises a change and moves the
                 // view to this section.
-                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AreaAuthorityApprovalPending))
+                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingAreaAuthorityApproval))
                 {
                     this.Bookmarks.SelectedItem = null;
                     this.Bookmarks.SelectedItem = this.Bookmarks.FirstOrDefault(x => x.HeaderName == "Area Authority Approval");
@@ -194,7 +194,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             //Office Approval Bookmark
             if (
-                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.OfficeApprovalPending) ||
+                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingOfficeApproval) ||
                 (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approved) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Rejected))))
               )
             {
@@ -214,7 +214,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
                 // Selection is cleared and set again to force navigation to the office approval
                 // section.
-                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.OfficeApprovalPending))
+                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingOfficeApproval))
                 {
                     this.Bookmarks.SelectedItem = null;
                     this.Bookmarks.SelectedItem = this.Bookmarks.FirstOrDefault(x => x.HeaderName == "Office Approval");
@@ -258,8 +258,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
             //Stop Work Bookmark
-            if (this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStopped) ||
-                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStopped)))
+            if (this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork) ||
+                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork)))
               )
             {
                 // The stop work bookmark is added before the mark-all pass runs, so it is ticked

@@ -217,11 +217,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // Job details are editable only in the initial stages, and not in view mode.
                 _canUpdateJobDetails = !IsInViewMode;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingLinks.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.PendingLinks.GetKeyValue())
             {
                 _isPendingLinksStage = true;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingPermit.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingPermitApproval.GetKeyValue())
             {
                 _isAwaitingPermitApproval = true;
             }
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isOfficeApproval = true;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingToolboxTalk.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.ToolboxTalkPending.GetKeyValue())
             {
                 // The toolbox talk status enables two stages at once, the talk itself and approval
                 // to start work.
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isStartWorkStage = true;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.InProgress.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.WorkStarted.GetKeyValue())
             {
                 _isCompleteWorkStage = true;
             }

@@ -524,7 +524,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             if (this.SharedObject != null && this.SharedObject.ChecklistCollection != null && this.SharedObject.ChecklistCollection.Any() &&
                 (string.IsNullOrWhiteSpace(this.SharedObject.StatusId) ||
                 (this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InTraining) ||
-                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Draft))))
+                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned))))
             {
                 this.SharedObject.ChecklistCollection.ForEach(x =>
                 {
@@ -553,7 +553,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // checklist-derived factor has been set.
             if (this.SharedObject != null && (string.IsNullOrWhiteSpace(this.SharedObject.StatusId) ||
                 (this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InTraining) ||
-                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Draft))))
+                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned))))
             {
                 await this.UpdateRiskFactorAsPerRulesAsync();
             }

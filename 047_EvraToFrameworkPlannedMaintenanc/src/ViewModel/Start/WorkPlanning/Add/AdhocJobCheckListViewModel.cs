@@ -156,7 +156,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // SavedatPPWPartOne. Any other status switches to view mode. A view opened in view
                 // mode is never switched back to edit mode here.
                 if (SharedObject != null
-                    && (string.IsNullOrWhiteSpace(SharedObject.StatusId) || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InProgress)
+                    && (string.IsNullOrWhiteSpace(SharedObject.StatusId) || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)
                     || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.SavedatPPWPartOne)))
                 {
                     _isInViewMode = false;

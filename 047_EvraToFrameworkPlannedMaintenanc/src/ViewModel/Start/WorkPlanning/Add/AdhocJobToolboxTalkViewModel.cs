@@ -175,7 +175,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         // The date is cleared after SetAllCrewsOnAcknowledgement. Rows first get
                         // the old date and then get null, so the final state of every row is
                         // empty.
-                        if (CrewAcknowledgedDate != null && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED) && !_isInViewMode)
+                        if (CrewAcknowledgedDate != null && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed) && !_isInViewMode)
                         {
                             SharedObject.CrewAcknowledgedOn = null;
                             CrewAcknowledgedDate = null;
@@ -230,7 +230,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 if (Set(() => CrewAcknowledgedDate, ref _crewAcknowledgedDate, value))
                 {
-                    if (CrewAcknowledgedDate != null && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED) && !_isInViewMode)
+                    if (CrewAcknowledgedDate != null && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed) && !_isInViewMode)
                     {
                         SharedObject.CrewAcknowledgedOn = CrewAcknowledgedDate;
                         if (CrewList != null && CrewList.Any(x => !x.IsDeleted))
@@ -473,7 +473,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // The crew list is only seeded from the job safety analysis when nothing has been
             // saved for this job yet. That means no row has a WpcId, and it only happens for a
             // completed job in edit mode.
-            if (!string.IsNullOrWhiteSpace(_jobId) && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED) && _isInViewMode == false )
+            if (!string.IsNullOrWhiteSpace(_jobId) && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed) && _isInViewMode == false )
             {
                 if (data == null || data.All(x => string.IsNullOrWhiteSpace(x.WpcId)))
                 {
@@ -497,7 +497,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             InitialiseDocumentDetails();
             SetCrewAcknowledgementEnability();
 
-            if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED))
+            if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed))
             {
                 // The current user is the performing authority when either the permanent crew id
                 // or the temporary crew id matches. An empty id on the job never matches.
@@ -509,7 +509,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 }
                 // This flag is captured once, when the rule is registered. Changing IsAcknowledged
                 // later does not switch the field validation on or off.
-                var validateAcknowledgementDate = IsAcknowledged && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED) && !_isInViewMode;
+                var validateAcknowledgementDate = IsAcknowledged && SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed) && !_isInViewMode;
                 // A new rule is registered on every load of a completed job, so repeated refreshes
                 // add the same rule again.
                 AddPropertyValidation<DateTime?>(() => CrewAcknowledgedDate, () =>
@@ -541,7 +541,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// </summary>
         private void SetCrewAcknowledgementEnability()
         {
-            if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED))
+            if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed))
             {
                 if (ToolboxTalkWithPinAndPassword == false && IsAcknowledged == false)
                 {
@@ -765,7 +765,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// </summary>
         private void SetAllCrewsOnAcknowledgement(bool isChecked)
         {
-            if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED))
+            if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed))
             {
                 if (CrewList != null && CrewList.Any(x => !x.IsDeleted))
                 {
@@ -943,9 +943,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             // An approval whose authority status equals the completed status counts as the
             // existing toolbox-talk sign-off. If several match, only the first is used.
-            if (SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED)))
+            if (SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed)))
             {
-                var existingApproval = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED));
+                var existingApproval = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed));
                 if (existingApproval != null)
                 {
                     ToolboxTalkUpdateApprovalDetail = new WorkPlanningApprovalDetailResponseViewModel(existingApproval, NavigationContext, false);
@@ -981,7 +981,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // the constructor asked for edit mode.
             if (!_isInViewMode)
             {
-                if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.COMPLETED))
+                if (SharedObject != null && SharedObject.StatusId == EnumsHelper.GetKeyValue(VmDataEnumerations.WorkPlanningStatus.Completed))
                 {
                     _isInViewMode = false;
                     IsDutyOfficerEnabled = SharedObject.DutyOfficerInformed != true;

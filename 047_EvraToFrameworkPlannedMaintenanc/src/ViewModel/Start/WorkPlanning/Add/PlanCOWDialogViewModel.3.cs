@@ -190,7 +190,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
             //Add bookmark item - TOOLBOX TALK
-            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WaitingForCOWToolboxTalk) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.WaitingForCOWToolboxTalk)))
+            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending)))
             {
 
                 Bookmarks.ToList().ForEach(x =>
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 InitialiseToolboxTalkView();
 
                 //Select toolbox talk bookmark by default
-                if (!IsInViewMode && _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WaitingForCOWToolboxTalk))
+                if (!IsInViewMode && _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending))
                 {
                     Bookmarks.SelectedItem = null;
                     Bookmarks.SelectedItem = Bookmarks.FirstOrDefault(x => x.HeaderName == "Toolbox Talk");

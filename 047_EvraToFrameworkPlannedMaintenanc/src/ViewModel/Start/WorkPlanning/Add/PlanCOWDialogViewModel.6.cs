@@ -135,7 +135,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         private void SetButtonsVisibilityBasedOnStatus()
         {
 
-          if (string.IsNullOrWhiteSpace(_workPlanningStatusId) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Draft) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Rejected))
+          if (string.IsNullOrWhiteSpace(_workPlanningStatusId) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Planned) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Rejected))
             {
                 _isInitialStage = true;
                 // Job details are editable only in the initial stage and only outside view mode.
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isOfficeApproval = true;
             }
-            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.ToolboxTalk))
+            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.ToolboxTalkPending))
             {
                 // ToolboxTalk also turns on the approval-to-start-work flag, so both sections show
                 // together.
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isStartWorkStage = true;
             }
-            else if(_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.StartedWork))
+            else if(_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.WorkStarted))
             {
                 _isCompleteWorkStage = true;
             }

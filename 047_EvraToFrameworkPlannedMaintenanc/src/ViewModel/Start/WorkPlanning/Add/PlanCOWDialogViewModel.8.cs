@@ -66,7 +66,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // For plans on hold or pending with no estimated completion date, the plan date is
                 // used instead, so the field starts with a value.
                 if (!workPlanningDetail.EstimatedCompletionDate.HasValue && workPlanningDetail.PlanDate.HasValue &&
-                    (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PLacedonHold) ||
+                    (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.OnHold) ||
                     _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Pending)))
                     workPlanningDetail.EstimatedCompletionDate = workPlanningDetail.PlanDate;
                 SharedObject = new WorkPlanningDetailResponseViewModel(

@@ -162,7 +162,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // switches it to view mode.
                 if (!IsInViewMode)
                 {
-                    if (SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.REJECTED))
+                    if (SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected))
                     {
                         _isInViewMode = false;
                     }

@@ -315,7 +315,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 {
                     // This check runs after the handlers are attached above, so entries of a plan
                     // that is not in progress are still tracked for changes during this refresh.
-                    if (SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InProgress))
+                    if (SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted))
                     {
                         _isInViewMode = false;
                     }

@@ -294,10 +294,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.Approved),
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.Active),
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted),
-                    EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkInProgress),
-                    EnumsHelper.GetKeyValue(WorkPlanningStatus.Stopped),
+                    EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted),
+                    EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork),
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.ExpiredNotClosed),
-                    EnumsHelper.GetKeyValue(WorkPlanningStatus.PendingHseAssessment)
+                    EnumsHelper.GetKeyValue(WorkPlanningStatus.HSEPending)
                 };
             }
 
@@ -568,7 +568,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                                 FromDate = DateTime.Today.AddMonths(-3).Date,
                                 ToDate = DateTime.Now.AddDays(1).Date.AddSeconds(-1),
                                 VesselId = _vesselId,
-                                StatusIds = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStopped)}
+                                StatusIds = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork)}
 
                             };
 
@@ -793,10 +793,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.Approved),
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.Active),
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted),
-                    EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkInProgress),
-                    EnumsHelper.GetKeyValue(WorkPlanningStatus.Stopped),
+                    EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted),
+                    EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork),
                     EnumsHelper.GetKeyValue(WorkPlanningStatus.ExpiredNotClosed),
-                    EnumsHelper.GetKeyValue(WorkPlanningStatus.PendingHseAssessment)
+                    EnumsHelper.GetKeyValue(WorkPlanningStatus.HSEPending)
                     };
                 }
 
@@ -811,7 +811,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                         StartDate = startDate,
                         EndDate = endDate,
                         VesselId = _vesselId,
-                        StatusIds = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkInProgress) },
+                        StatusIds = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted) },
                         Criticality = -1,
                         ShowDue = true,
                         ShowCurrentMonthOverdue = true,
@@ -868,7 +868,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                         StartDate = startDate,
                         EndDate = endDate,
                         VesselId = _vesselId,
-                        StatusIds = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.Stopped) },
+                        StatusIds = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork) },
                         Criticality = -1,
                         ShowDue = true,
                         ShowCurrentMonthOverdue = true,

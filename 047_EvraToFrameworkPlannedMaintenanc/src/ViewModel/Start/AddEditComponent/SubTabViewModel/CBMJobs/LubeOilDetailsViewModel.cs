@@ -480,11 +480,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             {
                 // Oil sources are loaded only for fuel oil or lube oil jobs. Any other CbtId
                 // leaves the list empty.
-                if (SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOils))
+                if (SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
                 {
                     conditionData = await VMService.DataService.VesselServiceCoreAPI.GetMaintenanceAttributes(new List<MaintenanceAttributeLookupCode> { MaintenanceAttributeLookupCode.FuelOilSource }, token);
                 }
-                else if (SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOils))
+                else if (SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                 {
                     conditionData = await VMService.DataService.VesselServiceCoreAPI.GetMaintenanceAttributes(new List<MaintenanceAttributeLookupCode> { MaintenanceAttributeLookupCode.LubeOilSource }, token);
                 }
@@ -652,7 +652,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             }
 
             // Initialise standard threshold values.
-            if (SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOils) || SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOils))
+            if (SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) || SelectedJob.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
             {
                 // The chart is built only when both stored conditions and standard definitions
                 // exist. Otherwise the previous StandardThresholdList stays in place.
