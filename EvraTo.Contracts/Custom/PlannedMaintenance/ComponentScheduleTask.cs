@@ -45,11 +45,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ApproverRankShortCode { get; set; }
         [DataMember]
-        public string CBMConditionalTriggerJob { get; set; }
+        public List<CBMConditionalTriggerJob> CBMConditionalTriggerJob { get; set; }
         [DataMember]
         public List<CBMTaskCondition> CBMTaskConditions { get; set; }
         [DataMember]
-        public decimal? CBMTaskParameterValue { get; set; }
+        public List<CBMTaskParameterValue> CBMTaskParameterValue { get; set; }
         [DataMember]
         public bool CertificationAndTrainingRequired { get; set; }
         [DataMember]

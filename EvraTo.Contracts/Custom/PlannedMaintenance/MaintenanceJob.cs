@@ -42,7 +42,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public List<ScheduleTask> ScheduleTask { get; set; }
         [DataMember]
-        public decimal? JobIntervalValue { get; set; }
+        public List<JobIntervalValue> JobIntervalValue { get; set; }
         [DataMember]
         public List<PPMJobParameterMap> RecommendedPermitList { get; set; }
         [DataMember]

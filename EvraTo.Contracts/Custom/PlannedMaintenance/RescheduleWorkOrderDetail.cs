@@ -86,11 +86,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string PwrId { get; set; }
         [DataMember]
-        public string RiskAssessment { get; set; }
+        public List<RiskAssessmentDetail> RiskAssessment { get; set; }
         [DataMember]
-        public string MappedWorkOrder { get; set; }
+        public List<RescheduleLinkedWorkOrder> MappedWorkOrder { get; set; }
         [DataMember]
-        public string SupportingWorkOrders { get; set; }
+        public List<UnplannedWorkOrderDetail> SupportingWorkOrders { get; set; }
         [DataMember]
         public List<HazardDetail> AdditionalHazardList { get; set; }
         [DataMember]

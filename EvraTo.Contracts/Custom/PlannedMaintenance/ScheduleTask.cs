@@ -99,17 +99,17 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string PwoId { get; set; }
         [DataMember]
-        public string CBMTaskConditions { get; set; }
+        public List<CBMTaskCondition> CBMTaskConditions { get; set; }
         [DataMember]
         public string Identifier { get; set; }
         [DataMember]
-        public string ExtraInfo { get; set; }
+        public ScheduleTaskExtraInfo ExtraInfo { get; set; }
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public decimal? CBMTaskParameterValue { get; set; }
+        public List<CBMTaskParameterValue> CBMTaskParameterValue { get; set; }
         [DataMember]
-        public string CBMConditionalTriggerJob { get; set; }
+        public List<CBMConditionalTriggerJob> CBMConditionalTriggerJob { get; set; }
         [DataMember]
         public string RoundJobParameters { get; set; }
         [DataMember]

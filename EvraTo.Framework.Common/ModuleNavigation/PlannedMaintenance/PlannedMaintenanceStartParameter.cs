@@ -13,12 +13,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets EndDate.
         /// </summary>
-        public System.DateTime EndDate { get; set; }
+        public System.DateTime? EndDate { get; set; }
 
         /// <summary>
         /// Gets or sets StartDate.
         /// </summary>
-        public System.DateTime StartDate { get; set; }
+        public System.DateTime? StartDate { get; set; }
 
         /// <summary>
         /// Gets or sets ShowCurrentMonthOverdue.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ShowCritical.
         /// </summary>
-        public bool ShowCritical { get; set; }
+        public bool? ShowCritical { get; set; }
 
         /// <summary>
         /// Gets or sets WorkOrderIds.
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ShowCriticalWorkOrder.
         /// </summary>
-        public bool ShowCriticalWorkOrder { get; set; }
+        public bool? ShowCriticalWorkOrder { get; set; }
 
         /// <summary>
         /// Gets or sets IsRequestAdditionalInfo.
