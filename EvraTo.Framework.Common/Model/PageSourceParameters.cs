@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Model
     public class PageSourceParameters
     {
         [DataMember]
-        public object NavigationDetails { get; set; }
+        public PageSourceNavigationDetails NavigationDetails { get; set; }
         [DataMember]
         public string PageTags { get; set; }
         [DataMember]

@@ -44,6 +44,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
     {
         #region PropertyChanged
 
+        partial void OnInitialised();
         partial void OnInitialised()
         {
             SetJobTypeFromIndicationType();
@@ -304,10 +305,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region PstId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnPstIdChanging(ref string value);
         partial void OnPstIdChanging(ref string value)
         {
         }
 
+        partial void OnPstIdChanged();
         partial void OnPstIdChanged()
         {
         }
@@ -316,10 +319,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region NextDueDate - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnNextDueDateChanging(ref DateTime? value);
         partial void OnNextDueDateChanging(ref DateTime? value)
         {
         }
 
+        partial void OnNextDueDateChanged();
         partial void OnNextDueDateChanged()
         {
 
@@ -329,10 +334,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region PtrId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnPtrIdChanging(ref string value);
         partial void OnPtrIdChanging(ref string value)
         {
         }
 
+        partial void OnPtrIdChanged();
         partial void OnPtrIdChanged()
         {
         }
@@ -341,10 +348,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ComponentName - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnComponentNameChanging(ref string value);
         partial void OnComponentNameChanging(ref string value)
         {
         }
 
+        partial void OnComponentNameChanged();
         partial void OnComponentNameChanged()
         {
         }
@@ -353,10 +362,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region Position - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnPositionChanging(ref string value);
         partial void OnPositionChanging(ref string value)
         {
         }
 
+        partial void OnPositionChanged();
         partial void OnPositionChanged()
         {
         }
@@ -365,10 +376,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ClassCode - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnClassCodeChanging(ref string value);
         partial void OnClassCodeChanging(ref string value)
         {
         }
 
+        partial void OnClassCodeChanged();
         partial void OnClassCodeChanged()
         {
         }
@@ -377,10 +390,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ComponentType - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnComponentTypeChanging(ref string value);
         partial void OnComponentTypeChanging(ref string value)
         {
         }
 
+        partial void OnComponentTypeChanged();
         partial void OnComponentTypeChanged()
         {
         }
@@ -389,10 +404,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region Maker - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnMakerChanging(ref string value);
         partial void OnMakerChanging(ref string value)
         {
         }
 
+        partial void OnMakerChanged();
         partial void OnMakerChanged()
         {
         }
@@ -401,10 +418,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region IsCritical - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnIsCriticalChanging(ref bool? value);
         partial void OnIsCriticalChanging(ref bool? value)
         {
         }
 
+        partial void OnIsCriticalChanged();
         partial void OnIsCriticalChanged()
         {
         }
@@ -413,10 +432,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region IsRunningHoursCounter - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnIsRunningHoursCounterChanging(ref bool? value);
         partial void OnIsRunningHoursCounterChanging(ref bool? value)
         {
         }
 
+        partial void OnIsRunningHoursCounterChanged();
         partial void OnIsRunningHoursCounterChanged()
         {
         }
@@ -425,10 +446,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region IsRevolutionCounter - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnIsRevolutionCounterChanging(ref bool? value);
         partial void OnIsRevolutionCounterChanging(ref bool? value)
         {
         }
 
+        partial void OnIsRevolutionCounterChanged();
         partial void OnIsRevolutionCounterChanged()
         {
         }
@@ -437,10 +460,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region IsEventCounter - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnIsEventCounterChanging(ref bool? value);
         partial void OnIsEventCounterChanging(ref bool? value)
         {
         }
 
+        partial void OnIsEventCounterChanged();
         partial void OnIsEventCounterChanged()
         {
         }
@@ -449,10 +474,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ResponsibleDepartmentId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnResponsibleDepartmentIdChanging(ref string value);
         partial void OnResponsibleDepartmentIdChanging(ref string value)
         {
         }
 
+        partial void OnResponsibleDepartmentIdChanged();
         partial void OnResponsibleDepartmentIdChanged()
         {
             // A new department clears the chosen rank. The rank lookup is then narrowed to that
@@ -474,16 +501,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #endregion ResponsibleDepartmentId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnResponsibleRankChanged();
         partial void OnResponsibleRankChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnApproverRankIdChanged();
         partial void OnApproverRankIdChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnLastCompleteDateChanged();
         partial void OnLastCompleteDateChanged()
         {
             RaiseValuesChanged();
@@ -491,10 +521,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ResponsibleDepartment - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnResponsibleDepartmentChanging(ref string value);
         partial void OnResponsibleDepartmentChanging(ref string value)
         {
         }
 
+        partial void OnResponsibleDepartmentChanged();
         partial void OnResponsibleDepartmentChanged()
         {
         }
@@ -503,10 +535,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ResponsibleRankId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnResponsibleRankIdChanging(ref string value);
         partial void OnResponsibleRankIdChanging(ref string value)
         {
         }
 
+        partial void OnResponsibleRankIdChanged();
         partial void OnResponsibleRankIdChanged()
         {
         }
@@ -515,6 +549,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ResponsibleRank - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnResponsibleRankChanging(ref string value);
         partial void OnResponsibleRankChanging(ref string value)
         {
         }
@@ -523,10 +558,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region StaffTypeId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnStaffTypeIdChanging(ref string value);
         partial void OnStaffTypeIdChanging(ref string value)
         {
         }
 
+        partial void OnStaffTypeIdChanged();
         partial void OnStaffTypeIdChanged()
         {
         }
@@ -535,26 +572,31 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region StaffType - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnStaffTypeChanging(ref string value);
         partial void OnStaffTypeChanging(ref string value)
         {
         }
 
+        partial void OnStaffTypeChanged();
         partial void OnStaffTypeChanged()
         {
         }
 
         #endregion StaffType - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnLastCompleteDateChanging(ref DateTime value);
         partial void OnLastCompleteDateChanging(ref DateTime value)
         {
         }
 
         #region LastRunningHours - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnLastRunningHoursChanging(ref int? value);
         partial void OnLastRunningHoursChanging(ref int? value)
         {
         }
 
+        partial void OnLastRunningHoursChanged();
         partial void OnLastRunningHoursChanged()
         {
             RaiseValuesChanged();
@@ -564,10 +606,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region LastRevolution - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnLastRevolutionChanging(ref int? value);
         partial void OnLastRevolutionChanging(ref int? value)
         {
         }
 
+        partial void OnLastRevolutionChanged();
         partial void OnLastRevolutionChanged()
         {
             RaiseValuesChanged();
@@ -577,10 +621,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region LastEvent - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnLastEventChanging(ref int? value);
         partial void OnLastEventChanging(ref int? value)
         {
         }
 
+        partial void OnLastEventChanged();
         partial void OnLastEventChanged()
         {
             RaiseValuesChanged();
@@ -590,10 +636,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ToleranceTypeId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnToleranceTypeIdChanging(ref string value);
         partial void OnToleranceTypeIdChanging(ref string value)
         {
         }
 
+        partial void OnToleranceTypeIdChanged();
         partial void OnToleranceTypeIdChanged()
         {
 
@@ -603,10 +651,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ToleranceType - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnToleranceTypeChanging(ref string value);
         partial void OnToleranceTypeChanging(ref string value)
         {
         }
 
+        partial void OnToleranceTypeChanged();
         partial void OnToleranceTypeChanged()
         {
         }
@@ -615,10 +665,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ToleranceValue - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnToleranceValueChanging(ref int? value);
         partial void OnToleranceValueChanging(ref int? value)
         {
         }
 
+        partial void OnToleranceValueChanged();
         partial void OnToleranceValueChanged()
         {
             RaiseValuesChanged();
@@ -628,10 +680,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ToleranceToValue - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnToleranceToValueChanging(ref int? value);
         partial void OnToleranceToValueChanging(ref int? value)
         {
         }
 
+        partial void OnToleranceToValueChanged();
         partial void OnToleranceToValueChanged()
         {
             RaiseValuesChanged();
@@ -641,6 +695,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ApproverRankId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnApproverRankIdChanging(ref string value);
         partial void OnApproverRankIdChanging(ref string value)
         {
         }
@@ -649,10 +704,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ApproverRank - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnApproverRankChanging(ref string value);
         partial void OnApproverRankChanging(ref string value)
         {
         }
 
+        partial void OnApproverRankChanged();
         partial void OnApproverRankChanged()
         {
         }
@@ -661,10 +718,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region IsDeleted - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnIsDeletedChanging(ref bool value);
         partial void OnIsDeletedChanging(ref bool value)
         {
         }
 
+        partial void OnIsDeletedChanged();
         partial void OnIsDeletedChanged()
         {
         }
@@ -673,10 +732,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region PttId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnPttIdChanging(ref string value);
         partial void OnPttIdChanging(ref string value)
         {
         }
 
+        partial void OnPttIdChanged();
         partial void OnPttIdChanged()
         {
         }
@@ -685,9 +746,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region JobIntervalTypeId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnJobIntervalTypeIdChanging(ref string value);
         partial void OnJobIntervalTypeIdChanging(ref string value)
         {
         }
+        partial void OnJobIntervalTypeIdChanged();
         partial void OnJobIntervalTypeIdChanged()
         {
         }
@@ -696,10 +759,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region JobScheduleId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnJobScheduleIdChanging(ref string value);
         partial void OnJobScheduleIdChanging(ref string value)
         {
         }
 
+        partial void OnJobScheduleIdChanged();
         partial void OnJobScheduleIdChanged()
         {
         }
@@ -708,21 +773,25 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ScheduleBasedOnId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnScheduleBasedOnIdChanging(ref string value);
         partial void OnScheduleBasedOnIdChanging(ref string value)
         {
         }
 
+        partial void OnScheduleBasedOnIdChanged();
         partial void OnScheduleBasedOnIdChanged()
         {
         }
 
         #endregion ScheduleBasedOnId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnIsCompletedOnceChanged();
         partial void OnIsCompletedOnceChanged()
         {
 
         }
 
+        partial void OnIsCompletedOnceChanging(ref bool value);
         partial void OnIsCompletedOnceChanging(ref bool value)
         {
 
@@ -730,10 +799,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ResponsibleRankShortCode - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnResponsibleRankShortCodeChanging(ref string value);
         partial void OnResponsibleRankShortCodeChanging(ref string value)
         {
         }
 
+        partial void OnResponsibleRankShortCodeChanged();
         partial void OnResponsibleRankShortCodeChanged()
         {
         }
@@ -742,10 +813,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region ApproverRankShortCode - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnApproverRankShortCodeChanging(ref string value);
         partial void OnApproverRankShortCodeChanging(ref string value)
         {
         }
 
+        partial void OnApproverRankShortCodeChanged();
         partial void OnApproverRankShortCodeChanged()
         {
         }
@@ -754,10 +827,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region MlaIndicationTypeId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnMlaIndicationTypeIdChanging(ref string value);
         partial void OnMlaIndicationTypeIdChanging(ref string value)
         {
         }
 
+        partial void OnMlaIndicationTypeIdChanged();
         partial void OnMlaIndicationTypeIdChanged()
         {
         }
@@ -766,10 +841,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region PgrId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnPgrIdChanging(ref string value);
         partial void OnPgrIdChanging(ref string value)
         {
         }
 
+        partial void OnPgrIdChanged();
         partial void OnPgrIdChanged()
         {
         }
@@ -778,10 +855,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region FromRangeDueDate - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnFromRangeDueDateChanging(ref DateTime? value);
         partial void OnFromRangeDueDateChanging(ref DateTime? value)
         {
         }
 
+        partial void OnFromRangeDueDateChanged();
         partial void OnFromRangeDueDateChanged()
         {
         }
@@ -790,10 +869,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region PwoId - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnPwoIdChanging(ref string value);
         partial void OnPwoIdChanging(ref string value)
         {
         }
 
+        partial void OnPwoIdChanged();
         partial void OnPwoIdChanged()
         {
         }
@@ -802,10 +883,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region GoThroughControlOfWork - [DataMember (EmitDefaultValue=false)]
 
+        partial void OnGoThroughControlOfWorkChanging(ref bool? value);
         partial void OnGoThroughControlOfWorkChanging(ref bool? value)
         {
         }
 
+        partial void OnGoThroughControlOfWorkChanged();
         partial void OnGoThroughControlOfWorkChanged()
         {
         }

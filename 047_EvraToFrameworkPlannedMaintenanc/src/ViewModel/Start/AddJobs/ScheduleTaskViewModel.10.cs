@@ -83,6 +83,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             }
         }
 
+        partial void OnCreated();
         partial void OnCreated()
         {
         }
@@ -92,6 +93,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         /// for the contractor, critical and approver values, and either the condition-monitoring
         /// editors or the staff and spare lists, but never both.
         /// </summary>
+        partial void OnInitialised();
         partial void OnInitialised()
         {
             // The lookup starts filtered to the current responsible department;
@@ -239,44 +241,68 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             RaisePropertyChanged(() => SelectedStandardId);
         }
 
+        partial void OnPstIdChanging(ref string value);
         partial void OnPstIdChanging(ref string value) { }
+        partial void OnPstIdChanged();
         partial void OnPstIdChanged() { }
 
+        partial void OnPtrIdChanging(ref string value);
         partial void OnPtrIdChanging(ref string value) { }
+        partial void OnPtrIdChanged();
         partial void OnPtrIdChanged() { }
 
+        partial void OnComponentNameChanging(ref string value);
         partial void OnComponentNameChanging(ref string value) { }
+        partial void OnComponentNameChanged();
         partial void OnComponentNameChanged() { }
 
+        partial void OnPositionChanging(ref string value);
         partial void OnPositionChanging(ref string value) { }
+        partial void OnPositionChanged();
         partial void OnPositionChanged() { }
 
+        partial void OnClassCodeChanging(ref string value);
         partial void OnClassCodeChanging(ref string value) { }
+        partial void OnClassCodeChanged();
         partial void OnClassCodeChanged() { }
 
+        partial void OnComponentTypeChanging(ref string value);
         partial void OnComponentTypeChanging(ref string value) { }
+        partial void OnComponentTypeChanged();
         partial void OnComponentTypeChanged() { }
 
+        partial void OnMakerChanging(ref string value);
         partial void OnMakerChanging(ref string value) { }
+        partial void OnMakerChanged();
         partial void OnMakerChanged() { }
 
+        partial void OnIsCriticalChanging(ref bool? value);
         partial void OnIsCriticalChanging(ref bool? value) { }
+        partial void OnIsCriticalChanged();
         partial void OnIsCriticalChanged() { }
 
+        partial void OnIsRunningHoursCounterChanging(ref bool? value);
         partial void OnIsRunningHoursCounterChanging(ref bool? value) { }
+        partial void OnIsRunningHoursCounterChanged();
         partial void OnIsRunningHoursCounterChanged() { }
 
+        partial void OnIsRevolutionCounterChanging(ref bool? value);
         partial void OnIsRevolutionCounterChanging(ref bool? value) { }
+        partial void OnIsRevolutionCounterChanged();
         partial void OnIsRevolutionCounterChanged() { }
 
+        partial void OnIsEventCounterChanging(ref bool? value);
         partial void OnIsEventCounterChanging(ref bool? value) { }
+        partial void OnIsEventCounterChanged();
         partial void OnIsEventCounterChanged() { }
 
+        partial void OnResponsibleDepartmentIdChanging(ref string value);
         partial void OnResponsibleDepartmentIdChanging(ref string value) { }
         /// <summary>
         /// Changing the department clears the chosen responsible rank, which may not belong to the
         /// new department, and refilters both the rank lookup and the staff department.
         /// </summary>
+        partial void OnResponsibleDepartmentIdChanged();
         partial void OnResponsibleDepartmentIdChanged()
         {
             AddStaffDepartmentId = ResponsibleDepartmentId;
@@ -288,94 +314,136 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             RaiseValuesChanged();
         }
 
+        partial void OnResponsibleRankChanged();
         partial void OnResponsibleRankChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnApproverRankIdChanged();
         partial void OnApproverRankIdChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnLastCompleteDateChanged();
         partial void OnLastCompleteDateChanged()
         {
             RaiseValuesChanged();
         }
+        partial void OnResponsibleDepartmentChanging(ref string value);
         partial void OnResponsibleDepartmentChanging(ref string value) { }
+        partial void OnResponsibleDepartmentChanged();
         partial void OnResponsibleDepartmentChanged() { }
 
+        partial void OnResponsibleRankIdChanging(ref string value);
         partial void OnResponsibleRankIdChanging(ref string value) { }
+        partial void OnResponsibleRankIdChanged();
         partial void OnResponsibleRankIdChanged() { }
 
+        partial void OnResponsibleRankChanging(ref string value);
         partial void OnResponsibleRankChanging(ref string value) { }
 
+        partial void OnStaffTypeIdChanging(ref string value);
         partial void OnStaffTypeIdChanging(ref string value) { }
+        partial void OnStaffTypeIdChanged();
         partial void OnStaffTypeIdChanged() { }
 
+        partial void OnStaffTypeChanging(ref string value);
         partial void OnStaffTypeChanging(ref string value) { }
+        partial void OnStaffTypeChanged();
         partial void OnStaffTypeChanged() { }
 
+        partial void OnLastCompleteDateChanging(ref DateTime value);
         partial void OnLastCompleteDateChanging(ref DateTime value) { }
 
+        partial void OnLastRunningHoursChanging(ref int? value);
         partial void OnLastRunningHoursChanging(ref int? value) { }
+        partial void OnLastRunningHoursChanged();
         partial void OnLastRunningHoursChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnLastRevolutionChanging(ref int? value);
         partial void OnLastRevolutionChanging(ref int? value) { }
+        partial void OnLastRevolutionChanged();
         partial void OnLastRevolutionChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnLastEventChanging(ref int? value);
         partial void OnLastEventChanging(ref int? value) { }
+        partial void OnLastEventChanged();
         partial void OnLastEventChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnToleranceTypeIdChanging(ref string value);
         partial void OnToleranceTypeIdChanging(ref string value) { }
+        partial void OnToleranceTypeIdChanged();
         partial void OnToleranceTypeIdChanged() { }
 
+        partial void OnToleranceTypeChanging(ref string value);
         partial void OnToleranceTypeChanging(ref string value) { }
+        partial void OnToleranceTypeChanged();
         partial void OnToleranceTypeChanged() { }
 
+        partial void OnToleranceValueChanging(ref int? value);
         partial void OnToleranceValueChanging(ref int? value) { }
+        partial void OnToleranceValueChanged();
         partial void OnToleranceValueChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnToleranceToValueChanging(ref int? value);
         partial void OnToleranceToValueChanging(ref int? value) { }
+        partial void OnToleranceToValueChanged();
         partial void OnToleranceToValueChanged()
         {
             RaiseValuesChanged();
         }
 
+        partial void OnApproverRankIdChanging(ref string value);
         partial void OnApproverRankIdChanging(ref string value) { }
 
+        partial void OnApproverRankChanging(ref string value);
         partial void OnApproverRankChanging(ref string value) { }
+        partial void OnApproverRankChanged();
         partial void OnApproverRankChanged() { }
 
+        partial void OnIsDeletedChanging(ref bool value);
         partial void OnIsDeletedChanging(ref bool value) { }
+        partial void OnIsDeletedChanged();
         partial void OnIsDeletedChanged() { }
 
+        partial void OnPttIdChanging(ref string value);
         partial void OnPttIdChanging(ref string value) { }
+        partial void OnPttIdChanged();
         partial void OnPttIdChanged() { }
 
+        partial void OnJobIntervalTypeIdChanging(ref string value);
         partial void OnJobIntervalTypeIdChanging(ref string value) { }
+        partial void OnJobIntervalTypeIdChanged();
         partial void OnJobIntervalTypeIdChanged() { }
 
+        partial void OnJobScheduleIdChanging(ref string value);
         partial void OnJobScheduleIdChanging(ref string value) { }
+        partial void OnJobScheduleIdChanged();
         partial void OnJobScheduleIdChanged() { }
 
+        partial void OnScheduleBasedOnIdChanging(ref string value);
         partial void OnScheduleBasedOnIdChanging(ref string value) { }
+        partial void OnScheduleBasedOnIdChanged();
         partial void OnScheduleBasedOnIdChanged() { }
 
+        partial void OnIsCompletedOnceChanged();
         partial void OnIsCompletedOnceChanged() { }
 
+        partial void OnIsCompletedOnceChanging(ref bool value);
         partial void OnIsCompletedOnceChanging(ref bool value) { }
 
         /// <summary>

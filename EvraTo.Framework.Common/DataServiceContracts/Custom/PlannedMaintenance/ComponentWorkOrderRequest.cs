@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class ComponentWorkOrderRequest
+    {
+        [DataMember]
+        public string ComponentId { get; set; }
+        [DataMember]
+        public bool GetChildComponentWorkOrders { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

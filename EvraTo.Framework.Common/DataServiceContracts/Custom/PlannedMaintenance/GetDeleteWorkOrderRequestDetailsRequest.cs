@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class GetDeleteWorkOrderRequestDetailsRequest
+    {
+        [DataMember]
+        public string RequestId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string WorkOrderId { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class GetVesselRequisitionForCopyRequest
+    {
+        [DataMember]
+        public string CoyId { get; set; }
+        [DataMember]
+        public string NewCoyId { get; set; }
+        [DataMember]
+        public string OrderNumber { get; set; }
+    }
+}

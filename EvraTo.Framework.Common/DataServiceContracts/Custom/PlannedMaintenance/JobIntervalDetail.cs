@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class JobIntervalDetail
+    {
+        [DataMember]
+        public IEnumerable<string> MappedComponentIds { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class MaintenanceDashboardRequest
+    {
+        [DataMember]
+        public DateTime EndDate { get; set; }
+        [DataMember]
+        public DateTime StartDate { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public string MenuType { get; set; }
+        [DataMember]
+        public int ReportedInLastNDays { get; set; }
+        [DataMember]
+        public List<string> VesselRatings { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
+{
+    [DataContract]
+    public class MaxRiskResponse
+    {
+        [DataMember]
+        public string MaxRiskFactorDesc { get; set; }
+        [DataMember]
+        public string MaxRiskFactorRatId { get; set; }
+    }
+}
