@@ -115,7 +115,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         }
 
         public AttachmentWrapper()
-            : base(Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
         }
 

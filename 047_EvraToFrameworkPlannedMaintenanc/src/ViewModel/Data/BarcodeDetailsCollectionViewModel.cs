@@ -28,7 +28,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         }
 
         public BarcodeDetailsCollectionViewModel()
-            : base(Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Module.ViewModel.Catalogue;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

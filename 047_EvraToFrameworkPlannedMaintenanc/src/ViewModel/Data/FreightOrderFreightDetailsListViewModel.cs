@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 
 

@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

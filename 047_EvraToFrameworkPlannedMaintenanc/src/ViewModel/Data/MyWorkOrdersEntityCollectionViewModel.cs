@@ -13,6 +13,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 #endregion
 

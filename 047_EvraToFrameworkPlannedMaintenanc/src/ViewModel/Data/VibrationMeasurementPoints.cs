@@ -382,7 +382,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// Vibration measurement points
         /// </summary>
         public VibrationMeasurementPoints()
-            : base(Services.Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             //Set these properties if needed to build in blend
             if (IsInDesignMode)

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// This parameterless constructor uses a design context and fills sample rows only in
         /// design mode, so it stays empty at run time.
         /// </summary>
-        public WorkOrderSparePartCollection():base(Default.NavigationContext.DesignContext())
+        public WorkOrderSparePartCollection():base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

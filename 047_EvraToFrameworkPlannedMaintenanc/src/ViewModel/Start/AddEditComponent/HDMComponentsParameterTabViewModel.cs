@@ -107,7 +107,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent
         /// <summary>
         /// For blend purposes only
         /// </summary>
-        public HDMComponentsParameterTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "HDM PARAMETERS", false)
+        public HDMComponentsParameterTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "HDM PARAMETERS", false)
         {
             if (IsInDesignMode)
             {

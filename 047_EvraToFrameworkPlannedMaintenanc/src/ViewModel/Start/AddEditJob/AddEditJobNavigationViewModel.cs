@@ -202,8 +202,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             set => Set(() => SystemAreaHierarchyList, ref _systemAreaHierarchyList, value);
         }
 
-        private ViewModelBase.MaintenanceJobViewModel _sharedObject;
-        public ViewModelBase.MaintenanceJobViewModel SharedObject
+        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel _sharedObject;
+        public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel SharedObject
         {
             get => _sharedObject;
             set
@@ -624,12 +624,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 // a new job.
                 if (_createCopy)
                 {
-                    SharedObject = new ViewModelBase.MaintenanceJobViewModel(NavigationContext);
+                    SharedObject = new EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel(NavigationContext);
                     SharedObject.SetCopyDetails();
                 }
                 else
                 {
-                    SharedObject = new ViewModelBase.MaintenanceJobViewModel(jobDetails, NavigationContext);
+                    SharedObject = new EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel(jobDetails, NavigationContext);
                 }
                 // The job's own group id takes precedence over the system area passed by
                 // navigation. That change affects the hierarchy lookup, which runs in parallel,
@@ -641,7 +641,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             }
             else
             {
-                SharedObject = new ViewModelBase.MaintenanceJobViewModel(NavigationContext);
+                SharedObject = new EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel(NavigationContext);
             }
             // These handlers attach to every new SharedObject. Cleanup detaches only SaveExecuted
             // and PropertyChanged.

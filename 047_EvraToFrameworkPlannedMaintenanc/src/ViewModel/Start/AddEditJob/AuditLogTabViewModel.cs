@@ -35,7 +35,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         /// Design-time constructor. It uses the parameterless collection so the designer has
         /// something to render.
         /// </summary>
-        public AuditLogTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "LOGS", false)
+        public AuditLogTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "LOGS", false)
         {
             AuditLogs = new JobAuditLogDetailScrollCollection();
         }

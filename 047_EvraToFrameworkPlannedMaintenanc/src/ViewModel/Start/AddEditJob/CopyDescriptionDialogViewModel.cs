@@ -94,7 +94,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         {
             if (IsInDesignMode)
             {
-                var navigation = Services.Default.NavigationContext.DesignContext();
+                var navigation = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
                 JobDescriptionList = new JobDescriptionScrollCollectionViewModel(navigation, "", "",null);
                 JobDescriptionList.JobName = "Supply";
                 IsMapJob = true;

@@ -237,7 +237,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         /// Design-time constructor. It fills sample lists and values only when running inside the
         /// designer, and does nothing at run time.
         /// </summary>
-        public JobDetailsTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "JOB DETAILS", true)
+        public JobDetailsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "JOB DETAILS", true)
         {
             if (IsInDesignMode)
             {

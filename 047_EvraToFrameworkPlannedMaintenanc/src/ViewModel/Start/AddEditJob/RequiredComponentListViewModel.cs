@@ -48,7 +48,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
         private List<Lookup> _calendarBasedList;
         private List<Lookup> _counterBasedList;
         private SpecialisedObservableCollection<MaintenanceAttributeLookup> _jobIntervalTypeList;
-        private ViewModelBase.MaintenanceJobViewModel _sharedObject;
+        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel _sharedObject;
         private bool _isInViewMode;
         private RelayCommand _mapComponentCommand;
         private RelayCommand _unmapComponentCommand;
@@ -69,7 +69,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             set { Set(() => JobIntervalTypeList, ref _jobIntervalTypeList, value); }
         }
 
-        public ViewModelBase.MaintenanceJobViewModel SharedObject {
+        public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel SharedObject {
             get { return _sharedObject; }
             set { Set(() => SharedObject, ref _sharedObject, value); }
         }
@@ -97,7 +97,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
         }
 
 
-        public RequiredComponentListViewModel(INavigationContext context, string vesselId, string vesselName, ViewModelBase.MaintenanceJobViewModel sharedObject) : base(context) {
+        public RequiredComponentListViewModel(INavigationContext context, string vesselId, string vesselName, EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel sharedObject) : base(context) {
             Messenger.Default.Register<List<SearchJobMapComponentResponseViewModel>>(this, ID, AddComponents);
             Messenger.Default.Register<bool>(this, "RemoveAllComponentsToken", RemoveAllComponents);
             Messenger.Default.Register<bool>(this, "UpdateAllComponentsToken", UpdateAllComponents);
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             SharedObject.OnApplicableForControlOfWork = SetGoThroughControlOfWorkFlagForMappedComponents;
         }
 
-        public RequiredComponentListViewModel() : base(Services.Default.NavigationContext.DesignContext()) {
+        public RequiredComponentListViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()) {
             if(IsInDesignMode) {
             }
         }

@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
 {

@@ -73,7 +73,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
         {
             if (IsInDesignMode)
             {
-                LocationLookup = new LocationLookupControlViewModel(Services.Default.NavigationContext.DesignContext(), "GLAS00000007", null);
+                LocationLookup = new LocationLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "GLAS00000007", null);
                 LocationLookup.SelectedItem = new BaseScrollItem<Lookup>
                 {
                     Entity = new Lookup()

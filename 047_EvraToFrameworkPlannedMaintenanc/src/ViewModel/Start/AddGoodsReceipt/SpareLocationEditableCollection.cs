@@ -40,13 +40,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
             AddRange(item);
         }
 
-        public SpareLocationEditableCollection() : base(Services.Default.NavigationContext.DesignContext())
+        public SpareLocationEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
                 AddRange(new List<InventoryLocationViewModel>()
                 {
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack A - Box 34",
                         Quantity = 2,
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
                         PltId = "SS00002",
                         VivId = "PHOA00000390"
                     },
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack B - Box 31",
                         Quantity = 2,
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
                         PltId = "SS00003",
                         VivId = "PHOA00000390"
                     },
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack A - Box 34",
                         Quantity = 2,
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
                         PltId = "SS00002",
                         VivId = "PHOA00000391"
                     },
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack B - Box 31",
                         Quantity = 2,

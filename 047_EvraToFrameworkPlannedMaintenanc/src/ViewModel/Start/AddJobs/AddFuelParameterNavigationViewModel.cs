@@ -52,7 +52,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 
             if (IsInDesignMode)
             {
-                var context = Services.Default.NavigationContext.DesignContext();
+                var context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 ParameterDetail = new CBMTaskParameterValueViewModel(context);
                 ParameterDetail.ParameterName = "Parameter1";

@@ -83,7 +83,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (IsInDesignMode)
             {
-                var context = Services.Default.NavigationContext.DesignContext();
+                var context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 // Single sample component shown only in the designer.
                 ComponentDetailList = new SpecialisedObservableCollection<SearchJobMapComponentResponse>(context, new List<SearchJobMapComponentResponse>() { new SearchJobMapComponentResponse() { IsCritical = 1, ComponentName = "Component1", ComponentType = "type1", Maker = "Maker1", Position = "Piston 1" } });

@@ -36,13 +36,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         /// <summary>
         /// Constructor to initialise Audit Log Detail scroll Collection
         /// </summary>
-        public JobAuditLogDetailScrollCollection() : base(Services.Default.NavigationContext.DesignContext(), false)
+        public JobAuditLogDetailScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             // Sample rows exist only for the designer; at run time this constructor leaves the
             // collection empty.
             if (IsInDesignMode)
             {
-                var context = Services.Default.NavigationContext.DesignContext();
+                var context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 // Fixed sample entries cover a create, an update with old and new values, and the
                 // schedule task events.

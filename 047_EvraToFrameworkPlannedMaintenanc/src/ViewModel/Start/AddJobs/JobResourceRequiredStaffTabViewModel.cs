@@ -499,7 +499,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         }
 
         public JobResourceRequiredStaffTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "STAFF", true)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "STAFF", true)
         {
             // Design-time constructor. It fills sample data only when a designer hosts the view
             // and does nothing at run time.
@@ -514,7 +514,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     ResourceDetails = new ScheduleTaskViewModel();
                     RankLookup = new RankLookupControlViewModel(NavigationContext, OnSelectedRankChanged) { new BaseScrollItem<SearchCrewRankResponse>() { Entity = new SearchCrewRankResponse() { RankDescription = "1st Asst. Engineer", RankId = "001" } } };
                     SelectedRankItem = RankLookup.FirstOrDefault();
-                    AvailableResourceRequiredList = new RankScrollCollectionViewModel(Default.NavigationContext.DesignContext());
+                    AvailableResourceRequiredList = new RankScrollCollectionViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                     AvailableResourceRequiredList.SelectedItem = AvailableResourceRequiredList != null && AvailableResourceRequiredList.Any() ? AvailableResourceRequiredList.FirstOrDefault() : null;
                     DepartmentList = new List<Lookup>() { new Lookup() { Description = "Medical", Identifier = "GLASS00001" } };
                     SelectedDepartment = DepartmentList != null && DepartmentList.Any() ? DepartmentList.FirstOrDefault() : null;

@@ -56,13 +56,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             _noncbm.CanUpdateInvervalValues = VMService.ModuleService.GetSecurityKey("PlannedMaintenance", "F2A3CE88-3E51-4D8D-9577-01AEABBA609A").Permission && IsInEditMode;
             this.SelectedTab = _noncbm;
         }
-        public JobResourceRequiredTabViewModel() : base(Default.NavigationContext.DesignContext(), "COMPONENT MAPPING")
+        public JobResourceRequiredTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "COMPONENT MAPPING")
         {
             // The design-time constructor fills sample data only in the designer and leaves the
             // runtime fields unset.
             if (this.IsInDesignMode)
             {
-                INavigationContext context = Default.NavigationContext.DesignContext();
+                INavigationContext context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 this.ComponentMappedList = new RequiredComponentListViewModel(this.NavigationContext, null, null, null);
                 this.ComponentMappedList.Add(new ScheduleTaskViewModel(new ScheduleTask() { ComponentName = "ME Alpha Lubricator Booster Pump No.1 & El.Moto", Position = "ER" }, this.NavigationContext, false));

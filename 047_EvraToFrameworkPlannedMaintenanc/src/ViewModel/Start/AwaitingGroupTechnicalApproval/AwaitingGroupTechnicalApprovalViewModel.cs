@@ -181,7 +181,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             if (IsInDesignMode)
             {
                 Items = new TabCollectionViewModel(
-                    Services.Default.NavigationContext.DesignContext(),
+                    EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(),
                     new TabItemViewModel[]
                     {
                     });

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CBMReport
             _cbmExternalReportParameters = cbmReportParameter;
         }
         public CbmExternalReportTabViewModel()
-            : base(Default.NavigationContext.DesignContext(),
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(),
                 "CBM REPORT",
                 false)
         {

@@ -61,7 +61,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CBMReport
             }
         }
         public CbmExternalReportViewModel()
-            : base(Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -192,7 +192,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentRotation
 		{
 			if (IsInDesignMode)
 			{
-				var ctx = Default.NavigationContext.DesignContext();
+				var ctx = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
 				DismountingComponentList = new SpecialisedObservableCollection<ComponentDetailsViewModel>(ctx, new List<ComponentDetailsViewModel> {
 						new ComponentDetailsViewModel(new  ComponentDetails() { ComponentName = "ME Cylinder Cover \"A\"", ParentComponentName="Main Engine", ParentPprId = "CPSS00000074", ParentPtrId = "CPSS00000074", Position = "ME Cyl.1", Type = "6S60MC-C8", TypeId = "MONA00000002",PtrId="CPSS00000153"}, ctx),

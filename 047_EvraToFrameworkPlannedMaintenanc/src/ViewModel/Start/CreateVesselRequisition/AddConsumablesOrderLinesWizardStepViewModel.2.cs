@@ -81,7 +81,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         /// <summary>
         /// Design-time constructor for the XAML designer.
         /// </summary>
-        public AddConsumablesOrderLinesWizardStepViewModel() : base(Default.NavigationContext.DesignContext(), "Add Order Lines", null, null, 2)
+        public AddConsumablesOrderLinesWizardStepViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Add Order Lines", null, null, 2)
         {
             if (IsInDesignMode)
             {

@@ -38,6 +38,7 @@ using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using VesselInventoryResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselInventoryResponseViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {
     /// <summary>

@@ -139,13 +139,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 				AddRange(partList);
 		}
 
-		public SearchSparePartScrollCollectionViewModel() : base(Default.NavigationContext.DesignContext(), false)
+		public SearchSparePartScrollCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
 		{
 			if (IsInDesignMode)
 			{
 				AutoPage = true;
 				var random = new Random();
-				var _navigationContext = Default.NavigationContext.DesignContext();
+				var _navigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
 				AddRange(new List<VesselInventoryResponseWrapper>
 				{

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard
 {

@@ -27,6 +27,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
     using EvraTo.DataServices.Shared;
     using System.Collections.Specialized;
     using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
     #endregion
 
     /// <summary>

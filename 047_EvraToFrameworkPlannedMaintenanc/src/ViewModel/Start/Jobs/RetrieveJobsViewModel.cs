@@ -17,6 +17,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Jobs
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
     /// <summary>
     /// Dialog view model listing a vessel's deleted jobs and opening the selected one in the

@@ -29,6 +29,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 #endregion
 

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 
 

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 {

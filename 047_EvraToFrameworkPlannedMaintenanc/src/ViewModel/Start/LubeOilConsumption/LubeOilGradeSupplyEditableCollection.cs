@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using static EvraTo.DataServices.Shared.Constants.CommonConstants;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 {

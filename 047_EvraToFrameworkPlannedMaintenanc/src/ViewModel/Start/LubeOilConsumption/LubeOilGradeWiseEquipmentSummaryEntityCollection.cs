@@ -16,6 +16,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.LubeOilConsumption
 {

@@ -13,6 +13,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Model;
 using System;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.MoveSpares
 {

@@ -23,6 +23,7 @@ using System.IO;
 using EvraTo.DataServices.Shared.Enumerations;
 using GetOrdersByAccountingCompanyIdAndOrderNumberRequest = EvraTo.Framework.Common.Model.Purchasing.GetOrdersByAccountingCompanyIdAndOrderNumberRequest;
 using GetReceiptFeedbackTypeRequest = EvraTo.Framework.Common.Model.Purchasing.GetReceiptFeedbackTypeRequest;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

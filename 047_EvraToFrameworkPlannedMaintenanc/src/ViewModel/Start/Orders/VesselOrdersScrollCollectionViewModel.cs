@@ -42,6 +42,7 @@ using EvraTo.Framework.Resource.Helpers;
 using MessageType = EvraTo.Framework.Common.Model.MessageType;
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;
 using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

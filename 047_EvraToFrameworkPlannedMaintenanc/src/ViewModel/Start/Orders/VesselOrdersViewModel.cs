@@ -41,6 +41,7 @@ using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.P
 using ReportMaster = EvraTo.DataServices.Shared.Enumerations.Purchasing.ReportMaster;
 using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

@@ -26,6 +26,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.QRCode
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
     /// <summary>
     /// The generate QR code view model.

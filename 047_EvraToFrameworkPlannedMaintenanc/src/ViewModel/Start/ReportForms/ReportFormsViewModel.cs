@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForms
 {
     /// <summary>

@@ -93,7 +93,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             IsEdit = isEdit;
         }
 
-        public JobDescriptionDetailViewModel() : base(Default.NavigationContext.DesignContext())
+        public JobDescriptionDetailViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -29,6 +29,7 @@ using System;
 using System.ComponentModel;
 using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
 using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 {

@@ -103,7 +103,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
             // Sample data for the designer only. It is never built at run time.
             if (this.IsInDesignMode)
             {
-                HseAssessmentList = new SpecialisedObservableCollection<ScheduleTaskHSERiskViewModel>(Default.NavigationContext.DesignContext());
+                HseAssessmentList = new SpecialisedObservableCollection<ScheduleTaskHSERiskViewModel>(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 HseAssessmentList.Add(new ScheduleTaskHSERiskViewModel(new Contracts.Custom.PlannedMaintenance.ScheduleTaskHSERisk()
                 {
                     RiskDate = DateTime.Now,
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     VesselTaskRiskControlsRequired = "Main starting valve shut, turning gear enageged, Main LO pump stop and power supply of with lock out tag out.",
                     RnkId = "",
                     Rank = "2ND ENG",
-                }, Default.NavigationContext.DesignContext()));
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()));
             }
         }
         #endregion

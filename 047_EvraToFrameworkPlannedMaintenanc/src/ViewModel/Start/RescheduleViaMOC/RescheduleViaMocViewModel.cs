@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleViaMOC
 {

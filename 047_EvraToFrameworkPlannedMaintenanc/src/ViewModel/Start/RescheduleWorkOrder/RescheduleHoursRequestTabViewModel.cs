@@ -179,7 +179,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
         }
 
         public RescheduleHoursRequestTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "RESCHEDULE REQUEST", true, true)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "RESCHEDULE REQUEST", true, true)
         {
             if (IsInDesignMode)
             {

@@ -82,7 +82,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
         /// Design-time constructor; no request is set, so saving writes nothing.
         /// </summary>
         public RiskAssessmentTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "RISK ASSESSMENT", false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "RISK ASSESSMENT", false)
         {
         }
         #endregion

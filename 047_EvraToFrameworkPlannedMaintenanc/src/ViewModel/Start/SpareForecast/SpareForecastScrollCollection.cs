@@ -178,7 +178,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SpareForecast
         /// Initializes a new instance of the <see cref="SpareForecastScrollCollection" /> class.
         /// </summary>
         public SpareForecastScrollCollection()
-            : base(Default.NavigationContext.DesignContext(), false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             // The design-time constructor only runs base setup on a design context; nothing here
             // loads data.

@@ -151,7 +151,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
             // Sample values only fill the designer; at run time the fields start empty.
             if (IsInDesignMode)
             {
-                INavigationContext context = Default.NavigationContext.DesignContext();
+                INavigationContext context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
                 this.PartName = "Cylinder Units";
                 this.MakersReferenceNumber = "AHKS789";
                 this.PlateSheetNumber = "UYUIO09";

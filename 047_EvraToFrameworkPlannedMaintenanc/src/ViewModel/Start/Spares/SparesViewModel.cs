@@ -55,6 +55,7 @@ using EvraTo.Framework.Resource.Module.PlannedMaintenance.Language;
 using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
 using ReportMaster = EvraTo.DataServices.Shared.Enumerations.Purchasing.ReportMaster;
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

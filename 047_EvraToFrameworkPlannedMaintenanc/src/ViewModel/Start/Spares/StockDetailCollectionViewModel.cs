@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase.VesselPMS;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

@@ -41,6 +41,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.VesselEPermit
     using ViewModel;
     using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
     using EvraTo.DataServices.Shared.Contracts.Common;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
     public class AddVesselEPermitDetailViewModel : BaseNavigationViewModel
     {

@@ -63,7 +63,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
 		/// Parameterless constructor for the designer; sample figures are filled only in design
 		/// mode, otherwise the tab stays empty.
 		/// </summary>
-		public FreightOrderFreightDetailsTabViewModel() : base( Services.Default.NavigationContext.DesignContext(),"",false)
+		public FreightOrderFreightDetailsTabViewModel() : base( EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(),"",false)
 		{
 			if (this.IsInDesignMode)
 			{

@@ -34,7 +34,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
             this.AuditLogsList = new SpecialisedObservableCollection<AuditLogDetail>();
         }
 
-        public FreightOrderLogsTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "", false)
+        public FreightOrderLogsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "", false)
         {
             if (this.IsInDesignMode)
             {

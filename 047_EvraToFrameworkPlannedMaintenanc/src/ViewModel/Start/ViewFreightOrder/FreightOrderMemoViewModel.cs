@@ -38,7 +38,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewFreightOrder
             this._freightOrderNumber = freightOrderNumber;
             this._coyId = coyId;
         }
-        public FreightOrderMemoViewModel() : base(Services.Default.NavigationContext.DesignContext(), "MEMOS", false)
+        public FreightOrderMemoViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "MEMOS", false)
         {
             if (this.IsInDesignMode)
             {

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 #endregion
 

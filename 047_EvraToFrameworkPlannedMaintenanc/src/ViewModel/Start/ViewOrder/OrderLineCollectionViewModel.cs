@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
   
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 {

@@ -39,6 +39,7 @@ using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing
 using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
 using ReportMaster = EvraTo.DataServices.Shared.Enumerations.Purchasing.ReportMaster;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 {

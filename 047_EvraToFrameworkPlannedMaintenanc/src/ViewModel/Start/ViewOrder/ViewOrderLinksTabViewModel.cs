@@ -48,8 +48,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             get { return _accountingCompanyId; }
             set { this.Set(() => AccountingCompanyId, ref _accountingCompanyId, value); }
         }
-        private ViewModelBase.OrderPreviewViewModel _orderHeaderDetail;
-        public ViewModelBase.OrderPreviewViewModel OrderHeaderDetail
+        private EvraTo.Framework.Common.Module.ViewModelBase.OrderPreviewViewModel _orderHeaderDetail;
+        public EvraTo.Framework.Common.Module.ViewModelBase.OrderPreviewViewModel OrderHeaderDetail
         {
             get { return _orderHeaderDetail; }
             set { this.Set(() => OrderHeaderDetail, ref _orderHeaderDetail, value); }
@@ -62,8 +62,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             set { this.Set(() => ServiceDetails, ref _serviceDetails, value); }
         }
 
-        private SpecialisedObservableCollection<ViewModelBase.LinkedDefectViewModel> _defectList;
-        public SpecialisedObservableCollection<ViewModelBase.LinkedDefectViewModel> DefectList
+        private SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectViewModel> _defectList;
+        public SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectViewModel> DefectList
         {
             get { return _defectList; }
             set { this.Set(() => DefectList, ref _defectList, value); }
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             }
             if (orderHeaderDetail != null)
             {
-                OrderHeaderDetail = new ViewModelBase.OrderPreviewViewModel(orderHeaderDetail, NavigationContext);
+                OrderHeaderDetail = new EvraTo.Framework.Common.Module.ViewModelBase.OrderPreviewViewModel(orderHeaderDetail, NavigationContext);
             }
         }
 
@@ -241,12 +241,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
             {
                 // Each row gets the vessel id from this tab because the linked-defect response is
                 // mapped without it.
-                DefectList = new SpecialisedObservableCollection<ViewModelBase.LinkedDefectViewModel>(response.Select(wo => new ViewModelBase.LinkedDefectViewModel(wo, this.NavigationContext, false) { VesselId = _vesselId }));
+                DefectList = new SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectViewModel>(response.Select(wo => new EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectViewModel(wo, this.NavigationContext, false) { VesselId = _vesselId }));
                 LinkedCount = LinkedCount + response.Count;
             }
             else
             {
-                DefectList = new SpecialisedObservableCollection<ViewModelBase.LinkedDefectViewModel>();
+                DefectList = new SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectViewModel>();
             }
         }
 

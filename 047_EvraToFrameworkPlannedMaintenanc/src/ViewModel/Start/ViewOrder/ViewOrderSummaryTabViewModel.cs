@@ -27,6 +27,7 @@ using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 using PurchaseOrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder
 {

@@ -16,6 +16,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using System.Collections.Generic;
 using System.Linq;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewOrder

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using Telerik.Charting;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ViewParameterPerformance
 {

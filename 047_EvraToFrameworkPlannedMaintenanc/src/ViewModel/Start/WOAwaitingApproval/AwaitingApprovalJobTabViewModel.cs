@@ -152,7 +152,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WOAwaitingApproval
             _vesselId = vesselId;
         }
 
-        public AwaitingApprovalJobTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "JOB REQUEST", false) {
+        public AwaitingApprovalJobTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "JOB REQUEST", false) {
             if (IsInDesignMode) { 
 
             }

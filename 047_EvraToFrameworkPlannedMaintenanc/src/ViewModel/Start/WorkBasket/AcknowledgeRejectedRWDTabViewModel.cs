@@ -17,6 +17,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
     using Framework.Common.Model.Icons;
     using Contracts.Custom.PlannedMaintenance;
     using GalaSoft.MvvmLight.Messaging;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
     /// <summary>
     /// Tab listing a vessel's rejected work-done reports; selected rows can be acknowledged (with

@@ -18,6 +18,7 @@ using EvraTo.Framework.Resource;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 #endregion
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket

@@ -38,6 +38,7 @@ using UserProfileSetting = EvraTo.Framework.Common.Enums.UserProfileSetting;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using Telerik.Windows.Controls;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
 {

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
         /// Design-time constructor; data is created only when running in the designer.
         /// </summary>
         public AttachmentsTabViewModel()
-        : base(Default.NavigationContext.DesignContext(), "ATTACHMENTS", false)
+        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "ATTACHMENTS", false)
         {
             if (IsInDesignMode)
             {

@@ -18,6 +18,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
 {

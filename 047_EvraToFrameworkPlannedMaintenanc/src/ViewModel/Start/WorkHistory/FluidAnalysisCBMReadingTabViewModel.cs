@@ -83,7 +83,7 @@ public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
     }
 
     public FluidAnalysisCBMReadingTabViewModel()
-        : base(Default.NavigationContext.DesignContext(), "CBM READINGS", showCloseButton: false)
+        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "CBM READINGS", showCloseButton: false)
     {
         if (base.IsInDesignMode)
         {

@@ -93,7 +93,7 @@ public class FluidAnalysisSummaryTabViewModel : TabItemViewModel
     }
 
     public FluidAnalysisSummaryTabViewModel()
-        : base(Default.NavigationContext.DesignContext(), "SUMMARY", showCloseButton: true)
+        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", showCloseButton: true)
     {
         if (base.IsInDesignMode)
         {

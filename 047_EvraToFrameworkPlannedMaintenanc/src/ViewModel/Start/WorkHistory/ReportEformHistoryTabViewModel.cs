@@ -44,7 +44,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
         }
 
         public ReportEformHistoryTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "REPORT E-FORM", true, false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "REPORT E-FORM", true, false)
         {
             if (IsInDesignMode)
             {

@@ -124,7 +124,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
         }
 
         public RoundWorkOrderHistoryDetailTabViewModel()
-            : base(Services.Default.NavigationContext.DesignContext(), "HISTORY", false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "HISTORY", false)
         {
             if (IsInDesignMode)
             {

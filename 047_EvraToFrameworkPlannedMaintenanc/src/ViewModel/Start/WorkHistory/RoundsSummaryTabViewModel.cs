@@ -135,7 +135,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory
         /// Empty Constructor for design purpose only
         /// </summary>
         public RoundsSummaryTabViewModel()
-            : base(Services.Default.NavigationContext.DesignContext(), "SUMMARY", true)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", true)
         {
             if (IsInDesignMode)
             {

@@ -279,11 +279,11 @@ public class WorkOrderDetailsTabViewModel : TabItemViewModel
     /// <summary>
     /// Parameterless constructor for the designer; sample data is filled only in design mode.
     /// </summary>
-    public WorkOrderDetailsTabViewModel() : base(Default.NavigationContext.DesignContext(), "SUMMARY", true)
+    public WorkOrderDetailsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", true)
     {
         if (IsInDesignMode)
         {
-            var navigationContext = Default.NavigationContext.DesignContext();
+            var navigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
             WorkOrderDetail = new ReportWorkOrderViewModel(new ReportWorkOrder()
             {
                 WorkDoneDate = DateTime.Now,

@@ -83,7 +83,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
         }
 
         public DescriptionSubTabViewModel()
-            : base(Services.Default.NavigationContext.DesignContext(), "GENERAL DETAILS", false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "GENERAL DETAILS", false)
         {
             if (IsInDesignMode)
             {

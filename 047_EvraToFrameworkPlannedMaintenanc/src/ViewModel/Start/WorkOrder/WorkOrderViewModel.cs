@@ -43,6 +43,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
     using JobType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobType;
     using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
     using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
     public class WorkOrderViewModel : BaseNavigationViewModel
     {

@@ -119,7 +119,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrderReschedul
         /// shared data, so Validate always returns false.
         /// </summary>
         public RescheduleSummaryWizardStepViewModel()
-            : base(Default.NavigationContext.DesignContext(), "Summary", null, null, 5)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Summary", null, null, 5)
         {
         }
 

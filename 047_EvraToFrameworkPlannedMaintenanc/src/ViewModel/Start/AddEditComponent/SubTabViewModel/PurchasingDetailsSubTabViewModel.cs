@@ -148,7 +148,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             _ = GetPurchasingDetails();
         }
 
-        public PurchasingDetailsSubTabViewModel() : base(Default.NavigationContext.DesignContext(), "PURCHASING DETAILS", false)
+        public PurchasingDetailsSubTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "PURCHASING DETAILS", false)
         {
             if (IsInDesignMode)
             {

@@ -20,6 +20,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component.ImportComponent
 {

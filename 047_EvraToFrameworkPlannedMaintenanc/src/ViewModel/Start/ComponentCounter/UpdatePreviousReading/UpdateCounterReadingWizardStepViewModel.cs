@@ -120,7 +120,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter.U
         /// <summary>
         /// Design-time constructor. It uses the design navigation context and has no shared data.
         /// </summary>
-        public UpdateCounterReadingWizardStepViewModel() : base(Default.NavigationContext.DesignContext(), "Update Reading", null, null, 2)
+        public UpdateCounterReadingWizardStepViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Update Reading", null, null, 2)
         {
             if (IsInDesignMode)
             {

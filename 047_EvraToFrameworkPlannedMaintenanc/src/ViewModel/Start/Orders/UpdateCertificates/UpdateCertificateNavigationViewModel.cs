@@ -21,6 +21,7 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using Telerik.Windows.Controls.Navigation;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCertificates

@@ -170,7 +170,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.InventoryUp
             // child and one component child.
             if (this.IsInDesignMode)
             {
-                var navigationContextservice = Default.NavigationContext.DesignContext();
+                var navigationContextservice = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
                 this._selectedVessel = new UserMenuItem { DisplayText = "ABIELLE" };
 
                 this.CategoryComponent = new SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel>();

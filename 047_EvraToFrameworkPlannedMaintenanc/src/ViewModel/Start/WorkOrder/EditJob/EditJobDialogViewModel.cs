@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
 using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.EditJob
 {

@@ -27,6 +27,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Contracts.Custom.Reports;
 using System.Linq.Expressions;
 using System.ComponentModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

@@ -26,6 +26,7 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 #endregion namespaces
 

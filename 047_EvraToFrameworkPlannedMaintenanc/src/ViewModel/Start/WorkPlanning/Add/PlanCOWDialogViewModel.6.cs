@@ -23,6 +23,7 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using System.Security.Policy;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

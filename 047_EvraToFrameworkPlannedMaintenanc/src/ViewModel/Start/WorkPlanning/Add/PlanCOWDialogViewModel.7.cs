@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Resource;
 using InvalidOperationException = System.InvalidOperationException;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.History
 {

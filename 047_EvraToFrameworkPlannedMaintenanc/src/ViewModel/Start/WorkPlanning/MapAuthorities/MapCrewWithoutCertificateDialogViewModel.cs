@@ -11,6 +11,7 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAuthorities
 {

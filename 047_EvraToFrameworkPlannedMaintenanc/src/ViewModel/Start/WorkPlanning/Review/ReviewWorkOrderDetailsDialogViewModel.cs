@@ -26,6 +26,7 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Review
