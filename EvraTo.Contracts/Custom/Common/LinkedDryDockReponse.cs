@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.Common
         public string YrdId { get; set; }
         [DataMember]
         public string VdiId { get; set; }
+        [DataMember]
+        public string VmaId { get; set; }
     }
 }

@@ -11,5 +11,9 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string DefectType { get; set; }
         [DataMember]
         public string VesId { get; set; }
+        [DataMember]
+        public string HctId { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -34,5 +35,9 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public int? TotalMeterReading { get; set; }
         [DataMember]
         public string VesId { get; set; }
+        [DataMember]
+        public List<ComponentFuelCounterReadingDetail> ComponentFuelInitialReadings { get; set; }
+        [DataMember]
+        public List<ComponentFuelCounterReadingDetail> ComponentFuelLastReadings { get; set; }
     }
 }

@@ -19,5 +19,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string EventDescription { get; set; }
         [DataMember]
         public string IntervalType { get; set; }
+        [DataMember]
+        public string PjvId { get; set; }
     }
 }

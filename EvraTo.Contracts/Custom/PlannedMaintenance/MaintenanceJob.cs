@@ -63,5 +63,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string EtpId { get; set; }
         [DataMember]
         public string JobName { get; set; }
+        [DataMember]
+        public string RequestStatus { get; set; }
     }
 }

@@ -90,5 +90,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public MappedSafetyPrecautionRequest MappedSafetyPrecaution { get; set; }
         [DataMember]
         public SaveRiskAssessmentDetailRequest SaveRiskAssessmentDetail { get; set; }
+        [DataMember]
+        public List<SearchPartResponse> RequiredParts { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
     [DataContract]
     public class DocCategoryEntityDetail
     {
+        [DataMember]
+        public string DctName { get; set; }
     }
 }

@@ -14,5 +14,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         public bool CopyAllSpares { get; set; }
         [DataMember]
         public List<string> SparesToCopy { get; set; }
+        [DataMember]
+        public string SourcePtrId { get; set; }
     }
 }

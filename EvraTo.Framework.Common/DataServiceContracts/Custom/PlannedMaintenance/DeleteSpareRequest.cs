@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
     {
         [DataMember]
         public string VesselId { get; set; }
+        [DataMember]
+        public string VesselInventoryId { get; set; }
     }
 }

@@ -9,5 +9,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         public string MaxRiskFactorDesc { get; set; }
         [DataMember]
         public string MaxRiskFactorRatId { get; set; }
+        [DataMember]
+        public string MaxRiskFactor { get; set; }
     }
 }

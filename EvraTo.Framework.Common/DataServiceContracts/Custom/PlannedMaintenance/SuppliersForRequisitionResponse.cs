@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
 {
@@ -11,5 +12,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         public string SupplierId { get; set; }
         [DataMember]
         public string SupplierName { get; set; }
+        [DataMember]
+        public SupplierRating SupplierRating { get; set; }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.Model.Marine.PMSWorkBasket
 {
@@ -109,5 +111,11 @@ namespace EvraTo.Framework.Common.Model.Marine.PMSWorkBasket
         public string MlaSourceId { get; set; }
         [DataMember]
         public List<TaskIntervalValue> JobIntervalValues { get; set; }
+        [DataMember]
+        public List<VesModuleAssociationDetail> LinkDetailList { get; set; }
+        [DataMember]
+        public List<JobsToTrigger> TriggeredJobs { get; set; }
+        [DataMember]
+        public List<WorkOrderHistoryCBMValue> WorkOrderHistoryCBMValues { get; set; }
     }
 }
