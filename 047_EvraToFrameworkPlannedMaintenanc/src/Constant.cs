@@ -2450,5 +2450,13 @@ namespace EvraTo.Framework.PlannedMaintenance
         /// The refresh LubeOil Consumption Dashboard Messenger token
         /// </summary>
         public const string RefreshLubeOilConsumptionDashboardMessengerToken = "RefreshLubeOilConsumptionDashboardMessengerToken";
+
+        private string _tec01;
+
+        public string Tec01
+        {
+            get { return _tec01; }
+            set { Set(() => Tec01, ref _tec01, value); }
+        }
     }
 }

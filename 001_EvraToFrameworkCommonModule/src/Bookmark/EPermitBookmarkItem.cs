@@ -195,5 +195,77 @@ namespace EvraTo.Framework.Common.Module.Bookmark
                 RaisePropertyChanged(() => WebBrowser);
             }
         }
+
+        private string _ephIdValue;
+
+        public string EphId
+        {
+            get { return _ephIdValue; }
+            set { Set(() => EphId, ref _ephIdValue, value); }
+        }
+
+        private string _epmIdValue;
+
+        public string EpmId
+        {
+            get { return _epmIdValue; }
+            set { Set(() => EpmId, ref _epmIdValue, value); }
+        }
+
+        private string _esdIdValue;
+
+        public string EsdId
+        {
+            get { return _esdIdValue; }
+            set { Set(() => EsdId, ref _esdIdValue, value); }
+        }
+
+        private string _espIdValue;
+
+        public string EspId
+        {
+            get { return _espIdValue; }
+            set { Set(() => EspId, ref _espIdValue, value); }
+        }
+
+        private bool _isLockedValue;
+
+        public bool IsLocked
+        {
+            get { return _isLockedValue; }
+            set { Set(() => IsLocked, ref _isLockedValue, value); }
+        }
+
+        private bool _isViewOnlyValue;
+
+        public bool IsViewOnly
+        {
+            get { return _isViewOnlyValue; }
+            set { Set(() => IsViewOnly, ref _isViewOnlyValue, value); }
+        }
+
+        private string _mlaIdSectionValue;
+
+        public string MlaIdSection
+        {
+            get { return _mlaIdSectionValue; }
+            set { Set(() => MlaIdSection, ref _mlaIdSectionValue, value); }
+        }
+
+        private string _ssmIdValue;
+
+        public string SsmId
+        {
+            get { return _ssmIdValue; }
+            set { Set(() => SsmId, ref _ssmIdValue, value); }
+        }
+
+        private string _vesselIdValue;
+
+        public string VesselId
+        {
+            get { return _vesselIdValue; }
+            set { Set(() => VesselId, ref _vesselIdValue, value); }
+        }
     }
 }

@@ -341,5 +341,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        private bool _areComponentMappedValue;
+
+        public bool AreComponentMapped
+        {
+            get { return _areComponentMappedValue; }
+            set { Set(() => AreComponentMapped, ref _areComponentMappedValue, value); }
+        }
+
+        private bool _areSystemAreasMappedValue;
+
+        public bool AreSystemAreasMapped
+        {
+            get { return _areSystemAreasMappedValue; }
+            set { Set(() => AreSystemAreasMapped, ref _areSystemAreasMappedValue, value); }
+        }
     }
 }

@@ -1289,5 +1289,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachmentsValue;
+
+        public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachmentsValue; }
+            set { Set(() => Attachments, ref _attachmentsValue, value); }
+        }
+
+        private string _orderLineIdValue;
+
+        public string OrderLineId
+        {
+            get { return _orderLineIdValue; }
+            set { Set(() => OrderLineId, ref _orderLineIdValue, value); }
+        }
+
+        private int _orderLineNumberValue;
+
+        public int OrderLineNumber
+        {
+            get { return _orderLineNumberValue; }
+            set { Set(() => OrderLineNumber, ref _orderLineNumberValue, value); }
+        }
     }
 }

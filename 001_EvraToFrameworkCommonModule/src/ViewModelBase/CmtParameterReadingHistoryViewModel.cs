@@ -221,5 +221,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private String _conditionColor;
         private Int32? _sortOrder;
+
+        private string _conditionColorValue;
+
+        public string ConditionColor
+        {
+            get { return _conditionColorValue; }
+            set { Set(() => ConditionColor, ref _conditionColorValue, value); }
+        }
+
+        private int? _sortOrderValue;
+
+        public int? SortOrder
+        {
+            get { return _sortOrderValue; }
+            set { Set(() => SortOrder, ref _sortOrderValue, value); }
+        }
     }
 }

@@ -2582,6 +2582,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				RaisePropertyChanged(() => IsRootNode);
 			}
 		}
+
+	    private bool _canAddComponent;
+
+	    public bool CanAddComponent
+	    {
+	        get { return _canAddComponent; }
+	        set { Set(() => CanAddComponent, ref _canAddComponent, value); }
+	    }
+
+	    private List<EvraTo.Contracts.Custom.Catalogue.AvailableCatalogResponse> _catalogIdListValue;
+
+	    public List<EvraTo.Contracts.Custom.Catalogue.AvailableCatalogResponse> CatalogIdList
+	    {
+	        get { return _catalogIdListValue; }
+	        set { Set(() => CatalogIdList, ref _catalogIdListValue, value); }
+	    }
+
+	    private bool _parentComponentRequired;
+
+	    public bool ParentComponentRequired
+	    {
+	        get { return _parentComponentRequired; }
+	        set { Set(() => ParentComponentRequired, ref _parentComponentRequired, value); }
+	    }
+
+	    private string _pmsPgrId;
+
+	    public string PmsPgrId
+	    {
+	        get { return _pmsPgrId; }
+	        set { Set(() => PmsPgrId, ref _pmsPgrId, value); }
+	    }
 	}
 
 }

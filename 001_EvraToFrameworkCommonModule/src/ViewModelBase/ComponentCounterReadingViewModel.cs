@@ -380,5 +380,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private bool _isMeterBrokenValue;
+
+        public bool IsMeterBroken
+        {
+            get { return _isMeterBrokenValue; }
+            set { Set(() => IsMeterBroken, ref _isMeterBrokenValue, value); }
+        }
+
+        private bool _isMeterCalibratedValue;
+
+        public bool IsMeterCalibrated
+        {
+            get { return _isMeterCalibratedValue; }
+            set { Set(() => IsMeterCalibrated, ref _isMeterCalibratedValue, value); }
+        }
     }
 }

@@ -279,5 +279,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public string MlaIdMeterMode
+        {
+            get { return Entity != null ? Entity.MlaIdMeterMode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MlaIdMeterMode, value))
+                    {
+                        Entity.MlaIdMeterMode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MlaIdMeterMode);
+                }
+            }
+        }
+
+        private string _pprId;
+
+        public string PprId
+        {
+            get { return _pprId; }
+            set { Set(() => PprId, ref _pprId, value); }
+        }
     }
 }

@@ -389,5 +389,124 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public int? CumulativeRunningHours
+        {
+            get { return Entity != null ? Entity.CumulativeRunningHours : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CumulativeRunningHours, value))
+                    {
+                        Entity.CumulativeRunningHours = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CumulativeRunningHours);
+                }
+            }
+        }
+
+        public int? ForecastAverage
+        {
+            get { return Entity != null ? Entity.ForecastAverage : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ForecastAverage, value))
+                    {
+                        Entity.ForecastAverage = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ForecastAverage);
+                }
+            }
+        }
+
+        public int? InitialRunningHours
+        {
+            get { return Entity != null ? Entity.InitialRunningHours : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.InitialRunningHours, value))
+                    {
+                        Entity.InitialRunningHours = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.InitialRunningHours);
+                }
+            }
+        }
+
+        public string MeterRunningHours
+        {
+            get { return Entity != null ? Entity.MeterRunningHours : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MeterRunningHours, value))
+                    {
+                        Entity.MeterRunningHours = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MeterRunningHours);
+                }
+            }
+        }
+
+        public string ParentPprId
+        {
+            get { return Entity != null ? Entity.ParentPprId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentPprId, value))
+                    {
+                        Entity.ParentPprId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParentPprId);
+                }
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity != null ? Entity.PtrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PtrId, value))
+                    {
+                        Entity.PtrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PtrId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
     }
 }

@@ -3105,5 +3105,80 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private bool _isNewJobValue;
+
+        public bool IsNewJob
+        {
+            get { return _isNewJobValue; }
+            set { Set(() => IsNewJob, ref _isNewJobValue, value); }
+        }
+
+        public string JobTypeId
+        {
+            get { return Entity != null ? Entity.JobTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobTypeId, value))
+                    {
+                        Entity.JobTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobTypeId);
+                }
+            }
+        }
+
+        public string JobTypeShortCode
+        {
+            get { return Entity != null ? Entity.JobTypeShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobTypeShortCode, value))
+                    {
+                        Entity.JobTypeShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobTypeShortCode);
+                }
+            }
+        }
+
+        public string PgrId
+        {
+            get { return Entity != null ? Entity.PgrId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PgrId, value))
+                    {
+                        Entity.PgrId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PgrId);
+                }
+            }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModelBase.Vessel.StaffCollectionViewModel _staffListValue;
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.Vessel.StaffCollectionViewModel StaffList
+        {
+            get { return _staffListValue; }
+            set { Set(() => StaffList, ref _staffListValue, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModelBase.Vessel.ThirdPartyCollectionViewModel _thirdPartyListValue;
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.Vessel.ThirdPartyCollectionViewModel ThirdPartyList
+        {
+            get { return _thirdPartyListValue; }
+            set { Set(() => ThirdPartyList, ref _thirdPartyListValue, value); }
+        }
     }
 }

@@ -1513,5 +1513,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _viewWorkOrderCommand = null;
         }
         #endregion
+
+        private string _vesselIdValue;
+
+        public string VesselId
+        {
+            get { return _vesselIdValue; }
+            set { Set(() => VesselId, ref _vesselIdValue, value); }
+        }
+
+        private string _vesselNameValue;
+
+        public string VesselName
+        {
+            get { return _vesselNameValue; }
+            set { Set(() => VesselName, ref _vesselNameValue, value); }
+        }
     }
 }

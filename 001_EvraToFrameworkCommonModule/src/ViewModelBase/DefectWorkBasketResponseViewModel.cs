@@ -1467,5 +1467,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsAlreadyLinked);
             }
         }
+
+        public string ComponentName
+        {
+            get { return Entity != null ? Entity.ComponentName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentName, value))
+                    {
+                        Entity.ComponentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentName);
+                }
+            }
+        }
+
+        private bool _isComponentRelatedDefectValue;
+
+        public bool IsComponentRelatedDefect
+        {
+            get { return _isComponentRelatedDefectValue; }
+            set { Set(() => IsComponentRelatedDefect, ref _isComponentRelatedDefectValue, value); }
+        }
+
+        public string Responsibility
+        {
+            get { return Entity != null ? Entity.Responsibility : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Responsibility, value))
+                    {
+                        Entity.Responsibility = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Responsibility);
+                }
+            }
+        }
     }
 }

@@ -2315,5 +2315,69 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _calendarBasedListValue;
+
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> CalendarBasedList
+        {
+            get { return _calendarBasedListValue; }
+            set { Set(() => CalendarBasedList, ref _calendarBasedListValue, value); }
+        }
+
+        private bool _canUpdateName;
+
+        public bool CanUpdateName
+        {
+            get { return _canUpdateName; }
+            set { Set(() => CanUpdateName, ref _canUpdateName, value); }
+        }
+
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _counterBasedListValue;
+
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> CounterBasedList
+        {
+            get { return _counterBasedListValue; }
+            set { Set(() => CounterBasedList, ref _counterBasedListValue, value); }
+        }
+
+        private bool _isInHistoryModeValue;
+
+        public bool IsInHistoryMode
+        {
+            get { return _isInHistoryModeValue; }
+            set { Set(() => IsInHistoryMode, ref _isInHistoryModeValue, value); }
+        }
+
+        private bool _isIntervalTypeEnabledValue;
+
+        public bool IsIntervalTypeEnabled
+        {
+            get { return _isIntervalTypeEnabledValue; }
+            set { Set(() => IsIntervalTypeEnabled, ref _isIntervalTypeEnabledValue, value); }
+        }
+
+        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> _jobIntervalTypeListValue;
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup> JobIntervalTypeList
+        {
+            get { return _jobIntervalTypeListValue; }
+            set { Set(() => JobIntervalTypeList, ref _jobIntervalTypeListValue, value); }
+        }
+
+        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _jobTypeListValue;
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.DataServices.Shared.Contracts.Common.Lookup> JobTypeList
+        {
+            get { return _jobTypeListValue; }
+            set { Set(() => JobTypeList, ref _jobTypeListValue, value); }
+        }
+
+        private string _requesterComment;
+
+        public string RequesterComment
+        {
+            get { return _requesterComment; }
+            set { Set(() => RequesterComment, ref _requesterComment, value); }
+        }
     }
 }

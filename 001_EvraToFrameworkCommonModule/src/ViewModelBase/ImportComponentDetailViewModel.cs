@@ -1198,5 +1198,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        private string _classCodeMaxLengthErrorMsgValue;
+
+        public string ClassCodeMaxLengthErrorMsg
+        {
+            get { return _classCodeMaxLengthErrorMsgValue; }
+            set { Set(() => ClassCodeMaxLengthErrorMsg, ref _classCodeMaxLengthErrorMsgValue, value); }
+        }
+
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _componentWarrantyYesNoValue;
+
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> ComponentWarrantyYesNo
+        {
+            get { return _componentWarrantyYesNoValue; }
+            set { Set(() => ComponentWarrantyYesNo, ref _componentWarrantyYesNoValue, value); }
+        }
+
+        private bool _isInvalidValue;
+
+        public bool IsInvalid
+        {
+            get { return _isInvalidValue; }
+            set { Set(() => IsInvalid, ref _isInvalidValue, value); }
+        }
     }
 }

@@ -804,5 +804,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        private string _vesselNameValue;
+
+        public string VesselName
+        {
+            get { return _vesselNameValue; }
+            set { Set(() => VesselName, ref _vesselNameValue, value); }
+        }
     }
 }

@@ -755,5 +755,166 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+	    public string ComponentId
+	    {
+	        get { return Entity != null ? Entity.ComponentId : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.ComponentId, value))
+	                {
+	                    Entity.ComponentId = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.ComponentId);
+	            }
+	        }
+	    }
+
+	    public string ComponentName
+	    {
+	        get { return Entity != null ? Entity.ComponentName : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.ComponentName, value))
+	                {
+	                    Entity.ComponentName = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.ComponentName);
+	            }
+	        }
+	    }
+
+	    public string DrawingPosition
+	    {
+	        get { return Entity != null ? Entity.DrawingPosition : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.DrawingPosition, value))
+	                {
+	                    Entity.DrawingPosition = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.DrawingPosition);
+	            }
+	        }
+	    }
+
+	    private bool _isValidateVesselStockValue;
+
+	    public bool IsValidateVesselStock
+	    {
+	        get { return _isValidateVesselStockValue; }
+	        set { Set(() => IsValidateVesselStock, ref _isValidateVesselStockValue, value); }
+	    }
+
+	    public string LocationName
+	    {
+	        get { return Entity != null ? Entity.LocationName : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.LocationName, value))
+	                {
+	                    Entity.LocationName = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.LocationName);
+	            }
+	        }
+	    }
+
+	    public string MakerReferenceNumber
+	    {
+	        get { return Entity != null ? Entity.MakerReferenceNumber : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.MakerReferenceNumber, value))
+	                {
+	                    Entity.MakerReferenceNumber = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.MakerReferenceNumber);
+	            }
+	        }
+	    }
+
+	    public string MeasurementUnit
+	    {
+	        get { return Entity != null ? Entity.MeasurementUnit : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.MeasurementUnit, value))
+	                {
+	                    Entity.MeasurementUnit = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.MeasurementUnit);
+	            }
+	        }
+	    }
+
+	    public string PlateSheetNumber
+	    {
+	        get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.PlateSheetNumber, value))
+	                {
+	                    Entity.PlateSheetNumber = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.PlateSheetNumber);
+	            }
+	        }
+	    }
+
+	    public string VesselInventoryName
+	    {
+	        get { return Entity != null ? Entity.VesselInventoryName : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.VesselInventoryName, value))
+	                {
+	                    Entity.VesselInventoryName = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.VesselInventoryName);
+	            }
+	        }
+	    }
+
+	    public string VivId
+	    {
+	        get { return Entity != null ? Entity.VivId : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.VivId, value))
+	                {
+	                    Entity.VivId = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.VivId);
+	            }
+	        }
+	    }
 	}
 }

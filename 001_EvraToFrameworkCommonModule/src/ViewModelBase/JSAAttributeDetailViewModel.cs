@@ -769,6 +769,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        private string _param1Value;
+
+        public string Param1
+        {
+            get { return _param1Value; }
+            set { Set(() => Param1, ref _param1Value, value); }
+        }
     }
 }
 /* End of the file */

@@ -919,5 +919,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MappedComponentsCount);
             }
         }
+
+        private string _vesselNameValue;
+
+        public string VesselName
+        {
+            get { return _vesselNameValue; }
+            set { Set(() => VesselName, ref _vesselNameValue, value); }
+        }
     }
 }

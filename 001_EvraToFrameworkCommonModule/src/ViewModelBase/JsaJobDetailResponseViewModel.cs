@@ -1037,5 +1037,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _hasInitialRiskFactor; }
             set { Set(() => HasInitialRiskFactor, ref _hasInitialRiskFactor, value); }
         }
+
+        private bool _isEnabled;
+
+        public bool IsEnabled
+        {
+            get { return _isEnabled; }
+            set { Set(() => IsEnabled, ref _isEnabled, value); }
+        }
     }
 }

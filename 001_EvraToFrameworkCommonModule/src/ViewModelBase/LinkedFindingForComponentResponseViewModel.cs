@@ -566,5 +566,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ManageActionColor);
             }
         }
+
+        private bool _isHiddenValue;
+
+        public bool IsHidden
+        {
+            get { return _isHiddenValue; }
+            set { Set(() => IsHidden, ref _isHiddenValue, value); }
+        }
+
+        private string _vesselNameValue;
+
+        public string VesselName
+        {
+            get { return _vesselNameValue; }
+            set { Set(() => VesselName, ref _vesselNameValue, value); }
+        }
     }
 }

@@ -1042,5 +1042,168 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private bool _isAdditionalParameterEnableValue;
+
+        public bool IsAdditionalParameterEnable
+        {
+            get { return _isAdditionalParameterEnableValue; }
+            set { Set(() => IsAdditionalParameterEnable, ref _isAdditionalParameterEnableValue, value); }
+        }
+
+        private bool _isCertificatesSelectedValue;
+
+        public bool IsCertificatesSelected
+        {
+            get { return _isCertificatesSelectedValue; }
+            set { Set(() => IsCertificatesSelected, ref _isCertificatesSelectedValue, value); }
+        }
+
+        private bool _isComponentMappedValue;
+
+        public bool IsComponentMapped
+        {
+            get { return _isComponentMappedValue; }
+            set { Set(() => IsComponentMapped, ref _isComponentMappedValue, value); }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        private string _jobCodeValue;
+
+        public string JobCode
+        {
+            get { return _jobCodeValue; }
+            set { Set(() => JobCode, ref _jobCodeValue, value); }
+        }
+
+        private EvraTo.Contracts.Custom.PlannedMaintenance.JobDescription _jobDescription;
+
+        public EvraTo.Contracts.Custom.PlannedMaintenance.JobDescription JobDescription
+        {
+            get { return _jobDescription; }
+            set { Set(() => JobDescription, ref _jobDescription, value); }
+        }
+
+        private string _jobScheduleId;
+
+        public string JobScheduleId
+        {
+            get { return _jobScheduleId; }
+            set { Set(() => JobScheduleId, ref _jobScheduleId, value); }
+        }
+
+        private string _jobSubTypeNameValue;
+
+        public string JobSubTypeName
+        {
+            get { return _jobSubTypeNameValue; }
+            set { Set(() => JobSubTypeName, ref _jobSubTypeNameValue, value); }
+        }
+
+        private string _jobTypeNameValue;
+
+        public string JobTypeName
+        {
+            get { return _jobTypeNameValue; }
+            set { Set(() => JobTypeName, ref _jobTypeNameValue, value); }
+        }
+
+        private string _pJBOriginSource;
+
+        public string PJBOriginSource
+        {
+            get { return _pJBOriginSource; }
+            set { Set(() => PJBOriginSource, ref _pJBOriginSource, value); }
+        }
+
+        private string _pgrId;
+
+        public string PgrId
+        {
+            get { return _pgrId; }
+            set { Set(() => PgrId, ref _pgrId, value); }
+        }
+
+        public string PjcId
+        {
+            get { return Entity != null ? Entity.PjcId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PjcId, value))
+                    {
+                        Entity.PjcId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PjcId);
+                }
+            }
+        }
+
+        private string _pjdId;
+
+        public string PjdId
+        {
+            get { return _pjdId; }
+            set { Set(() => PjdId, ref _pjdId, value); }
+        }
+
+        public string RequestStatus
+        {
+            get { return Entity != null ? Entity.RequestStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RequestStatus, value))
+                    {
+                        Entity.RequestStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RequestStatus);
+                }
+            }
+        }
+
+        private string _saveMessageValue;
+
+        public string SaveMessage
+        {
+            get { return _saveMessageValue; }
+            set { Set(() => SaveMessage, ref _saveMessageValue, value); }
+        }
+
+        private string _scheduleBasedOnId;
+
+        public string ScheduleBasedOnId
+        {
+            get { return _scheduleBasedOnId; }
+            set { Set(() => ScheduleBasedOnId, ref _scheduleBasedOnId, value); }
+        }
+
+        private bool _updateScheduleTask;
+
+        public bool UpdateScheduleTask
+        {
+            get { return _updateScheduleTask; }
+            set { Set(() => UpdateScheduleTask, ref _updateScheduleTask, value); }
+        }
     }
 }

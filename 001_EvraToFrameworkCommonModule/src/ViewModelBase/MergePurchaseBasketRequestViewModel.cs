@@ -59,5 +59,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private System.Collections.Generic.List<string> _selectedComponentIds;
+
+        public System.Collections.Generic.List<string> SelectedComponentIds
+        {
+            get { return _selectedComponentIds; }
+            set { Set(() => SelectedComponentIds, ref _selectedComponentIds, value); }
+        }
     }
 }

@@ -1330,5 +1330,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsBelvitoCatalogItemMapped);
             }
         }
+
+        private bool _isComponentSelectable;
+
+        public bool IsComponentSelectable
+        {
+            get { return _isComponentSelectable; }
+            set { Set(() => IsComponentSelectable, ref _isComponentSelectable, value); }
+        }
+
+        private EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? _statusValue;
+
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? Status
+        {
+            get { return _statusValue; }
+            set { Set(() => Status, ref _statusValue, value); }
+        }
     }
 }

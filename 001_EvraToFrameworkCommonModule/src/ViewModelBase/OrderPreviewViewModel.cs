@@ -1274,5 +1274,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new OrderPreview(), context, true, isStartMarkingDirty, true)
         {
         }
+
+        private bool _isMarketPlaceOrderValue;
+
+        public bool IsMarketPlaceOrder
+        {
+            get { return _isMarketPlaceOrderValue; }
+            set { Set(() => IsMarketPlaceOrder, ref _isMarketPlaceOrderValue, value); }
+        }
     }
 }

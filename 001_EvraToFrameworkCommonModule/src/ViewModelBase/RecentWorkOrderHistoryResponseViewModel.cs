@@ -767,5 +767,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Interval);
             }
         }
+
+        private string _selectedIntervalTypeIdValue;
+
+        public string SelectedIntervalTypeId
+        {
+            get { return _selectedIntervalTypeIdValue; }
+            set { Set(() => SelectedIntervalTypeId, ref _selectedIntervalTypeIdValue, value); }
+        }
+
+        private string _vesselIdValue;
+
+        public string VesselId
+        {
+            get { return _vesselIdValue; }
+            set { Set(() => VesselId, ref _vesselIdValue, value); }
+        }
     }
 }

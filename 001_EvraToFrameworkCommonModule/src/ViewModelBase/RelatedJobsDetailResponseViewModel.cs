@@ -949,5 +949,70 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private bool _isJobCompletedNoValue;
+
+        public bool IsJobCompletedNo
+        {
+            get { return _isJobCompletedNoValue; }
+            set { Set(() => IsJobCompletedNo, ref _isJobCompletedNoValue, value); }
+        }
+
+        private bool _isJobCompletedYesValue;
+
+        public bool IsJobCompletedYes
+        {
+            get { return _isJobCompletedYesValue; }
+            set { Set(() => IsJobCompletedYes, ref _isJobCompletedYesValue, value); }
+        }
+
+        private bool _isValidateChangeInTimelineValue;
+
+        public bool IsValidateChangeInTimeline
+        {
+            get { return _isValidateChangeInTimelineValue; }
+            set { Set(() => IsValidateChangeInTimeline, ref _isValidateChangeInTimelineValue, value); }
+        }
+
+        public string JobName
+        {
+            get { return Entity != null ? Entity.JobName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.JobName, value))
+                    {
+                        Entity.JobName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.JobName);
+                }
+            }
+        }
+
+        private string _ppwId;
+
+        public string PpwId
+        {
+            get { return _ppwId; }
+            set { Set(() => PpwId, ref _ppwId, value); }
+        }
+
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _reasonsListValue;
+
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> ReasonsList
+        {
+            get { return _reasonsListValue; }
+            set { Set(() => ReasonsList, ref _reasonsListValue, value); }
+        }
+
+        private bool _reportFormCompletedValue;
+
+        public bool ReportFormCompleted
+        {
+            get { return _reportFormCompletedValue; }
+            set { Set(() => ReportFormCompleted, ref _reportFormCompletedValue, value); }
+        }
     }
 }

@@ -361,5 +361,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsNextDueDateValid);
             }
         }
+
+        private int _maximumExtensionPercentage;
+
+        public int MaximumExtensionPercentage
+        {
+            get { return _maximumExtensionPercentage; }
+            set { Set(() => MaximumExtensionPercentage, ref _maximumExtensionPercentage, value); }
+        }
+
+        private string _vesselId;
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
+        }
     }
 }

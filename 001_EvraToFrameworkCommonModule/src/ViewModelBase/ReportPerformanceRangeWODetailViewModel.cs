@@ -199,5 +199,78 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 ExtendedDaysNote = string.Format("Reschedule dates are calculated based on {0}% of the upper range hours.", MaxCounterExtentionPercentage);
             }
         }
+
+        private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachments;
+
+        public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachments; }
+            set { Set(() => Attachments, ref _attachments, value); }
+        }
+
+        private bool _getCriticalRA;
+
+        public bool GetCriticalRA
+        {
+            get { return _getCriticalRA; }
+            set { Set(() => GetCriticalRA, ref _getCriticalRA, value); }
+        }
+
+        private int _interval;
+
+        public int Interval
+        {
+            get { return _interval; }
+            set { Set(() => Interval, ref _interval, value); }
+        }
+
+        private int? _maxCounterExtentionPercentage;
+
+        public int? MaxCounterExtentionPercentage
+        {
+            get { return _maxCounterExtentionPercentage; }
+            set { Set(() => MaxCounterExtentionPercentage, ref _maxCounterExtentionPercentage, value); }
+        }
+
+        private int _maximumExtensionMonths;
+
+        public int MaximumExtensionMonths
+        {
+            get { return _maximumExtensionMonths; }
+            set { Set(() => MaximumExtensionMonths, ref _maximumExtensionMonths, value); }
+        }
+
+        public string PwoId
+        {
+            get { return Entity != null ? Entity.PwoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwoId);
+                }
+            }
+        }
+
+        private EvraTo.Framework.Common.Model.KPI _riskColor;
+
+        public EvraTo.Framework.Common.Model.KPI RiskColor
+        {
+            get { return _riskColor; }
+            set { Set(() => RiskColor, ref _riskColor, value); }
+        }
+
+        private string _riskDesription;
+
+        public string RiskDesription
+        {
+            get { return _riskDesription; }
+            set { Set(() => RiskDesription, ref _riskDesription, value); }
+        }
     }
 }

@@ -4303,5 +4303,317 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ReportWorkOrderViewModel()
         {
         }
+
+        private bool _hasEpermitMenuAccessValue;
+
+        public bool HasEpermitMenuAccess
+        {
+            get { return _hasEpermitMenuAccessValue; }
+            set { Set(() => HasEpermitMenuAccess, ref _hasEpermitMenuAccessValue, value); }
+        }
+
+        private bool _hasLastHistoricalReadingValue;
+
+        public bool HasLastHistoricalReading
+        {
+            get { return _hasLastHistoricalReadingValue; }
+            set { Set(() => HasLastHistoricalReading, ref _hasLastHistoricalReadingValue, value); }
+        }
+
+        private bool _hasSecondLastHistoricalReadingValue;
+
+        public bool HasSecondLastHistoricalReading
+        {
+            get { return _hasSecondLastHistoricalReadingValue; }
+            set { Set(() => HasSecondLastHistoricalReading, ref _hasSecondLastHistoricalReadingValue, value); }
+        }
+
+        private bool _isCbmTaskValue;
+
+        public bool IsCbmTask
+        {
+            get { return _isCbmTaskValue; }
+            set { Set(() => IsCbmTask, ref _isCbmTaskValue, value); }
+        }
+
+        private bool _isFromBreakInPassageValue;
+
+        public bool IsFromBreakInPassage
+        {
+            get { return _isFromBreakInPassageValue; }
+            set { Set(() => IsFromBreakInPassage, ref _isFromBreakInPassageValue, value); }
+        }
+
+        private bool _isInEditModeValue;
+
+        public bool IsInEditMode
+        {
+            get { return _isInEditModeValue; }
+            set { Set(() => IsInEditMode, ref _isInEditModeValue, value); }
+        }
+
+        private bool _isOtherSafetyPrecautionEnabledValue;
+
+        public bool IsOtherSafetyPrecautionEnabled
+        {
+            get { return _isOtherSafetyPrecautionEnabledValue; }
+            set { Set(() => IsOtherSafetyPrecautionEnabled, ref _isOtherSafetyPrecautionEnabledValue, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters _jobTaskNameValue;
+
+        public EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ConditionBasedMonitoringParameters JobTaskName
+        {
+            get { return _jobTaskNameValue; }
+            set { Set(() => JobTaskName, ref _jobTaskNameValue, value); }
+        }
+
+        private DateTime? _lastHistoricalReadingDateValue;
+
+        public DateTime? LastHistoricalReadingDate
+        {
+            get { return _lastHistoricalReadingDateValue; }
+            set { Set(() => LastHistoricalReadingDate, ref _lastHistoricalReadingDateValue, value); }
+        }
+
+        private string _latestReportEFormIdValue;
+
+        public string LatestReportEFormId
+        {
+            get { return _latestReportEFormIdValue; }
+            set { Set(() => LatestReportEFormId, ref _latestReportEFormIdValue, value); }
+        }
+
+        private int _linkedHazoccCountValue;
+
+        public int LinkedHazoccCount
+        {
+            get { return _linkedHazoccCountValue; }
+            set { Set(() => LinkedHazoccCount, ref _linkedHazoccCountValue, value); }
+        }
+
+        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.LinkedWorkPlanningEPermitResponseViewModel> _linkedPermitsValue;
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.LinkedWorkPlanningEPermitResponseViewModel> LinkedPermits
+        {
+            get { return _linkedPermitsValue; }
+            set { Set(() => LinkedPermits, ref _linkedPermitsValue, value); }
+        }
+
+        private int _mappedHseCountValue;
+
+        public int MappedHseCount
+        {
+            get { return _mappedHseCountValue; }
+            set { Set(() => MappedHseCount, ref _mappedHseCountValue, value); }
+        }
+
+        private int _mappedJsaCountValue;
+
+        public int MappedJsaCount
+        {
+            get { return _mappedJsaCountValue; }
+            set { Set(() => MappedJsaCount, ref _mappedJsaCountValue, value); }
+        }
+
+        private DateTime? _mostRecentDateValue;
+
+        public DateTime? MostRecentDate
+        {
+            get { return _mostRecentDateValue; }
+            set { Set(() => MostRecentDate, ref _mostRecentDateValue, value); }
+        }
+
+        private int? _mostRecentEventReadingValue;
+
+        public int? MostRecentEventReading
+        {
+            get { return _mostRecentEventReadingValue; }
+            set { Set(() => MostRecentEventReading, ref _mostRecentEventReadingValue, value); }
+        }
+
+        private DateTime? _mostRecentEventReadingDateValue;
+
+        public DateTime? MostRecentEventReadingDate
+        {
+            get { return _mostRecentEventReadingDateValue; }
+            set { Set(() => MostRecentEventReadingDate, ref _mostRecentEventReadingDateValue, value); }
+        }
+
+        private int? _mostRecentRevolutionReadingValue;
+
+        public int? MostRecentRevolutionReading
+        {
+            get { return _mostRecentRevolutionReadingValue; }
+            set { Set(() => MostRecentRevolutionReading, ref _mostRecentRevolutionReadingValue, value); }
+        }
+
+        private DateTime? _mostRecentRevolutionReadingDateValue;
+
+        public DateTime? MostRecentRevolutionReadingDate
+        {
+            get { return _mostRecentRevolutionReadingDateValue; }
+            set { Set(() => MostRecentRevolutionReadingDate, ref _mostRecentRevolutionReadingDateValue, value); }
+        }
+
+        private DateTime? _noonEndDateValue;
+
+        public DateTime? NoonEndDate
+        {
+            get { return _noonEndDateValue; }
+            set { Set(() => NoonEndDate, ref _noonEndDateValue, value); }
+        }
+
+        private DateTime? _noonStartDateValue;
+
+        public DateTime? NoonStartDate
+        {
+            get { return _noonStartDateValue; }
+            set { Set(() => NoonStartDate, ref _noonStartDateValue, value); }
+        }
+
+        private string _otherSafetyPrecautionValue;
+
+        public string OtherSafetyPrecaution
+        {
+            get { return _otherSafetyPrecautionValue; }
+            set { Set(() => OtherSafetyPrecaution, ref _otherSafetyPrecautionValue, value); }
+        }
+
+        private string _otherSymptomsValue;
+
+        public string OtherSymptoms
+        {
+            get { return _otherSymptomsValue; }
+            set { Set(() => OtherSymptoms, ref _otherSymptomsValue, value); }
+        }
+
+        private bool _pmsWorkOrdersCanUseRiskAssessmentValue;
+
+        public bool PmsWorkOrdersCanUseRiskAssessment
+        {
+            get { return _pmsWorkOrdersCanUseRiskAssessmentValue; }
+            set { Set(() => PmsWorkOrdersCanUseRiskAssessment, ref _pmsWorkOrdersCanUseRiskAssessmentValue, value); }
+        }
+
+        private int? _previousEventReadingValue;
+
+        public int? PreviousEventReading
+        {
+            get { return _previousEventReadingValue; }
+            set { Set(() => PreviousEventReading, ref _previousEventReadingValue, value); }
+        }
+
+        private DateTime? _previousEventReadingDateValue;
+
+        public DateTime? PreviousEventReadingDate
+        {
+            get { return _previousEventReadingDateValue; }
+            set { Set(() => PreviousEventReadingDate, ref _previousEventReadingDateValue, value); }
+        }
+
+        private int? _previousRevolutionReadingValue;
+
+        public int? PreviousRevolutionReading
+        {
+            get { return _previousRevolutionReadingValue; }
+            set { Set(() => PreviousRevolutionReading, ref _previousRevolutionReadingValue, value); }
+        }
+
+        private DateTime? _previousRevolutionReadingDateValue;
+
+        public DateTime? PreviousRevolutionReadingDate
+        {
+            get { return _previousRevolutionReadingDateValue; }
+            set { Set(() => PreviousRevolutionReadingDate, ref _previousRevolutionReadingDateValue, value); }
+        }
+
+        private EvraTo.Contracts.Custom.Forms.FormAssignmentResponse _reportFormAssignmentValue;
+
+        public EvraTo.Contracts.Custom.Forms.FormAssignmentResponse ReportFormAssignment
+        {
+            get { return _reportFormAssignmentValue; }
+            set { Set(() => ReportFormAssignment, ref _reportFormAssignmentValue, value); }
+        }
+
+        private string _reportedConditionValue;
+
+        public string ReportedCondition
+        {
+            get { return _reportedConditionValue; }
+            set { Set(() => ReportedCondition, ref _reportedConditionValue, value); }
+        }
+
+        private string _reportedConditionColor;
+
+        public string ReportedConditionColor
+        {
+            get { return _reportedConditionColor; }
+            set { Set(() => ReportedConditionColor, ref _reportedConditionColor, value); }
+        }
+
+        private DateTime? _secondLastHistoricalReadingDateValue;
+
+        public DateTime? SecondLastHistoricalReadingDate
+        {
+            get { return _secondLastHistoricalReadingDateValue; }
+            set { Set(() => SecondLastHistoricalReadingDate, ref _secondLastHistoricalReadingDateValue, value); }
+        }
+
+        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrecautionWrapper> _selectedSafetyPrecautionsValue;
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.SafetyPrecautionWrapper> SelectedSafetyPrecautions
+        {
+            get { return _selectedSafetyPrecautionsValue; }
+            set { Set(() => SelectedSafetyPrecautions, ref _selectedSafetyPrecautionsValue, value); }
+        }
+
+        private bool _showOldHseDetailsValue;
+
+        public bool ShowOldHseDetails
+        {
+            get { return _showOldHseDetailsValue; }
+            set { Set(() => ShowOldHseDetails, ref _showOldHseDetailsValue, value); }
+        }
+
+        private bool _showOtherSymptomValue;
+
+        public bool ShowOtherSymptom
+        {
+            get { return _showOtherSymptomValue; }
+            set { Set(() => ShowOtherSymptom, ref _showOtherSymptomValue, value); }
+        }
+
+        private bool _showRiskAssessmentValue;
+
+        public bool ShowRiskAssessment
+        {
+            get { return _showRiskAssessmentValue; }
+            set { Set(() => ShowRiskAssessment, ref _showRiskAssessmentValue, value); }
+        }
+
+        private string _symptomsObservedValue;
+
+        public string SymptomsObserved
+        {
+            get { return _symptomsObservedValue; }
+            set { Set(() => SymptomsObserved, ref _symptomsObservedValue, value); }
+        }
+
+        private float? _totalManHoursValue;
+
+        public float? TotalManHours
+        {
+            get { return _totalManHoursValue; }
+            set { Set(() => TotalManHours, ref _totalManHoursValue, value); }
+        }
+
+        private string _workPlanningStatusIdValue;
+
+        public string WorkPlanningStatusId
+        {
+            get { return _workPlanningStatusIdValue; }
+            set { Set(() => WorkPlanningStatusId, ref _workPlanningStatusIdValue, value); }
+        }
     }
 }

@@ -1201,5 +1201,54 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachmentsValue;
+
+        public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachmentsValue; }
+            set { Set(() => Attachments, ref _attachmentsValue, value); }
+        }
+
+        private EvraTo.Framework.Common.Model.KPI _maxRiskColorValue;
+
+        public EvraTo.Framework.Common.Model.KPI MaxRiskColor
+        {
+            get { return _maxRiskColorValue; }
+            set { Set(() => MaxRiskColor, ref _maxRiskColorValue, value); }
+        }
+
+        private string _maxRiskDescriptionValue;
+
+        public string MaxRiskDescription
+        {
+            get { return _maxRiskDescriptionValue; }
+            set { Set(() => MaxRiskDescription, ref _maxRiskDescriptionValue, value); }
+        }
+
+        private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _reasonsListValue;
+
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> ReasonsList
+        {
+            get { return _reasonsListValue; }
+            set { Set(() => ReasonsList, ref _reasonsListValue, value); }
+        }
+
+        public string RescheduleStatus
+        {
+            get { return Entity != null ? Entity.RescheduleStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleStatus, value))
+                    {
+                        Entity.RescheduleStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleStatus);
+                }
+            }
+        }
     }
 }

@@ -1366,5 +1366,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RescheduleMappedWODetailViewModel()
         {
         }
+
+        private int _maximumExtensionPercentageValue;
+
+        public int MaximumExtensionPercentage
+        {
+            get { return _maximumExtensionPercentageValue; }
+            set { Set(() => MaximumExtensionPercentage, ref _maximumExtensionPercentageValue, value); }
+        }
+
+        private string _vesselIdValue;
+
+        public string VesselId
+        {
+            get { return _vesselIdValue; }
+            set { Set(() => VesselId, ref _vesselIdValue, value); }
+        }
     }
 }

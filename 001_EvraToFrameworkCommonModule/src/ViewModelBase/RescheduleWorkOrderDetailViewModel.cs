@@ -2724,5 +2724,187 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LinkedDrydockDetail);
             }
         }
+
+        public string ApprovedBy
+        {
+            get { return Entity != null ? Entity.ApprovedBy : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ApprovedBy, value))
+                    {
+                        Entity.ApprovedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ApprovedBy);
+                }
+            }
+        }
+
+        private string _approverRoleDescription;
+
+        public string ApproverRoleDescription
+        {
+            get { return _approverRoleDescription; }
+            set { Set(() => ApproverRoleDescription, ref _approverRoleDescription, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachmentsValue;
+
+        public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
+        {
+            get { return _attachmentsValue; }
+            set { Set(() => Attachments, ref _attachmentsValue, value); }
+        }
+
+        private bool _getCriticalRAValue;
+
+        public bool GetCriticalRA
+        {
+            get { return _getCriticalRAValue; }
+            set { Set(() => GetCriticalRA, ref _getCriticalRAValue, value); }
+        }
+
+        private int _intervalValue;
+
+        public int Interval
+        {
+            get { return _intervalValue; }
+            set { Set(() => Interval, ref _intervalValue, value); }
+        }
+
+        private bool _isCritical;
+
+        public bool IsCritical
+        {
+            get { return _isCritical; }
+            set { Set(() => IsCritical, ref _isCritical, value); }
+        }
+
+        private int _maxCounterExtentionPercentage;
+
+        public int MaxCounterExtentionPercentage
+        {
+            get { return _maxCounterExtentionPercentage; }
+            set { Set(() => MaxCounterExtentionPercentage, ref _maxCounterExtentionPercentage, value); }
+        }
+
+        private int _maximumExtensionMonths;
+
+        public int MaximumExtensionMonths
+        {
+            get { return _maximumExtensionMonths; }
+            set { Set(() => MaximumExtensionMonths, ref _maximumExtensionMonths, value); }
+        }
+
+        public string PstId
+        {
+            get { return Entity != null ? Entity.PstId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PstId, value))
+                    {
+                        Entity.PstId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PstId);
+                }
+            }
+        }
+
+        public string PwoId
+        {
+            get { return Entity != null ? Entity.PwoId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PwoId, value))
+                    {
+                        Entity.PwoId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PwoId);
+                }
+            }
+        }
+
+        public string RequestedBy
+        {
+            get { return Entity != null ? Entity.RequestedBy : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RequestedBy, value))
+                    {
+                        Entity.RequestedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RequestedBy);
+                }
+            }
+        }
+
+        private string _requesterRoleDescription;
+
+        public string RequesterRoleDescription
+        {
+            get { return _requesterRoleDescription; }
+            set { Set(() => RequesterRoleDescription, ref _requesterRoleDescription, value); }
+        }
+
+        public string RescheduleStatusShortCode
+        {
+            get { return Entity != null ? Entity.RescheduleStatusShortCode : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RescheduleStatusShortCode, value))
+                    {
+                        Entity.RescheduleStatusShortCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RescheduleStatusShortCode);
+                }
+            }
+        }
+
+        private EvraTo.Framework.Common.Model.KPI _riskColorValue;
+
+        public EvraTo.Framework.Common.Model.KPI RiskColor
+        {
+            get { return _riskColorValue; }
+            set { Set(() => RiskColor, ref _riskColorValue, value); }
+        }
+
+        private string _riskDesription;
+
+        public string RiskDesription
+        {
+            get { return _riskDesription; }
+            set { Set(() => RiskDesription, ref _riskDesription, value); }
+        }
+
+        public string WorkOrderReasonDescription
+        {
+            get { return Entity != null ? Entity.WorkOrderReasonDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WorkOrderReasonDescription, value))
+                    {
+                        Entity.WorkOrderReasonDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.WorkOrderReasonDescription);
+                }
+            }
+        }
     }
 }

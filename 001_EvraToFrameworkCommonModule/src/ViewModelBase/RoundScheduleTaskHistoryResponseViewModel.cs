@@ -463,5 +463,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private string _pwoId;
+
+        public string PwoId
+        {
+            get { return _pwoId; }
+            set { Set(() => PwoId, ref _pwoId, value); }
+        }
     }
 }

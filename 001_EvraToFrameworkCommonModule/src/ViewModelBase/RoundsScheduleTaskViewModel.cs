@@ -886,5 +886,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanCopyParametersAndRemarkAndFindings);
             }
         }
+
+        private bool _hasDataInAboveRowValue;
+
+        public bool HasDataInAboveRow
+        {
+            get { return _hasDataInAboveRowValue; }
+            set { Set(() => HasDataInAboveRow, ref _hasDataInAboveRowValue, value); }
+        }
+
+        private bool _isJobReportedValue;
+
+        public bool IsJobReported
+        {
+            get { return _isJobReportedValue; }
+            set { Set(() => IsJobReported, ref _isJobReportedValue, value); }
+        }
     }
 }

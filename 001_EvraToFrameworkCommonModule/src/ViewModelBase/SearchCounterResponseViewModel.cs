@@ -727,5 +727,79 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
 			}
 		}
+
+	    public string ComponentName
+	    {
+	        get { return Entity != null ? Entity.ComponentName : default(string); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.ComponentName, value))
+	                {
+	                    Entity.ComponentName = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.ComponentName);
+	            }
+	        }
+	    }
+
+	    private string _componentPosition;
+
+	    public string ComponentPosition
+	    {
+	        get { return _componentPosition; }
+	        set { Set(() => ComponentPosition, ref _componentPosition, value); }
+	    }
+
+	    public int ForecastedRunTime
+	    {
+	        get { return Entity != null ? Entity.ForecastedRunTime : default(int); }
+	        set
+	        {
+	            if (Entity != null)
+	            {
+	                if (!object.Equals(Entity.ForecastedRunTime, value))
+	                {
+	                    Entity.ForecastedRunTime = value;
+	                    AddConditionalIsDirty();
+	                }
+	                RaisePropertyChanged(() => this.ForecastedRunTime);
+	            }
+	        }
+	    }
+
+	    private bool _isCounterReadingUpdatedValue;
+
+	    public bool IsCounterReadingUpdated
+	    {
+	        get { return _isCounterReadingUpdatedValue; }
+	        set { Set(() => IsCounterReadingUpdated, ref _isCounterReadingUpdatedValue, value); }
+	    }
+
+	    private bool _isEnableValue;
+
+	    public bool IsEnable
+	    {
+	        get { return _isEnableValue; }
+	        set { Set(() => IsEnable, ref _isEnableValue, value); }
+	    }
+
+	    private bool _isReadOnly;
+
+	    public bool IsReadOnly
+	    {
+	        get { return _isReadOnly; }
+	        set { Set(() => IsReadOnly, ref _isReadOnly, value); }
+	    }
+
+	    private int _startRunTime;
+
+	    public int StartRunTime
+	    {
+	        get { return _startRunTime; }
+	        set { Set(() => StartRunTime, ref _startRunTime, value); }
+	    }
 	}
 }

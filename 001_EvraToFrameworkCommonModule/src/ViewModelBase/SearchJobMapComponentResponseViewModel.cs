@@ -610,5 +610,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new SearchJobMapComponentResponse(), context, true, isStartMarkingDirty, true)
         {
         }
+
+        private bool _isComponentSelectable;
+
+        public bool IsComponentSelectable
+        {
+            get { return _isComponentSelectable; }
+            set { Set(() => IsComponentSelectable, ref _isComponentSelectable, value); }
+        }
+
+        private bool _isDeletedValue;
+
+        public bool IsDeleted
+        {
+            get { return _isDeletedValue; }
+            set { Set(() => IsDeleted, ref _isDeletedValue, value); }
+        }
+
+        private bool _isServiceComponentValue;
+
+        public bool IsServiceComponent
+        {
+            get { return _isServiceComponentValue; }
+            set { Set(() => IsServiceComponent, ref _isServiceComponentValue, value); }
+        }
+
+        private string _orderIdValue;
+
+        public string OrderId
+        {
+            get { return _orderIdValue; }
+            set { Set(() => OrderId, ref _orderIdValue, value); }
+        }
+
+        private string _serviceNameValue;
+
+        public string ServiceName
+        {
+            get { return _serviceNameValue; }
+            set { Set(() => ServiceName, ref _serviceNameValue, value); }
+        }
     }
 }

@@ -1298,5 +1298,63 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private bool _isShared;
+
+        public bool IsShared
+        {
+            get { return _isShared; }
+            set { Set(() => IsShared, ref _isShared, value); }
+        }
+
+        public string MlaIdPartType
+        {
+            get { return Entity != null ? Entity.MlaIdPartType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MlaIdPartType, value))
+                    {
+                        Entity.MlaIdPartType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MlaIdPartType);
+                }
+            }
+        }
+
+        private string _operationImpactDesc;
+
+        public string OperationImpactDesc
+        {
+            get { return _operationImpactDesc; }
+            set { Set(() => OperationImpactDesc, ref _operationImpactDesc, value); }
+        }
+
+        private string _operationImpactName;
+
+        public string OperationImpactName
+        {
+            get { return _operationImpactName; }
+            set { Set(() => OperationImpactName, ref _operationImpactName, value); }
+        }
+
+        public string PartType
+        {
+            get { return Entity != null ? Entity.PartType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PartType, value))
+                    {
+                        Entity.PartType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PartType);
+                }
+            }
+        }
     }
 }

@@ -842,6 +842,165 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private string _catalogueItemId;
+
+        public string CatalogueItemId
+        {
+            get { return _catalogueItemId; }
+            set { Set(() => CatalogueItemId, ref _catalogueItemId, value); }
+        }
+
+        public string ComponentName
+        {
+            get { return Entity != null ? Entity.ComponentName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ComponentName, value))
+                    {
+                        Entity.ComponentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ComponentName);
+                }
+            }
+        }
+
+        private bool _isAddToPurchaseBasketValue;
+
+        public bool IsAddToPurchaseBasket
+        {
+            get { return _isAddToPurchaseBasketValue; }
+            set { Set(() => IsAddToPurchaseBasket, ref _isAddToPurchaseBasketValue, value); }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        private bool _isDisableSelectValue;
+
+        public bool IsDisableSelect
+        {
+            get { return _isDisableSelectValue; }
+            set { Set(() => IsDisableSelect, ref _isDisableSelectValue, value); }
+        }
+
+        private bool _isEnabledValue;
+
+        public bool IsEnabled
+        {
+            get { return _isEnabledValue; }
+            set { Set(() => IsEnabled, ref _isEnabledValue, value); }
+        }
+
+        private bool _isFirstTimeAdded;
+
+        public bool IsFirstTimeAdded
+        {
+            get { return _isFirstTimeAdded; }
+            set { Set(() => IsFirstTimeAdded, ref _isFirstTimeAdded, value); }
+        }
+
+        public string OperationalImpactDesc
+        {
+            get { return Entity != null ? Entity.OperationalImpactDesc : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OperationalImpactDesc, value))
+                    {
+                        Entity.OperationalImpactDesc = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OperationalImpactDesc);
+                }
+            }
+        }
+
+        public string OperationalImpactName
+        {
+            get { return Entity != null ? Entity.OperationalImpactName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OperationalImpactName, value))
+                    {
+                        Entity.OperationalImpactName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OperationalImpactName);
+                }
+            }
+        }
+
+        public string ParId
+        {
+            get { return Entity != null ? Entity.ParId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParId, value))
+                    {
+                        Entity.ParId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParId);
+                }
+            }
+        }
+
+        public int PendingSparesCount
+        {
+            get { return Entity != null ? Entity.PendingSparesCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PendingSparesCount, value))
+                    {
+                        Entity.PendingSparesCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PendingSparesCount);
+                }
+            }
+        }
+
+        public string PlateSheetNumber
+        {
+            get { return Entity != null ? Entity.PlateSheetNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PlateSheetNumber, value))
+                    {
+                        Entity.PlateSheetNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PlateSheetNumber);
+                }
+            }
+        }
     }
     #endregion
 }

@@ -1423,5 +1423,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        private bool _isAddToPurchaseBasketValue;
+
+        public bool IsAddToPurchaseBasket
+        {
+            get { return _isAddToPurchaseBasketValue; }
+            set { Set(() => IsAddToPurchaseBasket, ref _isAddToPurchaseBasketValue, value); }
+        }
     }
 }

@@ -1168,5 +1168,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsEnabled);
             }
         }
+
+        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel> _conditionListValue;
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel> ConditionList
+        {
+            get { return _conditionListValue; }
+            set { Set(() => ConditionList, ref _conditionListValue, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel _selectedConditionValue;
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel SelectedCondition
+        {
+            get { return _selectedConditionValue; }
+            set { Set(() => SelectedCondition, ref _selectedConditionValue, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel _selectedStatusValue;
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceAttributeLookupViewModel SelectedStatus
+        {
+            get { return _selectedStatusValue; }
+            set { Set(() => SelectedStatus, ref _selectedStatusValue, value); }
+        }
     }
 }

@@ -1558,5 +1558,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+	    private bool _isBaseTotalNotMatchedValue;
+
+	    public bool IsBaseTotalNotMatched
+	    {
+	        get { return _isBaseTotalNotMatchedValue; }
+	        set { Set(() => IsBaseTotalNotMatched, ref _isBaseTotalNotMatchedValue, value); }
+	    }
+
+	    private bool _isItemsNotQuotedValue;
+
+	    public bool IsItemsNotQuoted
+	    {
+	        get { return _isItemsNotQuotedValue; }
+	        set { Set(() => IsItemsNotQuoted, ref _isItemsNotQuotedValue, value); }
+	    }
 	}
 }

@@ -704,6 +704,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsSupplierQtyMismatch);
             }
         }
+
+        private bool _hasQuotedValue;
+
+        public bool HasQuoted
+        {
+            get { return _hasQuotedValue; }
+            set { Set(() => HasQuoted, ref _hasQuotedValue, value); }
+        }
+
+        private bool _isLowestPriceValue;
+
+        public bool IsLowestPrice
+        {
+            get { return _isLowestPriceValue; }
+            set { Set(() => IsLowestPrice, ref _isLowestPriceValue, value); }
+        }
     }
     #endregion SupplierOrderLineQuoteDetailViewModel
 }

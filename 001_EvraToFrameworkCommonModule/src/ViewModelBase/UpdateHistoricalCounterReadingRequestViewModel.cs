@@ -145,5 +145,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // intact.
             base.Cleanup();
         }
+
+        private EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel> _historicalReadingsToUpdateValue;
+
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel> HistoricalReadingsToUpdate
+        {
+            get { return _historicalReadingsToUpdateValue; }
+            set { Set(() => HistoricalReadingsToUpdate, ref _historicalReadingsToUpdateValue, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel _selectedCounterHistoryReadingValue;
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.UpdateHistoricalCounterReadingResponseViewModel SelectedCounterHistoryReading
+        {
+            get { return _selectedCounterHistoryReadingValue; }
+            set { Set(() => SelectedCounterHistoryReading, ref _selectedCounterHistoryReadingValue, value); }
+        }
+
+        private DateTime? _selectedHistoryDateValue;
+
+        public DateTime? SelectedHistoryDate
+        {
+            get { return _selectedHistoryDateValue; }
+            set { Set(() => SelectedHistoryDate, ref _selectedHistoryDateValue, value); }
+        }
     }
 }

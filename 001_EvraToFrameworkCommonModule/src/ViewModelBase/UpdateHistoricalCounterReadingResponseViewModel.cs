@@ -452,5 +452,85 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => LastReadingDate);
             }
         }
+
+        private bool _isMeterBrokenValue;
+
+        public bool IsMeterBroken
+        {
+            get { return _isMeterBrokenValue; }
+            set { Set(() => IsMeterBroken, ref _isMeterBrokenValue, value); }
+        }
+
+        private bool _isMeterCalibratedValue;
+
+        public bool IsMeterCalibrated
+        {
+            get { return _isMeterCalibratedValue; }
+            set { Set(() => IsMeterCalibrated, ref _isMeterCalibratedValue, value); }
+        }
+
+        private string _meterConditionValue;
+
+        public string MeterCondition
+        {
+            get { return _meterConditionValue; }
+            set { Set(() => MeterCondition, ref _meterConditionValue, value); }
+        }
+
+        private string _meterConditionColorValue;
+
+        public string MeterConditionColor
+        {
+            get { return _meterConditionColorValue; }
+            set { Set(() => MeterConditionColor, ref _meterConditionColorValue, value); }
+        }
+
+        private string _meterConditionIdValue;
+
+        public string MeterConditionId
+        {
+            get { return _meterConditionIdValue; }
+            set { Set(() => MeterConditionId, ref _meterConditionIdValue, value); }
+        }
+
+        private int? _newCumulativeReadingValue;
+
+        public int? NewCumulativeReading
+        {
+            get { return _newCumulativeReadingValue; }
+            set { Set(() => NewCumulativeReading, ref _newCumulativeReadingValue, value); }
+        }
+
+        private int? _newCurrentReadingValue;
+
+        public int? NewCurrentReading
+        {
+            get { return _newCurrentReadingValue; }
+            set { Set(() => NewCurrentReading, ref _newCurrentReadingValue, value); }
+        }
+
+        private int? _newLastCumulativeReadingValue;
+
+        public int? NewLastCumulativeReading
+        {
+            get { return _newLastCumulativeReadingValue; }
+            set { Set(() => NewLastCumulativeReading, ref _newLastCumulativeReadingValue, value); }
+        }
+
+        private int? _newLastMeterReadingValue;
+
+        public int? NewLastMeterReading
+        {
+            get { return _newLastMeterReadingValue; }
+            set { Set(() => NewLastMeterReading, ref _newLastMeterReadingValue, value); }
+        }
+
+        private int? _newTotalMeterReadingValue;
+
+        public int? NewTotalMeterReading
+        {
+            get { return _newTotalMeterReadingValue; }
+            set { Set(() => NewTotalMeterReading, ref _newTotalMeterReadingValue, value); }
+        }
     }
 }

@@ -587,5 +587,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // old handler through this field.
             base.Cleanup();
         }
+
+        private int _catalogueSequenceValue;
+
+        public int CatalogueSequence
+        {
+            get { return _catalogueSequenceValue; }
+            set { Set(() => CatalogueSequence, ref _catalogueSequenceValue, value); }
+        }
+
+        private int _quantityRequiredValue;
+
+        public int QuantityRequired
+        {
+            get { return _quantityRequiredValue; }
+            set { Set(() => QuantityRequired, ref _quantityRequiredValue, value); }
+        }
     }
 }

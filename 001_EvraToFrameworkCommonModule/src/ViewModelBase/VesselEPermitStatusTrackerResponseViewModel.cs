@@ -631,5 +631,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnIsCompletedChanged();
         partial void OnEsdIdChanging(ref string value);
         partial void OnEsdIdChanged();
+
+        private int _statusNumberValue;
+
+        public int StatusNumber
+        {
+            get { return _statusNumberValue; }
+            set { Set(() => StatusNumber, ref _statusNumberValue, value); }
+        }
     }
 }

@@ -1441,5 +1441,130 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType _childDangerousGoodsTypeValue;
+
+        public EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType ChildDangerousGoodsType
+        {
+            get { return _childDangerousGoodsTypeValue; }
+            set { Set(() => ChildDangerousGoodsType, ref _childDangerousGoodsTypeValue, value); }
+        }
+
+        public string DangerousGoods
+        {
+            get { return Entity != null ? Entity.DangerousGoods : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.DangerousGoods, value))
+                    {
+                        Entity.DangerousGoods = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.DangerousGoods);
+                }
+            }
+        }
+
+        private bool _isCopiedValue;
+
+        public bool IsCopied
+        {
+            get { return _isCopiedValue; }
+            set { Set(() => IsCopied, ref _isCopiedValue, value); }
+        }
+
+        public bool IsSpareImageAvailable
+        {
+            get { return Entity != null ? Entity.IsSpareImageAvailable : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsSpareImageAvailable, value))
+                    {
+                        Entity.IsSpareImageAvailable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsSpareImageAvailable);
+                }
+            }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModel.Spares.ConsumableGradeDetailViewModel _lubeOilConsumableDetailValue;
+
+        public EvraTo.Framework.Common.Module.ViewModel.Spares.ConsumableGradeDetailViewModel LubeOilConsumableDetail
+        {
+            get { return _lubeOilConsumableDetailValue; }
+            set { Set(() => LubeOilConsumableDetail, ref _lubeOilConsumableDetailValue, value); }
+        }
+
+        private int _quantityRequiredValue;
+
+        public int QuantityRequired
+        {
+            get { return _quantityRequiredValue; }
+            set { Set(() => QuantityRequired, ref _quantityRequiredValue, value); }
+        }
+
+        public string RentedCompanyId
+        {
+            get { return Entity != null ? Entity.RentedCompanyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RentedCompanyId, value))
+                    {
+                        Entity.RentedCompanyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RentedCompanyId);
+                }
+            }
+        }
+
+        public string RentedCompanyName
+        {
+            get { return Entity != null ? Entity.RentedCompanyName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RentedCompanyName, value))
+                    {
+                        Entity.RentedCompanyName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RentedCompanyName);
+                }
+            }
+        }
+
+        public bool TrackSerialNumber
+        {
+            get { return Entity != null ? Entity.TrackSerialNumber : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.TrackSerialNumber, value))
+                    {
+                        Entity.TrackSerialNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.TrackSerialNumber);
+                }
+            }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel _vesselDetailValue;
+
+        public EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel VesselDetail
+        {
+            get { return _vesselDetailValue; }
+            set { Set(() => VesselDetail, ref _vesselDetailValue, value); }
+        }
     }
 }

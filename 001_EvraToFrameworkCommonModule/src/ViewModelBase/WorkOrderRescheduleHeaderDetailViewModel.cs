@@ -297,5 +297,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private string _jobName;
+
+        public string JobName
+        {
+            get { return _jobName; }
+            set { Set(() => JobName, ref _jobName, value); }
+        }
     }
 }

@@ -1399,4 +1399,52 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
         {
             CleanupProgess();
         }
+
+    private EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel _attachmentsValue;
+
+    public EvraTo.Framework.Common.Module.ViewModel.Attachments.DocumentDetailCollectionViewModel Attachments
+    {
+        get { return _attachmentsValue; }
+        set { Set(() => Attachments, ref _attachmentsValue, value); }
+    }
+
+    private bool _isItemNotValidatedWithMarketPlaceValue;
+
+    public bool IsItemNotValidatedWithMarketPlace
+    {
+        get { return _isItemNotValidatedWithMarketPlaceValue; }
+        set { Set(() => IsItemNotValidatedWithMarketPlace, ref _isItemNotValidatedWithMarketPlaceValue, value); }
+    }
+
+    private bool _isSortedValue;
+
+    public bool IsSorted
+    {
+        get { return _isSortedValue; }
+        set { Set(() => IsSorted, ref _isSortedValue, value); }
+    }
+
+    private bool _itemNotFoundInMarketPlaceValue;
+
+    public bool ItemNotFoundInMarketPlace
+    {
+        get { return _itemNotFoundInMarketPlaceValue; }
+        set { Set(() => ItemNotFoundInMarketPlace, ref _itemNotFoundInMarketPlaceValue, value); }
+    }
+
+    private string _orderLineIdValue;
+
+    public string OrderLineId
+    {
+        get { return _orderLineIdValue; }
+        set { Set(() => OrderLineId, ref _orderLineIdValue, value); }
+    }
+
+    private int _orderLineNumberValue;
+
+    public int OrderLineNumber
+    {
+        get { return _orderLineNumberValue; }
+        set { Set(() => OrderLineNumber, ref _orderLineNumberValue, value); }
+    }
 }

@@ -469,5 +469,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
                 RaisePropertyChanged(() => IsCheckEnable);
             }
         }
+
+        public string VmaId
+        {
+            get { return Entity != null ? Entity.VmaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VmaId, value))
+                    {
+                        Entity.VmaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VmaId);
+                }
+            }
+        }
     }
 }

@@ -223,5 +223,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument
             }
         }
 
+
+        private string _certificatesRequiredByDescValue;
+
+        public string CertificatesRequiredByDesc
+        {
+            get { return _certificatesRequiredByDescValue; }
+            set { Set(() => CertificatesRequiredByDesc, ref _certificatesRequiredByDescValue, value); }
+        }
     }
 }

@@ -408,5 +408,109 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set { Set(() => IsShowAddNewPartView, ref _isShowAddNewPartView, value); }
         }
 
+
+        private EvraTo.Framework.Common.Model.Marketplace.BelvitoTokenResponse _belvitoToken;
+
+        public EvraTo.Framework.Common.Model.Marketplace.BelvitoTokenResponse BelvitoToken
+        {
+            get { return _belvitoToken; }
+            set { Set(() => BelvitoToken, ref _belvitoToken, value); }
+        }
+
+        private bool _isBelvitoCatalogAvailable;
+
+        public bool IsBelvitoCatalogAvailable
+        {
+            get { return _isBelvitoCatalogAvailable; }
+            set { Set(() => IsBelvitoCatalogAvailable, ref _isBelvitoCatalogAvailable, value); }
+        }
+
+        private bool _isCataloguePreSelected;
+
+        public bool IsCataloguePreSelected
+        {
+            get { return _isCataloguePreSelected; }
+            set { Set(() => IsCataloguePreSelected, ref _isCataloguePreSelected, value); }
+        }
+
+        private bool _isFromHotelDefect;
+
+        public bool IsFromHotelDefect
+        {
+            get { return _isFromHotelDefect; }
+            set { Set(() => IsFromHotelDefect, ref _isFromHotelDefect, value); }
+        }
+
+        private bool _isItemAddedInBasket;
+
+        public bool IsItemAddedInBasket
+        {
+            get { return _isItemAddedInBasket; }
+            set { Set(() => IsItemAddedInBasket, ref _isItemAddedInBasket, value); }
+        }
+
+        private string _mapToInventoryViewId;
+
+        public string MapToInventoryViewId
+        {
+            get { return _mapToInventoryViewId; }
+            set { Set(() => MapToInventoryViewId, ref _mapToInventoryViewId, value); }
+        }
+
+        private EvraTo.Framework.Common.Model.Marketplace.MarketplaceCategoryDetail _marketPlaceCategoryDetail;
+
+        public EvraTo.Framework.Common.Model.Marketplace.MarketplaceCategoryDetail MarketPlaceCategoryDetail
+        {
+            get { return _marketPlaceCategoryDetail; }
+            set { Set(() => MarketPlaceCategoryDetail, ref _marketPlaceCategoryDetail, value); }
+        }
+
+        private List<EvraTo.Framework.Common.Model.Marine.PMSOrders.MarketPlaceTextResponse> _marketPlaceTexts;
+
+        public List<EvraTo.Framework.Common.Model.Marine.PMSOrders.MarketPlaceTextResponse> MarketPlaceTexts
+        {
+            get { return _marketPlaceTexts; }
+            set { Set(() => MarketPlaceTexts, ref _marketPlaceTexts, value); }
+        }
+
+        private List<EvraTo.Contracts.Custom.Catalogue.CatalogueDetailsResponse> _marketplaceMatchedProducts;
+
+        public List<EvraTo.Contracts.Custom.Catalogue.CatalogueDetailsResponse> MarketplaceMatchedProducts
+        {
+            get { return _marketplaceMatchedProducts; }
+            set { Set(() => MarketplaceMatchedProducts, ref _marketplaceMatchedProducts, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModel.Data.VesselInventoryResponseWrapper _selectedPart;
+
+        public EvraTo.Framework.Common.Module.ViewModel.Data.VesselInventoryResponseWrapper SelectedPart
+        {
+            get { return _selectedPart; }
+            set { Set(() => SelectedPart, ref _selectedPart, value); }
+        }
+
+        private List<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentHierarchyResponse> _selectedTreeHierarchy;
+
+        public List<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentHierarchyResponse> SelectedTreeHierarchy
+        {
+            get { return _selectedTreeHierarchy; }
+            set { Set(() => SelectedTreeHierarchy, ref _selectedTreeHierarchy, value); }
+        }
+
+        private string _syaId;
+
+        public string SyaId
+        {
+            get { return _syaId; }
+            set { Set(() => SyaId, ref _syaId, value); }
+        }
+
+        private bool _validateShipsureCatalogItemInMarketPlace;
+
+        public bool ValidateShipsureCatalogItemInMarketPlace
+        {
+            get { return _validateShipsureCatalogItemInMarketPlace; }
+            set { Set(() => ValidateShipsureCatalogItemInMarketPlace, ref _validateShipsureCatalogItemInMarketPlace, value); }
+        }
     }
 }

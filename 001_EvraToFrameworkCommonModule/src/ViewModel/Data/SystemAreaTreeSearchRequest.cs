@@ -97,5 +97,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             get => _getBelvitoCategory;
             set => Set(() => GetBelvitoCategory, ref _getBelvitoCategory, value);
         }
+
+        private bool _searchByComponentCode;
+
+        public bool SearchByComponentCode
+        {
+            get { return _searchByComponentCode; }
+            set { Set(() => SearchByComponentCode, ref _searchByComponentCode, value); }
+        }
+
+        private string _vesselName;
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
+        }
     }
 }

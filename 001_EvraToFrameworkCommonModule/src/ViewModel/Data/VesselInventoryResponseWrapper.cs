@@ -494,5 +494,225 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             base.Cleanup();
         }
         #endregion
+
+        public string CatalogName
+        {
+            get { return Entity != null ? Entity.CatalogName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CatalogName, value))
+                    {
+                        Entity.CatalogName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CatalogName);
+                }
+            }
+        }
+
+        public string CatalogueSourceId
+        {
+            get { return Entity != null ? Entity.CatalogueSourceId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CatalogueSourceId, value))
+                    {
+                        Entity.CatalogueSourceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CatalogueSourceId);
+                }
+            }
+        }
+
+        public string HasSpareReminder
+        {
+            get { return Entity != null ? Entity.HasSpareReminder : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.HasSpareReminder, value))
+                    {
+                        Entity.HasSpareReminder = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.HasSpareReminder);
+                }
+            }
+        }
+
+        public string MaintSystemLastUsedTimestamp
+        {
+            get { return Entity != null ? Entity.MaintSystemLastUsedTimestamp : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MaintSystemLastUsedTimestamp, value))
+                    {
+                        Entity.MaintSystemLastUsedTimestamp = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MaintSystemLastUsedTimestamp);
+                }
+            }
+        }
+
+        public string MakerName
+        {
+            get { return Entity != null ? Entity.MakerName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerName, value))
+                    {
+                        Entity.MakerName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MakerName);
+                }
+            }
+        }
+
+        public string MakerRank
+        {
+            get { return Entity != null ? Entity.MakerRank : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerRank, value))
+                    {
+                        Entity.MakerRank = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MakerRank);
+                }
+            }
+        }
+
+        public string OrderId
+        {
+            get { return Entity != null ? Entity.OrderId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderId, value))
+                    {
+                        Entity.OrderId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrderId);
+                }
+            }
+        }
+
+        public string OrderedSupplierRank
+        {
+            get { return Entity != null ? Entity.OrderedSupplierRank : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrderedSupplierRank, value))
+                    {
+                        Entity.OrderedSupplierRank = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrderedSupplierRank);
+                }
+            }
+        }
+
+        private EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem _selectedVessel;
+
+        public EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set { Set(() => SelectedVessel, ref _selectedVessel, value); }
+        }
+
+        public string SparesMarkup
+        {
+            get { return Entity != null ? Entity.SparesMarkup : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SparesMarkup, value))
+                    {
+                        Entity.SparesMarkup = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SparesMarkup);
+                }
+            }
+        }
+
+        public int? SupplierDocumentNumber
+        {
+            get { return Entity != null ? Entity.SupplierDocumentNumber : default(int?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SupplierDocumentNumber, value))
+                    {
+                        Entity.SupplierDocumentNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SupplierDocumentNumber);
+                }
+            }
+        }
+
+        public string SupplierName
+        {
+            get { return Entity != null ? Entity.SupplierName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.SupplierName, value))
+                    {
+                        Entity.SupplierName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.SupplierName);
+                }
+            }
+        }
+
+        private decimal _unitPrice;
+
+        public decimal UnitPrice
+        {
+            get { return _unitPrice; }
+            set { Set(() => UnitPrice, ref _unitPrice, value); }
+        }
+
+        public decimal? VivUnitPrice
+        {
+            get { return Entity != null ? Entity.VivUnitPrice : default(decimal?); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VivUnitPrice, value))
+                    {
+                        Entity.VivUnitPrice = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VivUnitPrice);
+                }
+            }
+        }
     }
 }

@@ -2118,5 +2118,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         partial void OnCommunicationProtocolDescChanging(ref string value);
         partial void OnCommunicationProtocolDescChanged();
         partial void OnCrewAcknowledgedOnChanging(ref DateTime? value);
+
+        private List<string> _errorList;
+
+        public List<string> ErrorList
+        {
+            get { return _errorList; }
+            set { Set(() => ErrorList, ref _errorList, value); }
+        }
     }
 }

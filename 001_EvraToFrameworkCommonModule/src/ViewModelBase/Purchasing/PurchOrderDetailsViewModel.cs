@@ -1460,5 +1460,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
                 }
             }
         }
+
+        public string OrdNotes
+        {
+            get { return Entity != null ? Entity.OrdNotes : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OrdNotes, value))
+                    {
+                        Entity.OrdNotes = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OrdNotes);
+                }
+            }
+        }
     }
 }

@@ -736,6 +736,22 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         }
 
         #endregion Async Task
+
+        private bool _isApplicableForDryDock;
+
+        public bool IsApplicableForDryDock
+        {
+            get { return _isApplicableForDryDock; }
+            set { Set(() => IsApplicableForDryDock, ref _isApplicableForDryDock, value); }
+        }
+
+        private bool _isDefectWorkOrderLinked;
+
+        public bool IsDefectWorkOrderLinked
+        {
+            get { return _isDefectWorkOrderLinked; }
+            set { Set(() => IsDefectWorkOrderLinked, ref _isDefectWorkOrderLinked, value); }
+        }
     }
 	#endregion CreateRequisitionRequestViewModelWrapper
 }

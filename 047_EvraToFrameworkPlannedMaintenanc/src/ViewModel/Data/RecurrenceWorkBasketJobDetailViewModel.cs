@@ -220,5 +220,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
             return temp;
         }
+
+        private bool _isResourceLeftAlign;
+
+        public bool IsResourceLeftAlign
+        {
+            get { return _isResourceLeftAlign; }
+            set { Set(() => IsResourceLeftAlign, ref _isResourceLeftAlign, value); }
+        }
     }
 }

@@ -434,5 +434,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         }
         #endregion
         #endregion
+
+        private EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel _closureAuthorityUserDetail;
+
+        public EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel ClosureAuthorityUserDetail
+        {
+            get { return _closureAuthorityUserDetail; }
+            set { Set(() => ClosureAuthorityUserDetail, ref _closureAuthorityUserDetail, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel _closureUserDetail;
+
+        public EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel ClosureUserDetail
+        {
+            get { return _closureUserDetail; }
+            set { Set(() => ClosureUserDetail, ref _closureUserDetail, value); }
+        }
     }
 }

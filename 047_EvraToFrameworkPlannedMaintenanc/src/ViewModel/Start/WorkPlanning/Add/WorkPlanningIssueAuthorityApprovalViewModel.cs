@@ -444,5 +444,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             base.Cleanup();
         }
         #endregion
+
+        private System.Windows.Visibility _cancelButtonVisibility;
+
+        public System.Windows.Visibility CancelButtonVisibility
+        {
+            get { return _cancelButtonVisibility; }
+            set { Set(() => CancelButtonVisibility, ref _cancelButtonVisibility, value); }
+        }
+
+        private bool _isResetObject;
+
+        public bool IsResetObject
+        {
+            get { return _isResetObject; }
+            set { Set(() => IsResetObject, ref _isResetObject, value); }
+        }
     }
 }
