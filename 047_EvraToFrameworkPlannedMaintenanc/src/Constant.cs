@@ -1,5 +1,5 @@
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PlannedMaintenance
 {
@@ -2203,7 +2203,7 @@ namespace EvraTo.Framework.PlannedMaintenance
         /// Same rule as the two status ids above: it is computed once during type initialization
         /// and stays writable afterwards.
         /// </summary>
-        public static string ToolboxTalkStatusId = EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalk);
+        public static string ToolboxTalkStatusId = EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending);
 
         /// <summary>
         /// The tile height
@@ -2450,5 +2450,13 @@ namespace EvraTo.Framework.PlannedMaintenance
         /// The refresh LubeOil Consumption Dashboard Messenger token
         /// </summary>
         public const string RefreshLubeOilConsumptionDashboardMessengerToken = "RefreshLubeOilConsumptionDashboardMessengerToken";
+
+        private string _tec01;
+
+        public string Tec01
+        {
+            get { return _tec01; }
+            set { Set(() => Tec01, ref _tec01, value); }
+        }
     }
 }

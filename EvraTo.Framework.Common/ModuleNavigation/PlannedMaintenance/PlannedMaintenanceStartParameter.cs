@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ShowCritical.
         /// </summary>
-        public bool ShowCritical { get; set; }
+        public bool? ShowCritical { get; set; }
 
         /// <summary>
         /// Gets or sets WorkOrderIds.
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets ShowCriticalWorkOrder.
         /// </summary>
-        public bool ShowCriticalWorkOrder { get; set; }
+        public bool? ShowCriticalWorkOrder { get; set; }
 
         /// <summary>
         /// Gets or sets IsRequestAdditionalInfo.

@@ -9,10 +9,7 @@ using Microsoft.Practices.ObjectBuilder2;
 using CommonServiceLocator;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Hvar;
-using EvraTo.Framework.Common.Entity;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Model.Certificate;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
@@ -22,13 +19,11 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Local;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.CertificateManagement;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Model.DefectAndJob;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.ViewModel.Common;
+using SparePartScrollCollectionViewModel = EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition.SparePartScrollCollectionViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {
@@ -403,7 +398,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         // Design-time constructor filled with sample data.
 		public CreateRequisitionRequestViewModelWrapper()
-            : base(Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // Design-time data uses random values, so previews differ between instances.
             Random ran_object = new Random();
@@ -424,9 +419,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             this.PortName = "Mumbai";
             this.ComponentDetails = new ComponentSearchResponse() { ComponentCode = "Comp", ComponentName = "Main Engine", ComponentPosition = "DF54", Designer = "Heavy Hundai INd ELctro EL.", MakerName = "HYUNDAI HEAVY INDUSTRIES CO. LTD", Model = "6570MC-C7", SerialNo = "DF125", IsCritical = true, WarrantyDate = DateTime.Now };
             this.SystemAreaHierarchyList = new List<ComponentHierarchyResponseViewModel>() { new ComponentHierarchyResponseViewModel(new ComponentHierarchyResponse() { Name = "Main Engine" }, this.NavigationContext), new ComponentHierarchyResponseViewModel(new ComponentHierarchyResponse() { Name = "Cylinder Units" }, this.NavigationContext), new ComponentHierarchyResponseViewModel(new ComponentHierarchyResponse() { Name = "Cylinder Cover" }, this.NavigationContext) };
-            this.OrderHeaderDetail = new OrderPreviewViewModel(new EvraTo.DataServices.Shared.Contracts.Purchasing.OrderPreview() { AccountingCompanyId = "3225", OrderNumber = "90025", OrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority.Important, OrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus.Pending_Procurement, OrderTitle = "Order 1", RequisitionDate = DateTime.Now, OrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType.Purchase_Order, AccountId="1235" }, Default.NavigationContext.DesignContext());
+            this.OrderHeaderDetail = new OrderPreviewViewModel(new EvraTo.DataServices.Shared.Contracts.Purchasing.OrderPreview() { AccountingCompanyId = "3225", OrderNumber = "90025", OrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority.Important, OrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus.Pending_Procurement, OrderTitle = "Order 1", RequisitionDate = DateTime.Now, OrderType = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType.Purchase_Order, AccountId="1235" }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
             this.PartList = new SpecialisedObservableCollection<VesselInventoryResponseWrapper>();
-            this.PartList.Add(new VesselInventoryResponseWrapper(Default.NavigationContext.DesignContext()) { ComponentId = "CPSS00000" + ran_object.Next(100, 999), ComponentName = "Test Component " + ran_object.Next(1, 10), DrawingPosition = "PST1", EstimatedCostValue = ran_object.Next(1, 500), IsCritical = (1000 / ran_object.Next(1, 5)) < 500, MakerReferenceNumber = "GL-5478-56", MeasurUnit = "PC", MinimunStock = ran_object.Next(1, 50), PartName = "spare04", PendingOrderCount = ran_object.Next(1, 30), PlateSheetNumber = "GL - 5478 - 56", QuantityROB = ran_object.Next(1, 15), RecommendedQuantity = ran_object.Next(1, 30), VesselInventoryId = "FKAT0000000" + ran_object.Next(1, 10), OrderLineNumber = 1, ModelName = "XYZ", OperationalMinimumQuantity = ran_object.Next(1, 10), TechnicalMinimumQuantity = ran_object.Next(1, 10), QuantityRequired = ran_object.Next(1, 45), LastPurchaseCost = 1000 / ran_object.Next(1, 5), ReorderLevel = ran_object.Next(1, 8), IsDangerousGood = true });
+            this.PartList.Add(new VesselInventoryResponseWrapper(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()) { ComponentId = "CPSS00000" + ran_object.Next(100, 999), ComponentName = "Test Component " + ran_object.Next(1, 10), DrawingPosition = "PST1", EstimatedCostValue = ran_object.Next(1, 500), IsCritical = (1000 / ran_object.Next(1, 5)) < 500, MakerReferenceNumber = "GL-5478-56", MeasurUnit = "PC", MinimunStock = ran_object.Next(1, 50), PartName = "spare04", PendingOrderCount = ran_object.Next(1, 30), PlateSheetNumber = "GL - 5478 - 56", QuantityROB = ran_object.Next(1, 15), RecommendedQuantity = ran_object.Next(1, 30), VesselInventoryId = "FKAT0000000" + ran_object.Next(1, 10), OrderLineNumber = 1, ModelName = "XYZ", OperationalMinimumQuantity = ran_object.Next(1, 10), TechnicalMinimumQuantity = ran_object.Next(1, 10), QuantityRequired = ran_object.Next(1, 45), LastPurchaseCost = 1000 / ran_object.Next(1, 5), ReorderLevel = ran_object.Next(1, 8), IsDangerousGood = true });
             this.MappedComponentList = new SpecialisedObservableCollection<SearchJobMapComponentResponseViewModel>();
             this.MappedComponentList.Add(new SearchJobMapComponentResponseViewModel(new SearchJobMapComponentResponse() { ComponentName = "Main Engine", SerialNumber= "001545", Position = "poastion 1", ClassId = "Class 1", Maker = "Maker 1" }, this.NavigationContext));
             // The header cost is the sum of the part lines' LastPurchaseCostValue, so it changes
@@ -462,7 +457,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             };
            
             this.AccessoryWorkList = new SpecialisedObservableCollection<AccessoryWorkViewModel>();
-            AccessoryWorkList.Add(new AccessoryWorkViewModel(new EvraTo.DataServices.Shared.Contracts.Common.TableAttribute(), Default.NavigationContext.DesignContext(), false) { AttributeName ="Staging", AttributeDescription="Staging" });
+            AccessoryWorkList.Add(new AccessoryWorkViewModel(new EvraTo.DataServices.Shared.Contracts.Common.TableAttribute(), EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false) { AttributeName ="Staging", AttributeDescription="Staging" });
         }
 
         #endregion Constructor
@@ -741,6 +736,22 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         }
 
         #endregion Async Task
+
+        private bool _isApplicableForDryDock;
+
+        public bool IsApplicableForDryDock
+        {
+            get { return _isApplicableForDryDock; }
+            set { Set(() => IsApplicableForDryDock, ref _isApplicableForDryDock, value); }
+        }
+
+        private bool _isDefectWorkOrderLinked;
+
+        public bool IsDefectWorkOrderLinked
+        {
+            get { return _isDefectWorkOrderLinked; }
+            set { Set(() => IsDefectWorkOrderLinked, ref _isDefectWorkOrderLinked, value); }
+        }
     }
 	#endregion CreateRequisitionRequestViewModelWrapper
 }

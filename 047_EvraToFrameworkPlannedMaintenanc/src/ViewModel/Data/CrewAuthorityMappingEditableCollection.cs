@@ -12,19 +12,13 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Model.Purchase;
-using EvraTo.Framework.Common.Model.Purchase.Requisition;
-using EvraTo.Framework.Common.Module.MarineWorkPlanning.ViewModel;
-using EvraTo.Framework.Common.Module.Purchase;
-using EvraTo.Framework.Common.Module.Purchase.ViewModel;
-using EvraTo.Framework.Common.Module.Purchase.ViewModel.PurchaseCost;
-using EvraTo.Framework.Common.Module.Purchase.ViewModel.Requisition;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

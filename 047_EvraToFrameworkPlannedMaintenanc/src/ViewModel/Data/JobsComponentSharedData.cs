@@ -9,10 +9,11 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {
@@ -305,7 +306,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     if (data is not null)
                     {
                         isRunningHours = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.RunningHours) && interval.IntervalValue is not null && interval.IntervalValue > 0);
-                        isRevolutions = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolutions) && interval.IntervalValue is not null && interval.IntervalValue > 0);
+                        isRevolutions = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolution) && interval.IntervalValue is not null && interval.IntervalValue > 0);
                         isEvents = data.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Events) && interval.IntervalValue is not null && interval.IntervalValue > 0);
                     }
                 }

@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.Model.Port;
-using EvraTo.Framework.Common.Module.ViewModel.Components;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.LubeOil;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
@@ -26,6 +25,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

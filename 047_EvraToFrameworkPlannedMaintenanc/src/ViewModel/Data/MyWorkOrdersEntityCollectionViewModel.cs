@@ -10,9 +10,10 @@ using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {
@@ -127,7 +128,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 else if (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Posted) ||
                     SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Rejected) ||
                     SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.NCApproved) ||
-                    SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.JobStarted))
+                    SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted))
                 {
                     isAllowed = _userAuthorityDetail != null
                         && _userAuthorityDetail.UserAuthorityDetail != null
@@ -444,7 +445,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private bool CanCompleteWorkPlan()
         {
-            if (SelectedJob != null && SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.JobStarted)
+            if (SelectedJob != null && SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)
                 && _userAuthorityDetail != null && _userAuthorityDetail.CrwId == SelectedJob.PerformingAuthorityCrwId)
             {
                 return true;
@@ -476,7 +477,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// </summary>
         private bool CanStopWorkPlan()
         {
-            if (SelectedJob != null && (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.JobStarted)
+            if (SelectedJob != null && (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)
                     || SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.IHActionCompleted))
                 && _userAuthorityDetail != null && _userAuthorityDetail.CrwId == SelectedJob.PerformingAuthorityCrwId)
             {

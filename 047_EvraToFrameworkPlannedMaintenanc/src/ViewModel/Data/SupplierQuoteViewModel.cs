@@ -13,8 +13,8 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 #endregion
 

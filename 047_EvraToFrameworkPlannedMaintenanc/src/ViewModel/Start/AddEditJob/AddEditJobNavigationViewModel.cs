@@ -10,7 +10,6 @@ using System.Windows;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.IDataServices.VesselServiceCoreAPIModule;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -29,9 +28,11 @@ using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.Rounds;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 #endregion
 
@@ -201,8 +202,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             set => Set(() => SystemAreaHierarchyList, ref _systemAreaHierarchyList, value);
         }
 
-        private ViewModelBase.MaintenanceJobViewModel _sharedObject;
-        public ViewModelBase.MaintenanceJobViewModel SharedObject
+        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel _sharedObject;
+        public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel SharedObject
         {
             get => _sharedObject;
             set
@@ -623,12 +624,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                 // a new job.
                 if (_createCopy)
                 {
-                    SharedObject = new ViewModelBase.MaintenanceJobViewModel(NavigationContext);
+                    SharedObject = new EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel(NavigationContext);
                     SharedObject.SetCopyDetails();
                 }
                 else
                 {
-                    SharedObject = new ViewModelBase.MaintenanceJobViewModel(jobDetails, NavigationContext);
+                    SharedObject = new EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel(jobDetails, NavigationContext);
                 }
                 // The job's own group id takes precedence over the system area passed by
                 // navigation. That change affects the hierarchy lookup, which runs in parallel,
@@ -640,7 +641,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             }
             else
             {
-                SharedObject = new ViewModelBase.MaintenanceJobViewModel(NavigationContext);
+                SharedObject = new EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel(NavigationContext);
             }
             // These handlers attach to every new SharedObject. Cleanup detaches only SaveExecuted
             // and PropertyChanged.

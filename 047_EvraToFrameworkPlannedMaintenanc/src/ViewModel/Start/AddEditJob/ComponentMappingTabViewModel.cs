@@ -1,21 +1,12 @@
 #region Namespace
 
-using EvraTo.Framework.Common.Data;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.Data;
-using EvraTo.Framework.Common.Module.ViewModel.AttachmentUpload;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Documents.FileTile;
-using EvraTo.Framework.Common.Module.ViewModel.LinkedEquipment;
-using EvraTo.Framework.Common.Module.ViewModel.Planning;
-using EvraTo.Framework.Common.Module.ViewModel.ViewModelBase.Attachment;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Helpers;
 using EvraTo.Framework.PlannedMaintenance.View.Start;
 using EvraTo.Framework.PlannedMaintenance.View.Start.AddEditJob;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
@@ -35,7 +26,6 @@ using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.System;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
@@ -43,12 +33,11 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
-using EvraTo.Framework.Common.Module.ViewModel.Globals;
-using EvraTo.Framework.Common.Module.ViewModel.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.NonCBM;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 #endregion Namespace
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {
@@ -492,7 +481,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     ((NonConditionBasedJobViewModel)SelectedComponent).Initialize();
 
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     SelectedComponent = new FuelOilJobViewModel(NavigationContext, GetSelectedComponent(), _vesselId, SharedObject.CbtId)
                     {
@@ -505,7 +494,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     };
                     ((FuelOilJobViewModel)SelectedComponent).SetIntervalDetails();
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.LubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     // Lube oil reuses the fuel oil view with its own CbtId and its own permission
                     // flag.
@@ -520,7 +509,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     };
                     ((FuelOilJobViewModel)SelectedComponent).SetIntervalDetails();
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Thermographic.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.ThermographicAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     SelectedComponent = new ThermographicJobViewModel(NavigationContext, GetSelectedComponent(), _vesselId, SharedObject.CbtId)
                     {
@@ -532,7 +521,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     };
                     ((ThermographicJobViewModel)SelectedComponent).SetIntervalDetails();
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibrations.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     SelectedComponent = new VibrationJobViewModel(NavigationContext, GetSelectedComponent(), _vesselId, SharedObject.CbtId)
                     {
@@ -623,7 +612,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                     isDirty |= scheduleTask.IsDirty;
                     // Vibration rows also carry child Items whose changes are not reflected in the
                     // row's IsDirty, so any dirty child makes the whole tab dirty.
-                    if (scheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.Vibrations.GetKeyValue<ConditionBasedMonitoringParameters>())
+                    if (scheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                     {
                         isDirty = scheduleTask.Items != null && scheduleTask.Items.Any(item => item.IsDirty) || isDirty;
                     }
@@ -650,7 +639,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         ((NonConditionBasedJobViewModel)SelectedComponent).Initialize();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisFuelOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     if (SelectedComponent is FuelOilJobViewModel)
                     {
@@ -658,7 +647,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         ((FuelOilJobViewModel)SelectedComponent).SetExtraInfo();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.LubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     if (SelectedComponent is FuelOilJobViewModel)
                     {
@@ -666,7 +655,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         ((FuelOilJobViewModel)SelectedComponent).SetExtraInfo();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Thermographic.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.ThermographicAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     ThermographicJobViewModel thermographicJobViewModel = SelectedComponent as ThermographicJobViewModel;
                     if (thermographicJobViewModel != null)
@@ -678,7 +667,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         thermographicJobViewModel.SetIntervalDetails();
                     }
                 }
-                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibrations.GetKeyValue<ConditionBasedMonitoringParameters>())
+                else if (SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue<ConditionBasedMonitoringParameters>())
                 {
                     VibrationJobViewModel vibrationJobviewModel = SelectedComponent as VibrationJobViewModel;
                     if (vibrationJobviewModel != null)

@@ -9,7 +9,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.Enumerations.Job;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using GalaSoft.MvvmLight.Messaging;
 
@@ -95,7 +94,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         {
             if (IsInDesignMode)
             {
-                var navigation = Services.Default.NavigationContext.DesignContext();
+                var navigation = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
                 JobDescriptionList = new JobDescriptionScrollCollectionViewModel(navigation, "", "",null);
                 JobDescriptionList.JobName = "Supply";
                 IsMapJob = true;

@@ -7,32 +7,25 @@ using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Email;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Interface.Patterns;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Messages;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Messages;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Components.FileUpload;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using System.Net.Http;
-using EvraTo.Contracts.Customs.Custom.PlannedMaintenance.Migration;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.PlannedMaintenance.Migration;
 using System.Linq;
-using EvraTo.Framework.Common.API;
-using EvraTo.Framework.Email;
+using JobScheduleMaintenanceType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobScheduleMaintenanceType;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {
@@ -244,7 +237,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         /// Design-time constructor. It fills sample lists and values only when running inside the
         /// designer, and does nothing at run time.
         /// </summary>
-        public JobDetailsTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "JOB DETAILS", true)
+        public JobDetailsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "JOB DETAILS", true)
         {
             if (IsInDesignMode)
             {
@@ -652,11 +645,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         {
             if(SelectedCounter != null)
             {
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Hours) && Counter > 99999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours) && Counter > 99999)
                 {
                     return "Hours should be between 1 to 99,999.";
                 }
-                else if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions) && Counter > 999999999)
+                else if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution) && Counter > 999999999)
                 {
                     return "Revolution should be between 1 to 999,999,999.";
                 }

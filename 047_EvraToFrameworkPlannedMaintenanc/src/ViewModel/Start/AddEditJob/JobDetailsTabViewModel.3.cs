@@ -8,12 +8,10 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.DataService;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Service;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -492,7 +490,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
             {
                 // Fuel and lube oil tests force head of department approval, lock the vessel
                 // approver and allow only Months and RunningHour intervals, listed in that order.
-                if (SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.Fuel) || SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.LubeOil))
+                if (SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.Fuel) || SelectedCbmTest.CbtId == EnumsHelper.GetKeyValue(CommonEnums.ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                 {
                     SharedObject.IsHeadofDepartmentYes = true;
                     IsVesselApproverEnabled = false;

@@ -2,19 +2,18 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Contracts.Admin.JobManagement;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Data.Registers;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
+using JobScheduleMaintenanceType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobScheduleMaintenanceType;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {
@@ -247,11 +246,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
         {
             if (SelectedCalendar != null)
             {
-                if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Months.GetKeyValue()) && Calendar > 240)
+                if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Month.GetKeyValue()) && Calendar > 240)
                 {
                     return string.Format("Months should be between {0} to {1}.", 1, 240);
                 }
-                else if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Weeks.GetKeyValue()) && Calendar > 6)
+                else if ((SelectedCalendar.Identifier == CalendarIntervalTypes.Week.GetKeyValue()) && Calendar > 6)
                 {
                     return string.Format("Weeks should be between {0} to {1}.", 1, 6);
                 }

@@ -3,27 +3,22 @@ using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Resource;
 using System.Windows;
-using EvraTo.Framework.Common.Module.Patterns.Navigation;
-using EvraTo.Framework.Common.Module.ProxyAccess;
-using log4net;
 using DA = EvraTo.DataServices.Shared;
 using System.Collections.Generic;
 using System.Linq;
 using C = EvraTo.Contracts.Custom.PlannedMaintenance;
 using System;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight.Messaging;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Wrappers;
 using DS = EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.Linq.Expressions;
+using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
 {
@@ -265,7 +260,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         }
                         else
                         {
-                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Event), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Events), IsCalendarBased = false, IsDeleted = false });
                         }
 
                         // The event description is shown only when a positive event count was
@@ -368,7 +363,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob
                         }
                         else
                         {
-                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Event), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new C.JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Events), IsCalendarBased = false, IsDeleted = false });
                         }
 
                         if (_eventsValue.HasValue && _eventsValue.Value > 0)

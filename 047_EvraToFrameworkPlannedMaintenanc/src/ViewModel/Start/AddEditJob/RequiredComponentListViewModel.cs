@@ -13,24 +13,25 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.CommonMapCertificateDocument;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using Model = EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Helper;
-using EvraTo.Framework.Common.Module.Services.DataWriteBack;
-using EvraTo.Contracts.Custom.Marine.Common.TaskManagement;
 using Telerik.Windows.Diagrams.Extensions;
 using Telerik.Windows.Controls.DataVisualization;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
+using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+using JobType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobType;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
     public class RequiredComponentListViewModel : BaseEntityCollection<ScheduleTaskViewModel> {
@@ -47,7 +48,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
         private List<Lookup> _calendarBasedList;
         private List<Lookup> _counterBasedList;
         private SpecialisedObservableCollection<MaintenanceAttributeLookup> _jobIntervalTypeList;
-        private ViewModelBase.MaintenanceJobViewModel _sharedObject;
+        private EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel _sharedObject;
         private bool _isInViewMode;
         private RelayCommand _mapComponentCommand;
         private RelayCommand _unmapComponentCommand;
@@ -68,7 +69,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             set { Set(() => JobIntervalTypeList, ref _jobIntervalTypeList, value); }
         }
 
-        public ViewModelBase.MaintenanceJobViewModel SharedObject {
+        public EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel SharedObject {
             get { return _sharedObject; }
             set { Set(() => SharedObject, ref _sharedObject, value); }
         }
@@ -96,7 +97,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
         }
 
 
-        public RequiredComponentListViewModel(INavigationContext context, string vesselId, string vesselName, ViewModelBase.MaintenanceJobViewModel sharedObject) : base(context) {
+        public RequiredComponentListViewModel(INavigationContext context, string vesselId, string vesselName, EvraTo.Framework.Common.Module.ViewModelBase.MaintenanceJobViewModel sharedObject) : base(context) {
             Messenger.Default.Register<List<SearchJobMapComponentResponseViewModel>>(this, ID, AddComponents);
             Messenger.Default.Register<bool>(this, "RemoveAllComponentsToken", RemoveAllComponents);
             Messenger.Default.Register<bool>(this, "UpdateAllComponentsToken", UpdateAllComponents);
@@ -111,7 +112,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             SharedObject.OnApplicableForControlOfWork = SetGoThroughControlOfWorkFlagForMappedComponents;
         }
 
-        public RequiredComponentListViewModel() : base(Services.Default.NavigationContext.DesignContext()) {
+        public RequiredComponentListViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()) {
             if(IsInDesignMode) {
             }
         }
@@ -468,7 +469,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
                 intervals = SharedObject.Entity.JobIntervalValue.Where(x => !x.IsCalendarBased && !x.IsDeleted).ToList();
                 if(intervals != null) {
                     _isRunningHours =  intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.RunningHours) && interval.IntervalValue > 0) ;
-                    _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolutions) && interval.IntervalValue > 0);
+                    _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolution) && interval.IntervalValue > 0);
                     _isEvents = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Events) && interval.IntervalValue > 0);
                 }
             }
@@ -484,7 +485,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             if (intervals != null)
             {
                 _isRunningHours = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.RunningHours));
-                _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolutions));
+                _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolution));
                 _isEvents = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Events));
             }
         }
@@ -618,7 +619,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
                     }
                     else
                     {
-                        if (SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                        if (SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                         {
                             CopyDetailsForCBMVibration(sourceComponent);
                         }
@@ -867,7 +868,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob {
             {
                 SelectedItem.Items.Parameters.VesselId = _vesselId;
                 SelectedItem.Items.Parameters.SourceId = SelectedItem.PstId;
-                if (SharedObject != null && SharedObject.CbtId == ConditionBasedMonitoringParameters.Vibration.GetKeyValue())
+                if (SharedObject != null && SharedObject.CbtId == ConditionBasedMonitoringParameters.VibrationAnalysis.GetKeyValue())
                 {
                     SelectedItem.Items.Parameters.FileFilter = null;
                     SelectedItem.Items.Parameters.MaxUploadFileCount = 0;

@@ -9,19 +9,13 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.Resource.Properties;
-using EvraTo.DataServices.Shared.Contracts.Worklist;
-using EvraTo.Framework.Common.View.Design.DesignData;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Adjustment;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Framework.Common.Module.Patterns.List;
-using EvraTo.Framework.Common.Module.Patterns.Detail;
 
 #endregion
 
@@ -46,13 +40,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
             AddRange(item);
         }
 
-        public SpareLocationEditableCollection() : base(Services.Default.NavigationContext.DesignContext())
+        public SpareLocationEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
                 AddRange(new List<InventoryLocationViewModel>()
                 {
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack A - Box 34",
                         Quantity = 2,
@@ -63,7 +57,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
                         PltId = "SS00002",
                         VivId = "PHOA00000390"
                     },
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack B - Box 31",
                         Quantity = 2,
@@ -74,7 +68,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
                         PltId = "SS00003",
                         VivId = "PHOA00000390"
                     },
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack A - Box 34",
                         Quantity = 2,
@@ -85,7 +79,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddGoodsReceipt
                         PltId = "SS00002",
                         VivId = "PHOA00000391"
                     },
-                    new InventoryLocationViewModel(Services.Default.NavigationContext.DesignContext())
+                    new InventoryLocationViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                     {
                         LocationName = "ER Store - Port Side - Rack B - Box 31",
                         Quantity = 2,

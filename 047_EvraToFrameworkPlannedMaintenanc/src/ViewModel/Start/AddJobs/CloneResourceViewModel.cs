@@ -4,11 +4,7 @@ using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Contracts.Custom.Inspection;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Shared.ServiceRoute;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Interfaces;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -87,7 +83,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (IsInDesignMode)
             {
-                var context = Services.Default.NavigationContext.DesignContext();
+                var context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 // Single sample component shown only in the designer.
                 ComponentDetailList = new SpecialisedObservableCollection<SearchJobMapComponentResponse>(context, new List<SearchJobMapComponentResponse>() { new SearchJobMapComponentResponse() { IsCritical = 1, ComponentName = "Component1", ComponentType = "type1", Maker = "Maker1", Position = "Piston 1" } });

@@ -4,37 +4,24 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Common.Job;
-using EvraTo.DataServices.Shared.Contracts.Common.Vessel;
-using EvraTo.DataServices.Shared.Contracts.MachineryManual;
-using EvraTo.DataServices.Shared.Contracts.Planning;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Behavior.Navigation.Generics;
-using EvraTo.Framework.Common.Contracts;
-using EvraTo.Framework.Common.Contracts.Model;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Extensions;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Patterns.ViewModel;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.PlannedMaintenance.Behavior.Navigation;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using System.Threading.Tasks;
-using EvraTo.Framework.PlannedMaintenance.Behavior;
 using static EvraTo.Framework.Common.Module.ViewModel.ViewModelConstants;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Lists;
-using EvraTo.DataServices.Shared.Contracts.PlannedMaintenance;
 using System.Globalization;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Component;
 using System.Windows;
+using JobScheduleMaintenanceType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobScheduleMaintenanceType;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
 {
@@ -160,8 +147,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                             // Long calendar intervals, more than 6 weeks or more than 25 months,
                             // must be scheduled from the completion date. For example, 8 weeks
                             // based on due date gives a warning, while 6 weeks does not.
-                            if ((jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Weeks)) && jobIntervalValue.IntervalValue > 6) ||
-                                    (jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months)) && jobIntervalValue.IntervalValue > 25))
+                            if ((jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week)) && jobIntervalValue.IntervalValue > 6) ||
+                                    (jobIntervalValue.PjiId.Equals(EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month)) && jobIntervalValue.IntervalValue > 25))
                             {
                                 if (ScheduleBasedOnIdentifier != EnumsHelper.GetKeyValue(JobScheduleBasedOn.CompletionDate))
                                 {
@@ -312,7 +299,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCounter != null)
             {
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Hours) && Counter > 99999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours) && Counter > 99999)
                     return "Hours should be between 1 to 99,999.";
 
                 if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution) && Counter > 999999999)

@@ -7,15 +7,14 @@ using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Message;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Message;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel;
 using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
+using JobScheduleMaintenanceType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.JobScheduleMaintenanceType;
 #pragma warning disable 1591
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
@@ -185,7 +184,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCalendar != null)
             {
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months) && Calendar > maxCalendarInMonth)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month) && Calendar > maxCalendarInMonth)
                 {
                     return string.Format("Months should be between 1 to {0}.", maxCalendarInMonth);
                 }
@@ -242,7 +241,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             if (SelectedCounter != null)
             {
                 // The event description field is shown only when the counter type is Event.
-                IsDecriptionOfEventVisible = SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event);
+                IsDecriptionOfEventVisible = SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events);
 
                 var currentModelOfInterValue1 = SharedObject.Entity.JobIntervalValue.Where(x => x.IsCalendarBased == false && x.PjvId == null && !x.IsDeleted).FirstOrDefault();
                 if (currentModelOfInterValue1 != null)

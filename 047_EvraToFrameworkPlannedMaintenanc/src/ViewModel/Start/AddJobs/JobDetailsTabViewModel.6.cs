@@ -2,20 +2,16 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using Unity;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Contracts.Custom.Administration;
-    using Data.Service;
-    using EvraTo.Framework.Common.AppContext;
     using System.Windows.Forms;
     using Telerik.Windows.Controls.ScheduleView.ViewModels;
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
-    using EvraTo.Contracts.Custom.PlannedMaintenance.Tables;
     using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
     public partial class JobDetailsTabViewModel : TabItemViewModel {
@@ -151,7 +147,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         RaisePropertyChanged(() => RunningHoursToValue);
                     } else {
                         // The unit is fixed to hours here, so the range has no unit picker.
-                        SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { IsCalendarBased = false, IsDeleted = false, PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours) });
+                        SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { IsCalendarBased = false, IsDeleted = false, PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours) });
                     }
 
                     IsCounterBased = false;
@@ -182,7 +178,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         } else {
                             // This runs during the initial load, so it changes the saved job's
                             // list before the user edits anything.
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RunningHoursValue);
 
@@ -191,7 +187,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         if (revolutionValue != null && revolutionValue > 0) {
                             _revolutionValue = revolutionValue;
                         } else {
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolutions), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolution), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RevolutionValue);
 
@@ -266,7 +262,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         if (runningHoursValue != null && runningHoursValue > 0) {
                             _runningHoursValue = runningHoursValue;
                         } else {
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Hours), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.RunningHours), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RunningHoursValue);
 
@@ -275,7 +271,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs {
                         if (revolutionValue != null && revolutionValue > 0) {
                             _revolutionValue = revolutionValue;
                         } else {
-                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolutions), IsCalendarBased = false, IsDeleted = false });
+                            SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue() { PjiId = EnumsHelper.GetKeyValue<CounterIntervalTypes>(CounterIntervalTypes.Revolution), IsCalendarBased = false, IsDeleted = false });
                         }
                         RaisePropertyChanged(() => RevolutionValue);
 

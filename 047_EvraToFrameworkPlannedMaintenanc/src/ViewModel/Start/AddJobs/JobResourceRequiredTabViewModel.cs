@@ -10,11 +10,10 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Model;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionBasedMonitoring;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
@@ -57,13 +56,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
             _noncbm.CanUpdateInvervalValues = VMService.ModuleService.GetSecurityKey("PlannedMaintenance", "F2A3CE88-3E51-4D8D-9577-01AEABBA609A").Permission && IsInEditMode;
             this.SelectedTab = _noncbm;
         }
-        public JobResourceRequiredTabViewModel() : base(Default.NavigationContext.DesignContext(), "COMPONENT MAPPING")
+        public JobResourceRequiredTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "COMPONENT MAPPING")
         {
             // The design-time constructor fills sample data only in the designer and leaves the
             // runtime fields unset.
             if (this.IsInDesignMode)
             {
-                INavigationContext context = Default.NavigationContext.DesignContext();
+                INavigationContext context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 this.ComponentMappedList = new RequiredComponentListViewModel(this.NavigationContext, null, null, null);
                 this.ComponentMappedList.Add(new ScheduleTaskViewModel(new ScheduleTask() { ComponentName = "ME Alpha Lubricator Booster Pump No.1 & El.Moto", Position = "ER" }, this.NavigationContext, false));
@@ -400,7 +399,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     if (intervalData != null && intervalData.Any())
                     {
                         ishmCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours)));
-                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions)));
+                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution)));
                         iscntCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.EventPerMonth)));
                     }
                 }
@@ -437,7 +436,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
                     if (intervalData != null && intervalData.Any())
                     {
                         ishmCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours))).IntervalValue > 0 : false;
-                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))).IntervalValue > 0 : false;
+                        isrevCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))).IntervalValue > 0 : false;
                         iscntCounter = intervalData.Any(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.EventPerMonth))) ? intervalData.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.PjiId) && x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.EventPerMonth))).IntervalValue > 0 : false;
                     }
                 }

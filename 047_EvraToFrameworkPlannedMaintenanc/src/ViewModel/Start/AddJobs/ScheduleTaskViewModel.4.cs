@@ -11,46 +11,28 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Microsoft.Win32;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.Contracts.Custom.Dropdown;
-using EvraTo.Contracts.Custom.Masters;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Contracts.Masters;
-using EvraTo.Framework.Common.Module.Contracts.Replication;
-using EvraTo.Framework.Common.Module.Models.Masters;
-using EvraTo.Framework.Common.Module.Models.Replication;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Masters;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Replication;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Dropdown;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Attachment;
-using EvraTo.Framework.Common.Module.ViewModelBase.Attachments;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Filters;
-using EvraTo.Framework.Common.ViewModel.GridView;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Annual;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Annual.CWO;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.DataServices.Document.RestClient;
-using EvraTo.Framework.Common.Module.ViewModel.Hexagon.EntityWriter;
 using System.Windows.Controls;
 using EvraTo.Contracts.Custom.General;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using EvraTo.Framework.Common.Module.ViewModel.Reports.Technical;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
@@ -293,12 +275,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCounter != null)
             {
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Hours) && Counter > 99999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours) && Counter > 99999)
                 {
                     return "Hours should be between 1 to 99,999.";
                 }
 
-                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions) && Counter > 999999999)
+                if (SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution) && Counter > 999999999)
                 {
                     return "Revolution should be between 1 to 999,999,999.";
                 }
@@ -320,12 +302,12 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs
         {
             if (SelectedCalendar != null)
             {
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months) && Calendar > 240)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month) && Calendar > 240)
                 {
                     return string.Format("Months should be between 1 to {0}.", 240);
                 }
 
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Weeks) && Calendar > 6)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week) && Calendar > 6)
                 {
                     return "Weeks should be between 1 to 6.";
                 }

@@ -4,26 +4,25 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Contracts.Assets;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelService;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using DataConstant = EvraTo.DataServices.Shared.Enumerations;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using EvraTo.Framework.Resource.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
 
 #endregion
 
@@ -730,11 +729,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 // Because && binds tighter than ||, this removes every task whose id is none of
                 // the four listed types, and always removes Thermography as well. Example: a list
                 // of LubeOilAnalysis, Thermography and one other type keeps only LubeOilAnalysis.
-                cbmTypeList.RemoveAll(x => x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) &&
+                cbmTypeList.RemoveAll(x => x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) &&
                                              x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ExternalVibrationCheck) &&
                                              x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ProcessParameterAlarm) &&
                                              x.CbtId != DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.RoundsAlarm) ||    //remove all except these
-                                             x.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography));    //but dont remove this
+                                             x.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis));    //but dont remove this
 
                 // The CBM selection is written to the field and raised by hand, and the chosen
                 // task's name is copied to the shared job as its sub-type name.
@@ -1143,7 +1142,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                         {
                             SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue
                             {
-                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions),
+                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution),
                                 IsCalendarBased = false,
                                 IsDeleted = false,
                             });
@@ -1249,7 +1248,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                         {
                             SharedObject.Entity.JobIntervalValue.Add(new JobIntervalValue
                             {
-                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions),
+                                PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution),
                                 IsCalendarBased = false,
                                 IsDeleted = false,
                             });
@@ -1388,7 +1387,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
                 IntervalTypes.AddRange(calendarBasedIntervals);
 
             }
-            else if (_isCBMSelected && (SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis)
+            else if (_isCBMSelected && (SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil)
                                          || SharedObject.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.WaterIngressTest)))
             {
                 var calendarBasedIntervals = JobIntervalTypeList.Where(x => x.AttributeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarBased));
@@ -1524,7 +1523,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AwaitingGroupTechn
             {
                 return DataConstant.EnumsHelper.GetKeyValue(WorkOrderIndicationType.MultipleCounters);
             }
-            else if (SharedObject.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis)
+            else if (SharedObject.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil)
                     || SharedObject.CbtId == DataConstant.EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.WaterIngressTest))
             {
                 return DataConstant.EnumsHelper.GetKeyValue(WorkOrderIndicationType.CBMLubeOil);

@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -81,7 +81,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
         /// <summary>
         /// Design-time constructor for the XAML designer.
         /// </summary>
-        public AddConsumablesOrderLinesWizardStepViewModel() : base(Default.NavigationContext.DesignContext(), "Add Order Lines", null, null, 2)
+        public AddConsumablesOrderLinesWizardStepViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Add Order Lines", null, null, 2)
         {
             if (IsInDesignMode)
             {

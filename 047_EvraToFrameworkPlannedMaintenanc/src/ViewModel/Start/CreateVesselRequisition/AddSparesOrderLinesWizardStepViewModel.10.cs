@@ -18,7 +18,6 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.Catalogue;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Module.ModuleNavigation.PlannedMaint_Section;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Catalogue;
@@ -26,10 +25,10 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.PlannedMaintenance.Module.ModuleNavigation;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition
 {

@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -140,13 +139,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequis
 				AddRange(partList);
 		}
 
-		public SearchSparePartScrollCollectionViewModel() : base(Default.NavigationContext.DesignContext(), false)
+		public SearchSparePartScrollCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
 		{
 			if (IsInDesignMode)
 			{
 				AutoPage = true;
 				var random = new Random();
-				var _navigationContext = Default.NavigationContext.DesignContext();
+				var _navigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
 				AddRange(new List<VesselInventoryResponseWrapper>
 				{

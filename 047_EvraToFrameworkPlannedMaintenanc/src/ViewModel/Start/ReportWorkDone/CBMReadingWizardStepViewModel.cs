@@ -11,18 +11,17 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Base;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.FlyOut;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using VibrationAnalysisParameters = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 {
@@ -354,7 +353,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                                 && VibrationParameterValueList.Frequency.HasValue;
                     }
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography))
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                 {
                     // Thermography needs at least one image that is not marked deleted, plus one
                     // selected condition. Without a live image the step can never advance.
@@ -364,9 +363,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     else
                         valid = false;
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                          SharedData.CbtId ==
-                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) ||
+                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) ||
                          SharedData.CbtId ==
                          EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.MainGeneratorEngineAnalysis))
                 {
@@ -408,7 +407,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                     }
                     SetVibrationAnalysisDataForSave();
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography))
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                 {
                     if (StandardValues != null && StandardValues.Any())
                     {
@@ -423,9 +422,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         }
                     }
                 }
-                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+                else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                          SharedData.CbtId ==
-                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) ||
+                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) ||
                          SharedData.CbtId ==
                          EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.MainGeneratorEngineAnalysis))
                 {
@@ -457,9 +456,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                         // Fuel and lube oil store grade, component and source IDs. The main
                         // generator engine analysis stores template data instead.
                         if (SharedData.CbtId ==
-                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                             SharedData.CbtId ==
-                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis))
+                            EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                         {
                             SharedData.GrdId = FluidAnalysisDetail.GrdId;
                             SharedData.CmpId = FluidAnalysisDetail.CmpId;
@@ -519,19 +518,19 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
                 }
                 CBMAttachments.Refresh();
             }
-            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermography))
+            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
             {
-                SharedData.JobTaskName = ConditionBasedMonitoringParameters.Thermography;
+                SharedData.JobTaskName = ConditionBasedMonitoringParameters.ThermographicAnalysis;
                 var task = GetThermographicsAnalysisData();
             }
-            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis))
+            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
             {
-                SharedData.JobTaskName = ConditionBasedMonitoringParameters.FuelOilAnalysis;
+                SharedData.JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisFuelOil;
                 var task = GetFluidAnalysisData();
             }
-            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis))
+            else if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
             {
-                SharedData.JobTaskName = ConditionBasedMonitoringParameters.LubeOilAnalysis;
+                SharedData.JobTaskName = ConditionBasedMonitoringParameters.FluidAnalysisLubeOil;
                 var task = GetFluidAnalysisData();
 
             }
@@ -570,9 +569,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 
             // Fluid jobs rebuild the list ordered by FromValue, because the stacked bar below
             // takes each segment's width from the gap to the next band.
-            if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOilAnalysis) ||
+            if (SharedData.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil) ||
                          SharedData.CbtId ==
-                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOilAnalysis) ||
+                         EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil) ||
                          SharedData.CbtId ==
                          EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.MainGeneratorEngineAnalysis))
             {

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.Common.AttachmentSetting;
-using EvraTo.Contracts.Custom.Common.MandatoryDocument;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.DtoClasses;
@@ -20,25 +18,19 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.Model.Marine.UnplannedWorkOrder;
-using EvraTo.Framework.Common.Model.Marine.Voyage;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ShipSure;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Document;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Notification;
-using EvraTo.Framework.PlannedMaintenance.ServiceAgent;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.SearchMaster;
 using VesselModuleAssociationType = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportWorkDone
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Contracts.Custom.Proxies;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
@@ -83,7 +82,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.RescheduleWorkOrde
         /// Design-time constructor; no request is set, so saving writes nothing.
         /// </summary>
         public RiskAssessmentTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "RISK ASSESSMENT", false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "RISK ASSESSMENT", false)
         {
         }
         #endregion

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Contracts.CoreDB.ShipSure;
-using EvraTo.DataServices.Contracts.Interface.ShipSure;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Collection.Specialised;
-using EvraTo.Framework.Common.DataService;
-using EvraTo.Framework.Common.DataService.Interface;
-using EvraTo.Framework.Common.Model.App;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.VesselPMS;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares
 {

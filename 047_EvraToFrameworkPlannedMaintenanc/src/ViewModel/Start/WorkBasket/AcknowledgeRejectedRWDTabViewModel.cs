@@ -15,9 +15,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket
     using DataServices.Shared.Contracts.Common;    
     using Framework.Common.ViewModel.Menu;
     using Framework.Common.Model.Icons;
-    using Contracts.PlannedMaintenance;
     using Contracts.Custom.PlannedMaintenance;
     using GalaSoft.MvvmLight.Messaging;
+    using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
     /// <summary>
     /// Tab listing a vessel's rejected work-done reports; selected rows can be acknowledged (with

@@ -14,13 +14,11 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelBase;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.PlannedMaintenance.ViewModelBase;
-using EvraTo.Framework.Common.Module.Search;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 #endregion
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkBasket

@@ -10,11 +10,12 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkHistory;
 
 public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
@@ -82,7 +83,7 @@ public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
     }
 
     public FluidAnalysisCBMReadingTabViewModel()
-        : base(Default.NavigationContext.DesignContext(), "CBM READINGS", showCloseButton: false)
+        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "CBM READINGS", showCloseButton: false)
     {
         if (base.IsInDesignMode)
         {
@@ -127,7 +128,7 @@ public class FluidAnalysisCBMReadingTabViewModel : TabItemViewModel
     /// </summary>
     private void CheckTabVisible()
     {
-        if (_workOrderDetails.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOil))
+        if (_workOrderDetails.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
         {
             IsParameterVisible = (!(ParametersList == null || !ParametersList.Any()) ? _isEnableFuelOilParameter : false);
         }

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Search;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Data;
 
 #endregion
@@ -280,11 +279,11 @@ public class WorkOrderDetailsTabViewModel : TabItemViewModel
     /// <summary>
     /// Parameterless constructor for the designer; sample data is filled only in design mode.
     /// </summary>
-    public WorkOrderDetailsTabViewModel() : base(Default.NavigationContext.DesignContext(), "SUMMARY", true)
+    public WorkOrderDetailsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "SUMMARY", true)
     {
         if (IsInDesignMode)
         {
-            var navigationContext = Default.NavigationContext.DesignContext();
+            var navigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
             WorkOrderDetail = new ReportWorkOrderViewModel(new ReportWorkOrder()
             {
                 WorkDoneDate = DateTime.Now,

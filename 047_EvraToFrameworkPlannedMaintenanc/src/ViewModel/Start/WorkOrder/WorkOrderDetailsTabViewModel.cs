@@ -7,51 +7,26 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.OilRecord.Ncvs;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Services.CoreAPI;
-using EvraTo.Framework.Common.Module.ViewModel.ComponentLife.Navigations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Forms;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.AboardShip.Navigations;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartA;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartB;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIA;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIB;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIIA;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIIB;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIIC;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIID;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIII;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIV;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartIX;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartV;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartVI;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartVII;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.OilRecordPartVIII;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.Ncvs.Navigations;
-using EvraTo.Framework.Common.Module.ViewModel.Planning.MonthlyPlanner.Navigations;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
-using EvraTo.Framework.Common.Module.ViewModel.Voyage.Navigations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ModuleNavigation.Marine.OilRecord;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Marine.Ncvs;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.PlannedMaintenance;
-using EvraTo.Framework.PlannedMaintenance.Model;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ReportForm;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.CBMJobs;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.NonCBMJobs;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
 {
@@ -453,15 +428,15 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                     Summary = new NonCBMSummarySubTabViewModel();
                 else
                 {
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermographic))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Thermographic);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.ThermographicAnalysis);
                         Summary = new ThermographicWorkOrderDetailsViewModel();
                     }
 
-                    else if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Vibration))
+                    else if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.VibrationAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Vibration);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.VibrationAnalysis);
                         Summary = new VibrationWorkOrderDetailsViewModel();
                     }
                 }
@@ -488,14 +463,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                 }
                 else
                 {
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Thermographic))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ThermographicAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Thermographic);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.ThermographicAnalysis);
                         Summary = new ThermographicWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FuelOil))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FuelOil);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil);
                         Summary = new FuelOilWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
                     if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.ParameterAnalysis))
@@ -503,14 +478,14 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder
                         JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.ParameterAnalysis);
                         Summary = new ParamaeterAnalysisWorkOrderDetailsVIewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.LubeOil))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.FluidAnalysisLubeOil))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FuelOil);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.FluidAnalysisFuelOil);
                         Summary = new FuelOilWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
-                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.Vibration))
+                    if (WorkOrderDetail.CbtId == EnumsHelper.GetKeyValue(ConditionBasedMonitoringParameters.VibrationAnalysis))
                     {
-                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.Vibration);
+                        JobTaskName = EnumsHelper.GetDescription(ConditionBasedMonitoringParameters.VibrationAnalysis);
                         Summary = new VibrationWorkOrderDetailsViewModel(NavigationContext, _jobId, _workOrderId, _scheduleTaskId, WorkOrderDetail, HeaderDetails);
                     }
                 }                    

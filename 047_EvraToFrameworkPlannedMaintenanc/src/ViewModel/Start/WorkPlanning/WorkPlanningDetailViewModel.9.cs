@@ -19,7 +19,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentViewModels;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
@@ -259,7 +259,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                 ViewDocumentsParameters parameters = new ViewDocumentsParameters(base.NavigationContext)
                 {
                     AttachmentsParameters = GetAttachmentParameters(current.PpwId, current.VesselId,
-                        !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.COMPLETED))),
+                        !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed))),
                     ParentId = this.ID,
                     SourceId = current.PpwId,
                     TemplateViewModel = new ControlOfWorkAttachmentViewModel(this.NavigationContext) 
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                         WorkPlannedDetail = current,
                         VesselHeaderDetail = VesselHeaderDetail
                     },
-                    HasDeleteButton = !isInDialog && !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.COMPLETED)),
+                    HasDeleteButton = !isInDialog && !current.Status.Equals(EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed)),
                     HasLinkButton = !isInDialog,
                     OnSaveAction = RefreshList,
                     HideAddAttachmentsButton = isInDialog

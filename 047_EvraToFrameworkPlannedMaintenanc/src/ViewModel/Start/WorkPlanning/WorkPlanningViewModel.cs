@@ -8,14 +8,14 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Marine.Authority;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 {
@@ -135,7 +135,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                         StatusIds = new List<string>()
                         {
                             WorkPlanningStatus.Pending.GetKeyValue(),
-                            WorkPlanningStatus.InProgress.GetKeyValue(),
+                            WorkPlanningStatus.WorkStarted.GetKeyValue(),
                             WorkPlanningStatus.Overdue.GetKeyValue(),
                             WorkPlanningStatus.RiskArea1.GetKeyValue(),
                             WorkPlanningStatus.RiskArea2.GetKeyValue(),

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.PMSComponent;
@@ -149,7 +148,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditComponent.S
             _ = GetPurchasingDetails();
         }
 
-        public PurchasingDetailsSubTabViewModel() : base(Default.NavigationContext.DesignContext(), "PURCHASING DETAILS", false)
+        public PurchasingDetailsSubTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "PURCHASING DETAILS", false)
         {
             if (IsInDesignMode)
             {

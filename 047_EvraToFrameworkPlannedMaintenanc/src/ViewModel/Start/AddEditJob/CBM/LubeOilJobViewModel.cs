@@ -7,8 +7,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.ShipSureAPI;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Services;
@@ -285,7 +284,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddEditJob.CBM
     {
       // Only a task whose CBM id equals the LubeOil key asks for lube oil sources. Any other id,
       // including one that is unset, falls back to fuel oil sources.
-      return this.SelectedScheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.LubeOil.GetKeyValue<int>() ? MaintenanceAttributeLookupCode.LubeOilSource : MaintenanceAttributeLookupCode.FuelOiLSource;
+      return this.SelectedScheduleTask.CbmTaskId == ConditionBasedMonitoringParameters.FluidAnalysisLubeOil.GetKeyValue<int>() ? MaintenanceAttributeLookupCode.LubeOilSource : MaintenanceAttributeLookupCode.FuelOiLSource;
     }
 
     private async Task GetAnalyseByCompanyList(CancellationToken token)

@@ -4,16 +4,17 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
+using StaffType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.StaffType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionBasedMonitoring
 {
@@ -454,11 +455,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.AddJobs.ConditionB
                     }
 
                     if (jobIntervalValue != null && jobIntervalValue.Any() && jobIntervalValue.Where(x => !string.IsNullOrWhiteSpace(x.PjiId) &&
-                                                                           x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))).Any())
+                                                                           x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))).Any())
                     {
                         if (!(SharedObject.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarBased) || SharedObject.JobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.ContinuousMonitoring))
                                     && jobIntervalValue.Where(x => !string.IsNullOrWhiteSpace(x.PjiId) &&
-                                                                            x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))).FirstOrDefault().IntervalValue > 0)
+                                                                            x.PjiId.Equals(EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))).FirstOrDefault().IntervalValue > 0)
                         {
                             hasRevolutionMethod = true;
                         }

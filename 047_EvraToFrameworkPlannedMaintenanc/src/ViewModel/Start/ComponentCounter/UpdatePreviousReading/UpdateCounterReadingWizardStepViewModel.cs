@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Resource;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
@@ -15,8 +14,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.Constants;
-using EvraTo.Framework.Common.Module.Message.Sender;
 
 #endregion Namespaces
 
@@ -123,7 +120,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.ComponentCounter.U
         /// <summary>
         /// Design-time constructor. It uses the design navigation context and has no shared data.
         /// </summary>
-        public UpdateCounterReadingWizardStepViewModel() : base(Default.NavigationContext.DesignContext(), "Update Reading", null, null, 2)
+        public UpdateCounterReadingWizardStepViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Update Reading", null, null, 2)
         {
             if (IsInDesignMode)
             {

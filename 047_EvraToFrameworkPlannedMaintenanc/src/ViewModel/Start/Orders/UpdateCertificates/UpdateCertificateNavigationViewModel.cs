@@ -2,26 +2,16 @@ using GalaSoft.MvvmLight;
 using System;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Module.ServiceAgent;
-using EvraTo.Framework.Common.Module.Services.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.View;
-using EvraTo.Framework.Common.Module.View.OOInspections;
-using EvraTo.Framework.Common.Module.Patterns.HierarchicalTreeGrid;
-using EvraTo.Framework.Common.Module.Patterns.ObservableTreeFilterModel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Services;
 using System.Linq;
 using EvraTo.DataServices.Shared.Common;
-using EvraTo.DataServices.Shared.Extensions;
-using EvraTo.DataServices.ShipSure.DAL.Enumerations;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using System.Collections.Generic;
-using EvraTo.DataServices.ShipSure.DAL.TypedListClasses;
-using EvraTo.DataServices.Shared.Contracts.OOInspections;
-using EvraTo.DataServices.Shared.Enumerations.OOInspections;
 using System.Collections.Concurrent;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
@@ -29,9 +19,9 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Patterns.Spinner;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using Telerik.Windows.Controls.Navigation;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders.UpdateCertificates

@@ -14,11 +14,13 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
 using TaskIntervalValue = EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue;
+using ScheduleJobIntervalType = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.EditJob
 {
@@ -440,7 +442,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkOrder.EditJob
         private bool IsCalendarBasedInterval(TaskIntervalValue interval)
         {
             return interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Days) ||
-                   interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months);
+                   interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month);
         }
 
         private async Task GetDropDowns(CancellationToken token)

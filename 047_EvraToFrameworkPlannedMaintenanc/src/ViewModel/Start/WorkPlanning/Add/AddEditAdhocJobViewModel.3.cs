@@ -1,31 +1,28 @@
-using System.Linq; using System.Threading.Tasks; using GalaSoft.MvvmLight.CommandWpf; using CommonServiceLocator; using Newtonsoft.Json; using System.Net.Http; using System.Runtime.CompilerServices; using System.Windows; using System.Windows.Media; using Telerik.Windows.Controls; using Telerik.Windows.Controls.GridView; using EvraTo.Framework.Common.Model; using EvraTo.Framework.Common.ViewModel; using EvraTo.Framework.Common.Application; using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations; using EvraTo.Framework.Common.Module.ViewModel.Data.Modules; using EvraTo.Framework.Common.Module.Bookmark; using EvraTo.Framework.Common.Extensions; using EvraTo.Framework.Common.ViewModel.Identity;
+using System.Linq;
+using System.Threading.Tasks;
+using GalaSoft.MvvmLight.CommandWpf;
+using CommonServiceLocator;
+using Newtonsoft.Json;
+using System.Net.Http;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Media;
+using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ViewModel;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.Bookmark;
+using EvraTo.Framework.Common.Extensions;
 using Unity;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Identity;
-using EvraTo.Framework.Common.Service.Authentication;
-using EvraTo.Framework.Common.ViewModel.Controls;
-using EvraTo.Framework.Common.ViewModel.Services;
-using EvraTo.Framework.Common.ViewModel.Services.PredefinedTask;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning;
 using EvraTo.Framework.Resource.Language;
-using EvraTo.Contracts.Permission;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.Framework.Common.Model.Marine.PredefinedTask;
-using EvraTo.Framework.Common.Model.Marine.PredefinedTask.Requisition;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.ViewModel.Controls.Dialog;
-using EvraTo.Framework.Common.ViewModel.Services.PredefinedTask.Requisition;
-using EvraTo.Framework.Common.ViewModel.Services.Requisition;
-using EvraTo.Framework.Common.ViewModel.Services.Requisition.Picker;
-using EvraTo.Framework.PlannedMaintenance.Model.Report;
-using EvraTo.Framework.PlannedMaintenance.View.Start.Widget.Planning.PredefinedTask;
-using EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning.Adhoc;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Widget.Requisition.Picker;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.WorkPermit;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.PlannedJob.WorkCessation;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {
@@ -167,7 +164,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             //Area Authority Approval Bookmark
             if (
-                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AreaAuthorityApprovalPending) ||
+                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingAreaAuthorityApproval) ||
                 (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approved) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Rejected))))
               )
             {
@@ -188,7 +185,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // This is only for editing while area approval is pending. SelectedItem is cleared
                 // first so that setting the same item again still raises a change and moves the
                 // view to this section.
-                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AreaAuthorityApprovalPending))
+                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingAreaAuthorityApproval))
                 {
                     this.Bookmarks.SelectedItem = null;
                     this.Bookmarks.SelectedItem = this.Bookmarks.FirstOrDefault(x => x.HeaderName == "Area Authority Approval");
@@ -197,7 +194,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             //Office Approval Bookmark
             if (
-                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.OfficeApprovalPending) ||
+                this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingOfficeApproval) ||
                 (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approved) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Rejected))))
               )
             {
@@ -217,7 +214,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
                 // Selection is cleared and set again to force navigation to the office approval
                 // section.
-                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.OfficeApprovalPending))
+                if (!IsInViewMode && this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingOfficeApproval))
                 {
                     this.Bookmarks.SelectedItem = null;
                     this.Bookmarks.SelectedItem = this.Bookmarks.FirstOrDefault(x => x.HeaderName == "Office Approval");
@@ -261,8 +258,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
             //Stop Work Bookmark
-            if (this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStopped) ||
-                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStopped)))
+            if (this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork) ||
+                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.StopWork)))
               )
             {
                 // The stop work bookmark is added before the mark-all pass runs, so it is ticked

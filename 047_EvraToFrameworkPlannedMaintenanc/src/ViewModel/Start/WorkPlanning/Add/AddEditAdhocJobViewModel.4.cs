@@ -7,21 +7,14 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.ManagedWindowHost;
-using EvraTo.Framework.Common.Messages;
-using EvraTo.Framework.Common.Model.Enumerations;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.MessengerMessage;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Response;
-using EvraTo.Framework.PlannedMaintenance.Services;
 using EvraTo.Framework.Resource;
 using WorkPlanningManagementResources = EvraTo.Framework.Resource.Marine.WorkPlanningManagementResources;
 using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
@@ -224,11 +217,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // Job details are editable only in the initial stages, and not in view mode.
                 _canUpdateJobDetails = !IsInViewMode;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingLinks.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.PendingLinks.GetKeyValue())
             {
                 _isPendingLinksStage = true;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingPermit.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingPermitApproval.GetKeyValue())
             {
                 _isAwaitingPermitApproval = true;
             }
@@ -240,7 +233,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isOfficeApproval = true;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.AwaitingToolboxTalk.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.ToolboxTalkPending.GetKeyValue())
             {
                 // The toolbox talk status enables two stages at once, the talk itself and approval
                 // to start work.
@@ -252,7 +245,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isStartWorkStage = true;
             }
-            else if (_workPlanningStatusId == WorkPlanningStatus.InProgress.GetKeyValue())
+            else if (_workPlanningStatusId == WorkPlanningStatus.WorkStarted.GetKeyValue())
             {
                 _isCompleteWorkStage = true;
             }

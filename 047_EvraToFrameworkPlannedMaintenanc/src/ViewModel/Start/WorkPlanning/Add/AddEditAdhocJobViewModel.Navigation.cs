@@ -9,15 +9,11 @@ using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.Bookmark;
-using EvraTo.Framework.Common.Module.NavigationManagement;
-using EvraTo.Framework.Common.Module.View.Custom;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Model.WorkPlanning;
-using EvraTo.Framework.PlannedMaintenance.View.Start.Add.WorkPlanning;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {
@@ -528,7 +524,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             if (this.SharedObject != null && this.SharedObject.ChecklistCollection != null && this.SharedObject.ChecklistCollection.Any() &&
                 (string.IsNullOrWhiteSpace(this.SharedObject.StatusId) ||
                 (this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InTraining) ||
-                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Draft))))
+                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned))))
             {
                 this.SharedObject.ChecklistCollection.ForEach(x =>
                 {
@@ -557,7 +553,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             // checklist-derived factor has been set.
             if (this.SharedObject != null && (string.IsNullOrWhiteSpace(this.SharedObject.StatusId) ||
                 (this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InTraining) ||
-                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Draft))))
+                this.SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned))))
             {
                 await this.UpdateRiskFactorAsPerRulesAsync();
             }

@@ -1,7 +1,7 @@
 using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Linq;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {
@@ -156,7 +157,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // SavedatPPWPartOne. Any other status switches to view mode. A view opened in view
                 // mode is never switched back to edit mode here.
                 if (SharedObject != null
-                    && (string.IsNullOrWhiteSpace(SharedObject.StatusId) || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InProgress)
+                    && (string.IsNullOrWhiteSpace(SharedObject.StatusId) || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted)
                     || SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.SavedatPPWPartOne)))
                 {
                     _isInViewMode = false;

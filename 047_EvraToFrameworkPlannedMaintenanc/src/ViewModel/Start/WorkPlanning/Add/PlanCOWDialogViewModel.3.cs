@@ -5,30 +5,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Constants.Enumerations;
-using EvraTo.Framework.Common.DAL.Entity;
-using EvraTo.Framework.Common.HelperClass;
-using EvraTo.Framework.Common.Model.Infrastructure.AdvancedFilter;
-using EvraTo.Framework.Common.Model.Mail;
-using EvraTo.Framework.Common.Model.Marine.CrewFatigueHour;
-using EvraTo.Framework.Common.Model.Marine.ImageRequest;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Model.Marine.Users;
 using EvraTo.Framework.Common.Module.Bookmark;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Service;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Interface;
-using EvraTo.Framework.Common.ViewService;
-using EvraTo.Framework.PlannedMaintenance.View.Start.JobPlanning.Checklist.Add;
 using EvraTo.Framework.PlannedMaintenance.View.Start.WorkPlanning.Add;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Model.Marine.Signoff;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.Model.Infrastructure.Mnemonic;
-using EvraTo.Framework.Common.Model.Marine.VesselSides;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {
@@ -206,7 +190,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
             //Add bookmark item - TOOLBOX TALK
-            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WaitingForCOWToolboxTalk) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.WaitingForCOWToolboxTalk)))
+            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending)))
             {
 
                 Bookmarks.ToList().ForEach(x =>
@@ -220,7 +204,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 InitialiseToolboxTalkView();
 
                 //Select toolbox talk bookmark by default
-                if (!IsInViewMode && _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WaitingForCOWToolboxTalk))
+                if (!IsInViewMode && _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ToolboxTalkPending))
                 {
                     Bookmarks.SelectedItem = null;
                     Bookmarks.SelectedItem = Bookmarks.FirstOrDefault(x => x.HeaderName == "Toolbox Talk");

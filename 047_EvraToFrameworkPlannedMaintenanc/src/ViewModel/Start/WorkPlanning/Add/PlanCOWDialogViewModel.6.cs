@@ -4,50 +4,26 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.EventAggregator;
-using EvraTo.Framework.Common.Message;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Message.Marine;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Remarks;
-using EvraTo.Framework.Common.Module.RemarksHelper;
-using EvraTo.Framework.Common.Tools;
-using EvraTo.Framework.Common.View.Common.DocumentsPopupViewer;
-using EvraTo.Framework.Common.View.Common.SignaturePad;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Common;
-using EvraTo.Framework.Common.ViewModel.Common.SignaturePad;
-using EvraTo.Framework.Common.ViewModel.PrintManagement;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Common;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Common.WorkPlanning;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.Services.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.MDMBase;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
-using EvraTo.Framework.Common.Services.Start;
-using EvraTo.Framework.Common.Setting;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.NPocoSupport;
-using EvraTo.DataServices.Shared.NPocoSupport.Interface;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.ViewModels.ScheduledMaintenance.WorkPlanning;
 using System.Windows;
-using EvraTo.Framework.Module.ViewModel.Common.WorkPlanning;
 using MessageBox = EvraTo.Framework.Common.Tools.UnicodeMessageBox;
 using EvraTo.Framework.Resource.Cow;
 using EvraTo.Framework.Resource.SchedMaintenance;
 using EvraTo.Framework.Resource.WorkPlanning;
-using EvraTo.DataServices.Models.DTO.Vessel.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.CommandStringRepos;
-using EvraTo.DataServices.Models.DTO.Vessel.HelperObject;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Extensions;
 using System.Net.Http;
 using Newtonsoft.Json;
 using System.Security.Policy;
-using EvraTo.Framework.PlannedMaintenance.Services.Helper;
+using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {
@@ -160,7 +136,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         private void SetButtonsVisibilityBasedOnStatus()
         {
 
-          if (string.IsNullOrWhiteSpace(_workPlanningStatusId) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Draft) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Rejected))
+          if (string.IsNullOrWhiteSpace(_workPlanningStatusId) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Planned) || _workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.Rejected))
             {
                 _isInitialStage = true;
                 // Job details are editable only in the initial stage and only outside view mode.
@@ -187,7 +163,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isOfficeApproval = true;
             }
-            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.ToolboxTalk))
+            else if (_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.ToolboxTalkPending))
             {
                 // ToolboxTalk also turns on the approval-to-start-work flag, so both sections show
                 // together.
@@ -202,7 +178,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             {
                 _isStartWorkStage = true;
             }
-            else if(_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.StartedWork))
+            else if(_workPlanningStatusId == EnumsHelper.GetKeyValue<WorkPlanningStatus>(WorkPlanningStatus.WorkStarted))
             {
                 _isCompleteWorkStage = true;
             }

@@ -3,42 +3,28 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.ShipSure.DAL.TypedListClasses;
-using EvraTo.DataServices.ShipSure.DAL.Enumerations;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
-using EvraTo.DataServices.ShipSure.DAL.TypedEntityClasses;
-using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Model.Framework;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Module.ViewModel.Component;
-using EvraTo.Framework.Common.Constants;
 using SqlParameter = System.Data.SqlClient.SqlParameter;
 using SqlDbType = System.Data.SqlDbType;
 using StoreProcedures = EvraTo.Framework.PlannedMaintenance.Constants.StoreProcedures;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using System.ComponentModel;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Utilities;
 using Path = EvraTo.Framework.Common.Constants.Path;
-using EvraTo.Framework.PlannedMaintenance.Constants;
 using GalaSoft.MvvmLight.CommandWpf;
 using Telerik.Windows.Controls.RichTextBoxUI.Dialogs;
 using EvraTo.Framework.Common.Events;
 using IEditableObject = EvraTo.Framework.Common.ViewModel.IEditableObject;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.PlannedMaintenance.Constants.CommandParameterModels;
 using Newtonsoft.Json;
-using EvraTo.Framework.Common.Utilities.ServiceProxy;
 using EvraTo.DataServices.Shared.Models;
-using EvraTo.Framework.Common.Model.Response;
-using EvraTo.Framework.PlannedMaintenance.Constants.ComplianceModels;
-using EvraTo.Framework.Common.Model.Marine.Compliance;
 using System.Dynamic;
 using IPagedList = EvraTo.DataServices.Shared.Models.IPagedList;
 
@@ -80,7 +66,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // For plans on hold or pending with no estimated completion date, the plan date is
                 // used instead, so the field starts with a value.
                 if (!workPlanningDetail.EstimatedCompletionDate.HasValue && workPlanningDetail.PlanDate.HasValue &&
-                    (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PLacedonHold) ||
+                    (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.OnHold) ||
                     _workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Pending)))
                     workPlanningDetail.EstimatedCompletionDate = workPlanningDetail.PlanDate;
                 SharedObject = new WorkPlanningDetailResponseViewModel(

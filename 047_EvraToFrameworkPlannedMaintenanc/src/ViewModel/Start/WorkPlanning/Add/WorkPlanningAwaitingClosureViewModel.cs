@@ -10,7 +10,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Services;
@@ -434,5 +434,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         }
         #endregion
         #endregion
+
+        private EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel _closureAuthorityUserDetail;
+
+        public EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel ClosureAuthorityUserDetail
+        {
+            get { return _closureAuthorityUserDetail; }
+            set { Set(() => ClosureAuthorityUserDetail, ref _closureAuthorityUserDetail, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel _closureUserDetail;
+
+        public EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCurrentUserDetailViewModel ClosureUserDetail
+        {
+            get { return _closureUserDetail; }
+            set { Set(() => ClosureUserDetail, ref _closureUserDetail, value); }
+        }
     }
 }

@@ -3,17 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Data.Shared.User;
-using EvraTo.Framework.Common.ViewModel.System;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {
@@ -446,5 +444,21 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             base.Cleanup();
         }
         #endregion
+
+        private System.Windows.Visibility _cancelButtonVisibility;
+
+        public System.Windows.Visibility CancelButtonVisibility
+        {
+            get { return _cancelButtonVisibility; }
+            set { Set(() => CancelButtonVisibility, ref _cancelButtonVisibility, value); }
+        }
+
+        private bool _isResetObject;
+
+        public bool IsResetObject
+        {
+            get { return _isResetObject; }
+            set { Set(() => IsResetObject, ref _isResetObject, value); }
+        }
     }
 }

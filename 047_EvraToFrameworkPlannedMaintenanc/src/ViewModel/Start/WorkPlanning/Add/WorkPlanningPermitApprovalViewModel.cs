@@ -13,8 +13,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.Framework.Common.Model.Marine.Common;
     using EvraTo.Framework.Common.Module.Helper;
-    using EvraTo.Framework.Common.Module.ViewModel.Common;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;
@@ -316,7 +315,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 {
                     // This check runs after the handlers are attached above, so entries of a plan
                     // that is not in progress are still tracked for changes during this refresh.
-                    if (SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.InProgress))
+                    if (SharedObject.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.WorkStarted))
                     {
                         _isInViewMode = false;
                     }

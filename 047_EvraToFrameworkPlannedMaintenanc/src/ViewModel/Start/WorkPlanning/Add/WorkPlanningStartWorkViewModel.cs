@@ -9,19 +9,14 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Vessel.Advisory;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.PlannedMaintenance.Presenters.WorkPlanning.Add;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.JobWorkNotes;
-using EvraTo.Framework.PlannedMaintenance.ViewModel.Reports.WorkPlanning;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.RibbonView;
 using EvraTo.Framework.Resource.Custom;
@@ -74,7 +69,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         }
 
         public WorkPlanningStartWorkViewModel()
-            : base(Services.Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
