@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.QuickViewFields;
 
 namespace EvraTo.Framework.GrossPayroll
 {

@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.GrossPayroll

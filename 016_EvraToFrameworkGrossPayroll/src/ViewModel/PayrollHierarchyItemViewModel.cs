@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.Patterns.Explorer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.GrossPayroll;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Framework.Navigation;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
@@ -15,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Modal;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
 

@@ -8,28 +8,21 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.DataServices.ShipResource.Custom.Contracts.Custom;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Resource;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.EnvironmentalManagement.Proxy.Data;
-using EvraTo.EnvironmentalManagement.Proxy.Services;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Patterns.ListDetailView.Navigation;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.Framework.Common.ModuleNavigation.ShipResource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.View;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
+using EvraTo.DataServices.Shared;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {

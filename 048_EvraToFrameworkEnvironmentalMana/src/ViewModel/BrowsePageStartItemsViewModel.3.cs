@@ -4,17 +4,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Enumerations.Data;
 using EvraTo.Framework.Common.Module.Helper;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Messages.EnvironmentalManagement;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;
-using EvraTo.Framework.Common.Module.ViewModelOperation;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.Framework.Common.ModuleNavigation.Related.Navigation.Parameter;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel

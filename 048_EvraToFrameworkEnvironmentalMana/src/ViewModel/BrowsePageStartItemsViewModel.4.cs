@@ -14,16 +14,11 @@ using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Contact;
-using EvraTo.Framework.Common.Model.QualityManagement;
 using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.COMON.Contract.Enums;
-using EvraTo.Framework.Common.Module.DVRManagement;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ValidationViewModel.Patterns;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.DCNObservations;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
 

@@ -8,16 +8,12 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Security;
-using EvraTo.Framework.Common.Service.ServiceData.ServiceAccess;
-using EvraTo.Framework.Common.Traits;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.Messaging;
 using System.Linq;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.DataServices.Shared.Contracts.Resource.ViewModel;
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {
     public partial class BrowsePageStartItemsViewModel : SideListViewModel<VesselDischargeDetailsResponseViewModel>

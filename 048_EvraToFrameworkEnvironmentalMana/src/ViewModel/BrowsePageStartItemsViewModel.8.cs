@@ -5,17 +5,12 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Chart;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Controls.Editbox.CustomTelerik.TreeViewDropDown;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.UserAlerts.ViewModels;
-using EvraTo.Framework.Common.Module.UserAlerts.Views;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.EnvironmentalManagement.UserControlViews.Browse;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {

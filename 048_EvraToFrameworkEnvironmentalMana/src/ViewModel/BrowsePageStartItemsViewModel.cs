@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
-using EvraTo.Framework.Common.Module.BusinessObject;
-using EvraTo.Framework.Common.Module.BusinessObject.DTO;
-using EvraTo.Framework.Common.Module.MessageService;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Utility;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -11,8 +8,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.MyShip;
-using EvraTo.DataServices.Shared.Model.MyShip;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;

@@ -16,12 +16,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Module.Patterns;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-    using EvraTo.Framework.Common.Module.Patterns.NavigationView;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Interface;
-    using EvraTo.Framework.EnvironmentalManagement.View.PageView.StartView;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
 
     /// <summary>

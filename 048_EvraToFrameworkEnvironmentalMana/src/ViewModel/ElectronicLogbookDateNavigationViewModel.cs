@@ -12,10 +12,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.Patterns.NavigationView;
     using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Interface;
 
     /// <summary>
     /// Dialog that sets the date from which back-dated logbook entries are allowed for one vessel.

@@ -4,7 +4,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Service.Service;
     using EvraTo.Framework.Common.ViewModel;
     using System.Threading;
     using EvraTo.Contracts.Custom.Document;

@@ -7,25 +7,13 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Marine.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.ShipSure.Messages;
-using EvraTo.DataServices.ShipSure.Messages.Marine.Common;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Common.DateTimeZoneExtension;
-using EvraTo.Framework.Common.IService.Shared;
-using EvraTo.Framework.Common.LocalResource.Marine;
-using EvraTo.Framework.Common.Message;
-using EvraTo.Framework.Common.Message.Marine.VISinter;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.EnvironmentManager;
-using EvraTo.Framework.Common.Model.Marine.VISinter;
-using EvraTo.Framework.Common.Module.Helper.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.VISinter;
-using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel

@@ -6,16 +6,13 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Model.EnvMan;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
 

@@ -6,8 +6,6 @@ using EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement;
 using System.Threading.Tasks;
 using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.ViewModel.Dialog;
-using EvraTo.Framework.Common.Module.ViewModel.Mapping;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
@@ -16,10 +14,7 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
 using System.Threading;
-using EvraTo.DataServices.Shared.Enumerations.EnvironmentalManagement;
-using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Validators;
-using EvraTo.Framework.Common.Module.ViewModelBase.Validators;
-using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {

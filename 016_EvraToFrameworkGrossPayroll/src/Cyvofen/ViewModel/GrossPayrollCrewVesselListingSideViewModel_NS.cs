@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
-using EvraTo.Framework.Module.GrossPayroll;
+using EvraTo.Framework.GrossPayroll.ViewModel;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel
 {

@@ -4,12 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Icons.PayrollMenu;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Contracts.Services;
 using EvraTo.Framework.GrossPayroll.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
 

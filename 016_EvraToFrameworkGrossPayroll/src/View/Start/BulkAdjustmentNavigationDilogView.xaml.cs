@@ -5,9 +5,6 @@ namespace EvraTo.Framework.GrossPayroll.View.Start
     using Telerik.Windows.Controls.GridView;
     using EvraTo.Framework.Common.Command;
     using EvraTo.Framework.Common.Core;
-    using EvraTo.Framework.Common.Core.FrameworkType.Manager;
-    using EvraTo.Framework.Common.Wpf.Behavior.Fundamentals.Common;
-    using EvraTo.Framework.Common.Wpf.Behavior.Utilities.Common;
     using EvraTo.Framework.GrossPayroll.ViewModel.Start;
     /// <summary>
     /// Interaction logic for BulkAdjustmentNavigationDilogView.xaml

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Messages.Back.GrossPayroll;
 using EvraTo.Framework.Resource.Messages.System;

@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Wrapper;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 

@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {

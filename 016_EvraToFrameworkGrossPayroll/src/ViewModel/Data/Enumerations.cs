@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.DataAttributes;
-using EvraTo.DataServices.Shared.Extensions;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {

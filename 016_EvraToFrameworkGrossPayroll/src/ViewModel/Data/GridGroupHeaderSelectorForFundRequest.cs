@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 
 using EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {

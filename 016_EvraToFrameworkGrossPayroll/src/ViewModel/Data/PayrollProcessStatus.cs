@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.Entity;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
@@ -10,6 +9,7 @@ using static EvraTo.Framework.GrossPayroll.ViewModel.Data.QueryModel.PayrollQuer
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Model;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {

@@ -1,11 +1,10 @@
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Icon;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.GrossPayroll.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {

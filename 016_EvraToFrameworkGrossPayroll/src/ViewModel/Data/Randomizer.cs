@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Common;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.ViewModel.Model;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {

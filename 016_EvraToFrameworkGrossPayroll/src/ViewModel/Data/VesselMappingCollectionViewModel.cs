@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.DataServices.Shared.KendoGridFilterObjects;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

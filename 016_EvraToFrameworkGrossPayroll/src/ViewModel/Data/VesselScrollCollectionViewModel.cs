@@ -16,10 +16,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
     using Common.Module.ViewModelBase;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Services.Messaging;
-    using EvraTo.Framework.Common.Services.Messaging.BusyIndicator;
-    using EvraTo.Framework.Common.Services.Messaging.DialogWindow;
-    using EvraTo.Framework.Common.Services.Vessel;
     using DataServices.Shared.Contracts.Common;
     using DataServices.Shared.Contracts;
 

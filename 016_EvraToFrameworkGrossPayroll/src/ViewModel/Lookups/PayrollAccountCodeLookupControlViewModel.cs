@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Lookups;
+using EvraTo.DataServices.Shared;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Lookups
 {

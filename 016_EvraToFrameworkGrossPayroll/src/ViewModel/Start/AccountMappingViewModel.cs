@@ -10,12 +10,10 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq;
-using EvraTo.Framework.Common.Enumerations.Grid;
 using EvraTo.Framework.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Shared.Helpers.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 {

@@ -10,32 +10,19 @@ using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Custom.Purchase;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.DataServices.Shared.Events;
-using EvraTo.DataServices.Shared.Exceptions;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.RequestContracts;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Comment;
-using EvraTo.Framework.Common.Model.General;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Enums;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Settings.DropdownDataViewModel;
-using EvraTo.Framework.GrossPayroll.ValueConvertor;
-using EvraTo.Framework.GrossPayroll.Vessel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Settings.SpecialPayment;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 {

@@ -2,9 +2,6 @@
 
 using GalaSoft.MvvmLight;
 using System;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Messenger;
-using EvraTo.Framework.Common.Messenger.NavigationMessages;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -12,11 +9,8 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.Shared.DataObject.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.GrossPayroll.ViewModel.Popup;
-using EvraTo.DataServices.Shared.DataObject.BulkPayrollExpiryProcess;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;

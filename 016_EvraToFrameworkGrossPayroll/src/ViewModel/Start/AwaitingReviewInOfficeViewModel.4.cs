@@ -7,7 +7,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
     using EvraTo.Framework.Common.ViewModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using EvraTo.Framework.GrossPayroll.Common;
     using System.Windows.Media.Animation;
     using EvraTo.Contracts.Custom.GrossPayroll;
     using static OfficeStartViewModel;

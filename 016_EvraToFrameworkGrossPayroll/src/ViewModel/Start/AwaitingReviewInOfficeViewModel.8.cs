@@ -14,14 +14,12 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
-using EvraTo.Framework.Common.Module.Convention;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll;
 using EvraTo.Framework.GrossPayroll.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModelActions;
 using Application = System.Windows.Application;
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 {

@@ -6,18 +6,12 @@ using System.Diagnostics;
 using System.Windows.Controls;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using System.Linq;
-using EvraTo.Framework.Common.ViewModel.GridColumnViewModel;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.Model;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.GrossPayroll;
-using EvraTo.Framework.Common.Model.Tracker;
-using EvraTo.DataServices.Shared.Models.Portage;
-using EvraTo.DataServices.Shared.SerialisableModel.GrossPayroll;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.ViewModel.DropDown;
-using EvraTo.Framework.Common.Model.ViewModelParameters;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 {

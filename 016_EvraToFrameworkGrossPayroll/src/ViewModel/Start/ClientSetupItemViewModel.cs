@@ -3,7 +3,6 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Items;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup;

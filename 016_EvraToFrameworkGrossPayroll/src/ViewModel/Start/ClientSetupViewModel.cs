@@ -4,8 +4,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
-using EvraTo.Framework.GrossPayroll.ContractDataReference;
-using EvraTo.Framework.GrossPayroll.Services;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using Telerik.Windows.Controls;
 using Telerik.Windows;

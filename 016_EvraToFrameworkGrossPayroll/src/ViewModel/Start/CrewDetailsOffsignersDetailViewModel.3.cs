@@ -12,15 +12,9 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.Common.DataModule.DataParameters;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.DataViewBase;
-using EvraTo.Framework.GrossPayroll.Properties;
-using EvraTo.Framework.GrossPayroll.View.Offsigners;
-using EvraTo.Framework.GrossPayroll.View.Shared.DialogBoxes;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.Resource.Properties;
 

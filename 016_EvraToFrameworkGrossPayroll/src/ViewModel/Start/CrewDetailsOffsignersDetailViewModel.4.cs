@@ -11,14 +11,12 @@ using System.Windows.Documents;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.Framework.GrossPayroll;
-using EvraTo.Framework.GrossPayroll.Properties;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start

@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.DataServices.Shared.Contracts.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;

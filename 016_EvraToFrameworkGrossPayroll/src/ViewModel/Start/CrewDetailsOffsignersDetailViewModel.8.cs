@@ -8,9 +8,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Common.Extensions;
-using EvraTo.Framework.Common.Data;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Icons;
@@ -18,11 +15,8 @@ using EvraTo.Framework.Common.Model.Notification;
 using EvraTo.Framework.Common.ModuleNavigation.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Shapshot;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Common.Common;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 {

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Resource.Enums;
 using EvraTo.Framework.Resource.Constants;
 using EvraTo.Framework.Resource.Controls;
@@ -31,7 +31,6 @@ using System.Diagnostics;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.GrossPayroll.ViewModel.Home;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 {

@@ -1,7 +1,6 @@
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Command;
 
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start

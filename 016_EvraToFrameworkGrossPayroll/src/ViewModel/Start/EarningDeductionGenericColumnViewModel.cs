@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Contracts.Custom.Budgeting;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

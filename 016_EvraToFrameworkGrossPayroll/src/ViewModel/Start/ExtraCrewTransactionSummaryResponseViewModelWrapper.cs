@@ -1,12 +1,10 @@
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Contracts.Custom.Crewing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.GrossPayroll.Command;
 using System;
 using System.Collections.Generic;
 using System.Linq;

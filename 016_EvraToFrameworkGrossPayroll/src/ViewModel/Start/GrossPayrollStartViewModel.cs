@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview;
 using EvraTo.Framework.Resource.Helpers;
 

@@ -12,15 +12,8 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Resource.Common;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.EntityHistory;
-using EvraTo.Framework.Common.Services.Communication;
-using EvraTo.Framework.Common.Model.ModelLink;
-using EvraTo.Framework.Common.Module.Enums;
-using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.Interfaces;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 {

@@ -3,8 +3,8 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
-using EvraTo.Framework.GrossPayroll.ViewModel.PayAdvice;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.VIAAdvice
 {

@@ -2,10 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.DataServices.Shared.Entities.Common;
-using EvraTo.Framework.EnvironmentalManagement.FileViewer;
-using EvraTo.Framework.EnvironmentalManagement.ViewModels;
-using EvraTo.Framework.EnvironmentalManagement.ViewModels.Validator;
 using EvraTo.Framework.Resource.Properties;
 
 namespace EvraTo.Framework.EnvironmentalManagement.View.Add_Discharge_Waste {

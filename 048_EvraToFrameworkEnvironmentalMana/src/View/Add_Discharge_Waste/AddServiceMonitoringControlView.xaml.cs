@@ -4,16 +4,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.View.Add_Discharge_Waste
     using System.Windows.Controls;
     using Telerik.Windows.Controls;
     using EvraTo.DataServices;
-    using EvraTo.DataServices.Contracts;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Module;
-    using EvraTo.Framework.EnvironmentalManagement.Actions;
     using EvraTo.Framework.EnvironmentalManagement.ViewModel;
     using EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste;
-    using EvraTo.Framework.EnvironmentalManagement.ViewModel.DischargeWaste;
     using System.Windows.Controls.Primitives;
     using System.Windows.Media.Animation;
-    using EvraTo.Framework.EnvironmentalManagement.ViewModel.Toolbar;
 
     /// <summary>
     /// Interaction logic for AddServiceMonitoringControlView.xaml

@@ -3,16 +3,10 @@ using System.Windows.Controls;
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.ServiceContracts;
-using EvraTo.EnvironmentalManagementDataServices.DAL;
-using EvraTo.Framework.Common.Messenger;
 using System.Windows.Ink;
-using EvraTo.Framework.Common.Context;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Resource.CM;
 using Unity;
-using EvraTo.Framework.Common.ProxyProvider;
-using EvraTo.Framework.Common.ServiceContracts.KPIDashboard;
 
 
 

@@ -3,7 +3,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.View.SECA
     using System.Windows;
     using System.Windows.Controls;
     using Telerik.Windows.Controls;
-    using EvraTo.Framework.EnvironmentalManagement.Resources;
 
     /// <summary>
     /// Interaction logic for SECAEntryNavigationView.xaml

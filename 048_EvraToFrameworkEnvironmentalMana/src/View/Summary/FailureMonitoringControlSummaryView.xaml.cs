@@ -7,12 +7,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.ScheduleView;
 
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.EnvironmentalManagement.Shared;
-using EvraTo.Framework.EnvironmentalManagement.Shared.ViewModel;
-using EvraTo.Framework.EnvironmentalManagement.Constants;
-using EvraTo.Framework.EnvironmentalManagement.View.DataEntry;
 
 
 namespace EvraTo.Framework.EnvironmentalManagement.View.Summary

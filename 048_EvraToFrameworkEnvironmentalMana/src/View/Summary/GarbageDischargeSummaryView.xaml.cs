@@ -3,9 +3,6 @@ using System.Windows.Controls;
 
 using Telerik.Windows.Controls;
 
-using EvraTo.Framework.EnvironmentalManagement.Shared;
-using EvraTo.Framework.EnvironmentalManagement.Constants;
-using EvraTo.Framework.EnvironmentalManagement.Shared.ViewModel;
 
 namespace EvraTo.Framework.EnvironmentalManagement.View.Summary
 {

@@ -13,7 +13,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Commands;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
@@ -28,7 +27,6 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.DischargeWaste;
 using Environment = EvraTo.DataServices.Shared.Enumerations.Vessel.Environment;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste

@@ -27,10 +27,8 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Contracts.Custom.EngineLogbook;
-using EvraTo.Framework.Common.Discharges;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.Framework.Common.ModuleNavigation.EnvManNavigation;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste

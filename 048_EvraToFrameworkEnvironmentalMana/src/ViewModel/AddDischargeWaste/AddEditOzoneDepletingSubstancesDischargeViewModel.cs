@@ -10,14 +10,10 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Services;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Interface.Factory;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Breadcrumbs;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.MenuItem;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
@@ -25,7 +21,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EnvironmentalManagement.Properties;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste

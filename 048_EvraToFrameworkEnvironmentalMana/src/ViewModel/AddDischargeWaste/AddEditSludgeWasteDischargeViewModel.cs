@@ -20,7 +20,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
     using EvraTo.Framework.Common.ModuleNavigation.Common;
     using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Extensions;
     using EvraTo.Contracts.Custom.EngineLogbook;
     using EvraTo.Contracts.Custom.EnvironmentalManagement;
     using EvraTo.Contracts.Custom.Vessel;
@@ -30,8 +29,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
     using EvraTo.DataServices.Shared.Enumerations.Document;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
-    using EvraTo.DataServices.Shared.ExceptionHandling.Exceptions;
-    using EvraTo.DataServices.Shared.Resources;
     using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
     using EvraTo.Framework.Common.Model.EngineLogBook;
 

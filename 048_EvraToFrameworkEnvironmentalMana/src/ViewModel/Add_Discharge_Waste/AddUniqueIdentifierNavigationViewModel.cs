@@ -1,4 +1,5 @@
 using Telerik.Windows.Controls.Input;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
 {
@@ -12,10 +13,8 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.DataServices.Shared.Enumerations.Document;
-    using EvraTo.DataServices.Shared.Enumerations.Part;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Model.Drilldown;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ModuleNavigation.Common;

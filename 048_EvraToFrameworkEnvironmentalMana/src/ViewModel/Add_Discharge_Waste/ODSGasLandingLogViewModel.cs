@@ -22,14 +22,9 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Module.ViewModel.GridView;
 using EvraTo.Contracts.Custom.General;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.Enumerations;
-using EvraTo.Contracts.Custom.User;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Framework.Common.Service;
-using EvraTo.Framework.Common.ViewModel.UserControls.Parent;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
 {

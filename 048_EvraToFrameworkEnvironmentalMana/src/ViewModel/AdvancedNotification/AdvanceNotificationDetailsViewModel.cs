@@ -12,11 +12,9 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AdvancedNotificatio
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.Helpers;
     using EvraTo.Framework.Common.Messaging;
-    using EvraTo.Framework.Common.Module.Enumerations;
-    using EvraTo.Framework.Common.Module.Helpers;
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;

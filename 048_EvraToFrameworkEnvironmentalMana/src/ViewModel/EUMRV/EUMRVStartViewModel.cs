@@ -7,18 +7,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Lookups;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Extensions;
-using EvraTo.Framework.Common.Module.Interface.Service;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Messenger;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Interface.Properties;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.Interface.Model.Navigation;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 {

@@ -15,7 +15,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Services;
@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using DefaultNavContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 {

@@ -22,19 +22,15 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelHelper.EnvironmentalManagement;
 using EvraTo.Framework.Resource.Common;
 using Constants = EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.Constants;
 using EvraTo.Contracts.Custom.Reporting;
-using EvraTo.Framework.Common.ViewModelHelper.VesselSpecificAttribute;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Entities;
-using EvraTo.DataServices.Shared.ExportDataTypes.VesselReportData;
 using CommonServiceLocator;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.ComponentModel;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement

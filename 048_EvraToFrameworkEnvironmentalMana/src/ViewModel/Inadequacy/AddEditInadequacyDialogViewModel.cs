@@ -19,9 +19,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
-    using EvraTo.Framework.Common.Module.Views;
-    using EvraTo.Framework.Common.Module.Views.Lookups;
+    using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
     using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Menu;

@@ -9,7 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource.Extensions;
 

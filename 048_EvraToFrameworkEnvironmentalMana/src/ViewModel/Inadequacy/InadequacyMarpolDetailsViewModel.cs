@@ -8,7 +8,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
     using EvraTo.Contracts.Custom.EnvironmentalManagement;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
-    using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 
     /// <summary>
     /// Details pane for one port inadequacy record; it holds its own copy of the record wrapper,

@@ -7,7 +7,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.ModuleNavigation.Core;
     using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Messaging;
@@ -15,7 +14,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
     using EvraTo.Contracts.Custom.EnvironmentalManagement;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
-    using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 
     /// <summary>
     /// Summary screen for one reported port inadequacy: loads it by identifier, wraps its waste

@@ -4,14 +4,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.Model.Enum;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Contracts.CrewReport;
 using EvraTo.Framework.Common.Model.Common;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
+using EvraTo.DataServices.Shared.Contracts;
 
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Lookups

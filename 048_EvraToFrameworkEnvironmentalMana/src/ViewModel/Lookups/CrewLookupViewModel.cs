@@ -9,8 +9,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Interfaces;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using System.Security.AccessControl;

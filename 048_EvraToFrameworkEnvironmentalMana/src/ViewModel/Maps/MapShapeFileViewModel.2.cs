@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Command;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 
-using EvraTo.Framework.Common.Constants;
 using Telerik.Windows.Controls.GridView;
 using Unity;
 
@@ -13,7 +12,6 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using System.Windows;
 using EvraTo.Contracts;
 using System.Resources;
-using EvraTo.DataServices.Shared.Model.GridView;
 using ExportFormat = EvraTo.Framework.Common.Constants.ExportFormat;
 using System.Windows.Controls;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Telerik.Windows.Controls.Map;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.Maps.Data;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using GalaSoft.MvvmLight.Messaging;

@@ -1,8 +1,6 @@
 using System.IO;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls.Map;
-using EvraTo.DataServices.Shared.Interface.Maps;
-using EvraTo.Framework.Common.UserSetting;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Maps

@@ -12,22 +12,14 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
-using EvraTo.DataServices.Shared.Enumerations.WorkFlow;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Controller;
-using EvraTo.Framework.Common.CustomAttribute;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Permissions;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Model.VesselReporting;
-using EvraTo.Framework.Common.Module.ModuleInterface.Toolbox;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.Framework.Common.ModuleNavigation.Parameters;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelFactory;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Logging;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.Document;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ModuleNavigation.Parameter;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
@@ -21,8 +20,6 @@ using System;
 using System.Linq;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.PlannedAndBreakdownMaintenance;
-using EvraTo.DataServices.Shared.Enumerations.PMB;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 

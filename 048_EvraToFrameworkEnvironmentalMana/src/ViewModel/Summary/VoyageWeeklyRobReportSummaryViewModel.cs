@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Authentication;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.EnvironmentalManagement.View.Summary;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.View.Payroll
 {

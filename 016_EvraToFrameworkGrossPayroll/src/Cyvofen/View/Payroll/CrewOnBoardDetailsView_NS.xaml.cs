@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
-using EvraTo.Framework.GrossPayroll.Responses;
-using EvraTo.Framework.GrossPayroll.PayrollBase.Common;
 using EvraTo.Framework.Resource.Commands;
 using EvraTo.Framework.Resource.Interfaces;
 

@@ -1,16 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.ShipSure.DAL.Model;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Common.Module.GrossPayroll.Resource;
 using EvraTo.Framework.Common.Module;
 using System.Windows.Threading;
-using EvraTo.Framework.Common.ViewModel.GrossPayroll;
-using EvraTo.Framework.Common.View.GrossPayroll;
-using EvraTo.Framework.Common.Module.GrossPayroll;
-using EvraTo.DataServices.Shared.GrossPayroll.Model;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.ShipSure.DAL;
 using PageOrientation = EvraTo.DataServices.Shared.PageOrientation;

@@ -1,11 +1,8 @@
 using EvraTo.Framework.Common.Services;
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Module.UserMessages;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
-using EvraTo.Framework.Module.GrossPayroll.Services;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Model.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.View.Payroll

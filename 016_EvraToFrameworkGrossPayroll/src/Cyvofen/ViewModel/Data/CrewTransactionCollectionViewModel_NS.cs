@@ -26,7 +26,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.Helper;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Data
 {

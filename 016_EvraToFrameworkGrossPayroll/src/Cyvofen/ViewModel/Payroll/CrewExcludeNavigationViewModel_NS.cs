@@ -10,10 +10,8 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.UserMessages;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.Module.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
 {

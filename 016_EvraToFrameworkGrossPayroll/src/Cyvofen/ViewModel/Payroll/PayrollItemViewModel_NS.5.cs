@@ -8,17 +8,14 @@ using System.Windows;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.DataServices.ShipSure.DAL.GrossPayroll.Models;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Presentation.Base;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll.Enumeration;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll

@@ -8,28 +8,22 @@ namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll
     using EvraTo.Framework.Resource.PopupModelRefactoring;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Model.ShipSure;
     using EvraTo.DataServices.Shared;
     using EvraTo.DataServices.Shared.Contracts.Reporting;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Services.ClientLog;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using EvraTo.Contracts.Custom.GrossPayroll;
     using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.Framework.Common.Services.DataService;
     using EvraTo.Framework.GrossPayroll.ViewModel.Start;
     using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.Services;
-    using EvraTo.Framework.Common.Module.Data;
     using EvraTo.Framework.Common.Module;
     using EvraTo.Framework.Common.Model.GrossPayroll;
     using Spire.Xls;
     using System.IO;
-    using EvraTo.Framework.Common.Module.Dialogs;
     using EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Data;
 
     /// <summary>

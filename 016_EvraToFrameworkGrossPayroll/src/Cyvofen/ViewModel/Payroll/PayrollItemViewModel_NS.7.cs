@@ -5,10 +5,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Interface.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.PageNavigation;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared;
@@ -17,14 +15,11 @@ using EvraTo.Framework.Resource;
 using System.IO;
 using Spire.Xls;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
-using EvraTo.Framework.GrossPayroll.Extension;
-using EvraTo.Framework.Common.Module.Enums;
 using EvraTo.Framework.GrossPayroll.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using Spire.Xls.Core.Spreadsheet;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Data;
-using EvraTo.Framework.GrossPayrollMaintenance.Cyvofen.ViewModel.Payroll;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll

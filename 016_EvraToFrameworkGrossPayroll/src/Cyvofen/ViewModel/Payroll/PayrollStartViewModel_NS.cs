@@ -1,15 +1,14 @@
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll;
-using EvraTo.Framework.GrossPayroll.Views.Payroll;
 using EvraTo.Framework.Common.Helpers;
 using System;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.GrossPayroll.Resource;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Module.Patterns;
+using System.Data;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
 

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.GrossPayroll.Resource;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Utilities;

@@ -6,30 +6,18 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.View.Payroll
     using System.Windows.Controls.Primitives;
     using Telerik.Windows.Controls;
     using Telerik.Windows.Controls.GridView;
-    using EvraTo.Framework.Common.Adapters;
     using EvraTo.Framework.Common.Events;
-    using EvraTo.Framework.Common.Module.Controllers;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource;
     using EvraTo.Framework.Resource.Events;
     using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
     using static EvraTo.Framework.GrossPayroll.MultipleVessel.Data.PayrollData;
     using CommonServiceLocator;
-    using EvraTo.Framework.Common.Module.Gross_Vars;
-    using EvraTo.Framework.GrossPayroll.View.Payroll;
-    using EvraTo.Framework.GrossPayroll.OTP;
     using EvraTo.Framework.Resource.Controls;
     using Telerik.Windows.Controls.Docking;
     using EvraTo.Framework.Resource.Dialogs;
     using EvraTo.Framework.Common;
-    using EvraTo.PCNService.DataLayer;
     using Telerik.Windows.Controls.GridView.Implementation;
-    using EvraTo.Framework.GrossPayroll.MultipleVessel.Interface;
-    using EvraTo.Framework.GrossPayroll.MultipleVessel.Services;
-    using EvraTo.Framework.GrossPayroll.MultipleVessel.Pages.ViewModel;
-    using EvraTo.Framework.GrossPayroll.OTP.Pages.ViewModels;
-    using EvraTo.Framework.Common.Module.Data;
-    using EvraTo.Framework.Common.Module.ReusableCode;
     using GalaSoft.MvvmLight.Messaging;
 
     /// <summary>

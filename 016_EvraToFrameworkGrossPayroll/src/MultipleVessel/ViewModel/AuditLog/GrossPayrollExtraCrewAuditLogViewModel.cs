@@ -5,7 +5,6 @@ using System.Threading;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Events;
 
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.AuditLog

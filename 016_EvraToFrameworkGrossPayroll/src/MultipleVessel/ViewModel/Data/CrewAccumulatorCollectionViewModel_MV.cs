@@ -9,21 +9,11 @@ using System.Collections.Concurrent;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Model.QualitySheild;
-using EvraTo.Framework.Common.ViewModel.QualitySheild;
 using EvraTo.Framework.Common.Model.GrossPayroll;
-using EvraTo.Framework.Common.Model.DataResult;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Constants;
-using EvraTo.Framework.Common.Module.Utilities;
-using EvraTo.Framework.Common.Module.FileManagement;
 using Newtonsoft.Json;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.DataService.Contract;
-using EvraTo.Framework.Common.DataService.UserManagement;
-using EvraTo.Framework.Common.DataService.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
 {

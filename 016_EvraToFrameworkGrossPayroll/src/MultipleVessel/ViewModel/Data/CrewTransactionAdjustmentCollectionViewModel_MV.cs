@@ -15,8 +15,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
-using EvraTo.Framework.Common.ViewModel.Model;
-using EvraTo.Framework.Common.Util;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data

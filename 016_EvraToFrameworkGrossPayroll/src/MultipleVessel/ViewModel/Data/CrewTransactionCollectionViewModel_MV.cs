@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Converters;

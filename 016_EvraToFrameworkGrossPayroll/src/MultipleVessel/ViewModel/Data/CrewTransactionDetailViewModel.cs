@@ -11,9 +11,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
     using EvraTo.Framework.Common.Helpers;
     using EvraTo.Framework.Common.Model.GrossPayroll;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.ClientStatusManagement;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Services.Data.DataService.GrossPayrollService;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Contracts.Custom.GrossPayroll;
     using EvraTo.DataServices.Shared.Enumerations;

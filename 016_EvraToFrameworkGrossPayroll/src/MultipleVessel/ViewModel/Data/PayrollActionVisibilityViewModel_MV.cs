@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Ioc;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data

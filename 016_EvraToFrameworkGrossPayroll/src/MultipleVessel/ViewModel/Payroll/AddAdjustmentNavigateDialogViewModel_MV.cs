@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 

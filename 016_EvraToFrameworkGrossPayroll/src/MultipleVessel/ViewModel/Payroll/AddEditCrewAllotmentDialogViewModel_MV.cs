@@ -12,9 +12,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Module;
-using EvraTo.DataServices.Shared.Contracts.SIRE;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.DataServices.Shared.Contracts.GrossPayroll;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll

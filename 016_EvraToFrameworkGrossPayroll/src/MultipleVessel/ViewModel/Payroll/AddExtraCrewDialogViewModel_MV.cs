@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Criteria.GrossPayroll;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.Messages.Navigation;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
     using EvraTo.Framework.Common.ViewModel.Menu;
     using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
     using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-    using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
     using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 
     using System;
@@ -44,17 +44,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
     using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 
     using EvraTo.Framework.Common;
-    using EvraTo.Framework.Common.Common;
-    using EvraTo.Framework.Common.Controls.WindowBase;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.SharedAPI;
     using EvraTo.Framework.Common.Module;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.RuleEngine;
-    using EvraTo.Framework.Common.RuleEngine.Supply;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel.Menu;
-    using EvraTo.Framework.GrossPayroll.Constants;
     using EvraTo.Framework.GrossPayroll.ViewModel.Data;
     using EvraTo.Framework.Resource;
     using EvraTo.Framework.Resource.Common;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.Common.Controller;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Default;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ServiceEntityMapper.Utils;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
 using System.Linq;

@@ -20,10 +20,7 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.ModuleNavigation.GrossPayroll;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Localization;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Message;
-using EvraTo.Framework.GrossPayroll.Model.Start;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 

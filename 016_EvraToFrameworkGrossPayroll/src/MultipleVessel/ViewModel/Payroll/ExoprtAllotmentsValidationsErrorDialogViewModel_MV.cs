@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Core;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Resources;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

@@ -5,9 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Core;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Utilities.Validations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Resources;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

@@ -10,7 +10,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll {
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.Common.Module.Enum;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;

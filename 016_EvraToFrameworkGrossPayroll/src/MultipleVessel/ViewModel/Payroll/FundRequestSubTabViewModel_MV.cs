@@ -13,7 +13,6 @@ using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

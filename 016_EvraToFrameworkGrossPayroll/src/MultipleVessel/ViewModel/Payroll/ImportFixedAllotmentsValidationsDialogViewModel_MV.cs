@@ -5,7 +5,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
     using System.Linq;
     using System.Collections.Generic;
     using GalaSoft.MvvmLight;
-    using EvraTo.Framework.Common.Constants;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -8,7 +8,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Contracts;
-    using EvraTo.Contracts.Custom.Payroll;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;

@@ -10,8 +10,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
-using EvraTo.Framework.GrossPayroll.ViewModel.Vessel.Data;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

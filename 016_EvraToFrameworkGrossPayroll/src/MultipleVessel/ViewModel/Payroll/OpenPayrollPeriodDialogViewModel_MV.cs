@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.ViewModel.Administration.Common.Data;
 using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll

@@ -4,7 +4,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

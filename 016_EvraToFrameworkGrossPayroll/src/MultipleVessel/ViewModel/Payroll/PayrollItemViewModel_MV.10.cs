@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Helpers;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
@@ -17,7 +16,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

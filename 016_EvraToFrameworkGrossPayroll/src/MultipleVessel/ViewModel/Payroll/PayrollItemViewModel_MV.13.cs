@@ -13,14 +13,11 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Helpers.Extensions;
-using EvraTo.Framework.Common.Manager;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Helper;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.Resource;
 

@@ -15,11 +15,8 @@ using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.DataServices.FileServices;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Settings;
-using EvraTo.Framework.Common.Model.Shared.NavigationParameterModels;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
@@ -28,9 +25,8 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Patterns.ApprovalDetailView;
 using Spire.Pdf.Bookmarks;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

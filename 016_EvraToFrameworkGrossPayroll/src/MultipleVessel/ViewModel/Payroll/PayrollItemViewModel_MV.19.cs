@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Service;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;

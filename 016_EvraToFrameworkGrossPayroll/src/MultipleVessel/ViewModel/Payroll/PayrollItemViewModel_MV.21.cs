@@ -12,19 +12,15 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Base;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Patterns.MasterDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.Module.ModuleService;
 using EvraTo.Framework.Common.ModuleNavigation.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll

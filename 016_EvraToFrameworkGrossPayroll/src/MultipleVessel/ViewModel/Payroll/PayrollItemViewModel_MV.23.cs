@@ -4,14 +4,12 @@ using System.Windows;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Events.DataExchange;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using System.Collections.Generic;
 using Spire.Xls;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.ServiceManager.ModuleNavigation;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

@@ -6,28 +6,18 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
     using System.Threading.Tasks;
     using System.Windows;
 
-    using EvraTo.Framework.Common.Module.ModuleHelpers;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using GalaSoft.MvvmLight.CommandWpf;
     using global::GrossPayroll.ViewModels.Payroll.Processed;
     using global::GrossPayroll.ViewModels.Transactions;
     using EvraTo.Framework.Common;
-    using EvraTo.Framework.Common.DataServices.ServiceInterfaces;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelActions;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.Module.ViewModelActions.Action.RetrieveAll;
-    using EvraTo.Framework.Common.Module.ViewModelActions.Action;
-    using EvraTo.Framework.Common.Module.ViewModelActions.ActionData;
-    using EvraTo.Framework.Common.Module.ViewModelActions.Entity;
     using EvraTo.Contracts.Custom.GrossPayroll;
     using Contracts = EvraTo.Contracts;
     using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Framework.Common.DataServices.ServiceInterfaces.RetrieveData;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.ModuleHelpers.ModuleCommands;
-    using EvraTo.Framework.Common.Module.Patterns.Catalog;
 
     using EvraTo.Framework.Resource.Common;
     using EvraTo.Framework.Resource.Extensions;
@@ -36,15 +26,11 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
     using static Contracts.RetrieveDataWrapperEnum.GrossPayrollPostDataWrapper;
     using static Contracts.RetrieveDataWrapperEnum.GrossPayrollGetDataWrapper;
     using static Contracts.RetrieveDataWrapperEnum.GrossPayrollDeleteDataWrapper;
-    using EvraTo.Framework.GrossPayroll.ViewModel.Payroll;
-    using EvraTo.Framework.GrossPayroll.ViewModel.Transaction;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Resource;
     using Telerik.Windows.Spreadsheet.Dialogs;
     using EvraTo.Framework.Resource.Dictionary;
-    using EvraTo.Framework.Common.Module.Services;
     using EvraTo.DataServices.ShipSure.DAL;
-    using EvraTo.Framework.GrossPayroll.Helpers;
     using System.Data;
 
     public partial class PayrollItemViewModel_MV : DetailViewModel<ClientSetUpResponseViewModel>

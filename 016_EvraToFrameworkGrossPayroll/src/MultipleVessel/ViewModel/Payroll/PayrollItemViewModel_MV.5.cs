@@ -4,7 +4,7 @@ using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll

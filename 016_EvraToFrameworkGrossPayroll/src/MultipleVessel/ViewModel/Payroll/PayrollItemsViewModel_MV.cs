@@ -11,11 +11,12 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup;
 using EvraTo.Framework.Common.Model.Common;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.GrossPayroll;
+using EvraTo.DataServices.Shared;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

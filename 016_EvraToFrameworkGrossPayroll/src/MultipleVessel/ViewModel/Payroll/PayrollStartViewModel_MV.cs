@@ -2,35 +2,19 @@ using System;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Configurations;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Contracts.Vessel.V2;
-using EvraTo.Framework.Common.Configurations;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.Enums.Payroll;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.RESTAPI.Getter;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Framework.Common.Module.State;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Wrappers;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.OTImport.Interfaces;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.SpecialisedPage;
-using EvraTo.Framework.Common.Views;
-using EvraTo.Framework.Common.Views.Templates.ViewTemplates.EditView;
-using EvraTo.Framework.Common.Views.Templates.ViewTemplates.ListView;
-using EvraTo.Framework.Common.ViewModel.Lookup;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll 
 {

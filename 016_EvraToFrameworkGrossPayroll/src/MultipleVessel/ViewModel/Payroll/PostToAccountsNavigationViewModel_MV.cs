@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Api;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -15,8 +15,6 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
-using EvraTo.Framework.Common.ViewModel.Data.Grid;
-using EvraTo.Framework.GrossPayroll.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using GalaSoft.MvvmLight.Command;
 using System.ComponentModel.DataAnnotations;
@@ -25,7 +23,6 @@ using EvraTo.Contracts.Custom;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.GrossPayroll.Utility;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

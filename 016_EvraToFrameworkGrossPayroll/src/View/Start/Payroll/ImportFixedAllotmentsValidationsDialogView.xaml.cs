@@ -2,14 +2,12 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Utility;
 using Spire.Xls;
 using System.Windows.Media.Animation;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.GrossPayroll.Module;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.View.Start.Payroll

@@ -2,21 +2,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Resource.Framework.Toast;
 using EvraTo.Framework.Resource.Resources;
 using EvraTo.Framework.Resource.ViewControls;
-using EvraTo.Framework.GrossPayroll.Model.Search.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
-using EvraTo.Framework.Common.Service.Log;
 using System.Windows.Controls.Primitives;
 
-using EvraTo.Framework.GrossPayroll.View.Start.PayPeriod;
 using System.Linq.Expressions;
-using EvraTo.Framework.GrossPayroll.Model.Crew;
-using EvraTo.Framework.GrossPayroll.Model.CrewEarningDeduction;
 
-using EvraTo.Framework.GrossPayroll.Resources;
 
 namespace EvraTo.Framework.GrossPayroll.View.Start.Payroll
 {

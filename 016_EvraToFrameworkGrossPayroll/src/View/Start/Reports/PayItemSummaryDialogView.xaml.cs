@@ -11,7 +11,6 @@ using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.DataServices.Shared.DMZService.Contracts.Data;
 #endregion Namespace
 
 namespace EvraTo.Framework.GrossPayroll.View.Start.Reports

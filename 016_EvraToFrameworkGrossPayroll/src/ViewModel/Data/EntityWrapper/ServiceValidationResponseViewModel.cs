@@ -5,11 +5,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Contracts.Custom.GrossPayroll;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Interface.Generic;
 
     /// <summary>
     /// Wraps one service-validation result for grid display; each setter writes through to the

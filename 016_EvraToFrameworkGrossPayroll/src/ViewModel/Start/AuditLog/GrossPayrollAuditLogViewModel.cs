@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Coordinates.Reactors.GrossPayroll.Emails;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Model.GrossPayroll;

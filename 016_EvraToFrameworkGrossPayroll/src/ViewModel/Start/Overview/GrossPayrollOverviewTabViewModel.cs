@@ -1,31 +1,24 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Contracts.Response.Configure;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.DataServices.Shared.Model.Common;
-using EvraTo.DataServices.Shared.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.GrossPayroll;
-using EvraTo.Framework.Common.Model.Tabs;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Helpers;
-using EvraTo.Framework.GrossPayroll.View.Data;
 using EvraTo.Framework.Common.Module.Patterns;
 using System.Data;
 using System;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Model.Configure;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using EvraTo.Framework.Common.View.Patterns.Dialogs;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview
 {

@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Base;
-using EvraTo.DataServices.Base;
 #endregion
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

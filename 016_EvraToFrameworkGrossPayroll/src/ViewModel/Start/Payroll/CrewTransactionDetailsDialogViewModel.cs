@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Window;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;

@@ -13,7 +13,6 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Events;
 using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
@@ -22,8 +21,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Model;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll

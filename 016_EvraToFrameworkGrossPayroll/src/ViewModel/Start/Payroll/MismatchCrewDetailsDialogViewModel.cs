@@ -7,12 +7,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.Commands;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Model.CommonFunctions;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.SharedAPI;
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll

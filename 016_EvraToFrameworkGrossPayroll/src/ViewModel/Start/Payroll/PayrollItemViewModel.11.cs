@@ -8,20 +8,13 @@ using System.Windows;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.Common.Business;
 using EvraTo.Framework.Common.Command;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Mapper;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.WebApi;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Resource;
-using EvraTo.Framework.GrossPayroll.View.Payroll;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.ProcessPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

@@ -6,26 +6,17 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.DataAccess;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.DataServices.Shared.ErrorHandling.Exceptions;
-using EvraTo.DataServices.Shared.Event;
-using EvraTo.DataServices.Shared.Message.GrossPayroll;
-using EvraTo.DataServices.Shared.Parameter;
 using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.UserView.Contract;
-using EvraTo.Framework.Common.Module.ViewModelBase.Commands;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll;
 using CommonServiceLocator;
-using EvraTo.Framework.GrossPayroll.ViewModel.Setup.LockController;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

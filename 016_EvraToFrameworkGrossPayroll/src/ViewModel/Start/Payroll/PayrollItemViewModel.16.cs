@@ -9,26 +9,18 @@ using System.Windows;
 using System.Windows.Forms;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Core;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.GrossPayroll.Utility;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
-using EvraTo.Framework.GrossPayroll.ViewModel.External;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Model.Configuration;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Patterns.PopUpView;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;
 using Spire.Xls;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ViewModel.External;
-using EvraTo.Framework.Common.Services.Dialogs;
-using EvraTo.DataServices.Shared.MetaData.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

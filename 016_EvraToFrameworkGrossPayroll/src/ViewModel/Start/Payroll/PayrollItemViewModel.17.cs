@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Validation;
 using EvraTo.Framework.Common.Model;
 using System;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
@@ -13,8 +12,6 @@ using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using Spire.Xls;
 using Spire.Xls.Core;
 using System.Windows;
-using EvraTo.Framework.Common.Module.ViewModelBase.Helper;
-using EvraTo.Framework.Common.Module.ViewModelBase.ReportFactory.Excel.Models.Export.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Module;
 using Spire.Xls;
 using Spire.Xls.Core;
 using Spire.Xls.Core.Spreadsheet;

@@ -9,8 +9,6 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.DataServices.DAL.Entities;
-using EvraTo.DataServices.DAL.Service;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;

@@ -10,17 +10,13 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
-using EvraTo.Framework.Common.Module.MessageTokens;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.GrossPayroll;
-using EvraTo.Framework.Common.Service.ExcelService.ConfigurationModels;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.AllotmentListFile;
-using EvraTo.Framework.GrossPayroll.ViewModel.NewPayroll;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

@@ -3,11 +3,8 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.GrossPayroll.ViewModel.Common;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll

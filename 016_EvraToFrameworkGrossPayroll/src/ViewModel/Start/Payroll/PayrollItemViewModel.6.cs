@@ -8,27 +8,19 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Contracts.Helper;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Const;
 using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewAttendance;
-using EvraTo.Framework.Common.Model.Filters;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelLookup;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Grid;
-using EvraTo.Framework.GrossPayroll.Localization;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.Entity;
-using EvraTo.Framework.GrossPayroll.ViewModel.Search;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.PaySlip;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

@@ -1,25 +1,19 @@
-using GalaSoft.MvvmLight.CommandWrapper;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.Framework.Common.Interfaces.GrossPayroll;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Patterns.GridView;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.View.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using System.Collections.Generic;
 using System.Linq;
 using System;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Enumerations.Common;
 using Spire.Xls.Core.Spreadsheet;
-using EvraTo.Framework.Common.Model.ValidationRule;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

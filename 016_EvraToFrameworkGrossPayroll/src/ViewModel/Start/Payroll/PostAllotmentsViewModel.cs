@@ -8,8 +8,6 @@ using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.DataAnnotationEnums.Fields;
-using EvraTo.DataServices.Shared.Enumerations.Fleet;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
@@ -18,7 +16,8 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using EvraTo.Framework.GrossPayroll.ViewModel.VIAAdvice;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

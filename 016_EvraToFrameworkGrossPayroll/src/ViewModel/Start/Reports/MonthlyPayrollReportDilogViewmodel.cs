@@ -10,10 +10,9 @@ using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.Resource.Helpers;
 using GalaSoft.MvvmLight.Command;
 using static EvraTo.Framework.Common.Model.MessageType;
-using EvraTo.Contracts.Enumerations;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Model;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
 {

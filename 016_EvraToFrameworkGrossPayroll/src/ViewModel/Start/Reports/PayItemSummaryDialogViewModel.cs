@@ -9,24 +9,21 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.Other;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Lookups;
-using EvraTo.Framework.GrossPayroll.ViewModel.Reports;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using GrossPayrollContracts = EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
-using EvraTo.Contracts.Report;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.NonVmf.EUMRV.AddEumrv;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;

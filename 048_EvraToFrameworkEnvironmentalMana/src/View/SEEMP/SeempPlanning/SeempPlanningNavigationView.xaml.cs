@@ -2,10 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.BackgroundActivity;
-using EvraTo.Framework.Common.Navigation;
-using EvraTo.Framework.Common.Toast;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.SeempNavigationViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 

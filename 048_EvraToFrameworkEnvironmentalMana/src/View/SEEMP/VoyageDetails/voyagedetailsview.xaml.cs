@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.Shared.Message;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.VoyageDetails;
 using EvraTo.Framework.Common.Module;
 

@@ -7,7 +7,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.Data.Enumeration;
+using static EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.Data.Enumeration;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
 using EvraTo.Framework.Common.Model;

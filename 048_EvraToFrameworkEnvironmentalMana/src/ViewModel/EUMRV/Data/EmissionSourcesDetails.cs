@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.DataServices.ShipSure.DAL.Model;
 
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data

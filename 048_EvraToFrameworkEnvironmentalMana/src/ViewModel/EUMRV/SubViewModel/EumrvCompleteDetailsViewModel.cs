@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.Services;
@@ -14,13 +13,9 @@ using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Input;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel;
-using EvraTo.Framework.Common.Module.BaseExtend;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using System.Windows;
 using Telerik.Windows.Documents.Spreadsheet.Utilities;
-using EvraTo.Framework.Common.Module.Helpers;
-using EvraTo.Framework.Common.ViewModel.Validation;
-using EvraTo.Framework.Common.Module.BaseExtend.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
 {

@@ -12,8 +12,6 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Vessel;
-using EvraTo.Framework.Common.Module.Base;
-using EvraTo.Framework.Common.Module.Model.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.Services;

@@ -10,12 +10,10 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Resources.Implementation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
-using EvraTo.Contracts.Custom.VesselDetail;
 using Telerik.Windows.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel

@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using System.Windows.Forms;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.VesselDetails
 {

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.Data.Enumeration;
+using static EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.Data.Enumeration;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP

@@ -3,21 +3,15 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using EvraTo.Contracts.Custom.VesselHandOver;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.Framework.Common.Module.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Interface;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.MasterData.SubViews;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 {

@@ -15,37 +15,15 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Entity;
-using EvraTo.Framework.Common.Event;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ModuleNavigation.BaseNavigation;
-using EvraTo.Framework.Common.ModuleNavigation.Breadcrumb;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.ModuleNavigation.Drilldown;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.Wizard;
-using EvraTo.Framework.Common.ModuleNavigation.ShipTab;
-using EvraTo.Framework.Common.ModuleNavigation.VesselMaster;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Common;
-using EvraTo.Framework.Common.Utils;
-using EvraTo.Framework.Common.Utils.Common;
-using EvraTo.Framework.Common.Utils.Constants;
-using EvraTo.Framework.Common.Utils.Constants.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Common;
-using EvraTo.Framework.Common.ViewModel.Common.Breadcrumb;
-using EvraTo.Framework.Common.ViewModel.Drilldown;
-using EvraTo.Framework.Common.ViewModel.EnvironmentalManagement;
-using EvraTo.Framework.Common.ViewModel.Shared;
-using EvraTo.Framework.Common.ViewModel.ShipTab;
-using EvraTo.Framework.EnvironmentalManagement.Enums;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.Wizard;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 {

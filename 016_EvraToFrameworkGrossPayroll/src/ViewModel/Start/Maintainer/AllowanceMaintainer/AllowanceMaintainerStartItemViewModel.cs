@@ -14,16 +14,11 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Search;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.ViewModel.Enums;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Contracts.ShoreManagement;
-using EvraTo.Framework.Common.Mail;
-using EvraTo.Framework.Common.Enumerations.LogEnums;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.AllowanceMaintainer

@@ -2,8 +2,6 @@ using System.Linq;
 using System.Windows.Navigation;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.DataServices.Shared.Contracts.ShoreManagement;
-using EvraTo.DataServices.Shared.Contracts.VChat;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Icons;
@@ -12,8 +10,7 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PaycalcMaintainer;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.AllowanceMaintainer
 {

@@ -11,17 +11,13 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.Framework.Common.Events;
-    using EvraTo.Framework.Common.Input;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Model.ShipSurePositions;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Security;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Contracts.Custom.GrossPayroll;
     using EvraTo.Framework.Common.Model.Accounts;
-    using EvraTo.Framework.Common.Helper;
     #endregion
 
     public partial class AddEditClientSetupNavigationViewModel : BaseNavigationViewModel

@@ -2,20 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.DataServices.Custom.ClientSetup;
-using EvraTo.DataServices.Custom.GenericPopup;
-using EvraTo.DataServices.Custom.Login;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GrossPayroll.Model.Admin.Users;
-using EvraTo.Framework.GrossPayroll.Module.AdminStart.View.Viewer.ClientSetup.Navigation;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Start.Constants;
-using EvraTo.Framework.GrossPayroll.ViewModel.Interface.ProcessStatus;
-using EvraTo.Framework.GrossPayroll.ViewModel.Service.ProcessStatus;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.Common.RecallReject;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.ExportImport;
-using EvraTo.DataServices.Custom.RolePermissionMapping;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
 {

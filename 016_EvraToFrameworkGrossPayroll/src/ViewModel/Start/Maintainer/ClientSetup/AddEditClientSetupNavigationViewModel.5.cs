@@ -12,16 +12,12 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.DataServices.Shared.Interface;
-using EvraTo.Framework.Common.Extended;
-using EvraTo.Framework.Common.Module.Extension;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Lookup;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.GrossPayroll.Models;
 
 #endregion using statements
 

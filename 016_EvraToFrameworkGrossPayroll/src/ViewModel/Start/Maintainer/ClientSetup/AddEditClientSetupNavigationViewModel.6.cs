@@ -2,10 +2,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
 {
     #region Using Directives
 
-    using Common.Enumerations;
     using Common.Events;
     using Common.Helpers;
-    using Common.Module.Constants;
     using Common.Module.ViewModel;
     using Common.Module.ViewModel.Lookups;
     using Common.Module.ViewModelBase;
@@ -16,7 +14,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
     using DataServices.Shared.Enumerations.GrossPayroll;
     using GalaSoft.MvvmLight.Command;
     using Unity;
-    using Module.Constants;
     using Newtonsoft.Json;
     using System.Linq;
 

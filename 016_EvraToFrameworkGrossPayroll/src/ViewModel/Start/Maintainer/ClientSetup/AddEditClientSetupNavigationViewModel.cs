@@ -8,31 +8,18 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.DataServices.Shared.Contracts.Client;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.CrewManagement;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.DataServices.Shared.Requests;
-using EvraTo.DataServices.Shared.Responses.Client;
-using EvraTo.DataServices.Shared.Responses.Common;
-using EvraTo.DataServices.Shared.Responses.CrewManagement;
-using EvraTo.Framework.Common.DI.Services;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Common.DataEntry;
-using EvraTo.Framework.Common.Module.ViewModel.Dialog;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Common.DataEntry;
-using EvraTo.Framework.Common.ViewModel.Common.Errors;
-using EvraTo.Framework.GrossPayroll.Messages;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup.Pages;
+using static EvraTo.Framework.GrossPayroll.Messages;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
 {

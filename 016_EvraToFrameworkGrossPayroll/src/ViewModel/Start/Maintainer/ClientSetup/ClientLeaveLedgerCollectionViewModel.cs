@@ -10,16 +10,12 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
-using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.Module.Crewing.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.DataGrid;
-using EvraTo.Framework.Common.ViewModel.DataGrid.Filter;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
 {

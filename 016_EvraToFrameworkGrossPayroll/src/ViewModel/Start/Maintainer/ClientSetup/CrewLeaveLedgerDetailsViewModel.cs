@@ -1,6 +1,4 @@
 using System.Linq.Expressions;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;

@@ -20,7 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
 using EvraTo.Framework.GrossPayroll.ViewModel.Lookups;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter

@@ -6,11 +6,9 @@ using System.Linq;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Services.Messaging;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter;
-using EvraTo.Framework.GrossPayroll.ViewModel.Start.PayCenter;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 

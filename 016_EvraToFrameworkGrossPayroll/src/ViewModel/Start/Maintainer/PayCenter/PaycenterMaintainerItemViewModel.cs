@@ -4,13 +4,13 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Models.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.GrossPayroll.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.Patterns;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
 {

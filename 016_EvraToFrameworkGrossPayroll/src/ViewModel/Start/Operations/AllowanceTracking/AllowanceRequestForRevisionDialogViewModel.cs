@@ -2,13 +2,10 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.Messages.Type;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using System.Threading.Tasks;
 using System.Threading;
-using EvraTo.Framework.Common.Infrastructure;
-using EvraTo.Framework.Common.Utils;
 
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTracking

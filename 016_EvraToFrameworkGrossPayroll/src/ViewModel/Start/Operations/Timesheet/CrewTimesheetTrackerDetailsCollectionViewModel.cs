@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ModuleAssembly.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;

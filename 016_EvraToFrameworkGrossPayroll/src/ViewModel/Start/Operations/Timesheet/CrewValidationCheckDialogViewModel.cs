@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.ViewModel;
 using System.Collections.Generic;
-using EvraTo.Contracts.Enum.PATAM;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
 {

@@ -20,7 +20,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.GrossPayroll.Service;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using Reference = EvraTo.DataServices.Shared.Enumerations.GrossPayroll.Reference;
 using ReferencesheetExtraColumn = EvraTo.DataServices.Shared.Enumerations.GrossPayroll.ReferencesheetExtraColumn;

@@ -2,16 +2,11 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.DataServices.Shared.Messages.GrossPayroll;
-using EvraTo.DataServices.Shared.Requests.GrossPayroll;
-using EvraTo.DataServices.Shared.Responses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.GrossPayroll.Helpers;
 using GalaSoft.MvvmLight;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight;
 using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Contracts.Masters;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Framework.Common.Module.Enum;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
