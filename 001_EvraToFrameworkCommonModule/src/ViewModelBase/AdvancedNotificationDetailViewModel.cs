@@ -801,5 +801,89 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return ArrivalDateTime; }
             set { ArrivalDateTime = value; }
         }
+        public string CertifiedById
+        {
+            get { return Entity == null ? default(string) : Entity.CertifiedById; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CertifiedById, value))
+                    {
+                        Entity.CertifiedById = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertifiedById);
+                }
+            }
+        }
+
+        public string CertifierFirstName
+        {
+            get { return Entity == null ? default(string) : Entity.CertifierFirstName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CertifierFirstName, value))
+                    {
+                        Entity.CertifierFirstName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertifierFirstName);
+                }
+            }
+        }
+
+        public string CertifierLastName
+        {
+            get { return Entity == null ? default(string) : Entity.CertifierLastName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CertifierLastName, value))
+                    {
+                        Entity.CertifierLastName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertifierLastName);
+                }
+            }
+        }
+
+        public string EnnId
+        {
+            get { return Entity == null ? default(string) : Entity.EnnId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EnnId, value))
+                    {
+                        Entity.EnnId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EnnId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity == null ? default(string) : Entity.VesId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
     }
 }

@@ -509,5 +509,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string EndId
+        {
+            get { return Entity == null ? default(string) : Entity.EndId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EndId, value))
+                    {
+                        Entity.EndId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EndId);
+                }
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity == null ? default(bool) : Entity.IsDeleted; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsDeleted);
+                }
+            }
+        }
+
+        public string WasteType
+        {
+            get { return Entity == null ? default(string) : Entity.WasteType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteType, value))
+                    {
+                        Entity.WasteType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteType);
+                }
+            }
+        }
     }
 }

@@ -144,5 +144,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PortLookupControl);
             }
         }
+        public string Port
+        {
+            get { return Entity == null ? default(string) : Entity.Port; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Port, value))
+                    {
+                        Entity.Port = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Port);
+                }
+            }
+        }
+
+        public bool ShowDeleted
+        {
+            get { return Entity == null ? default(bool) : Entity.ShowDeleted; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ShowDeleted, value))
+                    {
+                        Entity.ShowDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ShowDeleted);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity == null ? default(string) : Entity.VesselId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
     }
 }

@@ -290,5 +290,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string EnnId
+        {
+            get { return Entity == null ? default(string) : Entity.EnnId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EnnId, value))
+                    {
+                        Entity.EnnId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EnnId);
+                }
+            }
+        }
+
+        public string InitiatorRole
+        {
+            get { return Entity == null ? default(string) : Entity.InitiatorRole; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.InitiatorRole, value))
+                    {
+                        Entity.InitiatorRole = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InitiatorRole);
+                }
+            }
+        }
     }
 }

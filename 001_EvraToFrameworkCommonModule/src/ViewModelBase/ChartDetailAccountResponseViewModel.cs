@@ -254,5 +254,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AccountTypeDescription);
             }
         }
+        public bool IsSummaryAccount
+        {
+            get { return Entity == null ? default(bool) : Entity.IsSummaryAccount; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsSummaryAccount, value))
+                    {
+                        Entity.IsSummaryAccount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsSummaryAccount);
+                }
+            }
+        }
     }
 }

@@ -1354,5 +1354,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => HasMutipleVessel);
             }
         }
+        public string VesselMasterEmail
+        {
+            get { return Entity == null ? default(string) : Entity.VesselMasterEmail; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselMasterEmail, value))
+                    {
+                        Entity.VesselMasterEmail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselMasterEmail);
+                }
+            }
+        }
     }
 }

@@ -889,5 +889,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselDetails);
             }
         }
+        public bool CanUserAddMultipleVessel
+        {
+            get { return Entity == null ? default(bool) : Entity.CanUserAddMultipleVessel; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CanUserAddMultipleVessel, value))
+                    {
+                        Entity.CanUserAddMultipleVessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CanUserAddMultipleVessel);
+                }
+            }
+        }
+
+        public bool IsAllowMultiVesselProcessing
+        {
+            get { return Entity == null ? default(bool) : Entity.IsAllowMultiVesselProcessing; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsAllowMultiVesselProcessing, value))
+                    {
+                        Entity.IsAllowMultiVesselProcessing = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsAllowMultiVesselProcessing);
+                }
+            }
+        }
     }
 }

@@ -719,5 +719,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EnableVesselEmail);
             }
         }
+        public DateTime? ClientEndDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.ClientEndDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientEndDate, value))
+                    {
+                        Entity.ClientEndDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientEndDate);
+                }
+            }
+        }
+
+        public DateTime? ClientStartDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.ClientStartDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientStartDate, value))
+                    {
+                        Entity.ClientStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientStartDate);
+                }
+            }
+        }
+
+        public bool IsNewMappedVessel
+        {
+            get { return Entity == null ? default(bool) : Entity.IsNewMappedVessel; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsNewMappedVessel, value))
+                    {
+                        Entity.IsNewMappedVessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsNewMappedVessel);
+                }
+            }
+        }
     }
 }

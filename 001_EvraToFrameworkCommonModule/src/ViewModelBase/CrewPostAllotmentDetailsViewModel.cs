@@ -1302,5 +1302,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => GroupByPayCenterTemplateKey);
             }
         }
+        public decimal TotalMonthlyTransactionValue
+        {
+            get { return Entity == null ? default(decimal) : Entity.TotalMonthlyTransactionValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalMonthlyTransactionValue, value))
+                    {
+                        Entity.TotalMonthlyTransactionValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalMonthlyTransactionValue);
+                }
+            }
+        }
+
+        public decimal TotalTransactionValue
+        {
+            get { return Entity == null ? default(decimal) : Entity.TotalTransactionValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalTransactionValue, value))
+                    {
+                        Entity.TotalTransactionValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalTransactionValue);
+                }
+            }
+        }
     }
 }

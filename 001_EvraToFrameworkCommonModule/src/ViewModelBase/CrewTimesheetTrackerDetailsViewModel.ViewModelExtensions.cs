@@ -19,5 +19,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region Private Properties
         #endregion
+        public bool IsLoaded { get; set; }
     }
 }

@@ -1718,5 +1718,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TotalEmissions);
             }
         }
+        public bool IsIncluded
+        {
+            get { return Entity == null ? default(bool) : Entity.IsIncluded; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsIncluded, value))
+                    {
+                        Entity.IsIncluded = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsIncluded);
+                }
+            }
+        }
     }
 }

@@ -479,5 +479,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AdditionalColumnsMonitoringMethod);
             }
         }
+        public bool IsExistingRecord
+        {
+            get { return Entity == null ? default(bool) : Entity.IsExistingRecord; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsExistingRecord, value))
+                    {
+                        Entity.IsExistingRecord = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsExistingRecord);
+                }
+            }
+        }
     }
 }

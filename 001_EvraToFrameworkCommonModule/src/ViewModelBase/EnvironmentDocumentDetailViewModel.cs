@@ -300,5 +300,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsDeleted
+        {
+            get { return Entity == null ? default(bool) : Entity.IsDeleted; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsDeleted);
+                }
+            }
+        }
     }
 }

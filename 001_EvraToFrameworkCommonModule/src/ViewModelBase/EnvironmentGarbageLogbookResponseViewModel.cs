@@ -1079,5 +1079,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VerifierFullName);
             }
         }
+        public bool IsApproveSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsApproveSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsApproveSelected, value))
+                    {
+                        Entity.IsApproveSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsApproveSelected);
+                }
+            }
+        }
+
+        public bool IsEventSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsEventSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsEventSelected, value))
+                    {
+                        Entity.IsEventSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsEventSelected);
+                }
+            }
+        }
+
+        public bool IsReopenSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsReopenSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsReopenSelected, value))
+                    {
+                        Entity.IsReopenSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsReopenSelected);
+                }
+            }
+        }
     }
 }

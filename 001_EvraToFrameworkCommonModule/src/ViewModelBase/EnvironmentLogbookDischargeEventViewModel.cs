@@ -540,5 +540,66 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TankTypeList);
             }
         }
+        private SpecialisedObservableCollection<EnvironmentLogbookDischargeEventViewModel> _childMenuList;
+        public SpecialisedObservableCollection<EnvironmentLogbookDischargeEventViewModel> ChildMenuList
+        {
+            get { return _childMenuList; }
+            set
+            {
+                _childMenuList = value;
+                RaisePropertyChanged(() => ChildMenuList);
+            }
+        }
+
+        public bool IsEnabled
+        {
+            get { return Entity == null ? default(bool) : Entity.IsEnabled; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsEnabled, value))
+                    {
+                        Entity.IsEnabled = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsEnabled);
+                }
+            }
+        }
+
+        public bool IsExpandable
+        {
+            get { return Entity == null ? default(bool) : Entity.IsExpandable; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsExpandable, value))
+                    {
+                        Entity.IsExpandable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsExpandable);
+                }
+            }
+        }
+
+        public string MenuName
+        {
+            get { return Entity == null ? default(string) : Entity.MenuName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MenuName, value))
+                    {
+                        Entity.MenuName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MenuName);
+                }
+            }
+        }
     }
 }

@@ -471,5 +471,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MinLogbookDate);
             }
         }
+        public bool IsLogbookSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsLogbookSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsLogbookSelected, value))
+                    {
+                        Entity.IsLogbookSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsLogbookSelected);
+                }
+            }
+        }
     }
 }

@@ -1305,5 +1305,72 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => DischargeStatusDescription);
             }
         }
+        public bool IsApproveSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsApproveSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsApproveSelected, value))
+                    {
+                        Entity.IsApproveSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsApproveSelected);
+                }
+            }
+        }
+
+        public bool IsCheckBoxVisible
+        {
+            get { return Entity == null ? default(bool) : Entity.IsCheckBoxVisible; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCheckBoxVisible, value))
+                    {
+                        Entity.IsCheckBoxVisible = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCheckBoxVisible);
+                }
+            }
+        }
+
+        public bool IsEventSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsEventSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsEventSelected, value))
+                    {
+                        Entity.IsEventSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsEventSelected);
+                }
+            }
+        }
+
+        public bool IsReopenSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsReopenSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsReopenSelected, value))
+                    {
+                        Entity.IsReopenSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsReopenSelected);
+                }
+            }
+        }
     }
 }

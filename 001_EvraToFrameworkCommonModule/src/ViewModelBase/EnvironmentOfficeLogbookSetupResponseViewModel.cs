@@ -473,5 +473,123 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AuditList);
             }
         }
+        public bool IsAuditVCalloutVisible
+        {
+            get { return Entity == null ? default(bool) : Entity.IsAuditVCalloutVisible; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsAuditVCalloutVisible, value))
+                    {
+                        Entity.IsAuditVCalloutVisible = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsAuditVCalloutVisible);
+                }
+            }
+        }
+
+        public bool IsCheckboxVisibleGrb
+        {
+            get { return Entity == null ? default(bool) : Entity.IsCheckboxVisibleGrb; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCheckboxVisibleGrb, value))
+                    {
+                        Entity.IsCheckboxVisibleGrb = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCheckboxVisibleGrb);
+                }
+            }
+        }
+
+        public bool IsCheckboxVisiblePartA
+        {
+            get { return Entity == null ? default(bool) : Entity.IsCheckboxVisiblePartA; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCheckboxVisiblePartA, value))
+                    {
+                        Entity.IsCheckboxVisiblePartA = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCheckboxVisiblePartA);
+                }
+            }
+        }
+
+        public bool IsCheckboxVisiblePartB
+        {
+            get { return Entity == null ? default(bool) : Entity.IsCheckboxVisiblePartB; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCheckboxVisiblePartB, value))
+                    {
+                        Entity.IsCheckboxVisiblePartB = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCheckboxVisiblePartB);
+                }
+            }
+        }
+
+        public bool IsCheckboxVisibleRB
+        {
+            get { return Entity == null ? default(bool) : Entity.IsCheckboxVisibleRB; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCheckboxVisibleRB, value))
+                    {
+                        Entity.IsCheckboxVisibleRB = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCheckboxVisibleRB);
+                }
+            }
+        }
+
+        public bool IsCheckboxVisibleWasteWater
+        {
+            get { return Entity == null ? default(bool) : Entity.IsCheckboxVisibleWasteWater; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCheckboxVisibleWasteWater, value))
+                    {
+                        Entity.IsCheckboxVisibleWasteWater = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCheckboxVisibleWasteWater);
+                }
+            }
+        }
+
+        public bool IsCheckedVisibleWaterBallastLogBook
+        {
+            get { return Entity == null ? default(bool) : Entity.IsCheckedVisibleWaterBallastLogBook; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsCheckedVisibleWaterBallastLogBook, value))
+                    {
+                        Entity.IsCheckedVisibleWaterBallastLogBook = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsCheckedVisibleWaterBallastLogBook);
+                }
+            }
+        }
     }
 }

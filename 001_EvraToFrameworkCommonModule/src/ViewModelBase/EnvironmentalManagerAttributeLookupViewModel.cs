@@ -254,5 +254,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+        public Dictionary<string, object> Paramters
+        {
+            get { return Entity == null ? default(Dictionary<string, object>) : Entity.Paramters; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Paramters, value))
+                    {
+                        Entity.Paramters = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Paramters);
+                }
+            }
+        }
     }
 }

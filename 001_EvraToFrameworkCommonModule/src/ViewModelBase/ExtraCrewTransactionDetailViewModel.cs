@@ -302,5 +302,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PayScaleItemName);
             }
         }
+        public DateTime? FromDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.FromDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FromDate, value))
+                    {
+                        Entity.FromDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromDate);
+                }
+            }
+        }
+
+        private SpecialisedObservableCollection<PayRollPayScaleItemDetail> _payItems;
+        public SpecialisedObservableCollection<PayRollPayScaleItemDetail> PayItems
+        {
+            get { return _payItems; }
+            set
+            {
+                _payItems = value;
+                RaisePropertyChanged(() => PayItems);
+            }
+        }
+
+        public int SerialNumber
+        {
+            get { return Entity == null ? default(int) : Entity.SerialNumber; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SerialNumber, value))
+                    {
+                        Entity.SerialNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SerialNumber);
+                }
+            }
+        }
     }
 }

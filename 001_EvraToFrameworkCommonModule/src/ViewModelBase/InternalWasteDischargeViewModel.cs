@@ -1606,5 +1606,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _monthsBackCountForStartDateValidation; }
             set { Set(() => MonthsBackCountForStartDateValidation, ref _monthsBackCountForStartDateValidation, value); }
         }
+        public string EidId
+        {
+            get { return Entity == null ? default(string) : Entity.EidId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EidId, value))
+                    {
+                        Entity.EidId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EidId);
+                }
+            }
+        }
     }
 }

@@ -733,5 +733,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsLocationConditionVisible
+        {
+            get { return Entity == null ? default(bool) : Entity.IsLocationConditionVisible; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsLocationConditionVisible, value))
+                    {
+                        Entity.IsLocationConditionVisible = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsLocationConditionVisible);
+                }
+            }
+        }
+
+        public string UinqueIdentifier
+        {
+            get { return Entity == null ? default(string) : Entity.UinqueIdentifier; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.UinqueIdentifier, value))
+                    {
+                        Entity.UinqueIdentifier = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => UinqueIdentifier);
+                }
+            }
+        }
     }
 }

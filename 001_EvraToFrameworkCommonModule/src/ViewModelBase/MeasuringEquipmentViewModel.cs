@@ -267,5 +267,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsExistingRecord
+        {
+            get { return Entity == null ? default(bool) : Entity.IsExistingRecord; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsExistingRecord, value))
+                    {
+                        Entity.IsExistingRecord = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsExistingRecord);
+                }
+            }
+        }
     }
 }

@@ -658,5 +658,65 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PossibleFuelCount);
             }
         }
+        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> _densityMethodList;
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> DensityMethodList
+        {
+            get { return _densityMethodList; }
+            set
+            {
+                _densityMethodList = value;
+                RaisePropertyChanged(() => DensityMethodList);
+            }
+        }
+
+        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> _fuelTypeList;
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> FuelTypeList
+        {
+            get { return _fuelTypeList; }
+            set
+            {
+                _fuelTypeList = value;
+                RaisePropertyChanged(() => FuelTypeList);
+            }
+        }
+
+        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MeasuringEquipmentViewModel>> _measuringEquipmentList;
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MeasuringEquipmentViewModel>> MeasuringEquipmentList
+        {
+            get { return _measuringEquipmentList; }
+            set
+            {
+                _measuringEquipmentList = value;
+                RaisePropertyChanged(() => MeasuringEquipmentList);
+            }
+        }
+
+        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> _monitoringMethodList;
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> MonitoringMethodList
+        {
+            get { return _monitoringMethodList; }
+            set
+            {
+                _monitoringMethodList = value;
+                RaisePropertyChanged(() => MonitoringMethodList);
+            }
+        }
+
+        public string TempTechnicalDescription
+        {
+            get { return Entity == null ? default(string) : Entity.TempTechnicalDescription; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TempTechnicalDescription, value))
+                    {
+                        Entity.TempTechnicalDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TempTechnicalDescription);
+                }
+            }
+        }
     }
 }

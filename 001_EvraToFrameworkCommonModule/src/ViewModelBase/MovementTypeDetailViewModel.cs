@@ -91,5 +91,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string ClientMovementId
+        {
+            get { return Entity == null ? default(string) : Entity.ClientMovementId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientMovementId, value))
+                    {
+                        Entity.ClientMovementId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientMovementId);
+                }
+            }
+        }
+
+        public int PayRatio
+        {
+            get { return Entity == null ? default(int) : Entity.PayRatio; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PayRatio, value))
+                    {
+                        Entity.PayRatio = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PayRatio);
+                }
+            }
+        }
     }
 }

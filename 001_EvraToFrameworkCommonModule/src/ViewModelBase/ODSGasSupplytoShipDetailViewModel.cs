@@ -399,5 +399,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PartSerialNumberDetailModel);
             }
         }
+        private List<ODSGasPartSerialNumberDetailViewModel> _serialNumberListForDocuments;
+        public List<ODSGasPartSerialNumberDetailViewModel> SerialNumberListForDocuments
+        {
+            get { return _serialNumberListForDocuments; }
+            set
+            {
+                _serialNumberListForDocuments = value;
+                RaisePropertyChanged(() => SerialNumberListForDocuments);
+            }
+        }
     }
 }

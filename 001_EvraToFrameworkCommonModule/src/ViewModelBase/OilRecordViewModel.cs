@@ -453,5 +453,123 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return ValidateDischargeQuantity != null && ValidateDischargeQuantity(); }
         }
+        public string BerthName
+        {
+            get { return Entity == null ? default(string) : Entity.BerthName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.BerthName, value))
+                    {
+                        Entity.BerthName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BerthName);
+                }
+            }
+        }
+
+        public string WasteTypeCode
+        {
+            get { return Entity == null ? default(string) : Entity.WasteTypeCode; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeCode, value))
+                    {
+                        Entity.WasteTypeCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeCode);
+                }
+            }
+        }
+
+        public string WasteTypeDescription
+        {
+            get { return Entity == null ? default(string) : Entity.WasteTypeDescription; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeDescription, value))
+                    {
+                        Entity.WasteTypeDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeDescription);
+                }
+            }
+        }
+
+        public string WasteTypeSubItemCode
+        {
+            get { return Entity == null ? default(string) : Entity.WasteTypeSubItemCode; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeSubItemCode, value))
+                    {
+                        Entity.WasteTypeSubItemCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeSubItemCode);
+                }
+            }
+        }
+
+        public string WasteTypeSubItemDescription
+        {
+            get { return Entity == null ? default(string) : Entity.WasteTypeSubItemDescription; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeSubItemDescription, value))
+                    {
+                        Entity.WasteTypeSubItemDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeSubItemDescription);
+                }
+            }
+        }
+
+        public string WasteTypeSubItemId
+        {
+            get { return Entity == null ? default(string) : Entity.WasteTypeSubItemId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeSubItemId, value))
+                    {
+                        Entity.WasteTypeSubItemId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeSubItemId);
+                }
+            }
+        }
+
+        public string WasteTypeSubItemOptionType
+        {
+            get { return Entity == null ? default(string) : Entity.WasteTypeSubItemOptionType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeSubItemOptionType, value))
+                    {
+                        Entity.WasteTypeSubItemOptionType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeSubItemOptionType);
+                }
+            }
+        }
     }
 }

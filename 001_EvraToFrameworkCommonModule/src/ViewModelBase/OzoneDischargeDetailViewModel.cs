@@ -1227,5 +1227,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 this.OdsId = value;
             }
         }
+        public string EquipmentName
+        {
+            get { return Entity == null ? default(string) : Entity.EquipmentName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EquipmentName, value))
+                    {
+                        Entity.EquipmentName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EquipmentName);
+                }
+            }
+        }
+
+        public string OdsName
+        {
+            get { return Entity == null ? default(string) : Entity.OdsName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OdsName, value))
+                    {
+                        Entity.OdsName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OdsName);
+                }
+            }
+        }
     }
 }

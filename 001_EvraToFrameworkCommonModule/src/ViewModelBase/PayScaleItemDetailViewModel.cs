@@ -750,5 +750,72 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PayscaleColumnId);
             }
         }
+        public string ClientPayScaleMappingId
+        {
+            get { return Entity == null ? default(string) : Entity.ClientPayScaleMappingId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientPayScaleMappingId, value))
+                    {
+                        Entity.ClientPayScaleMappingId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientPayScaleMappingId);
+                }
+            }
+        }
+
+        public bool IsOfficeApprovalRequired
+        {
+            get { return Entity == null ? default(bool) : Entity.IsOfficeApprovalRequired; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsOfficeApprovalRequired, value))
+                    {
+                        Entity.IsOfficeApprovalRequired = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOfficeApprovalRequired);
+                }
+            }
+        }
+
+        public bool IsOnLoad
+        {
+            get { return Entity == null ? default(bool) : Entity.IsOnLoad; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsOnLoad, value))
+                    {
+                        Entity.IsOnLoad = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOnLoad);
+                }
+            }
+        }
+
+        public bool IsPayscaleItemSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsPayscaleItemSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsPayscaleItemSelected, value))
+                    {
+                        Entity.IsPayscaleItemSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsPayscaleItemSelected);
+                }
+            }
+        }
     }
 }

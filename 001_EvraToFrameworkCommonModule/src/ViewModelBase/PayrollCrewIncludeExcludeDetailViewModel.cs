@@ -724,5 +724,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public DateTime PayPeriodStartDate
+        {
+            get { return Entity == null ? default(DateTime) : Entity.PayPeriodStartDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PayPeriodStartDate, value))
+                    {
+                        Entity.PayPeriodStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PayPeriodStartDate);
+                }
+            }
+        }
     }
 }

@@ -492,5 +492,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => FormulaInformation);
             }
         }
+        public bool IsFinalBalance
+        {
+            get { return Entity == null ? default(bool) : Entity.IsFinalBalance; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsFinalBalance, value))
+                    {
+                        Entity.IsFinalBalance = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsFinalBalance);
+                }
+            }
+        }
     }
 }

@@ -844,6 +844,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             var task = GetCrewLogsAsync();
         }
+        public int SerialNumber
+        {
+            get { return Entity == null ? default(int) : Entity.SerialNumber; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SerialNumber, value))
+                    {
+                        Entity.SerialNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SerialNumber);
+                }
+            }
+        }
     }
 
 }

@@ -573,5 +573,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PayScaleItemName);
             }
         }
+        public DateTime? FromDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.FromDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FromDate, value))
+                    {
+                        Entity.FromDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromDate);
+                }
+            }
+        }
     }
 }

@@ -859,5 +859,106 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string CertifiedBy
+        {
+            get { return Entity == null ? default(string) : Entity.CertifiedBy; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CertifiedBy, value))
+                    {
+                        Entity.CertifiedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertifiedBy);
+                }
+            }
+        }
+
+        public string CertifierFirstName
+        {
+            get { return Entity == null ? default(string) : Entity.CertifierFirstName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CertifierFirstName, value))
+                    {
+                        Entity.CertifierFirstName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertifierFirstName);
+                }
+            }
+        }
+
+        public string CertifierLastName
+        {
+            get { return Entity == null ? default(string) : Entity.CertifierLastName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CertifierLastName, value))
+                    {
+                        Entity.CertifierLastName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CertifierLastName);
+                }
+            }
+        }
+
+        public string EnpId
+        {
+            get { return Entity == null ? default(string) : Entity.EnpId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EnpId, value))
+                    {
+                        Entity.EnpId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EnpId);
+                }
+            }
+        }
+
+        public List<PortInadequacyRecords> PortInadequacyRecords
+        {
+            get { return Entity == null ? default(List<PortInadequacyRecords>) : Entity.PortInadequacyRecords; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PortInadequacyRecords, value))
+                    {
+                        Entity.PortInadequacyRecords = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortInadequacyRecords);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity == null ? default(string) : Entity.VesId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesId);
+                }
+            }
+        }
     }
 }

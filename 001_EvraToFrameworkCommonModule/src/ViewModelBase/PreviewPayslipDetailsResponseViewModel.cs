@@ -329,5 +329,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewFullName);
             }
         }
+        public int SerialNumber
+        {
+            get { return Entity == null ? default(int) : Entity.SerialNumber; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SerialNumber, value))
+                    {
+                        Entity.SerialNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SerialNumber);
+                }
+            }
+        }
     }
 }

@@ -165,5 +165,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string GroupHeaderName
+        {
+            get { return Entity == null ? default(string) : Entity.GroupHeaderName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.GroupHeaderName, value))
+                    {
+                        Entity.GroupHeaderName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => GroupHeaderName);
+                }
+            }
+        }
+
+        public bool IsEditable
+        {
+            get { return Entity == null ? default(bool) : Entity.IsEditable; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsEditable, value))
+                    {
+                        Entity.IsEditable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsEditable);
+                }
+            }
+        }
     }
 }

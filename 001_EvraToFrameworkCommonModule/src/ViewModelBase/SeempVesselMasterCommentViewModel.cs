@@ -451,5 +451,89 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => EEDICertificateUnit);
             }
         }
+        public string ExpectedSludgeValue
+        {
+            get { return Entity == null ? default(string) : Entity.ExpectedSludgeValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ExpectedSludgeValue, value))
+                    {
+                        Entity.ExpectedSludgeValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ExpectedSludgeValue);
+                }
+            }
+        }
+
+        public string MeasuredValueWithUnit
+        {
+            get { return Entity == null ? default(string) : Entity.MeasuredValueWithUnit; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.MeasuredValueWithUnit, value))
+                    {
+                        Entity.MeasuredValueWithUnit = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => MeasuredValueWithUnit);
+                }
+            }
+        }
+
+        public string RollingAverageUnit
+        {
+            get { return Entity == null ? default(string) : Entity.RollingAverageUnit; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RollingAverageUnit, value))
+                    {
+                        Entity.RollingAverageUnit = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RollingAverageUnit);
+                }
+            }
+        }
+
+        public string TotalConsumptionValue
+        {
+            get { return Entity == null ? default(string) : Entity.TotalConsumptionValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalConsumptionValue, value))
+                    {
+                        Entity.TotalConsumptionValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalConsumptionValue);
+                }
+            }
+        }
+
+        public string TotalSludgeValue
+        {
+            get { return Entity == null ? default(string) : Entity.TotalSludgeValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalSludgeValue, value))
+                    {
+                        Entity.TotalSludgeValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalSludgeValue);
+                }
+            }
+        }
     }
 }

@@ -1688,5 +1688,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return ToDate; }
             set { ToDate = value; }
         }
+        public object DischargedType
+        {
+            get { return Entity == null ? default(object) : Entity.DischargedType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DischargedType, value))
+                    {
+                        Entity.DischargedType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DischargedType);
+                }
+            }
+        }
+
+        public bool IsSewageTreatmentFlagApproved
+        {
+            get { return Entity == null ? default(bool) : Entity.IsSewageTreatmentFlagApproved; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsSewageTreatmentFlagApproved, value))
+                    {
+                        Entity.IsSewageTreatmentFlagApproved = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsSewageTreatmentFlagApproved);
+                }
+            }
+        }
     }
 }

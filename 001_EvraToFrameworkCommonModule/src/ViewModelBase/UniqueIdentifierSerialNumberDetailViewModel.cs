@@ -771,5 +771,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CompanyLookup);
             }
         }
+        private ODSGasSupplytoShipDetailViewModel _supplyDetail;
+        public ODSGasSupplytoShipDetailViewModel SupplyDetail
+        {
+            get { return _supplyDetail; }
+            set
+            {
+                _supplyDetail = value;
+                RaisePropertyChanged(() => SupplyDetail);
+            }
+        }
     }
 }

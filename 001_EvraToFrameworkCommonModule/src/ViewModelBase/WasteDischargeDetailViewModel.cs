@@ -1530,5 +1530,106 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return ValidateDescription != null && ValidateDescription(); }
         }
+        public string DischargeId
+        {
+            get { return Entity == null ? default(string) : Entity.DischargeId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.DischargeId, value))
+                    {
+                        Entity.DischargeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => DischargeId);
+                }
+            }
+        }
+
+        public int EnhType
+        {
+            get { return Entity == null ? default(int) : Entity.EnhType; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EnhType, value))
+                    {
+                        Entity.EnhType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EnhType);
+                }
+            }
+        }
+
+        public string EnoTypeCode
+        {
+            get { return Entity == null ? default(string) : Entity.EnoTypeCode; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EnoTypeCode, value))
+                    {
+                        Entity.EnoTypeCode = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EnoTypeCode);
+                }
+            }
+        }
+
+        public string ParentEnhId
+        {
+            get { return Entity == null ? default(string) : Entity.ParentEnhId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ParentEnhId, value))
+                    {
+                        Entity.ParentEnhId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ParentEnhId);
+                }
+            }
+        }
+
+        public string VesselId
+        {
+            get { return Entity == null ? default(string) : Entity.VesselId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+
+        public Lookup WasteTypeLookup
+        {
+            get { return Entity == null ? default(Lookup) : Entity.WasteTypeLookup; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.WasteTypeLookup, value))
+                    {
+                        Entity.WasteTypeLookup = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => WasteTypeLookup);
+                }
+            }
+        }
     }
 }

@@ -33,5 +33,7 @@ namespace EvraTo.Contracts.Custom.Crew
         public string OldPayItemDescription { get; set; }
         [DataMember]
         public string OldColumnNumber { get; set; }
+        [DataMember]
+        public int SerialNumber { get; set; }
     }
 }

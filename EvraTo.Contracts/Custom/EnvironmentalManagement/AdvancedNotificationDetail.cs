@@ -61,5 +61,13 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string NextPortId { get; set; }
         [DataMember]
         public string NextDischargePortId { get; set; }
+        [DataMember]
+        public string CertifiedById { get; set; }
+        [DataMember]
+        public string CertifierFirstName { get; set; }
+        [DataMember]
+        public string CertifierLastName { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
     }
 }

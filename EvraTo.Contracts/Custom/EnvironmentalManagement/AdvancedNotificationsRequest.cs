@@ -10,5 +10,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public DateTime? EndDate { get; set; }
         [DataMember]
         public DateTime? StartDate { get; set; }
+        [DataMember]
+        public string Port { get; set; }
+        [DataMember]
+        public bool ShowDeleted { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

@@ -26,5 +26,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool IsDeleted { get; set; }
         [DataMember]
         public string CertifiedByRankDescription { get; set; }
+        [DataMember]
+        public string EnnId { get; set; }
+        [DataMember]
+        public string InitiatorRole { get; set; }
     }
 }

@@ -27,5 +27,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string EttId { get; set; }
         [DataMember]
         public string EttFileName { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
     }
 }

@@ -103,5 +103,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public int EntCode { get; set; }
         [DataMember]
         public string EventName { get; set; }
+        [DataMember]
+        public bool IsApproveSelected { get; set; }
+        [DataMember]
+        public bool IsEventSelected { get; set; }
+        [DataMember]
+        public bool IsReopenSelected { get; set; }
     }
 }

@@ -58,5 +58,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool EamIsMandatory { get; set; }
         [DataMember]
         public int EamSortNo { get; set; }
+        [DataMember]
+        public bool IsEnabled { get; set; }
+        [DataMember]
+        public bool IsExpandable { get; set; }
+        [DataMember]
+        public string MenuName { get; set; }
     }
 }

@@ -42,5 +42,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool IsActivated { get; set; }
         [DataMember]
         public string VesselId { get; set; }
+        [DataMember]
+        public bool IsLogbookSelected { get; set; }
     }
 }

@@ -135,5 +135,13 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool IsOriginalRecord { get; set; }
         [DataMember]
         public bool CreateEventUsingLandingForm { get; set; }
+        [DataMember]
+        public bool IsApproveSelected { get; set; }
+        [DataMember]
+        public bool IsCheckBoxVisible { get; set; }
+        [DataMember]
+        public bool IsEventSelected { get; set; }
+        [DataMember]
+        public bool IsReopenSelected { get; set; }
     }
 }

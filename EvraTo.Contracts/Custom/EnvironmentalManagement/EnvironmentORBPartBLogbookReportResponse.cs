@@ -48,5 +48,13 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string DischargeType { get; set; }
         [DataMember]
         public bool? DeletedRecord { get; set; }
+        [DataMember]
+        public bool IsApproveSelected { get; set; }
+        [DataMember]
+        public bool IsCheckBoxVisible { get; set; }
+        [DataMember]
+        public bool IsEventSelected { get; set; }
+        [DataMember]
+        public bool IsReopenSelected { get; set; }
     }
 }

@@ -37,5 +37,19 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string LogbookTypeName { get; set; }
         [DataMember]
         public decimal? SortOrder { get; set; }
+        [DataMember]
+        public bool IsAuditVCalloutVisible { get; set; }
+        [DataMember]
+        public bool IsCheckboxVisibleGrb { get; set; }
+        [DataMember]
+        public bool IsCheckboxVisiblePartA { get; set; }
+        [DataMember]
+        public bool IsCheckboxVisiblePartB { get; set; }
+        [DataMember]
+        public bool IsCheckboxVisibleRB { get; set; }
+        [DataMember]
+        public bool IsCheckboxVisibleWasteWater { get; set; }
+        [DataMember]
+        public bool IsCheckedVisibleWaterBallastLogBook { get; set; }
     }
 }

@@ -99,5 +99,13 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool IsDeleted { get; set; }
         [DataMember]
         public bool IsValidated { get; set; }
+        [DataMember]
+        public bool IsApproveSelected { get; set; }
+        [DataMember]
+        public bool IsCheckBoxVisible { get; set; }
+        [DataMember]
+        public bool IsEventSelected { get; set; }
+        [DataMember]
+        public bool IsReopenSelected { get; set; }
     }
 }

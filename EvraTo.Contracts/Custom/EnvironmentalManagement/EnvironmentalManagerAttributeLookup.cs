@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -25,5 +26,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string ShortCode { get; set; }
         [DataMember]
         public string VectorImage { get; set; }
+        [DataMember]
+        public Dictionary<string, object> Paramters { get; set; }
     }
 }

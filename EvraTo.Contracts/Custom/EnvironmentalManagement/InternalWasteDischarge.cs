@@ -68,5 +68,10 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string TankTypeId { get; set; }
         [DataMember]
         public string PortId { get; set; }
+        [DataMember]
+        public string FromTankTypeId { get; set; }
+
+        [DataMember]
+        public string ToTankTypeId { get; set; }
     }
 }

@@ -72,5 +72,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string UniqueIdentifier { get; set; }
         [DataMember]
         public bool IsValidateSerialNumber { get; set; }
+        [DataMember]
+        public bool IsLocationConditionVisible { get; set; }
+        [DataMember]
+        public string UinqueIdentifier { get; set; }
     }
 }

@@ -27,5 +27,15 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string OfficerFirstName { get; set; }
         [DataMember]
         public string OfficerLastName { get; set; }
+        [DataMember]
+        public string BerthName { get; set; }
+        [DataMember]
+        public string WasteTypeDescription { get; set; }
+        [DataMember]
+        public string WasteTypeSubItemCode { get; set; }
+        [DataMember]
+        public string WasteTypeSubItemDescription { get; set; }
+        [DataMember]
+        public string WasteTypeSubItemId { get; set; }
     }
 }

@@ -46,5 +46,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string Address { get; set; }
         [DataMember]
         public WasteDischargeDetail WasteDischargeDetail { get; set; }
+        [DataMember]
+        public string EquipmentName { get; set; }
+        [DataMember]
+        public string OdsName { get; set; }
     }
 }

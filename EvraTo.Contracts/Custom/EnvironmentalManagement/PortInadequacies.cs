@@ -46,5 +46,17 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public bool IsPriorNotificationGiven { get; set; }
         [DataMember]
         public bool IsConfirm { get; set; }
+        [DataMember]
+        public string CertifiedBy { get; set; }
+        [DataMember]
+        public string CertifierFirstName { get; set; }
+        [DataMember]
+        public string CertifierLastName { get; set; }
+        [DataMember]
+        public string EnpId { get; set; }
+        [DataMember]
+        public List<PortInadequacyRecords> PortInadequacyRecords { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
     }
 }

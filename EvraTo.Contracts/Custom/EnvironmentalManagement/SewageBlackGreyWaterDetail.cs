@@ -90,5 +90,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string PortIdentifier { get; set; }
         [DataMember]
         public List<SewageTankDetailResponse> SewageTankDetail { get; set; }
+        [DataMember]
+        public object DischargedType { get; set; }
+        [DataMember]
+        public bool IsSewageTreatmentFlagApproved { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -75,5 +76,11 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string EalIdOprationCarriedOut { get; set; }
         [DataMember]
         public string EnoId { get; set; }
+        [DataMember]
+        public int EnhType { get; set; }
+        [DataMember]
+        public string EnoTypeCode { get; set; }
+        [DataMember]
+        public Lookup WasteTypeLookup { get; set; }
     }
 }

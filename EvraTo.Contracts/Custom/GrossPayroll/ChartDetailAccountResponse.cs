@@ -23,5 +23,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string AccountType { get; set; }
         [DataMember]
         public string AccountDisplayName { get; set; }
+        [DataMember]
+        public bool IsSummaryAccount { get; set; }
     }
 }

@@ -129,5 +129,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public List<ClientMovementDetail> ClientMovementsDetail { get; set; }
         [DataMember]
         public List<ClientExcludedStatusMappings> ClientConfigurableStatuses { get; set; }
+        [DataMember]
+        public string VesselMasterEmail { get; set; }
     }
 }

@@ -91,5 +91,9 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IncludeAllCrew { get; set; }
         [DataMember]
         public bool EnableVesselEmail { get; set; }
+        [DataMember]
+        public bool CanUserAddMultipleVessel { get; set; }
+        [DataMember]
+        public bool IsAllowMultiVesselProcessing { get; set; }
     }
 }

@@ -48,5 +48,11 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string VesselType { get; set; }
         [DataMember]
         public string VesselManagementId { get; set; }
+        [DataMember]
+        public DateTime? ClientEndDate { get; set; }
+        [DataMember]
+        public DateTime? ClientStartDate { get; set; }
+        [DataMember]
+        public bool IsNewMappedVessel { get; set; }
     }
 }

@@ -50,5 +50,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool AllowBankCharges { get; set; }
         [DataMember]
         public List<PayrollBankTemplate> BankFiles { get; set; }
+        [DataMember]
+        public bool IsShipManOffice { get; set; }
     }
 }

@@ -133,5 +133,9 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool PtaCancelled { get; set; }
         [DataMember]
         public List<object> ErrorsList { get; set; }
+        [DataMember]
+        public decimal TotalMonthlyTransactionValue { get; set; }
+        [DataMember]
+        public decimal TotalTransactionValue { get; set; }
     }
 }

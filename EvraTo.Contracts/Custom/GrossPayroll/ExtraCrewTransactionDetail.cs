@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -21,5 +22,9 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsDeduction { get; set; }
         [DataMember]
         public bool IsMarkedCancelled { get; set; }
+        [DataMember]
+        public DateTime? FromDate { get; set; }
+        [DataMember]
+        public int SerialNumber { get; set; }
     }
 }

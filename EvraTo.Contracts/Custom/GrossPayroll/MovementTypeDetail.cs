@@ -11,5 +11,9 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string MovementTypeDescription { get; set; }
         [DataMember]
         public bool IsActive { get; set; }
+        [DataMember]
+        public string ClientMovementId { get; set; }
+        [DataMember]
+        public int PayRatio { get; set; }
     }
 }

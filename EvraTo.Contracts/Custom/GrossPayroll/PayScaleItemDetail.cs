@@ -63,5 +63,13 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsNotInPayScaleTotal { get; set; }
         [DataMember]
         public List<OBAccountTransactionMapping> TransactionTypes { get; set; }
+        [DataMember]
+        public string ClientPayScaleMappingId { get; set; }
+        [DataMember]
+        public bool IsOfficeApprovalRequired { get; set; }
+        [DataMember]
+        public bool IsOnLoad { get; set; }
+        [DataMember]
+        public bool IsPayscaleItemSelected { get; set; }
     }
 }

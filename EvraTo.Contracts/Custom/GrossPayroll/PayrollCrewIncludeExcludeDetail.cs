@@ -58,5 +58,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsCrewEnabled { get; set; }
         [DataMember]
         public bool IsPaidUpToDateNull { get; set; }
+        [DataMember]
+        public DateTime PayPeriodStartDate { get; set; }
     }
 }

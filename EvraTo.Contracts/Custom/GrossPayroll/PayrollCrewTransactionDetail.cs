@@ -46,5 +46,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string CurId { get; set; }
         [DataMember]
         public bool IsInvoiceCreated { get; set; }
+        [DataMember]
+        public bool IsFinalBalance { get; set; }
     }
 }

@@ -68,5 +68,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string CrewPCN { get; set; }
         [DataMember]
         public string PPHId { get; set; }
+        [DataMember]
+        public int SerialNumber { get; set; }
     }
 }

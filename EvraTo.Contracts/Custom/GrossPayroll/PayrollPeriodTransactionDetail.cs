@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -49,5 +50,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string CrewMiddleName { get; set; }
         [DataMember]
         public string CrewLastName { get; set; }
+        [DataMember]
+        public DateTime? FromDate { get; set; }
     }
 }

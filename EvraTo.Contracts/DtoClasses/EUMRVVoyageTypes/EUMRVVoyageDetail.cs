@@ -156,5 +156,7 @@ namespace EvraTo.Contracts.DtoClasses.EUMRVVoyageTypes
         public bool IsAnchorageEvent { get; set; }
         [DataMember]
         public bool HasCargoComment { get; set; }
+        [DataMember]
+        public bool IsIncluded { get; set; }
     }
 }

@@ -16,5 +16,7 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
         public string CrewFirstName { get; set; }
         [DataMember]
         public string CrewLastName { get; set; }
+        [DataMember]
+        public string CrwId { get; set; }
     }
 }

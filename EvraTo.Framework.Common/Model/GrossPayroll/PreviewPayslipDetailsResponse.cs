@@ -39,5 +39,7 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
         public bool IsWarning { get; set; }
         [DataMember]
         public string Remark { get; set; }
+        [DataMember]
+        public int SerialNumber { get; set; }
     }
 }

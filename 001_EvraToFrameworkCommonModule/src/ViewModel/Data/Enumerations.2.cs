@@ -118,8 +118,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           [EnumValueData(Name = "AllServiceAndSummaryViewModel", KeyValue = "AllServiceAndSummaryViewModel")]
           AllServiceAndSummaryViewModel,
           [EnumValueData(Name = "LeaveLedgerDetailsViewModel", KeyValue = "LeaveLedgerDetailsViewModel")]
-          LeaveLedgerDetailsViewModel
+          LeaveLedgerDetailsViewModel,
 
+          Contract_Dates,
+          Contractuals,
       }
       /// <summary>
       /// Four KeyValues here also appear in CrewBioDataSubTab: PersonalTabViewModel,
@@ -151,8 +153,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         [EnumValueData(Name = "SummaryTabViewModel", KeyValue = "SummaryTabViewModel")]
         SummaryTabViewModel,
         [EnumValueData(Name = "TrainingTabViewModel", KeyValue = "TrainingTabViewModel")]
-        TrainingTabViewModel
+        TrainingTabViewModel,
 
+        SelectServiceHistoryTab,
+        ServiceRecordTab,
+        TravelAndContracts,
     }
     /// <summary>
     /// Name and KeyValue equal the member names, so the key text changes only if the attribute is

@@ -412,6 +412,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ThirdPartyAgent = 2,
             [EnumValueData(Name = "Portage", KeyValue = "P")]
             Portage = 3,
+            HomePort,
+            SignOn,
+            Wages,
         }
         /// <summary>
         /// This is the only member, and it is 0 with key "1". default(EmploymentLeaveType) is

@@ -2891,7 +2891,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             /// value unchanged; inserting anywhere above does not.
             /// </summary>
             [EnumValueDataAttribute(Name = "Tech06 Lube Oil Excel Report", KeyValue = "MR_Tech06LubeOilExl.rpt")]
-            MR_Tech06LubeOilExl
+            MR_Tech06LubeOilExl,
+            AdvanceDischargeNotificationReport,
+            AdvanceNotificationReport,
+            CO2EmissionReport,
+            EnvironmentalWBActions,
+            EumrvEmisson,
+            ExportingOdsAnnexureIIILogbookReport,
+            GarbageLogReport,
+            GarbageWasteReport,
+            GrossPayrollMonthlyCoverPageReportUrl,
+            Inadequacy,
+            ODSLogbookReport,
+            ORBPartAPrintReport,
+            ORBPartAPrintSaveReport,
+            ORBPartBVerifiedRecord,
+            ORB_PART_II,
+            OilRecordBookForCargoWaste,
+            OilyWaterWasteDischargeReport,
+            OzoneDepletingSubstancesReport,
+            PayItemSummaryExcel,
+            PayItemSummaryPDF,
+            RENTEVIADetailExport,
+            RPTSeempReportPreviewSummary,
+            SRBLogbook,
+            SludgeWasteDischargeReport,
+            VesselWasteSummaryExcelReport,
+            VesselWasteSummaryReport,
         }
     }
 }

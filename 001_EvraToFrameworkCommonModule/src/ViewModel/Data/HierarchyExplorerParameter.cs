@@ -71,5 +71,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public bool IsPopupOpen { get { return _isPopupOpen; } set { Set(() => IsPopupOpen, ref _isPopupOpen, value); } }
         public bool? ShowMarketPlaceIcon { get { return _showMarketPlaceIcon; } set { Set(() => ShowMarketPlaceIcon, ref _showMarketPlaceIcon, value); } }
         #endregion
+        private string _displayName;
+        public string DisplayName
+        {
+            get { return _displayName; }
+            set
+            {
+                _displayName = value;
+                RaisePropertyChanged(() => DisplayName);
+            }
+        }
+
+        private HierarchySelection _hierarchyMode;
+        public HierarchySelection HierarchyMode
+        {
+            get { return _hierarchyMode; }
+            set
+            {
+                _hierarchyMode = value;
+                RaisePropertyChanged(() => HierarchyMode);
+            }
+        }
+
+        private string _parentModelID;
+        public string ParentModelID
+        {
+            get { return _parentModelID; }
+            set
+            {
+                _parentModelID = value;
+                RaisePropertyChanged(() => ParentModelID);
+            }
+        }
     }
 }

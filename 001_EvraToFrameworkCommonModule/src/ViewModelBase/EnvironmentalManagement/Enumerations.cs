@@ -26,7 +26,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
             [EnumValueData(Name = "Other (please specify)", KeyValue = "ENV_MAN00066")] 
             Other,
             [EnumValueData(Name = "Scale and sludge from tank cleaning", KeyValue = "ENV_MAN00065")] 
-            SludgeFromTankCleaning
+            SludgeFromTankCleaning,
+            BilgeWater,
+            FormJ,
+            IncineratorAshDisposal,
+            LightSlop,
+            MARPOLOil,
+            NoneOilyWater,
+            ObstructedOverboardFlow,
+            OilFuelTankWashing,
+            OilyBilgeWateroverFifteenPPM,
+            Prewash,
+            SlopstoShoreFacility,
+            UnobstructedOverboardFlow,
         }   
 
 
@@ -38,13 +50,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
             [EnumValueData(Name = "Advanced Notifications", KeyValue = "Advanced Notifications")]
             AdvancedNotifications,
             [EnumValueData(Name = "Inadequacy", KeyValue = "Inadequacy")]
-            Inadequacies
+            Inadequacies,
+            CompleteRestrictions,
+            IndividualRestrictions,
         }
 
         public enum EnvLAndingCountType
         {
             [EnumValueData(Name = "Attachment Outstanding", KeyValue = "AttachmentOutstanding")]
             AttachmentOutstanding,
+            Attachment,
+            OperationalDischarge,
+            OutStandingApprovals,
+            WasteLoggedCount,
         }
     }
 

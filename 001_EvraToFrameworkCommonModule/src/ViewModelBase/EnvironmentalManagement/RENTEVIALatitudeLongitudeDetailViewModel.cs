@@ -458,5 +458,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
                 }
             }
         }
+        public string EquipmentDetailId
+        {
+            get { return Entity == null ? default(string) : Entity.EquipmentDetailId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EquipmentDetailId, value))
+                    {
+                        Entity.EquipmentDetailId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EquipmentDetailId);
+                }
+            }
+        }
+
+        public string EquipmentTypeId
+        {
+            get { return Entity == null ? default(string) : Entity.EquipmentTypeId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.EquipmentTypeId, value))
+                    {
+                        Entity.EquipmentTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => EquipmentTypeId);
+                }
+            }
+        }
+
+        public string LatitudeLongitudeId
+        {
+            get { return Entity == null ? default(string) : Entity.LatitudeLongitudeId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.LatitudeLongitudeId, value))
+                    {
+                        Entity.LatitudeLongitudeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => LatitudeLongitudeId);
+                }
+            }
+        }
     }
 }

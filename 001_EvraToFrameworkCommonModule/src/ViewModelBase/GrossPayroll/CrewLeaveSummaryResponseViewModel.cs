@@ -113,5 +113,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                 }
             }
         }
+        public string CrwId
+        {
+            get { return Entity == null ? default(string) : Entity.CrwId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrwId, value))
+                    {
+                        Entity.CrwId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrwId);
+                }
+            }
+        }
     }
 }

@@ -121,5 +121,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => Columns);
             }
         }
+      private string _method;
+      public string Method
+      {
+          get { return _method; }
+          set
+          {
+              _method = value;
+              RaisePropertyChanged(() => Method);
+          }
+      }
   }
 }

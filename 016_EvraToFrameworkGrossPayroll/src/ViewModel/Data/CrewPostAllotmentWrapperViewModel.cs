@@ -206,5 +206,26 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             }
             base.Cleanup();
         }
+        private bool _isBankChargeLine;
+        public bool IsBankChargeLine
+        {
+            get { return _isBankChargeLine; }
+            set
+            {
+                _isBankChargeLine = value;
+                RaisePropertyChanged(() => IsBankChargeLine);
+            }
+        }
+
+        private string _payItemId;
+        public string PayItemId
+        {
+            get { return _payItemId; }
+            set
+            {
+                _payItemId = value;
+                RaisePropertyChanged(() => PayItemId);
+            }
+        }
     }
 }

@@ -210,7 +210,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             [EnumValueData(Name = "Excluded", KeyValue = "Excluded")]
             Excluded,
             [EnumValueData(Name = "Extra Crew", KeyValue = "Extra Crew")]
-            ExtraCrew
+            ExtraCrew,
+            ValidationTabs,
         }
 
         /// <summary>

@@ -560,5 +560,37 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             base.Cleanup();
         }
         #endregion
+        private decimal _balance;
+        public decimal Balance
+        {
+            get { return _balance; }
+            set
+            {
+                _balance = value;
+                RaisePropertyChanged(() => Balance);
+            }
+        }
+
+        private string _joinerLeaver;
+        public string JoinerLeaver
+        {
+            get { return _joinerLeaver; }
+            set
+            {
+                _joinerLeaver = value;
+                RaisePropertyChanged(() => JoinerLeaver);
+            }
+        }
+
+        private string _joinerLeaverDescription;
+        public string JoinerLeaverDescription
+        {
+            get { return _joinerLeaverDescription; }
+            set
+            {
+                _joinerLeaverDescription = value;
+                RaisePropertyChanged(() => JoinerLeaverDescription);
+            }
+        }
     }
 }

@@ -122,5 +122,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 
             }
         }
+        private int _finalBalance;
+        public int FinalBalance
+        {
+            get { return _finalBalance; }
+            set
+            {
+                _finalBalance = value;
+                RaisePropertyChanged(() => FinalBalance);
+            }
+        }
     }
 }

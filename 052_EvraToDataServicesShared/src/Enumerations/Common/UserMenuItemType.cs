@@ -555,5 +555,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         LibraryVesselsByFleet = 550,
         Sparegroup,
         EnvironmentalManagement,
+        Dashboard,
+        EvraToResponsibility,
+        PostAppraisalGroup,
+        Quadenix,
+        Tab,
+        UnattachedJobs,
+        VesselDetail,
     }
 }

@@ -8,6 +8,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
     public enum CrewPayscaleItemName
     {
         [EnumValueData(Name = "OnboardDays", KeyValue = "<OBDAYS>")]
-        OnboardDays
+        OnboardDays,
+        BANK_CHARGES,
     }
 }

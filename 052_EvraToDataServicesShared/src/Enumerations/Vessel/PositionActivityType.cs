@@ -8,5 +8,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         PortStay,
         SeaPassage,
         Voyage,
+        Lading,
+        Steaming,
     }
 }

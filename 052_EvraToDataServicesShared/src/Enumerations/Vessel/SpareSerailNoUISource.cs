@@ -23,5 +23,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Waste = 4,
         SpareSerialNoView = 5,
         UniqueIdentifierPage = 6,
+        OTHERS,
+        VLPTimeOut,
     }
 }

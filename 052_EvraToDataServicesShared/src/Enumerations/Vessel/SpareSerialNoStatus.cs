@@ -30,5 +30,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Added = 13,
         New = 14,
 
+        AcceptedOrUpdated,
+        Received,
     }
 }

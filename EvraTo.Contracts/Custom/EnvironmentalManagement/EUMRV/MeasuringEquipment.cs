@@ -30,5 +30,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         public decimal? BitValue { get; set; }
         [DataMember]
         public string PropertyChanged { get; set; }
+        [DataMember]
+        public bool IsExistingRecord { get; set; }
     }
 }

@@ -50,5 +50,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         public string DensityMethods { get; set; }
         [DataMember]
         public string Entity { get; set; }
+        [DataMember]
+        public string TempTechnicalDescription { get; set; }
     }
 }

@@ -19,5 +19,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         public string EpaId { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
+        [DataMember]
+        public string GroupHeaderName { get; set; }
+        [DataMember]
+        public bool IsEditable { get; set; }
     }
 }

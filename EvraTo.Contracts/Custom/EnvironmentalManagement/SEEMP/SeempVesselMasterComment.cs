@@ -37,5 +37,15 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP
         public decimal? EEDICertificate { get; set; }
         [DataMember]
         public string SubCategoryComment { get; set; }
+        [DataMember]
+        public string ExpectedSludgeValue { get; set; }
+        [DataMember]
+        public string MeasuredValueWithUnit { get; set; }
+        [DataMember]
+        public string RollingAverageUnit { get; set; }
+        [DataMember]
+        public string TotalConsumptionValue { get; set; }
+        [DataMember]
+        public string TotalSludgeValue { get; set; }
     }
 }
