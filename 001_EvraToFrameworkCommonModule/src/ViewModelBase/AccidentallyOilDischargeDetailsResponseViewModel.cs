@@ -214,5 +214,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WasteDischargeDetailModel);
             }
         }
+
+        public AccidentallyOilDischargeDetailsResponseViewModel(AccidentallyOilDischargeDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

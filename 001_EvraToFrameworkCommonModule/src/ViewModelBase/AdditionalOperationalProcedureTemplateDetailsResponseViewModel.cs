@@ -153,5 +153,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WasteDischargeDetailModel);
             }
         }
+
+        public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(AdditionalOperationalProcedureTemplateDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(AdditionalOperationalProcedureTemplateDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

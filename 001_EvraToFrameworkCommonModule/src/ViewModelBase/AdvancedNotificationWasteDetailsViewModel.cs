@@ -559,5 +559,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public AdvancedNotificationWasteDetailsViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -323,5 +323,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public AdvancedNotificationsResponseViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -210,5 +210,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         partial void OnIsDeletedChanged();
+
+        public BallastTankDetailResponseViewModel(BallastTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

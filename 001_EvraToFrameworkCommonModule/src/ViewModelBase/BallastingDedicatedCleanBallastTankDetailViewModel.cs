@@ -897,5 +897,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             RaiseExternalChanges();
         }
+
+        public BallastingDedicatedCleanBallastTankDetailViewModel(BallastingDedicatedCleanBallastTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

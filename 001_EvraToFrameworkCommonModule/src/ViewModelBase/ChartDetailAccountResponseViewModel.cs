@@ -213,6 +213,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        public ChartDetailAccountResponseViewModel(ChartDetailAccountResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public ChartDetailAccountResponseViewModel(ChartDetailAccountResponse entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base is given a new empty ChartDetailAccountResponse, so Entity is never null here
         /// and the setters take effect from the start.

@@ -392,5 +392,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => OilRecordModel);
             }
         }
+
+        public CleaningTankAndDischargeBallastDetailViewModel(CleaningTankAndDischargeBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

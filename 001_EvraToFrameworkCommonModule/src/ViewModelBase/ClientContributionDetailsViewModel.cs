@@ -124,6 +124,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        public ClientContributionDetailsViewModel(ClientContributionDetails entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base is given a new empty ClientContributionDetails, so Entity is not null once
         /// construction finishes.

@@ -998,6 +998,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Constructors
+        public ClientSetUpDetailViewModel(ClientSetUpDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         public ClientSetUpDetailViewModel(ClientSetUpDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

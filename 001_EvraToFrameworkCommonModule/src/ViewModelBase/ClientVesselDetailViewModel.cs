@@ -384,6 +384,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Cunstructor 
 
+        public ClientVesselDetailViewModel(ClientVesselDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing record. It is not marked dirty just for being new, and any dirty state
         /// is cleared when the entity is set.

@@ -395,6 +395,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CostCenterDetailViewModel(CostCenterDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Starts from a new, empty CostCenterDetail, so Entity is non-null here and every setter
         /// takes effect. isStartMarkingDirty is passed through to the base, which decides when

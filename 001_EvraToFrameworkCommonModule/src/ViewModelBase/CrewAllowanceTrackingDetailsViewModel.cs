@@ -955,6 +955,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public CrewAllowanceTrackingDetailsViewModel(CrewAllowanceTrackingDetails entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// A fresh, empty entity is passed to the base class. Values read in OnInitialised
         /// therefore come from that new entity unless the base class fills it first.

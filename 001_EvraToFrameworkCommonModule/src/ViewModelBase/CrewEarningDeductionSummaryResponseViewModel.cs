@@ -1300,6 +1300,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public CrewEarningDeductionSummaryResponseViewModel(CrewEarningDeductionSummaryResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// This starts from a new, empty response entity, so every property read in OnInitialised
         /// sees the defaults of that new entity and not any loaded data.

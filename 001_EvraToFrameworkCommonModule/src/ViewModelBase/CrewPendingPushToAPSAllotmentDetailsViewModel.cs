@@ -663,5 +663,10 @@ public class CrewPendingPushToAPSAllotmentDetailsViewModel : BaseEntityWrapper<C
 
         #endregion
 #endregion
+
+    public CrewPendingPushToAPSAllotmentDetailsViewModel(CrewPendingPushToAPSAllotmentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+        : base(entity, context, isNew)
+    {
+    }
 }
 }

@@ -158,5 +158,10 @@ public class CrewPendingPushToAPSHeaderDetailsViewModel : BaseEntityWrapper<Crew
         #endregion
 
 #endregion
+
+    public CrewPendingPushToAPSHeaderDetailsViewModel(CrewPendingPushToAPSHeaderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+        : base(entity, context, isNew)
+    {
+    }
 }
 }

@@ -1182,6 +1182,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Properties
 
+        public CrewPostAllotmentDetailsViewModel(CrewPostAllotmentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base receives a new, empty entity, so every property reads null, false or 0 until
         /// data is loaded. The isStartMarkingDirty flag controls whether the base starts tracking

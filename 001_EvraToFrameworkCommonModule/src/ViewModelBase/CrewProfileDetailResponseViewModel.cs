@@ -148,5 +148,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
 
         #endregion
 
+
+        public CrewProfileDetailResponseViewModel(CrewProfileDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -148,5 +148,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         
         }
         #endregion
+
+        public CrewTransactionResponseViewModel(CrewTransactionResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -607,5 +607,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WasteTypeLookup);
             }
         }
+
+        public DischargeBallastDedicatedCleanTankDetailViewModel(DischargeBallastDedicatedCleanTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public DischargeBallastDedicatedCleanTankDetailViewModel(DischargeBallastDedicatedCleanTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

@@ -20,6 +20,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DischargeToAtmosphereDetailViewModel : BaseEntityWrapper<DischargeToAtmosphereDetail>
     {        
+        public DischargeToAtmosphereDetailViewModel(DischargeToAtmosphereDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         public DischargeToAtmosphereDetailViewModel(DischargeToAtmosphereDetail entity, INavigationContext context
          , bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)

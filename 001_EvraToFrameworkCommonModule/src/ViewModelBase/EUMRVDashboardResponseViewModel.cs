@@ -234,5 +234,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ChiefEnggName);
             }
         }
+
+        public EUMRVDashboardResponseViewModel(EUMRVDashboardResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

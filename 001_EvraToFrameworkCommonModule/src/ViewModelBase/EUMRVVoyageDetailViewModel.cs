@@ -1734,5 +1734,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EUMRVVoyageDetailViewModel(EUMRVVoyageDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public EUMRVVoyageDetailViewModel(EUMRVVoyageDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

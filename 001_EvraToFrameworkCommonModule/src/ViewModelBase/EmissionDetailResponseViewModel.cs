@@ -628,6 +628,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VoyageTypeDescription);
             }
         }
+
+        public EmissionDetailResponseViewModel(EmissionDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 
 

@@ -1129,5 +1129,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EnvironmentGarbageLogbookResponseViewModel(EnvironmentGarbageLogbookResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -286,6 +286,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCrewLink);
             }
         }
+
+      public EnvironmentLogResponseViewModel(EnvironmentLogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+          : base(entity, context)
+      {
+      }
   }
 
 }

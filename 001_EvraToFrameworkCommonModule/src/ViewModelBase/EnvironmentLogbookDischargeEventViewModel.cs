@@ -470,6 +470,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public EnvironmentLogbookDischargeEventViewModel(EnvironmentLogbookDischargeEvent entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Constructor for a discharge event object
         /// </summary>
@@ -540,7 +546,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TankTypeList);
             }
         }
-        private SpecialisedObservableCollection<EnvironmentLogbookDischargeEventViewModel> _childMenuList;
         public SpecialisedObservableCollection<EnvironmentLogbookDischargeEventViewModel> ChildMenuList
         {
             get { return _childMenuList; }

@@ -320,5 +320,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             });
         }
+
+        public EnvironmentLogbookDocumentResponseViewModel(EnvironmentLogbookDocumentResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

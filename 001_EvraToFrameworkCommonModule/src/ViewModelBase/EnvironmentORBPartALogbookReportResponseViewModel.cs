@@ -655,5 +655,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EnvironmentORBPartALogbookReportResponseViewModel(EnvironmentORBPartALogbookReportResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

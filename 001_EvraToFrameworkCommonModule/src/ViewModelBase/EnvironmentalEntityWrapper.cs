@@ -967,5 +967,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EnvironmentVesselApplicableLogbookDetailViewModel(EnvironmentVesselApplicableLogbookDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

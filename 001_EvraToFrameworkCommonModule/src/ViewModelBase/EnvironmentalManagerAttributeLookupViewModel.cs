@@ -270,5 +270,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EnvironmentalManagerAttributeLookupViewModel(EnvironmentalManagerAttributeLookup entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public EnvironmentalManagerAttributeLookupViewModel(EnvironmentalManagerAttributeLookup entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

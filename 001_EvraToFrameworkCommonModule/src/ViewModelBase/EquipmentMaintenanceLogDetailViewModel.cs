@@ -912,6 +912,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public EquipmentMaintenanceLogDetailViewModel(EquipmentMaintenanceLogDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();            
+        }
+
         /// <summary>
         /// This constructor wraps an existing entity, so it passes false for the new flag to the
         /// base class.

@@ -647,6 +647,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         #endregion
+        public EquipmentRechargeRepairLogDetailViewModel(EquipmentRechargeRepairLogDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing entry; OnInitialised must run after the base constructor has set
         /// Entity.

@@ -245,5 +245,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => StatusEnum);
             }
         }
+
+        public EumrvDetailSearchResponseViewModel(EumrvDetailSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -77,6 +77,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region ConstructorAndDestructor
+        public ExtraCrewAddRequestViewModel(ExtraCrewAddRequest entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// The flag passed through decides whether edits count as unsaved changes from the start;
         /// the base also receives a fresh entity, so callers cannot supply an existing request

@@ -215,6 +215,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public ExtraCrewTransactionDetailViewModel(ExtraCrewTransactionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing adjustment line; the base gets false where the new-line constructor
         /// passes true, so loaded and newly added lines are set up differently.
@@ -319,7 +325,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private SpecialisedObservableCollection<PayRollPayScaleItemDetail> _payItems;
         public SpecialisedObservableCollection<PayRollPayScaleItemDetail> PayItems
         {
             get { return _payItems; }

@@ -19,6 +19,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private KPI _statusColour;
         private string _statusShortCode;
 
+        public ExtraCrewTransactionSummaryResponseViewModel(ExtraCrewTransactionSummaryResponse entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Builds a view model around a fresh, empty response entity. The last argument to the base
         /// is the caller's choice of whether edits start marking the wrapper dirty.

@@ -403,5 +403,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		
 		
 		#endregion
+
+	    public FailureEventDetailViewModel(FailureEventDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+	        : base(entity, context, isNew)
+	    {
+	    }
 	}
 }

@@ -207,5 +207,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => OilRecordDetail);
             }
         }
+
+        public FailureOfMonitoringControlDetailViewModel(FailureOfMonitoringControlDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public FailureOfMonitoringControlDetailViewModel(FailureOfMonitoringControlDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

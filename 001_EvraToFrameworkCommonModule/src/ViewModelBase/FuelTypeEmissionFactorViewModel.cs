@@ -266,5 +266,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public FuelTypeEmissionFactorViewModel(FuelTypeEmissionFactor entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -105,5 +105,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public IncludeExcludeCrewSummaryDetailViewModel(IncludeExcludeCrewSummaryDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public IncludeExcludeCrewSummaryDetailViewModel(IncludeExcludeCrewSummaryDetail entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

@@ -230,5 +230,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
+
+	    public InternalTransferViewDetailsResponseViewModel(InternalTransferViewDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+	        : base(entity, context, isNew)
+	    {
+	    }
 	}
 }

@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandedInventoryItemForODSResponseViewModel : BaseEntityWrapper<LandedInventoryItemForODSResponse>
     {
+        public LandedInventoryItemForODSResponseViewModel(LandedInventoryItemForODSResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public LandedInventoryItemForODSResponseViewModel(LandedInventoryItemForODSResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -159,5 +159,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _wasteDischargeModel; }
             set { Set(() => WasteDischargeDetailModel, ref _wasteDischargeModel, value); }
         }
+
+        public LoadingAndBallastingDetailResponseViewModel(LoadingAndBallastingDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public LoadingAndBallastingDetailResponseViewModel(LoadingAndBallastingDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

@@ -138,5 +138,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+
+        public ManualAdjustmentResponseViewModel(ManualAdjustmentResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

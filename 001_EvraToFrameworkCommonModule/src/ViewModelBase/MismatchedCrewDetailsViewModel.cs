@@ -508,6 +508,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructors
+        public MismatchedCrewDetailsViewModel(MismatchedCrewDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Passes a fresh, empty MismatchedCrewDetails as the wrapped entity, so every property
         /// below reads the entity's defaults until the base class is given other data. The third

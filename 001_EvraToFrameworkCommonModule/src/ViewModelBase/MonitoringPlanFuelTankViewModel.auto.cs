@@ -658,7 +658,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PossibleFuelCount);
             }
         }
-        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> _densityMethodList;
         public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> DensityMethodList
         {
             get { return _densityMethodList; }
@@ -669,7 +668,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> _fuelTypeList;
         public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> FuelTypeList
         {
             get { return _fuelTypeList; }
@@ -680,7 +678,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MeasuringEquipmentViewModel>> _measuringEquipmentList;
         public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MeasuringEquipmentViewModel>> MeasuringEquipmentList
         {
             get { return _measuringEquipmentList; }
@@ -691,7 +688,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> _monitoringMethodList;
         public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> MonitoringMethodList
         {
             get { return _monitoringMethodList; }
@@ -717,6 +713,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => TempTechnicalDescription);
                 }
             }
+        }
+
+        public MonitoringPlanFuelTankViewModel(MonitoringPlanFuelTank entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public MonitoringPlanFuelTankViewModel(MonitoringPlanFuelTank entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
         }
     }
 }

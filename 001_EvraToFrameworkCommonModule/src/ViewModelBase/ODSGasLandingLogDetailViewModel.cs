@@ -443,5 +443,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MaxValidDate);
             }
         }
+
+        public ODSGasLandingLogDetailViewModel(ODSGasLandingLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

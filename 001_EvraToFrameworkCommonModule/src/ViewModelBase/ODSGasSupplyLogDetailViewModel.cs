@@ -321,5 +321,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MaxValidDate);
             }
         }
+
+        public ODSGasSupplyLogDetailViewModel(ODSGasSupplyLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

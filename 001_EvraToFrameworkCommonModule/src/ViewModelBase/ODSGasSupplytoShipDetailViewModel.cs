@@ -399,7 +399,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PartSerialNumberDetailModel);
             }
         }
-        private List<ODSGasPartSerialNumberDetailViewModel> _serialNumberListForDocuments;
         public List<ODSGasPartSerialNumberDetailViewModel> SerialNumberListForDocuments
         {
             get { return _serialNumberListForDocuments; }
@@ -408,6 +407,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _serialNumberListForDocuments = value;
                 RaisePropertyChanged(() => SerialNumberListForDocuments);
             }
+        }
+
+        public ODSGasSupplytoShipDetailViewModel(ODSGasSupplytoShipDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
         }
     }
 }

@@ -250,6 +250,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
+        public OpenPayrollRequestViewModel(OpenPayrollRequest entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The entity is always a fresh OpenPayrollRequest, so Entity is non-null here and setters
         /// take effect from construction on.

@@ -1260,5 +1260,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public OzoneDischargeDetailViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

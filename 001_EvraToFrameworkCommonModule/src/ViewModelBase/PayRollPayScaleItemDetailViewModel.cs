@@ -31,6 +31,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private PayRollPayScaleItemDetail _selectedPayItem;
         private SpecialisedObservableCollection<PayRollPayScaleItemDetail> _payItems;
 
+        public PayRollPayScaleItemDetailViewModel(PayRollPayScaleItemDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Used where pay elements are edited: keeps the update and value-changed callbacks, and
         /// leaves the selection callback null.

@@ -307,5 +307,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public PayScaleAccountMappingDetailViewModel(PayScaleAccountMappingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

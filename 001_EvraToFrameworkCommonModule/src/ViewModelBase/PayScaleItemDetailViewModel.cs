@@ -602,6 +602,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public PayScaleItemDetailViewModel(PayScaleItemDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public PayScaleItemDetailViewModel(PayScaleItemDetail entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base is always given a new, empty PayScaleItemDetail, so when OnInitialised runs
         /// every field still holds the entity's defaults.

@@ -177,6 +177,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        public PayrollAuditLogResponseViewModel(PayrollAuditLogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+
         public PayrollAuditLogResponseViewModel(PayrollAuditLogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

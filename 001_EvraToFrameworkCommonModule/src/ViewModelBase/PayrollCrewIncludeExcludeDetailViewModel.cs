@@ -740,5 +740,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public PayrollCrewIncludeExcludeDetailViewModel(PayrollCrewIncludeExcludeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public PayrollCrewIncludeExcludeDetailViewModel(PayrollCrewIncludeExcludeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

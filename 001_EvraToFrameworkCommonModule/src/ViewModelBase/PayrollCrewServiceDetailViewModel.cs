@@ -47,5 +47,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return EnumsHelper.GetEnumItemFromKeyValue(typeof(CrewStatus), StatusId);
             }
         }
+
+        public PayrollCrewServiceDetailViewModel(PayrollCrewServiceDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

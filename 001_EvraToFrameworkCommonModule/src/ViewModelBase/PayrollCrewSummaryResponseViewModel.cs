@@ -1395,6 +1395,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private RelayCommand _getEventTypeCommand;
 
         #endregion
+        public PayrollCrewSummaryResponseViewModel(PayrollCrewSummaryResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public PayrollCrewSummaryResponseViewModel(PayrollCrewSummaryResponse entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+
         /// <summary>
         /// Constructor for Gross pay
         /// </summary>

@@ -441,6 +441,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         SpecialisedObservableCollection<Lookup> _formulaInformation;
         bool _isFinalBalance;
+        public PayrollCrewTransactionDetailViewModel(EvraTo.Contracts.Custom.GrossPayroll.PayrollCrewTransactionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Passes a fresh, empty entity to the base class, so every getter reads that entity's
         /// initial values until a different one is wrapped. The true and isStartMarkingDirty

@@ -701,6 +701,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        public PayrollExtraCrewSummaryResponseViewModel(PayrollExtraCrewSummaryResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Class constructor
         /// </summary>

@@ -215,6 +215,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
+        public PayrollPeriodHeaderViewModel(PayrollPeriodHeader entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public PayrollPeriodHeaderViewModel(PayrollPeriodHeader entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always wraps a new, empty PayrollPeriodHeader, so OnInitialised runs against default
         /// values: the dates are DateTime.MinValue and PalIdStatus is null.

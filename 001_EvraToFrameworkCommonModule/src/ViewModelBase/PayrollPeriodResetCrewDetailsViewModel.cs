@@ -342,5 +342,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     + ((string.IsNullOrWhiteSpace(CrewForeName) == false) ? CrewForeName + " " + CrewMiddleName : CrewMiddleName));
             }
         }
+
+        public PayrollPeriodResetCrewDetailsViewModel(PayrollPeriodResetCrewDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

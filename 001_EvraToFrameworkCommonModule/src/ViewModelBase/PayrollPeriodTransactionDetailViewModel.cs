@@ -490,6 +490,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Properties
 
         #region Constructors
+        public PayrollPeriodTransactionDetailViewModel(PayrollPeriodTransactionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing entity passed in by the caller; the base receives false here, whereas
         /// the other constructor passes true along with a new entity.

@@ -103,5 +103,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public PayrollTrackerDetailViewModel(PayrollTrackerDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

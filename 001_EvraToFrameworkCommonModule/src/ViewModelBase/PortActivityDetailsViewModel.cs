@@ -763,6 +763,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public PortActivityDetailsViewModel(PortActivityDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         public PortActivityDetailsViewModel(PortActivityDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

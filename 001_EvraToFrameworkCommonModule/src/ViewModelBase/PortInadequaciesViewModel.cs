@@ -523,6 +523,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private DateTime? _selectedArrivalDate = null;
         private DateTime? _selectedDepartureDate = null;
         private DateTime? _selectedOccurenceDate = null;
+        public PortInadequaciesViewModel(PortInadequacies entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         public PortInadequaciesViewModel(PortInadequacies entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();

@@ -822,5 +822,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public RENTEVIAEquipmentDetailViewModel(RENTEVIAEquipmentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public RENTEVIAEquipmentDetailViewModel(RENTEVIAEquipmentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

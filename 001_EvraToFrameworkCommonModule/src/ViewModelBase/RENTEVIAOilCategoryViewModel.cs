@@ -102,5 +102,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public RENTEVIAOilCategoryViewModel(RENTEVIAOilCategory entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -1700,5 +1700,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CharterId);
             }
         }
+
+        public SEEMPVoyageDetailViewModel(SEEMPVoyageDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -154,5 +154,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#endregion 
 
 		#endregion Custom Properties
+
+	    public SeempAttributeLookupViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP.SeempAttributeLookup entity, EvraTo.Framework.Common.Services.INavigationContext context)
+	        : base(entity, context)
+	    {
+	    }
 	}
 }

@@ -193,5 +193,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		#endregion 
 
 		#endregion Custom Properties
+
+	    public SeempAuditLogDetailViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP.SeempAuditLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+	        : base(entity, context)
+	    {
+	    }
 	}
 }

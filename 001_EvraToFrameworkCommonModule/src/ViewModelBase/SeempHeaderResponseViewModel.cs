@@ -371,5 +371,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SEEMPStatusColor);
             }
         }
+
+        public SeempHeaderResponseViewModel(SeempHeaderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+
+        public SeempHeaderResponseViewModel(SeempHeaderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

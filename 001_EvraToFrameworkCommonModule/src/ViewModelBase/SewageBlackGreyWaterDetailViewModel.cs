@@ -833,6 +833,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
+        public SewageBlackGreyWaterDetailViewModel(SewageBlackGreyWaterDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         public SewageBlackGreyWaterDetailViewModel(
             SewageBlackGreyWaterDetail entity,
             INavigationContext context,

@@ -384,5 +384,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WasteDischarge);
             }
         }
+
+        public SewageDischargeDetailViewModel(Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

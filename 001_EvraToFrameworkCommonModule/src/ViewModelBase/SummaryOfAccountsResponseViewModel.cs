@@ -201,5 +201,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public SummaryOfAccountsResponseViewModel(SummaryOfAccountsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public SummaryOfAccountsResponseViewModel(SummaryOfAccountsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

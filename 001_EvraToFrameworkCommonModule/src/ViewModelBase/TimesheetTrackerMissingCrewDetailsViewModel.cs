@@ -257,6 +257,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public TimesheetTrackerMissingCrewDetailsViewModel(TimesheetTrackerMissingCrewDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// Always wraps a new empty TimesheetTrackerMissingCrewDetails, so at construction every
         /// name field is null.

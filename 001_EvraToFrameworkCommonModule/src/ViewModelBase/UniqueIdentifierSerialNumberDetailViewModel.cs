@@ -771,7 +771,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CompanyLookup);
             }
         }
-        private ODSGasSupplytoShipDetailViewModel _supplyDetail;
         public ODSGasSupplytoShipDetailViewModel SupplyDetail
         {
             get { return _supplyDetail; }
@@ -780,6 +779,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _supplyDetail = value;
                 RaisePropertyChanged(() => SupplyDetail);
             }
+        }
+
+        public UniqueIdentifierSerialNumberDetailViewModel(UniqueIdentifierSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public UniqueIdentifierSerialNumberDetailViewModel(UniqueIdentifierSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
         }
     }
 }

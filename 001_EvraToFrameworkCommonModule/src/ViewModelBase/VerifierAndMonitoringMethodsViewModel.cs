@@ -51,5 +51,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public VerifierAndMonitoringMethodsViewModel(VerifierAndMonitoringMethods entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -198,5 +198,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => OilRecordDetail);
             }
         }
+
+        public VoyageWeeklyROBReportDetailViewModel(VoyageWeeklyROBReportDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

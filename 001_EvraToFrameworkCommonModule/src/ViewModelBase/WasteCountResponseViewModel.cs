@@ -92,5 +92,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             RaisePropertyChanged<int>(() => TotalDischargeCount);
         }
+
+        public WasteCountResponseViewModel(WasteCountResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

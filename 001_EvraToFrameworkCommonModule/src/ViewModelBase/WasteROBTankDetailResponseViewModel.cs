@@ -188,5 +188,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // for it.
             AddPropertyValidation(() => CurrentROB, () => CurrentROB.HasValue && CurrentROB.Value > ((Decimal)TankCapacity.GetValueOrDefault()) ? "Current ROB cannot be greater than Tank capacity." : string.Empty);
         }
+
+        public WasteROBTankDetailResponseViewModel(WasteROBTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public WasteROBTankDetailResponseViewModel(WasteROBTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

@@ -548,5 +548,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             return QuantityCalculation;
         }
+
+        public WasteTankDetailsResponseViewModel(WasteTankDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

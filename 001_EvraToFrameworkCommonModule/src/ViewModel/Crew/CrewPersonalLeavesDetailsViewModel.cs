@@ -175,6 +175,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         #endregion
 
         #region Constructors
+        public CrewPersonalLeavesDetailsViewModel(CrewPersonalLeavesDetails entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a new empty CrewPersonalLeavesDetails, so callers fill it through the
         /// property setters. isStartMarkingDirty decides whether those first writes already count

@@ -1494,6 +1494,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
             }
         }
 
+        public VesselDischargeResponseViewModel(EvraTo.Framework.Common.Model.Marine.EnvironmentManager.VesselDischargeResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         public VesselDischargeResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.EnvironmentManager.VesselDischargeResponse(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();

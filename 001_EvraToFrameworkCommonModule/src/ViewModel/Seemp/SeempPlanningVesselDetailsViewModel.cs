@@ -170,6 +170,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		
 
 		#region Constructors
+	    public SeempPlanningVesselDetailsViewModel(EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDetails entity, INavigationContext context)
+	        : base(entity, context)
+	    {
+            OnCreated();
+			OnInitialised();
+	    }
+
 		/// <summary>
 		/// The base receives a freshly created entity, so Entity is non-null when OnInitialised
 		/// runs.

@@ -25,6 +25,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard
         #endregion
 
         #region constructor
+        public VesselSentinelScoreResponseViewModel(VesselSentinelScoreResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>Initializes a new instance of the <see cref="VesselSentinelScoreResponseViewModel"/> class.</summary> 
         public VesselSentinelScoreResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new VesselSentinelScoreResponse(), context
             , isNew: true, isStartMarkingDirty, validateOnPropertyChanged: true)

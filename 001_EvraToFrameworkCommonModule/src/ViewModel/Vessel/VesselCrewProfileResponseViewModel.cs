@@ -622,6 +622,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
         #region Constructor
+        public VesselCrewProfileResponseViewModel(VesselCrewProfileResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// A new empty response is always wrapped. OnCreated runs before OnInitialised, so
         /// initialisation sees whatever OnCreated prepared.

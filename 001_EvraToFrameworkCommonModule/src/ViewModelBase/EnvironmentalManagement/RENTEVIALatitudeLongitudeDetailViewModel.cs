@@ -508,5 +508,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
                 }
             }
         }
+
+        public RENTEVIALatitudeLongitudeDetailViewModel(RENTEVIALatitudeLongitudeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public RENTEVIALatitudeLongitudeDetailViewModel(RENTEVIALatitudeLongitudeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

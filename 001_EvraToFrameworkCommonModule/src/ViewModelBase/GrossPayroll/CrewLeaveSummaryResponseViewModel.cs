@@ -129,5 +129,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll
                 }
             }
         }
+
+        public CrewLeaveSummaryResponseViewModel(CrewLeaveSummaryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

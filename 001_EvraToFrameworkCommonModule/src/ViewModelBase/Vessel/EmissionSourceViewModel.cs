@@ -121,7 +121,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => Columns);
             }
         }
-      private string _method;
       public string Method
       {
           get { return _method; }
