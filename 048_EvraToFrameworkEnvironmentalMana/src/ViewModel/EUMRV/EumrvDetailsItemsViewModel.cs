@@ -267,7 +267,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 		#region MonitoringPlan
 		private bool CanMonitoringPlan()
 		{
-			SecurityKey key = VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "C681BF56-208D-4B39-97A6-17A94CEB69B6");
+			ControlPermission key = VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "C681BF56-208D-4B39-97A6-17A94CEB69B6");
 			return key.Permission;
 		}
 		private void MonitoringPlan()
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 		#region Remove eumrv
 		private bool CanDeleteEumrv()
 		{
-			SecurityKey key = VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "08AEACC7-EEB0-4053-9EB0-7C53A7D65BB4");
+			ControlPermission key = VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "08AEACC7-EEB0-4053-9EB0-7C53A7D65BB4");
 			return key.Permission && SelectedItem != null;
 		}
 
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 		}
 		private bool CanEditEumrv()
 		{
-			SecurityKey key = VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "6A4CFC43-C144-490E-AC73-4FB939FB3895");
+			ControlPermission key = VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "6A4CFC43-C144-490E-AC73-4FB939FB3895");
 			return key.Permission && SelectedItem != null;
 		}
 		#endregion
@@ -476,14 +476,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV
 		}
 		private bool CanOpenVesselDetailsDialog()
 		{
-			SecurityKey key =
+			ControlPermission key =
 				VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "AA06E297-4A45-4C95-BD4D-5A7858874F67");
 			return key.Permission;
 		}
 
 		private bool CanAddEumrv()
 		{
-			SecurityKey key =
+			ControlPermission key =
 				VMService.ModuleService.GetSecurityKey("EnvironmentalManagement", "51E4DD2D-99BC-48F6-8155-6B81465D7A52");
 			// Add needs a vessel as well as permission, because the new record is created for
 			// _vesselId.

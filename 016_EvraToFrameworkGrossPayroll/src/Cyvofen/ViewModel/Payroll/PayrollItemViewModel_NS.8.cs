@@ -276,7 +276,7 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._actionsVisibility != null)
         {
             this._actionsVisibility.Cleanup();
-            this._actionsVisibility = (PayrollActionVisibility) null;
+            this._actionsVisibility = (PayrollActionVisibilityViewModel_NS) null;
         }
         if (this._addActions != null)
         {

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.EnvironmentalManagement
+{
+    [DataContract]
+    public class SeempVoyageMissingField
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.GrossPayroll
+{
+    [DataContract]
+    public class CostCenterUpdateResponse
+    {
+        [DataMember]
+        public bool OperationSuccess { get; set; }
+    }
+}

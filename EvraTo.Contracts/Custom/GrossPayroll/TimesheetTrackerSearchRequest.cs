@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.GrossPayroll
+{
+    [DataContract]
+    public class TimesheetTrackerSearchRequest
+    {
+        [DataMember]
+        public List<string> CliIds { get; set; }
+        [DataMember]
+        public DateTime FromDate { get; set; }
+        [DataMember]
+        public DateTime ToDate { get; set; }
+        [DataMember]
+        public List<string> StatusIds { get; set; }
+    }
+}
