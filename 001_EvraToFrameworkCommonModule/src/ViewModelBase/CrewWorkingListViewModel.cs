@@ -561,6 +561,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
+        public Enumerations.CrewBioDataSubTab SubTabToBeSelected
+        {
+            get { return _subTabToBeSelected; }
+            set
+            {
+                _subTabToBeSelected = value;
+                RaisePropertyChanged(() => SubTabToBeSelected);
+            }
+        }
+
+        public Enumerations.CrewBioDataTab TabToBeSelected
+        {
+            get { return _tabToBeSelected; }
+            set
+            {
+                _tabToBeSelected = value;
+                RaisePropertyChanged(() => TabToBeSelected);
+            }
+        }
     }
 
 }

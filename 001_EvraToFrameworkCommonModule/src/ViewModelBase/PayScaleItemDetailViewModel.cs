@@ -829,5 +829,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsRequiredOnBoard
+        {
+            get { return Entity == null ? default(bool) : Entity.IsRequiredOnBoard; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsRequiredOnBoard, value))
+                    {
+                        Entity.IsRequiredOnBoard = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsRequiredOnBoard);
+                }
+            }
+        }
     }
 }

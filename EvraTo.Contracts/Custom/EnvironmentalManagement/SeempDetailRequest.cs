@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -11,5 +12,10 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string LoginUserId { get; set; }
         [DataMember]
         public string Remarks { get; set; }
+        [DataMember]
+        public DateTime FromDate { get; set; }
+
+        [DataMember]
+        public DateTime ToDate { get; set; }
     }
 }

@@ -7,5 +7,11 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     {
         [DataMember]
         public bool Validate { get; set; }
-    }
+        [DataMember]
+        public string ColumnName { get; set; }
+            [DataMember]
+        public string DataType { get; set; }
+        [DataMember]
+        public int Sequence { get; set; }
+}
 }

@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     {
         [DataMember]
         public bool OperationSuccess { get; set; }
+        [DataMember]
+        public string Result { get; set; }
     }
 }

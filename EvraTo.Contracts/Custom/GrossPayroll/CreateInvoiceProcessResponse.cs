@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
@@ -7,5 +8,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     {
         [DataMember]
         public string Message { get; set; }
-    }
+            [DataMember]
+        public List<string> ResponseIdList { get; set; }
+}
 }

@@ -7,5 +7,13 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     {
         [DataMember]
         public string PpcId { get; set; }
+        [DataMember]
+        public decimal? Amount { get; set; }
+
+        [DataMember]
+        public string CrewId { get; set; }
+
+        [DataMember]
+        public string HeaderId { get; set; }
     }
 }

@@ -18,5 +18,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string PPHId { get; set; }
         [DataMember]
         public string PayId { get; set; }
+        [DataMember]
+        public List<CrewEarningDeductionColumnDetails> CrewTransactionDetails { get; set; }
     }
 }

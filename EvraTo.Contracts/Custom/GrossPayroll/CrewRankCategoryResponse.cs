@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     {
         [DataMember]
         public bool IsOfficer { get; set; }
-    }
+            [DataMember]
+        public string CcaId { get; set; }
+}
 }

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Data;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -7,5 +8,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     {
         [DataMember]
         public string PayId { get; set; }
+        [DataMember]
+        public DataTable DataTable { get; set; }
     }
 }

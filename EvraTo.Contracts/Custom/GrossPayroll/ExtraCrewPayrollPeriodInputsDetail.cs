@@ -13,5 +13,11 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string PpeId { get; set; }
         [DataMember]
         public string PsnId { get; set; }
-    }
+        [DataMember]
+        public string PayscaleCode { get; set; }
+            [DataMember]
+        public bool? IsCancelled { get; set; }
+        [DataMember]
+        public decimal? Value { get; set; }
+}
 }

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -9,5 +10,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsApplySeniorityRates { get; set; }
         [DataMember]
         public string PayrollPeriodId { get; set; }
+        [DataMember]
+        public List<ImportPayrollSeniorityRateResponse> CrewSeniorityRateList { get; set; }
     }
 }

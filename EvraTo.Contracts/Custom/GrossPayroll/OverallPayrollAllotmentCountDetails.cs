@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string FundingStatusColor { get; set; }
         [DataMember]
         public string FundingStatusDescription { get; set; }
+        [DataMember]
+        public int AllotmentCount { get; set; }
     }
 }

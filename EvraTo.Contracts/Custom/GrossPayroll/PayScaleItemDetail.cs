@@ -71,5 +71,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsOnLoad { get; set; }
         [DataMember]
         public bool IsPayscaleItemSelected { get; set; }
+        [DataMember]
+        public bool IsRequiredOnBoard { get; set; }
     }
 }

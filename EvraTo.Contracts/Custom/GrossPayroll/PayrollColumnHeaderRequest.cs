@@ -12,5 +12,10 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public bool IsVesselOnboard { get; set; }
         [DataMember]
         public DateTime? PayDate { get; set; }
+        [DataMember]
+        public string PayId { get; set; }
+
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     {
         [DataMember]
         public string PhaId { get; set; }
-    }
+            [DataMember]
+        public string PswId { get; set; }
+}
 }

@@ -5,5 +5,12 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     [DataContract]
     public class PayrollPeriodInputsResponse
     {
-    }
+        [DataMember]
+        public string PpcId { get; set; }
+
+        [DataMember]
+        public string PsnId { get; set; }
+            [DataMember]
+        public decimal? PpiValue { get; set; }
+}
 }

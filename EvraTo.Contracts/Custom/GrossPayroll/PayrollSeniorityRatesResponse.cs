@@ -5,5 +5,13 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     [DataContract]
     public class PayrollSeniorityRatesResponse
     {
+        [DataMember]
+        public string PhaId { get; set; }
+        [DataMember]
+        public string RnkId { get; set; }
+        [DataMember]
+        public decimal? CompanySeniorityRates { get; set; }
+        [DataMember]
+        public decimal? RankSeniorityRates { get; set; }
     }
 }

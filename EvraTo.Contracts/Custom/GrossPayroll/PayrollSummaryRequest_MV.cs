@@ -21,5 +21,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public DateTime ToDate { get; set; }
         [DataMember]
         public DateTime TransactionMonth { get; set; }
+        [DataMember]
+        public List<string> VesselIds { get; set; }
     }
 }

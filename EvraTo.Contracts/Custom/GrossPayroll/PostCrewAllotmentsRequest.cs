@@ -12,5 +12,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string CoyId { get; set; }
         [DataMember]
         public string InvoiceHdrPostAcctCmpId { get; set; }
+        [DataMember]
+        public List<AllotmentsDetailsToPost> AllotmentsDetails { get; set; }
     }
 }

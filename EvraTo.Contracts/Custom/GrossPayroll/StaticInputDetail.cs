@@ -17,5 +17,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string CrewId { get; set; }
         [DataMember]
         public string PPHId { get; set; }
+        [DataMember]
+        public string PSNId { get; set; }
     }
 }

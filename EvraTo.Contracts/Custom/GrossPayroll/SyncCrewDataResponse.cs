@@ -5,5 +5,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     [DataContract]
     public class SyncCrewDataResponse
     {
+        [DataMember]
+        public bool? SyncSuccess { get; set; }
     }
 }

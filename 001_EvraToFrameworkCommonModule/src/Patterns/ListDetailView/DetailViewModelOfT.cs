@@ -13,6 +13,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         where T : class
     {
         /// <summary>
+        /// The navigation parameter as the detail's item type; null when it is another type.
+        /// </summary>
+        public T NavParameter
+        {
+            get { return Parameter as T; }
+        }
+
+        /// <summary>
         /// NavParameter is announced before the base handling runs, so anything the base triggers
         /// sees the new value through bindings.
         /// </summary>

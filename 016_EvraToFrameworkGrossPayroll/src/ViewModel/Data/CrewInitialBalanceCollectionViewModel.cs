@@ -55,7 +55,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             _parameter = parameter;
         }
 
-        public CrewInitialBalanceCollectionViewModel() : base(Default.NavigationContext.DesignContext())
+        public CrewInitialBalanceCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // if design mode do nothing
             if (IsInDesignMode)

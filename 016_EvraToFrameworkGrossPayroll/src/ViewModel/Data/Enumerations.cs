@@ -264,4 +264,20 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             Onboard,
         }
     }
+
+        public enum PensionFundPayscale
+        {
+            PensionFund
+        }
+
+        public enum AllotmentFileOption
+        {
+            NoAllotmentCreated
+        }
+
+        public enum UnlockPayRollValidationErrorType
+        {
+            SignOffNotComplete
+        }
+
 }

@@ -96,7 +96,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         /// Design-time constructor, which builds sample data only inside the designer.
         /// </summary>
         public AccountMappedTabViewModel() :
-            base(Default.NavigationContext.DesignContext(), "MAP ACCOUNT & PAYCENTRE", false)
+            base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "MAP ACCOUNT & PAYCENTRE", false)
         {
             if (IsInDesignMode)
             {

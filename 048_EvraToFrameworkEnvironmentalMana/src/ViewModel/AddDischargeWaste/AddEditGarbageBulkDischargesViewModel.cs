@@ -64,7 +64,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 
             if (IsInDesignMode)
             {
-                var context = Default.NavigationContext.DesignContext();
+                var context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 //Latitude and Longitude Direction
                 InitialiseLatitudeLongitudeDirection();

@@ -35,4 +35,47 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
             Training
         }
     }
+
+        public enum EquipmentType
+        {
+            Engine,
+            Boiler,
+            Generator,
+            Boilers
+        }
+
+        public enum TankType
+        {
+            DirtyBallast,
+            Dry,
+            Cargo,
+            CargoTanks,
+            SLOPTanks,
+            Ballast,
+            FreshGasOilTank,
+            CleanTank,
+            DedicatedCleanBallastWing,
+            SlopTank,
+            CargoTank,
+            DedicatedCleanBallastTank
+        }
+
+        public enum LogbookDistanceRule
+        {
+            ApprovedSewageTreatment,
+            NonApprovedSewageTreatment,
+            InSpeacialArea
+        }
+
+        public enum InsideSpecialArea
+        {
+            InSpeacialArea
+        }
+
+        public enum InternalDischargeTankIdentity
+        {
+            Count,
+            Quantity
+        }
+
 }

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
         /// bound view has something to render.
         /// </summary>
         public InadequacyMarpolDetailsViewModel()
-            : base(Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

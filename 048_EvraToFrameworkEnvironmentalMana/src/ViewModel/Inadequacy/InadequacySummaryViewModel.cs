@@ -98,10 +98,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                     PortTypeOtherDesc = "Other Port",
                     PriorNotification = true,
                     Confirmation = true
-                }, Default.NavigationContext.DesignContext());
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 this.DischargeDetails = new InadequacyMarpolDetailsViewModel();
 
-                this.PortInadequacyRecords = new SpecialisedObservableCollection<PortInadequacyRecordsViewModel>(Default.NavigationContext.DesignContext())
+                this.PortInadequacyRecords = new SpecialisedObservableCollection<PortInadequacyRecordsViewModel>(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                 {
                     new PortInadequacyRecordsViewModel(
                         new PortInadequacyRecords {
@@ -115,7 +115,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                             ResponseRecord = "ResponseRecord",
                             PortFacilityAvailable = true,
                             Comments = "Comments"
-                        }, Default.NavigationContext.DesignContext())
+                        }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                 };
             }
         }

@@ -121,7 +121,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Logs
 		/// without a service. The runtime constructor leaves AuditLogsList null until the first
 		/// load.
 		/// </summary>
-		public LogsTabViewModel() : base(Default.NavigationContext.DesignContext(), "LOGS")
+		public LogsTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "LOGS")
 		{
 			AuditLogsList = new SpecialisedObservableCollection<EnvironmentLogResponseViewModel>
 			{

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

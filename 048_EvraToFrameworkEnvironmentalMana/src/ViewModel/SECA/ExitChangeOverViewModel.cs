@@ -15,6 +15,7 @@ using EvraTo.Framework.Resource;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using System.ComponentModel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

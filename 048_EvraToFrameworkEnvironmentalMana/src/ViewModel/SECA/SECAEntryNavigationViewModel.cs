@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using System.Windows;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
 

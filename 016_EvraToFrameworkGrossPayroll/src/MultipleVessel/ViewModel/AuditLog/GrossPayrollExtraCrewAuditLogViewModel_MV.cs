@@ -5,6 +5,7 @@ using System.Threading;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.AuditLog

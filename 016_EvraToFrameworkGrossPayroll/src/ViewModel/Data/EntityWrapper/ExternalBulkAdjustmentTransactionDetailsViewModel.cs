@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Resource.Controls;
 using System;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper
 {

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         }
 
         public AllotmentErrorTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "ALLOTMENTS ERROR", true, false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "ALLOTMENTS ERROR", true, false)
         {
             if (this.IsInDesignMode)
             {

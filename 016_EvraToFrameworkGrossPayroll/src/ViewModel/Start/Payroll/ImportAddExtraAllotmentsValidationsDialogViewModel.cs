@@ -52,7 +52,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll {
         public ImportAddExtraAllotmentsValidationsDialogViewModel(INavigationContext context) : base(context, "ADD EXTRA", false) {
         }
 
-        public ImportAddExtraAllotmentsValidationsDialogViewModel() : base(Default.NavigationContext.DesignContext(), "ADD EXTRA", false) {
+        public ImportAddExtraAllotmentsValidationsDialogViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "ADD EXTRA", false) {
 
         }
 

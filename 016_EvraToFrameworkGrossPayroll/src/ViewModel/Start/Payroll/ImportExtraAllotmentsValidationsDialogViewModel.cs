@@ -40,7 +40,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         public ImportExtraAllotmentsValidationsDialogViewModel(INavigationContext context) : base(context, "EXTRA", false)
         {
         }
-        public ImportExtraAllotmentsValidationsDialogViewModel() : base(Default.NavigationContext.DesignContext(), "EXTRA", false)
+        public ImportExtraAllotmentsValidationsDialogViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "EXTRA", false)
         {
         }
         #endregion

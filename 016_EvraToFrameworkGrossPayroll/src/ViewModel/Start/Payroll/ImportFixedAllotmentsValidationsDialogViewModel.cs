@@ -40,7 +40,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         public ImportFixedAllotmentsValidationsDialogViewModel(INavigationContext context) : base(context, "FIXED", false)
         {
         }
-        public ImportFixedAllotmentsValidationsDialogViewModel() : base(Default.NavigationContext.DesignContext(), "FIXED", false)
+        public ImportFixedAllotmentsValidationsDialogViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "FIXED", false)
         {
         }
         #endregion

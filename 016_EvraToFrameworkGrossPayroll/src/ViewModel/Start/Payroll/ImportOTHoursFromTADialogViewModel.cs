@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.Entity;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 {

@@ -1,3 +1,4 @@
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.AddEumrv
 {
     #region Using Directives

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 using static EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.Data.Enumeration;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP
 {

@@ -4,6 +4,7 @@ using System.Threading;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP
 {

@@ -195,7 +195,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// Design-time constructor. It fills only the measured series and the legend with fixed
         /// sample values, so the design series stays null.
         /// </summary>
-        public MainEngineTargetViewModel() : base(Default.NavigationContext.DesignContext())
+        public MainEngineTargetViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             GetTargetList();
             this.IsEditable = true;

@@ -27,6 +27,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView.Export;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
 {

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.AllowanceTracking
 {

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
 {

@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using Reference = EvraTo.DataServices.Shared.Enumerations.GrossPayroll.Reference;
 using ReferencesheetExtraColumn = EvraTo.DataServices.Shared.Enumerations.GrossPayroll.ReferencesheetExtraColumn;
+using EvraTo.Contracts.Custom.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPlan.EmissionSources
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPlan.MeasuringEquipment
@@ -121,11 +122,11 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
         }
 
         public MeasuringEquipmentTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "MEASURING EQUIPMENT", true, false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "MEASURING EQUIPMENT", true, false)
         {
             if (IsInDesignMode)
             {
-                LoadDummyData(Default.NavigationContext.DesignContext());
+                LoadDummyData(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
             }
         }
 
