@@ -1175,9 +1175,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string DischargeType
+        public DischargeType? DischargeType
         {
-            get { return Entity != null ? Entity.DischargeType : default(string); }
+            get { return Entity != null ? Entity.DischargeType : default(DischargeType?); }
             set
             {
                 if (Entity != null)

@@ -43,7 +43,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public string EnrId { get; set; }
         [DataMember]

@@ -96,7 +96,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool IsValidated { get; set; }
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public string EntId { get; set; }
         [DataMember]

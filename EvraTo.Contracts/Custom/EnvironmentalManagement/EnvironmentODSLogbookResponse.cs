@@ -112,7 +112,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string EntId { get; set; }
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public string VivId { get; set; }
         [DataMember]

@@ -42,7 +42,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool? ApplicableForOWS { get; set; }
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public string Approver { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -45,7 +46,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public int? RecordTypeCode { get; set; }
         [DataMember]
-        public string DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public bool? DeletedRecord { get; set; }
         [DataMember]

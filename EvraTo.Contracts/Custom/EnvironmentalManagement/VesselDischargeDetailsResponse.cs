@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
     public class VesselDischargeDetailsResponse
     {
         [DataMember]
-        public DischargeType DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public string CategoryDesc { get; set; }
         [DataMember]

@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string DischargeId { get; set; }
         [DataMember]
-        public string DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public string DischargeTypeId { get; set; }
         [DataMember]

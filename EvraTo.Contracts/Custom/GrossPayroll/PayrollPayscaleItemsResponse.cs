@@ -9,5 +9,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string PhaId { get; set; }
             [DataMember]
         public string PswId { get; set; }
+    [DataMember]
+    public string RnkId { get; set; }
 }
 }

@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets DischargedType.
         /// </summary>
-        public object DischargedType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType DischargedType { get; set; }
 
         /// <summary>
         /// Gets or sets IsForApprove.
@@ -321,7 +321,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// </summary>
         public void Cleanup()
         {
-            DischargedType = null;
+            DischargedType = default(EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType);
             SharedObject = null;
             RequisitionDetail = null;
             OnMapLandedItemsSelect = null;

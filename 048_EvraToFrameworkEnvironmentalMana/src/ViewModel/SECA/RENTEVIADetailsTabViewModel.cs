@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Services.Default;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

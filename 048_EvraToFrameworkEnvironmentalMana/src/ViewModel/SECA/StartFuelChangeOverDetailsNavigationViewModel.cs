@@ -19,6 +19,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

@@ -1,3 +1,4 @@
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
 {
     using System;

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
 {

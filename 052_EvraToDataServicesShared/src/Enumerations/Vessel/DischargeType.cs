@@ -1,336 +1,331 @@
-using System.Collections.Generic;
-using System.Runtime.Serialization;
-
 namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 {
-    [DataContract]
-    public class DischargeType
+    /// <summary>
+    /// Kinds of discharge, logbook entry and environmental record. Members carry no key of their
+    /// own, so GetKeyValue gives the member name.
+    /// </summary>
+    public enum DischargeType
     {
-        public static string Garbage { get; set; }
-        public static string AccidentalOrExceptionalDischarge { get; set; }
-        public static string SlopCollectionTankWaste { get; set; }
-        public static string OilyMixtureTanks { get; set; }
-        public static string Waste_Oil { get; set; }
-        public static string BallastingandCleaning { get; set; }
-        public static string CargoWaste { get; set; }
-        public static string EquipmentMaintenance { get; set; }
-        public static string AdditionalOperationalEvent { get; set; }
-        public static string OzoneSubstances { get; set; }
-        public static string SewageDischarge { get; set; }
-        public static string AnnexfleetA { get; set; }
-        public static string OilRecord { get; set; }
-        public static string RechargeRepairDetail { get; set; }
-        public static string WasteDischarged { get; set; }
-        public static string BlackWater { get; set; }
-        public static string CargoResidue { get; set; }
-        public static string DischargeMatrix { get; set; }
-        public static string MixedSewage { get; set; }
-        public static string ODSGasShipSupplyLog { get; set; }
-        public static string ProtestLog { get; set; }
-        [DataMember]
-        public string Ballast { get; set; }
-        public static string Bilge { get; set; }
-        public static string DischargetoAtmosphere { get; set; }
-        public static string IncineratorLog { get; set; }
-        public static DischargeType ListBallastingDedicatedCleanBallastTank { get; set; }
-        public static string Sludge { get; set; }
-        public static string Barge { get; set; }
-        public static string BilgeProcessing { get; set; }
-        public static string BungkerReceipt { get; set; }
-        public static string Cargo { get; set; }
-        public static string CargoTankCleaning { get; set; }
-        public static string DAMLog { get; set; }
-        public static string DischargeToAtmosphere { get; set; }
-        public static string EquipmentMaintenanceLog { get; set; }
-        public static string FreshWater { get; set; }
-        public static string GarbageRoutineInspection { get; set; }
-        public static string GreyWater { get; set; }
-        public static string InboundGarbageLog { get; set; }
-        public static string JobReport { get; set; }
-        public static string LandBasedReceipt { get; set; }
-        public static string None { get; set; }
-        public static string OilGas { get; set; }
-        public static string OilTestingProcedures { get; set; }
-        public static string OilyWaste { get; set; }
-        public static string OutgoingGarbageLog { get; set; }
-        public static string OzoneDepletingSubstances { get; set; }
-        public static string Reception { get; set; }
-        public static string Reception2 { get; set; }
-        public static string ServiceMonitoring { get; set; }
-        public static string SludgeLog { get; set; }
-        public static string SludgeWaste { get; set; }
-        public static string AHBVGeBunkering { get; set; }
-        public static string AHBVMEBunkering { get; set; }
-        public static string AIRCC { get; set; }
-        public static string BallastWater { get; set; }
-        public static string Bunkering { get; set; }
-        public static string Debunkering { get; set; }
-        public static string Departed { get; set; }
-        public static string DirtyBallast { get; set; }
-        public static string EMISSION { get; set; }
-        public static string EquipmentRechargeRepairLog { get; set; }
-        public static string Failure { get; set; }
-        public static string GARBAGE { get; set; }
-        public static string GarbageDisposedAsCargoResidueOutsideSeca { get; set; }
-        public static string GarbageFlagStateVisit { get; set; }
-        public static string GarbageOutsideSECA { get; set; }
-        public static string GasSupplys { get; set; }
-        public static string MARPOL_VIOLATION { get; set; }
-        public static string ManualAllowed { get; set; }
-        public static string MixedGreyWaste { get; set; }
-        public static string Monitor_Control { get; set; }
-        public static string ODS { get; set; }
-        public static string ODSGasSupplyLog { get; set; }
-        public static string ODSLanding { get; set; }
-        public static string SeaWaterDischargeShortCode { get; set; }
-        public static string ServiceMonitoringControlFailure { get; set; }
-        public static string SewageGreyWater { get; set; }
-        public static string ShipSureAllowed { get; set; }
-        public static string SludgeWeeklyROBReport { get; set; }
-        public static string SoWAehFailureServiced { get; set; }
-        public static string VoyageWeeklyROBReport { get; set; }
-        public static string VoyageWeeklyRODB { get; set; }
-        public static string AIRPOLLUTION { get; set; }
-        public static string AccidentalOrExceptionalEmmisions { get; set; }
-        public static string AccidentallyOilDischarge { get; set; }
-        public static string AddCargoOrChemicalWaste { get; set; }
-        public static string AdditionalBallastingwhileLoading { get; set; }
-        public static string AdditionalOil { get; set; }
-        public static List<object> AdditionalOperationalDetails { get; set; }
-        public static string AdditionalOperationalProcedure { get; set; }
-        public static string AdditionalOperationalProceduresAndGeneralRemarks { get; set; }
-        public static string AdditionalOperationalProceduresCME { get; set; }
-        public static string AdditionalOperationalProceduresOngoing { get; set; }
-        public static string AdditionalOperations { get; set; }
-        public static string AddtionUnderwaterDischargesOfPolluntants { get; set; }
-        public static string Arrived { get; set; }
-        public static string AuxiliaryMachinery { get; set; }
-        public static string BALLAST_TREATMENT { get; set; }
-        public static string BILGE { get; set; }
-        public static string BSOX_BALLAST { get; set; }
-        public static string BWM { get; set; }
-        public static string BWMV { get; set; }
-        public static string BWP { get; set; }
-        public static string BWT { get; set; }
-        public static string BWTS_FLUSHING { get; set; }
-        public static string BWTS_INTERNALBALLASTONLY { get; set; }
-        public static string BWTS_OTHER { get; set; }
-        public static string BWTS_REMOVAL { get; set; }
-        public static string BWTS_SCM { get; set; }
-        public static string BWdischarge { get; set; }
-        public static string BallastDischargeOutWard { get; set; }
-        public static string BallastDischargeShortCode { get; set; }
-        public static string BallastWaterLogbookAdminEntry { get; set; }
-        public static string BallastWaterManagement { get; set; }
-        public static string Ballasting { get; set; }
-        public static string BallastingCleaning { get; set; }
-        public static string BallastingOfDedicatedCleanBallastTanks { get; set; }
-        public static string BallastingOperation { get; set; }
-        public static string BilgeSystem { get; set; }
-        public static string BilgeWater { get; set; }
-        public static string BilgeWaterDischargeShortCode { get; set; }
-        public static string BilgeWaterWaterLogbookAdminEntry { get; set; }
-        public static string BlackOrGreyWaterDischarge { get; set; }
-        public static string BlackWaterDischarge { get; set; }
-        public static string BlackWaterTreated { get; set; }
-        public static string BunkerSoundingPortDept { get; set; }
-        public static string BunkeringOfFuel { get; set; }
-        public static string BunkeringOfFuelCME { get; set; }
-        public static string CLEAN_BALLAST { get; set; }
-        public static string CargoPump { get; set; }
-        public static string ChangeOver { get; set; }
-        public static string ChangeOverHSFOToMDO { get; set; }
-        public static string ChemicalTanker { get; set; }
-        public static string CleanglassPolishing { get; set; }
-        public static string CleaningOfCargoTanks { get; set; }
-        public static string CleaningOfCargoTanksCME { get; set; }
-        public static string CleaningShipTanksandBallastTanks { get; set; }
-        public static string CleaningTanks { get; set; }
-        public static string ClosedLoop { get; set; }
-        public static string CollectionPointToCollectionPoint { get; set; }
-        public static string CompleteCounterflooding { get; set; }
-        public static string CompleteDischargePort { get; set; }
-        public static string CompleteDischargePortBallastTankData { get; set; }
-        public static string CompleteDischargePortLoadTankData { get; set; }
-        public static string CompleteLoadingPort { get; set; }
-        public static string CompleteLoadingPortBallastTankData { get; set; }
-        public static string CompleteLoadingPortLoadTankData { get; set; }
-        public static string DefaultCategory { get; set; }
-        public static string DirtyBallastManagement { get; set; }
-        public static string DischargeBallast { get; set; }
-        public static string DischargeOfBallastFromCleanTank { get; set; }
-        public static string DischargeOfDirtyBallast { get; set; }
-        public static string DischargePortBallastTankData { get; set; }
-        public static string DischargePortLoadTankData { get; set; }
-        public static string DischargeTo3rdParty { get; set; }
-        public static string DischargeToTank { get; set; }
-        public static string Disposal { get; set; }
-        public static string EEDI { get; set; }
-        public static string EEDIDeclarationForm { get; set; }
-        public static string EEOI { get; set; }
-        public static List<object> EGA_LIST { get; set; }
-        public static string EMFailure { get; set; }
-        public static string ENGINEROOMBILGE { get; set; }
-        public static string EguipmentStorage { get; set; }
-        public static string EquipRechargeRepair { get; set; }
-        public static string FailureMonitoring { get; set; }
-        public static string FailureMonitoringControl { get; set; }
-        public static string FailureMonitoringSummery { get; set; }
-        public static string FailureOfEquipmentMonitoringControl { get; set; }
-        public static string FailureOfEquipmentMonitoringControlAccidental { get; set; }
-        public static string FailureOfEquipmentMonitoringControlOngoing { get; set; }
-        public static string Food { get; set; }
-        public static string FuelConsumed { get; set; }
-        public static string FuelOilTransfer { get; set; }
-        public static string GAS_BUNKERING_TANK { get; set; }
-        public static string GTG { get; set; }
-        public static string GarbageDischarged { get; set; }
-        public static string GarbageDisposed { get; set; }
-        public static string GarbageLogbookAdminEntry { get; set; }
-        public static string GarbageReceipt { get; set; }
-        public static List<object> GarbageWasteDetails { get; set; }
-        public static string GasLanding { get; set; }
-        public static string GasSupply { get; set; }
-        public static string GrayWater { get; set; }
-        public static string GreyWaterDischarge { get; set; }
-        public static string IGG { get; set; }
-        public static string IMO_RENTEVIA { get; set; }
-        public static string INVENTORY { get; set; }
-        public static string INVENTORY_CHANGE { get; set; }
-        public static string InWardBallast { get; set; }
-        public static string Incinerator { get; set; }
-        public static string InternalTransfer { get; set; }
-        public static string InternalTransferOfCargoAndBallast { get; set; }
-        public static string InternalTransfers { get; set; }
-        public static string LoadingPortBallastTankData { get; set; }
-        public static string LoadingPortLoadTankData { get; set; }
-        public static string MARPOLTOTALRETENTIONDISCHARGE { get; set; }
-        public static string MARPOL_CARGO_RESIDUE { get; set; }
-        public static string MARPOL_DOMESTIC_GARBAGE { get; set; }
-        public static string MARPOL_FOOD_GARBAGE { get; set; }
-        public static string MARPOL_GARBAGE { get; set; }
-        public static string MARPOL_INCINERATOR_ASH { get; set; }
-        public static string MARPOL_PLASTIC { get; set; }
-        public static string MGPS { get; set; }
-        public static string MachinerySpaceBilge { get; set; }
-        public static string MachinerySpaceOilWaterDischargeMonitoring { get; set; }
-        public static string MachinerySpaceOilWaterDischargeMonitoringAccidental { get; set; }
-        public static string MineDrainback { get; set; }
-        public static string MonitoringControl { get; set; }
-        public static string NavigationLog { get; set; }
-        public static string NoDischarge { get; set; }
-        public static string ODSAtmosphere { get; set; }
-        public static string ODSGasLandingLog { get; set; }
-        public static string ODSGasSupply { get; set; }
-        public static string ODSLandingForm { get; set; }
-        public static string ODSOfflandingLog { get; set; }
-        public static string ODSRauh { get; set; }
-        public static string OILY_BALLAST { get; set; }
-        public static string OILY_WATER_RESIDUE { get; set; }
-        public static string OMSA { get; set; }
-        public static string OTHERGASESVENTING { get; set; }
-        public static string OWS { get; set; }
-        public static string OWS_BUNKERTRANSFER { get; set; }
-        public static string OWS_CARGOTANK_BILGES { get; set; }
-        public static string OWS_DEBALLASTING { get; set; }
-        public static string OWS_DRYDOCK { get; set; }
-        public static string OWS_HYDROCARBONS { get; set; }
-        public static string OWS_OTHER { get; set; }
-        public static string OWS_RETURNREGISTRATION { get; set; }
-        public static string OWS_SLUDGE { get; set; }
-        public static string OWS_TANKBOTTOMSTRIP { get; set; }
-        public static string OZONE_DEPLETING_SUBSTANCES { get; set; }
-        public static string Oil { get; set; }
-        public static string OilyBilgeWater { get; set; }
-        public static string OilyDischargeMonitoring { get; set; }
-        public static string OilyDischargeMonitoringControl { get; set; }
-        public static string OilyMixtureROB { get; set; }
-        public static List<object> OilyWasteDetails { get; set; }
-        public static string OilyWaterSeparator { get; set; }
-        public static string OrbPartBEvent { get; set; }
-        public static string OverBoardDischarge { get; set; }
-        public static string OverboardDischargeOfGarbage { get; set; }
-        public static string OzoneDepletingForm { get; set; }
-        public static string PlantMaintenanceLog { get; set; }
-        public static string PlantRechargeRepairLog { get; set; }
-        public static string PollutionSeaDischargeApproval { get; set; }
-        public static string PortWasteOrFisingGear { get; set; }
-        public static string PreArrivalDischarge { get; set; }
-        public static string PreArrivalDischargeRegeneration { get; set; }
-        public static string PreArrivalDischargeSlop { get; set; }
-        public static string RUBBISH_INCINERATOR { get; set; }
-        public static string RainWater { get; set; }
-        public static string Regeneration { get; set; }
-        public static string RobReport { get; set; }
-        public static string SBM { get; set; }
-        public static string SEWAGE { get; set; }
-        public static string SHIP_RECYCLE { get; set; }
-        public static string SLUDGE_WASTE_RESIDUE { get; set; }
-        public static string SOx { get; set; }
-        public static string SOxLogbookAdminEntry { get; set; }
-        public static string SSPVIRON { get; set; }
-        public static string STPSanitaryWaste { get; set; }
-        public static string SWaCC { get; set; }
-        public static string ScrubberDrain { get; set; }
-        public static string SeaWaterLogbookAdminEntry { get; set; }
-        public static string ServiceOfEquipmentMonitoringControl { get; set; }
-        public static string ServiceOfEquipmentMonitoringControlAccidental { get; set; }
-        public static string ServiceOfEquipmentMonitoringControlOngoing { get; set; }
-        public static string Sewage { get; set; }
-        public static string SewageBlackAndGreyWater { get; set; }
-        public static string SewageBlackWater { get; set; }
-        public static string SewageDischarged { get; set; }
-        public static string SewagePolluting { get; set; }
-        public static string SewageRecord { get; set; }
-        public static string SewageTreatmentPlant { get; set; }
-        public static List<object> SewageWasteDetails { get; set; }
-        public static string ShoreDisposal { get; set; }
-        public static string SludgeHandling { get; set; }
-        public static string SludgeOilBilgeOil { get; set; }
-        public static string SludgeOilGarbageLogbookAdminEntry { get; set; }
-        public static string SludgeTransfer { get; set; }
-        public static string SludgeWasteTanks { get; set; }
-        public static string SluggedGarbage { get; set; }
-        public static string SoWAehAdditionalFieldPhotoTaken { get; set; }
-        public static string SoWAehComment { get; set; }
-        public static string SoWAehDamageClaimSurveyCommentOnShore { get; set; }
-        public static string SoWAehDirtyBallastDischarge { get; set; }
-        public static string SoWAehDirtyFreshWaterDischarge { get; set; }
-        public static string SoWAehDiscoverDirtyFreshWater { get; set; }
-        public static string SoWAehEquipmentRepair { get; set; }
-        public static string SoWAehLowSulphurHSFOBunkering { get; set; }
-        public static string SoWAehMDOBunkering { get; set; }
-        public static string SoWAehMissingDirtyFreshWater { get; set; }
-        public static string SoWAehOnboardIncineration { get; set; }
-        public static string SoWAehOnlyLowSulphurMDOBunkering { get; set; }
-        public static string SoWAehPhotoTaken { get; set; }
-        public static string SoWAehProcedureCommiteeCommentDischargeAction { get; set; }
-        public static string SoWAehVesselInspectionCommentOnShore { get; set; }
-        public static string SoWAehVesselInternalInspectionComment { get; set; }
-        public static string SoWAehWasteOilOnShoreFacility { get; set; }
-        public static string SoWAehWasteOilOutsideEmirates { get; set; }
-        public static string Spentchemical { get; set; }
-        public static string StartLoadingPort { get; set; }
-        public static string StartOfDischarging { get; set; }
-        public static string TakingonBallastingWaterCounterflooding { get; set; }
-        public static string TankCleaning { get; set; }
-        public static string UWD { get; set; }
-        public static string UnderwayRobReport { get; set; }
-        public static string VoluntarilyAdditionalUnderwaterDischargesOfPolluntants { get; set; }
-        public static string VoyageWeeklyRob { get; set; }
-        public static string VoyageWeeklyRobs { get; set; }
-        public static string VoyageWeeklyRobsSludge { get; set; }
-        public static string WELINE { get; set; }
-        public static string WeeklyCollectiveTankSpaceROB { get; set; }
-        public static string WeeklyRoBReport { get; set; }
-        public static string WeeklyRobReportCME { get; set; }
-        public static string inter_admin_Ship_mgmt_Company_Manager { get; set; }
-        public static string peb { get; set; }
-        public static string FailureEvent { get; set; }
-        public static string ServiceResumeEvent { get; set; }
-        [DataMember]
-        public decimal? Value { get; set; }
-        [DataMember]
-        public bool HasValue { get; set; }
+        Garbage,
+        AccidentalOrExceptionalDischarge,
+        SlopCollectionTankWaste,
+        OilyMixtureTanks,
+        Waste_Oil,
+        BallastingandCleaning,
+        CargoWaste,
+        EquipmentMaintenance,
+        AdditionalOperationalEvent,
+        OzoneSubstances,
+        SewageDischarge,
+        AnnexfleetA,
+        OilRecord,
+        RechargeRepairDetail,
+        WasteDischarged,
+        BlackWater,
+        CargoResidue,
+        DischargeMatrix,
+        MixedSewage,
+        ODSGasShipSupplyLog,
+        ProtestLog,
+        Ballast,
+        Bilge,
+        DischargetoAtmosphere,
+        IncineratorLog,
+        ListBallastingDedicatedCleanBallastTank,
+        Sludge,
+        Barge,
+        BilgeProcessing,
+        BungkerReceipt,
+        Cargo,
+        CargoTankCleaning,
+        DAMLog,
+        DischargeToAtmosphere,
+        EquipmentMaintenanceLog,
+        FreshWater,
+        GarbageRoutineInspection,
+        GreyWater,
+        InboundGarbageLog,
+        JobReport,
+        LandBasedReceipt,
+        None,
+        OilGas,
+        OilTestingProcedures,
+        OilyWaste,
+        OutgoingGarbageLog,
+        OzoneDepletingSubstances,
+        Reception,
+        Reception2,
+        ServiceMonitoring,
+        SludgeLog,
+        SludgeWaste,
+        AHBVGeBunkering,
+        AHBVMEBunkering,
+        AIRCC,
+        BallastWater,
+        Bunkering,
+        Debunkering,
+        Departed,
+        DirtyBallast,
+        EMISSION,
+        EquipmentRechargeRepairLog,
+        Failure,
+        GARBAGE,
+        GarbageDisposedAsCargoResidueOutsideSeca,
+        GarbageFlagStateVisit,
+        GarbageOutsideSECA,
+        GasSupplys,
+        MARPOL_VIOLATION,
+        ManualAllowed,
+        MixedGreyWaste,
+        Monitor_Control,
+        ODS,
+        ODSGasSupplyLog,
+        ODSLanding,
+        SeaWaterDischargeShortCode,
+        ServiceMonitoringControlFailure,
+        SewageGreyWater,
+        ShipSureAllowed,
+        SludgeWeeklyROBReport,
+        SoWAehFailureServiced,
+        VoyageWeeklyROBReport,
+        VoyageWeeklyRODB,
+        AIRPOLLUTION,
+        AccidentalOrExceptionalEmmisions,
+        AccidentallyOilDischarge,
+        AddCargoOrChemicalWaste,
+        AdditionalBallastingwhileLoading,
+        AdditionalOil,
+        AdditionalOperationalDetails,
+        AdditionalOperationalProcedure,
+        AdditionalOperationalProceduresAndGeneralRemarks,
+        AdditionalOperationalProceduresCME,
+        AdditionalOperationalProceduresOngoing,
+        AdditionalOperations,
+        AddtionUnderwaterDischargesOfPolluntants,
+        Arrived,
+        AuxiliaryMachinery,
+        BALLAST_TREATMENT,
+        BILGE,
+        BSOX_BALLAST,
+        BWM,
+        BWMV,
+        BWP,
+        BWT,
+        BWTS_FLUSHING,
+        BWTS_INTERNALBALLASTONLY,
+        BWTS_OTHER,
+        BWTS_REMOVAL,
+        BWTS_SCM,
+        BWdischarge,
+        BallastDischargeOutWard,
+        BallastDischargeShortCode,
+        BallastWaterLogbookAdminEntry,
+        BallastWaterManagement,
+        Ballasting,
+        BallastingCleaning,
+        BallastingOfDedicatedCleanBallastTanks,
+        BallastingOperation,
+        BilgeSystem,
+        BilgeWater,
+        BilgeWaterDischargeShortCode,
+        BilgeWaterWaterLogbookAdminEntry,
+        BlackOrGreyWaterDischarge,
+        BlackWaterDischarge,
+        BlackWaterTreated,
+        BunkerSoundingPortDept,
+        BunkeringOfFuel,
+        BunkeringOfFuelCME,
+        CLEAN_BALLAST,
+        CargoPump,
+        ChangeOver,
+        ChangeOverHSFOToMDO,
+        ChemicalTanker,
+        CleanglassPolishing,
+        CleaningOfCargoTanks,
+        CleaningOfCargoTanksCME,
+        CleaningShipTanksandBallastTanks,
+        CleaningTanks,
+        ClosedLoop,
+        CollectionPointToCollectionPoint,
+        CompleteCounterflooding,
+        CompleteDischargePort,
+        CompleteDischargePortBallastTankData,
+        CompleteDischargePortLoadTankData,
+        CompleteLoadingPort,
+        CompleteLoadingPortBallastTankData,
+        CompleteLoadingPortLoadTankData,
+        DefaultCategory,
+        DirtyBallastManagement,
+        DischargeBallast,
+        DischargeOfBallastFromCleanTank,
+        DischargeOfDirtyBallast,
+        DischargePortBallastTankData,
+        DischargePortLoadTankData,
+        DischargeTo3rdParty,
+        DischargeToTank,
+        Disposal,
+        EEDI,
+        EEDIDeclarationForm,
+        EEOI,
+        EGA_LIST,
+        EMFailure,
+        ENGINEROOMBILGE,
+        EguipmentStorage,
+        EquipRechargeRepair,
+        FailureMonitoring,
+        FailureMonitoringControl,
+        FailureMonitoringSummery,
+        FailureOfEquipmentMonitoringControl,
+        FailureOfEquipmentMonitoringControlAccidental,
+        FailureOfEquipmentMonitoringControlOngoing,
+        Food,
+        FuelConsumed,
+        FuelOilTransfer,
+        GAS_BUNKERING_TANK,
+        GTG,
+        GarbageDischarged,
+        GarbageDisposed,
+        GarbageLogbookAdminEntry,
+        GarbageReceipt,
+        GarbageWasteDetails,
+        GasLanding,
+        GasSupply,
+        GrayWater,
+        GreyWaterDischarge,
+        IGG,
+        IMO_RENTEVIA,
+        INVENTORY,
+        INVENTORY_CHANGE,
+        InWardBallast,
+        Incinerator,
+        InternalTransfer,
+        InternalTransferOfCargoAndBallast,
+        InternalTransfers,
+        LoadingPortBallastTankData,
+        LoadingPortLoadTankData,
+        MARPOLTOTALRETENTIONDISCHARGE,
+        MARPOL_CARGO_RESIDUE,
+        MARPOL_DOMESTIC_GARBAGE,
+        MARPOL_FOOD_GARBAGE,
+        MARPOL_GARBAGE,
+        MARPOL_INCINERATOR_ASH,
+        MARPOL_PLASTIC,
+        MGPS,
+        MachinerySpaceBilge,
+        MachinerySpaceOilWaterDischargeMonitoring,
+        MachinerySpaceOilWaterDischargeMonitoringAccidental,
+        MineDrainback,
+        MonitoringControl,
+        NavigationLog,
+        NoDischarge,
+        ODSAtmosphere,
+        ODSGasLandingLog,
+        ODSGasSupply,
+        ODSLandingForm,
+        ODSOfflandingLog,
+        ODSRauh,
+        OILY_BALLAST,
+        OILY_WATER_RESIDUE,
+        OMSA,
+        OTHERGASESVENTING,
+        OWS,
+        OWS_BUNKERTRANSFER,
+        OWS_CARGOTANK_BILGES,
+        OWS_DEBALLASTING,
+        OWS_DRYDOCK,
+        OWS_HYDROCARBONS,
+        OWS_OTHER,
+        OWS_RETURNREGISTRATION,
+        OWS_SLUDGE,
+        OWS_TANKBOTTOMSTRIP,
+        OZONE_DEPLETING_SUBSTANCES,
+        Oil,
+        OilyBilgeWater,
+        OilyDischargeMonitoring,
+        OilyDischargeMonitoringControl,
+        OilyMixtureROB,
+        OilyWasteDetails,
+        OilyWaterSeparator,
+        OrbPartBEvent,
+        OverBoardDischarge,
+        OverboardDischargeOfGarbage,
+        OzoneDepletingForm,
+        PlantMaintenanceLog,
+        PlantRechargeRepairLog,
+        PollutionSeaDischargeApproval,
+        PortWasteOrFisingGear,
+        PreArrivalDischarge,
+        PreArrivalDischargeRegeneration,
+        PreArrivalDischargeSlop,
+        RUBBISH_INCINERATOR,
+        RainWater,
+        Regeneration,
+        RobReport,
+        SBM,
+        SEWAGE,
+        SHIP_RECYCLE,
+        SLUDGE_WASTE_RESIDUE,
+        SOx,
+        SOxLogbookAdminEntry,
+        SSPVIRON,
+        STPSanitaryWaste,
+        SWaCC,
+        ScrubberDrain,
+        SeaWaterLogbookAdminEntry,
+        ServiceOfEquipmentMonitoringControl,
+        ServiceOfEquipmentMonitoringControlAccidental,
+        ServiceOfEquipmentMonitoringControlOngoing,
+        Sewage,
+        SewageBlackAndGreyWater,
+        SewageBlackWater,
+        SewageDischarged,
+        SewagePolluting,
+        SewageRecord,
+        SewageTreatmentPlant,
+        SewageWasteDetails,
+        ShoreDisposal,
+        SludgeHandling,
+        SludgeOilBilgeOil,
+        SludgeOilGarbageLogbookAdminEntry,
+        SludgeTransfer,
+        SludgeWasteTanks,
+        SluggedGarbage,
+        SoWAehAdditionalFieldPhotoTaken,
+        SoWAehComment,
+        SoWAehDamageClaimSurveyCommentOnShore,
+        SoWAehDirtyBallastDischarge,
+        SoWAehDirtyFreshWaterDischarge,
+        SoWAehDiscoverDirtyFreshWater,
+        SoWAehEquipmentRepair,
+        SoWAehLowSulphurHSFOBunkering,
+        SoWAehMDOBunkering,
+        SoWAehMissingDirtyFreshWater,
+        SoWAehOnboardIncineration,
+        SoWAehOnlyLowSulphurMDOBunkering,
+        SoWAehPhotoTaken,
+        SoWAehProcedureCommiteeCommentDischargeAction,
+        SoWAehVesselInspectionCommentOnShore,
+        SoWAehVesselInternalInspectionComment,
+        SoWAehWasteOilOnShoreFacility,
+        SoWAehWasteOilOutsideEmirates,
+        Spentchemical,
+        StartLoadingPort,
+        StartOfDischarging,
+        TakingonBallastingWaterCounterflooding,
+        TankCleaning,
+        UWD,
+        UnderwayRobReport,
+        VoluntarilyAdditionalUnderwaterDischargesOfPolluntants,
+        VoyageWeeklyRob,
+        VoyageWeeklyRobs,
+        VoyageWeeklyRobsSludge,
+        WELINE,
+        WeeklyCollectiveTankSpaceROB,
+        WeeklyRoBReport,
+        WeeklyRobReportCME,
+        inter_admin_Ship_mgmt_Company_Manager,
+        peb,
+        FailureEvent,
+        ServiceResumeEvent
     }
 }

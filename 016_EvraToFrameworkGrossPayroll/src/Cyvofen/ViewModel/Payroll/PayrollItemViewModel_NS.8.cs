@@ -22,6 +22,7 @@ using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Data;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
 

@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
+using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
+using EvraTo.Framework.Common.Model.GrossPayroll;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using Attachments = EvraTo.Framework.Common.Module.ViewModel.Attachments;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste.ORBPartBTemplates
 {
