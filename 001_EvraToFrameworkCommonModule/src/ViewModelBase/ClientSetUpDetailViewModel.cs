@@ -998,6 +998,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #region Constructors
+        public ClientSetUpDetailViewModel(ClientSetUpDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         public ClientSetUpDetailViewModel(ClientSetUpDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
@@ -1352,6 +1358,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _hasMutipleVessel = value;
                 RaisePropertyChanged(() => HasMutipleVessel);
+            }
+        }
+        public string VesselMasterEmail
+        {
+            get { return Entity == null ? default(string) : Entity.VesselMasterEmail; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselMasterEmail, value))
+                    {
+                        Entity.VesselMasterEmail = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselMasterEmail);
+                }
             }
         }
     }

@@ -384,6 +384,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Cunstructor 
 
+        public ClientVesselDetailViewModel(ClientVesselDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing record. It is not marked dirty just for being new, and any dirty state
         /// is cleared when the entity is set.
@@ -717,6 +723,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _enableVesselEmail = value;
                 RaisePropertyChanged(() => EnableVesselEmail);
+            }
+        }
+        public DateTime? ClientEndDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.ClientEndDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientEndDate, value))
+                    {
+                        Entity.ClientEndDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientEndDate);
+                }
+            }
+        }
+
+        public DateTime? ClientStartDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.ClientStartDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientStartDate, value))
+                    {
+                        Entity.ClientStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientStartDate);
+                }
+            }
+        }
+
+        public bool IsNewMappedVessel
+        {
+            get { return Entity == null ? default(bool) : Entity.IsNewMappedVessel; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsNewMappedVessel, value))
+                    {
+                        Entity.IsNewMappedVessel = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsNewMappedVessel);
+                }
             }
         }
     }

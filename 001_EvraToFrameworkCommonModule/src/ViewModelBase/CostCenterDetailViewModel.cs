@@ -395,6 +395,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CostCenterDetailViewModel(CostCenterDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Starts from a new, empty CostCenterDetail, so Entity is non-null here and every setter
         /// takes effect. isStartMarkingDirty is passed through to the base, which decides when
@@ -442,6 +447,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // well.
             AddPropertyValidation(() => this.SequenceNumber, () => ((this.SequenceNumber != null && this.SequenceNumber > 0) ? null : "Sequence number cannot be blank."));
             AddPropertyValidation(() => this.CenDescription, () => (string.IsNullOrWhiteSpace(this.CenDescription) ? "Pay center description cannot be blank." : null));
+        }
+        public bool IsShipManOffice
+        {
+            get { return Entity == null ? default(bool) : Entity.IsShipManOffice; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsShipManOffice, value))
+                    {
+                        Entity.IsShipManOffice = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsShipManOffice);
+                }
+            }
         }
     }
 }

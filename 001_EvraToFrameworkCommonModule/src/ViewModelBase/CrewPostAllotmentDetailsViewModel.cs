@@ -1182,6 +1182,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Properties
 
+        public CrewPostAllotmentDetailsViewModel(CrewPostAllotmentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base receives a new, empty entity, so every property reads null, false or 0 until
         /// data is loaded. The isStartMarkingDirty flag controls whether the base starts tracking
@@ -1300,6 +1306,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _groupByPayCenterTemplateKey = value;
                 RaisePropertyChanged(() => GroupByPayCenterTemplateKey);
+            }
+        }
+        public decimal TotalMonthlyTransactionValue
+        {
+            get { return Entity == null ? default(decimal) : Entity.TotalMonthlyTransactionValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalMonthlyTransactionValue, value))
+                    {
+                        Entity.TotalMonthlyTransactionValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalMonthlyTransactionValue);
+                }
+            }
+        }
+
+        public decimal TotalTransactionValue
+        {
+            get { return Entity == null ? default(decimal) : Entity.TotalTransactionValue; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalTransactionValue, value))
+                    {
+                        Entity.TotalTransactionValue = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TotalTransactionValue);
+                }
             }
         }
     }

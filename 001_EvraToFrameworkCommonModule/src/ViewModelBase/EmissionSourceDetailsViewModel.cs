@@ -479,5 +479,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => AdditionalColumnsMonitoringMethod);
             }
         }
+        public bool IsExistingRecord
+        {
+            get { return Entity == null ? default(bool) : Entity.IsExistingRecord; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsExistingRecord, value))
+                    {
+                        Entity.IsExistingRecord = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsExistingRecord);
+                }
+            }
+        }
+
+        public EmissionSourceDetailsViewModel(EmissionSourceDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

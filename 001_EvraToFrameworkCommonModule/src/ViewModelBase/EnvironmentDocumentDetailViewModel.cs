@@ -309,5 +309,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsDeleted
+        {
+            get { return Entity == null ? default(bool) : Entity.IsDeleted; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsDeleted);
+                }
+            }
+        }
+
+        public EnvironmentDocumentDetailViewModel(EnvironmentDocumentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -215,6 +215,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public ExtraCrewTransactionDetailViewModel(ExtraCrewTransactionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing adjustment line; the base gets false where the new-line constructor
         /// passes true, so loaded and newly added lines are set up differently.
@@ -300,6 +306,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _payScaleItemName = value;
                 RaisePropertyChanged(() => PayScaleItemName);
+            }
+        }
+        public DateTime? FromDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.FromDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FromDate, value))
+                    {
+                        Entity.FromDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromDate);
+                }
+            }
+        }
+
+        public SpecialisedObservableCollection<PayRollPayScaleItemDetail> PayItems
+        {
+            get { return _payItems; }
+            set
+            {
+                _payItems = value;
+                RaisePropertyChanged(() => PayItems);
+            }
+        }
+
+        public int SerialNumber
+        {
+            get { return Entity == null ? default(int) : Entity.SerialNumber; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SerialNumber, value))
+                    {
+                        Entity.SerialNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SerialNumber);
+                }
             }
         }
     }

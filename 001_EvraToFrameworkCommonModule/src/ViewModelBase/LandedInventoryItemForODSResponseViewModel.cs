@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandedInventoryItemForODSResponseViewModel : BaseEntityWrapper<LandedInventoryItemForODSResponse>
     {
+        public LandedInventoryItemForODSResponseViewModel(LandedInventoryItemForODSResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public LandedInventoryItemForODSResponseViewModel(LandedInventoryItemForODSResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
@@ -746,6 +751,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => IsValidateSerialNumber);
+                }
+            }
+        }
+        public bool IsLocationConditionVisible
+        {
+            get { return Entity == null ? default(bool) : Entity.IsLocationConditionVisible; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsLocationConditionVisible, value))
+                    {
+                        Entity.IsLocationConditionVisible = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsLocationConditionVisible);
+                }
+            }
+        }
+
+        public string UinqueIdentifier
+        {
+            get { return Entity == null ? default(string) : Entity.UinqueIdentifier; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.UinqueIdentifier, value))
+                    {
+                        Entity.UinqueIdentifier = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => UinqueIdentifier);
                 }
             }
         }

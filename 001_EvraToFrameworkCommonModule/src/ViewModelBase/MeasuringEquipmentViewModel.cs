@@ -267,5 +267,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsExistingRecord
+        {
+            get { return Entity == null ? default(bool) : Entity.IsExistingRecord; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsExistingRecord, value))
+                    {
+                        Entity.IsExistingRecord = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsExistingRecord);
+                }
+            }
+        }
+
+        public MeasuringEquipmentViewModel(MeasuringEquipment entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public MeasuringEquipmentViewModel(MeasuringEquipment entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

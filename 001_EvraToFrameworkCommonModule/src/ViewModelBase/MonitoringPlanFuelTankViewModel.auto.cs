@@ -694,5 +694,71 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PossibleFuelCount);
             }
         }
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> DensityMethodList
+        {
+            get { return _densityMethodList; }
+            set
+            {
+                _densityMethodList = value;
+                RaisePropertyChanged(() => DensityMethodList);
+            }
+        }
+
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> FuelTypeList
+        {
+            get { return _fuelTypeList; }
+            set
+            {
+                _fuelTypeList = value;
+                RaisePropertyChanged(() => FuelTypeList);
+            }
+        }
+
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MeasuringEquipmentViewModel>> MeasuringEquipmentList
+        {
+            get { return _measuringEquipmentList; }
+            set
+            {
+                _measuringEquipmentList = value;
+                RaisePropertyChanged(() => MeasuringEquipmentList);
+            }
+        }
+
+        public SpecialisedObservableCollection<MultiSelectDropdownItemViewModel<MultiSelectDropDownViewModel>> MonitoringMethodList
+        {
+            get { return _monitoringMethodList; }
+            set
+            {
+                _monitoringMethodList = value;
+                RaisePropertyChanged(() => MonitoringMethodList);
+            }
+        }
+
+        public string TempTechnicalDescription
+        {
+            get { return Entity == null ? default(string) : Entity.TempTechnicalDescription; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TempTechnicalDescription, value))
+                    {
+                        Entity.TempTechnicalDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => TempTechnicalDescription);
+                }
+            }
+        }
+
+        public MonitoringPlanFuelTankViewModel(MonitoringPlanFuelTank entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public MonitoringPlanFuelTankViewModel(MonitoringPlanFuelTank entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

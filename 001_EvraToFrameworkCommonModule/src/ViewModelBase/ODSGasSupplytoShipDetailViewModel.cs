@@ -399,5 +399,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PartSerialNumberDetailModel);
             }
         }
+        public List<ODSGasPartSerialNumberDetailViewModel> SerialNumberListForDocuments
+        {
+            get { return _serialNumberListForDocuments; }
+            set
+            {
+                _serialNumberListForDocuments = value;
+                RaisePropertyChanged(() => SerialNumberListForDocuments);
+            }
+        }
+
+        public ODSGasSupplytoShipDetailViewModel(ODSGasSupplytoShipDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

@@ -602,6 +602,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public PayScaleItemDetailViewModel(PayScaleItemDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public PayScaleItemDetailViewModel(PayScaleItemDetail entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base is always given a new, empty PayScaleItemDetail, so when OnInitialised runs
         /// every field still holds the entity's defaults.
@@ -748,6 +760,89 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _payscaleColumnId = value;
                 RaisePropertyChanged(() => PayscaleColumnId);
+            }
+        }
+        public string ClientPayScaleMappingId
+        {
+            get { return Entity == null ? default(string) : Entity.ClientPayScaleMappingId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ClientPayScaleMappingId, value))
+                    {
+                        Entity.ClientPayScaleMappingId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ClientPayScaleMappingId);
+                }
+            }
+        }
+
+        public bool IsOfficeApprovalRequired
+        {
+            get { return Entity == null ? default(bool) : Entity.IsOfficeApprovalRequired; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsOfficeApprovalRequired, value))
+                    {
+                        Entity.IsOfficeApprovalRequired = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOfficeApprovalRequired);
+                }
+            }
+        }
+
+        public bool IsOnLoad
+        {
+            get { return Entity == null ? default(bool) : Entity.IsOnLoad; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsOnLoad, value))
+                    {
+                        Entity.IsOnLoad = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOnLoad);
+                }
+            }
+        }
+
+        public bool IsPayscaleItemSelected
+        {
+            get { return Entity == null ? default(bool) : Entity.IsPayscaleItemSelected; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsPayscaleItemSelected, value))
+                    {
+                        Entity.IsPayscaleItemSelected = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsPayscaleItemSelected);
+                }
+            }
+        }
+        public bool IsRequiredOnBoard
+        {
+            get { return Entity == null ? default(bool) : Entity.IsRequiredOnBoard; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsRequiredOnBoard, value))
+                    {
+                        Entity.IsRequiredOnBoard = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsRequiredOnBoard);
+                }
             }
         }
     }

@@ -724,5 +724,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public DateTime PayPeriodStartDate
+        {
+            get { return Entity == null ? default(DateTime) : Entity.PayPeriodStartDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PayPeriodStartDate, value))
+                    {
+                        Entity.PayPeriodStartDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PayPeriodStartDate);
+                }
+            }
+        }
+
+        public PayrollCrewIncludeExcludeDetailViewModel(PayrollCrewIncludeExcludeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public PayrollCrewIncludeExcludeDetailViewModel(PayrollCrewIncludeExcludeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

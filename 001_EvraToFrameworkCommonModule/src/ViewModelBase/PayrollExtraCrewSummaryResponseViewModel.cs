@@ -701,6 +701,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+        public PayrollExtraCrewSummaryResponseViewModel(PayrollExtraCrewSummaryResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Class constructor
         /// </summary>
@@ -843,6 +849,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void GetCrewLogs()
         {
             var task = GetCrewLogsAsync();
+        }
+        public int SerialNumber
+        {
+            get { return Entity == null ? default(int) : Entity.SerialNumber; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SerialNumber, value))
+                    {
+                        Entity.SerialNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SerialNumber);
+                }
+            }
         }
     }
 

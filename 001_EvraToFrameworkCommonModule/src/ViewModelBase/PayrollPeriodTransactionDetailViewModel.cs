@@ -490,6 +490,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Properties
 
         #region Constructors
+        public PayrollPeriodTransactionDetailViewModel(PayrollPeriodTransactionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing entity passed in by the caller; the base receives false here, whereas
         /// the other constructor passes true along with a new entity.
@@ -571,6 +577,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _payScaleItemName = value;
                 RaisePropertyChanged(() => PayScaleItemName);
+            }
+        }
+        public DateTime? FromDate
+        {
+            get { return Entity == null ? default(DateTime?) : Entity.FromDate; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.FromDate, value))
+                    {
+                        Entity.FromDate = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => FromDate);
+                }
             }
         }
     }

@@ -165,5 +165,48 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string GroupHeaderName
+        {
+            get { return Entity == null ? default(string) : Entity.GroupHeaderName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.GroupHeaderName, value))
+                    {
+                        Entity.GroupHeaderName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => GroupHeaderName);
+                }
+            }
+        }
+
+        public bool IsEditable
+        {
+            get { return Entity == null ? default(bool) : Entity.IsEditable; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.IsEditable, value))
+                    {
+                        Entity.IsEditable = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsEditable);
+                }
+            }
+        }
+
+        public ProcedureAnnexureViewModel(ProcedureAnnexure entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public ProcedureAnnexureViewModel(ProcedureAnnexure entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

@@ -771,5 +771,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CompanyLookup);
             }
         }
+        public ODSGasSupplytoShipDetailViewModel SupplyDetail
+        {
+            get { return _supplyDetail; }
+            set
+            {
+                _supplyDetail = value;
+                RaisePropertyChanged(() => SupplyDetail);
+            }
+        }
+
+        public UniqueIdentifierSerialNumberDetailViewModel(UniqueIdentifierSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public UniqueIdentifierSerialNumberDetailViewModel(UniqueIdentifierSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
     }
 }

@@ -12,5 +12,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public DateTime? StartDate { get; set; }
         [DataMember]
         public string Port { get; set; }
+        [DataMember]
+        public bool ShowDeleted { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -45,8 +46,16 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public int? RecordTypeCode { get; set; }
         [DataMember]
-        public string DischargeType { get; set; }
+        public DischargeType? DischargeType { get; set; }
         [DataMember]
         public bool? DeletedRecord { get; set; }
+        [DataMember]
+        public bool IsApproveSelected { get; set; }
+        [DataMember]
+        public bool IsCheckBoxVisible { get; set; }
+        [DataMember]
+        public bool IsEventSelected { get; set; }
+        [DataMember]
+        public bool IsReopenSelected { get; set; }
     }
 }

@@ -121,5 +121,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => Columns);
             }
         }
+      public string Method
+      {
+          get { return _method; }
+          set
+          {
+              _method = value;
+              RaisePropertyChanged(() => Method);
+          }
+      }
   }
 }

@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Wrapper;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
 
@@ -56,7 +55,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             _parameter = parameter;
         }
 
-        public CrewInitialBalanceCollectionViewModel() : base(Default.NavigationContext.DesignContext())
+        public CrewInitialBalanceCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // if design mode do nothing
             if (IsInDesignMode)

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.DataAttributes;
-using EvraTo.DataServices.Shared.Extensions;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 {
@@ -211,7 +210,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             [EnumValueData(Name = "Excluded", KeyValue = "Excluded")]
             Excluded,
             [EnumValueData(Name = "Extra Crew", KeyValue = "Extra Crew")]
-            ExtraCrew
+            ExtraCrew,
+            ValidationTabs,
         }
 
         /// <summary>
@@ -264,4 +264,20 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
             Onboard,
         }
     }
+
+        public enum PensionFundPayscale
+        {
+            PensionFund
+        }
+
+        public enum AllotmentFileOption
+        {
+            NoAllotmentCreated
+        }
+
+        public enum UnlockPayRollValidationErrorType
+        {
+            SignOffNotComplete
+        }
+
 }

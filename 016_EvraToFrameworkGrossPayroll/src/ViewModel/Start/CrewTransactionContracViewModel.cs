@@ -3,18 +3,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.ConsolidatedFeedBack;
 using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.CommonEntity;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.DataServices.Shared.Enumerations.Settings;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Shared;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -563,5 +560,37 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             base.Cleanup();
         }
         #endregion
+        private decimal _balance;
+        public decimal Balance
+        {
+            get { return _balance; }
+            set
+            {
+                _balance = value;
+                RaisePropertyChanged(() => Balance);
+            }
+        }
+
+        private string _joinerLeaver;
+        public string JoinerLeaver
+        {
+            get { return _joinerLeaver; }
+            set
+            {
+                _joinerLeaver = value;
+                RaisePropertyChanged(() => JoinerLeaver);
+            }
+        }
+
+        private string _joinerLeaverDescription;
+        public string JoinerLeaverDescription
+        {
+            get { return _joinerLeaverDescription; }
+            set
+            {
+                _joinerLeaverDescription = value;
+                RaisePropertyChanged(() => JoinerLeaverDescription);
+            }
+        }
     }
 }

@@ -1,12 +1,10 @@
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Contracts.Custom.Crewing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.GrossPayroll.Command;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -122,6 +120,16 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 // raises one change notification.
                 WarningList = new List<EvraTo.Framework.Common.Module.ViewModelBase.PayrollAuditLogResponseViewModel>(warningList.Select(x => new EvraTo.Framework.Common.Module.ViewModelBase.PayrollAuditLogResponseViewModel(x, NavigationContext, false)));
                 
+            }
+        }
+        private int _finalBalance;
+        public int FinalBalance
+        {
+            get { return _finalBalance; }
+            set
+            {
+                _finalBalance = value;
+                RaisePropertyChanged(() => FinalBalance);
             }
         }
     }

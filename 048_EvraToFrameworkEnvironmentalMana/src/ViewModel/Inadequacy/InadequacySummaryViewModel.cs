@@ -7,7 +7,6 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.ModuleNavigation.Core;
     using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Messaging;
@@ -15,7 +14,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
     using EvraTo.Contracts.Custom.EnvironmentalManagement;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
-    using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.Enumerations;
 
     /// <summary>
     /// Summary screen for one reported port inadequacy: loads it by identifier, wraps its waste
@@ -99,10 +98,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                     PortTypeOtherDesc = "Other Port",
                     PriorNotification = true,
                     Confirmation = true
-                }, Default.NavigationContext.DesignContext());
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 this.DischargeDetails = new InadequacyMarpolDetailsViewModel();
 
-                this.PortInadequacyRecords = new SpecialisedObservableCollection<PortInadequacyRecordsViewModel>(Default.NavigationContext.DesignContext())
+                this.PortInadequacyRecords = new SpecialisedObservableCollection<PortInadequacyRecordsViewModel>(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                 {
                     new PortInadequacyRecordsViewModel(
                         new PortInadequacyRecords {
@@ -116,7 +115,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                             ResponseRecord = "ResponseRecord",
                             PortFacilityAvailable = true,
                             Comments = "Comments"
-                        }, Default.NavigationContext.DesignContext())
+                        }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                 };
             }
         }

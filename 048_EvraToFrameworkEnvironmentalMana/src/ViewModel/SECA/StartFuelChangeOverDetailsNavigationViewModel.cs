@@ -18,6 +18,8 @@ using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
 {

@@ -557,5 +557,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         EnvironmentalManagement,
         Certificates,
         OrderItem,
+        Dashboard,
+        EvraToResponsibility,
+        PostAppraisalGroup,
+        Quadenix,
+        Tab,
+        UnattachedJobs,
+        VesselDetail,
     }
 }

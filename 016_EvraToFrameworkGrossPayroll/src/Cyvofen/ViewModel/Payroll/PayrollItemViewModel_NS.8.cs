@@ -8,39 +8,21 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.GrossPayroll;
-using EvraTo.Contracts.Custom.GrossPayroll.Get;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.DataserviceModels;
 using EvraTo.DataServices.Shared.Enumerations.GrossPayroll;
-using EvraTo.DataServices.Shared.Model.Visa;
-using EvraTo.DataServices.Shared.Requests.Attachments;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.Features.ProgressIndicator;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Attachment;
 using EvraTo.Framework.Common.Model.GrossPayroll;
-using EvraTo.Framework.Common.Model.ValueObjects;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.ClientVessel;
-using EvraTo.Framework.Common.Module.ViewModelBase.CrewContract;
-using EvraTo.Framework.Common.Module.ViewModelBase.Pier;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ListingService;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll.Export;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll.Messages;
-using EvraTo.Framework.GrossPayroll.ViewModel.Payroll.Validation;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
-using EvraTo.Framework.GrossPayroll.Views.Payroll.Export;
-using EvraTo.Framework.GrossPayroll.Views.Payroll.Validation;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Data;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
 
@@ -295,7 +277,7 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._actionsVisibility != null)
         {
             this._actionsVisibility.Cleanup();
-            this._actionsVisibility = (PayrollActionVisibility) null;
+            this._actionsVisibility = (PayrollActionVisibilityViewModel_NS) null;
         }
         if (this._addActions != null)
         {

@@ -20,12 +20,10 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.ModuleNavigation.GrossPayroll;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Localization;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Message;
-using EvraTo.Framework.GrossPayroll.Model.Start;
 using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 using EvraTo.Framework.GrossPayroll.ViewModel.Start;
+using EvraTo.Framework.GrossPayroll.ViewModel.Data;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

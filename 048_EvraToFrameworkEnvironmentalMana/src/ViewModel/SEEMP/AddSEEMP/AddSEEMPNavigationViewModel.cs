@@ -10,8 +10,9 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
-using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.Data.Enumeration;
+using static EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.Data.Enumeration;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.AddSEEMP
 {

@@ -1,19 +1,15 @@
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
-using EvraTo.Contracts.CustomClasses.EnvironmentalManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ReUsableComponents.APIResponseException;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP;
-using EvraTo.Framework.View.Controls;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
-using EvraTo.Framework.Common.ViewModel.SEEMP;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.DtoClasses;
@@ -199,7 +195,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// Design-time constructor. It fills only the measured series and the legend with fixed
         /// sample values, so the design series stays null.
         /// </summary>
-        public MainEngineTargetViewModel() : base(Default.NavigationContext.DesignContext())
+        public MainEngineTargetViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             GetTargetList();
             this.IsEditable = true;
