@@ -25,7 +25,5 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string SourceId { get; set; }
         [DataMember]
         public string VesId { get; set; }
-        [DataMember]
-        public string CmdId { get; set; }
     }
 }
