@@ -132,6 +132,6 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public bool PtaCancelled { get; set; }
         [DataMember]
-        public List<object> ErrorsList { get; set; }
+        public List<string> ErrorsList { get; set; }
     }
 }

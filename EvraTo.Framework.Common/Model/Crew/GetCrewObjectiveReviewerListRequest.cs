@@ -9,6 +9,6 @@ namespace EvraTo.Framework.Common.Model.Crew
         [DataMember]
         public OBCrewListRequest OBCrewListRequest { get; set; }
         [DataMember]
-        public string ObjectiveReviewedByRank { get; set; }
+        public ObjectiveReviewedByRanks ObjectiveReviewedByRank { get; set; }
     }
 }
