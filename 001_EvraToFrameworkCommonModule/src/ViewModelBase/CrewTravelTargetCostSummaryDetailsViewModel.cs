@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using CommonCache = EvraTo.Framework.Common.Cache;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -22,7 +22,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Report Performance", KeyValue = "SYST00000273")]
             ReportPerformance = 4,
             [EnumValueData(Name = "Postpone via MOC", KeyValue = "SYST00000303")]
-            PostponeViaMOC = 5
+            PostponeViaMOC = 5,
+            IntervalRange = 6
         }
 
         /// <summary>

@@ -42,7 +42,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Windows.Controls;
 
 
-using FocusExtension = EvraTo.Framework.Common.Model.Marine.FocusExtension;
 
 using EvraTo.DataServices.Shared.Contracts.Marine;
 

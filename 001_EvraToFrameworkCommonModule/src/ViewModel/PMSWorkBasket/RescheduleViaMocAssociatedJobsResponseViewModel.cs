@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
-using Resources = EvraTo.Framework.Common.Resource.Resources;
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {
     public partial class RescheduleViaMocAssociatedJobsResponseViewModel : BaseEntityWrapper<RescheduleViaMocAssociatedJobsResponse>
@@ -1318,6 +1317,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(pmsnparam);
             }
         }
+        /// <summary>
+        /// Loads the reschedule history of this job; the command does not wait for it.
+        /// </summary>
+        private void GetSelectedHistoryDetails()
+        {
+            if (Entity != null)
+            {
+                _ = LoadSelectedHistoryDetails();
+            }
+        }
+
         /// <summary>
         /// This needs a non-null Entity because it reads Entity.PorId directly. The busy counter is
         /// released in finally, even when the call is cancelled or throws.

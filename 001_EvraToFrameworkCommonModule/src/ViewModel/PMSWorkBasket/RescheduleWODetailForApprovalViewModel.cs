@@ -10,6 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using RescheduleType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.RescheduleType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
 {
@@ -847,6 +848,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             // and anything under 4 weeks gives 0. A null week count stays null, and the request is
             // then sent without an interval value.
             return weeks / 4;
+        }
+
+        /// <summary>
+        /// Like NavigateApproveRescheduleWorkOrder: a work order with a schedule task id opens the
+        /// range performance screen once the vessel's reschedule rules arrive, one without opens it
+        /// directly with the basic parameters.
+        /// </summary>
+        private void NavigateProcessReportedPerformanceRangeWO()
+        {
+            if (!string.IsNullOrWhiteSpace(PstId))
+            {
+                Task navigationTask = ProcessReportedPerformanceRangeWOAsync();
+            }
+            else
+            {
+                VMService.ModuleNavigationService.PlannedMaintenance
+                    .NavigateReportPerformanceRangeWO(NavigationContext, GetRescheduleParameters());
+            }
         }
 
         private bool CanNavigateProcessReportedPerformanceRangeWO()
