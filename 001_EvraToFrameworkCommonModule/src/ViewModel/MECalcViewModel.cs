@@ -318,6 +318,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel
 
         }
 
+        /// <summary>
+        /// Works out the exposure hours and the charter details for the chosen dates; the command
+        /// does not wait for them.
+        /// </summary>
+        void Calculate()
+        {
+            _ = GetExposureHrsAndCharterDetails();
+        }
+
         bool CanCalculate()
         {
             // Both the start date and the end date are required. The order of the two dates is not

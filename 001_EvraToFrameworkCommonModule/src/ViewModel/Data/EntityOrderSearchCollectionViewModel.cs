@@ -26,6 +26,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 return _input;
             }
+            set
+            {
+                _input = value;
+            }
         }
         public System.Action OnSelectionRaiseCommandChanged;
         protected override void OnSelectedItemChanged()

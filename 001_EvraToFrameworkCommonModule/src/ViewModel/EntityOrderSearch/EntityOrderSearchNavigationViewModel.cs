@@ -587,6 +587,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityOrderSearch
         }
 
         /// <summary>
+        /// Links the selected purchase order; the command does not wait for the link.
+        /// </summary>
+        private void Save()
+        {
+            _ = this.SaveAsync();
+        }
+
+        /// <summary>
         /// Save.
         /// </summary>
         private async Task SaveAsync()

@@ -109,6 +109,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Risk_Assessment
 
 
 
+        /// <summary>
+        /// The hazard is edited on a new detail mapped from the chosen one, so the chosen hazard
+        /// changes only when the edit is saved; without one, a new hazard starts empty.
+        /// </summary>
+        private void GetHazardData(HazardDetailViewModel selectedHazard)
+        {
+            SharedObject = selectedHazard != null
+                ? new HazardsDetailViewModel(MapHazardDetailEntity(selectedHazard), NavigationContext)
+                : new HazardsDetailViewModel(new HazardsDetail(), NavigationContext);
+            RaiseCommandChanges();
+        }
+
+        private void SaveCommandExecution()
+        {
+            _ = SaveHazardDetails();
+        }
+
         private HazardsDetail MapHazardDetailEntity(HazardDetailViewModel selectedHazard)
         {
             var entity = new HazardsDetail()
