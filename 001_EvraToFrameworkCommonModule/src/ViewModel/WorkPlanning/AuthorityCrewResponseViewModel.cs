@@ -175,6 +175,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         /// <summary>
         /// Runs when ViewMappedCrew is executing.
         /// </summary>
+        /// <summary>
+        /// The mapped crew are listed for an authority of a vessel, so both ids are needed.
+        /// </summary>
+        private bool CanViewMappedCrew()
+        {
+            return !string.IsNullOrWhiteSpace(MlaId) && !string.IsNullOrWhiteSpace(VesselId);
+        }
+
         private void ViewMappedCrew()
         {
             // The vessel id is passed as the menu item's Identifier, alongside the MlaId, to the

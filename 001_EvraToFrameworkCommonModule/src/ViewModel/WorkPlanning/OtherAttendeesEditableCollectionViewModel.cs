@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 		/// loads no attendees.
 		/// </summary>
 		public OtherAttendeesEditableCollectionViewModel()
-			: base(NavigationContext.DesignContext())
+			: base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
 		{
 			if (IsInDesignMode)
 			{

@@ -3781,6 +3781,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         }
 
         /// <summary>
+        /// Loads the earlier stop-work details of the job for the callout; the command does not wait.
+        /// </summary>
+        private void ShowCOWPreviouslyWorkStoppedDetails()
+        {
+            _ = GetCOWJobPreviousStopWorkDetails();
+        }
+
+        /// <summary>
+        /// Loads the reopen details of the job for the callout; the command does not wait.
+        /// </summary>
+        private void ShowReopenedJobDetails()
+        {
+            _ = GetCOWJobReopenDetailsAsync();
+        }
+
+        /// <summary>
         /// Clears the previous details before loading, so stale data is not shown while the request
         /// runs. With no SourceId the call is skipped and the details stay null.
         /// </summary>

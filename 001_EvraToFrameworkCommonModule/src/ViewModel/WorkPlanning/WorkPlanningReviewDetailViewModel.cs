@@ -1200,6 +1200,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             return !string.IsNullOrWhiteSpace(SourceId) && !string.IsNullOrWhiteSpace(ScheduleTaskId);
         }
 
+        /// <summary>
+        /// Related jobs are chosen among the jobs of the vessel, so the vessel is needed.
+        /// </summary>
+        private bool CanViewRelatedJobs()
+        {
+            return !string.IsNullOrWhiteSpace(VesselId);
+        }
+
         private void ViewRelatedJobs()
         {
             PMSNavigationParameter navigation = new PMSNavigationParameter();
