@@ -132,7 +132,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public bool PtaCancelled { get; set; }
         [DataMember]
-        public List<object> ErrorsList { get; set; }
+        public List<string> ErrorsList { get; set; }
         [DataMember]
         public decimal TotalMonthlyTransactionValue { get; set; }
         [DataMember]
