@@ -71,6 +71,6 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string WatId { get; set; }
         [DataMember]
-        public string BidRequestType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.BudgetBidRequestType BidRequestType { get; set; }
     }
 }

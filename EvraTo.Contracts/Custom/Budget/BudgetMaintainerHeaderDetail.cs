@@ -27,6 +27,6 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
-        public string AuditLogEventType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Common.BudgetAuditLogEventType AuditLogEventType { get; set; }
     }
 }

@@ -95,6 +95,6 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public int VesselCount { get; set; }
         [DataMember]
-        public string BidRequestType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.BudgetBidRequestType BidRequestType { get; set; }
     }
 }

@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool IsInternal { get; set; }
         [DataMember]
-        public string OilRecord { get; set; }
+        public OilRecord OilRecord { get; set; }
         [DataMember]
         public bool IsAutoApproved { get; set; }
     }

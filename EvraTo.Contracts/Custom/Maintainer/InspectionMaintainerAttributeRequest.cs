@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.Maintainer
     public class InspectionMaintainerAttributeRequest
     {
         [DataMember]
-        public string LookupCode { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionMaintainerAttribute LookupCode { get; set; }
         [DataMember]
         public string SearchTag { get; set; }
     }

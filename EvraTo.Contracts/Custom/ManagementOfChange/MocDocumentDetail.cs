@@ -27,6 +27,6 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public Guid UniqueIdentifier { get; set; }
         [DataMember]
-        public string DocumentCategory { get; set; }
+        public EvraTo.Contracts.Custom.Document.MOCDocumentCategory DocumentCategory { get; set; }
     }
 }

@@ -36,6 +36,6 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public int InvoiceCount { get; set; }
         [DataMember]
-        public string OrderStatus { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus? OrderStatus { get; set; }
     }
 }

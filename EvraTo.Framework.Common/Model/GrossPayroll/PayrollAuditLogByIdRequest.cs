@@ -12,6 +12,6 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
         [DataMember]
         public global::EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? Status { get; set; }
         [DataMember]
-        public string EventType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PRLAuditEventType? EventType { get; set; }
     }
 }

@@ -14,6 +14,6 @@ namespace EvraTo.DataServices.Shared.Contracts.UserRole
         [DataMember]
         public int Count { get; set; }
         [DataMember]
-        public string MenuItemType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.BidRequestFilterMenuItemType MenuItemType { get; set; }
     }
 }
