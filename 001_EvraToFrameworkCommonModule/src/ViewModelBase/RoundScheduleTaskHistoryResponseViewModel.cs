@@ -463,5 +463,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public RoundScheduleTaskHistoryResponseViewModel(RoundScheduleTaskHistoryResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -886,5 +886,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanCopyParametersAndRemarkAndFindings);
             }
         }
+
+        public RoundsScheduleTaskViewModel(RoundsScheduleTask entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

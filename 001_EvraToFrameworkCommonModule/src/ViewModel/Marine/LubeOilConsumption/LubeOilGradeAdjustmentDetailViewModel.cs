@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
     /// </summary>
     public class LubeOilGradeAdjustmentDetailViewModel : LubeOilGradeConsumptionDetailViewModel
     {
+        public LubeOilGradeAdjustmentDetailViewModel(LubeOilGradeConsumptionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Fields
 
         private MaintenanceAttributeLookup _selectedReason;

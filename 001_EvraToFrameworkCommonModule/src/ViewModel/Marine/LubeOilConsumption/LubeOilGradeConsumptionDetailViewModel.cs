@@ -631,6 +631,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
         }
 
         /// <summary>
+        /// Wraps a grade's consumption detail loaded from the vessel.
+        /// </summary>
+        public LubeOilGradeConsumptionDetailViewModel(LubeOilGradeConsumptionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// The editability flags are computed once from the entity as it stands now. Changing the
         /// applicable or capture flags later does not update them.
         /// </summary>
