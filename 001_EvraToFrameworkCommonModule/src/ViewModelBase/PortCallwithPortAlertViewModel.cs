@@ -378,7 +378,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _portAlertStatusTooltip; }
             set
             {
-                RaiseAndSetIfChanged( ref _portAlertStatusTooltip,value);
+                Set(() => PortAlertStatusTooltip, ref _portAlertStatusTooltip, value);
             }
         }
 

@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer
         [DataMember]
         public string LastAcknowledgeOfficeUserId { get; set; }
         [DataMember]
-        public List<object> MappedQuestionList { get; set; }
+        public List<EvraTo.Framework.Common.Model.AlertMaintainer.QuestionDetailsResponse> MappedQuestionList { get; set; }
         [DataMember]
         public DateTime? MaxValidDate { get; set; }
         [DataMember]
