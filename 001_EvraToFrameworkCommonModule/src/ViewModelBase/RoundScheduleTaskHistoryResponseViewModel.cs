@@ -471,5 +471,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _pwoId; }
             set { Set(() => PwoId, ref _pwoId, value); }
         }
+
+        public RoundScheduleTaskHistoryResponseViewModel(RoundScheduleTaskHistoryResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

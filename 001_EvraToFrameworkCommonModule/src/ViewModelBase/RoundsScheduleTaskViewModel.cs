@@ -902,5 +902,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isJobReportedValue; }
             set { Set(() => IsJobReported, ref _isJobReportedValue, value); }
         }
+
+        public RoundsScheduleTaskViewModel(RoundsScheduleTask entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }
