@@ -162,22 +162,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PortLookupControl);
             }
         }
-        public string Port
-        {
-            get { return Entity == null ? default(string) : Entity.Port; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.Port, value))
-                    {
-                        Entity.Port = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => Port);
-                }
-            }
-        }
 
         public bool ShowDeleted
         {

@@ -2606,14 +2606,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 
-	    private bool _canAddComponent;
-
-	    public bool CanAddComponent
-	    {
-	        get { return _canAddComponent; }
-	        set { Set(() => CanAddComponent, ref _canAddComponent, value); }
-	    }
-
 	    private List<EvraTo.Contracts.Custom.Catalogue.AvailableCatalogResponse> _catalogIdListValue;
 
 	    public List<EvraTo.Contracts.Custom.Catalogue.AvailableCatalogResponse> CatalogIdList

@@ -2377,12 +2377,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _canUpdateName;
 
-        public bool CanUpdateName
-        {
-            get { return _canUpdateName; }
-            set { Set(() => CanUpdateName, ref _canUpdateName, value); }
-        }
-
         private List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> _counterBasedListValue;
 
         public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> CounterBasedList

@@ -489,22 +489,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MinLogbookDate);
             }
         }
-        public bool IsLogbookSelected
-        {
-            get { return Entity == null ? default(bool) : Entity.IsLogbookSelected; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.IsLogbookSelected, value))
-                    {
-                        Entity.IsLogbookSelected = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => IsLogbookSelected);
-                }
-            }
-        }
 
         public EnvironmentLogbookSetupDetailResponseViewModel(EnvironmentLogbookSetupDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)

@@ -734,23 +734,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string TempTechnicalDescription
-        {
-            get { return Entity == null ? default(string) : Entity.TempTechnicalDescription; }
-            set
-            {
-                if (Entity != null)
-                {
-                    if (!Equals(Entity.TempTechnicalDescription, value))
-                    {
-                        Entity.TempTechnicalDescription = value;
-                        AddConditionalIsDirty();
-                    }
-                    RaisePropertyChanged(() => TempTechnicalDescription);
-                }
-            }
-        }
-
         public MonitoringPlanFuelTankViewModel(MonitoringPlanFuelTank entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

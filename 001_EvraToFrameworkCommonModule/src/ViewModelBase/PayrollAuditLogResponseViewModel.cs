@@ -186,10 +186,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
-
-        public PayrollAuditLogResponseViewModel(PayrollAuditLogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
-        {
-        }
     }
 }

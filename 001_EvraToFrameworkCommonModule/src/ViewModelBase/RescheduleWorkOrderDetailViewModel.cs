@@ -2836,19 +2836,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private int _maxCounterExtentionPercentage;
 
-        public int MaxCounterExtentionPercentage
-        {
-            get { return _maxCounterExtentionPercentage; }
-            set { Set(() => MaxCounterExtentionPercentage, ref _maxCounterExtentionPercentage, value); }
-        }
-
         private int _maximumExtensionMonths;
-
-        public int MaximumExtensionMonths
-        {
-            get { return _maximumExtensionMonths; }
-            set { Set(() => MaximumExtensionMonths, ref _maximumExtensionMonths, value); }
-        }
 
         public string PstId
         {

@@ -491,14 +491,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set { Set(() => MarketplaceMatchedProducts, ref _marketplaceMatchedProducts, value); }
         }
 
-        private EvraTo.Framework.Common.Module.ViewModel.Data.VesselInventoryResponseWrapper _selectedPart;
-
-        public EvraTo.Framework.Common.Module.ViewModel.Data.VesselInventoryResponseWrapper SelectedPart
-        {
-            get { return _selectedPart; }
-            set { Set(() => SelectedPart, ref _selectedPart, value); }
-        }
-
         private List<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentHierarchyResponse> _selectedTreeHierarchy;
 
         public List<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentHierarchyResponse> SelectedTreeHierarchy

@@ -650,14 +650,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
-        private EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem _selectedVessel;
-
-        public EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem SelectedVessel
-        {
-            get { return _selectedVessel; }
-            set { Set(() => SelectedVessel, ref _selectedVessel, value); }
-        }
-
         public string SparesMarkup
         {
             get { return Entity != null ? Entity.SparesMarkup : default(string); }

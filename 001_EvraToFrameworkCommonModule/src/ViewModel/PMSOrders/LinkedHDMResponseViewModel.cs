@@ -457,13 +457,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         partial void OnCabinNameChanged();
         partial void OnEquipmentNameChanging(ref string value);
         partial void OnEquipmentNameChanged();
-
-        private string _vesselId;
-
-        public string VesselId
-        {
-            get { return _vesselId; }
-            set { Set(() => VesselId, ref _vesselId, value); }
-        }
     }
 }
