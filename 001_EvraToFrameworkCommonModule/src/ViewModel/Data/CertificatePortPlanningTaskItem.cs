@@ -6,6 +6,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
 	public class CertificatePortPlanningTaskItem : CommonPortPlanningTaskItem
 	{
+		/// <summary>
+		/// The task of the given certificate.
+		/// </summary>
+		public CertificatePortPlanningTaskItem(INavigationContext context, CertificatePreviewViewModel certificate) : base(context)
+		{
+			_certificate = certificate;
+		}
+
 		private CertificatePreviewViewModel _certificate;
 		private DateTime? _portFromDate;
 

@@ -12,6 +12,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public partial class CommonPortPlanningTaskItem : BaseViewModel
     {
+        public CommonPortPlanningTaskItem()
+        {
+        }
+
+        /// <summary>
+        /// A port planning task in the given context.
+        /// </summary>
+        public CommonPortPlanningTaskItem(INavigationContext context) : base(context)
+        {
+        }
+
         #region Fields
         private string _moduleId;
         private string _moduleName;

@@ -4,6 +4,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class InspectionPortPlanningTaskItem : CommonPortPlanningTaskItem
     {
+        /// <summary>
+        /// The task of the given inspection.
+        /// </summary>
+        public InspectionPortPlanningTaskItem(EvraTo.Framework.Common.Services.INavigationContext context, PortPlanningActivityDetailViewModel item) : base(context)
+        {
+            _inspection = item;
+        }
+
         #region Local Member
         private PortPlanningActivityDetailViewModel _inspection;
         #endregion

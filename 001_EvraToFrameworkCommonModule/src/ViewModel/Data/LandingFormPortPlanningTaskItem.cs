@@ -4,6 +4,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class LandingFormPortPlanningTaskItem : CommonPortPlanningTaskItem
     {
+        /// <summary>
+        /// The task of the given landing form.
+        /// </summary>
+        public LandingFormPortPlanningTaskItem(EvraTo.Framework.Common.Services.INavigationContext context, PortLandingFormDetailsViewModel item) : base(context)
+        {
+            _landingForm = item;
+        }
+
         #region Local Member
         private PortLandingFormDetailsViewModel _landingForm;
         #endregion

@@ -4,6 +4,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class LineupPortPlanningTaskItem : CommonPortPlanningTaskItem
     {
+        /// <summary>
+        /// The task of the given crew change lineup.
+        /// </summary>
+        public LineupPortPlanningTaskItem(EvraTo.Framework.Common.Services.INavigationContext context, PortCrewChangeLineupDetailViewModel item) : base(context)
+        {
+            _lineup = item;
+        }
+
         #region Local Member
         private PortCrewChangeLineupDetailViewModel _lineup;
         #endregion

@@ -6,6 +6,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class OrdersPortPlanningTaskItem : CommonPortPlanningTaskItem
     {
+        /// <summary>
+        /// The task of the given order.
+        /// </summary>
+        public OrdersPortPlanningTaskItem(EvraTo.Framework.Common.Services.INavigationContext context, PortOrderDetailViewModel item) : base(context)
+        {
+            _order = item;
+        }
+
 
         #region variable
         private PortOrderDetailViewModel _order;

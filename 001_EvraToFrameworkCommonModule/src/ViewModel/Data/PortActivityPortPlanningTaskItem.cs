@@ -6,6 +6,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class PortActivityPortPlanningTaskItem : CommonPortPlanningTaskItem
     {
+        /// <summary>
+        /// The task of the given port activity.
+        /// </summary>
+        public PortActivityPortPlanningTaskItem(EvraTo.Framework.Common.Services.INavigationContext context, PortPlanningActivityDetailViewModel item) : base(context)
+        {
+            _activity = item;
+        }
+
         #region variable
         private PortPlanningActivityDetailViewModel _activity;
         #endregion

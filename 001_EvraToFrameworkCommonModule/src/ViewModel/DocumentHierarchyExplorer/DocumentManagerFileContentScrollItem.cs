@@ -122,6 +122,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentHierarchyExplorer
 	/// </summary>
 	public class LabelsAdditionalColumn : GenericColumn
 	{
+		public LabelsAdditionalColumn()
+		{
+		}
+
+		/// <summary>
+		/// A label column in the given navigation context.
+		/// </summary>
+		public LabelsAdditionalColumn(Services.INavigationContext navigationContext)
+			: base(navigationContext)
+		{
+		}
+
 		#region Props
 
 		private int _subCategoryId;

@@ -33,6 +33,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityFilters
             : base(context, "Entity Company", new ResourceIcon("FleetGeometry"), "Entity Company Selection")
         {
         }
+
+        /// <summary>
+        /// Company filters opened from a navigation that names the node or company to select.
+        /// </summary>
+        public EntityCompanyFilters(INavigationContext context, bool fromNavigation)
+            : this(context)
+        {
+            _fromNavigation = fromNavigation;
+        }
         public void SelectFilterByMenuItem(UserMenuItem item)
         {
             if (_isInitialised)

@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
 {
     public partial class RiskAssessmentDetailsViewModel : BaseDetailsViewModel<RiskAssessmentFilterResponseViewModel>
     {
+        /// <summary>
+        /// The details panel of the selected risk assessment, shown or hidden from the start.
+        /// </summary>
+        public RiskAssessmentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isVisible)
+            : base(context)
+        {
+            IsVisible = isVisible;
+        }
+
         #region [private variables]
         private RiskAssessmentFilterResponseViewModel _selectedRiskAssessment;
         private SpecialisedObservableCollection<GenericHazardsDetailViewModel> _hazardList;

@@ -27,6 +27,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VChat
         /// Raised for create, cancel and new-conversation page events alike, not only when a chat
         /// is created.
         /// </summary>
+        /// <summary>
+        /// The chat details shown beside the channel list of the given context.
+        /// </summary>
+        public VChannelChatDetailsViewModel(INavigationContext context) : base(context)
+        {
+        }
+
         public Action OnVChatCreated;
         public Action<int> OnTitleUpdated;
 

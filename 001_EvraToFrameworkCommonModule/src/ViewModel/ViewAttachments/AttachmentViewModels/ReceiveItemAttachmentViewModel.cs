@@ -9,6 +9,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentVie
         /// <summary> The backing for receive Item viewmodel. </summary>
         private ReceiveItemDetailViewModel _receiveItem;
 
+        /// <summary> The attachment template of the given received item. </summary>
+        public ReceiveItemAttachmentViewModel(EvraTo.Framework.Common.Services.INavigationContext context, ReceiveItemDetailViewModel receiveItem)
+            : base(context)
+        {
+            this._receiveItem = receiveItem;
+        }
+
         /// <summary> The property for receive item viewmodel. </summary>
         public ReceiveItemDetailViewModel ReceiveItem
         {
