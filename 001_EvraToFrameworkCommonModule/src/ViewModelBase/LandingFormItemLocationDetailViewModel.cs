@@ -10,12 +10,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingFormItemLocationDetailViewModel : BaseEntityWrapper<LandingFormItemLocationDetail>
     {
+        private readonly string _vesselId;
+
         /// <summary>
-        /// Wraps a loaded LandingFormItemLocationDetail.
+        /// Wraps a loaded location of an item landed on the given vessel.
         /// </summary>
-        public LandingFormItemLocationDetailViewModel(LandingFormItemLocationDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+        public LandingFormItemLocationDetailViewModel(LandingFormItemLocationDetail entity, Services.INavigationContext context, string vesselId)
+            : base(entity, context, false, true, true)
         {
+            _vesselId = vesselId;
+        }
+
+        /// <summary>
+        /// A new location of an item landed on the given vessel.
+        /// </summary>
+        public LandingFormItemLocationDetailViewModel(Services.INavigationContext context, string vesselId)
+            : this(context, true)
+        {
+            _vesselId = vesselId;
+        }
+
+        /// <summary>
+        /// The vessel the item was landed on; its locations are chosen from that vessel.
+        /// </summary>
+        public string VesselId
+        {
+            get { return _vesselId; }
         }
 
         public LandingFormItemLocationDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)

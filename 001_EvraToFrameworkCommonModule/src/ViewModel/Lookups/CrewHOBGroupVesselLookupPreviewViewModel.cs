@@ -32,6 +32,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         public Action OnSelectedItemChange;
+
+        /// <summary>
+        /// The vessels matching the given filter, which the owner keeps and fills.
+        /// </summary>
+        public CrewHOBGroupVesselLookupPreviewViewModel(HOBGroupVesselSearchRequest vesselFilter)
+        {
+            _vesselFilter = vesselFilter;
+        }
         protected override async Task<ScrollResult<List<BaseScrollItem<HOBGroupVesselSearchResponse>>>> GetItems(PagedRequest request, CancellationToken token)
         {
             PagedResponse<List<HOBGroupVesselSearchResponse>> response = null;

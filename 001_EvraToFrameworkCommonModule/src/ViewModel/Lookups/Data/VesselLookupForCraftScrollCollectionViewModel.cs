@@ -26,6 +26,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
         public VesselLookupForCraftRequest LookupRequest => _lookupRequest;
         #endregion Public Properties
 
+        /// <summary>
+        /// The vessels matching the given lookup request.
+        /// </summary>
+        public VesselLookupForCraftScrollCollectionViewModel(VesselLookupForCraftRequest lookupRequest)
+        {
+            _lookupRequest = lookupRequest;
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<VesselLookupForCraftResponseViewModel>>>> GetItems(PagedRequest request, CancellationToken token)
         {
             // AddIsBusy is paired with RemoveIsBusy in finally, so the busy count drops even when
