@@ -12,6 +12,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AvailableCatalogResponseViewModel : BaseEntityWrapper<AvailableCatalogResponse>
     {
+        public AvailableCatalogResponseViewModel()
+        {
+        }
+
+        public AvailableCatalogResponseViewModel(AvailableCatalogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Private Variables
 
         /// <summary>

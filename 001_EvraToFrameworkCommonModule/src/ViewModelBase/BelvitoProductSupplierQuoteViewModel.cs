@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class BelvitoProductSupplierQuoteViewModel : BaseEntityWrapper<BelvitoProductSupplierQuote>
     {
+        public BelvitoProductSupplierQuoteViewModel()
+        {
+        }
+
+        public BelvitoProductSupplierQuoteViewModel(BelvitoProductSupplierQuote entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// SubTotalKPI, IsLowestPrice, OrderLineQuantity, OrderLineSubTolal, SequenceNumber and
         /// LeadTime are screen-only state held on this wrapper. They are never written to Entity.

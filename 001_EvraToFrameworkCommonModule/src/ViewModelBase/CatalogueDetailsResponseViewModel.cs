@@ -24,6 +24,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class CatalogueDetailsResponseViewModel : BaseEntityWrapper<CatalogueDetailsResponse>, IDragData
     {
+        public CatalogueDetailsResponseViewModel()
+        {
+        }
+
+        public CatalogueDetailsResponseViewModel(CatalogueDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// This is invoked after a real change to RequiredQuantity, once the estimated cost is
         /// updated. Cleanup sets it back to null.

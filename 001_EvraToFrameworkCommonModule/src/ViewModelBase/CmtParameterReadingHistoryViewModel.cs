@@ -10,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CmtParameterReadingHistoryViewModel : BaseEntityWrapper<CmtParameterReadingHistory>
     {
+        public CmtParameterReadingHistoryViewModel()
+        {
+        }
+
+        public CmtParameterReadingHistoryViewModel(CmtParameterReadingHistory entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Same wrapper rule as every property here: a null Entity ignores sets and reads as null.
         /// Only a real change marks the row dirty, while a change notification is raised on every

@@ -8,6 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ComponentAttributeDetailViewModel : BaseEntityWrapper<ComponentAttributeDetail>
     {
+        public ComponentAttributeDetailViewModel()
+        {
+        }
+
+        public ComponentAttributeDetailViewModel(ComponentAttributeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Declaration
 
         /// <summary>

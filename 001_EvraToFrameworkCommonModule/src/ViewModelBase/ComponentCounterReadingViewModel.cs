@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class ComponentCounterReadingViewModel : BaseEntityWrapper<ComponentCounterReading>
     {
+        public ComponentCounterReadingViewModel()
+        {
+        }
+
+        public ComponentCounterReadingViewModel(ComponentCounterReading entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Class members
         private SearchCounterHistoryResponseViewModel _lastCounterReading;
         private string _intervalType;

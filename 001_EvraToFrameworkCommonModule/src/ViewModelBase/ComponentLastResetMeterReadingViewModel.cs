@@ -8,6 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ComponentLastResetMeterReadingViewModel : BaseEntityWrapper<ComponentLastResetMeterReading>
     {
+        public ComponentLastResetMeterReadingViewModel()
+        {
+        }
+
+        public ComponentLastResetMeterReadingViewModel(ComponentLastResetMeterReading entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Declaration
         /// <summary>
         /// These back the condition flags that OnInitialised sets from MlaIdMeterCondition.

@@ -14,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ComponentWorkOrderResponseViewModel : BaseEntityWrapper<ComponentWorkOrderResponse>
     {
+        public ComponentWorkOrderResponseViewModel()
+        {
+        }
+
+        public ComponentWorkOrderResponseViewModel(ComponentWorkOrderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Private Declarations
 
         bool _isAlreadyMapped;

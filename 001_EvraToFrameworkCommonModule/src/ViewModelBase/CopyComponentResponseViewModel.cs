@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CopyComponentResponseViewModel : BaseEntityWrapper<CopyComponentResponse>
     {
+        public CopyComponentResponseViewModel()
+        {
+        }
+
+        public CopyComponentResponseViewModel(CopyComponentResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Public Properties
 
         public Boolean CanCopySpares

@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CounterMeterBrokenResponseViewModel : BaseEntityWrapper<CounterMeterBrokenResponse>
     {
+        public CounterMeterBrokenResponseViewModel()
+        {
+        }
+
+        public CounterMeterBrokenResponseViewModel(CounterMeterBrokenResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Public Properties
 
         public DateTime? MeterBrokenDate

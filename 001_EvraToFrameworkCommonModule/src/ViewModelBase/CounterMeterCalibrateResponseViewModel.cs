@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CounterMeterCalibrateResponseViewModel : BaseEntityWrapper<CounterMeterCalibrateResponse>
     {
+        public CounterMeterCalibrateResponseViewModel()
+        {
+        }
+
+        public CounterMeterCalibrateResponseViewModel(CounterMeterCalibrateResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         #region Public Properties
 

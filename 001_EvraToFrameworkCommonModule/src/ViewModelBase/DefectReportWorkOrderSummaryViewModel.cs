@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class DefectReportWorkOrderSummaryViewModel : BaseEntityWrapper<DefectReportWorkOrderSummary>
     {
+        public DefectReportWorkOrderSummaryViewModel()
+        {
+        }
+
+        public DefectReportWorkOrderSummaryViewModel(DefectReportWorkOrderSummary entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         string _actualTimeDescription;
         /// <summary>
         /// Builds a short off-hire text from the non-positive-skipping parts. For example, (2, 0,

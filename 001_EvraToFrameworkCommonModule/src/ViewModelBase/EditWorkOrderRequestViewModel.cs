@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class EditWorkOrderRequestViewModel : BaseEntityWrapper<EditWorkOrderRequest>
     {
+        public EditWorkOrderRequestViewModel()
+        {
+        }
+
+        public EditWorkOrderRequestViewModel(EditWorkOrderRequest entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// External changes action.
         /// </summary>

@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ExpectedOrderDetailViewModel : BaseEntityWrapper<ExpectedOrderDetail>
     {
+        public ExpectedOrderDetailViewModel()
+        {
+        }
+
+        public ExpectedOrderDetailViewModel(ExpectedOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         public String AccountingCompanyId

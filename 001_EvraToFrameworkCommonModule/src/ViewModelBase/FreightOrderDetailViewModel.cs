@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class FreightOrderDetailViewModel : BaseEntityWrapper<FreightOrderDetail>
     {
+        public FreightOrderDetailViewModel()
+        {
+        }
+
+        public FreightOrderDetailViewModel(FreightOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         #region Fields
         /// <summary>

@@ -7,6 +7,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectMaintenanceHistoryResponseViewModel : BaseEntityWrapper<HotelDefectMaintenanceHistoryResponse>
     {
+        public HotelDefectMaintenanceHistoryResponseViewModel()
+        {
+        }
+
+        public HotelDefectMaintenanceHistoryResponseViewModel(HotelDefectMaintenanceHistoryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Callback slot for selection; invoked by code outside this file, and null until something
         /// assigns it.

@@ -21,6 +21,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ImportJobDetailViewModel : BaseEntityWrapper<ImportJobDetail>
     {
+        public ImportJobDetailViewModel()
+        {
+        }
+
+        public ImportJobDetailViewModel(ImportJobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Raised by the owning list; this row calls it from RaiseOnIsSelected when the selection
         /// changes.

@@ -8,6 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InventoryConsumptionDataViewModel : BaseEntityWrapper<InventoryConsumptionData>
     {
+        public InventoryConsumptionDataViewModel()
+        {
+        }
+
+        public InventoryConsumptionDataViewModel(InventoryConsumptionData entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         public int Year

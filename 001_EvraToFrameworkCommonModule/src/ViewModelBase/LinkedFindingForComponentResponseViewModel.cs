@@ -17,6 +17,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedFindingForComponentResponseViewModel : BaseEntityWrapper<LinkedFindingForComponentResponse>
     {
+        public LinkedFindingForComponentResponseViewModel()
+        {
+        }
+
+        public LinkedFindingForComponentResponseViewModel(LinkedFindingForComponentResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Property Variables
         /// <summary>
         /// Lightweight finding view model built in OnInitialised from this row's finding fields; it

@@ -14,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedHazoccForComponentResponseViewModel : BaseEntityWrapper<LinkedHazoccForComponentResponse>
     {
+        public LinkedHazoccForComponentResponseViewModel()
+        {
+        }
+
+        public LinkedHazoccForComponentResponseViewModel(LinkedHazoccForComponentResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// _vesselId, _reportStatusKPI and _reportStatusShortCode back the VesselId,
         /// ReportStatusKPI and ReportStatusShortCode properties, which live in the other part of

@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderDeliveryDetailsViewModel: BaseEntityWrapper<OrderDeliveryDetails>
     {
+        public OrderDeliveryDetailsViewModel()
+        {
+        }
+
+        public OrderDeliveryDetailsViewModel(OrderDeliveryDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Declared but not read or written anywhere in this class.
         /// </summary>

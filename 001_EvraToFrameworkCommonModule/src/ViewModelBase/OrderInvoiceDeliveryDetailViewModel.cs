@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderInvoiceDeliveryDetailViewModel : BaseEntityWrapper<OrderInvoiceDeliveryDetail>
     {
+        public OrderInvoiceDeliveryDetailViewModel()
+        {
+        }
+
+        public OrderInvoiceDeliveryDetailViewModel(OrderInvoiceDeliveryDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         ///<Summary>

@@ -26,6 +26,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class OrderLineDetailViewModel
         : BaseEntityWrapper<OrderLineDetail>
     {
+        public OrderLineDetailViewModel()
+        {
+        }
+
+        public OrderLineDetailViewModel(OrderLineDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Public Field
 
         /// <summary>

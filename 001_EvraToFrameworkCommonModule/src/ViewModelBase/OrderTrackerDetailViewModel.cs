@@ -23,6 +23,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderTrackerDetailViewModel : BaseEntityWrapper<OrderTrackerDetail>
     {
+        public OrderTrackerDetailViewModel()
+        {
+        }
+
+        public OrderTrackerDetailViewModel(OrderTrackerDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// The setter writes to the record first and only then calls AddConditionalIsDirty, so any
         /// logic run while marking the record changed already sees the new value.

@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderlineAuditLogResponseViewModel : BaseEntityWrapper<OrderlineAuditLogResponse>
     {
+        public OrderlineAuditLogResponseViewModel()
+        {
+        }
+
+        public OrderlineAuditLogResponseViewModel(OrderlineAuditLogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         public string OalId

@@ -10,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PPMAuditLogDetailViewModel : BaseEntityWrapper<PPMAuditLogDetail>
     {
+        public PPMAuditLogDetailViewModel()
+        {
+        }
+
+        public PPMAuditLogDetailViewModel(PPMAuditLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// DateTime is not nullable here, so a missing Entity reads as DateTime.MinValue, not null.
         /// </summary>

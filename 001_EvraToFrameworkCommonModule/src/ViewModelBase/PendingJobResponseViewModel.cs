@@ -26,6 +26,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PendingJobResponseViewModel : BaseEntityWrapper<PendingJobResponse>
     {
+        public PendingJobResponseViewModel()
+        {
+        }
+
+        public PendingJobResponseViewModel(PendingJobResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         private string _newInterval;
         private bool _canView;
         #region Public Properties

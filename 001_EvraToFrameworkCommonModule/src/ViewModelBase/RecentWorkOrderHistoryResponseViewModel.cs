@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RecentWorkOrderHistoryResponseViewModel : BaseEntityWrapper<RecentWorkOrderHistoryResponse>
     {
+        public RecentWorkOrderHistoryResponseViewModel()
+        {
+        }
+
+        public RecentWorkOrderHistoryResponseViewModel(RecentWorkOrderHistoryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Display text for the interval, built once in OnInitialised; later changes to
         /// IntervalValue or IntervalTypeShortCode do not refresh it.

@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class RejectedReportWorkDoneDetailViewModel : BaseEntityWrapper<RejectedReportWorkDoneDetail>
     {
+        public RejectedReportWorkDoneDetailViewModel()
+        {
+        }
+
+        public RejectedReportWorkDoneDetailViewModel(RejectedReportWorkDoneDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Setter rule shared by every property below: with no entity the assignment is dropped and
         /// no notification is raised. A changed value is stored and the item is marked dirty, while

@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     [ExcludeFromCodeCoverage]
     public class RescheduleActualDetailsViewModel : BaseEntityWrapper<RescheduleActualDetails>
     {
+        public RescheduleActualDetailsViewModel()
+        {
+        }
+
+        public RescheduleActualDetailsViewModel(RescheduleActualDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string PstId
         {
             get => Entity?.PstId;

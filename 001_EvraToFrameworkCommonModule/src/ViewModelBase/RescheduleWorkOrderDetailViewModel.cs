@@ -32,6 +32,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RescheduleWorkOrderDetailViewModel : BaseEntityWrapper<RescheduleWorkOrderDetail>, IWizardSharedData
     {
+        public RescheduleWorkOrderDetailViewModel()
+        {
+        }
+
+        public RescheduleWorkOrderDetailViewModel(RescheduleWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         #region Variables
         #region Actions

@@ -10,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     [ExcludeFromCodeCoverage]
     public class SpareForecastStatisticViewModel : BaseEntityWrapper<SpareForecastStatistic>
     {
+        public SpareForecastStatisticViewModel()
+        {
+        }
+
+        public SpareForecastStatisticViewModel(SpareForecastStatistic entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Gets or sets the Statistic Label.
         /// </summary>

@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SpareForecastSummaryDetailViewModel : BaseEntityWrapper<SpareForecastSummaryDetail>
     {
+        public SpareForecastSummaryDetailViewModel()
+        {
+        }
+
+        public SpareForecastSummaryDetailViewModel(SpareForecastSummaryDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Private Members
 
         /// <summary>

@@ -16,6 +16,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SparePurchaseHistoryViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.SparePurchaseHistory>
     {
+        public SparePurchaseHistoryViewModel()
+        {
+        }
+
+        public SparePurchaseHistoryViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.SparePurchaseHistory entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Variables
         /// <summary>
         /// This vessel id is the one used for attachment parameters. Order navigation uses the

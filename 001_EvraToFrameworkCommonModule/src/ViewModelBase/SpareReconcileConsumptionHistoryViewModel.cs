@@ -14,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SpareReconcileConsumptionHistoryViewModel : BaseEntityWrapper<SpareReconcileConsumptionHistory>
     {
+        public SpareReconcileConsumptionHistoryViewModel()
+        {
+        }
+
+        public SpareReconcileConsumptionHistoryViewModel(SpareReconcileConsumptionHistory entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public DateTime? ReconciledDate
         {
             // A missing Entity reads as null here, the same as a date that was never set, so the

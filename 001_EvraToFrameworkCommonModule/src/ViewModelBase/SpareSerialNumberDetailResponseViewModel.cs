@@ -25,6 +25,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SpareSerialNumberDetailResponseViewModel : BaseEntityWrapper<SpareSerialNumberDetailResponse>
     {
+        public SpareSerialNumberDetailResponseViewModel()
+        {
+        }
+
+        public SpareSerialNumberDetailResponseViewModel(SpareSerialNumberDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Backing fields for selections and child view models that are exposed through properties
         /// declared outside this file.

@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SpareStatisticViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.SpareStatistic>
     {
+        public SpareStatisticViewModel()
+        {
+        }
+
+        public SpareStatisticViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.SpareStatistic entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Null is a legal value distinct from zero, so clearing a rate is a real change that marks
         /// the record dirty.

@@ -8,6 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SpareSummaryStatResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.SpareSummaryStatResponse>
     {
+        public SpareSummaryStatResponseViewModel()
+        {
+        }
+
+        public SpareSummaryStatResponseViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.SpareSummaryStatResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public int StatisticCount
         {
             get

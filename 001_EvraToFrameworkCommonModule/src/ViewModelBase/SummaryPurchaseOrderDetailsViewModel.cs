@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class SummaryPurchaseOrderDetailsViewModel : BaseEntityWrapper<SummaryPurchaseOrderDetails>
 	{
+	    public SummaryPurchaseOrderDetailsViewModel()
+	    {
+	    }
+
+	    public SummaryPurchaseOrderDetailsViewModel(SummaryPurchaseOrderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+	        : base(entity, context)
+	    {
+	    }
+
 
 		#region Properties
 

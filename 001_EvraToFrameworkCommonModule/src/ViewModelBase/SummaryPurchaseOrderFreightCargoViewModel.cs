@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SummaryPurchaseOrderFreightCargoViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo>
     {
+        public SummaryPurchaseOrderFreightCargoViewModel()
+        {
+        }
+
+        public SummaryPurchaseOrderFreightCargoViewModel(EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderFreightCargo entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Public Properties
 
         #region TotalWeight

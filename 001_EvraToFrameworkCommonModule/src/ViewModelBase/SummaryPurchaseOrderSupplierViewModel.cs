@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SummaryPurchaseOrderSupplierViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderSupplier>
     {
+        public SummaryPurchaseOrderSupplierViewModel()
+        {
+        }
+
+        public SummaryPurchaseOrderSupplierViewModel(EvraTo.DataServices.Shared.Contracts.Purchasing.SummaryPurchaseOrderSupplier entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region SupplierReference
         public string SupplierReference
         {

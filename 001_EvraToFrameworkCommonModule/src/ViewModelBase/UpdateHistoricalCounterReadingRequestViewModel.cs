@@ -10,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class UpdateHistoricalCounterReadingRequestViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.PlannedMaintenance.UpdateHistoricalCounterReadingRequest>
     {
+        public UpdateHistoricalCounterReadingRequestViewModel()
+        {
+        }
+
+        public UpdateHistoricalCounterReadingRequestViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.UpdateHistoricalCounterReadingRequest entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// None of these three fields is written in this class; they stay null until set from
         /// elsewhere.

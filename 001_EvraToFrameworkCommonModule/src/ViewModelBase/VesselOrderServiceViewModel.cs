@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselOrderServiceViewModel : BaseEntityWrapper<VesselOrderService>
     {
+        public VesselOrderServiceViewModel()
+        {
+        }
+
+        public VesselOrderServiceViewModel(VesselOrderService entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

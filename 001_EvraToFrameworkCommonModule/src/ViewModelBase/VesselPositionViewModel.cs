@@ -10,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class VesselPositionViewModel
         : BaseEntityWrapper<VesselPosition>
     {
+        public VesselPositionViewModel()
+        {
+        }
+
+        public VesselPositionViewModel(VesselPosition entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Not read or written anywhere in this file.
         /// </summary>

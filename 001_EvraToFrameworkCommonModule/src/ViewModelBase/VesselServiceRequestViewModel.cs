@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselServiceRequestViewModel:BaseEntityWrapper<VesselServiceRequest>
     {
+        public VesselServiceRequestViewModel()
+        {
+        }
+
+        public VesselServiceRequestViewModel(VesselServiceRequest entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Setters are ignored when no entity is attached. A real change marks the wrapper dirty,
         /// and PropertyChanged is raised either way.

@@ -383,6 +383,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OrderLineInfoDetailsViewModel : BaseEntityWrapper<DataServiceContracts.Custom.Purchasing.OrderLineInfoDetails>
     {
+        public OrderLineInfoDetailsViewModel()
+        {
+        }
+
+        public OrderLineInfoDetailsViewModel(DataServiceContracts.Custom.Purchasing.OrderLineInfoDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
         public string AccountCode
         {

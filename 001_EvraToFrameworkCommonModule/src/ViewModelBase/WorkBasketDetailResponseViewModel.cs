@@ -28,6 +28,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class WorkBasketDetailResponseViewModel: BaseEntityWrapper<WorkBasketDetailResponse>
     {
+        public WorkBasketDetailResponseViewModel()
+        {
+        }
+
+        public WorkBasketDetailResponseViewModel(WorkBasketDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Each wrapped field follows the same pattern. The getter returns null, or the type's
         /// default, while Entity is null. The setter does nothing at all while Entity is null.

@@ -12,6 +12,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class WorkOrderAuditLogDetailViewModel : BaseEntityWrapper<WorkOrderAuditLogDetail>
     {
+        public WorkOrderAuditLogDetailViewModel()
+        {
+        }
+
+        public WorkOrderAuditLogDetailViewModel(WorkOrderAuditLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         /// <summary>
         /// Returns DateTime.MinValue, the default, when Entity is null rather than a null value, so

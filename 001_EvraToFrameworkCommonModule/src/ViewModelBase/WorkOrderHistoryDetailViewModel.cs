@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class WorkOrderHistoryDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<WorkOrderHistoryDetail>
     {
+        public WorkOrderHistoryDetailViewModel()
+        {
+        }
+
+        public WorkOrderHistoryDetailViewModel(WorkOrderHistoryDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Public Methods and Operators
 
         public ReportWorkOrder WorkOrderDetail

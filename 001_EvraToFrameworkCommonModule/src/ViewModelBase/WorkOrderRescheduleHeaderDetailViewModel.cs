@@ -8,6 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkOrderRescheduleHeaderDetailViewModel : BaseEntityWrapper<WorkOrderRescheduleHeaderDetail>
     {
+        public WorkOrderRescheduleHeaderDetailViewModel()
+        {
+        }
+
+        public WorkOrderRescheduleHeaderDetailViewModel(WorkOrderRescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Fields
         private string _interval;
         private KPI _rescheduleStatusKPI;

@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 	/// </summary>
 	public class ReportEFormDetailResponseViewModel : BaseEntityWrapper<ReportEFormDetailResponse>
 	{
+	    public ReportEFormDetailResponseViewModel()
+	    {
+	    }
+
+	    public ReportEFormDetailResponseViewModel(ReportEFormDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+	        : base(entity, context)
+	    {
+	    }
+
 		public string EtpId
 		{
 			get { return Entity != null ? Entity.EtpId : default(string); }

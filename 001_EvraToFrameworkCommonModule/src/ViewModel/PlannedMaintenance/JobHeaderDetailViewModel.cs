@@ -17,6 +17,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
     /// </summary>
     public class JobHeaderDetailViewModel : BaseEntityWrapper<JobHeaderDetail>
     {
+        public JobHeaderDetailViewModel()
+        {
+        }
+
+        public JobHeaderDetailViewModel(JobHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string JobId
         {
             // With no Entity loaded, every property reads null, and setting it is silently ignored

@@ -13,6 +13,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
     /// </summary>
     public class LinkedWorkOrderDetailHistoryViewModel : BaseEntityWrapper<LinkedWorkOrderDetailHistoryResponse>
     {
+        public LinkedWorkOrderDetailHistoryViewModel()
+        {
+        }
+
+        public LinkedWorkOrderDetailHistoryViewModel(LinkedWorkOrderDetailHistoryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         private string _vesselId;
         private RelayCommand _navigateToWorkOrderCommand;
 

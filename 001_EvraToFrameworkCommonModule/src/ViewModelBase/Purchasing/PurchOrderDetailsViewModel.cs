@@ -8,6 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
 {
     public partial class PurchOrderDetailsViewModel : BaseEntityWrapper<PurchOrderDetails>
     {
+        public PurchOrderDetailsViewModel()
+        {
+        }
+
+        public PurchOrderDetailsViewModel(PurchOrderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         private string _accountingCompanyIdOrderNumber;
         private string _accountingIdAndDescription;
         private EvraTo.DataServices.Shared.Contracts.Accounts.ApplicableAccountAuxiliaries _applicableAuxFlags;

@@ -10,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.LubeOilConsumption
     /// </summary>
     public class LubeOilConsumptionAuditLogDetailViewModel : BaseEntityWrapper<LubeOilConsumptionAuditLogDetail>
     {
+        public LubeOilConsumptionAuditLogDetailViewModel()
+        {
+        }
+
+        public LubeOilConsumptionAuditLogDetailViewModel(LubeOilConsumptionAuditLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         public DateTime? UtcDateTime
