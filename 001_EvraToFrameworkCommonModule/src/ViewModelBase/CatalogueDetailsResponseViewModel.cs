@@ -1322,5 +1322,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _orderLineNumberValue; }
             set { Set(() => OrderLineNumber, ref _orderLineNumberValue, value); }
         }
+
+        private EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel _imageAttachmentValue;
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel ImageAttachment
+        {
+            get { return _imageAttachmentValue; }
+            set { Set(() => ImageAttachment, ref _imageAttachmentValue, value); }
+        }
     }
 }

@@ -916,5 +916,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	            }
 	        }
 	    }
+
+	    private bool _isBatchProcessedValue;
+
+	    public bool IsBatchProcessed
+	    {
+	        get { return _isBatchProcessedValue; }
+	        set { Set(() => IsBatchProcessed, ref _isBatchProcessedValue, value); }
+	    }
 	}
 }

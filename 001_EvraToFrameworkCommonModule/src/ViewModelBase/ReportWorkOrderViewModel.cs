@@ -4615,5 +4615,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _workPlanningStatusIdValue; }
             set { Set(() => WorkPlanningStatusId, ref _workPlanningStatusIdValue, value); }
         }
+
+        private bool _isHseRequiredValue;
+
+        public bool IsHseRequired
+        {
+            get { return _isHseRequiredValue; }
+            set { Set(() => IsHseRequired, ref _isHseRequiredValue, value); }
+        }
     }
 }

@@ -720,6 +720,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isLowestPriceValue; }
             set { Set(() => IsLowestPrice, ref _isLowestPriceValue, value); }
         }
+
+        private EvraTo.Framework.Common.Model.KPI _subTotalKPIValue;
+
+        public EvraTo.Framework.Common.Model.KPI SubTotalKPI
+        {
+            get { return _subTotalKPIValue; }
+            set { Set(() => SubTotalKPI, ref _subTotalKPIValue, value); }
+        }
     }
     #endregion SupplierOrderLineQuoteDetailViewModel
 }

@@ -1566,5 +1566,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _vesselDetailValue; }
             set { Set(() => VesselDetail, ref _vesselDetailValue, value); }
         }
+
+        private EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType _parentDangerousGoodsTypeValue;
+
+        public EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.DangerousGoodsType ParentDangerousGoodsType
+        {
+            get { return _parentDangerousGoodsTypeValue; }
+            set { Set(() => ParentDangerousGoodsType, ref _parentDangerousGoodsTypeValue, value); }
+        }
     }
 }
