@@ -24,6 +24,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class CatalogueDetailsResponseViewModel : BaseEntityWrapper<CatalogueDetailsResponse>, IDragData
     {
+        public CatalogueDetailsResponseViewModel()
+        {
+        }
+
+        public CatalogueDetailsResponseViewModel(CatalogueDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Wraps a loaded CatalogueDetailsResponse.
         /// </summary>
@@ -1330,6 +1339,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _orderLineNumberValue; }
             set { Set(() => OrderLineNumber, ref _orderLineNumberValue, value); }
+        }
+
+        private EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel _imageAttachmentValue;
+
+        public EvraTo.Framework.Common.Module.ViewModelBase.DocumentDetailViewModel ImageAttachment
+        {
+            get { return _imageAttachmentValue; }
+            set { Set(() => ImageAttachment, ref _imageAttachmentValue, value); }
         }
     }
 }

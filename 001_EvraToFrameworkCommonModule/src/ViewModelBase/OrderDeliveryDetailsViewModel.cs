@@ -474,5 +474,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsLastIndex);
             }
         }
+        public OrderDeliveryDetailsViewModel()
+        {
+        }
     }
 }

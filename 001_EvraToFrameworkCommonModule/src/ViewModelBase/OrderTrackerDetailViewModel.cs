@@ -422,6 +422,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public OrderTrackerDetailViewModel()
+        {
+        }
 
 
     }
