@@ -36,15 +36,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Wraps a loaded CatalogueDetailsResponse.
         /// </summary>
-        public CatalogueDetailsResponseViewModel(CatalogueDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-            OnInitialised();
-        }
-
-        /// <summary>
-        /// Wraps a loaded CatalogueDetailsResponse.
-        /// </summary>
         public CatalogueDetailsResponseViewModel(CatalogueDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

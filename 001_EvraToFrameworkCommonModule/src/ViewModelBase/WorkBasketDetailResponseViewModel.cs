@@ -2405,14 +2405,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _reportEformMappedToJob = false;
         private bool _isReportFormHistoryComplete = false;
 
-        public WorkBasketDetailResponseViewModel()
-        {
-        }
-
-        public WorkBasketDetailResponseViewModel(WorkBasketDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : this(entity, context, true)
-        {
-        }
-
         public WorkBasketDetailResponseViewModel(WorkBasketDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
