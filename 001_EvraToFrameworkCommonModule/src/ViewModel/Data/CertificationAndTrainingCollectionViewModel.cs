@@ -19,6 +19,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class CertificationAndTrainingCollectionViewModel : SpecialisedObservableCollection<CertificateDocumentForMappingResponseViewModel>
     {
+        public CertificationAndTrainingCollectionViewModel(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
         #region Public Fields
 
         public Action<IEnumerable> TransferItemsAction;

@@ -18,6 +18,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EPermitMaintainer
     /// </summary>
     public class VesselEPermitScrollCollectionViewModel:BaseScrollCollection<VesselEPermitResponseViewModel>
     {
+        public VesselEPermitScrollCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
+        /// <summary>
+        /// Sets the filters the next load searches with.
+        /// </summary>
+        public void SetRequest(VesselEPermitRequest request)
+        {
+            _request = request;
+        }
+
         private VesselEPermitRequest _request;
 
         /// <summary>

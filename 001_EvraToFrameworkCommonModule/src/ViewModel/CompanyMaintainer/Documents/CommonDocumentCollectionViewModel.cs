@@ -119,7 +119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             {
                // Each document is given this Refresh method so that it can trigger a reload of the
                // collection after it changes.
-               this.AddRange(companyCertificates.Select(isx=>new CommonDocumentViewModel(isx,Refresh)));
+               this.AddRange(companyCertificates.Select(isx=>new CommonDocumentViewModel(NavigationContext, isx, Refresh)));
             }
         }
         protected override bool CanAdd()

@@ -539,6 +539,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             get { return _fileName; }
         }
 
+        /// <summary>
+        /// Gets the local file's name without its extension.
+        /// </summary>
+        public string ShortFileName
+        {
+            get { return _shortFilename; }
+        }
+
         public BaseImageViewModel Thumbnail
         {
             get { return _thumbnail; }

@@ -6,6 +6,10 @@ namespace EvraTo.Framework.ProcurementMaintenance.ViewModel.Start.CompanyMaintai
 {
     public class AccountPayableGroupDetailsCollectionViewModel : SpecialisedObservableCollection<AccountPayableGroupDetailsViewModel>
     {
+        public AccountPayableGroupDetailsCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Any non-empty selection counts as an unsaved edit; clearing the selection (null or
         /// empty) leaves the dirty state as it was.
