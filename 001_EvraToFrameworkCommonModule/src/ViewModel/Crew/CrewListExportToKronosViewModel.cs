@@ -23,6 +23,41 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 {
     public partial class CrewListExportToKronosViewModel : BaseViewModel
     {
+        private string _vesselId;
+        private string _vesselName;
+        private DateTime? _fromDate;
+        private DateTime? _toDate;
+
+        /// <summary>
+        /// Gets or sets the vessel whose crew list is exported.
+        /// </summary>
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the start of the period exported.
+        /// </summary>
+        public DateTime? FromDate
+        {
+            get { return _fromDate; }
+            set { Set(() => FromDate, ref _fromDate, value); }
+        }
+
+        public DateTime? ToDate
+        {
+            get { return _toDate; }
+            set { Set(() => ToDate, ref _toDate, value); }
+        }
+
         #region Private Functions.
 
         public async Task ExportCrewListDataToKronosAsync()

@@ -77,6 +77,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             set { if (Entity != null) { if (!Equals(Entity.EffectiveDate, value)) { Entity.EffectiveDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => EffectiveDate); } }
         }
 
+        /// <summary>
+        /// Gets or sets the start of the employment the leave belongs to; the effective date may not
+        /// fall before it.
+        /// </summary>
+        public DateTime? EmploymentStartDate
+        {
+            get { return Entity?.EmploymentStartDate; }
+            set { if (Entity != null) { if (!Equals(Entity.EmploymentStartDate, value)) { Entity.EmploymentStartDate = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => EmploymentStartDate); } }
+        }
+
         public DateTime? EndDate
         {
             get { return Entity?.EndDate; }

@@ -17,6 +17,8 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]
+        public DateTime? EmploymentStartDate { get; set; }
+        [DataMember]
         public bool? IsAllowNegative { get; set; }
         [DataMember]
         public bool IsCancelled { get; set; }

@@ -88,6 +88,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             AddAttachments(files.Select(x => x.FileName));
         }
 
+        /// <summary>
+        /// Adds a new document for each file that may be uploaded (see CommonDocumentViewModel.
+        /// CanUploadFiles, which reports the rejected ones) and selects the last one added.
+        /// </summary>
+        private void AddAttachments(IEnumerable<string> fileNames)
+        {
+            var allowedFiles = CommonDocumentViewModel.CanUploadFiles(fileNames.ToArray());
+            if (allowedFiles == null || !allowedFiles.Any())
+            {
+                return;
+            }
+
+            foreach (var file in allowedFiles)
+            {
+                var document = new CommonDocumentViewModel(NavigationContext, file, _companyId, Refresh);
+                Add(document);
+                SelectedItem = document;
+            }
+        }
+
         protected override List<MenuItem> InitialiseContextMenu()
         {
             return new List<MenuItem>
