@@ -126,6 +126,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             }
         }
 
+        /// <summary>
+        /// Gets or sets whether the IBAN details can be copied back to the bank detail, which is the
+        /// case when the view was opened from adding a bank detail.
+        /// </summary>
+        public bool IsCopyButtonVisible
+        {
+            get { return _isCopyButtonVisble; }
+            set
+            {
+                _isCopyButtonVisble = value;
+                RaisePropertyChanged(() => IsCopyButtonVisible);
+            }
+        }
+
         public bool IsIbanValid
         {
             get { return _isIbanValid; }

@@ -342,6 +342,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
         }
         #endregion
 
+        private string _companyId;
+
+        /// <summary>
+        /// Gets or sets the company whose related companies are shown.
+        /// </summary>
+        public string CompanyId
+        {
+            get { return _companyId; }
+            set
+            {
+                _companyId = value;
+                RaisePropertyChanged(() => CompanyId);
+            }
+        }
+
         public CommonRelatedCompanyFilterItem RelatedCompanies
         {
             get { return _relatedCompanies; }
