@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
     using EvraTo.Framework.Common.ViewModel;
     using JobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType;
+    using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType;
 
     public partial class WorkBasketDetailResponseViewModel: BaseEntityWrapper<WorkBasketDetailResponse>
     {

@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             if (IsInDesignMode)
             {
                 RequisitionList = new LinkRequisitionCollection(Services.Default.NavigationContext.DesignContext(), null, null, null, null, null);
-                RequisitionList.Add(new VesselOrderSearchResponseViewModel(new EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchResponse(), Services.Default.NavigationContext.DesignContext())
+                RequisitionList.Add(new PMSOrders.VesselOrderSearchResponseViewModel(new EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchResponse(), Services.Default.NavigationContext.DesignContext())
                 {
                     DepartmentName = "Elect."
                 });
