@@ -173,6 +173,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
 
         #region Command Methods
 
+        /// <summary>
+        /// A change of the selected candidate refreshes the commands.
+        /// </summary>
+        private void OnSelectionChanged(CrewRecruitmentDetailsWrapper candidate)
+        {
+            RaiseCommandChanges();
+        }
+
         private void RaiseCommandChanges()
         {
             if(_editCommand != null)

@@ -188,6 +188,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOOrderSearch
         /// The callback runs before Close, so the caller gets the selected order while this screen
         /// and its OrderList still exist; Cleanup later nulls the callback.
         /// </summary>
+        /// <summary>
+        /// Choosing an order refreshes the commands that act on it.
+        /// </summary>
+        private void OnOrderSelected()
+        {
+            RaiseCommandChanges();
+        }
+
         private void OnSelected()
         {
             if (CanSelect())

@@ -238,5 +238,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             base.Cleanup();
         }
         #endregion
+
+        /// <summary>
+        /// An edit of an added location row refreshes the collection's commands.
+        /// </summary>
+        private void SpareLocation_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }

@@ -179,6 +179,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
             InventoryLocationDetail.SaveExecuted += InventoryLocationDetail_SaveExecuted;
         }
 
+        /// <summary>
+        /// An edit of the location refreshes the save command.
+        /// </summary>
+        private void InventoryLocationDetail_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
         public override void RaiseCommandChanges()
         {
             if (SaveCommand != null)

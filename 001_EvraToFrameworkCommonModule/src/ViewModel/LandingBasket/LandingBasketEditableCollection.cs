@@ -114,5 +114,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             }
         }
         #endregion
+
+        /// <summary>
+        /// An edit of a basket refreshes the collection's commands.
+        /// </summary>
+        private void Item_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
     }
 }

@@ -107,6 +107,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         /// <summary>
         /// Raises the command changes.
         /// </summary>
+        /// <summary>
+        /// An edit of the reject request refreshes the commands.
+        /// </summary>
+        private void RejectLandingRequest_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            RaiseCommandChanges();
+        }
+
         public override void RaiseCommandChanges()
         {
             RejectLandingCommand?.RaiseCanExecuteChanged();

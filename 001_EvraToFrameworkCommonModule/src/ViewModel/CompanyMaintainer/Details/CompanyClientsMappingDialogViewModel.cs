@@ -52,6 +52,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Details
             if (_closeAction != null) _closeAction(this);
         }
 
+        /// <summary>
+        /// The mapping is saved once it has been changed.
+        /// </summary>
+        private bool CanSave()
+        {
+            return IsDirty;
+        }
+
         private async void Save()
         {
             // Cancels any load still running so its results cannot land after the save.

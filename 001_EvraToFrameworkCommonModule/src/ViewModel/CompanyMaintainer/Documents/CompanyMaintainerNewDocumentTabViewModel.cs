@@ -406,6 +406,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
         /// When the service returned no allowed extensions, a built-in filter list is used.
         /// Otherwise "All Files" comes first, followed by the service-supplied filters.
         /// </summary>
+        /// <summary>
+        /// Documents are attached to a known company.
+        /// </summary>
+        private bool CanAddAttachment()
+        {
+            return !string.IsNullOrWhiteSpace(_companyId);
+        }
+
         private void AddAttachment()
         {
             string filter=null;
