@@ -88,6 +88,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             AddAttachments(files.Select(x => x.FileName));
         }
 
+        /// <summary>
+        /// Adds a new document for each file that may be uploaded (see CommonDocumentViewModel.
+        /// CanUploadFiles, which reports the rejected ones) and selects the last one added.
+        /// </summary>
+        private void AddAttachments(IEnumerable<string> fileNames)
+        {
+            var allowedFiles = CommonDocumentViewModel.CanUploadFiles(fileNames.ToArray());
+            if (allowedFiles == null || !allowedFiles.Any())
+            {
+                return;
+            }
+
+            foreach (var file in allowedFiles)
+            {
+                var document = new CommonDocumentViewModel(NavigationContext, file, _companyId, Refresh);
+                Add(document);
+                SelectedItem = document;
+            }
+        }
+
         protected override List<MenuItem> InitialiseContextMenu()
         {
             return new List<MenuItem>
@@ -119,7 +139,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             {
                // Each document is given this Refresh method so that it can trigger a reload of the
                // collection after it changes.
-               this.AddRange(companyCertificates.Select(isx=>new CommonDocumentViewModel(isx,Refresh)));
+               this.AddRange(companyCertificates.Select(isx=>new CommonDocumentViewModel(NavigationContext, isx, Refresh)));
             }
         }
         protected override bool CanAdd()
