@@ -79,7 +79,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public int? TotalPassengerCount { get; set; }
         [DataMember]
-        public string IdldoMecp { get; set; }
+        public byte? IdldoMecp { get; set; }
         [DataMember]
         public string SpaSecurity { get; set; }
         [DataMember]

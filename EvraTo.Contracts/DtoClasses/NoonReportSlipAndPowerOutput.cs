@@ -38,7 +38,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public float? TrueSlip { get; set; }
         [DataMember]
-        public string VesCountFit { get; set; }
+        public int? VesCountFit { get; set; }
         [DataMember]
         public float? VesPropellerPitch { get; set; }
     }

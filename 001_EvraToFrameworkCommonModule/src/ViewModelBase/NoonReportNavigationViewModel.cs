@@ -2836,9 +2836,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string IdldoMecp
+        public byte? IdldoMecp
         {
-            get { return Entity != null ? Entity.IdldoMecp : default(string); }
+            get { return Entity != null ? Entity.IdldoMecp : null; }
             set
             {
                 if (Entity != null)
@@ -2847,6 +2847,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         Entity.IdldoMecp = value;
                         AddConditionalIsDirty();
+                        OnIdldoMecpChanged();
                     }
                     RaisePropertyChanged(() => IdldoMecp);
                 }

@@ -496,9 +496,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsValidateValidTodate, ref _isValidateValidToDate, value); }
         }
 
-        public string ServiceCompany
+        public EvraTo.DataServices.Shared.Contracts.Common.CompanySearchResponse ServiceCompany
         {
-            get { return Entity != null ? Entity.ServiceCompany : default(string); }
+            get { return Entity != null ? Entity.ServiceCompany : null; }
             set
             {
                 if (Entity != null)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
 
@@ -67,7 +68,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string TaskIntervalValues { get; set; }
         [DataMember]
-        public string ComponentIds { get; set; }
+        public List<string> ComponentIds { get; set; }
         [DataMember]
         public string RankDescription { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.DocumentAPI
@@ -32,7 +33,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]
-        public string Labels { get; set; }
+        public List<EvraTo.Framework.Common.DataServiceContracts.Custom.Common.FileUploadLabelRequest> Labels { get; set; }
 
         public CloudFileRequestNew GetClone()
         {

@@ -14,6 +14,6 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public decimal Percent { get; set; }
+        public decimal? Percent { get; set; }
     }
 }

@@ -63,11 +63,11 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public float CoEmission { get; set; }
         [DataMember]
-        public decimal NoEmission { get; set; }
+        public float NoEmission { get; set; }
         [DataMember]
-        public decimal SoEmission { get; set; }
+        public float SoEmission { get; set; }
         [DataMember]
-        public decimal PMEmission { get; set; }
+        public float PMEmission { get; set; }
         [DataMember]
         public int AdvancedNotificationCount { get; set; }
         [DataMember]
@@ -75,11 +75,11 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public float? BilgePercent { get; set; }
         [DataMember]
-        public decimal? SludgePercent { get; set; }
+        public float? SludgePercent { get; set; }
         [DataMember]
-        public decimal? SlopPercent { get; set; }
+        public float? SlopPercent { get; set; }
         [DataMember]
-        public decimal? SewagePercent { get; set; }
+        public float? SewagePercent { get; set; }
         [DataMember]
         public List<SEEMPDetailResponse> SeempHeaderDetail { get; set; }
     }
