@@ -79,6 +79,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public SalesInvoiceStatusViewCategory StatusCategory
         {
+            get { return Entity != null ? Entity.StatusCategory : default(SalesInvoiceStatusViewCategory); }
             set
             {
                 if (Entity == null) return;

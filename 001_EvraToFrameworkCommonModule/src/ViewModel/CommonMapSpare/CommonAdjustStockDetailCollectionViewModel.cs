@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         /// <summary>
         /// Parameterless constructor for the designer; it fills sample data only in design mode.
         /// </summary>
-        public CommonAdjustStockDetailCollectionViewModel() : base(NavigationContext.DesignContext())
+        public CommonAdjustStockDetailCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

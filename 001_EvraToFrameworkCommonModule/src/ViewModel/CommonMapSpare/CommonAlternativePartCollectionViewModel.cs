@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         }
 
 
-        public CommonAlternativePartCollectionViewModel() : base(NavigationContext.DesignContext())
+        public CommonAlternativePartCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

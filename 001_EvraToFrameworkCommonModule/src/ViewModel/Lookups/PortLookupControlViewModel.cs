@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string CountryId
         {
             get { return _countryId; }
+            set { Set(() => CountryId, ref _countryId, value); }
         }
 
         public string PlaIdLocationType

@@ -469,6 +469,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         #region OrderType
         public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType OrderType
         {
+            get { return Entity != null ? Entity.OrderType : default(EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType); }
             set
             {
                 if (Entity != null)
