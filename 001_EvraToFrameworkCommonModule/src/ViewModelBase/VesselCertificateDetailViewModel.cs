@@ -281,6 +281,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.RaisePropertyChanged(() => this.IsSelected);
         }
         /// <summary>
+        /// Enables or disables the certificate for picking.
+        /// </summary>
+        public void SetEnable(bool isEnabled)
+        {
+            IsEnabled = isEnabled;
+        }
+
+        /// <summary>
         /// Clears the selection only for items not yet saved to the vessel; saved ones keep their
         /// selection.
         /// </summary>

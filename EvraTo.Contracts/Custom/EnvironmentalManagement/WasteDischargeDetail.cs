@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string DischargeId { get; set; }
         [DataMember]
-        public string DischargeType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType? DischargeType { get; set; }
         [DataMember]
         public string DischargeTypeId { get; set; }
         [DataMember]

@@ -50,6 +50,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MP4 = 15,
             [DataAttributes.EnumValueData(Name = "MOV", KeyValue = ".mov")]
             MOV = 16,
+            WMA = 17,
+            XWAV = 18,
+            WEBM = 19,
         }
 		
 		/// <summary>
