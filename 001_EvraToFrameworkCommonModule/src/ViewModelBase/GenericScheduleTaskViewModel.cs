@@ -3069,6 +3069,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			return ((_isAnOilJob && SelectedOilGrade != null && SelectedOilGrade.Entity != null && !string.IsNullOrWhiteSpace(SelectedOilGrade.Entity.Identifier) && !string.IsNullOrWhiteSpace(MlaSourceId)) || (_isParamaterAnalysis && !string.IsNullOrWhiteSpace(TtcId)));
 		}
 
+		/// <summary>
+		/// Shows the crew staff of the task; the third-party staff list is hidden meanwhile.
+		/// </summary>
+		private void ShowStaffList()
+		{
+			SetRequiredStaffVisibility(true);
+			SetRequiredThirdPartyVisibility(false);
+		}
+
+		/// <summary>
+		/// Shows the third-party staff of the task; the crew staff list is hidden meanwhile.
+		/// </summary>
+		private void ShowThirdPartyList()
+		{
+			SetRequiredStaffVisibility(false);
+			SetRequiredThirdPartyVisibility(true);
+		}
+
+		/// <summary>
+		/// Loads the parameters of the chosen oil grade and source, or of the analysis template.
+		/// </summary>
+		private void GetParameterList()
+		{
+			_ = GetCMTParameters();
+		}
+
+		/// <summary>
+		/// The task's approval by the head of department was switched on or off.
+		/// </summary>
+		private void HODApproverRequired(bool isRequired)
+		{
+			IsApproverRequired = isRequired;
+		}
+
 		private void SetRequiredStaffVisibility(bool showRequiredStaff)
 		{
 			_isStaffListVisible = showRequiredStaff;
@@ -3198,6 +3232,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#endregion
 		partial void OnManHoursAndCostValueChanged();
+
+		/// <summary>
+		/// A change in the staff's man-hours or costs makes the task dirty and tells its owner.
+		/// </summary>
+		partial void OnManHoursAndCostValueChanged()
+		{
+			MakeScheduleTaskDirty();
+		}
 
         public int? RevolutionValue
         {

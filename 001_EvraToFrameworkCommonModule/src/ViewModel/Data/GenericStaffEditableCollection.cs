@@ -50,6 +50,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #region Constructors...
         /// <summary>
+        /// The crew ranks of a scheduled task, in the view's navigation context.
+        /// </summary>
+        public GenericStaffEditableCollection(EvraTo.Framework.Common.Services.INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
+        /// <summary>
         /// Design-mode sample rows exist only for the designer. At run time the collection starts
         /// empty and the totals stay zero until ranks are added.
         /// </summary>
@@ -124,6 +131,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RaiseStaffCollectionUpdated();
             UpdateTotalManHours();
             UpdateRowCounts();
+        }
+
+        /// <summary>
+        /// Re-evaluates whether the list's buttons are enabled.
+        /// </summary>
+        public void UpdateButtonEnabilities()
+        {
+            RaiseCommandChanges();
         }
 
         protected override void RaiseCommandChanges()

@@ -115,6 +115,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             return item.Validate();
         }
 
+        /// <summary>
+        /// Re-evaluates whether the list's buttons are enabled.
+        /// </summary>
+        public void UpdateButtonEnabilities()
+        {
+            RaiseCommandChanges();
+        }
+
         protected override void RaiseCommandChanges()
         {
             // The backing fields are checked so a command that was never created is not built just

@@ -24,6 +24,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         #region Constructor
 
 
+        /// <summary>
+        /// The third-party staff of a scheduled task, in the view's navigation context.
+        /// </summary>
+        public GenericThirdPartyStaffCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
         public GenericThirdPartyStaffCollectionViewModel() : base(NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
@@ -94,6 +101,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         #endregion Methods
 
         #region Commands
+
+        /// <summary>
+        /// Re-evaluates whether the list's buttons are enabled.
+        /// </summary>
+        public void UpdateButtonEnabilities()
+        {
+            RaiseCommandChanges();
+        }
 
         protected override void RaiseCommandChanges()
         {
