@@ -30,6 +30,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         #region Constructor
 
         /// <summary>
+        /// The new part of an order line, added with the line's parameters.
+        /// </summary>
+        public CommonAddNewPartDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, OrderLineParameters parameters) : base(navigationContext)
+        {
+            _parameters = parameters;
+        }
+
+        /// <summary>
         /// Uses the design navigation context even at run time; the sample part and its location,
         /// component and alternative part number rows below are built only in the designer.
         /// </summary>
@@ -328,6 +336,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             {
                 _generalTab = value;
                 RaisePropertyChanged(() => GeneralTab);
+            }
+        }
+
+        public CommonSparesAttachmentTabViewModel AttachmentTab
+        {
+            get { return _attachmentsTab; }
+            set
+            {
+                _attachmentsTab = value;
+                RaisePropertyChanged(() => AttachmentTab);
             }
         }
 

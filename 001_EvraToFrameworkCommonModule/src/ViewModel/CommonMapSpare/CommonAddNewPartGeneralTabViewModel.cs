@@ -410,6 +410,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             }
         }
 
+        /// <summary>
+        /// A stock row changed: the vessel's stock and remaining on board are worked out again and the
+        /// change is passed on.
+        /// </summary>
+        private void CalculateTotalStockAndRob()
+        {
+            CalculateTotalNewROB();
+            CalculateVesselStock();
+            RaiseValueChanged();
+        }
+
+        /// <summary>
+        /// A stock row was added or removed: the totals follow.
+        /// </summary>
+        private void StockDetailList_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            CalculateTotalStockAndRob();
+        }
+
         private void CalculateTotalNewROB()
         {
             if (StockDetailList != null && StockDetailList.Any())
