@@ -45,7 +45,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public int? RecordTypeCode { get; set; }
         [DataMember]
-        public string DischargeType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType? DischargeType { get; set; }
         [DataMember]
         public bool? DeletedRecord { get; set; }
     }

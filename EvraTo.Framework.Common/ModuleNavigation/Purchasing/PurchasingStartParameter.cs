@@ -6,9 +6,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Purchasing
     public class PurchasingStartParameter
     {
         /// <summary>
-        /// Gets or sets Filter.
+        /// Gets or sets the filter the list opens with; created with the parameter, so callers set its members.
         /// </summary>
-        public object Filter { get; set; }
+        public PurchasingStartFilter Filter { get; set; } = new PurchasingStartFilter();
 
         /// <summary>
         /// Gets or sets SelectedVesselInLookup.
