@@ -45,6 +45,6 @@ namespace EvraTo.Contracts.Custom.Purchasing
         [DataMember]
         public decimal SubTotal { get; set; }
         [DataMember]
-        public List<object> UserResponsibilityDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.Common.UserResponsibilityDetail> UserResponsibilityDetails { get; set; }
     }
 }
