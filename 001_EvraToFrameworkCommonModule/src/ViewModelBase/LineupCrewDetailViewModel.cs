@@ -40,6 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Private Fields
         private string _onSignerTravelTargetCostFormatted;
+        private string _onOfSignerTravelTargetCostFormatted;
         private string _ofSignerTravelTargetCostFormatted;
         private string _actualCostExceedsTargetCostMessage;
         private string _relieverIdForNanStatus;
@@ -2522,6 +2523,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Starts from a new, empty LineupCrewDetail, so every pass-through property begins at its
         /// default.
         /// </summary>
+        public LineupCrewDetailViewModel(LineupCrewDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
         public LineupCrewDetailViewModel(INavigationContext context, Boolean isStartMarkingDirty)
            : base(new LineupCrewDetail(), context, true, isStartMarkingDirty, true)
         {
@@ -3528,6 +3533,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _onSignerTravelTargetCostFormatted = value;
                 RaisePropertyChanged(() => OnSignerTravelTargetCostFormatted);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the off-signer's travel target cost with its currency, for example "USD 1,234.50".
+        /// </summary>
+        public string OnOfSignerTravelTargetCostFormatted
+        {
+            get { return _onOfSignerTravelTargetCostFormatted; }
+            set
+            {
+                _onOfSignerTravelTargetCostFormatted = value;
+                RaisePropertyChanged(() => OnOfSignerTravelTargetCostFormatted);
             }
         }
 

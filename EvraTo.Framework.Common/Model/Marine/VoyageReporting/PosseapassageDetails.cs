@@ -25,13 +25,13 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public decimal? SpaSteamD { get; set; }
         [DataMember]
-        public string LngCargoDies { get; set; }
+        public decimal? LngCargoDies { get; set; }
         [DataMember]
-        public string LngCargoMain { get; set; }
+        public decimal? LngCargoMain { get; set; }
         [DataMember]
-        public string SpaLngDiesAlt { get; set; }
+        public decimal? SpaLngDiesAlt { get; set; }
         [DataMember]
-        public string SpaLngMainEng { get; set; }
+        public decimal? SpaLngMainEng { get; set; }
         [DataMember]
         public string PlaId { get; set; }
         [DataMember]
@@ -40,5 +40,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         public DateTime? SpaDate { get; set; }
         [DataMember]
         public decimal? SpaSpeed { get; set; }
+        [DataMember]
+        public decimal? SpaDisToGr { get; set; }
     }
 }
