@@ -555,6 +555,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// sets it to null to drop those references.
         /// </summary>
         public Action SelectionChanged;
+        private bool _isComponentSelectable = true;
+
+        /// <summary>
+        /// Gets or sets whether the component can be picked; one already mapped cannot.
+        /// </summary>
+        public bool IsComponentSelectable
+        {
+            get { return _isComponentSelectable; }
+            set { Set(() => IsComponentSelectable, ref _isComponentSelectable, value); }
+        }
 
         /// <summary>
         /// Checks for null before calling, so raising with no subscriber does nothing.

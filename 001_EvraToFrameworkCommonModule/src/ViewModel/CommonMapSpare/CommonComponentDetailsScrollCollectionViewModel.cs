@@ -434,6 +434,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         #endregion
         partial void OnSelectedComponentChanged();
 
+        /// <summary>
+        /// A row was picked or cleared: the Select command is re-evaluated.
+        /// </summary>
+        partial void OnSelectedComponentChanged()
+        {
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Loads the components of the chosen category or system area again, from the first page.
+        /// </summary>
+        private void SearchComponent()
+        {
+            Refresh();
+        }
+
         public string VesselId
         {
             get { return _vesselId; }
