@@ -17,6 +17,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// alive.
         /// </summary>
         public Action SelectionChanged;
+        private bool _isAlreadyMapped;
+
+        /// <summary>
+        /// Gets or sets whether the job is already linked, so it is shown as mapped rather than offered again.
+        /// </summary>
+        public bool IsAlreadyMapped
+        {
+            get { return _isAlreadyMapped; }
+            set { Set(() => IsAlreadyMapped, ref _isAlreadyMapped, value); }
+        }
         private bool _isSelected;
         private bool _isJobSelectable;
         private bool _isCalendar;

@@ -116,6 +116,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
             }
 		}
 		
+		private int _seqNo;
+
+		/// <summary>
+		/// Gets or sets the row's number in the list, counted from 1.
+		/// </summary>
+		public int SeqNo
+		{
+			get { return _seqNo; }
+			set { Set(() => SeqNo, ref _seqNo, value); }
+		}
+
 		/// <summary>
 		/// MappedPorts and MappedCountries are counts taken from the entity as they stand; nothing
 		/// here recomputes them from any list.

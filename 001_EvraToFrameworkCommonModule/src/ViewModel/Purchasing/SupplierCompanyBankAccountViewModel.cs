@@ -11,6 +11,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Purchasing
     /// </summary>
     public class SupplierCompanyBankAccountViewModel : BaseWrapper<AccountingCompanyBankDetail>
     {
+        /// <summary>
+        /// A bank account of a supplier company.
+        /// </summary>
+        public SupplierCompanyBankAccountViewModel(AccountingCompanyBankDetail entity) : base(entity)
+        {
+        }
+
         private bool _isExpanded;
         public string BankAddress
         {
