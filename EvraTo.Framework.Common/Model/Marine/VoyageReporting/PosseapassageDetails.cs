@@ -7,23 +7,23 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
     public class PosseapassageDetails
     {
         [DataMember]
-        public decimal? SpaDo { get; set; }
+        public float? SpaDo { get; set; }
         [DataMember]
-        public decimal? SpaDoDiesAlt { get; set; }
+        public float? SpaDoDiesAlt { get; set; }
         [DataMember]
-        public decimal? SpaFoDiesAlt { get; set; }
+        public float? SpaFoDiesAlt { get; set; }
         [DataMember]
-        public decimal? SpaFoMe { get; set; }
+        public float? SpaFoMe { get; set; }
         [DataMember]
-        public decimal? SpaGoDiesAlt { get; set; }
+        public float? SpaGoDiesAlt { get; set; }
         [DataMember]
-        public decimal? SpaGoMe { get; set; }
+        public float? SpaGoMe { get; set; }
         [DataMember]
-        public decimal? SpaLsfoDiesAlt { get; set; }
+        public float? SpaLsfoDiesAlt { get; set; }
         [DataMember]
-        public decimal? SpaLsfoMe { get; set; }
+        public float? SpaLsfoMe { get; set; }
         [DataMember]
-        public decimal? SpaSteamD { get; set; }
+        public float? SpaSteamD { get; set; }
         [DataMember]
         public decimal? LngCargoDies { get; set; }
         [DataMember]
@@ -41,6 +41,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public decimal? SpaSpeed { get; set; }
         [DataMember]
-        public decimal? SpaDisToGr { get; set; }
+        public int SpaDisToGr { get; set; }
     }
 }
