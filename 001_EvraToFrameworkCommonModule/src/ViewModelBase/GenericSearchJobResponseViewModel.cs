@@ -17,7 +17,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// alive.
         /// </summary>
         public Action SelectionChanged;
-        private bool _isAlreadyMapped;
 
         /// <summary>
         /// Gets or sets whether the job is already linked, so it is shown as mapped rather than offered again.
