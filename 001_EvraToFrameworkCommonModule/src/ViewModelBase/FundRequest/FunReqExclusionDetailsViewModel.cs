@@ -791,6 +791,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
             }
         }
 
+        private List<FundRequestAccountTreeView> _children;
+
+        /// <summary>
+        /// Gets or sets the top nodes of the account tree the exclusions are picked from.
+        /// </summary>
+        public List<FundRequestAccountTreeView> Children
+        {
+            get { return _children; }
+            set { Set(() => Children, ref _children, value); }
+        }
+
         /// <summary>
         /// With no Children, nothing happens. Nodes are sorted by TreeId before being updated, so
         /// expand and collapse visit them in id order rather than tree order.
