@@ -621,14 +621,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        private bool _isComponentSelectable;
-
-        public bool IsComponentSelectable
-        {
-            get { return _isComponentSelectable; }
-            set { Set(() => IsComponentSelectable, ref _isComponentSelectable, value); }
-        }
-
         private bool _isDeletedValue;
 
         public bool IsDeleted

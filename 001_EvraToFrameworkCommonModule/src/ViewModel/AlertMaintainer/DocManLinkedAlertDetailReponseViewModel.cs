@@ -115,8 +115,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AlertMaintainer
                 }
             }
 		}
-		
-		private int _seqNo;
 
 		/// <summary>
 		/// Gets or sets the row's number in the list, counted from 1.

@@ -95,10 +95,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 }, NavigationContext.DesignContext()));
             }
         }
-
-        public GenericStaffEditableCollection(EvraTo.Framework.Common.Services.INavigationContext navigationContext) : base(navigationContext)
-        {
-        }
         #endregion
 
         protected override List<Menu.MenuItem> InitialiseContextMenu()
