@@ -131,6 +131,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
             }
         }
         /// <summary>
+        /// Recentres the map on the given location, as a port or warehouse entry asks when its
+        /// detail window opens; the window size is passed along by the entries.
+        /// </summary>
+        public void CentreMap(Location location, int windowHeight, int windowWidth)
+        {
+            MapCenter = location;
+        }
+
+        /// <summary>
         /// Only the latest known position is kept, as a single-item list; no position clears the
         /// list.
         /// </summary>

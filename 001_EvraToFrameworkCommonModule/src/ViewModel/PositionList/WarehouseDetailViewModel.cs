@@ -163,6 +163,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PositionList
             WarehouseOrders?.View?.Refresh();
         }
 
+        /// <summary>
+        /// Closes the warehouse's detail window on the map.
+        /// </summary>
+        private void Close()
+        {
+            IsOpen = false;
+        }
+
         private void OnIsOpenChanged()
         {
             if (IsOpen)

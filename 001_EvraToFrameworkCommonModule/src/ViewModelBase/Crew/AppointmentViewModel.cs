@@ -20,6 +20,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
 
         #region Property(s)
         /// <summary>
+        /// The appointment's contact block.
+        /// </summary>
+        public ContactDetailsViewModel ContactDetails
+        {
+            get { return _contactDetails; }
+            set { Set(() => ContactDetails, ref _contactDetails, value); }
+        }
+
+        /// <summary>
         /// With no entity the getter reads empty and the setter does nothing, not even a change
         /// notification.
         /// </summary>

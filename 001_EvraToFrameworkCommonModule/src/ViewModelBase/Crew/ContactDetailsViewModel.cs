@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
     /// </summary>
     public class ContactDetailsViewModel : BaseEntityWrapper<ContactDetails>
     {
+        public ContactDetailsViewModel(ContactDetails entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         public string Text
         {
             get

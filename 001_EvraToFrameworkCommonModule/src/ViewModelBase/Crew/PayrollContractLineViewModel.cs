@@ -37,6 +37,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
             SelectedContractItemNameChanged = selectedContractItemNameChanged;
         }
 
+        public PayrollContractLineViewModel(PayrollContractLine entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            CreateValidations();
+        }
+
+        public PayrollContractLineViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PayrollContractLine(), context, true, isStartMarkingDirty, true)
+        {
+            CreateValidations();
+        }
+
         private void CreateValidations()
         {
             AddPropertyValidation(() => ContractItemNameId, () =>

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.UserTask.DataTypes
     public class Appointment
     {
         [DataMember]
-        public List<object> ContactDetails { get; set; }
+        public ContactDetails ContactDetails { get; set; }
         [DataMember]
         public DateTime? EndDateUTC { get; set; }
         [DataMember]
