@@ -156,6 +156,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// A lookup built from its own properties (fixed entries, design-time data).
+        /// </summary>
+        public LookupViewModel()
+            : base(new EvraTo.DataServices.Shared.Contracts.Common.Lookup(), null, true, true, true)
+        {
+            OnInitialised();
+        }
+
         public LookupViewModel(EvraTo.DataServices.Shared.Contracts.Common.Lookup entity, INavigationContext context)
             : base(entity, context, false, true, true)
         {

@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public VesselLookupControlViewModel(INavigationContext context,
              System.Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged,
              VesselLookupParameter parameter,
-             bool enableFirstResultDefaultSelection)
+             bool enableFirstResultDefaultSelection = false)
           : base(context, selectedVesselChanged, enableFirstResultDefaultSelection)
         {
             AllowLookup = true;

@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
             // Initialise.
             if (IsInDesignMode)
             {
-                VesselLookupControl = new VesselLookupControlViewModel(Default.NavigationContext.DesignContext(), null);
+                VesselLookupControl = new VesselLookupControlViewModel(Services.Default.NavigationContext.DesignContext(), null);
                 VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>()
                 {
                     Entity = new VesselLookupWrapper(new ManagementVesselDetail() { VesselId = "Glas001", VesselName = "Lady Astrid", AccountingCompanyId = "1001" })

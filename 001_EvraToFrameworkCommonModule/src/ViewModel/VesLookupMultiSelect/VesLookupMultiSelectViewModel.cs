@@ -157,6 +157,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesLookupMultiSelect
 
         #region Private
 
+        /// <summary>
+        /// Ticks every listed vessel that can still be picked.
+        /// </summary>
+        private void OnAllSelected()
+        {
+            if (VesselList != null)
+            {
+                foreach (var vessel in VesselList.Where(x => !x.IsDisabled))
+                {
+                    vessel.IsSelected = true;
+                }
+            }
+            RaiseCommandChanges();
+        }
+
         private async Task GetVesselList()
         {
             List<ManagementVesselDetail> response = null;
