@@ -33,6 +33,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public HazoccAttributeDetailViewModel(HazoccAttributeDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
         /// <summary>
         /// Copies the stored bit value into the radio flags once, then registers validations; later
         /// writes to AttributeBitValue do not refresh the flags.

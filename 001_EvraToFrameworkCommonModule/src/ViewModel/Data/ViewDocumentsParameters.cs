@@ -27,6 +27,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private string _sourceId;
         private bool _hasLinkButton;
 
+        /// <summary>
+        /// Run by the viewer after its attachments are saved, so the owner can reload.
+        /// </summary>
+        public System.Action OnSaveAction { get; set; }
+
         public bool HideAddAttachmentsButton
         {
             get => _hideAddAttachmentsButton;

@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
     /// </summary>
     public class HazoccClosureQuestionDetailViewModel : HazoccAttributeDetailViewModel
     {
+        public HazoccClosureQuestionDetailViewModel(EvraTo.Contracts.Custom.HazardousOccurrences.HazoccAttributeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Validation
 
         /// <summary>
