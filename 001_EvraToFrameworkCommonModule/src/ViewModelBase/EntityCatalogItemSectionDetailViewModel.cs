@@ -496,6 +496,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Public & Overriden Methods
 
+        public EntityCatalogItemSectionDetailViewModel(EntityCatalogItemSectionDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Builds one child wrapper per entity child item. It is a single level here; each child
         /// builds its own children in turn if its constructor runs this same step. An absent or

@@ -122,6 +122,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new EntityComponentTreeResponse(), context, true, isStartMarkingDirty, true)
         {
         }
+
+        public EntityComponentTreeResponseViewModel(EntityComponentTreeResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityComponentTreeResponseViewModel(EntityComponentTreeResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
         #region Methods
         /// <summary>
         /// Loads the children of this node on demand, only on the first call; later calls just

@@ -104,6 +104,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CreateValidations();
         }
 
+        public EntityInventoryLocationViewModel(EntityInventoryLocation entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        public EntityInventoryLocationViewModel(INavigationContext context)
+            : base(new EntityInventoryLocation(), context, true, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Chains to the wrapping constructor first, so Entity is already set when EilId is checked
         /// and a stored location opens read-only.

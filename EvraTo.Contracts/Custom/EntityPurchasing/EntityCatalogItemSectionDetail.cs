@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string CatalogItemId { get; set; }
         [DataMember]
-        public List<object> ChildItems { get; set; }
+        public List<EntityCatalogItemSectionDetail> ChildItems { get; set; }
         [DataMember]
         public int DocumentCount { get; set; }
         [DataMember]

@@ -548,6 +548,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             OnCreated();
             this.OnInitialised();
         }
+
+        public InspectionFindingSearchResponseViewModel(InspectionFindingSearchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InspectionFindingSearchResponseViewModel(InspectionFindingSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
         #endregion
 
         #region Methods

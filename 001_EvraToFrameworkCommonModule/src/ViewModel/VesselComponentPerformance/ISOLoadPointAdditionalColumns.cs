@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
     /// </summary>
     public class ISOLoadPointAdditionalColumns : GenericColumn
     {
+        public ISOLoadPointAdditionalColumns(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         private decimal? _cellValue;
         public decimal? CellValue
         {
