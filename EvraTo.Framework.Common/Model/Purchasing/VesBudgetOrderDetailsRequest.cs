@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace EvraTo.Framework.Common.Model.Purchasing
 {
     [DataContract]
-    public class VesBudgetOrderDetailsRequest
+    public class VesBudgetOrderDetailsRequest : EvraTo.Framework.Common.Model.BaseContracts.BasePagedRequest
     {
         [DataMember]
         public string AccId { get; set; }
