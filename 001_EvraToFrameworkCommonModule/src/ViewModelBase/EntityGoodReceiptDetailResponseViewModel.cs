@@ -1118,6 +1118,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.Purchasing.NavigateViewEntityOrderLineAttachment(NavigationContext, parameters);
         }
 
+        private void GetAuxiliryDetails()
+        {
+            var task = GetAuxiliaryDetailsAsync();
+        }
+
         private async Task GetAuxiliaryDetailsAsync()
         {
             // Auxiliary details are loaded only when the line reports at least one, and only if

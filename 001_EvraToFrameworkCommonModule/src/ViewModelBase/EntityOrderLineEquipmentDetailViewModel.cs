@@ -326,6 +326,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Methods
 
         #region Public Method
+        private void GetMakerDetail(string makerId)
+        {
+            var task = GetMakerDetailById(makerId);
+        }
+
         /// <summary>
         /// Loads maker details once; if MakerDetail is already set, the call returns at once
         /// without any service call and without the busy indicator.

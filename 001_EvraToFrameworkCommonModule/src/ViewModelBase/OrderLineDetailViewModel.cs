@@ -1178,6 +1178,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        void GetVesselPartDetail(string vesselPartId)
+        {
+            var task = GetVesselPartDetailAsync(vesselPartId);
+        }
+
         /// <summary>
         /// Gets the vessel part detail asynchronous.
         /// </summary>
