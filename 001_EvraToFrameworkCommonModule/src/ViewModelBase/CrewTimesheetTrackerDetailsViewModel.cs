@@ -42,15 +42,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isLoaded;
 
-        /// <summary>
-        /// Set once the row's values are loaded; pay-scale columns add detail rows only after that.
-        /// </summary>
-        public bool IsLoaded
-        {
-            get { return _isLoaded; }
-            set { Set(() => IsLoaded, ref _isLoaded, value); }
-        }
-
         private List<CrewStatusColorDetail> _colorList;
 
         private string _zeroColorValue;

@@ -88,12 +88,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set => Set(() => SourceId, ref _sourceId, value);
         }
 
-        /// <summary>
-        /// Gets or sets what the dialog calls after each refresh that follows a change of the
-        /// attachments.
-        /// </summary>
-        public System.Action OnSaveAction { get; set; }
-
         public bool HasLinkButton
         {
             get => _hasLinkButton;
