@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public List<ContributionDetailsListResponse> ContributionList { get; set; }
         [DataMember]
-        public List<object> UnionFeeList { get; set; }
+        public List<UnionFeesResponse> UnionFeeList { get; set; }
         [DataMember]
         public bool? IsPensionFundApplicable { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Contracts.Custom.HotelDefectManager
 {
@@ -67,7 +68,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
-        public List<object> VesselInventoryLocationDetails { get; set; }
+        public List<VesselInventoryLocation> VesselInventoryLocationDetails { get; set; }
         [DataMember]
         public string VesselInventoryName { get; set; }
         [DataMember]

@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<DepartmentDetailsResponse>, DepartmentDetailsRequest>("api/v1/AccountServiceOMNI/GetDepartmentDetailsByDeptId", request, cancellationToken);
         }
 
-        public Task<object> GetEntityChargeBearerTypeEnum(CancellationToken cancellationToken)
+        public Task<List<ChargeBearerEnumResponse>> GetEntityChargeBearerTypeEnum(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountServiceOMNI/GetEntityChargeBearerTypeEnum", cancellationToken);
+            return this.Get<List<ChargeBearerEnumResponse>>("api/v1/AccountServiceOMNI/GetEntityChargeBearerTypeEnum", cancellationToken);
         }
 
         public Task<object> GetLegalEntitiesDetailsByCoyId(object request, CancellationToken cancellationToken)

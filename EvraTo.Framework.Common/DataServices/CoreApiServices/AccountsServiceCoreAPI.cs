@@ -35,6 +35,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Budget;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
@@ -48,6 +49,7 @@ using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.Account;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -261,9 +263,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OCRDocumentResponse>("api/v1/AccountsAPI/DeleteStatementGroup?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<ShipSureDocumentDownloadResponse> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken)
         {
-            return this.Get<ShipSureDocumentDownloadResponse>("api/v1/AccountsAPI/DeleteUnmatchedPoInvoice?umiId={0}", cancellationToken, QueryString.Value(umiId));
+            return this.Get<UpdateResponse<bool>>("api/v1/AccountsAPI/DeleteUnmatchedPoInvoice?umiId={0}", cancellationToken, QueryString.Value(umiId));
         }
 
         public Task<bool> DeleteVesselBasicServiceItem(DeleteVesselBasicServiceItemRequest request, CancellationToken cancellationToken)
@@ -501,9 +503,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<BatchSalesInvoiceIssueDetail>>("api/v1/AccountsAPI/GetBatchInvIssueDetailByTaskId?batchId={0}", cancellationToken, QueryString.Value(batchId));
         }
 
-        public Task<object> GetBudIdFromBgdId(string budgetDetailId, CancellationToken cancellationToken)
+        public Task<YtdBudgetDetailResponse> GetBudIdFromBgdId(string budgetDetailId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetBudIdFromBgdId?budgetDetailId={0}", cancellationToken, QueryString.Value(budgetDetailId));
+            return this.Get<YtdBudgetDetailResponse>("api/v1/AccountsAPI/GetBudIdFromBgdId?budgetDetailId={0}", cancellationToken, QueryString.Value(budgetDetailId));
         }
 
         public Task<PagedResponse<List<Lookup>>> GetBudgetCrewTrainingCostItems(CorePagedRequest<GetBudgetCrewTrainingCostItemsRequest> request, CancellationToken cancellationToken)
@@ -651,9 +653,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AuxiliaryParameter>, object>("api/v1/AccountsAPI/GetDefaultAuxByCustomerId", request, cancellationToken);
         }
 
-        public Task<object> GetDisputeDetailsFromLogs(object request, CancellationToken cancellationToken)
+        public Task<object> GetDisputeDetailsFromLogs(GetDisputeDetailsFromLogsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetDisputeDetailsFromLogs", request, cancellationToken);
+            return this.PostAsJSon<object, GetDisputeDetailsFromLogsRequest>("api/v1/AccountsAPI/GetDisputeDetailsFromLogs", request, cancellationToken);
         }
 
         public Task<bool> GetDocumentDataForInvoiceAuditLog(GetDocumentDataForInvoiceAuditLogRequest request, CancellationToken cancellationToken)
@@ -771,9 +773,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EntityOrderInvoiceComparatorDetail, object>("api/v1/AccountsAPI/GetEntityComparatorDetails", request, cancellationToken);
         }
 
-        public Task<EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
         {
-            return this.Get<EntityEditInvoiceDetail>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
+            return this.Get<INavigationContext>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
         }
 
         public Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(CorePagedRequest<EntityInvoiceSearchRequest> request, CancellationToken cancellationToken)
@@ -1181,9 +1183,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InvoiceAuditLogDetail>>("api/v1/AccountsAPI/GetInvoiceTemporaryAuditLog?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetInvoicesForApprovalPaged(CorePagedRequest<InvoiceForApprovalRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceForApproval>>> GetInvoicesForApprovalPaged(CorePagedRequest<InvoiceForApprovalRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<InvoiceForApprovalRequest>>("api/v1/AccountsAPI/GetInvoicesForApprovalPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceForApproval>>, CorePagedRequest<InvoiceForApprovalRequest>>("api/v1/AccountsAPI/GetInvoicesForApprovalPaged", request, cancellationToken);
         }
 
         public Task<IndirectInvoiceDetails> GetIssueInvoiceSRDetails(InvoiceIssuerSRDetailsRequest request, CancellationToken cancellationToken)
@@ -1216,9 +1218,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<GeneralLedgerTransactionDetailRecoveryMain>>("api/v1/AccountsAPI/GetLedgerRecoveryLines?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
-        public Task<AccountingCompanyDetail> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken)
+        public Task<GeneralLedgerTransactionDetail> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken)
         {
-            return this.Get<AccountingCompanyDetail>("api/v1/AccountsAPI/GetLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
+            return this.Get<GeneralLedgerTransactionDetail>("api/v1/AccountsAPI/GetLedgerTransactionDetailById?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
         public Task<List<EntityInvoiceDetails>> GetLineDetailsByInvoiceDetailIds(List<string> indIds, CancellationToken cancellationToken)
@@ -1231,9 +1233,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InvoiceHeader>, object>("api/v1/AccountsAPI/GetLinkedAdvancesForAgentInvoices", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedInvoicesForCreditNote(object linkedInvoiceRequest, CancellationToken cancellationToken)
+        public Task<object> GetLinkedInvoicesForCreditNote(LinkedInvoiceRequest linkedInvoiceRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
+            return this.PostAsJSon<object, LinkedInvoiceRequest>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
         }
 
         public Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(string invoiceHeaderId, CancellationToken cancellationToken)
@@ -1261,9 +1263,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, AuxiliarySearchRequestForLookUp>("api/v1/AccountsAPI/GetNationalityLookup", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
+        public Task<InvoiceOrderDetails> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetOrderDetailForInvComparator?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<InvoiceOrderDetails>("api/v1/AccountsAPI/GetOrderDetailForInvComparator?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<List<UserMenuItem>> GetPFFleetTree(CancellationToken cancellationToken)
@@ -1631,9 +1633,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, IssueSalesInvoiceBatchRequest>("api/v1/AccountsAPI/RegenerateConsolidatedSalesDocument", issueRequest, cancellationToken);
         }
 
-        public Task<int?> RegenerateEntSalesDocument(RegenerateSalesInvoiceDocumentRequest regenerateRequest, CancellationToken cancellationToken)
+        public Task<string> RegenerateEntSalesDocument(RegenerateSalesInvoiceDocumentRequest regenerateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int?, RegenerateSalesInvoiceDocumentRequest>("api/v1/AccountsAPI/RegenerateEntSalesDocument", regenerateRequest, cancellationToken);
+            return this.PostAsJSon<string, RegenerateSalesInvoiceDocumentRequest>("api/v1/AccountsAPI/RegenerateEntSalesDocument", regenerateRequest, cancellationToken);
         }
 
         public Task<bool> RollbackPrepaymentVoucher(RollbackPrepaymentVoucherRequest request, CancellationToken cancellationToken)
@@ -1861,9 +1863,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, UndoVoucherRequest>("api/v1/AccountsAPI/UndoVoucher", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> UnlockProcessRecord(List<ProcessingRecordDetails> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/UnlockProcessRecord", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, List<ProcessingRecordDetails>>("api/v1/AccountsAPI/UnlockProcessRecord", request, cancellationToken);
         }
 
         public Task<bool> UnlockVesselConsInvWithoutBatchId(object batchList, CancellationToken cancellationToken)

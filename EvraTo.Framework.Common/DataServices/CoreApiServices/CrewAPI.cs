@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -31,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewPersonalDetailsResponse>, CrewPersonalDetailsRequest>("api/v1/CrewAPI/GetCrewPersonalDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCrewRankCategoryDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewRankCategoryResponse>> GetCrewRankCategoryDetails(CrewRankCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAPI/GetCrewRankCategoryDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewRankCategoryResponse>, CrewRankCategoryRequest>("api/v1/CrewAPI/GetCrewRankCategoryDetails", request, cancellationToken);
         }
 
         public Task<List<CrewRanksDetailsResponse>> GetCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken)

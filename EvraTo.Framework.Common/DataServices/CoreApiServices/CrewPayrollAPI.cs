@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -20,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<CrewPayscaleItemNamesResponse>> GetCrewPayscaleItemNames(object request, CancellationToken cancellationToken)
+        public Task<List<CrewPayscaleItemNamesResponse>> GetCrewPayscaleItemNames(CrewPayscaleItemNamesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewPayscaleItemNamesResponse>, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames", request, cancellationToken);
+            return this.PostAsJSon<List<CrewPayscaleItemNamesResponse>, CrewPayscaleItemNamesRequest>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames", request, cancellationToken);
         }
 
         public Task<object> GetCrewPayscaleItemNamesV2(object request, CancellationToken cancellationToken)
@@ -30,29 +31,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNamesV2", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollPayscaleHeaders(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollPayscaleHeaderResponse>> GetPayrollPayscaleHeaders(PayrollPayscaleHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPayscaleHeaders", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollPayscaleHeaderResponse>, PayrollPayscaleHeaderRequest>("api/v1/CrewPayrollAPI/GetPayrollPayscaleHeaders", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollPayscaleItems(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollPayscaleItemsResponse>> GetPayrollPayscaleItems(PayrollPayscaleItemsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPayscaleItems", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollPayscaleItemsResponse>, PayrollPayscaleItemsRequest>("api/v1/CrewPayrollAPI/GetPayrollPayscaleItems", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollPeriodInputs(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollPeriodInputsResponse>> GetPayrollPeriodInputs(PayrollPeriodInputsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPeriodInputs", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollPeriodInputsResponse>, PayrollPeriodInputsRequest>("api/v1/CrewPayrollAPI/GetPayrollPeriodInputs", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollPeriodTranHeaders(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollPeriodTranHeaderResponse>> GetPayrollPeriodTranHeaders(PayrollPeriodTranHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollPeriodTranHeaders", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollPeriodTranHeaderResponse>, PayrollPeriodTranHeaderRequest>("api/v1/CrewPayrollAPI/GetPayrollPeriodTranHeaders", request, cancellationToken);
         }
 
-        public Task<object> GetPayrollSeniorityRates(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollSeniorityRatesResponse>> GetPayrollSeniorityRates(PayrollSeniorityRatesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetPayrollSeniorityRates", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollSeniorityRatesResponse>, PayrollSeniorityRatesRequest>("api/v1/CrewPayrollAPI/GetPayrollSeniorityRates", request, cancellationToken);
         }
 
         public Task<bool> SyncTimeAndAttendanceOTHoursToPayroll(SyncTimeAttendanceOTHoursPayrollRequest request, CancellationToken cancellationToken)

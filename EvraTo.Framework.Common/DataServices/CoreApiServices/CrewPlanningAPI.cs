@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -19,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetCrewContractDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewContractResponse>> GetCrewContractDetails(CrewContractDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPlanningAPI/GetCrewContractDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewContractResponse>, CrewContractDetailsRequest>("api/v1/CrewPlanningAPI/GetCrewContractDetails", request, cancellationToken);
         }
 
         public Task<List<CrewMovementTypesResponse>> GetCrewMovementTypesDetails(CrewMovementTypesRequest request, CancellationToken cancellationToken)

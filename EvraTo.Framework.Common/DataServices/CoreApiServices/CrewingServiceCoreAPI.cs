@@ -82,9 +82,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/CheckIfRelieverNotRequiredOnBerth?berthId={0}", cancellationToken, QueryString.Value(berthId));
         }
 
-        public Task<bool> CheckPaysacleTmpltDescExists(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckPaysacleTmpltDescExists(CheckPaysacleTmpltDescExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CheckPaysacleTmpltDescExists", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckPaysacleTmpltDescExistsRequest>("api/v1/CrewingAPI/CheckPaysacleTmpltDescExists", request, cancellationToken);
         }
 
         public Task<bool> CheckPrimaryDocExistsForType(string docId, CancellationToken cancellationToken)
@@ -132,9 +132,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewMarlinsTestDetail?marlinsId={0}", cancellationToken, QueryString.Value(marlinsId));
         }
 
-        public Task<List<CrewPoolDetails>> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken)
+        public Task<bool> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewPoolDetails>, object>("api/v1/CrewingAPI/DeleteScheduledContact", scheduledActivityList, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/DeleteScheduledContact", scheduledActivityList, cancellationToken);
         }
 
         public Task<bool> DeleteTorvalixJobDetails(string torvalixJobId, CancellationToken cancellationToken)
@@ -232,9 +232,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CMPClientDetail>, List<string>>("api/v1/CrewingAPI/GetClientDetailByCompanyId", items, cancellationToken);
         }
 
-        public Task<CrewCombineExpTemplateResponse> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<CrewCombineExpTemplateResponse>("api/v1/CrewingAPI/GetCombineExpTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetCombineExpTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
         public Task<List<ContractFormField>> GetContractFormFields(string searchText, CancellationToken cancellationToken)
@@ -257,9 +257,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<Lookup>>, CorePagedRequest<BankSearchRequest>>("api/v1/CrewingAPI/GetCrewAllotmentBanksPaged", request, cancellationToken);
         }
 
-        public Task<List<AppraisalDueOverDueDetails>> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken)
+        public Task<List<CrewAppraisalMissingDetail>> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken)
         {
-            return this.Get<List<AppraisalDueOverDueDetails>>("api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation?identifier={0}&summaryType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(summaryType));
+            return this.Get<List<CrewAppraisalMissingDetail>>("api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation?identifier={0}&summaryType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(summaryType));
         }
 
         public Task<object> GetCrewAppraisalQuestionsByRnk(string rankId, CancellationToken cancellationToken)
@@ -407,9 +407,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewDebriefingPreview>>("api/v1/CrewingAPI/GetCrewMODebriefingDetailsByCplId?identifier={0}&type={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(type));
         }
 
-        public Task<List<AppraisalDueOverDueDetails>> GetCrewMOTrainingNeedsDetails(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken)
+        public Task<List<CrewMOTrainingNeedsDetails>> GetCrewMOTrainingNeedsDetails(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AppraisalDueOverDueDetails>, CrewDashboardTrainingNeedsRequest>("api/v1/CrewingAPI/GetCrewMOTrainingNeedsDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewMOTrainingNeedsDetails>, CrewDashboardTrainingNeedsRequest>("api/v1/CrewingAPI/GetCrewMOTrainingNeedsDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCrewMarlinsInterviewers(string searchText, CancellationToken cancellationToken)
@@ -452,9 +452,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewPersonalLeaveDetailsCount>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailCount?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<List<CrewEmploymentTypeDetail>> GetCrewPersonalLeavesDetailsPaged(CorePagedRequest<CrewPersonalLeavesDetailRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPersonalLeavesDetails>>> GetCrewPersonalLeavesDetailsPaged(CorePagedRequest<CrewPersonalLeavesDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewEmploymentTypeDetail>, CorePagedRequest<CrewPersonalLeavesDetailRequest>>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPersonalLeavesDetails>>, CorePagedRequest<CrewPersonalLeavesDetailRequest>>("api/v1/CrewingAPI/GetCrewPersonalLeavesDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<CrewPlanningPreview>> GetCrewPlanningShortDetails(GetCrewPlanningShortDetailsRequest request, CancellationToken cancellationToken)
@@ -572,9 +572,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewMaintainerTemplateResponse>>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<DepartmentLight> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
         {
-            return this.Get<DepartmentLight>("api/v1/CrewingAPI/GetDepartmentById?departmentId={0}", cancellationToken, QueryString.Value(departmentId));
+            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetDepartmentById?departmentId={0}", cancellationToken, QueryString.Value(departmentId));
         }
 
         public Task<object> GetDespensationsSummaryByPoolId(object request, CancellationToken cancellationToken)
@@ -622,9 +622,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewPoolNationalityDetails>>("api/v1/CrewingAPI/GetHobGroupNationalitiesByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<HobReportDetails> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken)
         {
-            return this.Get<HobReportDetails>("api/v1/CrewingAPI/GetHobGroupReportDetailsById?hobReportId={0}", cancellationToken, QueryString.Value(hobReportId));
+            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetHobGroupReportDetailsById?hobReportId={0}", cancellationToken, QueryString.Value(hobReportId));
         }
 
         public Task<List<Lookup>> GetHobGroupReportStatusList(CancellationToken cancellationToken)
@@ -717,9 +717,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewMoDispensationDetail>, FetchMODispensationDetails>("api/v1/CrewingAPI/GetMODispensationDetailsByCplId", request, cancellationToken);
         }
 
-        public Task<MODocVerificationSummary> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<MODocVerificationSummary>("api/v1/CrewingAPI/GetMODocVerificationCountById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetMODocVerificationCountById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<CrewOfficeSearchRequest> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken)
@@ -737,9 +737,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<MOManningFactorSummary>>("api/v1/CrewingAPI/GetMOManFactorSummaryByPoolId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<AppraisalDueOverDueDetails>> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken)
+        public Task<List<CrewMOMissingNOKCrewDetails>> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken)
         {
-            return this.Get<List<AppraisalDueOverDueDetails>>("api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails?identifier={0}&isActiveCrew={1}&value={2}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew), QueryString.Value(value));
+            return this.Get<List<CrewMOMissingNOKCrewDetails>>("api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails?identifier={0}&isActiveCrew={1}&value={2}", cancellationToken, QueryString.Value(identifier), QueryString.Value(isActiveCrew), QueryString.Value(value));
         }
 
         public Task<List<CrewMOMissingNOKCrewDetails>> GetMOMissingNOKCrewDetails(object identifier, bool isActiveCrew, CancellationToken cancellationToken)
@@ -762,9 +762,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<AppraisalDueOverDueDetails>> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken)
+        public Task<List<CrewMOPendingApprovalAllotmentResponse>> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<List<AppraisalDueOverDueDetails>>("api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsDetails?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<CrewMOPendingApprovalAllotmentResponse>>("api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsDetails?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<CrewPlanningDetails>> GetMOPlanningDetailByPoolId(CrewMOPlanningDetailRequest request, CancellationToken cancellationToken)
@@ -1197,9 +1197,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
         }
 
-        public Task<string> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken)
+        public Task<Dictionary<string, object>> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, OptimiserConfiguration>("api/v1/CrewingAPI/RunPlanningOptimisation", tempResult, cancellationToken);
+            return this.PostAsJSon<Dictionary<string, object>, OptimiserConfiguration>("api/v1/CrewingAPI/RunPlanningOptimisation", tempResult, cancellationToken);
         }
 
         public Task<TorvalixJobApproverDetails> SaveApprovedTorvalixDetail(TorvalixJobApproverDetails torvalixJobApproverDetails, CancellationToken cancellationToken)
@@ -1227,9 +1227,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewAgentDetailMain>("api/v1/CrewingAPI/SaveCrewAgentDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewAllotmentDetails(object request, CancellationToken cancellationToken)
+        public Task<string> SaveCrewAllotmentDetails(SaveCrewAllotmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SaveCrewAllotmentDetails", request, cancellationToken);
+            return this.PostAsJSon<string, SaveCrewAllotmentRequest>("api/v1/CrewingAPI/SaveCrewAllotmentDetails", request, cancellationToken);
         }
 
         public Task<bool> SaveCrewApprovalMemoDetails(object memos, CancellationToken cancellationToken)
@@ -1567,9 +1567,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserTaskDetails>, TaskSearchRequest>("api/v1/CrewingAPI/SearchUserTaskDetails", taskSearchRequest, cancellationToken);
         }
 
-        public Task<bool> SubmitTorvalixJobDetailsForApproval(object request, CancellationToken cancellationToken)
+        public Task<bool> SubmitTorvalixJobDetailsForApproval(SubmitTorvalixJobDetailsForApprovalRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SubmitTorvalixJobDetailsForApproval", request, cancellationToken);
+            return this.PostAsJSon<bool, SubmitTorvalixJobDetailsForApprovalRequest>("api/v1/CrewingAPI/SubmitTorvalixJobDetailsForApproval", request, cancellationToken);
         }
 
         public Task<object> SyncHOBGroupReportDetails(object request, CancellationToken cancellationToken)

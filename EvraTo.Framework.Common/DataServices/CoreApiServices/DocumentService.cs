@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -62,9 +63,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/DocumentAPI/GetCloudEntityDocument", new { request, progress }, cancellationToken);
         }
 
-        public Task<ImageSource> GetCloudImageEntityDocument(CloudDocumentDownloadRequest request, CancellationToken cancellationToken)
+        public Task<BitmapSource> GetCloudImageEntityDocument(CloudDocumentDownloadRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ImageSource, CloudDocumentDownloadRequest>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
+            return this.PostAsJSon<BitmapSource, CloudDocumentDownloadRequest>("api/v1/DocumentAPI/GetCloudImageEntityDocument", request, cancellationToken);
         }
 
         public Task<string> GetCompanyDocument(string ettId, string value, ProgressIndicator progress, CancellationToken cancellationToken)

@@ -91,14 +91,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/ContributionSave", entity, cancellationToken);
         }
 
-        public Task<object> CreateFundRequestsProcess(List<FundRequestDetail> fundRequests, CancellationToken cancellationToken)
+        public Task<CreateInvoiceProcessResponse> CreateFundRequestsProcess(List<FundRequestDetail> fundRequests, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<FundRequestDetail>>("api/v1/GrossPayrollAPI/CreateFundRequestsProcess", fundRequests, cancellationToken);
+            return this.PostAsJSon<CreateInvoiceProcessResponse, List<FundRequestDetail>>("api/v1/GrossPayrollAPI/CreateFundRequestsProcess", fundRequests, cancellationToken);
         }
 
-        public Task<object> CreateInvoiceFromCrewAllotments(object request, CancellationToken cancellationToken)
+        public Task<CreateInvoiceProcessResponse> CreateInvoiceFromCrewAllotments(PostCrewAllotmentsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/CreateInvoiceFromCrewAllotments", request, cancellationToken);
+            return this.PostAsJSon<CreateInvoiceProcessResponse, PostCrewAllotmentsRequest>("api/v1/GrossPayrollAPI/CreateInvoiceFromCrewAllotments", request, cancellationToken);
         }
 
         public Task<bool> DeleteCrewFromTimesheet(List<string> timesheetIds, CancellationToken cancellationToken)
@@ -171,9 +171,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, List<AllotmentRequest>>("api/v1/GrossPayrollAPI/GeneratePayrollAllotmentsExcelBatch", allotmentRequests, cancellationToken);
         }
 
-        public Task<string> GeneratePayrollExcelTemplateBatch(object payrollExcelRequest, CancellationToken cancellationToken)
+        public Task<string> GeneratePayrollExcelTemplateBatch(PayrollExcelRequest payrollExcelRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GeneratePayrollExcelTemplateBatch", payrollExcelRequest, cancellationToken);
+            return this.PostAsJSon<string, PayrollExcelRequest>("api/v1/GrossPayrollAPI/GeneratePayrollExcelTemplateBatch", payrollExcelRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GeneratePayrollPortageExcelBatch(List<PayrollPeriodRequest> payrollExcelRequest, bool sendToMaster, CancellationToken cancellationToken)
@@ -191,9 +191,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/GrossPayrollAPI/GeneratePayrollSummaryReport_MV?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<string> GeneratePayrollTransactionExcelByPayPeriodBatch(object payrollTransactionSummaryExportRequest, CancellationToken cancellationToken)
+        public Task<string> GeneratePayrollTransactionExcelByPayPeriodBatch(PayrollTransactionSummaryExportRequest payrollTransactionSummaryExportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByPayPeriodBatch", payrollTransactionSummaryExportRequest, cancellationToken);
+            return this.PostAsJSon<string, PayrollTransactionSummaryExportRequest>("api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByPayPeriodBatch", payrollTransactionSummaryExportRequest, cancellationToken);
         }
 
         public Task<string> GeneratePayrollTransactionExcelByVesselBatch(MonthlyPayrollTransactionSummaryExportRequest request, CancellationToken cancellationToken)
@@ -201,14 +201,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, MonthlyPayrollTransactionSummaryExportRequest>("api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByVesselBatch", request, cancellationToken);
         }
 
-        public Task<object> GenerateReportMonthAnalysisBatch(object reportRequest, CancellationToken cancellationToken)
+        public Task<object> GenerateReportMonthAnalysisBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GenerateReportMonthAnalysisBatch", reportRequest, cancellationToken);
+            return this.PostAsJSon<object, PayrollClientReportRequest>("api/v1/GrossPayrollAPI/GenerateReportMonthAnalysisBatch", reportRequest, cancellationToken);
         }
 
-        public Task<object> GenerateReportSummaryOfEarningsBatch(object reportRequest, CancellationToken cancellationToken)
+        public Task<object> GenerateReportSummaryOfEarningsBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GenerateReportSummaryOfEarningsBatch", reportRequest, cancellationToken);
+            return this.PostAsJSon<object, PayrollClientReportRequest>("api/v1/GrossPayrollAPI/GenerateReportSummaryOfEarningsBatch", reportRequest, cancellationToken);
         }
 
         public Task<string> GenerateTimesheetExcelTemplate(object request, CancellationToken cancellationToken)
@@ -281,9 +281,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<BackDateDetailsResponse, BackDateDetailsRequest>("api/v1/GrossPayrollAPI/GetBackDateDetails", request, cancellationToken);
         }
 
-        public Task<object> GetBulkAdjustmentConfig(CancellationToken cancellationToken)
+        public Task<List<BulkAdjustmentConfig>> GetBulkAdjustmentConfig(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetBulkAdjustmentConfig", cancellationToken);
+            return this.Get<List<BulkAdjustmentConfig>>("api/v1/GrossPayrollAPI/GetBulkAdjustmentConfig", cancellationToken);
         }
 
         public Task<List<ChartDetailAccountResponse>> GetChartDetailAccountList(ChartDetailAccountRequest request, CancellationToken cancellationToken)
@@ -336,9 +336,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetCostCenterDetailById?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
-        public Task<CostCenterDetail> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken)
         {
-            return this.Get<CostCenterDetail>("api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails?cenId={0}", cancellationToken, QueryString.Value(cenId));
+            return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
         public Task<int> GetCostCenterNextSequenceNo(CancellationToken cancellationToken)
@@ -396,9 +396,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewAllowanceTrackerPayscaleColumns>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerPayscaleColumns", searchRequest, cancellationToken);
         }
 
-        public Task<List<CrewAllowanceTrackerSummary>> GetCrewAllowanceTrackerSummary(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackerSummary>> GetCrewAllowanceTrackerSummary(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAllowanceTrackerSummary>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackerSummary>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary", searchRequest, cancellationToken);
         }
 
         public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken)
@@ -411,9 +411,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CrewEarningDeductionSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewListPaged", request, cancellationToken);
         }
 
-        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewAwaitingForReviewList_MV(object requestObject, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewAwaitingForReviewList_MV(PayrollSummaryRequest_MV requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewEarningDeductionSummaryResponse>>("api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewList_MV?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest_MV>("api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewList_MV", requestObject, cancellationToken);
         }
 
         public Task<CrewBalanceSummaryDetails> GetCrewBalanceSummaryDetails(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
@@ -421,14 +421,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CrewBalanceSummaryDetails, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails", request, cancellationToken);
         }
 
-        public Task<List<CrewAccumulatorDetail>> GetCrewBalanceSummaryDetails_MV(object request, CancellationToken cancellationToken)
+        public Task<CrewBalanceSummaryDetails> GetCrewBalanceSummaryDetails_MV(PayrollMultiserviceCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAccumulatorDetail>, object>("api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails_MV", request, cancellationToken);
+            return this.PostAsJSon<CrewBalanceSummaryDetails, PayrollMultiserviceCrewDetailRequest>("api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails_MV", request, cancellationToken);
         }
 
-        public Task<List<CrewAccumulatorDetail>> GetCrewContractPayScaleDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CrewContractPayScaleDetails>> GetCrewContractPayScaleDetails(CrewContractWageScaleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAccumulatorDetail>, object>("api/v1/GrossPayrollAPI/GetCrewContractPayScaleDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CrewContractPayScaleDetails>, CrewContractWageScaleRequest>("api/v1/GrossPayrollAPI/GetCrewContractPayScaleDetails", request, cancellationToken);
         }
 
         public Task<List<CrewPayscaleTransactionDetail>> GetCrewEarningDetailList(PayrollSummaryRequest requset, CancellationToken cancellationToken)
@@ -511,9 +511,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PayrollCrewSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryListPaged", request, cancellationToken);
         }
 
-        public Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_MV(PayrollSummaryRequest_MV request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollCrewSummaryResponse>, object>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewSummaryResponse>, PayrollSummaryRequest_MV>("api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_MV", request, cancellationToken);
         }
 
         public Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_NS(PayrollSummaryRequest_NS request, CancellationToken cancellationToken)
@@ -581,14 +581,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ExtraCrewTransactionSummaryResponse>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetExtraCrewForEditStaticInput_MV", requestObject, cancellationToken);
         }
 
-        public Task<object> GetExtraCrewInputsDetailsById(object request, CancellationToken cancellationToken)
+        public Task<List<ExtraCrewPayrollPeriodInputsDetail>> GetExtraCrewInputsDetailsById(ExtraCrewInputDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById", request, cancellationToken);
+            return this.PostAsJSon<List<ExtraCrewPayrollPeriodInputsDetail>, ExtraCrewInputDetailRequest>("api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById", request, cancellationToken);
         }
 
-        public Task<object> GetExtraCrewInputsDetailsById_MV(object request, CancellationToken cancellationToken)
+        public Task<List<ExtraCrewPayrollPeriodInputsDetail>> GetExtraCrewInputsDetailsById_MV(ExtraCrewInputDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById_MV", request, cancellationToken);
+            return this.PostAsJSon<List<ExtraCrewPayrollPeriodInputsDetail>, ExtraCrewInputDetailRequest>("api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById_MV", request, cancellationToken);
         }
 
         public Task<List<PayrollExtraCrewSummaryResponse>> GetExtraCrewPayrollSummaryList_MV(ExtraCrewSummaryRequest fetchExtraCrewSummaryRequest, CancellationToken cancellationToken)
@@ -621,14 +621,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AllotmentValidationResponse>, ImportCrewAllotmentRequest>("api/v1/GrossPayrollAPI/GetImportAllotmentValidationErrors", importAllotmentFile, cancellationToken);
         }
 
-        public Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails(object items, CancellationToken cancellationToken)
+        public Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails(List<CrewContractParameter> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InvalidCrewContractResponse>, object>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails", items, cancellationToken);
+            return this.PostAsJSon<List<InvalidCrewContractResponse>, List<CrewContractParameter>>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails", items, cancellationToken);
         }
 
-        public Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails_MV(object items, CancellationToken cancellationToken)
+        public Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails_MV(List<CrewContractParameter> items, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InvalidCrewContractResponse>, object>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails_MV", items, cancellationToken);
+            return this.PostAsJSon<List<InvalidCrewContractResponse>, List<CrewContractParameter>>("api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails_MV", items, cancellationToken);
         }
 
         public Task<List<PayCenterSignCompanyDetail>> GetMappedSigningCompaniesDetail(string cenId, CancellationToken cancellationToken)
@@ -686,9 +686,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CrewEarningDeductionSummaryResponse>>, CorePagedRequest<PayrollSummaryRequest>>("api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummaryPaged", request, cancellationToken);
         }
 
-        public Task<List<CrewEarningDeductionSummaryResponse>> GetOpenPayrollCrewEarningDeductionSummary_MV(object requestObject, CancellationToken cancellationToken)
+        public Task<List<CrewEarningDeductionSummaryResponse>> GetOpenPayrollCrewEarningDeductionSummary_MV(PayrollSummaryRequest_MV requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewEarningDeductionSummaryResponse>>("api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummary_MV?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.PostAsJSon<List<CrewEarningDeductionSummaryResponse>, PayrollSummaryRequest_MV>("api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummary_MV", requestObject, cancellationToken);
         }
 
         public Task<List<ExtraCrewTransactionSummaryResponse>> GetOpenPayrollExtraCrewEarningDeductionSummary_MV(ExtraCrewSummaryRequest fetchExtraCrewSummaryRequest, CancellationToken cancellationToken)
@@ -701,14 +701,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
+        public Task<List<OverallPayrollAllotmentCountDetails>> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
+            return this.PostAsJSon<List<OverallPayrollAllotmentCountDetails>, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, string fundRequestStatus, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, string fundRequestStatus, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails?fromDate={0}&fundRequestStatus={1}", QueryString.Value(fromDate), QueryString.Value(fundRequestStatus)), new { request, payrollMenuHierarchyItem }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPostAllotmentDetails>>, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails?fromDate={0}&fundRequestStatus={1}", QueryString.Value(fromDate), QueryString.Value(fundRequestStatus)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
 
         public Task<OverallPayrollStatusVesselCount> GetOverallPayrollStatusVesselCount(PayrollMenuHierarchyItem selectedMenu, DateTime seletedMonth, CancellationToken cancellationToken)
@@ -721,14 +721,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<OverallPayrollAllotmentCount, PayrollMenuHierarchyItem>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentCount?selectedMonth={0}", QueryString.Value(selectedMonth)), selectedMenu, cancellationToken);
         }
 
-        public Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails?fromDate={0}&allotmentStage={1}", QueryString.Value(fromDate), QueryString.Value(allotmentStage)), new { request, payrollMenuHierarchyItem }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPostAllotmentDetails>>, object>(string.Format("api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails?fromDate={0}&allotmentStage={1}", QueryString.Value(fromDate), QueryString.Value(allotmentStage)), new { request, payrollMenuHierarchyItem }, cancellationToken);
         }
 
-        public Task<CustomQueueResponse> GetOverdueContractDetails(object payIdsRequestObject, CancellationToken cancellationToken)
+        public Task<List<OverdueContractResponse>> GetOverdueContractDetails(OverdueContractRequest payIdsRequestObject, CancellationToken cancellationToken)
         {
-            return this.Get<CustomQueueResponse>("api/v1/GrossPayrollAPI/GetOverdueContractDetails?payIdsRequestObject={0}", cancellationToken, QueryString.Value(payIdsRequestObject));
+            return this.PostAsJSon<List<OverdueContractResponse>, OverdueContractRequest>("api/v1/GrossPayrollAPI/GetOverdueContractDetails", payIdsRequestObject, cancellationToken);
         }
 
         public Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludeCrewList(PayrollSummaryRequest request, CancellationToken cancellationToken)
@@ -746,9 +746,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<IncludeExcludeCrewSummaryDetail, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary", countRequest, cancellationToken);
         }
 
-        public Task<List<PayrollTrackerDetail>> GetPRIncludeExcludeCrewSummary_NS(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken)
+        public Task<IncludeExcludeCrewSummaryDetail> GetPRIncludeExcludeCrewSummary_NS(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollTrackerDetail>, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary_NS", countRequest, cancellationToken);
+            return this.PostAsJSon<IncludeExcludeCrewSummaryDetail, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary_NS", countRequest, cancellationToken);
         }
 
         public Task<List<PayrollCrewIncludeExcludeDetail>> GetPRIncludeExcludePpcIdList(string payId, bool? @default, CancellationToken cancellationToken)
@@ -806,9 +806,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetPayrollBankTemplate", cancellationToken);
         }
 
-        public Task<object> GetPayrollBulkAdjustmentExcelConfiguration(string clientId, CancellationToken cancellationToken)
+        public Task<BulkAdjustmentTemplate> GetPayrollBulkAdjustmentExcelConfiguration(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<BulkAdjustmentTemplate>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<BulkAdjustmentTemplateMV> GetPayrollBulkAdjustmentMVExcelConfiguration(string clientId, CancellationToken cancellationToken)
@@ -816,14 +816,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<BulkAdjustmentTemplateMV>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken)
+        public Task<BulkAdjustmentTemplateMVMultiType> GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<BulkAdjustmentTemplateMVMultiType>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<SeniorityRateFile> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken)
+        public Task<BulkAdjustmentTemplateMultiType> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<SeniorityRateFile>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMultiTypeExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<BulkAdjustmentTemplateMultiType>("api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMultiTypeExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<SeniorityRateFile> GetPayrollCALNEVIOSeniorityRateExcelConfiguration(string clientId, CancellationToken cancellationToken)
@@ -831,9 +831,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<SeniorityRateFile>("api/v1/GrossPayrollAPI/GetPayrollCALNEVIOSeniorityRateExcelConfiguration?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<List<PayrollClientLookupResponse>> GetPayrollClientByUser(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<PayrollClientLookupResponse>> GetPayrollClientByUser(PayrollClientLookupSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollClientLookupResponse>, object>("api/v1/GrossPayrollAPI/GetPayrollClientByUser", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<PayrollClientLookupResponse>, PayrollClientLookupSearchRequest>("api/v1/GrossPayrollAPI/GetPayrollClientByUser", searchRequest, cancellationToken);
         }
 
         public Task<ClientSetUpResponse> GetPayrollClientHeaderDetail(PayrollClientHeaderRequest request, CancellationToken cancellationToken)
@@ -861,9 +861,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ClientVesselLookupDetail>>, object>("api/v1/GrossPayrollAPI/GetPayrollClientVessels", new { filter, pageRequest }, cancellationToken);
         }
 
-        public Task<List<PayrollColumnHeader>> GetPayrollColumnHeaders(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollColumnHeader>> GetPayrollColumnHeaders(PayrollColumnHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollColumnHeader>, object>("api/v1/GrossPayrollAPI/GetPayrollColumnHeaders", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollColumnHeader>, PayrollColumnHeaderRequest>("api/v1/GrossPayrollAPI/GetPayrollColumnHeaders", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetPayrollConfigurableStatuses(CancellationToken cancellationToken)
@@ -896,9 +896,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PayrollCrewTransactionDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById", request, cancellationToken);
         }
 
-        public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById_MV(PayrollMultiserviceCrewDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, object>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewTransactionDetail>, PayrollMultiserviceCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById_MV", request, cancellationToken);
         }
 
         public Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionByPayScaleId(PayrollCrewDetailRequest request, CancellationToken cancellationToken)
@@ -906,9 +906,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PayrollCrewTransactionDetail>, PayrollCrewDetailRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewTransactionByPayScaleId", request, cancellationToken);
         }
 
-        public Task<List<PayrollCrewValidationDetails>> GetPayrollCrewValidationDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewValidationDetails>> GetPayrollCrewValidationDetails(PayrollCrewValidationRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollCrewValidationDetails>, object>("api/v1/GrossPayrollAPI/GetPayrollCrewValidationDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewValidationDetails>, PayrollCrewValidationRequest>("api/v1/GrossPayrollAPI/GetPayrollCrewValidationDetails", searchRequest, cancellationToken);
         }
 
         public Task<EarningDeductionTemplate> GetPayrollExcelConfiguration(string clientId, CancellationToken cancellationToken)
@@ -971,9 +971,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<int>>("api/v1/GrossPayrollAPI/GetPayrollYearsById?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken)
+        public Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountCodeMapping(PayscaleAccountMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayScaleAccountMappingDetail>, object>("api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping", request, cancellationToken);
+            return this.PostAsJSon<List<PayScaleAccountMappingDetail>, PayscaleAccountMappingRequest>("api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping", request, cancellationToken);
         }
 
         public Task<object> GetPayscaleAccountMapping(string clientId, CancellationToken cancellationToken)
@@ -1031,9 +1031,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PreviewPayslipDetailsResponse>>, CorePagedRequest<PreviewPayslipDetailsRequest>>("api/v1/GrossPayrollAPI/GetPreviewPayslipDetailsPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetPreviewPayslipHeader(object payId, CancellationToken cancellationToken)
+        public Task<PreviewPayslipHeaderResponse> GetPreviewPayslipHeader(object payId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPreviewPayslipHeader?payId={0}", cancellationToken, QueryString.Value(payId));
+            return this.Get<PreviewPayslipHeaderResponse>("api/v1/GrossPayrollAPI/GetPreviewPayslipHeader?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
         public Task<List<Lookup>> GetPrlAttributeDefinition(PrlAttributeDefTableName payScaleItemAvailableAttributes, CancellationToken cancellationToken)
@@ -1056,14 +1056,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PayrollCrewSummaryResponse>, PayrollSummaryRequest_NS>("api/v1/GrossPayrollAPI/GetProcessedPayrollCrewSummaryList", request, cancellationToken);
         }
 
-        public Task<object> GetScheduleActivitiesDetail(string activityScheduleTemplateId, CancellationToken cancellationToken)
+        public Task<List<ScheduleActivitiesDetail>> GetScheduleActivitiesDetail(string activityScheduleTemplateId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetScheduleActivitiesDetail?activityScheduleTemplateId={0}", cancellationToken, QueryString.Value(activityScheduleTemplateId));
+            return this.Get<List<ScheduleActivitiesDetail>>("api/v1/GrossPayrollAPI/GetScheduleActivitiesDetail?activityScheduleTemplateId={0}", cancellationToken, QueryString.Value(activityScheduleTemplateId));
         }
 
-        public Task<List<PayrollTrackerDetail>> GetServiceValidationErrorCount(object request, CancellationToken cancellationToken)
+        public Task<ServiceValidationCountResponse> GetServiceValidationErrorCount(ServiceValidationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollTrackerDetail>, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrorCount", request, cancellationToken);
+            return this.PostAsJSon<ServiceValidationCountResponse, ServiceValidationRequest>("api/v1/GrossPayrollAPI/GetServiceValidationErrorCount", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ServiceValidationResponse>>> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken)
@@ -1081,14 +1081,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SummaryOfEarningsResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetSummaryOfEarningsList", requset, cancellationToken);
         }
 
-        public Task<object> GetSupplierDetails(string coyId, CancellationToken cancellationToken)
+        public Task<SupplierDetailsResponse> GetSupplierDetails(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetSupplierDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<SupplierDetailsResponse>("api/v1/GrossPayrollAPI/GetSupplierDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetTimesheetApprovalPendingSummary(object searchRequst, CancellationToken cancellationToken)
+        public Task<object> GetTimesheetApprovalPendingSummary(CrewAllowanceTrackerSearchRequest searchRequst, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary?searchRequst={0}", cancellationToken, QueryString.Value(searchRequst));
+            return this.PostAsJSon<object, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary", searchRequst, cancellationToken);
         }
 
         public Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(string ptkId, CancellationToken cancellationToken)
@@ -1106,9 +1106,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TimesheetTrackerVesselSummary>, object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselSummary", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetTravelPayLookupList(CancellationToken cancellationToken)
+        public Task<List<TravelPayPayscaleDetails>> GetTravelPayLookupList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetTravelPayLookupList", cancellationToken);
+            return this.Get<List<TravelPayPayscaleDetails>>("api/v1/GrossPayrollAPI/GetTravelPayLookupList", cancellationToken);
         }
 
         public Task<List<PayrollCrewTransactionDetail>> GetVesEarningDeductionSummary(string payPeriodId, CancellationToken cancellationToken)
@@ -1136,9 +1136,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetVesselNamesByAllowanceId?allowanceHeaderId={0}", cancellationToken, QueryString.Value(allowanceHeaderId));
         }
 
-        public Task<string> ImportCALNEVIOSeniorityRateFileTemplateBatch(object importFile, CancellationToken cancellationToken)
+        public Task<string> ImportCALNEVIOSeniorityRateFileTemplateBatch(ImportPayrollSeniorityRateRequest importFile, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/GrossPayrollAPI/ImportCALNEVIOSeniorityRateFileTemplateBatch?importFile={0}", cancellationToken, QueryString.Value(importFile));
+            return this.PostAsJSon<string, ImportPayrollSeniorityRateRequest>("api/v1/GrossPayrollAPI/ImportCALNEVIOSeniorityRateFileTemplateBatch", importFile, cancellationToken);
         }
 
         public Task<string> ImportCrewAllotmentDetailsBatch(ImportCrewAllotmentRequest importFile, CancellationToken cancellationToken)
@@ -1151,9 +1151,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ImportPayrollTemplate>("api/v1/GrossPayrollAPI/ImportCrewPayrollDetailsBatch", importFile, cancellationToken);
         }
 
-        public Task<string> ImportExternalAdjustmentTransactionsBatch(object queuingRequest, CancellationToken cancellationToken)
+        public Task<string> ImportExternalAdjustmentTransactionsBatch(ExternalBulkAdjustmentTransactionRequest queuingRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/ImportExternalAdjustmentTransactionsBatch", queuingRequest, cancellationToken);
+            return this.PostAsJSon<string, ExternalBulkAdjustmentTransactionRequest>("api/v1/GrossPayrollAPI/ImportExternalAdjustmentTransactionsBatch", queuingRequest, cancellationToken);
         }
 
         public Task<string> ImportInitialPayrollBalanceBatch(InitialPayrollBalanceDetails importBalanceFile, CancellationToken cancellationToken)
@@ -1236,9 +1236,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<SaveExtraCrewResponse>>("api/v1/GrossPayrollAPI/RemoveExtraCrewFromPayroll_MV?pecId={0}", cancellationToken, QueryString.Value(pecId));
         }
 
-        public Task<bool> RequestForRevisionOfCrewAllowances(object requests, CancellationToken cancellationToken)
+        public Task<bool> RequestForRevisionOfCrewAllowances(List<CrewAllowanceRevisionRequest> requests, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances?requests={0}", cancellationToken, QueryString.Value(requests));
+            return this.PostAsJSon<bool, List<CrewAllowanceRevisionRequest>>("api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances", requests, cancellationToken);
         }
 
         public Task<string> ResetCrewInPayrollBatch(string payId, List<CrewServiceDetails> crewList, List<string> excludeCrewPpcIdList, bool resetPayPeriod, CancellationToken cancellationToken)
@@ -1266,9 +1266,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<ClientSetUpDetail>, ClientSetUpDetail>(string.Format("api/v1/GrossPayrollAPI/SaveClientSetUpDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveClientVesselDetail(SaveClientVesselRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SaveClientVesselDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveClientVesselRequest>("api/v1/GrossPayrollAPI/SaveClientVesselDetail", request, cancellationToken);
         }
 
         public Task<List<PayrollPeriodTransactionDetail>> SaveCrewAdjustments(SaveCrewAdjustmentsRequest request, CancellationToken cancellationToken)
@@ -1291,14 +1291,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<CrewAllowanceTrackingDetails>>, List<CrewAllowanceTrackingDetails>>(string.Format("api/v1/GrossPayrollAPI/SaveCrewAllowanceTrackingDetails?selectedTab={0}", QueryString.Value(selectedTab)), crewdetails, cancellationToken);
         }
 
-        public Task<bool> SaveCrewInitialBalanceAtCrewLevelList(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewInitialBalanceAtCrewLevelList(List<CrewInitialBalanceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SaveCrewInitialBalanceAtCrewLevelList", request, cancellationToken);
+            return this.PostAsJSon<bool, List<CrewInitialBalanceRequest>>("api/v1/GrossPayrollAPI/SaveCrewInitialBalanceAtCrewLevelList", request, cancellationToken);
         }
 
-        public Task<bool> SaveCrewInitialBalanceList(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewInitialBalanceList(List<CrewInitialBalanceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/GrossPayrollAPI/SaveCrewInitialBalanceList", request, cancellationToken);
+            return this.PostAsJSon<bool, List<CrewInitialBalanceRequest>>("api/v1/GrossPayrollAPI/SaveCrewInitialBalanceList", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveCrewOpeningBalance(List<CrewOpeningBalanceDetail> crewList, CancellationToken cancellationToken)
@@ -1341,9 +1341,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(List<ExtraCrewStaticInputDetail> crewList, string clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<ExtraCrewStaticInputDetail>>(string.Format("api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SavePRIncludeExcludeCrewList(List<PayrollCrewIncludeExcludeDetail> includeExcludeCrewList, CancellationToken cancellationToken)
@@ -1351,9 +1351,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, List<PayrollCrewIncludeExcludeDetail>>("api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList", includeExcludeCrewList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(SavePRLPermanentExcludeCrewListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/GrossPayrollAPI/SavePRLPermanentExcludeCrewList", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SavePRLPermanentExcludeCrewListRequest>("api/v1/GrossPayrollAPI/SavePRLPermanentExcludeCrewList", request, cancellationToken);
         }
 
         public Task<bool> SavePayAllowanceTemplateDetails(object allowanceDetail, CancellationToken cancellationToken)
@@ -1366,24 +1366,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PayAllowanceHeaderResponse, object>("api/v1/GrossPayrollAPI/SavePayAllowanceTemplateHeader", entity, cancellationToken);
         }
 
-        public Task<object> SavePayCenterDetail(object entity, bool value, CancellationToken cancellationToken)
+        public Task<CostCenterUpdateResponse> SavePayCenterDetail(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/GrossPayrollAPI/SavePayCenterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<CostCenterUpdateResponse, object>(string.Format("api/v1/GrossPayrollAPI/SavePayCenterDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, string clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePayrollStaticInputs(List<StaticInputDetail> crewList, string clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<StaticInputDetail>>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(List<StaticInputDetail> crewList, string clientIdentifier, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, List<StaticInputDetail>>(string.Format("api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV?clientIdentifier={0}", QueryString.Value(clientIdentifier)), crewList, cancellationToken);
         }
 
-        public Task<List<PayScaleAccountMappingDetail>> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<string>>> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayScaleAccountMappingDetail>, object>("api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails", entityList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<string>>, object>("api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails", entityList, cancellationToken);
         }
 
         public Task<UpdateResponse<PayScaleItemDetail>> SavePayscaleItemDetail(PayScaleItemDetail entity, bool value, CancellationToken cancellationToken)
@@ -1411,9 +1411,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, SyncCrewDataRequest>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollBatch_MV", request, cancellationToken);
         }
 
-        public Task<CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(List<string> inputPayids, CancellationToken cancellationToken)
+        public Task<List<SyncCrewDataResponse>> SyncCrewDataToPayrollForMultiplePayPeriods(List<string> inputPayids, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CustomQueueResponse, List<string>>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods", inputPayids, cancellationToken);
+            return this.PostAsJSon<List<SyncCrewDataResponse>, List<string>>("api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods", inputPayids, cancellationToken);
         }
 
         public Task<string> SyncInvalidAllotmentsForPayId(string payId, CancellationToken cancellationToken)
@@ -1451,9 +1451,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ValidateConfirmedPaymentModesResponse>, ClosePayrollPeriodsRequest>("api/v1/GrossPayrollAPI/ValidateCrewSalaryPaymentModes", closePayrollRequest, cancellationToken);
         }
 
-        public Task<object> ValidateExternalAdjustments(object request, CancellationToken cancellationToken)
+        public Task<List<ExternalBulkAdjustmentTransactionDetails>> ValidateExternalAdjustments(ExternalBulkAdjustmentTransactionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/ValidateExternalAdjustments", request, cancellationToken);
+            return this.PostAsJSon<List<ExternalBulkAdjustmentTransactionDetails>, ExternalBulkAdjustmentTransactionRequest>("api/v1/GrossPayrollAPI/ValidateExternalAdjustments", request, cancellationToken);
         }
 
         public Task<List<CrewTimesheetTrackerDetails>> ValidateImportedTimesheets(object timesheetsRequests, CancellationToken cancellationToken)

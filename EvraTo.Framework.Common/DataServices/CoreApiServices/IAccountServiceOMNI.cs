@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountServiceOMNI/GetEntityChargeBearerTypeEnum
         /// </summary>
-        Task<object> GetEntityChargeBearerTypeEnum(CancellationToken cancellationToken);
+        Task<List<ChargeBearerEnumResponse>> GetEntityChargeBearerTypeEnum(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetLegalEntitiesDetailsByCoyId

@@ -33,6 +33,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Budget;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
@@ -44,6 +45,7 @@ using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.Account;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -255,7 +257,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteUnmatchedPoInvoice
         /// </summary>
-        Task<ShipSureDocumentDownloadResponse> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteUnmatchedPoInvoice(object umiId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteVesselBasicServiceItem
@@ -495,7 +497,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetBudIdFromBgdId
         /// </summary>
-        Task<object> GetBudIdFromBgdId(string budgetDetailId, CancellationToken cancellationToken);
+        Task<YtdBudgetDetailResponse> GetBudIdFromBgdId(string budgetDetailId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBudgetCrewTrainingCostItems
@@ -645,7 +647,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDisputeDetailsFromLogs
         /// </summary>
-        Task<object> GetDisputeDetailsFromLogs(object request, CancellationToken cancellationToken);
+        Task<object> GetDisputeDetailsFromLogs(GetDisputeDetailsFromLogsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDocumentDataForInvoiceAuditLog
@@ -765,7 +767,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail
         /// </summary>
-        Task<EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityComparatorInvoiceSearchList
@@ -1175,7 +1177,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvoicesForApprovalPaged
         /// </summary>
-        Task<object> GetInvoicesForApprovalPaged(CorePagedRequest<InvoiceForApprovalRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceForApproval>>> GetInvoicesForApprovalPaged(CorePagedRequest<InvoiceForApprovalRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetIssueInvoiceSRDetails
@@ -1210,7 +1212,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLedgerTransactionDetailById
         /// </summary>
-        Task<AccountingCompanyDetail> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken);
+        Task<GeneralLedgerTransactionDetail> GetLedgerTransactionDetailById(object gltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLineDetailsByInvoiceDetailIds
@@ -1225,7 +1227,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote
         /// </summary>
-        Task<object> GetLinkedInvoicesForCreditNote(object linkedInvoiceRequest, CancellationToken cancellationToken);
+        Task<object> GetLinkedInvoicesForCreditNote(LinkedInvoiceRequest linkedInvoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments
@@ -1255,7 +1257,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetOrderDetailForInvComparator
         /// </summary>
-        Task<object> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken);
+        Task<InvoiceOrderDetails> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetPFFleetTree
@@ -1625,7 +1627,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/RegenerateEntSalesDocument
         /// </summary>
-        Task<int?> RegenerateEntSalesDocument(RegenerateSalesInvoiceDocumentRequest regenerateRequest, CancellationToken cancellationToken);
+        Task<string> RegenerateEntSalesDocument(RegenerateSalesInvoiceDocumentRequest regenerateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/RollbackPrepaymentVoucher
@@ -1855,7 +1857,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UnlockProcessRecord
         /// </summary>
-        Task<UpdateResponse<string>> UnlockProcessRecord(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> UnlockProcessRecord(List<ProcessingRecordDetails> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UnlockVesselConsInvWithoutBatchId

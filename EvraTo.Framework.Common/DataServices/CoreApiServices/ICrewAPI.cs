@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Model.Security;
@@ -25,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewRankCategoryDetails
         /// </summary>
-        Task<object> GetCrewRankCategoryDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewRankCategoryResponse>> GetCrewRankCategoryDetails(CrewRankCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetCrewRanks

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.CrewNotifications;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -29,7 +30,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/AddImages
         /// </summary>
-        Task<CrewExpenseDetailsAttachments> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken);
+        Task<INavigationContext> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/ApproveCrewExpenseLineDetails
@@ -64,7 +65,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId
         /// </summary>
-        Task<CrewExpenseHeaderRequest> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId
@@ -89,7 +90,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/GetExpenseHeadersPaged
         /// </summary>
-        Task<CrewExpenseResult<CrewExpenseHeaderRequest>> GetExpenseHeadersPaged(PagedRequest request, HeaderItemSearchParameters searchParameters, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ExpenseHeader>>> GetExpenseHeadersPaged(PagedRequest request, HeaderItemSearchParameters searchParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseImagesByDetailId

@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Login;
 using EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -22,7 +23,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm
         /// </summary>
-        Task<AppraisalMaintainerFormDetailsResponse> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetCrewGender

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model.CrewAttendance;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 
@@ -14,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames
         /// </summary>
-        Task<List<CrewPayscaleItemNamesResponse>> GetCrewPayscaleItemNames(object request, CancellationToken cancellationToken);
+        Task<List<CrewPayscaleItemNamesResponse>> GetCrewPayscaleItemNames(CrewPayscaleItemNamesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetCrewPayscaleItemNamesV2
@@ -24,27 +25,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetPayrollPayscaleHeaders
         /// </summary>
-        Task<object> GetPayrollPayscaleHeaders(object request, CancellationToken cancellationToken);
+        Task<List<PayrollPayscaleHeaderResponse>> GetPayrollPayscaleHeaders(PayrollPayscaleHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetPayrollPayscaleItems
         /// </summary>
-        Task<object> GetPayrollPayscaleItems(object request, CancellationToken cancellationToken);
+        Task<List<PayrollPayscaleItemsResponse>> GetPayrollPayscaleItems(PayrollPayscaleItemsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetPayrollPeriodInputs
         /// </summary>
-        Task<object> GetPayrollPeriodInputs(object request, CancellationToken cancellationToken);
+        Task<List<PayrollPeriodInputsResponse>> GetPayrollPeriodInputs(PayrollPeriodInputsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetPayrollPeriodTranHeaders
         /// </summary>
-        Task<object> GetPayrollPeriodTranHeaders(object request, CancellationToken cancellationToken);
+        Task<List<PayrollPeriodTranHeaderResponse>> GetPayrollPeriodTranHeaders(PayrollPeriodTranHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetPayrollSeniorityRates
         /// </summary>
-        Task<object> GetPayrollSeniorityRates(object request, CancellationToken cancellationToken);
+        Task<List<PayrollSeniorityRatesResponse>> GetPayrollSeniorityRates(PayrollSeniorityRatesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/SyncTimeAndAttendanceOTHoursToPayroll

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -13,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPlanningAPI/GetCrewContractDetails
         /// </summary>
-        Task<object> GetCrewContractDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewContractResponse>> GetCrewContractDetails(CrewContractDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPlanningAPI/GetCrewMovementTypesDetails

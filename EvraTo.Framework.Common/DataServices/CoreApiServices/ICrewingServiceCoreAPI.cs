@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckPaysacleTmpltDescExists
         /// </summary>
-        Task<bool> CheckPaysacleTmpltDescExists(object request, CancellationToken cancellationToken);
+        Task<bool> CheckPaysacleTmpltDescExists(CheckPaysacleTmpltDescExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/CheckPrimaryDocExistsForType
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteScheduledContact
         /// </summary>
-        Task<List<CrewPoolDetails>> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken);
+        Task<bool> DeleteScheduledContact(object scheduledActivityList, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteTorvalixJobDetails
@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCombineExpTemplateDetails
         /// </summary>
-        Task<CrewCombineExpTemplateResponse> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetContractFormFields
@@ -251,7 +251,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation
         /// </summary>
-        Task<List<AppraisalDueOverDueDetails>> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken);
+        Task<List<CrewAppraisalMissingDetail>> GetCrewAppraisalDetailsByMobilisation(object identifier, CrewAppraisalMissingType summaryType, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalQuestionsByRnk
@@ -401,7 +401,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewMOTrainingNeedsDetails
         /// </summary>
-        Task<List<AppraisalDueOverDueDetails>> GetCrewMOTrainingNeedsDetails(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken);
+        Task<List<CrewMOTrainingNeedsDetails>> GetCrewMOTrainingNeedsDetails(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewMarlinsInterviewers
@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewPersonalLeavesDetailsPaged
         /// </summary>
-        Task<List<CrewEmploymentTypeDetail>> GetCrewPersonalLeavesDetailsPaged(CorePagedRequest<CrewPersonalLeavesDetailRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPersonalLeavesDetails>>> GetCrewPersonalLeavesDetailsPaged(CorePagedRequest<CrewPersonalLeavesDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewPlanningShortDetails
@@ -566,7 +566,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetDepartmentById
         /// </summary>
-        Task<DepartmentLight> GetDepartmentById(string departmentId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetDepartmentById(string departmentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetDespensationsSummaryByPoolId
@@ -616,7 +616,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportDetailsById
         /// </summary>
-        Task<HobReportDetails> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportStatusList
@@ -711,7 +711,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODocVerificationCountById
         /// </summary>
-        Task<MODocVerificationSummary> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken);
+        Task<INavigationContext> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId
@@ -731,7 +731,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOMissingCrewDataQualityDetails
         /// </summary>
-        Task<List<AppraisalDueOverDueDetails>> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken);
+        Task<List<CrewMOMissingNOKCrewDetails>> GetMOMissingCrewDataQualityDetails(object identifier, bool isActiveCrew, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOMissingNOKCrewDetails
@@ -756,7 +756,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOPendingApprovalsAllotmentsDetails
         /// </summary>
-        Task<List<AppraisalDueOverDueDetails>> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken);
+        Task<List<CrewMOPendingApprovalAllotmentResponse>> GetMOPendingApprovalsAllotmentsDetails(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOPlanningDetailByPoolId
@@ -1191,7 +1191,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/RunPlanningOptimisation
         /// </summary>
-        Task<string> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken);
+        Task<Dictionary<string, object>> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveApprovedTorvalixDetail
@@ -1221,7 +1221,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAllotmentDetails
         /// </summary>
-        Task<object> SaveCrewAllotmentDetails(object request, CancellationToken cancellationToken);
+        Task<string> SaveCrewAllotmentDetails(SaveCrewAllotmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/SaveCrewApprovalMemoDetails
@@ -1561,7 +1561,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SubmitTorvalixJobDetailsForApproval
         /// </summary>
-        Task<bool> SubmitTorvalixJobDetailsForApproval(object request, CancellationToken cancellationToken);
+        Task<bool> SubmitTorvalixJobDetailsForApproval(SubmitTorvalixJobDetailsForApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SyncHOBGroupReportDetails

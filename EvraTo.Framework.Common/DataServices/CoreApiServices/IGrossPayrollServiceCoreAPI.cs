@@ -85,12 +85,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/CreateFundRequestsProcess
         /// </summary>
-        Task<object> CreateFundRequestsProcess(List<FundRequestDetail> fundRequests, CancellationToken cancellationToken);
+        Task<CreateInvoiceProcessResponse> CreateFundRequestsProcess(List<FundRequestDetail> fundRequests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/CreateInvoiceFromCrewAllotments
         /// </summary>
-        Task<object> CreateInvoiceFromCrewAllotments(object request, CancellationToken cancellationToken);
+        Task<CreateInvoiceProcessResponse> CreateInvoiceFromCrewAllotments(PostCrewAllotmentsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/DeleteCrewFromTimesheet
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollExcelTemplateBatch
         /// </summary>
-        Task<string> GeneratePayrollExcelTemplateBatch(object payrollExcelRequest, CancellationToken cancellationToken);
+        Task<string> GeneratePayrollExcelTemplateBatch(PayrollExcelRequest payrollExcelRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollPortageExcelBatch
@@ -185,7 +185,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByPayPeriodBatch
         /// </summary>
-        Task<string> GeneratePayrollTransactionExcelByPayPeriodBatch(object payrollTransactionSummaryExportRequest, CancellationToken cancellationToken);
+        Task<string> GeneratePayrollTransactionExcelByPayPeriodBatch(PayrollTransactionSummaryExportRequest payrollTransactionSummaryExportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByVesselBatch
@@ -195,12 +195,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateReportMonthAnalysisBatch
         /// </summary>
-        Task<object> GenerateReportMonthAnalysisBatch(object reportRequest, CancellationToken cancellationToken);
+        Task<object> GenerateReportMonthAnalysisBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateReportSummaryOfEarningsBatch
         /// </summary>
-        Task<object> GenerateReportSummaryOfEarningsBatch(object reportRequest, CancellationToken cancellationToken);
+        Task<object> GenerateReportSummaryOfEarningsBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateTimesheetExcelTemplate
@@ -275,7 +275,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetBulkAdjustmentConfig
         /// </summary>
-        Task<object> GetBulkAdjustmentConfig(CancellationToken cancellationToken);
+        Task<List<BulkAdjustmentConfig>> GetBulkAdjustmentConfig(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetChartDetailAccountList
@@ -330,7 +330,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails
         /// </summary>
-        Task<CostCenterDetail> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterNextSequenceNo
@@ -390,7 +390,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary
         /// </summary>
-        Task<List<CrewAllowanceTrackerSummary>> GetCrewAllowanceTrackerSummary(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackerSummary>> GetCrewAllowanceTrackerSummary(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails
@@ -403,9 +403,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetCrewAwaitingForReviewListPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewList_MV
+        /// POST api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewList_MV
         /// </summary>
-        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewAwaitingForReviewList_MV(object requestObject, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetCrewAwaitingForReviewList_MV(PayrollSummaryRequest_MV requestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails
@@ -415,12 +415,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewBalanceSummaryDetails_MV
         /// </summary>
-        Task<List<CrewAccumulatorDetail>> GetCrewBalanceSummaryDetails_MV(object request, CancellationToken cancellationToken);
+        Task<CrewBalanceSummaryDetails> GetCrewBalanceSummaryDetails_MV(PayrollMultiserviceCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewContractPayScaleDetails
         /// </summary>
-        Task<List<CrewAccumulatorDetail>> GetCrewContractPayScaleDetails(object request, CancellationToken cancellationToken);
+        Task<List<CrewContractPayScaleDetails>> GetCrewContractPayScaleDetails(CrewContractWageScaleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewEarningDetailList
@@ -505,7 +505,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_MV
         /// </summary>
-        Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewSummaryResponse>> GetCrewPayrollSummaryList_MV(PayrollSummaryRequest_MV request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewPayrollSummaryList_NS
@@ -575,12 +575,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById
         /// </summary>
-        Task<object> GetExtraCrewInputsDetailsById(object request, CancellationToken cancellationToken);
+        Task<List<ExtraCrewPayrollPeriodInputsDetail>> GetExtraCrewInputsDetailsById(ExtraCrewInputDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewInputsDetailsById_MV
         /// </summary>
-        Task<object> GetExtraCrewInputsDetailsById_MV(object request, CancellationToken cancellationToken);
+        Task<List<ExtraCrewPayrollPeriodInputsDetail>> GetExtraCrewInputsDetailsById_MV(ExtraCrewInputDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewPayrollSummaryList_MV
@@ -615,12 +615,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails
         /// </summary>
-        Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails(object items, CancellationToken cancellationToken);
+        Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails(List<CrewContractParameter> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetInvalidCrewContractDetails_MV
         /// </summary>
-        Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails_MV(object items, CancellationToken cancellationToken);
+        Task<List<InvalidCrewContractResponse>> GetInvalidCrewContractDetails_MV(List<CrewContractParameter> items, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMappedSigningCompaniesDetail
@@ -678,9 +678,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetOpenPayrollCrewEarningDeductionSummaryPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummary_MV
+        /// POST api/v1/GrossPayrollAPI/GetOpenPayrollCrewEarningDeductionSummary_MV
         /// </summary>
-        Task<List<CrewEarningDeductionSummaryResponse>> GetOpenPayrollCrewEarningDeductionSummary_MV(object requestObject, CancellationToken cancellationToken);
+        Task<List<CrewEarningDeductionSummaryResponse>> GetOpenPayrollCrewEarningDeductionSummary_MV(PayrollSummaryRequest_MV requestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOpenPayrollExtraCrewEarningDeductionSummary_MV
@@ -695,12 +695,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount
         /// </summary>
-        Task<object> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
+        Task<List<OverallPayrollAllotmentCountDetails>> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentDetails
         /// </summary>
-        Task<object> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, string fundRequestStatus, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetOverallPayCenterAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, string fundRequestStatus, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayrollStatusVesselCount
@@ -715,12 +715,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallShipManOfficeAllotmentDetails
         /// </summary>
-        Task<object> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPostAllotmentDetails>>> GetOverallShipManOfficeAllotmentDetails(PagedRequest request, PayrollMenuHierarchyItem payrollMenuHierarchyItem, DateTime? fromDate, DashboardAllotmentStatusTracker allotmentStage, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetOverdueContractDetails
+        /// POST api/v1/GrossPayrollAPI/GetOverdueContractDetails
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.CustomQueueResponse> GetOverdueContractDetails(object payIdsRequestObject, CancellationToken cancellationToken);
+        Task<List<OverdueContractResponse>> GetOverdueContractDetails(OverdueContractRequest payIdsRequestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewList
@@ -740,7 +740,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPRIncludeExcludeCrewSummary_NS
         /// </summary>
-        Task<List<PayrollTrackerDetail>> GetPRIncludeExcludeCrewSummary_NS(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken);
+        Task<IncludeExcludeCrewSummaryDetail> GetPRIncludeExcludeCrewSummary_NS(PayrollCrewCountRequest countRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPRIncludeExcludePpcIdList
@@ -800,7 +800,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentExcelConfiguration
         /// </summary>
-        Task<object> GetPayrollBulkAdjustmentExcelConfiguration(string clientId, CancellationToken cancellationToken);
+        Task<BulkAdjustmentTemplate> GetPayrollBulkAdjustmentExcelConfiguration(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVExcelConfiguration
@@ -810,12 +810,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration
         /// </summary>
-        Task<object> GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken);
+        Task<BulkAdjustmentTemplateMVMultiType> GetPayrollBulkAdjustmentMVMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollBulkAdjustmentMultiTypeExcelConfiguration
         /// </summary>
-        Task<SeniorityRateFile> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken);
+        Task<BulkAdjustmentTemplateMultiType> GetPayrollBulkAdjustmentMultiTypeExcelConfiguration(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollCALNEVIOSeniorityRateExcelConfiguration
@@ -825,7 +825,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientByUser
         /// </summary>
-        Task<List<PayrollClientLookupResponse>> GetPayrollClientByUser(object searchRequest, CancellationToken cancellationToken);
+        Task<List<PayrollClientLookupResponse>> GetPayrollClientByUser(PayrollClientLookupSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail
@@ -855,7 +855,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollColumnHeaders
         /// </summary>
-        Task<List<PayrollColumnHeader>> GetPayrollColumnHeaders(object request, CancellationToken cancellationToken);
+        Task<List<PayrollColumnHeader>> GetPayrollColumnHeaders(PayrollColumnHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollConfigurableStatuses
@@ -890,7 +890,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewTransactionById_MV
         /// </summary>
-        Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollCrewTransactionDetail>> GetPayrollCrewTransactionById_MV(PayrollMultiserviceCrewDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewTransactionByPayScaleId
@@ -900,7 +900,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollCrewValidationDetails
         /// </summary>
-        Task<List<PayrollCrewValidationDetails>> GetPayrollCrewValidationDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<PayrollCrewValidationDetails>> GetPayrollCrewValidationDetails(PayrollCrewValidationRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollExcelConfiguration
@@ -965,7 +965,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping
         /// </summary>
-        Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountCodeMapping(object request, CancellationToken cancellationToken);
+        Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountCodeMapping(PayscaleAccountMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayscaleAccountMapping
@@ -1025,7 +1025,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPreviewPayslipHeader
         /// </summary>
-        Task<object> GetPreviewPayslipHeader(object payId, CancellationToken cancellationToken);
+        Task<PreviewPayslipHeaderResponse> GetPreviewPayslipHeader(object payId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPrlAttributeDefinition
@@ -1050,12 +1050,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetScheduleActivitiesDetail
         /// </summary>
-        Task<object> GetScheduleActivitiesDetail(string activityScheduleTemplateId, CancellationToken cancellationToken);
+        Task<List<ScheduleActivitiesDetail>> GetScheduleActivitiesDetail(string activityScheduleTemplateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetServiceValidationErrorCount
         /// </summary>
-        Task<List<PayrollTrackerDetail>> GetServiceValidationErrorCount(object request, CancellationToken cancellationToken);
+        Task<ServiceValidationCountResponse> GetServiceValidationErrorCount(ServiceValidationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetServiceValidationErrors
@@ -1075,12 +1075,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetSupplierDetails
         /// </summary>
-        Task<object> GetSupplierDetails(string coyId, CancellationToken cancellationToken);
+        Task<SupplierDetailsResponse> GetSupplierDetails(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary
+        /// POST api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary
         /// </summary>
-        Task<object> GetTimesheetApprovalPendingSummary(object searchRequst, CancellationToken cancellationToken);
+        Task<object> GetTimesheetApprovalPendingSummary(CrewAllowanceTrackerSearchRequest searchRequst, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew
@@ -1100,7 +1100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetTravelPayLookupList
         /// </summary>
-        Task<object> GetTravelPayLookupList(CancellationToken cancellationToken);
+        Task<List<TravelPayPayscaleDetails>> GetTravelPayLookupList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetVesEarningDeductionSummary
@@ -1128,9 +1128,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<Lookup>> GetVesselNamesByAllowanceId(object allowanceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ImportCALNEVIOSeniorityRateFileTemplateBatch
+        /// POST api/v1/GrossPayrollAPI/ImportCALNEVIOSeniorityRateFileTemplateBatch
         /// </summary>
-        Task<string> ImportCALNEVIOSeniorityRateFileTemplateBatch(object importFile, CancellationToken cancellationToken);
+        Task<string> ImportCALNEVIOSeniorityRateFileTemplateBatch(ImportPayrollSeniorityRateRequest importFile, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ImportCrewAllotmentDetailsBatch
@@ -1145,7 +1145,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ImportExternalAdjustmentTransactionsBatch
         /// </summary>
-        Task<string> ImportExternalAdjustmentTransactionsBatch(object queuingRequest, CancellationToken cancellationToken);
+        Task<string> ImportExternalAdjustmentTransactionsBatch(ExternalBulkAdjustmentTransactionRequest queuingRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ImportInitialPayrollBalanceBatch
@@ -1228,9 +1228,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<SaveExtraCrewResponse>> RemoveExtraCrewFromPayroll_MV(string pecId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances
+        /// POST api/v1/GrossPayrollAPI/RequestForRevisionOfCrewAllowances
         /// </summary>
-        Task<bool> RequestForRevisionOfCrewAllowances(object requests, CancellationToken cancellationToken);
+        Task<bool> RequestForRevisionOfCrewAllowances(List<CrewAllowanceRevisionRequest> requests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch
@@ -1260,7 +1260,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveClientVesselDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveClientVesselDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveClientVesselDetail(SaveClientVesselRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewAdjustments
@@ -1285,12 +1285,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewInitialBalanceAtCrewLevelList
         /// </summary>
-        Task<bool> SaveCrewInitialBalanceAtCrewLevelList(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCrewInitialBalanceAtCrewLevelList(List<CrewInitialBalanceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewInitialBalanceList
         /// </summary>
-        Task<bool> SaveCrewInitialBalanceList(object request, CancellationToken cancellationToken);
+        Task<bool> SaveCrewInitialBalanceList(List<CrewInitialBalanceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveCrewOpeningBalance
@@ -1335,7 +1335,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV
         /// </summary>
-        Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(List<ExtraCrewStaticInputDetail> crewList, string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePRIncludeExcludeCrewList
@@ -1345,7 +1345,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePRLPermanentExcludeCrewList
         /// </summary>
-        Task<UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePRLPermanentExcludeCrewList(SavePRLPermanentExcludeCrewListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayAllowanceTemplateDetails
@@ -1360,22 +1360,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayCenterDetail
         /// </summary>
-        Task<object> SavePayCenterDetail(object entity, bool value, CancellationToken cancellationToken);
+        Task<CostCenterUpdateResponse> SavePayCenterDetail(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayrollStaticInputs
         /// </summary>
-        Task<UpdateResponse<bool>> SavePayrollStaticInputs(object crewList, string clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePayrollStaticInputs(List<StaticInputDetail> crewList, string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayrollStaticInputs_MV
         /// </summary>
-        Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(object crewList, string clientIdentifier, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SavePayrollStaticInputs_MV(List<StaticInputDetail> crewList, string clientIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleAccountMappingDetails
         /// </summary>
-        Task<List<PayScaleAccountMappingDetail>> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<string>>> SavePayscaleAccountMappingDetails(object entityList, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SavePayscaleItemDetail
@@ -1405,7 +1405,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SyncCrewDataToPayrollForMultiplePayPeriods
         /// </summary>
-        Task<EvraTo.Framework.Common.Model.CustomQueueResponse> SyncCrewDataToPayrollForMultiplePayPeriods(List<string> inputPayids, CancellationToken cancellationToken);
+        Task<List<SyncCrewDataResponse>> SyncCrewDataToPayrollForMultiplePayPeriods(List<string> inputPayids, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/SyncInvalidAllotmentsForPayId
@@ -1445,7 +1445,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidateExternalAdjustments
         /// </summary>
-        Task<object> ValidateExternalAdjustments(object request, CancellationToken cancellationToken);
+        Task<List<ExternalBulkAdjustmentTransactionDetails>> ValidateExternalAdjustments(ExternalBulkAdjustmentTransactionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/ValidateImportedTimesheets

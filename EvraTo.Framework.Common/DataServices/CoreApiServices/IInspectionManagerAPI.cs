@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingClosureDetail
         /// </summary>
-        Task<List<InspectionIsmCodeResponse>> GetFindingClosureDetail(FindingClosureDetailRequest request, CancellationToken cancellationToken);
+        Task<FindingClosureDetailResponse> GetFindingClosureDetail(FindingClosureDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingListForInspection

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.MakerMaintainer;
 using EvraTo.DataServices.Shared.API.Common;
+using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ModelBase.Item;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -26,22 +27,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/deleteEntPurchaseBasketParts
         /// </summary>
-        Task<bool> deleteEntPurchaseBasketParts(object request, CancellationToken cancellationToken);
+        Task<bool> deleteEntPurchaseBasketParts(DeleteEntPurchaseBasketPartsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/deletePurchaseBasketByProductId
         /// </summary>
-        Task<bool> deletePurchaseBasketByProductId(object request, CancellationToken cancellationToken);
+        Task<bool> deletePurchaseBasketByProductId(DeletePurchaseBasketCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/entProductCategoryDetail
         /// </summary>
-        Task<object> entProductCategoryDetail(List<string> productId, CancellationToken cancellationToken);
+        Task<List<EntProductCategoryDetail>> entProductCategoryDetail(List<string> productId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ItemsAPI/getEntPurchBasketProductCategory
         /// </summary>
-        Task<object> getEntPurchBasketProductCategory(string coyId, CancellationToken cancellationToken);
+        Task<List<EntityProductDetail>> getEntPurchBasketProductCategory(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ItemsAPI/getEntPurchaseBasketCount
@@ -56,7 +57,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ItemsAPI/getMakerDetail
         /// </summary>
-        Task<object> getMakerDetail(List<string> makerId, CancellationToken cancellationToken);
+        Task<List<MakerDetailResponse>> getMakerDetail(List<string> makerId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ItemsAPI/getModelDetail

@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
 using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
 using EvraTo.Framework.Common.Model.Port;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -136,7 +137,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateDetail
         /// </summary>
-        Task<ValidateInspectionReportResponse> GetInspectionTemplateDetail(string templateId, CancellationToken cancellationToken);
+        Task<InspectionTemplateDetail> GetInspectionTemplateDetail(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateScale
@@ -146,7 +147,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail
         /// </summary>
-        Task<InspectionTemplateSectionDetail> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTypeMaintainerDetailsById
@@ -161,7 +162,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInsuranceMaintainerDetails
         /// </summary>
-        Task<PurchasingVesselInsurance> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInsuranceMaintainerPreview

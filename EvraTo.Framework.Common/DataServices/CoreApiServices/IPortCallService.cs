@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Port;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PortCallAPI/GetPortDetailsById
         /// </summary>
-        Task<object> GetPortDetailsById(string portId, CancellationToken cancellationToken);
+        Task<PortDetailsResponse> GetPortDetailsById(string portId, CancellationToken cancellationToken);
     }
 }

@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.ContractBase;
-using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.EntityCatalogue;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
@@ -114,7 +113,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckOrderAuthorisationPending
         /// </summary>
-        Task<PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(object request, CancellationToken cancellationToken);
+        Task<PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(CheckOrderAuthorisationPendingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CheckOrderCertificatesReceived
@@ -159,12 +158,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CloseEntityOrder
         /// </summary>
-        Task<object> CloseEntityOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EntityCloseOrderDetail>> CloseEntityOrder(CloseEntityOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CloseOrder
         /// </summary>
-        Task<GoodReceiptHeaderDetail> CloseOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CloseOrderDetail>> CloseOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CreateEntityInvoice
@@ -494,7 +493,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntInvComparatorDetail
         /// </summary>
-        Task<EditEntityComparatorInvoiceDetail> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntPurchaseOrderByProject
@@ -534,7 +533,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityComponentTree
         /// </summary>
-        Task<List<EntityComponentTreeResponse>> GetEntityComponentTree(object request, CancellationToken cancellationToken);
+        Task<List<EntityComponentTreeResponse>> GetEntityComponentTree(EntityComponentTreeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityOrderDetailsToCreateInvoice
@@ -559,7 +558,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityPOInvoiceDetailLines
         /// </summary>
-        Task<List<EntityPOInvoiceOrderLineDetail>> GetEntityPOInvoiceDetailLines(object request, CancellationToken cancellationToken);
+        Task<List<EntityPOInvoiceOrderLineDetail>> GetEntityPOInvoiceDetailLines(GetEntityPOInvoiceDetailLinesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityPurchaseOrderStages
@@ -694,7 +693,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMappedCatalogueDetail
         /// </summary>
-        Task<List<DangerousGoodsType>> GetMappedCatalogueDetail(GetMappedCatalogueDetailRequest request, CancellationToken cancellationToken);
+        Task<MappedCatalogueItemDetail> GetMappedCatalogueDetail(GetMappedCatalogueDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMappedComponentForService
@@ -749,12 +748,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAuthLimitDetail
         /// </summary>
-        Task<object> GetOrderAuthLimitDetail(object request, CancellationToken cancellationToken);
+        Task<OrderAuthorisationLimitDetail> GetOrderAuthLimitDetail(GetOrderAuthLimitDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderAuthorisers
         /// </summary>
-        Task<List<AuthoriserDetail>> GetOrderAuthorisers(object request, CancellationToken cancellationToken);
+        Task<List<AuthoriserDetail>> GetOrderAuthorisers(GetOrderAuthorisersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderDeliveryHistory
@@ -784,7 +783,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineAttachments
         /// </summary>
-        Task<UpdateResponse<bool>> GetOrderLineAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken);
+        Task<List<OrderlineAttachmentDetail>> GetOrderLineAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineDetail
@@ -814,7 +813,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments
         /// </summary>
-        Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken);
+        Task<List<OrderlineAttachmentDetail>> GetOrderLineSerialNoAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineSerialNumberDetail
@@ -1004,7 +1003,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoDetails
         /// </summary>
-        Task<List<LinkedDefect>> GetSummaryPoDetails(object request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderDetails> GetSummaryPoDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightCargo
@@ -1014,7 +1013,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightDetails
         /// </summary>
-        Task<List<LinkedDefect>> GetSummaryPoFreightDetails(GetSummaryPoFreightDetailsRequest request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightDetails(GetSummaryPoFreightDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoSupplier
@@ -1374,7 +1373,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveOrderMemoDetail
         /// </summary>
-        Task<UpdateResponse<OrderMemoDetail>> SaveOrderMemoDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<OrderMemoDetail>> SaveOrderMemoDetail(SaveOrderMemoDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/SavePTOMPartTypeAndCategory
@@ -1399,7 +1398,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTOMTypeDetail
         /// </summary>
-        Task<PTOMTypeDetail> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken);
+        Task<string> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTechnicalDocument
@@ -1409,7 +1408,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveTechnicalDocumentDetails
         /// </summary>
-        Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(SaveTechnicalDocumentDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchEntityComponentPaged

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Replication;
@@ -47,7 +46,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateMultipleDocumentRequest
         /// </summary>
-        Task<UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken);
+        Task<List<ReplicationMultipleDocumentReqResponce>> GenerateMultipleDocumentRequest(ReplicationMultipleDocumentRequest requestDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GenerateNewDocumentRequest
@@ -227,7 +226,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicatingVesselDetails
         /// </summary>
-        Task<List<CertificateDetailsByVesselIdsResponse>> GetReplicatingVesselDetails(ReplicatingVesselDetailsRequest request, CancellationToken cancellationToken);
+        Task<List<ReplicatingVesselDetailsResponse>> GetReplicatingVesselDetails(ReplicatingVesselDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetail
@@ -407,7 +406,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/RequestMisssingPackage
         /// </summary>
-        Task<ReplicationNewReqResponse> RequestMisssingPackage(object siteId, CancellationToken cancellationToken);
+        Task<ReplicationUpdateResponse<bool>> RequestMisssingPackage(object siteId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/ResolveSupportIssue
@@ -467,7 +466,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveVesselProfileDetail
         /// </summary>
-        Task<VesselProfilerDetail> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken);
+        Task<ReplicationUpdateResponse<bool>> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/SetQuickImportExportFlag

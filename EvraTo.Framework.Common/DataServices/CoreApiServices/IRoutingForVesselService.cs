@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetAllNoonReports
         /// </summary>
-        Task<object> GetAllNoonReports(string imo);
+        Task<List<NoonReportInfo>> GetAllNoonReports(string imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCompleteJourney
@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCurrentLocation
         /// </summary>
-        Task<object> GetCurrentLocation(string imo);
+        Task<VesselInsightInfo> GetCurrentLocation(string imo);
 
         /// <summary>
         /// GET api/v1/RoutingForVesselAPI/GetCurrentLocationByDate

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SalesOrderAPI/DeleteSalesOrderLine
         /// </summary>
-        Task<ValidateCreateRequisitionResponse> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken);
+        Task<bool> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetDashboardSalesQuoteCount

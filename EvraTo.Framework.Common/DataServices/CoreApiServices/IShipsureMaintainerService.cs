@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId
         /// </summary>
-        Task<object> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken);
+        Task<CompanyRequestDetails> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/DeleteAccountPayableGroups
@@ -155,7 +155,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId
         /// </summary>
-        Task<object> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken);
+        Task<CompanyAddress> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyCurrencyListByCoyId

@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VesselDrillAndCampaign;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
-using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -41,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDCVesselReportedHistoryDetail
         /// </summary>
-        Task<List<WorkAndRestDrillResponse>> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken);
+        Task<DrillCampaignHistoryDetail> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetDCVesselsByMenuType
@@ -56,7 +55,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents
         /// </summary>
-        Task<List<WorkAndRestDrillResponse>> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken);
+        Task<List<DrillCampaignCrewDetail>> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignVesselDetailList

@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookDocuments
         /// </summary>
-        Task<EnvironmentalLogbookDetail> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken);
+        Task<List<EnvironmentLogbookDocumentResponse>> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/GetEnvironmentLogbookSetupDetail
@@ -466,7 +466,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail
         /// </summary>
-        Task<List<EnvironmentVesselApplicableLogbookDetail>> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveEnvironmentOfficeLogbookSetup

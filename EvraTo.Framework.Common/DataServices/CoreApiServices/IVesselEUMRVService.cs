@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken);
+        Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary

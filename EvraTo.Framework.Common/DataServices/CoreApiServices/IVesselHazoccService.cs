@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.HazOccs;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -162,7 +163,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccActionDetailById
         /// </summary>
-        Task<HazoccActionDetail> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccActions
@@ -187,7 +188,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail
         /// </summary>
-        Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob
@@ -262,7 +263,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentExposureHrsByVessel
         /// </summary>
-        Task<object> GetIncidentExposureHrsByVessel(object request, CancellationToken cancellationToken);
+        Task<IncidentExposureHrs> GetIncidentExposureHrsByVessel(IncidentExposureRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentLogs
@@ -662,7 +663,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires
         /// </summary>
-        Task<UpdateResponse<HazOccQuestionnaireResponse>> SaveOfficeHazOccQuestionnaires(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<OfficeHazOccQuestionnaireResponse>> SaveOfficeHazOccQuestionnaires(HazOccQuestionnaireRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SaveOfficeHazOccRootCauses

@@ -33,13 +33,13 @@ using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
-using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Model.Sentinel;
 using EvraTo.Framework.Common.Model.UserServiceAPI;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselPMS;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone
         /// </summary>
-        Task<object> AcknowledgeRejectReportWorkDone(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>> AcknowledgeRejectReportWorkDone(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AddEditLandingFormDetail
@@ -121,7 +121,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckConsumableGradeMapped
         /// </summary>
-        Task<UpdateResponse<bool>> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken);
+        Task<bool> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckWorkOrderHistoryMappedAgainstODS
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CopySparesFromAnotherComponent
         /// </summary>
-        Task<object> CopySparesFromAnotherComponent(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CopySpareFromAnotherComponentRequest>> CopySparesFromAnotherComponent(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/DeletePurchaseBasketByCompId
@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAdhocJobsForCopy
         /// </summary>
-        Task<object> GetAdhocJobsForCopy(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<COWCopyAdhocJobResponse>>> GetAdhocJobsForCopy(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAgentDetails
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWAwaitingAreaAuthorityApprovalResponse>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWClosureDetails
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobHistoryDetail
         /// </summary>
-        Task<object> GetCOWJobHistoryDetail(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<COWJobHistoryDetailResponse>>> GetCOWJobHistoryDetail(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobPreviousStopWorkDetails
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails
         /// </summary>
-        Task<object> GetCOWJobToolboxTalkLogDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobToolboxTalkDetailRes> GetCOWJobToolboxTalkLogDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount
         /// </summary>
-        Task<int> GetCOWPendingOfficeApprovalCount(object request, CancellationToken cancellationToken);
+        Task<int> GetCOWPendingOfficeApprovalCount(COWJobHistoryDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWPendingToInformDutyOfficerResponse>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId
         /// </summary>
-        Task<UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken);
+        Task<ConsumableGradeDetail> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCounterComponentTree
@@ -446,7 +446,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedLandedItemHistory
         /// </summary>
-        Task<List<ExpectedItemHistoryResponse>> GetExpectedLandedItemHistory(object request, CancellationToken cancellationToken);
+        Task<List<ExpectedItemHistoryResponse>> GetExpectedLandedItemHistory(ExpectedItemHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedReceiveItems
@@ -511,7 +511,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobIntervalsAndComponentIds
         /// </summary>
-        Task<object> GetJobIntervalsAndComponentIds(object pjbId, CancellationToken cancellationToken);
+        Task<JobIntervalDetail> GetJobIntervalsAndComponentIds(object pjbId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobRequestControlRights
@@ -521,7 +521,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobRequestLogs
         /// </summary>
-        Task<List<PMSJobPossibleScenarioResponse>> GetJobRequestLogs(PMSJobCheckListRequest request, CancellationToken cancellationToken);
+        Task<List<PMSJobRequestLogResponse>> GetJobRequestLogs(PMSJobCheckListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobRequestPossibleScenarios
@@ -691,7 +691,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged
         /// </summary>
-        Task<UpdateResponse<bool>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LubeOilGradeDetailsResponse>>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData
@@ -721,7 +721,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilSetupStatistics
         /// </summary>
-        Task<LubeOilSetupStatisticsDetail> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMaintenanceAttributesBySearchParam
@@ -771,7 +771,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation
         /// </summary>
-        Task<UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken);
+        Task<COWNavigationDetail> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetParentComponentFuelTypes
@@ -781,7 +781,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetParentCounterMeterDetail
         /// </summary>
-        Task<object> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken);
+        Task<ParentCounterMeterDetailResponse> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone
@@ -961,7 +961,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSystemAreaAttributeDetails
         /// </summary>
-        Task<object> GetSystemAreaAttributeDetails(string systemAreaId, CancellationToken cancellationToken);
+        Task<SystemAreaAttributeDetails> GetSystemAreaAttributeDetails(string systemAreaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetTMDBPmsTechnical
@@ -1076,7 +1076,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail
         /// </summary>
-        Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(WorkOrderPreviousCOWDetailRequest request, CancellationToken cancellationToken);
+        Task<WorkOrderPreviousCOWDetailResponse> GetWorkOrderPreviousCOWDetail(WorkOrderPreviousCOWDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetWorkOrderReportPerformanceLog
@@ -1121,7 +1121,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory
         /// </summary>
-        Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(MapBelvitoCatalogueItemInventoryRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<MapBelvitoCatalogueItemInventoryRequest>> MapBelvitoCatalogueItemAndInventory(MapBelvitoCatalogueItemInventoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/MapComponentsToJobs
@@ -1351,7 +1351,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ValidateImportComponentDetails
         /// </summary>
-        Task<object> ValidateImportComponentDetails(object components, CancellationToken cancellationToken);
+        Task<List<ValidateImportComponentDetailResponse>> ValidateImportComponentDetails(object components, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/ValidateWorkOrderToRescheduleViaMocMaxLimit

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
@@ -92,7 +93,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVesselParameters
         /// </summary>
-        Task<List<SeempAttributeLookup>> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SeempVesselParameters>> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails
@@ -107,6 +108,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/UpdateSeempStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SeempStatusRequest>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken);
     }
 }

@@ -81,8 +81,6 @@ using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.PortWeather;
-using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Model.VLink;
 using EvraTo.Framework.Common.Model.Vessel;
@@ -91,7 +89,6 @@ using EvraTo.Framework.Common.Model.VesselENVMAN;
 using EvraTo.Framework.Common.Model.VesselSharedService;
 using EvraTo.Framework.Common.ModuleNavigation.PCInventory;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -103,7 +100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/AcknowledgeWorkOrderRescheduleRequest
         /// </summary>
-        Task<RescheduleWorkOrderDetail> AcknowledgeWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<RescheduleWorkOrderDetail>> AcknowledgeWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/ActivateVesselInspectionTemplate
@@ -148,7 +145,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ApproveWasteDischarge
         /// </summary>
-        Task<UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ApproveWasteDischarge(ApproveWasteDischargeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CalculateChangeOverHour
@@ -643,7 +640,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB
         /// </summary>
-        Task<LinkBilgeSludgeEventDetailResponse> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetBilgeSludgeEventDetailToLink
@@ -788,7 +785,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentByVesIdAndName
         /// </summary>
-        Task<List<ServicesForOrderResponse>> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken);
+        Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentDetailByPtrId
@@ -828,7 +825,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentPurchaseDetail
         /// </summary>
-        Task<List<DefaultHomePortResponse>> GetComponentPurchaseDetail(ComponentPurchaseDetailRequest request, CancellationToken cancellationToken);
+        Task<ComponentPurchaseDetailResponse> GetComponentPurchaseDetail(ComponentPurchaseDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentQRDetailPaged
@@ -878,7 +875,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetConditionalTriggeredJobs
         /// </summary>
-        Task<FluidAnalysisDetails> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken);
+        Task<List<JobsToTrigger>> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetConsumablesRequisitionMasterSysAreaComponentTree
@@ -973,7 +970,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCustomerContactDetails
         /// </summary>
-        Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(CustomerContactRequest request, CancellationToken cancellationToken);
+        Task<CustomerContactResponse> GetCustomerContactDetails(CustomerContactRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetDangerousGoodsType
@@ -1103,7 +1100,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails
         /// </summary>
-        Task<ComponentSearchResponse> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken);
+        Task<DeleteWorkOrderRequest> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDeletedComponents
@@ -1168,7 +1165,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDuplicateSpareDetail
         /// </summary>
-        Task<UpdateResponse<bool>> GetDuplicateSpareDetail(DuplicateSpareDetailRequest request, CancellationToken cancellationToken);
+        Task<List<DuplicateSpareDetailResponse>> GetDuplicateSpareDetail(DuplicateSpareDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBAuditLogs
@@ -1193,7 +1190,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBLinkedEnvManEventDetail
         /// </summary>
-        Task<List<ControlPermission>> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
+        Task<List<VesModuleAssociationDetail>> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetELBParameterByGroupId
@@ -1238,7 +1235,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEformTemplatePaged
         /// </summary>
-        Task<object> GetEformTemplatePaged(CorePagedRequest<EformTemplatesRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EformTemplatesResponse>>> GetEformTemplatePaged(CorePagedRequest<EformTemplatesRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEformTypes
@@ -1323,12 +1320,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvironmentAuditLogs
         /// </summary>
-        Task<List<PosAuditLogDetail>> GetEnvironmentAuditLogs(EnvironmentLogRequest request, CancellationToken cancellationToken);
+        Task<List<EnvironmentLogResponse>> GetEnvironmentAuditLogs(EnvironmentLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvironmentDocument
         /// </summary>
-        Task<List<EnvironmentDocumentDetail>> GetEnvironmentDocument(object request, CancellationToken cancellationToken);
+        Task<List<EnvironmentDocumentDetail>> GetEnvironmentDocument(GetEnvironmentDocumentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEnvironmentalCategories
@@ -1383,7 +1380,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetById
         /// </summary>
-        Task<Fleet> GetFleetById(string selectedFleetId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetFleetById(string selectedFleetId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetDetailById
@@ -1763,7 +1760,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged
         /// </summary>
-        Task<bool> GetInsuranceClaimsByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InsuranceClaim>>> GetInsuranceClaimsByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInsuranceLinkOrders
@@ -1938,7 +1935,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB
         /// </summary>
-        Task<List<VesModuleAssociationDetail>> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
+        Task<List<DrillCampaignHistoryDetail>> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedDryDockDetails
@@ -1973,7 +1970,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB
         /// </summary>
-        Task<List<ControlPermission>> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
+        Task<List<LinkBilgeSludgeEventDetailResponse>> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinketalteFenBreakInPassage
@@ -2393,7 +2390,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPostponeWorkOrderDetail
         /// </summary>
-        Task<WorkOrderHeaderDetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken);
+        Task<PostponeWODetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPostponementSetupDetails
@@ -2453,7 +2450,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRENTEVIADetailsPaged
         /// </summary>
-        Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(CorePagedRequest<RENTEVIADetailRequest> coreRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RENTEVIADetailResponse>>> GetRENTEVIADetailsPaged(CorePagedRequest<RENTEVIADetailRequest> coreRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRENTEVIAEquimentDetail
@@ -3253,12 +3250,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDischargeDetailsPaged
         /// </summary>
-        Task<object> GetVesselDischargeDetailsPaged(CorePagedRequest<VesselDischargeDetailsRequest> corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselDischargeDetailsResponse>>> GetVesselDischargeDetailsPaged(CorePagedRequest<VesselDischargeDetailsRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselDischargeTanks
         /// </summary>
-        Task<List<OilItems>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken);
+        Task<List<VesDischargeTankDetail>> GetVesselDischargeTanks(GetVesselDischargeTanksRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselDryDockIwsdetail
@@ -3353,7 +3350,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselListPaged
         /// </summary>
-        Task<MenuItem> GetVesselListPaged(CorePagedRequest<SearchVesselRequest> corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchVessel>>> GetVesselListPaged(CorePagedRequest<SearchVesselRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselMEPropulsionType
@@ -3578,12 +3575,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetWasteCount
         /// </summary>
-        Task<BaseResponse> GetWasteCount(VesselDischargeDetailsRequest request, CancellationToken cancellationToken);
+        Task<WasteCountResponse> GetWasteCount(VesselDischargeDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetWasteDischarge
         /// </summary>
-        Task<BaseResponse> GetWasteDischarge(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
+        Task<VesselDischargeDetailsResponse> GetWasteDischarge(WasteROBTankDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWavePositionLookup

@@ -35,9 +35,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<FindingActionReopenDetailResponse, FindingActionReopenDetailRequest>("api/v1/InspectionManagerAPI/GetFindingActionReopenDetail", request, cancellationToken);
         }
 
-        public Task<List<InspectionIsmCodeResponse>> GetFindingClosureDetail(FindingClosureDetailRequest request, CancellationToken cancellationToken)
+        public Task<FindingClosureDetailResponse> GetFindingClosureDetail(FindingClosureDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionIsmCodeResponse>, FindingClosureDetailRequest>("api/v1/InspectionManagerAPI/GetFindingClosureDetail", request, cancellationToken);
+            return this.PostAsJSon<FindingClosureDetailResponse, FindingClosureDetailRequest>("api/v1/InspectionManagerAPI/GetFindingClosureDetail", request, cancellationToken);
         }
 
         public Task<object> GetFindingListForInspection(object request, CancellationToken cancellationToken)

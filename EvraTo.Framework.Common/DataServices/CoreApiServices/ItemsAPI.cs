@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.API.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ModelBase.Item;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -32,24 +33,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, SaveEntPurchBasketRequest>("api/v1/ItemsAPI/SaveEntPurchaseBasket", request, cancellationToken);
         }
 
-        public Task<bool> deleteEntPurchaseBasketParts(object request, CancellationToken cancellationToken)
+        public Task<bool> deleteEntPurchaseBasketParts(DeleteEntPurchaseBasketPartsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ItemsAPI/deleteEntPurchaseBasketParts", request, cancellationToken);
+            return this.PostAsJSon<bool, DeleteEntPurchaseBasketPartsRequest>("api/v1/ItemsAPI/deleteEntPurchaseBasketParts", request, cancellationToken);
         }
 
-        public Task<bool> deletePurchaseBasketByProductId(object request, CancellationToken cancellationToken)
+        public Task<bool> deletePurchaseBasketByProductId(DeletePurchaseBasketCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ItemsAPI/deletePurchaseBasketByProductId", request, cancellationToken);
+            return this.PostAsJSon<bool, DeletePurchaseBasketCategoryRequest>("api/v1/ItemsAPI/deletePurchaseBasketByProductId", request, cancellationToken);
         }
 
-        public Task<object> entProductCategoryDetail(List<string> productId, CancellationToken cancellationToken)
+        public Task<List<EntProductCategoryDetail>> entProductCategoryDetail(List<string> productId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/ItemsAPI/entProductCategoryDetail", productId, cancellationToken);
+            return this.PostAsJSon<List<EntProductCategoryDetail>, List<string>>("api/v1/ItemsAPI/entProductCategoryDetail", productId, cancellationToken);
         }
 
-        public Task<object> getEntPurchBasketProductCategory(string coyId, CancellationToken cancellationToken)
+        public Task<List<EntityProductDetail>> getEntPurchBasketProductCategory(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ItemsAPI/getEntPurchBasketProductCategory?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<EntityProductDetail>>("api/v1/ItemsAPI/getEntPurchBasketProductCategory?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<EntPurchaseBasketCountResponse> getEntPurchaseBasketCount(string accountingCompanyId, CancellationToken cancellationToken)
@@ -62,9 +63,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntPurchaseBasketResponse>, EntPurchaseBasketRequest>("api/v1/ItemsAPI/getEntityPurchaseBasketDetail", request, cancellationToken);
         }
 
-        public Task<object> getMakerDetail(List<string> makerId, CancellationToken cancellationToken)
+        public Task<List<MakerDetailResponse>> getMakerDetail(List<string> makerId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/ItemsAPI/getMakerDetail", makerId, cancellationToken);
+            return this.PostAsJSon<List<MakerDetailResponse>, List<string>>("api/v1/ItemsAPI/getMakerDetail", makerId, cancellationToken);
         }
 
         public Task<List<ModelDetailResponse>> getModelDetail(List<string> modelId, CancellationToken cancellationToken)

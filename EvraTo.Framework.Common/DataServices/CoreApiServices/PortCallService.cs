@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Port;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetPortDetailsById(string portId, CancellationToken cancellationToken)
+        public Task<PortDetailsResponse> GetPortDetailsById(string portId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PortCallAPI/GetPortDetailsById?portId={0}", cancellationToken, QueryString.Value(portId));
+            return this.Get<PortDetailsResponse>("api/v1/PortCallAPI/GetPortDetailsById?portId={0}", cancellationToken, QueryString.Value(portId));
         }
     }
 }

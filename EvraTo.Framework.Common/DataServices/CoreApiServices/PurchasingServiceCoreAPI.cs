@@ -8,7 +8,6 @@ using EvraTo.Contracts.Custom.Belvito;
 using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.ContractBase;
-using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.EntityCatalogue;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
@@ -120,9 +119,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, PurchaseOrderIdentifier>("api/v1/PurchasingAPI/CheckMarketPlaceForOrder", purchaseOrderIdentifier, cancellationToken);
         }
 
-        public Task<PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(object request, CancellationToken cancellationToken)
+        public Task<PendingOrderAuthorisationDetail> CheckOrderAuthorisationPending(CheckOrderAuthorisationPendingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PendingOrderAuthorisationDetail, object>("api/v1/PurchasingAPI/CheckOrderAuthorisationPending", request, cancellationToken);
+            return this.PostAsJSon<PendingOrderAuthorisationDetail, CheckOrderAuthorisationPendingRequest>("api/v1/PurchasingAPI/CheckOrderAuthorisationPending", request, cancellationToken);
         }
 
         public Task<bool> CheckOrderCertificatesReceived(CheckOrderCertificatesReceivedRequest request, CancellationToken cancellationToken)
@@ -165,14 +164,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, EntAttachCatalogueSupplier>("api/v1/PurchasingAPI/CheckSupplierExistsForEntCatalog", checkSupplierRequest, cancellationToken);
         }
 
-        public Task<object> CloseEntityOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EntityCloseOrderDetail>> CloseEntityOrder(CloseEntityOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/CloseEntityOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EntityCloseOrderDetail>, CloseEntityOrderRequest>("api/v1/PurchasingAPI/CloseEntityOrder", request, cancellationToken);
         }
 
-        public Task<GoodReceiptHeaderDetail> CloseOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CloseOrderDetail>> CloseOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<GoodReceiptHeaderDetail, object>("api/v1/PurchasingAPI/CloseOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CloseOrderDetail>, object>("api/v1/PurchasingAPI/CloseOrder", request, cancellationToken);
         }
 
         public Task<EntityInvoiceResponse> CreateEntityInvoice(EntityInvoiceRequest entity, CancellationToken cancellationToken)
@@ -500,9 +499,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, GetEntCompRecoveryAuxDetailByErdIdRequest>("api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId", request, cancellationToken);
         }
 
-        public Task<EditEntityComparatorInvoiceDetail> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<EditEntityComparatorInvoiceDetail>("api/v1/PurchasingAPI/GetEntInvComparatorDetail?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<INavigationContext>("api/v1/PurchasingAPI/GetEntInvComparatorDetail?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<PagedResponse<List<EntProjectPurchaseOrderResponse>>> GetEntPurchaseOrderByProject(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
@@ -540,9 +539,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntityCategoryHierarchyResponse>, GetEntityCategoryHierarchyByEppIdRequest>("api/v1/PurchasingAPI/GetEntityCategoryHierarchyByEppId", request, cancellationToken);
         }
 
-        public Task<List<EntityComponentTreeResponse>> GetEntityComponentTree(object request, CancellationToken cancellationToken)
+        public Task<List<EntityComponentTreeResponse>> GetEntityComponentTree(EntityComponentTreeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EntityComponentTreeResponse>, object>("api/v1/PurchasingAPI/GetEntityComponentTree", request, cancellationToken);
+            return this.PostAsJSon<List<EntityComponentTreeResponse>, EntityComponentTreeRequest>("api/v1/PurchasingAPI/GetEntityComponentTree", request, cancellationToken);
         }
 
         public Task<CreateEntityInvoiceOrderDetails> GetEntityOrderDetailsToCreateInvoice(GetEntityOrderDetailsToCreateInvoiceRequest request, CancellationToken cancellationToken)
@@ -565,9 +564,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EntityOrderHeaderDetail, GetEntityOrderNotesRequest>("api/v1/PurchasingAPI/GetEntityOrderNotes", request, cancellationToken);
         }
 
-        public Task<List<EntityPOInvoiceOrderLineDetail>> GetEntityPOInvoiceDetailLines(object request, CancellationToken cancellationToken)
+        public Task<List<EntityPOInvoiceOrderLineDetail>> GetEntityPOInvoiceDetailLines(GetEntityPOInvoiceDetailLinesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EntityPOInvoiceOrderLineDetail>, object>("api/v1/PurchasingAPI/GetEntityPOInvoiceDetailLines", request, cancellationToken);
+            return this.PostAsJSon<List<EntityPOInvoiceOrderLineDetail>, GetEntityPOInvoiceDetailLinesRequest>("api/v1/PurchasingAPI/GetEntityPOInvoiceDetailLines", request, cancellationToken);
         }
 
         public Task<List<EntityPurchaseOrderStageDetail>> GetEntityPurchaseOrderStages(CancellationToken cancellationToken)
@@ -700,9 +699,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PpmMakerDetails>("api/v1/PurchasingAPI/GetMakerDetailById?makerId={0}", cancellationToken, QueryString.Value(makerId));
         }
 
-        public Task<List<DangerousGoodsType>> GetMappedCatalogueDetail(GetMappedCatalogueDetailRequest request, CancellationToken cancellationToken)
+        public Task<MappedCatalogueItemDetail> GetMappedCatalogueDetail(GetMappedCatalogueDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<DangerousGoodsType>, GetMappedCatalogueDetailRequest>("api/v1/PurchasingAPI/GetMappedCatalogueDetail", request, cancellationToken);
+            return this.PostAsJSon<MappedCatalogueItemDetail, GetMappedCatalogueDetailRequest>("api/v1/PurchasingAPI/GetMappedCatalogueDetail", request, cancellationToken);
         }
 
         public Task<List<SearchJobMapComponentResponse>> GetMappedComponentForService(string vesselInventoryId, CancellationToken cancellationToken)
@@ -755,14 +754,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, GetOrderAccountCodeDescriptionRequest>("api/v1/PurchasingAPI/GetOrderAccountCodeDescription", request, cancellationToken);
         }
 
-        public Task<object> GetOrderAuthLimitDetail(object request, CancellationToken cancellationToken)
+        public Task<OrderAuthorisationLimitDetail> GetOrderAuthLimitDetail(GetOrderAuthLimitDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderAuthLimitDetail", request, cancellationToken);
+            return this.PostAsJSon<OrderAuthorisationLimitDetail, GetOrderAuthLimitDetailRequest>("api/v1/PurchasingAPI/GetOrderAuthLimitDetail", request, cancellationToken);
         }
 
-        public Task<List<AuthoriserDetail>> GetOrderAuthorisers(object request, CancellationToken cancellationToken)
+        public Task<List<AuthoriserDetail>> GetOrderAuthorisers(GetOrderAuthorisersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AuthoriserDetail>, object>("api/v1/PurchasingAPI/GetOrderAuthorisers", request, cancellationToken);
+            return this.PostAsJSon<List<AuthoriserDetail>, GetOrderAuthorisersRequest>("api/v1/PurchasingAPI/GetOrderAuthorisers", request, cancellationToken);
         }
 
         public Task<List<OrderDeliveryDetails>> GetOrderDeliveryHistory(GetOrderDeliveryHistoryRequest request, CancellationToken cancellationToken)
@@ -790,9 +789,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OrderlineAttachmentDetail>, GetOrderLineAttachmentListRequest>("api/v1/PurchasingAPI/GetOrderLineAttachmentList", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetOrderLineAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken)
+        public Task<List<OrderlineAttachmentDetail>> GetOrderLineAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, OrderlineAttachmentRequest>("api/v1/PurchasingAPI/GetOrderLineAttachments", request, cancellationToken);
+            return this.PostAsJSon<List<OrderlineAttachmentDetail>, OrderlineAttachmentRequest>("api/v1/PurchasingAPI/GetOrderLineAttachments", request, cancellationToken);
         }
 
         public Task<List<ODSGasSupplytoShipDetail>> GetOrderLineDetail(ODSSupplyPartItemRequest request, CancellationToken cancellationToken)
@@ -820,9 +819,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<OrderLineDetail>>, CorePagedRequest<GetOrderLineListRequest>>("api/v1/PurchasingAPI/GetOrderLineList", corePagedRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetOrderLineSerialNoAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken)
+        public Task<List<OrderlineAttachmentDetail>> GetOrderLineSerialNoAttachments(OrderlineAttachmentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, OrderlineAttachmentRequest>("api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments", request, cancellationToken);
+            return this.PostAsJSon<List<OrderlineAttachmentDetail>, OrderlineAttachmentRequest>("api/v1/PurchasingAPI/GetOrderLineSerialNoAttachments", request, cancellationToken);
         }
 
         public Task<List<OrderLineSerialNumberDetailResponse>> GetOrderLineSerialNumberDetail(object request, CancellationToken cancellationToken)
@@ -1010,9 +1009,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SparePartType>>("api/v1/PurchasingAPI/GetSparePartTypes", cancellationToken);
         }
 
-        public Task<List<LinkedDefect>> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderDetails> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedDefect>, object>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderDetails, object>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
         }
 
         public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken)
@@ -1020,9 +1019,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoFreightCargo", request, cancellationToken);
         }
 
-        public Task<List<LinkedDefect>> GetSummaryPoFreightDetails(GetSummaryPoFreightDetailsRequest request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightDetails(GetSummaryPoFreightDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedDefect>, GetSummaryPoFreightDetailsRequest>("api/v1/PurchasingAPI/GetSummaryPoFreightDetails", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, GetSummaryPoFreightDetailsRequest>("api/v1/PurchasingAPI/GetSummaryPoFreightDetails", request, cancellationToken);
         }
 
         public Task<SummaryPurchaseOrderSupplier> GetSummaryPoSupplier(object request, CancellationToken cancellationToken)
@@ -1380,9 +1379,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PurchasingAPI/SaveOrderHeaderDetail", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<OrderMemoDetail>> SaveOrderMemoDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OrderMemoDetail>> SaveOrderMemoDetail(SaveOrderMemoDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<OrderMemoDetail>, object>("api/v1/PurchasingAPI/SaveOrderMemoDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OrderMemoDetail>, SaveOrderMemoDetailRequest>("api/v1/PurchasingAPI/SaveOrderMemoDetail", request, cancellationToken);
         }
 
         public Task<bool> SavePTOMPartTypeAndCategory(object parts, CancellationToken cancellationToken)
@@ -1405,9 +1404,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/SaveTOMRoleDetail", entity, cancellationToken);
         }
 
-        public Task<PTOMTypeDetail> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken)
+        public Task<string> SaveTOMTypeDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PTOMTypeDetail, object>("api/v1/PurchasingAPI/SaveTOMTypeDetail", entity, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/SaveTOMTypeDetail", entity, cancellationToken);
         }
 
         public Task<object> SaveTechnicalDocument(TechnicalDocumentEntityDetail request, CancellationToken cancellationToken)
@@ -1415,9 +1414,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/SaveTechnicalDocument", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<TechnicalDocument>> SaveTechnicalDocumentDetails(SaveTechnicalDocumentDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<TechnicalDocument>, object>("api/v1/PurchasingAPI/SaveTechnicalDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<TechnicalDocument>, SaveTechnicalDocumentDetailsRequest>("api/v1/PurchasingAPI/SaveTechnicalDocumentDetails", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntityComponentSearchResponse>>> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken)

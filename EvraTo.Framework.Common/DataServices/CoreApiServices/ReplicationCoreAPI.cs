@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -53,9 +52,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReplicationUpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateManualChangeLog", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GenerateMultipleDocumentRequest(object requestDetails, CancellationToken cancellationToken)
+        public Task<List<ReplicationMultipleDocumentReqResponce>> GenerateMultipleDocumentRequest(ReplicationMultipleDocumentRequest requestDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/ReplicationAPI/GenerateMultipleDocumentRequest", requestDetails, cancellationToken);
+            return this.PostAsJSon<List<ReplicationMultipleDocumentReqResponce>, ReplicationMultipleDocumentRequest>("api/v1/ReplicationAPI/GenerateMultipleDocumentRequest", requestDetails, cancellationToken);
         }
 
         public Task<ReplicationNewReqResponse> GenerateNewDocumentRequest(ReplicationDocumentRequest requestDetails, CancellationToken cancellationToken)
@@ -233,9 +232,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ReleaseVersionHistoryDetail>>("api/v1/ReplicationAPI/GetReleaseVersionHistoryList?versionNo={0}&isActive={1}", cancellationToken, QueryString.Value(versionNo), QueryString.Value(isActive));
         }
 
-        public Task<List<CertificateDetailsByVesselIdsResponse>> GetReplicatingVesselDetails(ReplicatingVesselDetailsRequest request, CancellationToken cancellationToken)
+        public Task<List<ReplicatingVesselDetailsResponse>> GetReplicatingVesselDetails(ReplicatingVesselDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CertificateDetailsByVesselIdsResponse>, ReplicatingVesselDetailsRequest>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<List<ReplicatingVesselDetailsResponse>, ReplicatingVesselDetailsRequest>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
@@ -413,9 +412,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/RemoveTableFieldRelation", selectedItems, cancellationToken);
         }
 
-        public Task<ReplicationNewReqResponse> RequestMisssingPackage(object siteId, CancellationToken cancellationToken)
+        public Task<ReplicationUpdateResponse<bool>> RequestMisssingPackage(object siteId, CancellationToken cancellationToken)
         {
-            return this.Get<ReplicationNewReqResponse>("api/v1/ReplicationAPI/RequestMisssingPackage?siteId={0}", cancellationToken, QueryString.Value(siteId));
+            return this.Get<ReplicationUpdateResponse<bool>>("api/v1/ReplicationAPI/RequestMisssingPackage?siteId={0}", cancellationToken, QueryString.Value(siteId));
         }
 
         public Task<bool> ResolveSupportIssue(object supportId, string resolveRemarks, CancellationToken cancellationToken)
@@ -473,9 +472,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<FieldRelationshipsDetail>>("api/v1/ReplicationAPI/SaveTableFieldRelation", fieldRelationshipsDetail, cancellationToken);
         }
 
-        public Task<VesselProfilerDetail> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken)
+        public Task<ReplicationUpdateResponse<bool>> SaveVesselProfileDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<VesselProfilerDetail, object>("api/v1/ReplicationAPI/SaveVesselProfileDetail", entity, cancellationToken);
+            return this.PostAsJSon<ReplicationUpdateResponse<bool>, object>("api/v1/ReplicationAPI/SaveVesselProfileDetail", entity, cancellationToken);
         }
 
         public Task<bool> SetQuickImportExportFlag(bool isAllowImportExport, CancellationToken cancellationToken)

@@ -31,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.GetAlertData(default(string));
         }
 
-        public Task<object> GetAllNoonReports(string imo)
+        public Task<List<NoonReportInfo>> GetAllNoonReports(string imo)
         {
-            return this.Get<object>("api/v1/RoutingForVesselAPI/GetAllNoonReports?imo={0}", QueryString.Value(imo));
+            return this.Get<List<NoonReportInfo>>("api/v1/RoutingForVesselAPI/GetAllNoonReports?imo={0}", QueryString.Value(imo));
         }
 
         public Task<List<JourneyRoutesWeather>> GetCompleteJourney(string imo)
@@ -41,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<JourneyRoutesWeather>>("api/v1/RoutingForVesselAPI/GetCompleteJourney?imo={0}", QueryString.Value(imo));
         }
 
-        public Task<object> GetCurrentLocation(string imo)
+        public Task<VesselInsightInfo> GetCurrentLocation(string imo)
         {
-            return this.Get<object>("api/v1/RoutingForVesselAPI/GetCurrentLocation?imo={0}", QueryString.Value(imo));
+            return this.Get<VesselInsightInfo>("api/v1/RoutingForVesselAPI/GetCurrentLocation?imo={0}", QueryString.Value(imo));
         }
 
         public Task<List<InsightInfo>> GetCurrentLocationByDate(string imo, DateTime fromDate, DateTime dateTo)

@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CreateEntitySalesQuoteDetail>, CreateEntSalesQuoteRequest>("api/v1/SalesOrderAPI/CreateEntitySalesQuote", request, cancellationToken);
         }
 
-        public Task<ValidateCreateRequisitionResponse> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken)
+        public Task<bool> DeleteSalesOrderLine(object sorId, CancellationToken cancellationToken)
         {
-            return this.Get<ValidateCreateRequisitionResponse>("api/v1/SalesOrderAPI/DeleteSalesOrderLine?sorId={0}", cancellationToken, QueryString.Value(sorId));
+            return this.Get<bool>("api/v1/SalesOrderAPI/DeleteSalesOrderLine?sorId={0}", cancellationToken, QueryString.Value(sorId));
         }
 
         public Task<DashboardSalesQuoteCountResponse> GetDashboardSalesQuoteCount(DashboardSalesQuoteDetailsRequest request, CancellationToken cancellationToken)

@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CompanyServiceStatusChangeRequest>("api/v1/ShipsureMaintainerAPI/CancelOrCloseCompanyServices", request, cancellationToken);
         }
 
-        public Task<object> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken)
+        public Task<CompanyRequestDetails> CompanyDetailsByCmpId(string destinationCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId?destinationCompanyId={0}", cancellationToken, QueryString.Value(destinationCompanyId));
+            return this.Get<CompanyRequestDetails>("api/v1/ShipsureMaintainerAPI/CompanyDetailsByCmpId?destinationCompanyId={0}", cancellationToken, QueryString.Value(destinationCompanyId));
         }
 
         public Task<UpdateResponse<bool>> DeleteAccountPayableGroups(object entity)
@@ -161,9 +161,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<AccountPayableGroupDetails>>("api/v1/ShipsureMaintainerAPI/GetCompanyAccountPayableGroups?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken)
+        public Task<CompanyAddress> GetCompanyAddressByCoyCmpId(string cmpCoyId, string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId?cmpCoyId={0}&companyId={1}", cancellationToken, QueryString.Value(cmpCoyId), QueryString.Value(companyId));
+            return this.Get<CompanyAddress>("api/v1/ShipsureMaintainerAPI/GetCompanyAddressByCoyCmpId?cmpCoyId={0}&companyId={1}", cancellationToken, QueryString.Value(cmpCoyId), QueryString.Value(companyId));
         }
 
         public Task<List<string>> GetCompanyCurrencyListByCoyId(object accountingCompanyId, CancellationToken cancellationToken)

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.DrillCampaignMaintainer;
-using EvraTo.Framework.Common.Model.Marine.WorkAndRestHours;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -47,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<UserMenuItem>>("api/v1/VesselDrillAndCampaignAPI/GetDCTopLevelVesselNodeTree", cancellationToken);
         }
 
-        public Task<List<WorkAndRestDrillResponse>> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken)
+        public Task<DrillCampaignHistoryDetail> GetDCVesselReportedHistoryDetail(object drillHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<List<WorkAndRestDrillResponse>>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselReportedHistoryDetail?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
+            return this.Get<DrillCampaignHistoryDetail>("api/v1/VesselDrillAndCampaignAPI/GetDCVesselReportedHistoryDetail?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
         }
 
         public Task<PagedResponse<List<DrillCampaignMaintainerVesselDetails>>> GetDCVesselsByMenuType(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
@@ -62,9 +61,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, GetDrillCampaignCategoryRequest>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignCategory", request, cancellationToken);
         }
 
-        public Task<List<WorkAndRestDrillResponse>> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken)
+        public Task<List<DrillCampaignCrewDetail>> GetDrillCampaignParticipents(object drillHistoryId, CancellationToken cancellationToken)
         {
-            return this.Get<List<WorkAndRestDrillResponse>>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
+            return this.Get<List<DrillCampaignCrewDetail>>("api/v1/VesselDrillAndCampaignAPI/GetDrillCampaignParticipents?drillHistoryId={0}", cancellationToken, QueryString.Value(drillHistoryId));
         }
 
         public Task<List<DrillCampaignVesselSearchDetail>> GetDrillCampaignVesselDetailList(DrillCampaignVesselDetailFilter request, CancellationToken cancellationToken)

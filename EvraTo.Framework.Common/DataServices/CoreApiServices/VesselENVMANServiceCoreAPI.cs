@@ -152,9 +152,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EnvironmentLogbookDischargeEvent>, EnvironmentLogbookDischargeEventRequest>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDischargeEvent", request, cancellationToken);
         }
 
-        public Task<EnvironmentalLogbookDetail> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken)
+        public Task<List<EnvironmentLogbookDocumentResponse>> GetEnvironmentLogbookDocuments(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<EnvironmentalLogbookDetail, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDocuments", entity, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentLogbookDocumentResponse>, object>("api/v1/VesselENVMANAPI/GetEnvironmentLogbookDocuments", entity, cancellationToken);
         }
 
         public Task<List<EnvironmentLogbookSetupDetailResponse>> GetEnvironmentLogbookSetupDetail(EnvironmentLogbookSetupDetailRequest setupRequest, CancellationToken cancellationToken)
@@ -472,9 +472,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<DischargeToAtmosphereDetail>, DischargeToAtmosphereDetail>(string.Format("api/v1/VesselENVMANAPI/SaveDischargeToAtmosphereDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<List<EnvironmentVesselApplicableLogbookDetail>> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEnvironmentLogbookSetupDetail(object setupDetails, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EnvironmentVesselApplicableLogbookDetail>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?value={0}", QueryString.Value(value)), setupDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselENVMANAPI/SaveEnvironmentLogbookSetupDetail?value={0}", QueryString.Value(value)), setupDetails, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveEnvironmentOfficeLogbookSetup(List<EnvironmentOfficeLogbookSetupResponse> requestList, bool value, CancellationToken cancellationToken)

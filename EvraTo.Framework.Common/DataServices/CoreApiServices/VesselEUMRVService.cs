@@ -60,9 +60,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselEUMRVAPI/GetEUMRVReportComment?evhId={0}", cancellationToken, QueryString.Value(evhId));
         }
 
-        public Task<UpdateResponse<bool>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EUMRVVoyageDetail>, object>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail", request, cancellationToken);
         }
 
         public Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageSummary(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken)

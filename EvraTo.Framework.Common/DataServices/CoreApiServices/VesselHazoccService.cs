@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.HazOccs;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -168,9 +169,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccTypeFilterList", cancellationToken);
         }
 
-        public Task<HazoccActionDetail> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken)
         {
-            return this.Get<HazoccActionDetail>("api/v1/VesselHazoccAPI/GetHazoccActionDetailById?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
+            return this.Get<INavigationContext>("api/v1/VesselHazoccAPI/GetHazoccActionDetailById?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
         public Task<List<HazoccActionListResponse>> GetHazoccActions(HazoccActionListRequest request, CancellationToken cancellationToken)
@@ -193,9 +194,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<IncidentClassifications>, HazoccClassificationsRequest>("api/v1/VesselHazoccAPI/GetHazoccClassifications", request, cancellationToken);
         }
 
-        public Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken)
         {
-            return this.Get<HazoccClosureActionDetail>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
+            return this.Get<INavigationContext>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
         public Task<List<HazoccReportedOnJobDetails>> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken)
@@ -268,9 +269,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<IncidentEventDetail>("api/v1/VesselHazoccAPI/GetIncidentEventDetails?incidentId={0}", cancellationToken, QueryString.Value(incidentId));
         }
 
-        public Task<object> GetIncidentExposureHrsByVessel(object request, CancellationToken cancellationToken)
+        public Task<IncidentExposureHrs> GetIncidentExposureHrsByVessel(IncidentExposureRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentExposureHrsByVessel", request, cancellationToken);
+            return this.PostAsJSon<IncidentExposureHrs, IncidentExposureRequest>("api/v1/VesselHazoccAPI/GetIncidentExposureHrsByVessel", request, cancellationToken);
         }
 
         public Task<List<HazOccAuditLog>> GetIncidentLogs(object identifier, CancellationToken cancellationToken)
@@ -668,9 +669,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OfficeHazOccObservationSummary>, OfficeHazOccObservationSummary>("api/v1/VesselHazoccAPI/SaveOfficeHazOccObservationSummary", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<HazOccQuestionnaireResponse>> SaveOfficeHazOccQuestionnaires(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OfficeHazOccQuestionnaireResponse>> SaveOfficeHazOccQuestionnaires(HazOccQuestionnaireRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<HazOccQuestionnaireResponse>, object>("api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OfficeHazOccQuestionnaireResponse>, HazOccQuestionnaireRequest>("api/v1/VesselHazoccAPI/SaveOfficeHazOccQuestionnaires", request, cancellationToken);
         }
 
         public Task<UpdateResponse<OfficeHazOccRootCause>> SaveOfficeHazOccRootCauses(SaveOfficeHazOccRootCausesRequest request, CancellationToken cancellationToken)

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Model.Marine.EPermitMaintainer;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.VesselJSA;
 
@@ -72,9 +73,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<JSACrewDetail>, GetCrewForJobRequest>("api/v1/VesselJSAAPI/GetCrewForJob", request, cancellationToken);
         }
 
-        public Task<bool> GetEPermitOtherPermits(object request, CancellationToken cancellationToken)
+        public Task<List<EPermitOtherPermitsResponse>> GetEPermitOtherPermits(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselJSAAPI/GetEPermitOtherPermits", request, cancellationToken);
+            return this.PostAsJSon<List<EPermitOtherPermitsResponse>, object>("api/v1/VesselJSAAPI/GetEPermitOtherPermits", request, cancellationToken);
         }
 
         public Task<List<JSAAttributeLookup>> GetJSAAttributeLookup(CancellationToken cancellationToken)

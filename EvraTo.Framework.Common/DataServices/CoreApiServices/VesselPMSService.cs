@@ -37,13 +37,13 @@ using EvraTo.Framework.Common.Model.Marine.Data;
 using EvraTo.Framework.Common.Model.Marine.LubeOilConsumption;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
-using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using EvraTo.Framework.Common.Model.Sentinel;
 using EvraTo.Framework.Common.Model.UserServiceAPI;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselPMS;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -57,9 +57,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> AcknowledgeRejectReportWorkDone(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>> AcknowledgeRejectReportWorkDone(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>, object>("api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone", request, cancellationToken);
         }
 
         public Task<UpdateResponse<LandingFormDetail>> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
@@ -127,9 +127,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckComponentExistsByAlternativeNumber", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/CheckConsumableGradeMapped", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckConsumableGradeMapped", request, cancellationToken);
         }
 
         public Task<bool> CheckWorkOrderHistoryMappedAgainstODS(MaintenanceLogMappedHistoryRequest request, CancellationToken cancellationToken)
@@ -147,9 +147,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ComponentMain, CopyComponentRequest>("api/v1/VesselPMSAPI/CopyComponentDetails", request, cancellationToken);
         }
 
-        public Task<object> CopySparesFromAnotherComponent(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CopySpareFromAnotherComponentRequest>> CopySparesFromAnotherComponent(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/CopySparesFromAnotherComponent", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CopySpareFromAnotherComponentRequest>, object>("api/v1/VesselPMSAPI/CopySparesFromAnotherComponent", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeletePurchaseBasketByCompId(string componentId, CancellationToken cancellationToken)
@@ -167,9 +167,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/DeleteSpareSerialNumber", entity, cancellationToken);
         }
 
-        public Task<object> GetAdhocJobsForCopy(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<COWCopyAdhocJobResponse>>> GetAdhocJobsForCopy(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetAdhocJobsForCopy", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<COWCopyAdhocJobResponse>>, object>("api/v1/VesselPMSAPI/GetAdhocJobsForCopy", request, cancellationToken);
         }
 
         public Task<List<AgentDetailResponse>> GetAgentDetails(AgentDetailRequest request, CancellationToken cancellationToken)
@@ -212,9 +212,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalCount", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWAwaitingAreaAuthorityApprovalResponse>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWAwaitingAreaAuthorityApprovalResponse>, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
         }
 
         public Task<List<COWClosureQuestionDetail>> GetCOWClosureDetails(CancellationToken cancellationToken)
@@ -227,9 +227,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<COWJobCancelDetailRes, COWJobCancelDetailReq>("api/v1/VesselPMSAPI/GetCOWJobCancelDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCOWJobHistoryDetail(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<COWJobHistoryDetailResponse>>> GetCOWJobHistoryDetail(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobHistoryDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<COWJobHistoryDetailResponse>>, object>("api/v1/VesselPMSAPI/GetCOWJobHistoryDetail", pagedRequest, cancellationToken);
         }
 
         public Task<COWJobStopWorkDetailRes> GetCOWJobPreviousStopWorkDetails(COWJobStopWorkDetailReq request, CancellationToken cancellationToken)
@@ -252,9 +252,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<COWJobStopWorkDetailRes, COWJobStopWorkDetailReq>("api/v1/VesselPMSAPI/GetCOWJobStopWorkDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCOWJobToolboxTalkLogDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobToolboxTalkDetailRes> GetCOWJobToolboxTalkLogDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobToolboxTalkDetailRes, object>("api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails", request, cancellationToken);
         }
 
         public Task<List<COWRelatedJobsDetailResponse>> GetCOWMappedRelatedJobsDetail(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
@@ -267,9 +267,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<COWPendingJsaApprovalDetailResponse>, COWPendingJsaApprovalDetailRequest>("api/v1/VesselPMSAPI/GetCOWPendingJsaApprovalDetail", request, cancellationToken);
         }
 
-        public Task<int> GetCOWPendingOfficeApprovalCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetCOWPendingOfficeApprovalCount(COWJobHistoryDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount", request, cancellationToken);
+            return this.PostAsJSon<int, COWJobHistoryDetailRequest>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(CorePagedRequest<COWPendingApprovalsRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -287,9 +287,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerCount", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWPendingToInformDutyOfficerResponse>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWPendingToInformDutyOfficerResponse>, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
         public Task<List<COWRelatedJobsDetailResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
@@ -402,9 +402,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ComponentWorkOrderResponse>>, object>("api/v1/VesselPMSAPI/GetComponentWorkOrders", pagedRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken)
+        public Task<ConsumableGradeDetail> GetConsumableGradeDetailByVivId(object vivId, object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId?vivId={0}&identifier={1}", cancellationToken, QueryString.Value(vivId), QueryString.Value(identifier));
+            return this.Get<ConsumableGradeDetail>("api/v1/VesselPMSAPI/GetConsumableGradeDetailByVivId?vivId={0}&identifier={1}", cancellationToken, QueryString.Value(vivId), QueryString.Value(identifier));
         }
 
         public Task<List<CounterComponentTreeResponse>> GetCounterComponentTree(SearchCounterRequest searchParameter, CancellationToken cancellationToken)
@@ -452,9 +452,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<DocManLinkedJobDetailResponse>>("api/v1/VesselPMSAPI/GetDocManLinkedJobsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
-        public Task<List<ExpectedItemHistoryResponse>> GetExpectedLandedItemHistory(object request, CancellationToken cancellationToken)
+        public Task<List<ExpectedItemHistoryResponse>> GetExpectedLandedItemHistory(ExpectedItemHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ExpectedItemHistoryResponse>, object>("api/v1/VesselPMSAPI/GetExpectedLandedItemHistory", request, cancellationToken);
+            return this.PostAsJSon<List<ExpectedItemHistoryResponse>, ExpectedItemHistoryRequest>("api/v1/VesselPMSAPI/GetExpectedLandedItemHistory", request, cancellationToken);
         }
 
         public Task<List<ExpectedReceiveItemResponse>> GetExpectedReceiveItems(object request, CancellationToken cancellationToken)
@@ -517,9 +517,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<JobHeaderDetail>("api/v1/VesselPMSAPI/GetJobHeaderDetail?vesselId={0}&jobId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jobId));
         }
 
-        public Task<object> GetJobIntervalsAndComponentIds(object pjbId, CancellationToken cancellationToken)
+        public Task<JobIntervalDetail> GetJobIntervalsAndComponentIds(object pjbId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetJobIntervalsAndComponentIds?pjbId={0}", cancellationToken, QueryString.Value(pjbId));
+            return this.Get<JobIntervalDetail>("api/v1/VesselPMSAPI/GetJobIntervalsAndComponentIds?pjbId={0}", cancellationToken, QueryString.Value(pjbId));
         }
 
         public Task<List<string>> GetJobRequestControlRights(string requestId, CancellationToken cancellationToken)
@@ -527,9 +527,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/VesselPMSAPI/GetJobRequestControlRights?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<List<PMSJobPossibleScenarioResponse>> GetJobRequestLogs(PMSJobCheckListRequest request, CancellationToken cancellationToken)
+        public Task<List<PMSJobRequestLogResponse>> GetJobRequestLogs(PMSJobCheckListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PMSJobPossibleScenarioResponse>, PMSJobCheckListRequest>("api/v1/VesselPMSAPI/GetJobRequestLogs", request, cancellationToken);
+            return this.PostAsJSon<List<PMSJobRequestLogResponse>, PMSJobCheckListRequest>("api/v1/VesselPMSAPI/GetJobRequestLogs", request, cancellationToken);
         }
 
         public Task<List<PMSJobPossibleScenarioResponse>> GetJobRequestPossibleScenarios(PMSJobCheckListRequest request, CancellationToken cancellationToken)
@@ -697,9 +697,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LubeOilGradeDetailsResponse>>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LubeOilGradeDetailsResponse>>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<LubeOilGradeSupplyDetail>> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken)
@@ -727,9 +727,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LubeOilComponentDetailResponse>>("api/v1/VesselPMSAPI/GetLubeOilMappedComponents?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<LubeOilSetupStatisticsDetail> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<LubeOilSetupStatisticsDetail>("api/v1/VesselPMSAPI/GetLubeOilSetupStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<INavigationContext>("api/v1/VesselPMSAPI/GetLubeOilSetupStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<MaintenanceAttributeLookup>> GetMaintenanceAttributesBySearchParam(MaintenanceAttributeRequest request, CancellationToken cancellationToken)
@@ -777,9 +777,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EditReviewParentCOWDetailRespone>, EditReviewParentCOWDetailRequest>("api/v1/VesselPMSAPI/GetParentCOWDetailForEditReview", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken)
+        public Task<COWNavigationDetail> GetParentCOWDetailForNavigation(string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<UpdateResponse<bool>>("api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation?workPlanningId={0}", cancellationToken, QueryString.Value(workPlanningId));
+            return this.Get<COWNavigationDetail>("api/v1/VesselPMSAPI/GetParentCOWDetailForNavigation?workPlanningId={0}", cancellationToken, QueryString.Value(workPlanningId));
         }
 
         public Task<List<SearchCounterResponse>> GetParentComponentFuelTypes(string vesselId, string componentId, CancellationToken cancellationToken)
@@ -787,9 +787,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SearchCounterResponse>>("api/v1/VesselPMSAPI/GetParentComponentFuelTypes?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
         }
 
-        public Task<object> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken)
+        public Task<ParentCounterMeterDetailResponse> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselPMSAPI/GetParentCounterMeterDetail", request, cancellationToken);
+            return this.PostAsJSon<ParentCounterMeterDetailResponse, object>("api/v1/VesselPMSAPI/GetParentCounterMeterDetail", request, cancellationToken);
         }
 
         public Task<List<DefectReportWorkOrderPartsUsed>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken)
@@ -967,9 +967,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SupplierDetailResponse>, object>("api/v1/VesselPMSAPI/GetSupplierDetailsForLandingItem", request, cancellationToken);
         }
 
-        public Task<object> GetSystemAreaAttributeDetails(string systemAreaId, CancellationToken cancellationToken)
+        public Task<SystemAreaAttributeDetails> GetSystemAreaAttributeDetails(string systemAreaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/GetSystemAreaAttributeDetails?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
+            return this.Get<SystemAreaAttributeDetails>("api/v1/VesselPMSAPI/GetSystemAreaAttributeDetails?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
         public Task<List<PMSTechnicalDetails>> GetTMDBPmsTechnical(GetTMDBPmsTechnicalRequest request)
@@ -1082,9 +1082,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<WorkOrderRank>>("api/v1/VesselPMSAPI/GetWorkOrderHistoryRanksByHistoryId?workOrderHistoryId={0}", cancellationToken, QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<WorkOrderRequiredFlagsResponse> GetWorkOrderPreviousCOWDetail(WorkOrderPreviousCOWDetailRequest request, CancellationToken cancellationToken)
+        public Task<WorkOrderPreviousCOWDetailResponse> GetWorkOrderPreviousCOWDetail(WorkOrderPreviousCOWDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<WorkOrderRequiredFlagsResponse, WorkOrderPreviousCOWDetailRequest>("api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail", request, cancellationToken);
+            return this.PostAsJSon<WorkOrderPreviousCOWDetailResponse, WorkOrderPreviousCOWDetailRequest>("api/v1/VesselPMSAPI/GetWorkOrderPreviousCOWDetail", request, cancellationToken);
         }
 
         public Task<List<RescheduleWorkOrderDetail>> GetWorkOrderReportPerformanceLog(string workOrderId, bool getActiveLogs, CancellationToken cancellationToken)
@@ -1127,9 +1127,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselPMSAPI/IsVesselLubeOilSetupCompleted?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<UpdateResponse<bool>> MapBelvitoCatalogueItemAndInventory(MapBelvitoCatalogueItemInventoryRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MapBelvitoCatalogueItemInventoryRequest>> MapBelvitoCatalogueItemAndInventory(MapBelvitoCatalogueItemInventoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, MapBelvitoCatalogueItemInventoryRequest>("api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MapBelvitoCatalogueItemInventoryRequest>, MapBelvitoCatalogueItemInventoryRequest>("api/v1/VesselPMSAPI/MapBelvitoCatalogueItemAndInventory", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<JobComponentMappingDetail>>> MapComponentsToJobs(object request, CancellationToken cancellationToken)
@@ -1357,9 +1357,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselPMSAPI/ValidateEditClosedWorkOrder?workOrderId={0}&workOrderHistoryId={1}", cancellationToken, QueryString.Value(workOrderId), QueryString.Value(workOrderHistoryId));
         }
 
-        public Task<object> ValidateImportComponentDetails(object components, CancellationToken cancellationToken)
+        public Task<List<ValidateImportComponentDetailResponse>> ValidateImportComponentDetails(object components, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselPMSAPI/ValidateImportComponentDetails?components={0}", cancellationToken, QueryString.Value(components));
+            return this.Get<List<ValidateImportComponentDetailResponse>>("api/v1/VesselPMSAPI/ValidateImportComponentDetails?components={0}", cancellationToken, QueryString.Value(components));
         }
 
         public Task<bool> ValidateWorkOrderToRescheduleViaMocMaxLimit(string vesselId, string workOrderId, CancellationToken cancellationToken)

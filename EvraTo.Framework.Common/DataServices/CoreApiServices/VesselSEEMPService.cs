@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
@@ -98,9 +99,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<SeempVesselMasterComment>>, List<SeempVesselMasterComment>>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments?value={0}", QueryString.Value(value)), comments, cancellationToken);
         }
 
-        public Task<List<SeempAttributeLookup>> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SeempVesselParameters>> SaveSeempVesselParameters(object entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SeempAttributeLookup>, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SeempVesselParameters>, object>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVesselParameters?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<SeempVoyageMissingRecord>> SaveSeempVoyageMissingDetails(List<SEEMPVoyageDetail> seempVoyageDetails, bool value, CancellationToken cancellationToken)
@@ -113,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SeempVoyageMissingRecord, object>("api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SeempStatusRequest>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SeempStatusRequest>, object>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
     }
 }

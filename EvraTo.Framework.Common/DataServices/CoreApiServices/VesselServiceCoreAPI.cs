@@ -85,8 +85,6 @@ using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.PortWeather;
-using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Model.VLink;
 using EvraTo.Framework.Common.Model.Vessel;
@@ -95,7 +93,6 @@ using EvraTo.Framework.Common.Model.VesselENVMAN;
 using EvraTo.Framework.Common.Model.VesselSharedService;
 using EvraTo.Framework.Common.ModuleNavigation.PCInventory;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -109,9 +106,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<RescheduleWorkOrderDetail> AcknowledgeWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RescheduleWorkOrderDetail>> AcknowledgeWorkOrderRescheduleRequest(RescheduleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<RescheduleWorkOrderDetail, RescheduleRequest>("api/v1/VesselAPI/AcknowledgeWorkOrderRescheduleRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RescheduleWorkOrderDetail>, RescheduleRequest>("api/v1/VesselAPI/AcknowledgeWorkOrderRescheduleRequest", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ActivateVesselInspectionTemplate(object issId, CancellationToken cancellationToken)
@@ -154,9 +151,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<string>>, List<string>>(string.Format("api/v1/VesselAPI/ApproveCrewMemberDetail?value={0}", QueryString.Value(value)), approveHours, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ApproveWasteDischarge(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ApproveWasteDischarge(ApproveWasteDischargeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/ApproveWasteDischarge", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ApproveWasteDischargeRequest>("api/v1/VesselAPI/ApproveWasteDischarge", request, cancellationToken);
         }
 
         public Task<List<RENTEVIAEquipmentDetail>> CalculateChangeOverHour(RENTEVIADetail renteviaDetail, CancellationToken cancellationToken)
@@ -649,9 +646,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VoyageEventBadWeatherDetailsWrapper>("api/v1/VesselAPI/GetBadWeatherDetailByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<LinkBilgeSludgeEventDetailResponse> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<LinkBilgeSludgeEventDetailResponse>("api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<INavigationContext>("api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<LinkBilgeSludgeEventDetailResponse>> GetBilgeSludgeEventDetailToLink(LinkBilgeSludgeEventDetailRequest request, CancellationToken cancellationToken)
@@ -794,9 +791,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentHierarchyResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetComponentBreadcrumb", treeRequest, cancellationToken);
         }
 
-        public Task<List<ServicesForOrderResponse>> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken)
+        public Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ServicesForOrderResponse>, object>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
+            return this.PostAsJSon<ComponentDetail, object>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
         }
 
         public Task<VesselInventoryEquip> GetComponentDetailByPtrId(string componentId, CancellationToken cancellationToken)
@@ -834,9 +831,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ComponentParameter>>("api/v1/VesselAPI/GetComponentParameter?systemAreaId={0}", cancellationToken, QueryString.Value(systemAreaId));
         }
 
-        public Task<List<DefaultHomePortResponse>> GetComponentPurchaseDetail(ComponentPurchaseDetailRequest request, CancellationToken cancellationToken)
+        public Task<ComponentPurchaseDetailResponse> GetComponentPurchaseDetail(ComponentPurchaseDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<DefaultHomePortResponse>, ComponentPurchaseDetailRequest>("api/v1/VesselAPI/GetComponentPurchaseDetail", request, cancellationToken);
+            return this.PostAsJSon<ComponentPurchaseDetailResponse, ComponentPurchaseDetailRequest>("api/v1/VesselAPI/GetComponentPurchaseDetail", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ComponentSearchResponse>>> GetComponentQRDetailPaged(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
@@ -884,9 +881,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CBMTaskCondition>>("api/v1/VesselAPI/GetConditionValuesForTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
-        public Task<FluidAnalysisDetails> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken)
+        public Task<List<JobsToTrigger>> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<FluidAnalysisDetails, object>("api/v1/VesselAPI/GetConditionalTriggeredJobs", request, cancellationToken);
+            return this.PostAsJSon<List<JobsToTrigger>, object>("api/v1/VesselAPI/GetConditionalTriggeredJobs", request, cancellationToken);
         }
 
         public Task<List<ComponentCategoryTreeResponse>> GetConsumablesRequisitionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
@@ -979,9 +976,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselNonTradingPeriodDetail>("api/v1/VesselAPI/GetCurrentNonTradingPeriodDetail?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<List<SalesOrderTrackerDetailsResponse>> GetCustomerContactDetails(CustomerContactRequest request, CancellationToken cancellationToken)
+        public Task<CustomerContactResponse> GetCustomerContactDetails(CustomerContactRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SalesOrderTrackerDetailsResponse>, CustomerContactRequest>("api/v1/VesselAPI/GetCustomerContactDetails", request, cancellationToken);
+            return this.PostAsJSon<CustomerContactResponse, CustomerContactRequest>("api/v1/VesselAPI/GetCustomerContactDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetDangerousGoodsType(CancellationToken cancellationToken)
@@ -1109,9 +1106,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<DefectWorkOrder>("api/v1/VesselAPI/GetDefectWorkOrderForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<ComponentSearchResponse> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken)
+        public Task<DeleteWorkOrderRequest> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ComponentSearchResponse, object>("api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails", request, cancellationToken);
+            return this.PostAsJSon<DeleteWorkOrderRequest, object>("api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails", request, cancellationToken);
         }
 
         public Task<List<RetrieveComponentDetail>> GetDeletedComponents(RetrieveComponentDetailRequest request, CancellationToken cancellationToken)
@@ -1174,9 +1171,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetDueInspectionsByVesselIds", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetDuplicateSpareDetail(DuplicateSpareDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<DuplicateSpareDetailResponse>> GetDuplicateSpareDetail(DuplicateSpareDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, DuplicateSpareDetailRequest>("api/v1/VesselAPI/GetDuplicateSpareDetail", request, cancellationToken);
+            return this.PostAsJSon<List<DuplicateSpareDetailResponse>, DuplicateSpareDetailRequest>("api/v1/VesselAPI/GetDuplicateSpareDetail", request, cancellationToken);
         }
 
         public Task<List<ELBAuditLogResponse>> GetELBAuditLogs(ELBAuditLogRequest request, CancellationToken cancellationToken)
@@ -1199,9 +1196,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesModuleAssociationDetail>, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedDrillCampaignDetail", request, cancellationToken);
         }
 
-        public Task<List<ControlPermission>> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
+        public Task<List<VesModuleAssociationDetail>> GetELBLinkedEnvManEventDetail(EngineLogbookLogDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ControlPermission>, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedEnvManEventDetail", request, cancellationToken);
+            return this.PostAsJSon<List<VesModuleAssociationDetail>, EngineLogbookLogDateRequest>("api/v1/VesselAPI/GetELBLinkedEnvManEventDetail", request, cancellationToken);
         }
 
         public Task<List<EngineLogBookParameter>> GetELBParameterByGroupId(GetELBParameterByGroupIdRequest request, CancellationToken cancellationToken)
@@ -1244,9 +1241,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<byte[]>("api/v1/VesselAPI/GetEformTemplateByteStream?eformTemplateId={0}", cancellationToken, QueryString.Value(eformTemplateId));
         }
 
-        public Task<object> GetEformTemplatePaged(CorePagedRequest<EformTemplatesRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EformTemplatesResponse>>> GetEformTemplatePaged(CorePagedRequest<EformTemplatesRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<EformTemplatesRequest>>("api/v1/VesselAPI/GetEformTemplatePaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EformTemplatesResponse>>, CorePagedRequest<EformTemplatesRequest>>("api/v1/VesselAPI/GetEformTemplatePaged", request, cancellationToken);
         }
 
         public Task<List<EformType>> GetEformTypes(EformTemplatesRequest eformTypeReq, CancellationToken cancellationToken)
@@ -1329,14 +1326,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<string>, GetEnvManagerControlRightsRequest>("api/v1/VesselAPI/GetEnvManagerControlRights", request, cancellationToken);
         }
 
-        public Task<List<PosAuditLogDetail>> GetEnvironmentAuditLogs(EnvironmentLogRequest request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentLogResponse>> GetEnvironmentAuditLogs(EnvironmentLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PosAuditLogDetail>, EnvironmentLogRequest>("api/v1/VesselAPI/GetEnvironmentAuditLogs", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentLogResponse>, EnvironmentLogRequest>("api/v1/VesselAPI/GetEnvironmentAuditLogs", request, cancellationToken);
         }
 
-        public Task<List<EnvironmentDocumentDetail>> GetEnvironmentDocument(object request, CancellationToken cancellationToken)
+        public Task<List<EnvironmentDocumentDetail>> GetEnvironmentDocument(GetEnvironmentDocumentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EnvironmentDocumentDetail>, object>("api/v1/VesselAPI/GetEnvironmentDocument", request, cancellationToken);
+            return this.PostAsJSon<List<EnvironmentDocumentDetail>, GetEnvironmentDocumentRequest>("api/v1/VesselAPI/GetEnvironmentDocument", request, cancellationToken);
         }
 
         public Task<List<CategoriesDetail>> GetEnvironmentalCategories(EnvironmentCategoryRequest request, CancellationToken cancellationToken)
@@ -1389,9 +1386,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFleetAvailableVessels?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<Fleet> GetFleetById(string selectedFleetId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetFleetById(string selectedFleetId, CancellationToken cancellationToken)
         {
-            return this.Get<Fleet>("api/v1/VesselAPI/GetFleetById?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
+            return this.Get<INavigationContext>("api/v1/VesselAPI/GetFleetById?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
         }
 
         public Task<FleetDetail> GetFleetDetailById(string selectedId, CancellationToken cancellationToken)
@@ -1769,9 +1766,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InsuranceClaimLogs>>("api/v1/VesselAPI/GetInsuranceClaimLogsByClaimId?claimId={0}", cancellationToken, QueryString.Value(claimId));
         }
 
-        public Task<bool> GetInsuranceClaimsByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InsuranceClaim>>> GetInsuranceClaimsByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InsuranceClaim>>, object>("api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<List<InsuranceRequisitionLinkResponse>> GetInsuranceLinkOrders(InsuranceRequisitionLinkRequest request, CancellationToken cancellationToken)
@@ -1944,9 +1941,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedDefectWorkOrderDetail>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedDefectWorkOrders", request, cancellationToken);
         }
 
-        public Task<List<VesModuleAssociationDetail>> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
+        public Task<List<DrillCampaignHistoryDetail>> GetLinkedDrillCampaignDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<VesModuleAssociationDetail>>("api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
+            return this.Get<List<DrillCampaignHistoryDetail>>("api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
         }
 
         public Task<bool> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
@@ -1979,9 +1976,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedOrderRequisitionDetail>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedRequisitions", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<List<ControlPermission>> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
+        public Task<List<LinkBilgeSludgeEventDetailResponse>> GetLinkedSludgeBilgeEventDetailToELB(string engineLogBookTypeId, CancellationToken cancellationToken)
         {
-            return this.Get<List<ControlPermission>>("api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
+            return this.Get<List<LinkBilgeSludgeEventDetailResponse>>("api/v1/VesselAPI/GetLinkedSludgeBilgeEventDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
         }
 
         public Task<List<LinketalteFenBreakInPassageDetail>> GetLinketalteFenBreakInPassage(LinkedModuleDetailRequest linkedModuleRequest, CancellationToken cancellationToken)
@@ -2399,9 +2396,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPosTradeTypeForVoyage?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<WorkOrderHeaderDetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken)
+        public Task<PostponeWODetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<WorkOrderHeaderDetail, object>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
+            return this.PostAsJSon<PostponeWODetail, object>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
         }
 
         public Task<PostponementSetupResponse> GetPostponementSetupDetails(object value, CancellationToken cancellationToken)
@@ -2459,9 +2456,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<RENTEVIADetailResponse>("api/v1/VesselAPI/GetRENTEVIADetailById?renteviaId={0}", cancellationToken, QueryString.Value(renteviaId));
         }
 
-        public Task<UpdateResponse<bool>> GetRENTEVIADetailsPaged(CorePagedRequest<RENTEVIADetailRequest> coreRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RENTEVIADetailResponse>>> GetRENTEVIADetailsPaged(CorePagedRequest<RENTEVIADetailRequest> coreRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, CorePagedRequest<RENTEVIADetailRequest>>("api/v1/VesselAPI/GetRENTEVIADetailsPaged", coreRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RENTEVIADetailResponse>>, CorePagedRequest<RENTEVIADetailRequest>>("api/v1/VesselAPI/GetRENTEVIADetailsPaged", coreRequest, cancellationToken);
         }
 
         public Task<List<RENTEVIAEquipmentDetail>> GetRENTEVIAEquimentDetail(string vesselId, CancellationToken cancellationToken)
@@ -3259,14 +3256,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselPosition>, string[]>("api/v1/VesselAPI/GetVesselCurrentPositions", @string, cancellationToken);
         }
 
-        public Task<object> GetVesselDischargeDetailsPaged(CorePagedRequest<VesselDischargeDetailsRequest> corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselDischargeDetailsResponse>>> GetVesselDischargeDetailsPaged(CorePagedRequest<VesselDischargeDetailsRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<VesselDischargeDetailsRequest>>("api/v1/VesselAPI/GetVesselDischargeDetailsPaged", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselDischargeDetailsResponse>>, CorePagedRequest<VesselDischargeDetailsRequest>>("api/v1/VesselAPI/GetVesselDischargeDetailsPaged", corePageRequest, cancellationToken);
         }
 
-        public Task<List<OilItems>> GetVesselDischargeTanks(object request, CancellationToken cancellationToken)
+        public Task<List<VesDischargeTankDetail>> GetVesselDischargeTanks(GetVesselDischargeTanksRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OilItems>, object>("api/v1/VesselAPI/GetVesselDischargeTanks", request, cancellationToken);
+            return this.PostAsJSon<List<VesDischargeTankDetail>, GetVesselDischargeTanksRequest>("api/v1/VesselAPI/GetVesselDischargeTanks", request, cancellationToken);
         }
 
         public Task<List<VesselDryDockIwsdetail>> GetVesselDryDockIwsdetail(string vesselId, CancellationToken cancellationToken)
@@ -3359,9 +3356,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SearchVessel>, SearchVesselRequest>("api/v1/VesselAPI/GetVesselList", request, cancellationToken);
         }
 
-        public Task<MenuItem> GetVesselListPaged(CorePagedRequest<SearchVesselRequest> corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchVessel>>> GetVesselListPaged(CorePagedRequest<SearchVesselRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<MenuItem, CorePagedRequest<SearchVesselRequest>>("api/v1/VesselAPI/GetVesselListPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchVessel>>, CorePagedRequest<SearchVesselRequest>>("api/v1/VesselAPI/GetVesselListPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<string> GetVesselMEPropulsionType(string vesselId, CancellationToken cancellationToken)
@@ -3584,14 +3581,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<WorkOrderSparePartDetail>("api/v1/VesselAPI/GetWOSparePartDetail?vivId={0}", cancellationToken, QueryString.Value(vivId));
         }
 
-        public Task<BaseResponse> GetWasteCount(VesselDischargeDetailsRequest request, CancellationToken cancellationToken)
+        public Task<WasteCountResponse> GetWasteCount(VesselDischargeDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<BaseResponse, VesselDischargeDetailsRequest>("api/v1/VesselAPI/GetWasteCount", request, cancellationToken);
+            return this.PostAsJSon<WasteCountResponse, VesselDischargeDetailsRequest>("api/v1/VesselAPI/GetWasteCount", request, cancellationToken);
         }
 
-        public Task<BaseResponse> GetWasteDischarge(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
+        public Task<VesselDischargeDetailsResponse> GetWasteDischarge(WasteROBTankDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<BaseResponse, WasteROBTankDetailRequest>("api/v1/VesselAPI/GetWasteDischarge", request, cancellationToken);
+            return this.PostAsJSon<VesselDischargeDetailsResponse, WasteROBTankDetailRequest>("api/v1/VesselAPI/GetWasteDischarge", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetWavePositionLookup(CancellationToken cancellationToken)

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.Catalogue;
+using EvraTo.Framework.Common.Model.Catalogue;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -18,6 +18,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCatalogueAPI/GetCatalogueMappedComponents
         /// </summary>
-        Task<List<CatalogueSectionDetail>> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken);
+        Task<List<CatalogueMappedComponentResponse>> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken);
     }
 }

@@ -25,16 +25,16 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCertificateManagerAPI/IssueVesselCertificate
         /// </summary>
-        Task<UpdateResponse<VescertificateDetails>> IssueVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<VescertificateDetails>> IssueVesselCertificate(VescertRequest saveCertificateRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCertificateManagerAPI/SaveMasterCertificate
         /// </summary>
-        Task<UpdateResponse<VescertmasterDetails>> SaveMasterCertificate(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VescertmasterDetails>> SaveMasterCertificate(VescertmasterRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCertificateManagerAPI/SaveVesselCertificate
         /// </summary>
-        Task<UpdateResponse<VescertificateDetails>> SaveVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken);
+        Task<UpdateResponse<VescertificateDetails>> SaveVesselCertificate(VescertRequest saveCertificateRequest, CancellationToken cancellationToken);
     }
 }

@@ -25,12 +25,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists
         /// </summary>
-        Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(CrewExpenseBankAccountSearchRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckCrewExpenseAccountExists(CrewExpenseBankAccountSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable
         /// </summary>
-        Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(CrewExpenseBankPaymentCardSearchRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckIsExpensePayrolCardAvailable(CrewExpenseBankPaymentCardSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/CopyComplianceTemplateDetails
@@ -275,6 +275,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/ValidateCrewInCompatibility
         /// </summary>
-        Task<CheckCrewApprovalPermissionResponse> ValidateCrewInCompatibility(List<CrewInCompatibilityDetailRequest> incompatibilityRequestList, CancellationToken cancellationToken);
+        Task<CrewInCompatibilityDetailsResponse> ValidateCrewInCompatibility(List<CrewInCompatibilityDetailRequest> incompatibilityRequestList, CancellationToken cancellationToken);
     }
 }

@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.Drydock;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 
@@ -49,7 +48,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId
         /// </summary>
-        Task<List<Lookup>> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken);
+        Task<string> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDefectManagerAPI/GetDefectWorkOrderStatistics

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles
         /// </summary>
-        Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default);
+        Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(DocManFolderMappingRequest request, CancellationToken cancellationToken = default);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/GetDocumenLinkingFolders
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/LogFileRequest
         /// </summary>
-        Task<UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> LogFileRequest(LogFileTransferRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/SaveDocumentManagerFileDetails

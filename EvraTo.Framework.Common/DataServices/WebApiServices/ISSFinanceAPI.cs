@@ -161,7 +161,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines
         /// </summary>
-        Task<List<InvoiceApprovalResult>> GetAccounCodeDetailOfDetailLines(AccountDetailsForApproveRequest request, CancellationToken cancellationToken);
+        Task<List<AccountDetailsForApproveResponse>> GetAccounCodeDetailOfDetailLines(AccountDetailsForApproveRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAccountInfoByVoucher
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails
         /// </summary>
-        Task<List<InvoiceApprovalResult>> GetApproveNonPOAccountLimitDetails(ApproveNonPOAccountLimitDetailsRequest request, CancellationToken cancellationToken);
+        Task<ApproveNonPOAccountLimitDetailsResponse> GetApproveNonPOAccountLimitDetails(ApproveNonPOAccountLimitDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAtcCodeDetails
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFinanceBatchList
         /// </summary>
-        Task<List<FinanceBatchResponse>> GetFinanceBatchList(object searchRequest, CancellationToken cancellationToken);
+        Task<List<FinanceBatchResponse>> GetFinanceBatchList(FinanceBatchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetFrJournalVesselDetails
@@ -581,7 +581,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/IssueVesselSalesInvoiceConsolidated
         /// </summary>
-        Task<int?> IssueVesselSalesInvoiceConsolidated(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken);
+        Task<string> IssueVesselSalesInvoiceConsolidated(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/LinkSeafarerRecoveriesToInvDetails

@@ -1,5 +1,6 @@
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.DialogReferences;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -12,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent
         /// </summary>
-        Task<bool> DeleteHDMComponent(DeleteHDMComponentRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteHDMComponent(DeleteHDMComponentRequest request, CancellationToken cancellationToken);
     }
 }

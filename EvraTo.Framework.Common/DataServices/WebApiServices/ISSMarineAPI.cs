@@ -34,7 +34,6 @@ using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Model.Marine.SEEMP;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
@@ -208,7 +207,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetHotelDefectDetailById
         /// </summary>
-        Task<HotelDefectWorkBasketResponse> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectWorkBasket
@@ -298,7 +297,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedOrdersMocTask
         /// </summary>
-        Task<List<LinkedOrdersFindingResponse>> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedOrdersMOCTaskResponse>> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaintainerMappedRiskAssessmentDetail
@@ -343,7 +342,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaxRisk
         /// </summary>
-        Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(LinkedEpermitDetailRequest request, CancellationToken cancellationToken);
+        Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMyTasksStatisticsHeader
@@ -353,7 +352,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSeaPassageHeaderDetails
         /// </summary>
-        Task<UpdateResponse<bool>> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<SeaPassageHeaderDetailResponse> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSecRoles
@@ -363,7 +362,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails
         /// </summary>
-        Task<SeempPlanningVesselDetails> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVRulesEditList
@@ -453,7 +452,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselInsuranceDetails
         /// </summary>
-        Task<VesselExtraInfoDetails> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken);
+        Task<INavigationContext> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselInsuranceTabDetails
@@ -523,7 +522,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselVoiRatingDetails
         /// </summary>
-        Task<PagedResponse<List<VesselVoiRatingDetail>>> GetVesselVoiRatingDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselVoiRatingDetail>>> GetVesselVoiRatingDetails(VesselVoiRatingDetailRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVoiRatingBySourceId

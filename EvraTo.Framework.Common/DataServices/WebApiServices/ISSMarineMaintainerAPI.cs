@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/CalculateAllYearVesselRequiredCII
         /// </summary>
-        Task<object> CalculateAllYearVesselRequiredCII(object request, CancellationToken cancellationToken);
+        Task<List<VesselYearlyVesselReferenceCIIResponse>> CalculateAllYearVesselRequiredCII(CalculateAllYearVesselRequiredCIIRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineMaintainerAPI/GetCIIMappedVesselsPaged

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged
         /// </summary>
-        Task<object> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LocationGroupTree>>> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetLocationTreeForVessel

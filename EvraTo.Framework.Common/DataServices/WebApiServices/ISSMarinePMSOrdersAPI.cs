@@ -31,12 +31,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder
         /// </summary>
-        Task<object> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken);
+        Task<List<SuppliersForRequisitionResponse>> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder
         /// </summary>
-        Task<List<LinkedOrdersFindingResponse>> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<LinkedHDMResponse>> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSOrdersAPI/GetLinkedOrdersBySlgIdAndVesId
@@ -86,6 +86,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged
         /// </summary>
-        Task<PagedResponse<List<VesselOrderSearchResponse>>> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselOrderSearchResponse>>> GetVesselOrdersPaged(EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchRequest searchRequest, CancellationToken cancellationToken);
     }
 }

@@ -5,7 +5,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -42,7 +41,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance
         /// </summary>
-        Task<List<MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken);
+        Task<List<MainGeneratorPerformanceResponse>> GetGeneratorPerformance(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineMonthlyPerformanceList
@@ -62,7 +61,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMonthlyPerformanceISOCorrected
         /// </summary>
-        Task<string> GetMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken);
+        Task<MonthlyPerformanceISOCorrectedResponse> GetMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetOilBrandType

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model.Charter;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
@@ -17,12 +16,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/CheckDigitalVerificationEnhancedReportExists
         /// </summary>
-        Task<DigitalNoonVerificationComparisionData> CheckDigitalVerificationEnhancedReportExists(object request, CancellationToken cancellationToken);
+        Task<DigitalNoonVerificationComparisionData> CheckDigitalVerificationEnhancedReportExists(CheckDigitalVerificationEnhancedReportExistsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationDataFromOffice
         /// </summary>
-        Task<object> GetDigitalVerificationDataFromOffice(object request, CancellationToken cancellationToken);
+        Task<DigitalVerificationOfficeDataResponse> GetDigitalVerificationDataFromOffice(DigitalVerificationOfficeDataRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail
@@ -32,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity
         /// </summary>
-        Task<List<BunkerDetail>> GetIceEventListCountForActivity(PosListSpecificRequest request, CancellationToken cancellationToken);
+        Task<List<PosSpecificEventListResponse>> GetIceEventListCountForActivity(PosListSpecificRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVoyageReportingAPI/GetPendingDigitalVerificationVesselConfirmation

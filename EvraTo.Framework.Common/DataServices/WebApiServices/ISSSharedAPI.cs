@@ -334,7 +334,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/UpdateUserActiveStatus
         /// </summary>
-        Task<bool?> UpdateUserActiveStatus(UpdateUserActiveStatusRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateUserActiveStatus(UpdateUserActiveStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/UpdateUserPCNNumber

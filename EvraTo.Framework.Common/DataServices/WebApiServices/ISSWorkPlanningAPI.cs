@@ -141,12 +141,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail
         /// </summary>
-        Task<INavigationContext> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<WorkPlanningDetailResponse> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy
         /// </summary>
-        Task<WorkPlanningDetailResponse> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken);
+        Task<INavigationContext> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForWorkOrder
@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail
         /// </summary>
-        Task<List<WorkPlanningStatusTrackerStepDetailResponse>> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlanningStatusTrackerStepDetailResponse>> GetWorkPlanningStatusTrackerStepDetail(WorkPlanningStatusTrackerStepDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningTaskBreakdown
@@ -186,12 +186,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob
         /// </summary>
-        Task<bool> RejectWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RejectWorkPlanningJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob
         /// </summary>
-        Task<bool> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail
@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping
         /// </summary>
-        Task<object> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveCrewAuthorityRequest>> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail
@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail
         /// </summary>
-        Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(WorkPlanningMappingDetailRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveWorkPlanningMappingDetail(WorkPlanningMappingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningReviewDetail
@@ -226,12 +226,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/StartWorkPlanningJob
         /// </summary>
-        Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> StartWorkPlanningJob(StartWorkPlanningJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/StopWorkPlanningJob
         /// </summary>
-        Task<UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> StopWorkPlanningJob(StopWorkPlanningJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/UpdateWorkPlanningStatus

@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName
         /// </summary>
-        Task<object> GetCloudTableDetailByTableName(string etxId, string value, CancellationToken cancellationToken);
+        Task<CloudEntityTableDetail> GetCloudTableDetailByTableName(string etxId, string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetCompanyMaintainerLogo

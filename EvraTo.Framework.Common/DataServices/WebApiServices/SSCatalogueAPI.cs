@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.Catalogue;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Catalogue;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -23,9 +23,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, object>("api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged", catalogueRequest, cancellationToken);
         }
 
-        public Task<List<CatalogueSectionDetail>> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken)
+        public Task<List<CatalogueMappedComponentResponse>> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CatalogueSectionDetail>, object>("api/v1/SSCatalogueAPI/GetCatalogueMappedComponents", request, cancellationToken);
+            return this.PostAsJSon<List<CatalogueMappedComponentResponse>, object>("api/v1/SSCatalogueAPI/GetCatalogueMappedComponents", request, cancellationToken);
         }
     }
 }

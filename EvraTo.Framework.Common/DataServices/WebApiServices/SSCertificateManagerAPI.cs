@@ -30,19 +30,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VescertificateDetails>("api/v1/SSCertificateManagerAPI/GetVesselCertificateForEdit?vesselCertificateId={0}", cancellationToken, QueryString.Value(vesselCertificateId));
         }
 
-        public Task<UpdateResponse<VescertificateDetails>> IssueVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VescertificateDetails>> IssueVesselCertificate(VescertRequest saveCertificateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VescertificateDetails>, object>("api/v1/SSCertificateManagerAPI/IssueVesselCertificate", saveCertificateRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VescertificateDetails>, VescertRequest>("api/v1/SSCertificateManagerAPI/IssueVesselCertificate", saveCertificateRequest, cancellationToken);
         }
 
-        public Task<UpdateResponse<VescertmasterDetails>> SaveMasterCertificate(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VescertmasterDetails>> SaveMasterCertificate(VescertmasterRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VescertmasterDetails>, object>("api/v1/SSCertificateManagerAPI/SaveMasterCertificate", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VescertmasterDetails>, VescertmasterRequest>("api/v1/SSCertificateManagerAPI/SaveMasterCertificate", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<VescertificateDetails>> SaveVesselCertificate(object saveCertificateRequest, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VescertificateDetails>> SaveVesselCertificate(VescertRequest saveCertificateRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VescertificateDetails>, object>("api/v1/SSCertificateManagerAPI/SaveVesselCertificate", saveCertificateRequest, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VescertificateDetails>, VescertRequest>("api/v1/SSCertificateManagerAPI/SaveVesselCertificate", saveCertificateRequest, cancellationToken);
         }
     }
 }

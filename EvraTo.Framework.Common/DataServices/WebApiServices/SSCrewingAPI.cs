@@ -30,14 +30,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<List<CrewAssignmentDetails>> CheckCrewExpenseAccountExists(CrewExpenseBankAccountSearchRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckCrewExpenseAccountExists(CrewExpenseBankAccountSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseBankAccountSearchRequest>("api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists", request, cancellationToken);
+            return this.PostAsJSon<bool, CrewExpenseBankAccountSearchRequest>("api/v1/SSCrewingAPI/CheckCrewExpenseAccountExists", request, cancellationToken);
         }
 
-        public Task<List<CrewAssignmentDetails>> CheckIsExpensePayrolCardAvailable(CrewExpenseBankPaymentCardSearchRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckIsExpensePayrolCardAvailable(CrewExpenseBankPaymentCardSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAssignmentDetails>, CrewExpenseBankPaymentCardSearchRequest>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
+            return this.PostAsJSon<bool, CrewExpenseBankPaymentCardSearchRequest>("api/v1/SSCrewingAPI/CheckIsExpensePayrolCardAvailable", request, cancellationToken);
         }
 
         public Task<string> CopyComplianceTemplateDetails(ComplianceTemplateCopyRequest request, CancellationToken cancellationToken)
@@ -280,9 +280,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSCrewingAPI/ValidateAttributeGroup", request, cancellationToken);
         }
 
-        public Task<CheckCrewApprovalPermissionResponse> ValidateCrewInCompatibility(List<CrewInCompatibilityDetailRequest> incompatibilityRequestList, CancellationToken cancellationToken)
+        public Task<CrewInCompatibilityDetailsResponse> ValidateCrewInCompatibility(List<CrewInCompatibilityDetailRequest> incompatibilityRequestList, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CheckCrewApprovalPermissionResponse, List<CrewInCompatibilityDetailRequest>>("api/v1/SSCrewingAPI/ValidateCrewInCompatibility", incompatibilityRequestList, cancellationToken);
+            return this.PostAsJSon<CrewInCompatibilityDetailsResponse, List<CrewInCompatibilityDetailRequest>>("api/v1/SSCrewingAPI/ValidateCrewInCompatibility", incompatibilityRequestList, cancellationToken);
         }
     }
 }

@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.Drydock;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
@@ -54,9 +53,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<DefectRescheduleRulesResponse>, DefectRescheduleRulesRequest>("api/v1/SSDefectManagerAPI/GetDefectRescheduleRules", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken)
+        public Task<string> GetDefectWorkOrderDetailsForHistoryId(object conditionSourceId, CancellationToken cancellationToken)
         {
-            return this.Get<List<Lookup>>("api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId?conditionSourceId={0}", cancellationToken, QueryString.Value(conditionSourceId));
+            return this.Get<string>("api/v1/SSDefectManagerAPI/GetDefectWorkOrderDetailsForHistoryId?conditionSourceId={0}", cancellationToken, QueryString.Value(conditionSourceId));
         }
 
         public Task<List<DefectWorkOrderStatistic>> GetDefectWorkOrderStatistics(string vesselId, CancellationToken cancellationToken)

@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<OfficeDocManDirectoryResponse>, DocumentManagerSearchRequest>("api/v1/SSDocumentManagerAPI/GetDocManFolderHierarchyForOffice", request, cancellationToken);
         }
 
-        public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(object request, CancellationToken cancellationToken = default)
+        public Task<List<DocumentManagerRoleMappingDetail>> GetDocManFolderMappedRoles(DocManFolderMappingRequest request, CancellationToken cancellationToken = default)
         {
-            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, object>("api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles", request, cancellationToken);
+            return this.PostAsJSon<List<DocumentManagerRoleMappingDetail>, DocManFolderMappingRequest>("api/v1/SSDocumentManagerAPI/GetDocManFolderMappedRoles", request, cancellationToken);
         }
 
         public Task<List<DocManFolderResponse>> GetDocumenLinkingFolders(DocManFolderGetRequest request, CancellationToken cancellationToken)
@@ -109,9 +109,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, LogFileDownloadRequest>("api/v1/SSDocumentManagerAPI/LogFileDownload", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> LogFileRequest(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> LogFileRequest(LogFileTransferRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSDocumentManagerAPI/LogFileRequest", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, LogFileTransferRequest>("api/v1/SSDocumentManagerAPI/LogFileRequest", request, cancellationToken);
         }
 
         public Task<UpdateResponse<DocumentManagerFileDetailRequest>> SaveDocumentManagerFileDetails(DocumentManagerFileDetailRequest entity, CancellationToken cancellationToken)

@@ -166,9 +166,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<AccCompanyHierarchyResponse>>("api/v1/SSFinanceAPI/GetAccCompanyHierarchyDetail?accountingCompanyId={0}&value={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(value));
         }
 
-        public Task<List<InvoiceApprovalResult>> GetAccounCodeDetailOfDetailLines(AccountDetailsForApproveRequest request, CancellationToken cancellationToken)
+        public Task<List<AccountDetailsForApproveResponse>> GetAccounCodeDetailOfDetailLines(AccountDetailsForApproveRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InvoiceApprovalResult>, AccountDetailsForApproveRequest>("api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines", request, cancellationToken);
+            return this.PostAsJSon<List<AccountDetailsForApproveResponse>, AccountDetailsForApproveRequest>("api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines", request, cancellationToken);
         }
 
         public Task<object> GetAccountInfoByVoucher(object request, CancellationToken cancellationToken)
@@ -181,9 +181,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<InvAdditionalDocumentDetails>>("api/v1/SSFinanceAPI/GetAdditionalCloudDocsByInhId?inhId={0}", cancellationToken, QueryString.Value(inhId));
         }
 
-        public Task<List<InvoiceApprovalResult>> GetApproveNonPOAccountLimitDetails(ApproveNonPOAccountLimitDetailsRequest request, CancellationToken cancellationToken)
+        public Task<ApproveNonPOAccountLimitDetailsResponse> GetApproveNonPOAccountLimitDetails(ApproveNonPOAccountLimitDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InvoiceApprovalResult>, ApproveNonPOAccountLimitDetailsRequest>("api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails", request, cancellationToken);
+            return this.PostAsJSon<ApproveNonPOAccountLimitDetailsResponse, ApproveNonPOAccountLimitDetailsRequest>("api/v1/SSFinanceAPI/GetApproveNonPOAccountLimitDetails", request, cancellationToken);
         }
 
         public Task<List<ATCMaintainerResponse>> GetAtcCodeDetails(AtcCodeSearchReq searchRequest, CancellationToken cancellationToken)
@@ -361,9 +361,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<FinanceBatchDetailResponse>>("api/v1/SSFinanceAPI/GetFinanceBatchDetailList?batchProcessId={0}", cancellationToken, QueryString.Value(batchProcessId));
         }
 
-        public Task<List<FinanceBatchResponse>> GetFinanceBatchList(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<FinanceBatchResponse>> GetFinanceBatchList(FinanceBatchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FinanceBatchResponse>, object>("api/v1/SSFinanceAPI/GetFinanceBatchList", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<FinanceBatchResponse>, FinanceBatchRequest>("api/v1/SSFinanceAPI/GetFinanceBatchList", searchRequest, cancellationToken);
         }
 
         public Task<List<FrJournalVesDetRes>> GetFrJournalVesselDetails(FrJournalVesDetReq req, CancellationToken cancellationToken)
@@ -586,9 +586,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/IsValidForWithholdingTax", request, cancellationToken);
         }
 
-        public Task<int?> IssueVesselSalesInvoiceConsolidated(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)
+        public Task<string> IssueVesselSalesInvoiceConsolidated(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int?, IssueSalesInvoiceBatchRequest>("api/v1/SSFinanceAPI/IssueVesselSalesInvoiceConsolidated", issueRequest, cancellationToken);
+            return this.PostAsJSon<string, IssueSalesInvoiceBatchRequest>("api/v1/SSFinanceAPI/IssueVesselSalesInvoiceConsolidated", issueRequest, cancellationToken);
         }
 
         public Task<bool> LinkSeafarerRecoveriesToInvDetails(object request, CancellationToken cancellationToken)

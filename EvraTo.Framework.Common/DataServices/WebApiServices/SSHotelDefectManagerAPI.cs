@@ -1,6 +1,7 @@
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DialogReferences;
@@ -17,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<bool> DeleteHDMComponent(DeleteHDMComponentRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteHDMComponent(DeleteHDMComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, DeleteHDMComponentRequest>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteHDMComponentRequest>("api/v1/SSHotelDefectManagerAPI/DeleteHDMComponent", request, cancellationToken);
         }
     }
 }

@@ -37,7 +37,6 @@ using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
-using EvraTo.Framework.Common.Model.Marine.SEEMP;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
@@ -213,9 +212,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HotelDefectDashboardResponse>, HotelDefectManagerStartParameter>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
         }
 
-        public Task<HotelDefectWorkBasketResponse> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)
         {
-            return this.Get<HotelDefectWorkBasketResponse>("api/v1/SSMarineAPI/GetHotelDefectDetailById?vesId={0}&hdwId={1}", cancellationToken, QueryString.Value(vesId), QueryString.Value(hdwId));
+            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetHotelDefectDetailById?vesId={0}&hdwId={1}", cancellationToken, QueryString.Value(vesId), QueryString.Value(hdwId));
         }
 
         public Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHotelDefectWorkBasket(object searchRequest, CancellationToken cancellationToken)
@@ -303,9 +302,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<LinkedOrdersFindingResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersFindings", request, cancellationToken);
         }
 
-        public Task<List<LinkedOrdersFindingResponse>> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedOrdersMOCTaskResponse>> GetLinkedOrdersMocTask(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedOrdersFindingResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersMocTask", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedOrdersMOCTaskResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarineAPI/GetLinkedOrdersMocTask", request, cancellationToken);
         }
 
         public Task<MappedMaintainerRiskAssessmentDetail> GetMaintainerMappedRiskAssessmentDetail(GetMappedMaintainerRiskAssessmentDetailRequest request, CancellationToken cancellationToken)
@@ -348,9 +347,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<MarketPlaceTextResponse>>("api/v1/SSMarineAPI/GetMarketPlaceText", cancellationToken);
         }
 
-        public Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(LinkedEpermitDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, LinkedEpermitDetailRequest>("api/v1/SSMarineAPI/GetMaxRisk", request, cancellationToken);
+            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest>("api/v1/SSMarineAPI/GetMaxRisk", request, cancellationToken);
         }
 
         public Task<List<StatisticsHeaderResponse>> GetMyTasksStatisticsHeader(object request, CancellationToken cancellationToken)
@@ -358,9 +357,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<StatisticsHeaderResponse>, object>("api/v1/SSMarineAPI/GetMyTasksStatisticsHeader", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<SeaPassageHeaderDetailResponse> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<SeaPassageHeaderDetailResponse, object>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
         }
 
         public Task<List<SecRoleResponse>> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken)
@@ -368,9 +367,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<SecRoleResponse>, SecRoleRequest>("api/v1/SSMarineAPI/GetSecRoles", request, cancellationToken);
         }
 
-        public Task<SeempPlanningVesselDetails> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<SeempPlanningVesselDetails>("api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<IncManVRulesResponse>> GetVRulesEditList(string incidentId, CancellationToken cancellationToken)
@@ -458,9 +457,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselPreview>("api/v1/SSMarineAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<VesselExtraInfoDetails> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken)
         {
-            return this.Get<VesselExtraInfoDetails>("api/v1/SSMarineAPI/GetVesselInsuranceDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetVesselInsuranceDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<VesselInsuranceTabDetailsResponse> GetVesselInsuranceTabDetails(object id, CancellationToken cancellationToken)
@@ -528,9 +527,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselVoiRatingResponse>("api/v1/SSMarineAPI/GetVesselVoiRating?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<PagedResponse<List<VesselVoiRatingDetail>>> GetVesselVoiRatingDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselVoiRatingDetail>>> GetVesselVoiRatingDetails(VesselVoiRatingDetailRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VesselVoiRatingDetail>>, object>("api/v1/SSMarineAPI/GetVesselVoiRatingDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselVoiRatingDetail>>, VesselVoiRatingDetailRequest>("api/v1/SSMarineAPI/GetVesselVoiRatingDetails", searchRequest, cancellationToken);
         }
 
         public Task<VoiRatingDetailResponse> GetVoiRatingBySourceId(VoiRatingDetailRequest request, CancellationToken cancellationToken)

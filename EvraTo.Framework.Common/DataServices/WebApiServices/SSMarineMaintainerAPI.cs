@@ -21,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> CalculateAllYearVesselRequiredCII(object request, CancellationToken cancellationToken)
+        public Task<List<VesselYearlyVesselReferenceCIIResponse>> CalculateAllYearVesselRequiredCII(CalculateAllYearVesselRequiredCIIRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineMaintainerAPI/CalculateAllYearVesselRequiredCII", request, cancellationToken);
+            return this.PostAsJSon<List<VesselYearlyVesselReferenceCIIResponse>, CalculateAllYearVesselRequiredCIIRequest>("api/v1/SSMarineMaintainerAPI/CalculateAllYearVesselRequiredCII", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<MappedCIIVesselsResponse>>> GetCIIMappedVesselsPaged(MappedCIIVesselsRequest request, CancellationToken cancellationToken)

@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselInventoryLocationDetail>, LocationCountRequest>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount", request, cancellationToken);
         }
 
-        public Task<object> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LocationGroupTree>>> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LocationGroupTree>>, object>("api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged", request, cancellationToken);
         }
 
         public Task<List<LocationGroupTree>> GetLocationTreeForVessel(object identifier, CancellationToken cancellationToken)

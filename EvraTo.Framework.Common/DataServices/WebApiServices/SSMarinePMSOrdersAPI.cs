@@ -36,14 +36,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder", searchPartRequest, cancellationToken);
         }
 
-        public Task<object> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken)
+        public Task<List<SuppliersForRequisitionResponse>> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<SuppliersForRequisitionResponse>, object>("api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder", request, cancellationToken);
         }
 
-        public Task<List<LinkedOrdersFindingResponse>> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<LinkedHDMResponse>> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedOrdersFindingResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedHDMResponse>, LinkedOrdersModuleDetailRequest>("api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder", request, cancellationToken);
         }
 
         public Task<List<VesselOrderSearchResponse>> GetLinkedOrdersBySlgIdAndVesId(object vesselId, object vesselCertificateLogId, CancellationToken cancellationToken)
@@ -91,9 +91,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesProcurementSetupForRequisitionResponse>("api/v1/SSMarinePMSOrdersAPI/GetVesProcurementSetupForRequisition?accountingCompanyId={0}&vesselId={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(vesselId));
         }
 
-        public Task<PagedResponse<List<VesselOrderSearchResponse>>> GetVesselOrdersPaged(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselOrderSearchResponse>>> GetVesselOrdersPaged(EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<VesselOrderSearchResponse>>, object>("api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselOrderSearchResponse>>, EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchRequest>("api/v1/SSMarinePMSOrdersAPI/GetVesselOrdersPaged", searchRequest, cancellationToken);
         }
     }
 }

@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -47,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<MainGeneratorPerformanceTrialResponse>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerfTrial?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<List<MenuItem>> GetGeneratorPerformance(object id, CancellationToken cancellationToken)
+        public Task<List<MainGeneratorPerformanceResponse>> GetGeneratorPerformance(object id, CancellationToken cancellationToken)
         {
-            return this.Get<List<MenuItem>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<MainGeneratorPerformanceResponse>>("api/v1/SSMarineVesselPerformanceAPI/GetGeneratorPerformance?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<List<MainEngineMonthlyPerformancePreview>> GetMainEngineMonthlyPerformanceList(string vesselId, CancellationToken cancellationToken)
@@ -67,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<string> GetMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)
+        public Task<MonthlyPerformanceISOCorrectedResponse> GetMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/SSMarineVesselPerformanceAPI/GetMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
+            return this.Get<MonthlyPerformanceISOCorrectedResponse>("api/v1/SSMarineVesselPerformanceAPI/GetMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
         public Task<List<OilBrandResponse>> GetOilBrandType(CancellationToken cancellationToken)

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Contracts.Custom.VoyageReporting;
-using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Charter;
@@ -22,14 +21,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<DigitalNoonVerificationComparisionData> CheckDigitalVerificationEnhancedReportExists(object request, CancellationToken cancellationToken)
+        public Task<DigitalNoonVerificationComparisionData> CheckDigitalVerificationEnhancedReportExists(CheckDigitalVerificationEnhancedReportExistsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<DigitalNoonVerificationComparisionData, object>("api/v1/SSMarineVoyageReportingAPI/CheckDigitalVerificationEnhancedReportExists", request, cancellationToken);
+            return this.PostAsJSon<DigitalNoonVerificationComparisionData, CheckDigitalVerificationEnhancedReportExistsRequest>("api/v1/SSMarineVoyageReportingAPI/CheckDigitalVerificationEnhancedReportExists", request, cancellationToken);
         }
 
-        public Task<object> GetDigitalVerificationDataFromOffice(object request, CancellationToken cancellationToken)
+        public Task<DigitalVerificationOfficeDataResponse> GetDigitalVerificationDataFromOffice(DigitalVerificationOfficeDataRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationDataFromOffice", request, cancellationToken);
+            return this.PostAsJSon<DigitalVerificationOfficeDataResponse, DigitalVerificationOfficeDataRequest>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationDataFromOffice", request, cancellationToken);
         }
 
         public Task<DigitalVerificationOfficeRemarksDetailResponse> GetDigitalVerificationOfficeRemarksDetail(DigitalVerificationOfficeRemarksDetailRequest request, CancellationToken cancellationToken)
@@ -37,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<DigitalVerificationOfficeRemarksDetailResponse, DigitalVerificationOfficeRemarksDetailRequest>("api/v1/SSMarineVoyageReportingAPI/GetDigitalVerificationOfficeRemarksDetail", request, cancellationToken);
         }
 
-        public Task<List<BunkerDetail>> GetIceEventListCountForActivity(PosListSpecificRequest request, CancellationToken cancellationToken)
+        public Task<List<PosSpecificEventListResponse>> GetIceEventListCountForActivity(PosListSpecificRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<BunkerDetail>, PosListSpecificRequest>("api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity", request, cancellationToken);
+            return this.PostAsJSon<List<PosSpecificEventListResponse>, PosListSpecificRequest>("api/v1/SSMarineVoyageReportingAPI/GetIceEventListCountForActivity", request, cancellationToken);
         }
 
         public Task<VoyageDigitalVerificationDetail> GetPendingDigitalVerificationVesselConfirmation(string vesselId, CancellationToken cancellationToken)

@@ -339,9 +339,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<UserSearchResponse>>, SearchUsersPagedRequest>("api/v1/SSSharedAPI/SearchUsersPaged", request, cancellationToken);
         }
 
-        public Task<bool?> UpdateUserActiveStatus(UpdateUserActiveStatusRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateUserActiveStatus(UpdateUserActiveStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, UpdateUserActiveStatusRequest>("api/v1/SSSharedAPI/UpdateUserActiveStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, UpdateUserActiveStatusRequest>("api/v1/SSSharedAPI/UpdateUserActiveStatus", request, cancellationToken);
         }
 
         public Task<object> UpdateUserPCNNumber(object request, CancellationToken cancellationToken)

@@ -146,14 +146,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<WorkPlanningDashboardResponse>, WorkPlanningDashboardRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDashboardDetails", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<WorkPlanningDetailResponse> GetWorkPlanningDetail(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetail?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
-        public Task<WorkPlanningDetailResponse> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
+        public Task<INavigationContext> GetWorkPlanningDetailForCopy(string vesselId, string workPlanningId, CancellationToken cancellationToken)
         {
-            return this.Get<WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
+            return this.Get<INavigationContext>("api/v1/SSWorkPlanningAPI/GetWorkPlanningDetailForCopy?vesselId={0}&workPlanningId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workPlanningId));
         }
 
         public Task<WorkPlanningDetailForWorkOrderResponse> GetWorkPlanningDetailForWorkOrder(WorkPlanningDetailForWorkOrderRequest request, CancellationToken cancellationToken)
@@ -176,9 +176,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<SimultaneousJobDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs", request, cancellationToken);
         }
 
-        public Task<List<WorkPlanningStatusTrackerStepDetailResponse>> GetWorkPlanningStatusTrackerStepDetail(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningStatusTrackerStepDetailResponse>> GetWorkPlanningStatusTrackerStepDetail(WorkPlanningStatusTrackerStepDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WorkPlanningStatusTrackerStepDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlanningStatusTrackerStepDetailResponse>, WorkPlanningStatusTrackerStepDetailRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail", request, cancellationToken);
         }
 
         public Task<List<WorkPlanningTaskBreakdownResponse>> GetWorkPlanningTaskBreakdown(string vesselId, string workPlanningId, CancellationToken cancellationToken)
@@ -191,14 +191,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<WorkPlanningTrackerDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
-        public Task<bool> RejectWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RejectWorkPlanningJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<bool> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
@@ -206,9 +206,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveCrewAuthorityRequest>> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveCrewAuthorityRequest>, object>("api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping", request, cancellationToken);
         }
 
         public Task<UpdateResponse<WorkPlanningDetailResponse>> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken)
@@ -216,9 +216,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<WorkPlanningDetailResponse>, WorkPlanningDetailResponse>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail", entity, cancellationToken);
         }
 
-        public Task<WorkOrderJsaJobDetail> SaveWorkPlanningMappingDetail(WorkPlanningMappingDetailRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveWorkPlanningMappingDetail(WorkPlanningMappingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<WorkOrderJsaJobDetail, WorkPlanningMappingDetailRequest>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, WorkPlanningMappingDetailRequest>("api/v1/SSWorkPlanningAPI/SaveWorkPlanningMappingDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveWorkPlanningReviewDetail(SaveWorkPlanningReviewDetailRequest request, CancellationToken cancellationToken)
@@ -231,14 +231,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, WorkPlanningJobOnHoldRequest>("api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> StartWorkPlanningJob(StartWorkPlanningJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StartWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, StartWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/StartWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> StopWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> StopWorkPlanningJob(StopWorkPlanningJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StopWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, StopWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/StopWorkPlanningJob", request, cancellationToken);
         }
 
         public Task<UpdateResponse<UpdateWorkPlanningStatusRequest>> UpdateWorkPlanningStatus(UpdateWorkPlanningStatusRequest request, CancellationToken cancellationToken)

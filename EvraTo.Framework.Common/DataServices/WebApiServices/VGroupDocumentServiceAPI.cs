@@ -108,9 +108,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<CloudDocumentCountResponse>, List<CloudDocumentCountRequest>>("api/v1/VGroupDocumentAPI/GetCloudDocumentSearch", items, cancellationToken);
         }
 
-        public Task<object> GetCloudTableDetailByTableName(string etxId, string value, CancellationToken cancellationToken)
+        public Task<CloudEntityTableDetail> GetCloudTableDetailByTableName(string etxId, string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName?etxId={0}&value={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(value));
+            return this.Get<CloudEntityTableDetail>("api/v1/VGroupDocumentAPI/GetCloudTableDetailByTableName?etxId={0}&value={1}", cancellationToken, QueryString.Value(etxId), QueryString.Value(value));
         }
 
         public Task<ImageSource> GetCompanyMaintainerLogo(string companyId, CancellationToken cancellationToken)

@@ -1,5 +1,6 @@
 using EvraTo.Contracts.DtoClasses;
 using System.Collections.Generic;
+using EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP;
 namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
 {
     /// <summary>
@@ -60,7 +61,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets SeempHeader.
         /// </summary>
-        public object SeempHeader { get; set; }
+        public SeempHeaderResponse SeempHeader { get; set; }
 
         /// <summary>
         /// Gets or sets ToDate.

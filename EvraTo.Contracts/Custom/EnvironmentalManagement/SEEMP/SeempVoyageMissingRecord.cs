@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP
         [DataMember]
         public bool Status { get; set; }
         [DataMember]
-        public List<object> ColumnList { get; set; }
+        public List<SeempVoyageMissingField> ColumnList { get; set; }
         [DataMember]
         public string SphId { get; set; }
         [DataMember]
