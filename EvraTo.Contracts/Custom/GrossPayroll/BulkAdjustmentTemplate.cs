@@ -6,8 +6,12 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class BulkAdjustmentTemplate
     {
         [DataMember]
-        public string ClientId { get; set; }
+        public TemplateCellPosition ClientId { get; set; }
         [DataMember]
-        public string VesselId { get; set; }
+        public TemplateCellPosition VesselId { get; set; }
+        [DataMember]
+        public TemplateCellPosition PeriodId { get; set; }
+        [DataMember]
+        public TemplateCellPosition ColumnHeader { get; set; }
     }
 }

@@ -6,12 +6,12 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class BulkAdjustmentTemplateMV
     {
         [DataMember]
-        public string ClientId { get; set; }
+        public TemplateCellPosition ClientId { get; set; }
         [DataMember]
-        public string PeriodId { get; set; }
+        public TemplateCellPosition PeriodId { get; set; }
         [DataMember]
-        public string TemplateId { get; set; }
+        public TemplateCellPosition TemplateId { get; set; }
         [DataMember]
-        public string ColumnHeader { get; set; }
+        public TemplateCellPosition ColumnHeader { get; set; }
     }
 }

@@ -5,5 +5,11 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     [DataContract]
     public class BulkAdjustmentTemplateMultiType
     {
+        [DataMember]
+        public TemplateCellPosition PeriodId { get; set; }
+        [DataMember]
+        public TemplateCellPosition TemplateId { get; set; }
+        [DataMember]
+        public TemplateCellPosition ColumnHeader { get; set; }
     }
 }

@@ -6,14 +6,14 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class EarningDeductionTemplate
     {
         [DataMember]
-        public string VesselId { get; set; }
+        public TemplateCellPosition VesselId { get; set; }
         [DataMember]
-        public string ClientId { get; set; }
+        public TemplateCellPosition ClientId { get; set; }
         [DataMember]
-        public string PeriodId { get; set; }
+        public TemplateCellPosition PeriodId { get; set; }
         [DataMember]
-        public string Version { get; set; }
+        public TemplateCellPosition Version { get; set; }
         [DataMember]
-        public string ColumnHeader { get; set; }
+        public TemplateCellPosition ColumnHeader { get; set; }
     }
 }
