@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -10,6 +11,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class TableAttributeViewModel : BaseEntityWrapper<TableAttribute>
     {
+        #region Constructors
+        public TableAttributeViewModel()
+        {
+        }
+
+        public TableAttributeViewModel(TableAttribute entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+        #endregion
+
         #region Variables
 
         /// <summary>

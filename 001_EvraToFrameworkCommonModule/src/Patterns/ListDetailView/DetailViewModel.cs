@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 {
     public abstract partial class DetailViewModel : BaseViewModel, INavigationChild
     {
+        protected DetailViewModel()
+        {
+        }
+
+        protected DetailViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// The child collection built at once; null when the detail builds it asynchronously.
         /// </summary>

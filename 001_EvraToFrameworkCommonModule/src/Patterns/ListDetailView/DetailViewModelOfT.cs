@@ -12,6 +12,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
     public abstract partial class DetailViewModel<T> : DetailViewModel
         where T : class
     {
+        protected DetailViewModel()
+        {
+        }
+
+        protected DetailViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// The navigation parameter as the detail's item type; null when it is another type.
         /// </summary>

@@ -1,6 +1,8 @@
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -10,6 +12,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class MultiSelectDropDownViewModel : TableAttributeViewModel
     {
+        #region Constructors
+        public MultiSelectDropDownViewModel()
+        {
+        }
+
+        public MultiSelectDropDownViewModel(TableAttribute entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+        #endregion
+
         #region Fields
         private bool _isChecked;
         #endregion

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using Spire.Xls;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 {

@@ -11,6 +11,7 @@ using System.ComponentModel;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 {
