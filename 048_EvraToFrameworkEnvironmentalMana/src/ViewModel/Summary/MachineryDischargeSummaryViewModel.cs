@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common;
 using CommonServiceLocator;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 #endregion namespace
 

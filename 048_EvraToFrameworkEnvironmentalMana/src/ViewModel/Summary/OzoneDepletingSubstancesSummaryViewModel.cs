@@ -12,6 +12,7 @@ using EvraTo.Framework.Common;
 using CommonServiceLocator;
 using System;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 
 #endregion namespace
 

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace EvraTo.Framework.EnvironmentalManagement.View.Reports
+{
+    /// <summary>
+    /// OzoneDepletingSubstancesReportView
+    /// </summary>
+    public partial class OzoneDepletingSubstancesReportView : UserControl
+    {
+        public OzoneDepletingSubstancesReportView()
+        {
+            InitializeComponent();
+        }
+    }
+}
