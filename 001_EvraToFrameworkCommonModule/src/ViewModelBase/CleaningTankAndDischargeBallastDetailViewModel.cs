@@ -393,6 +393,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CleaningTankAndDischargeBallastDetailViewModel()
+            : base(new CleaningTankAndDischargeBallastDetail(), null, true)
+        {
+        }
+
         public CleaningTankAndDischargeBallastDetailViewModel(CleaningTankAndDischargeBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class ClientSetUpResponseViewModel : BaseEntityWrapper<ClientSetUpResponse>
     {
+        public ClientSetUpResponseViewModel()
+            : base(new ClientSetUpResponse(), null, true)
+        {
+        }
+
         public ClientSetUpResponseViewModel(ClientSetUpResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -395,6 +395,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CostCenterDetailViewModel()
+            : base(new CostCenterDetail(), null, true)
+        {
+        }
+
         public CostCenterDetailViewModel(CostCenterDetail entity, INavigationContext context)
             : base(entity, context)
         {

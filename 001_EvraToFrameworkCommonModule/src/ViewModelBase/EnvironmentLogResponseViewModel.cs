@@ -287,6 +287,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+      public EnvironmentLogResponseViewModel()
+          : base(new EnvironmentLogResponse(), null, true)
+      {
+      }
+
       public EnvironmentLogResponseViewModel(EnvironmentLogResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
           : base(entity, context)
       {

@@ -269,6 +269,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public NonApprovedCrewDetailResponseViewModel()
+            : base(new NonApprovedCrewDetailResponse(), null, true)
+        {
+        }
+
         public NonApprovedCrewDetailResponseViewModel(NonApprovedCrewDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -527,6 +527,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public ODSGasPartSerialNumberDetailViewModel()
+            : base(new ODSGasPartSerialNumberDetail(), null, true)
+        {
+        }
+
         public ODSGasPartSerialNumberDetailViewModel(ODSGasPartSerialNumberDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OnboardCrewSearchResponseViewModel : BaseEntityWrapper<OnboardCrewSearchResponse>
     {
+        public OnboardCrewSearchResponseViewModel()
+            : base(new OnboardCrewSearchResponse(), null, true)
+        {
+        }
+
         public OnboardCrewSearchResponseViewModel(OnboardCrewSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

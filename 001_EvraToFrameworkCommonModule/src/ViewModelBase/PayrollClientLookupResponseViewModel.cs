@@ -140,6 +140,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        public PayrollClientLookupResponseViewModel()
+            : base(new PayrollClientLookupResponse(), null, true)
+        {
+        }
+
         public PayrollClientLookupResponseViewModel(PayrollClientLookupResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -1395,6 +1395,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private RelayCommand _getEventTypeCommand;
 
         #endregion
+        public PayrollCrewSummaryResponseViewModel()
+            : base(new PayrollCrewSummaryResponse(), null, true)
+        {
+        }
+
         public PayrollCrewSummaryResponseViewModel(PayrollCrewSummaryResponse entity, INavigationContext context)
             : base(entity, context)
         {

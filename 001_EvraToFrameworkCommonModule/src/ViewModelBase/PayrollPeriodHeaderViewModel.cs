@@ -215,6 +215,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
+        public PayrollPeriodHeaderViewModel()
+            : base(new PayrollPeriodHeader(), null, true)
+        {
+            OnInitialised();
+        }
+
         public PayrollPeriodHeaderViewModel(PayrollPeriodHeader entity, INavigationContext context)
             : base(entity, context)
         {

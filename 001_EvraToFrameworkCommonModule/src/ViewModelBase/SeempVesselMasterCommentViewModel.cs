@@ -536,6 +536,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public SeempVesselMasterCommentViewModel()
+            : base(new SeempVesselMasterComment(), null, true)
+        {
+        }
+
         public SeempVesselMasterCommentViewModel(SeempVesselMasterComment entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -622,6 +622,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
         #region Constructor
+        public VesselCrewProfileResponseViewModel()
+            : base(new VesselCrewProfileResponse(), null, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         public VesselCrewProfileResponseViewModel(VesselCrewProfileResponse entity, INavigationContext context)
             : base(entity, context)
         {
