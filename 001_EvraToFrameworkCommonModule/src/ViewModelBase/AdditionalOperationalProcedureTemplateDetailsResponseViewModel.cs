@@ -154,6 +154,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new AdditionalOperationalProcedureTemplateDetailsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(AdditionalOperationalProcedureTemplateDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

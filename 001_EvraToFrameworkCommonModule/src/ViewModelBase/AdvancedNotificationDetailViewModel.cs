@@ -886,6 +886,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public AdvancedNotificationDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new AdvancedNotificationDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public AdvancedNotificationDetailViewModel(AdvancedNotificationDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -560,6 +560,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public AdvancedNotificationWasteDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public AdvancedNotificationWasteDetailsViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

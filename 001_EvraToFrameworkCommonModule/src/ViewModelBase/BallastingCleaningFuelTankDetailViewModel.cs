@@ -249,5 +249,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InternalWasteDetail);
             }
         }
+
+        public BallastingCleaningFuelTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new BallastingCleaningFuelTankDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -898,6 +898,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseExternalChanges();
         }
 
+        public BallastingDedicatedCleanBallastTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new BallastingDedicatedCleanBallastTankDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public BallastingDedicatedCleanBallastTankDetailViewModel(BallastingDedicatedCleanBallastTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -393,6 +393,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CleaningTankAndDischargeBallastDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CleaningTankAndDischargeBallastDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public CleaningTankAndDischargeBallastDetailViewModel()
             : base(new CleaningTankAndDischargeBallastDetail(), null, true)
         {

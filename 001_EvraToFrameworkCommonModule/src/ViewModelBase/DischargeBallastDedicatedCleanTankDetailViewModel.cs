@@ -608,6 +608,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public DischargeBallastDedicatedCleanTankDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new DischargeBallastDedicatedCleanTankDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public DischargeBallastDedicatedCleanTankDetailViewModel(DischargeBallastDedicatedCleanTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

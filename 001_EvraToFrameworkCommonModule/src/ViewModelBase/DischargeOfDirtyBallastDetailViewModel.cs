@@ -259,5 +259,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => InternalWasteDetail);
             }
         }
+
+        public DischargeOfDirtyBallastDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new DischargeOfDirtyBallastDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -243,5 +243,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsAnnexureDetailVisible);
             }
         }
+
+        public EnvironmentLogbookDocumentRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EnvironmentLogbookDocumentRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

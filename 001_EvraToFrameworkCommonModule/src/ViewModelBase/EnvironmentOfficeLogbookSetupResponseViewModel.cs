@@ -591,5 +591,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EnvironmentOfficeLogbookSetupResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EnvironmentOfficeLogbookSetupResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -77,6 +77,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         this.Entity.PayScaleNameId = value;
                         this.AddConditionalIsDirty();
+                        _validatePayscaleItemType?.Invoke(this);
                     }
                     this.RaisePropertyChanged(() => this.PayScaleNameId);
                 }
@@ -215,6 +216,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// Wraps an existing entity; the owner's check runs on this line whenever its pay element
+        /// changes.
+        /// </summary>
+        public ExtraCrewTransactionDetailViewModel(ExtraCrewTransactionDetail entity, INavigationContext context, Action<ExtraCrewTransactionDetailViewModel> validatePayscaleItemType)
+            : this(entity, context)
+        {
+            _validatePayscaleItemType = validatePayscaleItemType;
+        }
+
         public ExtraCrewTransactionDetailViewModel(ExtraCrewTransactionDetail entity, INavigationContext context)
             : base(entity, context)
         {

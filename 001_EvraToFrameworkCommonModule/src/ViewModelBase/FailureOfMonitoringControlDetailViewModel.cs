@@ -208,6 +208,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public FailureOfMonitoringControlDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new FailureOfMonitoringControlDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public FailureOfMonitoringControlDetailViewModel(FailureOfMonitoringControlDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -267,6 +267,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public FuelTypeEmissionFactorViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new FuelTypeEmissionFactor(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public FuelTypeEmissionFactorViewModel(FuelTypeEmissionFactor entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -231,6 +231,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 
+	    public InternalTransferViewDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+	        : base(new InternalTransferViewDetailsResponse(), context, true, isStartMarkingDirty, true)
+	    {
+	    }
+
 	    public InternalTransferViewDetailsResponseViewModel(InternalTransferViewDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
 	        : base(entity, context, isNew)
 	    {

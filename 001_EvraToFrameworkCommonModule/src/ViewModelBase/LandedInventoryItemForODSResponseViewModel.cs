@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandedInventoryItemForODSResponseViewModel : BaseEntityWrapper<LandedInventoryItemForODSResponse>
     {
+        public LandedInventoryItemForODSResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandedInventoryItemForODSResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public LandedInventoryItemForODSResponseViewModel(LandedInventoryItemForODSResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -160,6 +160,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => WasteDischargeDetailModel, ref _wasteDischargeModel, value); }
         }
 
+        public LoadingAndBallastingDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new LoadingAndBallastingDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public LoadingAndBallastingDetailResponseViewModel(LoadingAndBallastingDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -106,5 +106,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public LogbookSignOffVerificationRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new LogbookSignOffVerificationRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

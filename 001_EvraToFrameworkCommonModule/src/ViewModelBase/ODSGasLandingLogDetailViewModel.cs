@@ -444,6 +444,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public ODSGasLandingLogDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new ODSGasLandingLogDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public ODSGasLandingLogDetailViewModel(ODSGasLandingLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -322,6 +322,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public ODSGasSupplyLogDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new ODSGasSupplyLogDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public ODSGasSupplyLogDetailViewModel(ODSGasSupplyLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -409,6 +409,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public ODSGasSupplytoShipDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new ODSGasSupplytoShipDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public ODSGasSupplytoShipDetailViewModel(ODSGasSupplytoShipDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

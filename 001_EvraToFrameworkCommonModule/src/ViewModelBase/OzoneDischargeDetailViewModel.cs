@@ -1261,6 +1261,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public OzoneDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public OzoneDischargeDetailViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

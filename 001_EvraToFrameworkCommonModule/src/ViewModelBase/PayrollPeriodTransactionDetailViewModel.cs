@@ -90,6 +90,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     {
                         this.Entity.PayScaleNameId = value;
                         this.AddConditionalIsDirty();
+                        _validatePayscaleItemType?.Invoke(this);
                     }
                     this.RaisePropertyChanged(() => this.PayScaleNameId);
                 }
@@ -490,6 +491,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion Properties
 
         #region Constructors
+        /// <summary>
+        /// Wraps an existing entity; the owner's check runs on this line whenever its pay element
+        /// changes.
+        /// </summary>
+        public PayrollPeriodTransactionDetailViewModel(PayrollPeriodTransactionDetail entity, INavigationContext context, Action<PayrollPeriodTransactionDetailViewModel> validatePayscaleItemType)
+            : this(entity, context)
+        {
+            _validatePayscaleItemType = validatePayscaleItemType;
+        }
+
         public PayrollPeriodTransactionDetailViewModel(PayrollPeriodTransactionDetail entity, INavigationContext context)
             : base(entity, context)
         {

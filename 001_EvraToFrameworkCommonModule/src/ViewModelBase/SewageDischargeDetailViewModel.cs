@@ -385,6 +385,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public SewageDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public SewageDischargeDetailViewModel(Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -387,6 +387,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public SewageTankDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new SewageTankDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public SewageTankDetailResponseViewModel(SewageTankDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -199,6 +199,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public VoyageWeeklyROBReportDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new VoyageWeeklyROBReportDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public VoyageWeeklyROBReportDetailViewModel(VoyageWeeklyROBReportDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -11,6 +11,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkHistoryResponseViewModel : BaseEntityWrapper<WorkHistoryResponse>
     {
+        public WorkHistoryResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new WorkHistoryResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public WorkHistoryResponseViewModel(WorkHistoryResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

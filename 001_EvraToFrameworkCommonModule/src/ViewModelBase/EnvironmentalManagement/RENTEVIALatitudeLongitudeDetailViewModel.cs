@@ -509,6 +509,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
             }
         }
 
+        public RENTEVIALatitudeLongitudeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new RENTEVIALatitudeLongitudeDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public RENTEVIALatitudeLongitudeDetailViewModel(RENTEVIALatitudeLongitudeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
