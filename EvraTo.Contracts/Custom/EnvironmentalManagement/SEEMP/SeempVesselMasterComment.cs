@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP
@@ -36,7 +37,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.SEEMP
         [DataMember]
         public decimal? EEDICertificate { get; set; }
         [DataMember]
-        public string SubCategoryComment { get; set; }
+        public List<SeempVesselMasterComment> SubCategoryComment { get; set; }
         [DataMember]
         public string ExpectedSludgeValue { get; set; }
         [DataMember]
