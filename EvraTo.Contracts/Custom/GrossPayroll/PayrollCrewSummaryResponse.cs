@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 
@@ -151,5 +152,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public decimal LeaveDaysConsumed { get; set; }
         [DataMember]
         public bool IsObTxnSubmited { get; set; }
+        [DataMember]
+        public List<string> APSPayslipEttId { get; set; }
     }
 }

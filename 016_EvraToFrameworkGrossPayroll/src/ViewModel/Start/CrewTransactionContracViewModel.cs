@@ -592,5 +592,15 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 RaisePropertyChanged(() => JoinerLeaverDescription);
             }
         }
+
+        private decimal? _finalBalance;
+        /// <summary>
+        /// The balance with the rollover and accumulated amounts added, as the crew summary works it out.
+        /// </summary>
+        public decimal? FinalBalance
+        {
+            get { return _finalBalance; }
+            set { Set(() => FinalBalance, ref _finalBalance, value); }
+        }
     }
 }
