@@ -18,6 +18,18 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
         public object Instance => _instance;
 
         public bool IsDisposed => _isDisposed;
+
+        /// <summary>
+        /// A provider with no control yet; instanceChanged runs each time a control instance is set,
+        /// and WaitForInstanceAsync completes once the first one is.
+        /// </summary>
+        public static IControlInstanceProvider GetNewProvider(Action instanceChanged = null)
+        {
+            var provider = new ControlInstanceProvider();
+            provider._instanceChanged = instanceChanged;
+            provider._asyncSignal = new AsyncSignal<bool>();
+            return provider;
+        }
         
         /// <summary>
         /// The order matters. Handlers attach first, so listeners that react to the property change

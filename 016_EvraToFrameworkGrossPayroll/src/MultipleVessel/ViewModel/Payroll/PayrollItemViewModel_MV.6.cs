@@ -48,7 +48,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 // Setup offers the widest set: crew sync, onboard exchange, initial balances,
                 // memos and extra crew. It also hides the crew-on-board panel, which later
                 // triggers the extra-crew fetch.
-                case Enumerations.GrossPayroll.PayrollStatus.Setup:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Setup:
                     IsCrewOnBoardDetailsViewVisible = false;
                     // The permission key is the only gate here. Exclude/include crew is assigned
                     // only in Setup.
@@ -105,7 +105,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 // Processed keeps adjustments, allotments and payslip viewing. It drops the
                 // initial-balance send/import and the onboard sync actions of Setup, and adds
                 // reset of the payroll period.
-                case Enumerations.GrossPayroll.PayrollStatus.Processed:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Processed:
                     IsCrewOnBoardDetailsViewVisible = false;
                     ActionsVisibility.IsSyncCrewListVisible = CommonFunctions.GetSecurityAccessPermission("846D29CB-51BB-4049-AD88-8CD47A9F8AD6");
                     ActionsVisibility.IsBulkAddAdjustmentVisible = CommonFunctions.GetSecurityAccessPermission("C2B8F267-6466-4BFE-89FB-5A813095C28E");
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     break;
                 // From PreviewPrePayroll onward the crew-on-board panel is shown, so no extra-crew
                 // details are fetched at the end of this method.
-                case Enumerations.GrossPayroll.PayrollStatus.PreviewPrePayroll:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PreviewPrePayroll:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsSyncCrewListVisible = CommonFunctions.GetSecurityAccessPermission("846D29CB-51BB-4049-AD88-8CD47A9F8AD6");
                     ActionsVisibility.IsEarningDeductionSummaryVisible = CommonFunctions.GetSecurityAccessPermission("01FB1BBD-D05B-4579-B34F-315B2D439C57");
@@ -176,7 +176,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     break;
                 // Verified offers no adjustment, edit or extra-crew actions. It keeps memo
                 // creation, summaries, payslips and the reset actions.
-                case Enumerations.GrossPayroll.PayrollStatus.Verified:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Verified:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsCreateMemoVisible = CommonFunctions.GetSecurityAccessPermission("55EA275C-E933-444E-9E3F-49B0F4DB7FB7");
                     ActionsVisibility.IsEarningDeductionSummaryVisible = CommonFunctions.GetSecurityAccessPermission("01FB1BBD-D05B-4579-B34F-315B2D439C57");
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     break;
                 // PayrollGenerated is the only state that offers sending the portage bill to the
                 // master.
-                case Enumerations.GrossPayroll.PayrollStatus.PayrollGenerated:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PayrollGenerated:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsReRunVisible = CommonFunctions.GetSecurityAccessPermission("B13D04F6-9950-4C9D-A24F-57C59AC26BAF");
                     ActionsVisibility.IsEarningDeductionSummaryVisible = CommonFunctions.GetSecurityAccessPermission("01FB1BBD-D05B-4579-B34F-315B2D439C57");
@@ -233,7 +233,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 // In ClosePeriod the close action needs only its permission; the portage check
                 // used in PayrollGenerated is not applied. Unlock of the current period is
                 // assigned only in this state.
-                case Enumerations.GrossPayroll.PayrollStatus.ClosePeriod:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.ClosePeriod:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsEarningDeductionSummaryVisible = CommonFunctions.GetSecurityAccessPermission("01FB1BBD-D05B-4579-B34F-315B2D439C57");
                     // The period portage-bill download and the crew portage-bill download share
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     break;
                 // Both posting to accounts and payslip generation are gated by permission alone in
                 // this state.
-                case Enumerations.GrossPayroll.PayrollStatus.PostedToAccounts:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.PostedToAccounts:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsDownloadPortageBillVisible = CommonFunctions.GetSecurityAccessPermission("74780B4D-D5CA-43B0-B967-A799E733AEE5");
                     ActionsVisibility.IsGeneratePaySlipVisible = CommonFunctions.GetSecurityAccessPermission("E70BC626-CC9F-4293-8892-21422CC170C0");
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     break;
                 // UnlockPeriod shows the period-level payslip view and can regenerate payslips for
                 // the whole pay period.
-                case Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsDownloadPortageBillVisible = CommonFunctions.GetSecurityAccessPermission("74780B4D-D5CA-43B0-B967-A799E733AEE5");
                     ActionsVisibility.IsViewPaySlipVisible = CommonFunctions.GetSecurityAccessPermission("9FA0C16A-CE3F-4B9E-8E37-50A6E8162EAE");
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // is not completed. Any runs first, so FirstOrDefault always finds that entry.
                     // If several Active entries exist, only the first one's IsCompleted counts.
                     // With no Active entry the flag is not assigned here.
-                    if (PayrollProcessTrackerList.Any(x => x.PalIdStatus == Enumerations.EnumsHelper.GetKeyValue(Enumerations.GrossPayroll.PayrollStatus.Active)) && !PayrollProcessTrackerList.FirstOrDefault(x => x.PalIdStatus == Enumerations.EnumsHelper.GetKeyValue(Enumerations.GrossPayroll.PayrollStatus.Active)).IsCompleted)
+                    if (PayrollProcessTrackerList.Any(x => x.PalIdStatus == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Active)) && !PayrollProcessTrackerList.FirstOrDefault(x => x.PalIdStatus == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Active)).IsCompleted)
                     {
                         ActionsVisibility.IsPostToAccountVisible = CommonFunctions.GetSecurityAccessPermission("A6DEE024-32A2-4135-BF83-6FB8E8D8CF89");
                     }
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                 // Active splits payslip actions on the UnlockPeriod tracker entry. Not completed
                 // offers generation; completed offers view and regeneration. Without such an
                 // entry, neither group is assigned.
-                case Enumerations.GrossPayroll.PayrollStatus.Active:
+                case EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.Active:
                     IsCrewOnBoardDetailsViewVisible = true;
                     ActionsVisibility.IsDownloadPortageBillVisible = CommonFunctions.GetSecurityAccessPermission("74780B4D-D5CA-43B0-B967-A799E733AEE5");
                     //New for multivessel
@@ -321,14 +321,14 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
                     // Generating payslips requires an UnlockPeriod entry that is not yet
                     // completed. Any guarantees FirstOrDefault returns an entry, and only the
                     // first matching entry is checked.
-                    if (PayrollProcessTrackerList.Any(x => x.PalIdStatus == Enumerations.EnumsHelper.GetKeyValue(Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)) && !PayrollProcessTrackerList.FirstOrDefault(x => x.PalIdStatus == Enumerations.EnumsHelper.GetKeyValue(Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)).IsCompleted)
+                    if (PayrollProcessTrackerList.Any(x => x.PalIdStatus == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)) && !PayrollProcessTrackerList.FirstOrDefault(x => x.PalIdStatus == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)).IsCompleted)
                     {
                         ActionsVisibility.IsGeneratePaySlipVisible = CommonFunctions.GetSecurityAccessPermission("E70BC626-CC9F-4293-8892-21422CC170C0");
                     }
 
                     // This is the exact opposite of the test above, so at most one of the two
                     // blocks runs for a given tracker list.
-                    if (PayrollProcessTrackerList.Any(x => x.PalIdStatus == Enumerations.EnumsHelper.GetKeyValue(Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)) && PayrollProcessTrackerList.FirstOrDefault(x => x.PalIdStatus == Enumerations.EnumsHelper.GetKeyValue(Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)).IsCompleted)
+                    if (PayrollProcessTrackerList.Any(x => x.PalIdStatus == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)) && PayrollProcessTrackerList.FirstOrDefault(x => x.PalIdStatus == EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus.UnlockPeriod)).IsCompleted)
                     {
                         // The period payslip view and the crew payslip view share one permission
                         // key.
