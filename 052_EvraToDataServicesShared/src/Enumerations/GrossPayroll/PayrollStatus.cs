@@ -389,5 +389,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.GrossPayroll
         PostedWithErrors = 361,
         PendingSeafarersActionRequired = 362,
         PostingAccepted = 363,
+        ClosePeriod,
+        PreviewPrePayroll,
+        Setup,
+        UnlockPeriod,
     }
 }
