@@ -393,6 +393,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CleaningTankAndDischargeBallastDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CleaningTankAndDischargeBallastDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public CleaningTankAndDischargeBallastDetailViewModel()
+            : base(new CleaningTankAndDischargeBallastDetail(), null, true)
+        {
+        }
+
         public CleaningTankAndDischargeBallastDetailViewModel(CleaningTankAndDischargeBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {
