@@ -18,8 +18,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private static MarineProjectLookupViewModel _instance;
 
         /// <summary>
-        /// Gets the shared instance that the view binds to when it is created outside navigation, which
-        /// gives each opened view a view model of its own.
+        /// Gets the one instance that the view binds to when it is created outside navigation; navigation
+        /// sets the view's own view model instead.
         /// </summary>
         public static MarineProjectLookupViewModel Instance
         {
