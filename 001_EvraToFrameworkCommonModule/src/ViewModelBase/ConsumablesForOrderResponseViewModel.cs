@@ -375,6 +375,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isSelected;
         private int _orderLineNumber;
         private bool _isDeleted;
+        private bool _isBelvitoCatalogItemMapped;
+
+        public bool IsBelvitoCatalogItemMapped
+        {
+            get { return _isBelvitoCatalogItemMapped; }
+            set
+            {
+                _isBelvitoCatalogItemMapped = value;
+                RaisePropertyChanged(() => IsBelvitoCatalogItemMapped);
+            }
+        }
         /// <summary>
         /// Chooses the price basis by CatalogueId: an item with no catalogue uses the last purchase
         /// cost, a catalogued item uses the cheapest supplier price.

@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isTypePaymentCard;
         private FundRequestGroupViewModel _groupByPayPeriodTempalateKey;
         private FundRequestGroupViewModel _groupByPayCenterTemplateKey;
+        private FundRequestGroupViewModel _groupByPayPeriodTemplateKey;
         private decimal _totalTransactionValue;
         private decimal _totalMonthlyTransactionValue;
         private string _payItemId;
@@ -1306,6 +1307,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _groupByPayCenterTemplateKey = value;
                 RaisePropertyChanged(() => GroupByPayCenterTemplateKey);
+            }
+        }
+
+        public FundRequestGroupViewModel GroupByPayPeriodTemplateKey
+        {
+            get { return _groupByPayPeriodTemplateKey; }
+            set
+            {
+                _groupByPayPeriodTemplateKey = value;
+                RaisePropertyChanged(() => GroupByPayPeriodTemplateKey);
             }
         }
         public decimal TotalMonthlyTransactionValue

@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using System;
 using EvraTo.Contracts.DtoClasses.CrewRankTypes;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using Department = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.Department;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -59,7 +58,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return Entity?.CrewRankCategory;
+                return Entity == null ? default(CrewRankCategory) : Entity.CrewRankCategory;
             }
             set
             {
@@ -135,7 +134,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         
-        public Department Department
+        public string Department
         {
             get
             {

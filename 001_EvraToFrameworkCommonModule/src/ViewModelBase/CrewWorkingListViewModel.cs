@@ -561,7 +561,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
         #endregion
-        public Enumerations.CrewBioDataSubTab SubTabToBeSelected
+        public Enumerations.CrewBioDataSubTab? SubTabToBeSelected
         {
             get { return _subTabToBeSelected; }
             set
@@ -571,7 +571,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public Enumerations.CrewBioDataTab TabToBeSelected
+        public Enumerations.CrewBioDataTab? TabToBeSelected
         {
             get { return _tabToBeSelected; }
             set

@@ -368,6 +368,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Does nothing when EttId is empty or whitespace. Otherwise it fetches the cloud copy of a
         /// ship document and opens the local file with its default program.
         /// </summary>
+        private async void DownloadDocument()
+        {
+            await DownloadDocumentExecute();
+        }
+
         private async System.Threading.Tasks.Task DownloadDocumentExecute()
         {
             if (!string.IsNullOrWhiteSpace(this.EttId))

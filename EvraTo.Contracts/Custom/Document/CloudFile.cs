@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Document;
 
 namespace EvraTo.Contracts.Custom.Document
 {
@@ -20,6 +21,6 @@ namespace EvraTo.Contracts.Custom.Document
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public string DocumentCategory { get; set; }
+        public DocumentCategory DocumentCategory { get; set; }
     }
 }

@@ -141,6 +141,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PCInventory
             bgWorker.RunWorkerAsync(detail);
         }
 
+        private void BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs eventArgs)
+        {
+            (sender as BackgroundWorker)?.Dispose();
+        }
+
         /// <summary>
         /// This handler is async void, so DoWork returns at the first await and RunWorkerCompleted
         /// fires before the scan has finished. Exceptions thrown after that await are not reported

@@ -261,9 +261,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
             }
         }
 
-        public string DocumentCategory
+        public DocumentCategory DocumentCategory
         {
-            get { return Entity != null ? Entity.DocumentCategory : default(string); }
+            get { return Entity != null ? Entity.DocumentCategory : default(DocumentCategory); }
             set
             {
                 if (Entity != null)
