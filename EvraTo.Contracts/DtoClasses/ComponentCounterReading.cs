@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class ComponentCounterReading
     {
         [DataMember]
-        public string ComponentFuelCounterReadings { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.PlannedMaintenance.ComponentFuelCounterReadingDetail> ComponentFuelCounterReadings { get; set; }
         [DataMember]
         public int ForecastedRunTime { get; set; }
         [DataMember]

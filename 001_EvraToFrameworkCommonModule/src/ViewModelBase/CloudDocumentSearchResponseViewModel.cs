@@ -10,6 +10,7 @@ using System.Threading;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.Helpers;
+using EvraTo.Framework.Common.Extensions;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

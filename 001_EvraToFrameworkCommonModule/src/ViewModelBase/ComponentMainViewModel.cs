@@ -460,7 +460,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Running hours update is offered only for an active component that captures counter
             // readings, has an LfiId, and whose landing status is the running hours status.
-            _showUpdateRunningHours = IsActive == true && IsCaptureCounterReadings && !string.IsNullOrWhiteSpace(LfiId) && !string.IsNullOrWhiteSpace(ComponentLandingStatusId) && ComponentLandingStatusId == ComponentLandingStatus.RunningHours.GetKeyValue();
+            _showUpdateRunningHours = IsActive == true && IsCaptureCounterReadings && !string.IsNullOrWhiteSpace(LfiId) && !string.IsNullOrWhiteSpace(ComponentLandingStatusId) && ComponentLandingStatusId == EvraTo.DataServices.Shared.Enumerations.Vessel.ComponentLandingStatus.RunningHours.GetKeyValue();
             RaisePropertyChanged(() => ShowUpdateRunningHours);
         }
 

@@ -8,6 +8,6 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
         [DataMember]
         public string PpsId { get; set; }
         [DataMember]
-        public decimal? ParameterValue { get; set; }
+        public string ParameterValue { get; set; }
     }
 }

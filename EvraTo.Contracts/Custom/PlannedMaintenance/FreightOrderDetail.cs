@@ -31,6 +31,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string CompanyType { get; set; }
         [DataMember]
-        public string FreightCargoDetail { get; set; }
+        public System.Collections.Generic.List<FreightCargoDetail> FreightCargoDetail { get; set; }
     }
 }

@@ -3,5 +3,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
     public enum ComponentLandingStatus
     {
         Assigned,
+        RunningHours,
     }
 }
