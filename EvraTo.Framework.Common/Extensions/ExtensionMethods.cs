@@ -83,6 +83,20 @@ namespace EvraTo.Framework.Common.Extensions
         }
 
         /// <summary>
+        /// Copies <paramref name="source"/> into a new <typeparamref name="TTarget"/> (through JSON), so that
+        /// the properties the two types share by name carry over and the others keep their defaults.
+        /// </summary>
+        public static TTarget GetMappedEntity<TSource, TTarget>(this TSource source) where TTarget : class
+        {
+            if (source == null)
+            {
+                return null;
+            }
+
+            return JsonConvert.DeserializeObject<TTarget>(JsonConvert.SerializeObject(source));
+        }
+
+        /// <summary>
         /// Reads the public property <paramref name="propertyName"/> of <paramref name="source"/>.
         /// </summary>
         public static T GetPropValue<T>(this object source, string propertyName)

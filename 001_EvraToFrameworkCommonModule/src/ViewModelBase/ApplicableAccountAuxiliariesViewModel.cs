@@ -473,7 +473,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// first, so Entity must exist before the setters run or every assignment here is silently
         /// dropped.
         /// </summary>
-        public ApplicableAccountAuxiliariesViewModel(AuxiliaryDetailViewModel auxDetail, INavigationContext navigationContext, AccountingCompanyType accCompanyType) : this(navigationContext, false)
+        public ApplicableAccountAuxiliariesViewModel(AuxiliaryDetailViewModel auxDetail, INavigationContext navigationContext, AccountingCompanyType accCompanyType = default(AccountingCompanyType)) : this(navigationContext, false)
         {
             // NONTECH companies turn off the seven Aux* crew and vessel-management dimensions and
             // derive the rest from auxDetail; every other type does the reverse. Every flag is set

@@ -208,7 +208,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Chains to the base wrapper constructor, then stores the callback. Validation rules are
         /// added last, so they are attached to the wrapper the base has built.
         /// </summary>
-        public ChartMasterDetailMainViewModel(ChartMasterDetailMain entity, INavigationContext context, System.Action onDetailPropertyChanged) : this(entity, context, false)
+        public ChartMasterDetailMainViewModel(ChartMasterDetailMain entity, INavigationContext context, System.Action onDetailPropertyChanged) : base(entity, context, false)
         {
             _onDetailPropertyChanged = onDetailPropertyChanged;
             AddValidationRules();

@@ -923,7 +923,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
 
-                    RaisePropertyChanged(() => BudgetBidRequestType);
+                    RaisePropertyChanged(nameof(BudgetBidRequestType));
                 }
             }
         }

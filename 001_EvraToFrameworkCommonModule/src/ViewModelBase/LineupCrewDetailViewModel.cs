@@ -3855,5 +3855,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool IsOffsigner
+        {
+            get { return Entity != null ? Entity.IsOffsigner : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsOffsigner, value))
+                    {
+                        Entity.IsOffsigner = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => IsOffsigner);
+                }
+            }
+        }
     }
 }

@@ -294,5 +294,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         public bool HasLoungeAccess { get; set; }
         [DataMember]
         public bool IsOnsigner { get; set; }
+        [DataMember]
+        public bool IsOffsigner { get; set; }
     }
 }
