@@ -573,6 +573,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string CrewOwnerPoolId
+        {
+            get
+            {
+                return Entity?.CrewOwnerPoolId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrewOwnerPoolId, value))
+                    {
+                        Entity.CrewOwnerPoolId = value; AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrewOwnerPoolId);
+                }
+            }
+        }
+
         #endregion
 
         private string _contractDetails;

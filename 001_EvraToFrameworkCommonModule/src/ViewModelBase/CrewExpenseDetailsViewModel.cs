@@ -43,6 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private DateTime? _selectedExpenseLineDate;
         private AllEntityAccountingCompanyLookupControlViewModel _allEntityAccountingCompany;
         private bool _isAccountCodeAssignedFromMappingDetails;
+        private bool _assignValueFromMappingDetails;
         private string _reasonShortCode;
         private string _reasonColorCode;
         private string _reasonDescription;
@@ -1506,6 +1507,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isAccountCodeAssignedFromMappingDetails = value;
                 RaisePropertyChanged(() => IsAccountCodeAssignedFromMappingDetails);
+            }
+        }
+
+        public bool AssignValueFromMappingDetails
+        {
+            get { return _assignValueFromMappingDetails; }
+            set
+            {
+                _assignValueFromMappingDetails = value;
+                RaisePropertyChanged(() => AssignValueFromMappingDetails);
             }
         }
 

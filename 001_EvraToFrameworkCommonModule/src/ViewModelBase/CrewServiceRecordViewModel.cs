@@ -539,6 +539,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// and SetPreferredOnboardDetails set some of them through those members.
         /// </summary>
         TimeSpan? _contractDuration;
+        int _contractLengthInDays;
         string _recordType;
         string _overdueType;
         DateTime? _visibleStartDate;
@@ -595,6 +596,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _contractDuration = value;
                 RaisePropertyChanged(() => ContractDuration);
+            }
+        }
+
+        public int ContractLengthInDays
+        {
+            get
+            {
+                return _contractLengthInDays;
+            }
+            set
+            {
+                _contractLengthInDays = value;
+                RaisePropertyChanged(() => ContractLengthInDays);
             }
         }
 

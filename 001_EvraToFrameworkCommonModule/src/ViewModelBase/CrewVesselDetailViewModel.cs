@@ -372,6 +372,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        private readonly List<HobGroupReportRuleDetailsViewModel> _unMappedVesselRules = new List<HobGroupReportRuleDetailsViewModel>();
+
+        /// <summary>
+        /// Every rule unmapped from the vessel so far, saved ones switched off and new ones as they were.
+        /// </summary>
+        public List<HobGroupReportRuleDetailsViewModel> UnMappedVesselRules
+        {
+            get { return _unMappedVesselRules; }
+        }
+
         #region "Methods"
         /// <summary>
         /// Method used to raise command changes

@@ -19,6 +19,8 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string ClientOwnerPoolId { get; set; }
         [DataMember]
+        public string CrewOwnerPoolId { get; set; }
+        [DataMember]
         public string ContractId { get; set; }
         [DataMember]
         public string ContractStatusId { get; set; }
