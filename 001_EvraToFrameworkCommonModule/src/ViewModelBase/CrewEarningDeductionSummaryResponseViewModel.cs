@@ -1365,6 +1365,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => TravelDays, () => MaxTravelDays != 0 && TravelDays > MaxTravelDays ? $"Travel days cannot be greater than {MaxTravelDays.GetValueOrDefault()}." : null);
         }
 
+        private void GetAccumulativeInfo()
+        {
+            var task = GetAccumulativeInfoAsync();
+        }
+
         private async Task GetAccumulativeInfoAsync()
         {
             List<CrewAccumulatorDetail> result = null;

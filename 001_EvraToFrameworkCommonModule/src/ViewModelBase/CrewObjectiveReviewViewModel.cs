@@ -1058,6 +1058,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private bool CanGetObjectiveHistory()
+        {
+            return !string.IsNullOrWhiteSpace(CojId);
+        }
+
         private void GetObjectiveHistory()
         {
             if (IsObjCreatedFromOffice)

@@ -544,6 +544,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateJobSafetyAnalysisView(GetParameters());
            }
 
+        private bool CanViewJob()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId);
+        }
+
         private Dictionary<string, object> GetParameters()
         {
             Dictionary<string, object> parameters = new Dictionary<string, object>();
