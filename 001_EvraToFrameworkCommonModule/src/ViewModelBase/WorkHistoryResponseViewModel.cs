@@ -913,7 +913,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     WorkOrderTypeShortCode = "SWO";
                     WorkOrderType = "Ships Work Order";
                 }
-                else if (WorkOrderIndicationId == EnumsHelper.GetKeyValue(Vessel.WorkOrderIndicationType.DefectWorkOrder))
+                else if (WorkOrderIndicationId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.WorkOrderIndicationType.DefectWorkOrder))
                 {
                     WorkOrderTypeShortCode = "DWO";
                     WorkOrderType = "Defect Work Order";
@@ -922,7 +922,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // Recomputed on every call rather than only set to true, so a status that moves away
             // from closed clears the flag again.
-            IsWorkOrderClosed = StatusId == EnumsHelper.GetKeyValue(Vessel.JobStatus.WorkOrderClosed);
+            IsWorkOrderClosed = StatusId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobStatus.WorkOrderClosed);
 
             // Both dates are required. If either is missing, DaysDifference is not touched and
             // keeps any earlier value (null on a fresh wrapper) rather than being reset.

@@ -113,6 +113,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             this.OnInitialised();
         }
 
+        public WorkFlowStepDetailViewModel(WorkFlowStepDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public WorkFlowStepDetailViewModel(WorkFlowStepDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         #endregion Constructors
 
         #region Properties

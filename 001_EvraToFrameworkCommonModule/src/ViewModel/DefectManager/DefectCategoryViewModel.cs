@@ -184,6 +184,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             this.OnInitialised();
         }
 
+        public DefectCategoryViewModel(EvraTo.Contracts.Custom.DefectManager.DefectCategory entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DefectCategoryViewModel(EvraTo.Contracts.Custom.DefectManager.DefectCategory entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// This constructor chains to another overload, which runs before the vessel name is
         /// stored. OnInitialised is therefore called again here, so the tile is rebuilt after the

@@ -168,6 +168,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             OnInitialised();
         }
 
+        public DefectSiteTypeResponseViewModel(DefectSiteTypeResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DefectSiteTypeResponseViewModel(DefectSiteTypeResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="DefectSiteTypeResponseViewModel"/> class.
         /// </summary>

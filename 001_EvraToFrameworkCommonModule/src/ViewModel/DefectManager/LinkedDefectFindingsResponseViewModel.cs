@@ -614,6 +614,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             this.OnInitialised();
         }
 
+        public LinkedDefectFindingsResponseViewModel(LinkedDefectFindingsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LinkedDefectFindingsResponseViewModel(LinkedDefectFindingsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
         public LinkedDefectFindingsResponseViewModel(LinkedDefectFindingsResponse entity, INavigationContext context, string vesselId, string vesselName)
             : this(entity, context)
         {

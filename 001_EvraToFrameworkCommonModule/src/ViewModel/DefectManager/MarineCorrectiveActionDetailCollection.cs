@@ -49,7 +49,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// Parameterless constructor for the designer; _request stays null, so GetActionList never
         /// calls the service here.
         /// </summary>
-        public MarineCorrectiveActionDetailCollection() : base(NavigationContext.DesignContext())
+        public MarineCorrectiveActionDetailCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
 
             if (IsInDesignMode)

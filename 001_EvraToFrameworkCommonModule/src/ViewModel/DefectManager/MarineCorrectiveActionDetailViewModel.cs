@@ -789,7 +789,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             if (LinkedRequisition == null && !string.IsNullOrWhiteSpace(MacId))
             {
                 List<EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail> linkedOrderRequisitionDetails = null;
-                var request = new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedModuleDetailRequest()
+                var request = new EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest()
                 {
                     VesselId = VesId,
                     IsSource = false,

@@ -138,6 +138,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             OnInitialised();
         }
 
+        public VOIRatingDetailResponseViewModel(VOIRatingDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VOIRatingDetailResponseViewModel(VOIRatingDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
 
         public VOIRatingDetailResponseViewModel(VOIRatingDetailResponse entity, INavigationContext context,
             string vesselName) : this(entity, context)

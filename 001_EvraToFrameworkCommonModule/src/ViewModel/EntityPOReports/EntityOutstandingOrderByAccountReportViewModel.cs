@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
             if (IsInDesignMode)
             {
                 AccountingCompanyLookup =
-                    new AccountingCompanyLookupControlViewModel(NavigationContext.DesignContext());
+                    new AccountingCompanyLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel()
                     {Entity = new AccountingCompanyPreview() {AccountingCompanyId = "ANK0"}};
             }

@@ -103,7 +103,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityPOReports
                 };
 
                 CompanyLookup =
-                    new CompanyLookupControlViewModel(NavigationContext.DesignContext(), companyLookup);
+                    new CompanyLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), companyLookup);
 
                 CompanyLookup.SelectedItem = new BaseScrollItem<CompanySearchResponse>(new CompanySearchResponse()
                 {

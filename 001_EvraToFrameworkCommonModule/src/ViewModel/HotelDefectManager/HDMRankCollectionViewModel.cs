@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
         /// so at runtime the list starts empty with no department or parent id.
         /// </summary>
         public HdmRankCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             int engManHrs = 6;
             int engSecManHrs = 5;

@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
         /// This parameterless constructor serves the designer only and leaves the ids null.
         /// </summary>
         public HdmRequiredSparesCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             _mlaIdUISource = mlaIdUISource;
         }
 
-        public LandingBasketEditableCollection() : base(NavigationContext.DesignContext())
+        public LandingBasketEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (this.IsInDesignMode)
             {

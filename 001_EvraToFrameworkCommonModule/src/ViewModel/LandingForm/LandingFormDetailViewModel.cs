@@ -708,6 +708,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
 
         #endregion
 
+        public LandingFormDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Starts from an empty LandingFormDetail, so the wrapped properties return their defaults
         /// and their setters take effect as soon as an entity is present. OnCreated runs before
@@ -719,6 +724,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
         {
             OnCreated();
             OnInitialised();
+        }
+
+        public LandingFormDetailViewModel(LandingFormDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LandingFormDetailViewModel(LandingFormDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
         }
 
         #region private/protected methods

@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using GetComponentByVesIdAndNameRequest = EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance.GetComponentByVesIdAndNameRequest;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
 {

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderRequistion
 		/// The parameterless constructor exists for the designer; it uses a design-time navigation
 		/// context and loads nothing.
 		/// </summary>
-		public OrderDeliveryDetailEntityCollection(): base(NavigationContext.DesignContext())
+		public OrderDeliveryDetailEntityCollection(): base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
 		{
 			if (base.IsInDesignMode)
 			{

@@ -421,6 +421,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer
             _refreshIban = ibanRefresh;
         }
 
+        public VixBankDetailViewModel(VixBankDetail entity, INavigationContext context)
+            : this(entity, context, true, null)
+        {
+        }
+
         public VixBankDetailViewModel(INavigationContext context)
             : this(context, true)
         {

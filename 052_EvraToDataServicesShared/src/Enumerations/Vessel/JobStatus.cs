@@ -145,5 +145,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         WorkCompleted = 106,
         WorkDone = 107,
         WorkInProgress = 108,
+        WorkOrderClosed = 109,
     }
 }

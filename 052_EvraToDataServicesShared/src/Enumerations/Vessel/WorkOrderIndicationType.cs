@@ -76,5 +76,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         UnPlanned,
         Workaround,
         Critical,
+        DefectWorkOrder,
     }
 }

@@ -1662,6 +1662,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             this.OnCreated();
             this.OnInitialised();
         }
+
+        public DigitalVerificationPendingForSubmissionResViewModel(DigitalVerificationPendingForSubmissionRes entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DigitalVerificationPendingForSubmissionResViewModel(DigitalVerificationPendingForSubmissionRes entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
         /// <summary>
         /// Row constructor used for the grid. isActivity says whether this row is an activity that
         /// owns child events. Each child is built with isActivity false and a null events list, so
