@@ -523,7 +523,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (!StartOnlyDate.HasValue)
                 {
-                    return this.DischargeTypeSelected == DischargeType.FailureEvent? "Failure date cannot be blank.": "Start date cannot be blank.";
+                    return this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FailureEvent? "Failure date cannot be blank.": "Start date cannot be blank.";
                 }
                 else if (MaxValidDate.HasValue && MaxValidDate.Value.Date > StartOnlyDate.Value.Date)
                 {
@@ -532,8 +532,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
                 else if (this.EndOnlyDate.HasValue && this.StartOnlyDate.Value.Date > this.EndOnlyDate.Value.Date)
                 {
-                    return this.DischargeTypeSelected == DischargeType.ServiceResumeEvent ? "Service date cannot be greater than service date."
-                        : this.DischargeTypeSelected == DischargeType.FailureEvent ? "Failure date cannot be greater than service date."
+                    return this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.ServiceResumeEvent ? "Service date cannot be greater than service date."
+                        : this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FailureEvent ? "Failure date cannot be greater than service date."
                         : "Start date cannot be greater than end date.";
                 }
                 return null;
@@ -543,8 +543,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 if (this.StartOnlyTime == null)
                 {
-                    return this.DischargeTypeSelected == DischargeType.ServiceResumeEvent ? "Service time cannot be blank"
-                        : this.DischargeTypeSelected == DischargeType.FailureEvent ? "Failure time cannot be blank"
+                    return this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.ServiceResumeEvent ? "Service time cannot be blank"
+                        : this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FailureEvent ? "Failure time cannot be blank"
                         : "Start time cannot be blank";
                 }
                 else if (this.StartOnlyDate != null && MaxValidDate != null && MaxValidDate.Value.Date >= StartOnlyDate.Value.Date && StartOnlyTime.Value.TimeOfDay <= MaxValidDate.Value.TimeOfDay)
@@ -557,7 +557,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (this.EndOnlyTime != null && this.StartOnlyTime > this.EndOnlyTime)
                 {
-                    return this.DischargeTypeSelected == DischargeType.FailureEvent ? "Failure time cannot be greater than or equal to service time."
+                    return this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FailureEvent ? "Failure time cannot be greater than or equal to service time."
                         : "Start time cannot be greater than end time.";
                 }
                 return null;
@@ -573,7 +573,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (this.EndOnlyDate.HasValue && this.StartOnlyDate.HasValue && this.EndOnlyDate < this.StartOnlyDate)
                 {
-                    return this.DischargeTypeSelected == DischargeType.FailureEvent ? "Service date cannot be less than failure date."
+                    return this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FailureEvent ? "Service date cannot be less than failure date."
                         :"End date cannot be less than start date.";
                 }
                 return null;
@@ -588,7 +588,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 else if (this.EndOnlyTime.HasValue && this.StartOnlyTime.HasValue && this.EndOnlyTime < this.StartOnlyTime)
                 {
-                    return this.DischargeTypeSelected == DischargeType.FailureEvent ? "Service time cannot be less than or equal to failure time."
+                    return this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FailureEvent ? "Service time cannot be less than or equal to failure time."
                         : "End time cannot be less than start time.";
                 }
                 else if (this.EndOnlyDate.HasValue && this.EndOnlyDate.Value.Date == DateTime.Today.Date && this.EndOnlyTime.Value.TimeOfDay > DateTime.Now.TimeOfDay)
@@ -619,7 +619,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     if (string.IsNullOrWhiteSpace(this.Remarks))
                     {
-                        return this.DischargeTypeSelected == DischargeType.FailureEvent ? "Reason for failure cannot be blank."
+                        return this.DischargeTypeSelected == EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeType.FailureEvent ? "Reason for failure cannot be blank."
                             : !string.IsNullOrWhiteSpace(this.RemarkHeader)? RemarkHeader + " cannot be blank."
                         : "Remarks cannot be blank";
                     }

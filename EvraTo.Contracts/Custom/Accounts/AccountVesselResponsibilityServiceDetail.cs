@@ -25,7 +25,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public AccountVesselResponsibilityTypeDetail VesselResponsibilityType { get; set; }
         [DataMember]
-        public string UserDetail { get; set; }
+        public UserDetail UserDetail { get; set; }
         [DataMember]
         public bool? VrsDeleted { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -14,6 +15,6 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string ChartId { get; set; }
         [DataMember]
-        public string MasterReportsType { get; set; }
+        public ReportMasterType MasterReportsType { get; set; }
     }
 }

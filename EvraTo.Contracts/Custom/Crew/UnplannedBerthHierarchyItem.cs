@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Contracts.Custom.Crew
 {
@@ -19,7 +20,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public bool IsSelected { get; set; }
         [DataMember]
-        public string UnplannedBerthItemType { get; set; }
+        public UnplannedBerthHierarchyItemType UnplannedBerthItemType { get; set; }
         [DataMember]
         public int SlotsCount { get; set; }
         [DataMember]

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Contracts.Custom.Common;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -59,7 +61,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public decimal? ShipSpeed { get; set; }
         [DataMember]
-        public string HierarchyExplorerMapping { get; set; }
+        public List<HierarchyExplorerMappingDetail> HierarchyExplorerMapping { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
         [DataMember]

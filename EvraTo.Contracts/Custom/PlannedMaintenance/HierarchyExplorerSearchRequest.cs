@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
 {
@@ -32,7 +33,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public bool GetActive { get; set; }
         [DataMember]
-        public string MappingSource { get; set; }
+        public HierarchyExplorerMappingSource? MappingSource { get; set; }
         [DataMember]
         public bool? ShowMarketPlaceIcon { get; set; }
         [DataMember]

@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.Custom.UserTask.DataTypes
         [DataMember]
         public Appointment Appointment { get; set; }
         [DataMember]
-        public List<object> ContactDetails { get; set; }
+        public ContactDetails ContactDetails { get; set; }
         [DataMember]
         public string Document { get; set; }
         [DataMember]

@@ -47,7 +47,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public DateTime? Date { get; set; }
         [DataMember]
-        public string TotalRob { get; set; }
+        public decimal? TotalRob { get; set; }
         [DataMember]
         public DateTime? UpdatedOn { get; set; }
     }
