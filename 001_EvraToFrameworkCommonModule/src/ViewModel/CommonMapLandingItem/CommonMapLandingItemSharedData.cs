@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
         {
         }
 
+        public CommonMapLandingItemSharedData()
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        {
+        }
+
         /// <summary>
         /// Cleans up owned child view models before dropping references, so their own resources are
         /// released too; every field is null afterwards.

@@ -26,7 +26,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public Dictionary<string, object> OtherIdentifiers { get; set; }
 
         [DataMember]
-        public bool IsVesselWithPostFixture { get; set; }
+        public bool? IsVesselWithPostFixture { get; set; }
 
         [DataMember]
         public bool IsOptimiserEnabled { get; set; }
@@ -35,7 +35,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public bool IsVesForwardPlanningApplicable { get; set; }
 
         [DataMember]
-        public bool IsVesselWithNoCoyId { get; set; }
+        public int IsVesselWithNoCoyId { get; set; }
 
         [DataMember]
         public string VesselGenType { get; set; }
