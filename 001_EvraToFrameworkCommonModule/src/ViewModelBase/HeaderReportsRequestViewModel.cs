@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     }
                     // The notice names a property with no getter, so listeners that try to read it
                     // will find nothing to read.
-                    RaisePropertyChanged(() => MasterReportsType);
+                    RaisePropertyChanged(nameof(MasterReportsType));
                 }
             }
 

@@ -2769,7 +2769,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     VesselId = _vesselId,
                     SourcePrimaryKeyId = DwoId,
-                    ModuleId = EnumsHelper.GetKeyValue(Data.Enumerations.VOISource.DefectManager),
+                    ModuleId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VOISource.DefectManager),
                     TemplateViewModel = new DefectWorkOrderViewModel(defectDetails, NavigationContext, false)
                 };
 
@@ -3119,7 +3119,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 PpwId = WorkPlanningId,
                 VesselId = _vesselId,
                 SourceId = WorkOrderId,
-                SourceTypeId = EnumsHelper.GetKeyValue(Data.Enumerations.WorkPlanningSource.WorkOrder)
+                SourceTypeId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.WorkPlanningSource.WorkOrder)
             };
 
             AddIsBusy();

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Contracts;
 using EvraTo.Framework.Resource.Language;
+using MessageType = EvraTo.Framework.Common.Model.MessageType;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 {
