@@ -288,6 +288,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return await VMService.DataService.VesselOnboardCrewService.AddAppraisalFormMaintainer(entity,true, token);
         }
 
+        private async void GetClientList()
+        {
+            await GetClientListAsync();
+        }
+
         /// <summary>
         /// Reloads the clients mapped to this form by AfmId, replacing whatever list was shown
         /// before.

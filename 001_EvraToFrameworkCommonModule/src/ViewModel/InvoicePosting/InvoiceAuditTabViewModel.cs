@@ -161,6 +161,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             return AuditLogsList != null && AuditLogsList.Any();
         }
 
+        private async void Print()
+        {
+            await PrintAsync();
+        }
+
         private async Task PrintAsync()
         {
             AddIsBusy();

@@ -213,6 +213,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
         #endregion
 
         #region Memo Print
+        private async void Print()
+        {
+            await PrintAsync();
+        }
+
         /// <summary>
         /// Runs through the Print command, which is only enabled while a memo is selected, because
         /// the report parameter reads the selected memo's id.

@@ -110,6 +110,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
             return AuditLogList != null && AuditLogList.Any();
         }
 
+        private async void ExportToExcel()
+        {
+            await ExportToExcelAsync();
+        }
+
         /// <summary>
         /// The order matters. The culture is set first, so the grid values are formatted under it
         /// when the workbook is built. It is restored only after the download call returns.

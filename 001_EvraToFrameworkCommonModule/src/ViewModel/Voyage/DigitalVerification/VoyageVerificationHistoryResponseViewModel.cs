@@ -1210,6 +1210,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
                 }
             }
         }
+        private async void NavigateToDetail()
+        {
+            await NavigateToDetailAsync();
+        }
+
         /// <summary>
         /// Nothing happens without a vessel id. Both target views need it, and the vessel preview
         /// lookup is keyed on it.

@@ -1362,6 +1362,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.Digital_Verification
 
         #region [Command Actions]
 
+        private async void NavigateToDetail()
+        {
+            await NavigateToDetailAsync();
+        }
+
         private async Task NavigateToDetailAsync()
         {
             // Without a vessel id, no parameters are fetched and no navigation happens.
