@@ -23,6 +23,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
         private string _portId;
 
         /// <summary>
+        /// Sets the country whose ports the next available-ports load asks for.
+        /// </summary>
+        public void SetPortIdParameter(string portId)
+        {
+            _portId = portId;
+        }
+
+        /// <summary>
+        /// Only company ports can be dropped here.
+        /// </summary>
+        public bool CanDrop(IEnumerable<IDragData> data)
+        {
+            return data != null && data.OfType<CompanyPortsViewModel>().Any();
+        }
+
+        /// <summary>
+        /// Dropped ports are mapped into the list.
+        /// </summary>
+        public void Drop(IEnumerable<IDragData> data)
+        {
+            MapItems(data);
+        }
+
+        /// <summary>
         /// Adds only ports whose PrtId is not already in the list, so dropping a duplicate is a
         /// no-op. The whole original selection, not just the new ports, is still passed on to
         /// TransferItemsAction.
