@@ -4,8 +4,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.DrillCampaign;
-using DataServiceErrorDetail = EvraTo.Framework.Common.Module.ViewModel.Data.DataServiceErrorDetail;
-using DataServiceResponse = EvraTo.Framework.Common.Module.ViewModel.Data.DataServiceResponse;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -7,7 +7,6 @@ using System.Linq.Expressions;
 
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using SDHelpers = SD.LLBLGen.Pro.ORMSupportClasses.Helpers;
 
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.DrillCampaign;

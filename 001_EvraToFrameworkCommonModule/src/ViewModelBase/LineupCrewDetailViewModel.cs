@@ -20,8 +20,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using vF = EvraTo.Framework.Common;
 using vFs = EvraTo.Framework.Common.Services;
-using vFse = EvraTo.Framework.Common.ServiceEnums;
-using vFsec = EvraTo.Framework.Common.ServiceEnums.Cache;
 using vFvm = EvraTo.Framework.Common.ViewModel;
 using vFvmb = EvraTo.Framework.Common.Module.ViewModelBase;
 

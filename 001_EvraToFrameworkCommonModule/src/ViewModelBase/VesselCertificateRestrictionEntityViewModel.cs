@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.Shared.Enumerations;
-using UnitType = EvraTo.DataServices.Shared.Enumerations.Vessel.UnitType;
 using RestrictionOperator = EvraTo.DataServices.Shared.Enumerations.Vessel.RestrictionOperator;
 using CertificateRestriction = EvraTo.DataServices.ShipSure.DAL.EntityClasses.VesselCertificateRestrictionEntity;
 using CertificateRestrictionTypes = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CertificateRestrictionTypes;

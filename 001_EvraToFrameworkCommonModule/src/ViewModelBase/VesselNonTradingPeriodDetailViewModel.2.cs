@@ -303,12 +303,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         protected override string GetSuccessCreateMessage(VesselNonTradingPeriodDetail entity)
         {
-            return EvraTo.Framework.Common.LangResources.Messages.NonTradingPeriodSaveMessage;
+            return EvraTo.Framework.Common.Module.Messages.NonTradingPeriodSaveMessage;
         }
 
         protected override string GetSuccessSaveMessage(VesselNonTradingPeriodDetail entity)
         {
-            return EvraTo.Framework.Common.LangResources.Messages.NonTradingPeriodUpdateMessage;
+            return EvraTo.Framework.Common.Module.Messages.NonTradingPeriodUpdateMessage;
         }
         #endregion
     }

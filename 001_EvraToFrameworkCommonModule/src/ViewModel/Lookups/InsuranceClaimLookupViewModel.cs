@@ -28,9 +28,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private string _claimNumber;
         private RelayCommand _searchCommand;
         private RelayCommand _selectCommand;
+        private static InsuranceClaimLookupViewModel _instance;
 
         #endregion Declaration
         #region Properties
+
+        /// <summary>
+        /// Gets the shared instance that the view binds to when it is created outside navigation.
+        /// </summary>
+        public static InsuranceClaimLookupViewModel Instance
+        {
+            get { return _instance ?? (_instance = new InsuranceClaimLookupViewModel()); }
+        }
 
         public bool IsInitialLoad
         {

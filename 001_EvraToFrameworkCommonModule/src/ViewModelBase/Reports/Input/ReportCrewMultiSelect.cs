@@ -4,7 +4,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading.Tasks;
-    using global::Framework.Common.Module.Localize;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Contracts.DtoClasses.ReportLightTypes;
     using EvraTo.Framework.Common.Model.ReportMaintainer;

@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 {
     using System.Collections.Generic;
     using System.Linq;
-    using global::Framework.Common.Module.Localize;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Contracts.DtoClasses.ReportLightTypes;
     using EvraTo.Framework.Common.Services;

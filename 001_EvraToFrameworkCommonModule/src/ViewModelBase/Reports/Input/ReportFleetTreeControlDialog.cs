@@ -1,7 +1,6 @@
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Reports.Input
 {
     using System;
-    using global::Framework.Common.Module.Localize;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Common.Module.ViewModel.Filters;
     using EvraTo.Framework.Common.Module.ViewModelBase.Reports.Data;
