@@ -31,5 +31,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public decimal? VcsNewMcr { get; set; }
         public decimal? VcsNewDailyFuelConsump { get; set; }
         public decimal? VcsEnergyEfficiencyDesignIndex { get; set; }
+        public string VcsVesProfileType { get; set; }
     }
 }

@@ -663,6 +663,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string VcsVesProfileType
+        {
+            get
+            {
+                return (Entity == null ? default(string) : Entity.VcsVesProfileType);
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if(!object.Equals(Entity.VcsVesProfileType, value))
+                    {
+                        Entity.VcsVesProfileType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VcsVesProfileType);
+                }
+            }
+        }
+
 
     
         #endregion

@@ -19,9 +19,9 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string OrderName { get; set; }
         [DataMember]
-        public string OrderType { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderType OrderType { get; set; }
         [DataMember]
-        public string Priority { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority Priority { get; set; }
         [DataMember]
         public DateTime? RequestedDate { get; set; }
         [DataMember]

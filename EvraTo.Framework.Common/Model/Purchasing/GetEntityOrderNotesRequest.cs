@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public string AccountingCompayId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
     }
 }

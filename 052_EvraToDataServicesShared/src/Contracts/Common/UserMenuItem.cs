@@ -35,7 +35,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public bool IsVesForwardPlanningApplicable { get; set; }
 
         [DataMember]
-        public bool IsVesselWithNoCoyId { get; set; }
+        public int IsVesselWithNoCoyId { get; set; }
 
         [DataMember]
         public string VesselGenType { get; set; }
