@@ -788,7 +788,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The chained constructor runs first, so NavigationContext is already assigned when the
         /// callout is built with it.
         /// </summary>
-        public VesselSalesLedgerInvoiceDetailViewModel(INavigationContext navigationContext, VesselSalesLedgerInvoiceDetail entity) : this(entity, navigationContext)
+        public VesselSalesLedgerInvoiceDetailViewModel(INavigationContext navigationContext, VesselSalesLedgerInvoiceDetail entity) : base(entity, navigationContext)
         {
             // The callout loads its list lazily through GetLineDetailsList, so no account lookup
             // happens until it asks for one.

@@ -20,6 +20,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private Action _onItemSelected;
         #endregion
 
+        #region Constructors
+        public CommonSearchableDropDownItem()
+        {
+        }
+
+        public CommonSearchableDropDownItem(Action onItemSelected)
+        {
+            _onItemSelected = onItemSelected;
+        }
+        #endregion
+
         #region Properties
         public bool IsSelected
         {

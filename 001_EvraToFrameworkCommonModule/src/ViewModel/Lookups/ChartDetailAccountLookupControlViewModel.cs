@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public ChartAccountDetailRequest Filter;
         private string _listnerToken;
 
-        public ChartDetailAccountLookupControlViewModel(INavigationContext context, Action<ChartAccountDetailResponseViewModel> selectionAction, string listnerToken)
+        public ChartDetailAccountLookupControlViewModel(INavigationContext context, Action<ChartAccountDetailResponseViewModel> selectionAction, string listnerToken = null)
             : base(context, selectionAction, false)
         {
             AllowLookup = true;

@@ -94,6 +94,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #region Constructors
 
+        public UserLookupControlViewModel(
+              INavigationContext context
+            , List<UserDepartmentViewModel> departmentList
+        ) : this(
+              context
+            , departmentList
+            , null
+            , null
+        )
+        {
+        }
+
         /// <summary>
         /// A null department list becomes an empty list, so GetItems and Lookup never see null
         /// here.

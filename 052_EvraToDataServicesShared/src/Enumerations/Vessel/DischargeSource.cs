@@ -5,5 +5,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         EquipmentEngineRoom,
         Ods,
         Part,
+        Tanks,
     }
 }

@@ -85,6 +85,15 @@ namespace EvraTo.Framework.DocumentManager.Data
         private LabelMetaDataDetails _firstLabel;
         private int _count;
 
+        public LabelsAdditionalColumn()
+        {
+        }
+
+        public LabelsAdditionalColumn(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         public int SubCategoryId
         {
             get { return _subCategoryId; }
