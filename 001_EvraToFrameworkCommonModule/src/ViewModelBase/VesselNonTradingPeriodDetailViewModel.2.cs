@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.DataServices.Shared.Helper.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -15,6 +15,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isDuplicate;
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="VesselSewageHoldingTankViewModel"/> class
+        /// over a new tank.
+        /// </summary>
+        /// <param name="context">The context.</param>
+        public VesselSewageHoldingTankViewModel(INavigationContext context)
+            : base(new VesselSewageHoldingTank(), context, true, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="VesselSewageHoldingTankViewModel"/> class
+        /// over an existing tank.
+        /// </summary>
+        /// <param name="entity">The tank.</param>
+        /// <param name="context">The context.</param>
+        public VesselSewageHoldingTankViewModel(VesselSewageHoldingTank entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="VesselSewageHoldingTankViewModel"/> class.
         /// </summary>
         /// <param name="context">The context.</param>

@@ -49,7 +49,7 @@ namespace EvraTo.Contracts.Custom.InspectionComponent
         [DataMember]
         public List<VesInspectionTemplateSection> ChildSections { get; set; }
         [DataMember]
-        public string MappedComponents { get; set; }
+        public System.Collections.Generic.List<InspectionComponentMapping> MappedComponents { get; set; }
         [DataMember]
         public System.Collections.Generic.List<EvraTo.Contracts.Custom.Maintainer.InspectionTemplateSectionAttribute> SubSectionAttributes { get; set; }
     }

@@ -57,6 +57,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 		}
 
 		#endregion
+
+		public LinkedEFormDetailCollectionViewModel(INavigationContext navigationContext)
+			: base(navigationContext)
+		{
+		}
+
 		/// <summary>
 		/// Parameters are read and the user is loaded before fetching. Without a SourceId nothing
 		/// is fetched and LinkedEformCount keeps its last value.

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum InspectionSubSectionAttribute
+    {
+        NOTAPPLICABLEFORVESSEL,
+        IsNotApplicableForVessel,
+        PerformanceIndex,
+    }
+}
