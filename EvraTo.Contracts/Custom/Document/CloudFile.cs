@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.Document
     public class CloudFile
     {
         [DataMember]
-        public string DocumentByteStream { get; set; }
+        public System.IO.Stream DocumentByteStream { get; set; }
         [DataMember]
         public string FileName { get; set; }
         [DataMember]

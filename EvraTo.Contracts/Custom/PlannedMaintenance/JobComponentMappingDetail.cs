@@ -66,7 +66,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? LastEvents { get; set; }
         [DataMember]
-        public string TaskIntervalValues { get; set; }
+        public System.Collections.Generic.List<global::EvraTo.Framework.Common.Model.Marine.PMSWorkBasket.TaskIntervalValue> TaskIntervalValues { get; set; }
         [DataMember]
         public List<string> ComponentIds { get; set; }
         [DataMember]

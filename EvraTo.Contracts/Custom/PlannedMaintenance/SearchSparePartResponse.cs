@@ -79,6 +79,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public string MappedComponents { get; set; }
+        public List<VesselInventoryEquip> MappedComponents { get; set; }
     }
 }

@@ -59,6 +59,6 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public string DmfDocRefNo { get; set; }
         [DataMember]
-        public string FolderHierarchy { get; set; }
+        public System.Collections.Generic.List<DocumentManagerBreadCrumbResponse> FolderHierarchy { get; set; }
     }
 }

@@ -239,6 +239,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Messenger.Default.Register<bool>(this, ID + "RefreshPage", OnPageRefresh);
         }
 
+        public DocumentManagerItemsCollection(INavigationContext context, string parentId)
+            : this(context)
+        {
+            _parentId = parentId;
+        }
+
         public DocumentManagerItemsCollection(INavigationContext context, List<OfficeDocManDirectoryResponseViewModel> items)
             : base(context, items)
         {
