@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.DataServices.Shared.Helper.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -303,12 +302,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         protected override string GetSuccessCreateMessage(VesselNonTradingPeriodDetail entity)
         {
-            return EvraTo.Framework.Common.LangResources.Messages.NonTradingPeriodSaveMessage;
+            return EvraTo.Framework.Common.Module.Messages.NonTradingPeriodSaveMessage;
         }
 
         protected override string GetSuccessSaveMessage(VesselNonTradingPeriodDetail entity)
         {
-            return EvraTo.Framework.Common.LangResources.Messages.NonTradingPeriodUpdateMessage;
+            return EvraTo.Framework.Common.Module.Messages.NonTradingPeriodUpdateMessage;
         }
         #endregion
     }
