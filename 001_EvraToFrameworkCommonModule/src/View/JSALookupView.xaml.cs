@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.Common.Module.View

@@ -690,6 +690,57 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string Name
+        {
+            get { return Entity != null ? Entity.Name : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Name, value))
+                    {
+                        Entity.Name = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Name);
+                }
+            }
+        }
+
+        public string CertificateType
+        {
+            get { return Entity != null ? Entity.CertificateType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertificateType, value))
+                    {
+                        Entity.CertificateType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertificateType);
+                }
+            }
+        }
+
+        public string ParentVesselCertificateId
+        {
+            get { return Entity != null ? Entity.ParentVesselCertificateId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentVesselCertificateId, value))
+                    {
+                        Entity.ParentVesselCertificateId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParentVesselCertificateId);
+                }
+            }
+        }
+
         public CertificatePreviewViewModel()
         {
         }

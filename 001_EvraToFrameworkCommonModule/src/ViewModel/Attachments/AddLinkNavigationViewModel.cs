@@ -501,6 +501,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
 
         #region DM Linking
 
+        /// <summary>
+        /// Opens the document hierarchy explorer when the document manager module is open to the user.
+        /// </summary>
+        private async void DocumentHierarchyExplorer()
+        {
+            await NavigateToDocumentHierarchyExplorerDialog();
+        }
+
         private async Task NavigateToDocumentHierarchyExplorerDialog()
         {
             bool isDMAccess = await CheckDMModuleAccess();

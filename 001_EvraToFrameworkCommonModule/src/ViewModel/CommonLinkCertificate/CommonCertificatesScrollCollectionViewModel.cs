@@ -44,6 +44,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
         private CertificatePreviewFilter _filter;
         public static readonly DependencyProperty VGridViewProperty = DependencyProperty.RegisterAttached("DataGrid", typeof(VGridView), typeof(CommonCertificatesScrollCollectionViewModel), new FrameworkPropertyMetadata(new PropertyChangedCallback(OnDataGridChanged)));
         private static VGridView dataGrid = null;
+        /// <summary>
+        /// Keeps the grid the attached property was set on, for the export.
+        /// </summary>
+        public static void OnDataGridChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            dataGrid = obj as VGridView;
+        }
+
         public static VGridView GetDataGrid(DependencyObject element)
         {
             return (VGridView)element.GetValue(VGridViewProperty);
@@ -140,6 +148,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             {
                 Refresh();
             }
+        }
+
+        /// <summary>
+        /// A bool message on this instance's id raises the parameter's entity-changed message again.
+        /// </summary>
+        private void RaiseParameterChanged(bool value)
+        {
+            RefreshDetails(null);
         }
 
         /// <summary>
@@ -398,7 +414,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             {
                 // Every row gets a callback so that checkbox changes re-evaluate
                 // selection-dependent state on this view model.
-                var data = result.Result.Select(x => new CommonVesselCertificatePreviewViewModel(this.NavigationContext, x, false) { OnSelectionChanged = () => IsSelectedChanged() }).ToList();
+                var data = result.Result.Select(x => new CommonVesselCertificatePreviewViewModel(this.NavigationContext, x, false) { OnSelectionChanged = () => RaiseOnIsSelectedChanged() }).ToList();
                 // Paging totals are passed through unchanged so the base class can decide whether
                 // more pages exist.
                 return new ScrollResult<List<CommonVesselCertificatePreviewViewModel>>(data, result.TotalPages, result.TotalRecords, result.PageSize, result.PageNumber);

@@ -34,6 +34,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
         private bool _isNotesOpen;
         private bool _isSelected;
         private CommonPortCallHeaderCallout _portCallout;
+        private string _windowFormattedString;
+        private bool _isVerticalLineVisible;
+        private bool _isRightLineVisible;
+        private bool _isLeftLineVisible;
         /// <summary>
         /// A row counts as a parent when it has no parent certificate id. Empty or whitespace
         /// counts the same as null.
@@ -65,7 +69,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
         {
             get
             {
-                return _changedDetailsCommand ?? (_changedDetailsCommand = new RelayCommand<string>(GetCertificateChanges));
+                return _changedDetailsCommand ?? (_changedDetailsCommand = new RelayCommand<string>(async id => await GetCertificatedChangedDetails(id)));
             }
         }
 
@@ -175,6 +179,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
                 { "EndDate", GetEndDate() }
             };
             VMService.ModuleNavigationService.PortPlanning.NavigatePortPlanning(parameters);
+        }
+
+        /// <summary>
+        /// Port planning opens only for a certificate tied to a port stay.
+        /// </summary>
+        private bool CanOpenPortPlanning()
+        {
+            return HasPosId;
         }
 
         private DateTime GetStartDate()
@@ -378,6 +390,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             _viewCertificateCommand = null;
             _unlinkCommand = null;
             base.Cleanup();
+        }
+
+        /// <summary>
+        /// The expiry window in months, e.g. "-3 / +6"; empty when neither side is set.
+        /// </summary>
+        public string WindowFormattedString
+        {
+            get { return _windowFormattedString; }
+            set
+            {
+                _windowFormattedString = value;
+                RaisePropertyChanged(() => WindowFormattedString);
+            }
+        }
+
+        public bool IsVerticalLineVisible
+        {
+            get { return _isVerticalLineVisible; }
+            set
+            {
+                _isVerticalLineVisible = value;
+                RaisePropertyChanged(() => IsVerticalLineVisible);
+            }
+        }
+
+        public bool IsRightLineVisible
+        {
+            get { return _isRightLineVisible; }
+            set
+            {
+                _isRightLineVisible = value;
+                RaisePropertyChanged(() => IsRightLineVisible);
+            }
+        }
+
+        public bool IsLeftLineVisible
+        {
+            get { return _isLeftLineVisible; }
+            set
+            {
+                _isLeftLineVisible = value;
+                RaisePropertyChanged(() => IsLeftLineVisible);
+            }
         }
 
         public string ChangedDetailsMessage

@@ -245,9 +245,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                     VoucherOrigin = "Test",
                     Status = "Pending",
                     VoucherType = "RTYU",
-                    Details = new List<EntityInvoiceDetails>
+                    Details = new List<EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails>
                         {
-                            new EntityInvoiceDetails
+                            new EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails
                             {
                                 AccountId = "686868686",
                                 Amount = 8987.7879m,
@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
                                 Reference = "reference test",
                                 Text = "Test approval"
                             },
-                            new EntityInvoiceDetails
+                            new EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails
                             {
                                 AccountId = "532578909",
                                 Amount = -8987.7879m,

@@ -19,6 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     {
         #region Declaration
 
+        private static JSALookupViewModel _instance;
         private string _vesselId;
         private bool _isInitialLoad;
         private JSALookupPreviewViewModel _jobsList;
@@ -29,6 +30,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #endregion Declaration
         #region Properties
+
+        /// <summary>
+        /// Gets the shared instance that the view binds to when it is created outside navigation.
+        /// </summary>
+        public static JSALookupViewModel Instance
+        {
+            get { return _instance ?? (_instance = new JSALookupViewModel()); }
+        }
 
         public bool IsInitialLoad
         {

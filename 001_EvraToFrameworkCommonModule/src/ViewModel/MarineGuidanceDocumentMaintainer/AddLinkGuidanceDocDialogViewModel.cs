@@ -311,6 +311,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MarineGuidanceDocumentMaintai
             });
         }
 
+        /// <summary>
+        /// Opens the document hierarchy explorer when the document manager module is open to the user.
+        /// </summary>
+        private async void DocumentHierarchyExplorer()
+        {
+            await NavigateToDocumentHierarchyExplorerDialog();
+        }
+
         private async Task NavigateToDocumentHierarchyExplorerDialog()
         {
             // Needs access to the DocumentManager module; without it the user sees an alert and no
