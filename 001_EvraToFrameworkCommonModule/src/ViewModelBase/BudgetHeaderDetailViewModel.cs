@@ -732,7 +732,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
 
-                    RaisePropertyChanged(() => BidRequestType);
+                    RaisePropertyChanged(nameof(BidRequestType));
                 }
             }
         }

@@ -370,7 +370,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         AddConditionalIsDirty();
                     }
 
-                    RaisePropertyChanged(() => AuditLogEventType);
+                    RaisePropertyChanged(nameof(AuditLogEventType));
                 }
             }
         }

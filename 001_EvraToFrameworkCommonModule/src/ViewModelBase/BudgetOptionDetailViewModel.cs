@@ -800,7 +800,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         Entity.BidRequestType = value;
                         AddConditionalIsDirty();
                     }
-                    RaisePropertyChanged(() => BidRequestType);
+                    RaisePropertyChanged(nameof(BidRequestType));
                 }
             }
         }

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         Entity.BudgetStatus = value;
                         AddConditionalIsDirty();
                     }
-                    RaisePropertyChanged(() => BudgetStatus);
+                    RaisePropertyChanged(nameof(BudgetStatus));
                 }
             }
         }

@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.DocumentCategory = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged(() => DocumentCategory);
+                    this.RaisePropertyChanged(nameof(DocumentCategory));
                 }
             }
         }

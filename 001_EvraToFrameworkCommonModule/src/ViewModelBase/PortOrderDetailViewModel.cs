@@ -342,6 +342,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void OpenVesselOrdersModule()
+        {
+            VMService.ModuleNavigationService.PlannedMaintenance.NavigateOrdersForVesselView();
+        }
+
         private void OpenPurchasingOrdersModule()
         {
             // The object initializer is empty. Every setting is applied through the calls that

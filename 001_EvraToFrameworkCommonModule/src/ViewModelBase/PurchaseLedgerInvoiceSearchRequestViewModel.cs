@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.StatusCategory = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged(() => this.StatusCategory);
+                    this.RaisePropertyChanged(nameof(this.StatusCategory));
                 }
             }
         }
@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                         this.Entity.AgentStatusCategory = value;
                         this.AddConditionalIsDirty();
                     }
-                    this.RaisePropertyChanged(() => this.AgentStatusCategory);
+                    this.RaisePropertyChanged(nameof(this.AgentStatusCategory));
                 }
             }
         }
