@@ -128,6 +128,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Loads the detail of the company the command names.
+        /// </summary>
+        private async void GetCompanyDetail(string companyId)
+        {
+            await GetCompanyDetailId(companyId);
+        }
+
+        /// <summary>
         /// The old detail view model is cleaned up and cleared before the fetch, so a failed or
         /// cancelled request never leaves the previous company showing.
         /// </summary>

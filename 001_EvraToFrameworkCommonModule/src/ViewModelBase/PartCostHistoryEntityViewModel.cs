@@ -600,6 +600,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Loads the detail of the vessel part the command names.
+        /// </summary>
+        private async void GetVesselPartDetail(string vesselPartId)
+        {
+            await GetVesselPartDetailAsync(vesselPartId);
+        }
+
+        /// <summary>
         /// Loads the vessel part's details and replaces PartDetail with a fresh view model.
         /// PartDetail is replaced on every run, whether or not the call was cancelled.
         /// </summary>

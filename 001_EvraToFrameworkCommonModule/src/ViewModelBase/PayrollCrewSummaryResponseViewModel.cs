@@ -1697,6 +1697,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Loads the contractual earnings of this crew member.
+        /// </summary>
+        private async void GetContractualEarnings()
+        {
+            await GetContractualEarningDetails();
+        }
+
+        /// <summary>
         /// Always resets ContractualEarningList, even when PpcId is blank or the request is
         /// cancelled. The reset below runs unconditionally after the try block.
         /// </summary>

@@ -854,6 +854,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Loads the sources that requested this spare.
+        /// </summary>
+        private async void GetOrdersRequestedFromDetails()
+        {
+            await GetOrdersRequestedFromList();
+        }
+
+        /// <summary>
         /// Fetches, on demand, the sources that requested this spare and builds the list once.
         /// After the list has been set, later calls skip the service call and leave it unchanged.
         /// </summary>
@@ -896,6 +904,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // context.
                 RequestedFromSourceList = new List<RequestedQuantityDetailViewModel>(data.Select(x => new RequestedQuantityDetailViewModel(x, NavigationContext)));
             }
+        }
+
+        /// <summary>
+        /// Loads the pending orders of this spare.
+        /// </summary>
+        private async void GetPendingOrderDetail()
+        {
+            await GetPendingOrder();
         }
 
         /// <summary>

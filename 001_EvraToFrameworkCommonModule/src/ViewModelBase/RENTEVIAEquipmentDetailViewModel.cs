@@ -313,6 +313,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 });
         }
 
+        private async void OnRefreshComplete()
+        {
+            await OnComponentImageRefreshCompleteAsync();
+        }
+
         private async Task OnComponentImageRefreshCompleteAsync()
         {
             if (ImageCollection != null && ImageCollection.Any())
@@ -605,6 +610,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Delete needs both a selected attachment and a shown image, so it is disabled once
             // MarkImageDelete has cleared the image.
             return ImageCollection != null && ImageCollection.Any() && ImageCollection.SelectedItem != null && RENTEVIAEquipmentImage != null;
+        }
+
+        private void DeleteImage()
+        {
+            VMService.DialogService.Confirm("Are you sure you want to delete selected item?", obj =>
+            {
+                if (obj == true)
+                {
+                    MarkImageDelete();
+                }
+            });
         }
 
         private void MarkImageDelete()

@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private RelayCommand _applyToAllJobCommand;
         public RelayCommand ApplyToAllJobCommand => _applyToAllJobCommand
-                ?? (_applyToAllJobCommand = new RelayCommand(ApplyToAllJob, CanApplyToAllJob));
+                ?? (_applyToAllJobCommand = new RelayCommand(RaiseOnApplyToAllJob, CanApplyToAllJob));
         #endregion
 
         #region Constructor

@@ -237,6 +237,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Private Methods
 
         /// <summary>
+        /// Loads the system areas mapped to this form.
+        /// </summary>
+        private async void MappedSystemAreas()
+        {
+            await GetMappedSystemAreasAsync();
+        }
+
+        /// <summary>
         /// Loads the system areas mapped to this form, keeping the busy indicator raised for the
         /// duration of the request.
         /// </summary>
@@ -276,6 +284,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 SystemAreaList = systemAreas;
             }
+        }
+
+        /// <summary>
+        /// Loads the jobs mapped to this form.
+        /// </summary>
+        private async void ShowMappedJobs()
+        {
+            await GetMappedJobs();
         }
 
         /// <summary>
