@@ -598,7 +598,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
         public static void AddNewGroupHeaders(RadGridView gridView, IEnumerable<IDataColumn> dataColumns)
         {
             List<string> dataGroupNames = GetDistinctGroupHeardNames(dataColumns);
-            List<string> oldGroupNames = GetDistinctGroupHeardNames(gridView.ColumnGroups.Select(grp => GetLinkDataSource(grp)).ToList());
+            List<string> oldGroupNames = GetDistinctGroupHeardNames(gridView.ColumnGroups.Select(grp => GetLinkDataSource(grp)).OfType<IDataColumn>().ToList());
             List<string> groupNamesToAdd = dataGroupNames.Where(name => !oldGroupNames.Contains(name)).ToList();
             // The first description with each new name becomes that group's representative, so the
             // order of dataColumns decides which one is chosen.
@@ -615,10 +615,18 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
             }
         }
 
+        /// <summary>
+        /// Adds the groups the grid's current column source names and the grid lacks.
+        /// </summary>
+        public static void AddNewGroupHeaders(RadGridView gridView)
+        {
+            AddNewGroupHeaders(gridView, GetDynamicColumnItemSource(gridView));
+        }
+
         private static IEnumerable<IDataColumn> GetTotalColumnsAfterAdd(IEnumerable<IDataColumn> currentItems, System.Collections.IList newItems)
         {
             List<IDataColumn> result = new List<IDataColumn>();
-            result.AddRange(newItems);
+            result.AddRange(newItems.Cast<IDataColumn>());
             result.AddRange(currentItems);
             return result;
         }
