@@ -394,6 +394,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _checklistCount = _questionsList == null ? default(int) : QuestionsList.Count(); }
         }
 
+        public bool IsSummaryVisible => _isSummaryVisible;
+
+        public bool IsChecklistVisible => _isChecklistVisible;
+
+        private void ShowSummary()
+        {
+            _isSummaryVisible = true;
+            _isChecklistVisible = false;
+            RaisePropertyChanged(() => IsSummaryVisible);
+            RaisePropertyChanged(() => IsChecklistVisible);
+        }
+
+        private void ShowChecklist()
+        {
+            _isSummaryVisible = false;
+            _isChecklistVisible = true;
+            RaisePropertyChanged(() => IsSummaryVisible);
+            RaisePropertyChanged(() => IsChecklistVisible);
+        }
+
         private GalaSoft.MvvmLight.Command.RelayCommand _showSummaryCommand;
         public GalaSoft.MvvmLight.Command.RelayCommand ShowSummaryCommand
         {

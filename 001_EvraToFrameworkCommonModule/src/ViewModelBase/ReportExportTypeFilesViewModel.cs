@@ -95,6 +95,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void SelectReportFileName()
+        {
+            OpenFilePath(null);
+        }
+
         private void OpenFilePath(string filePath)
         {
             var parameter = new FileDialogParameters(true)
