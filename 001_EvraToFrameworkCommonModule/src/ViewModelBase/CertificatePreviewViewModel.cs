@@ -741,6 +741,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public int MappedOrderCount
+        {
+            get { return Entity != null ? Entity.MappedOrderCount : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MappedOrderCount, value))
+                    {
+                        Entity.MappedOrderCount = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MappedOrderCount);
+                }
+            }
+        }
+
         public CertificatePreviewViewModel()
         {
         }

@@ -405,6 +405,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return null;
         }
 
+        private void OpenPortServices()
+        {
+            this.VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(this.NavigationContext, this.GetPortServicesDialog());
+        }
+
         private Dictionary<string, object> GetPortServicesDialog()
         {
             // Without a selected port that has an entity, the dialog gets an empty dictionary with

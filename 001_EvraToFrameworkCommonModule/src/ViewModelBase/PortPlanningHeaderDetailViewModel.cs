@@ -539,6 +539,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             };
         }
 
+        private void OpenPortServices()
+        {
+            this.VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(this.NavigationContext, this.GetPortServicesDialog());
+        }
+
+        private void ShowAgentInformation()
+        {
+            this.VMService.ModuleNavigationService.Common.NavigateToPortCallAgentsDetails(this.NavigationContext, this.GetAgentPortCallParameter());
+        }
+
         private void OpenPortCall()
         {
             // IsEditable drives both edit flags, so a read-only port call can neither be edited

@@ -945,7 +945,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        private void GetCharterDetails()
+        {
+            var task = GetCharterDetailsAsync();
+        }
+
         #region Open Port Services
+
+        private void OpenPortServices()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetPortServicesDialog());
+        }
+
+        private void ShowAgentInformation()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortCallAgentsDetails(NavigationContext, GetAgentPortCallParameter());
+        }
 
         /// <summary>
         /// The port services dialog is always opened with all four tabs. It is scoped to this

@@ -297,11 +297,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
         {
             switch (RangeType)
             {
-                case CertificateRangeType.Overdue:
+                case EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Overdue:
                     return KPI.CertificatesOverDueTotal;
-                case CertificateRangeType.StatutoryNeedsAttention:
+                case EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.StatutoryNeedsAttention:
                     return KPI.CertificatesStatutoryNeedsAttention;
-                case CertificateRangeType.ClassNeedsAttention:
+                case EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.ClassNeedsAttention:
                     return KPI.CertificatesClassNeedsAttention;
                 default:
                     return KPI.None;
