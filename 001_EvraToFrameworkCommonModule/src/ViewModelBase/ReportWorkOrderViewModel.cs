@@ -3683,6 +3683,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             };
         }
 
+        private void InitilizeLinkedRequisition()
+        {
+            if (this.LinkedRequisition == null)
+            {
+                this.LinkedRequisition = new SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel>();
+            }
+        }
+
         private void CleanupLinkedRequisition()
         {
             if (this.LinkedRequisition != null)
@@ -4212,6 +4220,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ReportEformHistoryAvailable);
             }
         }
+
+        /// <summary>
+        /// The condition-based readings the reading step hands to the review step: the vibration
+        /// points or the fuel oil sources, whichever the job measures.
+        /// </summary>
+        public object CbmParamtersList { get; set; }
 
         public SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> LinkedRequisition
         {
