@@ -170,6 +170,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public MakerModelDetailViewModel(MakerModelDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MakerModelDetailViewModel(MakerModelDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #endregion Constructor
         #region Commands
         /// <summary>

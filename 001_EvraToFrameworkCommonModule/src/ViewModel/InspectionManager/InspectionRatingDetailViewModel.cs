@@ -2176,5 +2176,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         {
             OnInitialised();
         }
+
+        public InspectionRatingDetailViewModel(InspectionRatingDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -340,6 +340,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnCreated();
             OnInitialised();
 		}
+
+        public OfficeMOCTaskPermitViewModel(OfficeMOCTaskPermit entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public OfficeMOCTaskPermitViewModel(OfficeMOCTaskPermit entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
 		partial void OnMtpIdChanging(ref string value);
 		partial void OnMtpIdChanged();
 		partial void OnVesIdChanging(ref string value);

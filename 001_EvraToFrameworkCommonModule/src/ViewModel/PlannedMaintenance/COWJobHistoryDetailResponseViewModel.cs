@@ -1545,6 +1545,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             OnInitialised();
         }
 
+        public COWJobHistoryDetailResponseViewModel(COWJobHistoryDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public COWJobHistoryDetailResponseViewModel(COWJobHistoryDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
         /// <summary>
         /// Chains to a constructor that takes the entity and context. That constructor is expected
         /// to run the initialisation before the vessel id below is assigned.

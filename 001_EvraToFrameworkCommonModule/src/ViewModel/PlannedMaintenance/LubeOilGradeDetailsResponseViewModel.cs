@@ -432,6 +432,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             this.OnInitialised();
         }
 
+        public LubeOilGradeDetailsResponseViewModel(LubeOilGradeDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public LubeOilGradeDetailsResponseViewModel(LubeOilGradeDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
         /// <summary>
         /// Viewmodel for LubeOilGradeDetailsResponse
         /// </summary>
