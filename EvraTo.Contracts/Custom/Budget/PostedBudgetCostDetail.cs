@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string ParentAccountCodeId { get; set; }
         [DataMember]
-        public decimal? BudgetCost { get; set; }
+        public decimal BudgetCost { get; set; }
         [DataMember]
         public decimal DailyCost { get; set; }
         [DataMember]

@@ -9,8 +9,8 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public DateTime FromDate { get; set; }
+        public DateTime? FromDate { get; set; }
         [DataMember]
-        public DateTime ToDate { get; set; }
+        public DateTime? ToDate { get; set; }
     }
 }

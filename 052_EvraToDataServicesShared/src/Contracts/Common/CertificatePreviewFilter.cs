@@ -32,6 +32,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public bool? IsMandatory { get; set; }
         [DataMember]
-        public CertificateType CertificateType { get; set; }
+        public CertificateType? CertificateType { get; set; }
     }
 }
