@@ -463,6 +463,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The header template is a fresh good-receipt detail copied from this line's part fields,
         /// so edits there do not flow back.
         /// </summary>
+        /// <summary>
+        /// Opens the entity order in the purchasing module.
+        /// </summary>
+        private void ViewOrder()
+        {
+            VMService.ModuleNavigationService.Purchasing.PurchasingNavigateItem(OrderNo, CoyId);
+        }
+
         private void ViewAttachments()
         {
             var vm = new ViewDocumentsParameters(NavigationContext)

@@ -86,6 +86,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Handed on to each ships work order row, so the owner hears when one is opened.
+        /// </summary>
+        public Action OnViewWorkOrderClicked;
+
         #region Backing_Fields
 
         private string _vesselId;
@@ -323,6 +328,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public override void Cleanup()
         {
+            OnViewWorkOrderClicked = null;
             // Columns is set to null without raising a change notice, since its setter raises
             // none.
             if (Columns is not null)
