@@ -295,6 +295,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        /// <summary>
+        /// Takes the reason the preferred-reason view hands back.
+        /// </summary>
+        private void OnMarkAsPreferredReason(string reason)
+        {
+            PreferredSupplierReason = reason;
+        }
+
         private void AddPreferredReason()
         {
             // The reason view gets a callback and the current reason; the keys "Action" and

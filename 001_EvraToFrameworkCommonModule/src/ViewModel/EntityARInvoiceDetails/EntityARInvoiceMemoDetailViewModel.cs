@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             set { Set(() => MemoDetail, ref _memoDetail, value); }
         }
      
+        /// <summary>
+        /// Whether the detail pane starts visible is decided by the caller.
+        /// </summary>
+        public EntityARInvoiceMemoDetailViewModel(INavigationContext context, bool isDetailVisible)
+            : base(context)
+        {
+            IsVisible = isDetailVisible;
+        }
+
         public EntityARInvoiceMemoDetailViewModel()
         {
             if (IsInDesignMode)
