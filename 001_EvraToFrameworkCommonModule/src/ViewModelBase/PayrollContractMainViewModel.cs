@@ -15,6 +15,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class PayrollContractMainViewModel : BaseEntityWrapper<PayrollContractMain>
     {
         /// <summary>
+        /// Run after a successful save with the saved contract, so the owner can store its
+        /// attachments against it.
+        /// </summary>
+        public Action<object> SaveAttachmentsAction;
+
+        /// <summary>
         /// Seeded in OnInitialised from today for a new record, otherwise from the stored
         /// StartDate; the start date validation rule checks this value, not StartDate.
         /// </summary>

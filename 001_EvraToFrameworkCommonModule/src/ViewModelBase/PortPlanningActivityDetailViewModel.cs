@@ -1212,6 +1212,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens this activity in the port activity editor.
+        /// </summary>
+        private void EditTask()
+        {
+            VMService.ModuleNavigationService.PortPlanning.NavigateEditPortActivity(NavigationContext, GetPortActivityParameters());
+        }
+
+        /// <summary>
         /// Activities not tied to a module open the generic add/edit screen. Inspection activities
         /// open the inspection start view instead. Any other module value does nothing.
         /// </summary>
