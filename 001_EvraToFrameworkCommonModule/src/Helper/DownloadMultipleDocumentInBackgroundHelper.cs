@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.Module.Helper
             _directory = Directories.GetWindowsDefaultDownloadsDirectory();
             _dialogService = ServiceLocator.Current.GetInstance<IDialogService>();
 
-            if (!Directory.Exists(_directory))
+            if (!System.IO.Directory.Exists(_directory))
             {
                 // For example, a local directory of C:\Local gives C:\Local\Shipsure\Documents.
                 _directory = Path.Combine(Directories.GetLocalDirectory(), "Shipsure", DocumentSubDirectory);
@@ -581,6 +581,19 @@ namespace EvraTo.Framework.Common.Module.Helper
                 }
 
                 _dialogService.Alert(string.Format("{0} Document\nDownload Success Count : {1}\nDownload Failed Count : {2}", parameters.CountMessageHeader, successCount, failureCount));
+            }
+        }
+
+        /// <summary>
+        /// Unhooks and disposes the worker once its work has returned.
+        /// </summary>
+        private void NewWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs eventArgs)
+        {
+            if (sender is BackgroundWorker worker)
+            {
+                worker.DoWork -= NewWorker_DoWork;
+                worker.RunWorkerCompleted -= NewWorker_RunWorkerCompleted;
+                worker.Dispose();
             }
         }
 

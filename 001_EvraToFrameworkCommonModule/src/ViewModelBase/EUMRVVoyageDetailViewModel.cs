@@ -1614,6 +1614,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Properties 
 
+        public bool IsSeaPassageActivity
+        {
+            get
+            {
+                return EvdActivityType == "SP";
+            }
+        }
+
         public bool IsFuelComsumptionMandatory
         {
             get

@@ -363,6 +363,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The size of the amount as it was loaded, kept for comparison after edits.
+        /// </summary>
+        public decimal OldTransctionAmount { get; private set; }
+
         public decimal? TransactionAmount
         {
             get { return this.Entity != null ? this.Entity.TransactionAmount : (decimal?)null; }

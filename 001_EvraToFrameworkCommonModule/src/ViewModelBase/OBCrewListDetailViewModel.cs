@@ -1830,6 +1830,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		private bool _isNoAccessLabelInvisible;
 		private bool _isCrewSignedOff;
 		private bool _isEmailAddressReadonly;
+		private bool _isAgencyNameMandatory;
 		private string _pcnNumberLabel;
 		private bool _isCrewSignOn;
 		private bool _isMatchingIds;
@@ -2570,6 +2571,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isCrewSignedOff = value;
                 RaisePropertyChanged(() => IsCrewSignedOff);
+            }
+        }
+
+        public bool IsAgencyNameMandatory
+        {
+            get { return _isAgencyNameMandatory; }
+            set
+            {
+                _isAgencyNameMandatory = value;
+                RaisePropertyChanged(() => IsAgencyNameMandatory);
             }
         }
 

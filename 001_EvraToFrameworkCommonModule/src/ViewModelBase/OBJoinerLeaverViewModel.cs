@@ -1329,6 +1329,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsSignffDateDisable
+        {
+            get { return _isSignOffDateDisable; }
+            set
+            {
+                _isSignOffDateDisable = value;
+                RaisePropertyChanged(() => IsSignffDateDisable);
+            }
+        }
+
         public bool IsUnsyncCrew
         {
             get { return _isUnsyncCrew; }

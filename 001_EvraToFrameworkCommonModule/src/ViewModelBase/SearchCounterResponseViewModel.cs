@@ -643,6 +643,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string ParentComponentRunTimeId
+        {
+            get { return Entity != null ? Entity.ParentComponentRunTimeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ParentComponentRunTimeId, value))
+                    {
+                        Entity.ParentComponentRunTimeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ParentComponentRunTimeId);
+                }
+            }
+        }
+
         public string MlaIdMeterMode
         {
             get { return Entity != null ? Entity.MlaIdMeterMode : default(string); }

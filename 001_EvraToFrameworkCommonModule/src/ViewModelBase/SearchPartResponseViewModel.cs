@@ -419,6 +419,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public bool IsBlocked { get { return Entity != null && Entity.IsBlocked; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsBlocked, value))
+                    {
+                        Entity.IsBlocked = value;
+                        AddConditionalIsDirty();
+                        OnIsBlockedChanged();
+                    }
+                    RaisePropertyChanged(() => IsBlocked);
+                }
+            }
+        }
 
         public int? VesselStock { get { return Entity == null ? null : Entity.VesselStock; }
             set

@@ -239,6 +239,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public int? TotalAllocatedQuantity
+        {
+            get { return Entity?.TotalAllocatedQuantity; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.TotalAllocatedQuantity, value))
+                    {
+                        Entity.TotalAllocatedQuantity = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => TotalAllocatedQuantity);
+                }
+            }
+        }
         public bool? IsCritical
         {
             get { return Entity?.IsCritical; }
@@ -893,20 +910,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private bool _isDisableSelectValue;
-
         public bool IsDisableSelect
         {
-            get { return _isDisableSelectValue; }
-            set { Set(() => IsDisableSelect, ref _isDisableSelectValue, value); }
+            get { return _isDisableSelect; }
+            set { Set(() => IsDisableSelect, ref _isDisableSelect, value); }
         }
 
-        private bool _isEnabledValue;
+        private bool _isEnabled;
 
         public bool IsEnabled
         {
-            get { return _isEnabledValue; }
-            set { Set(() => IsEnabled, ref _isEnabledValue, value); }
+            get { return _isEnabled; }
+            set { Set(() => IsEnabled, ref _isEnabled, value); }
         }
 
         private bool _isFirstTimeAdded;

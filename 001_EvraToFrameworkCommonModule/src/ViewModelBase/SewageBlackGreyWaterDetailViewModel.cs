@@ -46,6 +46,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private DateTime? _maxValidDate;
 
         private string _validEvent;
+        private int _monthsBackCountForStartDateValidation;
         private bool _isInitialised = false;
         private PortLookupControlViewModel _portLookupControl;
         private DateTime? _selectedStartDate;
@@ -1654,6 +1655,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _validEvent = value;
                 RaisePropertyChanged(() => ValidEvent);
+            }
+        }
+
+        public int MonthsBackCountForStartDateValidation
+        {
+            get { return _monthsBackCountForStartDateValidation; }
+            set
+            {
+                _monthsBackCountForStartDateValidation = value;
+                RaisePropertyChanged(() => MonthsBackCountForStartDateValidation);
             }
         }
 

@@ -202,6 +202,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action OnSewageDischargeMethodChanged;
 
         decimal? _dischargeQuantity;
+        bool _isDischargeQuantityNeedToValidate;
 
         #region Entity Properties
 
@@ -347,6 +348,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DischargeWasteType SewageType
         {
+            get { return (Entity != null) ? Entity.SewageType : default(DischargeWasteType); }
             set
             {
                 if (Entity != null)
@@ -363,7 +365,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public WasteDischargeDetail WasteDischargeDetail
+        {
+            get { return (Entity != null) ? Entity.WasteDischargeDetail : null; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.WasteDischargeDetail, value))
+                    {
+                        Entity.WasteDischargeDetail = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => WasteDischargeDetail);
+                }
+            }
+        }
+
         #endregion
+
+        /// <summary>
+        /// When true, the initial volume and the discharge quantity are required and checked.
+        /// </summary>
+        public bool IsDischargeQuantityNeedToValidate
+        {
+            get { return _isDischargeQuantityNeedToValidate; }
+            set
+            {
+                _isDischargeQuantityNeedToValidate = value;
+                RaisePropertyChanged(() => IsDischargeQuantityNeedToValidate);
+            }
+        }
 
         public decimal? DischargeQuantity
         {

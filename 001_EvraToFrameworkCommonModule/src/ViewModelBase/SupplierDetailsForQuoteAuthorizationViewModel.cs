@@ -677,6 +677,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The supplier company loaded by GetCompanyDetailCommand.
+        /// </summary>
+        public CompanyEntityDetails Company
+        {
+            get { return _company; }
+            set
+            {
+                _company = value;
+                this.RaisePropertyChanged(() => Company);
+            }
+        }
+
+        /// <summary>
         /// Gets the GetCompanyDetailCommand.
         /// </summary>
         public RelayCommand<string> GetCompanyDetailCommand

@@ -541,12 +541,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public PartDetailViewModel PartDetail
+        {
+            get { return _partDetail; }
+            set
+            {
+                _partDetail = value;
+                RaisePropertyChanged(() => PartDetail);
+            }
+        }
+
         #endregion CalculatedProperties
 
         #region RelayCommand
 
         private RelayCommand<string> _getVesselPartDetailCommand;
-        public RelayCommand<string> GetVesselPartDetailCommand => _getVesselPartDetailCommand ?? (_getVesselPartDetailCommand = new RelayCommand<string>(GetVesselPartDetail));
+        public RelayCommand<string> GetVesselPartDetailCommand => _getVesselPartDetailCommand ?? (_getVesselPartDetailCommand = new RelayCommand<string>(async vesselPartId => await GetVesselPartDetailAsync(vesselPartId)));
         #endregion RelayCommand
         private void AddValidationRules()
         {

@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public decimal? InitialVolume { get; set; }
         [DataMember]
         public EvraTo.DataServices.Shared.Enumerations.Vessel.DischargeWasteType SewageType { get; set; }
+        [DataMember]
+        public WasteDischargeDetail WasteDischargeDetail { get; set; }
     }
 }

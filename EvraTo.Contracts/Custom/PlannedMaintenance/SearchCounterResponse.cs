@@ -17,6 +17,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ComponentRunTimeId { get; set; }
         [DataMember]
+        public string ParentComponentRunTimeId { get; set; }
+        [DataMember]
         public string IntervalType { get; set; }
         [DataMember]
         public DateTime? LastRunTimeDate { get; set; }

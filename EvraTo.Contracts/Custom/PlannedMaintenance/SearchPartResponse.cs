@@ -96,6 +96,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? BlockQuantity { get; set; }
         [DataMember]
+        public bool IsBlocked { get; set; }
+        [DataMember]
         public int? VesselStock { get; set; }
         [DataMember]
         public decimal? TotalSparesPrice { get; set; }

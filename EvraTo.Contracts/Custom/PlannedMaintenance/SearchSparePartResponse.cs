@@ -17,6 +17,8 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? RemainingOnBoard { get; set; }
         [DataMember]
+        public int? TotalAllocatedQuantity { get; set; }
+        [DataMember]
         public string VivId { get; set; }
         [DataMember]
         public decimal? EstimatedPrice { get; set; }
