@@ -499,5 +499,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsApplicationRunning);
             }
         }
+
+        public bool IsInstalled
+        {
+            get { return _isInstalled; }
+            set
+            {
+                _isInstalled = value;
+                RaisePropertyChanged(() => IsInstalled);
+            }
+        }
+
+        private void StartApplication()
+        {
+            UpdateApplicationStatus("Start");
+        }
+
+        private void StopApplication()
+        {
+            UpdateApplicationStatus("Stop");
+        }
+
+        /// <summary>
+        /// The job's service counts as installed when the machine lists a service of that name.
+        /// </summary>
+        private void IsServiceInstalled()
+        {
+            IsInstalled = !string.IsNullOrWhiteSpace(_serviceName) &&
+                ServiceController.GetServices().Any(service => service.ServiceName == _serviceName);
+        }
     }
 }

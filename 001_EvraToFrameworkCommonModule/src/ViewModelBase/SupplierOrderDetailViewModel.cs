@@ -1301,6 +1301,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			get => _hideCommand ?? (_hideCommand = new GalaSoft.MvvmLight.Command.RelayCommand(Hide, CanHide));
 		}
 
+		public bool IsDocumentsAttached => Entity != null && Entity.DocumentCount > 0;
+
+		public bool IsVisible
+		{
+			get { return _isVisible; }
+			set
+			{
+				if (!object.Equals(_isVisible, value))
+				{
+					_isVisible = value;
+					RaisePropertyChanged(() => IsVisible);
+					VisibilityChanged?.Invoke(this, EventArgs.Empty);
+				}
+			}
+		}
+
+		public void Hide()
+		{
+			if (IsVisible)
+			{
+				IsVisible = false;
+			}
+		}
+
+		public bool CanHide()
+		{
+			return IsVisible;
+		}
+
 		public GalaSoft.MvvmLight.Command.RelayCommand GetRatingsBreakdownCommand
 		{
 			get => _getRatingsBreakdownCommand ?? (_getRatingsBreakdownCommand = new GalaSoft.MvvmLight.Command.RelayCommand(() => GetRatingsBreakdown()));

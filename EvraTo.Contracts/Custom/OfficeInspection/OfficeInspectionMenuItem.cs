@@ -21,7 +21,7 @@ namespace EvraTo.Contracts.Custom.OfficeInspection
         [DataMember]
         public string InspectionTypeName { get; set; }
         [DataMember]
-        public string LinkedDefectCount { get; set; }
+        public int LinkedDefectCount { get; set; }
         [DataMember]
         public string Location { get; set; }
     }
