@@ -19,7 +19,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase

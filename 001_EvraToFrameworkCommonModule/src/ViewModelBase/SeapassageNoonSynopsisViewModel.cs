@@ -91,6 +91,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string TypeId
+        {
+            get { return Entity == null ? null : Entity.TypeId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.TypeId, value))
+                    {
+                        Entity.TypeId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => this.TypeId);
+                }
+            }
+        }
+
         /// <summary>
         /// Gets or sets the SpeedOverGround.
         /// </summary>

@@ -428,6 +428,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public EvraTo.Framework.Common.ViewModel.SpecialisedObservableCollection<Criticality> Criticality
+        {
+            get { return _criticality; }
+            set
+            {
+                _criticality = value;
+                RaisePropertyChanged(() => Criticality);
+            }
+        }
+
         public Criticality? SelectedCriticality
         {
             get { return _selectedCriticality; }

@@ -688,6 +688,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Clears what SetCompany fills: the company id and the manufacturer name.
+        /// </summary>
+        private void ClearCompanyDetails()
+        {
+            CompanyId = null;
+            Manufacturer = null;
+        }
+
+        /// <summary>
         /// The chosen company's name is stored in Manufacturer, so choosing a company overwrites
         /// any manufacturer typed before. A null argument changes nothing.
         /// </summary>
@@ -936,6 +945,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The dialog receives the live attachment collection, so changes made in the dialog apply
         /// to this row's attachments.
         /// </summary>
+        private bool CanViewAttachments()
+        {
+            return !string.IsNullOrWhiteSpace(SsnId);
+        }
+
         private void ViewAttachments()
         {
             var payload = new Dictionary<string, object>()

@@ -8,6 +8,6 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
     }
 }

@@ -32,11 +32,11 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public decimal? SbaValue { get; set; }
         [DataMember]
-        public string SortIndex { get; set; }
+        public int SortIndex { get; set; }
         [DataMember]
         public string SpbId { get; set; }
         [DataMember]
-        public string TankCapacity { get; set; }
+        public float? TankCapacity { get; set; }
         [DataMember]
         public string TankName { get; set; }
         [DataMember]

@@ -26,5 +26,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         public DateTime? FromDate { get; set; }
         [DataMember]
         public decimal? TimeDifference { get; set; }
+        [DataMember]
+        public string TypeId { get; set; }
     }
 }

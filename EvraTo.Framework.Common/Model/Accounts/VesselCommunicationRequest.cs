@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
     public class VesselCommunicationRequest
     {
         [DataMember]
-        public string Entity { get; set; }
+        public VesselCommunicationDetails Entity { get; set; }
         [DataMember]
         public bool RefetchAfterSave { get; set; }
     }

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
         [DataMember]
         public DateTime? ToDate { get; set; }
         [DataMember]
-        public int TotalRecords { get; set; }
+        public int? TotalRecords { get; set; }
         [DataMember]
         public string VesId { get; set; }
     }
