@@ -175,6 +175,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public DateTime? UTCDate
+        {
+            get { return _utcDate; }
+            set
+            {
+                _utcDate = value;
+                RaisePropertyChanged(() => UTCDate);
+            }
+        }
+
         public DateTime? LocalDate
         {
             get { return _localDate; }

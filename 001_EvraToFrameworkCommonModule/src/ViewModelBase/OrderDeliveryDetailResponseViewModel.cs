@@ -656,6 +656,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private void ShowLinkedDefect()
+        {
+            _ = GetLinkedDefects();
+        }
+
         /// <summary>
         /// Get Linked Defects
         /// </summary>

@@ -1250,6 +1250,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The unique identifier dialog is offered only when identifiers are mapped to this line.
+        /// </summary>
+        private bool CanViewUniqueIdentifier()
+        {
+            return MappedUniqueIdentifierCount > 0;
+        }
+
+        /// <summary>
         /// Views the unique identifier.
         /// </summary>
         private void ViewUniqueIdentifier()

@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Reports
                 this.VesselLookupControl = new VesselLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null, false);
                 this.VesselLookupControl.SelectedItem = new BaseScrollItem<EvraTo.Framework.Common.Module.ViewModel.Lookups.Data.VesselLookupWrapper>()
                 {
-                    Entity = new Lookups.Data.VesselLookupWrapper(values: new EvraTo.DataServices.Shared.Contracts.Common.ManagementVesselDetail { VesselId = "Glas001", 
+                    Entity = new Lookups.Data.VesselLookupWrapper(entity: new EvraTo.DataServices.Shared.Contracts.Common.ManagementVesselDetail { VesselId = "Glas001", 
                                                                                                                                            VesselName = "Sample Vessel",
                                                                                                                                            AccountingCompanyId = "1001"
                                                                                                                                        })};

@@ -554,6 +554,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         private Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-\.]+)([.]+[(\w)]{2,3})", RegexOptions.IgnoreCase);
 
         /// <summary>
+        /// The provider chosen in the lookup becomes the selected item.
+        /// </summary>
+        private void OnProviderChanged(BaseScrollItem<CompanySearchResponse> selectedProvider)
+        {
+            SelectedItem = selectedProvider;
+        }
+
+        /// <summary>
         /// The provider id on the entity follows the lookup selection; clearing the selection
         /// clears ComProvider.
         /// </summary>
