@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.SalesOrder
     public class EntityProjectLookupSearchPreviewRequest
     {
         [DataMember]
-        public string EntityProjectLookupSearchRequest { get; set; }
+        public EntityProjectLookupSearchRequest EntityProjectLookupSearchRequest { get; set; }
         [DataMember]
         public PagedRequest PageRequest { get; set; }
     }

@@ -14,7 +14,6 @@ using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager;
-using VSPLMarCrewServices = EvraTo.DataServices.Shared.Contracts.Maintainer;
 using System.Windows;
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase.DocumentManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.Resource.Statics;
-using VSProtoContractsMaintainer = EvraTo.DataServices.Shared.Contracts.Maintainer;
 using DocumentManagerRoleMappingDetail = EvraTo.Framework.Common.Model.Marine.VoyageReporting.DocumentManagerRoleMappingDetail;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

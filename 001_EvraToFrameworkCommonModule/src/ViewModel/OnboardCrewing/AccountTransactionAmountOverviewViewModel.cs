@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using System.ComponentModel;
 using EvraTo.Framework.Common.DataServices;
 using System.Linq.Expressions;
-using CoreMarine = EvraTo.Framework.Common.DataModel.Marine;
 using EvraTo.Contracts;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.OnboardCrewing

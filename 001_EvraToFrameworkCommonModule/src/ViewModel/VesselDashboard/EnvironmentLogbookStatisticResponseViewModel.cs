@@ -8,6 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
     using EvraTo.DataServices.Shared; using EvraTo.DataServices.Shared.Enumerations;
     using global::EvraTo.DataServices.Shared.Enumerations.Vessel;
     using global::EvraTo.Framework.Common.Helpers.AppPartNumber;
+    using global::EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 
     /// <summary>
     /// Entity wrapper for EnvironmentLogbookStatisticResponse entity

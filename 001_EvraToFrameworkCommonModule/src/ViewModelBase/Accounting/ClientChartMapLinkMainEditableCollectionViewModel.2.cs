@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
 using System.Threading;
 using System.Collections;
-using EntityGenerationClass = EvraTo.Framework.Common.Miscellaneous.EntityGenerationClass;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.DataServiceContracts.Custom;

@@ -12,7 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     using EvraTo.DataServices.Shared;
     using Telerik.Windows.Controls;
     using System.Windows;
-    using IMS = EvraTo.DataServices.Shared.Enumerations.IMS;
     using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using Newtonsoft.Json;
 

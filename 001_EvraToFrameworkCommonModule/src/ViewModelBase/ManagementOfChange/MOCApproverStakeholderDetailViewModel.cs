@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using ILogger = EvraTo.Framework.Common.Services.ILogger;
 
 #endregion
 

@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
-using Messages = EvraTo.Framework.Common.Module.Properties.Messages;
+using Messages = EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Contracts.Custom.ManagementOfChange;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 
