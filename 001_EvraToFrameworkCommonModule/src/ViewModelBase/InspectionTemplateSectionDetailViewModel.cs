@@ -12,6 +12,7 @@ using System.Threading;
 using EvraTo.Contracts.Custom.InspectionComponent;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
+using static EvraTo.Framework.Common.Module.Model.Enums;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -552,6 +552,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase{
 		}
 
 		/// <summary>
+		/// Gets or sets whether the vessel is selected; a change raises IsSelectedChanged.
+		/// </summary>
+		public new bool? IsSelected
+		{
+			get
+			{
+				return _isSelected;
+			}
+			set
+			{
+				if (_isSelected != value)
+				{
+					_isSelected = value;
+					RaisePropertyChanged(()=>IsSelected);
+					RaiseIsSelectedChanged();
+				}
+			}
+		}
+
+		/// <summary>
 		/// Sets the Is Selected value without raising the IsSelectedChanged event.
 		/// </summary>
 		public void SetIsSelectedInternally(bool isSelected)

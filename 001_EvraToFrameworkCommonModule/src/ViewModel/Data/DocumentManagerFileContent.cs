@@ -14,7 +14,6 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Contracts.DtoClasses.DocManFileHeaderTypes;
 using EvraTo.Framework.Common.ModuleNavigation.DocumentManager;
 using System.IO;
-using static EvraTo.Framework.Common.Enums.Enumerations.DocumentManager;
 
 #endregion Using Directives
 

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.ViewModelBase.EntitySalesOrders.SparePartsPRSearchViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data {
     /// <summary>

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using static EvraTo.Framework.Common.Module.Enumerations;
 using InspectionTypeEnum = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.InspectionTypeEnum;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data

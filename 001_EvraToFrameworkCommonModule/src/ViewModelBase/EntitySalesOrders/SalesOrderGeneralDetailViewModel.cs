@@ -29,7 +29,6 @@ using EvraTo.Framework.Resource.Enumerations.Accounting;
 using EvraTo.Framework.Resource.Enumerations.ShipsureMaintainer.PartMaintainer;
 using EvraTo.Contracts.Custom.Forms;
 using EvraTo.DataServices.Shared.Helpers;
-using static EvraTo.Framework.Common.Module.ViewModel.PartGroupMaintainer.PartMaintainerDetailViewModel;
 using EvraTo.Framework.Resource.Enumerations.Planning;
 using EvraTo.Framework.Common.Model.Vessel;
 using Microsoft.Practices.Prism;
