@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.Security;
 
@@ -9,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public string InvoiceIds { get; set; }
+        public List<string> InvoiceIds { get; set; }
         [DataMember]
         public SalesInvoicingEmailRequest EmailRequest { get; set; }
     }

@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public int? AttributeIntValue { get; set; }
         [DataMember]
-        public decimal? AttributeBoolValue { get; set; }
+        public bool AttributeBoolValue { get; set; }
         [DataMember]
         public string AttributeIDs { get; set; }
     }

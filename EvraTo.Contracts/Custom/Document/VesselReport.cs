@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.Document
     public class VesselReport
     {
         [DataMember]
-        public string ByteStream { get; set; }
+        public byte[] ByteStream { get; set; }
         [DataMember]
         public string FileName { get; set; }
         [DataMember]

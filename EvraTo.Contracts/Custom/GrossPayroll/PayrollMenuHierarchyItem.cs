@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class PayrollMenuHierarchyItem
     {
         [DataMember]
-        public string MenuItemType { get; set; }
+        public UserMenuItemType MenuItemType { get; set; }
         [DataMember]
         public string Identifier { get; set; }
         [DataMember]

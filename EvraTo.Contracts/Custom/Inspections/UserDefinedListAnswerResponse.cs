@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string QalId { get; set; }
         [DataMember]
-        public string RiskRatingValue { get; set; }
+        public decimal? RiskRatingValue { get; set; }
         [DataMember]
         public bool IsFindingRequired { get; set; }
         [DataMember]

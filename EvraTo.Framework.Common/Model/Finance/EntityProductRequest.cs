@@ -9,6 +9,6 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public string ProductId { get; set; }
+        public List<string> ProductId { get; set; }
     }
 }

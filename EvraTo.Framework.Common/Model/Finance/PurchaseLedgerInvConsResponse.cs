@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public int? DetailsCount { get; set; }
         [DataMember]
-        public int? MaxAccountNumber { get; set; }
+        public string MaxAccountNumber { get; set; }
         [DataMember]
         public string InvoiceText { get; set; }
     }

@@ -17,6 +17,6 @@ namespace EvraTo.Framework.Common.Model.Marine
         [DataMember]
         public int? PageNumber { get; set; }
         [DataMember]
-        public string PageSize { get; set; }
+        public int? PageSize { get; set; }
     }
 }

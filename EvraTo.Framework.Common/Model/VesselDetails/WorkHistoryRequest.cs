@@ -46,6 +46,6 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
         [DataMember]
         public List<string> ResponsibilityIds { get; set; }
         [DataMember]
-        public string WorkOrderTypes { get; set; }
+        public List<string> WorkOrderTypes { get; set; }
     }
 }

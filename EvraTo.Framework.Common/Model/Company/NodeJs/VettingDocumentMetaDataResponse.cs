@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Company.NodeJs
     public class VettingDocumentMetaDataResponse
     {
         [DataMember]
-        public List<object> tags { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager.TagKeyValue> tags { get; set; }
         [DataMember]
         public List<EvraTo.DataServices.Shared.Contracts.FormManagement.DMLabelTag> labels { get; set; }
     }

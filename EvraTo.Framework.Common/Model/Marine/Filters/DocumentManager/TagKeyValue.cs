@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.Model.Marine.Filters.DocumentManager
         [DataMember]
         public string Key { get; set; }
         [DataMember]
-        public decimal? value { get; set; }
+        public string value { get; set; }
     }
 }
