@@ -18,7 +18,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string InhText { get; set; }
         [DataMember]
-        public int Attribute { get; set; }
+        public int? Attribute { get; set; }
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]
-        public string HasViewAllFolderRights { get; set; }
+        public bool HasViewAllFolderRights { get; set; }
         [DataMember]
         public List<string> DocumentTypeList { get; set; }
         [DataMember]

@@ -26,7 +26,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public Dictionary<string, object> OtherIdentifiers { get; set; }
 
         [DataMember]
-        public bool IsVesselWithPostFixture { get; set; }
+        public bool? IsVesselWithPostFixture { get; set; }
 
         [DataMember]
         public bool IsOptimiserEnabled { get; set; }

@@ -6,6 +6,6 @@ namespace EvraTo.Framework.Common.Model.Document.SearchTasks
     public class DocManLinkedModuleCountResponse
     {
         [DataMember]
-        public int LinksCount { get; set; }
+        public int? LinksCount { get; set; }
     }
 }
