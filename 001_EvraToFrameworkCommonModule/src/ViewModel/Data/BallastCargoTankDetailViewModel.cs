@@ -1,9 +1,16 @@
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class BallastCargoTankDetailViewModel : WasteTankDetailsResponseViewModel
     {
+        public BallastCargoTankDetailViewModel(WasteTankDetailsResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Each quantity must lie between zero and tank capacity; a null quantity passes, except as
         /// noted for the cleaning quantity.

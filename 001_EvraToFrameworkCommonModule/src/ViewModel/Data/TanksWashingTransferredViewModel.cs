@@ -1,5 +1,6 @@
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -9,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class TanksWashingTransferredViewModel : WasteTankDetailsResponseViewModel
     {
+        public TanksWashingTransferredViewModel(WasteTankDetailsResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         protected override void UpdateFinalQuantity()
         {
             if (Entity != null)

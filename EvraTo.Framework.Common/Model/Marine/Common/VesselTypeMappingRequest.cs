@@ -16,6 +16,6 @@ namespace EvraTo.Framework.Common.Model.Marine.Common
         [DataMember]
         public bool GetDeletedMapping { get; set; }
         [DataMember]
-        public string TreeNodeMappingList { get; set; }
+        public List<MarineTreeNodeMappingResponse> TreeNodeMappingList { get; set; }
     }
 }

@@ -17,5 +17,7 @@ namespace EvraTo.Framework.Common.Model.Marine.Shared
         public string MtnSourceId { get; set; }
         [DataMember]
         public string VlkIdSourceType { get; set; }
+        [DataMember]
+        public string ParentId { get; set; }
     }
 }
