@@ -1296,6 +1296,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.Crew.CrewListStartView(VesselId, VesselName, false);
         }
 
+        private bool CanOpenCrewList()
+        {
+            return !string.IsNullOrWhiteSpace(VesselId);
+        }
+
         /// <summary>
         /// Builds a comma-and-space joined display string, for example ["IN", "PH"] becomes "IN,
         /// PH". When the list is null or empty, _nationalities keeps its previous value and no

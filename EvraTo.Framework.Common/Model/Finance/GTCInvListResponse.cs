@@ -11,6 +11,6 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string PayRunNo { get; set; }
         [DataMember]
-        public DateTime? SelectedForPaymentDate { get; set; }
+        public DateTime SelectedForPaymentDate { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
@@ -16,6 +17,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private T _item;
         private bool _isSelected;
         public Action OnSelected;
+
+        #endregion
+
+        #region Constructors
+
+        public MultiSelectDropdownWrapper()
+        {
+        }
+
+        public MultiSelectDropdownWrapper(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
 
         #endregion
 

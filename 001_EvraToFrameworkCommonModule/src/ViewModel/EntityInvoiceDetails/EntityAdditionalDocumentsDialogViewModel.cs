@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
-using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
 {
@@ -76,6 +75,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
                 AdditionalDocumentsDetails = new SpecialisedObservableCollection<InvAdditionalDocumentDetails>();
                 AdditionalDocumentsDetails.AddRange(result);
             }
+        }
+
+        private async void DownloadInvoiceDocument(InvAdditionalDocumentDetails selectedDocument)
+        {
+            await GetInvoiceDocument(selectedDocument);
         }
 
         /// <summary>

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public DateTime SelectedTransactionDate { get => _selectedTransactionDate; set => _selectedTransactionDate = value; }
         public string DepartmentId { get => _departmentId; }
         public bool CrewChangedUsingAdvanceLookup { get => _crewChangedUsingAdvanceLookup; }
-        public string RankId { get => _rankId; }
+        public string RankId { get => _rankId; set { _rankId = value; OnRankIdChanged(); } }
         #endregion
 
         #region Constructors

@@ -712,6 +712,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public COWAwaitingAreaAuthorityApprovalResponseViewModel(COWAwaitingAreaAuthorityApprovalResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Used for rows built from loaded data, with dirty marking started. The approval list is
         /// only created when there are entries. Given null or an empty list, ApprovalStatusList
