@@ -94,6 +94,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
         }
 
         /// <summary>
+        /// Files can be dropped here; other drag data is not taken.
+        /// </summary>
+        public bool CanDrop(IEnumerable<IDragData> data)
+        {
+            return data != null && data.OfType<FileDragData>().Any();
+        }
+
+        /// <summary>
         /// Only file drops are used; other drag data is ignored. An empty list still reaches the
         /// upload service.
         /// </summary>
