@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance
         /// </summary>
         private void OnInitialised()
         {
-            if (PjiId== EnumsHelper.GetKeyValue(JobIntervalType.RunningHrs))
+            if (PjiId== EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.RunningHrs))
             {
                 RunningHoursCounter = PjvIntervalValue;
                 RunningHrsToRangeValue = PjvIntervalToValue;

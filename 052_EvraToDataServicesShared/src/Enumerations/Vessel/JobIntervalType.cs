@@ -109,5 +109,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         MonthJob,
         WeekJob,
         Date,
+        RunningHrs,
     }
 }
