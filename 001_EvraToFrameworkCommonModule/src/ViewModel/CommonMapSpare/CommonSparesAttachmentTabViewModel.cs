@@ -192,6 +192,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             }
         }
 
+        public bool IsInViewMode
+        {
+            get { return _isInViewMode; }
+            set
+            {
+                _isInViewMode = value;
+                RaisePropertyChanged(() => IsInViewMode);
+            }
+        }
+
         public VesselInventoryViewModel SharedObject
         {
             get { return _sharedObject; }

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         /// Listens for components chosen on the map-component screen, using this list's ID as the
         /// message token so only replies to its own request arrive.
         /// </summary>
-        public CommonSparesMappedComponentListViewModel(INavigationContext context,List<VesselInventoryEquip> mappedComponents, string vesselId, string vesselName) : base(context)
+        public CommonSparesMappedComponentListViewModel(INavigationContext context,List<VesselInventoryEquip> mappedComponents = null, string vesselId = null, string vesselName = null) : base(context)
         {
             Messenger.Default.Register<List<SearchJobMapComponentResponseViewModel>>(this, ID, AddComponents);
             _vesselId = vesselId;

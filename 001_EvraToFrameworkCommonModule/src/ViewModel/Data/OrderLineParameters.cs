@@ -451,6 +451,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set { Set(() => IsFromHotelDefect, ref _isFromHotelDefect, value); }
         }
 
+        private bool _isRequisition;
+
+        public bool IsRequisition
+        {
+            get { return _isRequisition; }
+            set { Set(() => IsRequisition, ref _isRequisition, value); }
+        }
+
+        private bool _addPartWithoutLocation;
+
+        public bool AddPartWithoutLocation
+        {
+            get { return _addPartWithoutLocation; }
+            set { Set(() => AddPartWithoutLocation, ref _addPartWithoutLocation, value); }
+        }
+
         private bool _isItemAddedInBasket;
 
         public bool IsItemAddedInBasket
