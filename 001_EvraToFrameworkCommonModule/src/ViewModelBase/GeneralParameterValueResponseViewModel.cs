@@ -89,6 +89,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (_isSelected != value)
+                {
+                    _isSelected = value;
+                    RaisePropertyChanged(() => IsSelected);
+                    OnIsSelectedChanged();
+                }
+            }
+        }
+
         /// <summary>
         /// Passes the current Entity, which may be null, to the callback if one is set.
         /// </summary>
@@ -102,6 +116,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public GeneralParameterValueResponseViewModel(GeneralParameterValueResponse entity, INavigationContext context) : this(entity, context, true)
         {
+        }
+
+        public GeneralParameterValueResponseViewModel(GeneralParameterValueResponse entity, INavigationContext context, Action<GeneralParameterValueResponse> onChangedAction) : this(entity, context, true)
+        {
+            _onChangedAction = onChangedAction;
         }
 
         public GeneralParameterValueResponseViewModel(GeneralParameterValueResponse entity, INavigationContext context, bool isStartMarkingDirty)

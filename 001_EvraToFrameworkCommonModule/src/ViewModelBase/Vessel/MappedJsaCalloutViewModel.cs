@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         /// Icon and tooltip state is set here from the flags; details are fetched only when
         /// isDisplayJsaNo is true, so otherwise Details, PermitsList and EPermitList stay null.
         /// </summary>
-        public MappedJsaCalloutViewModel(INavigationContext context, string workOrderId, string workOrderHistoryId, string mappedJsaId, bool jsaRequired, bool jsaPermitRequired, bool isDisplayJsaNo) 
+        public MappedJsaCalloutViewModel(INavigationContext context, string workOrderId, string workOrderHistoryId, string mappedJsaId, bool jsaRequired, bool jsaPermitRequired, bool isDisplayJsaNo = false) 
             : base(context)
         {
             _mappedJsaId = mappedJsaId;
