@@ -1262,6 +1262,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Opens the component editor for the vessel held in _vesselId, with the menu item typed as
         /// ComponentsAssignment; the flag arguments are passed through exactly as given.
         /// </summary>
+        /// <summary>
+        /// The component link is offered only when the row names a component.
+        /// </summary>
+        public bool CanNavigateComponent()
+        {
+            return !string.IsNullOrWhiteSpace(PtrId);
+        }
+
         public void NavigateComponent()
         {
             var usermenuItem = new UserMenuItem()
