@@ -106,6 +106,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set { Set(() => SearchByComponentCode, ref _searchByComponentCode, value); }
         }
 
+        private bool _isMasterSystemAreaTreeSelected;
+
+        public bool IsMasterSystemAreaTreeSelected
+        {
+            get { return _isMasterSystemAreaTreeSelected; }
+            set { Set(() => IsMasterSystemAreaTreeSelected, ref _isMasterSystemAreaTreeSelected, value); }
+        }
+
         private string _vesselName;
 
         public string VesselName

@@ -32,10 +32,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string VesselId => _vesselId;
 
         private bool _searchByComponentCode;
-        public bool SearchByComponentCode => _searchByComponentCode;
+        public bool SearchByComponentCode
+        {
+            get { return _searchByComponentCode; }
+            set { Set(() => SearchByComponentCode, ref _searchByComponentCode, value); }
+        }
 
         private bool _enableSearchByTypeDropdown = true;
-        public bool EnableSearchByTypeDropdown => _enableSearchByTypeDropdown;
+        public bool EnableSearchByTypeDropdown
+        {
+            get { return _enableSearchByTypeDropdown; }
+            set { Set(() => EnableSearchByTypeDropdown, ref _enableSearchByTypeDropdown, value); }
+        }
 
         #endregion Properties
 

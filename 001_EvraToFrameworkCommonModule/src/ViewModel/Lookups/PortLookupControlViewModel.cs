@@ -35,6 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string PlaIdLocationType
         {
             get { return _plaIdLocationType; }
+            set { Set(() => PlaIdLocationType, ref _plaIdLocationType, value); }
         }
 
         /// <summary>
