@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Model.Security
         [DataMember]
         public bool IsAllowUserToActivate { get; set; }
         [DataMember]
-        public bool IsInternal { get; set; }
+        public bool? IsInternal { get; set; }
         [DataMember]
         public bool IsSendActivationEmail { get; set; }
         [DataMember]

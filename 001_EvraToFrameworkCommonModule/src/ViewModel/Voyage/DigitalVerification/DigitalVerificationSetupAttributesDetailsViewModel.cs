@@ -342,6 +342,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             OnInitialised();
         }
 
+        public DigitalVerificationSetupAttributesDetailsViewModel(DigitalVerificationSetupAttributesDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         private void SetAdditionalData(Action raiseCommandChange, bool IsDateMandatory, Action<string> onBitValueChanged)

@@ -189,6 +189,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             OnInitialised();
         }
 
+        public DigitalVerificationSetupResponseViewModel(DigitalVerificationSetupResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         #region Methods
