@@ -775,7 +775,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
                 fileParameters.FileName = UploadInvoiceFileName;
 
                 //close the opened file before saving
-                string fileValidateMessage = EvraTo.Framework.Common.Model.FileDialogParametersExtensions.IsFileinUse(fileParameters);
+                string fileValidateMessage = fileParameters.IsFileinUse();
                 if (!string.IsNullOrWhiteSpace(fileValidateMessage))
                 {
                     VMService.DialogService.Alert(fileValidateMessage);
@@ -1226,10 +1226,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
             if (confirm == true)
             {
                 // Both the single-file and the multi-file extension checks must pass.
-                if (FileDialogParametersExtensions.ValidateSelectedFileForExtension(parameters) && FileDialogParametersExtensions.ValidateSelectedFilesForExtension(parameters))
+                if (parameters.ValidateSelectedFileForExtension() && parameters.ValidateSelectedFilesForExtension())
                 {
                     //close the opened file before saving
-                    string fileValidateMessage = EvraTo.Framework.Common.Model.FileDialogParametersExtensions.IsFileinUse(parameters);
+                    string fileValidateMessage = parameters.IsFileinUse();
                     if (string.IsNullOrWhiteSpace(fileValidateMessage))
                     {
                         // The size is converted from bytes to megabytes. For example, 3,145,728
