@@ -26,6 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string VesselId
         {
             get { return _vesselId; }
+            set { _vesselId = value; }
         }
 
         private bool _isFromSeaPassage;

@@ -29,6 +29,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         public string ReportedBy
         {
             get { return _reportedBy; }
+            set { _reportedBy = value; }
         }
 
         public FurtherControlMeasureCollectionViewModel(INavigationContext context, string reportedBy) : base(context)
