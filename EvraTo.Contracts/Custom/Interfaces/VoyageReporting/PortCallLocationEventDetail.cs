@@ -49,7 +49,7 @@ namespace EvraTo.Contracts.Custom.Interfaces.VoyageReporting
         [DataMember]
         public decimal FwTechnical { get; set; }
         [DataMember]
-        public string FuelConsumptions { get; set; }
+        public System.Collections.Generic.List<EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting.PortEventAttributeData> FuelConsumptions { get; set; }
         [DataMember]
         public string PpfId { get; set; }
         [DataMember]

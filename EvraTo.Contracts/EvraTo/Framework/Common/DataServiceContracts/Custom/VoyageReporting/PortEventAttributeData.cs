@@ -11,5 +11,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting
         public string RobTypeName { get; set; }
         [DataMember]
         public decimal? Value { get; set; }
+        [DataMember]
+        public string AttributeType { get; set; }
     }
 }
