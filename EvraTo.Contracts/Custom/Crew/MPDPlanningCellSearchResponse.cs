@@ -48,6 +48,6 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public int PreviousResultSystemRejectedCount { get; set; }
         [DataMember]
-        public string UnplannedVesselIds { get; set; }
+        public System.Collections.Generic.List<string> UnplannedVesselIds { get; set; }
     }
 }
