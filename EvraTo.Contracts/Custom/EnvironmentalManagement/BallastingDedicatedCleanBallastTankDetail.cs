@@ -49,6 +49,6 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string PortId { get; set; }
         [DataMember]
-        public List<object> TankDetails { get; set; }
+        public List<WasteTankDetailsResponse> TankDetails { get; set; }
     }
 }

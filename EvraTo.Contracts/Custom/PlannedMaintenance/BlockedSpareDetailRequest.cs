@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public List<object> BlockSpareDetail { get; set; }
+        public List<WorkOrderRequiredSpareDetail> BlockSpareDetail { get; set; }
         [DataMember]
         public string MlaIdSource { get; set; }
         [DataMember]
