@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class PosEventFuelCorrectionDetail
     {
         [DataMember]
-        public List<object> FuelConsumptions { get; set; }
+        public List<PosEventFuelCorrectionAttributeDetail> FuelConsumptions { get; set; }
         [DataMember]
         public decimal? FcdDistance { get; set; }
         [DataMember]
@@ -40,7 +40,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public DateTime UpdatedDate { get; set; }
         [DataMember]
-        public List<object> AttributeDetails { get; set; }
+        public List<PosEventFuelCorrectionAttributeDetail> AttributeDetails { get; set; }
         [DataMember]
         public string FcdId { get; set; }
         [DataMember]
