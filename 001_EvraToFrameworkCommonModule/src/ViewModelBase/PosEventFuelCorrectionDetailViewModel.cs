@@ -784,9 +784,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public List<object> AttributeDetails
+        public List<PosEventFuelCorrectionAttributeDetail> AttributeDetails
         {
-            get { return Entity != null ? Entity.AttributeDetails : default(List<object>); }
+            get { return Entity != null ? Entity.AttributeDetails : default(List<PosEventFuelCorrectionAttributeDetail>); }
             set
             {
                 if (Entity != null)

@@ -339,6 +339,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             base.Cleanup();
         }
         #endregion Private Methods   
+        partial void OnHasAcknowledgeChanged();
+
         /// <summary>
         /// Ticking or unticking the dialog or one of its alerts re-evaluates the acknowledge command.
         /// </summary>

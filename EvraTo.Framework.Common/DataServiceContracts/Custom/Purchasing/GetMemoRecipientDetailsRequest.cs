@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public RecipientType RecipientType { get; set; }
     }
