@@ -38,6 +38,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isMandatory;
         private decimal? _timeSpent;
+        private bool _isvalidDate;
+
+        /// <summary>
+        /// Whether the owning view found the schedule's date valid; set only through SetIsValidDate.
+        /// </summary>
+        public bool IsValidDate
+        {
+            get => _isvalidDate;
+        }
 
         public string VlkId
         {

@@ -160,6 +160,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #endregion
 
+        #region Private Methods
+        /// <summary>
+        /// Reloads from the first page with the search fields as they are.
+        /// </summary>
+        private void SearchJob()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// Clears the job name and job type; no reload happens until Search is run.
+        /// </summary>
+        private void ClearSearch()
+        {
+            _jobName = null;
+            _selectedJobTypeId = null;
+        }
+        #endregion
+
         #region Cleanup
 
         /// <summary>

@@ -230,6 +230,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
         #endregion
 
+        #region Search
+        /// <summary>
+        /// Reloads from the first page with the search fields as they are.
+        /// </summary>
+        private void SearchJob()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// Clears the defect name and system area; no reload happens until Search is run.
+        /// </summary>
+        private void ClearSearch()
+        {
+            _defectName = null;
+            SystemAreaId = null;
+        }
+        #endregion
+
         #region ICleanup
         /// <summary>
         /// Lists are cleared before they are released, and the category component is cleaned up
