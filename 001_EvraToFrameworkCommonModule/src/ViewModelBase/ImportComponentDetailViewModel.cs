@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Unregistering first means a late hierarchy reply cannot write into a row that is
             // being torn down. The token must be built the same way as in OnInitialised, or the
             // registration stays alive.
-            Messenger.Default.Unregister(this, $"{ID}{EnumsHelper.GetDescription(HierarchySelection.Single)}", RecieveObject);
+            Messenger.Default.Unregister<object>(this, $"{ID}{EnumsHelper.GetDescription(HierarchySelection.Single)}", RecieveObject);
             // Each lookup is cleaned up before its field is nulled. The field is nulled so the
             // sync handlers, which check for a null lookup, stop pushing selections into it.
             if (_makerLookup != null)
@@ -860,7 +860,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The token is this row's ID plus the description of HierarchySelection.Single. It
             // must match the Unregister call in Cleanup, and the ID passed to the hierarchy
             // explorer, so a system-area reply reaches only the row that opened the explorer.
-            Messenger.Default.Register(this, $"{ID}{EnumsHelper.GetDescription(HierarchySelection.Single)}", RecieveObject);
+            Messenger.Default.Register<object>(this, $"{ID}{EnumsHelper.GetDescription(HierarchySelection.Single)}", RecieveObject);
             // Lookups are built before the validations are registered. The lookup sync handlers
             // check for a null lookup, so values set earlier never reach a lookup that does not
             // exist yet.

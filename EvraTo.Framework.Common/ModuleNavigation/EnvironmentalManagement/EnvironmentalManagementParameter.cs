@@ -219,7 +219,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets OnMapLandedItemsSelect.
         /// </summary>
-        public object OnMapLandedItemsSelect { get; set; }
+        public System.Action<System.Collections.Generic.List<EvraTo.Contracts.Custom.EnvironmentalManagement.LandedInventoryItemForODSResponse>> OnMapLandedItemsSelect { get; set; }
 
         /// <summary>
         /// Gets or sets Title.

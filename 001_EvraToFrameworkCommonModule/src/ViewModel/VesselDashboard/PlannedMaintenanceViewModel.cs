@@ -876,7 +876,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         /// <param name="context">Navigation context</param>
         /// <param name="isStartMarkingDirty">If set to <c>true</c> mark viewmodel status as dirty</param>
         public PlannedMaintenanceViewModel(INavigationContext context, bool isStartMarkingDirty)
-            : base(new PlannedMaintenance(), context, true, isStartMarkingDirty, true)
+            : base(new EvraTo.Framework.Common.Model.Marine.VesselDashboard.PlannedMaintenance(), context, true, isStartMarkingDirty, true)
         {
             // OnCreated runs before the tiles are built, so anything it sets on the entity is
             // already in place when OnInitialised reads the counts.
