@@ -50,13 +50,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         public bool IsVcalloutVisible = true; 
 
-        public HierarchyExplorerParameter(string vesselId, string vesselName, string parentId, HierarchySelection selectType)
+        public HierarchyExplorerParameter(string vesselId, string vesselName, string navigationContextId, HierarchySelection hierarchySelectionType)
         {
             // combine parentId + hireSelect to ensure unique id
-            _parentId = parentId + Sdt.EnumsHelper.GetDescription(selectType);
+            _parentId = navigationContextId + Sdt.EnumsHelper.GetDescription(hierarchySelectionType);
             _vesselId = vesselId;
             _vesselName = vesselName;
-            _selectType = selectType;
+            _selectType = hierarchySelectionType;
         }
         private string _hierarchyTemplateId;
         private bool _showMasterTree;

@@ -155,6 +155,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 }
             }
         }
+
+        /// <summary>
+        /// Reloads the off-hire reports for the vessel and dates as they are.
+        /// </summary>
+        private void SearchOffHires()
+        {
+            Refresh();
+        }
+
         public override void Cleanup()
         {
             if (this._searchCommand is not null)
