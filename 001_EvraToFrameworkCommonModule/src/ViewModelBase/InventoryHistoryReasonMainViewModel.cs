@@ -224,6 +224,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Whether the debit and credit account codes must be filled in.
+        /// </summary>
+        public bool IsAccountCodeRequired
+        {
+            get { return _isAccountRequired; }
+            set
+            {
+                _isAccountRequired = value;
+                this.RaisePropertyChanged(() => this.IsAccountCodeRequired);
+            }
+        }
+
         #endregion Properties
 
         #region Private Fields

@@ -465,6 +465,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private string _companyType;
+
+        public string CompanyType
+        {
+            get { return _companyType; }
+            set
+            {
+                _companyType = value;
+                RaisePropertyChanged(() => CompanyType);
+            }
+        }
+
         public OrderDetailsForEntityIssueOrderViewModel SelectedIssueOrderDetail
         {
             get { return _selectedIssueOrderDetail; }

@@ -268,6 +268,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
+        private bool _isCoyInactive;
+
+        /// <summary>
+        /// Whether the accounting company is inactive
+        /// </summary>
+        public bool IsCoyInactive
+        {
+            get
+            {
+                return _isCoyInactive;
+            }
+
+            set
+            {
+                this.Set(() => IsCoyInactive, ref _isCoyInactive, value);
+            }
+        }
+
         /// <summary>
         /// Financial Year Start
         /// </summary>
