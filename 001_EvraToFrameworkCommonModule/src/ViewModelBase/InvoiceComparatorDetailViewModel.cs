@@ -549,17 +549,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
-        /// This property can only be set. It has no getter, so nothing can read it back through
-        /// this view model.
+        /// The comparator's warning level for the invoice.
         /// </summary>
         public WarningPriority ComparatorWarningType
         {
+            get { return Entity != null ? Entity.ComparatorWarningType : default(WarningPriority); }
             set
             {
                 if (Entity != null)
                 {
-                    // This comparison and the notification below follow the same pattern as the
-                    // other properties, but no getter answers the notification.
                     if (!Object.Equals(Entity.ComparatorWarningType, value))
                     {
                         Entity.ComparatorWarningType = value;

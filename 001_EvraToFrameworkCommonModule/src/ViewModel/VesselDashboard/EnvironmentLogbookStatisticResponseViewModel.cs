@@ -7,7 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
     using EvraTo.Framework.Common.Services;
     using EvraTo.DataServices.Shared; using EvraTo.DataServices.Shared.Enumerations;
     using global::EvraTo.DataServices.Shared.Enumerations.Vessel;
-    using global::EvraTo.Framework.Common.Helpers.AppPartNumber;
     using global::EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 
     /// <summary>
