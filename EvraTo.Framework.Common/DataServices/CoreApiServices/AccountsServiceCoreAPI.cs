@@ -49,7 +49,6 @@ using EvraTo.Framework.Common.Model.Lookups;
 using EvraTo.Framework.Common.Model.Marine.Account;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -773,9 +772,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EntityOrderInvoiceComparatorDetail, object>("api/v1/AccountsAPI/GetEntityComparatorDetails", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
+        public Task<EntityEditInvoiceDetail> GetEntityComparatorInvoiceDetail(string invoiceComparatorId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
+            return this.Get<EntityEditInvoiceDetail>("api/v1/AccountsAPI/GetEntityComparatorInvoiceDetail?invoiceComparatorId={0}", cancellationToken, QueryString.Value(invoiceComparatorId));
         }
 
         public Task<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>> GetEntityComparatorInvoiceSearchList(CorePagedRequest<EntityInvoiceSearchRequest> request, CancellationToken cancellationToken)

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.CrewNotifications;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -36,9 +35,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SaveAccountCodeMappingResponse, object>("api/v1/CrewExpensesAPI/AddExpenseCategoryMappingDetails", entity, cancellationToken);
         }
 
-        public Task<INavigationContext> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken)
+        public Task<CrewExpenseDetailsAttachments> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<INavigationContext, CrewExpenseDetailsAttachments>("api/v1/CrewExpensesAPI/AddImages", document, cancellationToken);
+            return this.PostAsJSon<CrewExpenseDetailsAttachments, CrewExpenseDetailsAttachments>("api/v1/CrewExpensesAPI/AddImages", document, cancellationToken);
         }
 
         public Task<CrewExpenseResult<List<CrewExpenseError>>> ApproveCrewExpenseLineDetails(object requests, CancellationToken cancellationToken)
@@ -71,9 +70,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RejectionReason>>("api/v1/CrewExpensesAPI/GetCorrectionRequiredReasons", cancellationToken);
         }
 
-        public Task<INavigationContext> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken)
+        public Task<CrewExpenseHeaderRequest> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId?crewExpenseHeaderId={0}", cancellationToken, QueryString.Value(crewExpenseHeaderId));
+            return this.Get<CrewExpenseHeaderRequest>("api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId?crewExpenseHeaderId={0}", cancellationToken, QueryString.Value(crewExpenseHeaderId));
         }
 
         public Task<List<CrewExpenseDetails>> GetCrewExpenseLineDetailsByHeaderId(int expenseHeaderId, CancellationToken cancellationToken)

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Login;
 using EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -29,9 +28,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, ApproveCashAccountHeaderRequest>("api/v1/CrewOnboardAPI/ApproveOnboardCashAccountHeader", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken)
+        public Task<AppraisalMaintainerFormDetailsResponse> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm?afmId={0}", cancellationToken, QueryString.Value(afmId));
+            return this.Get<AppraisalMaintainerFormDetailsResponse>("api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm?afmId={0}", cancellationToken, QueryString.Value(afmId));
         }
 
         public Task<List<MarineLookup>> GetCrewGender(CancellationToken cancellationToken)

@@ -38,7 +38,6 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Documents;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Lookups.Common;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -232,9 +231,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CMPClientDetail>, List<string>>("api/v1/CrewingAPI/GetClientDetailByCompanyId", items, cancellationToken);
         }
 
-        public Task<INavigationContext> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken)
+        public Task<CrewCombineExpTemplateResponse> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetCombineExpTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
+            return this.Get<CrewCombineExpTemplateResponse>("api/v1/CrewingAPI/GetCombineExpTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
         public Task<List<ContractFormField>> GetContractFormFields(string searchText, CancellationToken cancellationToken)
@@ -572,9 +571,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewMaintainerTemplateResponse>>("api/v1/CrewingAPI/GetCrwReliefRulesHdrTemplates?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<INavigationContext> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
+        public Task<DepartmentLight> GetDepartmentById(string departmentId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetDepartmentById?departmentId={0}", cancellationToken, QueryString.Value(departmentId));
+            return this.Get<DepartmentLight>("api/v1/CrewingAPI/GetDepartmentById?departmentId={0}", cancellationToken, QueryString.Value(departmentId));
         }
 
         public Task<object> GetDespensationsSummaryByPoolId(object request, CancellationToken cancellationToken)
@@ -622,9 +621,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewPoolNationalityDetails>>("api/v1/CrewingAPI/GetHobGroupNationalitiesByCplId?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<INavigationContext> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken)
+        public Task<HobReportDetails> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetHobGroupReportDetailsById?hobReportId={0}", cancellationToken, QueryString.Value(hobReportId));
+            return this.Get<HobReportDetails>("api/v1/CrewingAPI/GetHobGroupReportDetailsById?hobReportId={0}", cancellationToken, QueryString.Value(hobReportId));
         }
 
         public Task<List<Lookup>> GetHobGroupReportStatusList(CancellationToken cancellationToken)
@@ -642,9 +641,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<HobGroupReportRuleDetails>>("api/v1/CrewingAPI/GetHobGroupVesselMappedRules?crewPoolId={0}", cancellationToken, QueryString.Value(crewPoolId));
         }
 
-        public Task<INavigationContext> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken)
+        public Task<HobReportMasterRuleDetails> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById?hmrId={0}", cancellationToken, QueryString.Value(hmrId));
+            return this.Get<HobReportMasterRuleDetails>("api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById?hmrId={0}", cancellationToken, QueryString.Value(hmrId));
         }
 
         public Task<List<HobReportMasterRuleDetails>> GetHobReportMasterRuleDetailsList(bool? masterRuleActiveStatus, CancellationToken cancellationToken)
@@ -717,9 +716,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewMoDispensationDetail>, FetchMODispensationDetails>("api/v1/CrewingAPI/GetMODispensationDetailsByCplId", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken)
+        public Task<MODocVerificationSummary> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/CrewingAPI/GetMODocVerificationCountById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MODocVerificationSummary>("api/v1/CrewingAPI/GetMODocVerificationCountById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<CrewOfficeSearchRequest> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken)

@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.SharedAPI;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -331,14 +330,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ContributionTypeResponse>>("api/v1/GrossPayrollAPI/GetContributionPayscaleItems", cancellationToken);
         }
 
-        public Task<INavigationContext> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken)
+        public Task<CostCenterDetail> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetCostCenterDetailById?cenId={0}", cancellationToken, QueryString.Value(cenId));
+            return this.Get<CostCenterDetail>("api/v1/GrossPayrollAPI/GetCostCenterDetailById?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
-        public Task<INavigationContext> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken)
+        public Task<CostCenterDetail> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails?cenId={0}", cancellationToken, QueryString.Value(cenId));
+            return this.Get<CostCenterDetail>("api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails?cenId={0}", cancellationToken, QueryString.Value(cenId));
         }
 
         public Task<int> GetCostCenterNextSequenceNo(CancellationToken cancellationToken)
@@ -696,9 +695,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ExtraCrewTransactionSummaryResponse>, ExtraCrewSummaryRequest>("api/v1/GrossPayrollAPI/GetOpenPayrollExtraCrewEarningDeductionSummary_MV", fetchExtraCrewSummaryRequest, cancellationToken);
         }
 
-        public Task<INavigationContext> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken)
+        public Task<OpenPayrollRequest> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<OpenPayrollRequest>("api/v1/GrossPayrollAPI/GetOpenPayrollPeriod?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<List<OverallPayrollAllotmentCountDetails>> GetOverallPayCenterAllotmentCount(PayrollMenuHierarchyItem selectedMenu, DateTime selectedMonth, CancellationToken cancellationToken)

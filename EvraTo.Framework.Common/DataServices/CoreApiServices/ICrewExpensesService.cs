@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.CrewNotifications;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -30,7 +29,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/AddImages
         /// </summary>
-        Task<INavigationContext> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken);
+        Task<CrewExpenseDetailsAttachments> AddImages(CrewExpenseDetailsAttachments document, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/ApproveCrewExpenseLineDetails
@@ -65,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseHeaderDetailsByHeaderId
         /// </summary>
-        Task<INavigationContext> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
+        Task<CrewExpenseHeaderRequest> GetCrewExpenseHeaderDetailsByHeaderId(int crewExpenseHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetCrewExpenseLineDetailsByHeaderId

@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Login;
 using EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -23,7 +22,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetAppraisalMaintainerForm
         /// </summary>
-        Task<INavigationContext> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
+        Task<AppraisalMaintainerFormDetailsResponse> GetAppraisalMaintainerForm(object afmId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewOnboardAPI/GetCrewGender

@@ -34,7 +34,6 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Documents;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.Lookups.Common;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -226,7 +225,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCombineExpTemplateDetails
         /// </summary>
-        Task<INavigationContext> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken);
+        Task<CrewCombineExpTemplateResponse> GetCombineExpTemplateDetails(string templateId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetContractFormFields
@@ -566,7 +565,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetDepartmentById
         /// </summary>
-        Task<INavigationContext> GetDepartmentById(string departmentId, CancellationToken cancellationToken);
+        Task<DepartmentLight> GetDepartmentById(string departmentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetDespensationsSummaryByPoolId
@@ -616,7 +615,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportDetailsById
         /// </summary>
-        Task<INavigationContext> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken);
+        Task<HobReportDetails> GetHobGroupReportDetailsById(string hobReportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobGroupReportStatusList
@@ -636,7 +635,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobReportMasterRuleDetailsById
         /// </summary>
-        Task<INavigationContext> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken);
+        Task<HobReportMasterRuleDetails> GetHobReportMasterRuleDetailsById(string hmrId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetHobReportMasterRuleDetailsList
@@ -711,7 +710,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODocVerificationCountById
         /// </summary>
-        Task<INavigationContext> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken);
+        Task<MODocVerificationSummary> GetMODocVerificationCountById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId

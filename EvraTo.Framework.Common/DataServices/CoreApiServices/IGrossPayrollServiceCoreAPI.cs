@@ -18,7 +18,6 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Model.SharedAPI;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -325,12 +324,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterDetailById
         /// </summary>
-        Task<INavigationContext> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken);
+        Task<CostCenterDetail> GetCostCenterDetailById(string cenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterHeaderDetails
         /// </summary>
-        Task<INavigationContext> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken);
+        Task<CostCenterDetail> GetCostCenterHeaderDetails(string cenId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCostCenterNextSequenceNo
@@ -690,7 +689,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetOpenPayrollPeriod
         /// </summary>
-        Task<INavigationContext> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken);
+        Task<OpenPayrollRequest> GetOpenPayrollPeriod(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetOverallPayCenterAllotmentCount

@@ -94,6 +94,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/SearchInspectionFindings
         /// </summary>
-        Task<List<InspectionFindingSearchResponse>> SearchInspectionFindings(object request, CancellationToken cancellationToken);
+        Task<List<InspectionFindingSearchResponse>> SearchInspectionFindings(InspectionFindingSearchRequest request, CancellationToken cancellationToken);
     }
 }

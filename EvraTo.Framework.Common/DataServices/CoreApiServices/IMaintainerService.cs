@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
 using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
 using EvraTo.Framework.Common.Model.Port;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -147,7 +146,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail
         /// </summary>
-        Task<INavigationContext> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken);
+        Task<InspectionTemplateSectionDetail> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInspectionTypeMaintainerDetailsById
@@ -162,7 +161,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInsuranceMaintainerDetails
         /// </summary>
-        Task<INavigationContext> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken);
+        Task<PurchasingVesselInsurance> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetInsuranceMaintainerPreview

@@ -46,7 +46,6 @@ using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -493,7 +492,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntInvComparatorDetail
         /// </summary>
-        Task<INavigationContext> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken);
+        Task<EditEntityComparatorInvoiceDetail> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntPurchaseOrderByProject
@@ -583,7 +582,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit
         /// </summary>
-        Task<INavigationContext> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken);
+        Task<EditEntityComparatorInvoiceDetail> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetExceptionInvoiceDetailPaged
@@ -1223,7 +1222,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/ProcessIHMExtractExcelExport
         /// </summary>
-        Task<string> ProcessIHMExtractExcelExport(object request, CancellationToken cancellationToken);
+        Task<string> ProcessIHMExtractExcelExport(ProcessIHMExtractExcelExportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ReceiveCertForServiceOrders
@@ -1413,7 +1412,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchEntityComponentPaged
         /// </summary>
-        Task<PagedResponse<List<EntityComponentSearchResponse>>> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityComponentSearchResponse>>> SearchEntityComponentPaged(CorePagedRequest<EntityComponentSearchRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchEntityPurchaseOrderPaged

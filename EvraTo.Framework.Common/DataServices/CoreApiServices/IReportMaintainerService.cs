@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.ReportMaintainer;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -82,7 +81,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportDetailsById
         /// </summary>
-        Task<INavigationContext> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken);
+        Task<ReportDetails> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportExportTypeFiles

@@ -21,7 +21,6 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.HazOccs;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -163,7 +162,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccActionDetailById
         /// </summary>
-        Task<INavigationContext> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken);
+        Task<HazoccActionDetail> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccActions
@@ -188,7 +187,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail
         /// </summary>
-        Task<INavigationContext> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
+        Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazoccDetailsReportedOnJob

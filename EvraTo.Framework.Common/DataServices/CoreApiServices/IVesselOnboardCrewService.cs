@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetCsvStringForCrewListFidelioExport
         /// </summary>
-        Task<string> GetCsvStringForCrewListFidelioExport(object request, CancellationToken cancellationToken);
+        Task<string> GetCsvStringForCrewListFidelioExport(CrewListFidelioExportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetEarningDeductionHeader

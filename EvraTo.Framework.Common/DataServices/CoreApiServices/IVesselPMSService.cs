@@ -39,7 +39,6 @@ using EvraTo.Framework.Common.Model.Sentinel;
 using EvraTo.Framework.Common.Model.UserServiceAPI;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselPMS;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -721,7 +720,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilSetupStatistics
         /// </summary>
-        Task<INavigationContext> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
+        Task<LubeOilSetupStatisticsDetail> GetLubeOilSetupStatistics(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMaintenanceAttributesBySearchParam

@@ -640,7 +640,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB
         /// </summary>
-        Task<INavigationContext> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken);
+        Task<LinkBilgeSludgeEventDetailResponse> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetBilgeSludgeEventDetailToLink
@@ -685,7 +685,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCIICorrectionSummaryByPosId
         /// </summary>
-        Task<List<PosEventFuelCorrectionDetail>> GetCIICorrectionSummaryByPosId(object request, CancellationToken cancellationToken);
+        Task<List<PosEventFuelCorrectionDetail>> GetCIICorrectionSummaryByPosId(GetCIICorrectionSummaryByPosIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCargoHoldVentilationType
@@ -1380,7 +1380,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetById
         /// </summary>
-        Task<INavigationContext> GetFleetById(string selectedFleetId, CancellationToken cancellationToken);
+        Task<Fleet> GetFleetById(string selectedFleetId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetFleetDetailById
@@ -1510,7 +1510,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetHierarchyExplorerMapping
         /// </summary>
-        Task<List<HierarchyExplorerMappingDetail>> GetHierarchyExplorerMapping(object request, CancellationToken cancellationToken);
+        Task<List<HierarchyExplorerMappingDetail>> GetHierarchyExplorerMapping(GetHierarchyExplorerMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHistoricalInspectionReport

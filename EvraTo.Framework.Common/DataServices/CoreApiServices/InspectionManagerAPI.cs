@@ -100,9 +100,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<InspectionFindingDetail>, InspectionFindingDetail>("api/v1/InspectionManagerAPI/SaveInspectionFindingDetail", request, cancellationToken);
         }
 
-        public Task<List<InspectionFindingSearchResponse>> SearchInspectionFindings(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionFindingSearchResponse>> SearchInspectionFindings(InspectionFindingSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionFindingSearchResponse>, object>("api/v1/InspectionManagerAPI/SearchInspectionFindings", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionFindingSearchResponse>, InspectionFindingSearchRequest>("api/v1/InspectionManagerAPI/SearchInspectionFindings", request, cancellationToken);
         }
     }
 }

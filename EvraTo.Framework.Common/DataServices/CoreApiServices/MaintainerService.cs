@@ -29,7 +29,6 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.PortOrLocationMaintainer;
 using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;
 using EvraTo.Framework.Common.Model.Port;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -153,9 +152,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InspectionTemplateScaleDetail>>("api/v1/MaintainerAPI/GetInspectionTemplateScale?inspectionTemplateId={0}", cancellationToken, QueryString.Value(inspectionTemplateId));
         }
 
-        public Task<INavigationContext> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken)
+        public Task<InspectionTemplateSectionDetail> GetInspectionTemplateSectionDetail(string sectionId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail?sectionId={0}", cancellationToken, QueryString.Value(sectionId));
+            return this.Get<InspectionTemplateSectionDetail>("api/v1/MaintainerAPI/GetInspectionTemplateSectionDetail?sectionId={0}", cancellationToken, QueryString.Value(sectionId));
         }
 
         public Task<InspectionTypeMaintainerDetail> GetInspectionTypeMaintainerDetailsById(string vrpId, CancellationToken cancellationToken)
@@ -168,9 +167,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselInsuranceAuditLogDetail>>("api/v1/MaintainerAPI/GetInsuranceAuditLogsById?vesselInsuranceId={0}", cancellationToken, QueryString.Value(vesselInsuranceId));
         }
 
-        public Task<INavigationContext> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken)
+        public Task<PurchasingVesselInsurance> GetInsuranceMaintainerDetails(string pviId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/MaintainerAPI/GetInsuranceMaintainerDetails?pviId={0}", cancellationToken, QueryString.Value(pviId));
+            return this.Get<PurchasingVesselInsurance>("api/v1/MaintainerAPI/GetInsuranceMaintainerDetails?pviId={0}", cancellationToken, QueryString.Value(pviId));
         }
 
         public Task<List<InsuranceMaintainerPreview>> GetInsuranceMaintainerPreview(string vesId, CancellationToken cancellationToken)

@@ -50,7 +50,6 @@ using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -499,9 +498,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, GetEntCompRecoveryAuxDetailByErdIdRequest>("api/v1/PurchasingAPI/GetEntCompRecoveryAuxDetailByErdId", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken)
+        public Task<EditEntityComparatorInvoiceDetail> GetEntInvComparatorDetail(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/PurchasingAPI/GetEntInvComparatorDetail?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<EditEntityComparatorInvoiceDetail>("api/v1/PurchasingAPI/GetEntInvComparatorDetail?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<PagedResponse<List<EntProjectPurchaseOrderResponse>>> GetEntPurchaseOrderByProject(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
@@ -589,9 +588,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EntitySparePartDetail>("api/v1/PurchasingAPI/GetEntitySparePartDetail?selectedPartId={0}", cancellationToken, QueryString.Value(selectedPartId));
         }
 
-        public Task<INavigationContext> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken)
+        public Task<EditEntityComparatorInvoiceDetail> GetEntityUnmatchedDetailForEdit(string invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<EditEntityComparatorInvoiceDetail>("api/v1/PurchasingAPI/GetEntityUnmatchedDetailForEdit?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<PagedResponse<List<ExceptionInvoiceResponse>>> GetExceptionInvoiceDetailPaged(object corePagedRequest, CancellationToken cancellationToken)
@@ -1229,9 +1228,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, MapUserListToTOMRoleRequest>("api/v1/PurchasingAPI/MapUserListToTOMRole", request, cancellationToken);
         }
 
-        public Task<string> ProcessIHMExtractExcelExport(object request, CancellationToken cancellationToken)
+        public Task<string> ProcessIHMExtractExcelExport(ProcessIHMExtractExcelExportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/ProcessIHMExtractExcelExport", request, cancellationToken);
+            return this.PostAsJSon<string, ProcessIHMExtractExcelExportRequest>("api/v1/PurchasingAPI/ProcessIHMExtractExcelExport", request, cancellationToken);
         }
 
         public Task<object> ReceiveCertForServiceOrders(object request, CancellationToken cancellationToken)
@@ -1419,9 +1418,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<TechnicalDocument>, SaveTechnicalDocumentDetailsRequest>("api/v1/PurchasingAPI/SaveTechnicalDocumentDetails", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<EntityComponentSearchResponse>>> SearchEntityComponentPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityComponentSearchResponse>>> SearchEntityComponentPaged(CorePagedRequest<EntityComponentSearchRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<EntityComponentSearchResponse>>, object>("api/v1/PurchasingAPI/SearchEntityComponentPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityComponentSearchResponse>>, CorePagedRequest<EntityComponentSearchRequest>>("api/v1/PurchasingAPI/SearchEntityComponentPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntityOrderSearchResponse>>> SearchEntityPurchaseOrderPaged(CorePagedRequest<EntityOrderSearchRequest> ssp, CancellationToken cancellationToken)

@@ -9,7 +9,6 @@ using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ReportMaintainer;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -88,9 +87,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReportSetupDetail, GetReportDetailByOfficeRequest>("api/v1/ReportMaintainerAPI/GetReportDetailByOffice", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken)
+        public Task<ReportDetails> GetReportDetailsById(GetReportDetailsByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<INavigationContext, GetReportDetailsByIdRequest>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
+            return this.PostAsJSon<ReportDetails, GetReportDetailsByIdRequest>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
         }
 
         public Task<object> GetReportExportTypeFiles(object request, CancellationToken cancellationToken)

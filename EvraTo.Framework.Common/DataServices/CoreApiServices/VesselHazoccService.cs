@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.HazOccs;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.Marine.OfficeHazOcc;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -169,9 +168,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccTypeFilterList", cancellationToken);
         }
 
-        public Task<INavigationContext> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken)
+        public Task<HazoccActionDetail> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/VesselHazoccAPI/GetHazoccActionDetailById?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
+            return this.Get<HazoccActionDetail>("api/v1/VesselHazoccAPI/GetHazoccActionDetailById?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
         public Task<List<HazoccActionListResponse>> GetHazoccActions(HazoccActionListRequest request, CancellationToken cancellationToken)
@@ -194,9 +193,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<IncidentClassifications>, HazoccClassificationsRequest>("api/v1/VesselHazoccAPI/GetHazoccClassifications", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken)
+        public Task<HazoccClosureActionDetail> GetHazoccClosureActionDetail(string iaeId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
+            return this.Get<HazoccClosureActionDetail>("api/v1/VesselHazoccAPI/GetHazoccClosureActionDetail?iaeId={0}", cancellationToken, QueryString.Value(iaeId));
         }
 
         public Task<List<HazoccReportedOnJobDetails>> GetHazoccDetailsReportedOnJob(HazoccReportedOnJobRequest request, CancellationToken cancellationToken)

@@ -85,9 +85,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewRankGroups>, CrewRankGroupsRequest>("api/v1/VesselOnboardCrewAPI/GetCrewRankGroups", request, cancellationToken);
         }
 
-        public Task<string> GetCsvStringForCrewListFidelioExport(object request, CancellationToken cancellationToken)
+        public Task<string> GetCsvStringForCrewListFidelioExport(CrewListFidelioExportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/VesselOnboardCrewAPI/GetCsvStringForCrewListFidelioExport", request, cancellationToken);
+            return this.PostAsJSon<string, CrewListFidelioExportRequest>("api/v1/VesselOnboardCrewAPI/GetCsvStringForCrewListFidelioExport", request, cancellationToken);
         }
 
         public Task<object> GetEarningDeductionHeader(OBColumnHeaderRequest request, CancellationToken cancellationToken)

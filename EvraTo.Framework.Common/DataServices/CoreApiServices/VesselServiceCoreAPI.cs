@@ -646,9 +646,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VoyageEventBadWeatherDetailsWrapper>("api/v1/VesselAPI/GetBadWeatherDetailByPosId?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<INavigationContext> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken)
+        public Task<LinkBilgeSludgeEventDetailResponse> GetBilgeSludgeEventDetailForELB(string dischargeId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
+            return this.Get<LinkBilgeSludgeEventDetailResponse>("api/v1/VesselAPI/GetBilgeSludgeEventDetailForELB?dischargeId={0}", cancellationToken, QueryString.Value(dischargeId));
         }
 
         public Task<List<LinkBilgeSludgeEventDetailResponse>> GetBilgeSludgeEventDetailToLink(LinkBilgeSludgeEventDetailRequest request, CancellationToken cancellationToken)
@@ -691,9 +691,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CBMTask>>("api/v1/VesselAPI/GetCBMTasks", cancellationToken);
         }
 
-        public Task<List<PosEventFuelCorrectionDetail>> GetCIICorrectionSummaryByPosId(object request, CancellationToken cancellationToken)
+        public Task<List<PosEventFuelCorrectionDetail>> GetCIICorrectionSummaryByPosId(GetCIICorrectionSummaryByPosIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PosEventFuelCorrectionDetail>, object>("api/v1/VesselAPI/GetCIICorrectionSummaryByPosId", request, cancellationToken);
+            return this.PostAsJSon<List<PosEventFuelCorrectionDetail>, GetCIICorrectionSummaryByPosIdRequest>("api/v1/VesselAPI/GetCIICorrectionSummaryByPosId", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetCargoHoldVentilationType(CancellationToken cancellationToken)
@@ -1386,9 +1386,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetFleetAvailableVessels?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<INavigationContext> GetFleetById(string selectedFleetId, CancellationToken cancellationToken)
+        public Task<Fleet> GetFleetById(string selectedFleetId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/VesselAPI/GetFleetById?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
+            return this.Get<Fleet>("api/v1/VesselAPI/GetFleetById?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
         }
 
         public Task<FleetDetail> GetFleetDetailById(string selectedId, CancellationToken cancellationToken)
@@ -1516,9 +1516,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentCategoryTreeResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetHazzocVesselSysAreaTree", request, cancellationToken);
         }
 
-        public Task<List<HierarchyExplorerMappingDetail>> GetHierarchyExplorerMapping(object request, CancellationToken cancellationToken)
+        public Task<List<HierarchyExplorerMappingDetail>> GetHierarchyExplorerMapping(GetHierarchyExplorerMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<HierarchyExplorerMappingDetail>, object>("api/v1/VesselAPI/GetHierarchyExplorerMapping", request, cancellationToken);
+            return this.PostAsJSon<List<HierarchyExplorerMappingDetail>, GetHierarchyExplorerMappingRequest>("api/v1/VesselAPI/GetHierarchyExplorerMapping", request, cancellationToken);
         }
 
         public Task<List<HistoricalInspectionReportResponse>> GetHistoricalInspectionReport(InspectionReportRatingRequest request, CancellationToken cancellationToken)

@@ -34,6 +34,7 @@ using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Marine.SEEMP;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
@@ -45,7 +46,6 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.Widget;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetHotelDefectDetailById
         /// </summary>
-        Task<INavigationContext> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken);
+        Task<HotelDefectWorkBasketResponse> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectWorkBasket
@@ -342,7 +342,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMaxRisk
         /// </summary>
-        Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse> GetMaxRisk(EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetMyTasksStatisticsHeader
@@ -362,7 +362,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails
         /// </summary>
-        Task<INavigationContext> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken);
+        Task<SeempPlanningVesselDetails> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVRulesEditList
@@ -402,7 +402,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail
         /// </summary>
-        Task<INavigationContext> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken);
+        Task<object> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselDashboardEngineLogbookDetail
@@ -452,7 +452,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselInsuranceDetails
         /// </summary>
-        Task<INavigationContext> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken);
+        Task<VesselExtraInfoDetails> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselInsuranceTabDetails
@@ -467,7 +467,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail
         /// </summary>
-        Task<INavigationContext> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken);
+        Task<VesselCrewProfileResponse> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselManagementOfficeHistory
@@ -597,7 +597,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesContractSupplierDetail
         /// </summary>
-        Task<UpdateResponse<VesselContractSupplierDetails>> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<VesselContractSupplierDetails>> SaveVesContractSupplierDetail(VesselContractSupplierRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVessel

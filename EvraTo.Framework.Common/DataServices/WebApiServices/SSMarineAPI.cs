@@ -37,6 +37,7 @@ using EvraTo.Framework.Common.Model.Marine.Maintainer.InspectionTemplate;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.Model.Marine.PMSComponent;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
+using EvraTo.Framework.Common.Model.Marine.SEEMP;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
@@ -48,7 +49,6 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.ViewModels.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.Widget;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
-using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -212,9 +212,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HotelDefectDashboardResponse>, HotelDefectManagerStartParameter>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)
+        public Task<HotelDefectWorkBasketResponse> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetHotelDefectDetailById?vesId={0}&hdwId={1}", cancellationToken, QueryString.Value(vesId), QueryString.Value(hdwId));
+            return this.Get<HotelDefectWorkBasketResponse>("api/v1/SSMarineAPI/GetHotelDefectDetailById?vesId={0}&hdwId={1}", cancellationToken, QueryString.Value(vesId), QueryString.Value(hdwId));
         }
 
         public Task<PagedResponse<List<HotelDefectWorkBasketResponse>>> GetHotelDefectWorkBasket(object searchRequest, CancellationToken cancellationToken)
@@ -347,9 +347,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<MarketPlaceTextResponse>>("api/v1/SSMarineAPI/GetMarketPlaceText", cancellationToken);
         }
 
-        public Task<List<MappedSafetyPrecautionResponse>> GetMaxRisk(EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest request, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse> GetMaxRisk(EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest>("api/v1/SSMarineAPI/GetMaxRisk", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse, EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest>("api/v1/SSMarineAPI/GetMaxRisk", request, cancellationToken);
         }
 
         public Task<List<StatisticsHeaderResponse>> GetMyTasksStatisticsHeader(object request, CancellationToken cancellationToken)
@@ -367,9 +367,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<SecRoleResponse>, SecRoleRequest>("api/v1/SSMarineAPI/GetSecRoles", request, cancellationToken);
         }
 
-        public Task<INavigationContext> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken)
+        public Task<SeempPlanningVesselDetails> GetSeempPlanningGeneralDetails(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<SeempPlanningVesselDetails>("api/v1/SSMarineAPI/GetSeempPlanningGeneralDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<List<IncManVRulesResponse>> GetVRulesEditList(string incidentId, CancellationToken cancellationToken)
@@ -407,9 +407,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVesselCommunications?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<INavigationContext> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<object> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<object>("api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<VesselDashboardEngineLogbookResponse> GetVesselDashboardEngineLogbookDetail(VesselDashboardRequest request, CancellationToken cancellationToken)
@@ -457,9 +457,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselPreview>("api/v1/SSMarineAPI/GetVesselHeaderDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<INavigationContext> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken)
+        public Task<VesselExtraInfoDetails> GetVesselInsuranceDetails(object id, CancellationToken cancellationToken)
         {
-            return this.Get<INavigationContext>("api/v1/SSMarineAPI/GetVesselInsuranceDetails?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<VesselExtraInfoDetails>("api/v1/SSMarineAPI/GetVesselInsuranceDetails?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<VesselInsuranceTabDetailsResponse> GetVesselInsuranceTabDetails(object id, CancellationToken cancellationToken)
@@ -472,9 +472,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<ManagementVesselDetail>, VesselLookupSearchRequest>("api/v1/SSMarineAPI/GetVesselLookupSearch", vesselFilter, cancellationToken);
         }
 
-        public Task<INavigationContext> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken)
+        public Task<VesselCrewProfileResponse> GetVesselManagementCrewProfileDetail(VesselCrewProfileRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<INavigationContext, VesselCrewProfileRequest>("api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail", request, cancellationToken);
+            return this.PostAsJSon<VesselCrewProfileResponse, VesselCrewProfileRequest>("api/v1/SSMarineAPI/GetVesselManagementCrewProfileDetail", request, cancellationToken);
         }
 
         public Task<List<VesselManagementOfficeHistoryResponse>> GetVesselManagementOfficeHistory(VesselManagementOfficeHistoryRequest request, CancellationToken cancellationToken)
@@ -602,9 +602,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, BarcodeGenerationRequest>("api/v1/SSMarineAPI/SaveSparesBarcodeDetail", req, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselContractSupplierDetails>> SaveVesContractSupplierDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VesselContractSupplierDetails>> SaveVesContractSupplierDetail(VesselContractSupplierRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VesselContractSupplierDetails>, object>("api/v1/SSMarineAPI/SaveVesContractSupplierDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VesselContractSupplierDetails>, VesselContractSupplierRequest>("api/v1/SSMarineAPI/SaveVesContractSupplierDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselDetail>> SaveVessel(VesselRequest request, CancellationToken cancellationToken)
