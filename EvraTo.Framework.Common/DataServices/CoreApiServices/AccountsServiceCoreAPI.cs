@@ -697,9 +697,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<InvoiceAuditLogDetail>>, CorePagedRequest<GetEntityARInvoiceAuditLogsRequest>>("api/v1/AccountsAPI/GetEntityARInvoiceAuditLogsPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntityARInvoiceMemoList(string invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<List<InvoiceMemoResponse>> GetEntityARInvoiceMemoList(string invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityARInvoiceMemoList?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<List<InvoiceMemoResponse>>("api/v1/AccountsAPI/GetEntityARInvoiceMemoList?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
         public Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUser(AccountingCompanySearchRequest request, CancellationToken cancellationToken)
@@ -1232,9 +1232,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InvoiceHeader>, object>("api/v1/AccountsAPI/GetLinkedAdvancesForAgentInvoices", request, cancellationToken);
         }
 
-        public Task<object> GetLinkedInvoicesForCreditNote(LinkedInvoiceRequest linkedInvoiceRequest, CancellationToken cancellationToken)
+        public Task<List<AccountsPayableInvoice>> GetLinkedInvoicesForCreditNote(LinkedInvoiceRequest linkedInvoiceRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LinkedInvoiceRequest>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
+            return this.PostAsJSon<List<AccountsPayableInvoice>, LinkedInvoiceRequest>("api/v1/AccountsAPI/GetLinkedInvoicesForCreditNote", linkedInvoiceRequest, cancellationToken);
         }
 
         public Task<List<RechargeRecoveryDocumentResponse>> GetLinkedRechargeRecoveryDocuments(string invoiceHeaderId, CancellationToken cancellationToken)

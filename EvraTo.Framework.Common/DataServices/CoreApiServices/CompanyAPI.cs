@@ -27,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CompanyDetailsResponse>, CompanyDetailsRequest>("api/v1/CompanyAPI/GetCompanyDetails", request, cancellationToken);
         }
 
-        public Task<object> GetCompanyDetailsByAuxCodes(List<string> vesManagementDetailsLocal, CancellationToken cancellationToken)
+        public Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByAuxCodes(List<string> vesManagementDetailsLocal, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes", vesManagementDetailsLocal, cancellationToken);
+            return this.PostAsJSon<List<CompanyAuxCodeDetailsResponse>, List<string>>("api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes", vesManagementDetailsLocal, cancellationToken);
         }
 
         public Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByCoyId(string vesselCoyId, CancellationToken cancellationToken)

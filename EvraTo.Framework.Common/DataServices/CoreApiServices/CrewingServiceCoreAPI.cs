@@ -261,9 +261,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewAppraisalMissingDetail>>("api/v1/CrewingAPI/GetCrewAppraisalDetailsByMobilisation?identifier={0}&summaryType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(summaryType));
         }
 
-        public Task<object> GetCrewAppraisalQuestionsByRnk(string rankId, CancellationToken cancellationToken)
+        public Task<List<CrewAppraisalQuestionDetails>> GetCrewAppraisalQuestionsByRnk(string rankId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewAppraisalQuestionsByRnk?rankId={0}", cancellationToken, QueryString.Value(rankId));
+            return this.Get<List<CrewAppraisalQuestionDetails>>("api/v1/CrewingAPI/GetCrewAppraisalQuestionsByRnk?rankId={0}", cancellationToken, QueryString.Value(rankId));
         }
 
         public Task<object> GetCrewAppraisalsCountByMobillisation(object identifier, CancellationToken cancellationToken)

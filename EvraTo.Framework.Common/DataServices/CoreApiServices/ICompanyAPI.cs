@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CompanyAPI/GetCompanyDetailsByAuxCodes
         /// </summary>
-        Task<object> GetCompanyDetailsByAuxCodes(List<string> vesManagementDetailsLocal, CancellationToken cancellationToken);
+        Task<List<CompanyAuxCodeDetailsResponse>> GetCompanyDetailsByAuxCodes(List<string> vesManagementDetailsLocal, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CompanyAPI/GetCompanyDetailsByCoyId

@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalQuestionsByRnk
         /// </summary>
-        Task<object> GetCrewAppraisalQuestionsByRnk(string rankId, CancellationToken cancellationToken);
+        Task<List<CrewAppraisalQuestionDetails>> GetCrewAppraisalQuestionsByRnk(string rankId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalsCountByMobillisation

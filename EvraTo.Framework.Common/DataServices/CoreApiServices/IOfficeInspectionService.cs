@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -12,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/OfficeInspectionAPI/GetMotoMocoVesselLookup
         /// </summary>
-        Task<object> GetMotoMocoVesselLookup(string searchText, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetMotoMocoVesselLookup(string searchText, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/OfficeInspectionAPI/GetVesselLightById

@@ -210,12 +210,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeList
         /// </summary>
-        Task<object> GetCompanyTypeList(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetCompanyTypeList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypes
         /// </summary>
-        Task<object> GetCompanyTypes();
+        Task<List<CompanyType>> GetCompanyTypes();
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyWithPaths
@@ -315,12 +315,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategories
         /// </summary>
-        Task<object> GetVettingCategories();
+        Task<List<VettingCategoryDetails>> GetVettingCategories();
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetVettingCategoryServices
         /// </summary>
-        Task<object> GetVettingCategoryServices();
+        Task<List<VettingCategoryServiceResult>> GetVettingCategoryServices();
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/IsMakerAttached

@@ -3405,7 +3405,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselPositionList
         /// </summary>
-        Task<object> GetVesselPositionList(GetVesselPositionListRequest request, CancellationToken cancellationToken);
+        Task<List<VesselPosition>> GetVesselPositionList(GetVesselPositionListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselPreviewById

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -18,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetMotoMocoVesselLookup(string searchText, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetMotoMocoVesselLookup(string searchText, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/OfficeInspectionAPI/GetMotoMocoVesselLookup?searchText={0}", cancellationToken, QueryString.Value(searchText));
+            return this.Get<List<ManagementVesselDetail>>("api/v1/OfficeInspectionAPI/GetMotoMocoVesselLookup?searchText={0}", cancellationToken, QueryString.Value(searchText));
         }
 
         public Task<VesselDetails> GetVesselLightById(string id)

@@ -268,9 +268,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AuditLogDetail>, GetAuditLogsRequest>("api/v1/PurchasingAPI/GetAuditLogs", request, cancellationToken);
         }
 
-        public Task<object> GetAuthorisePendingOrderByCoy(GetAuthorisePendingOrderByCoyRequest request, CancellationToken cancellationToken)
+        public Task<List<OrderPreview>> GetAuthorisePendingOrderByCoy(GetAuthorisePendingOrderByCoyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetAuthorisePendingOrderByCoyRequest>("api/v1/PurchasingAPI/GetAuthorisePendingOrderByCoy", request, cancellationToken);
+            return this.PostAsJSon<List<OrderPreview>, GetAuthorisePendingOrderByCoyRequest>("api/v1/PurchasingAPI/GetAuthorisePendingOrderByCoy", request, cancellationToken);
         }
 
         public Task<List<OrderPreview>> GetAuthorisePendingOrderByUserId(string usrId, CancellationToken cancellationToken)
@@ -1123,9 +1123,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, TechnicalDocumentEntityDetail>("api/v1/PurchasingAPI/GetTechnicalDocumentsByCompanyAndOrder", filter, cancellationToken);
         }
 
-        public Task<object> GetTechnicalDocumentsByPurchOrder(GetTechnicalDocumentsByPurchOrderRequest request, CancellationToken cancellationToken)
+        public Task<List<TechnicalDocument>> GetTechnicalDocumentsByPurchOrder(GetTechnicalDocumentsByPurchOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetTechnicalDocumentsByPurchOrderRequest>("api/v1/PurchasingAPI/GetTechnicalDocumentsByPurchOrder", request, cancellationToken);
+            return this.PostAsJSon<List<TechnicalDocument>, GetTechnicalDocumentsByPurchOrderRequest>("api/v1/PurchasingAPI/GetTechnicalDocumentsByPurchOrder", request, cancellationToken);
         }
 
         public Task<List<TrackedOrderDetailsResponse>> GetTrackedOrderByCoy(TrackedOrderByCoyRequest request, CancellationToken cancellationToken)

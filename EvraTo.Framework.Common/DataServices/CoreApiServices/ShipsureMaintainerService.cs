@@ -216,14 +216,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyTypeList(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetCompanyTypeList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeList", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeList", cancellationToken);
         }
 
-        public Task<object> GetCompanyTypes()
+        public Task<List<CompanyType>> GetCompanyTypes()
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypes");
+            return this.Get<List<CompanyType>>("api/v1/ShipsureMaintainerAPI/GetCompanyTypes");
         }
 
         public Task<CompanyEntityDetails> GetCompanyWithPaths(string companyId, CancellationToken cancellationToken)
@@ -321,14 +321,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VettingAttributeDetails>>("api/v1/ShipsureMaintainerAPI/GetVettingAttributesByType?value={0}", QueryString.Value(value));
         }
 
-        public Task<object> GetVettingCategories()
+        public Task<List<VettingCategoryDetails>> GetVettingCategories()
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingCategories");
+            return this.Get<List<VettingCategoryDetails>>("api/v1/ShipsureMaintainerAPI/GetVettingCategories");
         }
 
-        public Task<object> GetVettingCategoryServices()
+        public Task<List<VettingCategoryServiceResult>> GetVettingCategoryServices()
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetVettingCategoryServices");
+            return this.Get<List<VettingCategoryServiceResult>>("api/v1/ShipsureMaintainerAPI/GetVettingCategoryServices");
         }
 
         public Task<bool> IsMakerAttached(string companyId, CancellationToken cancellationToken)

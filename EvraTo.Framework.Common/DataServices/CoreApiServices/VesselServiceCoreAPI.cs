@@ -3411,9 +3411,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselNonTradingPeriodDetail>>("api/v1/VesselAPI/GetVesselNonTradingPeriodDetails?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselPositionList(GetVesselPositionListRequest request, CancellationToken cancellationToken)
+        public Task<List<VesselPosition>> GetVesselPositionList(GetVesselPositionListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetVesselPositionListRequest>("api/v1/VesselAPI/GetVesselPositionList", request, cancellationToken);
+            return this.PostAsJSon<List<VesselPosition>, GetVesselPositionListRequest>("api/v1/VesselAPI/GetVesselPositionList", request, cancellationToken);
         }
 
         public Task<VesselPreview> GetVesselPreviewById(string vesselId, CancellationToken cancellationToken)

@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/GetAllDocuments
         /// </summary>
-        Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken);
+        Task<List<DocumentDetail>> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetAllowedExtension

@@ -83,9 +83,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ExternalDocumentImplementationResponse, DownloadExternalDocumentImplementationRequest>("api/v1/VGroupDocumentAPI/GenerateDocumentOnExternalLocation", docRequest, cancellationToken);
         }
 
-        public Task<object> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken)
+        public Task<List<DocumentDetail>> GetAllDocuments(DirectQueryFilter filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DirectQueryFilter>("api/v1/VGroupDocumentAPI/GetAllDocuments", filter, cancellationToken);
+            return this.PostAsJSon<List<DocumentDetail>, DirectQueryFilter>("api/v1/VGroupDocumentAPI/GetAllDocuments", filter, cancellationToken);
         }
 
         public Task<List<CloudEntityExtensionDetail>> GetAllowedExtension(string etxId, string @null, CancellationToken cancellationToken = default)
