@@ -52,5 +52,7 @@ namespace EvraTo.Contracts.DtoClasses
         public string PosId { get; set; }
         [DataMember]
         public string TypeId { get; set; }
+        [DataMember]
+        public string SystemArea { get; set; }
     }
 }

@@ -56,6 +56,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             };
         }
 
+        private void OpenFromPortServices()
+        {
+            VMService.ModuleNavigationService.Common.NavigateToPortServicesDialog(NavigationContext, GetFromPortServicesDialog());
+        }
+
         /// <summary>
         /// Maps the alert priority key to a traffic light and tooltip. High and Medium both give
         /// OrangeLight, and Low and Note both give GreenLight. A blank or unmatched PriorityId

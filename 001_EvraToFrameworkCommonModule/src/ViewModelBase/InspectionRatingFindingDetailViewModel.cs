@@ -56,6 +56,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Set the manage action cleared status: cleared only when at least one action exists and
+        /// every action is cleared.
+        /// </summary>
+        private void SetIsAllCleared()
+        {
+            IsAllCleared = ManageActionCount > 0 && ManageActionCount == ClearedActionCount;
+        }
+
+        /// <summary>
         /// Order matters: a cleared finding shows Normal even when it has no actions, and Critical
         /// applies only to uncleared findings with no corrective actions. For example, not cleared
         /// with 0 actions gives Critical, and not cleared with 2 actions gives Medium.

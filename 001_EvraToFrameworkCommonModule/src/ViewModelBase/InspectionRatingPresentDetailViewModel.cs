@@ -8,6 +8,7 @@ using static EvraTo.Framework.Common.Module.Model.Enums;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using InspectionSubSectionAttribute = EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionSubSectionAttribute;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.Framework.Common.Module.Model;

@@ -11,6 +11,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using System.Threading;
 using EvraTo.Contracts.Custom.InspectionComponent;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using InspectionSubSectionAttribute = EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionSubSectionAttribute;
 using EvraTo.DataServices.Shared.Enumerations;
 using static EvraTo.Framework.Common.Module.Model.Enums;
 

@@ -810,5 +810,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string SystemArea
+        {
+            get { return Entity != null ? Entity.SystemArea : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SystemArea, value))
+                    {
+                        Entity.SystemArea = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SystemArea);
+                }
+            }
+        }
+
     }
 }

@@ -261,6 +261,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VChat
         }
 
         /// <summary>
+        /// A chat created from the details view is picked up by fetching the channel list again.
+        /// </summary>
+        private void OnVChatCreated()
+        {
+            CleanupVChats();
+            InitialiseVChats();
+
+            GetShipsureChannels();
+        }
+
+        /// <summary>
         /// Opening a channel from its row selects it and shows its details.
         /// </summary>
         protected void OpenChannel(string channelId)
