@@ -374,6 +374,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region UserDefined List Values
         /// <summary>
+        /// Shows the values of the user-defined list; they are loaded when the callout opens.
+        /// </summary>
+        private void ViewUserDefinedListDetail()
+        {
+            _ = GetUserDefinedListValues();
+        }
+
+        /// <summary>
         /// Loads the list values for QalId. The collection is always replaced, with an empty one
         /// when there is no QalId, when the call returns null, or when the load is cancelled.
         /// </summary>

@@ -250,6 +250,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => this.Sequence, () => !(this.Sequence.HasValue) ? "Sequence number cannot be blank." : null);
         }
 
+        /// <summary>
+        /// Shows the values of the question's user-defined list; they are loaded when the callout opens.
+        /// </summary>
+        private void ViewUserDefinedListDetail()
+        {
+            _ = GetUserDefinedListValuesAsync();
+        }
+
         private async Task GetUserDefinedListValuesAsync()
         {
             // AddIsBusy is paired with RemoveIsBusy in the finally block, so the busy state is

@@ -494,6 +494,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				return _navigateStockDetailCommand ?? (_navigateStockDetailCommand = new RelayCommand<string>(NavigateStockDetail));
 			}
 			}
+			/// <summary>
+			/// The inventory id comes from the command parameter supplied by the view.
+			/// </summary>
+			private void NavigateStockDetail(string vesselInventoryId)
+			{
+				VMService.ModuleNavigationService.PlannedMaintenance
+					.NavigateStockLocationDetails(NavigationContext, vesselInventoryId, null);
+			}
 			private void SetNewTotalStock()
 			{
 				// Nulls count as 0, e.g. new 4, reconditioned null, used 2 gives 6.
