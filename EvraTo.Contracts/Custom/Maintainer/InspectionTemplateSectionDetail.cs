@@ -57,7 +57,7 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public List<InspectionTemplateSubSectionDetail> QuestionDetail { get; set; }
         [DataMember]
-        public string MappedComponents { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.InspectionComponent.InspectionComponentMapping> MappedComponents { get; set; }
         [DataMember]
         public List<InspectionTemplateSectionAttribute> SubSectionAttributes { get; set; }
     }
