@@ -523,7 +523,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return _pmsHierarchyCommand ?? (_pmsHierarchyCommand = new RelayCommand(() =>
                 {
-                    GetPmsHierarchyPath();
+                    var pmsHierarchyTask = GetPmsHierarchyPathAsync();
                 }, () => CanGetPmsHierarchyPath()));
             }
         }
