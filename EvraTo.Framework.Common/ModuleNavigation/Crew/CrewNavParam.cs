@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Gets or sets SetId.
         /// </summary>
-        public object SetId { get; set; }
+        public string SetId { get; set; }
 
         /// <summary>
         /// Gets or sets CrewDueRelief.
