@@ -191,9 +191,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // A blank interval type leaves both range flags false without comparing against the
             // key values.
-            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == Vessel.ScheduleJobIntervalType.RunningHrsRange.GetKeyValue();
+            _isRunningHrsRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.RunningHrsRange.GetKeyValue();
             RaisePropertyChanged(() => IsRunningHrsRangeWorkOrder); 
-            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == Vessel.ScheduleJobIntervalType.CalendarRange.GetKeyValue();
+            _isCalendarRangeWorkOrder = !string.IsNullOrWhiteSpace(ScheduleJobIntervalTypeId) && ScheduleJobIntervalTypeId == EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduleJobIntervalType.CalendarRange.GetKeyValue();
             RaisePropertyChanged(() => IsCalendarRangeWorkOrder);
             // In range means either a calendar range or a running hours range; both flags are
             // already set at this point.

@@ -11,6 +11,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonAddThirdPartyCrew
         /// Set by the owning screen so it can recheck its own command states.
         /// </summary>
         public Action RaiseExternalCommandChanges;
+
+        public CommonAddThirdPartyCrewCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         public override object Create()
         {
             return new ThirdPartyCrewSearchResponseViewModel(NavigationContext);

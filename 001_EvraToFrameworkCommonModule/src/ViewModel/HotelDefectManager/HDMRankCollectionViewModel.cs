@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
     {
         private readonly string _parentId;
 
-        private readonly string _departmentId;
+        private string _departmentId;
 
         public string DepartmentId { get => _departmentId; set => _departmentId = value; }
 

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private RelatedCompanyLookupParameters _companySearchParameters;
         public RelatedCompanyLookupParameters CompanySearchParameters { get { return _companySearchParameters; } }
 
-        public RelatedCompanyLookupControlViewModel(INavigationContext context, RelatedCompanyLookupParameters parameters, Action<BaseScrollItem<RelatedCompanySearchResponse>> selectionAction, bool enableFirstResultDefaultSelection)
+        public RelatedCompanyLookupControlViewModel(INavigationContext context, RelatedCompanyLookupParameters parameters, Action<BaseScrollItem<RelatedCompanySearchResponse>> selectionAction = null, bool enableFirstResultDefaultSelection = false)
             : base(context, selectionAction, enableFirstResultDefaultSelection)
         {
             AllowLookup = true;

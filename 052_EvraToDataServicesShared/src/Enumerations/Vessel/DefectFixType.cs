@@ -1,9 +1,7 @@
-using System.Runtime.Serialization;
-
 namespace EvraTo.DataServices.Shared.Enumerations.Vessel
 {
-    [DataContract]
-    public class DefectFixType
+    public enum DefectFixType
     {
+        Temporary
     }
 }
