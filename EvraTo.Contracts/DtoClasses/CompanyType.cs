@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CmtId { get; set; }
         [DataMember]
-        public bool IsVettingRequired { get; set; }
+        public bool? IsVettingRequired { get; set; }
         [DataMember]
         public string CmtDesc { get; set; }
         [DataMember]

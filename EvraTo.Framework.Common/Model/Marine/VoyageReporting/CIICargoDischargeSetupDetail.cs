@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
@@ -24,8 +25,8 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
-        public string AttributeDetails { get; set; }
+        public List<CIICargoDischargeSetupAttributeDetail> AttributeDetails { get; set; }
         [DataMember]
-        public string TypeList { get; set; }
+        public List<CIICargoDischargeSetupDetail> TypeList { get; set; }
     }
 }
