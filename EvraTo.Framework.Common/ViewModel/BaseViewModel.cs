@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private int _busyCount;
         private bool _isDirty;
         private bool _isValidated;
-        private bool _isSelected;
+        protected bool _isSelected;
         private bool _isVisible = true;
         private bool _isTabValid = true;
         private string _title;
