@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Model
     public class WorkOrderReasonDetail
     {
         [DataMember]
-        public string OverwriteRescheduleRules { get; set; }
+        public bool? OverwriteRescheduleRules { get; set; }
         [DataMember]
         public string PwrDescription { get; set; }
         [DataMember]

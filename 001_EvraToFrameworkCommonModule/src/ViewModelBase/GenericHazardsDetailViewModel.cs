@@ -926,9 +926,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? RghRiskCount
+        public int RghRiskCount
         {
-            get { return Entity != null ? Entity.RghRiskCount : default(int?); }
+            get { return Entity != null ? Entity.RghRiskCount : default(int); }
             set
             {
                 if (Entity != null)

@@ -809,7 +809,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 // The multi-select receives the report id and a null dependency callback, so its
                 // changes are not pushed to other inputs.
-                inputControl = new ReportGeneralParameterValueMultiSelect(parameter, NavigationContext, RaiseCommandChange, Entity.RptId, null);
+                inputControl = new ReportGeneralParameterValueMultiSelect(parameter, NavigationContext, RaiseCommandChange, Entity.RptId, (Action<DependentParameterValue>)null);
             }
             else if ("GeneralParameterValueSingleSelect".Equals(parameter.ControlName, StringComparison.OrdinalIgnoreCase))
             {

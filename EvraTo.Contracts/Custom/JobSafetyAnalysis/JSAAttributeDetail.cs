@@ -30,5 +30,13 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         public string JobId { get; set; }
         [DataMember]
         public int? SortOrder { get; set; }
+        [DataMember]
+        public string JjpId { get; set; }
+        [DataMember]
+        public string JjdId { get; set; }
+        [DataMember]
+        public string PermitId { get; set; }
+        [DataMember]
+        public string PermitName { get; set; }
     }
 }

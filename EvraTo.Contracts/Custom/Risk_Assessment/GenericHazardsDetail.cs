@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public string RghLikelihoodDescription { get; set; }
         [DataMember]
-        public int? RghRiskCount { get; set; }
+        public int RghRiskCount { get; set; }
         [DataMember]
         public string RghRiskFactor { get; set; }
         [DataMember]

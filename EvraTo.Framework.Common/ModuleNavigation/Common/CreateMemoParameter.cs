@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnMemoSentAction.
         /// </summary>
-        public object OnMemoSentAction { get; set; }
+        public System.Action OnMemoSentAction { get; set; }
 
         /// <summary>
         /// Gets or sets ParentAction.
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets IsReturnOfGoods.
         /// </summary>
-        public object IsReturnOfGoods { get; set; }
+        public bool IsReturnOfGoods { get; set; }
 
         /// <summary>
         /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.
@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         {
             OnMemoSentAction = null;
             ParentAction = null;
-            IsReturnOfGoods = null;
+            IsReturnOfGoods = false;
         }
     }
 }
