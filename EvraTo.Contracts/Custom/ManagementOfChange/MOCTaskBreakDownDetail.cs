@@ -144,7 +144,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public string MedId { get; set; }
         [DataMember]
-        public List<object> TaskLinkingDetails { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail> TaskLinkingDetails { get; set; }
         [DataMember]
         public DateTime? EstimatedCompleteDate { get; set; }
         [DataMember]
