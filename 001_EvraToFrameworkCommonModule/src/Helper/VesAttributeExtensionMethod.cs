@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.Helper
         /// Deserializes a List&lt;T&gt; from XML whose root element is named rootNode. Returns null
         /// for blank input and for any parse failure, since all exceptions are swallowed.
         /// </summary>
-        public static IList<T> GetObjectFromXML<T>(string xmlData, string rootNode = "Response")
+        public static IList<T> GetObjectFromXML<T>(this string xmlData, string rootNode = "Response")
         {
             StringReader reader = null;
             XmlSerializer deserializer = null;
