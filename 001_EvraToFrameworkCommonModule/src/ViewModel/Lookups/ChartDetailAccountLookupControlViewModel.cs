@@ -24,11 +24,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public ChartAccountDetailRequest Filter;
         private string _listnerToken;
 
-        public ChartDetailAccountLookupControlViewModel(INavigationContext context, Action<ChartAccountDetailResponseViewModel> selectionAction, string listnerToken = null)
+        public ChartDetailAccountLookupControlViewModel(INavigationContext context, Action<ChartAccountDetailResponseViewModel> selectionAction, string source = null)
             : base(context, selectionAction, false)
         {
             AllowLookup = true;
-            _listnerToken = listnerToken;
+            _listnerToken = source;
         }
 
         /// <summary>

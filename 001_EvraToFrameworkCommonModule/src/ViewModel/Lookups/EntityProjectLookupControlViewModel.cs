@@ -92,6 +92,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #endregion Constructor
 
         #region Methods
+        /// <summary>
+        /// Limits the lookup to the projects of another accounting company.
+        /// </summary>
+        public void SetParameters(string coyId)
+        {
+            CoyId = coyId;
+        }
+
         private void SelectedItemChanged(SelectionMessage<EntityProjectLookupViewModel> message)
         {
             if (message != null && message.ContextId == ID)
