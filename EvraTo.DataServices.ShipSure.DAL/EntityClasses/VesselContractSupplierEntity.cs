@@ -16,5 +16,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string CompanyId { get; set; }
         public string VcsCmpId { get; set; }
         public CompanyEntity Company { get; set; }
+        public ContractSupplierTypeEntity ContractSupplierType { get; set; }
     }
 }

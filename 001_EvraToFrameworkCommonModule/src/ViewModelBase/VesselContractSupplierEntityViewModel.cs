@@ -310,5 +310,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public ContractSupplierTypeEntity ContractSupplierType
+        {
+            get { return Entity != null ? Entity.ContractSupplierType : default(ContractSupplierTypeEntity); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ContractSupplierType, value))
+                    {
+                        Entity.ContractSupplierType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ContractSupplierType);
+                }
+            }
+        }
     }
 }

@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _baseSupplierUnitCost = _supplierUnitCosts.Min();
             }
 
-            IsBelvitoCatalogItemMapped = !string.IsNullOrWhiteSpace(CatalogItemSourceId) && VlkIdCatalogSource == EnumsHelper.GetKeyValue(DataServices.Shared.Enumerations.Vessel.CatalogSource.Belvito);
+            IsBelvitoCatalogItemMapped = !string.IsNullOrWhiteSpace(CatalogItemSourceId) && VlkIdCatalogSource == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.CatalogSource.Belvito);
             #endregion
         }
         private void OnQuantityRequiredChanged()

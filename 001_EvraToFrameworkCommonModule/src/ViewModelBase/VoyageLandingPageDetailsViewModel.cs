@@ -3014,6 +3014,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string PosType
+        {
+            get { return Entity != null ? Entity.PosType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PosType, value))
+                    {
+                        Entity.PosType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PosType);
+                }
+            }
+        }
+
         public string FromPortId
         {
             get { return Entity != null ? Entity.FromPortId : default(string); }

@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
     public class ReasonCodeResponse
     {
         [DataMember]
-        public decimal? Attribute { get; set; }
+        public long? Attribute { get; set; }
         [DataMember]
         public string MlaId { get; set; }
     }
