@@ -104,6 +104,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        /// <summary>
+        /// Built on every read from CoyId and OrderNumber and never stored, so it stays in step
+        /// with both.
+        /// </summary>
+        public string OrderNumberAndCoyId
+        {
+            get
+            {
+                return GetOrderNumberAndCoyId();
+            }
+        }
         public string OrderId
         {
             get { return Entity?.OrderId; }
