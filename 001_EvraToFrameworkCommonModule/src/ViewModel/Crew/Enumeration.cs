@@ -36,5 +36,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         {
             ContactValue,
         }
+
+        /// <summary>
+        /// A contract supplier type, compared by its key with a contract supplier's CstId. The code
+        /// does not show the keys, so none is declared here.
+        /// </summary>
+        public enum ContractSuppliersTypes
+        {
+            Principal,
+            PaymentCardProvider,
+        }
     }
 }
