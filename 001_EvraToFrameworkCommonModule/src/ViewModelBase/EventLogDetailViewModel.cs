@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
-using VSNDataServices = EvraTo.DataServices.Shared.DataEntity;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

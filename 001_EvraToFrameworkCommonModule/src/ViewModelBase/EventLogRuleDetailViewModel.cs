@@ -1,7 +1,6 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
-using VSNDataServices = EvraTo.DataServices.Shared.DataEntity;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

@@ -8,8 +8,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.Enums.Common.DynamicMenuEnum;
-using static EvraTo.Framework.Common.Enums.Common.DynamicModuleEnum;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
 {

@@ -20,6 +20,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeStakeholdersSetup
         private string _cmpId;
         #endregion
 
+        #region Events
+        /// <summary>
+        /// Raised when the dialog is to close; the view hides its host window.
+        /// </summary>
+        public event EventHandler DialogClose;
+        #endregion
+
         #region Public Properties
         /// <summary>
         /// Gets or sets Office Stakeholder Setup

@@ -31,6 +31,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         PumpedToShore,
         Transfer,
         Shore,
+        InBulk,
         /// <summary>
         /// The names some callers use for the same two methods.
         /// </summary>
