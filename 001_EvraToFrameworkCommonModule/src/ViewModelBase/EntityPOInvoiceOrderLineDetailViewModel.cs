@@ -914,6 +914,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #region Constructors
 
+        public EntityPOInvoiceOrderLineDetailViewModel(EntityPOInvoiceOrderLineDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityPOInvoiceOrderLineDetailViewModel(EntityPOInvoiceOrderLineDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// The company types listed here are what ViewRechargeRecover uses to match a recharge
         /// type.

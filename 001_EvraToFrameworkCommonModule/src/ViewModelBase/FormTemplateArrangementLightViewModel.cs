@@ -14,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class FormTemplateArrangementLightViewModel : BaseEntityWrapper<FormTemplateArrangementLight>
     {
+        public FormTemplateArrangementLightViewModel()
+        {
+        }
+
+        public FormTemplateArrangementLightViewModel(FormTemplateArrangementLight entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         public string FormId 

@@ -17,6 +17,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class FormTemplateLightViewModel : BaseEntityWrapper<EvraTo.Contracts.DtoClasses.FormTemplateLight>
     {
+        public FormTemplateLightViewModel()
+        {
+        }
+
+        public FormTemplateLightViewModel(EvraTo.Contracts.DtoClasses.FormTemplateLight entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
         public System.String FormTemplateId
         {

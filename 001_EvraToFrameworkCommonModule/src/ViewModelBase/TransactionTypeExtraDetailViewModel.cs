@@ -7,6 +7,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     #region TransactionTypeExtraDetailViewModel
     public partial class TransactionTypeExtraDetailViewModel : BaseEntityWrapper<Contracts.Custom.CrewOnBoard.TransactionTypeExtraDetail>
     {
+        public TransactionTypeExtraDetailViewModel(Contracts.Custom.CrewOnBoard.TransactionTypeExtraDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Local Declaration
         /// <summary>
         /// Backing field for the display name that is built once in OnInitialised.
