@@ -18,8 +18,8 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         [DataMember]
         public string AccId { get; set; }
         [DataMember]
-        public string ActivityId { get; set; }
+        public int? ActivityId { get; set; }
         [DataMember]
-        public string CategoryId { get; set; }
+        public int? CategoryId { get; set; }
     }
 }

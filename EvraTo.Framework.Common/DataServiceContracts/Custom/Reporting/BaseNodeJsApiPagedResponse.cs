@@ -7,8 +7,8 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting
     public class BaseNodeJsApiPagedResponse<T>
     {
         [DataMember]
-        public IEnumerable<object> Result { get; set; }
+        public IEnumerable<T> Result { get; set; }
         [DataMember]
-        public string HasMoreResults { get; set; }
+        public bool? HasMoreResults { get; set; }
     }
 }
