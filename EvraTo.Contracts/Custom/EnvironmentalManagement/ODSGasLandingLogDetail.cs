@@ -35,7 +35,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public int EntCode { get; set; }
         [DataMember]
-        public string LandedItemDetail { get; set; }
+        public List<LandedInventoryItemForODSResponse> LandedItemDetail { get; set; }
         [DataMember]
         public string PortIdentifier { get; set; }
         [DataMember]
