@@ -241,9 +241,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Hook run once the list is created; the rows come later from RefreshItems.
         /// </summary>
-        private void OnInitialised()
-        {
-        }
+        partial void OnInitialised();
 
 
         private void CheckIsMaximumRows()
