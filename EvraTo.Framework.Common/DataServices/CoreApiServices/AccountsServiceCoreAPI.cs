@@ -237,9 +237,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceComparator?accountInvoicingServicesId={0}", QueryString.Value(accountInvoicingServicesId));
         }
 
-        public Task<List<AccCompanyApplicableRateRes>> DeleteInvoiceDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteInvoiceDetails(DeleteInvoiceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<AccCompanyApplicableRateRes>, object>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, DeleteInvoiceDetailRequest>("api/v1/AccountsAPI/DeleteInvoiceDetails", request, cancellationToken);
         }
 
         public Task<bool> DeleteInvoiceSupportingDoc(string cloudDocumentIdentifier, CancellationToken cancellationToken)

@@ -271,9 +271,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/GetCrewAppraisalsCountByMobillisation?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<CrewApprovalMemoDetail>> GetCrewApprovalMemoDetails(object memoRequest, CancellationToken cancellationToken)
+        public Task<List<CrewApprovalMemoDetail>> GetCrewApprovalMemoDetails(CrewApprovalMemoRequest memoRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewApprovalMemoDetail>, object>("api/v1/CrewingAPI/GetCrewApprovalMemoDetails", memoRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewApprovalMemoDetail>, CrewApprovalMemoRequest>("api/v1/CrewingAPI/GetCrewApprovalMemoDetails", memoRequest, cancellationToken);
         }
 
         public Task<decimal> GetCrewBalanceLeave(string crewId, CancellationToken cancellationToken)

@@ -260,9 +260,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAllowancePayScaleLookup", cancellationToken);
         }
 
-        public Task<object> GetAllowanceTemplateDetailsByAlhId(string allowanceHeaderId, CancellationToken cancellationToken)
+        public Task<List<PayAllowanceTemplateDetail>> GetAllowanceTemplateDetailsByAlhId(string allowanceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetAllowanceTemplateDetailsByAlhId?allowanceHeaderId={0}", cancellationToken, QueryString.Value(allowanceHeaderId));
+            return this.Get<List<PayAllowanceTemplateDetail>>("api/v1/GrossPayrollAPI/GetAllowanceTemplateDetailsByAlhId?allowanceHeaderId={0}", cancellationToken, QueryString.Value(allowanceHeaderId));
         }
 
         public Task<List<PayAllowanceTemplateHeader>> GetAllowanceTemplateHeader(string allowanceDescription, StatusFilter? fetchStatus, string allowanceHeaderIdForEdit, CancellationToken cancellationToken)
@@ -435,9 +435,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewPayscaleTransactionDetail>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewEarningDetailList", requset, cancellationToken);
         }
 
-        public Task<object> GetCrewForBulkAdjustment(PayrollSummaryRequest requestParameter, CancellationToken cancellationToken)
+        public Task<List<PayrollCrewSummaryResponse>> GetCrewForBulkAdjustment(PayrollSummaryRequest requestParameter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewForBulkAdjustment", requestParameter, cancellationToken);
+            return this.PostAsJSon<List<PayrollCrewSummaryResponse>, PayrollSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewForBulkAdjustment", requestParameter, cancellationToken);
         }
 
         public Task<List<CrewEarningDeductionSummaryResponse>> GetCrewForEditOpeningBalance(PayrollSummaryRequest requestObject, string ppcId, CancellationToken cancellationToken)
@@ -560,14 +560,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AllotmentValidationResponse>, ExportCrewAllotmentRequest>("api/v1/GrossPayrollAPI/GetExportAllotmentValidationErrors", request, cancellationToken);
         }
 
-        public Task<object> GetExtraCrewAuditLogById(string pecId, CancellationToken cancellationToken)
+        public Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById(string pecId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById?pecId={0}", cancellationToken, QueryString.Value(pecId));
+            return this.Get<List<PayrollAuditLogResponse>>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById?pecId={0}", cancellationToken, QueryString.Value(pecId));
         }
 
-        public Task<object> GetExtraCrewAuditLogById_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById_MV(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollAuditLogResponse>, object>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById_MV", request, cancellationToken);
         }
 
         public Task<List<PayrollColumnHeader>> GetExtraCrewColumnHeaders(object payId, CancellationToken cancellationToken)
@@ -975,9 +975,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PayScaleAccountMappingDetail>, PayscaleAccountMappingRequest>("api/v1/GrossPayrollAPI/GetPayscaleAccountCodeMapping", request, cancellationToken);
         }
 
-        public Task<object> GetPayscaleAccountMapping(string clientId, CancellationToken cancellationToken)
+        public Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountMapping(string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayscaleAccountMapping?clientId={0}", cancellationToken, QueryString.Value(clientId));
+            return this.Get<List<PayScaleAccountMappingDetail>>("api/v1/GrossPayrollAPI/GetPayscaleAccountMapping?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
         public Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountMappingByClientId(string clientId, CancellationToken cancellationToken)

@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvoiceDetails
         /// </summary>
-        Task<List<AccCompanyApplicableRateRes>> DeleteInvoiceDetails(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteInvoiceDetails(DeleteInvoiceDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteInvoiceSupportingDoc

@@ -265,7 +265,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewApprovalMemoDetails
         /// </summary>
-        Task<List<CrewApprovalMemoDetail>> GetCrewApprovalMemoDetails(object memoRequest, CancellationToken cancellationToken);
+        Task<List<CrewApprovalMemoDetail>> GetCrewApprovalMemoDetails(CrewApprovalMemoRequest memoRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewBalanceLeave

@@ -254,7 +254,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAllowanceTemplateDetailsByAlhId
         /// </summary>
-        Task<object> GetAllowanceTemplateDetailsByAlhId(string allowanceHeaderId, CancellationToken cancellationToken);
+        Task<List<PayAllowanceTemplateDetail>> GetAllowanceTemplateDetailsByAlhId(string allowanceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAllowanceTemplateHeader
@@ -429,7 +429,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewForBulkAdjustment
         /// </summary>
-        Task<object> GetCrewForBulkAdjustment(PayrollSummaryRequest requestParameter, CancellationToken cancellationToken);
+        Task<List<PayrollCrewSummaryResponse>> GetCrewForBulkAdjustment(PayrollSummaryRequest requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewForEditOpeningBalance
@@ -554,12 +554,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById
         /// </summary>
-        Task<object> GetExtraCrewAuditLogById(string pecId, CancellationToken cancellationToken);
+        Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById(string pecId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById_MV
         /// </summary>
-        Task<object> GetExtraCrewAuditLogById_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById_MV(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetExtraCrewColumnHeaders
@@ -969,7 +969,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayscaleAccountMapping
         /// </summary>
-        Task<object> GetPayscaleAccountMapping(string clientId, CancellationToken cancellationToken);
+        Task<List<PayScaleAccountMappingDetail>> GetPayscaleAccountMapping(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayscaleAccountMappingByClientId

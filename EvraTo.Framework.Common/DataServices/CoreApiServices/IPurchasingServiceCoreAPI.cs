@@ -862,7 +862,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrdersByVesselWarehouse
         /// </summary>
-        Task<object> GetOrdersByVesselWarehouse(GetOrdersByVesselWarehouseRequest request, CancellationToken cancellationToken);
+        Task<List<WarehouseOrderDetails>> GetOrdersByVesselWarehouse(GetOrdersByVesselWarehouseRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetOutstandingPurchaseOrders

@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportGroupList
         /// </summary>
-        Task<object> GetReportGroupList(CancellationToken cancellationToken);
+        Task<List<ReportGroupLight>> GetReportGroupList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportLightByFilename
@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportsByUserRole
         /// </summary>
-        Task<object> GetReportsByUserRole(CancellationToken cancellationToken);
+        Task<List<ReportGroupLight>> GetReportsByUserRole(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/MapModuleToReport

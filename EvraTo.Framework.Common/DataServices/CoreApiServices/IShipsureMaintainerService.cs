@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetApplicableDocType
         /// </summary>
-        Task<List<ApplicableDocumentTypeResponseDTO>> GetApplicableDocType(object request, CancellationToken cancellationToken);
+        Task<List<ApplicableDocumentTypeResponseDTO>> GetApplicableDocType(ApplicableDocumentTypeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetApplicationList

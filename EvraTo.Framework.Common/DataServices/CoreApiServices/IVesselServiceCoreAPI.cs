@@ -1285,7 +1285,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetEngineLogBookSetupDetail
         /// </summary>
-        Task<object> GetEngineLogBookSetupDetail(string vesId, CancellationToken cancellationToken);
+        Task<List<EngineLogBookVesselSetupResponse>> GetEngineLogBookSetupDetail(string vesId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookTab
@@ -3790,7 +3790,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/RenteviaSetupAuditLog
         /// </summary>
-        Task<object> RenteviaSetupAuditLog(string vesselId, CancellationToken cancellationToken);
+        Task<List<RenteviaAuditLogResponse>> RenteviaSetupAuditLog(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReopenFindingAction

@@ -868,9 +868,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<OrderPreview, GetOrdersByAccountingCompanyIdAndOrderNumberRequest>("api/v1/PurchasingAPI/GetOrdersByAccountingCompanyIdAndOrderNumber", request, cancellationToken);
         }
 
-        public Task<object> GetOrdersByVesselWarehouse(GetOrdersByVesselWarehouseRequest request, CancellationToken cancellationToken)
+        public Task<List<WarehouseOrderDetails>> GetOrdersByVesselWarehouse(GetOrdersByVesselWarehouseRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetOrdersByVesselWarehouseRequest>("api/v1/PurchasingAPI/GetOrdersByVesselWarehouse", request, cancellationToken);
+            return this.PostAsJSon<List<WarehouseOrderDetails>, GetOrdersByVesselWarehouseRequest>("api/v1/PurchasingAPI/GetOrdersByVesselWarehouse", request, cancellationToken);
         }
 
         public Task<List<PurchaseOrderSearchResponse>> GetOutstandingPurchaseOrders(string vesselPartId, CancellationToken cancellationToken)

@@ -112,9 +112,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ReportFetchFilterImplementation>>("api/v1/ReportMaintainerAPI/GetReportFilterImplementation", cancellationToken);
         }
 
-        public Task<object> GetReportGroupList(CancellationToken cancellationToken)
+        public Task<List<ReportGroupLight>> GetReportGroupList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportGroupList", cancellationToken);
+            return this.Get<List<ReportGroupLight>>("api/v1/ReportMaintainerAPI/GetReportGroupList", cancellationToken);
         }
 
         public Task<ReportLight> GetReportLightByFilename(string reportName, CancellationToken cancellationToken)
@@ -152,9 +152,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ReportMaintainerAPI/GetReportTypeList", cancellationToken);
         }
 
-        public Task<object> GetReportsByUserRole(CancellationToken cancellationToken)
+        public Task<List<ReportGroupLight>> GetReportsByUserRole(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReportMaintainerAPI/GetReportsByUserRole", cancellationToken);
+            return this.Get<List<ReportGroupLight>>("api/v1/ReportMaintainerAPI/GetReportsByUserRole", cancellationToken);
         }
 
         public Task<bool> MapModuleToReport(object request, CancellationToken cancellationToken)

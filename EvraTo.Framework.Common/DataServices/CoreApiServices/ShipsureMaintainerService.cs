@@ -96,9 +96,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ShipsureMaintainerAPI/GetAllVettingCategory?value={0}", QueryString.Value(value));
         }
 
-        public Task<List<ApplicableDocumentTypeResponseDTO>> GetApplicableDocType(object request, CancellationToken cancellationToken)
+        public Task<List<ApplicableDocumentTypeResponseDTO>> GetApplicableDocType(ApplicableDocumentTypeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ApplicableDocumentTypeResponseDTO>, object>("api/v1/ShipsureMaintainerAPI/GetApplicableDocType", request, cancellationToken);
+            return this.PostAsJSon<List<ApplicableDocumentTypeResponseDTO>, ApplicableDocumentTypeRequest>("api/v1/ShipsureMaintainerAPI/GetApplicableDocType", request, cancellationToken);
         }
 
         public Task<object> GetApplicationList()

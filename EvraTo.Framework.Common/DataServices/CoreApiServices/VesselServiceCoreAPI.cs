@@ -1291,9 +1291,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EngineLogBookRemark>, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookRemark", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogBookSetupDetail(string vesId, CancellationToken cancellationToken)
+        public Task<List<EngineLogBookVesselSetupResponse>> GetEngineLogBookSetupDetail(string vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetEngineLogBookSetupDetail?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<List<EngineLogBookVesselSetupResponse>>("api/v1/VesselAPI/GetEngineLogBookSetupDetail?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
         public Task<List<EngineLogBookTab>> GetEngineLogBookTab(EngineLogDetailsRequest request, CancellationToken cancellationToken)
@@ -3796,9 +3796,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RenteviaAuditLogResponse>>("api/v1/VesselAPI/RenteviaEntryAuditLog?rENTEVIADetailId={0}", cancellationToken, QueryString.Value(rENTEVIADetailId));
         }
 
-        public Task<object> RenteviaSetupAuditLog(string vesselId, CancellationToken cancellationToken)
+        public Task<List<RenteviaAuditLogResponse>> RenteviaSetupAuditLog(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/RenteviaSetupAuditLog?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<RenteviaAuditLogResponse>>("api/v1/VesselAPI/RenteviaSetupAuditLog?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<UpdateResponse<bool>> ReopenFindingAction(object entity, CancellationToken cancellationToken)

@@ -157,7 +157,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetEPermitsMaintainerList
         /// </summary>
-        Task<List<EPermitMaintainerResponse>> GetEPermitsMaintainerList(object request, CancellationToken cancellationToken);
+        Task<List<EPermitMaintainerResponse>> GetEPermitsMaintainerList(EPermitMaintainerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetEformTemplatesEntity
@@ -397,7 +397,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCommunications
         /// </summary>
-        Task<object> GetVesselCommunications(object id, CancellationToken cancellationToken);
+        Task<List<VesselCommunicationDetails>> GetVesselCommunications(object id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail

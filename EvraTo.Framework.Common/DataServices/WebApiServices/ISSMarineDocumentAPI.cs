@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/GetOnboardDocumentsDetails
         /// </summary>
-        Task<object> GetOnboardDocumentsDetails(OnboardDocumentDetailRequest request, CancellationToken cancellationToken);
+        Task<List<OnboardDocumentDetails>> GetOnboardDocumentsDetails(OnboardDocumentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineDocumentAPI/GetSubModuleCategory

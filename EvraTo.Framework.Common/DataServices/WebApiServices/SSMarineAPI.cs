@@ -162,9 +162,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselEPermitDetails>("api/v1/SSMarineAPI/GetEPermitDetailsByEphId?ephId={0}", cancellationToken, QueryString.Value(ephId));
         }
 
-        public Task<List<EPermitMaintainerResponse>> GetEPermitsMaintainerList(object request, CancellationToken cancellationToken)
+        public Task<List<EPermitMaintainerResponse>> GetEPermitsMaintainerList(EPermitMaintainerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EPermitMaintainerResponse>, object>("api/v1/SSMarineAPI/GetEPermitsMaintainerList", request, cancellationToken);
+            return this.PostAsJSon<List<EPermitMaintainerResponse>, EPermitMaintainerRequest>("api/v1/SSMarineAPI/GetEPermitsMaintainerList", request, cancellationToken);
         }
 
         public Task<EformTemplateResponse> GetEformTemplatesEntity(string eformTemplateId, CancellationToken cancellationToken)
@@ -402,9 +402,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarineAPI/GetVesselCommunicationById?vesselCommunicationId={0}", cancellationToken, QueryString.Value(vesselCommunicationId));
         }
 
-        public Task<object> GetVesselCommunications(object id, CancellationToken cancellationToken)
+        public Task<List<VesselCommunicationDetails>> GetVesselCommunications(object id, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselCommunications?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<List<VesselCommunicationDetails>>("api/v1/SSMarineAPI/GetVesselCommunications?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<object> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken)

@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int?, MaxAttachmentSizeRequest>("api/v1/SSMarineDocumentAPI/GetMaxAttachmentSizeByVesselProfile", request, cancellationToken);
         }
 
-        public Task<object> GetOnboardDocumentsDetails(OnboardDocumentDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<OnboardDocumentDetails>> GetOnboardDocumentsDetails(OnboardDocumentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OnboardDocumentDetailRequest>("api/v1/SSMarineDocumentAPI/GetOnboardDocumentsDetails", request, cancellationToken);
+            return this.PostAsJSon<List<OnboardDocumentDetails>, OnboardDocumentDetailRequest>("api/v1/SSMarineDocumentAPI/GetOnboardDocumentsDetails", request, cancellationToken);
         }
 
         public Task<List<SubModuleCategory>> GetSubModuleCategory(SubModuleCategoryRequest request, CancellationToken cancellationToken)
