@@ -9,6 +9,7 @@ using EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin;
 using EvraTo.Framework.WorkAndRest.ViewModel.Start;
 using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin;
 using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAlert;
 
 namespace EvraTo.Framework.WorkAndRest
 {

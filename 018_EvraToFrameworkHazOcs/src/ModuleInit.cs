@@ -12,8 +12,6 @@ using EvraTo.Framework.HazOcs.View.AddHazOcc.NearMiss;
 using EvraTo.Framework.HazOcs.View.AddHazOcc.SafeAct;
 using EvraTo.Framework.HazOcs.View.AddHazOcc.UnsafeAct;
 using EvraTo.Framework.HazOcs.View.AddHazOcc.UnsafeCondition;
-using EvraTo.Framework.HazOcs.View.Analysis;
-using EvraTo.Framework.HazOcs.View.CreateReport;
 using EvraTo.Framework.HazOcs.View.EventDetails;
 using EvraTo.Framework.HazOcs.View.Manage;
 using EvraTo.Framework.HazOcs.View.Notification;

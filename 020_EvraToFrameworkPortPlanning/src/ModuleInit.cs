@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PortPlanning.View;
 using EvraTo.Framework.PortPlanning.View.Start.CrewLineup;
 using EvraTo.Framework.PortPlanning.View.Start.Overview;
-using EvraTo.Framework.PortPlanning.View.Start.Tasks.AddTasks;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.CrewLineup;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.Overview;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.AddTasks;

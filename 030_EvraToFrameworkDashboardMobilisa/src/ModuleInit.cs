@@ -1,5 +1,4 @@
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Actions;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

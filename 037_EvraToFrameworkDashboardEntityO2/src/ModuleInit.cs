@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.EntityO2C.ViewModel;
 using EvraTo.Framework.Dashboard.EntityO2C.View;
-using EvraTo.Framework.Common.Messages;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Ioc;
 using CommonServiceLocator;

@@ -26,6 +26,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Data;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel
 {

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Entities.Sire;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation;

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using CommonServiceLocator;
 using Unity;
-using EvraTo.Framework.Common.Interface.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

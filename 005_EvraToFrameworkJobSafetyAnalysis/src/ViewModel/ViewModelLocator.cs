@@ -4,7 +4,6 @@ using Unity;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Interface.ViewModel;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;

@@ -5,11 +5,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Practices.ObjectBuilder2;
-using EvraTo.DataServices.Core.EvraToData;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Generic;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
@@ -17,10 +15,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Debug;
 using EvraTo.Framework.Common.Events;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

@@ -3,20 +3,16 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Core.EvraToData;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Debug;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.DefectManager;
 using System.Security.Claims;
-using EvraTo.Framework.Common.Utility;
 using System.Collections.ObjectModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
-using EvraTo.DataServices.Core.Models.SearchResult;
 
 namespace EvraTo.Framework.DefectManager.ViewModel
 {

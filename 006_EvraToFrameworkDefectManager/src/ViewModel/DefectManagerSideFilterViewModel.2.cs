@@ -10,8 +10,6 @@ using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Interface;
-using EvraTo.Framework.Common.ViewModel.Validation;
 
 namespace EvraTo.Framework.DefectManager.ViewModel
 {

@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using Unity;
-using EvraTo.Framework.Common.Service;
 using Constant = EvraTo.Framework.Common.Constant;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

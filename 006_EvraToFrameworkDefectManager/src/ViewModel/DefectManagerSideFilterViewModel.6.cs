@@ -3,15 +3,7 @@ using Newtonsoft.Json;
 using System.Linq;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.EnumsHelpers;
-using EvraTo.DataServices.Shared.Enumerations.MenuNodeIcon;
-using EvraTo.DataServices.Shared.Enumerations.ModuleNavigation;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Contracts.DialogueManager;
-using EvraTo.Framework.Common.Contracts.Navigation;
-using EvraTo.Framework.Common.Contracts.NavigationManager;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.Module.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
@@ -19,9 +11,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.DialogueManager;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.DefectManager.Model.Response;
+using EvraTo.Framework.DefectManager.ViewModel.Data;
 using DefectStatistics = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.DefectStatistics;
 
 

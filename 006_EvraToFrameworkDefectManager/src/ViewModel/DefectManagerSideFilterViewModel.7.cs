@@ -1,12 +1,7 @@
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.DataServices.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Contracts;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Interfaces;
-using EvraTo.Framework.Common.Module.Resources;
-using EvraTo.Framework.Common.Module.Utilities;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;

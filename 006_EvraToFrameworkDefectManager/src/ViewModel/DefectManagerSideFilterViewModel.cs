@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;

@@ -3,17 +3,10 @@ using System.Linq;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Contracts.Services.DefectManager;
-using EvraTo.Contracts.Model.DefectManager;
-using EvraTo.Framework.Common.Model.DefectManager;
-using EvraTo.Framework.Common.StartParameters;
-using EvraTo.Framework.Common.Factory;
 using GalaSoft.MvvmLight.CommandWpf;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Framework.Common.Base;
 using EvraTo.Framework.Common.ModuleNavigation;
-using EvraTo.Framework.Common.Service;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using System.Linq;
 using System.Threading;
-using EvraTo.Framework.Common.Custom.Dialog.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
@@ -19,7 +18,6 @@ using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.Dialog.DefectManager;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

@@ -3,8 +3,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Adviser.Builder;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Adviser.Defect;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DefectManager.ViewModel;
@@ -17,19 +15,13 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Helper.UIHelper;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Helper.Data.Enumeration;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.DefectManager.ViewModel.Adviser;
-using EvraTo.DataServices.Shared.Contracts.Report;
-using EvraTo.Framework.Common.Module.ViewModel.Reporting.Data;
-using EvraTo.Framework.Common.DataService;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.ViewModel.Notes;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

@@ -2,19 +2,15 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Common.Message;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.Custom.Inspection;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Constants;
 using Newtonsoft.Json;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Inspection;
 
 namespace EvraTo.Framework.Inspection.ViewModel
 {

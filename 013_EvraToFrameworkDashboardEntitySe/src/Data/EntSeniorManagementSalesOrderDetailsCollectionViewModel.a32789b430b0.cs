@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Model.Dashboards;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Helpers;
 
 namespace EvraTo.Framework.Dashboard.EntitySeniorManager.Data
 {

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HazOcs.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Forms.Data;
 
 
 namespace EvraTo.Framework.HazOcs.Model

@@ -19,6 +19,8 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel
 {

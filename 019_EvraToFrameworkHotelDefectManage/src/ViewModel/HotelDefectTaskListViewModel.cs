@@ -7,13 +7,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls.TabControl;
-using EvraTo.Framework.Common.Interface.Services;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.ApiService;
-using EvraTo.Framework.Common.Services.DialogService;
-using EvraTo.Framework.Common.Services.ModuleService;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Language;
 

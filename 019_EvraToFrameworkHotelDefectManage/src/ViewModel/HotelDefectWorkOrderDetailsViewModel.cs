@@ -2,17 +2,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using Unity;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Framework.Common.Definition;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.ApiService;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.ViewModel.Response;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel

@@ -4,8 +4,6 @@ namespace EvraTo.Framework.PortPlanning.ViewModel
     using System.Collections.Generic;
     using EvraTo.Framework.Common.Module.Helper.Data.Interface;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.PortPlanning.Helper.Constant;
-    using EvraTo.Framework.PortPlanning.Model;
     using EvraTo.Framework.Resource.Message;
 
     /// <summary>

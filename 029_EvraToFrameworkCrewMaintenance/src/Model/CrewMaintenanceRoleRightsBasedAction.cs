@@ -4,7 +4,6 @@ namespace EvraTo.Framework.CrewMaintenance.Model
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.PapMaintainer;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Data;

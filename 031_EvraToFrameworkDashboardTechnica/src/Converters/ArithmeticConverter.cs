@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Windows.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Converters;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.Converters
 {

@@ -1,5 +1,5 @@
 using Contracts.Enums.DataAttributes;
-using EvraTo.Framework.Common.Module.Tools.EnumHelpers;
+using EvraTo.DataServices.Shared.DataAttributes;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.Enumerations
 {

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Domain;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Domain;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;

@@ -6,13 +6,10 @@ using CommonServiceLocator;
 using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Domain;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Services.Common;
 using EvraTo.Framework.Dashboard.TechnicalManager.View.Overview;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.MessageService.Contracts;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.View
 {

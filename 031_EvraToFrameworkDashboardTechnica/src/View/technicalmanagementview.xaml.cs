@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.Framework.Common.Domain;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 

@@ -1,3 +1,4 @@
+using EvraTo.DataServices.Shared.Enumerations;
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
 {
     using System;
@@ -20,7 +21,6 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using EvraTo.Framework.Common.ModuleNavigation.Inspection;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;
-    using EvraTo.Framework.Common.Services.UI;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Activities;
     using InspectionSummary = EvraTo.Contracts.DtoClasses.InspectionSummary;

@@ -4,10 +4,8 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using System.Linq;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Enumerations.Common;
-    using EvraTo.DataServices.Shared.Enumerations.DataCriteria;
     using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
     using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-    using EvraTo.Framework.Common.Model.Messaging.Messages.TechnicalManager;
     using EvraTo.Framework.Common.ModuleNavigation.Certificates;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
 {
     using System;
@@ -5,18 +6,11 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;
-    using EvraTo.Framework.Common.Dashboard.HealthCheckDashboard;
     using System.Linq;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.DataServices.Shared.Contracts.Common;
     using GalaSoft.MvvmLight.Command;
-    using EvraTo.Contracts.Custom.Cargo;
     using EvraTo.Contracts.Custom.EnvironmentalManagement;
-    using EvraTo.DataServices.Shared.Enumerations.Cargo;
-    using EvraTo.Framework.Common.Base.ViewModel;
-    using EvraTo.Framework.Common.Module.Services;
-    using EvraTo.Framework.Common.PortRotation;
-    using EvraTo.Framework.Common.TechnicalManagerDashboard;
     using DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.ModuleNavigation.Inspection;
     using DataServices.Shared.Enumerations.Vessel;
@@ -24,7 +18,6 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using EvraTo.Framework.Common.Model.Dashboards;
     using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
-    using EvraTo.DataServices.SignalR.Model.Inspection;
     using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.Framework.Common.ModuleNavigation.HazOcs;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
-using EvraTo.Framework.Contracts.Dashboards.TechnicalManager;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;
 using Telerik.Windows.Controls.GridView;
 

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Practices.Prism.Commands;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Model.Answer;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.EventsParameter;
-using EvraTo.Framework.Common.ViewModel.RequestResponse;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel

@@ -3,8 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using EvraTo.Framework.Common.GlobalException;
-using EvraTo.Framework.Common.Logging.Unity;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;
 

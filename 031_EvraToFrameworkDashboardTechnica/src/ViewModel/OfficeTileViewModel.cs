@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using EvraTo.Framework.Common.GlobalException;
-using EvraTo.Framework.Common.Logging.Unity;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Dashboard.TechnicalManager.Enumerations;
 using EvraTo.Framework.Dashboard.TechnicalManager.Model;

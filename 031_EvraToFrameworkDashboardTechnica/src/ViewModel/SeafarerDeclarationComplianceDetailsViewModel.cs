@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Linq;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;

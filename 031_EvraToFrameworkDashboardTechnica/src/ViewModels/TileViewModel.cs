@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Dashboard.TechnicalManager.Model;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus;
+using EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModels
 {

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Messaging;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using EvraTo.Framework.Common.Messages;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.Dashboard.EntityO2C.View

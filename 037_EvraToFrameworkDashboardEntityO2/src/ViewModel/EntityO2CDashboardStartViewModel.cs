@@ -26,8 +26,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Dashboard.EntityO2C.Data;
-using EvraTo.Framework.Dashboard.EntityO2C.Data.Enumerations;
 using EvraTo.Framework.Ledger.Model;
 
 namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel

@@ -1,7 +1,6 @@
 #region Resources
 
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Cache;
 #endregion
 
 namespace EvraTo.Framework.Ledger.Model

@@ -5,12 +5,10 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Messages;
-using EvraTo.DataServices.Shared.Enumerations.Dual;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.IntegrationAccounting.Dual.Contracts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.Model
 {

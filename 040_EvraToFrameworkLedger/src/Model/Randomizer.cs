@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Ledger.ViewModel.Start.SalesLedger;
 using EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger;
 
 namespace EvraTo.Framework.Ledger.Model

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Attributes;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DatabaseReplication;
 

@@ -10,7 +10,6 @@ using System.Threading;
 using System.Windows;
 using EvraTo.Framework.Common;
 using EvraTo.Contracts.Custom.Purchasing;
-using EvraTo.Framework.Common.Messages;
 using System.Windows.Threading;
 
 namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel

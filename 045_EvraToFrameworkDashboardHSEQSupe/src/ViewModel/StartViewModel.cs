@@ -23,11 +23,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Dashboard;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ModuleNavigation.ModuleContract;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.Module.ViewModel.Dashboard.Chart.WindowPicker;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Enumerations.Reports;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.SentinelDashboard;
 

@@ -1,8 +1,6 @@
 using CommonServiceLocator;
 using Unity;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.ProcurementTOM.Service;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.ProcurementTOM.ViewModel.InventoryMaintainer;
 using EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer;
 using EvraTo.Framework.ProcurementTOM.ViewModel.RoleMaintainer;

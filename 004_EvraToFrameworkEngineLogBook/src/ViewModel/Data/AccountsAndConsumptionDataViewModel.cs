@@ -1,8 +1,8 @@
 using GalaSoft.MvvmLight;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 using static Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data

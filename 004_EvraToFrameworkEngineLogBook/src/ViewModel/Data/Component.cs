@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Extension;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data

@@ -1,10 +1,7 @@
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook;
-using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Generator;
-using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Propulsion;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks;
-using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.AuxilaryMachinery;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 {

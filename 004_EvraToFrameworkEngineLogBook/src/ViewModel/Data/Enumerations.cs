@@ -1,5 +1,4 @@
 using EvraTo.DataServices.Shared.DataAttributes;
-using EvraTo.DataServices.Shared.Enumerations.Datasource;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data

@@ -1,9 +1,6 @@
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Data;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Propulsion;
-using EvraTo.DataServices.Shared.Enumerations.Datasource;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.ValidationHelper;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Helpers;

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;

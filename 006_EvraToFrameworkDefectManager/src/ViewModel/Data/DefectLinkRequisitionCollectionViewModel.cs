@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;

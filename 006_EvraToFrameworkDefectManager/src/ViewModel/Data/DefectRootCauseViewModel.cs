@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.Causation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Data
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Contracts.Custom.Company;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -17,22 +16,19 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.EvraToDataServices;
-using EvraTo.Framework.DefectManager.View.WorkOrder;
 using EvraTo.Framework.DefectManager.View;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.Shared;
-using EvraTo.Contracts.Marine.CrewAssignment;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.ViewModel.Attachment;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
+using EvraTo.Framework.DefectManager.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Data
 {

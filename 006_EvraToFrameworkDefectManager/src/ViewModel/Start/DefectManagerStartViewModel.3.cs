@@ -7,35 +7,19 @@ using System.Linq;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Extensions;
-using EvraTo.DataServices.Shared.ViewModel.Base;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
-using EvraTo.Framework.Common.Module.ViewModel.LookerInterface;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.VIQAndLookerInterface;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
-using EvraTo.Framework.DefectManager.ViewModel.Task;
 using EvraTo.Framework.Resource;
 using FMSModel = EvraTo.Framework.Common.Model.Marine.FMS;
 using SecuritiesModel = EvraTo.Framework.Common.Model.Securities;
 using System.Runtime.CompilerServices;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
-using EvraTo.DataServices.Shared.Request.Entities;
-using EvraTo.Framework.Common.Model.Marine.WorkAndManagement;
 using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
-using EvraTo.Framework.Common.Module.ViewModel.Popup.LookerInterface;
-using EvraTo.Framework.DefectManager.ViewModel.Popup;
-using EvraTo.Framework.Common.ViewModel.DefectManager;
-using EvraTo.Framework.Common.Model.Marine.KPIS;
-using EvraTo.Framework.Common.ViewModel.VIQ;
-using EvraTo.Framework.Common.Module.ViewModel.KPIS;
-using EvraTo.Framework.Common.ViewModel.LookerInterface;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start
 {

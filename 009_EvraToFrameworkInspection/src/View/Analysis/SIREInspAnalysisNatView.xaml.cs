@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Common.UIControls;
 
 namespace EvraTo.Framework.Inspection.View.Analysis
 {

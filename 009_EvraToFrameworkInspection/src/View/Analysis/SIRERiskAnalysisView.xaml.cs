@@ -5,11 +5,6 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media.TextFormatting;
-using EvraTo.Common.Module.Enums;
-using EvraTo.Common.Module.Structs;
-using EvraTo.Contracts.Inspection;
-using EvraTo.Contracts.Inspection.Struct;
-using EvraTo.Framework.Common.UIControls;
 using EvraTo.Framework.Resource.Utilities;
 using WPF = System.Windows;
 

@@ -1,4 +1,3 @@
-using EvraTo.DataServices.Shared.Enumerations.Inspection;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 

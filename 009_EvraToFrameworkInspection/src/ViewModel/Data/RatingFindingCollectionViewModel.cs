@@ -21,6 +21,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using EvraTo.Contracts.Custom.Common;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Data
 {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 
 using EvraTo.Framework.Common.Services;
-using EvraTo.DataServices.Shared.Serializer;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase;

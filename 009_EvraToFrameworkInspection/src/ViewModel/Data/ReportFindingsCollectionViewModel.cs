@@ -3,11 +3,8 @@ using DevExpress.Dashboard.Model;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.DataManager;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.DataService;
-using EvraTo.Framework.Common.Module.ViewModel.DataManager;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
@@ -28,6 +25,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Data
 {

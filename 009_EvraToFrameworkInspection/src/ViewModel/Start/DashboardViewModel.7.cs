@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
-using EvraTo.Framework.Common.ResxConverter;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 

@@ -9,22 +9,15 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Helper.H_Languages;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Inspection.Helpers;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using EvraTo.Framework.Inspection.ViewModel.Start.AddInspections;
-using EvraTo.Framework.Inspection.ViewModel.Start.Finding;
 using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
-using EvraTo.Framework.Inspection.ViewModel.Start.InspectionList;
-using EvraTo.Framework.Inspection.ViewModel.Start.PreInspection;
-using EvraTo.Framework.Inspection.ViewModel.Start.ViewInspection;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

@@ -6,35 +6,18 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.AppCommon;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Marine.Inspection;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.DataProvider.Common;
-using EvraTo.Framework.Common.Module.DataProvider.Filters;
-using EvraTo.Framework.Common.Module.DataProvider.Inspections;
-using EvraTo.Framework.Common.Module.DataProvider.Vessel;
-using EvraTo.Framework.Common.Module.Display;
-using EvraTo.Framework.Common.Module.Enumerations;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Tools;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
-using EvraTo.Framework.Common.Module.ViewModel.Inspections;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Inspection.ViewModel.Data;
-using EvraTo.Framework.Inspection.ViewModel.ModuleNavigation.Common;
-using EvraTo.Framework.Inspection.ViewModel.ModuleNavigation.Inspection;
-using EvraTo.Framework.Inspection.ViewModel.ModuleNavigation.Vessel;
-using EvraTo.Framework.Inspection.Views.ModuleNavigation.Tools;
 using EvraTo.Framework.Resource;
-using EvraTo.matrixv15a.Workflow;
-using EvraTo.ModuleNavigation.Tools;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;

@@ -11,7 +11,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.InspectionDashboard;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
@@ -21,7 +20,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Inspection.Helpers;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Inspection;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
@@ -17,9 +16,9 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
-using EvraTo.Framework.Common.ResourceHelpers;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Inspection.ViewModel.Data;
 using InspectionOMVActionType = EvraTo.DataServices.Shared.Enumerations.Common.InspectionOMVActionType;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start

@@ -8,28 +8,18 @@ using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.DtoClasses.Maintainer;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard;
-using EvraTo.Framework.Common.Module.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Enum;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Manage;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.VesselInformation;
-using EvraTo.Framework.Inspection.View.Inspections.Inspections;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Inspection.ViewModel.Data.Report;
-using EvraTo.Framework.Inspection.ViewModel.Definitions;
-using EvraTo.Framework.Inspection.ViewModel.Inspection;
 using EvraTo.Framework.Resource.Extensions;
 
 

@@ -17,10 +17,8 @@ using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
-using EvraTo.Framework.Common.Module.ViewModelExtensions;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.VChat;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.DataServiceWeb.Client.Service;
 using System;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -2,7 +2,6 @@ using Sdcontracts.Enums.Inspections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities

@@ -12,6 +12,7 @@ using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities
 {

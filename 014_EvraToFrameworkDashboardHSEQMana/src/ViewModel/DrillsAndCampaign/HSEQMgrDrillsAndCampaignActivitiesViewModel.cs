@@ -9,6 +9,9 @@ using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Enumerations;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
 using static EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign

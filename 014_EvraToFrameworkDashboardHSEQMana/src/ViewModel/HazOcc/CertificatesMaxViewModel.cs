@@ -9,11 +9,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Events.ReportViewer;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.HSEQManager.Helper;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 

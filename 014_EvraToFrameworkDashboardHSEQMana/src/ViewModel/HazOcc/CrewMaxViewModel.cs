@@ -11,10 +11,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.ModuleNavigation.MLC;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.HSEQManager.Helper;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 

@@ -14,6 +14,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc
 {

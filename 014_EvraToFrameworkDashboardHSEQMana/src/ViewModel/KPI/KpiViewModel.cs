@@ -6,7 +6,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
-using EvraTo.DataServices.Shared.Services;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events;

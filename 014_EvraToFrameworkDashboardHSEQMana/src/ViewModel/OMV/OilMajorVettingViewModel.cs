@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
-using EvraTo.Framework.Common.ServiceModels;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 

@@ -14,7 +14,6 @@ using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeInspectionsOD.Enumerations;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeInspectionsOD.Model;
 using EvraTo.Framework.Common.ModuleNavigation.OfficeInspection;
 using System.Linq;
 

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Event;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Regs4Ships

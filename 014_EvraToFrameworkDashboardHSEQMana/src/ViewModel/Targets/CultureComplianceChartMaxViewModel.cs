@@ -6,10 +6,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using EvraTo.DataServices.Shared.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Threading.Tasks;
 
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;

@@ -7,10 +7,8 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using Sdcontracts.Enums.Common;
-using EvraTo.Framework.Common.Event;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets.Enumerations;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets.Events;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets
 {

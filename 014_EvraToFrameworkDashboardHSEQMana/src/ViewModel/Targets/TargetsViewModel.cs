@@ -5,9 +5,7 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
-using EvraTo.Framework.Common.Event;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets.Enumerations;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets.Events;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using Sdcontracts.Enums.Common;
 

@@ -9,9 +9,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.Model.Enums;
-using EvraTo.Framework.Common.Model.Arguments;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Data

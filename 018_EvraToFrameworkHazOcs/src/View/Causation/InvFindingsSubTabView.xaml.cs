@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.HazOcs.ViewModel.Causation;
 
 namespace EvraTo.Framework.HazOcs.View.Causation
 {

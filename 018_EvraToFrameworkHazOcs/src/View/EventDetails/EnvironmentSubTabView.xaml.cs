@@ -1,6 +1,5 @@
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.HazOcs.ViewModel.EventDetails;
 using EvraTo.Framework.Resource.Model;
 using System.Windows;
 using System.Windows.Controls;

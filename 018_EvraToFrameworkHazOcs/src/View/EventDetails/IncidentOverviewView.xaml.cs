@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.HazOcs.ViewModel.EventDetails;
 
 namespace EvraTo.Framework.HazOcs.View.EventDetails
 {

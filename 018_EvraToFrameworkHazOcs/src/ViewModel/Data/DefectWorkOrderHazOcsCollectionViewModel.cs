@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Localization;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data

@@ -3,7 +3,6 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Controls.GridView.DataFormatting;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.DataAttributes;
-using EvraTo.DataServices.Shared.Extensions;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data
 {

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data
 {

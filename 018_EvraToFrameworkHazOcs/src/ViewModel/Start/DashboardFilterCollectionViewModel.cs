@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HazOcs;
-using EvraTo.Framework.HazOcs.Helper;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start

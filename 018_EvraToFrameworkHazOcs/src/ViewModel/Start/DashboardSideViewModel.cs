@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HazOcs;
+using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start
 {

@@ -8,7 +8,6 @@ using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

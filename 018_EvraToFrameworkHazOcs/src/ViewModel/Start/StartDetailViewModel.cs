@@ -23,7 +23,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Documents;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common.MediaAttachment;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;

@@ -7,10 +7,8 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Login;
 using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Form;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data

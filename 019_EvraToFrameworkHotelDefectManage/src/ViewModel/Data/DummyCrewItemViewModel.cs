@@ -1,18 +1,13 @@
 using System.Linq;
-using EvraTo.DataServices.Core.QueryParameters;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Svc.PlannedMaintenence;
 using EvraTo.Framework.Common.ViewModel;
 using Assets = EvraTo.Framework.Resource.Lookup.Asset;
 using Catalogues = EvraTo.Framework.Resource.Lookup.Catalogues;
 using GetLookupKeys = EvraTo.Framework.Resource.Lookup.GetLookupKeys;
-using EvraTo.Framework.Common.Module.Contracts;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Enums.Services;
-using EvraTo.Framework.Common.Services.Catalogues;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 {

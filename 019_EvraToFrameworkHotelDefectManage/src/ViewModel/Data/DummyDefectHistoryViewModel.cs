@@ -2,7 +2,6 @@ using System;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Svc.PlannedMaintenence;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data

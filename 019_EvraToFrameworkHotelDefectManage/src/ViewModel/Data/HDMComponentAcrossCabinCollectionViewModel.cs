@@ -5,9 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Model.HotelDefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Core;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 {

@@ -4,12 +4,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Core.QueryParameters;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Svc.PlannedMaintenence;
 using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 {

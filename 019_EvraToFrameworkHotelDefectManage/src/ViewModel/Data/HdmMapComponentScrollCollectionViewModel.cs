@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Core;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 {

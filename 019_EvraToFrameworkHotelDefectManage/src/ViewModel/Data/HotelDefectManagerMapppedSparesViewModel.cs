@@ -5,11 +5,8 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.DataServices.Core.QueryParameters;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Svc.PlannedMaintenence;
 using EvraTo.Framework.Common.View;
-using EvraTo.Framework.Common.Services.Catalogues;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.DataService;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ViewModel;

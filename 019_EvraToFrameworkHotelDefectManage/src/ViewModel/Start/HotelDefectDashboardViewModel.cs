@@ -1,3 +1,5 @@
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
 {
     using GalaSoft.MvvmLight.Command;

@@ -39,7 +39,6 @@ using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Treeview;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 using Constant = EvraTo.Framework.Resource.Helpers.SpreadsheetHelper.Constant;
 

@@ -4,6 +4,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Contracts.Custom.PortPlanning;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Data
 {

@@ -1,20 +1,14 @@
 using System;
 using System.Threading.Tasks;
 using System.Threading;
-using EvraTo.Framework.Common.Custom.ViewModel.Planning;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Modals.ViewModel;
-using EvraTo.Contracts.Custom.Planning;
-using EvraTo.Contracts.DataRequests.Filters.Planning;
-using EvraTo.Contracts.DataRequests.Filters.Marine;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Contracts.Custom.PortPlanning;
-using EvraTo.Contracts.DataRequests.Filters.PortPlanning;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Data
 {

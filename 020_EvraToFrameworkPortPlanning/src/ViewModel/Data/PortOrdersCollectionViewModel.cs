@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
-using EvraTo.Contracts.Custom.Planning;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Contracts.DataRequests.Filters.Planning;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Contracts.Custom.PortPlanning;
-using EvraTo.Contracts.DataRequests.Filters.PortPlanning;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Data
 {

@@ -13,10 +13,8 @@ using System.Threading;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.Enums.Purchasing;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.PurchaseOrder;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
@@ -24,6 +22,7 @@ using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared.Contracts;
 using static EvraTo.DataServices.Shared.Enumerations.Accounts.TemporaryInvoiceHeaderAttribute;
 
 #endregion

@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using NodeJsContracts = EvraTo.Framework.Common.Model.Company.NodeJs;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data

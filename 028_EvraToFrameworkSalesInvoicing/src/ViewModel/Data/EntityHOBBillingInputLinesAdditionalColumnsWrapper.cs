@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using static EvraTo.Framework.SalesInvoicing.Enumerations;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data

@@ -1,5 +1,6 @@
 using static EvraTo.Framework.SalesInvoicing.Enumerations;
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

@@ -4,8 +4,6 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Representation;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
@@ -13,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
-using EvraTo.DataServices.Shared.Contracts.Generics;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

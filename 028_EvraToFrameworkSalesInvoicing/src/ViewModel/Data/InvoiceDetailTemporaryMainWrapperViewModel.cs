@@ -18,7 +18,6 @@ using static EvraTo.DataServices.Shared.Entities.Shared.AccountingConstants;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Purchasing;
 using System.Threading;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data

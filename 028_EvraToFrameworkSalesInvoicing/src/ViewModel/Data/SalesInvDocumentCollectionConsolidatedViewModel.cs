@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using CommonServiceLocator;
 
-using EvraTo.Contracts.Custom.Accounting;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;

@@ -13,13 +13,12 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
-using EvraTo.Framework.Common.Model.ViewModel.InvoiceOperations.CreateSalesInvoiceWizard.PartIA.InvoiceHeader;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViewModels;
-using EvraTo.DataServices.Shared.Constants.Resource;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Helpers;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViewModels;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data

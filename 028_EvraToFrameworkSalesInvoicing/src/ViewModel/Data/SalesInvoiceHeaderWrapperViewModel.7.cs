@@ -10,25 +10,17 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Account;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.ApplicationMessages;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Infrastructure;
-using EvraTo.DataServices.Shared.Filters;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.Packages.Search;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.EventArgs;
-using EvraTo.Framework.Common.Module.Helpers;
-using EvraTo.Framework.Common.Module.Helpers.EventArgs;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.AccountMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViewModels;
-using EvraTo.Framework.SalesInvoicing.ViewModel.UIHelpers.EventArgs;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data

@@ -12,7 +12,6 @@ using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Message;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
@@ -22,7 +21,6 @@ using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSa
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations;
-using EvraTo.Framework.SalesInvoicing.Service;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

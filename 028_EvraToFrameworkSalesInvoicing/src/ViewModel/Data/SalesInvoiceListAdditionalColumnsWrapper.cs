@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 using System.Collections.Generic;
-using EvraTo.Framework.SalesInvoicing.Enumerations;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

@@ -1,5 +1,4 @@
 using GalaSoft.MvvmLight;
-using EvraTo.Framework.SalesInvoicing.Module;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.SalesInvoicing.Model;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data

@@ -16,7 +16,6 @@ using GalaSoft.MvvmLight;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.Contracts.Custom.Company;
 using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data

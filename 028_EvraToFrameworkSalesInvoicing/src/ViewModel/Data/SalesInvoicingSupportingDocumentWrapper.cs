@@ -18,7 +18,6 @@ using System.IO;
 using EvraTo.Framework.Resource;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.DocumentAPI;

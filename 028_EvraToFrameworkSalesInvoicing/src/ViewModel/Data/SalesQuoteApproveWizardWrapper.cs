@@ -1,13 +1,9 @@
 using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Custom.SalesOrder.Request;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Data;
-using EvraTo.Framework.Common.Model.Data.Finance;
-using EvraTo.Framework.Common.Module.ViewModelBase.EntityLSGTaskFeedbacks;
-using EvraTo.Framework.Common.Module.ViewModelBase.EntityLSGTasks;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

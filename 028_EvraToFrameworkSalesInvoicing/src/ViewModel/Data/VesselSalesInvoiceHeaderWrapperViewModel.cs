@@ -24,11 +24,9 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Lookups;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.CreateSalesInvoice;
 using EvraTo.DataServices.Shared;
 using System.ComponentModel;
-using EvraTo.DataServices.ShipSure.DTO.Masters;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Contracts.DtoClasses;
 #endregion

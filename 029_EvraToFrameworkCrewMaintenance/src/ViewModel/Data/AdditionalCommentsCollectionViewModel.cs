@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Helpers;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.CrewMaintenance.Service;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.AppraisalManagement;

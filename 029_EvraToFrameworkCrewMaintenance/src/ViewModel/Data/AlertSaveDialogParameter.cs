@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Application.Tree;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
 {

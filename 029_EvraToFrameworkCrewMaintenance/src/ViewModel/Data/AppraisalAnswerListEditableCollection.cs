@@ -7,7 +7,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Behaviour;
 using EvraTo.Framework.Common.Command;
 using EvraTo.Framework.Common.Model.Menu;
 using EvraTo.Framework.Common.Services;

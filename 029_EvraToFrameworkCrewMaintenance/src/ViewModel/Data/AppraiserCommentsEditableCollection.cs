@@ -4,16 +4,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Model.Marine.AppraisalMaintainer;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.WPF.Services;
-using EvraTo.Framework.Common.WPF.ViewModel;
-using EvraTo.Framework.Common.WPF.ViewModel.Base;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq;
 

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Enums.Module;
 using EvraTo.Framework.Common.Events;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.DocumentMaintainer

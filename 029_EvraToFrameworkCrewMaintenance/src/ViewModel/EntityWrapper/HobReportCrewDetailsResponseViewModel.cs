@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Reference.DataContracts;
 using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,4 +1,3 @@
-using EvraTo.DataServices.Shared.Crew.DataContracts;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

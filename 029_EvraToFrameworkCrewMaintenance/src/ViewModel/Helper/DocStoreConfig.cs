@@ -1,8 +1,6 @@
 using System;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Enums;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper

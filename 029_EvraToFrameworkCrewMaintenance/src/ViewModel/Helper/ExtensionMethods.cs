@@ -13,8 +13,6 @@ using EvraTo.Framework.Common.Module.Helper.Crew;
 using EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
 using EvraTo.DataServices.Shared;
 using System.IO;
-using EvraTo.Framework.Common.Module.ViewModelBase.EnumViewer;
-using EvraTo.DataServices.Shared.Enumerations.Performance;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
 { 

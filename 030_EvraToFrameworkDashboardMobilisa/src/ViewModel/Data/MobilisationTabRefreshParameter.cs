@@ -2,8 +2,6 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.ViewModel.Command;
-using EvraTo.Framework.Common.ViewModel.Filter.ElementFilter;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper;
 
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data

@@ -5,7 +5,6 @@ using EvraTo.Framework.Resource.Controls;
 using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Domain;
 using EvraTo.Framework.Resource;
 using StyleManager = EvraTo.Framework.Resource.Controls.StyleManager;
 

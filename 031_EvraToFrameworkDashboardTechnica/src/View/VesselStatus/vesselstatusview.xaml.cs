@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Controls.Map;
-using EvraTo.Framework.Common.Domain;
 using EvraTo.Framework.Resource;
 using System.Windows.Threading;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel;

@@ -11,20 +11,16 @@ using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.Prism.PubSubEvents;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Marine;
-using EvraTo.Framework.Common.DataModel.Marine.VesselDetails;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.Model.DataServices;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
-using EvraTo.Framework.Common.ModuleNavigation.Inspection.Internal;
-using EvraTo.Framework.Common.ModuleNavigation.OperationalExpenditure;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.TechnicalManager.Enumerations;
 using EvraTo.Framework.Dashboard.TechnicalManager.Model;
-using EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Filters;
 using EvraTo.Framework.Dashboard.TechnicalManager.ViewModels;
+using EvraTo.Framework.Common.Module.ViewModel.Filters;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Overview
 {

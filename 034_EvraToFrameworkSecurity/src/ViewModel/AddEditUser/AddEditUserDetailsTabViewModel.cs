@@ -22,8 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.LookupControls;
-using EvraTo.Framework.Security.ViewModel.MultipleSiteSearch;
 
 namespace EvraTo.Framework.Security.ViewModel.AddEditUser
 {

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Security.Model.User;
 
 namespace EvraTo.Framework.Security.ViewModel.AddEditUser
 {

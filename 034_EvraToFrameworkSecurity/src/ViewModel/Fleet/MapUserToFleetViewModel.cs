@@ -12,8 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Security.Helpers;
-using EvraTo.Framework.Security.Service;
 using static EvraTo.Framework.Security.Helpers.SecurityViewModelGeneralHelper;
 using System.Collections;
 using EvraTo.Framework.Common.Model.VLink;

@@ -1,16 +1,13 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Security;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.StatusLog;
 
 namespace EvraTo.Framework.Security.ViewModel.User
 {

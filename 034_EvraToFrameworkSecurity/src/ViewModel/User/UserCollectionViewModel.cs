@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.Model.SharedAPI;
-using EvraTo.Framework.Common.Model.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

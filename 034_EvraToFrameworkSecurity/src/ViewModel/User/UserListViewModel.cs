@@ -14,10 +14,7 @@ using Telerik.Windows.Data;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.ApplicationResource.Resource.Languages;
 using EvraTo.Framework.Common.DataServices;
-using EvraTo.Framework.Model.Message;
-using EvraTo.Framework.Common.Utilities.Common;
 
 namespace EvraTo.Framework.Security.ViewModel.User
 {

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.PurchasingModels;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using Telerik.Windows.Documents.Spreadsheet.Model;

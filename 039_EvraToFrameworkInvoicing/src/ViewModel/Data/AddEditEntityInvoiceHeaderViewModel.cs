@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Data;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.CommonEntityWrapper;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

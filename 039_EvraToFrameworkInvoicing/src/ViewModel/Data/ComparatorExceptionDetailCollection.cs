@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Common.Module.ViewModel.Base;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.DataServices.Shared;

@@ -21,7 +21,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
 using EvraTo.Framework.Common.Helpers;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Data

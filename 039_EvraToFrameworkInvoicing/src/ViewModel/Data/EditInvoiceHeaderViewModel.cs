@@ -21,9 +21,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing;
 using EvraTo.Framework.Invoicing.Model;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement;
-using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.OPEX.EditInvoice;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice;
-using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.OPEX.EditInvoice;
 namespace EvraTo.Framework.Invoicing.ViewModel.Data
 {
 	/// <summary>

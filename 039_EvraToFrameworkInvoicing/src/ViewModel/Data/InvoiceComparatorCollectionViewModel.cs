@@ -11,19 +11,15 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Security;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.ModuleNavigation;
-using EvraTo.Framework.Invoicing.ViewModel.Wrapper;
 using EvraTo.Framework.Invoicing.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Abstraction;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using System.Windows;
-using EvraTo.DataServices.Shared.Enumerations.Defect;
 using EvraTo.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
@@ -33,7 +29,6 @@ using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using System.Windows.Threading;
-using EvraTo.Framework.Common.Messaging.ContractConversion;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Data
 {

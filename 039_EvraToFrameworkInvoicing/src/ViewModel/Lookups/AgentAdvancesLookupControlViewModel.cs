@@ -7,7 +7,6 @@ using System.Windows;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Base;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -1,28 +1,17 @@
 using System;
 using System.Linq;
-using EvraTo.DataServices.Shared.Contracts.Ledger;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Interfaces.Methods.Services;
-using EvraTo.Framework.Common.Contract.Ledger.Accounts;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.Ledger;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Views;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Ledger.ViewModel.Position;
-using EvraTo.DataServices.Model.CoreModel.Accounts;
-using EvraTo.DataServices.Core.CoreAPIServices.Accounts.Accounting.AccountingCompanyServices;
-using EvraTo.Framework.Common.Model.Accounts.Accounting.AccountingCompany;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows;
-using EvraTo.Framework.Common.Interfaces.V2;
 
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

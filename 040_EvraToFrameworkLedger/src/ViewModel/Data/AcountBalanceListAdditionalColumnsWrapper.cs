@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 using static EvraTo.Framework.Ledger.ViewModel.Enumerations;
 

@@ -1,5 +1,6 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 using static EvraTo.Framework.Ledger.ViewModel.Enumerations;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

@@ -1,5 +1,6 @@
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

@@ -4,16 +4,10 @@ using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Module.FilterControls;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Ledger.Logic;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Model.ViewService.Data;
-using EvraTo.Framework.Ledger.ViewModel.Lookups.Data;
-using EvraTo.Framework.Ledger.ViewModel.Search.Data;
 using EvraTo.Framework.Resource.Helpers;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

@@ -1,23 +1,12 @@
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Classes;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Selector;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.UserControls;
-using EvraTo.Framework.Common.Module.ViewModel.TabControl;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Ledger.ViewModel.Common;
-using EvraTo.Framework.Ledger.ViewModel.Lookups;
 using EvraTo.Framework.Resource.General;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.MasterData;
-using EvraTo.DataServices.Shared.Contracts.SpStoredProcedures;
-using EvraTo.Framework.Ledger.Model.Common;
-using EvraTo.DataServices.Shared.Enumerations.DataServices;
 using EvraTo.Framework.Common.Model;
 using Telerik.Windows.Controls.GridView;
 

@@ -4,48 +4,32 @@ using System;
 using System.Threading.Tasks;
 
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Module.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.RestAPIConstants;
 using EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelBase;
-using EvraTo.Contracts.Ledger.Common;
 
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.FixtureManager;
-using EvraTo.DataServices.Shared.Contracts.Mortar;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.DataAttributes;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.BackEndData;
-using EvraTo.DataServices.Shared.Contracts.Ledger.Common;
 
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Ledger.Model;
 using GalaSoft.MvvmLight.Command;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Reporting.Contracts;
-using EvraTo.Framework.Common.IO;
-using EvraTo.DataServices.Shared.Enumerations.Ledger;
-using EvraTo.DataServices.Shared.Contracts.Evaluation;
 using System.Windows;
-using EvraTo.Framework.Common.Module.ViewModel.Old.Contracts;
 
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 
 using Microsoft.Office.Interop.Excel;
-using EvraTo.Framework.Ledger.ViewModel.Report;
-using EvraTo.DataServices.Shared.Contracts.ShipSure;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Fixed.Model;
 using Telerik.Windows.Documents.Fixed.Model.Editing;

@@ -8,15 +8,10 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
-using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Framework.Common.Module.ViewModelBase.Event.MessageToken;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource.Resources;
-using EvraTo.Framework.Common.Services.HttpServiceClient;
-using EvraTo.Framework.Common.Services.Events;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Contracts.Accounts.Ledger.Enum;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -5,12 +5,8 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.RadWindowInterop;
-using EvraTo.AutoMapper;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Integration.Services;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Helpers;
-using EvraTo.Framework.Common.Module.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
@@ -19,19 +15,15 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Utility;
-using EvraTo.Framework.Ledger.ViewModel.Lookups;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Common;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.PositionInformation;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Resource.Shared;
 using ColumnHelper = EvraTo.Framework.Common.Module.Helpers.ColumnHelper;
-using EvraTo.Framework.Ledger.Controller;
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {
     public partial class GeneralLedgerAddEditViewModel : GeneralLedgerVoucherDetailViewModel

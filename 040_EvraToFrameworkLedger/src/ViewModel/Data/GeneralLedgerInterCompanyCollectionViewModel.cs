@@ -18,7 +18,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Utilities.Extensions;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

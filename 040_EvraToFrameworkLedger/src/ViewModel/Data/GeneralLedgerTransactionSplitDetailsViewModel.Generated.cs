@@ -3,31 +3,19 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Services.Authentication;
-using EvraTo.Framework.Common.Services.ChangeTracking;
-using EvraTo.Framework.Common.ViewModel.ObjectEditor;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Accounts.Custom;
-using EvraTo.Framework.Common.Module.ViewModelBase.Event.MessageContracts;
-using EvraTo.Framework.Common.Module.ViewModelBase.Event.MessageToken;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.DataService.Arg;
-using EvraTo.Framework.Common.Module.ViewModel.Lookups.Interface;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.Views;
-using EvraTo.Framework.Common.Services.DialogService;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.DataServices;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Controls;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Resource.Resources;
-using EvraTo.Contracts.Accounts.Ledger;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Ledger.Services;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -4,35 +4,23 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Core.CoreAPIServices.Accounts.InvoiceComparatorServices;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Interfaces.Methods.Services;
 using EvraTo.Framework.Common.Controls;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Ledger.ViewModel.Position;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.PostCheckList;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.DataGrid;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Model.CustomPostCheckList;
-using EvraTo.DataServices.Shared.Enumerations.CustomPostCheckList;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.Views;
-using EvraTo.DataServices.DataManager;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.Interfaces.V2;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common.WorkFlow;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

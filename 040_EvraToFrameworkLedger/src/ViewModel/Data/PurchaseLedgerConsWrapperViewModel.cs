@@ -2,8 +2,6 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Model.Maintenance;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

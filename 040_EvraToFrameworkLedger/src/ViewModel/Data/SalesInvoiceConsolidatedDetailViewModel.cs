@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Ledger.BusinessLogic.Constants;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

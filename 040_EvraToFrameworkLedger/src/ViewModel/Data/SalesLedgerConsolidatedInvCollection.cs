@@ -5,23 +5,16 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Enumerations;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.UiComponent;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
 using SalesInvoiceConsolidatedDetailViewModel = EvraTo.Framework.Ledger.ViewModel.Data.SalesInvoiceConsolidatedDetailViewModel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Uicomponent;
-using EvraTo.Framework.Ledger.Enumerations;
-using EvraTo.Framework.Ledger.Module;
 using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

@@ -5,27 +5,14 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Contracts.Custom.ComponentModel;
-using EvraTo.DataServices.Shared.Contracts.Cash;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.Custom;
-using EvraTo.Framework.Common.Enumerations;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.UiComponent;
-using EvraTo.Framework.Common.UiComponent.Extension;
-using EvraTo.Framework.Common.Uicomponent;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Wrapper;
-using EvraTo.Framework.Ledger.Enumerations;
-using EvraTo.Framework.Ledger.Module;
-using EvraTo.Framework.Ledger.View.Dialog;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

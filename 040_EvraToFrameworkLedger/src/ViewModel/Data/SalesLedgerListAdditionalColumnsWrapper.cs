@@ -1,5 +1,5 @@
 using GalaSoft.MvvmLight;
-using EvraTo.Framework.Ledger.Enumerations;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

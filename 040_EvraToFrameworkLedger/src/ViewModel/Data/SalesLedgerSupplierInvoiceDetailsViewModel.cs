@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

@@ -4,13 +4,11 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Application;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Model.Service;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data

@@ -9,7 +9,6 @@ using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
-using EvraTo.Framework.Ledger.ViewModel.Start.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start.DataEntry;
 using EvraTo.Framework.Ledger.ViewModel.Start.Memo;
 using EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels;

@@ -23,10 +23,8 @@ using System.Windows.Markup;
 using Newtonsoft.Json;
 using Telerik.Windows.Data;
 using Newtonsoft.Json.Linq;
-using EvraTo.Framework.Ledger.ViewModel.Helper;
 using EvraTo.Framework.Ledger.ViewModel.Start;
 using ApprovalStatus = EvraTo.DataServices.Shared.Enumerations.Accounts.ApprovalStatus;
-using EvraTo.Framework.Common.ViewModel.CustomEntity;
 using Application = System.Windows.Application;
 using Binding = System.Windows.Data.Binding;
 using Clipboard = System.Windows.Clipboard;
@@ -38,6 +36,7 @@ using PageOrientation = System.Windows.Controls.PageOrientation;
 using PrintDialog = System.Windows.Controls.PrintDialog;
 using Cursors = System.Windows.Input.Cursors;
 using EvraTo.Framework.Common;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start
 {

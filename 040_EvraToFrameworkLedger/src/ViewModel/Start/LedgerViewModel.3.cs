@@ -8,13 +8,10 @@ using System.Linq;
 using Telerik.Windows.Data;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Resource.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Reports;
-using EvraTo.Framework.Ledger.View.Transaction;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Constants;
 using EvraTo.Framework.Resource.Helpers;
@@ -23,8 +20,8 @@ using Telerik.Windows.Documents.Spreadsheet.Model.Shapes;
 using Telerik.Windows.Documents.Spreadsheet.Utilities;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
-using EvraTo.DataServices.ShipSure.DAL.DatabaseSpecific;
 using Telerik.Windows.Documents.Spreadsheet.Model.DataValidation;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start
 {

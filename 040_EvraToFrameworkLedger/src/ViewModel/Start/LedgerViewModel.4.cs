@@ -16,55 +16,30 @@ using Telerik.Windows.Input;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.Data;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Enumerations;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Constants;
 using EvraTo.Framework.Resource.Helpers;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.DataServices.DAL.Shared.CustomEntities;
 
 
-using EvraTo.DataServices.Shared.Constants.UserManagement;
 using EvraTo.DataServices.Shared.Constants.Common;
-using EvraTo.DataServices.Shared.Constants.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Ledger.Constants;
-using EvraTo.Framework.Ledger.Constants.SP;
-using EvraTo.Framework.Ledger.Helper;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Validator;
 using EvraTo.Framework.Ledger.View;
 using EvraTo.Framework.Ledger.View.Start;
 
-using EvraTo.Framework.Common.Services.Application;
-using EvraTo.Framework.Common.Services.Security;
 using EvraTo.Framework.Resource.StaticResource;
 using System.Windows.Navigation;
-using EvraTo.Framework.Ledger.ViewModel.Maintenance;
-using EvraTo.Framework.Ledger.View.Maintenance;
 using EvraTo.Framework.Common.View;
-using EvraTo.Framework.Common.ViewModel.Editing;
-using EvraTo.Framework.Common.ViewModel.Interface;
 using Telerik.Windows.Data;
-using EvraTo.Framework.Ledger.ViewModel.Utility;
-using EvraTo.Framework.Common.ViewModel.Navigation;
 using System.Windows.Controls;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Documents.Spreadsheet.Formatting;
 using Telerik.Windows.Documents.Spreadsheet.Utilities;
 using Telerik.Windows.Documents.Spreadsheet.Expressions.Functions;
-using EvraTo.Framework.Ledger.Services;
-using EvraTo.DataServices.DAL.Services.Accounts;
 
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using Telerik.Windows.Documents.Spreadsheet.Model.DataValidation;
-using EvraTo.Framework.Ledger.Commands;
-using EvraTo.DataServices.DAL.Services.UserManagement;
-using EvraTo.DataServices.DAL.Services.DataWarehouse;
-using EvraTo.DataServices.Shared.Constants.DataWarehouse;
 #endregion
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.View.Interface;
 using EvraTo.Framework.Ledger.Model;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Modules;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using System.IO;
@@ -13,13 +11,10 @@ using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using System.Data;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Model.ShipsureAccount.Accounts;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Model.ShipsureMaintainer.Common;
 using System.Windows;
 using System.Threading;
-using EvraTo.DataServices.Shared.Constants.Ledger;
 using EvraTo.DataServices.Shared.Constants.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
@@ -27,13 +22,13 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Model.ShipsureAccount.Vessel.Account.Journal;
 
 using Spire.Pdf;
 using Spire.Pdf.Conversion;
 using EvraTo.Contracts.Custom.Accounts;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using Newtonsoft.Json;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start
 {

@@ -15,17 +15,15 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
-using EvraTo.Framework.Common.DataServiceContracts.Custom.Preferences;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ModuleNavigation.AccountCore;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Ledger.ViewModel.Start.LedgerMenuItem;
 using EvraTo.Framework.Resource.Helpers;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start

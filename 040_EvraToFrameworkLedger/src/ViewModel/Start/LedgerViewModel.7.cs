@@ -1,23 +1,16 @@
 using System;
-using EvraTo.Framework.Common.MessageTools;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewTools.AdvancedWorksheet;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Delegates;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using System.Linq;
-using EvraTo.Framework.Common.ViewTools.DynamicGrid;
-using EvraTo.Framework.Ledger.ViewModel.Helpers;
-using EvraTo.Contracts.Custom.Operations;
 using EvraTo.Framework.Common.Events;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Ledger.ViewModel.Data.JournalEntry;
-using EvraTo.Framework.Common.ViewTools.RifSymbols;
 using Telerik.Windows.Controls;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start
 {

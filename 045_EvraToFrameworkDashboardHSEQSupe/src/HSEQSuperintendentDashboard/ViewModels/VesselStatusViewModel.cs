@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus;
 
 namespace HSEQSuperintendentDashboard.ViewModels
 {

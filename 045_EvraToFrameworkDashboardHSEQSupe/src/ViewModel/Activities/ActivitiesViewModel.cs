@@ -11,7 +11,6 @@ using System.Windows.Input;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
-using EvraTo.Framework.Dashboard.HSEQSuperintendent.Helper;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Enumerations;

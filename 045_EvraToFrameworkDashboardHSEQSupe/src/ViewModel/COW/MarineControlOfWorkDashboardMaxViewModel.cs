@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.Prism.PubSubEvents;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.DataServices.Shared.Diagnostics;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
@@ -16,6 +15,7 @@ using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.COW.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Data;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Overview;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using ModuleContractsEnumsCommon = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.COW

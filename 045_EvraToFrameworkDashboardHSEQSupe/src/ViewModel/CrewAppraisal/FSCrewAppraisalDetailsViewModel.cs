@@ -5,7 +5,6 @@ using Sdcontracts.Enums.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Diagnostics;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
@@ -14,6 +13,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.CrewAppraisal
 {

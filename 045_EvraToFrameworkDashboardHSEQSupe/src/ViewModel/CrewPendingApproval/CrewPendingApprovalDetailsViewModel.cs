@@ -6,7 +6,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
-using EvraTo.Framework.Common.Model.Entities;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -14,7 +13,6 @@ using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Data;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.EntityWrapper;
-using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Response;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.CrewPendingApproval
 {

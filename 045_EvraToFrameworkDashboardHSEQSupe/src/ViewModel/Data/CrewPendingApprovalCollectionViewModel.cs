@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Model.BaseContracts;
-using EvraTo.Framework.Common.Model.Crewing;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Common.Model.Menu;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;

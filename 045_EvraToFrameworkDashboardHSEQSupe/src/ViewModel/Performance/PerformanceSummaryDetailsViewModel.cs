@@ -7,12 +7,8 @@ using GalaSoft.MvvmLight.Command;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.ModuleNavigationService.Dashboard.Enumerations.Event;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Performance.Enumeration;
-using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.LocationListing;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
-using EvraTo.Framework.Common.ModuleNavigation.Enumerations.VoyageReporting;
-using EvraTo.Framework.Common.ViewModel.Common;
 using Sdcontracts.Enums.Common;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Common.Model.Dashboards;
@@ -21,10 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Events.Superintendent;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.ComparisonConst;
-using EvraTo.ModuleNavigationService.VoyageReporting;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Performance
 {

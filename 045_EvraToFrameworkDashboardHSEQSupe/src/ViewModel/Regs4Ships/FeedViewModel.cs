@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Constants;
-using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Enums;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Regs4Ships

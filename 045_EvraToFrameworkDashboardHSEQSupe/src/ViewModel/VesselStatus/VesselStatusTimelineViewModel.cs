@@ -3,12 +3,10 @@ using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.HSEQSuperintendent.Model.VesselStatus;
 using System.Runtime.CompilerServices;
 using Sdcontracts.DtoClasses;
 using Sdcontracts.Custom.Activities;
 using Newtonsoft.Json.Linq;
-using EvraTo.Framework.Service;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
 using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.Prism.Regions;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.Enums;
 using System.Windows.Input;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus

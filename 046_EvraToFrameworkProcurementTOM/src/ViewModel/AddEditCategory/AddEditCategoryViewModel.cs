@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Purchasing;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.CustomControl.VSNav;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.CustomControl.VSNav;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns;

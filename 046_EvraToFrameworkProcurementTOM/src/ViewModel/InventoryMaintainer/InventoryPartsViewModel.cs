@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.ProcurementTOM.ViewModel.InventoryMaintainer

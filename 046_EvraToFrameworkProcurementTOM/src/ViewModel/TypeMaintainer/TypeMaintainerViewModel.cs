@@ -3,18 +3,13 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.TypeMaintainer
     using System;
     using System.Windows;
     using Unity;
-    using EvraTo.Framework.Common.Model.ReportFilter;
-    using EvraTo.Framework.Common.Module.AsyncOperation;
-    using EvraTo.Framework.Common.Module.Commands;
     using EvraTo.Framework.Common.Module.Patterns;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Services.Enumerators;
     using EvraTo.Framework.Common.Helpers;
     using EvraTo.Framework.Common.Module;
     using Telerik.Windows.Controls;
     using EvraTo.Framework.Resource.Model;
-    using EvraTo.Framework.ProcurementTOM.Service;
     using EvraTo.Framework.Common.Services;
 
     /// <summary>

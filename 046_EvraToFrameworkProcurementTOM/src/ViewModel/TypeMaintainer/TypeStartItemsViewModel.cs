@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Model.Franchise;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -1,15 +1,11 @@
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Model.DataProvider;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Filters;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.ViewModel.StatusFilter;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Filter;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.ModuleNavigation.Insurance;
 using EvraTo.Contracts.DtoClasses;
@@ -21,9 +17,6 @@ using System;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.VesselDetails;
-using EvraTo.Framework.Common.Module.Filters.Marine;
-using EvraTo.Framework.Common.Model.DataGrid;
 using EvraTo.Framework.Common.Model.Marine.InsuranceClaim;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start

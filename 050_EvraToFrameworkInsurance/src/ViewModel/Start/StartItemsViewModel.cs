@@ -28,6 +28,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource.Languages;
+using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start;
 

@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Model.Filtering;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
@@ -10,6 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using System;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation;
+using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start
 {

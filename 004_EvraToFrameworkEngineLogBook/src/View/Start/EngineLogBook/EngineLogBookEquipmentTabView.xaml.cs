@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Input;
-using EvraTo.Framework.EngineLogBook.ViewModel.Masters;
 
 namespace EvraTo.Framework.EngineLogBook.View.Start.EngineLogBook
 {

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.EngineLogbook;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EngineLogBook.Helper;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption
 {

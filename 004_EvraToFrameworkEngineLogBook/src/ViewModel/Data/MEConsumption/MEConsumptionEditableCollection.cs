@@ -1,11 +1,9 @@
 using GalaSoft.MvvmLight.Ioc;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.LanguageObjects;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EngineLogBook.Enumerations.Settings;
 using System.Threading;
 using System.Threading.Tasks;
 using System;
@@ -16,7 +14,6 @@ using System.Collections.Generic;
 using EvraTo.Framework.EngineLogBook.ViewModel;
 using EvraTo.Framework.EngineLogBook.Messages;
 using System.Collections;
-using EvraTo.Framework.Common.ViewModel.EngineLogbook;
 using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;
 

@@ -2,14 +2,11 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 {
     using System;
     using System.Collections.Generic;
-    using EvraTo.DataServices.Shared.Enumerations.System;
     using EvraTo.Framework.Common.Events;
     using EvraTo.Framework.Common.Model.Marine.EngineLogBook;
     using EvraTo.Framework.Common.Module.ViewModelBase.EngineLogBook;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Services.Dialog;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.EngineLogBook.ViewModel.Data.EngineFormData;
 
     /// <summary>        
     /// Add Oily Water Separator Dialog View Model

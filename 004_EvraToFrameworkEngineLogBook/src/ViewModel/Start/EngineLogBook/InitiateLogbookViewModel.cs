@@ -3,24 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.Framework.Common.Messenger;
-using EvraTo.Framework.Common.Messenger.Args;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Interface;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Model.Grids;
-using EvraTo.Framework.Common.Ref.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.EngineLogBook;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook

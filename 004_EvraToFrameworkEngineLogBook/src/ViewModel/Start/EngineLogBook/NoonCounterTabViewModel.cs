@@ -9,8 +9,6 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.EngineLogbook;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services.Default;
@@ -28,7 +26,6 @@ using System.Threading;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.MEConsumption;
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption;
-using EvraTo.Framework.Common.DataServices.CoreApiServices.SsMarineVoyageReporting;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 {

@@ -1,3 +1,4 @@
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {
     #region Standard Usings
@@ -9,7 +10,6 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using System.Linq;
     using System.Linq.Expressions;
 
-    using EvraTo.Framework.Common.Dialog;
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
@@ -19,11 +19,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Contracts.Admin;
     using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
     using System.Threading;
     using System.Threading.Tasks;
-    using EvraTo.Framework.EngineLogBook.ViewModel.Common.WarningSettings;
     #endregion
 
     /// <summary>

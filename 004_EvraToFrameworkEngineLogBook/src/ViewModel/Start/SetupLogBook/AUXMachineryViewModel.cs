@@ -4,7 +4,6 @@ using System.Linq;
 using Telerik.Windows.Controls.Input.Commands;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Commands;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
@@ -13,6 +12,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {

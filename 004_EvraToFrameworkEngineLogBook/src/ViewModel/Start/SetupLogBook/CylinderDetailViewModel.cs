@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 #endregion
 

@@ -12,12 +12,11 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Universal;
-using EvraTo.Framework.Common.ViewModel.Query;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {

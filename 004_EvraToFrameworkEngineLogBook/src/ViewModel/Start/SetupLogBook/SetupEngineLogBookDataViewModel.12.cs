@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.Module.ResourceCode;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Models.EntityModel;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {

@@ -2,17 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using EvraTo.DataServices.Shared.DTO.Configuration;
-using EvraTo.DataServices.Shared.DTO.Maintenance;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Maintenance;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Resources;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.NavigationFlow;
-using EvraTo.Framework.Common.ViewModel.ValidationRules;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook

@@ -12,11 +12,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using EvraTo.Framework.Common.Module;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.ViewModel.Component;
 
     using System;
     using System.Windows;
-    using EvraTo.Framework.Common.ViewModel.Fleet;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.DataServices.Shared.Enumerations;
 

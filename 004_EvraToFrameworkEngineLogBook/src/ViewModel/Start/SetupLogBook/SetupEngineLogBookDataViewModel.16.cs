@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.Common;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.Windows.Navigation;
@@ -15,7 +14,6 @@ using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Resource;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook

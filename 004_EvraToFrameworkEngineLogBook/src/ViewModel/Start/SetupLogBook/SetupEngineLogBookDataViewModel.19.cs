@@ -6,18 +6,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using EvraTo.DataServices.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.DataAccess;
-using EvraTo.Framework.Common.DataAccess.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Query;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {

@@ -3,16 +3,12 @@ using System.Linq;
 using GalaSoft.MvvmLight.CommandWpf;
 using Unity;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Localization.DataServices;
 using EvraTo.Framework.Resource.General;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Model;
 using Microsoft.Win32;
-using EvraTo.DataServices.Shared.Model.TL.EngineLogBook;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 

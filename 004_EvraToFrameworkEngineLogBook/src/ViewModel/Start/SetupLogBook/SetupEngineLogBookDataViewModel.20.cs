@@ -1,3 +1,4 @@
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {
     using GalaSoft.MvvmLight;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
  using EvraTo.DataServices.Shared.Enumerations;
  using EvraTo.DataServices.Shared.Enumerations.Vessel;
  using EvraTo.Framework.Common.Module;
- using EvraTo.Framework.Common.Module.Extensions;
  using EvraTo.Framework.Common.Module.ViewModelBase;
  using EvraTo.Framework.Common.ViewModel;
  using EvraTo.Framework.EngineLogBook.View.Start.SetupLogBook;

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Infrastructure.Messages;
 
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook

@@ -6,15 +6,11 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Vessel.Equipment;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Module.Utility;
-using EvraTo.DataServices.Shared.DTO.Component.ClassCertDefect;
 using EvraTo.DataServices.Shared.DTO;
 using System.Data;
-using EvraTo.Framework.Common.Helper;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 using EvraTo.Framework.Resource.Constants;
 using EvraTo.Framework.Resource.Constants.DataGrid;
-using EvraTo.Framework.Common.Constants;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {

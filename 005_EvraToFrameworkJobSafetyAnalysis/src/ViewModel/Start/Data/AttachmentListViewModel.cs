@@ -7,11 +7,9 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data {
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using EvraTo.DataServices.ShipSure.DAL.EntityCollections.MasterTable;
 
     using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
     using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-    using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Services;

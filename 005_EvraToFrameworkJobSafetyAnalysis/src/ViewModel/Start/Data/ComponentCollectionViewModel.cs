@@ -4,13 +4,10 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Collection.Item;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Collection;
-using EvraTo.Framework.Common.Widget.Event;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
 {

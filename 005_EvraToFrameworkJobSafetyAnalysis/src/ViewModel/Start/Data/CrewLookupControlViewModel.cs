@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Map.Manage;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
 {

@@ -1,21 +1,15 @@
 using System;
 using System.Windows;
 using GalaSoft.MvvmLight.CommandWpf;
-using EvraTo.Common.Behavior.Controls;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Licensing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Model;
 
 using System.ComponentModel;
-using EvraTo.Framework.Common.ViewModelWizard;
-using EvraTo.DataServices.Shared.DataManager;
-using EvraTo.Framework.Common.Config;
 using EvraTo.Framework.Resource.Services;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -9,7 +9,6 @@ using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Cache;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;

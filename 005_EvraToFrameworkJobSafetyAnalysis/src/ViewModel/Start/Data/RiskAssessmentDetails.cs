@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Model.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Resources;

@@ -5,15 +5,12 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.ActivityLogger;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.JobSafetyAnalysis.Request.CrewAttachGroup;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Models;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data

@@ -26,6 +26,8 @@ using EvraTo.Framework.Common.ViewModel.Data.Enumerations;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JobSafetyAnalysisDetails;
+using EvraTo.Framework.Common.Module.Patterns;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
 {

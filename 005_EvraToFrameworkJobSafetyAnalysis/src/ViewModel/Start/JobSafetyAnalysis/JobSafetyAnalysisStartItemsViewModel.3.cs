@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
-using EvraTo.DataServices.Shared.Contracts.JobSafetyAnalysis;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.DataServices.Shared;
 

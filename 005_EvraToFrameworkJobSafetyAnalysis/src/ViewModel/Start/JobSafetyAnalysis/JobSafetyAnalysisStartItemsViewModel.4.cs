@@ -2,14 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Contracts.Analytics.ShipSure.JobSafetyAnalysis;
-using EvraTo.DataServices.Shared.Contracts.Analytics.ShipSure.JobSafetyAnalysis.Request;
-using EvraTo.DataServices.Shared.Contracts.Analytics.ShipSure.JobSafetyAnalysis.Response;
-using EvraTo.DataServices.Shared.DataHelper;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.RiskAssessment;
-using EvraTo.Framework.Common.Module.BaseView;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
@@ -25,22 +19,15 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
-using EvraTo.Framework.Common.Module.Models.Alerts;
-using EvraTo.DataServices.Shared.Contracts.Authentication.ApprovalWorkflow.Request;
 using Enumerations = EvraTo.DataServices.Shared.Enumerations.Vessel;
 using Unity;
-using EvraTo.Framework.Common.ViewModel.Navigator;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Module.ViewModel.Security;
-using EvraTo.DataServices.Shared.Enums.Vessel;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.Common;
-using EvraTo.Contracts.Custom.Risk;
-using EvraTo.DataServices.Shared.Enumerations.Authentication;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using Newtonsoft.Json;
-using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.LibraryData;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
 {

@@ -14,10 +14,7 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.SettingMenu;
-using EvraTo.Framework.JobSafetyAnalysis.View.Start.Overview.Pages.ListDetail;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
-using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Filter;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
 {

@@ -14,9 +14,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
     using EvraTo.Framework.Common.Helpers;
     using EvraTo.Framework.Common.Module;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-    using EvraTo.Framework.Common.Module.SYS;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.JobSafetyAnalysis;
     using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
     using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 

@@ -21,8 +21,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.PureList;
-using EvraTo.Framework.Common.ViewModel.Sort;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 using NavigationContextDefault = EvraTo.Framework.Common.Services.Default.NavigationContext;
 

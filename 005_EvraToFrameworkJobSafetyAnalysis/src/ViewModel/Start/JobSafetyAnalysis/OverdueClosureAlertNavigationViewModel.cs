@@ -10,16 +10,13 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
-using EvraTo.Framework.Common.Model.Vessel.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Master;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Vessel.Maintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.JobSafetyAnalysis.Model;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesselAttributeSpecificValue = EvraTo.Contracts.Custom.PlannedMaintenance.VesselAttributeSpecificValue;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis

@@ -7,11 +7,9 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Patterns.Validation;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.ResourceHelper;
 

@@ -13,22 +13,20 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model.DocumentManager;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
-using EvraTo.Framework.Common.Model.Marine.JobSafetyAnalysisMaster;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.JobSafetyAnalysisMaster;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
-using EvraTo.Framework.Common.Module.ViewModel.UserSecurity.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
-using EvraTo.Framework.Common.ModuleSecurity.Data;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 {

@@ -8,26 +8,19 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.CommonModule;
-using EvraTo.DataServices.Shared.Enumerations.FormTable;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.IO;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.DefectManager;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
-using EvraTo.Framework.Common.Model.Marine.DrillAndCampaign;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Shared;
 
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Resources.Localization;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
-using EvraTo.Framework.Common.Module.ViewModel.Library;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
@@ -35,7 +28,6 @@ using EvraTo.Framework.Common.Services.Default;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect.Links;
-using EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect.SectionA.Common;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 {

@@ -1,8 +1,6 @@
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Interface.Message.ExceptionHandling;
-using EvraTo.Framework.Common.Services.Interface.EventAggregator;
 
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;

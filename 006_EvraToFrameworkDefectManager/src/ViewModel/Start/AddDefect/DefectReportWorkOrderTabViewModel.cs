@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Core.VesselService;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;

@@ -24,6 +24,7 @@ using System.Threading;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
 using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 {

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Interface;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.Attachments
 {

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.DefectManager.ViewModel.Start.DefectReport;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.DefectHistory
 {

@@ -5,33 +5,19 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Vessel.FormLibrary;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Menu.ShipOffice.Nonconformity.NC;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Form;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Reports;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Report;
-using EvraTo.Framework.Common.Module.ModuleNavigation.PlannedMaintenance;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Service;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewService.Reports;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Service.MarineService;
 using EvraTo.Framework.DefectManager.View;
-using EvraTo.Framework.DefectManager.ViewModel.Start.HSEAssessment;
-using EvraTo.Contracts.Custom.Form;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.Nonconformity;
-using EvraTo.Contracts.Custom.Form.PMS;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {

@@ -1,5 +1,3 @@
-using EvraTo.Framework.Common.Model.ModuleAssociation;
-using EvraTo.Framework.Common.Module.System;
 using EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.DocumentManager;
 using EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Hazocc;
 using EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.InsuranceClaims;
@@ -9,7 +7,6 @@ using EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition;
 using EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.WorkOrder;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Resource;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone

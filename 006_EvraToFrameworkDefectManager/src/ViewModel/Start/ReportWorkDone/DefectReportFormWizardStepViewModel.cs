@@ -1,20 +1,13 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Contracts.Custom.DefectManager;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Purchase;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.Util;
-using EvraTo.Framework.Common.Module.Constants.Marine;
-using EvraTo.Framework.Common.Services.Constants;
 
-using EvraTo.Framework.Common.Util;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {

@@ -14,16 +14,15 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {

@@ -20,7 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleJob.DefectManager;
+using EvraTo.Framework.DefectManager.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.RescheduleWorkOrder
 {

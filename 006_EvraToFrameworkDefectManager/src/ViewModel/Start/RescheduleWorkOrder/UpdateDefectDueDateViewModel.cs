@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.ModuleNavigation.DockManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Inspection.ViewModel.InspectionStart;
 
 namespace EvraTo.Framework.Inspection.View.Start.AddInspections
 {

@@ -2,11 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Helper.Data.Interface;
 using EvraTo.Framework.Common.Module.Helper.Data;
-using EvraTo.Framework.Common.Module.Interface.Event;
-using EvraTo.Framework.Common.Module.Interface.View;
-using EvraTo.Framework.Inspection.ViewModel.Start.AddInspection;
 
 namespace EvraTo.Framework.Inspection.View.Start.AddInspections
 {

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using EvraTo.Framework.Inspection.ViewModel.Start.Crew;
-using EvraTo.Framework.Inspection.ViewModel.Start.VesselParticulars;
 
 namespace EvraTo.Framework.Inspection.View.Start.Crew
 {

@@ -6,14 +6,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Core.Patterns.RegionNavigation;
-using EvraTo.Framework.Common.Core.Services.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Inspection.Resource;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
 {

@@ -5,7 +5,6 @@ using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.Contracts.Custom.SameOwner;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Constants;
 using EvraTo.DataServices.Shared.Contracts.Common;

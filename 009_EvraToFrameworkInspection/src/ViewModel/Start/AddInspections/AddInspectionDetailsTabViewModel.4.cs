@@ -9,7 +9,6 @@ using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Responses;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
@@ -18,23 +17,13 @@ using EvraTo.DataServices.Shared.Enumerations.Exceptions;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts;
-using EvraTo.Framework.Inspection.Messaging;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Contracts.Assignment;
-using EvraTo.DataServices.Shared.Contracts.Maintainer;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.DataServices.Shared.Exceptions;
-using EvraTo.Framework.Inspection.ViewModel.ContextMenu;
 using EvraTo.Framework.Inspection.ViewModel.Data;
-using EvraTo.Contracts.Custom.InspectionSchedule;
-using EvraTo.Framework.Common.Module.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.DataServices.Shared.Responses.Common;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
 {

@@ -15,20 +15,13 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Common;
-using EvraTo.Framework.Common.DataServiceContracts.Common.Inspection;
-using EvraTo.Framework.Common.DataServiceContracts.Common.ManageInspection;
-using EvraTo.Framework.Common.DataServiceContracts.Custom.CrewMonitoring;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
-using EvraTo.Framework.Common.DataServiceContracts.Vessel;
-using EvraTo.Framework.Common.Module.Common.Extensions;
-using EvraTo.Framework.Common.Module.Events.InspectionManager;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Inspection.Common;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections

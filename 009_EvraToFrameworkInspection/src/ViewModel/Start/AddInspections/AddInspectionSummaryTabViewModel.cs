@@ -1,12 +1,7 @@
-using EvraTo.Contracts.Constants;
 using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.API.Interfaces;
-using EvraTo.Framework.Common.Global.UnityContainers;
-using EvraTo.Framework.Common.Global.UnityContainers.Global;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Modules.Interface;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System;

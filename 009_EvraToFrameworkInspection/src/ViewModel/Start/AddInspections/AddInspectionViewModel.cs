@@ -21,23 +21,16 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.BaseWrapper;
-using EvraTo.Framework.Inspection.Helper;
 using EvraTo.Framework.Inspection.ViewModel.Data;
-using EvraTo.DataServices.Shared.Contracts.Theatre;
-using EvraTo.DataServices.Shared.Enumerations.Theatre;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.Custom.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Managers;
 using EvraTo.Contracts.Custom.Security;
-using EvraTo.Framework.Common.Module.EventArguments;
 using EvraTo.Contracts.Custom.Inspections;
-using EvraTo.Framework.Inspection.ViewModel.Vessel.Data.AddInspection;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Framework.Common.Managers.EntityManager;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections

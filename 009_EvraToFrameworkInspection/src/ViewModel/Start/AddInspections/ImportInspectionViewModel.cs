@@ -19,9 +19,9 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.DataServices.Shared.Contracts;
 
 #endregion
 

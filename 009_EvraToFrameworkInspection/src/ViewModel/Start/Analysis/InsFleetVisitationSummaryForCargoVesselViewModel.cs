@@ -17,6 +17,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Inspection.Dashboard;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Inspection.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
 {

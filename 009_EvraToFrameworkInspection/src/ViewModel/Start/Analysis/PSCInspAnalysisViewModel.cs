@@ -11,7 +11,6 @@ using DevExpress.Mvvm.POCO;
 using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Inspection.Dashboard;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
@@ -21,6 +20,8 @@ using DevExpress.DashboardCommon;
 using Lookup = EvraTo.DataServices.Shared.Contracts.Common.Lookup;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Inspection.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Model.Notifications;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
@@ -17,6 +16,8 @@ using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Analysis;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Inspection.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
 {

@@ -20,6 +20,8 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Inspection.ViewModel.Data;
 
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis

@@ -12,10 +12,9 @@ using EvraTo.DataServices.Shared.Enumerations;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Context;
-using EvraTo.Framework.Common.Module.ViewModel.ViewBy;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
 {

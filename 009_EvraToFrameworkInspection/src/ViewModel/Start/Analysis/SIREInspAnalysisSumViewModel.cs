@@ -1,11 +1,8 @@
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.Interfaces;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Events;
 using EvraTo.Framework.Inspection.Dashboard;
-using EvraTo.Framework.Inspection.ViewModel.Data.Messages;
 using System.Timers;
 using DevExpress.Mvvm.POCO;
 

@@ -5,15 +5,11 @@ using System.Threading.Tasks;
 
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Interfaces;
 using GalaSoft.MvvmLight.Command;
 using DevExpress.Xpf.Dashboard;
 using DevExpress.DashboardCommon;
 using EvraTo.Framework.Inspection.Dashboard;
-using EvraTo.Framework.Inspection.ViewModel.Data.Messages;
 using DevExpress.Charts.Native;
-using EvraTo.Framework.Common.ViewModel.Events;
-using EvraTo.Framework.Inspection.ViewModel.Components;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel.Menu;

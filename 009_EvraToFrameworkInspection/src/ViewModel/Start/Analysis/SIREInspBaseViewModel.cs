@@ -9,16 +9,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Model.Analysis;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.Common.Services.ModuleNavigation;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Menu;
     using EvraTo.Framework.Inspection.Dashboard;
     using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
-    using EvraTo.Framework.Inspection.ViewModel.Data.Interface;
-    using EvraTo.Framework.Inspection.ViewModel.Temp.Analysis;
     using DevExpress.DashboardCommon;
     using DevExpress.Mvvm.Native;
-    using EvraTo.Framework.Inspection.ViewModel.Data.Interface.Services.Analysis;
 
     public class SIREInspBaseViewModel : BaseNavigationViewModel
     {

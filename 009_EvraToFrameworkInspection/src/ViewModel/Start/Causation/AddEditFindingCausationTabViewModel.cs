@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
 using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Causation
 {

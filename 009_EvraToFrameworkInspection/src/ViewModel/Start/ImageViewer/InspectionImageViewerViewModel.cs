@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Model.DocumentAPI;
 namespace EvraTo.Framework.Inspection.ViewModel.Start.ImageViewer
 {
     using DataServices.Shared.Enumerations.Common;

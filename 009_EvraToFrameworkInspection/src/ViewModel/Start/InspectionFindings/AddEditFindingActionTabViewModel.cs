@@ -17,8 +17,8 @@ using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

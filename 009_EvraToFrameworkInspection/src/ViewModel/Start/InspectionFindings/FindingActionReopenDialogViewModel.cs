@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

@@ -9,8 +9,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ModuleNavigation;
-using EvraTo.Framework.Common.ViewModel.Users;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
 using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
 

@@ -3,19 +3,17 @@ using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.UserControls;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Contracts.Custom.Inspections;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Model;
 using System.Collections.Generic;
 using System.Text;
 using System.Linq;
+using EvraTo.Contracts.Custom.Common;
 
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports

@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Start.Screenings;
 using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Inspection.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Screenings
 {

@@ -14,7 +14,6 @@ using EvraTo.Contracts.Custom.Marine;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.CommonLib;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
@@ -33,6 +32,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Contracts.Custom.DefectManager;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
 {

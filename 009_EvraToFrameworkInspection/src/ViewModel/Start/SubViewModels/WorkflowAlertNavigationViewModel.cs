@@ -1,6 +1,5 @@
 using DevExpress.Mvvm;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;

@@ -1,13 +1,8 @@
-using EvraTo.DataServices.Shared.Contracts.VChat;
 using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VChat;
-using EvraTo.Framework.Common.Module.ViewModelBase.Data;
-using EvraTo.Framework.Common.Module.ViewModelBase.Data.Operation;
-using EvraTo.Framework.Common.Module.ViewModelBase.Data.VChat;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
-using EvraTo.Framework.Common.Module.ViewModelExtensions;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -2,7 +2,6 @@ using Infragistics.Windows.DataPresenter;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 using EvraTo.Framework.Resource.Common.Behaviors;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.View.Activities.Layout

@@ -4,7 +4,6 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.View.OfficeInspectionsOD.Layout
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using Infragistics.Windows.DataPresenter;
-	using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OfficeInspectionsOD.Model;
 	using EvraTo.Framework.Resource.Common.Behaviors;
 
 	/// <summary>

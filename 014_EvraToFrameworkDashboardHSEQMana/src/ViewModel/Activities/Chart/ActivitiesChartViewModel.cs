@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.Events;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using Sdcontracts.Custom.Activities;
@@ -23,8 +22,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using Contracts.Custom;
 using System.Linq.Expressions;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Statistics;
-using EvraTo.DataServices.Shared.Contracts.SuperintendentDashboard;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
 using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart

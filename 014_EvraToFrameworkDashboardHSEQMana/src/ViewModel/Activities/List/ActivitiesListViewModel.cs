@@ -16,11 +16,11 @@ using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.Events;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Enumerations;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 using Telerik.Windows.Data;
 using Sdcontracts.DtoClasses;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
 using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List

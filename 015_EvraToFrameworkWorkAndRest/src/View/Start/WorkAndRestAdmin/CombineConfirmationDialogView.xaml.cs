@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Common.WorkAndRest;
 
 namespace EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin
 {

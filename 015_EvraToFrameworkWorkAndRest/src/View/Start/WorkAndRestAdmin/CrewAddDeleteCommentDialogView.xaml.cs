@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.Common.WorkAndRest;
 using EvraTo.Framework.Resource.Helpers.Common;
 
 namespace EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin

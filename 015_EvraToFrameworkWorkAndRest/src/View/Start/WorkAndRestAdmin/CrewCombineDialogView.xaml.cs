@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Common.WorkAndRest;
 using EvraTo.Framework.Resource.Helpers.Common;
 
 namespace EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin

@@ -19,7 +19,6 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Setup;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin

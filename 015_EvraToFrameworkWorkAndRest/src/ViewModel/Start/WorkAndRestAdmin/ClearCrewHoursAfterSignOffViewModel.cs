@@ -4,7 +4,6 @@ using Telerik.Windows.Controls.Navigation;
 using  EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Model.Commands;
 using EvraTo.Framework.Common.Model;
 using System.Runtime.CompilerServices;
 using System.Threading;

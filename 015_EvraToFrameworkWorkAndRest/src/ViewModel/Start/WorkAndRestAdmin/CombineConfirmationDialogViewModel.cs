@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using  EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Model.Commands;
 using EvraTo.Framework.Common.Model;
 using System.Runtime.CompilerServices;
 using EvraTo.DataServices.Shared.Contracts;

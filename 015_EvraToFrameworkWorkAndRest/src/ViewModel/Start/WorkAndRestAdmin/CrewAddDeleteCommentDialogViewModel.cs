@@ -9,7 +9,6 @@ using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.WorkAndRest.Interface;
 using CrewMonthHistoryResponse = EvraTo.Contracts.Custom.WorkAndRest.CrewMonthHistoryResponse;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.WorkAndRest;

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.ViewModel.Data.Filters;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.ModuleNavigation;

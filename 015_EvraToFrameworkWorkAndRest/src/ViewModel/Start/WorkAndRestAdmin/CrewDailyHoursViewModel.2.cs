@@ -6,13 +6,10 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Command;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.WorkAndRest.Properties;
 using EvraTo.Framework.WorkAndRest.View;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.ViewModel.Start.VesselPosition;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,10 +17,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls.GridView;
 using System.Windows;
-using EvraTo.Framework.Common.Module.ViewModel.Data.ReportFilter;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.WorkAndRest.ViewModel.Data.CustomWorkAndRest;
-using EvraTo.Framework.WorkAndRest.ViewModel.Custom.WorkAndRest;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

@@ -13,6 +13,7 @@ using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

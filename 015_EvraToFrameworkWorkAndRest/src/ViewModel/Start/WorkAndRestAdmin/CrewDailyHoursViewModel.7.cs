@@ -11,8 +11,6 @@ using System.Windows.Threading;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Command;
-using EvraTo.Framework.Common.Module.View.Container;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Properties;

@@ -7,32 +7,25 @@ using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.GlobalFilter;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Icons;
 using ViewModelCommand = GalaSoft.MvvmLight.Command;
 using NavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.WorkAndRest.HelperClasses;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.WorkAndRest;
-using EvraTo.DataServices.Shared.Enumerations.WorkAndRest;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.WorkAndRest.Properties;
-using EvraTo.Framework.Common.Announcements.TransactionEntry.Hooks;
-using EvraTo.DataServices.Shared.Contracts.GlobalFilter.Onboard;
-using EvraTo.Framework.WorkAndRest.ViewModel.Start.PlannedAndActualHours;
-using EvraTo.Framework.Common.ViewModel.Extensions;
 using Newtonsoft.Json;
 using System.Collections;
 using Telerik.Windows.Controls;
 using CommonServiceLocator;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

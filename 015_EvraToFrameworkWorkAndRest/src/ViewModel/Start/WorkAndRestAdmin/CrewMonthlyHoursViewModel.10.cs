@@ -16,22 +16,15 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Application;
-using EvraTo.Framework.Common.Module.RuleConfiguration;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Miscellaneous;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.InventoryManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
-using EvraTo.Framework.Common.Service.Data.ControlViewService;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Service;
-using EvraTo.Framework.Module.CurrentUser.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.View.Public;
 using EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

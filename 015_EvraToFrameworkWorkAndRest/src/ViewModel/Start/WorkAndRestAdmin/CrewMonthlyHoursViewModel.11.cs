@@ -9,13 +9,9 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ServiceReferance.DataServiceCoreAPI;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Global;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.WorkAndRest.Model;
 using System.Threading;
-using EvraTo.Framework.Common.Module.Authentication;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

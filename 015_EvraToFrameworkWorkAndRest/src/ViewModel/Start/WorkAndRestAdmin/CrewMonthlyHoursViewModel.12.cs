@@ -7,14 +7,12 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.WorkAndRest;
-using EvraTo.Framework.Common.Services.Conventions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.AppraiseeModel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 

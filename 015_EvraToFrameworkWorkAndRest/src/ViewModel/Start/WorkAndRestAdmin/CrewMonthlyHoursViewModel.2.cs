@@ -2,19 +2,13 @@ using CommonServiceLocator;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Models;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Message;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin.Dialogs;
-using EvraTo.Framework.WorkAndRest.View.Start.WorkAndRestAdmin.Dialogs.HourSetDefaults;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin.Dialogs;
-using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin.Dialogs.HourSetDefaults;
 using System;
 using System.Collections.Generic;
 using Telerik.Windows.Controls.GridView;
@@ -24,7 +18,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.DataServices.Shared.Contracts.WorkAndRest;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

@@ -2,36 +2,25 @@ using GalaSoft.MvvmLight.CommandWpf;
 using System.Linq;
 using System;
 using EvraTo.Contracts.Common;
-using EvraTo.Contracts.Crew;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.DataServices.Shared.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Flyout.ViewModel.Data;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Helper.EnumHelper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
-using EvraTo.Framework.Common.ViewModel.Helpers;
-using EvraTo.Framework.WorkAndRest.Model;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Data.VesselStructureResponsibility;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom;
 using static EvraTo.DataServices.Shared.Enumerations.General;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Contracts.Custom.WorkAndRest.Model;
 using Telerik.Windows.Controls.Data;
-using EvraTo.DataServices.Shared.Contracts.Custom.WorkAndRest;
-using EvraTo.DataServices.Shared.Enumerations.Vessel.VesselStructureResponsibility;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

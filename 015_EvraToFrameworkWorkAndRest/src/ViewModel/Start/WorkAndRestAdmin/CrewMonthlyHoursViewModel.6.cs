@@ -1,17 +1,13 @@
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.REST;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
-using EvraTo.Framework.Common.Module.ViewModelBase.WorkingHours;
-using EvraTo.Framework.Common.Response.Dialog;
-using EvraTo.Framework.Common.Service.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Media.Media3D;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.WorkAndRest;
-using EvraTo.Framework.Common.Module.ViewModel.Data.General;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

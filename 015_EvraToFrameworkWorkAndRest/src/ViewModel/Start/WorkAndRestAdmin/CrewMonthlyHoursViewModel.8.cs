@@ -5,11 +5,7 @@ using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.IModel;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.REST.IClient;
-using EvraTo.Framework.Common.Module.REST.RequestArgs;
-using EvraTo.Framework.Common.Module.REST.ResponseArgs;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
@@ -17,6 +13,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin

@@ -9,7 +9,6 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
     using EvraTo.Contracts.Custom.WorkAndRest;
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
-    using EvraTo.DataServices.Shared.Paging;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Model;
@@ -18,7 +17,6 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
     using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.Providers;
     using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew;
     using EvraTo.Framework.WorkAndRest.ViewModel.Data;
     

@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModel.DataProcessor.DataProcessorImpl.Reports.MonthlyBlankReport;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin

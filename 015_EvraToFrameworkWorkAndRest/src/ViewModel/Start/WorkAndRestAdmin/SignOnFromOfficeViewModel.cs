@@ -14,13 +14,13 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.ViewModel.Commands;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Model.Crew;
 using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin

@@ -9,28 +9,14 @@ using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.DataServices.Shared.Contracts.WorkAndRest.WorkAndRestControl;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.WorkAndRest;
 using EvraTo.Framework.Common.ModuleNavigation.WorkAndRest;
-using EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.WorkAndRestAdministration;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.WorkAndRest.Service;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.ViewModel.WorkAndRestMaintenance.ItemToBeVerified;
 using EvraTo.Framework.WorkAndRest.View;
-using EvraTo.Framework.WorkAndRest.View.Alert;
-using EvraTo.Framework.WorkAndRest.ViewModel.WorkAndRestAlertViewModel;
-using EvraTo.Framework.WorkAndRest.ViewModel.WorkAndRestReport;
-using EvraTo.Framework.WorkAndRest.ViewModel.Helper;
-using EvraTo.Framework.WorkAndRest.ViewModel.VesselConfiguration;
-using EvraTo.DataServices.Shared.Enumerations.Documents;
 using Newtonsoft.Json;
-using EvraTo.DataServices.Shared.Enumerations.System;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Contracts.Custom.System;
-using EvraTo.DataServices.Shared.Contracts.WorkAndRest;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

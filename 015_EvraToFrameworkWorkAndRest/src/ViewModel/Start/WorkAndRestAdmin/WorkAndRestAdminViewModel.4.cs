@@ -10,9 +10,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.Shared.Enumerations.Module;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module;
@@ -20,19 +18,13 @@ using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.PopUp;
 using EvraTo.Framework.Resource.Resources.Common;
 using EvraTo.Framework.Resource.ResourceStrings.CommonUI;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.WorkAndRest.Enumerations.Common;
-using EvraTo.Framework.WorkAndRest.Model.CoreComponents;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.ViewModel.PopUp.DateRange;
-using EvraTo.Framework.WorkAndRest.ViewModel.CrewHourOfRest.CrewDailyHours;
-using EvraTo.Framework.WorkAndRest.ViewModel.Reports;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Contracts.Custom.WorkAndRest;
-using EvraTo.DataServices.Shared.Contracts.Customer;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -19,13 +18,10 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.ViewModelBase;
-using EvraTo.Framework.WorkAndRest.Helpers;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

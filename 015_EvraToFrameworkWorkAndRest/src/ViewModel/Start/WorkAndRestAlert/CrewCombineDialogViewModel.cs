@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model.Crew;
 using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAlert

@@ -19,6 +19,7 @@ using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 #endregion
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew

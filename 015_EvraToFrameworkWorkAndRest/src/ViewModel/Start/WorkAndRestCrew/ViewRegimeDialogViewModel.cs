@@ -1,5 +1,4 @@
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Interface;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin;

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
 {
     public partial class WorkAndRestCrewViewModel :BaseNavigationViewModel

@@ -3,22 +3,9 @@ using System.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.DragDrop;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Module.Resources.Resource;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Extensions;
-using EvraTo.Framework.Common.Module.ViewModel.View.CommonControl;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Msg;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Xaml.View.Popup;
-using EvraTo.Framework.Common.Xaml.View.PopUp;
-using EvraTo.Framework.Common.Xaml.View.Resouces;
-using EvraTo.Framework.WorkAndRest.View.Month.HourMonth;
-using EvraTo.Framework.WorkAndRest.View.Month.MonthHistory;
-using EvraTo.Framework.WorkAndRest.View.Templates;
-using EvraTo.Framework.WorkAndRest.ViewModel.Data.Enumerations;
-using EvraTo.Framework.WorkAndRest.ViewModel.Data.Interfaces;
-using EvraTo.Framework.WorkAndRest.ViewModel.DataRecords;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
 {

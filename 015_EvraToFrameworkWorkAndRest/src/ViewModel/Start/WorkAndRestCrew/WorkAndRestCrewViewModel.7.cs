@@ -8,12 +8,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.WorkAndRest;
-using EvraTo.Contracts.Custom.WorkAndRest.WorkAndRestTypes;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.DtoClasses.PapEta;
-using EvraTo.Contracts.DtoClasses.SmartVessel.SmartVesselTypes;
-using EvraTo.DataServices.Shared.MaintainerServices.WorkAndRest;
-using EvraTo.Framework.Common.Message;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Services;
@@ -25,8 +20,6 @@ using DataEnumerations = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerati
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.PAPETA;
-using EvraTo.DataServices.Shared.Enumerations.WorkAndRest;
 using EvraTo.DataServices.Shared.Common;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew

@@ -9,38 +9,27 @@ using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Design;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
-using EvraTo.Framework.Common.Request;
-using EvraTo.Framework.Common.Response;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.WorkAndRest.Extensions;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using EvraTo.Framework.WorkAndRest.ViewModel.Module;
-using EvraTo.Framework.WorkAndRest.ViewModel.Request;
-using EvraTo.Framework.WorkAndRest.ViewModel.Start.RegimeDetail;
-using EvraTo.Framework.WorkAndRest.Views.Start.WorkAndRestCrew;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
-using EvraTo.Framework.WorkAndRest.ViewModel.Start.CrewList;    
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
 {
-    using EvraTo.Framework.WorkAndRest.Extensions;    
     
     /// <summary>
     /// Work and rest crew view model.

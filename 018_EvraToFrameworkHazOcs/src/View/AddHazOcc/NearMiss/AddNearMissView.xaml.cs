@@ -15,7 +15,6 @@ using System.Windows.Controls;
 
 
 
-using EvraTo.Framework.HazOcs.ViewModel.AddHazOcc.NearMiss;
 
 #endregion
 

@@ -17,7 +17,6 @@ using System.Windows.Controls;
 
 using EvraTo.Framework.Resource.Controls;
 
-using EvraTo.Framework.HazOcs.ViewModel.AddHazOcc.UnsafeAct;
 
 using Telerik.Windows.Controls;
 

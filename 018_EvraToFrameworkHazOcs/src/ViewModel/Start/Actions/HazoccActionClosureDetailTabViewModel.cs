@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
 using Enums = EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Actions

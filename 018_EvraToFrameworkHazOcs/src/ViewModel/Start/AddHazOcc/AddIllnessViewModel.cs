@@ -6,7 +6,6 @@ using System.Linq;
 using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.Marine.DtoClasses;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 
 using EvraTo.DataServices.Shared.Enumerations;

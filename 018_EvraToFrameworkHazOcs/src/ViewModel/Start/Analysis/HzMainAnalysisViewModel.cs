@@ -19,6 +19,7 @@ using DevExpress.DashboardCommon;
 using DevExpress.DashboardWpf;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using DevExpress.Utils;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
 {

@@ -4,16 +4,12 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Module.Patterns;
-using EvraTo.Framework.Common.Module.Patterns.ToolBar;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.WindowsService;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.HazOcs.Properties;
-using EvraTo.Framework.HazOcs.ViewModel.Common;
 using EvraTo.Framework.Resource.Module;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -27,11 +23,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.HazOcs.ViewModel.Start.Primary;
-using EvraTo.Framework.Common.Module.Fluent;
-using EvraTo.Framework.Common.ViewModel.Data.Fluent;
 using EvraTo.Framework.Resource.Properties.Fluent;
-using EvraTo.Contracts.Custom.Account;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Causation

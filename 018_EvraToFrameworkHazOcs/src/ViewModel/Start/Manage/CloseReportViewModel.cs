@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Manage

@@ -2,7 +2,6 @@ using System;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.Shared.Contracts.MicrosoftDynamics;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Manage
 {

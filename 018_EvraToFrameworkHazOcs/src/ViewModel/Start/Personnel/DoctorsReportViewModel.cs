@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.HazOcs.Model;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.WorkAndRest;
-using EvraTo.DataServices.Shared.Contracts.Admin;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel

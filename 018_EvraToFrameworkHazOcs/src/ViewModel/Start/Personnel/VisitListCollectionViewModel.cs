@@ -8,10 +8,7 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module.ViewModelBase.HazOcs;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Contracts.Custom.IncidentReport;
 using System.Linq;
-using EvraTo.DataServices.Shared.Contracts.MicrosoftDynamics;
-using EvraTo.Framework.Common.ViewModel.Collections;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel
 {

@@ -20,8 +20,8 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModelBase.VesselDetails;
 using EvraTo.Framework.Common.Model.HazOccs;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Summary
 {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Module;
 using EvraTo.Framework.Resource.Controls;
 namespace EvraTo.Framework.HotelDefectManager.View.Start.AddEditJobs
 {

@@ -2,8 +2,6 @@ using System.Windows.Controls;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Framework.HotelDefectManager.Model.Component;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component;
 using DAL = EvraTo.DataServices.ShipSure.DAL;
 using Shared = EvraTo.DataServices.Shared;

@@ -1,8 +1,6 @@
 using System.Windows.Controls;
 using Telerik.Windows.Data;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Framework.HotelDefectManager.Model.Component;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component;
 
 namespace EvraTo.Framework.HotelDefectManager.View.Start.Component

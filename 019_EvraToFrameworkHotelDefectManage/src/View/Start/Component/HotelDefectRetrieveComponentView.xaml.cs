@@ -2,8 +2,6 @@ using Telerik.Windows.Data;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Framework.HotelDefectManager.Model.Component;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component;
 
 namespace EvraTo.Framework.HotelDefectManager.View.Start.Component

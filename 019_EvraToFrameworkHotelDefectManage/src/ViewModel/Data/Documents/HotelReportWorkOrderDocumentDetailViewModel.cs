@@ -5,14 +5,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data.Documents
 
     using EvraTo.Contracts.Custom.Document;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Framework.Common.JobSchedulerInfo;
-    using EvraTo.Framework.Common.Messages;
-    using EvraTo.Framework.Common.Utilities;
 
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ModuleNavigation.Common;
-    using EvraTo.Contracts.Custom.Document_Library;
 
     /// <summary>
     /// Document Detail View Model

@@ -10,13 +10,10 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.ViewModel.Interface;
-using EvraTo.Framework.Common.Base;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

@@ -19,6 +19,7 @@ using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 #endregion
 

@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Model;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;

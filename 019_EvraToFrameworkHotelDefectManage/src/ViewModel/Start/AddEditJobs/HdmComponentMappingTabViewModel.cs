@@ -10,10 +10,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs.NonCbm;
     using System.Windows;
     using System.Linq;
-    using EvraTo.Framework.Common.Module.Services.Default;
 
     public class HdmComponentMappingTabViewModel : TabItemViewModel
     {

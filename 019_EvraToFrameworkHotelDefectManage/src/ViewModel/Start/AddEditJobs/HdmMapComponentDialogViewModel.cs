@@ -7,12 +7,9 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Vessel.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Shared;
-using EvraTo.Framework.Common.VesselMessageModule;
-using EvraTo.Framework.Common.VesselMessageModule.Req;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 

@@ -29,6 +29,7 @@ using EvraTo.Contracts.Vessel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.ViewModelBase.PmsTask;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System;

@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Email;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.DockingPane;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect

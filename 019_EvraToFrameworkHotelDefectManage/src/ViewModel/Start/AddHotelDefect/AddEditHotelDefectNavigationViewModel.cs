@@ -17,15 +17,12 @@ using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselHDM;
-using EvraTo.Framework.Common.Model.VesselHelpdesk;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Helper;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
-using EvraTo.Framework.HotelDefectManager.ViewModel.TaskExecution.Tabs;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
 {

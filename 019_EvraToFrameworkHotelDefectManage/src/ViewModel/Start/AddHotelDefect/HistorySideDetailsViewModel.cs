@@ -2,7 +2,6 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
 {
     using GalaSoft.MvvmLight.Command;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.Framework.Common.DataServices.CoreAPIRequest.HelpDeskRequest;
     using EvraTo.Framework.Common.Module.ViewModel;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;

@@ -7,8 +7,6 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselHDM;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.HotelDefect;
-using EvraTo.Framework.Common.Module.ViewModelBase.WorkOrders;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;

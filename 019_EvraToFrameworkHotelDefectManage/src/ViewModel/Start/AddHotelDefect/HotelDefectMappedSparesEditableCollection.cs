@@ -13,12 +13,10 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.ViewModelBase.VesselModule;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.Custom.HotelDefectManager;
-using EvraTo.Framework.Common.Module.ViewModelBase.HotelDefect;
 using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect

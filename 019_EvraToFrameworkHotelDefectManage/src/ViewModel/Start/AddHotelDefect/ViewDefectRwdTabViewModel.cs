@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.EditReportWorkDone;
-using EvraTo.Contracts.Custom.VesselManager;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
 {

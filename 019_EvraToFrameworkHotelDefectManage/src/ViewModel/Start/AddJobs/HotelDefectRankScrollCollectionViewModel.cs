@@ -5,8 +5,6 @@ using System;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Crew;
-using EvraTo.Framework.Common.Coordinator.Module;
-using EvraTo.Framework.Common.Interfaces.Module;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -17,8 +15,6 @@ using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ViewModel.Data;
-using EvraTo.Framework.Common.ViewModel.HotelDefectManager;
-using EvraTo.Framework.Common.ViewModel.MenuItems;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddJobs

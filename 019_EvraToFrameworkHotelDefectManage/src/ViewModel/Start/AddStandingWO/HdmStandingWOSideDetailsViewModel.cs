@@ -9,16 +9,13 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Interfaces;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Services;
 using EvraTo.Framework.Common.Model.VesselHDM;
-using EvraTo.Framework.Common.ViewModel.HotelDefectManager;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddStandingWO
 {

@@ -22,11 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Model.Icons;
-using EvraTo.Framework.Common.Model.Icons.Handler;
-using EvraTo.Framework.Common.Model.Icons.HMM;
-using EvraTo.Framework.Common.Model.Icons.Ribbon;
-using EvraTo.Framework.Common.Model.Icons.Defect;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.CloseWorkOrder
 {

@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Reports;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component
 {

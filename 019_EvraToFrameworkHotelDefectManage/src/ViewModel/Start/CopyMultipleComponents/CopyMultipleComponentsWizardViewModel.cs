@@ -11,21 +11,15 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.HotelDefectManager.Helpers;
-using EvraTo.Framework.Common.Marine;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Utilities;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Module.ViewModel.Mvvm;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.HotelDefectManager.Mvvm.Navigation;
-using EvraTo.Framework.HotelDefectManager.ViewModel.Common.Navigation;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.CopyMultipleComponents
 {

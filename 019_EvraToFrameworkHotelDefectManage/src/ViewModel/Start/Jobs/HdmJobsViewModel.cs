@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.ViewModelBase.Shared;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
 {

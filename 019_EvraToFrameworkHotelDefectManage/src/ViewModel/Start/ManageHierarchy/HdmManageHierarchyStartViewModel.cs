@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ManageHierarchy
 {

@@ -8,20 +8,14 @@ using Unity;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.ExceptionHandler;
-using EvraTo.Framework.HotelDefectManager.Model.Start.ReportWorkDone;
-using EvraTo.Framework.HotelDefectManager.Service;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Document;
 using EvraTo.Framework.Resource.Messages;
 using EvraTo.Framework.Resource.Resources.ModuleResource;
 using EvraTo.Framework.Resource.Util;
-using EvraTo.Framework.HotelDefectManager.View.Start.Common;
-using EvraTo.Contracts.ShipSure.ReportingServices.Shared.ServiceResult;
-using EvraTo.Contracts.ShipSure.ReportingServices.Shared;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Resource.Utilities;
-using EvraTo.Contracts.ShipSure.Enum;
+using DevExpress.Mvvm;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone
 {

@@ -11,7 +11,6 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndAppro
     using EvraTo.Contracts.Custom.HotelDefectManager;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.DataServices.CoreApiServices;
-    using EvraTo.Framework.Common.Model.VesselConfiguration;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Model.VesselHDM;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;

@@ -3,16 +3,7 @@ using Unity;
 using System.Windows;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using EvraTo.Contracts.ShipSure.Enum;
-using EvraTo.Framework.HotelDefectManager.Model.Appbar;
-using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;
-using EvraTo.Framework.HotelDefectManager.Report.View;
-using EvraTo.Framework.HotelDefectManager.Report;
-using EvraTo.Framework.HotelDefectManager.Report.ViewModel;
-using EvraTo.Framework.HotelDefectManager.Service;
-using EvraTo.Framework.HotelDefectManager.View.Start.Search;
 using EvraTo.Framework.HotelDefectManager.View.Start.RescheduleAndApproveReschedule;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.HotelDefectManager;
 using EvraTo.Framework.Common;
@@ -21,11 +12,7 @@ using EvraTo.Framework.Resource.Controls.ControlModel;
 using EvraTo.Framework.Resource.Messages;
 using EvraTo.Framework.Resource.Resources.ModuleResource;
 using EvraTo.Framework.Resource.Util;
-using EvraTo.Contracts.ShipSure.ReportingServices.Shared.ServiceResult;
-using EvraTo.Contracts.ShipSure.ReportingServices.Shared;
-using EvraTo.Contracts.ShipSure.Shared;
-using EvraTo.Framework.HotelDefectManager.Common.ModelParameter;
-using EvraTo.Framework.HotelDefectManager.Common;
+using DevExpress.Mvvm;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndApproveReschedule
 {

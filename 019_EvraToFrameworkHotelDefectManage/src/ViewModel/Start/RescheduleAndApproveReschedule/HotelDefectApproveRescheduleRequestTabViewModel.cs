@@ -3,7 +3,7 @@ using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.HotelDefectManager.Service;
+using DevExpress.Mvvm;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndApproveReschedule
 {

@@ -1,7 +1,7 @@
 using Unity;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;
+using DevExpress.Mvvm;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndApproveReschedule
 {

@@ -2,24 +2,13 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 using Unity;
 using Telerik.Windows.Controls;
-using EvraTo.Contracts.ShipSure.Enum;
-using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;
-using EvraTo.Framework.HotelDefectManager.Report.View;
-using EvraTo.Framework.HotelDefectManager.Report;
-using EvraTo.Framework.HotelDefectManager.Report.ViewModel;
-using EvraTo.Framework.HotelDefectManager.Service;
-using EvraTo.Framework.HotelDefectManager.View.Start.Search;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.HotelDefectManager;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Messages;
 using EvraTo.Framework.Resource.Resources.ModuleResource;
-using EvraTo.Contracts.ShipSure.ReportingServices.Shared.ServiceResult;
-using EvraTo.Contracts.ShipSure.ReportingServices.Shared;
-using EvraTo.Contracts.ShipSure.Shared;
-using EvraTo.Framework.HotelDefectManager.Common.ModelParameter;
+using DevExpress.Mvvm;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndApproveReschedule
 {

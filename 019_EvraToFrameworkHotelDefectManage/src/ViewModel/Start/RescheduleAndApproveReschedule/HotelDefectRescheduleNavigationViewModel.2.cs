@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.VesselHDM;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.ViewModel;

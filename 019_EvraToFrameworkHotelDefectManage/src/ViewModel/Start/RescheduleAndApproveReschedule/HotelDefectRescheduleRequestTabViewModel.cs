@@ -1,10 +1,9 @@
 using GalaSoft.MvvmLight.Command;
 using Unity;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.HotelDefectManager.Model.Start.RescheduleAndApproveReschedule;
-using EvraTo.Framework.HotelDefectManager.Service;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common;
+using DevExpress.Mvvm;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RescheduleAndApproveReschedule
 {

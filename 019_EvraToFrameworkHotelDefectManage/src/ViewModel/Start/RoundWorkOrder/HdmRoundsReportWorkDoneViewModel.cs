@@ -5,8 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselHDM;
-using EvraTo.Framework.Common.Module.Framework;
-using EvraTo.Framework.Common.Module.ViewModel.Framework;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.HotelDefectManager;

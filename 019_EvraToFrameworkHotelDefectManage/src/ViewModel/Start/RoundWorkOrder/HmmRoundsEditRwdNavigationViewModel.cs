@@ -4,19 +4,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using EvraTo.Contracts.ShipSure.Enum;
-using EvraTo.Contracts.ShipSure.Shared;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Messages;
 using EvraTo.Framework.Resource.Resources.ModuleResource;
-using EvraTo.Framework.HotelDefectManager.Model.Appbar;
-using EvraTo.Framework.HotelDefectManager.Service;
 using EvraTo.Framework.HotelDefectManager.View.Start.RoundWorkOrder;
-using EvraTo.Framework.HotelDefectManager.View.Start.Search;
-using EvraTo.Framework.HotelDefectManager.Model.Start.DefectDetail;
-using EvraTo.Framework.HotelDefectManager.Model.Start.RoundOrWorkOrder;
+using DevExpress.Mvvm;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.RoundWorkOrder
 {

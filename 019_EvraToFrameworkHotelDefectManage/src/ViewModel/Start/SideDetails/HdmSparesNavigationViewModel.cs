@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.HotelDefectManager;
 using EvraTo.Framework.Common.Model.VesselHDM;
-using EvraTo.Contracts.Common.TechnicalManual;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
 {

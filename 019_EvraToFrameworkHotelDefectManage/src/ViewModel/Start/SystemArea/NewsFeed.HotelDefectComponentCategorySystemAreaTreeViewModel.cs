@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Contracts.Custom.Maintainer;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SystemArea
 {

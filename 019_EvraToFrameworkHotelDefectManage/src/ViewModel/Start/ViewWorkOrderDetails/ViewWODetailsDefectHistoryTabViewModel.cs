@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Module.Couch.Response;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.HotelDefectManager.Model.Start.ViewWorkOrderDetails;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails

@@ -4,17 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Model.Maps;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.View.SearchFilters;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.HotelDefectManager.Model.Details.MainDefect;
-using EvraTo.Framework.HotelDefectManager.Model.Details.OtherDefects;
-using EvraTo.Framework.View.Start.ViewWorkOrderDetails;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails
 {

@@ -1,13 +1,9 @@
 using System;
-using EvraTo.Framework.Common.Module.DoubleObject;
-using EvraTo.Framework.Common.Module.Enums;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.View.Attachments;
-using EvraTo.Framework.Common.Module.View.Drills;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Module.Couch.Response;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;

@@ -5,17 +5,14 @@ using Telerik.Windows.Controls.TaskBoard;
 using System.Windows.Media;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ModuleNavigation.Crew;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
-using EvraTo.Framework.Common.ModuleNavigation.InternalAuditsAndInspectioPlanning;
-using EvraTo.Framework.Common.ModuleNavigation.PortActivity;
-using EvraTo.Framework.Common.ModuleNavigation.SupplierDataManager;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
 {

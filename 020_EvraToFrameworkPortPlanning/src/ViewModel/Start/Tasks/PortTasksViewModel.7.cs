@@ -5,14 +5,11 @@ using System.Linq;
 using System.Windows;
 using Telerik.Windows.Controls.TaskBoard;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Reports;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
@@ -21,13 +18,10 @@ using EvraTo.Framework.Resource.Resource;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.PortPlanning.Resources.Properties;
 using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Framework.Common.Module.ViewModelBase.PortPlanning;
-using EvraTo.Framework.PortPlanning.ViewModel.Data.Common;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks {

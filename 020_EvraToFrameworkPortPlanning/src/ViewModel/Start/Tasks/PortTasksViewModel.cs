@@ -27,6 +27,7 @@ using EvraTo.Framework.PortPlanning.ViewModel.Data;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.Expanders;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
+using EvraTo.Contracts.Custom.PortPlanning;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
 {

@@ -8,7 +8,6 @@ namespace EvraTo.Framework.SalesInvoicing.View.Start.VesselSalesInvoicing
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Resource;
     using EvraTo.Framework.Resource.Controls.Behavior;
-    using EvraTo.Framework.SalesInvoicing.Widget.Start.VesselSalesInvoicing.StartGrid;
 
     /// <summary>
     /// Interaction logic for VesselInvoiceOperationStartItemView.xaml.

@@ -14,8 +14,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.SalesInvoicing.Constants;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountingCompanyMaintainer;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
 {

@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Input.Eum;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
 {

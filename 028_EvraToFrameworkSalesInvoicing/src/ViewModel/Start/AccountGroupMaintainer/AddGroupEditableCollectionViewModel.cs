@@ -6,8 +6,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.Controls.Invoicing;
-using EvraTo.Framework.Common.Module.ViewModel.Invoicing;
 using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -7,10 +7,8 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;
-using EvraTo.Framework.Common.Module.ViewModelBase.Subcontractor;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.helpers;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AccountGroupMaintainer
 {

@@ -5,13 +5,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AdministrativeTools
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.Framework.Common.Model.Finance;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.Common.Model.Patterns.ListDetailView;
     using EvraTo.Framework.Common.Module.Patterns;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.SalesInvoicing.Model;
     using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-    using EvraTo.Framework.SalesInvoicing.ViewModel.Start.WorkAndRestAdministration;
 
     #endregion Using Directives
 

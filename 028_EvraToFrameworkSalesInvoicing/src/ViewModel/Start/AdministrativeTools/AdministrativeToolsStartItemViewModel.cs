@@ -3,13 +3,11 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AdministrativeTools
     using System.Collections.Generic;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.Common.Module.DataModel.Common;
     using EvraTo.Framework.Common.Module.Patterns;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.BaseFilters;
     using EvraTo.Framework.Common.ViewModel.Menu;
     using EvraTo.Framework.Resource;
 

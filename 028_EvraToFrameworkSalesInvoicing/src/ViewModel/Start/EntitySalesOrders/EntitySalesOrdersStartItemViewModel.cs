@@ -7,8 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.API.Common;
-using EvraTo.DataServices.Shared.API.Purchasing;
-using EvraTo.Framework.Common.Model.AddToPurchase;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
@@ -16,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Notification;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders
 {

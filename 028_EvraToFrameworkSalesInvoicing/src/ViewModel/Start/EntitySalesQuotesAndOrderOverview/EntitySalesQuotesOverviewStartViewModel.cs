@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOrderOverview
 {

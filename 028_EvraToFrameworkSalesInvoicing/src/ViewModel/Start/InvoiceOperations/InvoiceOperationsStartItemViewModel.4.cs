@@ -9,32 +9,16 @@ using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
 
 using EvraTo.DataServices.Shared.Constants;
-using EvraTo.DataServices.Shared.Contracts.Accounting;
-using EvraTo.DataServices.Shared.Contracts.Accounting.Lookup;
-using EvraTo.DataServices.Shared.Contracts.Accounting.SalesInvocing;
-using EvraTo.DataServices.Shared.Contracts.Accounting.SalesInvocing.Detail;
-using EvraTo.DataServices.Shared.Contracts.Accounting.SalesInvocing.Search;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Jobs;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.DocumentManagement;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.RequestResponse;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.DataServices.ShipSure.DAL.Schema.EntityIndex;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Common;
-using EvraTo.Framework.Common.DataGeneration.Generator;
-using EvraTo.Framework.Common.Exceptions;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Message.Common;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Controls.TreeList;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Filter.InvoiceOperations;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations
 {

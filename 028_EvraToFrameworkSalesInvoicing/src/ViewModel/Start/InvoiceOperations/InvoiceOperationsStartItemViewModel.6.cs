@@ -8,21 +8,14 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.AMF.FA.SalesInvoice;
-using EvraTo.DataServices.Shared.Contracts.CM.EntityOperation;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Enumeration;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Base;
 using EvraTo.Framework.Resource.DialogContent.Finance;
-using EvraTo.Framework.SalesInvoicing.DataModel;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Operation.ManualCreateMultipleInvoiceCharge;
 
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations

@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Constants;
 using EvraTo.DataServices.Shared.Contracts.Query;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Helpers;

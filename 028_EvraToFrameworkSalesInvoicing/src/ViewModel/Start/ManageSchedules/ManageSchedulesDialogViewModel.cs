@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Data.WrapperClasses;
+using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ManageSchedules
 {

@@ -1,3 +1,4 @@
+using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ManageSchedules
 {
     #region Using Directives

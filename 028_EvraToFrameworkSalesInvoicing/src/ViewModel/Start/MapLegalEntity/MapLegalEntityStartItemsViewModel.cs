@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.SalesInvoicing.ModuleNavigation;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using System;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,26 +1,14 @@
 using System;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Helper.FilterParameter;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Providers;
-using EvraTo.Framework.Common.Module.ReadModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.ViewModel.Validation;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Dialog;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.BaseInvoice;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.CommercialInvoice;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.DraftInvoice;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.PurchaseOrder;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.SalesOrder;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.SalesQuote;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.TaxInvoice;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ProjectCodeAnalysis
 {

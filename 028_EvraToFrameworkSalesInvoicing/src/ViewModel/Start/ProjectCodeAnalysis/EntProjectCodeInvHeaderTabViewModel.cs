@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.DataServices.Shared.Contracts.QueryResults.Custom.EntitySalesOrders;
 using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

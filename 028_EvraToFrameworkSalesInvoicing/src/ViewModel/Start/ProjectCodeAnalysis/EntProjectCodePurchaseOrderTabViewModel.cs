@@ -10,18 +10,12 @@ using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Data;
 using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Telerik;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
-using EvraTo.Framework.Common.Module.ViewModelBase.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Helper;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 

@@ -21,7 +21,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-    using EvraTo.DataServices.Shared.Extensions;
 
     /// <summary>
     /// Dialog view model for adding or editing one rate schedule detail line. Refresh must run

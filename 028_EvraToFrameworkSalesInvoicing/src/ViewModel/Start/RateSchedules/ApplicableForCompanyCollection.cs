@@ -16,11 +16,9 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Tree;
-using EvraTo.Framework.Common.ViewModel.Scrollable.Tree;
 
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.SalesInvoicing.Service.Data.InvoiceRateSchedule;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
 {

@@ -6,13 +6,9 @@ using Unity;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 
-using EvraTo.Framework.Common.Module.Permission;
-using EvraTo.DataServices.Shared.Enumerations.Hr;
-using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model;
 
-using EvraTo.Framework.Common.Module.Script;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -1,5 +1,4 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
@@ -8,7 +7,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.SalesInvoicing.ViewModelInterfaces.ModuleNavigationServices;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Properties;

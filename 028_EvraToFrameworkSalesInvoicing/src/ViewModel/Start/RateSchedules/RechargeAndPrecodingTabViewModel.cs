@@ -7,31 +7,23 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.Framework.Common.Module.Interface;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.ModuleService.ModuleNavigationService;
-using EvraTo.Framework.Common.Module.ViewModelBase.ModuleService.ModuleNavigationService.Finance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Messaging.MessageInfo;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Wrappers.ReportLightTypes;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.ViewModel.Collections.Finance;
-using EvraTo.Framework.Common.Interfaces;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Collections;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
 {

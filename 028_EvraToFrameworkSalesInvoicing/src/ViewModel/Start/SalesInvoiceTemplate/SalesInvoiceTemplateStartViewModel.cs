@@ -1,9 +1,7 @@
-using EvraTo.DataServices.Shared.Enumerations.Vessels;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.ExchangeRate;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.SalesInvoiceTemplate;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.SalesInvoiceTemplate

@@ -8,22 +8,16 @@ using System.Windows;
 using GalaSoft.MvvmLight.Command ;
 using GalaSoft.MvvmLight.Messaging ;
 using CommonServiceLocator;
-using EvraTo.Contracts.Controls;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Vessels;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.EnumHelper.Accounts;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.DataServices;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.VesselQuickLinks;
@@ -32,14 +26,11 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.ProcessStatus;
-using EvraTo.Framework.Common.ViewModel.SearchData ;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.CreateSalesInvoice;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.SubViewModels;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.EditSalesInvoice;
 
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing

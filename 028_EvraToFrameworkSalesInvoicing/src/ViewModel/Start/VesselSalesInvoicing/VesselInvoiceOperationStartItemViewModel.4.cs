@@ -6,14 +6,8 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Finance;
-using EvraTo.DataServices.Shared.Contracts.QMS;
-using EvraTo.DataServices.Shared.Contracts.Quoting;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.FMS;
-using EvraTo.DataServices.Shared.Enumerations.Quality;
-using EvraTo.DataServices.Shared.Enumerations.Quoting;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -21,21 +15,11 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Resource;
-using EvraTo.Contracts.Custom.Fms;
-using EvraTo.Contracts.Custom.Quoting;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.DataServices.Shared.Contracts.Report;
-using EvraTo.Framework.Common.Model.Report;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.Contracts.Custom.QMS;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Contracts.Custom.Quoting.Report.Quotation;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.ViewModel.AdvanceSearch;
-using EvraTo.Framework.Common.Module.Patterns.ListDetailView.Commands;
-using EvraTo.Framework.Common.Module.Model.Services;
-using EvraTo.DataServices.Shared.Contracts.Cloud;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
 {

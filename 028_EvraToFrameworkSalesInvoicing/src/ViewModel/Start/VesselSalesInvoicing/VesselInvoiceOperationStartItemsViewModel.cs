@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Vessels;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Telerik.Windows.Controls;
 using Unity;
-using EvraTo.Framework.Common.Model.Log;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Entity;
 using GalaSoft.MvvmLight.Command;

@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Common.ViewModel.Data;
-using EvraTo.Framework.CrewMaintenance.Services.Client.AppraisalMaintainer;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
 {

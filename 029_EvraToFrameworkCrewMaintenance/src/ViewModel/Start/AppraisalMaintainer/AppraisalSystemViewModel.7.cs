@@ -12,33 +12,18 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance;
-using EvraTo.Framework.Common.Module.Message.AppraisalMaintainer;
-using EvraTo.Framework.Common.Module.ServiceProxies.Shared.Report;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Report;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Data;
-using EvraTo.Framework.CrewMaintenance.ViewModel.ViewService;
 using EvraTo.Contracts.Custom.AppraisalManagement;
-using EvraTo.Contracts.Custom.Report;
 using EvraTo.Contracts.Custom;
-using EvraTo.DataServices.ShipSure.DAL.Resources;
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Framework.Common.Message.AppraisalMaintainer.AppraisalMaintainerStart;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Framework;
 using EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Node;
-using EvraTo.Framework.Common.Service.AppraisalMaintainer;
-using EvraTo.Framework.Common.Service.Common;
-using EvraTo.Framework.Common.ValidationRule;
-using EvraTo.Contracts.Custom.Maintainer.AppraisalFormType;
-using EvraTo.DataServices.Shared.Contracts.Maintainer;
-using EvraTo.Framework.Common.Entity.AppraisalMaintainer;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
 {

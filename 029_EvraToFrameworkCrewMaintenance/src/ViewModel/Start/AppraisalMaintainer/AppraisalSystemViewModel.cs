@@ -15,10 +15,6 @@ using Unity;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Interface;
-using EvraTo.Framework.Common.Messages;
-using EvraTo.Framework.Common.Messages.Common;
-using EvraTo.Framework.Common.Messages.MenuItem;
-using EvraTo.Framework.Common.Messages.ShipSure;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel;
@@ -37,7 +33,6 @@ using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer;
 using EvraTo.Contracts.Custom.Maintainer;
 
-using EvraTo.Framework.Common.Model.Marine.CrewAndAppraisal;
 
 #endregion
 

@@ -13,6 +13,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Models;
 using EvraTo.Framework.Common.Module.Helper.Crew;

@@ -18,7 +18,6 @@ using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Threading;
-using EvraTo.DataServices.Api.Contracts.Documents;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.Common.Services;

@@ -10,9 +10,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Model;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.ExtensionMethod;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
@@ -22,6 +20,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
 {

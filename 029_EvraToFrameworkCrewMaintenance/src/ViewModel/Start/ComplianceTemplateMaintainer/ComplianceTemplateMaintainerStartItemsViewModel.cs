@@ -11,16 +11,13 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Users;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewCheckListPattern.CrewChecklistItemSubItems.CrewFittingOutItem.Data.Enumerations;
 using System.ComponentModel;
 using System.Threading;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.GeneralData.Data.Enumerations;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Dialogs;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMaintainer
 {

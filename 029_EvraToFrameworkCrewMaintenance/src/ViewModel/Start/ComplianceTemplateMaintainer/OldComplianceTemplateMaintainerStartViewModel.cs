@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMaintainer.Substitution;
+using EvraTo.Framework.Common.Module.Patterns;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMaintainer
 {

@@ -7,7 +7,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.PayrollContractMainTypes;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.PayrollContractMain;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;

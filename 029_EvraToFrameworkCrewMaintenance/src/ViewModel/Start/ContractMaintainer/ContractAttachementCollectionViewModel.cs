@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.TestCrewDetailMaintainer.Qualification;
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,4 +1,3 @@
-using EvraTo.Contracts.ModuleNavigation;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -11,12 +11,12 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses.PayrollContractMainTypes;
 using EvraTo.Framework.Common.Module.ViewModelBase.Crew;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 #endregion
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer

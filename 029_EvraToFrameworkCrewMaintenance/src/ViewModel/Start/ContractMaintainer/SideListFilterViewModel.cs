@@ -2,7 +2,6 @@ using System;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Filters;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
 {

@@ -30,6 +30,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using Spire.Doc.Fields;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaintainer
 {

@@ -5,7 +5,6 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.BaseModuleImpl;
 using EvraTo.Framework.Common.Module.ViewModelBase.Crew;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

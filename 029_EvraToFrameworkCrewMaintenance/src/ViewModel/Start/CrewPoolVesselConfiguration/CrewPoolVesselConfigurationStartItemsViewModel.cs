@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Interfaces;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
@@ -23,8 +22,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using static EvraTo.DataServices.Shared.Enumerations.Crew.CrewContractEnum;
-using EvraTo.DataServices.Shared.Contracts.Vessel.Lookup;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfiguration
 {

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.Model.MarineMaintenance;
 using EvraTo.Framework.Common.Model.Crew;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.EngineCategoryMaintainer

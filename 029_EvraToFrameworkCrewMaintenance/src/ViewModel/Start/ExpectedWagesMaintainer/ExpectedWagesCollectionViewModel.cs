@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Views;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

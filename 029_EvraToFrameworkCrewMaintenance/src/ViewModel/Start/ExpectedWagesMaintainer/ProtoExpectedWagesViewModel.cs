@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.Views;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Crew;
 

@@ -12,9 +12,7 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.Shared.Enumerations.CrewNotification;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Localisation.Controls;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewExpenses;
@@ -29,12 +27,13 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.CrewMaintenance.Localisation.Controls;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Lookups;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubViewModels.AddCrewExpense;
 using EvraTo.Framework.Resource.Geometries;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 #endregion
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule
 {

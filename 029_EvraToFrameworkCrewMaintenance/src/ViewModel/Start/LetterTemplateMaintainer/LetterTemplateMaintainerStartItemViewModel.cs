@@ -12,9 +12,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.Messages;
-using EvraTo.Framework.Common.Messages.Arguments;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.DocumentAPI;

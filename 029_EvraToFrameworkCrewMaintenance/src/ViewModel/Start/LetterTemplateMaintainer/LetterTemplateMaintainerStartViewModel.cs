@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Messages;
-using EvraTo.Framework.Common.Messages.Arguments;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Icons;

@@ -4,17 +4,13 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Authentication.Contract.Permission;
-using EvraTo.Framework.Common.Constant;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Email;
-using EvraTo.Framework.Common.Model.FeatureSettings;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Admin.UserMapping;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortAirportMaintainer
 {

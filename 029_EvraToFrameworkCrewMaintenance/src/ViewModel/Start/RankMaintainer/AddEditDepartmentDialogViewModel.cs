@@ -1,4 +1,3 @@
-using EvraTo.Contracts.Crew;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Events;

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.CrewMaintenance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;

@@ -16,10 +16,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.ViewModel.Message;
 using System.ComponentModel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Enumerations;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.SalaryTransferLetterMaintainer

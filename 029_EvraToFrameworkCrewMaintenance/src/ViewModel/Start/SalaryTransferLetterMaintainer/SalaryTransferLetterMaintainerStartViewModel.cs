@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.Model.Manifest;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -19,6 +18,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Documents;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.SalaryTransferLetterMaintainer
 {

@@ -9,10 +9,8 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.CrewMaintenance.Service;
 using EvraTo.Framework.Common;
 using System.Security.Policy;
-using EvraTo.DataServices.Shared.Contracts.Hash;
 using HelloSign;
 using System.Linq.Expressions;
 

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
 {

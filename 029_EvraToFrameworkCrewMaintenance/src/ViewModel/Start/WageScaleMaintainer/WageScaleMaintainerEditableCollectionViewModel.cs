@@ -13,16 +13,12 @@ using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.ViewModel.Helper.Constant;
-using EvraTo.Framework.Common.Property;
-using EvraTo.Framework.Common.ViewModel.Helper;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase.Crew;
 using Microsoft.Practices.Prism;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface;
 using EvraTo.DataServices.Shared.Request;
 using EvraTo.Framework.Common.Module.Helper.Data;
-using EvraTo.Framework.Common.Module.Helper.Constant;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer

@@ -1,14 +1,8 @@
-using EvraTo.Framework.Common.Exceptions;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.Message;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Identifiers;
-using EvraTo.Framework.Common.Module.Extensions;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.CrewMaintenance.DataContainer.Query;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.WageScaleMaintainer
 {

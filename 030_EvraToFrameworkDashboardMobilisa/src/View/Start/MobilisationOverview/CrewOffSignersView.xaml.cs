@@ -5,8 +5,6 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Charting;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.DataContract.Planning;
-using EvraTo.Framework.Common.CommonResourceKeys;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Resource.ViewResource;
 

@@ -2,7 +2,6 @@
 
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.CommonResourceKeys;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Resource.ViewResource;
 using Telerik.Windows.Controls.GridView;

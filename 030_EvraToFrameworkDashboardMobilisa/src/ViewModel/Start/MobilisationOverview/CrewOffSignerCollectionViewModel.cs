@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.PVWArticleViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.CommandWpf;

@@ -20,7 +20,6 @@ using EvraTo.Framework.Common.Module.Helper.Crew;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Views;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 

@@ -12,7 +12,6 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.DataServices.Shared.Infrastructure.ServiceModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;

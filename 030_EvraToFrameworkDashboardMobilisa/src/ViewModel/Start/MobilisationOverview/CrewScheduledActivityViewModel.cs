@@ -21,6 +21,8 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 using MobilisationOverviewEnum = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview;
 
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview

@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System.Linq;
 using System.Windows;
-using EvraTo.Framework.Common.DataService.Helpers;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Module.Extension;
 using EvraTo.Framework.Vessel.ViewModels.Start.Attachments;
 
 namespace EvraTo.Framework.Vessel.View.Start.Attachments

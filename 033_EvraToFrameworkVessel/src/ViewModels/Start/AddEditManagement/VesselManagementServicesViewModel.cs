@@ -6,19 +6,18 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ObjectBuilder2;
-using EvraTo.Contracts.Custom.Lookup;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Framework.Common.Module.ModuleNavigation;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
 {

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Model.VLink;
 using EvraTo.Framework.Common.Model.Enums;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Models.Contracts;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -8,13 +8,11 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.File;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.Framework.Common.Enumerations;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Attachments
 {

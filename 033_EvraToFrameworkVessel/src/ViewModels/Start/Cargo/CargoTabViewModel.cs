@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Validations;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
 {

@@ -8,8 +8,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Json;
-using EvraTo.Framework.Common.Module.Properties;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

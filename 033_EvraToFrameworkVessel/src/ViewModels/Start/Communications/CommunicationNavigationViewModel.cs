@@ -6,8 +6,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using System.Threading;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Enum;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Model.Accounts;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Communications
 {

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using System.Linq;
-using EvraTo.Framework.Common.Module.Enum;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Communications
 {

@@ -6,7 +6,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Module.Enum;
 using EvraTo.Framework.Common.Messaging;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Communications

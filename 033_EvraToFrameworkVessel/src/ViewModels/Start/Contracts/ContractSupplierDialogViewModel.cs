@@ -9,25 +9,18 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.Accounting;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
-using EvraTo.DataServices.Shared.Enumerations.PortalSettings;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.ExportModel.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelExtension;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
-using EvraTo.Framework.Common.Regions;
-using EvraTo.Framework.Common.View.Helpers;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using System.Reflection;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.ViewModel.FileUpload;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts

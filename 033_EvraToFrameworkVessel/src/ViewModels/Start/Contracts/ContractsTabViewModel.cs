@@ -7,28 +7,18 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Helper.MVVM;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Enumeration.MetaData;
-using EvraTo.Framework.Common.Module.Patterns.FormScreen;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.View;
-using EvraTo.Framework.Common.Module.View.RadTextEditor;
-using EvraTo.Framework.Common.Module.View.Validation;
-using EvraTo.Framework.Common.Module.ViewModel.Accounts;
-using EvraTo.Framework.Common.Module.ViewModel.Common;
-using EvraTo.Framework.Common.Module.ViewModel.VesselTechnical;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Module;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Vessel.Services;
 using VM = EvraTo.Framework.Common.Module.ViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts

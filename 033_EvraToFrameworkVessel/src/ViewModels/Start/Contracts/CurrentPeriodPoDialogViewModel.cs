@@ -8,7 +8,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-using EvraTo.Framework.Common.Module.Service.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

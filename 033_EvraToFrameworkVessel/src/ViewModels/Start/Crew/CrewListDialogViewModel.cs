@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase.Crew;
-using EvraTo.Framework.Common.Services.Base;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Vessel;

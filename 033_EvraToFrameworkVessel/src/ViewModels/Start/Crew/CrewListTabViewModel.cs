@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Vessel.ViewModels.Start.VesselListing;
+using EvraTo.Framework.Common.Model.Crew;
 using GalaCommand = GalaSoft.MvvmLight.Command;
 using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Contracts.Custom.PortPlanning;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 {

@@ -3,24 +3,17 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.Module;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Vessel.Views.Settings;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Framework.Common.Utilities.Extensions;
 using EvraTo.DataServices.Shared.Interface.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
 using Unity;
-using EvraTo.Framework.Common.Module.Entitysearch;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
 {
     /// <summary>

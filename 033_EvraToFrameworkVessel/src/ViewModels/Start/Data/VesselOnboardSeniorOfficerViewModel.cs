@@ -3,30 +3,21 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
-using EvraTo.Framework.Vessel.Module;
 using System.Windows;
-using EvraTo.Framework.Common.Module.Entitysearch;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource.Enums;
-using EvraTo.Framework.Vessel.Views.Specifications;
-using EvraTo.Framework.Vessel.Views.Start;
 using System.Windows.Media;
 using Patagames.Pdf.Net;
-using EvraTo.Framework.Vessel.Views.Document;
 using EvraTo.Framework.Resource.Utility;
 using EvraTo.DataServices.Shared.Helpers;
 using System.Threading;
 using System.Threading.Tasks;
 using Patagames.Pdf;
-using EvraTo.Framework.Common.Translation;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
 {

@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
 using System.Threading;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
 {

@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.WPFModels;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Windows.Controls;
 

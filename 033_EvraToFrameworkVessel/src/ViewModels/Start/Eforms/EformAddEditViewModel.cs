@@ -13,7 +13,6 @@ using System.Xml;
 using System.Xml.Linq;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.WPFModels;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.DataServiceContracts.Filters;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Model;

@@ -21,11 +21,9 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Menu;
 using EvraTo.Framework.Common.Model.VesselSharedService;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.EformViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Vessel.Views.Start.Eforms.EformsAddEdit;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
 {

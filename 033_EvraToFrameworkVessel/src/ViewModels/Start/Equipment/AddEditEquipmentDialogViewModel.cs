@@ -14,8 +14,8 @@ using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows;
 using System.ComponentModel;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.DataServices.Shared.Contracts.Equipment;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
 {

@@ -8,13 +8,10 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Logging;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Alectryon;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment

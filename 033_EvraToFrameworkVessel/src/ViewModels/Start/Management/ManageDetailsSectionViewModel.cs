@@ -1,5 +1,3 @@
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Extensions.TypeExtensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -5,8 +5,6 @@ using EvraTo.Contracts.Custom.Marine;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.Vessel;
-using EvraTo.Framework.Common.Module.Interface;
-using EvraTo.Framework.Common.Module.Services.Shared;
 using EvraTo.Framework.Common.Module.Utility;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,12 +1,9 @@
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Localization.LocalizationResources;
-using EvraTo.Framework.Common.Module.Patterns.AddEdit;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Mock;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Management

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Interface.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
@@ -13,9 +12,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Mock;
 using EvraTo.Framework.Resource.Localization.LocalizationResources;
-using EvraTo.Framework.Vessel.ViewModels.Start.Appraisals;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Management

@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Documents;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Popup.ViewModel.Chart.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;

@@ -14,6 +14,7 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using System.Collections.Generic;
 
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
 {

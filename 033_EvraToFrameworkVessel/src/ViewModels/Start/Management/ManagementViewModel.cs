@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 #endregion // Using Directives
 

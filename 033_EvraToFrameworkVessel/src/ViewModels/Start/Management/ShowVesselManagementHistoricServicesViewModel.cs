@@ -7,12 +7,12 @@ using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.Views.Start.Management;
 using ViewModelBase = EvraTo.Framework.Common.Module.ViewModelBase;
 using System.Threading;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
 {

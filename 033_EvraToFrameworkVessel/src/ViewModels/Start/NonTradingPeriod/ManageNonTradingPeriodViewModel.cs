@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Common.Enumerators;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -10,7 +10,6 @@ using EvraTo.Framework.Resource;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
-using EvraTo.Framework.Vessel.Views.Start.Performance;
 using Model = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using System.Linq;
 using System.Windows;

@@ -1,13 +1,10 @@
 using System;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Contracts.Criteria;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Security.Model;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Resx;
 

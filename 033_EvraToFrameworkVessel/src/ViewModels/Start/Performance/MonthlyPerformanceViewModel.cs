@@ -3,12 +3,8 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Vessel.ViewModels.Start.RulesRegulation;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.Model.Marine.VesselRule;
-using EvraTo.Framework.Common.Module.ViewModel.ReportsHelper;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
-using EvraTo.Framework.Common.Module.ViewModel.VesselComponents;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
 {

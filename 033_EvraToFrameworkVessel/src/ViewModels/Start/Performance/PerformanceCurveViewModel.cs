@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.Contracts.DtoClasses;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance

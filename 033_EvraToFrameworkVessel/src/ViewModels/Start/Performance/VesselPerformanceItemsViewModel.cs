@@ -12,20 +12,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
     using EvraTo.DataServices.Shared.Contracts.Common;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.DataServices.Shared.Enumerations.Common;
-    using EvraTo.DataServices.Shared.Services.Implementation;
     using EvraTo.Framework.Common.Events;
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.Interfaces.Services;
     using EvraTo.Framework.Common.Module.Patterns;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using EvraTo.Framework.Common.Module.ViewModel.Filters;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Model.InputControl;
-    using EvraTo.Framework.Common.Module.ViewModel.Model.SelectControl;
-    using EvraTo.Framework.Common.Privilege;
-    using EvraTo.Framework.Common.Properties;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
 

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 {

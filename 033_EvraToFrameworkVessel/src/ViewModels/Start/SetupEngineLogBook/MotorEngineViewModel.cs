@@ -1,7 +1,6 @@
 #region ::Using::
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.Interfaces.Service;
 #endregion
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook

@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Start.SetupEssentialDetails;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Services.Navigation.Modules;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 {

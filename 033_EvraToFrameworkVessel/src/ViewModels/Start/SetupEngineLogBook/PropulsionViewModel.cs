@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.Module.Models.Navigation;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;

@@ -1,26 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.UI.Common;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.ShipSure.DAL.v600;
 using System.Windows;
-using EvraTo.Framework.Vessel.Views.Start.VesselSetup;
 using CommonServiceLocator;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Module.Event;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 
-using EvraTo.Framework.Vessel.Views.Start.SetupEngineLogBook;
-using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyStock;
 using Newtonsoft.Json;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.DataServices.Shared.Enumerations.Jobs;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Vessel.Views;
 using System.Security.Cryptography;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Events;

@@ -8,7 +8,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
     using EvraTo.Framework.Common.Module.ViewModel.Attachments;
     using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
     using EvraTo.Framework.Common.ModuleNavigation.Common;
-    using EvraTo.Framework.Common.Patterns;
     using EvraTo.Framework.Common.Services;
 
     /// <summary>

@@ -19,9 +19,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-using EvraTo.Framework.Common.Model.UserPreferences;
-using EvraTo.Framework.Common.Module.Navigation;
-using EvraTo.Framework.Common.Module.Navigation.NavigationInterface;
 using EvraTo.Framework.Common.Module.ViewModel.CommonAddSurveyAndServices;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
@@ -41,7 +38,6 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel;
 
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModelBase.Enums;
 using EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels;
 
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
 {
     using GalaSoft.MvvmLight.Command;
@@ -22,8 +23,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.Attachments;
     using EvraTo.Framework.Common.Module.ViewModelBase;
-    using EvraTo.Framework.Common.Module.ViewModelBase.VesselDashboard;
-    using EvraTo.Framework.Common.Patterns;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource.Controls;
     using EvraTo.Framework.Resource.Helpers;

@@ -11,8 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
-using EvraTo.Framework.Common.ModuleNavigation.Marine;
-using EvraTo.Framework.Common.ModuleNavigation.Document;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.Model;

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Security.Helper;
-using EvraTo.Framework.Security.ViewModel.Fleet.PostFixture;
 
 namespace EvraTo.Framework.Security.View.Fleet.PostFixture;
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Security.Helper;
 using EvraTo.Framework.Security.ViewModel.Fleet;
 
 namespace EvraTo.Framework.Security.View.Fleet.SubView;

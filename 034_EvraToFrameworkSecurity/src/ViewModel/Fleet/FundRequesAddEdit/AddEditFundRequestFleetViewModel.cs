@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Linq;
 using Microsoft.Practices.ObjectBuilder2;
-using EvraTo.Framework.Common.Builder;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Security.ViewModel.Fleet.ClientAddEdit;
-using EvraTo.Framework.Security.ViewModel.Fleet.Vessel_Fleet.Addeditvesselfleet;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -5,19 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Request;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Security.Model.Contracts.Menu;
-using EvraTo.Framework.Security.View.DialogView;
-using EvraTo.Framework.Security.View.Fleet.View;
-using EvraTo.Framework.Security.ViewModel.Fleet.Collections;
-using EvraTo.Framework.Security.ViewModel.Fleet.DialogViewModel;
-using EvraTo.Framework.Security.ViewModel.Fleet.View;
 
 namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 {

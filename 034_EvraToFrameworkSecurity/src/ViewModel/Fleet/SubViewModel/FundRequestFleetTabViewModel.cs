@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Request;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -12,11 +11,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Security.View.DialogView;
-using EvraTo.Framework.Security.View.Fleet.View;
-using EvraTo.Framework.Security.ViewModel.Fleet.Collections;
-using EvraTo.Framework.Security.ViewModel.Fleet.DialogViewModel;
-using EvraTo.Framework.Security.ViewModel.Fleet.View;
 
 namespace EvraTo.Framework.Security.ViewModel.Fleet.SubViewModel
 {

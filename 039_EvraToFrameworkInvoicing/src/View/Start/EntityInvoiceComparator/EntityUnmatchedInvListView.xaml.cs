@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using EvraTo.Framework.Invoicing.View.Start.InvoiceComparator.ViewModel;
 
 namespace EvraTo.Framework.Invoicing.View.Start.EntityInvoiceComparator
 {

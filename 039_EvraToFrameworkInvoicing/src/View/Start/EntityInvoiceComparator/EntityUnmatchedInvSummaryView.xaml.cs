@@ -1,6 +1,5 @@
 using Unity;
 using System.Windows.Controls;
-using EvraTo.Framework.Invoicing.View.Start.InvoiceComparator.ViewModel;
 
 namespace EvraTo.Framework.Invoicing.View.Start.EntityInvoiceComparator
 {

@@ -10,10 +10,8 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Invoicing.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Base;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Navigation;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Controls;
 

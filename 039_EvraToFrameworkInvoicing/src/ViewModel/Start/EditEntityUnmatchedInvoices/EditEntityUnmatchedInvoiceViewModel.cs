@@ -27,9 +27,6 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SharedAPI;
-using EvraTo.Framework.Common.Model.TaskDetailsAPI;
-using EvraTo.Framework.Common.Model.TaskManagerAPI;
-using EvraTo.Framework.Common.Module.EventHandler.ComplianceTask;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
@@ -38,7 +35,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Invoicing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Invoicing.Module.EventHandler.AttachmentPreview;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.EditEntityUnmatchedInvoices
 {

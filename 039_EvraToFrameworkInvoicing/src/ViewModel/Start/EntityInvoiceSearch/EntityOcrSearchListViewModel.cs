@@ -1,7 +1,6 @@
 using System;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;
-using EvraTo.Framework.Common.Services.Default.ModuleViewModelData;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceSearch

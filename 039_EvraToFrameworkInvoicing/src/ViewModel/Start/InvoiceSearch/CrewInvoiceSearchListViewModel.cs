@@ -9,7 +9,6 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
     using EvraTo.Framework.Common.Module.ViewModelBase.Accounting.Generated;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Invoicing.ViewModel.Common;
 
     /// <summary>
     /// View model for the crew invoice search result grid; each Refresh replaces the result

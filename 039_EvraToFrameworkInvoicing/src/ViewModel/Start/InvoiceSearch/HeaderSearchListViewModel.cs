@@ -9,8 +9,6 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceSearch
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Invoicing.ViewModel.Common;
-    using EvraTo.DataServices.Shared.Enumerations.Approvals.Invoices;
 
     /// <summary>
     /// View model for the general invoice header search grid; IsInitial tells whether a search has

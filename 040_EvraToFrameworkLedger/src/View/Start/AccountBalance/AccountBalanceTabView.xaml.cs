@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input.Manipulations;
 using System.Windows.Media.Animation;
-using EvraTo.Framework.Ledger.Helper;
 using EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance;
 
 namespace EvraTo.Framework.Ledger.View.Start.AccountBalance

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Ledger.Helper;
 using EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance;
 
 namespace EvraTo.Framework.Ledger.View.Start.AccountBalance

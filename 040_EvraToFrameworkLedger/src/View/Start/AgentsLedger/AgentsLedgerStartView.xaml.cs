@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input.Manipulations;
 using System.Windows.Media.Animation;
-using EvraTo.Framework.Ledger.DTO.Purchase;
-using EvraTo.Framework.Ledger.DTO.Start.AgentsLedger;
-using EvraTo.Framework.Ledger.Helper;
 using EvraTo.Framework.Ledger.ViewModel.Start.AgentsLedger;
 using EvraTo.Framework.Resource.Helpers.Common;
 

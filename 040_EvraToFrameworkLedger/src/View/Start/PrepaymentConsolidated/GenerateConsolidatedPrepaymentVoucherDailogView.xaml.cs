@@ -1,5 +1,4 @@
 using Telerik.Windows.Data;
-using EvraTo.Framework.Ledger.Process.Start.PrepaymentConsolidated;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 

@@ -1,5 +1,4 @@
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Ledger.Process.Start.PrepaymentConsolidated;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 

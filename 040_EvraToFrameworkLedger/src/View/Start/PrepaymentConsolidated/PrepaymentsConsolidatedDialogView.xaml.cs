@@ -1,6 +1,4 @@
-using EvraTo.Framework.Ledger.Process.Start.PrepaymentConsolidated;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Ledger.View.Start.KPIClaims;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.Ledger.View.Start.PrepaymentConsolidated

@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Module.EventManager;
 using EvraTo.Framework.Common.Module.View;
-using EvraTo.Framework.Common.Service;
-using EvraTo.Framework.Common.UserControl;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 

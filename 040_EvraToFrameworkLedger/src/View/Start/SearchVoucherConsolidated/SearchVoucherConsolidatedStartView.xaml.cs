@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Module.View.AccountingCompanyList;
 using EvraTo.Framework.Common.Module.View.VesAccComConsolidatedList;
 using EvraTo.Framework.Resource.Controls;
 

@@ -7,17 +7,12 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using Telerik.Windows.Documents.Spreadsheet.Model;
-using EvraTo.Framework.Common.CommonEnumAndConstants;
-using EvraTo.Framework.Common.Module.Dialog;
-using EvraTo.Framework.Ledger.View.Start.Helper;
 using EvraTo.Framework.Ledger.ViewModel.Start;
 using EvraTo.Framework.Resource.Controls.Behavior;
 using EvraTo.Framework.Resource.Controls.Common;
 using EvraTo.Framework.Resource.Controls.Dialog;
 using EvraTo.Framework.Resource.Implementation;
-using EvraTo.DataServices.Shared.ClientInterface;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.CommonEnumAndConstants.Vessel;
 
 namespace EvraTo.Framework.Ledger.View.Start.SubViews
 {

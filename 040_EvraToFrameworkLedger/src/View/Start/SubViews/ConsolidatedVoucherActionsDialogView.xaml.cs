@@ -2,10 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
-using EvraTo.Framework.Common.CommonEnumAndConstants;
-using EvraTo.Framework.Common.Module.Dialog;
 using EvraTo.Framework.Common.Module.View;
-using EvraTo.Framework.Ledger.View.Start.Helper;
 using EvraTo.Framework.Ledger.ViewModel.Start;
 using EvraTo.Framework.Resource.Controls;
 

@@ -3,9 +3,6 @@ using System.Windows.Controls;
 using Microsoft.Win32;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.CommonEnumAndConstants;
-using EvraTo.Framework.Common.Module.Dialog;
-using EvraTo.Framework.Ledger.View.Start.Helper;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.Ledger.View.Start.SubViews

@@ -1,10 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Core.Helpers;
-using EvraTo.Framework.Ledger.Core;
-using EvraTo.Framework.Ledger.Core.Common;
-using EvraTo.Framework.Ledger.Core.Common.Handlers;
-using EvraTo.Framework.Ledger.Core.Constant;
 using EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels;
 using EvraTo.Framework.Resource;
 

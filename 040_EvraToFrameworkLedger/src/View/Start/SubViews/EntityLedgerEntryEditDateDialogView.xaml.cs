@@ -1,17 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using EvraTo.Core.Helpers;
-using EvraTo.Framework.Ledger.Core;
-using EvraTo.Framework.Ledger.Core.Common;
 using Unity;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Ledger.Core.Constant;
-using EvraTo.Core.Templates.LogExceptions;
-using EvraTo.Framework.Ledger.Core.Common.Handlers;
-using EvraTo.DataServices.Shared.Files;
 
 namespace EvraTo.Framework.Ledger.View.Start.SubViews
 {

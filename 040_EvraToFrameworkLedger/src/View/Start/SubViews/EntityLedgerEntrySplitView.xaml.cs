@@ -5,11 +5,6 @@ using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels;
-using EvraTo.Framework.Ledger.Core.Constant;
-using EvraTo.Framework.Ledger.Core.Common;
-using EvraTo.Core.Helpers;
-using EvraTo.Core.Templates.LogExceptions;
-using EvraTo.Framework.Ledger.Core;
 using CommonServiceLocator;
 using Unity;
 

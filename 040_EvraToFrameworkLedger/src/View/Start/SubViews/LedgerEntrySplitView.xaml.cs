@@ -3,9 +3,7 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Module.EventManager;
 using EvraTo.Framework.Common.Module.View;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 

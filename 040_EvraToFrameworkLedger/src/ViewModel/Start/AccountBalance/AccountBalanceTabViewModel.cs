@@ -15,7 +15,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.DataServices.Shared.Filters.Accounts;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Controls;
 using System.Collections;

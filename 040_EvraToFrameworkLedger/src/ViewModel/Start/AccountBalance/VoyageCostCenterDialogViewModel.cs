@@ -18,9 +18,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.DataServices.Shared.Contracts.ShipSure;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Ledger.Views.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 {

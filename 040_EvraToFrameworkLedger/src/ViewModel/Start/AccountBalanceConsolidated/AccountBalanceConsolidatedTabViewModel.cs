@@ -19,7 +19,6 @@ using System.Diagnostics;
 using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Common.Module.API;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;

@@ -2,7 +2,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Unity;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.MessageBody;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,23 +9,16 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.TypedListClass;
-using EvraTo.Framework.Common.Authorization.Models;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Model.MessageBody;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Enums;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.MemoryCache;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Library;
 using EvraTo.Framework.Ledger.ViewModel.Start;
-using EvraTo.Framework.Ledger.ViewModel.Start.Hedging;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes {
     /// <summary>

@@ -3,31 +3,19 @@
 using System;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.Extension;
-using EvraTo.Framework.Common.Managers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
-using EvraTo.Framework.Common.Metadata.Interface;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Contracts;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.DetailViewBase;
-using EvraTo.Framework.Common.Module.BusinessObjects;
-using EvraTo.Framework.Ledger.View.DetailViews.Start;
 using EvraTo.Framework.Resource.Controls.detailView;
 using EvraTo.Framework.Resource.Properties;
 using EvraTo.Framework.Resource.Strings;
 using EvraTo.Framework.Resource.Views.Controls;
-using EvraTo.DataServices.Shared.Managers;
-using EvraTo.Framework.Ledger.ViewModel.Start.Defaults;
 using EvraTo.Framework.Resource.Controls.ListViewBase;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.MVVM;
 using Telerik.Windows.Controls.RadUpload;
-using EvraTo.Framework.Common.Enumeration.Documents;
 using System.Diagnostics;
-using EvraTo.Framework.Common.Messages;
 
 #endregion
 

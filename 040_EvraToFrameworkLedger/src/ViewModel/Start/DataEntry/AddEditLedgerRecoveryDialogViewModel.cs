@@ -9,16 +9,13 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Request.Accounts;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Validation;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Wrappers;
 using static EvraTo.Framework.Common.ModuleNavigation.Common.LedgerConstants.Lookups;
 using Constants = EvraTo.Framework.Common.ModuleNavigation.Common.Constants;
 

@@ -5,13 +5,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.LedgerServices.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 using LedgerNavigationConstants = EvraTo.Framework.Common.ModuleNavigation.Ledger.Constants;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry

@@ -15,18 +15,12 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.IoC;
-using EvraTo.Framework.Ledger.ViewModel.Messages;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Ledger.Email.ViewModel.Data;
-using EvraTo.Framework.Ledger.EmailSender.Model.Helper;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using GalaSoft.MvvmLight.Messaging;
 using CommonServiceLocator;
-using EvraTo.DataServices.ShipSure.Contracts;
-using EvraTo.DataServices.ShipSure.DAL.EntityLogic;
 using EvraTo.Framework.Common.Module.Model;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.Interface.NavigationService;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Resources;
-using EvraTo.Framework.Common.Module.ServiceProvider;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
@@ -21,7 +18,6 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Ledger.Helpers;
 using EvraTo.Framework.Common.Helpers;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry

@@ -11,17 +11,14 @@ using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.Framework.Common.Interface.Patterns.FilterView;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
-using EvraTo.Framework.Common.Module.Patterns.DetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
-using EvraTo.Framework.Ledger.ViewModel.Start.DataEntry.DataGrid;
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 {
     public partial class ConsolidatedDataEntryTabViewModel : TabItemViewModel<LedgerViewModel>

@@ -2,19 +2,13 @@ using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Ledger.Events;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Data.MasterData;
-using EvraTo.DataServices.Shared.ServiceContracts.Custom;
-using EvraTo.DataServices.Shared.ServiceContracts;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.DTOs.Results;
 using EvraTo.Contracts.Custom.Accounts;
 using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using Telerik.Windows.Controls.Spreadsheet.Documents.Model;
-using EvraTo.Framework.Common.Enumerations;
 using System.Windows;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry

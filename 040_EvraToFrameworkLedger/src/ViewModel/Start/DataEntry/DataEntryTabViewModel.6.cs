@@ -19,7 +19,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Ledger.ViewModel.Document;
 using BaseParameter=EvraTo.Framework.Ledger.Model.LedgerCustomEntity;
 using EnumsHelper=EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 

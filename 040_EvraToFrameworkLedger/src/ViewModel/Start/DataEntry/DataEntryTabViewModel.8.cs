@@ -4,13 +4,10 @@ using System.Threading.Tasks;
 
 using GalaSoft.MvvmLight.Command;
 
-using EvraTo.Framework.Common.BaseDataAccess;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Messages;
-using EvraTo.Framework.Common.Module.Patterns.Messages;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Ledger.Commands;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 

@@ -2,34 +2,22 @@
 
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.DataServices.Shared.Constants.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Model.SSOW;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Ledger.View.Startup.UserControls.AttachmentsAndNotes;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Common.Model.UserData;
 using EvraTo.DataServices.Shared.Utility;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Common.CoreApi;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using System.Threading.Tasks;
 using System;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.VelocityDataPreviewer;
-using EvraTo.Framework.Ledger.ViewModel.Start.SplitEntry;
-using EvraTo.DataServices.Server.Contracts.Finance;
-using EvraTo.Framework.Ledger.View.Startup.UserControls.Currency;
-using EvraTo.Framework.Ledger.ViewModel.Start.Currency;
 using EvraTo.Framework.Resource.Helpers;
 using Newtonsoft.Json;
 

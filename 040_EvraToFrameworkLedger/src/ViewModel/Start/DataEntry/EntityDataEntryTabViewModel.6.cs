@@ -7,7 +7,6 @@ using EvraTo.DataServices.Shared.Constants;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

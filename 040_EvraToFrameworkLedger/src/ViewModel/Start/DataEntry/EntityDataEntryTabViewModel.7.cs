@@ -2,24 +2,16 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.DataServices.Shared.Entity_Extensions.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.Shared.Enumerations.ExceptionMessages;
-using EvraTo.DataServices.Shared.Enumerations.Tabs;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Patterns.DataEntryGridPattern;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Ledger.ViewModel.Data.Messages;
-using EvraTo.Framework.Ledger.ViewModel.Data.Messages.DataEntrySummaryMessage;
-using EvraTo.Framework.Ledger.ViewModel.Start.DataEntry.DataEntryToolbars;
-using EvraTo.Framework.Ledger.ViewModel.Data.Messages.UpdateEntryLineCount;
 using System.Linq;
 using System;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
@@ -28,13 +20,8 @@ using EvraTo.DataServices.Shared.Helpers;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Threading;
-using EvraTo.Framework.Ledger.ViewModel.ListItems.TransferBulkDocument;
-using EvraTo.Framework.Ledger.ViewModel.Data.ListItem;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Ledger.ViewModel.Data.Messages.ListItems;
-using EvraTo.Framework.Ledger.ViewModel.Start.Common;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
-using EvraTo.Framework.Common.Module.Patterns.SubDetailPattern;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 {

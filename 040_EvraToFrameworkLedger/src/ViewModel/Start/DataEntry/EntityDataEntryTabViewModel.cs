@@ -14,8 +14,6 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Helpers.Developer;
-using EvraTo.Framework.Common.Helpers.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
@@ -28,7 +26,6 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Override;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
 using EvraTo.Framework.Resource.Properties;
 

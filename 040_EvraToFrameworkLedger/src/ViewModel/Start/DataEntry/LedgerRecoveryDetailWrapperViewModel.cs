@@ -14,7 +14,6 @@ using EvraTo.DataServices.Shared.DataAttributes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.Model.ViewModelBase.ViewModelBaseData.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;

@@ -9,13 +9,11 @@ using System.Net.NetworkInformation;
 using System.Security.Policy;
 using System.Text;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Ledger.ViewModel.Accounts.DataEntry;
 using EvraTo.Contracts.Custom.Accounts;
 using System.IO;
 using System.IO.Compression;
@@ -23,7 +21,6 @@ using Newtonsoft.Json;
 using System.Data;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 

@@ -9,7 +9,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityGeneralLedger
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using EvraTo.Framework.Common.Module.ViewModel.EntityAccountingUserBased;
-    using EvraTo.Framework.Common.Service;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>

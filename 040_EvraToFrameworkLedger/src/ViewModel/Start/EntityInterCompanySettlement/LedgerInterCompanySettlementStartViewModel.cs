@@ -10,7 +10,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntityInterCompanySettlement
     using EvraTo.Framework.Common.Model.Input;
     using EvraTo.Framework.Common.Module.Patterns;
     using EvraTo.Framework.Common.Module.ViewModel.InterCompanySettlement;
-    using EvraTo.Framework.Common.Service;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Model.Types;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

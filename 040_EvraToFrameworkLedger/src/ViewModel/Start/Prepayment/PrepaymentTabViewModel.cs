@@ -25,7 +25,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Service;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.Prepayment
 {

@@ -28,6 +28,7 @@ using MessageType = EvraTo.Framework.Common.Model.MessageType;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.PrepaymentConsolidated
 {

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Core.Finance;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
@@ -28,7 +27,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using static EvraTo.DataServices.Shared.Enumerations.Common.Enum;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using System.Windows;
-using EvraTo.Contracts.Common.Accounts;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.PreviousYearJournalLedger
 {

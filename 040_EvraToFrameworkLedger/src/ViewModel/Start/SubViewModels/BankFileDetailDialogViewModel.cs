@@ -16,8 +16,6 @@ using System.IO;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Ledger.Model.Enums;
-using EvraTo.Framework.Common.ViewModel.Controls;
 using EvraTo.Framework.Common.Model.Entity;
 using EvraTo.Framework.Ledger.ViewModel.EntityWrapper;
 using System.Windows;
@@ -25,6 +23,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 {

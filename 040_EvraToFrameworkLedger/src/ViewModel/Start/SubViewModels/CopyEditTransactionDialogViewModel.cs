@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.Model.Custom;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;

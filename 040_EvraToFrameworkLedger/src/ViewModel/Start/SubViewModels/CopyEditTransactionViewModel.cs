@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Framework.Common.Module.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Accounts;

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels

@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Shared;
 using EnumHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;

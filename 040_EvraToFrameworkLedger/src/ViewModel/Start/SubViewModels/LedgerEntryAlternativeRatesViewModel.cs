@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Model.Collections;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;

@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Model.Collections;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.ViewModel;
@@ -14,6 +13,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Threading.Tasks;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 {

@@ -22,7 +22,6 @@ using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.DataServices.Shared.Contracts.MarineBilling;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common;
@@ -37,7 +36,6 @@ using EvraTo.Framework.Ledger.ViewModel;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels;
-using EvraTo.Framework.Ledger.ViewModel.Utility;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels

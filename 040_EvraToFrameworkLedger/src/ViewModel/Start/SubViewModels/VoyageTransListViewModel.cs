@@ -10,7 +10,6 @@ using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.Framework.Ledger.View.Data;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using Telerik.Windows.Controls;
 using System.Threading.Tasks;

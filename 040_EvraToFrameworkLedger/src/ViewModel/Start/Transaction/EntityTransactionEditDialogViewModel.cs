@@ -13,13 +13,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
     using System;
     using EvraTo.DataServices.Shared.Enumerations.Accounts;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.Common.Module.EventsManagement.EventsArgs;
     using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Ledger.Model;
-    using EvraTo.Framework.Ledger.ViewModel.Start.Transaction.Lookups.Modules.AccountsTransaction;
     using System.Collections.Generic;
     using System.Linq;
     using EvraTo.Contracts.Custom.Accounts;

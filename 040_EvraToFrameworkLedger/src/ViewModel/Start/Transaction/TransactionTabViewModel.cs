@@ -22,8 +22,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Ledger;
-using EvraTo.Framework.Common.Model.Ledger.Invoice;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;

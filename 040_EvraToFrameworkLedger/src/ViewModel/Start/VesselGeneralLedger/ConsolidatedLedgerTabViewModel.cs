@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using System.Windows.Shell;
+using EvraTo.Framework.Ledger.ViewModel.Data;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedger
 {

@@ -9,7 +9,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedger
     using EvraTo.Contracts.Custom.Accounts;
     using EvraTo.DataServices.Shared.Contracts.Accounts;
     using EvraTo.DataServices.Shared.Enumerations.Accounts;
-    using EvraTo.DataServices.Shared.Module;
     using EvraTo.Framework.Common.Module.Patterns;
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
@@ -19,7 +18,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedger
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Messages;
     using EvraTo.Framework.Ledger.Model;
     using EvraTo.Framework.Ledger.ViewModel.Data;
     using EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance;

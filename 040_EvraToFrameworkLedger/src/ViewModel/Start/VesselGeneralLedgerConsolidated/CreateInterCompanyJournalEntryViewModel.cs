@@ -29,7 +29,6 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Module;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;

@@ -26,6 +26,7 @@ using EvraTo.Framework.Ledger.ViewModel.Start.AccountBalanceConsolidated;
 using EvraTo.Framework.Ledger.ViewModel.Start.CostCenterTransactions;
 using EvraTo.Framework.Ledger.ViewModel.Start.RecentTransactionConsolidated;
 using EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselGeneralLedgerConsolidated
 {

@@ -1,3 +1,4 @@
+using EvraTo.DataServices.Shared.Contracts.Common;
 namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidated
 {
     using System;
@@ -10,7 +11,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselPurchaseLedgerConsolidat
     using EvraTo.DataServices.Shared.Contracts.Accounts;
     using EvraTo.Framework.Common.DataServices;
     using EvraTo.Framework.Common.DataServices.CoreApiServices;
-    using EvraTo.Framework.Common.Messages.Accounts;
     using EvraTo.Framework.Common.Model.Finance;
     using EvraTo.Framework.Common.Model.SharedAPI;
     using EvraTo.Framework.Common.Module.Patterns;

@@ -17,9 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModelService;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated

@@ -18,6 +18,8 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.ViewModel.Data;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Module.Patterns;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
 {

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared;
 using VoucherDocumentCount = EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated

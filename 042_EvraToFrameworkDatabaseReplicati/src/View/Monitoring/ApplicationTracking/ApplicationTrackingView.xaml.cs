@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.DatabaseReplication.Commands;
-using EvraTo.Framework.DatabaseReplication.Common;
-using EvraTo.Framework.DatabaseReplication.Model.Monitoring.ApplicationTracking;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Resource.Resources.Language;
 

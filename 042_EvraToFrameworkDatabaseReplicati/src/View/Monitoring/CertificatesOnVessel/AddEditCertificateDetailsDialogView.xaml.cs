@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.DatabaseReplication.Common;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Resource.Model;
 using EvraTo.Framework.Resource.Resources.Language;

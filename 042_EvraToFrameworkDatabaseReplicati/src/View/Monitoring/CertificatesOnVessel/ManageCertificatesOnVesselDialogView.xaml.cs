@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.DatabaseReplication.Common;
 using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Resource.Resources.Language;
 

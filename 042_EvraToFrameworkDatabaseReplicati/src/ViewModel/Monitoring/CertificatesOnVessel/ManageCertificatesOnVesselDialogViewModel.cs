@@ -9,11 +9,8 @@ using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.Model.Menu;
 using EvraTo.Framework.Common.Module.ViewModel.CertificatesOnVessel;
 using EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication;
-using EvraTo.Framework.Common.Utilities.Extensions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ActionResult;
-using EvraTo.Framework.Common.Constants;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.CertificatesOnVessel
 {

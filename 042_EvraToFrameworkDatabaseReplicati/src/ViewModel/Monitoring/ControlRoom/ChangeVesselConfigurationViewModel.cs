@@ -13,10 +13,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.DiskStore;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.Shared.RequestEntity;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom
 {

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Resource.Enums;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -7,7 +7,6 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.NewRecordHis
     using Newtonsoft.Json;
     using EvraTo.Contracts.Custom.Replication;
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.Framework.Common.Globalisation;
     using EvraTo.Framework.Common.Model.Common;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;

@@ -8,9 +8,6 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.SiteWisePack
     using EvraTo.Framework.Common.Model.Common;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication;
-    using EvraTo.Framework.Common.Module.Parameters;
-    using EvraTo.Framework.Common.Module.Service;
-    using EvraTo.Framework.Common.Module.Service.Core;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;

@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Framework.Common.Module.Resources;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;

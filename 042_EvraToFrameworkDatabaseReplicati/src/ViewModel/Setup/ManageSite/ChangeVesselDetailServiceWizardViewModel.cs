@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.DatabaseReplication.ViewModel.Setup.Users.Lookups;
 using EvraTo.Contracts.Custom.Replication;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.ManageSite

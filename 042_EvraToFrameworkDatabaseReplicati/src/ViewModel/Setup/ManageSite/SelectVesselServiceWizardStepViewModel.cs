@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.DatabaseReplication.ViewModel.Setup.Users.Lookups;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.ManageSite
 {

@@ -6,13 +6,11 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Replication;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DatabaseReplication.Data;
-using EvraTo.Framework.DatabaseReplication.Events;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.VesselProfile
 {

@@ -5,17 +5,13 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Replication;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.DatabaseReplication.Configuration;
-using EvraTo.Framework.DatabaseReplication.Constants;
 using EvraTo.Framework.DatabaseReplication.Data;
-using EvraTo.Framework.DatabaseReplication.Events;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.VesselProfile
 {

@@ -1,19 +1,11 @@
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.DatabaseReplication.Events;
 using GalaSoft.MvvmLight.Ioc;
 using EvraTo.Framework.DatabaseReplication.Data;
-using EvraTo.Framework.DatabaseReplication.ViewModel.Service;
-using EvraTo.Framework.Common.ViewModel.Views;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Services.DialogService;
-using EvraTo.Framework.Common.Services.DialogService.ResultArgs;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.DialogService;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.Icons;
 

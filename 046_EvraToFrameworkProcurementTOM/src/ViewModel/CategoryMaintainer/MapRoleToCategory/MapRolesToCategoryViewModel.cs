@@ -15,7 +15,6 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer.AddEditRole;
 using EvraTo.Framework.Resource.Resources.TOM.StandardMessage;
 
 

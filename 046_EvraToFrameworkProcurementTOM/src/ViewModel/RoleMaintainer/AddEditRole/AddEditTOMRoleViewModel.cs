@@ -6,8 +6,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Controls.Input.DragAndDrop;
-using EvraTo.Framework.Common.Helper;
 using System.Threading;
 using EvraTo.Framework.Common.Model;
 using System.ComponentModel;

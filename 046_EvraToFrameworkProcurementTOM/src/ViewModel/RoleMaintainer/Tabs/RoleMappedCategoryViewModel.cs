@@ -7,7 +7,6 @@ using System.Linq;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 

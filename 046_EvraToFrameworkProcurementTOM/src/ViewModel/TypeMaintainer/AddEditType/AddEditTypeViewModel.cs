@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.Serviceapi.Procurement;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.Actions
 {

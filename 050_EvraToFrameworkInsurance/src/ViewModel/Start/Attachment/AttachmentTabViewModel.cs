@@ -15,8 +15,6 @@ using System.Windows;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Contracts.Custom.DocumentManagentResponses;
-using EvraTo.Framework.Common.Module.ViewModel.RepairRequests;
 using CommonServiceLocator;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.Attachment

@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.Mapping;
 using EvraTo.Framework.Common.Model.Marine.InsuranceClaim;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim;

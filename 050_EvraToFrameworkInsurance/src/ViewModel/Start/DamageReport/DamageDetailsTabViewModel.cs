@@ -10,7 +10,6 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
-    using EvraTo.Framework.Common.Model.Marine.Certificates;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
@@ -19,8 +18,6 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource;
-    using EvraTo.Framework.Common.Module.ViewModel.Inspection.QA;
-    using EvraTo.Framework.Common.Module.ViewModel.VesselDetails;
     using EvraTo.Framework.Common.ModuleNavigation.Inspection;
     using EvraTo.Framework.Common.Module.ViewModel;
 

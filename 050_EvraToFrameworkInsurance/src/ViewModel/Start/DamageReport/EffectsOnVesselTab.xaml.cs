@@ -12,8 +12,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ModuleNavigation.Application;
-using EvraTo.Framework.Common.Module.Models.VesselReports;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Contracts.Custom.Common;
 

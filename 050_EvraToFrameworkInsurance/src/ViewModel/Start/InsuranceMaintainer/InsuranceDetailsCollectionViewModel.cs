@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Navigation;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.DataServices.Shared.Enumerations.Maintainer;
@@ -34,6 +33,7 @@ using System.Windows.Media;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer
 {

@@ -5,17 +5,14 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModelMetaData;
 using System.Linq;
 using System;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 
-using EvraTo.Framework.Insurance.View.Spreadsheet;
 using System.Windows;
 
 using System.Collections.Generic;

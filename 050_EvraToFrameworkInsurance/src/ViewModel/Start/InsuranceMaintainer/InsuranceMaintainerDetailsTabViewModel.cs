@@ -3,14 +3,12 @@
 using System;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Enums;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Maintainer;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Messaging;

@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
-using EvraTo.Framework.Common.Model.Insurance;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
@@ -14,7 +13,6 @@ using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Contracts.Data;
-using EvraTo.Framework.Common.Helper.Extensions;
 using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer

@@ -8,8 +8,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Module.Constants;
-using EvraTo.Framework.Common.Module.Enums;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

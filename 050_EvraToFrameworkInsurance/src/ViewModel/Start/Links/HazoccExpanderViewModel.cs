@@ -4,6 +4,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase.PortPlanning;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Insurance.ViewModel.Start.Data;
+using EvraTo.Contracts.Custom.PortPlanning;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.Links
 {

@@ -1,3 +1,4 @@
+using EvraTo.DataServices.Shared.Contracts.Common;
 namespace EvraTo.Framework.Insurance.ViewModel.Start.Links
 {
     using GalaSoft.MvvmLight.Command;
@@ -14,7 +15,6 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Links
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Accounts;
     using EvraTo.DataServices.Shared.Enumerations.Common;
-    using EvraTo.Framework.Common.ConstantTypes;
     using EvraTo.Framework.Common.Module;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel.LinkHazocc;

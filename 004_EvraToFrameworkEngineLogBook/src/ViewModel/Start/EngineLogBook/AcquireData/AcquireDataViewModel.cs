@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EngineLogBook.View.Settings;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
-using EvraTo.Framework.EngineLogBook.ViewModel.Settings;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.AcquireData
 {

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Patterns.Repository;
 using EvraTo.Framework.Common.Services.Default;
 
 using EvraTo.Framework.Common.ViewModel;

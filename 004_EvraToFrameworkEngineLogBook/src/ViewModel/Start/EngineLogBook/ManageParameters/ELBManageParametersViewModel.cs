@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module;
+using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.ManageParameters
 {

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.EngineLogBook.Layout.Start.EngineLogBook.WizardPage;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.ManageParameters
 {

@@ -11,11 +11,9 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.EngineLogBook;
-using EvraTo.Framework.Common.Service.Message;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Views.Helper;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCounter

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

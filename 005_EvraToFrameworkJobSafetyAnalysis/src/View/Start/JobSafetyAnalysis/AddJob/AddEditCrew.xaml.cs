@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.Shared.DAL.EntityClasses;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.View.Start.JobSafetyAnalysis.AddJob

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.DataServices.Shared.DAL.EntityClasses;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Resource;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.View.Start.JobSafetyAnalysis.AddJob

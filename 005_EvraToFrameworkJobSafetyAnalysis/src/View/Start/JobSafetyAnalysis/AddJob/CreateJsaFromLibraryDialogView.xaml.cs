@@ -2,8 +2,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.Shared.DAL.EntityClasses;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Resource.Controls;
 #endregion
 

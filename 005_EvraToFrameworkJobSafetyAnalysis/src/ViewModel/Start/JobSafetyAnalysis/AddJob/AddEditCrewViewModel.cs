@@ -11,15 +11,12 @@ using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Custom.CrewOBTeamStructure;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.JobSafetyAnalysis.Model.Shared;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 
 

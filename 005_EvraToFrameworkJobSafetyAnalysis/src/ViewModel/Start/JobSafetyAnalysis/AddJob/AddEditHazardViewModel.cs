@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.CannedMessages;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.JobSafetyAnalysis.Common.Events;
 using EvraTo.Framework.Resource.Properties;
 
 

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Riskassessment;
 using BookmarkType = EvraTo.DataServices.Shared.Enumerations.Vessel.BookmarkType;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 

@@ -5,7 +5,6 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
     using EvraTo.DataServices.Shared.Contracts;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.Framework.Common.Model;
-    using EvraTo.Framework.Common.Module.Services;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;

@@ -10,16 +10,9 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Model.Custom.PlannedMaintenance;
-using EvraTo.Framework.Common.Model.Enumerations;
-using EvraTo.Framework.Common.Model.Filter.MessagePriority;
-using EvraTo.Framework.Common.Model.Navigation;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Common;
-using EvraTo.Framework.Common.ViewModel.Custom.PlannedMaintenance;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJob
 {

@@ -18,7 +18,6 @@ using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using static EvraTo.Framework.Common.Constant;
 using EvraTo.Framework.Common.Model;
-using EvraTo.DataServices.Shared.Contracts.User;
 using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJob
 {

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJob
 {
     #region Using Directives

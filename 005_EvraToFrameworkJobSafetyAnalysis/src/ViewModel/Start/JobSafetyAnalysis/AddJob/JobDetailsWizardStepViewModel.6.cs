@@ -6,19 +6,11 @@ using Newtonsoft.Json;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Controls;
-using EvraTo.Framework.Common.Module.MasterUtility;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Modules.VesselManagement.DayWorkBook;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Views.Modules.Common;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Lookups;
-using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Common;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -27,14 +19,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using EvraTo.DataServices.ShipSure.Contracts.Enums;
-using EvraTo.Framework.Common.Module.ViewModel.WCFReportHeaderDetailService;
-using EvraTo.Framework.Common.Module.Views.Modules.Dialogues;
-using EvraTo.Framework.Common.Module.MasterUtility.ComponentHierarchy;
-using EvraTo.Framework.Common.Module.Services.EncyonService;
-using EvraTo.Framework.Common.Module.ViewModel.Controls.JSA;
-using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.TaskRiskAssessment.AddTaskRisk;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJob
 {

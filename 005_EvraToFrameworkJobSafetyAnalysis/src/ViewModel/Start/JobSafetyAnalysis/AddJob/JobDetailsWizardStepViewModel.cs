@@ -4,15 +4,12 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Contracts.Common.Module.Custom.VesselEPermit;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.VesselEPermit;
 using EvraTo.DataServices.Shared.Constants;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Extension;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel;
@@ -20,11 +17,9 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.JSA;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Service.Http.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Wizard;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJob

@@ -16,7 +16,6 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ModuleNavigation.Context;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -4,33 +4,18 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using EvraTo.Common.Module.Common;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Contracts.Custom.JobSafetyAnalysis;
     using EvraTo.Contracts.Custom.Vessel;
-    using EvraTo.Framework.Common.Enum;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Marine;
-    using EvraTo.Framework.Common.Model.Params;
-    using EvraTo.Framework.Common.Model.Marine.DeficiencyDefect;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-    using EvraTo.Framework.Common.Module.Views;
-    using EvraTo.Framework.Common.Module.Views.Collaboration.Base;
-    using EvraTo.Framework.Common.Module.Views.Vessel.JobSafetyAnalysis;
-    using EvraTo.Framework.Common.Module.Views.Vessel.WorkPlanning;
     using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
-    using EvraTo.Framework.Common.ModuleNavigation.SideMenu;
-    using EvraTo.Framework.Common.ModuleNavigation.WorkPlanning;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Lookups.Sq;
-    using EvraTo.Framework.Common.Module.ViewModelBase.Records;
     using Microsoft.Practices.ObjectBuilder2;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.Controls.DataGridService.Services;
-    using EvraTo.Framework.Common.Module.ViewModel.Lookups.Collaboration;
-    using EvraTo.Framework.Common.Module.Views.Vessel.WorkPlanning.PlannedMaintenanceSystem.Defect;
 
     public class StaffAndTaskDetailsWizardStepViewModel : WizardStepViewModel<JSAJobDetailViewModel>
     {

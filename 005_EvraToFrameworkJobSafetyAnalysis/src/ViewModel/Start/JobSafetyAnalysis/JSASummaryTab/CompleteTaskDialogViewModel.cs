@@ -6,16 +6,11 @@ using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Properties;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.JobSafetyAnalysis.Properties;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
-using EvraTo.Framework.Common.Infrastructure.Extensions;
-using EvraTo.Framework.Common.Infrastructure.Logging;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
-using EvraTo.Framework.Common.Contents;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JSASummaryTab
 {

@@ -1,16 +1,13 @@
 using System.Linq;
 using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Utility;
 using GalaSoft.MvvmLight.Command;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.JobSafetyAnalysis;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Model.JobSafetyAnalysis;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 

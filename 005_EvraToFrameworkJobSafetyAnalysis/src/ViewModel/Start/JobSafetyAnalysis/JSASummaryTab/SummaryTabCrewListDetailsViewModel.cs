@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
-using EvraTo.DataServices.Shared.Contracts.Vessel.RestrictedWorkAreaClearance;
 using EvraTo.Contracts.DTO.Request;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.Runtime.CompilerServices;
@@ -23,7 +22,6 @@ using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.ModuleNavigation.ShipSure;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Enumerations;
 

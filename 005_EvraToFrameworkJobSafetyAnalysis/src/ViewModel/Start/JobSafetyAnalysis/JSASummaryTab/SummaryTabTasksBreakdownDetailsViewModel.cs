@@ -4,12 +4,12 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Model.SideBar;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JSASummaryTab
 {

@@ -4,14 +4,11 @@ using System.ComponentModel.DataAnnotations;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Mapper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.VesselJSA;
-using EvraTo.Framework.Common.ModuleNavigation.DDC;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.ShipSure;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 

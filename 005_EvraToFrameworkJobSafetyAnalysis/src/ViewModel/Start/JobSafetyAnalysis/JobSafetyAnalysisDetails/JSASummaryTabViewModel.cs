@@ -18,13 +18,14 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Service;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JSASummaryTab;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
+using EvraTo.Framework.Common.Module.ViewModel.Purchasing;
+using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JobSafetyAnalysisDetails
 {

@@ -1,5 +1,4 @@
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Inspection.Model.Report;
 using EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail;
 using System.Windows;
 using System.Windows.Controls;

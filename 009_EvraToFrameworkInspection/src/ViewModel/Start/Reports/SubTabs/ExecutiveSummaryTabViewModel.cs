@@ -8,7 +8,6 @@ using System.Windows.Media;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Contracts.Document;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -30,6 +29,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Contracts.Custom.Common;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs
 {

@@ -19,8 +19,6 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Inspection.ViewModel.Managers;
-using EvraTo.Framework.Common.ViewModel.Core;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Contracts.Custom.Inspections;

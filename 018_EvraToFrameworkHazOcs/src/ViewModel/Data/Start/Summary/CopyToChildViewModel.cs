@@ -12,7 +12,6 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Navigation;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;

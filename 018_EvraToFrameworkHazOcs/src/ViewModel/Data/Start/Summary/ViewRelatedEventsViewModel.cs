@@ -8,11 +8,9 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Model.Navigation;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Grid;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.Summary

@@ -13,11 +13,9 @@ using Telerik.Windows.DragDrop;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.HazOcs.Definitions;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.HazOcs.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness

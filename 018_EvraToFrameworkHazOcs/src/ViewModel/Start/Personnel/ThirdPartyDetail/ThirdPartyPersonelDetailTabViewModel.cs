@@ -11,7 +11,6 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using System;
-using EvraTo.Framework.Common.Module.Constants;
 using EvraTo.Framework.Common.Model;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Personnel.ThirdPartyDetail

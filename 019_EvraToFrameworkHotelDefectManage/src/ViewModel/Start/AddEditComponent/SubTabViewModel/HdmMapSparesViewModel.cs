@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EvraTo.Framework.Common.Environment;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

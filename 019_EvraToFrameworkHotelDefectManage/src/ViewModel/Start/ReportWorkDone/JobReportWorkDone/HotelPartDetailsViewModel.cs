@@ -7,14 +7,11 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using EvraTo.Contracts.Custom.PlannedMaintenance;
-using EvraTo.Contracts.Custom.VesselManager.Report;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Class.DataServices;
 using EvraTo.Contracts.Custom.HotelDefectManager;
-using EvraTo.Framework.Common.FrameworkMessenger;
 using EvraTo.Framework.Common.ViewModel;
 #endregion
 

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ModuleNavigation.Administration;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
@@ -19,7 +18,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.HotelDefectManager.View.Start.ReportWorkDone.JobReportWorkDone;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
-using EvraTo.Framework.HotelDefectManager.ViewModel.Start.Part.Search;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportWorkDone.JobReportWorkDone
 {

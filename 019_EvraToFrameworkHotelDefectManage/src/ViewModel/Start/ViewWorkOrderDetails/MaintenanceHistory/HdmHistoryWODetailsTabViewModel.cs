@@ -9,7 +9,6 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;

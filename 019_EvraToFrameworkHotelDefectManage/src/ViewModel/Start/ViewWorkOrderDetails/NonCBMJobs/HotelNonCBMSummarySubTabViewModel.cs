@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Model.VesselHDM;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Utility;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.ModuleNavigation.Modules.PlannedMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;

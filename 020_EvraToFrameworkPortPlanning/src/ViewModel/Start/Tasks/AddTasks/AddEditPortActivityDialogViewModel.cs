@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.AddTasks
 {

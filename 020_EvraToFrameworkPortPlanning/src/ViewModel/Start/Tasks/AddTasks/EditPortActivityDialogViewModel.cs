@@ -12,7 +12,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -26,7 +25,7 @@ using EvraTo.Framework.PortPlanning.ViewModel.Data;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Base;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.AddTasks

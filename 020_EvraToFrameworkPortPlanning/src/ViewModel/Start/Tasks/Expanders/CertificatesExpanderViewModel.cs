@@ -1,13 +1,9 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Enumerations.Certificates;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.ViewModel.Ribbon;
-using EvraTo.Framework.PortPlanning.Resources.Properties;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
 using EvraTo.Framework.Resource.Resource;
 

@@ -2,8 +2,6 @@ using System;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase.PortPlanning;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
-using EvraTo.Framework.Common.ViewModel.Ribbon;
-using EvraTo.Framework.PortPlanning.Resources.Properties;
 using EvraTo.Framework.Resource.Resource;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Contracts.Custom.PortPlanning;

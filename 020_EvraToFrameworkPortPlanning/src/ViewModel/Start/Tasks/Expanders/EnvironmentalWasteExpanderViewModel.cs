@@ -1,6 +1,5 @@
 using System;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.PortPlanning.Resources.Properties;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
 using EvraTo.Framework.Resource.Resource;
 

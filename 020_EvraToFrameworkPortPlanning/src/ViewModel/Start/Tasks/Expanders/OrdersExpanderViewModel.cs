@@ -1,13 +1,9 @@
 using System;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.VOS;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.FileOpenServices;
 using EvraTo.Framework.Common.ModuleNavigation.Purchasing;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.PortPlanning.Resource.ResourceDictionary;
-using EvraTo.Framework.PortPlanning.Resource.ResourceDictionary.Extensions;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.Expanders

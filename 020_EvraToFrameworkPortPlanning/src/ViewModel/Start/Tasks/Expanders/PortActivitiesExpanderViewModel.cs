@@ -2,11 +2,8 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.PortPlanning.Resource.ResourceDictionary;
-using EvraTo.Framework.PortPlanning.Resource.ResourceDictionary.Extensions;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.Expanders

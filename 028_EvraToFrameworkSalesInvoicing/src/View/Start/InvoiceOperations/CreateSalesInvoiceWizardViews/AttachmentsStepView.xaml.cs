@@ -1,7 +1,6 @@
 #region << Using >>
 using System.Windows.Controls;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViews;
 #endregion
 namespace EvraTo.Framework.SalesInvoicing.View.Start.InvoiceOperations.CreateSalesInvoiceWizardViews
 {

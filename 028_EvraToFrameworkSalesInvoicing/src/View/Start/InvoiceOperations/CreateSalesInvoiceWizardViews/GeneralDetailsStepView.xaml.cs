@@ -2,12 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.SalesInvoicing.DTO;
-using EvraTo.Framework.SalesInvoicing.Helpers;
-using EvraTo.Framework.SalesInvoicing.Resources;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.SalesInvoicing.View.Start.InvoiceOperations.CreateSalesInvoiceWizardViews

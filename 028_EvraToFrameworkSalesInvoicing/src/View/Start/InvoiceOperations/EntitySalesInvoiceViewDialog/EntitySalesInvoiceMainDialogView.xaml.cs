@@ -1,6 +1,5 @@
 using System.Windows;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Resource.Constants;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.EntitySalesInvoiceViewDialog;

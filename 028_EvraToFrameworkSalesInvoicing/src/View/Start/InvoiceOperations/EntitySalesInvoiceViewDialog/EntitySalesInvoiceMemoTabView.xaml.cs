@@ -5,7 +5,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
 using EvraTo.Framework.Resource.Constants;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.EntitySalesInvoiceViewDialog;
-using EvraTo.Framework.SalesInvoicing.SalesInvoicingWebServices;
 
 namespace EvraTo.Framework.SalesInvoicing.View.Start.InvoiceOperations.EntitySalesInvoiceViewDialog
 {

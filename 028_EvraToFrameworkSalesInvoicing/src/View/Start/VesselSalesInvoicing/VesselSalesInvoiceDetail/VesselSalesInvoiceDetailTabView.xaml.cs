@@ -6,7 +6,6 @@ namespace EvraTo.Framework.SalesInvoicing.View.Start.VesselSalesInvoicing.Vessel
     using Telerik.Windows.Controls.GridView;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Resource.Controls.VResize;
-    using EvraTo.Framework.SalesInvoicing.Widget.Start.VesselSalesInvoicing.StartDetail;
 
     /// <summary>
     /// VesselSalesInvoiceDetailTabView.

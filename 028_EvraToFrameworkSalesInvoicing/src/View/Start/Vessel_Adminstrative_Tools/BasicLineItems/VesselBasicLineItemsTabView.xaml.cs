@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Model.View;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 

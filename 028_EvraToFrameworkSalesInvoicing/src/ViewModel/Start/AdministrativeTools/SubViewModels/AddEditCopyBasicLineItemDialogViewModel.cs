@@ -19,7 +19,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.AdministrativeTools.Su
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.BaseFilters;
     using EvraTo.Framework.Resource;
 
     /// <summary>

@@ -6,17 +6,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.DataServices.Shared.Enums;
-using EvraTo.DataServices.Shared.Exceptions;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Module.Common;
-using EvraTo.Framework.Common.Module.MessagePasser;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
-using EvraTo.Framework.Common.Module.ViewModelBase.Utilities;
-using EvraTo.Framework.Common.Resource;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.AddOrderLines

@@ -11,7 +11,6 @@ using System.Linq;
 using EvraTo.Contracts.Custom.Document;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Resource.Enums;
-using EvraTo.Framework.Common.Messages;
 using System.Diagnostics;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.ViewModel;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Controls.View.PopupMessages;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

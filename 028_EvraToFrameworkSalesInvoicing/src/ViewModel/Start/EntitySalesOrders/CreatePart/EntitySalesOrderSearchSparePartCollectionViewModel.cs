@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.Common.Model.Json;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;

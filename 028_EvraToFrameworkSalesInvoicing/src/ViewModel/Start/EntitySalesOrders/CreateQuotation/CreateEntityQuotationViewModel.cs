@@ -6,26 +6,14 @@ using Telerik.Windows.Controls.Navigation;
 using EvraTo.DataServices.Shared.Tokens;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Purchasing;
-using EvraTo.Framework.Common.Model.PI;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.DpFleet;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.ViewModel.VServices;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.PI;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Resource;
 using System.Threading;
 #region Models
-using EvraTo.Framework.Common.Model.Production;
-using EvraTo.Framework.Common.Model.PortalView;
-using EvraTo.Framework.Common.Model.NonConform;
-using EvraTo.Framework.Common.Model.TCAC;
-using EvraTo.Framework.Common.Model.Accounting;
-using EvraTo.Framework.Common.Model.ShipBoard;
-using EvraTo.Framework.Common.ViewModel.Navigation;
-using EvraTo.Framework.Common.Model.IVIS;
 #endregion
 #region ViewModel
 using EvraTo.Framework.Common.Module.ViewModelBase;

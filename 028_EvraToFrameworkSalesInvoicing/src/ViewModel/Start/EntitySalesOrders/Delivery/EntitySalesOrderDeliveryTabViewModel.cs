@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.SalesOrder;
-using EvraTo.Framework.Common.Model.WarehouseSetup;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -24,6 +23,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Delivery
 {

@@ -21,6 +21,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.Framework.Common.Model;
 
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Memos

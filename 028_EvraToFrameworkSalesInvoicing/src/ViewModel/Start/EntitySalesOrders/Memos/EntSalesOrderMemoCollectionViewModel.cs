@@ -10,7 +10,6 @@ using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.CustomExceptions;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.EvraTo.Library;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;

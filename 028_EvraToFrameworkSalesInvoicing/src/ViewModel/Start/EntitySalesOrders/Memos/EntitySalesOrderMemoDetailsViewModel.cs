@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModelBase.EntityPurchaseOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.Services;
 

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 
-using EvraTo.Framework.Common.DataServiceContract;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ModuleNavigation;

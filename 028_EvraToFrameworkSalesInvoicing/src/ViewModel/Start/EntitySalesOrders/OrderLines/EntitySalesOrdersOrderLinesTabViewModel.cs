@@ -21,6 +21,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Contracts.Custom.Purchasing;
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.OrderLines
 {

@@ -6,16 +6,14 @@ using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls.Navigation;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using System.Threading;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
-using EvraTo.Framework.Common.ModuleNavigation.Cargo;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts.Custom.Purchasing;
 using System.Windows;
-using EvraTo.DataServices.Shared.Attributes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summary
 {

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
-using EvraTo.Framework.Common.ModuleNavigation.Cargo;
 using EvraTo.Framework.Common.Model;
 using System.Windows;
 using EvraTo.Framework.Common.Module.ViewModel.PreviewReport;
@@ -14,7 +12,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.DataServices.Shared.AppSettings;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summary

@@ -3,18 +3,13 @@ using GalaSoft.MvvmLight.Messaging;
 using System.Linq;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls.Navigation;
-using EvraTo.Contracts.Custom.Crews;
-using EvraTo.DataServices.Shared.Attributes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Common.Module.ViewModel.Ships;
-using EvraTo.Framework.Common.Module.ViewModelBase.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
-using EvraTo.Framework.Common.ModuleNavigation.Cargo;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
 

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Attachment;
-using EvraTo.Framework.Service;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Attachment
 {

@@ -4,20 +4,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls;
-using EvraTo.DataServices.Shared.Contracts.Finance;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Interface.Patterns.MessageBase;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.Helper.Data;
-using EvraTo.Framework.Common.Patterns.ParameterBase;
-using EvraTo.Framework.Common.Provider;
-using EvraTo.Framework.Common.ShipSureAPI.ExceptionHelpers.Base;
-using EvraTo.Framework.Common.ShipSureAPI.ServiceImplementation;
-using EvraTo.Framework.Common.ShipSureServiceSDK.Shared.Communication;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Icons;
 using EvraTo.Framework.Resource.Controls;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.BillingInput

@@ -9,7 +9,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Bill
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Resource.Controls;
     using EvraTo.Framework.Common.Model.Icons;
-    using EvraTo.Framework.SalesInvoicing.Service;
     using EvraTo.Framework.Common.Model.Finance;
     using EvraTo.Framework.SalesInvoicing.Model;
     using EvraTo.DataServices.Shared;

@@ -12,11 +12,9 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Helper.Data;
-using EvraTo.Framework.Common.Utils;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.SalesInvoicing.Model;
-using EvraTo.Framework.SalesInvoicing.Service;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.BillingInput
 {

@@ -10,7 +10,6 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Bill
     using EvraTo.Framework.SalesInvoicing.Model;
     using EvraTo.Framework.Common.ViewModel;
     using System.Collections.Generic;
-    using EvraTo.Framework.SalesInvoicing.Service;
     using GalaSoft.MvvmLight.Messaging;
 
     /// <summary>

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Contracts.DtoClasses;
@@ -24,14 +23,8 @@ using EvraTo.Framework.Common.Module;
 using System.Windows.Controls.Primitives;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using SD.LLBLGen.Pro.ORMSupportClasses;
-using EvraTo.Framework.Common.Function;
-using EvraTo.Framework.Common.View.Controls;
 using System.Dynamic;
-using EvraTo.Framework.Common.Module.Services;
 using Unity;
-using EvraTo.Framework.Common.View.Data;
-using EvraTo.Contracts.Custom.RiskModeling;
-using EvraTo.Framework.Common.Module.DataVirtualization.ListAdapters.VesselSelectors;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateMasterInvoiceWizardViewModels
 {

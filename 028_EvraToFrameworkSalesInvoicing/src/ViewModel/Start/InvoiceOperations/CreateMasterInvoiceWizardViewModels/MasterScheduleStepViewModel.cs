@@ -3,12 +3,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Crea
     #region references
     using System;
     using System.Linq;
-    using EvraTo.DataServices.Shared.Application.Shared.SalesInvoicing.Proxy;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.SalesInvoicing.ServiceModel.CommonServices.UIControlServices;
     using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
     using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels;
     #endregion references

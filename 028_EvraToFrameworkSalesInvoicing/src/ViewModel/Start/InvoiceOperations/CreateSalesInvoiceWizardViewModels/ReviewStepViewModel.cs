@@ -1,8 +1,6 @@
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViewModels
 {
     using System.Linq;
-    using EvraTo.Framework.Common.Enums;
-    using EvraTo.Framework.Common.Module.Modal;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.SalesInvoicing.ViewModel.Data;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Invoicing;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
@@ -12,6 +11,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using static EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.EntitySalesInvoiceViewDialog

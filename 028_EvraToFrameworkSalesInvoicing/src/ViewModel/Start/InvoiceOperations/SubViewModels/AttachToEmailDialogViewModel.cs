@@ -13,7 +13,6 @@ using System.Text.RegularExpressions;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.Common.Services.Data;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.DataServices.Shared.Enumerations;
 

@@ -18,7 +18,6 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Validation;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;

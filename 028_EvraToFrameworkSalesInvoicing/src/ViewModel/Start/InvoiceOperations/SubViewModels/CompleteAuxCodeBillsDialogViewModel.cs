@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.SalesInvoicing.Model;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Common;
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels
 {
     /// <summary>

@@ -6,21 +6,14 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Constant;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Messages;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.SalesInvoicing.Enumerations;
-using EvraTo.Framework.SalesInvoicing.Properties;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.TabSelection.HistoryDetails;
 using Telerik.Windows.Controls;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.ViewModel.Security;
 using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels

@@ -11,7 +11,6 @@ using System.Collections.ObjectModel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.DataServices.ShipSure.DAL.DatabaseSpecific;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;

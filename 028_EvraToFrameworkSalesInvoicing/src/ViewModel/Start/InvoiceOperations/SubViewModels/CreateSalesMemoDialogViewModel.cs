@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.SalesInvoicing.Model;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.DataServices.ShipSure.DAL.ComparerClasses;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
@@ -17,15 +16,10 @@ using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.SalesInvoicing.Common.Common;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Extensions;
 using System.Windows;
-using EvraTo.DataServices.Shared.Contracts.LayCan;
-using EvraTo.DataServices.Shared.Enumerations.StartUp;
-using EvraTo.DataServices.Shared.Contracts.ShipSDataTransfer;
-using EvraTo.DataServices.Shared.Contracts.Invoices;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels

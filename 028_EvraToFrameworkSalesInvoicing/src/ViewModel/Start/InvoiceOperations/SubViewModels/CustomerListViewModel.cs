@@ -37,6 +37,7 @@ using System.Diagnostics;
 using System.Windows.Media;
 using EvraTo.DataServices.Shared.Enumerations;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesselManagementType = EvraTo.Contracts.Custom.Vessel.VesselManagementType;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels

@@ -13,8 +13,6 @@ using EvraTo.Framework.Resource.Controls;
 using System.Threading.Tasks;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
-using EvraTo.DataServices.Shared.Documents;
-using EvraTo.Framework.Common.Module.ViewModelBase.Document;
 using System.Data;
 using Telerik.Windows.Controls;
 using System.IO;

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.DataServices.Contracts.Exceptions;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Interfaces;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels
 {

@@ -4,15 +4,14 @@ using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Messages.Data.DataService;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSalesInvoiceWizardViewModels;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModelBase.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Runtime.CompilerServices;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesselManagementType = EvraTo.Contracts.Custom.Vessel.VesselManagementType;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels

@@ -12,8 +12,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.SalesInvoicing.Constants;
-using EvraTo.Framework.SalesInvoicing.View.Data.SalesInvoiceReportTemplates;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
 using EvraTo.Framework.Common.ViewModel;

@@ -13,14 +13,10 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Enumerations.Generic;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Contracts.Custom.FinancialDashboard.RequestTypes;
-using EvraTo.Contracts.Custom.Accounts.Estimates.RequestTypes;
-using EvraTo.Contracts.Custom.ShipSure;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.CreateSalesInvoice
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Text;
 using CommonResources = EvraTo.Framework.Common.Properties.Resources;
-using EvraTo.Framework.SalesInvoicing.Properties;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.SubViewModels
 {

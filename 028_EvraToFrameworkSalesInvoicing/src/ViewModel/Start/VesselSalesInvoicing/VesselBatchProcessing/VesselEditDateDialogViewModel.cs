@@ -17,12 +17,10 @@ using Telerik.Windows.Controls;
 
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Common.Search;
-using EvraTo.Framework.Common.Converters;
 using EvraTo.Framework.Resource.Images;
 using System.Linq.Expressions;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.SalesInvoicing.Services;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 #endregion

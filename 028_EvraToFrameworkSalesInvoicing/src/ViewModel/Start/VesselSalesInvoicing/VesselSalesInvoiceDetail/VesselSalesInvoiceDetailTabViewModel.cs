@@ -11,11 +11,10 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using System.Collections.Generic;
 using System.Linq;
-using EvraTo.Framework.Common.Data;
-using EvraTo.Framework.Common.Helper.Filters;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.SharedAPI;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.VesselSalesInvoiceDetail
 {

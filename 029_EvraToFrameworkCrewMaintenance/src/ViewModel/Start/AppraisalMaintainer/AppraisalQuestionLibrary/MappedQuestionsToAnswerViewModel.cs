@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Maintainer;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.ICommon;
 using EvraTo.Framework.Common.Model.Enums;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance;

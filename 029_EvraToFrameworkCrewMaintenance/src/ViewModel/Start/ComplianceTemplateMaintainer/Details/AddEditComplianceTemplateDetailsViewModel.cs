@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Controller;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Data;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using System.ComponentModel;

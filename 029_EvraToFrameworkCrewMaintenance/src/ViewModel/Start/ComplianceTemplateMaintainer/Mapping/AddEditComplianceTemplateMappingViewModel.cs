@@ -7,14 +7,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.ShipSure.DAL.Model;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Module.Helper.Data.GridView;
 using EvraTo.Framework.Common.Module.Helper.Data.Interface.GridView;
 using EvraTo.Framework.Common.Module.ViewModel.Crew;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.Helper.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
@@ -23,6 +21,7 @@ using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.Resource.Helpers;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMaintainer.Mapping
 {

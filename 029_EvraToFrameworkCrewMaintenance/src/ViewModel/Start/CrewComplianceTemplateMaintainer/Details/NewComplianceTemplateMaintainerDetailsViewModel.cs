@@ -12,7 +12,6 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
     using System.Threading.Tasks;
     using EvraTo.Contracts.Custom.Vessel;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
-    using EvraTo.DataServices.Shared.Exceptions;
     using Microsoft.Practices.ObjectBuilder2;
     using EvraTo.Framework.Common.Module.Constant;
     using GalaSoft.MvvmLight.Command;

@@ -3,20 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.ShipSure.DAL.Contracts.CrewCompliance;
-using EvraTo.DataServices.ShipSure.DAL.Contracts.CrewMaintenance;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewCompliance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Transformation;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Control;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Shared;
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplateMaintainer.Substitution
 {
     /// <summary>

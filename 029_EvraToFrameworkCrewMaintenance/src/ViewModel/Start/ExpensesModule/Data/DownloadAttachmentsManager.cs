@@ -8,14 +8,12 @@ using System.Windows;
 using GalaSoft.MvvmLight.Threading;
 using CommonServiceLocator;
 using EvraTo.Contracts.Custom.Document;
-using EvraTo.DataServices.Shared.Download;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Helper;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Utilities;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data

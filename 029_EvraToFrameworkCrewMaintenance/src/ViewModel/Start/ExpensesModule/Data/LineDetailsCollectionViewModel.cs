@@ -32,6 +32,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 #endregion
 
 #endregion

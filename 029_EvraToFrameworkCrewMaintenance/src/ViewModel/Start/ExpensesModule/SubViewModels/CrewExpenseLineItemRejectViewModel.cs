@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.CrewNotifications;

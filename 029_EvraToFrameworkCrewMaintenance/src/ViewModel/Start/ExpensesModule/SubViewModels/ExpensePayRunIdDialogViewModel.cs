@@ -1,12 +1,10 @@
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Attribute;
 using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.DataServiceContracts.Common;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.Icons;

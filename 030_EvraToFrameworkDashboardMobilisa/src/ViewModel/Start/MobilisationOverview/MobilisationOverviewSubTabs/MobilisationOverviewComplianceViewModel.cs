@@ -29,13 +29,13 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.LazyCommands;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview.MobilisationOverviewSubTabs

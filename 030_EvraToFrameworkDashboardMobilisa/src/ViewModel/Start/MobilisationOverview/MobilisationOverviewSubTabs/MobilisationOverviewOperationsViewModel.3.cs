@@ -8,31 +8,18 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Crew.Enums;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Model.SQLEditor;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.SqlEditor;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Components;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Interface;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 
 using System.Windows;
-using EvraTo.DataServices.Shared.Service;
-using EvraTo.Framework.Common.ChildWindow.MessageBox;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.ViewModel.Navigation.Arguments;
-using EvraTo.Framework.Common.Settings.Enums;
-using EvraTo.Framework.Common.Support;
-using EvraTo.Framework.Common.Switch;
-using EvraTo.Framework.Dashboard.MobilisationOverview.Helper;
 using EvraTo.Framework.Resource.Custom;
-using EvraTo.Mobilisation.Extended.Services.Custom.Crew;
 using EvraToCrewQueryGroup = EvraTo.Framework.Common.Model.SQLEditor.QueryGroup;
 using EvraToCrewQueryData = EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.QueryData;
 
@@ -41,16 +28,11 @@ using CrewDebriefingNoteModel = EvraTo.Framework.Common.Module.ViewModelBase.Cre
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Crew;
 using Unity;
-using EvraTo.Framework.Common.Model.Extensions;
 using CommonServiceLocator;
-using EvraTo.WcfProxyBase;
 using EvraTo.Framework.Resource.Helper;
-using EvraTo.Framework.Dashboard.MobilisationOverview.Helper.AppHelper;
-using EvraTo.DataServices.Extended.AppHelper;
 using Telerik.Windows.Controls.Charting;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Resource.Wrapper;
-using EvraTo.Contracts.Custom.FileManager;
 using Telerik.Windows.Controls.Map;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.View.Controls;
@@ -58,16 +40,7 @@ using Telerik.Windows.Controls.Input;
 using System.ComponentModel;
 using Telerik.Windows.Data;
 using KPICommon.VesselData;
-using EvraTo.Framework.Common.Services.IntensityCode;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Component;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview.MobilisationOverviewPlanningTabs;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Common;
-using EvraTo.Framework.Dashboard.MobilisationOverview.View.Start.Components.MobilisationSummary;
-using EvraTo.Framework.Common.Module.EventArguments;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Event;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Navigation.Arguments;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Navigation;
 #endregion Imports
 
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview.MobilisationOverviewSubTabs

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.Model.Crew.Enums;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.MobilisationOverview;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Model.Crew;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Framework.ResourceLibrary;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 

@@ -6,21 +6,18 @@ using Telerik.Windows.Data;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewAbstracts;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Dashboard.MobilisationOverview.Policy.Factory;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Views;
 using EvraTo.Framework.Common.Model.Crew.Enums;
-using EvraTo.Framework.Dashboard.MobilisationOverview.Helper;
 using EvraTo.DataServices.Shared;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using System.Windows;
-using EvraTo.Framework.Dashboard.MobilisationOverview.Model.Tasks.Mobilization;
 using System.ComponentModel;
-using EvraTo.Framework.Common.Module.Shared;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 using MobilisationOverviewEnum = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.MobilisationOverview;
 
 #endregion

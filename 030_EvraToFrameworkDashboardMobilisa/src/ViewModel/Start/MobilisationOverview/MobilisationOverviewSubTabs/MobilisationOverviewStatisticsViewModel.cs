@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.MobilisationOverview.MobilisationOverviewSubTabs
 {

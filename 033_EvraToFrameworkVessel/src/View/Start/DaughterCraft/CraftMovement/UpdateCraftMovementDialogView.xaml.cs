@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Module.Extension;
-using EvraTo.Framework.Vessel.ViewModels.Start.DaughterCrafts;
 using static EvraTo.Framework.Vessel.ViewModels.Start.DaughterCrafts.DaughterCraftMovementListViewModel;
 
 namespace EvraTo.Framework.Vessel.View.Start.DaughterCraft.CraftMovement

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.ViewModel.Start.DaughterCraft.CraftSummary;
 
 namespace EvraTo.Framework.Vessel.View.Start.DaughterCraft.CraftSummary
 {

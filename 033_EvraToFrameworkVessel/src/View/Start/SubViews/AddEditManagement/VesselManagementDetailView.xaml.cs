@@ -3,13 +3,11 @@ using System.Resources;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Vessel.ViewModel;
 using EvraTo.Framework.Common;
 using MessageID = EvraTo.Framework.Vessel.Resources.Resources.MessageID;
 using EvraToStyle = EvraTo.Framework.Resource.Styles;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Automation.Peers;
-using EvraTo.Framework.Vessel.Resources;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.AddEditManagement
 {

@@ -5,7 +5,6 @@ using EvraTo.Contracts;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Resource.Util;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViews.Cargo;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Cargo
 {

@@ -1,8 +1,6 @@
 using System.Windows;
-using EvraTo.Framework.Vessel.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls.DocumentViewer;
-using EvraTo.DataServices.Shared.LLBLGen.EntityClasses;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Common;

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.Framework.Vessel.Handler;
-using EvraTo.Framework.Common.ReportGeneration.ReportExecution;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Crew
 {

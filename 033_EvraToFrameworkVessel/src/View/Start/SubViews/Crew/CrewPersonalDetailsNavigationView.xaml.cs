@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using EvraTo.Framework.Vessel.Handler;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Crew
 {

@@ -1,19 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.GenericDAL;
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.DataServices.ShipSure.DAL.CollectorClasses;
-using EvraTo.DataServices.ShipSure.DAL.DaoClasses;
 using EvraTo.DataServices.ShipSure.DAL.FactoryClasses;
-using EvraTo.DataServices.ShipSure.DAL.GenericDAL;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
-using EvraTo.DataServices.ShipSure.DAL.RelationClasses;
-using EvraTo.Framework.Common.Application;
-using EvraTo.Framework.Common.Executor;
-using EvraTo.Framework.Common.Executor.Events;
-using EvraTo.Framework.Vessel.Handler;
-using EvraTo.Framework.Vessel.View.Start.SubViews.Business;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Crew
 {

@@ -1,4 +1,3 @@
-using EvraTo.Framework.Vessel.Handler;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Crew
 {

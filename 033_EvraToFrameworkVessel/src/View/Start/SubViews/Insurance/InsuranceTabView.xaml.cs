@@ -4,12 +4,8 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Base.Constant;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
-using EvraTo.Framework.Vessel.Base.Constant;
-using EvraTo.Framework.Vessel.View.Start.Entities;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViews.Insurance;
 using TelerikUtil = EvraTo.Framework.Common.Base.Utility.TelerikUtil;
 
 #endregion

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using EvraTo.Framework.Common.Components;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Maintainer
 {

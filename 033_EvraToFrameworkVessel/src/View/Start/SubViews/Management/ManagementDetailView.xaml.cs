@@ -1,13 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using Contracts = EvraTo.Framework.Vessel.DataContracts;
-using EvraTo.Framework.Vessel.Modal;
-using EvraTo.Framework.Common.Components.Utils;
-using EvraTo.Framework.Common.Module.Interfaces;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Translation;
 using EvraTo.Framework.Resource.Utils;
-using EvraTo.Framework.Vessel.Processors;
 
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource.CodeControls;

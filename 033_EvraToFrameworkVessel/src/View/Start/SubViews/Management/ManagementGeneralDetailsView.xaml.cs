@@ -2,11 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Resource;
 using EvraTo.Framework.Resource.Tools;
-using EvraTo.Framework.Vessel.ViewModel.ManagementViewModel;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModelPage.Management.ManagementGeneralDetailsViewModel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.MethodsHelper;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModelPage.Management;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Management {
     /// <summary>

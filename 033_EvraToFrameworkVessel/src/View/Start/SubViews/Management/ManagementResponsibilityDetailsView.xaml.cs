@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Resource;
-using EvraTo.Framework.Vessel.ViewModel.ManagementViewModel;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModelPage.Management;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModelPage.Management.ManagementResponsibilityViewModel;
 using EvraTo.Framework.Common;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Management {

@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Vessel.ViewModel.ManagementViewModel;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModelPage.Management.ManagementServiceAndResponsibilityViewModel;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Management {
     /// <summary>

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Vessel.ViewModel.Management;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Management
 {

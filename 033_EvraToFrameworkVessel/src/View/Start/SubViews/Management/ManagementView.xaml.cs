@@ -1,11 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Vessel.ViewModels.Start.Store;
 using EvraTo.Framework.Resource.Translation;
-using EvraTo.Framework.Vessel.Common;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.Processor;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.Management
 {

@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Contracts.DtoClasses.VesselPerformanceTypes;
 using EvraTo.Framework.Common.ViewModel;
 using VesPerformanceCylinder = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceCylinder;
 

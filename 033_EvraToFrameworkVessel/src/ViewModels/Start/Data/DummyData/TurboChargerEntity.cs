@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Contracts.DtoClasses.VesselPerformanceTypes;
 using EvraTo.Framework.Common.ViewModel;
 using VesPerformanceTurboCharger = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceTurboCharger;
 

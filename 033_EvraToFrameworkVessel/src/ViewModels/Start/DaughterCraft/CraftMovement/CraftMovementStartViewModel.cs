@@ -8,22 +8,13 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.DaughterCraft;
-using EvraTo.Framework.Vessel.Models.Start.DaughterCraft.CraftMovement;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.VesselPosition;
-using EvraTo.Framework.Common.Database.ViewModel.Shipsure;
-using EvraTo.Framework.Common.ViewService;
-using EvraTo.Framework.Common.Database.ViewService;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
-using EvraTo.Framework.Common.ModuleNavigation.Voyage;
-using EvraTo.Framework.Common.Properties;
-using EvraTo.Framework.Common.ViewModel.Fleet;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.Framework.Common.Module.ViewModel.SiteComputingModule.VoyagePerformanceSummary;
 using VoyageReporting = EvraTo.Contracts.Custom.VesselDashboard.VoyageReporting;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 {
     #region Imports

@@ -10,7 +10,6 @@ using System.Windows;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Exceptions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Services.Default;

@@ -5,10 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using EvraTo.DataServices.CustomRequests;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
-using EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.BunkerTank;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.BilgeTank
 {

@@ -8,20 +8,16 @@ using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.VesselComponentPerformance;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.DummyData;
-using EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.AllPerformances;
 
 using FrameworkResource = EvraTo.Framework.Resource.MASC.EvraToResource;
 using DefaultNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
-using EvraTo.Framework.Common.Module.ViewModel.Hull;
 
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Model.Marine.HullPerformance;
 using EvraTo.Framework.Common.Model.Marine;
 using System.Windows;
 

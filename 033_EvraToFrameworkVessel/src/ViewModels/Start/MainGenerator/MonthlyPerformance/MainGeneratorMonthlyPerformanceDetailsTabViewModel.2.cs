@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Constant;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerformance
 {

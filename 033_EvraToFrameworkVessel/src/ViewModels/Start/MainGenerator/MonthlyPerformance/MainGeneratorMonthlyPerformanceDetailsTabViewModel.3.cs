@@ -1,10 +1,7 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Common.Utility;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Framework.Contract.Exceptions;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Messaging.NotificationMessages;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

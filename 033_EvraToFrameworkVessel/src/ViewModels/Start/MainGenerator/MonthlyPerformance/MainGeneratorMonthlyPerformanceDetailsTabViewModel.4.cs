@@ -4,13 +4,11 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Service.Patterns;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Enumerations;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using Enums = EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerformance

@@ -9,12 +9,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
     using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
-    using EvraTo.Framework.Common.Module.ViewModel.VesselPerformance;
     using EvraTo.Framework.Common.Resources;
-    using EvraTo.Framework.Common.Services.Message;
-    using EvraTo.Framework.Common.Services.MVVMService;
-    using EvraTo.Framework.Common.Services.Navigation;
-    using EvraTo.Framework.Common.Services.UI;
     using EvraTo.Framework.Common.ViewModel;
 
     public partial class MainGeneratorMonthlyPerformanceDetailsTabViewModel : TabItemViewModel

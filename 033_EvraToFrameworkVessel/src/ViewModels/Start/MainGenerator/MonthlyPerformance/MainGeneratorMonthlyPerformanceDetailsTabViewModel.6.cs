@@ -1,30 +1,17 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using EvraTo.DataServices.LookUp;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.NavigationMessenger;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.Model.System;
-using EvraTo.Framework.Common.Module.Dialogs.ViewModels;
-using EvraTo.Framework.Common.Module.LocalService;
-using EvraTo.Framework.Common.Module.LookUp.Contracts;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
-using EvraTo.Framework.Common.Module.ViewModels;
-using EvraTo.Framework.Common.Patterns.Dialogs;
-using EvraTo.Framework.Common.Programmability;
-using EvraTo.Framework.Common.TransportationObjects;
-using EvraTo.Framework.Common.ViewModel.Framework;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Services;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.RefTables.GetData;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Stores.GetData;
 using EVRATO.Framework.Common.Patterns.Data.Store;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerformance
 {

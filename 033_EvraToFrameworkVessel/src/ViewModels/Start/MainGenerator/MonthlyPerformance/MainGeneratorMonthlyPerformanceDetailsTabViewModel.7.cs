@@ -9,7 +9,6 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
     using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
-    using EvraTo.Framework.Common.Module.Interface;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
     using EvraTo.Framework.Common.ViewModel;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Model.Crew.CrewProficiency;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

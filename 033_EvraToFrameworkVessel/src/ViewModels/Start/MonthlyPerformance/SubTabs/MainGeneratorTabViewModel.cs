@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.DtoClasses.VesselPerformanceTypes;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.DummyData;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using VesPerformanceAirCooler = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.VesPerformanceAirCooler;

@@ -10,6 +10,7 @@ using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 #endregion Imports
 

@@ -1,7 +1,6 @@
 using Unity;
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Invoicing.View.Start.InvoiceComparator.ViewModel;
 
 namespace EvraTo.Framework.Invoicing.View.Start.EntityInvoiceComparator.Reports
 {

@@ -4,12 +4,10 @@ using System.Linq.Expressions;
 using System.Windows.Threading;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource;
-using EvraTo.DataAccess.DALEntity;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common;
 using Telerik.Windows.Data;
-using EvraTo.ModuleInvoicing.Helpers;
 using EvraTo.Framework.Common.Module;
 
 namespace EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.NonPO

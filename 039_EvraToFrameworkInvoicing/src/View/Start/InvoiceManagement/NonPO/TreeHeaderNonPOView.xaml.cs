@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.DragDrop;
-using EvraTo.ModuleInvoicing.Helpers;
 
 namespace EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.NonPO
 {

@@ -1,5 +1,4 @@
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Invoicing.Presenter.Start.InvoiceManagement.SeafarerRecoveries;
 
 namespace EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.SeafarerRecoveries
 {

@@ -1,4 +1,3 @@
-using EvraTo.Framework.Invoicing.Presenter.Start.InvoiceManagement.SeafarerRecoveries;
 
 namespace EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.SeafarerRecoveries
 {

@@ -5,8 +5,6 @@ using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts;
-using EvraTo.Framework.Common.Configuration;
-using EvraTo.Framework.Common.Viewer;
 using EvraTo.Framework.Invoicing.Model;
 using EvraTo.Framework.Invoicing.ViewModel;
 using EvraTo.Framework.Resource.Resources;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using Telerik.Windows.Controls.DragDrop;
 using Telerik.Windows.Controls;
 
-using EvraTo.Framework.Common.Configuration;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.Model;
@@ -15,7 +14,6 @@ using System.Windows.Threading;
 
 using Telerik.Windows.Controls.ScheduleView;
 using System.Windows.Controls.Primitives;
-using EvraTo.Framework.Invoicing.View.Common.BaseView;
 
 
 namespace EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.VesselCashAccountOverview

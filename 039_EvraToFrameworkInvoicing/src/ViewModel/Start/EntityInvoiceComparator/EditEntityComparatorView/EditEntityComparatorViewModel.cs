@@ -21,7 +21,6 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Extensions;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.EditEntityComparatorView
 {

@@ -17,19 +17,15 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using EvraTo.Framework.Common.Module.Commands.Document;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Messaging.Documents;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO;
-using EvraTo.Framework.Common.Module.DialogViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice;
 using EvraTo.Framework.Common.Messaging;
 using System.Windows;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.DialogViewModel.Data.Document;
 using System.IO;
 using System.Threading;
 using EvraTo.Framework.Common.Model.DocumentAPI;
@@ -37,8 +33,6 @@ using System.Diagnostics;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.Model.GlobalSettings;
-using EvraTo.Framework.Common.Module.Model.Messaging;
-using EvraTo.Framework.Common.Module.Communications.Auditlog;
 using EvraTo.Framework.Common.Model.Accounts;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitments

@@ -12,13 +12,11 @@ using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Invoicing;
-using EvraTo.Framework.Common.NavigationArguments;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewModel;
-using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.ViewModels;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Comparator
 {

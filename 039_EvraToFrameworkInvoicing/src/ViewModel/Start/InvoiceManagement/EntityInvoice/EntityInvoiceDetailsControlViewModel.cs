@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Model.QualityManagement;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;

@@ -48,6 +48,7 @@ using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoice
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
+using EvraTo.Framework.Invoicing.ViewModel.Data;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement
 {

@@ -4,16 +4,15 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModel.EntityFilters;
-using EvraTo.Framework.Common.Module.ViewModel.Start.InvoiceManagement.VesselInvoiceManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using GalaSoft.MvvmLight.Command;
-using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
+using EvraTo.DataServices.Shared.Contracts;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement
 {
     /// <summary>

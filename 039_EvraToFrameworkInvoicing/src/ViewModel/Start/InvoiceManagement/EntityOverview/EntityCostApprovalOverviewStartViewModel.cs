@@ -8,23 +8,17 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.EntityPurchasing;
-using EvraTo.Framework.Common.Model.Details;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.ViewModel.Accounting;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Filter.EntityPurchasing;
-using EvraTo.Framework.Common.Module.ViewModel.Invoicing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Details;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Summary;
 using EvraTo.Framework.Invoicing.Model.Enumerations;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Module.ViewModel.EntityOverview;
+using EvraTo.Framework.Invoicing.Model;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityOverview
 {

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
 {
     using DataServices.Shared.Contracts;
@@ -56,7 +57,6 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
     using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
     using ViewModel.Data;
     using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-    using EvraTo.Framework.Common.Module.ViewModel.Glossary;
     using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels;
     using Worksheet = Telerik.Windows.Documents.Spreadsheet.Model.Worksheet;
     using ClientDetailReponse = EvraTo.Framework.Common.Model.SharedAPI.ClientDetailReponse;

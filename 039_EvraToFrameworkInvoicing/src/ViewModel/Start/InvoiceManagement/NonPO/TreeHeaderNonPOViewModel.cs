@@ -1,3 +1,4 @@
+using EvraTo.Framework.Invoicing.Model;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
 {
     using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Invoicing.Model;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Overview {
     using System;
     using System.Linq;

@@ -9,30 +9,22 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Purchase;
-using EvraTo.DataServices.Shared.Models.DataService.SSRest.Finance;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Model.Legacy;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview;
-using EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview.DetailsListLineItem;
 using EvraTo.Framework.Common.Module.ViewModel.VesselAccountingCompanyList;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Main;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Navigation;
-using EvraTo.Framework.Common.ViewModel.StatusBar;
 using EvraTo.Framework.Invoicing.Model.Enumerations;
-using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceActions.DetailsGridMenu;
-using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceActions.GetInvoiceOrder;
+using EvraTo.Framework.Invoicing.Model;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.OverviewConsolidated
 {

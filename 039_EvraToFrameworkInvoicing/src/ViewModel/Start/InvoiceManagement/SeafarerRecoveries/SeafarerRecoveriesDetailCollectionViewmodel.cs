@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Entity.ShipSure.TypedEntities.CollectionClasses;
-using EvraTo.DataServices.Entity.ShipSure.TypedEntities.EntityClasses;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

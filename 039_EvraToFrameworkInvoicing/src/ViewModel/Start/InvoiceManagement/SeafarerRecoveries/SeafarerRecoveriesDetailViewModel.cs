@@ -3,23 +3,17 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using EvraTo.DataServices.Entity.ShipSure.TypedEntities.EntityClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.Contracts;
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.EntityFilters;
-using EvraTo.Framework.Common.Patterns;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.ComboBoxInputs;
-using EvraTo.Framework.Common.ViewModel.Enums.ApplicationState;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Invoicing.Resources;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries
 {

@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.View.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoice;
 

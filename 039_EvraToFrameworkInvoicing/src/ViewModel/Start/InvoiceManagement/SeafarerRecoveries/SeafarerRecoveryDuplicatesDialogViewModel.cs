@@ -1,3 +1,4 @@
+using EvraTo.DataServices.Shared;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries
 {
     using GalaSoft.MvvmLight.Command;

@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.Framework.Common.Model.CommonDTO;
-using EvraTo.Framework.Common.Model.CommonModel;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.VesselOnboardCrew;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
@@ -15,7 +14,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Collections.ObjectModel;
 using System.Threading;
-using EvraTo.Framework.Common.Module.ViewModel.Commands;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountMapping
 {

@@ -4,18 +4,12 @@ using System.Linq;
 using EvraTo.Contracts.Communication.ShipSure.Exception;
 using EvraTo.Contracts.Custom.CrewOnBoard;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Enumerations.Configuration;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Constants;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Report.Core;
-using EvraTo.Framework.Common.Report.ViewModel;
-using EvraTo.Framework.Common.Report.ViewModel.ReportService;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Invoicing.CustomControls.AccountTransactionDetailsForOB;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountOverview
 {

@@ -1,10 +1,6 @@
-using EvraTo.Framework.Common.Contract;
-using EvraTo.Framework.Common.Contract.Implementations;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Patterns.Navigation;
-using EvraTo.Framework.Common.Module.Patterns.Navigation.NavigationItem;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Resource;
 

@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.Model;
+using EvraTo.DataServices.Shared.Contracts;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
 {

@@ -12,8 +12,6 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Dialog;
-using EvraTo.Framework.Common.Model.Faults;
 using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;

@@ -11,16 +11,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Grouped
     using CommonServiceLocator;
     using EvraTo.Contracts.Custom.Accounts;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.Framework.Common.Infrastructure.Service;
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Model.Input;
-    using EvraTo.Framework.Common.Module.Patterns.ItemSelector;
-    using EvraTo.Framework.Common.Module.ViewModel.Common.ComboBox;
-    using EvraTo.Framework.Common.Service;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Ledger.ViewModel.Common;
 
     /// <summary>
     /// Statement group maintenance dialog view model class implementation.

@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Data.Finance;
 using EvraTo.Framework.Resource.Controls;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 #endregion

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Ledger.ViewModel.Data;
 namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
 {
     using System;
@@ -29,12 +30,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Contracts.Custom.Accounts;
-    using EvraTo.Contracts.Custom.Calculator;
     using EvraTo.Contracts.Custom.Document;
-    using EvraTo.Contracts.Custom.VesselGroupExpenses;
     using EvraTo.DataServices.Shared.Contracts.Accounts;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.DataServices.Shared.Contracts.ShipSure;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Accounts;

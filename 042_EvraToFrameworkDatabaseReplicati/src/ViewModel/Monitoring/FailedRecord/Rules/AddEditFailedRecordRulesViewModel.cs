@@ -13,7 +13,6 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.FailedRecord
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Utility;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.DatabaseReplication.Lookups;
     using EvraTo.DataServices.Shared;

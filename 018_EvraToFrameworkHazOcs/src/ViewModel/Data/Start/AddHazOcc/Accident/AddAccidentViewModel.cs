@@ -18,16 +18,12 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Accident
     using EvraTo.Framework.Common.Model.Marine;
     using EvraTo.Framework.Common.Model.Marine.Common;
     using EvraTo.Framework.Common.Model.Marine.HazOcc;
-    using EvraTo.Framework.Common.Model.Marine.PlannedMaintenance;
     using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
-    using EvraTo.Framework.Common.Model.System;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Module.ViewModelBase.PlannedMaintenance;
     using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
-    using EvraTo.Framework.Common.Reports.Filters;
-    using EvraTo.Framework.Common.Service;
     using EvraTo.Framework.Common.ViewModel;
     using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
@@ -20,6 +19,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.DataServices.Shared.Contracts.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.SafeAct
 {

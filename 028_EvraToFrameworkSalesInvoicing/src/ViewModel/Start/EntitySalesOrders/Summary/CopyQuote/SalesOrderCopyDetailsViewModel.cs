@@ -4,18 +4,14 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
     using System;
     using System.Collections.Concurrent;
     using EvraTo.Contracts.Custom.Accounts;
-    using EvraTo.Contracts.Custom.ShipSure;
-    using EvraTo.DataServices.Shared.Contracts.ShipSure;
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Model.Accounts;
     using EvraTo.Framework.Common.Model.SalesOrder;
-    using EvraTo.Framework.Common.Model.SalesOrder.Utilities;
     using EvraTo.Framework.Common.Module;
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.Common.Services.Data.DataServices.CoreAPI;
 
     /// <summary>
     /// First wizard step of the quote copy. It holds the source quote's general and customer

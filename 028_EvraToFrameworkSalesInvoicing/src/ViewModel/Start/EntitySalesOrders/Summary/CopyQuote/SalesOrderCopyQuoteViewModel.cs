@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summary.CopyQuote
 {
     using System;
@@ -6,9 +7,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
     using System.Linq;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Messaging;
-    using EvraTo.Contracts.Custom.ShipSure;
     using EvraTo.DataServices.Shared.Contracts;
-    using EvraTo.DataServices.Shared.Contracts.ShipSure;
     using EvraTo.Framework.Common.Messaging;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Model.SalesOrder;
@@ -16,10 +15,8 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Summ
     using EvraTo.Framework.Common.Module.Patterns.Wizard;
     using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
     using EvraTo.DataServices.Shared.Contracts.Common;
-    using EvraTo.Framework.Common.Module.ViewModelBase.SalesQuote;
     using EvraTo.Contracts.Custom.Accounts;
     using EvraTo.Framework.Common.Model.Accounts;
-    using EvraTo.Framework.Common.Services.Data.DataServices.CoreAPI;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.OrderLines;
 

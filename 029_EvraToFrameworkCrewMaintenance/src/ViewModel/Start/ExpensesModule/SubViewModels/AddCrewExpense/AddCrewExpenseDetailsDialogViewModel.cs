@@ -18,14 +18,12 @@ using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.ManageActivity;
 using EvraTo.Framework.Common.Module.ViewModel.CrewMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Internal;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Interfaces;
-using EvraTo.Framework.Common.Services.WindowsPositionServices;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubViewModels.AddCrewExpense
 {

@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.Module.ViewModel.CrewMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data;

@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance;
 using EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance.CrewExpenseManager;
-using EvraTo.Framework.Common.Navigation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.CrewExpenses;

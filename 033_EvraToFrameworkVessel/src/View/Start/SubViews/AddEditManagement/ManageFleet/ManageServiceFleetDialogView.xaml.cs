@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Resource.BaseClasses;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModels.AddEditManagement.ManageFleet;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.AddEditManagement.ManageFleet
 {

@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Vessel.ViewModel.Start.SubViewModels.AddEditManagement.ViewHistory;
 
 namespace EvraTo.Framework.Vessel.View.Start.SubViews.AddEditManagement.ViewHistory
 {

@@ -1,7 +1,5 @@
 using System.Windows;
-using EvraTo.Framework.Vessel.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.Shared.LLBLGen.EntityClasses;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Common;

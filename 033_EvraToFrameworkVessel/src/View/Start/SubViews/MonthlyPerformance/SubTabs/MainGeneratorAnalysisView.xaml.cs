@@ -5,7 +5,6 @@ using System.Windows;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Vessel.View.Start.MainViews.MonthlyPerformance.SubViewModel;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Resource.Model;
 

@@ -1,12 +1,10 @@
 using System.Windows.Controls;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Vessel.View.Start.MainViews.MonthlyPerformance.SubViewModel;
 using Telerik.Windows.Controls.ChartView;
 using Telerik.Windows.Controls;
 using System.Windows;
 using GalaSoft.MvvmLight;
 using CRUD;
-using EvraTo.Framework.VesselResources.ViewModel.Dialog_boxes;
 using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Models;

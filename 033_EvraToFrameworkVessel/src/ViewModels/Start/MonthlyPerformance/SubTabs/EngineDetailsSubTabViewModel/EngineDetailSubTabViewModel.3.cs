@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.EntityView.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;

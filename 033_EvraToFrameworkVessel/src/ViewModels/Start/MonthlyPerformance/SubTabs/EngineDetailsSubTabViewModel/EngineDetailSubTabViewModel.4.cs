@@ -10,45 +10,23 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Model.Marine.Catalogue;
 using EvraTo.Framework.Common.Model.Marine.Document;
-using EvraTo.Framework.Common.Model.Marine.MasterData;
 using EvraTo.Framework.Common.Model.Marine.Vessel;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.Model.Marine.UnplannedMaintenance;
 
 using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Resources.Controls.SearchList;
-using EvraTo.Framework.Common.Module.Resources.Controls.SearchList.ViewModels;
-using EvraTo.Framework.Common.Module.Resources.StyleCorrectionAction;
-using EvraTo.Framework.Common.Module.Services.Document;
-using EvraTo.Framework.Common.Module.Services.MachinerySpaces.MaintenanceHistory;
-using EvraTo.Framework.Common.Module.Services.PerformanceMonitoring.MonthlyPerformance;
 using EvraTo.DataServices.Shared.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Catalogue;
-using EvraTo.Framework.Common.Module.ViewModel.DocumentManagement;
-using EvraTo.Framework.Common.Module.ViewModel.UnplannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
-using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.MonthlyPerformanceSVCCalculations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Document;
-using EvraTo.Framework.Raw.Resources;
-using EvraTo.Framework.Raw.Resources.Localization;
 
-using EvraTo.Framework.Vessel.ViewModels.Start.CorrectionsActions;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
-using EvraTo.Framework.Vessel.Views.Document;
-using EvraTo.Framework.Common.Module.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.MonthlyPerformanceEngineDetailsCalculations;
-using EvraTo.Framework.Common.Module.Services.PerformanceMonitoring.MonthlyPerformance.EngineDetail;
-using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.DryRunOut;
 using EvraTo.Framework.Vessel.ViewModels.Start.Contracts;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance;
-using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTabViewModel.AirCoolerModal;
-using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTabViewModel.TurboChargerModal;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 #endregion
 

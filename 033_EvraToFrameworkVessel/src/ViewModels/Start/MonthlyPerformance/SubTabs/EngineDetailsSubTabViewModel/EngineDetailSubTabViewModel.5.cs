@@ -7,19 +7,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Exceptions;
-using EvraTo.DataServices.Shared.Serialization;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Helpers;
-using EvraTo.Framework.Common.IRuleSets;
-using EvraTo.Framework.Common.IServices.Vessel.MonthlyPerformance.EngineDetail;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.VoyageReporting;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTabViewModel
 {

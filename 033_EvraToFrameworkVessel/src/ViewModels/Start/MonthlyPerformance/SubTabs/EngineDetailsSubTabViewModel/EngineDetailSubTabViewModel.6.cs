@@ -7,22 +7,14 @@ using System.Windows;
 using System.Linq.Expressions;
 using ICommand = GalaSoft.MvvmLight.Command.RelayCommand;
 
-using EvraTo.Framework.Common.CustomType.Framework;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
-using EvraTo.Framework.Common.Model.VoyageReporting;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Model.Marine.Common;
-using EvraTo.Framework.Common.Model.Mock;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Common.Model.Marine;
-using EvraTo.Resource.Properties;
-using EvraTo.Framework.Common.Module.Patterns.Observer;
 using Microsoft.Practices.ObjectBuilder2;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTabViewModel

@@ -4,16 +4,13 @@ using System.Data;
 using System.Linq;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Helpers.Calculations;
-using EvraTo.DataServices.ShipSure.Common.Enumerations;
-using EvraTo.Framework.Common.Model.Marine.Planning;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Constants;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
+using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using Enumerations = EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTabViewModel

@@ -4,18 +4,13 @@ using System.Linq;
 using Unity;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.Services;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTab;
 using EvraTo.Framework.Resource;
-using EvraTo.DataServices.Shared.ViewModel.Contexts;
 using MonthlyPerformanceISOEntity = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.MonthlyPerformanceISOCorrectedResponse;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Vessel.Instruction;
-using EvraTo.DataServices.ShipSure.DAL.GenericTypedEntity;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs.EngineDetailsSubTabViewModel
 {

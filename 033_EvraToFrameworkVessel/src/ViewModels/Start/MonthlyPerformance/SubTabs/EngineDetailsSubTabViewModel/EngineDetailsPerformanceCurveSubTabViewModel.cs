@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
-using EvraTo.Framework.Common.Utils;
 using System.Web;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Messaging;

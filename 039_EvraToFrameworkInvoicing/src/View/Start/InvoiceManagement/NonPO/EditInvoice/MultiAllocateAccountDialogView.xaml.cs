@@ -1,6 +1,5 @@
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice;
-using EvraTo.Framework.Common.ViewModel.Start;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.ViewModel;

@@ -10,18 +10,13 @@ using EvraTo.DataServices.Shared.Contracts.Marine;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Files;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
 using EvraTo.DataServices.ShipSure.DAL;
-using EvraTo.DataServices.ShipSure.DAL.Enums;
-using EvraTo.DataServices.ShipSure.DAL.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.GlobalSettings;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Invoicing.ViewModel.Give.AttachDocument;
-using EvraTo.Framework.Invoicing.ViewModel.MarineCost.Give.EditMarineInvoice;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -31,7 +26,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Invoicing.ViewModel.Give.AttachDocument.PostAttachDocuments.Crew.Contract.ContractChange;
 using System.Dynamic;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice

@@ -18,21 +18,12 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Contracts.Service;
-using EvraTo.Framework.Common.Module.DataServices.API.Service;
-using EvraTo.Framework.Common.Module.Helpers;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
-using EvraTo.Framework.Common.Service.Business;
-using EvraTo.Framework.Common.Service.Configuration;
-using EvraTo.Framework.Common.Service.Presentation;
-using EvraTo.Framework.Common.Service.Windows.Module;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Invoicing.Service.Business;
 using EvraTo.Framework.Invoicing.ViewModel.Data;
-using EvraTo.Framework.Common.Module.HelpManager;
 using System.IO;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice

@@ -8,7 +8,6 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.DataServices.Shared.Enumerations.Invoicing;
 using EvraTo.DataServices.Shared.Models;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;

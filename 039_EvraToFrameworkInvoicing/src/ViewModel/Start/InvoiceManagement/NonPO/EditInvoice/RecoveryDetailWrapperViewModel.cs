@@ -10,7 +10,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
-using EvraTo.DataServices.ShipSure.EntityExtensions.Accounts;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls;
@@ -18,7 +17,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.AppService.Response;
 using EvraTo.Framework.Common.ViewModel;
 
 

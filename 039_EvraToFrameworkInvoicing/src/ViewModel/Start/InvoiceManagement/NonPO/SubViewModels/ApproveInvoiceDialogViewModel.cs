@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.GlobalSettings;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.Model;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels
 {

@@ -22,7 +22,6 @@ using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Model.Custom.Crewing;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model.Icons;
@@ -30,7 +29,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing;
-using EvraTo.Framework.Invoicing.ShipsureApp;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels
 {

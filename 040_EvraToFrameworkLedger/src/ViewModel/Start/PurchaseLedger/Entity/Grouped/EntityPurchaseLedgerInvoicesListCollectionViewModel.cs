@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using System.Diagnostics;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Common.Module.ViewModelBase.Accounts.Customer;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped

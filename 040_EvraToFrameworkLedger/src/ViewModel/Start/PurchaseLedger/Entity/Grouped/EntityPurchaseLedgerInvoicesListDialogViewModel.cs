@@ -11,8 +11,6 @@ using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.Module.Helpers;
-using EvraTo.Framework.Common.Module.ViewModelBase.Accounts.Customer;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using System.Diagnostics;
@@ -29,6 +27,7 @@ using System.Text.RegularExpressions;
 using EvraTo.Framework.Resource.Helpers;
 using Telerik.Windows.Data;
 using System.Windows.Media;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Grouped
 {

@@ -17,8 +17,6 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Hierarchy;
-using EvraTo.Framework.Common.ViewModel.Lookup;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Resource.Controls;

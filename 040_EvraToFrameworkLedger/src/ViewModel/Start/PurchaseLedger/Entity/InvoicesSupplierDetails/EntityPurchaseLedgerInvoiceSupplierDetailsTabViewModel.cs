@@ -18,7 +18,6 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
-using EvraTo.Framework.Ledger.Helper;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Resource.Controls;
