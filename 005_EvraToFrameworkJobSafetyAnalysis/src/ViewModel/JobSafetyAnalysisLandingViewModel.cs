@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.JSA;
 using EvraTo.Framework.Common.Model.Sentinel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.JSA;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
@@ -27,6 +27,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Data;
+using JobSafetyAnalysisDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.JSA.JobSafetyAnalysisDashboardResponseViewModel;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel
 {

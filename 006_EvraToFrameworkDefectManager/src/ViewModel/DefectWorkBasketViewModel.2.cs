@@ -17,7 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.DefectManager.Constant;
+using static EvraTo.Framework.DefectManager.Constant;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

@@ -13,7 +13,7 @@ using Unity;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Helper.UIHelper;
+using static EvraTo.Framework.Common.Module.Helper.UIHelper;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ViewModel.Menu;
@@ -21,7 +21,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Interface;
 using EvraTo.Framework.Common.ModuleNavigation;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

@@ -31,7 +31,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Dashboard.EntitySeniorManager.Data;
-using EvraTo.Framework.Dashboard.EntitySeniorManager.Data.Enumerations;
+using static EvraTo.Framework.Dashboard.EntitySeniorManager.Data.Enumerations;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel;
 using DisplaySize = EvraTo.Framework.Common.ViewModel.Menu.DisplaySize;

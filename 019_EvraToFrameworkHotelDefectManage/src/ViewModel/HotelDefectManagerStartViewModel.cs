@@ -22,12 +22,15 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations;
 
 using Data = EvraTo.Framework.Common.Module.ViewModel.Data;
+using HotelDefectDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.HotelDefectDashboardResponseViewModel;
+using HotelDefectWorkBasketResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.HotelDefectWorkBasketResponseViewModel;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 namespace EvraTo.Framework.HotelDefectManager.ViewModel
 {
     public class HotelDefectManagerStartViewModel : BaseNavigationViewModel

@@ -48,7 +48,7 @@ using EvraTo.Framework.Resource.Views;
 using EvraTo.Framework.Resource.Views.Popup;
 using System.ComponentModel.Design;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Common;
@@ -60,6 +60,7 @@ using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;
 using EvraTo.Framework.PortPlanning.ViewModel.Start.SideFilter;
 using EvraTo.Contracts.Custom.PortPlanning;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel
 {

@@ -35,6 +35,7 @@ using EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
 using EvraTo.Framework.Resource.ModuleResource.ModuleLanguage.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations;
+using PortHeaderDetailsViewModel = EvraTo.Framework.Common.Module.ViewModelBase.PortHeaderDetailsViewModel;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel
 {

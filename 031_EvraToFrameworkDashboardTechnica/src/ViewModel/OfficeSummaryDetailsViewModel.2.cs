@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using EvraTo.Framework.Common.Model.Dashboards;
     using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
     using EvraTo.Contracts.Custom.PlannedMaintenance;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 

@@ -17,6 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
+using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
 #endregion
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
+using VesselDischargeResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement.VesselDischargeResponseViewModel;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {

@@ -25,6 +25,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement;
+using EnvironmentLogbookStatisticResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement.EnvironmentLogbookStatisticResponseViewModel;
+using VesselDischargeResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement.VesselDischargeResponseViewModel;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
 {

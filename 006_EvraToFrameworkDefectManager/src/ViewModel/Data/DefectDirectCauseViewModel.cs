@@ -14,7 +14,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
     using EvraTo.Framework.Common.Module.ViewModel.Marine.Causation;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
     /// <summary>
     /// Holds one direct cause for a defect and maps its lookup code to a sub standard name shown on

@@ -5,7 +5,7 @@ using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.Causation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

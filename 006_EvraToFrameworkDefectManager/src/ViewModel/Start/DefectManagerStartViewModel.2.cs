@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using Constant = EvraTo.Framework.DefectManager.Common.Constant.Constant;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
@@ -23,6 +23,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using DefectDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.DefectManager.DefectDashboardResponseViewModel;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start
 {

@@ -18,7 +18,7 @@ using FMSModel = EvraTo.Framework.Common.Model.Marine.FMS;
 using SecuritiesModel = EvraTo.Framework.Common.Model.Securities;
 using System.Runtime.CompilerServices;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
-using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start

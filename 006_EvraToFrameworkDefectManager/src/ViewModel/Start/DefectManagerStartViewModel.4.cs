@@ -14,10 +14,10 @@ using EvraTo.Framework.Common.Model.Marine.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
-using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start

@@ -20,6 +20,7 @@ using EvraTo.Framework.DefectManager.ViewModel.Data;
 using EvraTo.Framework.DefectManager.ViewModel.Start.PendingReviews;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Contracts.Custom.DefectManager;
+using DefectDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.DefectManager.DefectDashboardResponseViewModel;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start
 {

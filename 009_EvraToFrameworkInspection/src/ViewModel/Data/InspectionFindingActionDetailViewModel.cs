@@ -23,7 +23,7 @@ using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
@@ -35,6 +35,9 @@ using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using LinkedDefectWorkOrderDetail = EvraTo.Contracts.Custom.Common.LinkedDefectWorkOrderDetail;
 using LinkedModuleDetailRequest = EvraTo.Contracts.Custom.Common.LinkedModuleDetailRequest;
+using LinkedDefectWorkOrderDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectWorkOrderDetailViewModel;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Data
 {

@@ -7,7 +7,7 @@ using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Model.Marine.DaughterCraft;

@@ -17,7 +17,7 @@ using EvraTo.Framework.Resource.Helpers;
 using System.Collections;
 using EvraTo.Framework.Common.Model;
 using System.Windows.Controls;
-using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using System.Windows.Forms;
 using Telerik.Windows.Documents.Spreadsheet.Model;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;

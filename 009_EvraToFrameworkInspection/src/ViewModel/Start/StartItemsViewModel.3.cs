@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start

@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using InspectionOMVActionType = EvraTo.DataServices.Shared.Enumerations.Common.InspectionOMVActionType;
 

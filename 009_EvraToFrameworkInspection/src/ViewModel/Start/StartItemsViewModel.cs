@@ -19,7 +19,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Inspection.ViewModel.Data;
-using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Extensions;
 
 

@@ -13,6 +13,7 @@ using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
 using static EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Enumerations;
+using ContentTabItemViewModel = EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI.ContentTabItemViewModel;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign
 {

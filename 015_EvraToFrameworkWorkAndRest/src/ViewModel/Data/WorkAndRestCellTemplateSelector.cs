@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.WorkAndRest;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Widget;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.HazOcc;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
@@ -43,6 +43,9 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using System.Threading;
 using EvraTo.Framework.Common.Model.Sentinel;
+using HazOccDashboardHeaderDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.HazOcc.HazOccDashboardHeaderDetailViewModel;
+using HazoccDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HazOcc.HazoccDashboardResponseViewModel;
+using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
 namespace EvraTo.Framework.HazOcs.ViewModel.Start
 {
     public class LandingPageViewModel : BaseNavigationViewModel

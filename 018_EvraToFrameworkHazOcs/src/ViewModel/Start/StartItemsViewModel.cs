@@ -26,7 +26,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
@@ -37,6 +37,7 @@ using System.Threading;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using System.Dynamic;
 using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
+using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
 
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start

@@ -27,6 +27,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using Constant = EvraTo.Framework.Resource.Constant;
+using HotelDefectWorkBasketResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.HotelDefectWorkBasketResponseViewModel;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 {

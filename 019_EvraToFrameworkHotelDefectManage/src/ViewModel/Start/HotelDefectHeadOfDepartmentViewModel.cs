@@ -31,7 +31,7 @@ using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
@@ -64,6 +64,8 @@ using EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using HotelDefectWorkBasketResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.HotelDefectWorkBasketResponseViewModel;
+using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
 {

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.SalesInvoicing.Model;
+using Messages = EvraTo.Framework.SalesInvoicing.Model.Messages;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

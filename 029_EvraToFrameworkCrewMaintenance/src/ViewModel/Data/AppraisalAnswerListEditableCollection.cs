@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.Maintainer;
 using System.Data;
 using System.ComponentModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
 {

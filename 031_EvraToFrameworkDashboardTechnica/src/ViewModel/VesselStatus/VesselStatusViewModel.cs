@@ -25,6 +25,7 @@ using EvraTo.Framework.Dashboard.TechnicalManager.Shared.ViewModels;
 using EvraTo.Framework.Resource.Helpers;
 using Sdcontracts.DtoClasses;
 using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.Dashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.VesselStatus
 {

@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Security.ViewModel.Data;
-using EvraTo.Framework.Security.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Security.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Security.ViewModel.Role
 {

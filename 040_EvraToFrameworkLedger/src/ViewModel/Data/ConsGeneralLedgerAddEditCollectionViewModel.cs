@@ -39,6 +39,7 @@ using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
+using Messages = EvraTo.Framework.Ledger.Model.Messages;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

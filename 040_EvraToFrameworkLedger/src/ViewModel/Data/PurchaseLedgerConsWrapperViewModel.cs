@@ -20,6 +20,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Resource.DataTemplates;
 using EvraTo.Framework.Resource;
+using Messages = EvraTo.Framework.Ledger.Model.Messages;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel;
 using EvraTo.Framework.Resource.DataTemplates;
+using Messages = EvraTo.Framework.Ledger.Model.Messages;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -9,13 +9,14 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using DownloadInvoiceDocument = EvraTo.Contracts.Custom.Accounts.DownloadInvoiceDocument;
+using Messages = EvraTo.Framework.Ledger.Model.Messages;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

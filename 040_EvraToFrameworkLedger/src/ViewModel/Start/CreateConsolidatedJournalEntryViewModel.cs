@@ -18,7 +18,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using System.Threading;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Finance;

@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using Telerik.Windows.Controls;
 using DataTable = System.Data.DataTable;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml;

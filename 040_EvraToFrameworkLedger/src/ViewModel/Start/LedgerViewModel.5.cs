@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using System.IO;
 using Telerik.Windows.Documents.Spreadsheet.FormatProviders.OpenXml.Xlsx;
 using Telerik.Windows.Documents.Spreadsheet.Model;

@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -29,6 +29,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.Dashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus
 {

@@ -42,6 +42,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using MaintenanceDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket.MaintenanceDashboardResponseViewModel;
 using PMSHeaderDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket.PMSHeaderDetailViewModel;
 using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
+using VesselOrderSearchRequest = EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchRequest;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
 {

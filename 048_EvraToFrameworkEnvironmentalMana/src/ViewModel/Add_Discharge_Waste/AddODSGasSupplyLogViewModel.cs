@@ -27,6 +27,7 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
 {
     public class AddODSGasSupplyLogViewModel : Common.ViewModel.BaseNavigationViewModel

@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Contracts.Custom.General;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Contracts.Custom.Common;
+using Constants = EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.Constants;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
 {

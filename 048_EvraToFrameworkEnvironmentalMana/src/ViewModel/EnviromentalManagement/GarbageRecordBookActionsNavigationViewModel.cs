@@ -1,3 +1,4 @@
+using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement
 {
     using GalaSoft.MvvmLight.Command;

@@ -12,7 +12,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using System.Collections.Generic;
 using EvraTo.Framework.EngineLogBook.ViewModel;
-using EvraTo.Framework.EngineLogBook.Messages;
+using static EvraTo.Framework.EngineLogBook.Messages;
 using System.Collections;
 using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes;

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.Model.EngineLogBook;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Contracts.Custom.EngineLogbook;
-using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using Telerik.Windows.Documents.Model;
 using EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCounter;
 using System.Threading.Tasks;

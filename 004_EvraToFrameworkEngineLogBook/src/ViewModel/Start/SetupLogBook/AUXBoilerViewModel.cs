@@ -19,7 +19,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using EvraTo.Contracts.Custom.PlannedMaintenance;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.DataServices.Shared.Enumerations;
-    using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
     using System.Threading;
     using System.Threading.Tasks;
     #endregion

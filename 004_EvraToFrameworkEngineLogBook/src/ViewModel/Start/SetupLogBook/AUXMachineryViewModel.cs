@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook

@@ -11,7 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 
 #endregion

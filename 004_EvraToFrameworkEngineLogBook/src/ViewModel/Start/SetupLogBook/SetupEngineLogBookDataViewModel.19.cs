@@ -12,7 +12,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 

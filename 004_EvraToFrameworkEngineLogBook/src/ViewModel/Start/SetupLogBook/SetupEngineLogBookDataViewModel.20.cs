@@ -15,7 +15,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using Framework.Common.Resource;
     using Framework.Common.UserContext;
     using Framework.Common.ViewModel;
-    using Framework.EngineLogBook.ViewModel.Data.Enumerations;
+    using static Framework.EngineLogBook.ViewModel.Data.Enumerations;
     using Framework.EngineLogBook.ViewModel.Data.Equipments;
     using Framework.EngineLogBook.ViewModel.Start.Confirmation;
     using Unity;

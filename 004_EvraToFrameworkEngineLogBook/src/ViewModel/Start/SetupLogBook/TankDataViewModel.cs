@@ -3,7 +3,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using System;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.EngineLogBook.ViewModel.Data;
-    using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
     /// <summary>
     /// Tank Data View Model

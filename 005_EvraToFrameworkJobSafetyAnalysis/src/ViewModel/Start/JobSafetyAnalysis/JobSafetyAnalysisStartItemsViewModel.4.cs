@@ -26,7 +26,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Security;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using Newtonsoft.Json;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis

@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Model.Marine.InspectionManager;
 using EvraTo.Framework.Common.Model.Marine.PMSOrders;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
@@ -27,6 +27,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 {

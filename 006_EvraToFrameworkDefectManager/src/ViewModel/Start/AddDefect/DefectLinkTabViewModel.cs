@@ -28,6 +28,7 @@ using EvraTo.Framework.Common.Services.Default;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect.Links;
+using LinkedDefectFindingsResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.DefectManager.LinkedDefectFindingsResponseViewModel;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 {

@@ -27,7 +27,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
-using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using Task = System.Threading.Tasks.Task;
 using Enums = EvraTo.DataServices.Shared.Enumerations;

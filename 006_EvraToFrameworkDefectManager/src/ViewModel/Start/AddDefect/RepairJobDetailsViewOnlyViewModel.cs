@@ -22,7 +22,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
-using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 

@@ -31,6 +31,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using DesignNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 using DefectAttribute = EvraTo.DataServices.Shared.Enumerations.Vessel.DefectAttribute;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.Framework.DefectManager.ViewModel.Start.UpdateCOC;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
 

@@ -12,11 +12,11 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Inspection.Dashboard;
-using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 

@@ -11,7 +11,7 @@ using DevExpress.DashboardCommon;
 using EvraTo.Framework.Inspection.Dashboard;
 using DevExpress.Charts.Native;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Analysis;

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Analysis
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Menu;
     using EvraTo.Framework.Inspection.Dashboard;
-    using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
     using DevExpress.DashboardCommon;
     using DevExpress.Mvvm.Native;
 

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Causation
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Inspection.ViewModel.Data;
-    using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
     using FindingEnumerations = EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
     using ModelEnumerations = EvraTo.DataServices.Shared.Enumerations;

@@ -25,7 +25,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
 {

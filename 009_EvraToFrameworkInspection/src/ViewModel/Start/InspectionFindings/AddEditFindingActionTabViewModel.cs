@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
@@ -19,6 +19,8 @@ using EvraTo.Framework.Common.Module.ViewModel.PMSOrders;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DrillCampaignMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using LinkedDefectWorkOrderDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectWorkOrderDetailViewModel;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

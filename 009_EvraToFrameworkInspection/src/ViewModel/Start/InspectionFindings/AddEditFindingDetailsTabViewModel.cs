@@ -23,7 +23,7 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
@@ -43,6 +43,7 @@ using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Crew;
 using HierarchyExplorerMappingDetail = EvraTo.Contracts.Custom.Common.HierarchyExplorerMappingDetail;
+using ResponsibilitySource = EvraTo.DataServices.Shared.Enumerations.Vessel.ResponsibilitySource;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

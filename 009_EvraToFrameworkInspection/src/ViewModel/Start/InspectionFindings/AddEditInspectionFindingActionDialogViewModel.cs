@@ -38,6 +38,9 @@ using System.Threading.Tasks;
 using CorrectiveActionResponsibilitySource = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ResponsibilitySource;
 using CorrectiveActionStatus = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CorrectiveActionStatus;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using LinkedDefectWorkOrderDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.LinkedDefectWorkOrderDetailViewModel;
+using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
+using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
 {

@@ -8,7 +8,7 @@ using EvraTo.Contracts.Custom.Inspections;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;

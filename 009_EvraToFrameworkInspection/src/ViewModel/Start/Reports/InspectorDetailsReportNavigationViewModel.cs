@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;

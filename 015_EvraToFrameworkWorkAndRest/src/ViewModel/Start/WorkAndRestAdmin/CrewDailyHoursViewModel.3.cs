@@ -4,7 +4,7 @@ using System.Linq;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
 using EvraTo.Framework.Common.ViewModel;

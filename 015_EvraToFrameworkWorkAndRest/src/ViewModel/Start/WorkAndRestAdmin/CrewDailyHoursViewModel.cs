@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Task = System.Threading.Tasks.Task;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

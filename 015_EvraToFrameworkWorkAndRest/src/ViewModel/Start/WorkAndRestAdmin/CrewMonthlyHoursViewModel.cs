@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase.WorkAndRest;
 using EvraTo.Contracts.Custom.WorkAndRest;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.CrewOBTeamStructure;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Module.ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew;

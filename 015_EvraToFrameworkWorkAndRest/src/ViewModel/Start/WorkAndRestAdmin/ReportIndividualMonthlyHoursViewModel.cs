@@ -16,7 +16,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

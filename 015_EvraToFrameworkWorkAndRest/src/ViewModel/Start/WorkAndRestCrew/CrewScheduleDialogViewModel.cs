@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.WorkAndRest;
 using System.ComponentModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;

@@ -13,7 +13,7 @@ using EvraTo.Contracts;
 using EvraTo.Framework.WorkAndRest.View.Start;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using CommonServiceLocator;
 using System.Windows;
 using EvraTo.Framework.Resource.Implementation;

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
@@ -19,6 +19,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts;
+using ResponsibilitySource = EvraTo.DataServices.Shared.Enumerations.Vessel.ResponsibilitySource;
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start.Actions
 {

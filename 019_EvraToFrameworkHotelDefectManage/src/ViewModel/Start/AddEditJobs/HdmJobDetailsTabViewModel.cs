@@ -17,7 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
@@ -25,6 +25,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using ScheduleJobIntervalType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ScheduleJobIntervalType;
+using JobType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.JobType;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
 {

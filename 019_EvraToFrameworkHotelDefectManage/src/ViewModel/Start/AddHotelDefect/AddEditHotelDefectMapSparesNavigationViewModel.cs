@@ -6,7 +6,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using System.Windows;
 using Telerik.Windows.Controls;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Messaging;
 using GalaSoft.MvvmLight.Messaging;
 /// <summary>

@@ -34,7 +34,7 @@ using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
-using EvraTo.Framework.HotelDefectManager.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.HotelDefectManager.ViewModel.Data.Enumerations;
 using CopyComponentRequest = EvraTo.Contracts.Custom.PlannedMaintenance.CopyComponentRequest;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;

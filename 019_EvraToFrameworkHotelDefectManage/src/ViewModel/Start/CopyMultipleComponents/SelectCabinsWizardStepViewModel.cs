@@ -11,6 +11,7 @@ using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.CopyMultipleComponents
 {
     public class SelectCabinsWizardStepViewModel : WizardStepViewModel<CopyComponentAcrossCabinRequest>

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.VesselHDM;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs

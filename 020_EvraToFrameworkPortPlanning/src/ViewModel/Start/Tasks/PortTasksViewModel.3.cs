@@ -20,7 +20,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.PortPlanning;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Framework.Resource.Controls.Board;

@@ -18,13 +18,15 @@ using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using Telerik.Windows.Documents.Spreadsheet.Commanding;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using Newtonsoft.Json;
 using System.Collections.Concurrent;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks
 {

@@ -8,7 +8,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
 using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;

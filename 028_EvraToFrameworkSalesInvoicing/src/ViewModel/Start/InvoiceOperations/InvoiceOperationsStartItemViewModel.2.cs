@@ -18,7 +18,7 @@ using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Resource.Utilities.Extensions;

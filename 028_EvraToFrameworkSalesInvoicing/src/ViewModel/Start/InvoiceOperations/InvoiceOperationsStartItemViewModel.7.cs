@@ -25,7 +25,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;

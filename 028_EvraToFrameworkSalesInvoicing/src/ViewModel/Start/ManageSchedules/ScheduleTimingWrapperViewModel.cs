@@ -8,7 +8,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.ManageSchedules
     using System.Linq.Expressions;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
-    using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
     using EvraTo.Contracts.DtoClasses;
     using EvraTo.DataServices.Shared.Enumerations;
 

@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Security;
 using EvraTo.Framework.Common.Module.Helper.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using GalaSoft.MvvmLight.Command;
 using CommonServiceLocator;
 using EvraTo.Framework.Resource.Properties;

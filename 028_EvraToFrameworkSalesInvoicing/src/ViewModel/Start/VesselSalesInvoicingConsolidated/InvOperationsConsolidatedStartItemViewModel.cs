@@ -35,7 +35,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.SalesInvoicing.Model;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingConsolidated.SubViewModels;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicingConsolidated

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.Module.ViewModel.CrewMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.View.Start.DataTemplates

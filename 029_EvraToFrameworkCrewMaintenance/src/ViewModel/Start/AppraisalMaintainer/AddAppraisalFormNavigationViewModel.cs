@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Data;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer

@@ -11,7 +11,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Data;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 

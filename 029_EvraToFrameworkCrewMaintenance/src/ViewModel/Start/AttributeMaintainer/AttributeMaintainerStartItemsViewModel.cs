@@ -19,7 +19,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer

@@ -24,7 +24,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase.Crew;
 using EvraTo.DataServices.ShipSure.DAL;

@@ -12,7 +12,7 @@ using EvraTo.DataServices.Shared.Contracts.Crew;
 using System.Threading;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;

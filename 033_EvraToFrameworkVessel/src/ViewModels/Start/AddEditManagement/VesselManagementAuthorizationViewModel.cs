@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement

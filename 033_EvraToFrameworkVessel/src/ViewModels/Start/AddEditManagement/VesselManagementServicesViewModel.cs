@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.ComparePerformance
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Vessel.ViewModels.Start.Data;
     using EvraTo.Framework.Vessel.ViewModels.Start.Data.ComparePerformance;
-    using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+    using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
     using ComponentParameterValueRequest = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance.ComponentParameterValueRequest;
 
     [Obsolete]

@@ -16,7 +16,7 @@ using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts;
 using System.Windows;
@@ -26,6 +26,7 @@ using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using VesselSpecificAttribute = EvraTo.Contracts.Custom.Common.VesselSpecificAttribute;
 using VesselSpecificAttributeDetail = EvraTo.Contracts.Custom.Common.VesselSpecificAttributeDetail;
+using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 {

@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Contracts.Custom.PortPlanning;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
 {

@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.ViewModel;
 using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
 {

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows;
 using System.ComponentModel;

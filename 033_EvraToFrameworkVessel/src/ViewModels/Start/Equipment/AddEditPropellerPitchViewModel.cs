@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Equipment
 {

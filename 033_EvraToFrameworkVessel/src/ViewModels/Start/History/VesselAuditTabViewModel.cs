@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Extensions;
 using System.Linq;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.History
 {

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using Model = EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using System.Linq;
 using System.Windows;

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;

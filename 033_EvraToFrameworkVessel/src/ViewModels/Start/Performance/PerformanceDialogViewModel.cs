@@ -7,7 +7,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance;
 using EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial;
+using VesselPerformanceTrialViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceTrialViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
 {

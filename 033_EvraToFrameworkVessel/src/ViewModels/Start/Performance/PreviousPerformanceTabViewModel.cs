@@ -1,3 +1,4 @@
+using VesselPerformanceTrialViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceTrialViewModel;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
 {
     using GalaSoft.MvvmLight.Messaging;
@@ -13,7 +14,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
     using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
     using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
     using EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance;
-    using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+    using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
     using EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial;
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.Framework.Vessel.ViewModels.Start.Data;

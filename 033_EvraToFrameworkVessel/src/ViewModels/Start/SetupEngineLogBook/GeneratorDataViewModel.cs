@@ -6,7 +6,7 @@ using EvraTo.DataServices.Shared.Models;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 

@@ -49,6 +49,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.Vessel;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
 {

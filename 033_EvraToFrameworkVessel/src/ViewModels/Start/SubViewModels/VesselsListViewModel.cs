@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
     using EvraTo.Framework.Resource.Controls;
     using EvraTo.Framework.Resource.Helpers;
     using EvraTo.Framework.Vessel.ViewModels.Start.AddVessel;
-    using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+    using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 
     /// <summary>
     /// Lists vessels for the dashboard and exports the visible grid to an xlsx workbook. Commands

@@ -32,6 +32,7 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts;
 using IVShips.DataServices.Framework.Vessel.DAL;
 using SD.LLBLGen.Pro.ORMSupportClasses;
+using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 #endregion
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.VesselListing

@@ -13,7 +13,7 @@ using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Controls;

@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using LedgerNavigationConstants = EvraTo.Framework.Common.ModuleNavigation.Ledger.Constants;

@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
 using EvraTo.Framework.Ledger.ViewModel.Start.Reports;
 using EvraTo.Framework.Resource.Utilities;

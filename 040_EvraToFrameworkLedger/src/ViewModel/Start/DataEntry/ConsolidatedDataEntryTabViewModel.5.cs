@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom;

@@ -29,7 +29,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.Model.DocumentAPI;

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using BaseParameter=EvraTo.Framework.Ledger.Model.LedgerCustomEntity;
 using EnumsHelper=EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 

@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Messages;
+using static EvraTo.Framework.Common.Module.Messages;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;

@@ -10,7 +10,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Document;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
-using EvraTo.Framework.Common.View.Shell;
+using static EvraTo.Framework.Common.View.Shell;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;

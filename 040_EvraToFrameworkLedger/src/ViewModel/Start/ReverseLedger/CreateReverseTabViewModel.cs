@@ -17,7 +17,7 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
 using EvraTo.Framework.Ledger.ViewModel.Start.DataEntry;
 using EvraTo.Framework.Ledger.ViewModel.Start.Memo;

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using ENUM = EvraTo.DataServices.Shared.LLBL.Constants.EnumLLBLConstantsHelper;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels

@@ -6,7 +6,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModelWrapper;
 using EvraTo.Framework.Ledger.ViewModel.Data;
+using ConstantValues = EvraTo.Framework.Ledger.Model.ConstantValues;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 {

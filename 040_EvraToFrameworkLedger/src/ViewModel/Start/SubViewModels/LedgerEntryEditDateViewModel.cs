@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Ledger;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Model.VesselSharedService;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;

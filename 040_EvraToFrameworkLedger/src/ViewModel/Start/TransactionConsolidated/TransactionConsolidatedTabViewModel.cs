@@ -25,7 +25,7 @@ using EvraTo.Contracts.Custom.Document;
 using System.Windows;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using System.Diagnostics;
 using System.IO;
 using System.Threading.Tasks;

@@ -19,6 +19,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared;
 using VoucherDocumentCount = EvraTo.DataServices.Shared.Contracts.Accounts.VoucherDocumentCount;
+using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
 {

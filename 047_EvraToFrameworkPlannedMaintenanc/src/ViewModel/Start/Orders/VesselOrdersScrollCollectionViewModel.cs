@@ -43,6 +43,7 @@ using MessageType = EvraTo.Framework.Common.Model.MessageType;
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;
 using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using VesselOrderSearchRequest = EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchRequest;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

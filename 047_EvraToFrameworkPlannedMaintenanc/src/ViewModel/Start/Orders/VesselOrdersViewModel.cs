@@ -42,6 +42,7 @@ using ReportMaster = EvraTo.DataServices.Shared.Enumerations.Purchasing.ReportMa
 using VesselOrderSearchResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.VesselOrderSearchResponseViewModel;
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using VesselOrderSearchRequest = EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchRequest;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Orders
 {

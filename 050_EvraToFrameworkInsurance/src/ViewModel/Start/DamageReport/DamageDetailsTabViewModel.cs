@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.DamageReport
     using EvraTo.DataServices.Shared.Contracts.Vessel;
     using EvraTo.Framework.Common.Model.VesselDetails;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModel.InsuranceClaim;
     using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
     using EvraTo.Framework.Common.Services;

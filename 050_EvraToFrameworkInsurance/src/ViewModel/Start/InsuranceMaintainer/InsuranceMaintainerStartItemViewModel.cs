@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Contracts.Data;
 using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.Insurance.ViewModel.Start.InsuranceMaintainer
 {

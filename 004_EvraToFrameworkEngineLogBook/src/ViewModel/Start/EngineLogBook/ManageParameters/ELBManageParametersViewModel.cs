@@ -14,7 +14,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Services.Default;
 using System.Collections.Generic;
-using EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;

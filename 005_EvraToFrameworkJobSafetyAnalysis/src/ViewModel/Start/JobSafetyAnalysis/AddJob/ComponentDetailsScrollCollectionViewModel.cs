@@ -8,7 +8,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
+    using static EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
     using System;

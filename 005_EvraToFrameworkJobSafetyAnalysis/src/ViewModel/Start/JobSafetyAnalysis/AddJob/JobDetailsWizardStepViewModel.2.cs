@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.VesselEPermit;
 using EvraTo.Framework.Common.Module.ViewModelBase;

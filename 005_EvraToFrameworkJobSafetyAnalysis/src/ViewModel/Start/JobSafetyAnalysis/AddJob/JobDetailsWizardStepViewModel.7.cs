@@ -22,11 +22,12 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model.Marine.JSA;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Contracts.Custom.JSALibrary;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.AddJob
 {

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
     using Framework.Common.Services;
     using Framework.Common.ViewModel;
     using Framework.JobSafetyAnalysis.ViewModel.Start.Data;
-    using Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
+    using static Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
     using global::EvraTo.Contracts.Custom.JobSafetyAnalysis;
     using GalaSoft.MvvmLight.Command;
     using JsaJobDetailResponse = EvraTo.Contracts.Custom.JobSafetyAnalysis.JsaJobDetailResponse;

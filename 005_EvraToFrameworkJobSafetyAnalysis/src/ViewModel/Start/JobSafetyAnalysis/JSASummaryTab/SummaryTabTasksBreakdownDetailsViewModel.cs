@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 
 namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JSASummaryTab

@@ -1,8 +1,8 @@
 using System;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Enumeration;
+using static EvraTo.Framework.Common.Module.Enumeration;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 

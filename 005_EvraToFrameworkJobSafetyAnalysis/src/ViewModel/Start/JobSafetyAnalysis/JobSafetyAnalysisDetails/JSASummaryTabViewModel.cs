@@ -23,7 +23,7 @@ using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.JSASu
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Purchasing;
 using EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data;
 

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
@@ -27,6 +27,8 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using PortHeaderDetailsViewModel = EvraTo.Framework.Common.Module.ViewModelBase.PortHeaderDetailsViewModel;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.AddTasks
 {

@@ -10,7 +10,7 @@ using System.Windows;
 using EvraTo.Framework.Common.Module.ViewModel.PreviewReport;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 

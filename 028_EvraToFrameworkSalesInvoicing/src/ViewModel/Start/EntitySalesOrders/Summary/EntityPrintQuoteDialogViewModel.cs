@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Contracts.Custom.Purchasing;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Icons;

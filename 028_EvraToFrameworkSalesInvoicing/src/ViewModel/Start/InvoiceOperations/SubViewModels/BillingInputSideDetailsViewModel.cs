@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Attachment;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.BillingInput;
 

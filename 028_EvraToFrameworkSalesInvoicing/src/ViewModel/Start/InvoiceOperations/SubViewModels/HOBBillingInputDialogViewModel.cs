@@ -12,7 +12,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
 using System.Threading.Tasks;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 using System.Data;
 using Telerik.Windows.Controls;
 using System.IO;

@@ -9,7 +9,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesselManagementType = EvraTo.Contracts.Custom.Vessel.VesselManagementType;

@@ -7,7 +7,7 @@ using EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.CreateSa
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
 
 using System.Runtime.CompilerServices;

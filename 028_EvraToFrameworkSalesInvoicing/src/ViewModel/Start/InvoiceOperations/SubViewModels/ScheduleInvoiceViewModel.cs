@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.SalesInvoicing.Model;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 using Telerik.Windows.Controls.Calendar;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.SubViewModels

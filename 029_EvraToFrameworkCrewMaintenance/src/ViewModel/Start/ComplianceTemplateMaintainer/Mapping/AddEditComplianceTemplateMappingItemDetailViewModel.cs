@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using System.Threading;
 using System.Threading.Tasks;
 

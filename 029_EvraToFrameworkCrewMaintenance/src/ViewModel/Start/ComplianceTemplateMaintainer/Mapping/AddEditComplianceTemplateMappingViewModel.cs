@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.Resource.Helpers;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 using DataContracts = EvraTo.DataServices.Shared.Contracts.Common;
 using GridView = EvraTo.Framework.Common.Module.Helper.Data.Interface.GridView;

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
     using EvraTo.Contracts.Custom.Vessel;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
     using Microsoft.Practices.ObjectBuilder2;
-    using EvraTo.Framework.Common.Module.Constant;
+    using static EvraTo.Framework.Common.Module.Constant;
     using GalaSoft.MvvmLight.Command;
     using Microsoft.Practices.Prism.Commands;
     using EvraTo.Framework.Common.Module.Constant.Notification;

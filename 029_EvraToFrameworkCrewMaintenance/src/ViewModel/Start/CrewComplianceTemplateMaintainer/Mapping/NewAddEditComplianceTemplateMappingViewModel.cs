@@ -24,7 +24,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
-using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
+using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Resource.VesselComponentIcon;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;

@@ -17,12 +17,12 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Module.Helper;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.EntityWrapper;
 using EvraTo.Framework.Resource.Dashboard;
 

@@ -24,7 +24,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Crew;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 using EvraTo.Framework.Resource.Helpers;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Resource.Resources;
 using Microsoft.Practices.ObjectBuilder2;

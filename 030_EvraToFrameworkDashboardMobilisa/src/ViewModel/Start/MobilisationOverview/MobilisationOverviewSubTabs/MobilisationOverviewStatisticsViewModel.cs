@@ -7,11 +7,11 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.Crew;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
-using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 

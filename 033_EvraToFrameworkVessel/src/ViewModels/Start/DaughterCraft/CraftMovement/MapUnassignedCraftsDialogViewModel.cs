@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.ModuleNavigation.Vessel;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+    using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
     #endregion
 
     /// <summary>

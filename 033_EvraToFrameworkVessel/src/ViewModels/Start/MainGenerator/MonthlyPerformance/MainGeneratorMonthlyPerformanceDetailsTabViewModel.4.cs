@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using Enums = EvraTo.DataServices.Shared.Enumerations;
 

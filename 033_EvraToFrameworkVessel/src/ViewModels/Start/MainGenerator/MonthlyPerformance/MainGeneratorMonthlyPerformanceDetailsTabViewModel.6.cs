@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EVRATO.Framework.Common.Patterns.Data.Store;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 

@@ -1,3 +1,5 @@
+using VesselPerformanceViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceViewModel;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerformance
 {
     using GalaSoft.MvvmLight;

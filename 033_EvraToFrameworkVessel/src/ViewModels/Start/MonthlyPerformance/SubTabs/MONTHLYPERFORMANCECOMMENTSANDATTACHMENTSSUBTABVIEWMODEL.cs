@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using VesselPerformanceViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs
 {

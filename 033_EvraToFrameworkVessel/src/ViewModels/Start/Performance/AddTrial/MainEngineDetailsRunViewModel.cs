@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Messaging;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.AddTrial
 {

@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance.Report

@@ -26,7 +26,7 @@ using EvraTo.Contracts.Custom.Accounts;
 using System.IO;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model.SharedAPI;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.EditEntityComparatorView

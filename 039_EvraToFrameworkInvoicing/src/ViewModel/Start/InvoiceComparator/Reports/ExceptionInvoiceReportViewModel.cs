@@ -17,7 +17,7 @@ using EvraTo.DataServices.Shared.Constants;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using Lookup = EvraTo.DataServices.Shared.Contracts.Common.Lookup;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.DtoClasses;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports

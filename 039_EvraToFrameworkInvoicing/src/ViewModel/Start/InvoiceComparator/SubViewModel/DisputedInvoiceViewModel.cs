@@ -10,7 +10,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.Dashboard;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Invoicing.Model.Enumerations;
+using static EvraTo.Framework.Invoicing.Model.Enumerations;
 using InvoiceComparatorDetail = EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewModel;

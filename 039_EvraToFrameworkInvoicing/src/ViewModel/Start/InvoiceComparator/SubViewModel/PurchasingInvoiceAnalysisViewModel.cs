@@ -9,7 +9,7 @@ using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.Dashboard;
-using EvraTo.Framework.Invoicing.Model.Enumerations;
+using static EvraTo.Framework.Invoicing.Model.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations;
 using InvoiceComparatorDetail = EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewModel;

@@ -1,3 +1,4 @@
+using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement
 {
     using System;

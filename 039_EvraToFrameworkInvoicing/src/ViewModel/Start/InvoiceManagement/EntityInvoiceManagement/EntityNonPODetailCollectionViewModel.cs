@@ -43,7 +43,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Invoicing.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Invoicing.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement.SubViewModels;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;

@@ -13,7 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Invoicing.Model.Enumerations;
+using static EvraTo.Framework.Invoicing.Model.Enumerations;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.EntityPurchasing;

@@ -1,4 +1,5 @@
 using EvraTo.Framework.Common.Services;
+using Enumerations = EvraTo.Framework.Invoicing.Model.Enumerations;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
 {
     using DataServices.Shared.Contracts;
@@ -56,7 +57,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
     using Telerik.Windows.Documents.Spreadsheet.Model;
     using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
     using ViewModel.Data;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels;
     using Worksheet = Telerik.Windows.Documents.Spreadsheet.Model.Worksheet;
     using ClientDetailReponse = EvraTo.Framework.Common.Model.SharedAPI.ClientDetailReponse;

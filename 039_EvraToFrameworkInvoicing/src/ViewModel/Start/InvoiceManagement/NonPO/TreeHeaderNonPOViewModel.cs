@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
     using Framework.Common.Services.Default;
     using Framework.Common.ViewModel;
     using Framework.Common.Module.ViewModelBase;
-    using Framework.Invoicing.Model.Enumerations;
+    using static Framework.Invoicing.Model.Enumerations;
     using Contracts.Custom.Accounts;
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Overview 
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Menu;
-    using EvraTo.Framework.Invoicing.Model.Enumerations;
+    using static EvraTo.Framework.Invoicing.Model.Enumerations;
 
     /// <summary>
     /// Start View Model of Cost Approval Overview Page.

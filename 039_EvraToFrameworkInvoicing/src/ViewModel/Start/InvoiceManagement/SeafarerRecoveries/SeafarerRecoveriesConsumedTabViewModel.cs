@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.ViewModel.Data;
-using EvraTo.Framework.Invoicing.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Invoicing.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Language;
 using System;

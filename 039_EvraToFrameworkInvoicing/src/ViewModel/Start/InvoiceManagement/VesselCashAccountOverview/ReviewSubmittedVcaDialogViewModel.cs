@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Model.Login;
 using EvraTo.Framework.Common.Model.Marine.Document;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model.DocumentAPI;
+using OBCrewVesselSummaryViewModel = EvraTo.Framework.Common.Module.ViewModelBase.OBCrewVesselSummaryViewModel;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountOverview
 {

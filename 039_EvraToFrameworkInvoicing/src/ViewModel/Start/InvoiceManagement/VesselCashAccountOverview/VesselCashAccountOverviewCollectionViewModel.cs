@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Invoicing;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Invoicing.Model.Enumerations;
+using static EvraTo.Framework.Invoicing.Model.Enumerations;
 using EvraTo.Framework.Invoicing.Model;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountOverview

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
     using System.Threading;
     using System.Threading.Tasks;
     using Data;
-    using Data.Enumerations;
+    using static Data.Enumerations;
     using Framework.Common.Model.DocumentAPI;
     using Framework.Common.Model.Finance;
     using Framework.Common.Module.Helper.Data;

@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using EvraTo.Framework.Common.Model.ManageActivity;
 using EvraTo.Framework.Common.Module.ViewModel.CrewMaintenance;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -5,7 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Model.CrewExpenses;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubViewModels.ExpenseCategoryMapping

@@ -21,7 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Catalogue;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
 
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.Framework.Vessel.ViewModels.Start.Contracts;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Spreadsheet.Model;

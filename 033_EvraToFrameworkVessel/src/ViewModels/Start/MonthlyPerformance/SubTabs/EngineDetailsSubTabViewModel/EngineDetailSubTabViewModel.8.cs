@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using Enumerations = EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;

@@ -10,7 +10,7 @@ using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Vessel.ViewModels.Start.MonthlyPerformance.SubTabs;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data.Performance;
-using EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
+using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
 using System.Web;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Messaging;

@@ -40,6 +40,7 @@ using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.NonPO.EditInvoice;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.AgentsAdvancesOrInvoice;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 using DialogParameters = EvraTo.Framework.Common.Model.DialogParameters;
+using EditInvoiceDetailViewModel = EvraTo.Framework.Invoicing.ViewModel.Data.EditInvoiceDetailViewModel;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.EditInvoice
 {
