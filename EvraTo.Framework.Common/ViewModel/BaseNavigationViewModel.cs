@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
@@ -17,7 +21,8 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isInitialised;
         private bool _isDataLoaded;
         private bool _showTransparentBackground;
-        private object _pageSource;
+        private bool _isDialog;
+        private string _pageSource;
         private string _pageTags;
         private EvraTo.DataServices.Shared.Contracts.Common.User _userDetail;
         private RelayCommand _backCommand;
@@ -88,10 +93,10 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets the description of the page the view shows (its tags and how to navigate back to it), set by
-        /// <see cref="SetURL"/>; the chat and the links to the page use it.
+        /// Gets the address of the page the view shows ("Module/View?name=value&amp;..." or the address the
+        /// page gave), set by <see cref="SetURL"/>; the help and the chat about the page use it.
         /// </summary>
-        public object PageSource
+        public string PageSource
         {
             get { return _pageSource; }
             private set { Set(() => PageSource, ref _pageSource, value); }
@@ -131,6 +136,16 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _showTransparentBackground; }
             set { Set(() => ShowTransparentBackground, ref _showTransparentBackground, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the view is shown in a dialog window; the dialog service sets it while the
+        /// window is open.
+        /// </summary>
+        public bool IsDialog
+        {
+            get { return _isDialog; }
+            set { Set(() => IsDialog, ref _isDialog, value); }
         }
 
         /// <summary>
@@ -174,11 +189,40 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Records the description of the page the view shows (page source parameters).
+        /// Records the page the view shows from its page source parameters: its tags, and its address, either
+        /// the one given or the one made from the navigation details.
         /// </summary>
         public void SetURL(object pageSourceParameters)
         {
-            PageSource = pageSourceParameters;
+            var parameters = pageSourceParameters as PageSourceParameters;
+            if (parameters == null)
+            {
+                return;
+            }
+
+            if (!string.IsNullOrWhiteSpace(parameters.PageTags))
+            {
+                PageTags = parameters.PageTags;
+            }
+
+            PageSource = !string.IsNullOrWhiteSpace(parameters.PageSource) ? parameters.PageSource : AddressOf(parameters.NavigationDetails);
+        }
+
+        private static string AddressOf(PageSourceNavigationDetails details)
+        {
+            if (details == null)
+            {
+                return null;
+            }
+
+            var address = details.ModuleName + "/" + details.ViewName;
+            var values = details.Param as IDictionary<string, object>;
+            if (values != null && values.Count > 0)
+            {
+                address += "?" + string.Join("&", values.Select(v => Uri.EscapeDataString(v.Key) + "=" + Uri.EscapeDataString(Convert.ToString(v.Value, CultureInfo.InvariantCulture) ?? string.Empty)));
+            }
+
+            return address;
         }
 
         /// <summary>

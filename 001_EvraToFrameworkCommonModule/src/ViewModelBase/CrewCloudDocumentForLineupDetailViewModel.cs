@@ -394,6 +394,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// The action runs after the document is deleted, so the owner can refresh itself.
+        /// </summary>
+        public CrewCloudDocumentForLineupDetailViewModel(CrewCloudDocumentForLineupDetail entity, INavigationContext context, Action onDocumentDeleteSuccess)
+            : this(entity, context)
+        {
+            _onDocumentDeleteSuccess = onDocumentDeleteSuccess;
+        }
+
         public int SrNum
         {
             get { return _srNum; }

@@ -248,6 +248,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region OpenUsageDialogCommand
         /// <summary>
+        /// The usage dialog opens only for a designer that is in use.
+        /// </summary>
+        private bool CanOpenUsageDialog()
+        {
+            return UsageCount > 0;
+        }
+
+        /// <summary>
         /// Opens the usage dialog on a snapshot of the current values; edits in the dialog's model
         /// do not flow back into this entity.
         /// </summary>

@@ -196,6 +196,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Shows the components mapped to the job in the view-only components dialog.
+        /// </summary>
+        private void ViewComponents()
+        {
+            VMService.DialogService.ShowInContext("PlannedMaintenance", "ViewUnmapComponentsForJobsView", new Dictionary<string, object>
+            {
+                { "IsUnmapDialog", false },
+                { "SelectedVessel", this }
+            }, NavigationContext);
+        }
+
         void InitialiseMappedComponents()
         {
             if (_mappedComponents == null)

@@ -3449,6 +3449,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return this.RelieverTravelStatusId != null;
         }
 
+        /// <summary>
+        /// Tells the user the status of the onboard crew member's travel booking.
+        /// </summary>
+        private void ShowOnboardTravelStatus()
+        {
+            this.VMService.DialogService.AlertOnUI(MessageType.Info, this.OnboardTravelStatusDesc);
+        }
+
+        /// <summary>
+        /// Tells the user the status of the reliever's travel booking.
+        /// </summary>
+        private void ShowRelieverTravelStatus()
+        {
+            this.VMService.DialogService.AlertOnUI(MessageType.Info, this.RelieverTravelStatusDesc);
+        }
+
+        /// <summary>
+        /// The mobile icon is green for a crew member with mobile details and blue otherwise.
+        /// </summary>
+        private void SetCrewMobileIconColor()
+        {
+            this.CrewMobileDetailsIconForegroundColor = this.CrewMobileDetails != null ? KPI.Green : KPI.Blue;
+        }
+
         private void NavigateToLineupTab()
         {
             // Builds a lineup-type list item for this vessel and lineup. The message is routed by
@@ -3596,6 +3620,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewContractStatus);
             }
         }
+
+        public KPI CrewMobileDetailsIconForegroundColor
+        {
+            get { return _crewMobileDetailsIconForegroundColor; }
+            set { Set(() => CrewMobileDetailsIconForegroundColor, ref _crewMobileDetailsIconForegroundColor, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the kind of travel the crew member's row stands for.
+        /// </summary>
+        public TravelType? CrewTravelType { get; set; }
 
         public CrewMobileDetailViewModel CrewMobileDetails
         {

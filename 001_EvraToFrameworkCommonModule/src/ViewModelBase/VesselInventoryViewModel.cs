@@ -1408,6 +1408,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public VesselInventoryViewModel(INavigationContext context, bool isRequestFromCommonMap, bool isRequisition) : this(context, true)
+        {
+            IsRequestFromCommonMap = isRequestFromCommonMap;
+            _isRequisition = isRequisition;
+        }
+
+        public bool IsRequestFromCommonMap { get; }
+
         public string Comments
         {
             get { return Entity != null ? Entity.Comments : default(string); }

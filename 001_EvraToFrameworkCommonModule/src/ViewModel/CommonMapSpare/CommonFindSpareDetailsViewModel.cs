@@ -26,6 +26,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
         #endregion
         #region Constructors
         /// <summary>
+        /// The caller fixes the panel's visibility when it creates it.
+        /// </summary>
+        public CommonFindSpareDetailsViewModel(INavigationContext context, bool isDetailVisible) : base(context)
+        {
+            IsVisible = isDetailVisible;
+        }
+
+        /// <summary>
         /// Design-time constructor with sample data for the designer.
         /// </summary>
         public CommonFindSpareDetailsViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())

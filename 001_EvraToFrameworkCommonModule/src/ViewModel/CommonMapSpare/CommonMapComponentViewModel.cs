@@ -81,7 +81,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
 
                 #endregion Test Data
 
-                ComponentDetailList = new CommonComponentDetailsScrollCollectionViewModel(designContext, "", null, "")
+                ComponentDetailList = new CommonComponentDetailsScrollCollectionViewModel(designContext, "", null, "", null)
                 {
                     new SearchJobMapComponentResponseViewModel(new SearchJobMapComponentResponse() { IsCritical = 1, ComponentName = "Component1", ComponentType = "type1", Maker = "Maker1", Position = "Piston 1", ClassId = "ABS", IsActive = true }, designContext)
                 };
@@ -190,6 +190,33 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapSpare
             {
                 _useTreeWithComponentHierarchy = false;
             }
+        }
+
+        /// <summary>
+        /// Sets up the component list of the vessel for the job's intervals and loads the components
+        /// under the system area and component passed in.
+        /// </summary>
+        private Task InitialiseAsync(string vesselId, string systemAreaId, string componentId)
+        {
+            ComponentDetailList = new CommonComponentDetailsScrollCollectionViewModel(NavigationContext, vesselId, _componentIds, _parentId, null, _isCalendar, _isRunningHours, _isRevolutions, _isEvents);
+            ComponentDetailList.RefreshComponentdetails(null, componentId, systemAreaId, _moduleId);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Shows the vessel's system-area and component tree under one root node and loads the
+        /// root's children.
+        /// </summary>
+        private async Task RefreshCommonSystemAreaComponentTree(SystemAreaTreeSearchRequest searchRequest, CancellationToken token)
+        {
+            if (CategoryComponent == null)
+            {
+                CategoryComponent = new SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel>(NavigationContext);
+            }
+
+            var categoryComponent = new ComponentCategoryTreeResponseViewModel(new ComponentCategoryTreeResponse { Name = _vesselName }, NavigationContext);
+            CategoryComponent.Add(categoryComponent);
+            await categoryComponent.RefreshPMSComponentSystemAreaTree(searchRequest, token);
         }
 
         #endregion Override Methods

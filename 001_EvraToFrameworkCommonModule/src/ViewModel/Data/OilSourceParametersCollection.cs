@@ -38,6 +38,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Parameterless constructor for the designer. It uses the design navigation context.
         /// </summary>
+        /// <summary>
+        /// The parameters of the task whose id is given, outside report work done and without
+        /// standard values.
+        /// </summary>
+        public OilSourceParametersCollection(INavigationContext context, string parentId) : base(context)
+        {
+            this._parentId = parentId;
+        }
+
         public OilSourceParametersCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             int currentParamValue = 20,

@@ -384,6 +384,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
             return Items != null && Items.Any(x => x.IsSelected && x.IsFile);
         }
 
+        /// <summary>
+        /// Acts on the selected files as far as they allow: one available file opens, available
+        /// files download, files not yet on board are requested.
+        /// </summary>
+        private async void ActionFile()
+        {
+            if (CanViewFile())
+            {
+                await ViewDocumentAsync();
+            }
+            else if (CanDownloadFile())
+            {
+                await DownloadDocumentAsync();
+            }
+            else if (CanRequestFile())
+            {
+                await RequestDocumentAsync();
+            }
+        }
+
         private bool CanRequestFile()
         {
             // A file can be requested only if it is not a URL, not already available and not

@@ -145,6 +145,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Eforms
 			VMService.ModuleNavigationService.Common.NavigateToLinkEFormDialogView(NavigationContext, new ModuleNavigation.Common.LinkEFormNavigationParameter { VesselId = _vesselId, OnAfterMapped = new Action<object>(OnAfterMapped), ExistingIds = (this.Items != null && this.Items.Any()) ? this.Items.Where(x => x.IsDeleted == false).Select(x => x.EformHistoryId).ToList() : null });
 		}
 
+		/// <summary>
+		/// Opens the dialog so that the chosen e-form is linked and saved against the source
+		/// record at once; the linked list is then loaded again.
+		/// </summary>
+		private void LinkAddEForm()
+		{
+			VMService.ModuleNavigationService.Common.NavigateToLinkEFormDialogView(NavigationContext, new ModuleNavigation.Common.LinkEFormNavigationParameter { VesselId = _vesselId, VesselName = _vesselName, IsFinalSave = true, VesModuleAssociation = _vesModuleAssociation, OnFormLinked = new Action<bool>(OnFormLinked), ExistingIds = (this.Items != null && this.Items.Any()) ? this.Items.Where(x => x.IsDeleted == false).Select(x => x.EformHistoryId).ToList() : null });
+		}
+
+		private async void OnFormLinked(bool isLinked)
+		{
+			if (isLinked && _vesModuleAssociation != null && !string.IsNullOrWhiteSpace(_vesModuleAssociation.SourceId))
+			{
+				this.Clear();
+				await GetWOLinkedEFormDetails();
+			}
+		}
+
 		private void OnAfterMapped(object obj)
 		{
 			if (obj != null && obj is EformHistoryViewModel)

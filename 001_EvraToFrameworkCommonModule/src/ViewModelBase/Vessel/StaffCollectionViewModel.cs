@@ -94,6 +94,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 }, Services.Default.NavigationContext.DesignContext()));
             }
         }
+
+        /// <summary>
+        /// Creates an empty staff collection in the given navigation context.
+        /// </summary>
+        /// <param name="navigationContext">The navigation context.</param>
+        public StaffCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
         #endregion
 
         #region Public Methods
