@@ -3397,6 +3397,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// After a lineup document is deleted the row counts one document less and the document
+        /// list is loaded again.
+        /// </summary>
+        private void RefreshLineupItem()
+        {
+            if (this.Entity != null && this.CrewLineupDocCount.GetValueOrDefault() > 0)
+            {
+                this.Entity.CrewLineupDocCount = this.CrewLineupDocCount - 1;
+                RaisePropertyChanged(() => CrewLineupDocCount);
+            }
+
+            ShowLineupAttachment();
+        }
+
         private bool CanShowApproverDetails()
         {
             // Approver details are available only for the planned, ready-for-approval, submitted

@@ -384,6 +384,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         /// <summary>
+        /// A mapped defect is being opened: the defects callout closes first.
+        /// </summary>
+        private void OnNavigatingViewDefects(object sender, EventArgs e)
+        {
+            IsOpen = false;
+        }
+
+        /// <summary>
         /// The links dialog opens for an order with a vessel and an order number.
         /// </summary>
         private bool CanNaviagteSSLinksDialog()
@@ -468,6 +476,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _mappedDefects = value;
                 RaisePropertyChanged(() => MappedDefects);
             }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the callout of the mapped defects is open.
+        /// </summary>
+        public bool IsOpen
+        {
+            get { return _isOpen; }
+            set { Set(() => IsOpen, ref _isOpen, value); }
         }
 
         public bool HasPendingCertificates

@@ -32,5 +32,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         public bool IsFundReqAutomation { get; set; }
         [DataMember]
         public string MgmtOfficeDetailId { get; set; }
+        [DataMember]
+        public string BudgetSplitId { get; set; }
     }
 }

@@ -389,5 +389,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                 }
             }
         }
+
+        public string BudgetSplitId
+        {
+            get { return Entity != null ? Entity.BudgetSplitId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BudgetSplitId, value))
+                    {
+                        Entity.BudgetSplitId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => BudgetSplitId);
+                }
+            }
+        }
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Crew;
 
 namespace EvraTo.DataServices.Shared.Helper.Collections
 {
@@ -40,6 +41,6 @@ namespace EvraTo.DataServices.Shared.Helper.Collections
         [DataMember]
         public string RecruitmentCellId { get; set; }
         [DataMember]
-        public List<object> ApprovalDetails { get; set; }
+        public List<VesselPanningApprovalDetails> ApprovalDetails { get; set; }
     }
 }
