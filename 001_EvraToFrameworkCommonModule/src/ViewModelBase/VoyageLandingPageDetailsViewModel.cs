@@ -39,6 +39,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     private bool _isReplicationAmber;
     private bool _isReplicationRed;
     private bool _isAisDifference;
+    private Sdcontracts.DtoClasses.ReplicationSummary _replicationInfo;
     private List<PosseapassageDetails> _seaPassages;
     public bool _arrowFlag;
     private bool _isSelected;
@@ -915,7 +916,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return (Entity == null) ? 0 : Entity.DistanceTravelled;
+        return (Entity == null) ? 0 : Entity.DistanceTravelled ?? 0;
       }
       set
       {
@@ -1482,7 +1483,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
       get
       {
-        return (Entity == null) ? 0 : Entity.GrossTonnage;
+        return (Entity == null) ? 0 : Entity.GrossTonnage ?? 0;
       }
       set
       {
@@ -1692,8 +1693,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         _parameters.Add("VesselImoNumber", VesselImoNumber);
       }
 
-      AwtOfficeConfirmation = new LandingPageDetails() { ValueData = AwtOfficeConfirmationCount, CommandData = ActionMethod, ParametersData = _parameters, Type = VoyageRepotingOverviewFlag.Office };
-      AwtVesselConfirmation = new LandingPageDetails() { ValueData = AwtVesselConfirmationCount, CommandData = ActionMethod, ParametersData = _parameters, Type = VoyageRepotingOverviewFlag.Vessel };
+      AwtOfficeConfirmation = new LandingPageDetails() { ValueData = AwtOfficeConfirmationCount ?? 0, CommandData = ActionMethod, ParametersData = _parameters, Type = VoyageRepotingOverviewFlag.Office };
+      AwtVesselConfirmation = new LandingPageDetails() { ValueData = AwtVesselConfirmationCount ?? 0, CommandData = ActionMethod, ParametersData = _parameters, Type = VoyageRepotingOverviewFlag.Vessel };
 
       AvgSpeedCount = new LandingPageDetails()
       {
@@ -2700,6 +2701,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isAisDifference = value;
                 RaisePropertyChanged(() => IsAisDifference);
             }
+        }
+
+        /// <summary>
+        /// Gets or sets the replication summary of the voyage's vessel; its overdue days colour the
+        /// replication flags.
+        /// </summary>
+        public Sdcontracts.DtoClasses.ReplicationSummary ReplicationInfo
+        {
+            get { return _replicationInfo; }
+            set { Set(() => ReplicationInfo, ref _replicationInfo, value); }
         }
 
         public List<VoyageActivityBadWeatherDetailViewModel> BadWeatherDetails

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class SeaPassageReportDetails
     {
         [DataMember]
-        public List<object> FuelConsumptions { get; set; }
+        public List<EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting.PortEventAttributeData> FuelConsumptions { get; set; }
         [DataMember]
         public DateTime? Date { get; set; }
         [DataMember]
