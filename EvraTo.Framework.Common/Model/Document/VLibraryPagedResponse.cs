@@ -7,6 +7,6 @@ namespace EvraTo.Framework.Common.Model.Document
     public class VLibraryPagedResponse<T>
     {
         [DataMember]
-        public List<object> result { get; set; }
+        public T result { get; set; }
     }
 }
