@@ -754,6 +754,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the crew list of the tile's vessel, where a reliever is planned.
+        /// </summary>
+        private void ShowCrewList()
+        {
+            VMService.ModuleNavigationService.Crew.CrewListStartView(VesselId, VesselName, false);
+        }
+
+        /// <summary>
         /// SelectedFlag is assigned before sending because receivers, this tile among them, read it
         /// from the sender through SelectedItem. Reordering these lines would make every tile react
         /// to the previous selection.
