@@ -3397,6 +3397,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// After a lineup document is deleted the row counts one document less and the document
+        /// list is loaded again.
+        /// </summary>
+        private void RefreshLineupItem()
+        {
+            if (this.Entity != null && this.CrewLineupDocCount.GetValueOrDefault() > 0)
+            {
+                this.Entity.CrewLineupDocCount = this.CrewLineupDocCount - 1;
+                RaisePropertyChanged(() => CrewLineupDocCount);
+            }
+
+            ShowLineupAttachment();
+        }
+
         private bool CanShowApproverDetails()
         {
             // Approver details are available only for the planned, ready-for-approval, submitted
@@ -3447,6 +3462,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool CanShowRelieverTravelStatusCmd()
         {
             return this.RelieverTravelStatusId != null;
+        }
+
+        /// <summary>
+        /// Tells the user the status of the onboard crew member's travel booking.
+        /// </summary>
+        private void ShowOnboardTravelStatus()
+        {
+            this.VMService.DialogService.AlertOnUI(MessageType.Info, this.OnboardTravelStatusDesc);
+        }
+
+        /// <summary>
+        /// Tells the user the status of the reliever's travel booking.
+        /// </summary>
+        private void ShowRelieverTravelStatus()
+        {
+            this.VMService.DialogService.AlertOnUI(MessageType.Info, this.RelieverTravelStatusDesc);
+        }
+
+        /// <summary>
+        /// The mobile icon is green for a crew member with mobile details and blue otherwise.
+        /// </summary>
+        private void SetCrewMobileIconColor()
+        {
+            this.CrewMobileDetailsIconForegroundColor = this.CrewMobileDetails != null ? KPI.Green : KPI.Blue;
         }
 
         private void NavigateToLineupTab()
@@ -3596,6 +3635,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewContractStatus);
             }
         }
+
+        public KPI CrewMobileDetailsIconForegroundColor
+        {
+            get { return _crewMobileDetailsIconForegroundColor; }
+            set { Set(() => CrewMobileDetailsIconForegroundColor, ref _crewMobileDetailsIconForegroundColor, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets the kind of travel the crew member's row stands for.
+        /// </summary>
+        public TravelType? CrewTravelType { get; set; }
 
         public CrewMobileDetailViewModel CrewMobileDetails
         {
