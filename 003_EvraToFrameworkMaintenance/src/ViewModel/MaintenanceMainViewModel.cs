@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.SystemModel.Enum;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
@@ -9,13 +8,13 @@ namespace EvraTo.Framework.Maintenance.ViewModel
 {
     public class MaintenanceMainViewModel : BaseNavigationViewModel
     {
-        private ISecurityDataService _securityService;
+        private ISecurityService _securityService;
 
         /// <summary>
         /// Title and icon key here should stay in step with ModuleInit so menu entry and start
         /// screen look the same.
         /// </summary>
-        public MaintenanceMainViewModel(ISecurityDataService securityService)
+        public MaintenanceMainViewModel(ISecurityService securityService)
             : base("Maintenance", "All things maintenance", new ResourceIcon("MaintenanceGeometry"))
         {
             _securityService = securityService;

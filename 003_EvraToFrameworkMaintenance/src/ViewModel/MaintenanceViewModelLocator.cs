@@ -2,10 +2,8 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.DataServices;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Controls.Validation;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Model.DialogHelper;
 
 namespace EvraTo.Framework.Maintenance.ViewModel
 {

@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Dashboard.TechnicalDirector.Shared.Events;
 using CommonServiceLocator;
-using EvraTo.Framework.Common.ViewModel.DataService;
 using System.Windows;
 
 namespace EvraTo.Framework.Dashboard.TechnicalDirector.Shared.ViewModels

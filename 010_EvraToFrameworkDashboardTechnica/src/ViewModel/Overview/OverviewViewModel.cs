@@ -12,7 +12,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module;
 using System.Windows.Threading;
 using Sdcontracts;
-using EvraTo.Framework.Common.ViewModel.DataService;
 
 namespace EvraTo.Framework.Dashboard.TechnicalDirector.ViewModel.Overview
 {
