@@ -337,6 +337,15 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Records the description of the page the list belongs to (page source parameters) on the page's
+        /// navigation view model.
+        /// </summary>
+        public void SetURL(object pageSourceParameters)
+        {
+            NavigationContext?.PageSourceDetails?.SetURL(pageSourceParameters);
+        }
+
+        /// <summary>
         /// Shows the changes of an item that was updated elsewhere: the item is replaced by itself, so the views
         /// redraw it, and the selection is notified when it is the selected item.
         /// </summary>

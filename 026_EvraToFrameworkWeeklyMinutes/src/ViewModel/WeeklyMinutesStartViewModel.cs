@@ -11,13 +11,11 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel
     using Common.Module;
     using Common.Module.Patterns;
     using Common.Module.Patterns.ListDetailView;
-    using Common.Module.TaskResultServices;
     using Common.Services;
     using Common.ViewModel;
     using Common.Module.ViewModel.Vessel;
     using Common.Module.ViewModelBase;
     using Start.WeeklyMinutes;
-    using Common.ViewModelLocator;
     using GalaSoft.MvvmLight.Messaging;
     using EvraTo.Contracts.Custom.WeeklyMinutes;
     using Common.Module.ViewModel.Marine;

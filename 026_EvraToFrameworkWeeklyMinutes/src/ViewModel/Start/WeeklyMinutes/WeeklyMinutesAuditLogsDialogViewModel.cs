@@ -9,7 +9,6 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
     using System.Threading;
     using Common.Module;
     using Common.ViewModel;
-    using Common.ViewModelLocator;
     using Contracts.Custom.WeeklyMinutes;
     using Common.Module.ViewModelBase;
     using Common.Module.ViewModel.Marine;

@@ -12,17 +12,15 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.Custom.WeeklyMinutes;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Delegates;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Framework.Common.ViewModel.HotKeys;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
@@ -498,7 +496,7 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
             var token = CreateCurrentCancelationToken();
             try
             {
-                var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(EnumsHelper.GetKeyValue(ReportMaster.WeeklyMinutePeriod), token);
+                var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(EnumsHelper.GetKeyValue(ReportMaster.MarineWeeklyMinutesForPeriodReport), token);
                 if (reportRequest != null)
                 {
                     reportRequest.FriendlyFileName = _weeklyMinutesReportLabel;
@@ -563,7 +561,7 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
             var token = CreateCurrentCancelationToken();
             try
             {
-                var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(EnumsHelper.GetKeyValue(ReportMaster.ManagerWeeklyMinutePeriod), token);
+                var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(EnumsHelper.GetKeyValue(ReportMaster.MarineWeeklyMinutesManagersOperationalReport), token);
                 if (reportRequest != null)
                 {
                     reportRequest.FriendlyFileName = _weeklyMinutesManagerOperationReportLabel;
