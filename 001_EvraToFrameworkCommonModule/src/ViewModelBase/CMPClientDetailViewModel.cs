@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
 
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 using EvraTo.Contracts.Custom.CMPDashboard;
@@ -117,6 +118,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => IsSelected);
                 }
             }
+        }
+
+        public CMPClientDetailViewModel(CMPClientDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -826,6 +826,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public CMPCrewDetailViewModel(CMPCrewDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The order matters only for SetPCNMissing. It writes through the PersonalCompanyNumber
         /// setter, so it can mark the wrapper dirty and raise a change notification during

@@ -1,5 +1,6 @@
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.CMPDashboard;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -87,6 +88,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => FleetDescription);
                 }
             }
+        }
+
+        public CMPTechnicalOfficeFleetDetailViewModel(CMPTechnicalOfficeFleetDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
         }
     }
 }

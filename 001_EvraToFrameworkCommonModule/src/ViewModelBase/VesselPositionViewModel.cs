@@ -19,6 +19,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public VesselPositionViewModel(VesselPosition entity, EvraTo.Framework.Common.Services.INavigationContext context, Int32 order)
+            : base(entity, context)
+        {
+            _order = order;
+        }
+
         /// <summary>
         /// Not read or written anywhere in this file.
         /// </summary>

@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Common;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 

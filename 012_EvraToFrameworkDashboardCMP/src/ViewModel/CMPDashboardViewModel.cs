@@ -39,11 +39,10 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.CMPDashboard;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 
-using EvraTo.Framework.Dashboard.CMP.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Dashboard.CMP.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Model;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.DataServices.Shared.Contracts.Common.ModuleError;
 using StatusFilter = EvraTo.Framework.Dashboard.CMP.ViewModel.Data.Enumerations.ServiceStatusFilter;
 
 #endregion EvraTo Reference

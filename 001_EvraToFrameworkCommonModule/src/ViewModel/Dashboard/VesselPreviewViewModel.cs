@@ -1340,6 +1340,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
             return Entity != null && !string.IsNullOrWhiteSpace(Entity.Id);
         }
 
+        public VesselPreviewViewModel() : this(null, null, null)
+        {
+        }
+
         public VesselPreviewViewModel(VesselPreview entity, INavigationContext context) : this(context, entity, null)
         {
         }

@@ -17,6 +17,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
+using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.Dashboard.VesselPreviewViewModel;
 
 namespace EvraTo.Framework.VesselsIntoMang.ViewModels
 {
@@ -49,7 +50,7 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels
         /// Design-time constructor; it only loads data when running inside the designer.
         /// </summary>
         public StartItemsViewModel()
-            : this(NavigationContext.DesignContext())
+            : this(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -14,12 +14,10 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Messaging.MessageArgs;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Module.Enumerations;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
@@ -127,7 +125,7 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing
         /// The constructor
         /// </summary>
         ///
-        public VesselListingSideViewModel() : base(NavigationContext.DesignContext(), "Vessel tree")
+        public VesselListingSideViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Vessel tree")
         {
             // Sample lookup and filter objects are built for the designer only; at run time these
             // properties are assigned elsewhere.
@@ -207,8 +205,8 @@ namespace EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing
                 // Excel has its own report definition; Pdf and PdfLandscape both use DryDockReport
                 // and differ only by the ReportFormat set below.
                 var reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(isPdfFormate == ReportExportTypes.Excel
-                                ? ReportMaster.DryDockReportExcel.GetKeyValue()
-                                : ReportMaster.DryDockReport.GetKeyValue(), token);
+                                ? ReportMaster.MarineDryDockExcelReport.GetKeyValue()
+                                : ReportMaster.MarineDryDockReport.GetKeyValue(), token);
 
                 if (reportRequest != null)
                 {
