@@ -1,5 +1,6 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -289,5 +290,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// are null.
         /// </summary>
         public bool IsOtherAccrualDatesAvailable => LastCoySundryDate.HasValue || LastCoyVesselCashDate.HasValue || LastCoyCrewWagesDate.HasValue || LastCoyCrewTravelDate.HasValue || LastCoyDisbursementDate.HasValue;
+
+        public PeriodEndOverviewAccrualDetailViewModel(PeriodEndOverviewAccrualDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

@@ -9,8 +9,6 @@ using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.DataServices.Shared.Contracts.Voyages;
-using EvraTo.DataServices.Shared.Enumerations.Voyage;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Threading;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
@@ -19,37 +17,18 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Dashboard.SystemAdmin.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Dashboard;
-using EvraTo.DataServices.Shared.Enumerations.Icons;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Common.ViewModel.System;
-using EvraTo.DataServices.Shared.Enumerations.Logistics;
 using static EvraTo.Framework.Dashboard.SystemAdmin.Data.Enumerations.Enums;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
-using EvraTo.Framework.Dashboard.SystemAdmin.Model;
-using Service.Contracts.DataServices;
-using EvraTo.DataServices.Shared.Enumerations.System;
 using EvraTo.Framework.Common.Model.SharedAPI;
-using EvraTo.Framework.Dashboard.SystemAdmin.ReportPDF;
-using EvraTo.DataServices.Shared.Enumerations.Common.Filter;
-using EvraTo.Framework.Common.Module.ViewModel.Filters.Voyage;
-using EvraTo.Framework.Common.Module.View.Vetting;
-using EvraTo.Framework.Common.View.GeneralLedger;
-using EvraTo.Framework.Common.Model.Finance.Invoice.Approval;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
-using EvraTo.Contracts.Custom.AccountsApproval;
-using EvraTo.Framework.Common.Module.ViewModel.AccountApproval;
-using EvraTo.Contracts.Custom.Vouchers;
-using EvraTo.Framework.Common.Model.Collections;
 using Telerik.Windows.Data;
 
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.ViewModel.Filter;
-using EvraTo.Framework.Common.ViewModel.General;
-using EvraTo.Framework.Common.Model.Statistics;
-using EvraTo.Framework.Dashboard.SystemAdmin.View.Dashboards;
 
 namespace EvraTo.Framework.Dashboard.SystemAdmin.ViewModel
 {

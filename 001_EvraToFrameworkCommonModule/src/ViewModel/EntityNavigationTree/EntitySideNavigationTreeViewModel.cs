@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree
         public bool IsEntityCompanyOpen
         {
             get { return _isEntityCompanyOpen; }
-            private set { _isEntityCompanyOpen = value; }
+            set { _isEntityCompanyOpen = value; }
         }
-        public AccountingCompanyLookupControlViewModel AccountingCompanyLookup { get => _accountingCompanyLookup; private set => _accountingCompanyLookup = value; }
+        public AccountingCompanyLookupControlViewModel AccountingCompanyLookup { get => _accountingCompanyLookup; set => _accountingCompanyLookup = value; }
         public EntitySideNavigationTreeViewModel(INavigationContext context)
             : base(context, "")
         {
