@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Contracts;
 
 namespace EvraTo.Framework.GeneralMaintenance
 {

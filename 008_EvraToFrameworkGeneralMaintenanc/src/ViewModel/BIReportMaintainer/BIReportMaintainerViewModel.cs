@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

@@ -6,7 +6,6 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
-using EvraTo.Framework.Common.Module.Interface;
 using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

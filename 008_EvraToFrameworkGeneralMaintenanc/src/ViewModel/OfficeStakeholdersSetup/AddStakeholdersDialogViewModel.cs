@@ -1,6 +1,5 @@
 using GalaSoft.MvvmLight.Command;
 using Microsoft.Practices.ObjectBuilder2;
-using EvraTo.Framework.Common.Messages.DataService.Master;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.OfficeStakeholdersSetup;

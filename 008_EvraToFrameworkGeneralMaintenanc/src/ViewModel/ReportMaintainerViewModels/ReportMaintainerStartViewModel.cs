@@ -4,7 +4,6 @@ using System;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Model.Commands;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.ViewModel.ReportMaintainerViewModels.MapExportTypeViewModels;
-using EvraTo.Framework.Model.ReportMaintainerModels.MapExportTypeModels;
 
 namespace EvraTo.Framework.GeneralMaintenance.View.ReportMaintainerViews.MapExportTypeViews
 {

@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.Framework.ViewModel.ReportMaintainerViewModels.ReportAddEditViewModels;
-using EvraTo.Framework.Model.ReportMaintainerModels.ReportAddEditModels;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.GeneralMaintenance.View.ReportMaintainerViews.ReportAddEditViews

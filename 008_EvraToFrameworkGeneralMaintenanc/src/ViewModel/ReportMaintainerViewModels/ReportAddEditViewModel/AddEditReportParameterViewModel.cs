@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Reporting;
-using EvraTo.Framework.Common.Module.GridHelper;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.General;

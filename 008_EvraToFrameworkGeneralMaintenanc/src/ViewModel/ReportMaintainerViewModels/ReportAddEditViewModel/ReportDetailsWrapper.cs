@@ -3,13 +3,10 @@ using System;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.MenuItems;
 using EvraTo.Framework.Common.Module.Patterns.Wizard;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.GeneralMaintenance.Model;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportBrowserViewModel;
 using EvraTo.Framework.Resource.Icons;
 
 namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportAddEditViewModel

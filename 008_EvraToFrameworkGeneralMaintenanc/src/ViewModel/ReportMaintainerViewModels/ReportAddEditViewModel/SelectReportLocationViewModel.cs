@@ -5,8 +5,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportBrowserViewModel;
-using EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewModels.ReportSetupViewModel;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using SiteInfo = EvraTo.Contracts.Custom.Common.SiteInfo;
 

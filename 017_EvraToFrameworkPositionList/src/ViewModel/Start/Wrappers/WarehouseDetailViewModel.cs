@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls.Map;
-using EvraTo.DataServices.Shared.Bindings;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.Purchasing;
