@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets IsFindingTabSelected.
         /// </summary>
-        public bool IsFindingTabSelected { get; set; }
+        public bool? IsFindingTabSelected { get; set; }
 
         /// <summary>
         /// Gets or sets InspectionId.
