@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Model.ReportMaintainer;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using SiteInfo = EvraTo.Contracts.Custom.Common.SiteInfo;
 

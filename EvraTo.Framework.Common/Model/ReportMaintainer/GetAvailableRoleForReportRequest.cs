@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.ReportMaintainer
+{
+    [DataContract]
+    public class GetAvailableRoleForReportRequest
+    {
+        [DataMember]
+        public string ReportId { get; set; }
+    }
+}
