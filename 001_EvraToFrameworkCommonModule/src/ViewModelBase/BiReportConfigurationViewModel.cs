@@ -447,6 +447,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
            OnInitialised();
         }
 
+        public BiReportConfigurationViewModel(BiReportConfiguration entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public BiReportConfigurationViewModel(BiReportConfiguration entity, INavigationContext context, bool isStartMarkingDirty) :
+                base(entity, context, false, isStartMarkingDirty, true)
+        {
+           OnInitialised();
+        }
+
         /// <summary>
         /// Two wrappers are equal when their BrcId values match, so two new records with null ids
         /// compare equal. Passing a null vm throws, since vm.BrcId is read without a check. This

@@ -214,6 +214,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public ReportDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public ReportDetailsViewModel(ReportDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public ReportDetailsViewModel(ReportDetails entity, INavigationContext context, bool isStartMarkingDirty) :
+            base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Without the null check, calling the delegate with no subscriber, or after Cleanup, would
         /// throw a NullReferenceException.

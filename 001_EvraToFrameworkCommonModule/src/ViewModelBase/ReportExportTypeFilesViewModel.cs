@@ -7,12 +7,18 @@ using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ReportExportTypeFilesViewModel : BaseEntityWrapper<ReportExportTypeFiles>, IDragData
     {
+        public ReportExportTypeFilesViewModel(ReportExportTypeFiles entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         private string _sourceFile;
         public string ReportId;
         /// <summary>
