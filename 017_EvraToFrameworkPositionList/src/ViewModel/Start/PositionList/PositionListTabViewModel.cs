@@ -30,13 +30,16 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.PortWeather;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.ParticleSimulation;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.PositionList.ViewModel.Start.Wrappers;
+using EvraTo.Framework.PositionList.ViewModel.Workspace.Parameters.Wrappers;
 using EvraTo.Framework.PositionList.Service;
+using EvraTo.Framework.Common.WeatherForecast;
 
 
 namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
