@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.ModuleNavigation.PositionList;
 using GalaSoft.MvvmLight.Command;
 using System.Linq;
 using EvraTo.Framework.Common.Model.SharedAPI;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using System;
 using System.Collections.Generic;
 

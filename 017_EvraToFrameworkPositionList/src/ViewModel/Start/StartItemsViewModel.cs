@@ -23,7 +23,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start
 
         public SideListFilterViewModel SideListFilter => _sideListFilter;
 
-        public StartItemsViewModel() : base(NavigationContext.DesignContext(), "Position List")
+        public StartItemsViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Position List")
         {
             if (IsInDesignMode)
             {

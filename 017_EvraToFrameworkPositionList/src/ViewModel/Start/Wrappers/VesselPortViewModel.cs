@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
