@@ -91,6 +91,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string OldFileName
+        {
+            get { return Entity?.OldFileName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OldFileName, value))
+                    {
+                        Entity.OldFileName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OldFileName);
+                }
+            }
+        }
         public string SpName
         {
             get { return Entity?.SpName; }

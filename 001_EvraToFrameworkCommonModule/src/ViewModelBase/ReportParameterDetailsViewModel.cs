@@ -693,9 +693,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             ReportFetchFilterImplementation selectedfetchimplementation,
             ReportFetchFilterImplementation selectedfilterimplementation,
             List<ReportParameterTypeDetails> parameterTypeList,
-            Action<ReportParameterDetailsViewModel> itemNameChanged,
-            Action<ReportParameterDetailsViewModel> itemIsDeletedChanged,
-            Action<ReportParameterDetailsViewModel> addParentList)
+            Action<ReportParameterDetailsViewModel> itemNameChanged = null,
+            Action<ReportParameterDetailsViewModel> itemIsDeletedChanged = null,
+            Action<ReportParameterDetailsViewModel> addParentList = null)
             : this(entity, context, false)
         {
             // The full type list has to be stored before SelectedControlName is set. Setting the
@@ -1105,6 +1105,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isReadOnly = value;
                 RaisePropertyChanged(() => IsReadOnly);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the parameter was found in the report file.
+        /// </summary>
+        public bool IsParameterMatchedFromFile
+        {
+            get { return _isParameterMatchedFromFile; }
+            set
+            {
+                _isParameterMatchedFromFile = value;
+                RaisePropertyChanged(() => IsParameterMatchedFromFile);
             }
         }
 

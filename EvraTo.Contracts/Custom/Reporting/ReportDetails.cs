@@ -21,6 +21,8 @@ namespace EvraTo.Contracts.Custom.Reporting
         [DataMember]
         public string FileName { get; set; }
         [DataMember]
+        public string OldFileName { get; set; }
+        [DataMember]
         public string ReportGroup { get; set; }
         [DataMember]
         public string ReportType { get; set; }

@@ -134,6 +134,25 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.Data
                 VMService.ModuleNavigationService.GeneralMaintenance.NavigateToAddStakeholdersDialogView(NavigationContext, navigationParam);
         }
 
+        /// <summary>
+        /// The parameter of the stakeholder dialog for the selected company: a company that already has
+        /// stakeholders assigned is edited, and the list reloads once the dialog saves.
+        /// </summary>
+        private GeneralMaintenanceParameter GetMarineMaintenanceParameter()
+        {
+            if (SelectedItem == null || string.IsNullOrWhiteSpace(SelectedItem.CompanyId))
+            {
+                return null;
+            }
+
+            return new GeneralMaintenanceParameter
+            {
+                CompanyId = SelectedItem.CompanyId,
+                IsEdit = SelectedItem.AssignedCount > 0,
+                OnSaveAction = () => Refresh(Parameter)
+            };
+        }
+
         private void RaiseCommandChanges()
         {
             if (_addStakeholdersCommand != null)

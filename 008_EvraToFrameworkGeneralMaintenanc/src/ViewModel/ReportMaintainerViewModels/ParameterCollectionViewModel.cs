@@ -109,7 +109,7 @@ namespace EvraTo.Framework.GeneralMaintenance.ViewModel.ReportMaintainerViewMode
         public bool IsDataLoaded = false;
         #endregion
         #region Constructors and Destructors
-        public ParameterCollectionViewModel(INavigationContext navigationContext, Action raiseCommandChanges, string reportId, List<EvraTo.Contracts.Custom.Reporting.ReportStandardControl> controlList, List<EvraTo.Contracts.Custom.Reporting.ReportFetchFilterImplementation> fetchList, List<EvraTo.Contracts.Custom.Reporting.ReportFetchFilterImplementation> filterList, List<EvraTo.Contracts.Custom.Reporting.ReportParameterTypeDetails> parameterTypeList, Action raiseParameterItemNameChange)
+        public ParameterCollectionViewModel(INavigationContext navigationContext, Action raiseCommandChanges, string reportId, List<EvraTo.Contracts.Custom.Reporting.ReportStandardControl> controlList, List<EvraTo.Contracts.Custom.Reporting.ReportFetchFilterImplementation> fetchList, List<EvraTo.Contracts.Custom.Reporting.ReportFetchFilterImplementation> filterList, List<EvraTo.Contracts.Custom.Reporting.ReportParameterTypeDetails> parameterTypeList = null, Action raiseParameterItemNameChange = null)
             : base(navigationContext)
         {
             RaiseParameterItemNameChange = raiseParameterItemNameChange;

@@ -18,5 +18,9 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         public string ApplicableToId { get; set; }
         [DataMember]
         public bool IsSubGroup { get; set; }
+        [DataMember]
+        public string AccountPayableGroupId { get; set; }
+        [DataMember]
+        public string AccountPayableGroupParentId { get; set; }
     }
 }
