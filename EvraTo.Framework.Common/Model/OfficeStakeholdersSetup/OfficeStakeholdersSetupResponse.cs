@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.OfficeStakeholdersSetup
     public class OfficeStakeholdersSetupResponse
     {
         [DataMember]
-        public List<object> MappedOfficeStakeholderList { get; set; }
+        public List<OfficeKeyStakeholderDetail> MappedOfficeStakeholderList { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
         [DataMember]
