@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Model
     public class SeaRoutesWeatherFeatures
     {
         [DataMember]
-        public string weather { get; set; }
+        public SeaRoutesWeather weather { get; set; }
         [DataMember]
         public string CurrentSeverityColour { get; set; }
         [DataMember]

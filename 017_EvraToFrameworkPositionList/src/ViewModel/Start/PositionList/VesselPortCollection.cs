@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using Telerik.Windows.Controls.Map;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Services;
