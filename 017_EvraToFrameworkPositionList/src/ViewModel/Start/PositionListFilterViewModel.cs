@@ -1,5 +1,4 @@
 using System;
-using EvraTo.Framework.Common.Collections.Linq;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
