@@ -255,6 +255,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
         }
         #endregion
 
+        /// <summary>
+        /// Design-time constructor; the filter is neither initialised nor loaded.
+        /// </summary>
+        public SideListFilterViewModel()
+        {
+        }
+
         public SideListFilterViewModel(INavigationContext context, Action filterAction) : base(context)
         {
             ApplyFilterAction += filterAction;

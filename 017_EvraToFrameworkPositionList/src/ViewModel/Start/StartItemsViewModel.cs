@@ -11,6 +11,7 @@ using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PositionList.ViewModel.Start.Wrappers;
@@ -29,6 +30,21 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start
             {
                 _sideListFilter = new SideListFilterViewModel();
             }
+        }
+
+        /// <summary>
+        /// The side filter reloads the list whenever it is applied; vessel changes published elsewhere
+        /// refresh the matching row.
+        /// </summary>
+        public StartItemsViewModel(INavigationContext navigationContext)
+            : base(navigationContext, "Position List")
+        {
+            _sideListFilter = new SideListFilterViewModel(navigationContext, () => Refresh(Parameter));
+            if (_sideListFilter.Vessels != null)
+            {
+                _sideListFilter.Vessels.Initialised += Vessels_Initialised;
+            }
+            Messenger.Default.Register<EntityChangedMessage<VesselPreview>>(this, OnEntityUpdated);
         }
 
         public override void Refresh(object parameter)
