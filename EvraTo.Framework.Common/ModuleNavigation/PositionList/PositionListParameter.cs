@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PositionList
         /// <summary>
         /// Gets or sets Filter.
         /// </summary>
-        public object Filter { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreviewFilter Filter { get; set; }
     }
 }
