@@ -5,5 +5,9 @@ namespace EvraTo.Framework.Common.Model
     /// </summary>
     public interface IFilterItem
     {
+        /// <summary>
+        /// Gets the name of the item, as the filter shows it.
+        /// </summary>
+        string Name { get; }
     }
 }

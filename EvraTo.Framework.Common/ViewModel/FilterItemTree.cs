@@ -71,6 +71,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets the name of the item: the text shown.
+        /// </summary>
+        public string Name
+        {
+            get { return Label; }
+        }
+
+        /// <summary>
         /// Gets or sets the icon shown.
         /// </summary>
         public BaseIconViewModel Icon
