@@ -91,6 +91,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string OldFileName
+        {
+            get { return Entity?.OldFileName; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.OldFileName, value))
+                    {
+                        Entity.OldFileName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => OldFileName);
+                }
+            }
+        }
         public string SpName
         {
             get { return Entity?.SpName; }
@@ -210,6 +226,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public ReportDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) :
             base(new ReportDetails(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public ReportDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        public ReportDetailsViewModel(ReportDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        public ReportDetailsViewModel(ReportDetails entity, INavigationContext context, bool isStartMarkingDirty) :
+            base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
         }

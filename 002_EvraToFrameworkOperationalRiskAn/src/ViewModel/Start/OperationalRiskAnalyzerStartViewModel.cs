@@ -19,7 +19,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Services;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Find;
 using EvraTo.Framework.Common.Services;
@@ -33,7 +33,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Certificates;
 using EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Start.SubViewModel;
-using EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Data.Enumerations;
 using System.Diagnostics;
 using EvraTo.Framework.OperationalRiskAnalyzer.ViewModel.Data;
 
