@@ -309,9 +309,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // The defect form name comes from global settings when one is set and not blank,
             // otherwise Constant.Tec01 is used.
             VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID,
-                  null, null, VesselId, vtaId: null,
+                  null, null, VesselId, vesselName: null,
                   DefectId, (VMService.ModuleService.GlobalSettings != null && !string.IsNullOrWhiteSpace(VMService.ModuleService.GlobalSettings.DefectFormName)) ?
-                    VMService.ModuleService.GlobalSettings.DefectFormName : Constant.Tec01, restrictedPermissions: null, isforceOpen: false, isFromLinkedListing: true, null);
+                    VMService.ModuleService.GlobalSettings.DefectFormName : Constant.Tec01, isNew: null, isDetails: false, isFromLinkedListing: true, null);
         }
 
 

@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId, string ptrId, string vesselId, string vesselName, string defectId, string closeTabNavigationDetail, object isNew = default, bool isDetails = default, bool flag = default, object value = default, object value2 = default, bool flag2 = default, bool flag3 = default, bool flag4 = default)
+        public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId = default, string ptrId = default, string vesselId = default, string vesselName = default, string defectId = default, string closeTabNavigationDetail = default, object isNew = default, bool isDetails = default, bool isFromLinkedListing = default, object value = default, EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail associationModuleDetail = default, bool flag2 = default, bool flag3 = default, bool flag4 = default, bool isEditable = default)
         {
-            Navigate(nameof(NavigateAddEditDefect), navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, flag, value, value2, flag2, flag3, flag4);
+            Navigate(nameof(NavigateAddEditDefect), navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, isFromLinkedListing, value, associationModuleDetail, flag2, flag3, flag4, isEditable);
         }
 
         /// <inheritdoc />

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateAddEditDefect stands for.
         /// </summary>
-        void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId, string ptrId, string vesselId, string vesselName, string defectId, string closeTabNavigationDetail, object isNew = default, bool isDetails = default, bool flag = default, object value = default, object value2 = default, bool flag2 = default, bool flag3 = default, bool flag4 = default);
+        void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId = default, string ptrId = default, string vesselId = default, string vesselName = default, string defectId = default, string closeTabNavigationDetail = default, object isNew = default, bool isDetails = default, bool isFromLinkedListing = default, object value = default, EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail associationModuleDetail = default, bool flag2 = default, bool flag3 = default, bool flag4 = default, bool isEditable = default);
 
         /// <summary>
         /// Opens the view NavigateAddEditDefectFromInspection stands for.

@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.Maintainer.CIIMaintainer;
 using EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer;
+using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using Microsoft.Practices.ObjectBuilder2;
@@ -160,6 +161,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CIIMaintainer
         private void OnInitiated()
         {
             _openMappedActivities?.RaiseCanExecuteChanged();
+        }
+
+        /// <summary>
+        /// Opens the vessel's CII correction setup, where its mapped activities are listed, read-only.
+        /// </summary>
+        private void NavigateToMappedActivities()
+        {
+            MarineMaintenanceParameter param = new MarineMaintenanceParameter()
+            {
+                VesselId = VesId,
+                VesselName = VesName,
+                IsInViewMode = true
+            };
+            VMService.ModuleNavigationService.MarineMaintenance.NavigateToAddEditCIICorrectionSetupDialogView(NavigationContext, param);
         }
 
         private bool CanNavigateToMappedActivities()

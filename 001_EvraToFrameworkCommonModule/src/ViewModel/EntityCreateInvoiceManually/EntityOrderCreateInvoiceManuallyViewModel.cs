@@ -572,6 +572,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             VMService.ModuleNavigationService.Common.NavigateToDocumentPreviewView(NavigationContext, request);
         }
 
+        /// <summary>
+        /// Cancelling the preview rejects the chosen invoice file, so the name is cleared.
+        /// </summary>
+        private void RejectDocumentAction()
+        {
+            UploadInvoiceFileName = "";
+        }
+
         private async Task GetDocumentPath(string uploadInvoiceFileName)
         {
             if (!string.IsNullOrEmpty(uploadInvoiceFileName))

@@ -536,8 +536,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
                 // The form name falls back to Constant.Tec01 when there are no global settings or
                 // their DefectFormName is blank. The defect always opens editable, with no
                 // association detail.
-                VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID, vesselID:VesselId,
-                    defect_defectId:DefectId, formName: VMService.ModuleService.GlobalSettings == null || string.IsNullOrWhiteSpace(VMService.ModuleService.GlobalSettings.DefectFormName) ? Constant.Tec01 : VMService.ModuleService.GlobalSettings.DefectFormName, isEditable:true, associationModuleDetail:(VesModuleAssociationDetail)null);
+                VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID, vesselId:VesselId,
+                    defectId:DefectId, closeTabNavigationDetail: VMService.ModuleService.GlobalSettings == null || string.IsNullOrWhiteSpace(VMService.ModuleService.GlobalSettings.DefectFormName) ? Constant.Tec01 : VMService.ModuleService.GlobalSettings.DefectFormName, isEditable:true, associationModuleDetail:(VesModuleAssociationDetail)null);
             }
         }
 
