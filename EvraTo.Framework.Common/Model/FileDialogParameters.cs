@@ -13,10 +13,17 @@ namespace EvraTo.Framework.Common.Model
         /// Creates the parameters.
         /// </summary>
         /// <param name="multiSelect">Whether several files may be chosen.</param>
-        public FileDialogParameters(bool multiSelect = false)
+        /// <param name="isDefaultFilterRequired">Whether the dialog keeps its default filter.</param>
+        public FileDialogParameters(bool multiSelect = false, bool isDefaultFilterRequired = false)
         {
             Multiselect = multiSelect;
+            IsDefaultFilterRequired = isDefaultFilterRequired;
         }
+
+        /// <summary>
+        /// Gets whether the dialog keeps its default filter.
+        /// </summary>
+        public bool IsDefaultFilterRequired { get; }
 
         /// <summary>
         /// Gets or sets the dialog title.

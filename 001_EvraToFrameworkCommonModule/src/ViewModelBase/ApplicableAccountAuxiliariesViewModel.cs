@@ -23,8 +23,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>Creates a wrapper for an existing entity.</summary>
-        public ApplicableAccountAuxiliariesViewModel(ApplicableAccountAuxiliaries entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+        public ApplicableAccountAuxiliariesViewModel(ApplicableAccountAuxiliaries entity, INavigationContext context, bool isDataFromEntity)
+            : base(entity, context, false, isDataFromEntity, true)
+
         {
         }
 

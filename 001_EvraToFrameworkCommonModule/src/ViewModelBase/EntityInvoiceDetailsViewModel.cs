@@ -553,5 +553,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>Creates a wrapper with no entity yet.</summary>
+        public EntityInvoiceDetailsViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing invoice line.</summary>
+        public EntityInvoiceDetailsViewModel(EntityInvoiceDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
     }
 }

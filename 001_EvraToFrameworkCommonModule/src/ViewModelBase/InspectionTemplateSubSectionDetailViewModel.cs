@@ -460,6 +460,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new InspectionTemplateSubSectionDetail(), context, true, true, true)
         {
         }
+        /// <summary>
+        /// Creates a new section line for a question mapped from the question library.
+        /// </summary>
+        public InspectionTemplateSubSectionDetailViewModel(QuestionLibraryResponse question, INavigationContext context)
+            : base(new InspectionTemplateSubSectionDetail
+            {
+                Description = question.Description,
+                ReferenceId = question.QudId,
+                IalIdQuestionType = question.TypeId,
+                QuestionTypeDescription = question.TypeDescription,
+                QuestionReferenceNumber = question.QuestionReferenceNumber,
+                QalId = question.QalId
+            }, context, true, true, true)
+        {
+        }
         public InspectionTemplateSubSectionDetailViewModel(InspectionTemplateSubSectionDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

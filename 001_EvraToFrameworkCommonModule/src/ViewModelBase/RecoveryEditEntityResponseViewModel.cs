@@ -22,8 +22,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RecoveryEditEntityResponseViewModel : BaseEntityWrapper<RecoveryEditEntityResponse>
     {
-        public RecoveryEditEntityResponseViewModel(RecoveryEditEntityResponse entity, INavigationContext context)
-            : base(entity, context, false, true, true)
+        public RecoveryEditEntityResponseViewModel(RecoveryEditEntityResponse entity, INavigationContext context, bool isDataFromEntity = true)
+            : base(entity, context, false, isDataFromEntity, true)
+
         {
             OnInitialised();
         }

@@ -63,6 +63,46 @@ namespace EvraTo.Framework.Common.ViewModel.Chat
         }
 
         /// <summary>
+        /// Gets the vessel or company the record belongs to.
+        /// </summary>
+        public string OwnerId { get; private set; }
+
+        /// <summary>
+        /// Gets the name of the vessel or company the record belongs to.
+        /// </summary>
+        public string OwnerName { get; private set; }
+
+        /// <summary>
+        /// Gets the identifiers the record is known by outside the chat.
+        /// </summary>
+        public string[] ExternalIds { get; private set; }
+
+        /// <summary>
+        /// Gets the identifiers (or descriptions) of the record's entity.
+        /// </summary>
+        public string[] EntityIds { get; private set; }
+
+        /// <summary>
+        /// Gets whether the record belongs to an accounting entity rather than a vessel.
+        /// </summary>
+        public bool IsEntityLevel { get; private set; }
+
+        /// <summary>
+        /// Sets the record the chat is about (its owner, its identifiers) and loads the chat for it.
+        /// </summary>
+        public void GetRecordLevelFeatures(string ownerId, string ownerName, string[] externalIds, string[] entityIds, string recordId, bool isEntityLevel)
+        {
+            OwnerId = ownerId;
+            OwnerName = ownerName;
+            ExternalIds = externalIds;
+            EntityIds = entityIds;
+            IsEntityLevel = isEntityLevel;
+            ReferenceIds = recordId;
+            IsCreateButtonVisible = !string.IsNullOrEmpty(recordId);
+            OnLoad();
+        }
+
+        /// <summary>
         /// Loads the chat for its records, once they are set.
         /// </summary>
         public void OnLoad()

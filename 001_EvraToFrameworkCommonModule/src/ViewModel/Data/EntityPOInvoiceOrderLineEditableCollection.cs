@@ -252,6 +252,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RaiseParentCommandChanges?.Invoke();
         }
 
+        /// <summary>
+        /// Sets the order status the lines are given when they are loaded.
+        /// </summary>
+        public void SetOrderStatus(string psoId, string psoName)
+        {
+            _psoId = psoId;
+            _psoName = psoName;
+        }
+
         public void CalculateFooterAmounts()
         {
             if (Items != null && Items.Any())

@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
         private List<Lookup> _auxiliaryList;
         private CompanyEntityDetails _companyResult;
 
+        /// <summary>
+        /// Wraps one invoice line; the journal type decides how its debit and credit are shown.
+        /// </summary>
+        public EntityInvoiceDetailLinesWrapperViewModel(EntityInvoiceDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, string jrnType)
+            : base(entity, context)
+        {
+            _jrnType = jrnType;
+        }
+
         public string SelectedCompanyName
         {
             get => _selectedCompanyName;

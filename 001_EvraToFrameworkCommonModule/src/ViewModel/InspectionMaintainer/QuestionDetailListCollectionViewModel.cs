@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionMaintainer
                         SequenceNumber = ++lastSequenceNumber,
                     };
 
-                    AddToSource(question);
+                    Add(question);
                 });
             }
 

@@ -28,11 +28,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private CompanyLookupParameters _companySearchParameters;
         public CompanyLookupParameters CompanySearchParameters => _companySearchParameters;
 
+        /// <summary>
+        /// Whether the lookup serves a record being created.
+        /// </summary>
+        public bool IsNew { get; }
+
         #region Constructor
 
-        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters, Action<BaseScrollItem<CompanySearchResponse>> selectionAction, bool enableFirstResultDefaultSelection = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
+        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters, Action<BaseScrollItem<CompanySearchResponse>> selectionAction, bool enableFirstResultDefaultSelection = false, bool isNew = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
         {
+            IsNew = isNew;
             AllowLookup = true;
+
             if (parameters != null)
             {
                 _companySearchParameters = parameters;

@@ -196,6 +196,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         }
 
 
+        /// <summary>
+        /// A new selection in the approver list decides whether Save can run.
+        /// </summary>
+        private void OnSelectedItemChanged(VesselResponsibilityUserDetailViewModel selectedItem)
+        {
+            RaisePropertyChanged();
+        }
+
         private void RaisePropertyChanged()
         {
             if (SaveCommand != null)

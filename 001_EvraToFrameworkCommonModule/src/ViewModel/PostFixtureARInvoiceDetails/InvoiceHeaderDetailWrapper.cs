@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
 {
     public class InvoiceHeaderDetailWrapper : BaseWrapper<InvDetail>
     {
+        /// <summary>
+        /// Wraps one line of an invoice whose journal type is described by jrnTypeDes.
+        /// </summary>
+        public InvoiceHeaderDetailWrapper(InvDetail entity, EvraTo.Framework.Common.Services.INavigationContext navigationContext, string jrnTypeDes)
+            : base(entity, navigationContext)
+        {
+            JrnTypeDes = jrnTypeDes;
+        }
+
         #region Public Properties
 
         /// <summary>
@@ -40,6 +49,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PostFixtureARInvoiceDetails
                 Entity.Text = value;
             }
         }
+        /// <summary>
+        /// The description of the invoice's journal type.
+        /// </summary>
+        public string JrnTypeDes { get; }
         public bool IsRecovery => Entity.HasRecoveryLines;
         public string DrCrValue => Entity.IsCreditLine ? "Credit Lines of Advance" : "Invoice Lines";
         #endregion

@@ -917,6 +917,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         partial void OnJobTypeIdChanged();
         partial void OnJobTypeChanging(ref string value);
         partial void OnJobTypeChanged();
+        /// <summary>
+        /// A rejected job must carry comments.
+        /// </summary>
+        private void CreateValidations()
+        {
+            AddPropertyValidation(() => Comments, () => MlaIdApprovalStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Reject) && string.IsNullOrWhiteSpace(Comments) ? "Comments are required for a rejected job." : string.Empty);
+        }
+
         partial void OnJobTypeDescriptionChanging(ref string value);
         partial void OnJobTypeDescriptionChanged();
         partial void OnSourceIdChanging(ref string value);

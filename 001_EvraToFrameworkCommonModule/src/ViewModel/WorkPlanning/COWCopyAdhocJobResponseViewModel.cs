@@ -807,6 +807,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             // the constructor.
             this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateToAddEditAdhocJobView(NavigationContext, adhocJobParameter);
         }
+
+        /// <summary>
+        /// An ad hoc job has no work order to link an HSE assessment to, so its safety precautions
+        /// are added in the ad hoc job view, opened on its safety-precautions tab.
+        /// </summary>
+        private void AddSafetyPrecautions()
+        {
+            var adhocJobParameter = new PMSNavigationParameter
+            {
+                VesselId = VesId,
+                ParentId = ID,
+                UserAuthorityDetail = UserAuthorityDetail,
+                WorkPlanningId = PpwId,
+                StatusId = StatusId,
+                SourceTypeId = EnumsHelper.GetKeyValue(WorkPlanningSource.AdhocJob),
+                JobName = JobName,
+                IsSafetyPrecautionsTabSelected = true
+            };
+
+            this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateToAddEditAdhocJobView(NavigationContext, adhocJobParameter);
+        }
         #endregion Command Methods
         partial void OnPpwIdChanging(ref string value);
         partial void OnPpwIdChanged();
