@@ -111,5 +111,8 @@ namespace EvraTo.Framework.Common.Module
         public static string MedicalClaimStatusBlankMessage = "Medical Claim Status cannot be blank.";
         public static string CDPAssessmentBlankMessage = "Medical Assessment cannot be blank.";
         public static string CompanyAlredyMap= "Yard details are already available for selected company.";
+        public static string CannotPlanRelieverNotRequiredErrorMessage = "A crew cannot be planned for a berth when the berth is set as 'Reliever is Not Required'." +
+            "\nPlease update the Budgeted Crew List to resolve.";
+        public static string PlanRelieverCannotProceedAsBerthDeletedMessage = "A reliever cannot be planned as the berth has been deleted.";
     }
 }

@@ -307,17 +307,17 @@ namespace EvraTo.Framework.Common.Module.Model
         /// reported by the last response. The page size and total records returned by the service
         /// replace those sent.
         /// </summary>
-        public static async Task<List<TResponse>> GetTotalItemsByPagedServiceAsync<TResponse>(int pageSize,
-         Func<PagedRequest, Task<PagedResponse<List<TResponse>>>> pagedService)
+        public static async Task<List<TResponse>> GetTotalItemsByPagedServiceAsync<TResponse>(int pageRecord,
+         Func<PagedRequest, Task<PagedResponse<List<TResponse>>>> func)
         {
-            var pagedRequest = new PagedRequest { PageNumber = 1, PageSize = pageSize };
+            var pagedRequest = new PagedRequest { PageNumber = 1, PageSize = pageRecord };
             List<TResponse> result = new List<TResponse>();
-            if (pagedService != null)
+            if (func != null)
             {
                 PagedResponse<List<TResponse>> pagedResponse;
                 do
                 {
-                    pagedResponse = await pagedService(pagedRequest);
+                    pagedResponse = await func(pagedRequest);
 
                     // A null response ends paging and keeps whatever has been gathered so far.
                     if (pagedResponse == null) { break; }

@@ -12,6 +12,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AccountMasterRequestViewModel : BaseEntityWrapper<AccountMasterRequest>
     {
+        /// <summary>Creates a wrapper with no request yet.</summary>
+        public AccountMasterRequestViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing request.</summary>
+        public AccountMasterRequestViewModel(AccountMasterRequest entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region members
 
         public string SearchText

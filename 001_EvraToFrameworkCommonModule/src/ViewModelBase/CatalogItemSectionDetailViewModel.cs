@@ -377,6 +377,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// A change of the entity's property is raised as the change of the wrapper's property of
+        /// that name, so bindings to the wrapper follow the entity.
+        /// </summary>
+        private void OnEntityPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            RaisePropertyChanged(e.PropertyName);
+        }
+
+        /// <summary>
         /// IsSelected, IsExpanded and IsSection are screen state only; they always raise
         /// PropertyChanged, even when the value is unchanged, and never touch the dirty flag.
         /// </summary>

@@ -234,6 +234,82 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public string ChtId
+        {
+            get
+            {
+                return Entity?.ChtId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtId, value))
+                    {
+                        Entity.ChtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtId);
+                }
+            }
+        }
+        public string ChtChartererRef
+        {
+            get
+            {
+                return Entity?.ChtChartererRef;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ChtChartererRef, value))
+                    {
+                        Entity.ChtChartererRef = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ChtChartererRef);
+                }
+            }
+        }
+        public string CharterType
+        {
+            get
+            {
+                return Entity?.CharterType;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CharterType, value))
+                    {
+                        Entity.CharterType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CharterType);
+                }
+            }
+        }
+        public EvraTo.Contracts.DataServices.Queries.VesselOperations.CharterCruiseListItemTypes.Company Company
+        {
+            get
+            {
+                return Entity?.Company;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Company, value))
+                    {
+                        Entity.Company = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Company);
+                }
+            }
+        }
         public DateTime? EndDate
         {
             get

@@ -289,6 +289,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The grade chosen in the lookup becomes the parameter's value (its description, the text
+        /// the lookup is given back when the value is shown).
+        /// </summary>
+        private void OnSelectChange(BaseScrollItem<Lookup> selectedItem)
+        {
+            ParameterValue = selectedItem != null && selectedItem.Entity != null ? selectedItem.Entity.Description : null;
+        }
+
+        /// <summary>
         /// Keeps the typed editor value and display text in step with the raw string value, then
         /// notifies ValuesChanged listeners.
         /// </summary>

@@ -1647,6 +1647,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Keeps the standard the job had before a different one is chosen.
+        /// </summary>
+        private void OnSelectedStandardIdChanging(string value)
+        {
+            if (!Equals(_selectedStandardId, value))
+            {
+                _previousStandardId = _selectedStandardId;
+            }
+        }
+
         private void OnSelectedStandardIdChanged()
         {
             // "User Defined" is a sentinel standard id. It is stored as a null PttId, so a job

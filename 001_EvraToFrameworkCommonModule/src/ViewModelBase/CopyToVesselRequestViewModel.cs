@@ -159,6 +159,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return null;
         }
 
+        /// <summary>
+        /// Opens the component mapping of the vessel, showing the components mapped so far.
+        /// </summary>
+        private void ViewComponents()
+        {
+            var parameters = new EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance.PMSNavigationParameter
+            {
+                VesselId = VesselId,
+                VesselName = VesselName,
+                ParentId = ID,
+                MappedComponentIds = GetMappedComponentIds()
+            };
+            VMService.ModuleNavigationService.PlannedMaintenance.NavigateMapComponent(NavigationContext, parameters);
+        }
+
         private void RaiseSelectionChanged()
         {
             // The delegate is copied to no local before the check, so this relies on

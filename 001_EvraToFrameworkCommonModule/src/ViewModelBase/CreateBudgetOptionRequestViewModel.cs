@@ -1228,6 +1228,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// A new budget option is for the current year: it starts on 1 January, and the end date
+        /// follows from the start date.
+        /// </summary>
+        private void SetDefaultValues()
+        {
+            BudgetYear = DateTime.Today.Year;
+            StartDate = new DateTime(DateTime.Today.Year, 1, 1);
+        }
+
+        /// <summary>
         /// The order of steps matters here. Defaults are applied before the rules are registered,
         /// and the derived values below are set afterwards.
         /// </summary>

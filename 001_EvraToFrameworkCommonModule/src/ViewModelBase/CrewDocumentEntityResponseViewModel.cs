@@ -1203,6 +1203,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaiseAllEntityProperty();
         }
 
+        /// <summary>
+        /// Number entry is checked when the document has a number, and always for a passport.
+        /// </summary>
+        private void UpdateIsNumberEntryChecked()
+        {
+            IsNumberEntryChecked = !string.IsNullOrWhiteSpace(CrdNumber) || DocId == EnumsHelper.GetKeyValue(CrewDocumentTypes.Passport);
+        }
+
         private void RaiseAllEntityProperty()
         {
             EntityProperties.ForEach(propName => RaisePropertyChanged(propName));

@@ -823,6 +823,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string AccountingCompanyId
+        {
+            get
+            {
+                return (Entity != null ? Entity.AccountingCompanyId : null);
+            }
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccountingCompanyId, value))
+                    {
+                        Entity.AccountingCompanyId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => AccountingCompanyId);
+                }
+            }
+        }
+
         public string CompanyId
         {
             get

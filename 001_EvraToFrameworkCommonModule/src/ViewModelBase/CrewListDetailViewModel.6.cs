@@ -18,6 +18,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using PlanningSearchTypeEnum = EvraTo.DataServices.Shared.Enumerations.Crew.PlanningSearchType;
+using static EvraTo.Framework.Common.Module.Messages;
+
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {

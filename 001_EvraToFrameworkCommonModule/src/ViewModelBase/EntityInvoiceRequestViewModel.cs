@@ -297,6 +297,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Creates the wrapper of a new, empty invoice request.
+        /// </summary>
+        public EntityInvoiceRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityInvoiceRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// Chains to another constructor with false, then adds validations only when asked. The
         /// callback is stored after the validations are added, so setting a property during
         /// construction cannot fire it.

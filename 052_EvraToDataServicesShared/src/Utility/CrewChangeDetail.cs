@@ -173,9 +173,9 @@ namespace EvraTo.DataServices.Shared.Utility
         [DataMember]
         public string OffSignerSetExternalRecordId { get; set; }
         [DataMember]
-        public string OffSignerSetActiveStatusId { get; set; }
+        public int? OffSignerSetActiveStatusId { get; set; }
         [DataMember]
-        public string OffSignerLeaveType { get; set; }
+        public int? OffSignerLeaveType { get; set; }
         [DataMember]
         public DateTime? OffSignerLeaveStartDate { get; set; }
     }

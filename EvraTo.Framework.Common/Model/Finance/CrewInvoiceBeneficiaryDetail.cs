@@ -70,6 +70,8 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string CompanyId { get; set; }
         [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
         public string CrewFirstname { get; set; }
         [DataMember]
         public string CrewMiddlename { get; set; }

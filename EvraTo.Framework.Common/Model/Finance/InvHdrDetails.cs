@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.Model.Finance
     public class InvHdrDetails
     {
         [DataMember]
-        public string Details { get; set; }
+        public System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.InvDetail> Details { get; set; }
         [DataMember]
         public string JrnTypeDes { get; set; }
     }

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityInvoiceDetails
         /// <summary>
         /// Wraps one invoice line; the journal type decides how its debit and credit are shown.
         /// </summary>
-        public EntityInvoiceDetailLinesWrapperViewModel(EntityInvoiceDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, string jrnType)
+        public EntityInvoiceDetailLinesWrapperViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, string jrnType)
             : base(entity, context)
         {
             _jrnType = jrnType;

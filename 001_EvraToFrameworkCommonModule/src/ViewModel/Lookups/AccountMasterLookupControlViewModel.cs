@@ -14,6 +14,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     public class AccountMasterLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<AccountMasterReposonse>>
     {
         public readonly AccountMasterRequestViewModel AccountSearchParameters = new AccountMasterRequestViewModel();
+
+        /// <summary>
+        /// Creates the lookup; it searches with the given parameters (chart type, posting summary
+        /// type) and the text typed.
+        /// </summary>
+        public AccountMasterLookupControlViewModel(EvraTo.Framework.Common.Services.INavigationContext context, System.Action<BaseScrollItem<AccountMasterReposonse>> selectionAction, AccountMasterRequestViewModel accountSearchParameters)
+            : base(context, selectionAction)
+        {
+            if (accountSearchParameters != null)
+            {
+                AccountSearchParameters = accountSearchParameters;
+            }
+        }
+
         /// <summary>
         /// The search text is written into the shared parameters, so any chart type or other filter
         /// set on them earlier is kept.

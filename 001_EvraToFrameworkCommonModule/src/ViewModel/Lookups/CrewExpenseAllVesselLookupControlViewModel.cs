@@ -21,11 +21,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         private bool _checkCoyId;
         
-        public CrewExpenseAllVesselLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<VesselDetailsForLookupViewModel>> selectedVesselChanged, bool checkCoyId) : base(context, selectedVesselChanged, false)
+        public CrewExpenseAllVesselLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<VesselDetailsForLookupViewModel>> selectedVesselChanged, bool fetchOnLoad) : base(context, selectedVesselChanged, false)
         {
             this.AllowLookup = true;
             this._vesselDetails = new VesselDetailsLookupPreviewViewModel(context);
-            this._checkCoyId = checkCoyId;
+            this._checkCoyId = fetchOnLoad;
+
         }
 
         protected override async Task<ScrollResult<List<BaseScrollItem<VesselDetailsForLookupViewModel>>>> GetItems(PagedRequest request, string searchText,

@@ -229,6 +229,49 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 			}
 		}
 
+		/// <summary>
+		/// Shows the crew already on the plan; a plan with none yet starts from the crew of its job
+		/// safety analysis. Each row reports its selection back to the list.
+		/// </summary>
+		private void InitialiseData(List<EvraTo.Framework.Common.Model.Marine.WorkPlanning.WorkPlanningCrewListResponse> crewList, List<JSACrewDetail> jsaCrewList)
+		{
+			var crewMembers = new List<EvraTo.Framework.Common.Model.Marine.WorkPlanning.WorkPlanningCrewListResponse>();
+			if (crewList != null && crewList.Any())
+			{
+				crewMembers.AddRange(crewList);
+			}
+			else if (jsaCrewList != null && jsaCrewList.Any())
+			{
+				crewMembers.AddRange(jsaCrewList.Where(x => !x.IsDeleted).Select(x => new EvraTo.Framework.Common.Model.Marine.WorkPlanning.WorkPlanningCrewListResponse()
+				{
+					CrewId = x.CrewId,
+					CrewTempId = x.CRW_ID_TP,
+					FirstName = x.FirstName,
+					LastName = x.LastName,
+					RankId = x.RankId,
+					RankShortCode = x.RankShortCode,
+					Rank = x.Rank,
+					DeptId = x.DeptId,
+					DepartmentShortCode = x.DepartmentShortCode,
+					Department = x.Department,
+					Notes = x.Notes,
+					IsMeetingAttended = x.HasMeetingAttended,
+					IsInstructionUnderstood = x.HasWorkInstructionUnderstood,
+					IsSatisfied = x.HasSatisfiedWithPrecaution,
+					AcknowledgedOn = x.AcknowledgedOn
+				}));
+			}
+
+			if (crewMembers.Any())
+			{
+				this.AddRange(crewMembers.Select(x => new WorkPlanningCrewListResponseViewModel(x, NavigationContext, _toolboxTalkWithPinAndPassword, _planDate, _estimatedCompletionDate)
+				{
+					OnSelected = OnSelectionChanged
+				}));
+			}
+			UpdateTotalCrewCount();
+		}
+
 		private void NavigateToAlreadyAddedCrew(List<OnboardCrewSearchResponse> selectedCrews)
 		{
 			var navigationParameter = new CommonViewNavigationParameter()

@@ -130,6 +130,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 			RaiseCommandChanges();
 		}
 
+		/// <summary>
+		/// Shows the other attendees already on the plan; a plan with none yet starts from the other
+		/// meeting attendees of its job safety analysis. Each row reports its selection back to the
+		/// list.
+		/// </summary>
+		private void AddAttendees(List<WorkPlanningCrewListResponse> otherAttendeeList, List<JSACrewDetail> jsaOtherMeetingAttendees)
+		{
+			var attendees = new List<WorkPlanningCrewListResponse>();
+			if (otherAttendeeList != null && otherAttendeeList.Any())
+			{
+				attendees.AddRange(otherAttendeeList);
+			}
+			else if (jsaOtherMeetingAttendees != null && jsaOtherMeetingAttendees.Any())
+			{
+				attendees.AddRange(jsaOtherMeetingAttendees.Where(x => !x.IsDeleted).Select(x => new WorkPlanningCrewListResponse()
+				{
+					OtherIdentityNo = x.OtherIdentityNo,
+					OtherCrewName = x.OtherCrewName,
+					OtherPosition = x.OtherPosition,
+					OtherCompany = x.OtherCompany,
+					Notes = x.Notes,
+					IsMeetingAttended = x.HasMeetingAttended,
+					IsInstructionUnderstood = x.HasWorkInstructionUnderstood,
+					IsSatisfied = x.HasSatisfiedWithPrecaution,
+					AcknowledgedOn = x.AcknowledgedOn
+				}));
+			}
+
+			if (attendees.Any())
+			{
+				AddRange(attendees.Select(x => new WorkPlanningCrewListResponseViewModel(x, NavigationContext)
+				{
+					IsOtherAttendee = true,
+					OnSelected = OnSelectionChanged
+				}));
+			}
+			UpdateAttendeesCounts();
+		}
+
 		private void UpdateAttendeesCounts()
 		{
 			// Deleted attendees stay in Items as soft deletes, so they are left out of the count;

@@ -3352,6 +3352,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
 
+        /// <summary>
+        /// Opens the work order the planned job comes from (its source), with the vessel it belongs to.
+        /// </summary>
+        private void ViewWorkOrderDetails()
+        {
+            this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(new PMSNavigationParameter()
+            {
+                WorkOrderId = this.SourceId,
+                ScheduleTaskId = this.PstId,
+                ComponentId = this.PtrId,
+                ParentId = this.ID,
+                ShowBlueRibbonActions = true,
+                SelectedVessel = new UserMenuItem()
+                {
+                    Identifier = this.VesselId,
+                    DisplayText = this.VesselName,
+                    UserMenuItemType = UserMenuItemType.Vessel
+                }
+            });
+        }
+
         private void NavigateViewLinks()
         {
             var navigationParameter = new PMSNavigationParameter

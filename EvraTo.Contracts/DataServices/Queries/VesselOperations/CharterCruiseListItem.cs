@@ -50,5 +50,13 @@ namespace EvraTo.Contracts.DataServices.Queries.VesselOperations
         public float? MinAvgLoadedSpeed { get; set; }
         [DataMember]
         public DateTime? StartDate { get; set; }
+        [DataMember]
+        public string ChtId { get; set; }
+        [DataMember]
+        public string ChtChartererRef { get; set; }
+        [DataMember]
+        public string CharterType { get; set; }
+        [DataMember]
+        public EvraTo.Contracts.DataServices.Queries.VesselOperations.CharterCruiseListItemTypes.Company Company { get; set; }
     }
 }
