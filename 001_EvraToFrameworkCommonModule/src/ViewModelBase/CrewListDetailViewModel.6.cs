@@ -392,6 +392,42 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // A TPA employment type shows the TPA office; every other type shows the Sfc office.
             this.Office = IsCrewEmpTypeTPA ? TPAOffice : SfcOffice;
         }
+        /// <summary>
+        /// Opens the onboard crew member's contract, with the bio data set to the service record
+        /// tab and its contractuals subtab. Without a contract nothing happens.
+        /// </summary>
+        private void NavigateToContract()
+        {
+            if (!string.IsNullOrWhiteSpace(CrewContractDetailId))
+            {
+                var crewBioDataInput = new CrewWorkingListViewModel(NavigationContext, false)
+                {
+                    CrewId = CrewId,
+                    CrewForeName = CrewFirstName,
+                    CrewSurName = CrewLastName,
+                    TabToBeSelected = Enumerations.CrewBioDataTab.ServiceRecordTab,
+                    SubTabToBeSelected = Enumerations.CrewBioDataSubTab.Contractuals
+                };
+                VMService.ModuleNavigationService.Crew.CrewingNavigateContractStartView(CrewId, VesselId, CrewServiceId, CrewContractDetailId, null, IsOnBoardPermanentContract, crewBioDataInput, null);
+            }
+        }
+
+        /// <summary>
+        /// Closes the planning details panel.
+        /// </summary>
+        private void ClosePlanningDetail()
+        {
+            IsOpenPlanningDetails = false;
+        }
+
+        /// <summary>
+        /// Closes the endorsed candidates panel.
+        /// </summary>
+        private void CloseEndorsedDetails()
+        {
+            IsOpenEndorsedCandidates = false;
+        }
+
         private void NavigateToPolicyAssigmentTab()
         {
             Dictionary<string, object> crewData = new Dictionary<string, object>

@@ -430,6 +430,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         #region Functions
         /// <summary>
+        /// Loads the pool's team members into the list that shows them.
+        /// </summary>
+        private void ShowPoolTeamMembers()
+        {
+            _ = GetPlanningCrewPoolUserDetail();
+        }
+
+        /// <summary>
         /// Each call cancels any load still running on this instance and starts over with a new,
         /// empty list. Only the most recent request fills the list that is on screen.
         /// </summary>
@@ -525,6 +533,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _planningCrewPoolUserDetailList = value;
                 RaisePropertyChanged(() => PlanningCrewPoolUserDetailList);
+            }
+        }
+
+        private CrewPoolDetail _crewPoolDetail;
+
+        /// <summary>
+        /// The detail of the pool, with its users.
+        /// </summary>
+        public CrewPoolDetail CrewPoolDetail
+        {
+            get { return _crewPoolDetail; }
+            set
+            {
+                _crewPoolDetail = value;
+                RaisePropertyChanged(() => CrewPoolDetail);
             }
         }
     }

@@ -10,7 +10,7 @@ namespace EvraTo.DataServices.Shared.Definitions
         [DataMember]
         public AddressMaster AddressMaster { get; set; }
         [DataMember]
-        public List<object> CrewContactDetails { get; set; }
+        public List<NextOfKinContactDetails> CrewContactDetails { get; set; }
         [DataMember]
         public string NokMiddlenames { get; set; }
         [DataMember]

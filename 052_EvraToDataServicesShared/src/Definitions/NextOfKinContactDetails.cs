@@ -11,5 +11,7 @@ namespace EvraTo.DataServices.Shared.Definitions
         public string CcnNote { get; set; }
         [DataMember]
         public string Country { get; set; }
+        [DataMember]
+        public bool? CcnPrimary { get; set; }
     }
 }

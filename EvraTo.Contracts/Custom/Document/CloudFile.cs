@@ -22,5 +22,7 @@ namespace EvraTo.Contracts.Custom.Document
         public string CoyId { get; set; }
         [DataMember]
         public DocumentCategory DocumentCategory { get; set; }
+        [DataMember]
+        public DocumentFileCategory? DocumentFileCategory { get; set; }
     }
 }

@@ -71,6 +71,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Documents
         }
 
         /// <summary>
+        /// Wraps a new CloudFile marked for upload that also carries the category of its file.
+        /// </summary>
+        public CloudDocumentViewModel(string filename, INavigationContext navigationContext, string matchedId, DocumentCategory category, DocumentFileCategory fileType, string crewId = null, string vesselId = null, string cmpId = null, string coyId = null)
+            : this(filename, navigationContext, matchedId, category, crewId, vesselId, cmpId, coyId)
+        {
+            Entity.DocumentFileCategory = fileType;
+        }
+
+        /// <summary>
         /// Wraps a new CloudFile marked for upload. Setting FileName first derives the short name
         /// and file type.
         /// </summary>

@@ -7,6 +7,6 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
     public class ObsNMMonthSummary
     {
         [DataMember]
-        public List<object> MonthTotal { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.Vessel.IncidentMonthTotal> MonthTotal { get; set; }
     }
 }
