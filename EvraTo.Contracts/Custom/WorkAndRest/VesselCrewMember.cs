@@ -26,7 +26,7 @@ namespace EvraTo.Contracts.Custom.WorkAndRest
         [DataMember]
         public string CrwIdTp { get; set; }
         [DataMember]
-        public List<object> Documents { get; set; }
+        public List<EvraTo.Contracts.Custom.HazardousOccurrences.VesselCrewDocDetail> Documents { get; set; }
         [DataMember]
         public string MiddleName { get; set; }
         [DataMember]
