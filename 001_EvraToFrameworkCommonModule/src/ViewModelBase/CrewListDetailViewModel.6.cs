@@ -413,6 +413,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the reliever's travel, whose status the row shows.
+        /// </summary>
+        private void ShowRelieverTravelStatus()
+        {
+            VMService.ModuleNavigationService.Crew.CrewingNavigateAddEditTravelDialogView(NavigationContext, null, RelieverTravelId, false, false, RelieverServiceId);
+        }
+
+        /// <summary>
+        /// Opens the onboard crew member's travel, whose status the row shows.
+        /// </summary>
+        private void ShowOnboardTravelStatus()
+        {
+            VMService.ModuleNavigationService.Crew.CrewingNavigateAddEditTravelDialogView(NavigationContext, null, OnboardTravelId, false, false, CrewServiceId);
+        }
+
+        /// <summary>
         /// Closes the planning details panel.
         /// </summary>
         private void ClosePlanningDetail()
