@@ -126,6 +126,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets whether the office program is used by a vessel's user (one whose user detail names a vessel site).
+        /// </summary>
+        public bool IsVesselOfficeUserView
+        {
+            get { return !IsVesselView && !string.IsNullOrWhiteSpace(VMService?.ModuleService?.VesselUserDetail?.SiteId); }
+        }
+
+        /// <summary>
         /// Gets whether the collection is used by a designer.
         /// </summary>
         public bool IsInDesignMode
