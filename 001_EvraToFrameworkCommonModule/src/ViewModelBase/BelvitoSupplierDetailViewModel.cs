@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public RelayCommand HideCommand
         {
-            get { return _hideCommand ?? (_hideCommand = new RelayCommand(Hide, CanHide)); }
+            get { return _hideCommand ?? (_hideCommand = new RelayCommand(Hide, () => CanHide)); }
         }
         public RelayCommand AddPreferredReasonCommand
         {
@@ -1132,6 +1132,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _preferredReasonAdded = value;
                 RaisePropertyChanged(() => PreferredReasonAdded);
+            }
+        }
+
+        public override bool IsVisible
+        {
+            get { return _isVisible; }
+            set
+            {
+                if (!object.Equals(_isVisible, value))
+                {
+                    _isVisible = value;
+                    RaisePropertyChanged(() => IsVisible);
+                    VisibilityChanged?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public void Hide()
+        {
+            if (IsVisible)
+            {
+                IsVisible = false;
             }
         }
 

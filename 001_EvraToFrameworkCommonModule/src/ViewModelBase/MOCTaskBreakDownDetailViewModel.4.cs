@@ -78,7 +78,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 {
                     _taskEPermits.AddRange(jsa.Entity.LinkedEPermits.Select(e => new LinkedEPermitDetailResponseViewModel()
                     {
-                        IsFromJSA = true,
                         JjdId = e.JjdId,
                         EphId = e.EphId,
                         EpmId = e.EpmId,
@@ -177,6 +176,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return _selectedWorkOrder != null;
             }
             else return false;
+        }
+
+        /// <summary>
+        /// Asks before unlinking the selected item of the visible list.
+        /// </summary>
+        private void Unlink()
+        {
+            VMService.DialogService.Confirm(GetUnlinkConfirmationDialog());
         }
 
         /// <summary>

@@ -745,6 +745,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Stores the agent chosen in lookup 1, or clears the slot, and recounts the agents.
+        /// </summary>
+        private void Agent1LookupSelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedAgent)
+        {
+            this.Agent1Id = selectedAgent != null && selectedAgent.Entity != null ? selectedAgent.Entity.CompanyId : null;
+            UpdateAgentCount();
+        }
+
+        /// <summary>
+        /// Stores the agent chosen in lookup 2, or clears the slot, and recounts the agents.
+        /// </summary>
+        private void Agent2LookupSelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedAgent)
+        {
+            this.Agent2Id = selectedAgent != null && selectedAgent.Entity != null ? selectedAgent.Entity.CompanyId : null;
+            UpdateAgentCount();
+        }
+
+        /// <summary>
+        /// Stores the agent chosen in lookup 3, or clears the slot, and recounts the agents.
+        /// </summary>
+        private void Agent3LookupSelectedItemChanged(BaseScrollItem<CompanySearchResponse> selectedAgent)
+        {
+            this.Agent3Id = selectedAgent != null && selectedAgent.Entity != null ? selectedAgent.Entity.CompanyId : null;
+            UpdateAgentCount();
+        }
+
         private int _agentCount;
         private void UpdateAgentCount()
         {
@@ -1284,9 +1311,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? CharterNumber
+        public string CharterNumber
         {
-            get { return Entity != null ? Entity.CharterNumber : default(int?); }
+            get { return Entity != null ? Entity.CharterNumber : default(string); }
             set
             {
                 if (Entity != null)

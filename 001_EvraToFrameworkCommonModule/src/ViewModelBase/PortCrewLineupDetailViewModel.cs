@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The command is created on first access and cached, so every binding shares one instance
         /// and its CanExecute state.
         /// </summary>
-        public RelayCommand ViewCrewMaintainerCommand { get { return _viewCrewMaintainerCommand ?? (_viewCrewMaintainerCommand = new RelayCommand(ViewCrewMaintainer, CanViewCrewMaintainer)); } }
+        public RelayCommand ViewCrewMaintainerCommand { get { return _viewCrewMaintainerCommand ?? (_viewCrewMaintainerCommand = new RelayCommand(ViewCrewMaintainer, () => CanViewCrewMaintainer)); } }
 
         private RelayCommand _addCommand;
         public RelayCommand AddCommand { get { return _addCommand ?? (_addCommand = new RelayCommand(Add, CanAdd)); } }
@@ -363,6 +363,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VMService.ModuleNavigationService.Crew.CrewListStartView(VesselId, VesselName, false);                        
             }
 
+        }
+
+        /// <summary>
+        /// Opens this crew member's summary in the crew maintainer.
+        /// </summary>
+        private void ViewCrewMaintainer()
+        {
+            CrewWorkingListViewModel crew = new CrewWorkingListViewModel(NavigationContext, false) { CrewId = CrewId, CrewForeName = FirstName, CrewSurName = LastName };
+            VMService.ModuleNavigationService.Crew.CrewNavigateCrewSummary(crew, CrewId, null, false);
         }
 
         /// <summary>

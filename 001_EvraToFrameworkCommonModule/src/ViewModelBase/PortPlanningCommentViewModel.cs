@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return _deleteCommentCommand ?? (_deleteCommentCommand = new RelayCommand(DeleteComment, CanDeleteComment));
+                return _deleteCommentCommand ?? (_deleteCommentCommand = new RelayCommand(DeleteComment, () => CanDeleteComment));
             }
         }
         public String PpcId
@@ -201,6 +201,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         #region Private Methods
 
+        /// <summary>
+        /// Asks before flagging the comment as deleted; see OnClosed.
+        /// </summary>
+        private void DeleteComment()
+        {
+            VMService.DialogService.Confirm(GetDialogParameters());
+        }
+
         private DialogParameters GetDialogParameters()
         {
             // The delete confirmation. Only the Yes button leads to deletion, through OnClosed.
@@ -235,9 +243,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion Private Methods
 
-        public string CanEditComment
+        public bool CanEditComment
         {
-            get { return Entity != null ? Entity.CanEditComment : default(string); }
+            get { return Entity != null ? Entity.CanEditComment : default(bool); }
             set
             {
                 if (Entity != null)
@@ -252,9 +260,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string CanDeleteComment
+        public bool CanDeleteComment
         {
-            get { return Entity != null ? Entity.CanDeleteComment : default(string); }
+            get { return Entity != null ? Entity.CanDeleteComment : default(bool); }
             set
             {
                 if (Entity != null)

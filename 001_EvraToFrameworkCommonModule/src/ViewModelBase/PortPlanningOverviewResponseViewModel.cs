@@ -1696,6 +1696,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the expected deliveries of this call.
+        /// </summary>
+        private void OpenExpectedDelivies()
+        {
+            VMService.DialogService.ShowInContext("PortPlanning", "ExpectedDeliveriesDialogView", GetDialogParameters(false, false), NavigationContext);
+        }
+
+        /// <summary>
+        /// Opens the certificates of this call, filtered to the overdue ones.
+        /// </summary>
+        private void OpenCertificates()
+        {
+            VMService.DialogService.ShowInContext("PortPlanning", "CertificatesDialogView", GetDialogParameters(true, false), NavigationContext);
+        }
+
+        /// <summary>
+        /// Opens the certificates of this call, filtered to the ones due now.
+        /// </summary>
+        private void OpenDueNowCertificates()
+        {
+            VMService.DialogService.ShowInContext("PortPlanning", "CertificatesDialogView", GetDialogParameters(false, false), NavigationContext);
+        }
+
+        /// <summary>
+        /// Opens the crew lineup of this call, filtered to the crew signing on.
+        /// </summary>
+        private void OpenCrewLineupSignOn()
+        {
+            VMService.DialogService.ShowInContext("PortPlanning", "CrewLineupDialogView", GetDialogParameters(false, false), NavigationContext);
+        }
+
+        /// <summary>
+        /// Opens the crew lineup of this call, filtered to the crew signing off.
+        /// </summary>
+        private void OpenCrewLineupSignOff()
+        {
+            VMService.DialogService.ShowInContext("PortPlanning", "CrewLineupDialogView", GetDialogParameters(false, true), NavigationContext);
+        }
+
+        /// <summary>
         /// The owner opens port planning for this call (see RaiseOnOpenPortPlanning).
         /// </summary>
         private void OpenPortPlanning()

@@ -234,6 +234,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        /// <summary>
+        /// Opens the work history of the selected mapped job.
+        /// </summary>
+        private void ViewJobHistory()
+        {
+            if (SelectedComponentJobHistory != null)
+            {
+                SelectedComponentJobHistory.NavigateViewWorkOrder();
+            }
+        }
+
         private bool CanRemove()
         {
             return SelectedComponentJobHistory != null;

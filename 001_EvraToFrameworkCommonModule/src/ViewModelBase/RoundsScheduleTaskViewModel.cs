@@ -645,7 +645,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return ShipsWorkOrder != null && ShipsWorkOrder.Any() && IsSelected;
         }
 
-        private void RemoveSWO()
+        /// <summary>
+        /// Asks before removing the row's supporting work order.
+        /// </summary>
+        private void RemoveSupportingWorkOrder()
+        {
+            VMService.DialogService.Confirm(new EvraTo.Framework.Common.Model.DialogParameters()
+            {
+                Content = "Are you sure you want to delete selected item?",
+                CancelButtonContent = "No",
+                OkButtonContent = "Yes",
+                Closed = value =>
+                {
+                    if (Equals(value, true))
+                    {
+                        RemoveSWO(null);
+                        RaiseCommandChanges();
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// A row holds at most one supporting work order, so the removed one is not looked up.
+        /// </summary>
+        private void RemoveSWO(UnplannedWorkOrderDetail workOrder)
         {
             if (ShipsWorkOrder != null && ShipsWorkOrder.Any())
             {

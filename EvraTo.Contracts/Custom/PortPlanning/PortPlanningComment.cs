@@ -23,8 +23,8 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public string CanEditComment { get; set; }
+        public bool CanEditComment { get; set; }
         [DataMember]
-        public string CanDeleteComment { get; set; }
+        public bool CanDeleteComment { get; set; }
     }
 }

@@ -40,7 +40,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string CharterName { get; set; }
         [DataMember]
-        public int? CharterNumber { get; set; }
+        public string CharterNumber { get; set; }
         [DataMember]
         public string CharterType { get; set; }
         [DataMember]

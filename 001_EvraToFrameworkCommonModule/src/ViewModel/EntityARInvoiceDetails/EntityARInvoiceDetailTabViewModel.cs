@@ -594,6 +594,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityARInvoiceDetails
             }
         }
 
+        /// <summary>
+        /// Lists the loaded header attributes whose bit is set in the header's status attribute.
+        /// </summary>
+        private void GetInvoiceHeaderAttribute(int statusAttribute)
+        {
+            if (_salesInvoiceHeaderAllAttribute == null)
+            {
+                return;
+            }
+
+            SalesInvoiceHeaderAttributeList = new SpecialisedObservableCollection<TableAttributeViewModel>(NavigationContext,
+                _salesInvoiceHeaderAllAttribute.Where(x => x.BitValue != 0 && (statusAttribute & x.BitValue) == x.BitValue)
+                                               .Select(x => new TableAttributeViewModel(x, NavigationContext, false)));
+        }
+
         #endregion
 
         #region Cleanup

@@ -521,9 +521,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Port
             UpdateIsAcknowledgeButtonsVisible();
             RaiseCommandChanges();
         }
+        /// <summary>
+        /// A port call that is no longer editable shows its alerts read-only, without the
+        /// acknowledge buttons.
+        /// </summary>
+        private void SetAcknowledgeAlertControlVisibility(Contracts.Custom.PortPlanning.PortCallHeaderDetails portCallHeader)
+        {
+            _isAcknowledgeAlertTabInViewMode = portCallHeader != null && !portCallHeader.IsEditable;
+            if (_acknowledgeAlertTab != null)
+            {
+                _acknowledgeAlertTab.IsInViewMode = _isAcknowledgeAlertTabInViewMode;
+            }
+            UpdateIsAcknowledgeButtonsVisible();
+        }
         private void UpdateIsAcknowledgeButtonsVisible()
         {
-            // _isAcknowledgeAlertTabInViewMode is never assigned here, so it stays false.
             IsAcknowledgeButtonsVisible = _isAlertsTabSelected && !_isInViewMode && !_isAcknowledgeAlertTabInViewMode;
         }
         private void RefreshTabs()

@@ -790,6 +790,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 		{
 		}
 
+		/// <summary>
+		/// Wraps a new permit with no navigation context; IsFromJSA follows the JjdId it is given.
+		/// </summary>
+		public LinkedEPermitDetailResponseViewModel()
+		{
+		}
+
 		public string EpmName
 		{
 			get { return Entity != null ? Entity.EpmName : default(string); }
