@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string Description { get; set; }
         [DataMember]
-        public List<object> Reports { get; set; }
+        public List<ReportGroupLightTypes.Report> Reports { get; set; }
         [DataMember]
         public List<ReportGroupLight> Children { get; set; }
         [DataMember]

@@ -149,6 +149,23 @@ namespace EvraTo.Framework.Common.Extensions
         }
 
         /// <summary>
+        /// Whether the value is of a numeric type (an integer, floating-point or decimal number).
+        /// </summary>
+        public static bool IsNumericType(this object value)
+        {
+            return value is sbyte || value is byte || value is short || value is ushort || value is int || value is uint
+                || value is long || value is ulong || value.IsDecimalNumericType();
+        }
+
+        /// <summary>
+        /// Whether the value is a floating-point or decimal number (float, double or decimal).
+        /// </summary>
+        public static bool IsDecimalNumericType(this object value)
+        {
+            return value is float || value is double || value is decimal;
+        }
+
+        /// <summary>
         /// The same date and time with an unspecified kind (neither local nor UTC).
         /// </summary>
         public static DateTime WithoutKind(this DateTime value)

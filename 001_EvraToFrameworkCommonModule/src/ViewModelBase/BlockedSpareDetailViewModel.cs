@@ -550,6 +550,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Stores the vessel id and name after the entity constructor has run; the name is what the
+        /// work order and component views opened from this spare show for the vessel.
+        /// </summary>
+        public BlockedSpareDetailViewModel(INavigationContext navigationContext, BlockedSpareDetail entity, string vesselId, string vesselName) : this(entity, navigationContext)
+        {
+            _vesselId = vesselId;
+            _vesselName = vesselName;
+        }
+
+        /// <summary>
         /// Builds the display interval only when both parts exist. For example, IntervalValue 6 and
         /// IntervalType "Months" give "6 Months". If either part is missing or blank, Interval is
         /// left unchanged.

@@ -232,5 +232,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        /// <summary>
+        /// Tells the listeners in this navigation context that this summary item changed.
+        /// </summary>
+        public void RaiseEntityChangeMessage(ChangeTypes changeType)
+        {
+            Messenger.Default.Send(new EntityChangedMessage<CertificateSummaryItemViewModel>(this, changeType, NavigationContext?.ID ?? string.Empty));
+        }
     }
 }

@@ -21,5 +21,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string IntervalType { get; set; }
         [DataMember]
         public string PjvId { get; set; }
+        [DataMember]
+        public string PjbId { get; set; }
     }
 }

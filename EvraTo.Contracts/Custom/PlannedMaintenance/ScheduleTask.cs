@@ -23,7 +23,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string Position { get; set; }
         [DataMember]
-        public List<object> TaskSparePart { get; set; }
+        public List<TaskSparePart> TaskSparePart { get; set; }
         [DataMember]
         public string ClassCode { get; set; }
         [DataMember]
@@ -43,7 +43,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ResponsibleDepartmentId { get; set; }
         [DataMember]
-        public List<object> TaskMappedRanks { get; set; }
+        public List<TaskMappedRanks> TaskMappedRanks { get; set; }
         [DataMember]
         public string StaffTypeId { get; set; }
         [DataMember]

@@ -177,10 +177,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
         /// </summary>
         public void RefreshCertificateList()
         {
-            if (Parameter != null && !string.IsNullOrWhiteSpace(Parameter.DefaultSelectedVesselCertificateId))
+            if (_parameter != null && !string.IsNullOrWhiteSpace(_parameter.DefaultSelectedVesselCertificateId))
             {
-                _selectedVesselCertificateId = Parameter.DefaultSelectedVesselCertificateId;
-                Parameter.DefaultSelectedVesselCertificateId = null;
+                _selectedVesselCertificateId = _parameter.DefaultSelectedVesselCertificateId;
+                _parameter.DefaultSelectedVesselCertificateId = null;
             }
             RefreshDetails();
         }
@@ -198,14 +198,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
             VesselPreview vesselDetail = null;
             // Header details are fetched only when the menu item is a vessel with a non-blank
             // identifier. In every other case an empty header view model is created.
-            if (Parameter != null && Parameter.MenuItem != null && !string.IsNullOrWhiteSpace(Parameter.MenuItem.Identifier) && Parameter.MenuItem.UserMenuItemType == UserMenuItemType.VESSEL)
+            if (_parameter != null && _parameter.MenuItem != null && !string.IsNullOrWhiteSpace(_parameter.MenuItem.Identifier) && _parameter.MenuItem.UserMenuItemType == UserMenuItemType.VESSEL)
             {
                 AddIsBusy();
                 try
                 {
                     // A cancelled fetch leaves vesselDetail null, which falls through to the empty
                     // header below.
-                    vesselDetail = await base.VMService.DataService.VesselServiceCoreAPI.GetVesselHeaderDetail(Parameter.MenuItem.Identifier, GetCurrentCancellationToken());
+                    vesselDetail = await base.VMService.DataService.VesselServiceCoreAPI.GetVesselHeaderDetail(_parameter.MenuItem.Identifier, GetCurrentCancellationToken());
                 }
                 catch (OperationCanceledException)
                 { }
@@ -472,7 +472,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonLinkCertificate
         /// Only the certificate's number is trimmed. Parameter.CertificateNumber is compared as
         /// given, and the comparison is case-sensitive.
         /// </summary>
-        private bool IsCertificateNumberMatch(CommonVesselCertificatePreviewViewModel certificate) => certificate.Entity.CertificateNumber.Trim() == Parameter.CertificateNumber;
+        private bool IsCertificateNumberMatch(CommonVesselCertificatePreviewViewModel certificate) => certificate.Entity.CertificateNumber.Trim() == _parameter.CertificateNumber;
 
         public CertificatePreviewFilter Filter
         {

@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
         /// </summary>
         public static readonly DependencyProperty LinkDataSourceProperty = DependencyProperty.RegisterAttached(
             "LinkDataSource",
-            typeof(object),
+            typeof(IDataColumn),
             typeof(UIHelper),
             new PropertyMetadata(default(PropertyChangedCallback)));
 
@@ -129,12 +129,12 @@ namespace EvraTo.Framework.Common.Module.Helper.Data.GridView
             obj.SetValue(CleanupOnUnloadProperty, value);
         }
 
-        public static object GetLinkDataSource(DependencyObject obj)
+        public static IDataColumn GetLinkDataSource(DependencyObject obj)
         {
-            return (object)obj.GetValue(LinkDataSourceProperty);
+            return (IDataColumn)obj.GetValue(LinkDataSourceProperty);
         }
 
-        public static void SetLinkDataSource(DependencyObject obj, object value)
+        public static void SetLinkDataSource(DependencyObject obj, IDataColumn value)
         {
             obj.SetValue(LinkDataSourceProperty, value);
         }
