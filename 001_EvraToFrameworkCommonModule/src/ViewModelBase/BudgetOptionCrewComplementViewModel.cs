@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             if (SelectedRank != null && SelectedNationality == null)
                             {
                                 SelectedNationality = obj.NationalityId;
-                                ContractLength = obj.ContractLength;
+                                ContractLength = obj.ContractLength.GetValueOrDefault();
                                 // The null-coalescing keeps the current seniority when the service
                                 // returns no pay scale year, so a blank answer never clears a
                                 // value the user or the initial default already set.
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                             }
                             else if (SelectedNationality != null)
                             { 
-                            ContractLength = obj.ContractLength;
+                            ContractLength = obj.ContractLength.GetValueOrDefault();
                             SelectedSenority = obj.PayScaleYearId ?? SelectedSenority;
                             }
                         }

@@ -889,6 +889,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
         /// <summary>
+        /// Wraps a goods line that reports no selection, e.g. as the template of an attachments view.
+        /// </summary>
+        public EntityGoodReceiptDetailResponseViewModel(EntityGoodReceiptDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : this(entity, context, null, isStartMarkingDirty, false)
+        {
+        }
+
+        /// <summary>
         /// Service lines get a default received quantity before anything else runs. Goods lines get
         /// their initial selection from the order status. OnInitialised must run last, because it
         /// reads the values set here.

@@ -32,6 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action CloseSpecificsPopupAction;
 
         private string _vesselId;
+        private bool _showLinkTypeTag;
         /// <summary>
         /// Shared setter pattern: the dirty flag is raised only when the value actually differs,
         /// while change notification is raised on every assignment so bindings refresh even when
@@ -621,6 +622,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isDeleted = value;
                 RaisePropertyChanged(() => IsDeleted);
             }
+        }
+
+        /// <summary>
+        /// Whether the row shows the tag naming the kind of link.
+        /// </summary>
+        public bool ShowLinkTypeTag
+        {
+            get { return _showLinkTypeTag; }
+            set { Set(() => ShowLinkTypeTag, ref _showLinkTypeTag, value); }
         }
 
         public LinkedOrderRequisitionDetailViewModel()

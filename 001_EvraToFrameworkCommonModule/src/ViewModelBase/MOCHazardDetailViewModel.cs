@@ -789,6 +789,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public string RiskArea
+        {
+            get { return riskArea; }
+            set
+            {
+                riskArea = value;
+                RaisePropertyChanged(() => RiskArea);
+            }
+        }
+
         public KPI ParentRiskColor
         {
             get { return _parentRiskColor; }

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Common;
 
@@ -2188,6 +2189,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Wraps the vessel's H&amp;M cover. The lookups are bound before the validation rules are
+        /// added, because the lead rule reads the lead id captured while binding.
+        /// <paramref name="onHMClubLeadChanged"/> is called when the lead is changed through its lookup.
+        /// </summary>
+        public PURCHInsuranceHullMachineryViewModel(INavigationContext context, PURCHInsuranceHullMachinery entity, bool isStartMarkingDirty, Action onHMClubLeadChanged)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            _onHMClubLeadChanged = onHMClubLeadChanged;
+            BindLookups();
+            AddValidationRules();
+        }
 
         #endregion
 

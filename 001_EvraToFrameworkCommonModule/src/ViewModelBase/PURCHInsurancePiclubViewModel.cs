@@ -11,6 +11,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -975,6 +976,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 Entity.PaiUslj = Math.Round((decimal)PaiUslj, 2);
                 RaisePropertyChanged(() => PaiUslj);
             }
+        }
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Wraps the vessel's P&amp;I club cover. The lookups are bound before the validation rules are
+        /// added, because the lead rule reads the lead id captured while binding.
+        /// <paramref name="onPiClubLeadChanged"/> is called when the lead is changed through its lookup.
+        /// </summary>
+        public PURCHInsurancePiclubViewModel(INavigationContext context, PURCHInsurancePiclub entity, bool isStartMarkingDirty, Action onPiClubLeadChanged)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            _onPiClubLeadChanged = onPiClubLeadChanged;
+            BindLookups();
+            AddValidationRules();
         }
 
         #endregion

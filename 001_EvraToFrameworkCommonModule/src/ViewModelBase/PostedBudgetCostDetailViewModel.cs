@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private Boolean _isPrevCostSplitupVisible;
         private Boolean _isPrevSplitupLoaded;
 
-        private SpecialisedObservableCollection<TechnicalCostSplitUpViewModel> _technicalSplitUpForPreVBudget;
+        private SpecialisedObservableCollection<Budget.TechnicalCostSplitUpViewModel> _technicalSplitUpForPreVBudget;
 
         #endregion Fields
 
@@ -234,7 +234,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public SpecialisedObservableCollection<TechnicalCostSplitUpViewModel> TechnicalSplitUpForPreVBudget
+        public SpecialisedObservableCollection<Budget.TechnicalCostSplitUpViewModel> TechnicalSplitUpForPreVBudget
         {
             get
             {
@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             else
             {
-                TechnicalSplitUpForPreVBudget = new SpecialisedObservableCollection<TechnicalCostSplitUpViewModel>();
+                TechnicalSplitUpForPreVBudget = new SpecialisedObservableCollection<Budget.TechnicalCostSplitUpViewModel>();
             }
 
             // The request asks the "OLD" data source for this line's account, year,
@@ -312,7 +312,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // bindings see an empty grid.
             if (tempSplitupList != null && tempSplitupList.Any())
             {
-                TechnicalSplitUpForPreVBudget.AddRange(tempSplitupList.Select((x, i) => new TechnicalCostSplitUpViewModel(x, NavigationContext)));
+                TechnicalSplitUpForPreVBudget.AddRange(tempSplitupList.Select((x, i) => new Budget.TechnicalCostSplitUpViewModel(x, NavigationContext)));
             }
         }
 

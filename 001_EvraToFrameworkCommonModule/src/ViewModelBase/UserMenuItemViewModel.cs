@@ -38,5 +38,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        /// <summary>
+        /// Wraps a new menu item with no navigation context, for lists that create their items
+        /// themselves.
+        /// </summary>
+        public UserMenuItemViewModel()
+        {
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Budget
     public class BudgetMenuItem
     {
         [DataMember]
-        public List<object> Children { get; set; }
+        public List<BudgetMenuItem> Children { get; set; }
         [DataMember]
         public string DisplayText { get; set; }
         [DataMember]

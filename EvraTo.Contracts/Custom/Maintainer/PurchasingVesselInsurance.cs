@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.PurchasingVesselInsuranceTypes;
 
 namespace EvraTo.Contracts.Custom.Maintainer
 {
@@ -7,9 +8,9 @@ namespace EvraTo.Contracts.Custom.Maintainer
     public class PurchasingVesselInsurance
     {
         [DataMember]
-        public List<object> PURCHInsuranceHullMachineries { get; set; }
+        public List<PURCHInsuranceHullMachinery> PURCHInsuranceHullMachineries { get; set; }
         [DataMember]
-        public List<object> PURCHInsurancePiclubs { get; set; }
+        public List<PURCHInsurancePiclub> PURCHInsurancePiclubs { get; set; }
         [DataMember]
         public string PviId { get; set; }
         [DataMember]

@@ -40,7 +40,7 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public string EscalationTypeId { get; set; }
         [DataMember]
-        public List<object> EscalateTaskList { get; set; }
+        public List<OfficeMOCTaskBreakDownDetail> EscalateTaskList { get; set; }
         [DataMember]
         public List<object> EscalateRiskAssessmentList { get; set; }
     }

@@ -272,7 +272,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public List<ComponentCounterDetail> ComponentCounterReadings { get; set; }
         [DataMember]
-        public string AssociatedJobs { get; set; }
+        public List<AssociatedJob> AssociatedJobs { get; set; }
         [DataMember]
         public List<WorkOrderHistoryCBMValue> WorkOrderHistoryCBMValues { get; set; }
         [DataMember]

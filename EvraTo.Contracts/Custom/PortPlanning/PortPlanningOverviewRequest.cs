@@ -23,6 +23,6 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public AlertPriority AlertPriority { get; set; }
+        public List<string> AlertPriority { get; set; }
     }
 }

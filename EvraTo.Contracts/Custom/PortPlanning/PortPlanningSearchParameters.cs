@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Contracts.Custom.PortPlanning
 {
@@ -24,9 +25,9 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public DateTime ToDate { get; set; }
         [DataMember]
-        public string AlertPriority { get; set; }
+        public List<string> AlertPriority { get; set; }
         [DataMember]
-        public string VesselTreeObject { get; set; }
+        public List<UserMenuItem> VesselTreeObject { get; set; }
         [DataMember]
         public bool IsContinueWithoutUpate { get; set; }
     }

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
 
 namespace EvraTo.Contracts.Custom.VoyageReporting
 {
@@ -8,6 +9,6 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public bool IsCargoAddedFromService { get; set; }
         [DataMember]
-        public object PortEventDetail { get; set; }
+        public PortEvent PortEventDetail { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
@@ -96,7 +97,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ModuleName.
         /// </summary>
-        public object ModuleName { get; set; }
+        public PortPlanningPosponeModules ModuleName { get; set; }
 
         /// <summary>
         /// Gets or sets AccountingCompanyId.

@@ -613,7 +613,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Initializes a new instance of the AccountingCompanyPreviewWrapperViewModel class
         /// </summary>
-        public AccountingCompanyPreviewWrapperViewModel(AccountingCompanyPreview entity, INavigationContext context, string voucher, bool isNegativeAmount)
+        public AccountingCompanyPreviewWrapperViewModel(AccountingCompanyPreview entity, INavigationContext context, string voucher = null, bool isNegativeAmount = false)
             : base(entity, context, false)
         {
             VoucherNumber = voucher;

@@ -245,6 +245,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             return ScrollResult<List<GenericSpareSearchResponseViewModel>>.EmptyResult();
         }
 
+        /// <summary>
+        /// Sets the ids of the spares already linked; those rows load locked so they cannot be added
+        /// twice.
+        /// </summary>
+        public void SetAddedPartIds(List<string> addedPartIds)
+        {
+            _addedPartIds = addedPartIds;
+        }
+
         #region private methods
 
         private void InitialiseSearchParameters()

@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         public RelayCommand<QuestionDetailsResponseViewModel> OpenAttachmentCommand => _openAttachmentCommand ?? (_openAttachmentCommand = new RelayCommand<QuestionDetailsResponseViewModel>(OpenAttachment));
 
-        public PortAlertCollection(EvraTo.Framework.Common.Services.INavigationContext context, string portId, string vesselId, List<string> portIds = null, List<string> posIds = null, DateTime? startDate = default(DateTime?), bool iSSPEvent = false, DateTime? endDate = default(DateTime?))
+        public PortAlertCollection(EvraTo.Framework.Common.Services.INavigationContext context, string portId, string vesselId = null, List<string> portIds = null, List<string> posIds = null, DateTime? startDate = default(DateTime?), bool iSSPEvent = false, DateTime? endDate = default(DateTime?))
       : base(context)
         {
             this._portId = portId;

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSLibrary
         {
         }
 
-        public GenericThirdPartyStaffCollectionViewModel() : base(NavigationContext.DesignContext())
+        public GenericThirdPartyStaffCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -399,7 +399,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         /// map, add/edit-hazard and further control measure screens reach only this instance.
         /// Cleanup unregisters the same four registrations.
         /// </summary>
-        public RiskAssessmentViewModel(INavigationContext navigationContext, string vesselId, string sourceId, string mlaSourceId, bool getCriticalRA) : base(navigationContext)
+        public RiskAssessmentViewModel(INavigationContext navigationContext, string vesselId, string sourceId, string mlaSourceId, bool getCriticalRA = false) : base(navigationContext)
         {
             Messenger.Default.Register<RiskAssessmentDetailViewModel>(this, ID, RiskAssessmentMapped);
             Messenger.Default.Register<HazardsDetailViewModel>(this, ID + "HazardAdded", HazardAdded);

@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         /// This is the design-time constructor. Its sample rows are added only when IsInDesignMode
         /// is true, so at runtime the list stays empty.
         /// </summary>
-        public WorkOrderSpareCollectionViewModel() : base(NavigationContext.DesignContext())
+        public WorkOrderSpareCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
