@@ -98,6 +98,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MapUser
             }
         }
 
+        /// <summary>
+        /// Users can be dropped here when the dragged items hold at least one user.
+        /// </summary>
+        public bool CanDrop(IEnumerable<IDragData> data)
+        {
+            return data != null && data.OfType<UserDetailsViewModel>().Any();
+        }
+
+        /// <summary>
+        /// Maps the dropped users the way MapSelectedItems maps a selection.
+        /// </summary>
+        public void Drop(IEnumerable<IDragData> data)
+        {
+            MapSelectedItems(data);
+        }
+
         public override void Cleanup()
         {
             if (_userRequest != null)

@@ -406,8 +406,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
         /// Bindable wrappers for the top-level escalated tasks only; sub-tasks are not wrapped
         /// here.
         /// </summary>
-        private List<OfficeMOCTaskBreakDownDetailViewModel> _tasksList;
-        public List<OfficeMOCTaskBreakDownDetailViewModel> TasksList
+        private List<ViewModelBase.OfficeMOCTaskBreakDownDetailViewModel> _tasksList;
+        public List<ViewModelBase.OfficeMOCTaskBreakDownDetailViewModel> TasksList
         {
             get
             {
@@ -456,7 +456,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             {
 				// Each top-level task is wrapped with dirty marking off, so building the list does
 				// not mark the tasks as changed.
-				TasksList = new List<OfficeMOCTaskBreakDownDetailViewModel>(Entity.EscalateTaskList.Select(x => new OfficeMOCTaskBreakDownDetailViewModel(x, NavigationContext,false)));
+				TasksList = new List<ViewModelBase.OfficeMOCTaskBreakDownDetailViewModel>(Entity.EscalateTaskList.Select(x => new ViewModelBase.OfficeMOCTaskBreakDownDetailViewModel(x, NavigationContext,false)));
 				SaveTaskList = new List<OfficeMOCTaskBreakDownDetail>();
 				// ToList takes a copy, so the entity's list is enumerated safely and then cleared
 				// afterwards.
