@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PostedBudgetCostDetailViewModel : BaseEntityWrapper<PostedBudgetCostDetail>
     {
-        private string _year;
+        private int _year;
         private string _vesselImo;
         #region Fields
 
@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string Year
+        public int Year
         {
             get { return _year; }
             set

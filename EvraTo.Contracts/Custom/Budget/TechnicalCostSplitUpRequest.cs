@@ -14,6 +14,6 @@ namespace EvraTo.Contracts.Custom.Budget
         [DataMember]
         public string VesImoNumber { get; set; }
         [DataMember]
-        public string Year { get; set; }
+        public int Year { get; set; }
     }
 }

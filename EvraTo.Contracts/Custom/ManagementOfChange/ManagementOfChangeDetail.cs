@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Common;
 
 namespace EvraTo.Contracts.Custom.ManagementOfChange
 {
@@ -28,7 +29,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         [DataMember]
         public DateTime? EstimatedEndDate { get; set; }
         [DataMember]
-        public List<object> HierarchyExplorerMapping { get; set; }
+        public List<HierarchyExplorerMappingDetail> HierarchyExplorerMapping { get; set; }
         [DataMember]
         public string ImpactId { get; set; }
         [DataMember]

@@ -12,7 +12,7 @@ using GalaSoft.MvvmLight.Command;
 using System.Windows;
 using EvraTo.DataServices.Shared.Enumerations.Marine;
 
-using Contracts = EvraTo.Contracts.Custom.RFQ;
+using Contracts = EvraTo.Contracts;
 
 
 using EvraTo.Contracts.Custom.Catalogue;

@@ -46,13 +46,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.MapRA
         }
 
         /// <summary>
-        /// The entity is cast to a wrapper of HazardDetail, so any other runtime type throws
-        /// InvalidCastException here; a fresh view model is built from the wrapped entity on every
-        /// refresh.
+        /// A fresh view model is built from the given hazard's entity on every refresh.
         /// </summary>
         protected override Task Refresh(HazardDetailViewModel entity, CancellationToken token)
         {
-            SelectedHazard = new HazardDetailViewModel(((BaseWrapper<Contracts.Custom.PlannedMaintenance.HazardDetail>)entity).Entity, NavigationContext);
+            SelectedHazard = new HazardDetailViewModel(entity.Entity, NavigationContext);
 
             return Task.FromResult<HazardDetailViewModel>(SelectedHazard);
         }
