@@ -112,9 +112,9 @@ public partial class CompanyDetailsViewModel : EvraTo.Framework.Common.ViewModel
         /// Country is compared with object.Equals, so unless the type overrides Equals, a different
         /// instance with the same data still counts as a change and marks dirty.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.VesCountryDetails Country
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyCountry Country
         {
-           get{ return Entity == null ? default(EvraTo.Framework.Common.Model.Marine.Common.VesCountryDetails) : Entity.Country; }
+           get{ return Entity == null ? default(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyCountry) : Entity.Country; }
            set 
            {
                 if(Entity != null)
@@ -548,7 +548,7 @@ public override void Cleanup()
     partial void OnCntIdChanged();
     partial void OnCmpAddrChanging(ref System.String value);
     partial void OnCmpAddrChanged();
-    partial void OnCountryChanging(ref EvraTo.Framework.Common.Model.Marine.Common.VesCountryDetails value);
+    partial void OnCountryChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyCountry value);
     partial void OnCountryChanged();
     partial void OnCmpTownChanging(ref System.String value);
     partial void OnCmpTownChanged();

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Model.Accounts;
 
 namespace EvraTo.DataServices.Shared.Contracts.Purchasing
 {
@@ -66,5 +68,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         public string CmpAlternateCode { get; set; }
         [DataMember]
         public string CmpAuxiliaryCode { get; set; }
+        [DataMember]
+        public List<CompanyPaymentDetail> CompanyPayments { get; set; }
     }
 }
