@@ -41,6 +41,6 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string Priority { get; set; }
         [DataMember]
-        public List<object> MappedQuestionList { get; set; }
+        public List<QuestionDetailsResponse> MappedQuestionList { get; set; }
     }
 }

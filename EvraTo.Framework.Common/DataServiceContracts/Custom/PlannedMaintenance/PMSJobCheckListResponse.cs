@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.AlertMaintainer;
 
 namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
 {
@@ -25,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         [DataMember]
         public string PmslibraryRemarks { get; set; }
         [DataMember]
-        public List<object> QuestionList { get; set; }
+        public List<QuestionDetailsResponse> QuestionList { get; set; }
         [DataMember]
         public string PjbId { get; set; }
         [DataMember]
