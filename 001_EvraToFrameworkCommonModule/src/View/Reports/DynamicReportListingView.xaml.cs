@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using EvraTo.Framework.Common.Module.ViewModel.Reports;
 
 
 namespace EvraTo.Framework.Common.Module.View.Reports
@@ -13,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// Result list for a configurable report; the model view fills the grid and drives export
         /// and close.
         /// </summary>
-        public DynamicReportListingView(DynamicReportListingModelView reportModelView)
+        public DynamicReportListingView(DynamicReportListingViewModel reportModelView)
         {
             InitializeComponent();
 

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using EvraTo.Framework.Common.Module.ViewModel.Reports;
 
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
@@ -14,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.View.Reports
         /// <summary>
         /// Parameter screen for a configurable report, sized in code rather than markup.
         /// </summary>
-        public DynamicReportParametersView(DynamicReportParameterModelView reportModelView)
+        public DynamicReportParametersView(DynamicReportParametersViewModel reportModelView)
         {
             InitializeComponent();
             // Can shrink to 300 by 300 but opens at 900 by 600.
