@@ -1,5 +1,6 @@
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
+using EvraTo.Framework.Common.Model.Finance;
 
 namespace EvraTo.Contracts.Custom.Accounts
 {
@@ -9,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public MemoEmailParameters EmailParameters { get; set; }
         [DataMember]
-        public string InvoiceMemoToSave { get; set; }
+        public InvoiceMemo InvoiceMemoToSave { get; set; }
         [DataMember]
         public string RepliedToMemoId { get; set; }
         [DataMember]

@@ -246,6 +246,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
         }
 
         /// <summary>
+        /// Loads the memo types the chosen recipient can be sent and selects the first.
+        /// </summary>
+        private async Task LoadMemoTypeComboOnRecipientChange()
+        {
+            List<MemoNoteTypeResponse> result = null;
+            AddIsBusy();
+            try
+            {
+                result = await this.VMService.DataService.AccountsServiceCoreAPI.GetAccountingCompanyMemoTypes(GetCurrentCancellationToken());
+            }
+            catch (OperationCanceledException) { }
+            finally { RemoveIsBusy(); }
+
+            if (result != null)
+            {
+                CreateMemoView.MemoTypeList = new SpecialisedObservableCollection<MemoNoteTypeResponse>(result);
+                CreateMemoView.SelectedMemoNoteType = CreateMemoView.MemoTypeList.FirstOrDefault();
+            }
+        }
+
+        /// <summary>
         /// Save memo properties.
         /// </summary>
         private async void Save()

@@ -548,6 +548,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
         }
         #endregion
 
+        public bool IsValid
+        {
+            get
+            {
+                return _isValid;
+            }
+            set
+            {
+                Set(() => IsValid, ref _isValid, value);
+            }
+        }
+
+        /// <summary>
+        /// The memo being written.
+        /// </summary>
+        public InvoiceMemo InvoiceMemo
+        {
+            get { return Entity; }
+        }
+
         public string RepliedToMemoId
         {
             get { return _repliedToMemoId; }

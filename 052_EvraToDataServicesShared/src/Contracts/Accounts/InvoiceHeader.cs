@@ -247,7 +247,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public string InvoiceDirection { get; set; }
+        public InvoiceDirection InvoiceDirection { get; set; }
         [DataMember]
         public string SourceShipId { get; set; }
     }

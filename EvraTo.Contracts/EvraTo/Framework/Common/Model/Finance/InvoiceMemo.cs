@@ -29,5 +29,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         public string MemoNoteTypeId { get; set; }
         [DataMember]
         public bool IsResolved { get; set; }
+        [DataMember]
+        public string SourceDocumentId { get; set; }
     }
 }
