@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// Runs the base constructor, and therefore OnInitialised, before the parameters are
 		/// applied. The node kind is decided from the entity alone.
 		/// </summary>
-		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, ComponentCategoryTreeParameters parameters, bool isStartMarkingDirty) : this(entity, context, isStartMarkingDirty)
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, ComponentCategoryTreeParameters parameters, bool isStartMarkingDirty = true) : this(entity, context, isStartMarkingDirty)
 		{
 			if (parameters != null)
 			{

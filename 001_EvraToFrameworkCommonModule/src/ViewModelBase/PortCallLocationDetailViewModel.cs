@@ -354,6 +354,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public event EventHandler ActivityDetailChanged;
 
+        /// <summary>
+        /// A new port call for the given context.
+        /// </summary>
+        public PortCallLocationDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool showErrorInPopup = true)
+            : base(new PortCallLocationDetail(), context, true)
+        {
+            ShowErrorInPopup = showErrorInPopup;
+        }
+
+        /// <summary>
+        /// Whether validation errors are shown in a popup.
+        /// </summary>
+        public bool ShowErrorInPopup { get; }
+
         #region Commands
         private RelayCommand _openPortServicesCommand;
         public RelayCommand OpenPortServicesCommand

@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnPortCallSelected.
         /// </summary>
-        public System.Delegate OnPortCallSelected { get; set; }
+        public System.Action<EvraTo.Contracts.Custom.PortPlanning.PortPlanningReport> OnPortCallSelected { get; set; }
 
         /// <summary>
         /// Gets or sets PpaId.

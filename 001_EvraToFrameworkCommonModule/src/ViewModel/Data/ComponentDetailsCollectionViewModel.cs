@@ -81,6 +81,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Searches again from the first page with the given criteria.
+        /// </summary>
+        public void RefreshComponentDetails(HierarchyExplorerSearchRequest searchRequest)
+        {
+            this._searchRequest = searchRequest;
+            this.Refresh();
+        }
+
+        /// <summary>
         /// Get items (Components) for a particular vessel
         /// </summary>
         protected override async Task<ScrollResult<List<HierarchyExplorerSearchResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)

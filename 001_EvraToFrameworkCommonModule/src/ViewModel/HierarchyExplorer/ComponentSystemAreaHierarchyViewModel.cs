@@ -133,6 +133,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
         /// </summary>
         private static RadTreeView treeView = null;
 
+        /// <summary>
+        /// Keeps the tree the attached property was set on.
+        /// </summary>
+        public static void OnRadTreeViewChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            treeView = obj as RadTreeView;
+        }
+
         public static RadTreeView GetTreeView(DependencyObject element)
         {
             return (RadTreeView)element.GetValue(RadTreeViewProperty);

@@ -1533,6 +1533,57 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer
 
         private bool CanShowSelectedComponents() => SelectedComponentsList is not null && SelectedComponentsList.Any();
 
+        /// <summary>
+        /// Shows the side list of ticked components in place of the search results.
+        /// </summary>
+        private void ShowSelectedComponents()
+        {
+            IsShowSelectedComponentsSelected = true;
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Goes back from the ticked components to the search results.
+        /// </summary>
+        private void ShowAllComponents()
+        {
+            IsShowSelectedComponentsSelected = false;
+            RaiseCommandChanges();
+        }
+
+        private bool CanShowAllComponents() => IsShowSelectedComponentsSelected;
+
+        /// <summary>
+        /// Builds the search result list for the vessel and joins its callbacks to this dialog.
+        /// </summary>
+        private void InitialiseComponents()
+        {
+            if (ComponentList is not null)
+            {
+                ComponentList.Cleanup();
+            }
+
+            ComponentList = new ComponentDetailsCollectionViewModel(NavigationContext, Parameter?.VesselId, _selectedComponents,
+                Parameter is not null && Parameter.IsDisableComponent,
+                Parameter is not null && Parameter.PopupOriginModule == EnumsHelper.GetKeyValue(VesselModules.HDMHealthDataManagement));
+            ComponentList.SelectionChanged = OnSelectionChanged;
+            ComponentList.SetCurrentInstanceSelection = SetCurrentInstanceComponentSelection;
+            ComponentList.OnRefreshComplete = ComponentListRefreshComplete;
+        }
+
+        /// <summary>
+        /// Empties the search results and goes back to showing them.
+        /// </summary>
+        private void ResetList()
+        {
+            IsShowSelectedComponentsSelected = false;
+            if (ComponentList is not null)
+            {
+                ComponentList.Clear();
+            }
+            RaiseCommandChanges();
+        }
+
         private void SortComponentList()
         {
             // false sorts before true, so ticked rows come first, then rows by name and position.

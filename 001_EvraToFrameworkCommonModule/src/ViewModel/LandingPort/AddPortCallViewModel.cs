@@ -258,6 +258,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingPort
             }
         }
 
+        private void SharedObject_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            // Save follows the shared object's dirty state.
+            RaiseCommandChanges();
+        }
+
+        private void ActivityDetailChanges(object sender, EventArgs e)
+        {
+            // A new port or arrival date looks again for matching port calls.
+            var task = GetSimilarActivities();
+        }
+
         private void PortLocationLookupSelectedItemChanged(PortLookupWrapper selectedPort)
         {
             // With no port or no entity, the port id and alert are cleared, so the duplicate check

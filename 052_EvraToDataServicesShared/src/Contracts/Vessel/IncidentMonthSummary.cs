@@ -7,7 +7,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
     public class IncidentMonthSummary
     {
         [DataMember]
-        public List<object> MonthTotal { get; set; }
+        public List<IncidentMonthTotal> MonthTotal { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

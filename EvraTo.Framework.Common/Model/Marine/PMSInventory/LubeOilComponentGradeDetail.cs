@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.PMSSpares;
 
 namespace EvraTo.Framework.Common.Model.Marine.PMSInventory
 {
@@ -11,7 +12,7 @@ namespace EvraTo.Framework.Common.Model.Marine.PMSInventory
         [DataMember]
         public string GrdId { get; set; }
         [DataMember]
-        public List<object> MappedConsumables { get; set; }
+        public List<GradeConsumableDetail> MappedConsumables { get; set; }
         [DataMember]
         public int? ObrandId { get; set; }
         [DataMember]

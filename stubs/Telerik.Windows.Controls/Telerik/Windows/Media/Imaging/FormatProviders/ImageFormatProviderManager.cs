@@ -1,4 +1,4 @@
-// Stand-in for Telerik UI for WPF's ImageFormatProviderManager: finds the image encoder for a file extension.
+// Stand-in for Telerik UI for WPF's ImageFormatProviderManager: finds the image format provider for a file extension.
 using System.Windows.Media.Imaging;
 
 namespace Telerik.Windows.Media.Imaging.FormatProviders
@@ -6,25 +6,25 @@ namespace Telerik.Windows.Media.Imaging.FormatProviders
     public static class ImageFormatProviderManager
     {
         /// <summary>
-        /// Returns a fresh WPF encoder for the extension (".png", "jpg", ...), or null when none fits.
+        /// Returns the provider for the extension (".png", "jpg", ...), or null when none fits.
         /// </summary>
-        public static BitmapEncoder GetFormatProviderByExtension(string extension)
+        public static IImageFormatProvider GetFormatProviderByExtension(string extension)
         {
             string ext = (extension ?? string.Empty).TrimStart('.').ToLowerInvariant();
             switch (ext)
             {
                 case "png":
-                    return new PngBitmapEncoder();
+                    return new BitmapEncoderFormatProvider(() => new PngBitmapEncoder());
                 case "jpg":
                 case "jpeg":
-                    return new JpegBitmapEncoder();
+                    return new BitmapEncoderFormatProvider(() => new JpegBitmapEncoder());
                 case "bmp":
-                    return new BmpBitmapEncoder();
+                    return new BitmapEncoderFormatProvider(() => new BmpBitmapEncoder());
                 case "gif":
-                    return new GifBitmapEncoder();
+                    return new BitmapEncoderFormatProvider(() => new GifBitmapEncoder());
                 case "tif":
                 case "tiff":
-                    return new TiffBitmapEncoder();
+                    return new BitmapEncoderFormatProvider(() => new TiffBitmapEncoder());
                 default:
                     return null;
             }
