@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -10,7 +11,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public bool IsSeapassage { get; set; }
         [DataMember]
-        public List<object> MissingVoyageAttributeData { get; set; }
+        public List<SEEMPVoageAttributeDetail> MissingVoyageAttributeData { get; set; }
         [DataMember]
         public float? SvdAeFuelCon { get; set; }
         [DataMember]

@@ -34,7 +34,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public Action<SearchCounterResponse> UpdateParentReadings;
 		#endregion
 
+		#region Constructors
+
+		public SearchCounterResponseViewModel(SearchCounterResponse entity, INavigationContext context)
+			: base(entity, context)
+		{
+			OnInitialised();
+		}
+
+		/// <summary>
+		/// A fuel mode of a dual fuel meter: it takes its parent's interval type and update access,
+		/// and its number among the parent's fuel modes.
+		/// </summary>
+		public SearchCounterResponseViewModel(SearchCounterResponse entity, INavigationContext context, string intervalTypeId, bool isCounterReadingUpdateAccess, int fuelModeNumber)
+			: base(entity, context)
+		{
+			_intervalTypeId = intervalTypeId;
+			_isCounterReadingUpdateAccess = isCounterReadingUpdateAccess;
+			FuelModeNumber = fuelModeNumber;
+			OnInitialised();
+		}
+
+		#endregion
+
 		#region Public Properties
+
+		/// <summary>
+		/// The number of this fuel mode among its parent meter's fuel modes, from 1.
+		/// </summary>
+		public int FuelModeNumber { get; }
 
 		#region SearchCounterResponse Properties
 
@@ -413,6 +441,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// Mirrors the total running hours rule on the meter side: last reading 1200 plus 40
 			// gives 1240, and a missing last reading counts as zero.
 			MeterTotalReading = RunningHours == null ? default(int?) : lastMeterReading + RunningHours.GetValueOrDefault();
+		}
+
+		private async void ViewFuelTypeReadingHistoryDetail()
+		{
+			// Loads the fuel mode readings behind this history entry for the view to show.
+			await GetFuelTypeReadingHistoryAsync();
 		}
 
 		private void ViewCounterMeterBrokenDetail()

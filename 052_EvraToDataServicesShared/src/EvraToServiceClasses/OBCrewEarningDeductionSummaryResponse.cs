@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.CrewOnBoard;
 
 namespace EvraTo.DataServices.Shared.EvraToServiceClasses
 {
@@ -75,6 +77,6 @@ namespace EvraTo.DataServices.Shared.EvraToServiceClasses
         [DataMember]
         public int RankSequenceNumber { get; set; }
         [DataMember]
-        public string ColumnDetail { get; set; }
+        public List<OBColumnDetail> ColumnDetail { get; set; }
     }
 }

@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         public string PlkIdRobType { get; set; }
         [DataMember]
         public string VesId { get; set; }
+        [DataMember]
+        public decimal? SvaValue { get; set; }
     }
 }

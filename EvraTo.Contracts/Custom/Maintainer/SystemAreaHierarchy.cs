@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Maintainer
@@ -18,6 +19,6 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public bool ParentComponentRequired { get; set; }
         [DataMember]
-        public string ChildSystemAreas { get; set; }
+        public List<SystemAreaHierarchy> ChildSystemAreas { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -39,6 +40,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? HierarchyLevel { get; set; }
         [DataMember]
-        public string FuelTypeHistoryRecords { get; set; }
+        public List<SearchCounterHistoryResponse> FuelTypeHistoryRecords { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -57,6 +58,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? LastMeterReading { get; set; }
         [DataMember]
-        public string ComponentFuelModes { get; set; }
+        public List<SearchCounterResponse> ComponentFuelModes { get; set; }
     }
 }

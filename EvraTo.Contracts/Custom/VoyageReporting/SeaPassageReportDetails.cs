@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 
 namespace EvraTo.Contracts.Custom.VoyageReporting
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
     public class SeaPassageReportDetails
     {
         [DataMember]
-        public List<object> FuelConsumptions { get; set; }
+        public List<PortEventAttributeData> FuelConsumptions { get; set; }
         [DataMember]
         public DateTime? Date { get; set; }
         [DataMember]

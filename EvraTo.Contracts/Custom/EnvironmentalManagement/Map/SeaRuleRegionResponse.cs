@@ -27,6 +27,6 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.Map
         [DataMember]
         public double LabelLongitude { get; set; }
         [DataMember]
-        public List<object> SeaRuleRegionCoordinateList { get; set; }
+        public List<CoordinateDetailResponse> SeaRuleRegionCoordinateList { get; set; }
     }
 }
