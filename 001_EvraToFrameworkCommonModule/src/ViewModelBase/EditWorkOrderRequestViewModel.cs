@@ -1343,6 +1343,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Sets the job's current details: its dropdowns, the fields its interval type shows and
+        /// its sub intervals.
+        /// </summary>
+        private void SetDetails()
+        {
+            SetOldJobDropdowns();
+            UpdateVisibilities();
+            CheckIsRunningHoursJob();
+            SetSubIntervals();
+            CheckEnabilities();
+        }
+
+        /// <summary>
         /// Sets the process request details.
         /// </summary>
         public void SetProcessRequestDetails()

@@ -100,6 +100,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public EntityAccrualInvoiceDetailViewModel(EntityAccrualInvoiceDetail entity, INavigationContext context) : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// The chained constructor attaches the entity first, so the callback is stored before
         /// IsSelected is set. A selection change raised by that assignment can therefore already

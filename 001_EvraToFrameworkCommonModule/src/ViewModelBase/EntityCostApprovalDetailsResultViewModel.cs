@@ -910,6 +910,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public EntityCostApprovalDetailsResultViewModel(EntityCostApprovalDetailsResult entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps an existing result row. The chained constructor runs first, so `Entity` and the
         /// base state are set before the approval description is read below.

@@ -297,17 +297,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// A new invoice request.
+        /// </summary>
+        public EntityInvoiceRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityInvoiceRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// Chains to another constructor with false, then adds validations only when asked. The
         /// callback is stored after the validations are added, so setting a property during
         /// construction cannot fire it.
         /// </summary>
-        public EntityInvoiceRequestViewModel(bool addValidations, INavigationContext context, Action orderNoCoyChanged)
-                        : this(context, false)
+        public EntityInvoiceRequestViewModel(bool isNew, INavigationContext navigationContext, Action updateCoyOrder)
+                        : this(navigationContext, false)
         {
-            if (addValidations)
+            if (isNew)
                 AddValidations();
 
-            _orderNoCoyChanged = orderNoCoyChanged;
+            _orderNoCoyChanged = updateCoyOrder;
         }
         /// <summary>
         /// Opens a preview of the single uploaded file with adding files turned off.

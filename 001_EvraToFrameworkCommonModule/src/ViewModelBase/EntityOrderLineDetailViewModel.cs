@@ -695,6 +695,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructors
 
+        public EntityOrderLineDetailViewModel(EntityOrderLineDetail orderLine, INavigationContext context, bool isStartMarkDirty)
+            : base(orderLine, context, false, isStartMarkDirty, true)
+        {
+            OnInitialised();
+        }
+
         [SuppressMessage("ReSharper", "LocalizableElement")]
         public EntityOrderLineDetailViewModel(EntityOrderLineDetail orderLine, INavigationContext context, EntityOrderLineEquipmentDetailViewModel component, bool isStartMarkDirty, string chhId = null, string coyId = null, string orderType = null)
             : this(orderLine, context, isStartMarkDirty)
@@ -729,6 +735,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // SetAccountLookupFilter then narrows the list further by order type.
             AccountLookupControl.Filter = new ChartAccountDetailRequest() { ChdPosting = EnumsHelper.GetKeyValue(AccountType.Normal), IsPayingAccount = false, FetchOnlyActiveAccounts = true, ChartHeaderId = _chhId };
             SetAccountLookupFilter(_orderType);
+        }
+
+        /// <summary>
+        /// Narrows the account lookup to the accounts the order type may use.
+        /// </summary>
+        private void SetAccountLookupFilter(string orderType)
+        {
+            EvraTo.Framework.Common.Module.Model.SharedFunctions.SetChartDetailAccountLookupFilter(orderType, AccountLookupControl);
         }
 
         private async System.Threading.Tasks.Task GetPartDetailAsync(string selectedPartId)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 
@@ -72,7 +73,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public AuxiliaryDetail AuxiliaryDetail { get; set; }
         [DataMember]
-        public string GRNIVouchers { get; set; }
+        public List<string> GRNIVouchers { get; set; }
         [DataMember]
         public string ShortCode { get; set; }
         [DataMember]

@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public string ListName { get; set; }
         [DataMember]
-        public List<object> ListValues { get; set; }
+        public List<UserDefinedListLibraryResponse> ListValues { get; set; }
         [DataMember]
         public string QalId { get; set; }
         [DataMember]

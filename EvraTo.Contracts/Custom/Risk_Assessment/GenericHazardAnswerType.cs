@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
         [DataMember]
         public string RhtId { get; set; }
         [DataMember]
-        public decimal? RhtValue { get; set; }
+        public string RhtValue { get; set; }
         [DataMember]
         public bool RhtRiskApplicable { get; set; }
     }

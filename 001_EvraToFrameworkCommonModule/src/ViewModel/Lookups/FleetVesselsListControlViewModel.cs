@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #endregion
 
-        public FleetVesselsListControlViewModel(INavigationContext navigationContext, Action<string> getReportTypeList, SearchFleetRequest request, bool showFleetLabel, bool isChartValidationRequired = true,bool isHideCharts  = false)
+        public FleetVesselsListControlViewModel(INavigationContext navigationContext, Action<string> getReportTypeList, SearchFleetRequest request, bool showFleetLabel = true, bool isChartValidationRequired = true,bool isHideCharts  = false)
         {
             _getReportTypeList = getReportTypeList;
             ShowFleetLabel = showFleetLabel;

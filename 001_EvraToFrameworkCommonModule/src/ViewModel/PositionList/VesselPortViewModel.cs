@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource;
 using System.Threading;

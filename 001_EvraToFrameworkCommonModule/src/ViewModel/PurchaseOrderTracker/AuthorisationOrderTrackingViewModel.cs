@@ -594,6 +594,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PurchaseOrderTracker
             }
         }
 
+        private void Context_IsBusyChanged(object sender, EventArgs e)
+        {
+            // The commands are disabled while the context is busy, so they are re-queried whenever
+            // the busy state changes.
+            RaiseCommandChanges();
+        }
+
         /// <summary>
         /// CleanupViewModelData runs first so per-order data is released before the shared fields.
         /// Unsubscribing IsBusyChanged before base.Cleanup stops the context from calling back into

@@ -485,6 +485,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             return ComponentNameLookup != null && ComponentNameLookup.SelectedItem != null && ComponentNameLookup.SelectedItem.Entity != null;
         }
 
+        private async void LocateComponent()
+        {
+            await LocateComponentAsync();
+        }
+
         private async Task LocateComponentAsync()
         {
             await GetSelectedComponentPathList();

@@ -5,6 +5,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using CompanyDetails = EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;

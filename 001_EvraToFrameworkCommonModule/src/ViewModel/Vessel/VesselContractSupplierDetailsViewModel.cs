@@ -359,5 +359,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnVcsEndDateChanging(ref System.DateTime? value);
         partial void OnVcsEndDateChanged();
         partial void OnCompanyChanging(ref CompanyDetails value);
+        partial void OnCompanyChanged();
     }
 }

@@ -1,4 +1,7 @@
 using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 
@@ -65,11 +68,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// Parameterless constructor builds on the design-time navigation context.
         /// </summary>
-        public VesselPostionDetailViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        public VesselPostionDetailViewModel() : base(new VesselPosition(), EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // New instances start shown on top and selected.
             IsDisplayOnTop = true;
             IsSelected = true;
+        }
+
+        public VesselPostionDetailViewModel(INavigationContext context, VesselPosition entity) : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Tells the position list of this context that this position is now the selected one.
+        /// </summary>
+        private void Select()
+        {
+            Messenger.Default.Send(new SelectionMessage<VesselPostionDetailViewModel>(this, NavigationContext?.ID));
         }
 
         public override void Cleanup()

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary
         {
             // PjiId chooses which counter gets the interval value. It is a separate test from the
             // JobIntervalTypeId range checks below.
-            if (this.PjiId == EnumsHelper.GetKeyValue(JobIntervalType.RunningHours))
+            if (this.PjiId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobIntervalType.RunningHours))
             {
                 this.RunningHoursCounter = this.PjvIntervalValue;
                 this.RunningHrsToRangeValue = this.PjvIntervalToValue;

@@ -7,6 +7,6 @@ namespace EvraTo.Contracts.Response.Marine.VesselManagement
     public class VesselDimensionRequest
     {
         [DataMember]
-        public List<object> VesselDetails { get; set; }
+        public object VesselDetails { get; set; }
     }
 }

@@ -9,6 +9,6 @@ namespace EvraTo.Contracts.Response.Marine.VesselManagement
         [DataMember]
         public bool RefetchAfterSave { get; set; }
         [DataMember]
-        public List<object> VesselDetails { get; set; }
+        public object VesselDetails { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Common.EFormMaintainer;
 
 namespace EvraTo.Framework.Common.Model.Marine.Eforms
 {
@@ -7,6 +8,6 @@ namespace EvraTo.Framework.Common.Model.Marine.Eforms
     public class EformTemplateResponse
     {
         [DataMember]
-        public List<object> AttributesList { get; set; }
+        public List<EFormMaintainerAttributeDetailResponse> AttributesList { get; set; }
     }
 }
