@@ -612,6 +612,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _navigateOrderLineCommand ?? (_navigateOrderLineCommand = new RelayCommand(this.NavigateOrderLine, this.CanNavigateOrderLine)); }
         }
         /// <summary>
+        /// Opens the order the attachment's line belongs to in the procurement view.
+        /// </summary>
+        private void NavigateOrderLine()
+        {
+            if (CanNavigateOrderLine())
+            {
+                VMService.ModuleNavigationService.Purchasing.NavigateEntityProcurementItemView(OrderNumber, CoyId);
+            }
+        }
+
+        /// <summary>
         /// Both the company and the order number must be present. Either one blank disables
         /// navigation.
         /// </summary>

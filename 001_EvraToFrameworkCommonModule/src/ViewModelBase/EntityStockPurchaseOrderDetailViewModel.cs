@@ -581,6 +581,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The command is created on first read and then reused. Every binding therefore shares one
         /// instance.
         /// </summary>
+        /// <summary>
+        /// Opens the order in the procurement view; it needs both the order number and the company.
+        /// </summary>
+        private void ViewOrder()
+        {
+            if (Entity != null && !string.IsNullOrEmpty(Entity.OrderNumber) && !string.IsNullOrEmpty(Entity.AccountingCompanyId))
+            {
+                VMService.ModuleNavigationService.Purchasing.NavigateEntityProcurementItemView(Entity.OrderNumber, Entity.AccountingCompanyId);
+            }
+        }
+
         public RelayCommand ViewOrderCommand
         {
             // RelayCommand is built without a can-execute delegate, so it always reports that it

@@ -1299,7 +1299,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             // Takes the currency of the first line that is quoted, counting a null IsNotQuoted as
             // quoted. Returns null when Items is empty or when every line is unquoted.
-            get => Items.FirstOrDefault(i => i.IsNotQuoted != true)?.SupplierOrderCurrency;
+            get => Items.FirstOrDefault(i => i.IsNotQuoted != true)?.SupplierCurrency;
         }
 
         #endregion IsLowestPrice

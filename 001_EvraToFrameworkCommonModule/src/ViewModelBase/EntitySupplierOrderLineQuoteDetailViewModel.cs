@@ -437,7 +437,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private int? _orderLineQuantity = null;
         private bool _hasQuoted = false;
-        private KPI _subTotalKPI = null;
+        private KPI? _subTotalKPI = null;
         private bool _isLowestPrice;
         private decimal _subTotal;
         private decimal _subTotalBeforeDiscount;

@@ -233,6 +233,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         #region Constructors
+        public EntityTechnicalDocumentViewModel(EntityTechnicalDocument entity, INavigationContext navigationContext, bool isStartMarkingDirty)
+            : base(entity, navigationContext, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// A new document, not saved yet.
+        /// </summary>
+        public EntityTechnicalDocumentViewModel(INavigationContext navigationContext, bool isStartMarkingDirty)
+            : base(new EntityTechnicalDocument(), navigationContext, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Creates a view model for a local file that has not been saved yet; TechnicalDocumentId
         /// stays unset, which is what makes ExecuteSave upload the file.

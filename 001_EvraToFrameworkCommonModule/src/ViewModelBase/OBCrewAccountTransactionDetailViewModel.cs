@@ -1053,6 +1053,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Runs the extra information command for the record the user picked.
+        /// </summary>
+        private async void GetOpeningBalance(object selectedRecord)
+        {
+            await GetExtraDetails(selectedRecord);
+        }
+
+        /// <summary>
         /// Routes the selected record to one of two loaders. Cash and official receipts or
         /// payments, and opening-balance lines, load previous opening-balance lines. Every other
         /// type loads extra transaction information. A null record, a record of another type, or a

@@ -360,7 +360,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             // A null response from either endpoint yields a null UpdateResponse rather than an
             // exception.
-            return await Task.Run<UpdateResponse<OBTransaction>>(() => null);
+            return await Task.Run<UpdateResponse<OBTransaction>>(() => (UpdateResponse<OBTransaction>)null);
         }
 
         /// <summary>

@@ -10,6 +10,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OffSignersWorkAndRestCheckResponseViewModel : BaseEntityWrapper<OffSignersWorkAndRestCheckResponse>
     {
+        public OffSignersWorkAndRestCheckResponseViewModel(OffSignersWorkAndRestCheckResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         #region Private Variables
         /// <summary>
         /// These three values are set only in OnInitialised, and only when the status matches one

@@ -1915,6 +1915,44 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 parameters);
         }
 
+        /// <summary>
+        /// Opens the job safety analyses of the vessel to link to the task.
+        /// </summary>
+        private void LinkJSA()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkJSADialog(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
+            {
+                vesselId = _vesselId,
+                vesselName = _vesselName,
+                ParentId = ID,
+                LinkedJsaIds = GetLinkdJsaIds()
+            });
+        }
+
+        /// <summary>
+        /// Opens the vessel's defects to link to the task.
+        /// </summary>
+        private void LinkDefect()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkVesselDefectsDialog(NavigationContext, GetDefectParameters());
+        }
+
+        /// <summary>
+        /// Opens the vessel's work orders to link to the task.
+        /// </summary>
+        private void LinkWorkOrder()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkWorkOrdersDialog(NavigationContext, GetWorkOrderParameters());
+        }
+
+        /// <summary>
+        /// Opens the vessel's requisitions to link to the task.
+        /// </summary>
+        private void LinkRequisition()
+        {
+            VMService.ModuleNavigationService.Common.NavigateLinkVesselRequisitionDialog(NavigationContext, GetRequisitionParameters());
+        }
+
         private Dictionary<string, object> GetDefectParameters()
         {
             return new Dictionary<string, object>

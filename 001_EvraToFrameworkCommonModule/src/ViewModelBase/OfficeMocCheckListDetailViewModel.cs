@@ -172,5 +172,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _saveNotesCommand?.RaiseCanExecuteChanged();
         }
         partial void OnNotesChanged();
+
+        /// <summary>
+        /// Enabled for any non-null Notes, blank ones included, since those are what SaveNotes
+        /// clears.
+        /// </summary>
+        private bool CanSaveNotes()
+        {
+            return Notes != null;
+        }
+
+        /// <summary>
+        /// Blank or whitespace notes become null; other notes are left exactly as entered.
+        /// </summary>
+        private void SaveNotes()
+        {
+            if (string.IsNullOrWhiteSpace(Notes))
+            {
+                Notes = null;
+            }
+        }
     }
 }

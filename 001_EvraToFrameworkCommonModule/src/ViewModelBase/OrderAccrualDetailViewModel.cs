@@ -312,6 +312,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			set { Set(() => IsJustificationRequired, ref _isJustificationRequired, value, validate: true); }
 		}
 
+		/// <summary>
+		/// Sets the field; when the value changed and <paramref name="validate"/> is set, the rules
+		/// run again so the accrual's errors follow the edit.
+		/// </summary>
+		private bool Set<T>(Expression<Func<T>> propertyExpression, ref T field, T newValue, bool validate)
+		{
+			if (!Set(propertyExpression, ref field, newValue))
+			{
+				return false;
+			}
+
+			if (validate)
+			{
+				Validate();
+			}
+
+			return true;
+		}
+
 		private void UpdateTotalProposedAmount()
 		{
 			ProposedTotalAmount = GoodsServiceBalance + FreightBalance + PackagingBalance;

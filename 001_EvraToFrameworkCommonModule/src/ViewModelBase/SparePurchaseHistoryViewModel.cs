@@ -693,7 +693,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 DrawingPosition = SpareHeaderDetails.DrawingPosition,
                 MakerRefNo = SpareHeaderDetails.MakerReferenceNumber,
                 ReceivedQty = SpareHeaderDetails.QuantityROB,
-                Unit = SpareHeaderDetails.UnitOfMeasurement
+                Unit = SpareHeaderDetails.MeasurUnit
             };
             // The view model is passed false for its last argument. It wraps the receipt detail so
             // the order line attachment template can show the part's header fields.
@@ -714,6 +714,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(NavigationContext, viewParameters);
         }
 
+
+        /// <summary>
+        /// The attachments are found by the order line, so the row needs one, and there must be
+        /// attachments to show.
+        /// </summary>
+        private bool CanViewAttachments()
+        {
+            return !string.IsNullOrWhiteSpace(OrderLineId) && DocAttachmentCount > 0;
+        }
 
         private AttachmentParameters GetAttachmentParameters()
         {

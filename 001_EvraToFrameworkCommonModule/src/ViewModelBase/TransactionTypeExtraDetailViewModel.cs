@@ -12,6 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// An empty detail, shown when a record has no extra information.
+        /// </summary>
+        public TransactionTypeExtraDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new Contracts.Custom.CrewOnBoard.TransactionTypeExtraDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Local Declaration
         /// <summary>
         /// Backing field for the display name that is built once in OnInitialised.

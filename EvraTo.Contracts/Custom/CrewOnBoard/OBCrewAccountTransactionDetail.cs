@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         [DataMember]
         public decimal? DebitAmount { get; set; }
         [DataMember]
-        public List<object> TransactionSubDetails { get; set; }
+        public List<OBCrewTransactionExtraDetails> TransactionSubDetails { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

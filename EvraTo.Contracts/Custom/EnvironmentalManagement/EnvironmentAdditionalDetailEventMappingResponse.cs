@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.EnvironmentalManagement;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -54,6 +55,6 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public bool EadIsActive { get; set; }
         [DataMember]
-        public List<object> AnswerList { get; set; }
+        public List<EnvmanAdditionalDetailsAnswerListResponse> AnswerList { get; set; }
     }
 }

@@ -40,8 +40,8 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public string EscalationTypeId { get; set; }
         [DataMember]
-        public List<object> EscalateTaskList { get; set; }
+        public List<OfficeMOCTaskBreakDownDetail> EscalateTaskList { get; set; }
         [DataMember]
-        public List<object> EscalateRiskAssessmentList { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCRiskAssessmentDetail> EscalateRiskAssessmentList { get; set; }
     }
 }

@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Opens the view NavigateAddOrEditSpares stands for.
         /// </summary>
-        void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool flag = default);
+        void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool isReadOnly = default);
 
         /// <summary>
         /// Opens the view NavigateAddPartToLocation stands for.

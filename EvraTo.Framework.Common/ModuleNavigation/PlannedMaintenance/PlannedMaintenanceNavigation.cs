@@ -124,9 +124,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool flag = default)
+        public void NavigateAddOrEditSpares(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2 = default, object isScreenHavingMaintenanceGridView = default, bool isReadOnly = default)
         {
-            Navigate(nameof(NavigateAddOrEditSpares), navigationContext, userMenuItem, text, text2, isScreenHavingMaintenanceGridView, flag);
+            Navigate(nameof(NavigateAddOrEditSpares), navigationContext, userMenuItem, text, text2, isScreenHavingMaintenanceGridView, isReadOnly);
         }
 
         /// <inheritdoc />

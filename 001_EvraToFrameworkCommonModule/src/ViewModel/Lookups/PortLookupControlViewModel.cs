@@ -65,13 +65,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         /// <param name="context"></param>
         /// <param name="port"></param>
-        /// <param name="selectionAction"></param>
+        /// <param name="onSelectedItemChanged"></param>
         public PortLookupControlViewModel(
               INavigationContext context
-            , PortLookupWrapper port
-            , string vesselId
-            , Action<PortLookupWrapper> selectionAction
-        ) : base(context, selectionAction, false)
+            , PortLookupWrapper port = null
+            , string vesselId = null
+            , Action<PortLookupWrapper> onSelectedItemChanged = null
+        ) : base(context, onSelectedItemChanged, false)
         {
             AllowLookup = true;
             _selectedItem = port;

@@ -112,20 +112,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         public UserLookupControlViewModel(
               INavigationContext context
-            , List<UserDepartmentViewModel> departmentList
-            , UserDepartmentViewModel selectedDepartment
-            , Action<BaseScrollItem<UserSearchResponse>> selectionAction
+            , List<UserDepartmentViewModel> userDepartments
+            , UserDepartmentViewModel defaultDepartment
+            , Action<BaseScrollItem<UserSearchResponse>> selectedItemChanged
         ) : base(
               context
-            , selectionAction
+            , selectedItemChanged
             , false
         )
         {
             AllowLookup = true;
 
-            _departmentList = departmentList ?? new List<UserDepartmentViewModel>();
-            _selectedDepartment = selectedDepartment;
-            CanSelectDepartment = selectedDepartment == null;
+            _departmentList = userDepartments ?? new List<UserDepartmentViewModel>();
+            _selectedDepartment = defaultDepartment;
+            CanSelectDepartment = defaultDepartment == null;
         }
 
         public UserLookupControlViewModel(
@@ -133,7 +133,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             , List<UserDepartmentViewModel> departmentList
             , UserDepartmentViewModel selectedDepartment
             , Action<BaseScrollItem<UserSearchResponse>> selectionAction
-            , bool enableFirstResultDefaultSelection
+            , bool enableFirstResultDefaultSelection = false
+            , bool dataLoadOnDemand = false
         ) : base(
                   context
                 , selectionAction
@@ -145,7 +146,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _departmentList = departmentList ?? new List<UserDepartmentViewModel>();
             _selectedDepartment = selectedDepartment;
             CanSelectDepartment = selectedDepartment == null;
+            DataLoadOnDemand = dataLoadOnDemand;
         }
+
+        /// <summary>
+        /// Whether the users are loaded only when the lookup is used rather than up front.
+        /// </summary>
+        public bool DataLoadOnDemand { get; }
 
         /// <summary>
         /// Unlike the other constructors, an empty department list is replaced with a new list, so

@@ -566,6 +566,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeManagementOfChange
             OnInitialised();
         }
 
+        public OfficeMOCRiskAssessmentDetailViewModel(MocRiskAssessmentModule.OfficeMOCRiskAssessmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
         partial void OnMrkIdChanging(ref string value);
         partial void OnMrkIdChanged();

@@ -267,6 +267,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Purchasing
         /// The vesselId parameter is the searched warehouse; it is kept in _searchWarehouse so the
         /// vessel and warehouse validations can reject picking that same warehouse again.
         /// </summary>
+        public WarehouseMgmtPartResponseViewModel(WarehouseMgmtPartResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public WarehouseMgmtPartResponseViewModel(WarehouseMgmtPartResponse entity, INavigationContext context, bool isStartMarkingDirty, string vesselId) : this(entity, context, isStartMarkingDirty)
         {
 

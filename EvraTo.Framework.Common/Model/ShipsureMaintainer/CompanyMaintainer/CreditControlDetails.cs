@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
         [DataMember]
         public string Status { get; set; }
         [DataMember]
-        public string ApprovedCreditControlDetails { get; set; }
+        public CreditControlDetails ApprovedCreditControlDetails { get; set; }
         [DataMember]
         public decimal? CopCreditLimit { get; set; }
         [DataMember]

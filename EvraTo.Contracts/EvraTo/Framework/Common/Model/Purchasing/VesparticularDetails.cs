@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Purchasing
     public class VesparticularDetails
     {
         [DataMember]
-        public List<object> VesParticularCatalogueMappings { get; set; }
+        public List<VesParticularCatalogueMapping> VesParticularCatalogueMappings { get; set; }
         [DataMember]
         public string PtrName { get; set; }
         [DataMember]

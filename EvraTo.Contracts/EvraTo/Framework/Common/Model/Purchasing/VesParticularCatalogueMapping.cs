@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Purchasing
+{
+    [DataContract]
+    public class VesParticularCatalogueMapping
+    {
+        [DataMember]
+        public string VpmId { get; set; }
+    }
+}
