@@ -457,6 +457,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Builds the hazard view models and the risk summary from the entity. It reads Entity
         /// directly, so Entity must be set before this runs.
         /// </summary>
+        public OfficeMOCRiskAssessmentDetailViewModel(OfficeMOCRiskAssessmentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         private void OnInitialised()
         {
 
