@@ -42,6 +42,6 @@ namespace EvraTo.Contracts.Custom.OfficeManagementOfChange
         [DataMember]
         public List<OfficeMOCTaskBreakDownDetail> EscalateTaskList { get; set; }
         [DataMember]
-        public List<object> EscalateRiskAssessmentList { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.OfficeMoc.OfficeMOCRiskAssessmentDetail> EscalateRiskAssessmentList { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 
 namespace EvraTo.Contracts.Custom.VoyageReporting
 {
