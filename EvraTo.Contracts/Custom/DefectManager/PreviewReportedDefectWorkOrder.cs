@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
     public class PreviewReportedDefectWorkOrder
     {
         [DataMember]
-        public List<object> PartsUsed { get; set; }
+        public List<DefectReportWorkOrderPartsUsed> PartsUsed { get; set; }
         [DataMember]
         public List<DefectReportWorkOrderSymptom> Symptoms { get; set; }
         [DataMember]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Contracts.Custom.PMSLibrary
 {
@@ -9,11 +10,11 @@ namespace EvraTo.Contracts.Custom.PMSLibrary
     public class GenericJobDetail
     {
         [DataMember]
-        public List<object> AdditionalParameter { get; set; }
+        public List<PmsAttributeValueParameter> AdditionalParameter { get; set; }
         [DataMember]
-        public List<object> RecommendedPermitList { get; set; }
+        public List<PPMJobParameterMap> RecommendedPermitList { get; set; }
         [DataMember]
-        public List<object> Parameters { get; set; }
+        public List<RoundsJobParameter> Parameters { get; set; }
         [DataMember]
         public string PjbId { get; set; }
         [DataMember]

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.Custom.PMSLibrary;
+
 namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
 {
     /// <summary>
@@ -18,7 +21,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance
         /// <summary>
         /// Gets or sets MappedComponents.
         /// </summary>
-        public object MappedComponents { get; set; }
+        public List<ComponentExplorerSearchResponse> MappedComponents { get; set; }
 
         /// <summary>
         /// Gets or sets ParentComponentId.

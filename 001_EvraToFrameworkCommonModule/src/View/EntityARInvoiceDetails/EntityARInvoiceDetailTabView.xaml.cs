@@ -1,9 +1,10 @@
 namespace EvraTo.Framework.Common.Module.View.EntityARInvoiceDetails
 {
     using System.Windows.Controls;
+    using System.Windows.Documents;
     using System.Windows.Navigation;
 
-    using Microsoft.Practices.Prism.Regions;
+    using EvraTo.Framework.Resource.Helpers;
     /// <summary>
     /// Interaction logic for EntityARInvoiceDetailTabView.xaml
     /// </summary>
@@ -18,21 +19,14 @@ namespace EvraTo.Framework.Common.Module.View.EntityARInvoiceDetails
         }
 
         /// <summary>
-        /// Handles clicks on the customer e-mail hyperlink and opens the send-mail screen in a new
-        /// window.
+        /// Handles clicks on the customer e-mail hyperlink and opens the address in the mail
+        /// program.
         /// </summary>
         private void Hyperlink_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
         {
-            NavigationParameters parameters = new NavigationParameters();
-            // Drops the first seven characters of the URI, for example the "mailto:" scheme, so
-            // only the address is kept. A URI shorter than seven characters throws.
-            parameters.Add(ModuleParameter.DraftmarkHyperlinkText, e.Uri.AbsoluteUri.Substring(7));
-
-            SendMailTo parameter = new SendMailTo();
-            parameter.EMailType = EMailType.For_User;
-
-            var param = EvraToTypeResolver.Resolve<IVNavigationService>();
-            param.NavigateNewWindow(ModuleNames.SendMail, parameter);
+            // The customer address goes to the mail program through the hyperlink helper, which
+            // opens a mailto: address with the program the system has for it.
+            HyperlinkHelper.ProcessHyperlink(sender as Hyperlink);
 
             // Marking the event handled stops it from bubbling further, so no other navigation
             // runs for this click.

@@ -59,6 +59,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         }
 
         /// <summary>
+        /// Constructor for a transaction whose applicable auxiliaries are already known: the given
+        /// flags are kept and are not derived again from the loaded details.
+        /// </summary>
+        public AuxiliariesReadOnlyViewModel(ApplicableAccountAuxiliariesViewModel flags, string gltId, INavigationContext context,
+            string heading, AccountingCompanyType accCompanyType) : this(gltId, context, heading, accCompanyType)
+        {
+            _flags = flags;
+        }
+
+        /// <summary>
         /// Design mode constructor
         /// </summary>
         public AuxiliariesReadOnlyViewModel() : this(

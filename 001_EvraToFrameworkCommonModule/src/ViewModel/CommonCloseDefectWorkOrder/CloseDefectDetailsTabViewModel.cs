@@ -16,7 +16,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
+using PosAttributeLookupCode = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.PosAttributeLookupCode;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
 {
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonCloseDefectWorkOrder
             try
             {
                 // A cancelled call leaves OffHireTypeList unchanged.
-                OffHireTypeList = await VMService.DataService.VesselServiceCoreAPI.GetPosAttributeLookup(new List<PosAttributeLookupCode>() { PosAttributeLookupCode.OffhireType }, token);
+                OffHireTypeList = await VMService.DataService.VesselServiceCoreAPI.GetPosAttributeLookup(new List<PosAttributeLookupCode>() { PosAttributeLookupCode.OffHireType }, token);
             }
             catch (OperationCanceledException)
             {

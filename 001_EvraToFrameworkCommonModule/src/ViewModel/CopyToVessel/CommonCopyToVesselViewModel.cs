@@ -727,6 +727,57 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CopyToVessel
             }
         }
 
+        /// <summary>
+        /// Every group with saved child mappings has loaded its children (or none needed loading):
+        /// the saved checks are restored, the headers and the vessel list follow them, and user
+        /// check changes are handled again from here on.
+        /// </summary>
+        private async void OnExpandingCompleted()
+        {
+            if (_parentChildIdPairs != null && _parentChildIdPairs.Any())
+            {
+                StartSettingIsCheckedTrueForParentChildIdPairs(_parentChildIdPairs);
+            }
+            _isInitialising = false;
+            if (VesselGroups != null)
+            {
+                _selectedMenuItems = VesselGroups.GetFlatListOfCheckedMenuItems();
+                UpdateHeaderItems();
+                await VesselList.RefreshVesselDetailsAsync();
+                _filterMappingRequest = VesselGroups.GetFilterRequest();
+                VesselList.View.Refresh();
+            }
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// The vessel list was reloaded for the checked groups: the headers follow the checks and
+        /// the show-selected toggle follows the list.
+        /// </summary>
+        private void OnVesselListCollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            UpdateHeaderItems();
+            RaiseCommandChanges();
+        }
+
+        private void OnVesselListCollectionRangeChanged(object sender, NotifyCollectionRangeChangedEventArgs<MappingVesselDetailsViewModel> e)
+        {
+            UpdateHeaderItems();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A vessel was ticked or unticked: the campaign's vessel mappings follow the selection and
+        /// the screen is marked dirty.
+        /// </summary>
+        private void VesselListIsSelectedChanged(object sender, EventArgs e)
+        {
+            UpdateVesselMappingList();
+            AddIsDirty();
+            RefreshTabValidation();
+            RaiseCommandChanges();
+        }
+
         #endregion New Vessel Group Structure
         #region New Vessel Drill Handler
 

@@ -191,11 +191,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
-        public CommonCheckableUserMenuItem(UserMenuItem userMenu, bool isCheckable, INavigationContext context, bool isDummyItem = false, string topParentId = null) : base(context)
+        public CommonCheckableUserMenuItem(UserMenuItem userMenu, bool isChecked, INavigationContext navigationContext, bool isDummyItem = false, string topParentId = null) : base(navigationContext)
         {
             _isDummyItem = isDummyItem;
             MenuItem = userMenu;
-            IsCheckable = isCheckable;
+            IsCheckable = isChecked;
             _topParentIdentifier = topParentId;
 
             if (!IsDummyItem)

@@ -294,6 +294,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Turns ticking on or off for the inherit settings of a mapping: only whether the groups
+        /// can be ticked changes, through every loaded level; the current ticks stay, so inherited
+        /// groups are still shown.
+        /// </summary>
+        public void SetIsCheckableAndForInheritSettings(bool isCheckable)
+        {
+            SetIsCheckable(isCheckable);
+        }
+
+        /// <summary>
         /// Sets whether the items can be checked, through every level whose children are loaded.
         /// </summary>
         public void SetIsCheckable(bool isCheckable)

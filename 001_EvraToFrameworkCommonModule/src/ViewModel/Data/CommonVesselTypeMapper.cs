@@ -718,6 +718,35 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RaiseExternalChanges();
         }
 
+        /// <summary>
+        /// The saved groups are ticked again: the ticked list, the vessel filter and the commands
+        /// follow them.
+        /// </summary>
+        private void OnInitialisingCompleted()
+        {
+            if (VesselGroups != null)
+            {
+                _selectedMenuItems = VesselGroups.GetFlatListOfCheckedMenuItems();
+            }
+            UpdateVesseListFiltering();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A vessel was ticked or unticked: the vessel mappings follow the selection, and the
+        /// screen is marked dirty for a user change outside view mode.
+        /// </summary>
+        private void VesselListIsSelectedChanged(object sender, EventArgs e)
+        {
+            UpdateVesselMappingList();
+            if (!IsViewMode)
+            {
+                AddIsDirty();
+            }
+            RaiseCommandChanges();
+            RaiseExternalChanges();
+        }
+
         private void UpdateVesseListFiltering()
         {
             if (VesselGroups != null)
@@ -1084,6 +1113,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             UpdateSelectAllVesselsEnability();
             RaiseExternalChanges();
             RaiseOnApplicableForAllVesselsFlagChanged();
+        }
+
+        /// <summary>
+        /// Ticking all vessels is offered only while the mapping can be edited and is not already
+        /// applicable for all vessels.
+        /// </summary>
+        private void UpdateSelectAllVesselsEnability()
+        {
+            CanSelectAllVessels = !IsViewMode && !IsAllVessel;
         }
 
         private void RaiseOnApplicableForAllVesselsFlagChanged()

@@ -365,6 +365,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "CrewType", KeyValue = "CrewType")]
             CrewType = 42,
             IMO = 43,
+            OffHireType = 44,
+            GLASOFFH = 45,
         }
 
         /// <summary>
