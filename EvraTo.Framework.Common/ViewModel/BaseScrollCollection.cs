@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.ViewModel
         public const int DefaultPageSize = 50;
 
         private readonly bool _enableLoadOnDemand;
+        private readonly bool _autoSelect;
         private object _parameter;
         private string _searchText;
         private T _previousSelectedItem;
@@ -67,10 +68,12 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         /// <param name="navigationContext">The context of the view the collection belongs to.</param>
         /// <param name="enableLoadOnDemand">Whether further pages load when the view asks for them.</param>
-        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand)
+        /// <param name="autoSelect">Whether a refresh selects again the item that matches the earlier selection.</param>
+        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand = true, bool autoSelect = true)
             : base(navigationContext)
         {
             _enableLoadOnDemand = enableLoadOnDemand;
+            _autoSelect = autoSelect;
         }
 
         /// <summary>
@@ -118,6 +121,14 @@ namespace EvraTo.Framework.Common.ViewModel
         public bool EnableLoadOnDemand
         {
             get { return _enableLoadOnDemand; }
+        }
+
+        /// <summary>
+        /// Gets whether a refresh selects again the item that matches the earlier selection.
+        /// </summary>
+        public bool AutoSelect
+        {
+            get { return _autoSelect; }
         }
 
         /// <summary>
@@ -288,7 +299,7 @@ namespace EvraTo.Framework.Common.ViewModel
             }
 
             IsInitialLoad = false;
-            var previous = GetMatchingRecordForPreviousSelection();
+            var previous = _autoSelect ? GetMatchingRecordForPreviousSelection() : default(T);
             if (previous != null)
             {
                 SelectedItem = previous;

@@ -791,7 +791,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
       PropertyChanged += DocumentDetail_PropertyChanged;
     }
 
-    public DocumentDetailViewModel(INavigationContext navigationContext, AttachmentParameters parameters, string fileName, string parentId, bool isStartMarkingDirty) : this(navigationContext, isStartMarkingDirty)
+    public DocumentDetailViewModel(INavigationContext navigationContext, AttachmentParameters parameters, string fileName, string parentId, bool isStartMarkingDirty = true) : this(navigationContext, isStartMarkingDirty)
     {
       CreatedOn = DateTime.Now;
       _fileName = fileName;

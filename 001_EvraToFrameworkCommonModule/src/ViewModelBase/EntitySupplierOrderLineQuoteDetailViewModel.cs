@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using System.Threading.Tasks;
@@ -19,6 +20,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// site checks for null first.
         /// </summary>
         private Action _updateTotalAction;
+
+        /// <summary>
+        /// Wraps a quote line of a supplier order; updateTotalAction recalculates the order totals
+        /// when the line's prices change.
+        /// </summary>
+        public EntitySupplierOrderLineQuoteDetailViewModel(INavigationContext context, EntitySupplierOrderLineQuoteDetail entity, Action updateTotalAction)
+            : base(entity, context)
+        {
+            _updateTotalAction = updateTotalAction;
+        }
+
         public string SupplierOrderLineId
         {
             get

@@ -1214,7 +1214,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Opens this activity in the port activity editor.
         /// </summary>
-        private void EditTask()
+        public void EditTask()
         {
             VMService.ModuleNavigationService.PortPlanning.NavigateEditPortActivity(NavigationContext, GetPortActivityParameters());
         }

@@ -177,6 +177,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// Wraps an existing search result; the caller decides whether edits start out being
+        /// tracked as dirty.
+        /// </summary>
+        public SearchCrewRankResponseViewModel(SearchCrewRankResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         public bool IsSelectionEnable
         {
             get { return _isSelectionEnable; }

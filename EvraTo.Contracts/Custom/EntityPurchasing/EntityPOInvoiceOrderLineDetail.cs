@@ -87,6 +87,6 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string ShortCode { get; set; }
         [DataMember]
-        public List<object> RecoveryDetails { get; set; }
+        public List<RecoveryEditEntityResponse> RecoveryDetails { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Framework.Common.Model.Charter
 {
@@ -116,8 +117,8 @@ namespace EvraTo.Framework.Common.Model.Charter
         [DataMember]
         public bool PsfIsIncompleteEvent { get; set; }
         [DataMember]
-        public List<object> EventDetails { get; set; }
+        public List<VoyageDigitalVerificationResponse> EventDetails { get; set; }
         [DataMember]
-        public List<object> AttributeDetails { get; set; }
+        public List<VoyageEventAttributeDetailsResponse> AttributeDetails { get; set; }
     }
 }

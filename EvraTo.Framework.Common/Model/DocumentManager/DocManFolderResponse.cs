@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Model.DocumentManager
         [DataMember]
         public string DmfDocRefNo { get; set; }
         [DataMember]
-        public string FileSize { get; set; }
+        public decimal? FileSize { get; set; }
         [DataMember]
         public string FileStatus { get; set; }
         [DataMember]

@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets SparesList.
         /// </summary>
-        public System.Collections.Generic.List<string> SparesList { get; set; }
+        public object SparesList { get; set; }
 
         /// <summary>
         /// Gets or sets MakerRefNo.

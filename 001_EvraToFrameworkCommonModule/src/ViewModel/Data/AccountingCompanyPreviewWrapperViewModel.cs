@@ -721,7 +721,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 VesPurchManagementStartDate = newEntity.PurchMgmtStartDate;
                 // For non-base companies the service's inactive flag is used; for base companies
                 // inactivity comes from the locally held status id instead.
-                IsCoyInactive = newEntity.AccountingCompanyType != AccountingCompanyType.Base ? newEntity.IsInactive : AccountingCompanyStatusId == EnumsHelper.GetKeyValue(AccountingCompanyDisplayStatus.Inactive);
+                IsCoyInactive = newEntity.AccountingCompanyType != EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType.Base ? newEntity.IsInactive : AccountingCompanyStatusId == EnumsHelper.GetKeyValue(AccountingCompanyDisplayStatus.Inactive);
             }
         }
     

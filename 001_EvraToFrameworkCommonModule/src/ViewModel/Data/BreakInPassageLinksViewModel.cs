@@ -3,6 +3,7 @@ using System;
 using System.Windows.Media;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
+using EvraTo.Framework.Common.ModuleNavigation.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
@@ -156,6 +157,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
                 }           
             });
         }
+        /// <summary>
+        /// Opens the linked defect in view mode, with the vessel, system area and component of the
+        /// break and the port call or voyage it was raised from.
+        /// </summary>
+        private void NavigateToViewLink()
+        {
+            AddDefectNavigationViewParameters parameters = new AddDefectNavigationViewParameters
+            {
+                VesselId = VesId,
+                VesselName = VesName,
+                SystemAreaId = SystemAreaId,
+                ComponentId = PtrId,
+                DefectWorkOrderId = LinkId,
+                IsViewMode = true,
+                IsFromBreakInPassage = !IsFromPortCall,
+                IsFromPortCallEvent = IsFromPortCall,
+                PortCallHeader = PortCallHeader,
+                voyageListParameter = VoyageListParameter
+            };
+            VMService.ModuleNavigationService.DefectManager.NavigateToAddEditDefectDialog(NavigationContext, parameters);
+        }
+
         /// <summary>
         /// Drops the callback and references held by this view model before base cleanup so they
         /// are not kept alive through it.

@@ -6,6 +6,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     using System.Threading;
     using System.Threading.Tasks;
     using GalaSoft.MvvmLight.Messaging;
+    using EvraTo.Contracts.Custom.Belvito;
     using EvraTo.Contracts.Custom.Catalogue;
     using EvraTo.Framework.Common.Extensions;
     using EvraTo.Framework.Common.Model.Common;
@@ -418,6 +419,94 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			if (OnRefreshComplete != null)
 			{
 				OnRefreshComplete();
+			}
+		}
+
+		/// <summary>
+		/// Searches the marketplace with the part name and maker reference on screen.
+		/// </summary>
+		private void SearchMarketPlaceProducts()
+		{
+			// Started without awaiting; the discarded task leaves completion handling to the
+			// called method.
+			var _ = GetMarketPlaceProducts();
+		}
+
+		/// <summary>
+		/// Loads the marketplace products of the vessel that match the part name and maker
+		/// reference. The list is cleared first and a fresh token is fetched on every search.
+		/// </summary>
+		/// <returns>Asynchronous task.</returns>
+		public async Task GetMarketPlaceProducts()
+		{
+			Reset();
+			await GetBelvitoToken();
+
+			var request = new BelvitoProductRequest()
+			{
+				PageNumber = 1,
+				PartName = PartName,
+				MakerReferenceNumber = MakerRefNo,
+				PageSize = 500,
+				VesselId = _vesselId
+			};
+			if (_belvitoToken != null)
+			{
+				request.BaseUrl = _belvitoToken.BaseUrl;
+				request.AccessToken = _belvitoToken.AccessToken;
+			}
+			if (!string.IsNullOrWhiteSpace(_marketPlaceCategoryId))
+			{
+				request.CategoryIds = new List<int> { Convert.ToInt32(_marketPlaceCategoryId) };
+			}
+
+			List<CatalogueDetailsResponse> catalogItems = null;
+			using (var apiHelper = new Helper.MarketPlaceApiMethods())
+			{
+				AddIsBusy();
+				try
+				{
+					catalogItems = await apiHelper.GetMarketPlaceProducts(request);
+				}
+				catch (OperationCanceledException)
+				{
+				}
+				finally
+				{
+					RemoveIsBusy();
+				}
+			}
+
+			if (catalogItems != null && catalogItems.Any())
+			{
+				this.AddRange(catalogItems.Select(x => new ViewModelBase.CatalogueDetailsResponseViewModel(x, NavigationContext, false) { IsSorted = true }));
+			}
+			if (OnRefreshComplete != null)
+			{
+				OnRefreshComplete();
+			}
+		}
+
+		/// <summary>
+		/// Fetches the marketplace token of the vessel. A cancelled request keeps the previous
+		/// token.
+		/// </summary>
+		private async Task GetBelvitoToken()
+		{
+			using (var apiHelper = new Helper.MarketPlaceApiMethods())
+			{
+				AddIsBusy();
+				try
+				{
+					_belvitoToken = await apiHelper.GetMarketPlaceToken(_vesselId);
+				}
+				catch (OperationCanceledException)
+				{
+				}
+				finally
+				{
+					RemoveIsBusy();
+				}
 			}
 		}
 

@@ -122,6 +122,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
         
         /// <summary>
+        /// Fills the collection with one row per section: the section lookups when they are known,
+        /// otherwise the saved sections themselves. Rows start unmapped; MapSections copies the
+        /// saved values onto them.
+        /// </summary>
+        private void InitialiseCollection()
+        {
+            Clear();
+            if (_sections != null && _sections.Any())
+            {
+                AddRange(_sections.OrderBy(section => section.SortOrder).Select(section => new EPermitSectionDetailViewModel(new EPermitSectionDetail
+                {
+                    MlaIdSection = section.AttributeId,
+                    SectionName = section.AttributeName,
+                    SsmId = SsmId
+                }, NavigationContext, false)));
+            }
+            else if (_mappedSectionList != null && _mappedSectionList.Any())
+            {
+                AddRange(_mappedSectionList.Where(section => !section.IsDeleted).Select(section => new EPermitSectionDetailViewModel(new EPermitSectionDetail
+                {
+                    MlaIdSection = section.MlaIdSection,
+                    SectionName = section.SectionName,
+                    SsmId = section.SsmId
+                }, NavigationContext, false)));
+            }
+        }
+
+        /// <summary>
         /// Every section gets its dirty baseline set, mapped or not, so the copied values count as
         /// the starting state and not as edits.
         /// </summary>

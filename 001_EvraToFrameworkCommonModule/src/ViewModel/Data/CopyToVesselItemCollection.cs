@@ -30,6 +30,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #region Public Variables
 
         /// <summary>
+        /// The vessel mapping request as XML, as the mapped vessel lists page with it; Cleanup
+        /// clears it.
+        /// </summary>
+        public string XmlRequest { get; set; }
+
+        /// <summary>
         /// This is only ever true or false, never null. A null IsSelected on a vessel counts as not
         /// selected.
         /// </summary>

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using Menu = EvraTo.Framework.Common.ViewModel.Menu;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {

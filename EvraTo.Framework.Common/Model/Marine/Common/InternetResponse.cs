@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.Common
@@ -10,6 +9,6 @@ namespace EvraTo.Framework.Common.Model.Marine.Common
     public class InternetResponse<T>
     {
         [DataMember]
-        public List<T> Result { get; set; }
+        public T Result { get; set; }
     }
 }

@@ -61,25 +61,25 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public decimal EEOI { get; set; }
         [DataMember]
-        public float CoEmission { get; set; }
+        public decimal CoEmission { get; set; }
         [DataMember]
-        public float NoEmission { get; set; }
+        public decimal NoEmission { get; set; }
         [DataMember]
-        public float SoEmission { get; set; }
+        public decimal SoEmission { get; set; }
         [DataMember]
-        public float PMEmission { get; set; }
+        public decimal PMEmission { get; set; }
         [DataMember]
         public int AdvancedNotificationCount { get; set; }
         [DataMember]
         public int InadequaciesCount { get; set; }
         [DataMember]
-        public float? BilgePercent { get; set; }
+        public decimal BilgePercent { get; set; }
         [DataMember]
-        public float? SludgePercent { get; set; }
+        public decimal SludgePercent { get; set; }
         [DataMember]
-        public float? SlopPercent { get; set; }
+        public decimal SlopPercent { get; set; }
         [DataMember]
-        public float? SewagePercent { get; set; }
+        public decimal SewagePercent { get; set; }
         [DataMember]
         public List<SEEMPDetailResponse> SeempHeaderDetail { get; set; }
     }

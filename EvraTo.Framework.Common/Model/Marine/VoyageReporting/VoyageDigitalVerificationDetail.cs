@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Charter;
 
 namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
 {
@@ -7,10 +8,10 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
     public class VoyageDigitalVerificationDetail
     {
         [DataMember]
-        public List<object> AttributeDetails { get; set; }
+        public List<VoyageEventAttributeDetailsResponse> AttributeDetails { get; set; }
         [DataMember]
-        public List<object> ActivityDetails { get; set; }
+        public List<VoyageDigitalVerificationResponse> ActivityDetails { get; set; }
         [DataMember]
-        public List<object> EventDetails { get; set; }
+        public List<VoyageDigitalVerificationResponse> EventDetails { get; set; }
     }
 }
