@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
+        public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback, bool flag)
         {
             Navigate(nameof(CrewingUserVesselLookupViewNavigate), navigationContext, value, callback, flag);
         }

@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnSelectedItemChanged.
         /// </summary>
-        public System.Delegate OnSelectedItemChanged { get; set; }
+        public System.Action<BaseScrollItem<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> OnSelectedItemChanged { get; set; }
 
         /// <summary>
         /// Gets or sets PosId.
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets OnSelectedComponentChanged.
         /// </summary>
-        public System.Delegate OnSelectedComponentChanged { get; set; }
+        public System.Action<BaseScrollItem<EvraTo.Contracts.Custom.ComponentMaintainer.GenericComponentSearchResponse>> OnSelectedComponentChanged { get; set; }
 
         /// <summary>
         /// Gets or sets RatingId.

@@ -93,7 +93,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CrewingUserVesselLookupViewNavigate stands for.
         /// </summary>
-        void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag);
+        void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback, bool flag);
 
         /// <summary>
         /// Opens the view EntityARInvoiceMainDialogView stands for.

@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
@@ -57,6 +58,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
                         JobTypeShortCode = "CHK",HasReportForm = false,NoOfDays = 25,IsCritical = true,WorkOrderIndicationId = "SYST00000036"},navContext)
                 });
             }
+        }
+
+        /// <summary>
+        /// Holds the work history already loaded by the caller; onRefreshComplete runs after each
+        /// refresh of the list.
+        /// </summary>
+        public CommonWorkHistoryScrollCollectionViewModel(List<WorkHistoryResponse> workHistory, INavigationContext context, Action onRefreshComplete)
+            : base(context, false)
+        {
+            OnRefreshComplete = onRefreshComplete;
+            if (workHistory != null)
+            {
+                AddRange(workHistory.Select(history => new WorkHistoryResponseViewModel(history, context)));
+            }
+        }
+
+        /// <summary>
+        /// An empty list; onRefreshComplete runs after each refresh of the list.
+        /// </summary>
+        public CommonWorkHistoryScrollCollectionViewModel(INavigationContext context, Action onRefreshComplete)
+            : this(null, context, onRefreshComplete)
+        {
         }
 
         #endregion

@@ -291,6 +291,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
         }
 
         /// <summary>
+        /// Lists the work history again for the filters on screen.
+        /// </summary>
+        async void SearchEvent()
+        {
+            AddIsBusy();
+            try
+            {
+                await GetWorkHistoryListing();
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// Search needs both dates. A from date later than the to date is not rejected here.
         /// </summary>
         bool CanSearch() => FromDate.HasValue && ToDate.HasValue;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -7,6 +8,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
@@ -14,6 +16,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     public class AccountMasterLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<AccountMasterReposonse>>
     {
         public readonly AccountMasterRequestViewModel AccountSearchParameters = new AccountMasterRequestViewModel();
+
+        /// <summary>
+        /// Looks accounts up with the given search parameters (chart type, posting summary type);
+        /// selectionAction gets the account the user selects.
+        /// </summary>
+        public AccountMasterLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<AccountMasterReposonse>> selectionAction, AccountMasterRequestViewModel searchParameters)
+            : base(navigationContext, selectionAction)
+        {
+            if (searchParameters != null)
+            {
+                AccountSearchParameters = searchParameters;
+            }
+        }
+
         /// <summary>
         /// The search text is written into the shared parameters, so any chart type or other filter
         /// set on them earlier is kept.

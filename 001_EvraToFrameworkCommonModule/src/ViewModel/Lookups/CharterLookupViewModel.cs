@@ -109,6 +109,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 }
             }
         }
+        /// <summary>
+        /// A charter sent to this lookup (with its ID as the token) becomes the selection.
+        /// </summary>
+        private void SetSelectedItem(CharterDetailLookupViewModel charter)
+        {
+            if (charter != null)
+            {
+                SelectedItem = new BaseScrollItem<CharterDetailLookupViewModel>(charter, NavigationContext);
+            }
+        }
+
+        /// <summary>
+        /// A charter picked in the advanced search becomes the selection; a null pick leaves the
+        /// existing selection unchanged.
+        /// </summary>
+        private void SelectedItemChanged(BaseScrollItem<CharterDetailLookupViewModel> selectedItem)
+        {
+            if (selectedItem != null)
+            {
+                SelectedItem = selectedItem;
+            }
+        }
+
         public override void Cleanup()
         {
             //unregister and cleanup

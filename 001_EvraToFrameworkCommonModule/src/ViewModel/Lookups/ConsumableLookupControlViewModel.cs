@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Purchasing;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using System.Threading.Tasks;
@@ -22,6 +23,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     public class ConsumableLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<Lookup>>
     {
         private string _vesselId;
+
+        /// <summary>
+        /// Looks consumables up for the vessel; selectionAction gets the consumable the user
+        /// selects.
+        /// </summary>
+        public ConsumableLookupControlViewModel(INavigationContext navigationContext, string vesselId, Action<BaseScrollItem<Lookup>> selectionAction)
+            : base(navigationContext, selectionAction)
+        {
+            _vesselId = vesselId;
+        }
 
         protected override async Task<ScrollResult<List<BaseScrollItem<Lookup>>>> GetItems(PagedRequest request, string searchText, CancellationToken token)
         {

@@ -146,6 +146,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
         }
 
+        /// <summary>
+        /// A vessel picked in the list enables Select.
+        /// </summary>
+        private void OnSelectedItemChanged(VesselDetailsForLookupViewModel vessel)
+        {
+            RaiseCommandChanges();
+        }
+
         private bool CanSelect()
         {
             return this.VesselList != null && this.VesselList.SelectedItem != null;

@@ -207,6 +207,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #region Private Method
         public Action<UserSearchResponse> OnSelectedUserChange;
 
+        /// <summary>
+        /// Takes over the department lookup of the control that opened the dialog: its choices and
+        /// whether it is shown.
+        /// </summary>
+        public void SetDepartmentLookupProperties(List<Lookup> departmentLookup, bool isDepartmentLookupVisible)
+        {
+            DepartmentLookup = departmentLookup;
+            IsDepartmentLookupVisible = isDepartmentLookupVisible;
+        }
+
         private void OnSelectedDepartmentChanged()
         {
             UserList.SelectedDepartment = this.SelectedDepartment;

@@ -145,6 +145,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
             return hazardDetailEntity;
         }
 
+        /// <summary>
+        /// Edits a copy of the given hazard, or a new hazard when none is given.
+        /// </summary>
+        private void SetHazardData(MaintainerHazardDetailViewModel selectedHazard)
+        {
+            AdditionalHazard = selectedHazard;
+            SharedObject = selectedHazard != null
+                ? new HazardsDetailViewModel(MapHazardDetailEntity(selectedHazard), NavigationContext)
+                : new HazardsDetailViewModel(new HazardsDetail(), NavigationContext);
+            RaiseCommandChanges();
+        }
+
+        private void SaveCommandExecution()
+        {
+            _ = SaveHazardDetails();
+        }
+
         private bool CanSave()
         {
             // Save stays disabled until the shared object has been edited, so an unchanged dialog

@@ -155,6 +155,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
             return hazardDetailEntity;
         }
 
+        /// <summary>
+        /// Shows the hazard in the further-control-measure shape; without a hazard there is none.
+        /// </summary>
+        private void GetHazardData(MaintainerHazardDetailViewModel hazard)
+        {
+            SelectedHazard = hazard != null && hazard.Entity != null
+                ? new HazardsDetailViewModel(MapHazardDetailEntity(hazard.Entity), NavigationContext, false)
+                : null;
+        }
+
         private void InitialiseData()
         {
             // Both tabs share the one SelectedHazard instance, so edits in either tab are visible

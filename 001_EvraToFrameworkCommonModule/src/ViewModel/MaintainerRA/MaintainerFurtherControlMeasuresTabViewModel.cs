@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
@@ -34,6 +37,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
             SharedObject = sharedObject;
         }
         #endregion
+
+        /// <summary>
+        /// Copies the control measures listed in the tab back onto the hazard entity, replacing
+        /// the ones it had. Does nothing while the list is missing.
+        /// </summary>
+        public void SetSaveData()
+        {
+            if (SharedObject != null && SharedObject.Entity != null && SharedObject.FurtherControlMeasuresList != null)
+            {
+                if (SharedObject.Entity.AdditionalControlMeasureDetails == null)
+                {
+                    SharedObject.Entity.AdditionalControlMeasureDetails = new List<AdditionalControlMeasure>();
+                }
+                else
+                {
+                    SharedObject.Entity.AdditionalControlMeasureDetails.Clear();
+                }
+                SharedObject.Entity.AdditionalControlMeasureDetails.AddRange(SharedObject.FurtherControlMeasuresList.Select(x => x.Entity).ToList());
+            }
+        }
 
         /// <summary>
         /// Cleans up the hazard instance shared with the sibling tab and the dialog, and sets the

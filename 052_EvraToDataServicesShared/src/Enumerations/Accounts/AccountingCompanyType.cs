@@ -55,5 +55,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         VGL = 41,
         VSL = 42,
         Vhb = 43,
+        Base = 44,
     }
 }

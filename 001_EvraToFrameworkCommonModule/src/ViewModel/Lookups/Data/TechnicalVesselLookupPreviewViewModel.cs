@@ -29,6 +29,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 
         #endregion
 
+        /// <summary>
+        /// Sets the vessel name and accounting company the next refresh searches with.
+        /// </summary>
+        public void SetParameters(string searchText, string coyId)
+        {
+            SearchText = searchText;
+            AccountingCompanyId = coyId;
+        }
+
         #region Actions
 
         public Action OnSelectedItemChange;
