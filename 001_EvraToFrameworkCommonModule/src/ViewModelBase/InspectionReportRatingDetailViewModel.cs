@@ -53,6 +53,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the inspection details dialog of this rating's report, section and area.
+        /// </summary>
+        private void NavigationInspectionDetails()
+        {
+            VMService.DialogService.ShowInContext("Inspection", "InspectionDetailsDialogView", GetInspectionParameters(), NavigationContext);
+        }
+
+        /// <summary>
+        /// Details open only for a rating that belongs to a report.
+        /// </summary>
+        private bool CanNavigationInspectionDetails()
+        {
+            return !string.IsNullOrWhiteSpace(ReportRatingId);
+        }
+
+        /// <summary>
         /// DetailsList is always replaced by a new collection, empty when the input is null or
         /// empty, so bindings never see a null list after this call. Any earlier collection is not
         /// cleaned up here.

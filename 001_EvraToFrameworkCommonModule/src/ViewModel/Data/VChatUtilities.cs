@@ -56,6 +56,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// The script that hands the events a chat channel page dispatches to the host. The page
+        /// dispatches them as window messages, so this is the bridge the main frame gets.
+        /// </summary>
+        public static string GetDispatcherEvents()
+        {
+            return GetScriptForMainFrame();
+        }
+
+        /// <summary>
         /// Gives null when the service, its security service, or the current access token is
         /// missing or blank. Callers must handle that case.
         /// </summary>

@@ -306,6 +306,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.MaintainerRA
         }
 
         /// <summary>
+        /// Starts the dialog with empty filters and a hidden details view, which the first
+        /// selection fills and shows.
+        /// </summary>
+        private void InitialiseData()
+        {
+            ActivityDescription = null;
+            SelectedSystemArea = null;
+            DetailsView = new RiskAssessmentDetailsViewModel(NavigationContext, true) { IsVisible = false };
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// Search
         /// </summary>
         private void Search()

@@ -159,6 +159,24 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares.AddToPurchBasket
             return SparesList != null && SparesList.Any(spare => spare.RequestedOrderQty.HasValue);
         }
 
+        /// <summary>
+        /// Lists the selected parts for their quantities to be entered; the list is refilled on
+        /// every refresh and stays empty when nothing was selected.
+        /// </summary>
+        private void ExtractParameters(List<SearchEntitySparePartResponse> selectedSpares)
+        {
+            if (SparesList == null)
+            {
+                SparesList = new EntitySpareEditableCollectionViewModel(NavigationContext);
+            }
+            SparesList.Clear();
+            if (selectedSpares != null && selectedSpares.Any())
+            {
+                SparesList.AddRange(selectedSpares.Select(spare => new SearchEntitySparePartResponseViewModel(spare, NavigationContext, false)));
+            }
+            RaiseCommandChanges();
+        }
+
         private void AddToPurchaseBasket()
         {
             if (SparesList != null)
