@@ -144,6 +144,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             { IsAddButton = true, VsdId = VsdId, SourceId = VsdId, SectionId = _sectionId, RatingId = _ratingId, SdlId = SdlId });
         }
 
+        /// <summary>
+        /// Creates the section's photograph record when it has none yet, then opens the file
+        /// dialog.
+        /// </summary>
+        private void AddPhotograph()
+        {
+            var task = SaveInspectionSectionRatingPhotograph();
+        }
+
         private bool CanAddPhotograph()
         {
             // Adding is allowed only when the user holds this Inspection security key.

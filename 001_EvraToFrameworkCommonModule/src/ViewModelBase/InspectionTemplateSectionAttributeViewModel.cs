@@ -12,6 +12,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isAttributeEnabled;
 
         /// <summary>
+        /// An attribute can be ticked only outside view mode.
+        /// </summary>
+        public InspectionTemplateSectionAttributeViewModel(InspectionTemplateSectionAttribute entity, INavigationContext context, bool isStartMarkingDirty, bool isViewMode)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+            _isAttributeEnabled = !isViewMode;
+        }
+
+        /// <summary>
         /// Each setter passes the value by ref to its partial Changing hook before comparing, so
         /// the hook can replace the value; the Changed hook runs only when the stored value really
         /// changed.

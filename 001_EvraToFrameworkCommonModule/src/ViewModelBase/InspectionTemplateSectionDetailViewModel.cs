@@ -506,6 +506,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             CreateValidations();
         }
 
+        private void CreateValidations()
+        {
+            // An empty string means valid. Any other return value is the message shown to the
+            // user.
+            AddPropertyValidation(() => SectionName, () =>
+            {
+                return string.IsNullOrWhiteSpace(this.SectionName)
+                ? "Section name cannot be blank."
+                : string.Empty;
+            });
+        }
+
         private void OnIalIdConductInspectionChanged()
         {
             if (this.ChildSections != null && this.ChildSections.Any())

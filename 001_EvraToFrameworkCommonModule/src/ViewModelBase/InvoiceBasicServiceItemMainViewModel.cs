@@ -339,6 +339,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			AddValidationRules();
 	    }
         
+		/// <summary>
+		/// Total has no setter of its own, so a change of the quantity or the rate, however it
+		/// is made, is passed on as a change of Total.
+		/// </summary>
+		private void InvoiceBasicServiceItemMainViewModel_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			if (e.PropertyName == nameof(LineItemQuantity) || e.PropertyName == nameof(LineItemRate))
+			{
+				RaisePropertyChanged(() => Total);
+			}
+		}
+
 		private void OnLineItemQuantityChanged()
 		{
 			RaisePropertyChanged(()=> Total);

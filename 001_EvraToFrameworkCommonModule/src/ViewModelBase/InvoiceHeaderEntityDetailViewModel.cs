@@ -1840,7 +1840,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// <summary>
 		/// Runs before the Acccompany value is compared and stored. A null company returns at once
 		/// and skips the CoyId hook. Otherwise the new company's CoyId is handed to
-		/// BeforeCoyIdChanging through a local copy.
+		/// OnCoyIdChanging through a local copy.
 		/// </summary>
 		private void OnAcccompanyChanging(ref AccCompanyDetail value)
 		{
@@ -1848,7 +1848,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			// The hook receives this local string by ref. Any value it writes back stays in _value
 			// and does not reach the company object or the CoyId property.
 			string _value = value.CoyId;
-			this.BeforeCoyIdChanging(ref _value);
+			this.OnCoyIdChanging(ref _value);
 		}
 		partial void OnCmpIdChanging(ref string value);
 		partial void OnCmpIdChanged();

@@ -15,5 +15,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
         public bool ImportedToPayroll { get; set; }
         [DataMember]
         public decimal? StaticInputValue { get; set; }
+        [DataMember]
+        public bool? IsLeaver { get; set; }
     }
 }

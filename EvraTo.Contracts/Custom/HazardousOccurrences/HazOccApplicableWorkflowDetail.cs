@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.WorkFlowMaintainer;
 
 namespace EvraTo.Contracts.Custom.HazardousOccurrences
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
     public class HazOccApplicableWorkflowDetail
     {
         [DataMember]
-        public List<object> ApplicableRolesStatusPriority { get; set; }
+        public List<WorkFlowRoleDetail> ApplicableRolesStatusPriority { get; set; }
         [DataMember]
         public string NoOfApprovalsRequired { get; set; }
     }

@@ -7,5 +7,9 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
     {
         [DataMember]
         public string Number { get; set; }
+        [DataMember]
+        public string DocId { get; set; }
+        [DataMember]
+        public string DocTypeId { get; set; }
     }
 }

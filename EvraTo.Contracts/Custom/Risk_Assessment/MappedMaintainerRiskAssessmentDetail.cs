@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.Common;
 
 namespace EvraTo.Contracts.Custom.Risk_Assessment
 {
@@ -7,8 +8,8 @@ namespace EvraTo.Contracts.Custom.Risk_Assessment
     public class MappedMaintainerRiskAssessmentDetail
     {
         [DataMember]
-        public List<object> AdditionalHazardList { get; set; }
+        public List<MaintainerHazardDetail> AdditionalHazardList { get; set; }
         [DataMember]
-        public List<object> RiskAssessments { get; set; }
+        public List<MaintainerRiskAssessmentDetail> RiskAssessments { get; set; }
     }
 }

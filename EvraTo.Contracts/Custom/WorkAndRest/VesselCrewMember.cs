@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
 
 namespace EvraTo.Contracts.Custom.WorkAndRest
 {
@@ -26,7 +27,7 @@ namespace EvraTo.Contracts.Custom.WorkAndRest
         [DataMember]
         public string CrwIdTp { get; set; }
         [DataMember]
-        public List<object> Documents { get; set; }
+        public List<VesselCrewDocDetail> Documents { get; set; }
         [DataMember]
         public string MiddleName { get; set; }
         [DataMember]

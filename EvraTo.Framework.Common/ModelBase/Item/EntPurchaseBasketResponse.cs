@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.ModelBase.Item
         [DataMember]
         public string EpbRemark { get; set; }
         [DataMember]
-        public decimal? EpbRequestedQuantity { get; set; }
+        public int? EpbRequestedQuantity { get; set; }
         [DataMember]
         public string EppIdMain { get; set; }
     }

@@ -250,6 +250,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
             ParentId = parentId;
         }
 
+        /// <summary>
+        /// A row that is neither in the report nor the cover photograph, such as the add tile.
+        /// </summary>
+        public InspectionDocumentViewModel(DocumentDetail entity, INavigationContext context, AttachmentParameters parameters, string parentId)
+            : this(entity, context, parameters, false, false, parentId)
+        {
+        }
+
         #endregion
 
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.CrewOnBoard;
 
 namespace EvraTo.Framework.Common.Model.Marine.OnboardCrewing
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Marine.OnboardCrewing
     public class OBCrewEarningDeductionDetailsResponse
     {
         [DataMember]
-        public List<object> ColumnDetail { get; set; }
+        public List<OBColumnDetail> ColumnDetail { get; set; }
         [DataMember]
         public decimal? AdminLaundryAmount { get; set; }
         [DataMember]
