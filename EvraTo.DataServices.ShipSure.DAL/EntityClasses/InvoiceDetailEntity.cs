@@ -61,8 +61,8 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string InhVoucher { get; set; }
         public Guid Rowguid { get; set; }
         public AccountMasterEntity AccountMaster { get; set; }
-        public string InvoiceHeader { get; set; }
-        public string TaxCode { get; set; }
+        public InvoiceHeaderEntity InvoiceHeader { get; set; }
+        public TaxCodeEntity TaxCode { get; set; }
         public CurrencyEntity Currency { get; set; }
         public bool ByPassAutoAuditing { get; set; }
     }

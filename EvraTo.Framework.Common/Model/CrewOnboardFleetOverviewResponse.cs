@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Model
         [DataMember]
         public decimal? TotalConfirmedAllotmentAmount { get; set; }
         [DataMember]
-        public List<object> TotalDeductions { get; set; }
+        public List<AccountTransactionAmountOverview> TotalDeductions { get; set; }
         [DataMember]
         public List<EvraTo.Framework.Common.Model.Marine.OnboardCrewing.AccountTransactionAmountOverview> TotalEarnings { get; set; }
         [DataMember]

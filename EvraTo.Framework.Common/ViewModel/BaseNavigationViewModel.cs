@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
@@ -17,7 +18,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isInitialised;
         private bool _isDataLoaded;
         private bool _showTransparentBackground;
-        private object _pageSource;
+        private string _pageSource;
         private string _pageTags;
         private EvraTo.DataServices.Shared.Contracts.Common.User _userDetail;
         private RelayCommand _backCommand;
@@ -88,10 +89,10 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets the description of the page the view shows (its tags and how to navigate back to it), set by
-        /// <see cref="SetURL"/>; the chat and the links to the page use it.
+        /// Gets the address of the page the view shows, set by <see cref="SetURL"/>; the chat and the links to
+        /// the page use it.
         /// </summary>
-        public object PageSource
+        public string PageSource
         {
             get { return _pageSource; }
             private set { Set(() => PageSource, ref _pageSource, value); }
@@ -174,11 +175,12 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Records the description of the page the view shows (page source parameters).
+        /// Records the description of the page the view shows: its address and its tags.
         /// </summary>
-        public void SetURL(object pageSourceParameters)
+        public void SetURL(PageSourceParameters pageSourceParameters)
         {
-            PageSource = pageSourceParameters;
+            PageSource = pageSourceParameters?.PageSource;
+            PageTags = pageSourceParameters?.PageTags;
         }
 
         /// <summary>

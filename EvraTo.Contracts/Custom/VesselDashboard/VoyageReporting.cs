@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 
 namespace EvraTo.Contracts.Custom.VesselDashboard
 {
@@ -280,6 +281,6 @@ namespace EvraTo.Contracts.Custom.VesselDashboard
         [DataMember]
         public List<EvraTo.Framework.Common.Model.Marine.VesselDashboard.VoyageActivityBadWeatherDetail> WeatherDetail { get; set; }
         [DataMember]
-        public List<object> FuelConsumptionDetails { get; set; }
+        public List<VoyageFuelConsumptionDetails> FuelConsumptionDetails { get; set; }
     }
 }

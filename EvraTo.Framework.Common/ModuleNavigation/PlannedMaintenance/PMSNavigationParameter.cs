@@ -360,7 +360,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets PartDetail.
         /// </summary>
-        public object PartDetail { get; set; }
+        public SparePartDetail PartDetail { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedCatalogue.

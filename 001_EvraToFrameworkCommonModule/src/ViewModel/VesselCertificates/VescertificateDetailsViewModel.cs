@@ -1464,7 +1464,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselCertificates
         partial void OnVesselChanged();
         partial void OnPortChanging(ref EvraTo.Framework.Common.Model.Marine.CertificateManager.PortDetails value);
         partial void OnPortChanged();
-        partial void OnCompanyIssuorChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyIssuorChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnCompanyIssuorChanged();
     }
 }

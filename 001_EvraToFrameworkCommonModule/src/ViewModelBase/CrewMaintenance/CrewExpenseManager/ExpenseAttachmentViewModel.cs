@@ -7,9 +7,9 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModelBase.CrewMaintenance.CrewExpenseManager
 {
     /// <summary>
-    /// Holds the receipt thumbnail on the view model only; ExpenseImage does not store it.
+    /// Holds the receipt thumbnail on the view model only; the expense image does not store it.
     /// </summary>
-    public class ExpenseAttachmentViewModel : BaseEntityWrapper<ExpenseImage>
+    public class ExpenseAttachmentViewModel : BaseEntityWrapper<CrewExpenseDetailsAttachments>
     {
         private ImageSource _thumbnail;
         public ImageSource Thumbnail
