@@ -723,7 +723,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal CoEmission
+        public float CoEmission
         {
             get
             {
@@ -732,7 +732,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.CoEmission;
                 }
 
-                return default(decimal);
+                return default(float);
             }
 
             set
@@ -751,7 +751,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal NoEmission
+        public float NoEmission
         {
             get
             {
@@ -760,7 +760,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.NoEmission;
                 }
 
-                return default(decimal);
+                return default(float);
             }
 
             set
@@ -779,7 +779,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal SoEmission
+        public float SoEmission
         {
             get
             {
@@ -788,7 +788,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.SoEmission;
                 }
 
-                return default(decimal);
+                return default(float);
             }
 
             set
@@ -807,7 +807,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal PMEmission
+        public float PMEmission
         {
             get
             {
@@ -816,7 +816,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.PMEmission;
                 }
 
-                return default(decimal);
+                return default(float);
             }
 
             set
@@ -891,7 +891,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal BilgePercent
+        public float? BilgePercent
         {
             get
             {
@@ -900,7 +900,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.BilgePercent;
                 }
 
-                return default(decimal);
+                return default(float?);
             }
 
             set
@@ -919,7 +919,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal SludgePercent
+        public float? SludgePercent
         {
             get
             {
@@ -928,7 +928,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.SludgePercent;
                 }
 
-                return default(decimal);
+                return default(float?);
             }
 
             set
@@ -947,7 +947,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal SlopPercent
+        public float? SlopPercent
         {
             get
             {
@@ -956,7 +956,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.SlopPercent;
                 }
 
-                return default(decimal);
+                return default(float?);
             }
 
             set
@@ -975,7 +975,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                 }
             }
         }
-        public decimal SewagePercent
+        public float? SewagePercent
         {
             get
             {
@@ -984,7 +984,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
                     return Entity.SewagePercent;
                 }
 
-                return default(decimal);
+                return default(float?);
             }
 
             set
@@ -2169,22 +2169,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EnvironmentManagement
         partial void OnOzoneWasteDischargeCountChanged();
         partial void OnEEOIChanging(ref decimal value);
         partial void OnEEOIChanged();
-        partial void OnCoEmissionChanging(ref decimal value);
+        partial void OnCoEmissionChanging(ref float value);
         partial void OnCoEmissionChanged();
-        partial void OnNoEmissionChanging(ref decimal value);
+        partial void OnNoEmissionChanging(ref float value);
         partial void OnNoEmissionChanged();
-        partial void OnSoEmissionChanging(ref decimal value);
+        partial void OnSoEmissionChanging(ref float value);
         partial void OnSoEmissionChanged();
-        partial void OnPMEmissionChanging(ref decimal value);
+        partial void OnPMEmissionChanging(ref float value);
         partial void OnPMEmissionChanged();
         partial void OnAdvancedNotificationCountChanging(ref int value);
         partial void OnAdvancedNotificationCountChanged();
         partial void OnInadequaciesCountChanging(ref int value);
         partial void OnInadequaciesCountChanged();
-        partial void OnBilgePercentChanging(ref decimal value);
-        partial void OnSludgePercentChanging(ref decimal value);
-        partial void OnSlopPercentChanging(ref decimal value);
-        partial void OnSewagePercentChanging(ref decimal value);
+        partial void OnBilgePercentChanging(ref float? value);
+        partial void OnSludgePercentChanging(ref float? value);
+        partial void OnSlopPercentChanging(ref float? value);
+        partial void OnSewagePercentChanging(ref float? value);
         partial void OnSewagePercentChanged();
     }
 }

@@ -61,25 +61,25 @@ namespace EvraTo.Framework.Common.Model.Marine.EnvironmentManager
         [DataMember]
         public decimal EEOI { get; set; }
         [DataMember]
-        public decimal CoEmission { get; set; }
+        public float CoEmission { get; set; }
         [DataMember]
-        public decimal NoEmission { get; set; }
+        public float NoEmission { get; set; }
         [DataMember]
-        public decimal SoEmission { get; set; }
+        public float SoEmission { get; set; }
         [DataMember]
-        public decimal PMEmission { get; set; }
+        public float PMEmission { get; set; }
         [DataMember]
         public int AdvancedNotificationCount { get; set; }
         [DataMember]
         public int InadequaciesCount { get; set; }
         [DataMember]
-        public decimal BilgePercent { get; set; }
+        public float? BilgePercent { get; set; }
         [DataMember]
-        public decimal SludgePercent { get; set; }
+        public float? SludgePercent { get; set; }
         [DataMember]
-        public decimal SlopPercent { get; set; }
+        public float? SlopPercent { get; set; }
         [DataMember]
-        public decimal SewagePercent { get; set; }
+        public float? SewagePercent { get; set; }
         [DataMember]
         public List<SEEMPDetailResponse> SeempHeaderDetail { get; set; }
     }
