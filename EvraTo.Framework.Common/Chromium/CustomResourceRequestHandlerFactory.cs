@@ -17,5 +17,10 @@ namespace EvraTo.Framework.Common.Chromium
         /// The bearer token sent with each request; null when no user token exists.
         /// </summary>
         public string Token { get; }
+
+        /// <summary>
+        /// Gets the access token the browser's requests are sent with.
+        /// </summary>
+        public string AccessToken { get; }
     }
 }

@@ -358,5 +358,14 @@ namespace EvraTo.Framework.Common.ViewModel
             NavigationContext?.ClearIsDirty();
             Close();
         }
+
+        /// <summary>
+        /// Records the description of the page the view shows: its address and its tags.
+        /// </summary>
+        public void SetURL(PageSourceParameters pageSourceParameters)
+        {
+            PageSource = pageSourceParameters?.PageSource;
+            PageTags = pageSourceParameters?.PageTags;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.WorkFlowMaintainer;
 
 namespace EvraTo.Contracts.Custom.HazardousOccurrences
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.HazardousOccurrences;
 
 namespace EvraTo.Contracts.Custom.WorkAndRest
 {

@@ -8,6 +8,8 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 {
@@ -59,6 +61,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 AccountSearchParameters.Cleanup();
             }
             base.Cleanup();
+        }
+
+        /// <summary>
+        /// Looks accounts up with the given search parameters (chart type, posting summary type);
+        /// selectionAction gets the account the user selects.
+        /// </summary>
+        public AccountMasterLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<AccountMasterReposonse>> selectionAction, AccountMasterRequestViewModel searchParameters)
+            : base(navigationContext, selectionAction)
+        {
+            if (searchParameters != null)
+            {
+                AccountSearchParameters = searchParameters;
+            }
         }
     }
 }
