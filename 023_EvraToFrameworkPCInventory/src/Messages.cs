@@ -1,4 +1,3 @@
-using EvraTo.Framework.Common.Messages;
 
 namespace EvraTo.Framework.PCInventory
 {

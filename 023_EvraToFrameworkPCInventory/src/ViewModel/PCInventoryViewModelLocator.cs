@@ -1,6 +1,5 @@
 using CommonServiceLocator;
 using Unity;
-using EvraTo.Framework.Common.Module.Helper.Events.TableEvents;
 using EvraTo.Framework.PCInventory.ViewModel.Start;
 
 namespace EvraTo.Framework.PCInventory.ViewModel

@@ -2,8 +2,6 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using System;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.Framework.Common.Constant;
-using EvraTo.Framework.Common.Utility;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.Model

@@ -4,7 +4,6 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
 using System;
 

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.ViewModel.Notification;
 using EvraTo.Framework.Common.Model.Notification;
 using System.Threading.Tasks;
 using System.Threading;

@@ -4,10 +4,8 @@ using Unity;
 using Telerik.Windows.Controls.Chart;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Events;
-using EvraTo.Framework.Common.Helpers.Services;
 using EvraTo.Framework.Common.Module.View.EntityNavigationTree;
 using EvraTo.Framework.Resource.Resources.Finance;
-using EvraTo.Framework.Common.Helpers.Data;
 
 namespace EvraTo.Framework.Dashboard.EntityFinance.View
 {

@@ -8,13 +8,11 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Enumerations.Common;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model.SharedAPI;
-using EvraTo.Framework.Common.Module.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Dashboard;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.EntityFilters;
@@ -23,13 +21,9 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.DataServices.Shared.Enumerations.Requisition;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
-using EvraTo.Framework.Dashboard.EntityFinance.Data;
-using EvraTo.Framework.Dashboard.EntityFinance.Data.Enumerations;
 using EvraTo.Contracts.Custom.Accounts;
-using EvraTo.Framework.Common.ViewModel.Ship;
 
 namespace EvraTo.Framework.Dashboard.EntityFinance.ViewModel
 {

@@ -7,7 +7,6 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Commands.TreeCommands;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;

@@ -6,7 +6,6 @@ using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
 using EvraTo.Contracts.Custom.Risk_Assessment;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Enums;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;

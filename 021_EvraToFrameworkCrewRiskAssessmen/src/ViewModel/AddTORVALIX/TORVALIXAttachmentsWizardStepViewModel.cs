@@ -3,7 +3,6 @@ using EvraTo.Framework.Common.Services;
 using System;
 using System.Collections.Generic;
 using EvraTo.Framework.CrewRiskAssessment.ViewModel.Data;
-using EvraTo.Framework.CrewRiskAssessment.ViewModel.AddMeasurementCalibration;
 using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using System.Threading.Tasks;

@@ -4,14 +4,9 @@ using System.Threading.Tasks;
 
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.CrewRiskAssessment.Resources;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
-using EvraTo.Contracts.Custom.ModuleRequestResponse.Request.OfficeSafetyAnalysis;
-using EvraTo.Framework.Common.Module.ModuleRequestResponse.Response;
-using EvraTo.Framework.Common.Module.ViewModelCollections;
-using EvraTo.Common.Resources;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.Resources;

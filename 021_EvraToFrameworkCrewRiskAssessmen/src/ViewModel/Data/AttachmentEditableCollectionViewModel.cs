@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.Helper.Crew;
 using EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Contracts.Crew;
 using EvraTo.Contracts.Custom.Document;
 using System.Collections.Generic;
 using EvraTo.Framework.Common.Model.Crew;

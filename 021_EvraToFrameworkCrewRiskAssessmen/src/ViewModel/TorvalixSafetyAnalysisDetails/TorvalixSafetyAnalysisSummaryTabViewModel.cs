@@ -12,8 +12,6 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Utilities;
-using EvraTo.Framework.Common.Utilities.Helper;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewRiskAssessment.ViewModel.Data;
 using EvraTo.Framework.CrewRiskAssessment.ViewModel.Helper;

@@ -8,7 +8,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.PCInventory.ViewModel.Data;
 using System.IO;
 using System.Management;
-using EvraTo.Framework.Common.Module.ViewModelBase.PCInventory;
 
 namespace EvraTo.Framework.PCInventory.ViewModel.AddPcInventory
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using EvraTo.Framework.Common.Module.Helper.Events.TableEvents;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;

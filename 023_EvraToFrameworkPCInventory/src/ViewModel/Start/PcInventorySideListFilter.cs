@@ -8,7 +8,6 @@ using GalaSoft.MvvmLight.Command;
 
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Event;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Model.VesselSharedService;
@@ -17,21 +16,15 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Services.Parameters;
 
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.Model;
 
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Common.Event.MessengerEvents;
-using EvraTo.Framework.Common.ViewModel.Filter;
-using EvraTo.Framework.Common.Strings;
 using EvraTo.Contracts.Custom.Maintainer;
 
 using EvraTo.Framework.PCInventory.ViewModel.Data;
-using EvraTo.Framework.Common.Module.Enumerations;
-using EvraTo.Framework.Common.Factory;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Enumerations;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
@@ -17,10 +16,8 @@ using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
-using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters;
 using CommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
-using Contracts.Enums;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Overview
 {

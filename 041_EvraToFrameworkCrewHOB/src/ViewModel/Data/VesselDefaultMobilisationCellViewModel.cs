@@ -1,4 +1,3 @@
-using EvraTo.DataServices.Shared.Exceptions;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ViewModel;

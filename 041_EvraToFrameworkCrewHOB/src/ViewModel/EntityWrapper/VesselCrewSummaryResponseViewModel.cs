@@ -5,14 +5,11 @@ using System.Linq;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Enums;
-using EvraTo.Framework.Common.Helper;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.CrewHOB.Helpers;
 using EvraTo.Framework.Resource.Resources.ApplicationLocalization;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper

@@ -18,7 +18,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Sentinel;
 using EvraTo.Framework.Common.Module.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.LandingBasket;
 using EvraTo.Framework.Common.Module.ViewModel.PMSInventory;
 using EvraTo.Framework.Common.Module.ViewModel.SentinelDashboard;

@@ -1,6 +1,5 @@
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using EvraTo.Framework.Dashboard.MasterPlanner.Event;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner;
 using System.Windows;
 using System.Windows.Controls;

@@ -11,19 +11,10 @@ using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Requests;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Services.Action.Contracts;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.Interfaces;
-using EvraTo.Framework.Dashboard.MasterPlanner.Commands.Start.MasterPlanner;
-using EvraTo.Framework.Dashboard.MasterPlanner.Commands.Start.MasterPlanner.PlanningGrid;
-using EvraTo.Framework.Dashboard.MasterPlanner.Resource;
-using EvraTo.Framework.Dashboard.MasterPlanner.Services.Start.MasterPlanner;
-using EvraTo.Framework.Dashboard.MasterPlanner.View.Constant;
-using EvraTo.Framework.Dashboard.MasterPlanner.View.MasterPlanner.Data;
 using EvraTo.Framework.Dashboard.MasterPlanner.View.Start.MasterPlanner;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
-using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.MasterPlanner;
 using EvraTo.Contracts;
 
 

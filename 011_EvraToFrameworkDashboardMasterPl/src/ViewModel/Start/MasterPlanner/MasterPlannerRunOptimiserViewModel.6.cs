@@ -11,13 +11,10 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Crew;
     using EvraTo.Framework.Common.Module.View;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Array;
-    using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+    using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.ViewModel.Dialog;
-    using EvraTo.Framework.Common.ViewModel.Message;
     using EvraTo.Framework.Resource.Source;
 
     public partial class MasterPlannerRunOptimiserViewModel : BaseNavigationViewModel

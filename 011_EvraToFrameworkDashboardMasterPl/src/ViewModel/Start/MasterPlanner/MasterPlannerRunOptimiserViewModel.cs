@@ -2,31 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.AspNet.SignalR.Client;
 using Newtonsoft.Json.Linq;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Documents.Spreadsheet.Expressions.Functions;
-using EvraTo.Activity;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.DataServices.Proxy.Crew;
-using EvraTo.DataServices.Proxy.Manning;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.DataServices.Shared.Enumerations.Manning;
 using EvraTo.DataServices.Shared.Helpers;
-using EvraTo.DataServices.Shared.HubEventList;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Enum;
-using EvraTo.Framework.Common.Module.ProxyService;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Input;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
-using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
 {

@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.BaseViewModelNavigation.VesselList;
 using EvraTo.Framework.CrewHOB.ViewModel.Data;
 using EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper;
 

@@ -10,13 +10,10 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.CrewHOB.ViewModel.Data;
 using EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper;
-using EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper.Generated;
 using EvraTo.Framework.Common.Model.CrewHOB;
-using EvraTo.Framework.Common.Model.VesselMgmt;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.DataServices.Shared.Contracts.Crewing;
 using EvraTo.Contracts.Custom.Crew;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager

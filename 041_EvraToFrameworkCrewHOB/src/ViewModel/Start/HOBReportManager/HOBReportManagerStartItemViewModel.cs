@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.CrewHOB.ViewModel.Data;
-using EvraTo.Framework.CrewHOB.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.CrewHOB.ViewModel.Data.Enumerations;
 using EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager

@@ -9,10 +9,9 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Filters;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewHOB.ViewModel.Data;
-using EvraTo.Framework.CrewHOB.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.CrewHOB.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
 {

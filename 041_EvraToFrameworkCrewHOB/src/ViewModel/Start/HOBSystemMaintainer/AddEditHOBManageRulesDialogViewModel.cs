@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Contracts.Custom.Crew;
-using EvraTo.Framework.CrewHOB.Services;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
 {

@@ -2,7 +2,6 @@ namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
 {
     using EvraTo.Framework.Common.Events;
     using EvraTo.Framework.Common.ViewModel;
-    using EvraTo.Framework.Common.Constants;
     using EvraTo.Framework.Common.Services;
 
     /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.Framework.Common.Error;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;

@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.ModuleNavigation;
-using EvraTo.Framework.Common.ModuleNavigation.UserConfirmation;
 using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
 {

@@ -1,12 +1,10 @@
 using EvraTo.Framework.Resource.View;
 using System.Windows;
 using System.Windows.Controls;
-using EvraTo.DataServices.Model;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.ViewModel;
 using CommonServiceLocator;
 using System.Windows.Threading;
-using EvraTo.Framework.InventoryLandingForm.Helpers;
 using Telerik.Windows.Controls;
 
 namespace EvraTo.Framework.InventoryLandingForm.View.Start.LandingForm

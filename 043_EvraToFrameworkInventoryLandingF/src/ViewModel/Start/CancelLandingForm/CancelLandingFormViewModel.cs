@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Contracts;
-using EvraTo.DataServices.Shared.Enumerations.PMS;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;

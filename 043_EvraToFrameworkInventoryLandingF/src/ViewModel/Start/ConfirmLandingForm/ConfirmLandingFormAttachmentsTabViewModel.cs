@@ -1,13 +1,11 @@
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations.Document;
-using EvraTo.DataServices.Shared.Enumerations.Dictionary;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModel.Attachments;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ModelBase;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ConfirmLandingForm
 {

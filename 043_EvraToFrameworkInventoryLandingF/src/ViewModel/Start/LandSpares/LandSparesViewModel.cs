@@ -13,8 +13,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Service;
-using EvraTo.Framework.Common.ViewModel.VesselInformation;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.PlannedMaintenance;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.Interface;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.ControlTitles;

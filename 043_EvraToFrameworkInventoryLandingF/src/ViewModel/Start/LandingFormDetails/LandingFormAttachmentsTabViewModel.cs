@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Contracts.Custom.InventoryLandingForm;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetails
 {

@@ -2,8 +2,6 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.VesselPMS;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Sort;
-using EvraTo.Framework.Common.Services.UI;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Common;
 using System;

@@ -1,7 +1,6 @@
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.DateTimeFormatting;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Tabs;
 

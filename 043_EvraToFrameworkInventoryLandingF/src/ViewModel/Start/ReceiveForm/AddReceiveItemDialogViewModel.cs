@@ -5,7 +5,6 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Common.Messages;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;

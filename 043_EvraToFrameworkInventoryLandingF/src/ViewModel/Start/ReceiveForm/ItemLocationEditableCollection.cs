@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.DataServices.Shared.Extensions;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ReceiveForm

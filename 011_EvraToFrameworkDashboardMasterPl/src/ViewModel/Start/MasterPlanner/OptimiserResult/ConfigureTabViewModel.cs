@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
 {
     using System.Threading.Tasks;
 
-    using EvraTo.DataServices.Shared.Crewing;
     using EvraTo.Framework.Common.Module.Patterns.Tabs;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;

@@ -10,13 +10,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Services.Interface;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
-using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.Enumerations;
 
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner.OptimiserResult

@@ -17,9 +17,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Planning;
-using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner.Detail;
-using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner.PlanningManager;
 using EvraTo.Framework.Resource.Culture;
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner.OptimiserResult
