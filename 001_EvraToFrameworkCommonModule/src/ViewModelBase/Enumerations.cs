@@ -38,6 +38,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// This is a static value for Deleted.
         /// </summary>
         [EnumValueData(Name = "Deleted", KeyValue = "GLAS00000028")]
-        Deleted
+        Deleted,
+
+        /// <summary>
+        /// The deleted status under the name the status filter and the list's actions use.
+        /// </summary>
+        [EnumValueData(Name = "Deleted", KeyValue = "GLAS00000028")]
+        CANCELLED = Deleted,
+
+        /// <summary>
+        /// The status the status filter checks first.
+        /// </summary>
+        OutOfStock
     }
 }

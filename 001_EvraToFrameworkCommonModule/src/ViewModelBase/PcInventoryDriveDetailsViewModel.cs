@@ -8,6 +8,7 @@ using System.Windows;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -18,6 +19,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PcInventoryDriveDetailsViewModel : BaseEntityWrapper<PcInventoryDriveDetails>
     {
+        #region Constructors
+
+        public PcInventoryDriveDetailsViewModel(INavigationContext context)
+            : base(new PcInventoryDriveDetails(), context, true)
+        {
+        }
+
+        public PcInventoryDriveDetailsViewModel(PcInventoryDriveDetails entity, INavigationContext context, bool isNew = false)
+            : base(entity, context, isNew)
+        {
+        }
+
+        #endregion
+
         #region Properties
 
         public string DriveLetter

@@ -8,6 +8,7 @@ using System.Windows;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -19,6 +20,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class PcInventorySoftwareDetailsViewModel : BaseEntityWrapper<PcInventorySoftwareDetails>
     {
         private string _productId;
+
+        #region Constructors
+
+        public PcInventorySoftwareDetailsViewModel(INavigationContext context)
+            : base(new PcInventorySoftwareDetails(), context, true)
+        {
+        }
+
+        public PcInventorySoftwareDetailsViewModel(PcInventorySoftwareDetails entity, INavigationContext context, bool isNew = false)
+            : base(entity, context, isNew)
+        {
+        }
+
+        #endregion
 
         #region Properties
         public string FileName

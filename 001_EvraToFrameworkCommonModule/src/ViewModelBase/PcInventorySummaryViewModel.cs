@@ -3,6 +3,7 @@ using System;
 
 using GalaSoft.MvvmLight.Command;
 
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -27,6 +28,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isAuditDateOverdue;
         private int? _maxAuidtDateLimit;
         private bool _isDeviceTypeDesktop;
+
+        public PcInventorySummaryViewModel()
+        {
+        }
+
+        public PcInventorySummaryViewModel(PcInventorySummary entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+
+        public UserMenuItem SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                _selectedVessel = value;
+                RaisePropertyChanged(() => SelectedVessel);
+            }
+        }
 
         public void SetDueFlags()
         {

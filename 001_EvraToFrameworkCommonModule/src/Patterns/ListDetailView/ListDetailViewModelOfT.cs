@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Common.Models;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.DataServices.Shared;
 using GalaSoft.MvvmLight.Messaging;
 
@@ -13,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
     {
         private INavigationChildCollection _sideList;
         private INavigationChild _detail;
+
+        /// <summary>
+        /// The screen follows the selections its side list sends until it is cleaned up.
+        /// </summary>
+        protected ListDetailViewModel(string title, string description, BaseIconViewModel icon)
+            : base(title, description, icon)
+        {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<SelectionMessage<T>>(this, RefreshDetail);
+        }
 
         protected abstract INavigationChildCollection CreateSideList();
 

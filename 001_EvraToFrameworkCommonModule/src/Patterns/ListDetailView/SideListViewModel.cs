@@ -96,6 +96,20 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         protected abstract Task<ScrollResult<List<T>>> GetItems(PagedRequest request, object parameter, System.Threading.CancellationToken token);
 
         /// <summary>
+        /// Points the page address of the list's screen at the given page, so the page can be
+        /// opened again on the same selection. Nothing is set without a screen to hold the address.
+        /// </summary>
+        protected void SetURL(PageSourceParameters pageSourceParameters)
+        {
+            if (NavigationContext == null || NavigationContext.PageSourceDetails == null)
+            {
+                return;
+            }
+
+            NavigationContext.PageSourceDetails.SetURL(pageSourceParameters);
+        }
+
+        /// <summary>
         /// Sealed so that every page request passes the side list's current Parameter to the
         /// subclass overload.
         /// </summary>

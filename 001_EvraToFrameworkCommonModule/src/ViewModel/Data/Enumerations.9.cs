@@ -2918,6 +2918,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SludgeWasteDischargeReport,
             VesselWasteSummaryExcelReport,
             VesselWasteSummaryReport,
+            PCAuditReport_Excel,
+            PCAuditVesselYearly,
+            PCAuditVesselYearly_Excel,
+            FleetPCAudit,
+            FleetPCAudit_MonthlyAuditReport,
         }
     }
 }

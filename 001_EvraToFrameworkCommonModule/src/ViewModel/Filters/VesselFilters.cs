@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
         public VesselFilterItem FleetFilters => _fleetFilters;
         
         public bool IsEnabled => _isEnabled;
-        public int IsVesselWithoutCoyRequired => _isVesselWithoutCoyRequired;
+        public int IsVesselWithoutCoyRequired { get { return _isVesselWithoutCoyRequired; } set { _isVesselWithoutCoyRequired = value; } }
         public bool? IsVesselWithPostFixture { get { return _isVesselWithPostFixture; } set { _isVesselWithPostFixture = value; } }
 
         public event EventHandler<EventArgs> Initialised = (a, b) => { };

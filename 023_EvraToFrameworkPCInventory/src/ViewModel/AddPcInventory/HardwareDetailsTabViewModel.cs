@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.PCInventory.ViewModel.Data;
 using System.IO;
 using System.Management;
+using EvraTo.Framework.Common.Module.ViewModelBase.PCInventory;
 
 namespace EvraTo.Framework.PCInventory.ViewModel.AddPcInventory
 {

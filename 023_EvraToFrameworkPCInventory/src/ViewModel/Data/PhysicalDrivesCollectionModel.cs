@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using System.Collections.Specialized;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Module.ViewModelBase.PCInventory;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Model;

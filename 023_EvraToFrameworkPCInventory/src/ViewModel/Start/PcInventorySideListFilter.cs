@@ -20,6 +20,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.Model;
+using EvraTo.Framework.Common.Model;
 
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Contracts.Custom.Maintainer;
@@ -113,10 +114,10 @@ namespace EvraTo.Framework.PCInventory.ViewModel.Start
         {
         }
 
-        public PcInventorySideListFilter() : base(Services.Default.NavigationContext.DesignContext())
+        public PcInventorySideListFilter() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode) {
-                _vessels = new VesselFilters(Services.Default.NavigationContext.DesignContext(), true, UserMenuItemType.PCInventoryVesselFilterItem);
+                _vessels = new VesselFilters(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), true, UserMenuItemType.PCInventoryVesselFilterItem);
                 _vessels.Initialise();
             }
         }
