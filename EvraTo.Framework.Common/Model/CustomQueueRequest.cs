@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model
@@ -25,7 +24,7 @@ namespace EvraTo.Framework.Common.Model
         [DataMember]
         public bool HideAlertOnUIMessage { get; set; }
         [DataMember]
-        public Dictionary<string, object> AdditionalInformation { get; set; }
+        public object AdditionalInformation { get; set; }
         [DataMember]
         public string FolderPath { get; set; }
         [DataMember]

@@ -2,12 +2,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using EvraTo.Contracts.Custom.Crew;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.Services;
 
     /// <summary>
     /// View model for  - <see cref="BerthAttributeDetail"/>.
     /// </summary>
     public class BerthAttributeDetailViewModel : BaseEntityWrapper<BerthAttributeDetail>
     {
+        public BerthAttributeDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public BerthAttributeDetailViewModel(BerthAttributeDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public BerthAttributeDetailViewModel(BerthAttributeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public BerthAttributeDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public BerthAttributeDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new BerthAttributeDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Gets or sets the value of AttributeGroupId which is mapped to <see name= "BerthAttributeDetail.AttributeGroupId"/>.
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -10,6 +11,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CRWMPDUnplannedBerthDetailViewModel : BaseEntityWrapper<CRWMPDUnplannedBerthDetail>
     {
+        public CRWMPDUnplannedBerthDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CRWMPDUnplannedBerthDetailViewModel(CRWMPDUnplannedBerthDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CRWMPDUnplannedBerthDetailViewModel(CRWMPDUnplannedBerthDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CRWMPDUnplannedBerthDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CRWMPDUnplannedBerthDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CRWMPDUnplannedBerthDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Gets or sets the value of VesselId.
         /// </summary>

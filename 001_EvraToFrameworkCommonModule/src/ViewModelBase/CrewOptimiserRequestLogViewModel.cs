@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase {
   /// <summary>
@@ -8,6 +9,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
   /// ignored with no Entity, marked dirty only on a real change, and notification is always raised.
   /// </summary>
   public class CrewOptimiserRequestLogViewModel : BaseEntityWrapper<CrewOptimiserRequestLog> {
+    public CrewOptimiserRequestLogViewModel()
+    {
+    }
+
+    /// <summary>Creates a wrapper for an existing entity.</summary>
+    public CrewOptimiserRequestLogViewModel(CrewOptimiserRequestLog entity, INavigationContext context)
+      : this(entity, context, true)
+    {
+    }
+
+    /// <summary>Creates a wrapper for an existing entity.</summary>
+    public CrewOptimiserRequestLogViewModel(CrewOptimiserRequestLog entity, INavigationContext context, bool isStartMarkingDirty)
+      : base(entity, context, false, isStartMarkingDirty, true)
+    {
+    }
+
+    /// <summary>Creates a wrapper for a new entity.</summary>
+    public CrewOptimiserRequestLogViewModel(INavigationContext context)
+      : this(context, true)
+    {
+    }
+
+    /// <summary>Creates a wrapper for a new entity.</summary>
+    public CrewOptimiserRequestLogViewModel(INavigationContext context, bool isStartMarkingDirty)
+      : base(new CrewOptimiserRequestLog(), context, true, isStartMarkingDirty, true)
+    {
+    }
+
     public string LogId {
       get { return Entity?.LogId; }
       set {

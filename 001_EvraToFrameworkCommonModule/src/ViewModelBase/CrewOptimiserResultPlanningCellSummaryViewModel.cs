@@ -11,6 +11,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewOptimiserResultPlanningCellSummaryViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Crew.CrewOptimiserResultPlanningCellSummary>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewOptimiserResultPlanningCellSummaryViewModel(EvraTo.DataServices.Shared.Contracts.Crew.CrewOptimiserResultPlanningCellSummary entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewOptimiserResultPlanningCellSummaryViewModel(EvraTo.DataServices.Shared.Contracts.Crew.CrewOptimiserResultPlanningCellSummary entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewOptimiserResultPlanningCellSummaryViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public Action OnSelectionChanged;
 
         private SpecialisedObservableCollection<int> _resultPlanningCellDoughnut;

@@ -13,6 +13,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewRankViewModel : BaseEntityWrapper<CrewRank>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewRankViewModel(CrewRank entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewRankViewModel(CrewRank entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewRankViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// These events fire only when the value actually changes, so listeners can refresh
         /// dependent choices such as equivalent-rank lists without reacting to repeated identical

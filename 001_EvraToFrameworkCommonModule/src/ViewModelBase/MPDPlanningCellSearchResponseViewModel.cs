@@ -15,6 +15,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class MPDPlanningCellSearchResponseViewModel : BaseEntityWrapper<MPDPlanningCellSearchResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public MPDPlanningCellSearchResponseViewModel(MPDPlanningCellSearchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public MPDPlanningCellSearchResponseViewModel(MPDPlanningCellSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public MPDPlanningCellSearchResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Fields
         private bool _isSelected;
         private MasterPlannerPlanningCellFlags? _currentSelectedItemType;

@@ -1,6 +1,7 @@
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -10,6 +11,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OptResultCostFactorSummaryViewModel : BaseEntityWrapper<OptResultCostFactorSummary>
     {
+        public OptResultCostFactorSummaryViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptResultCostFactorSummaryViewModel(OptResultCostFactorSummary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptResultCostFactorSummaryViewModel(OptResultCostFactorSummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OptResultCostFactorSummaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OptResultCostFactorSummaryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new OptResultCostFactorSummary(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public string CategoryShortCode
         {
             get

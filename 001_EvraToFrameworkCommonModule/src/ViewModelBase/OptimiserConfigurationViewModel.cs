@@ -22,6 +22,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OptimiserConfigurationViewModel : BaseEntityWrapper<OptimiserConfiguration>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserConfigurationViewModel(OptimiserConfiguration entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserConfigurationViewModel(OptimiserConfiguration entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OptimiserConfigurationViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// View model over an OptimiserConfiguration entity. Every getter returns a default when
         /// Entity is null, and every setter ignores writes while Entity is null. Setters mark the

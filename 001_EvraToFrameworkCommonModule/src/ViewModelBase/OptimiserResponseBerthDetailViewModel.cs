@@ -11,6 +11,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class OptimiserResponseBerthDetailViewModel : BaseEntityWrapper<OptimiserResponseBerthDetail>
     {
+        public OptimiserResponseBerthDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserResponseBerthDetailViewModel(OptimiserResponseBerthDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserResponseBerthDetailViewModel(OptimiserResponseBerthDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OptimiserResponseBerthDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
 
         /// <summary>
         /// These three fields are not tied to the entity, so they are not written into the wrapped

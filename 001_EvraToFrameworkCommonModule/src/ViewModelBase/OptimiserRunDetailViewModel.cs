@@ -9,6 +9,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OptimiserRunDetailViewModel : BaseEntityWrapper<OptimiserRunDetail>
     {
+        public OptimiserRunDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserRunDetailViewModel(OptimiserRunDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserRunDetailViewModel(OptimiserRunDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OptimiserRunDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Holds the label shown for the run type, resolved once when the view model is initialised
         /// rather than on each read.

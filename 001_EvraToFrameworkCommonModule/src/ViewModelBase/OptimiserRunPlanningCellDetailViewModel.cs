@@ -6,6 +6,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OptimiserRunPlanningCellDetailViewModel : BaseEntityWrapper<OptimiserRunPlanningCellDetail>
     {
+        public OptimiserRunPlanningCellDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserRunPlanningCellDetailViewModel(OptimiserRunPlanningCellDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserRunPlanningCellDetailViewModel(OptimiserRunPlanningCellDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OptimiserRunPlanningCellDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Backing value for ManningFactor, derived from the two berth counts by
         /// CalculateManningFactor.

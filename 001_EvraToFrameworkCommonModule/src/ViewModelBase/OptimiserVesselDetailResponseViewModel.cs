@@ -7,6 +7,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OptimiserVesselDetailResponseViewModel : BaseEntityWrapper<OptimiserVesselDetailResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public OptimiserVesselDetailResponseViewModel(OptimiserVesselDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public OptimiserVesselDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Callback invoked through RaiseOnSelected; it may be left null since the call is
         /// null-conditional.

@@ -19,19 +19,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PcInventoryDriveDetailsViewModel : BaseEntityWrapper<PcInventoryDriveDetails>
     {
-        #region Constructors
+        public PcInventoryDriveDetailsViewModel()
+        {
+        }
 
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventoryDriveDetailsViewModel(PcInventoryDriveDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventoryDriveDetailsViewModel(PcInventoryDriveDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
         public PcInventoryDriveDetailsViewModel(INavigationContext context)
-            : base(new PcInventoryDriveDetails(), context, true)
+            : this(context, true)
         {
         }
 
-        public PcInventoryDriveDetailsViewModel(PcInventoryDriveDetails entity, INavigationContext context, bool isNew = false)
-            : base(entity, context, isNew)
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventoryDriveDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PcInventoryDriveDetails(), context, true, isStartMarkingDirty, true)
         {
         }
-
-        #endregion
 
         #region Properties
 

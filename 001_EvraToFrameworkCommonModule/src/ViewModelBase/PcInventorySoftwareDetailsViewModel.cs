@@ -19,21 +19,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PcInventorySoftwareDetailsViewModel : BaseEntityWrapper<PcInventorySoftwareDetails>
     {
-        private string _productId;
+        public PcInventorySoftwareDetailsViewModel()
+        {
+        }
 
-        #region Constructors
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventorySoftwareDetailsViewModel(PcInventorySoftwareDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
 
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventorySoftwareDetailsViewModel(PcInventorySoftwareDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
         public PcInventorySoftwareDetailsViewModel(INavigationContext context)
-            : base(new PcInventorySoftwareDetails(), context, true)
+            : this(context, true)
         {
         }
 
-        public PcInventorySoftwareDetailsViewModel(PcInventorySoftwareDetails entity, INavigationContext context, bool isNew = false)
-            : base(entity, context, isNew)
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventorySoftwareDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PcInventorySoftwareDetails(), context, true, isStartMarkingDirty, true)
         {
         }
 
-        #endregion
+        private string _productId;
 
         #region Properties
         public string FileName

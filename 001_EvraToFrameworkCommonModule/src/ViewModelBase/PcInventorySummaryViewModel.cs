@@ -15,6 +15,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PcInventorySummaryViewModel : BaseEntityWrapper<PcInventorySummary>
     {
+        public PcInventorySummaryViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventorySummaryViewModel(PcInventorySummary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventorySummaryViewModel(PcInventorySummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventorySummaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventorySummaryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PcInventorySummary(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         private UserMenuItem _selectedVessel;
         private bool _isAgeOverdue;
         private int? _maxLimit;
@@ -28,15 +56,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isAuditDateOverdue;
         private int? _maxAuidtDateLimit;
         private bool _isDeviceTypeDesktop;
-
-        public PcInventorySummaryViewModel()
-        {
-        }
-
-        public PcInventorySummaryViewModel(PcInventorySummary entity, INavigationContext context, bool isNew)
-            : base(entity, context, isNew)
-        {
-        }
 
         public UserMenuItem SelectedVessel
         {

@@ -2,6 +2,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class UnplannedBerthHierarchyItemViewModel : BaseEntityWrapper<UnplannedBerthHierarchyItem>
     {
+        public UnplannedBerthHierarchyItemViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public UnplannedBerthHierarchyItemViewModel(UnplannedBerthHierarchyItem entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public UnplannedBerthHierarchyItemViewModel(UnplannedBerthHierarchyItem entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public UnplannedBerthHierarchyItemViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public UnplannedBerthHierarchyItemViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new UnplannedBerthHierarchyItem(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public string Identifier
         {
             get => Entity?.Identifier;

@@ -9,19 +9,19 @@ namespace EvraTo.Contracts.Custom.Crew
     public class OptimiserConfiguration
     {
         [DataMember]
-        public List<object> BerthAttributeTypeId { get; set; }
+        public List<string> BerthAttributeTypeId { get; set; }
         [DataMember]
-        public List<object> CategoryIdList { get; set; }
+        public List<string> CategoryIdList { get; set; }
         [DataMember]
-        public List<object> DepartmentIdList { get; set; }
+        public List<string> DepartmentIdList { get; set; }
         [DataMember]
-        public List<object> PlanningStatusList { get; set; }
+        public List<string> PlanningStatusList { get; set; }
         [DataMember]
-        public List<object> RankIdList { get; set; }
+        public List<string> RankIdList { get; set; }
         [DataMember]
         public VesselPlanningType? VesselMainType { get; set; }
         [DataMember]
-        public List<object> VesselTypeList { get; set; }
+        public List<string> VesselTypeList { get; set; }
         [DataMember]
         public int BerthAttributeOverrideType { get; set; }
         [DataMember]

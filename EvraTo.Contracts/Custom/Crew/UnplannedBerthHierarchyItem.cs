@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Crew
     public class UnplannedBerthHierarchyItem
     {
         [DataMember]
-        public List<object> Children { get; set; }
+        public List<UnplannedBerthHierarchyItem> Children { get; set; }
         [DataMember]
         public string DisplayText { get; set; }
         [DataMember]

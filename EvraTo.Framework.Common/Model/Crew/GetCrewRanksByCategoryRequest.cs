@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.Crew
 {
@@ -7,7 +6,7 @@ namespace EvraTo.Framework.Common.Model.Crew
     public class GetCrewRanksByCategoryRequest
     {
         [DataMember]
-        public Departments Departments { get; set; }
+        public string Departments { get; set; }
         [DataMember]
         public string RankCategories { get; set; }
     }

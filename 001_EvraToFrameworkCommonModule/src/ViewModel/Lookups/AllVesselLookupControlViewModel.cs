@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         public string SearchText { get { return _searchText; } }
 
-        public AllVesselLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<VesselDetails>> selectionAction, bool isHistorical) : base(context,selectionAction, false)
+        public AllVesselLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<VesselDetails>> selectionAction = null, bool isHistorical = false) : base(context,selectionAction, false)
         {
             _isHistorical = isHistorical;
             this.AllowLookup = true;

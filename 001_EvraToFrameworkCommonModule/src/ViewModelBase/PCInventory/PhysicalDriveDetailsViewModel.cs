@@ -13,13 +13,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.PCInventory
     {
         #region Constructors
 
-        public PhysicalDriveDetailsViewModel(INavigationContext context)
-            : base(new PhysicalDriveDetails(), context, true)
+        public PhysicalDriveDetailsViewModel()
         {
         }
 
-        public PhysicalDriveDetailsViewModel(PhysicalDriveDetails entity, INavigationContext context, bool isNew = false)
-            : base(entity, context, isNew)
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PhysicalDriveDetailsViewModel(PhysicalDriveDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PhysicalDriveDetailsViewModel(PhysicalDriveDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PhysicalDriveDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PhysicalDriveDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PhysicalDriveDetails(), context, true, isStartMarkingDirty, true)
         {
         }
 

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MasterPlanner.View.Start.MasterPlanner;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
 using EvraTo.Contracts;
+using MasterPlannerSolveType = EvraTo.DataServices.Shared.Enumerations.Crew.MasterPlannerSolveType;
 
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner {

@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
     using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Resource.Source;
+    using MasterPlannerSolveType = EvraTo.DataServices.Shared.Enumerations.Crew.MasterPlannerSolveType;
 
     public partial class MasterPlannerRunOptimiserViewModel : BaseNavigationViewModel
     {
@@ -252,7 +253,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
 
                 // A saved NotOverride is never applied here; the selection then stays at the first
                 // option, which GetOverridingBerthAttributeOptionList sets to NotOverride.
-                if (OverridingBerthAttributeOptionList != null && OverridingBerthAttributeOptionList.Any() && configuration.BerthAttributeOverrideType != OptimiserOverrideExperienceType.NotOverride)
+                if (OverridingBerthAttributeOptionList != null && OverridingBerthAttributeOptionList.Any() && configuration.BerthAttributeOverrideType != (int)OptimiserOverrideExperienceType.NotOverride)
                 {
                     // Matches on the enum name as text, so the lookup Identifier must equal the
                     // enum member's ToString(); with no match the selection becomes null.

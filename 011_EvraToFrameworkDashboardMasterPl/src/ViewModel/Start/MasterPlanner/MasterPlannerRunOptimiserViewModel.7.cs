@@ -21,6 +21,7 @@ using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.Windows.Controls;
 using EvraTo.Contracts.Custom.Crew;
+using MasterPlannerSolveType = EvraTo.DataServices.Shared.Enumerations.Crew.MasterPlannerSolveType;
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
 {

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
 using static EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.Enumerations;
+using MasterPlannerSolveType = EvraTo.DataServices.Shared.Enumerations.Crew.MasterPlannerSolveType;
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
 {

@@ -19,6 +19,7 @@ using static EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data.Enumeration
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Model = EvraTo.Framework.Common.Model;
+using MasterPlannerSolveType = EvraTo.DataServices.Shared.Enumerations.Crew.MasterPlannerSolveType;
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner.OptimiserResult
 {

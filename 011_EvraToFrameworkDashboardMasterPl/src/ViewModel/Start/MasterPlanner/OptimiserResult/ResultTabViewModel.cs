@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
             Messenger.Default.Register<bool>(this, "PublishDiscardToken", OnPublishDiscard);
         }
 
-        public ResultTabViewModel(): base(Default.NavigationContext.DesignContext(), string.Empty, false)
+        public ResultTabViewModel(): base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), string.Empty, false)
         {
             if (IsInDesignMode)
             {
