@@ -14,6 +14,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CrewPoolNationalityDetailsViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Crew.CrewPoolNationalityDetails>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPoolNationalityDetailsViewModel(EvraTo.Contracts.Custom.Crew.CrewPoolNationalityDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPoolNationalityDetailsViewModel(EvraTo.Contracts.Custom.Crew.CrewPoolNationalityDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewPoolNationalityDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Properties
         /// <summary>
         /// Holds the selected HOB group nationality as a Lookup. It is separate from the wrapped

@@ -15,6 +15,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewPoolSummaryViewModel : BaseEntityWrapper<CrewPoolSummary>
     {
+        public CrewPoolSummaryViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPoolSummaryViewModel(CrewPoolSummary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPoolSummaryViewModel(CrewPoolSummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewPoolSummaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Both fields are set only by OnInitialised, so they reflect the pool type as it was at
         /// construction time.

@@ -15,6 +15,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewPoolUserDetailViewModel : BaseEntityWrapper<CrewPoolUserDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPoolUserDetailViewModel(CrewPoolUserDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewPoolUserDetailViewModel(CrewPoolUserDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewPoolUserDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// This list is static, so every instance shares it. InitUserRolesPersistanceAsync must
         /// finish before instances are created, or they get an empty role list. One

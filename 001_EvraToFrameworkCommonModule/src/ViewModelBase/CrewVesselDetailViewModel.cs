@@ -4,11 +4,40 @@ using System.Collections.Generic;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Crew;
 using System.Linq;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewVesselDetailViewModel : BaseEntityWrapper<CrewVesselDetail>
     {
+        public CrewVesselDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewVesselDetailViewModel(CrewVesselDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewVesselDetailViewModel(CrewVesselDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewVesselDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewVesselDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CrewVesselDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Backing field for VesselReportRules, declared in this part of the class; the rules the
         /// user can select and unmap are held in this collection.

@@ -17,6 +17,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewingLogDetailsResponseViewModel : BaseEntityWrapper<CrewingLogDetailsResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewingLogDetailsResponseViewModel(CrewingLogDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public CrewingLogDetailsResponseViewModel(CrewingLogDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public CrewingLogDetailsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -19,6 +20,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ExpectedReceiveItemResponseViewModel : BaseEntityWrapper<ExpectedReceiveItemResponse>
     {
+        public ExpectedReceiveItemResponseViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ExpectedReceiveItemResponseViewModel(ExpectedReceiveItemResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ExpectedReceiveItemResponseViewModel(ExpectedReceiveItemResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ExpectedReceiveItemResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ExpectedReceiveItemResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ExpectedReceiveItemResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Private Variables
 
         /// <summary>

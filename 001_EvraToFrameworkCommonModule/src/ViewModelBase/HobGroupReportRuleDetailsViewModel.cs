@@ -10,6 +10,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HobGroupReportRuleDetailsViewModel : BaseEntityWrapper<HobGroupReportRuleDetails>
     {
+        public HobGroupReportRuleDetailsViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public HobGroupReportRuleDetailsViewModel(HobGroupReportRuleDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public HobGroupReportRuleDetailsViewModel(HobGroupReportRuleDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public HobGroupReportRuleDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public HobGroupReportRuleDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new HobGroupReportRuleDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Backing field for SelectedMasterRule, filled from the MasterReportRuleDetailsRequested
         /// handler and cleared in Cleanup.

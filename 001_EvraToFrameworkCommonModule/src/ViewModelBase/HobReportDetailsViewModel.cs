@@ -12,6 +12,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HobReportDetailsViewModel : BaseEntityWrapper<HobReportDetails>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public HobReportDetailsViewModel(HobReportDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public HobReportDetailsViewModel(HobReportDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public HobReportDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         
 
         public string HobReportId

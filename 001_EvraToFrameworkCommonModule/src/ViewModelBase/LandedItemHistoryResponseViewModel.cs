@@ -13,11 +13,40 @@ using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandedItemHistoryResponseViewModel : BaseEntityWrapper<LandedItemHistoryResponse>
     {
+        public LandedItemHistoryResponseViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandedItemHistoryResponseViewModel(LandedItemHistoryResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandedItemHistoryResponseViewModel(LandedItemHistoryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandedItemHistoryResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandedItemHistoryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandedItemHistoryResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Set only in OnInitialised from LandedComponentId; the view uses it to show
         /// component-specific fields for this row.

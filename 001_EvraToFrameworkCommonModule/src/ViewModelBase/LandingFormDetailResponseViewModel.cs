@@ -14,6 +14,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingFormDetailResponseViewModel : BaseEntityWrapper<LandingFormDetailResponse>
     {
+        public LandingFormDetailResponseViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormDetailResponseViewModel(LandingFormDetailResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormDetailResponseViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormDetailResponseViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingFormDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public LandingFormDetailResponseViewModel(LandingFormDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class LedgerClosingAutoScheduleNotificationDetailResponseViewModel : BaseEntityWrapper<LedgerClosingAutoScheduleNotificationDetailResponse>
     {
+        public LedgerClosingAutoScheduleNotificationDetailResponseViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LedgerClosingAutoScheduleNotificationDetailResponseViewModel(LedgerClosingAutoScheduleNotificationDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LedgerClosingAutoScheduleNotificationDetailResponseViewModel(LedgerClosingAutoScheduleNotificationDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LedgerClosingAutoScheduleNotificationDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LedgerClosingAutoScheduleNotificationDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LedgerClosingAutoScheduleNotificationDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
 
         #region Has Changes
         public string CoyId

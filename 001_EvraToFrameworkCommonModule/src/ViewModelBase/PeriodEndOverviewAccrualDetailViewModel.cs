@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PeriodEndOverviewAccrualDetailViewModel : BaseEntityWrapper<PeriodEndOverviewAccrualDetail>
     {
+        public PeriodEndOverviewAccrualDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PeriodEndOverviewAccrualDetailViewModel(PeriodEndOverviewAccrualDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PeriodEndOverviewAccrualDetailViewModel(PeriodEndOverviewAccrualDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PeriodEndOverviewAccrualDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PeriodEndOverviewAccrualDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PeriodEndOverviewAccrualDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Setter pattern shared by every property here: the entity is written and marked dirty
         /// only when the value differs, but the change notice is raised on every assignment, so the

@@ -1,11 +1,40 @@
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ReceiveComponentActionViewModel : BaseEntityWrapper<ReceiveComponentAction>
     {
+        public ReceiveComponentActionViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ReceiveComponentActionViewModel(ReceiveComponentAction entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public ReceiveComponentActionViewModel(ReceiveComponentAction entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ReceiveComponentActionViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public ReceiveComponentActionViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ReceiveComponentAction(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
 
         #region Has Changes
         /// <summary>

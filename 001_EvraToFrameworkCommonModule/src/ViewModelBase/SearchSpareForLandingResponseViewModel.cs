@@ -5,11 +5,40 @@ using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SearchSpareForLandingResponseViewModel : BaseEntityWrapper<SearchSpareForLandingResponse>
     {
+        public SearchSpareForLandingResponseViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SearchSpareForLandingResponseViewModel(SearchSpareForLandingResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SearchSpareForLandingResponseViewModel(SearchSpareForLandingResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SearchSpareForLandingResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SearchSpareForLandingResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SearchSpareForLandingResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Public delegate field, not an event, so any holder can replace or clear it;
         /// RaiseOnSelectionChange calls it only when it is set.

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -8,6 +9,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SupplierDetailResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.LandingForm.SupplierDetailResponse>
     {
+        public SupplierDetailResponseViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SupplierDetailResponseViewModel(EvraTo.Contracts.Custom.LandingForm.SupplierDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public SupplierDetailResponseViewModel(EvraTo.Contracts.Custom.LandingForm.SupplierDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SupplierDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public SupplierDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.LandingForm.SupplierDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public string CompanyId
         {
             get

@@ -11,6 +11,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class TorvalixCrewDetailViewModel : BaseEntityWrapper<TorvalixCrewDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixCrewDetailViewModel(TorvalixCrewDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixCrewDetailViewModel(TorvalixCrewDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixCrewDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region [ Variables ]
 
         /// <summary>

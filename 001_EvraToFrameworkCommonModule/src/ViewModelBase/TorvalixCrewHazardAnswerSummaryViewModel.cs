@@ -18,6 +18,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class TorvalixCrewHazardAnswerSummaryViewModel : BaseEntityWrapper<TorvalixCrewHazardAnswerSummary>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixCrewHazardAnswerSummaryViewModel(TorvalixCrewHazardAnswerSummary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixCrewHazardAnswerSummaryViewModel(TorvalixCrewHazardAnswerSummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixCrewHazardAnswerSummaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// This event returns a value, so the handler supplies the detail for a given id. With no
         /// subscriber the result is null. With several subscribers, only the last handler's return

@@ -9,11 +9,40 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class TorvalixHazardAnswerDetailViewModel : BaseEntityWrapper<TorvalixHazardAnswerDetail>
     {
+        public TorvalixHazardAnswerDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixHazardAnswerDetailViewModel(TorvalixHazardAnswerDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixHazardAnswerDetailViewModel(TorvalixHazardAnswerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixHazardAnswerDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixHazardAnswerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TorvalixHazardAnswerDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Constant(s)
         public const string HoursRhtType = "Hours";
         public const string NumberOfAirportsRhtType = "Number of airports";

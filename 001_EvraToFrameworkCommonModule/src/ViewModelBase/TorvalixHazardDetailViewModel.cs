@@ -26,6 +26,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public partial class TorvalixHazardDetailViewModel : BaseEntityWrapper<TorvalixHazardDetail>
 	{
+	    /// <summary>Creates a wrapper for an existing entity.</summary>
+	    public TorvalixHazardDetailViewModel(TorvalixHazardDetail entity, INavigationContext context)
+	        : this(entity, context, true)
+	    {
+	    }
+
+	    /// <summary>Creates a wrapper for a new entity.</summary>
+	    public TorvalixHazardDetailViewModel(INavigationContext context)
+	        : this(context, true)
+	    {
+	    }
+
 		#region Fields
 		/// <summary>
 		/// Action for external raise command

@@ -13,6 +13,7 @@ using Telerik.Windows.Documents.Fixed.Model.Editing.Tables;
 using Telerik.Windows.Controls.GridView;
 using System.Windows;
 using EvraTo.Contracts.Custom;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -23,6 +24,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class TorvalixJobDetailViewModel : BaseEntityWrapper<TorvalixJobDetail>, IWizardSharedData
     {
+        public TorvalixJobDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixJobDetailViewModel(TorvalixJobDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixJobDetailViewModel(TorvalixJobDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixJobDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixJobDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TorvalixJobDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
 
         #region Fields
 

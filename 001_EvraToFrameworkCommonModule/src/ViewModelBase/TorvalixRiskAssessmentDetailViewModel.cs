@@ -5,10 +5,39 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.OfficeSafetyAnalysis;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class TorvalixRiskAssessmentDetailViewModel : BaseEntityWrapper<TorvalixRiskAssessmentDetail>
     {
+        public TorvalixRiskAssessmentDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixRiskAssessmentDetailViewModel(TorvalixRiskAssessmentDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixRiskAssessmentDetailViewModel(TorvalixRiskAssessmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixRiskAssessmentDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixRiskAssessmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TorvalixRiskAssessmentDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Colour derived from MaxRiskCount by GetRiskColor; set once in OnInitialised and again
         /// whenever the count is recomputed from the hazards.

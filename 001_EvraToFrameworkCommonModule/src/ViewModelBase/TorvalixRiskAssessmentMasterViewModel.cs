@@ -314,6 +314,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class TorvalixJobDetailResponseViewModel : BaseEntityWrapper<TorvalixJobDetailResponse>
     {
+        public TorvalixJobDetailResponseViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixJobDetailResponseViewModel(TorvalixJobDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixJobDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         private bool _isSelected;
         private string _jobNumber;
         private EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem _selectedVessel;

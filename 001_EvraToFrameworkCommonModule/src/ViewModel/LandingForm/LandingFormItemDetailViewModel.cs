@@ -18,6 +18,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingForm
 {
     public partial class LandingFormItemDetailViewModel : BaseEntityWrapper<LandingFormItemDetail>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormItemDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region Public Properties
 
         /// <summary>

@@ -9,6 +9,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSInventory
 {
     public partial class LandingFormOverviewResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.PMSInventory.LandingFormOverviewResponse>
     {
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormOverviewResponseViewModel(EvraTo.Framework.Common.Model.Marine.PMSInventory.LandingFormOverviewResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormOverviewResponseViewModel(EvraTo.Framework.Common.Model.Marine.PMSInventory.LandingFormOverviewResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormOverviewResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Receives the tile clicked on this card. Null means tile clicks are ignored.
         /// </summary>
