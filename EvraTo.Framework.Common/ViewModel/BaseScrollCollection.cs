@@ -298,6 +298,21 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Reloads from page 1 with a new parameter. A load still running is cancelled when
+        /// <paramref name="cancelPreviousRefreshTasks"/> is set; otherwise it is left to finish and no reload starts.
+        /// </summary>
+        public Task RefreshItemsAsync(object parameter, bool cancelPreviousRefreshTasks)
+        {
+            if (!cancelPreviousRefreshTasks && IsBusy)
+            {
+                return Task.CompletedTask;
+            }
+
+            Parameter = parameter;
+            return RefreshAsync();
+        }
+
+        /// <summary>
         /// Loads the next page when the view asks for more items.
         /// </summary>
         public async Task LoadNextPageAsync()

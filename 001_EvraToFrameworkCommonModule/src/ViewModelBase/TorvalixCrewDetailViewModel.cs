@@ -916,5 +916,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TravelTimeRhtId);
             }
         }
+
+        private string _noOfAirportRhtDescription;
+        private string _travelTimeRhtDescription;
+
+        public string NoOfAirportRhtDescription
+        {
+            get { return _noOfAirportRhtDescription; }
+            set
+            {
+                _noOfAirportRhtDescription = value;
+                RaisePropertyChanged(() => NoOfAirportRhtDescription);
+            }
+        }
+
+        public string TravelTimeRhtDescription
+        {
+            get { return _travelTimeRhtDescription; }
+            set
+            {
+                _travelTimeRhtDescription = value;
+                RaisePropertyChanged(() => TravelTimeRhtDescription);
+            }
+        }
     }
 }

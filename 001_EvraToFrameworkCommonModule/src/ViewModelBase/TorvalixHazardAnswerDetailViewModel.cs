@@ -347,5 +347,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedRisk);
             }
         }
+
+        public TorvalixCrewDetailViewModel CrewDetails
+        {
+            get { return _crewDetails; }
+            set
+            {
+                _crewDetails = value;
+                RaisePropertyChanged(() => CrewDetails);
+            }
+        }
     }
 }

@@ -2072,5 +2072,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 		#endregion
 		partial void OnInitialRiskCountChanged();
+
+	    private bool _isRiskVisible;
+
+	    public bool IsRiskVisible
+	    {
+	        get { return _isRiskVisible; }
+	        set
+	        {
+	            _isRiskVisible = value;
+	            RaisePropertyChanged(() => IsRiskVisible);
+	        }
+	    }
 	}
 }

@@ -704,5 +704,55 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ApprovalDateLimit);
             }
         }
+
+        public bool IsInEditMode
+        {
+            get { return _isInEditMode; }
+            set
+            {
+                _isInEditMode = value;
+                RaisePropertyChanged(() => IsInEditMode);
+            }
+        }
+
+        public object AttachmentObject
+        {
+            get { return _attachmentObject; }
+            set
+            {
+                _attachmentObject = value;
+                RaisePropertyChanged(() => AttachmentObject);
+            }
+        }
+
+        public int HazardCount
+        {
+            get { return _hazardCount; }
+            set
+            {
+                _hazardCount = value;
+                RaisePropertyChanged(() => HazardCount);
+            }
+        }
+
+        public string OverAllRiskFactorDescription
+        {
+            get { return _overAllRiskFactorDescription; }
+            set
+            {
+                _overAllRiskFactorDescription = value;
+                RaisePropertyChanged(() => OverAllRiskFactorDescription);
+            }
+        }
+
+        public KPI OverAllRiskFactorKPI
+        {
+            get { return _overAllRiskFactorKPI; }
+            set
+            {
+                _overAllRiskFactorKPI = value;
+                RaisePropertyChanged(() => OverAllRiskFactorKPI);
+            }
+        }
     }
 }

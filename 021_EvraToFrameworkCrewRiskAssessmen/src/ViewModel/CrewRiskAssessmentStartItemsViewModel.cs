@@ -463,7 +463,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
         }
 
         public CrewRiskAssessmentStartItemsViewModel()
-            : base(NavigationContext.DesignContext(), "Job Safety Analysis Detail")
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Job Safety Analysis Detail")
         {
             if (IsInDesignMode)
             {

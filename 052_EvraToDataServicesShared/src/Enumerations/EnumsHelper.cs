@@ -133,7 +133,7 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return GetEnumItemFromKeyValue(typeof(T), id) != null;
         }
 
-        public static T? TryGetEnumById<T>(string id) where T : struct
+        public static T? TryGetEnumById<T>(this string id) where T : struct
         {
             var name = GetEnumItemFromKeyValue(typeof(T), id);
             return name == null ? (T?)null : (T)Enum.Parse(typeof(T), name);

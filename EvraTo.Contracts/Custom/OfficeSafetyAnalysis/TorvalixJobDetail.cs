@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
     public class TorvalixJobDetail
     {
         [DataMember]
-        public List<object> CrewList { get; set; }
+        public List<TorvalixCrewDetail> CrewList { get; set; }
         [DataMember]
         public List<TorvalixRiskAssessmentDetail> RiskAssessments { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
@@ -41,6 +42,6 @@ namespace EvraTo.Contracts.Custom.OfficeSafetyAnalysis
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public string JobApprovers { get; set; }
+        public List<TorvalixJobApproverDetails> JobApprovers { get; set; }
     }
 }

@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string MatchedId { get; set; }
         [DataMember]
-        public string DocumentFileSize { get; set; }
+        public int DocumentFileSize { get; set; }
         [DataMember]
         public string FileDescription { get; set; }
         [DataMember]

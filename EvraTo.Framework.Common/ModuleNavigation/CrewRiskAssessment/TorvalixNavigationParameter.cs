@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <summary>
         /// Gets or sets SaveExecuted.
         /// </summary>
-        public object SaveExecuted { get; set; }
+        public Action<bool> SaveExecuted { get; set; }
 
         /// <summary>
         /// Gets or sets SharedObject.

@@ -201,6 +201,13 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// <param name="raiseCommandChangesAction">The <see cref="Action"/></param>
         /// <param name="sharedData">The T</param>
         /// <summary>
+        /// Parameter-less Constructor
+        /// </summary>
+        public WizardStepViewModel()
+        {
+        }
+
+        /// <summary>
         /// A step with a title only, as the designer builds it.
         /// </summary>
         public WizardStepViewModel(INavigationContext context, string title) : base(context)

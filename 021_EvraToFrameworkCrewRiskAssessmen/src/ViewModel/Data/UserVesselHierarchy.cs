@@ -7,6 +7,8 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Model.Icons;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
@@ -40,6 +42,14 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Data
         /// Event called when initialised.
         /// </summary>
         public event EventHandler<EventArgs> Initialised = delegate { };
+
+        /// <summary>
+        /// Creates the vessel tree of the given screen.
+        /// </summary>
+        public UserVesselHierarchy(INavigationContext navigationContext)
+            : base(navigationContext, "Vessels", new ResourceIcon("VesselGeometry"), "Vessel Selection")
+        {
+        }
 
         /// <summary>
         /// Gets a value indicating whether this instance is initialised.

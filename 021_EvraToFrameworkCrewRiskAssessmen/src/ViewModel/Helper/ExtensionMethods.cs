@@ -19,7 +19,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel.Helper
         /// </summary>
         public static void UpdateAnswerDetails(this TorvalixHazardAnswerDetail crewAnswer,
             TorvalixHazardDetailViewModel hazard, TorvalixCrewDetailViewModel crewDetails, string answerType,
-            string checkForAnswerType)
+            string checkForAnswerType = null)
         {
             // Likelihood and severity are copied only when this call just set RhtId. An RhtId
             // already on crewAnswer is never used on its own.
