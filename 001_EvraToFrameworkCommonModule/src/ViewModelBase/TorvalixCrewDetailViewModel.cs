@@ -917,10 +917,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private string _noOfAirportRhtDescription;
-        private string _travelTimeRhtDescription;
+        private decimal? _noOfAirportRhtDescription;
+        private decimal? _travelTimeRhtDescription;
 
-        public string NoOfAirportRhtDescription
+        public decimal? NoOfAirportRhtDescription
         {
             get { return _noOfAirportRhtDescription; }
             set
@@ -930,7 +930,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string TravelTimeRhtDescription
+        public decimal? TravelTimeRhtDescription
         {
             get { return _travelTimeRhtDescription; }
             set

@@ -26,6 +26,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public partial class TorvalixHazardDetailViewModel : BaseEntityWrapper<TorvalixHazardDetail>
 	{
+	    public TorvalixHazardDetailViewModel()
+	    {
+	    }
+
 	    /// <summary>Creates a wrapper for an existing entity.</summary>
 	    public TorvalixHazardDetailViewModel(TorvalixHazardDetail entity, INavigationContext context)
 	        : this(entity, context, true)

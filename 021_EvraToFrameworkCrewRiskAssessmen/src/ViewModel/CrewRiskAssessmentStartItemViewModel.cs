@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.Module.Patterns;
 using EvraTo.Framework.CrewRiskAssessment.ViewModel.Data;
 using EvraTo.Framework.CrewRiskAssessment.ViewModel.TorvalixSafetyAnalysisDetails;
 namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
