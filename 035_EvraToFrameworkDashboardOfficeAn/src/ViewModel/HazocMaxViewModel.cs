@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
 using System;
+using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

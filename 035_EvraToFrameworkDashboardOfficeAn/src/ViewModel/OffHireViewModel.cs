@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.View;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

@@ -1186,42 +1186,42 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
                     // Senders may pass either the enum's description text or its member name. Each
                     // matching description is rewritten to the member name so Enum.Parse below can
                     // read it. Equals is case-sensitive and ordinal.
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OffHire))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OffHire))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OffHire);
                     }
 
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OffHireTechnical))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OffHireTechnical))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OffHireTechnical);
                     }
 
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.CharterUnderperformanceFuel))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.CharterUnderperformanceFuel))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.CharterUnderperformanceFuel);
                     }
 
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.CharterUnderperformanceSpeed))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.CharterUnderperformanceSpeed))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.CharterUnderperformanceSpeed);
                     }
 
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.InTechnicalManagement))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.InTechnicalManagement))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.InTechnicalManagement);
                     }
 
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.LeftTechnicalManagement))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.LeftTechnicalManagement))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.LeftTechnicalManagement);
                     }
 
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OperationalExpenditure))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OperationalExpenditure))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.OperationalExpenditure);
                     }
 
-                    if (message.KeyValue.Equals(Convert.ToString(global::Contracts.Enums.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.SeafarerDeclarationCompliance))))
+                    if (message.KeyValue.Equals(Convert.ToString(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetDescription(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.SeafarerDeclarationCompliance))))
                     {
                         message.KeyValue = Convert.ToString(EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations.Enumeration.TechnicalManagerVesselCount.SeafarerDeclarationCompliance);
                     }
@@ -1239,7 +1239,7 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
                 _navigationParameters = message;
                 // DisplayType is the enum's key value converted to int. Convert.ToInt32 throws if
                 // that key value is not numeric.
-                _navigationParameters.DisplayType = Convert.ToInt32(global::Contracts.Enums.EnumsHelper.GetKeyValue(e1));
+                _navigationParameters.DisplayType = Convert.ToInt32(global::EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(e1));
                 // _userId may still be null here if GetUserData has not finished, because
                 // Initialise starts it without awaiting.
                 _navigationParameters.UserId = _userId;
