@@ -24,6 +24,7 @@ using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Contracts.Custom.Accounts;
+using static EvraTo.Framework.Dashboard.EntityFinance.Data.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.EntityFinance.ViewModel
 {
