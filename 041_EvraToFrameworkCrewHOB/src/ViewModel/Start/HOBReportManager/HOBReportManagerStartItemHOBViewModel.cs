@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper.Generated;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
 {

@@ -2,6 +2,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewHOB.ViewModel.Data;
+using EvraTo.Framework.Common.Module.Patterns;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
 {

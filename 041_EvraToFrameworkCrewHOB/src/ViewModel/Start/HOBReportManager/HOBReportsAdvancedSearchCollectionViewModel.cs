@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.CrewHOB.ViewModel.EntityWrapper.Generated;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBReportManager
 {

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.CrewHOB
+{
+    [DataContract]
+    public class MarkHobReportDetailsRequest
+    {
+        [DataMember]
+        public string HobGroupId { get; set; }
+        [DataMember]
+        public string HobReportId { get; set; }
+        [DataMember]
+        public bool IsHobReportActive { get; set; }
+    }
+}
