@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -9,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.BaseContracts
         [DataMember]
         public string BerthTypeId { get; set; }
         [DataMember]
-        public string CrewDueRelief { get; set; }
+        public DateTime? CrewDueRelief { get; set; }
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]
@@ -19,9 +20,9 @@ namespace EvraTo.Framework.Common.Model.BaseContracts
         [DataMember]
         public string CrewReportCommentId { get; set; }
         [DataMember]
-        public string CrewSignOn { get; set; }
+        public DateTime? CrewSignOn { get; set; }
         [DataMember]
-        public string ExcludeInReport { get; set; }
+        public bool ExcludeInReport { get; set; }
         [DataMember]
         public string HrdId { get; set; }
         [DataMember]
