@@ -261,6 +261,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// The company-type attributes a landing form looks up to limit its company lookups.
+        /// </summary>
+        public enum RequiredCompanyTypeEnum
+        {
+            Agent,
+            CalibrationLabs,
+            ForwardingAgent,
+            ForwardingToCompanyTypes,
+            LandedWith,
+            LandedWithCompanyTypes
+        }
+
+        /// <summary>
         /// Keys use two prefixes plus one CLASCODE key, so the string after the prefix cannot be
         /// assumed to follow the member order.
         /// </summary>

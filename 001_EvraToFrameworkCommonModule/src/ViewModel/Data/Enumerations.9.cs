@@ -2923,6 +2923,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PCAuditVesselYearly_Excel,
             FleetPCAudit,
             FleetPCAudit_MonthlyAuditReport,
+            RptLnd_LandingReport_688,
+            RptLnd_LandingForm_646,
         }
     }
 }

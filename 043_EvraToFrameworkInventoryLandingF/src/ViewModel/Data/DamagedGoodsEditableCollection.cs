@@ -31,7 +31,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Data
             _addedDamagedGoods = addedDamagedGoods;
         }
 
-        public DamagedGoodsEditableCollection() : base(NavigationContext.DesignContext())
+        public DamagedGoodsEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             { }

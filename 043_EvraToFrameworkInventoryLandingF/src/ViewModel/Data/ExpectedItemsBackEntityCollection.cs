@@ -40,7 +40,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Data
             _vesselId = vesselId;
             _addedItems = addedItems;
         }
-        public ExpectedItemsBackEntityCollection() : base(NavigationContext.DesignContext())
+        public ExpectedItemsBackEntityCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Data
             _request = request;
         }
 
-        public LandingFormEntityCollection() : base(NavigationContext.DesignContext())
+        public LandingFormEntityCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Data
             _vesselId = vesselId;
         }
 
-        public NewReceiveItemEditableCollection() : base(NavigationContext.DesignContext())
+        public NewReceiveItemEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -78,7 +78,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Data
             _landingFormTitle = landingFormTitle;
         }
 
-        public ReceiveItemEntityCollection() : base(NavigationContext.DesignContext())
+        public ReceiveItemEntityCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -546,7 +546,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
                 if (landingPageDetail != null && landingPageDetail.Type != null)
                 {
                     if (landingPageDetail.Type.Equals(LandingFormDashboard.LandingFormWithPort) ||
-                                   landingPageDetail.Type.Equals(LandingFormDashboard.LandingFormWithoutPort))
+                                   landingPageDetail.Type.Equals(LandingFormDashboard.LandingFormWithOutPort))
                         SetLandingFormDetails(landingPageDetail);
 
 
@@ -589,7 +589,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
                     LandingFormCountHeader = "Planned - Port Assigned";
                     templateResponse.GetLandingFormWithPort = true;
                 }
-                else if (landingPageDetail.Type.Equals(LandingFormDashboard.LandingFormWithoutPort))
+                else if (landingPageDetail.Type.Equals(LandingFormDashboard.LandingFormWithOutPort))
                 {
                     ShowLandingPortColumn = false;
                     LandingFormCountHeader = "Planned - Port Unassigned";

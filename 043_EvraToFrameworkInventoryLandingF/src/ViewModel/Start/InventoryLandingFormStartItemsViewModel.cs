@@ -26,6 +26,7 @@ using EvraTo.Contracts.Custom.LandingForm;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
 {

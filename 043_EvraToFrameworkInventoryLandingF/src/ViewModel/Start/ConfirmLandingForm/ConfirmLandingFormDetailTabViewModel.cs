@@ -22,6 +22,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ConfirmLandingForm
 {

@@ -88,7 +88,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ItemHistory
             SetDefaultType();
         }
         
-        public ItemsHistoryCollectionViewModel() : base(Default.NavigationContext.DesignContext())
+        public ItemsHistoryCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -24,6 +24,7 @@ using EvraTo.Contracts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetails
 {
