@@ -19,11 +19,40 @@ using EvraTo.Framework.Common.Module.ViewModelBase.LandingForm;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LandingFormDetailViewModel : BaseEntityWrapper<LandingFormDetail>
     {
+        public LandingFormDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormDetailViewModel(LandingFormDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormDetailViewModel(LandingFormDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingFormDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         public Action ExternalChanges;
         public Action ReceivedDateChanged;
 

@@ -19,11 +19,40 @@ using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.DataServices.Shared.Enumerations.PlannedMaintenance;
 using System.Threading;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase 
 {
     public partial class LandingFormItemDetailViewModel : BaseEntityWrapper<LandingFormItemDetail>
     {
+        public LandingFormItemDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public LandingFormItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormItemDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public LandingFormItemDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new LandingFormItemDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Events
 
         public Action ExternalChanges;

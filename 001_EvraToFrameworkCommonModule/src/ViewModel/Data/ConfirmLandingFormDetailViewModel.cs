@@ -5,6 +5,7 @@ using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
@@ -15,6 +16,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class ConfirmLandingFormDetailViewModel : LandingFormDetailViewModel
     {
+        public ConfirmLandingFormDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public ConfirmLandingFormDetailViewModel(LandingFormDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public ConfirmLandingFormDetailViewModel(LandingFormDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isStartMarkingDirty)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public ConfirmLandingFormDetailViewModel(INavigationContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public ConfirmLandingFormDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(context, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// Rules are added before the base rules, so both sets apply on top of each other.
         /// </summary>

@@ -7,6 +7,7 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Model;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Resource;
@@ -20,6 +21,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class DamagedGoodLandingItemDetailViewModel : LandingFormItemDetailViewModel
     {
+        public DamagedGoodLandingItemDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public DamagedGoodLandingItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public DamagedGoodLandingItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isStartMarkingDirty)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public DamagedGoodLandingItemDetailViewModel(INavigationContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public DamagedGoodLandingItemDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(context, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// Called when the selection state changes. When selected, the landing quantity is set to the damaged quantity
         /// and the landing reason defaults to damaged goods; when deselected, the landing fields are cleared.

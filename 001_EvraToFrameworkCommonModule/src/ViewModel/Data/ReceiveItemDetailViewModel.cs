@@ -16,11 +16,40 @@ using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using System.Threading;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using GalaSoft.MvvmLight.Messaging;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
     public class ReceiveItemDetailViewModel : LandingFormItemDetailViewModel
     {
+        public ReceiveItemDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public ReceiveItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public ReceiveItemDetailViewModel(LandingFormItemDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isStartMarkingDirty)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public ReceiveItemDetailViewModel(INavigationContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public ReceiveItemDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(context, isStartMarkingDirty)
+        {
+        }
+
         #region Properties
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Contracts.Custom.LandingForm;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -12,6 +13,34 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class ReceiveLandingItemDetailViewModel : LandingFormDetailViewModel
     {
+        public ReceiveLandingItemDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public ReceiveLandingItemDetailViewModel(LandingFormDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>Creates a view model for an existing entity.</summary>
+        public ReceiveLandingItemDetailViewModel(LandingFormDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isStartMarkingDirty)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public ReceiveLandingItemDetailViewModel(INavigationContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>Creates a view model for a new entity.</summary>
+        public ReceiveLandingItemDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(context, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// Execute the save
         /// </summary>
