@@ -1,3 +1,4 @@
+using System;
 using EvraTo.Contracts.Custom.LandingForm;
 using System.Collections.Generic;
 namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
@@ -85,12 +86,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <summary>
         /// Gets or sets IsAllStatusSelected.
         /// </summary>
-        public bool IsAllStatusSelected { get; set; }
+        public bool? IsAllStatusSelected { get; set; }
 
         /// <summary>
         /// Gets or sets IsAllTypeSelected.
         /// </summary>
-        public bool IsAllTypeSelected { get; set; }
+        public bool? IsAllTypeSelected { get; set; }
 
         /// <summary>
         /// Gets or sets IsInViewMode.
@@ -110,7 +111,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <summary>
         /// Gets or sets FilterChanged.
         /// </summary>
-        public object FilterChanged { get; set; }
+        public Action FilterChanged { get; set; }
 
         /// <summary>
         /// Gets or sets ReceiveItems.

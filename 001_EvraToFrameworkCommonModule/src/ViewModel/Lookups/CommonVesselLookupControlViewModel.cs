@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// null, so AvoidCoyIdCheck and IsVesselsInPurchasingManagement are only set through the
         /// parameter overload.
         /// </summary>
-        public CommonVesselLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged, bool isVesselsCurrentlyInManagement) : base(context, selectedVesselChanged, false)
+        public CommonVesselLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged = null, bool isVesselsCurrentlyInManagement = false) : base(context, selectedVesselChanged, false)
         {
             AllowLookup = true;
             _showPurchasingDateColumns = true;

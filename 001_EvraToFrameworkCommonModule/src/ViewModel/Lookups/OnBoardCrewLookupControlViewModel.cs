@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         #endregion
 
         #region Constructors
-        public OnBoardCrewLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction, bool isTempCrewRequired = false) :
+        public OnBoardCrewLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction = null, bool isTempCrewRequired = false) :
            base(context, SelectionAction, false)
         {
             AllowLookup = true;
