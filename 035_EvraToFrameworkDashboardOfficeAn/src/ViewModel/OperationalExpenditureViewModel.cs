@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
-using static EvraTo.Framework.Dashboard.OfficeAnalytics.Model.CrewDashboardFilterItem;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

@@ -2925,6 +2925,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             FleetPCAudit_MonthlyAuditReport,
             RptLnd_LandingReport_688,
             RptLnd_LandingForm_646,
+            LandingForm_PackingDetails,
+            GroupBasedKPI,
         }
     }
 }
