@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Model.Dashboards.SSTechnicalManager;
 using EvraTo.Framework.Common.ModuleNavigation.OnboardCrewing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel;
 

@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.VesselPMS
 {
     [DataContract]
-    public class PMSTechnicalDetails
+    public class PMSTechnicalDetails : BaseViewModel
     {
         [DataMember]
         public DateTime? DueDate { get; set; }

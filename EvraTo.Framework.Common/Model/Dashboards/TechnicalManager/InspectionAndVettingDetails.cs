@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
 {
     [DataContract]
-    public class InspectionAndVettingDetails
+    public class InspectionAndVettingDetails : BaseViewModel
     {
         [DataMember]
         public DateTime? FromDate { get; set; }

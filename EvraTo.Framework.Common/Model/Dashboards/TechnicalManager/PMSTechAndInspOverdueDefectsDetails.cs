@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
 {
     [DataContract]
-    public class PMSTechAndInspOverdueDefectsDetails
+    public class PMSTechAndInspOverdueDefectsDetails : BaseViewModel
     {
         [DataMember]
         public DateTime? DueDate { get; set; }

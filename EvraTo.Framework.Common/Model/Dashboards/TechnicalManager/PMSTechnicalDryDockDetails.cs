@@ -1,9 +1,10 @@
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
 {
     [DataContract]
-    public class PMSTechnicalDryDockDetails
+    public class PMSTechnicalDryDockDetails : BaseViewModel
     {
         [DataMember]
         public string CoyId { get; set; }

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
+{
+    [DataContract]
+    public class TMDBOffHireRequest
+    {
+        [DataMember]
+        public string OfficeId { get; set; }
+        [DataMember]
+        public int TypeId { get; set; }
+        [DataMember]
+        public string UserId { get; set; }
+    }
+}

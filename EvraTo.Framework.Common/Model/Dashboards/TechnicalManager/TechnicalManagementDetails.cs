@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
+{
+    [DataContract]
+    public class TechnicalManagementDetails : BaseViewModel
+    {
+        [DataMember]
+        public string VesId { get; set; }
+        [DataMember]
+        public string WelnerenId { get; set; }
+    }
+}
