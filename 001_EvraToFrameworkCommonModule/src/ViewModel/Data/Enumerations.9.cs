@@ -2927,6 +2927,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RptLnd_LandingForm_646,
             LandingForm_PackingDetails,
             GroupBasedKPI,
+            PackagingLandingForm,
+            ExcelPackagingLandingForm,
         }
     }
 }

@@ -24,6 +24,7 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.PortPlanning;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.EditItem
 {
     public class EditLandingItemDialogViewModel : BaseNavigationViewModel

@@ -10,6 +10,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Contracts.Custom.LandingForm;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetails
 {

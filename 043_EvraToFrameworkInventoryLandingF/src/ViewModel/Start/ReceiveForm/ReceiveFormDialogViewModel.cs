@@ -26,6 +26,7 @@ using Telerik.Windows.Data;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ReceiveForm
 {
