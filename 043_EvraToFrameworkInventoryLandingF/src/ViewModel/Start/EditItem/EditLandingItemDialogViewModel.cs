@@ -25,6 +25,7 @@ using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.PortPlanning;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.EditItem
 {
     public class EditLandingItemDialogViewModel : BaseNavigationViewModel
