@@ -8,6 +8,7 @@ using System.Windows;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -18,6 +19,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PcInventoryDriveDetailsViewModel : BaseEntityWrapper<PcInventoryDriveDetails>
     {
+        public PcInventoryDriveDetailsViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventoryDriveDetailsViewModel(PcInventoryDriveDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventoryDriveDetailsViewModel(PcInventoryDriveDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventoryDriveDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventoryDriveDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PcInventoryDriveDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Properties
 
         public string DriveLetter

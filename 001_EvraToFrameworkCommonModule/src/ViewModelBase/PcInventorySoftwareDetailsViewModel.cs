@@ -8,6 +8,7 @@ using System.Windows;
 using EvraTo.Contracts.Custom.PcInventory;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -18,6 +19,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PcInventorySoftwareDetailsViewModel : BaseEntityWrapper<PcInventorySoftwareDetails>
     {
+        public PcInventorySoftwareDetailsViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventorySoftwareDetailsViewModel(PcInventorySoftwareDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public PcInventorySoftwareDetailsViewModel(PcInventorySoftwareDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventorySoftwareDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public PcInventorySoftwareDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PcInventorySoftwareDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         private string _productId;
 
         #region Properties

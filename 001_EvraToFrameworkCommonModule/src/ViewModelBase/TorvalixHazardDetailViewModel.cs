@@ -26,6 +26,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public partial class TorvalixHazardDetailViewModel : BaseEntityWrapper<TorvalixHazardDetail>
 	{
+	    public TorvalixHazardDetailViewModel()
+	    {
+	    }
+
+	    /// <summary>Creates a wrapper for an existing entity.</summary>
+	    public TorvalixHazardDetailViewModel(TorvalixHazardDetail entity, INavigationContext context)
+	        : this(entity, context, true)
+	    {
+	    }
+
+	    /// <summary>Creates a wrapper for a new entity.</summary>
+	    public TorvalixHazardDetailViewModel(INavigationContext context)
+	        : this(context, true)
+	    {
+	    }
+
 		#region Fields
 		/// <summary>
 		/// Action for external raise command
@@ -2060,5 +2076,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 		#endregion
 		partial void OnInitialRiskCountChanged();
+
+	    private bool _isRiskVisible;
+
+	    public bool IsRiskVisible
+	    {
+	        get { return _isRiskVisible; }
+	        set
+	        {
+	            _isRiskVisible = value;
+	            RaisePropertyChanged(() => IsRiskVisible);
+	        }
+	    }
 	}
 }

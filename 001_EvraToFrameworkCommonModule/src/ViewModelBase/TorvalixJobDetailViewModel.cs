@@ -13,6 +13,7 @@ using Telerik.Windows.Documents.Fixed.Model.Editing.Tables;
 using Telerik.Windows.Controls.GridView;
 using System.Windows;
 using EvraTo.Contracts.Custom;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -23,6 +24,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class TorvalixJobDetailViewModel : BaseEntityWrapper<TorvalixJobDetail>, IWizardSharedData
     {
+        public TorvalixJobDetailViewModel()
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixJobDetailViewModel(TorvalixJobDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for an existing entity.</summary>
+        public TorvalixJobDetailViewModel(TorvalixJobDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixJobDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>Creates a wrapper for a new entity.</summary>
+        public TorvalixJobDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TorvalixJobDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
 
         #region Fields
 
@@ -673,6 +702,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _approvalDateLimit = value;
                 RaisePropertyChanged(() => ApprovalDateLimit);
+            }
+        }
+
+        public bool IsInEditMode
+        {
+            get { return _isInEditMode; }
+            set
+            {
+                _isInEditMode = value;
+                RaisePropertyChanged(() => IsInEditMode);
+            }
+        }
+
+        public object AttachmentObject
+        {
+            get { return _attachmentObject; }
+            set
+            {
+                _attachmentObject = value;
+                RaisePropertyChanged(() => AttachmentObject);
+            }
+        }
+
+        public int HazardCount
+        {
+            get { return _hazardCount; }
+            set
+            {
+                _hazardCount = value;
+                RaisePropertyChanged(() => HazardCount);
+            }
+        }
+
+        public string OverAllRiskFactorDescription
+        {
+            get { return _overAllRiskFactorDescription; }
+            set
+            {
+                _overAllRiskFactorDescription = value;
+                RaisePropertyChanged(() => OverAllRiskFactorDescription);
+            }
+        }
+
+        public KPI OverAllRiskFactorKPI
+        {
+            get { return _overAllRiskFactorKPI; }
+            set
+            {
+                _overAllRiskFactorKPI = value;
+                RaisePropertyChanged(() => OverAllRiskFactorKPI);
             }
         }
     }

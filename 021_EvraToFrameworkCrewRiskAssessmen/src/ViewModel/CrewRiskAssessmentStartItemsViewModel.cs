@@ -11,8 +11,6 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.CrewRiskAssessment.Wizard.ViewModel.Data;
-using EvraTo.Framework.Common.Enum;
 using EvraTo.Framework.Common.Extensions;
 using ListDetailView = EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Messaging;
@@ -21,7 +19,6 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
-using EvraTo.Framework.Common.Text;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.CrewRiskAssessment.ViewModel.Data;
@@ -466,7 +463,7 @@ namespace EvraTo.Framework.CrewRiskAssessment.ViewModel
         }
 
         public CrewRiskAssessmentStartItemsViewModel()
-            : base(NavigationContext.DesignContext(), "Job Safety Analysis Detail")
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Job Safety Analysis Detail")
         {
             if (IsInDesignMode)
             {

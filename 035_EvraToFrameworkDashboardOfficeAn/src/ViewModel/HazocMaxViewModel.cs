@@ -4,9 +4,9 @@ using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Marine.HazOcc;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
 using System;
+using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

@@ -4,23 +4,16 @@ using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
-using EvraTo.Framework.Common.Model.Marine.Client;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-using EvraTo.Framework.Common.Model.Marine.VesselUtilisation;
 using EvraTo.Framework.Common.Model.Vessel;
-using EvraTo.Framework.Common.Model.VesselDashboard;
-using EvraTo.Framework.Common.Model.VesselFilter;
-using EvraTo.Framework.Common.Model.Vetting;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
 using EvraTo.Framework.Resource;
-using static EvraTo.Framework.Dashboard.OfficeAnalytics.Model.CrewDashboardFilterItem;
+using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

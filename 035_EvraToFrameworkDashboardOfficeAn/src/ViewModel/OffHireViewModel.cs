@@ -4,28 +4,19 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
-using EvraTo.DataServices.Shared.Enumerations.Log;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common;
-using EvraTo.Framework.Common.Common;
 using EvraTo.Framework.Common.Extensions;
-using EvraTo.Framework.Common.Helper;
-using EvraTo.Framework.Common.InteractionRequests;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-using EvraTo.Framework.Common.Model.Marine.VesselUtilisation;
 using EvraTo.Framework.Common.Model.Vessel;
-using EvraTo.Framework.Common.Model.VesselDashboard;
-using EvraTo.Framework.Common.Model.VesselFilter;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.View;
-using EvraTo.Framework.Common.View.MaintenanceWorkflows.RoutineMaintenance;
-using EvraTo.Framework.Common.View.Sister;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 
 namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel
 {

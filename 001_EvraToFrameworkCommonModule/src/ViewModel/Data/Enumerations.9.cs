@@ -2918,6 +2918,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SludgeWasteDischargeReport,
             VesselWasteSummaryExcelReport,
             VesselWasteSummaryReport,
+            PCAuditReport_Excel,
+            PCAuditVesselYearly,
+            PCAuditVesselYearly_Excel,
+            FleetPCAudit,
+            FleetPCAudit_MonthlyAuditReport,
+            RptLnd_LandingReport_688,
+            RptLnd_LandingForm_646,
+            LandingForm_PackingDetails,
+            GroupBasedKPI,
+            PackagingLandingForm,
+            ExcelPackagingLandingForm,
         }
     }
 }

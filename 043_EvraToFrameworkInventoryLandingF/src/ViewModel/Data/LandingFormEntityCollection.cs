@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Custom.JobDetails;
 using EvraTo.Contracts.Custom.LandingForm;
-using EvraTo.Framework.Common.Converters;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
@@ -26,7 +24,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Data
             _request = request;
         }
 
-        public LandingFormEntityCollection() : base(NavigationContext.DesignContext())
+        public LandingFormEntityCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts;
-using EvraTo.Contracts.Custom.JobDetails;
 using EvraTo.Contracts.Custom.LandingForm;
-using EvraTo.Framework.Common.Converters;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -80,7 +78,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Data
             _landingFormTitle = landingFormTitle;
         }
 
-        public ReceiveItemEntityCollection() : base(NavigationContext.DesignContext())
+        public ReceiveItemEntityCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

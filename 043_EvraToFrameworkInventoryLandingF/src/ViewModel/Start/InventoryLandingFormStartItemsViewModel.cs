@@ -10,21 +10,13 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
-using EvraTo.Framework.Common.Module.Attributes;
 using EvraTo.Framework.Common.Module.Model;
-using EvraTo.Framework.Common.Module.Model.Helpers;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
-using EvraTo.Framework.Common.Module.Resources.Constants;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelBase.PMS;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Dialog;
-using EvraTo.Framework.Common.Services.Navigation;
-using EvraTo.Framework.Common.Services.Navigation.Interface;
-using EvraTo.Framework.Common.Services.Notification.Interface;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource;
@@ -34,6 +26,7 @@ using EvraTo.Contracts.Custom.LandingForm;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
 {

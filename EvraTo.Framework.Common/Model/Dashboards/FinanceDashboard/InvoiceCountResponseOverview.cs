@@ -1,4 +1,6 @@
 using System.Runtime.Serialization;
+using System.Collections.Generic;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard
 {
@@ -41,5 +43,9 @@ namespace EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard
         public int PostedInvoiceAmountUSDTotal { get; set; }
         [DataMember]
         public int DiscountInvoiceAmountUSDTotal { get; set; }
+        [DataMember]
+        public int JournalAwaitingApproval { get; set; }
+        [DataMember]
+        public List<DashboardPiechartDetailsViewModel> VesselInvoicePieChartCountSummary { get; set; }
     }
 }

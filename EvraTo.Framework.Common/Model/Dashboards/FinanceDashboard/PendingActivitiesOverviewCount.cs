@@ -1,5 +1,6 @@
 using System.Runtime.Serialization;
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard
 {

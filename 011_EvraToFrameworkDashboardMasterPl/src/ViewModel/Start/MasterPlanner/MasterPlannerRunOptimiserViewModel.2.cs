@@ -3,16 +3,11 @@ using Unity;
 using Telerik.Windows.Controls;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Crewing.MasterPlanner;
 using EvraTo.DataServices.Shared.Contracts.Purchasing;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
-using EvraTo.Framework.Common.Interfaces.Controls;
-using EvraTo.Framework.Common.Model.Account;
-using EvraTo.Framework.Common.Model.Framework.Icons;
 using EvraTo.Framework.Common.Model.Icons;
-using EvraTo.Framework.Common.Module.Events;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Data;
@@ -21,9 +16,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.DataServices.Shared.Enumerations.MasterPlanner;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.Model.Crew;
+using MasterPlannerSolveType = EvraTo.DataServices.Shared.Enumerations.Crew.MasterPlannerSolveType;
 
 namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
 {

@@ -12,18 +12,17 @@ using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Start.Landing;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using EvraTo.Framework.Common.Module.ViewModelData;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ConfirmLandingForm
 {

@@ -4,18 +4,14 @@ using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
-using EvraTo.Framework.Common.Constants;
-using EvraTo.Framework.Common.Delegates;
 using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
-using EvraTo.Framework.Common.Module.ViewModel.Marine.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.Navigation;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -28,6 +24,8 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Contracts.Custom.PortPlanning;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.EditItem
 {
     public class EditLandingItemDialogViewModel : BaseNavigationViewModel

@@ -2,8 +2,6 @@ using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.VesselPMS;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Services.Sort;
-using EvraTo.Framework.Common.Services.UI;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Common;
 using System;
@@ -12,6 +10,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Contracts.Custom.LandingForm;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetails
 {

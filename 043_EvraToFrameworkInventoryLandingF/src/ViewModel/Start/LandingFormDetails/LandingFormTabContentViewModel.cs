@@ -9,28 +9,22 @@ using EvraTo.Framework.Common;
 using GalaSoft.MvvmLight.Command;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
-using EvraTo.Contracts.Custom.Agent;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
-using EvraTo.Framework.Common.Login;
-using EvraTo.Framework.Authorization;
-using EvraTo.Contracts.Custom.Invoice;
-using EvraTo.Contracts.Custom.Project.Common;
-using EvraTo.Contracts.Custom.Vessel.Common;
 using EvraTo.Framework.Common.Module.ViewModel;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingForm;
-using EvraTo.Contracts.Custom.Vessel.VesselPMS.LandingForm;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Data;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
+using LandingFormType = EvraTo.Framework.InventoryLandingForm.ViewModel.Data.LandingFormType;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingFormDetails
 {

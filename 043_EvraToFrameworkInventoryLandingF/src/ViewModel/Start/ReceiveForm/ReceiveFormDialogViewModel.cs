@@ -10,10 +10,7 @@ using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
-using EvraTo.Framework.Common.Messaging.Model;
-using EvraTo.Framework.Common.Messaging.Model.Projects;
 using EvraTo.Framework.Common.Model;
-using EvraTo.Framework.Common.Model.Helpers;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.Model.Marine.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
@@ -29,6 +26,7 @@ using Telerik.Windows.Data;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ReceiveForm
 {
