@@ -319,10 +319,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// are null.
         /// </summary>
         public bool IsOtherAccrualDatesAvailable => LastCoySundryDate.HasValue || LastCoyVesselCashDate.HasValue || LastCoyCrewWagesDate.HasValue || LastCoyCrewTravelDate.HasValue || LastCoyDisbursementDate.HasValue;
-
-        public PeriodEndOverviewAccrualDetailViewModel(PeriodEndOverviewAccrualDetail entity, INavigationContext context)
-            : base(entity, context, false, true, true)
-        {
-        }
     }
 }

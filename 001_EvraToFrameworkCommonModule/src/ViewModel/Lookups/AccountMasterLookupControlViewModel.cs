@@ -62,18 +62,5 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
             base.Cleanup();
         }
-
-        /// <summary>
-        /// Looks accounts up with the given search parameters (chart type, posting summary type);
-        /// selectionAction gets the account the user selects.
-        /// </summary>
-        public AccountMasterLookupControlViewModel(INavigationContext navigationContext, Action<BaseScrollItem<AccountMasterReposonse>> selectionAction, AccountMasterRequestViewModel searchParameters)
-            : base(navigationContext, selectionAction)
-        {
-            if (searchParameters != null)
-            {
-                AccountSearchParameters = searchParameters;
-            }
-        }
     }
 }
