@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Navigation;
 
 namespace CefSharp.Wpf
@@ -20,6 +21,7 @@ namespace CefSharp.Wpf
         private readonly Queue<string> _scriptsWaitingForLoad = new Queue<string>();
         private bool _isLoading;
         private bool _isNavigatingFromCode;
+        private ICommand _cleanupCommand;
 
         public ChromiumWebBrowser()
         {
@@ -65,6 +67,11 @@ namespace CefSharp.Wpf
         public IResourceRequestHandlerFactory ResourceRequestHandlerFactory { get; set; }
 
         public ILifeSpanHandler LifeSpanHandler { get; set; }
+
+        public ICommand CleanupCommand
+        {
+            get { return _cleanupCommand ?? (_cleanupCommand = new DisposeCommand(this)); }
+        }
 
         public IJavascriptObjectRepository JavascriptObjectRepository
         {
@@ -281,6 +288,32 @@ namespace CefSharp.Wpf
             public void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank")
             {
                 _owner.Dispatcher.InvokeAsync(() => _owner.ExecuteScriptAsync(code));
+            }
+        }
+
+        private sealed class DisposeCommand : ICommand
+        {
+            private readonly ChromiumWebBrowser _browser;
+
+            public DisposeCommand(ChromiumWebBrowser browser)
+            {
+                _browser = browser;
+            }
+
+            public event EventHandler CanExecuteChanged
+            {
+                add { }
+                remove { }
+            }
+
+            public bool CanExecute(object parameter)
+            {
+                return true;
+            }
+
+            public void Execute(object parameter)
+            {
+                _browser.Dispose();
             }
         }
     }

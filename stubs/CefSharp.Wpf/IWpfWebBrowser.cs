@@ -1,6 +1,7 @@
 // Stand-in for CefSharp.Wpf's IWpfWebBrowser: the browser as view models hold it, with the members this tree calls.
 using System;
 using System.Threading.Tasks;
+using System.Windows.Input;
 
 namespace CefSharp.Wpf
 {
@@ -23,6 +24,8 @@ namespace CefSharp.Wpf
         IResourceRequestHandlerFactory ResourceRequestHandlerFactory { get; set; }
 
         IJavascriptObjectRepository JavascriptObjectRepository { get; }
+
+        ICommand CleanupCommand { get; }
 
         void Load(string url);
 

@@ -14,5 +14,7 @@ namespace EvraTo.Framework.Common.Module.Patterns
         void Refresh(object parameter);
 
         void Clear();
+
+        void AddRange(IEnumerable items);
     }
 }

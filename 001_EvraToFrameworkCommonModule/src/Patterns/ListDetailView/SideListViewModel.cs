@@ -96,6 +96,23 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         protected abstract Task<ScrollResult<List<T>>> GetItems(PagedRequest request, object parameter, System.Threading.CancellationToken token);
 
         /// <summary>
+        /// Appends the items of another collection; items of another type are skipped.
+        /// </summary>
+        void INavigationChildCollection.AddRange(System.Collections.IEnumerable items)
+        {
+            AddRange(System.Linq.Enumerable.OfType<T>(items));
+        }
+
+        /// <summary>
+        /// Gets the summaries of the groups of a grouping for the side list's parameter; by default
+        /// there are none.
+        /// </summary>
+        protected virtual Task<List<GroupedItemSummary>> GetGroups(GroupInfo item, object parameter, System.Threading.CancellationToken token)
+        {
+            return Task.FromResult(new List<GroupedItemSummary>());
+        }
+
+        /// <summary>
         /// Sealed so that every page request passes the side list's current Parameter to the
         /// subclass overload.
         /// </summary>

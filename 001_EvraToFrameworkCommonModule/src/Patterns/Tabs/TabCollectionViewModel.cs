@@ -63,6 +63,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// Appends the tabs of another collection; items that are not tabs are skipped.
+        /// </summary>
+        void INavigationChildCollection.AddRange(System.Collections.IEnumerable items)
+        {
+            AddRange(items.OfType<TabItemViewModel>());
+        }
+
+        /// <summary>
         /// When the selected tab becomes hidden, selection moves to the first other visible tab. If
         /// none is visible, no tab stays selected.
         /// </summary>

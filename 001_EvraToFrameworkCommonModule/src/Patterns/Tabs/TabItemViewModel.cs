@@ -331,11 +331,17 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
                 { "CompanyId", parameter.Entity.CmpId },
                 { "SubTabSelected", Title }
             };
+            var current = NavigationContext.PageSourceDetails.PageSource as PageSourceParameters;
             NavigationContext.PageSourceDetails.SetURL(new PageSourceParameters
             {
                 Title = Title,
                 PageTags = ContextDataHelper.GenerateSourceTags(new { CompanyId = parameter.Entity.CmpId, SubTabSelected = Title }),
-                NavigationDetails = data
+                NavigationDetails = new PageSourceNavigationDetails
+                {
+                    ModuleName = current?.NavigationDetails?.ModuleName,
+                    ViewName = current?.NavigationDetails?.ViewName,
+                    Param = data
+                }
             });
         }
 

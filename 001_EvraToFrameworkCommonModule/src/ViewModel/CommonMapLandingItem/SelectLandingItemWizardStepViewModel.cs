@@ -139,6 +139,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CommonMapLandingItem
            
         }
 
+        /// <summary>
+        /// A new landing item selection changes whether the wizard can move on.
+        /// </summary>
+        private void OnLandingFormItemSelection(LandingFormItemDetailViewModel item)
+        {
+            RaiseCommandChanges();
+        }
+
         private void NavigateComponentDetail()
         {
             if (!string.IsNullOrWhiteSpace(_startParam.SystemAreaId) && !string.IsNullOrWhiteSpace(_startParam.ComponentId) && _startParam.SelectedVessel != null)

@@ -109,6 +109,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Sets the search the next loads send; the caller refreshes to load with it.
+        /// </summary>
+        /// <param name="searchRequest">The search request.</param>
+        public void SetSearchRequest(LandingFormDetailRequest searchRequest)
+        {
+            this._searchRequest = searchRequest;
+        }
+
+        /// <summary>
         /// Cleanup.
         /// </summary>
         public override void Cleanup()

@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
             set
             {
                 _oCRTypeSelectedItem = value;
-                RaisePropertyChanged(() => OCRTypeSelectedItem);
+                base.RaisePropertyChanged(() => OCRTypeSelectedItem);
             }
         }
     }

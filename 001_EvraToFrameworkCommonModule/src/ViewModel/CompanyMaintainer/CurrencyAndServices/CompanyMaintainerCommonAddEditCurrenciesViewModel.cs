@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Contracts.DtoClasses;
+using MyResources = EvraTo.Framework.Resource.Properties;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAndServices
 {

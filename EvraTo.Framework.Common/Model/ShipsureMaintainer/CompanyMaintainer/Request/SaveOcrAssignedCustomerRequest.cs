@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 
 namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Req
     public class SaveOcrAssignedCustomerRequest
     {
         [DataMember]
-        public List<object> AssignedCustomerList { get; set; }
+        public List<AssignedCustomersDetails> AssignedCustomerList { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
     }

@@ -1,0 +1,16 @@
+namespace EvraTo.Framework.Resource.Properties
+{
+    /// <summary>
+    /// Captions and questions of the shared dialogs, read by the view models.
+    /// </summary>
+    public static class Resources
+    {
+        public static string LBL_COMMON_COMPANY_SERVICES => "Company Services";
+
+        public static string LBL_NO => "No";
+
+        public static string LBL_YES => "Yes";
+
+        public static string QUES_ABANDON_ALL_UNSAVE_CHANGES => "Do you want to abandon your unsaved changes?";
+    }
+}
