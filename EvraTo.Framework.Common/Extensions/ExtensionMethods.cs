@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -25,6 +26,23 @@ namespace EvraTo.Framework.Common.Extensions
             }
 
             return int.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Integer, CultureInfo.InvariantCulture, out var result) ? result : 0;
+        }
+
+        /// <summary>
+        /// Adds the validation rule of the property the expression names.
+        /// </summary>
+        public static void Add<TProperty>(this IDictionary<string, Func<string>> rules, Expression<Func<TProperty>> property, Func<string> rule)
+        {
+            var body = property.Body is UnaryExpression unary ? unary.Operand : property.Body;
+            rules.Add(((MemberExpression)body).Member.Name, rule);
+        }
+
+        /// <summary>
+        /// The flag's value; false when it has none.
+        /// </summary>
+        public static bool ToSafeBool(this bool? value)
+        {
+            return value ?? false;
         }
 
         /// <summary>

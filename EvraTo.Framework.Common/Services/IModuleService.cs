@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Services
         /// <summary>
         /// Gets the modules available to the user, as the module list shows them.
         /// </summary>
-        Task<List<Module>> GetModules();
+        Task<List<EvraTo.DataServices.Shared.Contracts.Common.Module>> GetModules();
 
         /// <summary>
         /// Gets the modules in the order they were registered.

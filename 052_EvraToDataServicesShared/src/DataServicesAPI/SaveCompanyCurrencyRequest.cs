@@ -6,7 +6,7 @@ namespace EvraTo.DataServices.Shared.DataServicesAPI
     public class SaveCompanyCurrencyRequest
     {
         [DataMember]
-        public string CompanyCurrencies { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.DtoClasses.CompanyCurrency> CompanyCurrencies { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
     }

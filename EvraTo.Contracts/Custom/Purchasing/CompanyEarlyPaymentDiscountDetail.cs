@@ -22,5 +22,9 @@ namespace EvraTo.Contracts.Custom.Purchasing
         public string PddId { get; set; }
         [DataMember]
         public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public EvraTo.Framework.Common.Module.Model.EarlyPaymentViewType ViewType { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyEntity { get; set; }
     }
 }

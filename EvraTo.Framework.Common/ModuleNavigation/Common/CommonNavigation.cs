@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CommonNavigationMapCompanyPorts(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
+        public void CommonNavigationMapCompanyPorts(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string companyId, System.Delegate callback)
         {
-            Navigate(nameof(CommonNavigationMapCompanyPorts), navigationContext, value, value2);
+            Navigate(nameof(CommonNavigationMapCompanyPorts), navigationContext, companyId, callback);
         }
 
         /// <inheritdoc />

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CommonNavigationMapCompanyPorts stands for.
         /// </summary>
-        void CommonNavigationMapCompanyPorts(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2);
+        void CommonNavigationMapCompanyPorts(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string companyId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view CompanyMaintainerInvEmailCompanyView stands for.

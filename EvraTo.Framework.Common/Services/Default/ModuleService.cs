@@ -113,9 +113,9 @@ namespace EvraTo.Framework.Common.Services.Default
         }
 
         /// <inheritdoc />
-        public Task<List<Module>> GetModules()
+        public Task<List<EvraTo.DataServices.Shared.Contracts.Common.Module>> GetModules()
         {
-            var modules = Modules.Select(m => new Module
+            var modules = Modules.Select(m => new EvraTo.DataServices.Shared.Contracts.Common.Module
             {
                 ModuleName = m.Name,
                 DefaultView = GetStartViewName(m.Name),

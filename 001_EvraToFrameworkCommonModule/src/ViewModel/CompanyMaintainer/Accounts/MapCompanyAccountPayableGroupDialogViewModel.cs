@@ -220,6 +220,52 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
         }
 
         /// <summary>
+        /// Closes the dialog; unsaved changes are abandoned only after the user confirms.
+        /// </summary>
+        private void Cancel()
+        {
+            if (this.NavigationContext != null && this.NavigationContext.IsDirty)
+            {
+                var parameters = new DialogParameters()
+                {
+                    Content = "Do you want to abandon your unsaved changes?",
+                    CancelButtonContent = "No",
+                    OkButtonContent = "Yes",
+                    Closed = value =>
+                    {
+                        if (Equals(value, false))
+                            return;
+
+                        this.ClearIsDirty();
+                        this.Close();
+                    }
+                };
+
+                this.VMService.DialogService.Confirm(parameters);
+            }
+            else
+            {
+                this.Close();
+            }
+        }
+
+        /// <summary>
+        /// A new selection in the account list changes whether the commands can run.
+        /// </summary>
+        private void AccountList_IsSelectedItemChanged(AccountPayableGroupDetailsViewModel item)
+        {
+            this.RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Save and cancel follow the dirty state of the navigation context.
+        /// </summary>
+        private void NavigationContext_IsDirtyChanged(object sender, EventArgs e)
+        {
+            this.RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// Check whether save can be performed.
         /// </summary>
         /// <returns>A flag whether save can be performed or not.</returns>

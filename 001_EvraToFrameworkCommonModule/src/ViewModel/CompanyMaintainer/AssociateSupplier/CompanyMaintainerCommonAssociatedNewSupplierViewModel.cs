@@ -145,6 +145,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AssociateSu
         }
 
         /// <summary>
+        /// Takes the supplier picked in the search results as the company to associate.
+        /// </summary>
+        private void SetSelectedSupplier(CompanySearchResponseViewModel supplier)
+        {
+            this.SelectedCompany = supplier;
+            OnSelectedSupplierChanged();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// A posting account picked in the lookup is a change to save.
+        /// </summary>
+        private void OnPostingAccountCodeSelectionChanged(LookupViewModel account)
+        {
+            this.AddIsDirty();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// The currency list and selection are cleared before loading, so a stale currency from the
         /// previous supplier can never be saved with the new one.
         /// </summary>

@@ -68,6 +68,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.AuditLog
 
         public static readonly DependencyProperty VGridViewProperty = DependencyProperty.RegisterAttached("DataGrid", typeof(VGridView), typeof(CompanyMaintainerCommonAuditViewModel), new FrameworkPropertyMetadata(OnDataGridChanged));
 
+        /// <summary>
+        /// Keeps the grid the attached property was set on, for the export.
+        /// </summary>
+        public static void OnDataGridChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            _dataGrid = obj as VGridView;
+        }
+
         public static VGridView GetDataGrid(DependencyObject element)
         {
             return (VGridView)element.GetValue(VGridViewProperty);

@@ -48,6 +48,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CoveredPort
             VMService.ModuleNavigationService.Common.CommonNavigationMapCompanyPorts(this.NavigationContext, this.CompanyId, this.RefreshParentAfterSave);
         }
 
+        /// <summary>
+        /// Reloads the covered ports once the map dialog has saved, as after an unmap.
+        /// </summary>
+        private void RefreshParentAfterSave()
+        {
+            this.Refresh();
+            this.ClearIsDirty();
+        }
+
         private bool CanMapPorts()
         {
             return !this._isInReadOnly;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
@@ -201,7 +202,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
             MappedServiceList = new ServiceCollectionViewModel(NavigationContext, RaiseCommandChanges, MappedServiceList.IsMakeDirty);
             ((SpecialisedObservableCollection<CommonServiceDetailsWrapper>)MappedServiceList).AddRange(mappedServices);
             // Category changes on a row recompute IsCreditControl through this handler.
-            MappedServiceList.PropertyChanged += CompanyService_PropertyChanged;
+            ((INotifyPropertyChanged)MappedServiceList).PropertyChanged += CompanyService_PropertyChanged;
 
             AllCompanyTypes = ConvertAvaibableServiceList(types.ToList());
             // A type counts as available only when its CmtId is absent from the saved services, so

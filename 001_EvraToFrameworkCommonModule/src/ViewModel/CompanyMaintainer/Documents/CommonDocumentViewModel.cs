@@ -582,6 +582,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
             CleanupProgess();
         }
 
+        public new bool CanDelete
+        {
+            get { return _canDelete; }
+            set
+            {
+                _canDelete = value;
+                RaisePropertyChanged(() => CanDelete);
+            }
+        }
+
         public bool CanView
         {
             get { return _canView; }

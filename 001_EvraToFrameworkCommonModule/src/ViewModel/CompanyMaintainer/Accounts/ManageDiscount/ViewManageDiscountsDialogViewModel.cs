@@ -63,8 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts.Ma
                             break;
                     }
 
-                    // CmpId must have a value here; a null CmpId throws.
-                    await this.GetCompanyDetailsAsync(this._discountDetail.CmpId.Value);
+                    await this.GetCompanyDetailsAsync(this._discountDetail.CmpId);
                 }
             }
 
