@@ -283,6 +283,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets how many unsaved changes this model holds: one while it is dirty, else none.
+        /// </summary>
+        public int IsDirtyCount
+        {
+            get { return _isDirty ? 1 : 0; }
+        }
+
+        /// <summary>
         /// Gets whether this model has no unsaved changes.
         /// </summary>
         public bool IsClean

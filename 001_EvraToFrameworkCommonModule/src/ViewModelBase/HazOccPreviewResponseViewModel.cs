@@ -131,6 +131,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => ReportStatus);
         }
 
+        /// <summary>
+        /// Related events are those of a saved report.
+        /// </summary>
+        private bool CanViewRelatedEvents()
+        {
+            return !string.IsNullOrWhiteSpace(Identifier);
+        }
+
         private void ViewRelatedEvents()
         {
             var hazOcsParameter = new HazOcsParameter()

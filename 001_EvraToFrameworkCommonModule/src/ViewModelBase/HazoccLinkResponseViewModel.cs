@@ -617,6 +617,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             RaisePropertyChanged(() => this.ReportStatus);
         }
 
+        /// <summary>
+        /// Only a saved report can be unmapped from its parent.
+        /// </summary>
+        private bool CanUnMap()
+        {
+            return !string.IsNullOrWhiteSpace(this.Identifier);
+        }
+
         private void UnMap()
         {
             // The confirmation text is inline here, while Delete takes its message from the

@@ -1003,6 +1003,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The assigned service details are those of the task's service, so one must be set.
+        /// </summary>
+        private bool CanGetAssignedServiceDetails()
+        {
+            return !string.IsNullOrWhiteSpace(ServiceId);
+        }
+
+        /// <summary>
         /// Loads the linked service for the callout and works out the planning status shown in it.
         /// </summary>
         private async void GetAssignedServiceDetails()
@@ -1199,6 +1207,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 return _viewAdditionalDetailsCommand ?? (_viewAdditionalDetailsCommand = new RelayCommand(GetAdditionalDetails, CanGetAdditionalDetails));
             }
+        }
+
+        /// <summary>
+        /// The additional details are those of a saved task.
+        /// </summary>
+        private bool CanGetAdditionalDetails()
+        {
+            return !string.IsNullOrWhiteSpace(TaskId);
         }
 
         /// <summary>

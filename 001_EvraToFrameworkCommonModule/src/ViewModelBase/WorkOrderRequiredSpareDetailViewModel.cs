@@ -823,6 +823,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 NavigateToPendingOrdersView(NavigationContext, VesselInventoryId, _vesselId, _componentId);
         }
 
+        /// <summary>
+        /// The spare opens on its vessel inventory record, so both that and the vessel must be set.
+        /// </summary>
+        private bool CanViewSpareDetail()
+        {
+            return !string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(VesselInventoryId);
+        }
+
         private void ViewSpareDetail()
         {
             // The target screen expects a menu item identifying the vessel, so the vessel id is

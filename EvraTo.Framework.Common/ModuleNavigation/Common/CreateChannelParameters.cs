@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets NotificationJwtToken.
         /// </summary>
-        public object NotificationJwtToken { get; set; }
+        public string NotificationJwtToken { get; set; }
 
         /// <summary>
         /// Gets or sets OpenChannelChat.

@@ -699,6 +699,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             this.VMService.ModuleNavigationService.Inspection.InspectionNavigateStartExisting(parameter);
         }
 
+        /// <summary>
+        /// A finding can be deleted while an owner listens to take it out of its collection.
+        /// </summary>
+        private bool CanDeleteFinding()
+        {
+            return this.OnDeleted != null;
+        }
+
         private void DeleteFinding()
         {
             // The row does not remove itself. It only notifies the owner, which must take it out

@@ -759,6 +759,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
 
         /// <summary>
+        /// A finding can be unlinked until it is deleted.
+        /// </summary>
+        private bool CanDeleteFinding()
+        {
+            return !IsDeleted;
+        }
+
+        /// <summary>
         /// delete finding
         /// </summary>
         private void DeleteFinding()

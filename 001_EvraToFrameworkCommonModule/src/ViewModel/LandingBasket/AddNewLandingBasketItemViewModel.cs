@@ -81,6 +81,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         #endregion
 
         #region Private Methods
+        /// <summary>
+        /// Starts an empty list of items to add, for the landing form type the view was opened with.
+        /// </summary>
+        private void InitialiseLandingItems()
+        {
+            if (_landingItems != null)
+            {
+                _landingItems.Cleanup();
+            }
+
+            LandingItems = new LandingBasketItemEditableCollection(NavigationContext, new LandingBasketRequest { VesselId = _vesselId, LandingFormTypeId = _landingFormTypeId });
+            LandingItems.ExternalChange = RaiseCommandChanges;
+        }
+
         private void ExtractNavigationParameters(object parameters)
         {
             if (parameters is LandingBasketNavigationParameter navigationParameter)

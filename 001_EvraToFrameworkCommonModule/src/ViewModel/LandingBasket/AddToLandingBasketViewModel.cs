@@ -111,6 +111,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         #endregion
 
         #region Private Methods
+        /// <summary>
+        /// Loads the vessel's items that can be added to the landing basket from the source the
+        /// view was opened from.
+        /// </summary>
+        private void InitialiseLandingItems()
+        {
+            if (_landingItems != null)
+            {
+                _landingItems.Cleanup();
+            }
+
+            LandingItems = new LandingBasketEditableCollection(NavigationContext, new LandingBasketRequest { VesselId = _vesselId, MlaIdSource = _mlaIdSource }, _mlaIdUiSource);
+            LandingItems.ExternalChange = RaiseCommandChanges;
+            LandingItems.Refresh();
+        }
+
         private void ExtractNavigationParameters(object parameter)
         {
             if (parameter is LandingBasketNavigationParameter navigationParameter)

@@ -129,6 +129,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
             }
         }
 
+        /// <summary>
+        /// Tells the view the dialog's state flags again.
+        /// </summary>
+        private void RefreshStateProperties()
+        {
+            this.RaisePropertyChanged(() => this.CreateLandingFormFlag);
+            this.RaisePropertyChanged(() => this.IsDetailsTabSelected);
+        }
+
         public override void RaiseCommandChanges()
         {
             if (AddToLandingFormCommand != null) AddToLandingFormCommand.RaiseCanExecuteChanged();

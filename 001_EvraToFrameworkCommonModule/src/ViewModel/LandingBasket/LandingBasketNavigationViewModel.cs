@@ -156,6 +156,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LandingBasket
         #region Private methods
 
         /// <summary>
+        /// Loads the basket items of the vessel for the landing form type the view was opened with.
+        /// </summary>
+        private void InitialiseLandingItems()
+        {
+            if (_landingItems != null)
+            {
+                _landingItems.Cleanup();
+            }
+
+            LandingItems = new LandingBasketItemEditableCollection(NavigationContext, new EvraTo.Contracts.Custom.LandingBasket.LandingBasketRequest { VesselId = _vesselId, LandingFormTypeId = _landingFormTypeId });
+            LandingItems.ExternalChange = RaiseCommandChanges;
+            LandingItems.Refresh();
+        }
+
+        /// <summary>
         /// Extract the navigation parameters.
         /// </summary>
         /// <param name="parameter">The parameter.</param>

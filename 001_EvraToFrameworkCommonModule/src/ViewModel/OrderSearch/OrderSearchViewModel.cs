@@ -845,6 +845,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OrderSearch
         }
 
         /// <summary>
+        /// Clears the stage and status picked, when the request loses its minimum filters.
+        /// </summary>
+        private void ClearSelectedOrderStageStatus()
+        {
+            this.SelectedOrderStage = null;
+            this.SelectedOrderStatus = null;
+        }
+
+        /// <summary>
+        /// A change to the search request changes whether the search can run.
+        /// </summary>
+        private void OrderSearch_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            this.RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Sets the receiving port filter from the port lookup; a cleared lookup clears it.
+        /// </summary>
+        private void PortLookup_SelectedItemChanged(PortLookupWrapper selectedItem)
+        {
+            this.OrderSearchRequest.ReceivedPortId = selectedItem != null && selectedItem.Entity != null ? selectedItem.Entity.PortIdentifier : null;
+            this.RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// choses company lookup on selected item changed .
         /// </summary>
         /// <param name="selectedItem">

@@ -334,12 +334,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         /// <summary>
+        /// A row can be deleted while an owner listens to take it out of its list.
+        /// </summary>
+        private bool CanDeleteEquipment()
+        {
+            return OnEquipmentDeleted != null;
+        }
+
+        /// <summary>
         /// The owner removes the row through OnEquipmentDeleted; IsDeleted is not changed here.
         /// </summary>
         private void DeleteEquipment()
         {
             OnEquipmentDeleted?.Invoke(this);
             RaiseExternalChange?.Invoke();
+        }
+
+        /// <summary>
+        /// The explorer opens on a vessel, so one must be set.
+        /// </summary>
+        private bool CanOpenHierarchyExplorer()
+        {
+            return !string.IsNullOrWhiteSpace(VesId);
         }
 
         private void HierarchyExplorer()

@@ -1952,6 +1952,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             this.VMService.ModuleNavigationService.Common.NavigateLinkHazoccDialogView(this.NavigationContext, param);
         }
 
+        /// <summary>
+        /// Links the off-hire report just created from this break, once the report dialog has
+        /// saved it.
+        /// </summary>
+        private void LinkCreatedOffhireIncident(string incidentId)
+        {
+            if (!string.IsNullOrWhiteSpace(incidentId))
+            {
+                _ = GetCreatedOffhireIncidentAsync(incidentId);
+            }
+        }
+
         private async Task GetCreatedOffhireIncidentAsync(string imrId)
         {
             // The report is looked up from one year back to one month ahead of now. A report dated

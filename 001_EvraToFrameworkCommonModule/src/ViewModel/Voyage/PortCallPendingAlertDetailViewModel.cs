@@ -698,6 +698,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         /// <summary>
+        /// The port services dialog opens on a port of a vessel, so both must be set.
+        /// </summary>
+        private bool CanOpenPortServices(object parameter)
+        {
+            return !string.IsNullOrWhiteSpace(FromPortId) && !string.IsNullOrWhiteSpace(VesId);
+        }
+
+        /// <summary>
         /// The command parameter may come from XAML as a string or from code as a bool; for example
         /// "True" or true gives view mode, while null, any other type, or text that does not parse
         /// leaves it unset.
