@@ -196,6 +196,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         }
         /// <summary>
+        /// Shows the values of the question's user-defined list; they are loaded when the callout
+        /// opens.
+        /// </summary>
+        private void ViewUserDefinedListDetail()
+        {
+            _ = GetUserDefinedListValues();
+        }
+
+        /// <summary>
         /// Always replaces UserDefinedListValues; with a blank QalId or a cancelled fetch it ends
         /// up an empty collection, never null.
         /// </summary>

@@ -270,6 +270,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Loads the supplier's company for its callout.
+        /// </summary>
+        private void GetCompanyDetail()
+        {
+            _ = GetCompanyDetailId();
+        }
+
         async Task GetCompanyDetailId()
         {
 

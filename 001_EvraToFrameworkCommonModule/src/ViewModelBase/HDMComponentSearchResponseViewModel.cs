@@ -45,6 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region private Components
 
         private RelayCommand _viewPMSComponentDetailsCommand;
+        private string _vesselId;
 
         #endregion
 
@@ -407,6 +408,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
 
+        /// <summary>
+        /// Gets or sets the vessel of the component; the rows are given it by their list.
+        /// </summary>
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set
+            {
+                _vesselId = value;
+                RaisePropertyChanged(() => VesselId);
+            }
+        }
+
         #region UI Commands
 
         public RelayCommand ViewPMSComponentDetailsCommand
@@ -422,6 +436,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region private Methods
+
+        /// <summary>
+        /// Shows the planned maintenance components linked to this component.
+        /// </summary>
+        private void ViewPMSComponentDetails()
+        {
+            _ = GetLinkedComponentDetails();
+        }
 
         /// <summary>
         /// Loads the linked components first so the dialog always receives a non-null list, empty

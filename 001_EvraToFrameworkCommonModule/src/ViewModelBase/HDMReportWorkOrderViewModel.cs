@@ -1384,6 +1384,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the reschedule history of the job, looked up by its defect work id.
+        /// </summary>
+        private void NavigateRescheduleHistory()
+        {
+            VMService.ModuleNavigationService.HotelDefectManager.NavigateReschduleHistory(NavigationContext, HdwId, HrwId, false);
+        }
+
+        /// <summary>
         /// The history can only be opened for a job that has been rescheduled and that has a defect
         /// work id to look it up by. The command is disabled while no entity is loaded.
         /// </summary>

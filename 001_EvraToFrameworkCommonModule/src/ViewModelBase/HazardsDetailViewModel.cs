@@ -615,6 +615,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// A change in the further control measures can raise the initial risk, and changes what
+        /// the owner's commands can do.
+        /// </summary>
+        private void FCMListChanged()
+        {
+            SetRiskCounts();
+            RaiseCommandChanges();
+        }
+
+        /// <summary>
         /// When further control measures exist and the current risk is higher than the initial one,
         /// the initial risk is raised to match. This keeps the initial risk from ever being lower
         /// than the current risk.

@@ -463,6 +463,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _onNavigationChanged = onNavigationChanged;
         }
 
+        /// <summary>
+        /// Closes the warehouse callout, which releases its orders.
+        /// </summary>
+        private void Close()
+        {
+            IsOpen = false;
+            OnIsOpenChanged();
+        }
+
+        /// <summary>
+        /// Loads the company the link names, for its callout.
+        /// </summary>
+        private void GetCompanyDetail(string companyId)
+        {
+            _ = GetCompanyDetailId(companyId);
+        }
+
         private async Task GetCompanyDetailId(string companyId)
         {
             AddIsBusy();

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
             return workbook;
         }
 
-        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol, bool removeLastCol)
+        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol, bool removeLastCol = false)
         {
             var workbook = new Workbook();
             var worksheet = workbook.Worksheets.Add();

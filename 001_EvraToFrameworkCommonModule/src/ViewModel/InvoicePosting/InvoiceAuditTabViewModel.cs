@@ -120,6 +120,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             }
         }
 
+        /// <summary>
+        /// A memo created on the invoice is logged, so the tab reloads its logs.
+        /// </summary>
+        private void MemoCreated(CreateMemoSource source)
+        {
+            if (source == CreateMemoSource.Default)
+            {
+                Refresh(Parameter);
+            }
+        }
+
         private async Task GetInvoiceAuditLogAsync(InvoiceHeader parameter)
         {
             List<InvoiceAuditLogDetail> auditLogs = null;

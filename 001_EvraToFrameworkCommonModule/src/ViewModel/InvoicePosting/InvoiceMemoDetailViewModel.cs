@@ -48,6 +48,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
             }
         }
 
+        /// <summary>
+        /// Creates the memo detail of the context; the caller decides whether it starts visible.
+        /// </summary>
+        public InvoiceMemoDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isDetailVisible)
+            : base(context)
+        {
+            IsVisible = isDetailVisible;
+        }
+
         #endregion
 
         #region BaseClassOverrideMethods

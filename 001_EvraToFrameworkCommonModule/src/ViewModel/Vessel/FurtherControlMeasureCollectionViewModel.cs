@@ -32,7 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             set { _reportedBy = value; }
         }
 
-        public FurtherControlMeasureCollectionViewModel(INavigationContext context, string reportedBy) : base(context)
+        public FurtherControlMeasureCollectionViewModel(INavigationContext context, string reportedBy = null) : base(context)
         {
             _reportedBy = reportedBy;
         }
