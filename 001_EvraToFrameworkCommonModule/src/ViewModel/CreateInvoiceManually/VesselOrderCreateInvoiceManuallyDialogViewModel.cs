@@ -1272,6 +1272,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceManually
             }
         }
 
+        /// <summary>
+        /// A document rejected in the preview is not uploaded, so the file name is cleared.
+        /// </summary>
+        private void RejectDocumentAction()
+        {
+            UploadInvoiceFileName = string.Empty;
+        }
+
         private void OnInvoiceFileNameChanged()
         {
             var documentPreviewRequest = new DocumentPreviewRequest

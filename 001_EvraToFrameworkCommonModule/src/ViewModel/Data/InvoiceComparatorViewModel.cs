@@ -260,6 +260,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Tells the listeners in this navigation context that this invoice changed.
+        /// </summary>
+        public void RaiseEntityChangeMessage(EvraTo.Framework.Common.Messaging.ChangeTypes changeType)
+        {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new EvraTo.Framework.Common.Messaging.EntityChangedMessage<InvoiceComparatorViewModel>(this, changeType, NavigationContext?.ID ?? string.Empty));
+        }
+
+        /// <summary>
         /// Null parts count as zero; each is rounded to 2 places before adding, e.g. 10.005 + 2.004
         /// gives 10.00 (banker's rounding) + 2.00 = 12.00.
         /// </summary>

@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Contracts.Custom.DefectManager;
-using DefectResponsibilityextension = EvraTo.Framework.Common.Module.Extension.DefectResponsibilityViewModelExensions;
 using EvraTo.Framework.Common.ViewModel.Data;
 using ResponsibilitySource = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.ResponsibilitySource;
 

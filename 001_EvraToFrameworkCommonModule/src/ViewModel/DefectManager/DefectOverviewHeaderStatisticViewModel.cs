@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Model.Marine.DefectManager;
 
 using Microsoft.Practices.Prism.Composition;
 using Telerik.Windows.Controls.ChartView;
-using static EvraTo.Framework.Common.Module.ConditionalStyle.ColumnProperty.ColumnPropHelper;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 {

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using Menu = EvraTo.Framework.Common.ViewModel.Menu.Menu;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 {

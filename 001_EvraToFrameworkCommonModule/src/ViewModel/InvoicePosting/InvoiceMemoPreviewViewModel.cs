@@ -1,6 +1,5 @@
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.Services;
-using Const = EvraTo.Framework.Common.Module.ViewModelBase.Constants;
 namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting
 {
     /// <summary>

@@ -16,7 +16,6 @@ using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
-using RechargeVM = EvraTo.Framework.Common.Module.View.DraggablePopups.RechargeVM;
 using GalaSoft.MvvmLight.Command;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.InvoicePosting

@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.Custom.UserTask.DataTypes
         [DataMember]
         public ContactDetails ContactDetails { get; set; }
         [DataMember]
-        public string Document { get; set; }
+        public Document Document { get; set; }
         [DataMember]
         public HelloSignContract SignContract { get; set; }
         [DataMember]

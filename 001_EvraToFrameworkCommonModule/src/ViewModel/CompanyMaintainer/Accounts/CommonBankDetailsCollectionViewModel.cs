@@ -13,7 +13,6 @@ using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
 using EvraTo.DataServices.Shared.Contracts;
-using static EvraTo.Framework.Common.Module.Statics.ShipsureMaintainerResources;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
 {

@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.ViewModelBase.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModelBase.ShipsureMaintainer;
-using static EvraTo.Framework.Common.Module.Statics.ShipsureMaintainerResources;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
 using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.Request;
 using CommonServiceLocator;

@@ -190,5 +190,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Documents
                 RaisePropertyChanged(() => CompanyId);
             }
         }
+
+        public List<ApplicableDocumentTypeResponseDTO> DocumentType
+        {
+            get { return _documentType; }
+            set
+            {
+                _documentType = value;
+                RaisePropertyChanged(() => DocumentType);
+            }
+        }
     }
 }

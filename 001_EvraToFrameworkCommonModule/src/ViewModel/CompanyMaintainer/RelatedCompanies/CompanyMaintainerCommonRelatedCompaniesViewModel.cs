@@ -112,6 +112,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.RelatedComp
             VMService.ModuleNavigationService.Common.NavigateCompanyLookupView(NavigationContext, parameters);
         }
 
+        /// <summary>
+        /// Links the company picked in the lookup as the parent of this company.
+        /// </summary>
+        private void LinkParent(CompanySearchResponse company)
+        {
+            if (company != null)
+            {
+                LinkCompany(new List<CompanySearchResponse> { company }, true);
+            }
+        }
+
         private void LinkChild()
         {
             var parameters = new CompanyLookupParameters();

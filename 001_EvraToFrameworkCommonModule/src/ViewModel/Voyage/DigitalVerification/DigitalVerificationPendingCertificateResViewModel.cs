@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.VoyageReporting;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.DataServices.ShipSure.DAL.Ship.Sure.Report.EvraTo.ModelClasses.VesselModelClasses;
 using static EvraTo.Framework.Common.Model.Marine.VoyageReporting.DigitalVerificationPendingCertificateRes;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Resource;
 using Sdcontracts;
 using EvraTo.Framework.Common.Services;
-using static EvraTo.Framework.Common.Services.UserActionConfirmation;
 using System.Windows.Interop;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
 using EvraTo.Framework.Common.ViewModel;
