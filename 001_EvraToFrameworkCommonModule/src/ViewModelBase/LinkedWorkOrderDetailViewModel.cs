@@ -1329,6 +1329,19 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
             }
         }
 
+        /// <summary>
+        /// Gets or sets the text shown with the link, such as the title of the action it belongs to.
+        /// </summary>
+        public string AdditionalDetail
+        {
+            get { return _additionalDetail; }
+            set
+            {
+                _additionalDetail = value;
+                RaisePropertyChanged(() => AdditionalDetail);
+            }
+        }
+
         public bool IsDefectWorkOrder
         {
             get { return _isDefectWorkOrder; }

@@ -20,6 +20,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         }
 
         /// <summary>
+        /// Opens a document manager file by its id alone; its download is logged by document.
+        /// </summary>
+        public CloudDocumentFileOpener(INavigationContext context, string dmfId) : base(context, dmfId)
+        {
+        }
+
+        /// <summary>
         /// Opens the cloud document of a document manager row; a file in a controlled folder
         /// follows the published version rules.
         /// </summary>

@@ -243,6 +243,36 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
                 ComponentHierarchy = ComponentHierarchy.OrderByDescending(x => x.Index).ToList();
             }
         }
+        /// <summary>
+        /// Lists the spares the defect's work order requires, as the shared work order holds them;
+        /// their saved allocations start as the blocked quantity.
+        /// </summary>
+        private Task GetPartList(CancellationToken token)
+        {
+            PartList = new WorkOrderSpareCollectionViewModel(base.NavigationContext, _vesselId, null, _componentId, _dwoId) { OnValueChanged = RaiseCommandChanges };
+
+            if (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.RequiredParts != null && SharedObject.Entity.RequiredParts.Any())
+            {
+                SharedObject.Entity.RequiredParts.ForEach(x => x.BlockQuantity = x.AllocatedSpare);
+                PartList.AddRange(SharedObject.Entity.RequiredParts.Select(x => new SearchPartResponseViewModel(x, base.NavigationContext)
+                {
+                    SourceTypeId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.AllocateSpareSource.JobLinkedSpares),
+                    SourceId = _dwoId,
+                    VesselId = _vesselId,
+                    RaiseAction = RaiseCommandChanges,
+                    OnTotalCostChanged = PartList.UpdateTotalSparesCost
+                }).ToList());
+                PartList.UpdateTotalSparesCost();
+            }
+
+            PartList.CollectionChanged += (sender, e) =>
+            {
+                RaiseCommandChanges();
+            };
+
+            return Task.CompletedTask;
+        }
+
         private async Task GetComponentDetails(CancellationToken cancelToken)
         {
             EvraTo.Contracts.Custom.PlannedMaintenance.ComponentSearchResponse componentDetail = null;

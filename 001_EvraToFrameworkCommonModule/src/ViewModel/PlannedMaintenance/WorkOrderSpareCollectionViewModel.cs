@@ -268,6 +268,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
 
         /// <summary>
+        /// Adds the spares related to the defect's equipment that are not listed yet.
+        /// </summary>
+        public void AddRelatedSpareParts(List<SearchPartResponseViewModel> parts)
+        {
+            if (parts != null && parts.Any())
+            {
+                AddPartList(parts);
+                RaiseCommandChanges();
+            }
+        }
+
+        /// <summary>
         /// Adds the linked parts not listed yet; they count as changes, so the next save sends
         /// them.
         /// </summary>
