@@ -257,6 +257,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         //private member fields end
 
         #endregion PRIVATE MEMBERS
+
+        /// <summary>
+        /// Gets or sets whether the claim can be picked; a claim already linked cannot.
+        /// </summary>
+        public bool IsSelectionEnabled
+        {
+            get { return _isSelectionEnabled; }
+            set
+            {
+                _isSelectionEnabled = value;
+                RaisePropertyChanged(() => IsSelectionEnabled);
+            }
+        }
         
         private void NavigateClaimDetails()
         {

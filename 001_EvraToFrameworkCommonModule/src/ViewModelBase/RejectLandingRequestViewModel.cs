@@ -45,6 +45,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        private string _successMessage;
+
         #region Save
 
         /// <summary>
@@ -54,6 +56,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         protected override async Task<UpdateResponse<RejectLandingRequest>> ExecuteSave(RejectLandingRequest entity, CancellationToken token)
         {
             return await VMService.DataService.VesselPMSService.RejectLanding(entity, token);
+        }
+
+        /// <summary>
+        /// Gets or sets the message shown once the rejection is saved; the default one when unset.
+        /// </summary>
+        public string SuccessMessage
+        {
+            get { return _successMessage; }
+            set
+            {
+                _successMessage = value;
+                RaisePropertyChanged(() => SuccessMessage);
+            }
+        }
+
+        protected override string GetSuccessCreateMessage(RejectLandingRequest entity)
+        {
+            return !string.IsNullOrWhiteSpace(SuccessMessage) ? SuccessMessage : base.GetSuccessCreateMessage(entity);
+        }
+
+        protected override string GetSuccessSaveMessage(RejectLandingRequest entity)
+        {
+            return !string.IsNullOrWhiteSpace(SuccessMessage) ? SuccessMessage : base.GetSuccessSaveMessage(entity);
         }
         #endregion Save
 

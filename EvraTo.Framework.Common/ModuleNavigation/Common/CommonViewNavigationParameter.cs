@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets SelectedRankToLink.
         /// </summary>
-        public System.Delegate SelectedRankToLink { get; set; }
+        public System.Action<System.Collections.Generic.IEnumerable<EvraTo.DataServices.Shared.Contracts.Crew.SearchCrewRankResponse>> SelectedRankToLink { get; set; }
 
         /// <summary>
         /// Gets or sets SourceName.

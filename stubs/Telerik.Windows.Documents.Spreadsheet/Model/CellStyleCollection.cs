@@ -11,10 +11,10 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
 
         internal CellStyleCollection()
         {
-            Add("Normal", CellStyleCategory.GoodBadAndNeutral, false);
+            Add("Normal", CellStyleCategory.GoodBadAndNeutral, true);
         }
 
-        public CellStyle Add(string styleName, CellStyleCategory category = CellStyleCategory.Custom, bool isRemovable = true)
+        public CellStyle Add(string styleName, CellStyleCategory category = CellStyleCategory.Custom, bool builtInStyle = false)
         {
             if (styleName == null)
             {
@@ -26,7 +26,7 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
                 throw new InvalidOperationException("A style named '" + styleName + "' already exists.");
             }
 
-            var style = new CellStyle(styleName, category, isRemovable);
+            var style = new CellStyle(styleName, category, !builtInStyle);
             _styles.Add(styleName, style);
             return style;
         }

@@ -43,6 +43,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
         #endregion Public Properties
 
+        #region Public Methods
+
+        /// <summary>
+        /// Cancels the search that is running, so its result does not fill the list.
+        /// </summary>
+        public void Cancel()
+        {
+            CreateCurrentCancelationToken();
+            ReleaseCurrentCancelationToken();
+        }
+
+        #endregion Public Methods
+
         #region Private Methods
 
         /// <summary>

@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             if (parameter is LinkEFormNavigationParameter param)
             {
                 _vesselId = param.VesselId;
-                OnAfterMapped = param.OnAfterMapped;
+                OnAfterMapped = param.OnAfterMapped as Action<EformHistoryViewModel>;
                 existingIds = param.ExistingIds;
                 _sourceDetail = param.VesModuleAssociation;
                 _isFinalSave = param.IsFinalSave;

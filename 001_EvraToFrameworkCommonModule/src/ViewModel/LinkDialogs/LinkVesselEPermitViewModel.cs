@@ -403,6 +403,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkDialogs
             }
         }
 
+        /// <summary>
+        /// The permit picked in the list is the one to link.
+        /// </summary>
+        private void OnSelectedItemChanged(VesselEPermitResponseViewModel item)
+        {
+            SelectedEpermit = item;
+        }
+
         private void InitialiseVesselEPermitList()
         {
             if (_vesselEPermitList == null)

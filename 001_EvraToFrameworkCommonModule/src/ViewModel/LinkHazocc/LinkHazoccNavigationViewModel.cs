@@ -538,6 +538,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkHazocc
 
         }
         /// <summary>
+        /// Links the picked hazocc reports.
+        /// </summary>
+        private void LinkHazocc()
+        {
+            _ = LinkHazoccAsync();
+        }
+
+        /// <summary>
         /// Determines whether this instance can link.
         /// </summary>
         private bool CanLink()

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #region Constructor
 
-        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters, Action<BaseScrollItem<CompanySearchResponse>> selectionAction, bool enableFirstResultDefaultSelection = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
+        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters, Action<BaseScrollItem<CompanySearchResponse>> selectionAction = null, bool enableFirstResultDefaultSelection = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
         {
             AllowLookup = true;
             if (parameters != null)
