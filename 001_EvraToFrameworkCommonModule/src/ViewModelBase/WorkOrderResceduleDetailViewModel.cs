@@ -374,7 +374,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             // The backing field is written directly, so the change is raised by hand on the next
             // line.
-            _isReportPerformance = RescheduleTypeId == EnumsHelper.GetKeyValue(RescheduleType.ReportPerformance);
+            _isReportPerformance = RescheduleTypeId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.RescheduleType.ReportPerformance);
             RaisePropertyChanged(() => IsReportPerformance);
 
             // The request number is appended only for the reported-performed, UAR-signed job

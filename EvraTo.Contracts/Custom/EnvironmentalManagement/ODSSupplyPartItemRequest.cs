@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public int? OrderNumber { get; set; }
+        public string OrderNumber { get; set; }
         [DataMember]
         public string VivId { get; set; }
         [DataMember]

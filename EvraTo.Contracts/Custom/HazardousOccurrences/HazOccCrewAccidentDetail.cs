@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         [DataMember]
         public bool CrewNotFound { get; set; }
         [DataMember]
-        public DateTime DateOfBirth { get; set; }
+        public DateTime? DateOfBirth { get; set; }
         [DataMember]
         public string Gender { get; set; }
         [DataMember]

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     public class WorkOrderResponsibilityDetail
     {
         [DataMember]
-        public bool ApprovalRequired { get; set; }
+        public bool? ApprovalRequired { get; set; }
         [DataMember]
         public DateTime DueDate { get; set; }
         [DataMember]

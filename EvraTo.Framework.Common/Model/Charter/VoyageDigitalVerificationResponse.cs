@@ -118,6 +118,6 @@ namespace EvraTo.Framework.Common.Model.Charter
         [DataMember]
         public List<object> EventDetails { get; set; }
         [DataMember]
-        public List<object> AttributeDetails { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageEventAttributeDetailsResponse> AttributeDetails { get; set; }
     }
 }

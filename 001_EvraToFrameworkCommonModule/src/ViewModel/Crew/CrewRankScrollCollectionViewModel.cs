@@ -115,6 +115,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
             return RanksToRemoveList != null && RanksToRemoveList.Where(x => x.IsSelected).Any();
         }
 
+        /// <summary>
+        /// The dropped ranks join this list and leave the paired one.
+        /// </summary>
+        public void Drop(IEnumerable<IDragData> data)
+        {
+            AddRanks(data);
+            RaiseCommandChanges();
+        }
+
         public void AddRanks(IEnumerable selectedRank)
         {
             // The originals are captured before rewrapping so that exactly those instances can be

@@ -388,7 +388,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         {
             // The count follows the loaded TotalRecords and falls to 0 once the list has been
             // released.
-            WorkingListCount = WorkingList != null ? WorkingList.TotalRecords : 0;
+            WorkingListCount = WorkingList != null ? WorkingList.TotalRecords.GetValueOrDefault() : 0;
         }
 
         private void OnSelectedWorkingListTypeChanged()

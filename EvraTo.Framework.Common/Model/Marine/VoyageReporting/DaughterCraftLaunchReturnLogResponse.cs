@@ -49,6 +49,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public decimal? TotalRob { get; set; }
         [DataMember]
-        public DateTime? UpdatedOn { get; set; }
+        public DateTime UpdatedOn { get; set; }
     }
 }

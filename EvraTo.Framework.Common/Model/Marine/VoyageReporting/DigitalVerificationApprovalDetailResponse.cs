@@ -35,6 +35,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public string AcknowledgedByRnkShortCode { get; set; }
         [DataMember]
-        public string DigitalVerificationAttributeDetail { get; set; }
+        public System.Collections.Generic.List<DigitalVerificationDetailResponse> DigitalVerificationAttributeDetail { get; set; }
     }
 }

@@ -56,6 +56,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public LinkedDefectWorkOrderDetail LinkedDefectWorkOrderDetail { get; set; }
         [DataMember]
-        public string Attributes { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.VoyageReporting.POSSeaBreakAttributeData> Attributes { get; set; }
     }
 }

@@ -114,6 +114,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// <seealso cref="EvraTo.Framework.Common.ViewModel.BaseScrollItem{EvraTo.Contracts.Custom.HazardousOccurrences.IncidentPreview}" />
     public partial class hazOccLookupWrapper : BaseScrollItem<IncidentPreview>
     {
+        /// <summary>
+        /// Wraps no incident yet; the entity is set afterwards.
+        /// </summary>
+        public hazOccLookupWrapper()
+        {
+        }
+
         public hazOccLookupWrapper(IncidentPreview entity)
             : base(entity)
         {
