@@ -63,6 +63,57 @@ namespace EvraTo.Framework.Common.ViewModel.Chat
         }
 
         /// <summary>
+        /// Gets the vessel (or, for an entity record, the company) the record belongs to.
+        /// </summary>
+        public string OwnerId { get; private set; }
+
+        /// <summary>
+        /// Gets the name of the vessel or company the record belongs to.
+        /// </summary>
+        public string OwnerName { get; private set; }
+
+        /// <summary>
+        /// Gets the numbers the record is known by, sent with a new message.
+        /// </summary>
+        public string[] ReferenceNumbers { get; private set; }
+
+        /// <summary>
+        /// Gets the title of the record, from the parts the caller gave.
+        /// </summary>
+        public string RecordTitle { get; private set; }
+
+        /// <summary>
+        /// Gets the identifier of the record the chat is about.
+        /// </summary>
+        public string RecordId { get; private set; }
+
+        /// <summary>
+        /// Gets whether the record belongs to a company (an entity) rather than a vessel.
+        /// </summary>
+        public bool IsEntity { get; private set; }
+
+        /// <summary>
+        /// Sets up the chat of one record: whose it is, the numbers and title it is known by, and
+        /// its identifier. A new message can be started once the record has an identifier.
+        /// </summary>
+        public void GetRecordLevelFeatures(string ownerId, string ownerName, string[] referenceNumbers, string[] titleParts, string recordId, bool isEntity)
+        {
+            OwnerId = ownerId;
+            OwnerName = ownerName;
+            ReferenceNumbers = referenceNumbers;
+            RecordTitle = titleParts != null ? string.Join(" - ", titleParts) : null;
+            RecordId = recordId;
+            IsEntity = isEntity;
+            if (string.IsNullOrEmpty(ReferenceIds))
+            {
+                ReferenceIds = recordId;
+            }
+
+            IsCreateButtonVisible = !string.IsNullOrEmpty(recordId);
+            OnLoad();
+        }
+
+        /// <summary>
         /// Loads the chat for its records, once they are set.
         /// </summary>
         public void OnLoad()

@@ -17,13 +17,13 @@ namespace EvraTo.Framework.Common.Module.View.InvoicePosting
         {
             InitializeComponent();
             ModuleResourcer.AddCommonResource();
-            this.DataContext = new InvoiceDetailTabViewModel(this);
+            this.DataContext = new InvoiceDetailTabViewModel();
 
             // The child controls get their own view models after the tab's DataContext is set, so
             // the casts find the InvoiceDetailTabViewModel just created.
-            VChatCreateControl.DataContext = (this.DataContext as InvoiceDetailTabViewModel).VChatCreateResourceViewModel;
+            VChatCreateControl.DataContext = (this.DataContext as InvoiceDetailTabViewModel).ChatDetails;
 
-            VChatNavigationControl.DataContext = (this.DataContext as InvoiceDetailTabViewModel).VChatNavigationResourceViewModel;
+            VChatNavigationControl.DataContext = (this.DataContext as InvoiceDetailTabViewModel).RecordLevelNavigation;
         }
         #endregion
 

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.View.InvoicePosting
             InitializeComponent();
             // The view passes itself to its view model, so the view model is tied to this instance
             // and is built only after InitializeComponent has created the named elements.
-            DataContext = new InvoiceMainDialogViewModel(this);
+            DataContext = new InvoiceMainDialogViewModel();
         }
         #endregion
     }

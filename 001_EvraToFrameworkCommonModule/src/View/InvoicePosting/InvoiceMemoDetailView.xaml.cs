@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Module.View.InvoicePosting
         {
             InitializeComponent();
             ModuleResourcer.AddCommonResource();
-            DataContext = new InvoiceMemoDetailViewModel(this);
+            DataContext = new InvoiceMemoDetailViewModel();
             // Merged after the view model is set; resources defined in the XAML are already
             // loaded, and keys also present in the common dictionary resolve to the local ones
             // first.

@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Module.View.InvoicePosting
             ModuleResourcer.AddCommonResource();
             // Common resources are registered before the view model is created, so anything it
             // builds can already find them.
-            DataContext = new InvoiceMemoTabViewModel(this);
+            DataContext = new InvoiceMemoTabViewModel();
         }
         #endregion
     }
