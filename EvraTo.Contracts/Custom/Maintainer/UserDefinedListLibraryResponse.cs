@@ -45,6 +45,6 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public bool? IsCommentRequired { get; set; }
         [DataMember]
-        public List<object> ListValueAdditionalDetails { get; set; }
+        public EvraTo.Framework.Common.DataServiceContracts.Custom.Maintainer.AnswerListAdditionalDetails ListValueAdditionalDetails { get; set; }
     }
 }

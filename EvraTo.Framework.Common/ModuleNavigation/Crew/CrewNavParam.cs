@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Gets or sets SaveExecutedFromPMD.
         /// </summary>
-        public object SaveExecutedFromPMD { get; set; }
+        public System.Action<bool, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Crew.CrewApprovalMemoDetail>, string> SaveExecutedFromPMD { get; set; }
 
         /// <summary>
         /// Gets or sets DiscardPreviousSelection.

@@ -283,7 +283,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public DateTime? VerifiedOn { get; set; }
         [DataMember]
-        public List<object> FuelConsumptionDetails { get; set; }
+        public List<VoyageFuelConsumptionDetails> FuelConsumptionDetails { get; set; }
         [DataMember]
         public List<VoyageActivityBadWeatherDetail> WeatherDetail { get; set; }
     }

@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VoyageReporting
         [DataMember]
         public decimal? HchLsfo { get; set; }
         [DataMember]
-        public List<object> FuelConsumptionDetails { get; set; }
+        public List<CharterConsumptionHistory> FuelConsumptionDetails { get; set; }
         [DataMember]
         public decimal? HchAvgSpeed { get; set; }
         [DataMember]
