@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DrillsAndCampaigns
         /// <summary>
         /// Gets or sets VesselDetail.
         /// </summary>
-        public object VesselDetail { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview VesselDetail { get; set; }
 
         /// <summary>
         /// Gets or sets VesselName.

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets VesselDetail.
         /// </summary>
-        public object VesselDetail { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview VesselDetail { get; set; }
 
         /// <summary>
         /// Gets or sets FilterEndDate.
