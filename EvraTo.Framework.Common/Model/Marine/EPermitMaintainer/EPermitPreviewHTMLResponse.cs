@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.EPermitMaintainer
     public class EPermitPreviewHTMLResponse
     {
         [DataMember]
-        public List<EvraTo.Framework.Common.Model.Marine.Common.EPermitSectionDetail> MappedSectionList { get; set; }
+        public List<EPermitPreviewHTMLSectionDetail> MappedSectionList { get; set; }
         [DataMember]
         public string EpmId { get; set; }
         [DataMember]
