@@ -542,6 +542,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             OnCreated();
             OnInitialised();
         }
+
+        /// <summary>
+        /// Wraps an existing requisition of the defect; its stored strings are mapped to the enums as
+        /// for a new one.
+        /// </summary>
+        public DefectRequisitionViewModel(DefectRequisition entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
         #endregion
 
         /// <summary>
