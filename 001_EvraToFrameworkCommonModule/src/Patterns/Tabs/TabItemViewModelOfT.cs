@@ -7,9 +7,25 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
     /// </summary>
     public abstract class TabItemViewModel<T> : TabItemViewModel
     {
+        protected TabItemViewModel(INavigationContext navigationContext, string title)
+            : base(navigationContext, title, false)
+        {
+        }
+
         protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSelected = false)
             : base(navigationContext, title, isSelected)
         {
+        }
+
+        /// <summary>
+        /// A tab that says whether it keeps its running load when it is left and whether it is a
+        /// tab within another tab.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false)
+            : base(navigationContext, commandTitle, isSelected)
+        {
+            IsNotReleaseToken = isNotReleaseToken;
+            IsSubTab = isSubTab;
         }
 
         protected TabItemViewModel(INavigationContext navigationContext, string title, bool canChangeTabOnDirty, bool isSelected = false)
@@ -20,6 +36,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         protected TabItemViewModel()
         {
         }
+
+        /// <summary>
+        /// Whether the tab keeps its running load when another tab is selected.
+        /// </summary>
+        public bool IsNotReleaseToken { get; }
+
+        /// <summary>
+        /// Whether the tab is shown within another tab.
+        /// </summary>
+        public bool IsSubTab { get; }
 
         /// <summary>
         /// The parameter as its type; a parameter of another type reads as the default.
