@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Crew
         /// <summary>
         /// Gets or sets LocalSaveMemoDetails.
         /// </summary>
-        public object LocalSaveMemoDetails { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.Crew.MemoDetail> LocalSaveMemoDetails { get; set; }
 
         /// <summary>
         /// Gets or sets FkMatchId.
