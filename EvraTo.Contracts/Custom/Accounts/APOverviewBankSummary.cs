@@ -15,6 +15,6 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public decimal? SelectForPaymentTotal { get; set; }
         [DataMember]
-        public List<object> BankDetails { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyBankDetail> BankDetails { get; set; }
     }
 }

@@ -22,7 +22,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? Average { get; set; }
         [DataMember]
-        public List<object> FuelTypeHistoryDetails { get; set; }
+        public List<UpdateHistoricalCounterReadingResponse> FuelTypeHistoryDetails { get; set; }
         [DataMember]
         public string FuelTypeReadingHistoryId { get; set; }
         [DataMember]

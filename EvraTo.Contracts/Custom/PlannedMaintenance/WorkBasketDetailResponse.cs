@@ -102,7 +102,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime? WOHistoryCompleteDate { get; set; }
         [DataMember]
-        public List<object> WorkOrderRankHourDetails { get; set; }
+        public List<WorkOrderRank> WorkOrderRankHourDetails { get; set; }
         [DataMember]
         public int? WorkOrderRescheduleCount { get; set; }
         [DataMember]

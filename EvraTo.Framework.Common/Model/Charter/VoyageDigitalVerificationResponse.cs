@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.Model.Charter
         [DataMember]
         public bool PsfIsIncompleteEvent { get; set; }
         [DataMember]
-        public List<object> EventDetails { get; set; }
+        public List<VoyageDigitalVerificationResponse> EventDetails { get; set; }
         [DataMember]
         public List<EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageEventAttributeDetailsResponse> AttributeDetails { get; set; }
     }

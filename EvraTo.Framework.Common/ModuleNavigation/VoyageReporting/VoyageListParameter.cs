@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets VoyageActivity.
         /// </summary>
-        public object VoyageActivity { get; set; }
+        public EvraTo.Contracts.Custom.VoyageReporting.VoyageActivityReport VoyageActivity { get; set; }
 
         /// <summary>
         /// Gets or sets CanEditView.
