@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
     public class HazOccApplicableWorkflowDetail
     {
         [DataMember]
-        public List<object> ApplicableRolesStatusPriority { get; set; }
+        public List<EvraTo.Contracts.Custom.WorkFlowMaintainer.WorkFlowRoleDetail> ApplicableRolesStatusPriority { get; set; }
         [DataMember]
         public string NoOfApprovalsRequired { get; set; }
     }
