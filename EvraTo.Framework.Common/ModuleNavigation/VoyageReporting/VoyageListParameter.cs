@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets VesselDetail.
         /// </summary>
-        public object VesselDetail { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview VesselDetail { get; set; }
 
         /// <summary>
         /// Gets or sets FilterEndDate.
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.VoyageReporting
         /// <summary>
         /// Gets or sets VoyageActivity.
         /// </summary>
-        public object VoyageActivity { get; set; }
+        public EvraTo.Contracts.Custom.VoyageReporting.VoyageActivityReport VoyageActivity { get; set; }
 
         /// <summary>
         /// Gets or sets CanEditView.

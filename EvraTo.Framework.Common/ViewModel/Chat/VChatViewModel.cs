@@ -109,5 +109,25 @@ namespace EvraTo.Framework.Common.ViewModel.Chat
         {
             IsLoaded = !string.IsNullOrEmpty(_referenceIds);
         }
+
+        /// <summary>
+        /// Gets the numbers the record is known by, sent with a new message.
+        /// </summary>
+        public string[] ReferenceNumbers { get; private set; }
+
+        /// <summary>
+        /// Gets the title of the record, from the parts the caller gave.
+        /// </summary>
+        public string RecordTitle { get; private set; }
+
+        /// <summary>
+        /// Gets the identifier of the record the chat is about.
+        /// </summary>
+        public string RecordId { get; private set; }
+
+        /// <summary>
+        /// Gets whether the record belongs to a company (an entity) rather than a vessel.
+        /// </summary>
+        public bool IsEntity { get; private set; }
     }
 }

@@ -123,6 +123,23 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
             return await GetGroups(item, Parameter, token);
         }
 
+        /// <summary>
+        /// Appends the items of another collection; items of another type are skipped.
+        /// </summary>
+        void INavigationChildCollection.AddRange(System.Collections.IEnumerable items)
+        {
+            AddRange(System.Linq.Enumerable.OfType<T>(items));
+        }
+
+        /// <summary>
+        /// Gets the summaries of the groups of a grouping for the side list's parameter; by default
+        /// there are none.
+        /// </summary>
+        protected virtual Task<List<GroupedItemSummary>> GetGroups(GroupInfo item, object parameter, System.Threading.CancellationToken token)
+        {
+            return Task.FromResult(new List<GroupedItemSummary>());
+        }
+
         #endregion Events / Messages
     }
 }
