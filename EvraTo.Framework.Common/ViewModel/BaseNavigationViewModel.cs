@@ -103,11 +103,6 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets or sets whether the view is shown in a dialog window; the dialog service sets it.
-        /// </summary>
-        public bool IsDialog { get; set; }
-
-        /// <summary>
         /// Gets or sets the tags of the page the view shows, passed on to the chat about the page.
         /// </summary>
         public string PageTags
