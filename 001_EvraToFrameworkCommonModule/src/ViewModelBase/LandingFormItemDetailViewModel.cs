@@ -73,24 +73,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private PortPlanningHeaderDetailViewModel _receivingPortHeader;
         private CompanyEntityDetailsViewModel _receivingCompanyDetails;
         private bool _sameAsLandingDetails, _receivingDetailsEnabled;
-        #endregion
-
-        #region Ctor
-
-        /// <summary>
-        /// Wraps a new, empty landing item.
-        /// </summary>
-        public LandingFormItemDetailViewModel()
-        {
-        }
-
-        /// <summary>
-        /// Wraps an existing landing item of the context.
-        /// </summary>
-        public LandingFormItemDetailViewModel(LandingFormItemDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
-            : base(entity, context, false, isStartMarkingDirty)
-        {
-        }
 
         #endregion
 
