@@ -12,7 +12,6 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.ExternalRequest;
-using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.InvoicingDocument;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.DtoClasses;
@@ -39,6 +38,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Model.DocumentAPI;
@@ -312,9 +312,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/ExportTransactionDetailsWithRecoveriesReport", request, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, object>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
+            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
         }
 
         public Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken)
@@ -487,9 +487,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<AuxiliaryDetail, AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetails", request, cancellationToken);
         }
 
-        public Task<CrewAllotmentBankDetails> GetBankDetailByCoyIdAndAccID(GetBankDetailByCoyIdAndAccIDRequest request, CancellationToken cancellationToken)
+        public Task<AccountingCompanyBankDetail> GetBankDetailByCoyIdAndAccID(GetBankDetailByCoyIdAndAccIDRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CrewAllotmentBankDetails, GetBankDetailByCoyIdAndAccIDRequest>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID", request, cancellationToken);
+            return this.PostAsJSon<AccountingCompanyBankDetail, GetBankDetailByCoyIdAndAccIDRequest>("api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID", request, cancellationToken);
         }
 
         public Task<List<AccountingCompanyBankDetail>> GetBankDetailByCoyIdAndPayType(GetBankDetailByCoyIdAndPayTypeRequest request, CancellationToken cancellationToken)
@@ -562,9 +562,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ClientChartAccountDetailResponse>>, CorePagedRequest<ClientChartAccountDetailRequest>>("api/v1/AccountsAPI/GetClientChartAccountsPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> GetClientUnderfundingDetail(string parameter)
+        public Task<IEnumerable<ClientUnderfundingDetail>> GetClientUnderfundingDetail(string parameter)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetClientUnderfundingDetail?parameter={0}", QueryString.Value(parameter));
+            return this.Get<IEnumerable<ClientUnderfundingDetail>>("api/v1/AccountsAPI/GetClientUnderfundingDetail?parameter={0}", QueryString.Value(parameter));
         }
 
         public Task<List<AccountingCompanyBankDetail>> GetCompanyBankDetails(GetCompanyBankDetailsRequest req, CancellationToken cancellationToken)
@@ -682,9 +682,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CurrencyHistoryDetail>, List<string>>(string.Format("api/v1/AccountsAPI/GetEffectiveCurrHistoryByDate?now={0}", QueryString.Value(now)), currencyIds, cancellationToken);
         }
 
-        public Task<List<object>> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken)
+        public Task<List<RecoveryEditEntityResponse>> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken)
         {
-            return this.Get<List<object>>("api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId?iedId={0}", cancellationToken, QueryString.Value(iedId));
+            return this.Get<List<RecoveryEditEntityResponse>>("api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId?iedId={0}", cancellationToken, QueryString.Value(iedId));
         }
 
         public Task<PagedResponse<List<EntProjectNonPoInvoiceResponse>>> GetEntNonPoInvoiceByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
@@ -712,9 +712,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, CorePagedRequest<AccountingCompanySearchRequest>>("api/v1/AccountsAPI/GetEntityAccCompanyByUserPaged", request, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(AccountingCompanySearchRequestV2 accountingCompanySearchRequestV2, CancellationToken cancellationToken)
+        public Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUserV2(AccountingCompanySearchRequestV2 accountingCompanySearchRequestV2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, AccountingCompanySearchRequestV2>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
+            return this.PostAsJSon<List<AccountingCompanyPreview>, AccountingCompanySearchRequestV2>("api/v1/AccountsAPI/GetEntityAccCompanyByUserV2", accountingCompanySearchRequestV2, cancellationToken);
         }
 
         public Task<PagedResponse<List<AccountingCompanyPreview>>> GetEntityAccCompanyPaged(CorePagedRequest<AccountingCompanySearchRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -837,9 +837,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailByCoyAndVoucherPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceDetailsPaged(CorePagedRequest<InvoiceDetReq> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntityInvoiceDetails>>> GetEntityInvoiceDetailsPaged(CorePagedRequest<InvoiceDetReq> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<InvoiceDetReq>>("api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntityInvoiceDetails>>, CorePagedRequest<InvoiceDetReq>>("api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<InvoiceDisputeReasonDetail>> GetEntityInvoiceDisputeReasons(CancellationToken cancellationToken)

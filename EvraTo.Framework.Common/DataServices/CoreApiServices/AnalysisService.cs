@@ -66,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SireInspection>>("api/v1/AnalysisAPI/GetInspSireAnalysisInfo?fromDate={0}&toDate={1}&value={2}&value2={3}", QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(value), QueryString.Value(value2));
         }
 
-        public Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, string identifier, string vesselId)
+        public Task<List<InspRisk>> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, string identifier, string vesselId)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis?fromDate={0}&toDate={1}&userId={2}&fleetType={3}&identifier={4}&vesselId={5}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fleetType), QueryString.Value(identifier), QueryString.Value(vesselId));
+            return this.Get<List<InspRisk>>("api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis?fromDate={0}&toDate={1}&userId={2}&fleetType={3}&identifier={4}&vesselId={5}", cancellationToken, QueryString.Value(fromDate), QueryString.Value(toDate), QueryString.Value(userId), QueryString.Value(fleetType), QueryString.Value(identifier), QueryString.Value(vesselId));
         }
 
         public Task<List<InvoiceComparatorDetail>> GetInvoiceComparatorByUserId(string userId, DateTime fromDate, DateTime toDate, CancellationToken cancellationToken)
@@ -81,9 +81,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InvoiceComparatorDetail>>("api/v1/AnalysisAPI/GetPurchasingInvoicesByUserId?userId={0}&fromDate={1}&toDate={2}", cancellationToken, QueryString.Value(userId), QueryString.Value(fromDate), QueryString.Value(toDate));
         }
 
-        public Task<object> GetVettingRiskAnalysis(object vesId, CancellationToken cancellationToken)
+        public Task<List<VettingRisk>> GetVettingRiskAnalysis(object vesId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AnalysisAPI/GetVettingRiskAnalysis?vesId={0}", cancellationToken, QueryString.Value(vesId));
+            return this.Get<List<VettingRisk>>("api/v1/AnalysisAPI/GetVettingRiskAnalysis?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
     }
 }

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.CrewSS;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
@@ -24,14 +22,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<List<HobReportsVesselDetailsResponse>> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteHobGroupVesselDetails(DeleteHobGroupVesselRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<HobReportsVesselDetailsResponse>, object>("api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, DeleteHobGroupVesselRequest>("api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails", request, cancellationToken);
         }
 
-        public Task<object> GetAllHobGroupReportsDetails(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HobGroupReportsDetailsResponse>>> GetAllHobGroupReportsDetails(HobGroupReportsDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HobGroupReportsDetailsResponse>>, HobGroupReportsDetailsRequest>("api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails", request, cancellationToken);
         }
 
         public Task<Task<PagedResponse<List<HobReportsVesselDetailsResponse>>>> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken)
@@ -49,19 +47,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<HOBGroupVesselSearchResponse>>, HOBGroupVesselSearchRequest>("api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup", vesselFilter, cancellationToken);
         }
 
-        public Task<FundRequestAccountTreeView> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken)
+        public Task<FundRequestAccountTreeView> GetHOBGroupsTreeLevel(HOBGroupUserMenuItem entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<FundRequestAccountTreeView, object>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
+            return this.PostAsJSon<FundRequestAccountTreeView, HOBGroupUserMenuItem>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
         }
 
-        public Task<string> GetHOBReportStatusList(CancellationToken cancellationToken)
+        public Task<List<HOBReportStatus>> GetHOBReportStatusList(CancellationToken cancellationToken)
         {
-            return this.Get<string>("api/v1/CrewHOBAPI/GetHOBReportStatusList", cancellationToken);
+            return this.Get<List<HOBReportStatus>>("api/v1/CrewHOBAPI/GetHOBReportStatusList", cancellationToken);
         }
 
-        public Task<object> GetHOBVesselReportsDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HOBVesselReportDetailResponse>>> GetHOBVesselReportsDetail(HOBVesselReportDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewHOBAPI/GetHOBVesselReportsDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HOBVesselReportDetailResponse>>, HOBVesselReportDetailRequest>("api/v1/CrewHOBAPI/GetHOBVesselReportsDetail", request, cancellationToken);
         }
 
         public Task<List<HobCrewReportStatusResponse>> GetHobCrewReportStatusList(CancellationToken cancellationToken)
@@ -69,29 +67,29 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<HobCrewReportStatusResponse>>("api/v1/CrewHOBAPI/GetHobCrewReportStatusList", cancellationToken);
         }
 
-        public Task<int> GetHobReportCountByHOBId(object request, CancellationToken cancellationToken)
+        public Task<int> GetHobReportCountByHOBId(HOBReportCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/CrewHOBAPI/GetHobReportCountByHOBId", request, cancellationToken);
+            return this.PostAsJSon<int, HOBReportCountRequest>("api/v1/CrewHOBAPI/GetHobReportCountByHOBId", request, cancellationToken);
         }
 
-        public Task<bool> GetVesselCrewForHobReportData(object request, CancellationToken cancellationToken)
+        public Task<List<VesselCrewSummaryResponse>> GetVesselCrewForHobReportData(VesselCrewSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/GetVesselCrewForHobReportData", request, cancellationToken);
+            return this.PostAsJSon<List<VesselCrewSummaryResponse>, VesselCrewSummaryRequest>("api/v1/CrewHOBAPI/GetVesselCrewForHobReportData", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<HobReportDetails>> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken)
+        public Task<OverlapHobReportVesselDetailsResponse> GetVesselIdsForOverlapHobReport(ValidateHOBGroupReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<HobReportDetails>, object>("api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport", request, cancellationToken);
+            return this.PostAsJSon<OverlapHobReportVesselDetailsResponse, ValidateHOBGroupReportRequest>("api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport", request, cancellationToken);
         }
 
-        public Task<bool> RefreshUnconfirmedCrewDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> RefreshUnconfirmedCrewDetails(VesselCrewSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/RefreshUnconfirmedCrewDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, VesselCrewSummaryRequest>("api/v1/CrewHOBAPI/RefreshUnconfirmedCrewDetails", request, cancellationToken);
         }
 
-        public Task<bool> ResetHobReportCrewDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> ResetHobReportCrewDetails(VesselCrewSummaryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/ResetHobReportCrewDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, VesselCrewSummaryRequest>("api/v1/CrewHOBAPI/ResetHobReportCrewDetails", request, cancellationToken);
         }
 
         public Task<List<SaveHobCrewReportDetails>> SaveHobCrewReportDetails(List<SaveHobCrewReportDetails> saveDataRequest, CancellationToken cancellationToken)
@@ -99,14 +97,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<SaveHobCrewReportDetails>, List<SaveHobCrewReportDetails>>("api/v1/CrewHOBAPI/SaveHobCrewReportDetails", saveDataRequest, cancellationToken);
         }
 
-        public Task<bool> SaveHobReportVesselCrewDetails(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveHobReportVesselCrewDetails(SaveHobReportCrewDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/SaveHobReportVesselCrewDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveHobReportCrewDetailsRequest>("api/v1/CrewHOBAPI/SaveHobReportVesselCrewDetails", request, cancellationToken);
         }
 
-        public Task<bool> ValidateOverlappedHOBGroupReport(object request, CancellationToken cancellationToken)
+        public Task<bool> ValidateOverlappedHOBGroupReport(ValidateHOBGroupReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewHOBAPI/ValidateOverlappedHOBGroupReport", request, cancellationToken);
+            return this.PostAsJSon<bool, ValidateHOBGroupReportRequest>("api/v1/CrewHOBAPI/ValidateOverlappedHOBGroupReport", request, cancellationToken);
         }
 
         public Task<string> ValidateVesselManagementDetailsForInvoicing(string welnerenId, CancellationToken cancellationToken)

@@ -34,6 +34,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Crew.SharedResult;
 using EvraTo.Framework.Common.Model.CrewFly2c;
+using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Documents;
 using EvraTo.Framework.Common.Model.GrossPayroll;
@@ -56,9 +57,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<SaveCrewWorkingListDetails>>("api/v1/CrewingAPI/AddCrewInWorkingList", crewWList, cancellationToken);
         }
 
-        public Task<bool> CanPublishOptimiser(object optimiserResultRequest, CancellationToken cancellationToken)
+        public Task<bool> CanPublishOptimiser(PublishOptimiserResultRequest optimiserResultRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CanPublishOptimiser", optimiserResultRequest, cancellationToken);
+            return this.PostAsJSon<bool, PublishOptimiserResultRequest>("api/v1/CrewingAPI/CanPublishOptimiser", optimiserResultRequest, cancellationToken);
         }
 
         public Task<bool> CheckContractDescriptionExists(CheckContractDescriptionExistsRequest request, CancellationToken cancellationToken)
@@ -146,9 +147,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/CrewingAPI/DeleteTravelDetail?travelId={0}", cancellationToken, QueryString.Value(travelId));
         }
 
-        public Task<bool> DiscardOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken)
+        public Task<bool> DiscardOptimiserResult(PublishOptimiserResultRequest optimiserResultRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/DiscardOptimiserResult", optimiserResultRequest, cancellationToken);
+            return this.PostAsJSon<bool, PublishOptimiserResultRequest>("api/v1/CrewingAPI/DiscardOptimiserResult", optimiserResultRequest, cancellationToken);
         }
 
         public Task<List<CrewAllotmentPreview>> GetAllotmentDetailsByCrewId(CrewAllotmentPreviewRequest request, CancellationToken cancellationToken)
@@ -286,9 +287,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewBerthTypes", cancellationToken);
         }
 
-        public Task<object> GetCrewBudgetActualAccountSummary(string selectedVesselId, int selectedYear, CancellationToken cancellationToken)
+        public Task<List<CrewBudgetActualAccountSummary>> GetCrewBudgetActualAccountSummary(string selectedVesselId, int selectedYear, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewBudgetActualAccountSummary?selectedVesselId={0}&selectedYear={1}", cancellationToken, QueryString.Value(selectedVesselId), QueryString.Value(selectedYear));
+            return this.Get<List<CrewBudgetActualAccountSummary>>("api/v1/CrewingAPI/GetCrewBudgetActualAccountSummary?selectedVesselId={0}&selectedYear={1}", cancellationToken, QueryString.Value(selectedVesselId), QueryString.Value(selectedYear));
         }
 
         public Task<CrewChecklistSummaryResponse> GetCrewChecklistSummary(CrewChecklistSummaryRequest crewChecklistSummaryRequest, CancellationToken cancellationToken)
@@ -816,9 +817,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewMOVesselDetails>>("api/v1/CrewingAPI/GetMOVesselDetailsByPoolId?selectedCrewPoolId={0}", cancellationToken, QueryString.Value(selectedCrewPoolId));
         }
 
-        public Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(object request, CancellationToken cancellationToken)
+        public Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(MPDPlanningCellSearchRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CRWMPDUnplannedBerthDetail>, object>("api/v1/CrewingAPI/GetMPDUnplannedBerthDetails", request, cancellationToken);
+            return this.PostAsJSon<List<CRWMPDUnplannedBerthDetail>, MPDPlanningCellSearchRequest>("api/v1/CrewingAPI/GetMPDUnplannedBerthDetails", request, cancellationToken);
         }
 
         public Task<List<OptResultVesselSummary>> GetMPDVesselSummaryByVesselIds(List<string> vesselIds, CancellationToken cancellationToken)
@@ -866,9 +867,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<GenericHazardsDetail>>("api/v1/CrewingAPI/GetOfficeHazardDetailList?ragId={0}", cancellationToken, QueryString.Value(ragId));
         }
 
-        public Task<List<OptimiserResponseBerthDetail>> GetOptResponseByRequestId(object request, CancellationToken cancellationToken)
+        public Task<List<OptimiserResponseBerthDetail>> GetOptResponseByRequestId(GetCrewOptimiserResponseDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OptimiserResponseBerthDetail>, object>("api/v1/CrewingAPI/GetOptResponseByRequestId", request, cancellationToken);
+            return this.PostAsJSon<List<OptimiserResponseBerthDetail>, GetCrewOptimiserResponseDetailsRequest>("api/v1/CrewingAPI/GetOptResponseByRequestId", request, cancellationToken);
         }
 
         public Task<List<OptResultCostFactorSummary>> GetOptResultCostFactorSummary(string requestId, List<string> planningCellIds, CancellationToken cancellationToken)
@@ -886,14 +887,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<OptimiserRunPlanningCellDetail>>("api/v1/CrewingAPI/GetOptRunDetailByRequestId?requestId={0}", cancellationToken, QueryString.Value(requestId));
         }
 
-        public Task<UnplannedBerthHierarchyItem> GetOptUnplannedBerthsHierarchy(object tempItem, CancellationToken cancellationToken)
+        public Task<UnplannedBerthHierarchyItem> GetOptUnplannedBerthsHierarchy(UnplannedBerthTreeFilters tempItem, CancellationToken cancellationToken)
         {
-            return this.Get<UnplannedBerthHierarchyItem>("api/v1/CrewingAPI/GetOptUnplannedBerthsHierarchy?tempItem={0}", cancellationToken, QueryString.Value(tempItem));
+            return this.PostAsJSon<UnplannedBerthHierarchyItem, UnplannedBerthTreeFilters>("api/v1/CrewingAPI/GetOptUnplannedBerthsHierarchy", tempItem, cancellationToken);
         }
 
-        public Task<PagedResponse<List<OptimiserVesselDetailResponse>>> GetOptVesselDetailByCrewpoolId(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OptimiserVesselDetailResponse>>> GetOptVesselDetailByCrewpoolId(CorePagedRequest<GetOptVesselDetailByCrewpoolIdRequest> searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<OptimiserVesselDetailResponse>>, object>("api/v1/CrewingAPI/GetOptVesselDetailByCrewpoolId", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OptimiserVesselDetailResponse>>, CorePagedRequest<GetOptVesselDetailByCrewpoolIdRequest>>("api/v1/CrewingAPI/GetOptVesselDetailByCrewpoolId", searchRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetOptimiserRequestStatus(CancellationToken cancellationToken)
@@ -901,9 +902,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetOptimiserRequestStatus", cancellationToken);
         }
 
-        public Task<PagedResponse<List<OptimiserRunDetail>>> GetOptimiserRunDetail(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<OptimiserRunDetail>>> GetOptimiserRunDetail(CorePagedRequest<OptimiserRequestListFilter> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<OptimiserRunDetail>>, object>("api/v1/CrewingAPI/GetOptimiserRunDetail", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<OptimiserRunDetail>>, CorePagedRequest<OptimiserRequestListFilter>>("api/v1/CrewingAPI/GetOptimiserRunDetail", request, cancellationToken);
         }
 
         public Task<List<PayrollPayScaleHeader>> GetPayRollPayScaleHeaders(CrewPayScaleHeadersRequest request, CancellationToken cancellationToken)
@@ -1016,9 +1017,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RunOptimiserDefaultValueDetail>>("api/v1/CrewingAPI/GetRunOptimiserDefaultValueDetails", cancellationToken);
         }
 
-        public Task<object> GetSalaryTransferLetters(CorePagedRequest<SalaryTransferLatterRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewSalaryTransferLetterDetail>>> GetSalaryTransferLetters(CorePagedRequest<SalaryTransferLatterRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<SalaryTransferLatterRequest>>("api/v1/CrewingAPI/GetSalaryTransferLetters", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewSalaryTransferLetterDetail>>, CorePagedRequest<SalaryTransferLatterRequest>>("api/v1/CrewingAPI/GetSalaryTransferLetters", request, cancellationToken);
         }
 
         public Task<List<SeniorityBandingDetails>> GetSeniorityBandingsDetails(object request, CancellationToken cancellationToken)
@@ -1041,9 +1042,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, EnvironmentalTrainingComplianceRequest>("api/v1/CrewingAPI/GetTMDBVesselCountEnviromentalCompliance", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselDetailEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken)
+        public Task<IEnumerable<EnvironmentalTrainingComplianceDetail>> GetTMDBVesselDetailEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EnvironmentalTrainingComplianceRequest>("api/v1/CrewingAPI/GetTMDBVesselDetailEnviromentalCompliance", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<EnvironmentalTrainingComplianceDetail>, EnvironmentalTrainingComplianceRequest>("api/v1/CrewingAPI/GetTMDBVesselDetailEnviromentalCompliance", request, cancellationToken);
         }
 
         public Task<TorvalixJobDetail> GetTORVALIXJobDetailById(string jobId, CancellationToken cancellationToken)
@@ -1076,9 +1077,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<TorvalixJobApproverDetails>>("api/v1/CrewingAPI/GetTorvalixApplicableApproversDetails?vesselId={0}&jsaJobDetailId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(jsaJobDetailId));
         }
 
-        public Task<PagedResponse<List<TorvalixJobDetailResponse>>> GetTorvalixJobDetailPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<TorvalixJobDetailResponse>>> GetTorvalixJobDetailPaged(CorePagedRequest<TorvalixJobDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<TorvalixJobDetailResponse>>, object>("api/v1/CrewingAPI/GetTorvalixJobDetailPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<TorvalixJobDetailResponse>>, CorePagedRequest<TorvalixJobDetailRequest>>("api/v1/CrewingAPI/GetTorvalixJobDetailPaged", request, cancellationToken);
         }
 
         public Task<List<CrewTrainingNeedDetail>> GetTrainingNeedListByCrewId(string onSignerCrewId, CrewTrainingNeedsFilter allTrainings, CancellationToken cancellationToken)
@@ -1171,14 +1172,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/CrewingAPI/GetWorkingListCount?selectedCrew={0}", cancellationToken, QueryString.Value(selectedCrew));
         }
 
-        public Task<string> MarkHobGroupReportActiveInactive(object request, CancellationToken cancellationToken)
+        public Task<string> MarkHobGroupReportActiveInactive(MarkHobReportDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/CrewingAPI/MarkHobGroupReportActiveInactive", request, cancellationToken);
+            return this.PostAsJSon<string, MarkHobReportDetailsRequest>("api/v1/CrewingAPI/MarkHobGroupReportActiveInactive", request, cancellationToken);
         }
 
-        public Task<bool> PublishOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken)
+        public Task<bool> PublishOptimiserResult(PublishOptimiserResultRequest optimiserResultRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/PublishOptimiserResult", optimiserResultRequest, cancellationToken);
+            return this.PostAsJSon<bool, PublishOptimiserResultRequest>("api/v1/CrewingAPI/PublishOptimiserResult", optimiserResultRequest, cancellationToken);
         }
 
         public Task<bool> ReOpenedTorvalixJobDetails(ReOpenedTorvalixJobDetailsRequest request, CancellationToken cancellationToken)
@@ -1571,9 +1572,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, SubmitTorvalixJobDetailsForApprovalRequest>("api/v1/CrewingAPI/SubmitTorvalixJobDetailsForApproval", request, cancellationToken);
         }
 
-        public Task<object> SyncHOBGroupReportDetails(object request, CancellationToken cancellationToken)
+        public Task<object> SyncHOBGroupReportDetails(SyncHOBGroupReportDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/SyncHOBGroupReportDetails", request, cancellationToken);
+            return this.PostAsJSon<object, SyncHOBGroupReportDetailsRequest>("api/v1/CrewingAPI/SyncHOBGroupReportDetails", request, cancellationToken);
         }
 
         public Task<bool> UnArchiveCrewDocument(string crewDocumentId, CancellationToken cancellationToken)

@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations.Document;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.ReportMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -113,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadRenteviaEquipmentImage?rENTEVIAEquipmentDetailID={0}&filePath={1}&value={2}", QueryString.Value(rENTEVIAEquipmentDetailID), QueryString.Value(filePath), QueryString.Value(value)), progressBar, cancellationToken);
         }
 
-        public Task<object> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken)
+        public Task<ShipsureReportUploadResponse> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadReportFile?reportId={0}&filePath={1}", QueryString.Value(reportId), QueryString.Value(filePath)), progressIndicator, cancellationToken);
+            return this.PostAsJSon<ShipsureReportUploadResponse, ProgressIndicator>(string.Format("api/v1/DocumentAPI/UploadReportFile?reportId={0}&filePath={1}", QueryString.Value(reportId), QueryString.Value(filePath)), progressIndicator, cancellationToken);
         }
     }
 }

@@ -31,14 +31,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AwaitingApprovalSalesInvoicesResponse>, AwaitingApprovalSalesInvoicesRequest>("api/v1/FinanceDashboardAPI/GetAwaitingApprovalSalesInvoiceDetails", request, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, PendingActivitiesRequestParameter>("api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail", pendingActivitiesRequestParameter, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetEntityGeneralLedgerAwaitingApprovalVoucherList(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<GlAwaitingApprovalVoucherCountResponse>> GetEntityGeneralLedgerAwaitingApprovalVoucherList(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<GlAwaitingApprovalVoucherCountResponse>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<object> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken)
@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus", invoiceDetailsRequestParameters, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<InvoiceCountResponseOverview>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<InvoiceCountResponseOverview>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<SeniorMgmtEntityInvoiceCountResponse> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
@@ -56,14 +56,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SeniorMgmtEntityInvoiceCountResponse, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<PendingActivitiesOverviewCount> GetEntityPendingActivitiesOverviewCount(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.PostAsJSon<PendingActivitiesOverviewCount, PendingActivitiesRequestParameter>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount", pendingActivitiesRequestParameter, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewDetailsByType(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, PendingActivitiesRequestParameter>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType", pendingActivitiesRequestParameter, cancellationToken);
         }
 
         public Task<object> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken)
@@ -111,9 +111,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken)
+        public Task<PendingActivitiesOverviewCount> GetSystemAdminActivitiesCount(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<List<PendingActivitiesOverviewDetails>>("api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount?pendingActivitiesRequestParameter={0}", cancellationToken, QueryString.Value(pendingActivitiesRequestParameter));
+            return this.PostAsJSon<PendingActivitiesOverviewCount, PendingActivitiesRequestParameter>("api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount", pendingActivitiesRequestParameter, cancellationToken);
         }
     }
 }

@@ -11,7 +11,6 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Contracts.Custom.ExternalRequest;
-using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Contracts.Custom.InvoicingDocument;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Contracts.DtoClasses;
@@ -35,6 +34,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard;
 using EvraTo.Framework.Common.Model.DocumentAPI;
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(object request, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GenerateCutomerStatementReport
@@ -481,7 +481,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndAccID
         /// </summary>
-        Task<CrewAllotmentBankDetails> GetBankDetailByCoyIdAndAccID(GetBankDetailByCoyIdAndAccIDRequest request, CancellationToken cancellationToken);
+        Task<AccountingCompanyBankDetail> GetBankDetailByCoyIdAndAccID(GetBankDetailByCoyIdAndAccIDRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetBankDetailByCoyIdAndPayType
@@ -556,7 +556,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetClientUnderfundingDetail
         /// </summary>
-        Task<object> GetClientUnderfundingDetail(string parameter);
+        Task<IEnumerable<ClientUnderfundingDetail>> GetClientUnderfundingDetail(string parameter);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetCompanyBankDetails
@@ -676,7 +676,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntInvRecoveryLinesByIedId
         /// </summary>
-        Task<List<object>> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken);
+        Task<List<RecoveryEditEntityResponse>> GetEntInvRecoveryLinesByIedId(string iedId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntNonPoInvoiceByProjectId
@@ -706,7 +706,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyByUserV2
         /// </summary>
-        Task<List<TableAttribute>> GetEntityAccCompanyByUserV2(AccountingCompanySearchRequestV2 accountingCompanySearchRequestV2, CancellationToken cancellationToken);
+        Task<List<AccountingCompanyPreview>> GetEntityAccCompanyByUserV2(AccountingCompanySearchRequestV2 accountingCompanySearchRequestV2, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityAccCompanyPaged
@@ -831,7 +831,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged
         /// </summary>
-        Task<object> GetEntityInvoiceDetailsPaged(CorePagedRequest<InvoiceDetReq> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntityInvoiceDetails>>> GetEntityInvoiceDetailsPaged(CorePagedRequest<InvoiceDetReq> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityInvoiceDisputeReasons

@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInspSummaryRiskAnalysis
         /// </summary>
-        Task<object> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, string identifier, string vesselId);
+        Task<List<InspRisk>> GetInspSummaryRiskAnalysis(CancellationToken cancellationToken, DateTime fromDate, DateTime toDate, string userId, string fleetType, string identifier, string vesselId);
 
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetInvoiceComparatorByUserId
@@ -75,6 +75,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AnalysisAPI/GetVettingRiskAnalysis
         /// </summary>
-        Task<object> GetVettingRiskAnalysis(object vesId, CancellationToken cancellationToken);
+        Task<List<VettingRisk>> GetVettingRiskAnalysis(object vesId, CancellationToken cancellationToken);
     }
 }

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using EvraTo.Contracts.Custom.Crew;
 using EvraTo.DataServices.Shared;
-using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.CrewSS;
 using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Model.Finance;
@@ -18,12 +16,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/DeleteHobGroupVesselDetails
         /// </summary>
-        Task<List<HobReportsVesselDetailsResponse>> DeleteHobGroupVesselDetails(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteHobGroupVesselDetails(DeleteHobGroupVesselRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails
         /// </summary>
-        Task<object> GetAllHobGroupReportsDetails(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HobGroupReportsDetailsResponse>>> GetAllHobGroupReportsDetails(HobGroupReportsDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails
@@ -43,17 +41,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel
         /// </summary>
-        Task<FundRequestAccountTreeView> GetHOBGroupsTreeLevel(object entity, CancellationToken cancellationToken);
+        Task<FundRequestAccountTreeView> GetHOBGroupsTreeLevel(HOBGroupUserMenuItem entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewHOBAPI/GetHOBReportStatusList
         /// </summary>
-        Task<string> GetHOBReportStatusList(CancellationToken cancellationToken);
+        Task<List<HOBReportStatus>> GetHOBReportStatusList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetHOBVesselReportsDetail
         /// </summary>
-        Task<object> GetHOBVesselReportsDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HOBVesselReportDetailResponse>>> GetHOBVesselReportsDetail(HOBVesselReportDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewHOBAPI/GetHobCrewReportStatusList
@@ -63,27 +61,27 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetHobReportCountByHOBId
         /// </summary>
-        Task<int> GetHobReportCountByHOBId(object request, CancellationToken cancellationToken);
+        Task<int> GetHobReportCountByHOBId(HOBReportCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetVesselCrewForHobReportData
         /// </summary>
-        Task<bool> GetVesselCrewForHobReportData(object request, CancellationToken cancellationToken);
+        Task<List<VesselCrewSummaryResponse>> GetVesselCrewForHobReportData(VesselCrewSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/GetVesselIdsForOverlapHobReport
         /// </summary>
-        Task<UpdateResponse<HobReportDetails>> GetVesselIdsForOverlapHobReport(object request, CancellationToken cancellationToken);
+        Task<OverlapHobReportVesselDetailsResponse> GetVesselIdsForOverlapHobReport(ValidateHOBGroupReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/RefreshUnconfirmedCrewDetails
         /// </summary>
-        Task<bool> RefreshUnconfirmedCrewDetails(object request, CancellationToken cancellationToken);
+        Task<bool> RefreshUnconfirmedCrewDetails(VesselCrewSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/ResetHobReportCrewDetails
         /// </summary>
-        Task<bool> ResetHobReportCrewDetails(object request, CancellationToken cancellationToken);
+        Task<bool> ResetHobReportCrewDetails(VesselCrewSummaryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/SaveHobCrewReportDetails
@@ -93,12 +91,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewHOBAPI/SaveHobReportVesselCrewDetails
         /// </summary>
-        Task<bool> SaveHobReportVesselCrewDetails(object request, CancellationToken cancellationToken);
+        Task<bool> SaveHobReportVesselCrewDetails(SaveHobReportCrewDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewHOBAPI/ValidateOverlappedHOBGroupReport
         /// </summary>
-        Task<bool> ValidateOverlappedHOBGroupReport(object request, CancellationToken cancellationToken);
+        Task<bool> ValidateOverlappedHOBGroupReport(ValidateHOBGroupReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewHOBAPI/ValidateVesselManagementDetailsForInvoicing

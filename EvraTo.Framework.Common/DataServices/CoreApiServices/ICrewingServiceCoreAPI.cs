@@ -30,6 +30,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Crew.SharedResult;
 using EvraTo.Framework.Common.Model.CrewFly2c;
+using EvraTo.Framework.Common.Model.CrewHOB;
 using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 using EvraTo.Framework.Common.Model.Documents;
 using EvraTo.Framework.Common.Model.GrossPayroll;
@@ -50,7 +51,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/CanPublishOptimiser
         /// </summary>
-        Task<bool> CanPublishOptimiser(object optimiserResultRequest, CancellationToken cancellationToken);
+        Task<bool> CanPublishOptimiser(PublishOptimiserResultRequest optimiserResultRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CheckContractDescriptionExists
@@ -140,7 +141,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/DiscardOptimiserResult
         /// </summary>
-        Task<bool> DiscardOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken);
+        Task<bool> DiscardOptimiserResult(PublishOptimiserResultRequest optimiserResultRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetAllotmentDetailsByCrewId
@@ -280,7 +281,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewBudgetActualAccountSummary
         /// </summary>
-        Task<object> GetCrewBudgetActualAccountSummary(string selectedVesselId, int selectedYear, CancellationToken cancellationToken);
+        Task<List<CrewBudgetActualAccountSummary>> GetCrewBudgetActualAccountSummary(string selectedVesselId, int selectedYear, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewChecklistSummary
@@ -810,7 +811,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMPDUnplannedBerthDetails
         /// </summary>
-        Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(object request, CancellationToken cancellationToken);
+        Task<List<CRWMPDUnplannedBerthDetail>> GetMPDUnplannedBerthDetails(MPDPlanningCellSearchRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds
@@ -860,7 +861,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptResponseByRequestId
         /// </summary>
-        Task<List<OptimiserResponseBerthDetail>> GetOptResponseByRequestId(object request, CancellationToken cancellationToken);
+        Task<List<OptimiserResponseBerthDetail>> GetOptResponseByRequestId(GetCrewOptimiserResponseDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptResultCostFactorSummary
@@ -878,14 +879,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<OptimiserRunPlanningCellDetail>> GetOptRunDetailByRequestId(string requestId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/CrewingAPI/GetOptUnplannedBerthsHierarchy
+        /// POST api/v1/CrewingAPI/GetOptUnplannedBerthsHierarchy
         /// </summary>
-        Task<UnplannedBerthHierarchyItem> GetOptUnplannedBerthsHierarchy(object tempItem, CancellationToken cancellationToken);
+        Task<UnplannedBerthHierarchyItem> GetOptUnplannedBerthsHierarchy(UnplannedBerthTreeFilters tempItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptVesselDetailByCrewpoolId
         /// </summary>
-        Task<PagedResponse<List<OptimiserVesselDetailResponse>>> GetOptVesselDetailByCrewpoolId(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OptimiserVesselDetailResponse>>> GetOptVesselDetailByCrewpoolId(CorePagedRequest<GetOptVesselDetailByCrewpoolIdRequest> searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetOptimiserRequestStatus
@@ -895,7 +896,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetOptimiserRunDetail
         /// </summary>
-        Task<PagedResponse<List<OptimiserRunDetail>>> GetOptimiserRunDetail(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<OptimiserRunDetail>>> GetOptimiserRunDetail(CorePagedRequest<OptimiserRequestListFilter> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetPayRollPayScaleHeaders
@@ -1010,7 +1011,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetSalaryTransferLetters
         /// </summary>
-        Task<object> GetSalaryTransferLetters(CorePagedRequest<SalaryTransferLatterRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewSalaryTransferLetterDetail>>> GetSalaryTransferLetters(CorePagedRequest<SalaryTransferLatterRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetSeniorityBandingsDetails
@@ -1035,7 +1036,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetTMDBVesselDetailEnviromentalCompliance
         /// </summary>
-        Task<object> GetTMDBVesselDetailEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken);
+        Task<IEnumerable<EnvironmentalTrainingComplianceDetail>> GetTMDBVesselDetailEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTORVALIXJobDetailById
@@ -1070,7 +1071,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetTorvalixJobDetailPaged
         /// </summary>
-        Task<PagedResponse<List<TorvalixJobDetailResponse>>> GetTorvalixJobDetailPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<TorvalixJobDetailResponse>>> GetTorvalixJobDetailPaged(CorePagedRequest<TorvalixJobDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetTrainingNeedListByCrewId
@@ -1165,12 +1166,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/MarkHobGroupReportActiveInactive
         /// </summary>
-        Task<string> MarkHobGroupReportActiveInactive(object request, CancellationToken cancellationToken);
+        Task<string> MarkHobGroupReportActiveInactive(MarkHobReportDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/PublishOptimiserResult
         /// </summary>
-        Task<bool> PublishOptimiserResult(object optimiserResultRequest, CancellationToken cancellationToken);
+        Task<bool> PublishOptimiserResult(PublishOptimiserResultRequest optimiserResultRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/ReOpenedTorvalixJobDetails
@@ -1565,7 +1566,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SyncHOBGroupReportDetails
         /// </summary>
-        Task<object> SyncHOBGroupReportDetails(object request, CancellationToken cancellationToken);
+        Task<object> SyncHOBGroupReportDetails(SyncHOBGroupReportDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/UnArchiveCrewDocument

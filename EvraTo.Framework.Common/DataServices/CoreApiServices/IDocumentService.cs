@@ -5,6 +5,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.Framework.Common.Model.ReportMaintainer;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
@@ -107,6 +108,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentAPI/UploadReportFile
         /// </summary>
-        Task<object> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken);
+        Task<ShipsureReportUploadResponse> UploadReportFile(string reportId, string filePath, ProgressIndicator progressIndicator, CancellationToken cancellationToken);
     }
 }

@@ -23,14 +23,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<AwaitingApprovalSalesInvoicesResponse>> GetAwaitingApprovalSalesInvoiceDetails(AwaitingApprovalSalesInvoicesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail
+        /// POST api/v1/FinanceDashboardAPI/GetEntityFixedAssetDetail
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityFixedAssetDetail(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetEntityGeneralLedgerAwaitingApprovalVoucherList(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<GlAwaitingApprovalVoucherCountResponse>> GetEntityGeneralLedgerAwaitingApprovalVoucherList(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus
@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<InvoiceCountResponseOverview>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityO2CCountSummary
@@ -48,14 +48,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<SeniorMgmtEntityInvoiceCountResponse> GetEntityO2CCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount
+        /// POST api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewCount
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<PendingActivitiesOverviewCount> GetEntityPendingActivitiesOverviewCount(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType
+        /// POST api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewDetailsByType(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<List<PendingActivitiesOverviewDetails>> GetEntityPendingActivitiesOverviewDetailsByType(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails
@@ -103,8 +103,8 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<object> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount
+        /// POST api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> GetSystemAdminActivitiesCount(object pendingActivitiesRequestParameter, CancellationToken cancellationToken);
+        Task<PendingActivitiesOverviewCount> GetSystemAdminActivitiesCount(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken);
     }
 }

@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/MaintainerAPI/GetOfficeKeyUsersAuditLogsByCmpId
         /// </summary>
-        Task<object> GetOfficeKeyUsersAuditLogsByCmpId(string cmpId, CancellationToken cancellationToken);
+        Task<List<OfficeKeyStakeholderAuditLog>> GetOfficeKeyUsersAuditLogsByCmpId(string cmpId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetOfficeStakeholdersSetupList

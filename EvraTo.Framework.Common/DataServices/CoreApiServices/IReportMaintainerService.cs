@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/ActivateDeactivateReport
         /// </summary>
-        Task<bool> ActivateDeactivateReport(object request, CancellationToken cancellationToken);
+        Task<bool> ActivateDeactivateReport(ActivateDeactivateReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/AddReportToMyFavouriteList
@@ -31,32 +31,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport
         /// </summary>
-        Task<List<ReportExportTypeFiles>> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken);
+        Task<List<ReportExportTypeFiles>> GetAvailableExportTypeForReport(GetAvailableExportTypeForReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableModuleForReport
         /// </summary>
-        Task<List<Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAvailableModuleForReport(GetAvailableModuleForReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetAvailableRoleForReport
         /// </summary>
-        Task<List<Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAvailableRoleForReport(GetAvailableRoleForReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport
         /// </summary>
-        Task<List<ReportExportTypeFiles>> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken);
+        Task<List<ReportExportTypeFiles>> GetMappedExportTypesForReport(GetMappedExportTypesForReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedModuleForReport
         /// </summary>
-        Task<List<Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMappedModuleForReport(GetMappedModuleForReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetMappedRoleForReport
         /// </summary>
-        Task<List<Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMappedRoleForReport(GetMappedRoleForReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetMyFavouriteReportList
@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportExportTypeFiles
         /// </summary>
-        Task<object> GetReportExportTypeFiles(object request, CancellationToken cancellationToken);
+        Task<List<ReportExportTypeFiles>> GetReportExportTypeFiles(GetReportExportTypeFilesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/GetReportExportTypeList
@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportLogs
         /// </summary>
-        Task<List<ReportLogDetails>> GetReportLogs(object request, CancellationToken cancellationToken);
+        Task<List<ReportLogDetails>> GetReportLogs(GetReportLogsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/GetReportParameterDetailsByReportId
@@ -151,12 +151,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/MapModuleToReport
         /// </summary>
-        Task<bool> MapModuleToReport(object request, CancellationToken cancellationToken);
+        Task<bool> MapModuleToReport(MapModuleToReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/MapRolesToReport
         /// </summary>
-        Task<bool> MapRolesToReport(object request, CancellationToken cancellationToken);
+        Task<bool> MapRolesToReport(MapRolesToReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReportMaintainerAPI/RemoveReportFromMyFavouriteList
@@ -171,12 +171,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportDetails
         /// </summary>
-        Task<object> SaveReportDetails(object request, CancellationToken cancellationToken);
+        Task<ShipsureReportUploadResponse> SaveReportDetails(SaveReportDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles
         /// </summary>
-        Task<bool> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken);
+        Task<bool> SaveReportExportTypeFiles(SaveReportExportTypeFilesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportGroup

@@ -335,7 +335,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups
         /// </summary>
-        Task<object> SaveAccountPayableGroups(object entity);
+        Task<AccountPayableGroupResult> SaveAccountPayableGroups(object entity);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveCmpSupplierClientMapping

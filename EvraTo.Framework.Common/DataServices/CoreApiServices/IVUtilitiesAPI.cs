@@ -12,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VUtilitiesAPI/GetShortenURL
         /// </summary>
-        Task<GenerateShortValueResponse> GetShortenURL(object request, CancellationToken cancellationToken);
+        Task<GenerateShortValueResponse> GetShortenURL(GenerateShortValueRequest<Value> request, CancellationToken cancellationToken);
     }
 }

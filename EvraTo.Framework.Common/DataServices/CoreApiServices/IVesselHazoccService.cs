@@ -137,7 +137,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccReports
         /// </summary>
-        Task<object> GetHazOccReports(HazOccPreviewRequest request, PagedRequest request2, CancellationToken cancellationToken);
+        Task<PagedResponse<List<HazOccPreviewResponse>>> GetHazOccReports(HazOccPreviewRequest request, PagedRequest request2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccRootCauses
@@ -442,12 +442,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/MapParentHazOccReport
         /// </summary>
-        Task<object> MapParentHazOccReport(string incidentId, string parentIncidentId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> MapParentHazOccReport(string incidentId, string parentIncidentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/MapUnmapHazOccDefect
         /// </summary>
-        Task<object> MapUnmapHazOccDefect(List<HazOccMapUnMapRequest> request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HazOccMapUnMapRequest>> MapUnmapHazOccDefect(List<HazOccMapUnMapRequest> request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/ReopenHazOccReport

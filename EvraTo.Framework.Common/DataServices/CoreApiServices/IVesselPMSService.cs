@@ -450,12 +450,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedReceiveItems
         /// </summary>
-        Task<List<ExpectedReceiveItemResponse>> GetExpectedReceiveItems(object request, CancellationToken cancellationToken);
+        Task<List<ExpectedReceiveItemResponse>> GetExpectedReceiveItems(ExpectedReceiveItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetExpectedReceiveItemsCount
         /// </summary>
-        Task<int> GetExpectedReceiveItemsCount(object request, CancellationToken cancellationToken);
+        Task<int> GetExpectedReceiveItemsCount(ExpectedReceiveItemRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetFuelTypesForChildComponent
@@ -955,7 +955,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetSupplierDetailsForLandingItem
         /// </summary>
-        Task<List<SupplierDetailResponse>> GetSupplierDetailsForLandingItem(object request, CancellationToken cancellationToken);
+        Task<List<SupplierDetailResponse>> GetSupplierDetailsForLandingItem(SupplierDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetSystemAreaAttributeDetails
@@ -1295,7 +1295,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SearchSparesForLanding
         /// </summary>
-        Task<PagedResponse<List<SearchSpareForLandingResponse>>> SearchSparesForLanding(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchSpareForLandingResponse>>> SearchSparesForLanding(CorePagedRequest<SearchSpareForLandingRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/SubmitMonthlyLubeOilReportForApproval

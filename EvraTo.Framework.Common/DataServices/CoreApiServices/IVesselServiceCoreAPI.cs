@@ -55,6 +55,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Replication;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Vessel;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Contact;
@@ -87,8 +88,8 @@ using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselENVMAN;
 using EvraTo.Framework.Common.Model.VesselSharedService;
-using EvraTo.Framework.Common.ModuleNavigation.PCInventory;
 using EvraTo.Framework.Common.Services;
+using Sdcontracts.DtoClasses;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -930,7 +931,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMemberFromHistory
         /// </summary>
-        Task<List<Lookup>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMonthHistory
@@ -2305,7 +2306,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPcInventoryDetailByPciId
         /// </summary>
-        Task<PCInventoryNavParameter> GetPcInventoryDetailByPciId(object request, CancellationToken cancellationToken);
+        Task<PcInventoryDetails> GetPcInventoryDetailByPciId(GetPcInventoryDetailByPciIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPcInventoryDetails
@@ -2470,7 +2471,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingFindingList
         /// </summary>
-        Task<object> GetRatingFindingList(InspectionRatingFindingRequest request, CancellationToken cancellationToken);
+        Task<List<InspectionRatingFindingDetail>> GetRatingFindingList(InspectionRatingFindingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingHeaderDetail
@@ -2885,17 +2886,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBFuelAndSpeedConsumption
         /// </summary>
-        Task<object> GetTMDBFuelAndSpeedConsumption(object request, CancellationToken cancellationToken);
+        Task<IEnumerable<UnderPerformanceDetails>> GetTMDBFuelAndSpeedConsumption(TMDBFuelAndSpeedConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBOffHire
         /// </summary>
-        Task<object> GetTMDBOffHire(object request, CancellationToken cancellationToken);
+        Task<List<OffHireDetails>> GetTMDBOffHire(TMDBOffHireRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBOverdueCertificateDetails
         /// </summary>
-        Task<object> GetTMDBOverdueCertificateDetails(object request, CancellationToken cancellationToken);
+        Task<IEnumerable<CertificateDetails>> GetTMDBOverdueCertificateDetails(TMDBOverdueCertificateDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBPmsTechnicalDryDock
@@ -2910,7 +2911,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBTechnicalManagementVessels
         /// </summary>
-        Task<object> GetTMDBTechnicalManagementVessels(object request, CancellationToken cancellationToken);
+        Task<IEnumerable<TechnicalManagementDetails>> GetTMDBTechnicalManagementVessels(TMDBTechnicalManagementVesselsDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness
@@ -3050,7 +3051,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetUpcomingPorts
         /// </summary>
-        Task<object> GetUpcomingPorts(string parameter, CancellationToken cancellationToken);
+        Task<List<UpcomingPortDetail>> GetUpcomingPorts(string parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserFleetVessels
@@ -3700,7 +3701,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/LinkedWorkHistoryListing
         /// </summary>
-        Task<object> LinkedWorkHistoryListing(WorkHistoryRequest request);
+        Task<List<WorkHistoryResponse>> LinkedWorkHistoryListing(WorkHistoryRequest request);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapInventoryLocations
@@ -4030,7 +4031,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveFleetMaintenance
         /// </summary>
-        Task<UpdateResponse<Fleet>> SaveFleetMaintenance(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<Fleet>> SaveFleetMaintenance(SaveFleetMaintenanceRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeDetail
@@ -4380,7 +4381,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributes
         /// </summary>
-        Task<object> SaveVesselSpecificAttributes(List<VesselSpecificAttribute> specificsList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<VesselSpecificAttribute>>> SaveVesselSpecificAttributes(List<VesselSpecificAttribute> specificsList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesselSpecificAttributesV2

@@ -202,9 +202,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<OfficeStakeholdersSetupResponse>("api/v1/MaintainerAPI/GetOfficeKeyUsers?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
-        public Task<object> GetOfficeKeyUsersAuditLogsByCmpId(string cmpId, CancellationToken cancellationToken)
+        public Task<List<OfficeKeyStakeholderAuditLog>> GetOfficeKeyUsersAuditLogsByCmpId(string cmpId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/MaintainerAPI/GetOfficeKeyUsersAuditLogsByCmpId?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
+            return this.Get<List<OfficeKeyStakeholderAuditLog>>("api/v1/MaintainerAPI/GetOfficeKeyUsersAuditLogsByCmpId?cmpId={0}", cancellationToken, QueryString.Value(cmpId));
         }
 
         public Task<PagedResponse<List<OfficeStakeholdersSetupResponse>>> GetOfficeStakeholdersSetupList(bool? isAssigned, PagedRequest request, CancellationToken cancellationToken)

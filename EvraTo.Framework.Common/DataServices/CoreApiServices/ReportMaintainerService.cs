@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> ActivateDeactivateReport(object request, CancellationToken cancellationToken)
+        public Task<bool> ActivateDeactivateReport(ActivateDeactivateReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/ActivateDeactivateReport", request, cancellationToken);
+            return this.PostAsJSon<bool, ActivateDeactivateReportRequest>("api/v1/ReportMaintainerAPI/ActivateDeactivateReport", request, cancellationToken);
         }
 
         public Task<bool> AddReportToMyFavouriteList(string rptId, CancellationToken cancellationToken)
@@ -37,34 +37,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReportMaintainerAPI/CheckIfReportExistsInMyFavourites?rptId={0}", cancellationToken, QueryString.Value(rptId));
         }
 
-        public Task<List<ReportExportTypeFiles>> GetAvailableExportTypeForReport(object request, CancellationToken cancellationToken)
+        public Task<List<ReportExportTypeFiles>> GetAvailableExportTypeForReport(GetAvailableExportTypeForReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ReportExportTypeFiles>, object>("api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport", request, cancellationToken);
+            return this.PostAsJSon<List<ReportExportTypeFiles>, GetAvailableExportTypeForReportRequest>("api/v1/ReportMaintainerAPI/GetAvailableExportTypeForReport", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAvailableModuleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAvailableModuleForReport(GetAvailableModuleForReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableModuleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetAvailableModuleForReportRequest>("api/v1/ReportMaintainerAPI/GetAvailableModuleForReport", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAvailableRoleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAvailableRoleForReport(GetAvailableRoleForReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetAvailableRoleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetAvailableRoleForReportRequest>("api/v1/ReportMaintainerAPI/GetAvailableRoleForReport", request, cancellationToken);
         }
 
-        public Task<List<ReportExportTypeFiles>> GetMappedExportTypesForReport(object request, CancellationToken cancellationToken)
+        public Task<List<ReportExportTypeFiles>> GetMappedExportTypesForReport(GetMappedExportTypesForReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ReportExportTypeFiles>, object>("api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport", request, cancellationToken);
+            return this.PostAsJSon<List<ReportExportTypeFiles>, GetMappedExportTypesForReportRequest>("api/v1/ReportMaintainerAPI/GetMappedExportTypesForReport", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetMappedModuleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMappedModuleForReport(GetMappedModuleForReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedModuleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetMappedModuleForReportRequest>("api/v1/ReportMaintainerAPI/GetMappedModuleForReport", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetMappedRoleForReport(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMappedRoleForReport(GetMappedRoleForReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/ReportMaintainerAPI/GetMappedRoleForReport", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, GetMappedRoleForReportRequest>("api/v1/ReportMaintainerAPI/GetMappedRoleForReport", request, cancellationToken);
         }
 
         public Task<ReportGroupLight> GetMyFavouriteReportList(CancellationToken cancellationToken)
@@ -92,9 +92,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReportDetails, GetReportDetailsByIdRequest>("api/v1/ReportMaintainerAPI/GetReportDetailsById", request, cancellationToken);
         }
 
-        public Task<object> GetReportExportTypeFiles(object request, CancellationToken cancellationToken)
+        public Task<List<ReportExportTypeFiles>> GetReportExportTypeFiles(GetReportExportTypeFilesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/GetReportExportTypeFiles", request, cancellationToken);
+            return this.PostAsJSon<List<ReportExportTypeFiles>, GetReportExportTypeFilesRequest>("api/v1/ReportMaintainerAPI/GetReportExportTypeFiles", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetReportExportTypeList(CancellationToken cancellationToken)
@@ -132,9 +132,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ReportDetails>, ReportSearchRequest>("api/v1/ReportMaintainerAPI/GetReportList", reportRequest, cancellationToken);
         }
 
-        public Task<List<ReportLogDetails>> GetReportLogs(object request, CancellationToken cancellationToken)
+        public Task<List<ReportLogDetails>> GetReportLogs(GetReportLogsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ReportLogDetails>, object>("api/v1/ReportMaintainerAPI/GetReportLogs", request, cancellationToken);
+            return this.PostAsJSon<List<ReportLogDetails>, GetReportLogsRequest>("api/v1/ReportMaintainerAPI/GetReportLogs", request, cancellationToken);
         }
 
         public Task<List<ReportParameterDetails>> GetReportParameterDetailsByReportId(GetReportParameterDetailsByReportIdRequest request, CancellationToken cancellationToken)
@@ -157,14 +157,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ReportGroupLight>>("api/v1/ReportMaintainerAPI/GetReportsByUserRole", cancellationToken);
         }
 
-        public Task<bool> MapModuleToReport(object request, CancellationToken cancellationToken)
+        public Task<bool> MapModuleToReport(MapModuleToReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/MapModuleToReport", request, cancellationToken);
+            return this.PostAsJSon<bool, MapModuleToReportRequest>("api/v1/ReportMaintainerAPI/MapModuleToReport", request, cancellationToken);
         }
 
-        public Task<bool> MapRolesToReport(object request, CancellationToken cancellationToken)
+        public Task<bool> MapRolesToReport(MapRolesToReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/MapRolesToReport", request, cancellationToken);
+            return this.PostAsJSon<bool, MapRolesToReportRequest>("api/v1/ReportMaintainerAPI/MapRolesToReport", request, cancellationToken);
         }
 
         public Task<bool> RemoveReportFromMyFavouriteList(string rptId, CancellationToken cancellationToken)
@@ -177,14 +177,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, SaveMultiSelectParametersRequest>("api/v1/ReportMaintainerAPI/SaveMultiSelectParameters", request, cancellationToken);
         }
 
-        public Task<object> SaveReportDetails(object request, CancellationToken cancellationToken)
+        public Task<ShipsureReportUploadResponse> SaveReportDetails(SaveReportDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReportMaintainerAPI/SaveReportDetails", request, cancellationToken);
+            return this.PostAsJSon<ShipsureReportUploadResponse, SaveReportDetailsRequest>("api/v1/ReportMaintainerAPI/SaveReportDetails", request, cancellationToken);
         }
 
-        public Task<bool> SaveReportExportTypeFiles(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveReportExportTypeFiles(SaveReportExportTypeFilesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveReportExportTypeFilesRequest>("api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles", request, cancellationToken);
         }
 
         public Task<bool> SaveReportGroup(ReportGroup reportGroup, CancellationToken cancellationToken)

@@ -341,9 +341,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/MapCategoriesToUser", request, cancellationToken);
         }
 
-        public Task<object> SaveAccountPayableGroups(object entity)
+        public Task<AccountPayableGroupResult> SaveAccountPayableGroups(object entity)
         {
-            return this.PostAsJSon<object, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity, CancellationToken.None);
+            return this.PostAsJSon<AccountPayableGroupResult, object>("api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups", entity, CancellationToken.None);
         }
 
         public Task<UpdateResponse<bool>> SaveCmpSupplierClientMapping(CmpClientSupplierMappingRequest request, CancellationToken cancellationToken)

@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<GenerateShortValueResponse> GetShortenURL(object request, CancellationToken cancellationToken)
+        public Task<GenerateShortValueResponse> GetShortenURL(GenerateShortValueRequest<Value> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<GenerateShortValueResponse, object>("api/v1/VUtilitiesAPI/GetShortenURL", request, cancellationToken);
+            return this.PostAsJSon<GenerateShortValueResponse, GenerateShortValueRequest<Value>>("api/v1/VUtilitiesAPI/GetShortenURL", request, cancellationToken);
         }
     }
 }

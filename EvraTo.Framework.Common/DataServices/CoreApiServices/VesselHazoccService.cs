@@ -143,9 +143,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ReopenReportRequest>("api/v1/VesselHazoccAPI/GetHazOccReportDetail?reportId={0}", cancellationToken, QueryString.Value(reportId));
         }
 
-        public Task<object> GetHazOccReports(HazOccPreviewRequest request, PagedRequest request2, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HazOccPreviewResponse>>> GetHazOccReports(HazOccPreviewRequest request, PagedRequest request2, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetHazOccReports", new { request, request2 }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HazOccPreviewResponse>>, object>("api/v1/VesselHazoccAPI/GetHazOccReports", new { request, request2 }, cancellationToken);
         }
 
         public Task<HazOccRootCause> GetHazOccRootCauses(object identifier, object value, CancellationToken cancellationToken)
@@ -448,14 +448,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, LinkHazzocRequest>("api/v1/VesselHazoccAPI/LinkHazoccSave", request, cancellationToken);
         }
 
-        public Task<object> MapParentHazOccReport(string incidentId, string parentIncidentId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> MapParentHazOccReport(string incidentId, string parentIncidentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/MapParentHazOccReport?incidentId={0}&parentIncidentId={1}", cancellationToken, QueryString.Value(incidentId), QueryString.Value(parentIncidentId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselHazoccAPI/MapParentHazOccReport?incidentId={0}&parentIncidentId={1}", cancellationToken, QueryString.Value(incidentId), QueryString.Value(parentIncidentId));
         }
 
-        public Task<object> MapUnmapHazOccDefect(List<HazOccMapUnMapRequest> request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HazOccMapUnMapRequest>> MapUnmapHazOccDefect(List<HazOccMapUnMapRequest> request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<HazOccMapUnMapRequest>>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HazOccMapUnMapRequest>, List<HazOccMapUnMapRequest>>(string.Format("api/v1/VesselHazoccAPI/MapUnmapHazOccDefect?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> ReopenHazOccReport(object entity, CancellationToken cancellationToken)

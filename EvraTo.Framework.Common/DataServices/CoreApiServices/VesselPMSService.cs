@@ -456,14 +456,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ExpectedItemHistoryResponse>, ExpectedItemHistoryRequest>("api/v1/VesselPMSAPI/GetExpectedLandedItemHistory", request, cancellationToken);
         }
 
-        public Task<List<ExpectedReceiveItemResponse>> GetExpectedReceiveItems(object request, CancellationToken cancellationToken)
+        public Task<List<ExpectedReceiveItemResponse>> GetExpectedReceiveItems(ExpectedReceiveItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ExpectedReceiveItemResponse>, object>("api/v1/VesselPMSAPI/GetExpectedReceiveItems", request, cancellationToken);
+            return this.PostAsJSon<List<ExpectedReceiveItemResponse>, ExpectedReceiveItemRequest>("api/v1/VesselPMSAPI/GetExpectedReceiveItems", request, cancellationToken);
         }
 
-        public Task<int> GetExpectedReceiveItemsCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetExpectedReceiveItemsCount(ExpectedReceiveItemRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetExpectedReceiveItemsCount", request, cancellationToken);
+            return this.PostAsJSon<int, ExpectedReceiveItemRequest>("api/v1/VesselPMSAPI/GetExpectedReceiveItemsCount", request, cancellationToken);
         }
 
         public Task<List<ComponentAttributeDetail>> GetFuelTypesForChildComponent(ComponentAttributeDetailRequest filters, CancellationToken cancellationToken)
@@ -961,9 +961,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SpareUsageHistoryDetail>>("api/v1/VesselPMSAPI/GetSpareUsageHistory?vesselInventoryId={0}", cancellationToken, QueryString.Value(vesselInventoryId));
         }
 
-        public Task<List<SupplierDetailResponse>> GetSupplierDetailsForLandingItem(object request, CancellationToken cancellationToken)
+        public Task<List<SupplierDetailResponse>> GetSupplierDetailsForLandingItem(SupplierDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SupplierDetailResponse>, object>("api/v1/VesselPMSAPI/GetSupplierDetailsForLandingItem", request, cancellationToken);
+            return this.PostAsJSon<List<SupplierDetailResponse>, SupplierDetailRequest>("api/v1/VesselPMSAPI/GetSupplierDetailsForLandingItem", request, cancellationToken);
         }
 
         public Task<SystemAreaAttributeDetails> GetSystemAreaAttributeDetails(string systemAreaId, CancellationToken cancellationToken)
@@ -1301,9 +1301,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, SearchPartRequest>("api/v1/VesselPMSAPI/SearchSparePartWithSerialNumber", searchRequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<SearchSpareForLandingResponse>>> SearchSparesForLanding(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchSpareForLandingResponse>>> SearchSparesForLanding(CorePagedRequest<SearchSpareForLandingRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<SearchSpareForLandingResponse>>, object>("api/v1/VesselPMSAPI/SearchSparesForLanding", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchSpareForLandingResponse>>, CorePagedRequest<SearchSpareForLandingRequest>>("api/v1/VesselPMSAPI/SearchSparesForLanding", pagedRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SubmitMonthlyLubeOilReportForApproval(object entity, CancellationToken cancellationToken)

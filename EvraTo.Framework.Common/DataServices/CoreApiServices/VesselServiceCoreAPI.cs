@@ -59,6 +59,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.VoyageReporting;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.BaseContracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Contact;
@@ -91,8 +92,8 @@ using EvraTo.Framework.Common.Model.Vessel;
 using EvraTo.Framework.Common.Model.VesselDetails;
 using EvraTo.Framework.Common.Model.VesselENVMAN;
 using EvraTo.Framework.Common.Model.VesselSharedService;
-using EvraTo.Framework.Common.ModuleNavigation.PCInventory;
 using EvraTo.Framework.Common.Services;
+using Sdcontracts.DtoClasses;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -936,9 +937,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselCrewMember>("api/v1/VesselAPI/GetCrewMemberForEdit?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<List<Lookup>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetCrewMemberFromHistory", request, cancellationToken);
+            return this.PostAsJSon<List<CrewServiceDetailResponse>, object>("api/v1/VesselAPI/GetCrewMemberFromHistory", request, cancellationToken);
         }
 
         public Task<CrewMonthHistory> GetCrewMonthHistory(CrewMonthHistoryRequest request, CancellationToken cancellationToken)
@@ -2311,9 +2312,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetPayrollFleetList", request, cancellationToken);
         }
 
-        public Task<PCInventoryNavParameter> GetPcInventoryDetailByPciId(object request, CancellationToken cancellationToken)
+        public Task<PcInventoryDetails> GetPcInventoryDetailByPciId(GetPcInventoryDetailByPciIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PCInventoryNavParameter, object>("api/v1/VesselAPI/GetPcInventoryDetailByPciId", request, cancellationToken);
+            return this.PostAsJSon<PcInventoryDetails, GetPcInventoryDetailByPciIdRequest>("api/v1/VesselAPI/GetPcInventoryDetailByPciId", request, cancellationToken);
         }
 
         public Task<PcInventoryDetails> GetPcInventoryDetails(GetPcInventoryDetailsRequest request, CancellationToken cancellationToken)
@@ -2476,9 +2477,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetRankDefaultHourDetail", request, cancellationToken);
         }
 
-        public Task<object> GetRatingFindingList(InspectionRatingFindingRequest request, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingFindingDetail>> GetRatingFindingList(InspectionRatingFindingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InspectionRatingFindingRequest>("api/v1/VesselAPI/GetRatingFindingList", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionRatingFindingDetail>, InspectionRatingFindingRequest>("api/v1/VesselAPI/GetRatingFindingList", request, cancellationToken);
         }
 
         public Task<InspectionRatingHeaderDetail> GetRatingHeaderDetail(InspectionRatingHeaderRequest request, CancellationToken cancellationToken)
@@ -2891,19 +2892,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionAndVettingDetails>, TBDBInspectionVettingFindingsRequest>("api/v1/VesselAPI/GetTBDBInspectionVettingFindings", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBFuelAndSpeedConsumption(object request, CancellationToken cancellationToken)
+        public Task<IEnumerable<UnderPerformanceDetails>> GetTMDBFuelAndSpeedConsumption(TMDBFuelAndSpeedConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBFuelAndSpeedConsumption", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<UnderPerformanceDetails>, TMDBFuelAndSpeedConsumptionRequest>("api/v1/VesselAPI/GetTMDBFuelAndSpeedConsumption", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBOffHire(object request, CancellationToken cancellationToken)
+        public Task<List<OffHireDetails>> GetTMDBOffHire(TMDBOffHireRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBOffHire", request, cancellationToken);
+            return this.PostAsJSon<List<OffHireDetails>, TMDBOffHireRequest>("api/v1/VesselAPI/GetTMDBOffHire", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBOverdueCertificateDetails(object request, CancellationToken cancellationToken)
+        public Task<IEnumerable<CertificateDetails>> GetTMDBOverdueCertificateDetails(TMDBOverdueCertificateDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBOverdueCertificateDetails", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<CertificateDetails>, TMDBOverdueCertificateDetailsRequest>("api/v1/VesselAPI/GetTMDBOverdueCertificateDetails", request, cancellationToken);
         }
 
         public Task<List<PMSTechnicalDryDockDetails>> GetTMDBPmsTechnicalDryDock(TMDBPmsTechnicalDryDockRequest request, CancellationToken cancellationToken)
@@ -2916,9 +2917,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PMSTechAndInspOverdueDefectsDetails>, TMDBPMSTechnicalAndInspectionOverdueDefectsRequest>("api/v1/VesselAPI/GetTMDBPmstechnicalAndInspectionOverdueDefects", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBTechnicalManagementVessels(object request, CancellationToken cancellationToken)
+        public Task<IEnumerable<TechnicalManagementDetails>> GetTMDBTechnicalManagementVessels(TMDBTechnicalManagementVesselsDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetTMDBTechnicalManagementVessels", request, cancellationToken);
+            return this.PostAsJSon<IEnumerable<TechnicalManagementDetails>, TMDBTechnicalManagementVesselsDetailsRequest>("api/v1/VesselAPI/GetTMDBTechnicalManagementVessels", request, cancellationToken);
         }
 
         public Task<object> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken)
@@ -3056,9 +3057,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<UnsyncedCertificateCategories>>("api/v1/VesselAPI/GetUnsyncedCertificateDetail?vesselCertificateId={0}", cancellationToken, QueryString.Value(vesselCertificateId));
         }
 
-        public Task<object> GetUpcomingPorts(string parameter, CancellationToken cancellationToken)
+        public Task<List<UpcomingPortDetail>> GetUpcomingPorts(string parameter, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetUpcomingPorts?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.Get<List<UpcomingPortDetail>>("api/v1/VesselAPI/GetUpcomingPorts?parameter={0}", cancellationToken, QueryString.Value(parameter));
         }
 
         public Task<List<VesselDetails>> GetUserFleetVessels(CancellationToken cancellationToken = default)
@@ -3706,9 +3707,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool?>("api/v1/VesselAPI/IsProjectCargoRequired?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> LinkedWorkHistoryListing(WorkHistoryRequest request)
+        public Task<List<WorkHistoryResponse>> LinkedWorkHistoryListing(WorkHistoryRequest request)
         {
-            return this.PostAsJSon<object, WorkHistoryRequest>("api/v1/VesselAPI/LinkedWorkHistoryListing", request, CancellationToken.None);
+            return this.PostAsJSon<List<WorkHistoryResponse>, WorkHistoryRequest>("api/v1/VesselAPI/LinkedWorkHistoryListing", request, CancellationToken.None);
         }
 
         public Task<UpdateResponse<List<string>>> MapInventoryLocations(MapLocationRequest request, bool value, CancellationToken cancellationToken)
@@ -4036,9 +4037,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, SaveFleetDetailsRequest>("api/v1/VesselAPI/SaveFleetDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<Fleet>> SaveFleetMaintenance(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<Fleet>> SaveFleetMaintenance(SaveFleetMaintenanceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<Fleet>, object>("api/v1/VesselAPI/SaveFleetMaintenance", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<Fleet>, SaveFleetMaintenanceRequest>("api/v1/VesselAPI/SaveFleetMaintenance", request, cancellationToken);
         }
 
         public Task<UpdateResponse<GarbageDischargeDetail>> SaveGarbageDischargeDetail(GarbageDischargeDetail entity, bool value, CancellationToken cancellationToken)
@@ -4386,9 +4387,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<VesselSpecificAttribute>>, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributeDetail?value={0}", QueryString.Value(value)), attributeList, cancellationToken);
         }
 
-        public Task<object> SaveVesselSpecificAttributes(List<VesselSpecificAttribute> specificsList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<VesselSpecificAttribute>>> SaveVesselSpecificAttributes(List<VesselSpecificAttribute> specificsList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(value)), specificsList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<VesselSpecificAttribute>>, List<VesselSpecificAttribute>>(string.Format("api/v1/VesselAPI/SaveVesselSpecificAttributes?value={0}", QueryString.Value(value)), specificsList, cancellationToken);
         }
 
         public Task<UpdateResponse<List<VesselSpecificAttribute>>> SaveVesselSpecificAttributesV2(List<VesselSpecificAttribute> saveRequest, bool value, CancellationToken cancellationToken)

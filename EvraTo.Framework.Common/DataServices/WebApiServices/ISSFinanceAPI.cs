@@ -446,12 +446,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount
         /// </summary>
-        Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool value, string coyId, CancellationToken cancellationToken);
+        Task<LedgerClosingAutoScheduleNotificationCountResponse> GetLedgerClosingAutoScheduleNotificationCount(bool value, string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails
         /// </summary>
-        Task<List<LedgerClosingAutoScheduleNotificationDetailResponse>> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken);
+        Task<List<LedgerClosingAutoScheduleNotificationDetailResponse>> GetLedgerClosingAutoScheduleNotificationDetails(LedgerClosingAutoScheduleNotificationDetailRequest ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetMasterTemplateEditFetchQuery

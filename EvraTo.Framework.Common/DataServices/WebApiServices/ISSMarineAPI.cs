@@ -392,7 +392,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCommunicationById
         /// </summary>
-        Task<object> GetVesselCommunicationById(string vesselCommunicationId, CancellationToken cancellationToken);
+        Task<VesselCommunicationDetails> GetVesselCommunicationById(string vesselCommunicationId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCommunications

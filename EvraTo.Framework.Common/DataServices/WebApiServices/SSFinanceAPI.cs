@@ -451,14 +451,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<InvHdrDetails, PFARInvDetailRequest>("api/v1/SSFinanceAPI/GetInvHdrDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetLedgerClosingAutoScheduleNotificationCount(bool value, string coyId, CancellationToken cancellationToken)
+        public Task<LedgerClosingAutoScheduleNotificationCountResponse> GetLedgerClosingAutoScheduleNotificationCount(bool value, string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?value={0}&coyId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(coyId));
+            return this.Get<LedgerClosingAutoScheduleNotificationCountResponse>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationCount?value={0}&coyId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(coyId));
         }
 
-        public Task<List<LedgerClosingAutoScheduleNotificationDetailResponse>> GetLedgerClosingAutoScheduleNotificationDetails(object ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken)
+        public Task<List<LedgerClosingAutoScheduleNotificationDetailResponse>> GetLedgerClosingAutoScheduleNotificationDetails(LedgerClosingAutoScheduleNotificationDetailRequest ledgerClosingAutoScheduleNotificationDetail, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LedgerClosingAutoScheduleNotificationDetailResponse>, object>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails", ledgerClosingAutoScheduleNotificationDetail, cancellationToken);
+            return this.PostAsJSon<List<LedgerClosingAutoScheduleNotificationDetailResponse>, LedgerClosingAutoScheduleNotificationDetailRequest>("api/v1/SSFinanceAPI/GetLedgerClosingAutoScheduleNotificationDetails", ledgerClosingAutoScheduleNotificationDetail, cancellationToken);
         }
 
         public Task<SaveAutoMasterInvoiceRequest> GetMasterTemplateEditFetchQuery(string hmiId, CancellationToken cancellationToken)

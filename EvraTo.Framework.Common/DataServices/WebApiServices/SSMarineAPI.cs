@@ -397,9 +397,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselBunkerDetails>, object>("api/v1/SSMarineAPI/GetVesselBunkerList", request, cancellationToken);
         }
 
-        public Task<object> GetVesselCommunicationById(string vesselCommunicationId, CancellationToken cancellationToken)
+        public Task<VesselCommunicationDetails> GetVesselCommunicationById(string vesselCommunicationId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselCommunicationById?vesselCommunicationId={0}", cancellationToken, QueryString.Value(vesselCommunicationId));
+            return this.Get<VesselCommunicationDetails>("api/v1/SSMarineAPI/GetVesselCommunicationById?vesselCommunicationId={0}", cancellationToken, QueryString.Value(vesselCommunicationId));
         }
 
         public Task<List<VesselCommunicationDetails>> GetVesselCommunications(object id, CancellationToken cancellationToken)
