@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.ViewModel
     /// wrapper dirty once marking has started (from construction, or from <see cref="SetStartMarkDirty"/>).
     /// </summary>
     /// <typeparam name="T">The type of the wrapped entity.</typeparam>
-    public abstract class BaseEntityWrapper<T> : BaseViewModel, IScrollItem
+    public abstract class BaseEntityWrapper<T> : BaseWrapper<T>, IScrollItem
     {
         private static readonly ConcurrentDictionary<Type, KeyValuePair<PropertyInfo, Attribute>[]> AttributeRules =
             new ConcurrentDictionary<Type, KeyValuePair<PropertyInfo, Attribute>[]>();
@@ -87,7 +87,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Gets or sets the wrapped entity; setting it raises a change of every property.
         /// </summary>
-        public T Entity
+        public override T Entity
         {
             get
             {

@@ -7,9 +7,8 @@ namespace EvraTo.Framework.Common.ViewModel
     /// An item of a scrolling collection that wraps an entity and knows its position.
     /// </summary>
     /// <typeparam name="T">The type of the wrapped entity.</typeparam>
-    public class BaseScrollItem<T> : BaseViewModel, IScrollItem
+    public class BaseScrollItem<T> : BaseWrapper<T>, IScrollItem
     {
-        private T _entity;
         private int _index;
         private ScrollGroup _group;
         private bool _isDummy;
@@ -33,26 +32,16 @@ namespace EvraTo.Framework.Common.ViewModel
         /// Creates an item for an entity.
         /// </summary>
         public BaseScrollItem(T entity)
+            : base(entity)
         {
-            _entity = entity;
         }
 
         /// <summary>
         /// Creates an item for an entity in a navigation context.
         /// </summary>
         public BaseScrollItem(T entity, INavigationContext navigationContext)
-            : base(navigationContext)
+            : base(entity, navigationContext)
         {
-            _entity = entity;
-        }
-
-        /// <summary>
-        /// Gets or sets the wrapped entity.
-        /// </summary>
-        public T Entity
-        {
-            get { return _entity; }
-            set { Set(() => Entity, ref _entity, value); }
         }
 
         /// <summary>
@@ -115,7 +104,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <inheritdoc />
         public override string ToString()
         {
-            return _entity == null ? string.Empty : _entity.ToString();
+            return Entity == null ? string.Empty : Entity.ToString();
         }
     }
 }

@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Gets or sets the wrapped model.
         /// </summary>
-        public T Entity
+        public virtual T Entity
         {
             get { return _entity; }
             set { Set(() => Entity, ref _entity, value); }
