@@ -9,6 +9,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CategoryDetailViewModel : BaseEntityWrapper<CategoryDetail>
     {
+        public CategoryDetailViewModel(CategoryDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            CreateValidationRules();
+        }
+
+        public CategoryDetailViewModel(CategoryDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CategoryDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new CategoryDetail(), context, true, isStartMarkingDirty, true)
+        {
+            CreateValidationRules();
+        }
+
         public string CategoryId
         {
             get { return this.Entity != null ? this.Entity.CategoryId : null; }

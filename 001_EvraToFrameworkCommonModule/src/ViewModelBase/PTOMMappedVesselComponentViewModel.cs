@@ -16,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class PTOMMappedVesselComponentViewModel : Framework.Common.ViewModel.BaseEntityWrapper<PTOMMappedVesselComponent>
     {
+        public PTOMMappedVesselComponentViewModel(PTOMMappedVesselComponent entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
 		#region Properties
 		public string CatId
 		{

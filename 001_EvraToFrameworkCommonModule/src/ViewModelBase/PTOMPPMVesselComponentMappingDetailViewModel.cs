@@ -26,6 +26,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		#endregion Declaration
 
+		public PTOMPPMVesselComponentMappingDetailViewModel(PTOMPPMVesselComponentMappingDetail entity, Services.INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 		#region Properties
 
 		public string ParentId
@@ -202,6 +207,49 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 					RaisePropertyChanged(() => TypeName);
 				}
 			}
+		}
+
+		public bool HasChilds
+		{
+			get { return CountOfChildren > 0; }
+		}
+
+		public bool IsExpanded
+		{
+			get { return _isExpanded; }
+			set
+			{
+				if (Set(() => IsExpanded, ref _isExpanded, value))
+				{
+					if (OnExpandSytemArea != null)
+					{
+						OnExpandSytemArea(this);
+					}
+				}
+				RaisePropertyChanged(() => Items);
+			}
+		}
+
+		public override bool IsSelected
+		{
+			get { return _isSelected; }
+			set
+			{
+				if (Set(() => IsSelected, ref _isSelected, value))
+				{
+					if (OnIsSelectionChanged != null)
+					{
+						AddConditionalIsDirty();
+						OnIsSelectionChanged(this);
+					}
+				}
+			}
+		}
+
+		public bool IsChildDataLoaded
+		{
+			get { return _isChildDataLoaded; }
+			set { Set(() => IsChildDataLoaded, ref _isChildDataLoaded, value); }
 		}
 
 		#endregion Properties

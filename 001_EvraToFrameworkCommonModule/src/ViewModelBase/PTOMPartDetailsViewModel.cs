@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PTOMPartDetailsViewModel : BaseEntityWrapper<PTOMPartDetails>
     {
+        public PTOMPartDetailsViewModel(PTOMPartDetails entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// The change test uses ordinal string equality, so an empty string and null count as
         /// different values and either change marks the part dirty.

@@ -11,6 +11,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PTOMRoleDetailViewModel : Framework.Common.ViewModel.BaseEntityWrapper<PTOMRoleDetail>, IDragData
     {
+        public PTOMRoleDetailViewModel()
+        {
+            AddValidationRules();
+        }
+
+        public PTOMRoleDetailViewModel(PTOMRoleDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            AddValidationRules();
+        }
+
+        public PTOMRoleDetailViewModel(PTOMRoleDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PTOMRoleDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new PTOMRoleDetail(), context, true, isStartMarkingDirty, true)
+        {
+            AddValidationRules();
+        }
+
+        public PTOMRoleDetailViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
 		#region Declaration 
 
 		/// <summary>

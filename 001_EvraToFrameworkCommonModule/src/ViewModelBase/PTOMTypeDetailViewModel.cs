@@ -10,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 	public class PTOMTypeDetailViewModel : Framework.Common.ViewModel.BaseEntityWrapper<PTOMTypeDetail>
     {
+		public PTOMTypeDetailViewModel()
+		{
+		}
+
+		public PTOMTypeDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+			: base(new PTOMTypeDetail(), context, true, isStartMarkingDirty, true)
+		{
+		}
+
 		public PTOMTypeDetailViewModel(PTOMTypeDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
 			: base(entity, context, false, isStartMarkingDirty, true)
 		{

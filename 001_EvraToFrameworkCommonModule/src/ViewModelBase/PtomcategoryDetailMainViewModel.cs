@@ -10,6 +10,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PtomcategoryDetailMainViewModel : BaseEntityWrapper<PtomcategoryDetailMain>, IDragData
     {
+        public PtomcategoryDetailMainViewModel()
+        {
+        }
+
         public PtomcategoryDetailMainViewModel(PtomcategoryDetailMain entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
@@ -192,6 +196,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.Cleanup();
         }
 
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set { Set(() => IsExpanded, ref _isExpanded, value); }
+        }
 
         public List<PtomcategoryDetailMainViewModel> Categories
         {

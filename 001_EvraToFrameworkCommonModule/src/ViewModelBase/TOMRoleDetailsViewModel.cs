@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class TOMRoleDetailsViewModel : BaseEntityWrapper<TOMRoleDetails>
     {
+        public TOMRoleDetailsViewModel(TOMRoleDetails entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         #region Properties
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
         /// <summary>
         /// Opens the view ProcurementTOMNavigationMapRolesToCategoryView stands for.
         /// </summary>
-        void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<EvraTo.Contracts.DtoClasses.PtomcategoryDetailMain> callback);
 
         /// <summary>
         /// Opens the view ProcurementTOMNavigationMapSystemAreasToTOMCategoryView stands for.

@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
         }
 
         /// <inheritdoc />
-        public void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<EvraTo.Contracts.DtoClasses.PtomcategoryDetailMain> callback)
         {
             Navigate(nameof(ProcurementTOMNavigationMapRolesToCategoryView), navigationContext, text, callback);
         }

@@ -58,20 +58,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// <param name="categorySelectionAction">
         /// The category selection action.
         /// </param>
-        /// <param name="isActive">
+        /// <param name="hasDefault">
         /// The active status filter.
         /// </param>
-        /// <param name="level">
+        /// <param name="defaultTypeId">
         /// The category level filter.
         /// </param>
-        public TOMCategoryLookupControlViewModel(INavigationContext context, Action<PtomcategoryDetailMainViewModel> categorySelectionAction, bool? isActive, int? level) : base(
+        public TOMCategoryLookupControlViewModel(INavigationContext context, Action<PtomcategoryDetailMainViewModel> categorySelectionAction, bool? hasDefault, int? defaultTypeId) : base(
             context, categorySelectionAction, false)
         {
             // Level and active status are fixed for this control's lifetime and are passed on to
             // every search and to the fuller lookup.
             AllowLookup = true;
-            _isActive = isActive;
-            _level = level;
+            _isActive = hasDefault;
+            _level = defaultTypeId;
         }
 
 

@@ -34,13 +34,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             }
         }
 
-        public TOMTypeLookupControlViewModel(INavigationContext context, Action<PTOMTypeDetailViewModel> typeSelectionAction, bool? isActive)
+        public TOMTypeLookupControlViewModel(INavigationContext context, Action<PTOMTypeDetailViewModel> typeSelectionAction, bool? loadEmptyRecord)
             : base(context, typeSelectionAction, false)
         {
             AllowLookup = true;
             // Stored only; GetItems always sends IsActive = null, so inline searches are never
             // status-filtered.
-            IsActive = isActive;
+            IsActive = loadEmptyRecord;
         }
 
         protected override async Task<ScrollResult<List<PTOMTypeDetailViewModel>>> GetItems(PagedRequest request, string searchText, CancellationToken token)

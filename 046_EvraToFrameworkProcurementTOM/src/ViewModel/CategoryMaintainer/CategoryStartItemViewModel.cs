@@ -24,9 +24,26 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.CategoryMaintainer
         private CategoryMappedSystemAreaTabViewModel _mappedComponents;
         private CategoryMappedRolesTabViewModel _mappedRoles;
 
+        private bool _isInitialLoad = true;
+
         #endregion
 
         #region Public Field(s)
+
+        /// <summary>
+        /// True until the tabs have been created for the first time.
+        /// </summary>
+        public bool IsInitialLoad
+        {
+            get
+            {
+                return this._isInitialLoad;
+            }
+            set
+            {
+                this.Set(() => this.IsInitialLoad, ref this._isInitialLoad, value);
+            }
+        }
 
         public SpecialisedObservableCollection<string> CategoryHierarchyList
         {

@@ -103,6 +103,21 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.InventoryMaintainer
         }
 
         /// <summary>
+        /// Opens the category and type mapping dialog for the selected parts; the grid reloads
+        /// once the mapping is saved.
+        /// </summary>
+        private void MapCategoryType()
+        {
+            var inventories = SelectedItems.Where(x => x.Entity != null).Select(x => x.Entity.VaiId).ToList();
+            var parameter = new Dictionary<string, object>
+            {
+                { "Inventories", inventories },
+                { "Action", new Action(Refresh) }
+            };
+            VMService.DialogService.ShowInContext("ProcurementTOM", "MapCategoryAndTypeToPartsView", parameter, NavigationContext);
+        }
+
+        /// <summary>
         /// Map needs at least one selected row that has an entity.
         /// </summary>
         private bool CanMapCategoryType() => SelectedItems != null && SelectedItems.Any() && SelectedItems.Any(x => x.Entity != null);
