@@ -21,6 +21,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class InsuranceClaimViewModel : BaseEntityWrapper<EvraTo.Contracts.DtoClasses.InsuranceClaim>
     {
+        public InsuranceClaimViewModel()
+        {
+        }
+
+        public InsuranceClaimViewModel(EvraTo.Contracts.DtoClasses.InsuranceClaim entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InsuranceClaimViewModel(EvraTo.Contracts.DtoClasses.InsuranceClaim entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InsuranceClaimViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.DtoClasses.InsuranceClaim(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         #region Variables
         bool _hasCreatePortCallPermission = false;
         System.DateTime _startDate;
@@ -791,6 +810,103 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => PosId);
                 }
             }
+        }
+
+        public string PortFrom
+        {
+            get { return Entity != null ? Entity.PortFrom : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PortFrom, value))
+                    {
+                        Entity.PortFrom = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortFrom);
+                }
+            }
+        }
+
+        public string PortTo
+        {
+            get { return Entity != null ? Entity.PortTo : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.PortTo, value))
+                    {
+                        Entity.PortTo = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => PortTo);
+                }
+            }
+        }
+
+        public string VesName
+        {
+            get { return Entity != null ? Entity.VesName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesName, value))
+                    {
+                        Entity.VesName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesName);
+                }
+            }
+        }
+
+        public string Where
+        {
+            get { return Entity != null ? Entity.Where : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Where, value))
+                    {
+                        Entity.Where = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Where);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The claim's insurance type, which is its type id.
+        /// </summary>
+        public string InsuranceType
+        {
+            get { return TypeId; }
+        }
+
+        private DateTime _startDate;
+        private DateTime _endDate;
+
+        /// <summary>
+        /// Start of the period the claim list was searched for; linked records are looked up in it.
+        /// </summary>
+        public DateTime StartDate
+        {
+            get { return _startDate; }
+            set { Set(() => StartDate, ref _startDate, value); }
+        }
+
+        /// <summary>
+        /// End of the period the claim list was searched for.
+        /// </summary>
+        public DateTime EndDate
+        {
+            get { return _endDate; }
+            set { Set(() => EndDate, ref _endDate, value); }
         }
 
         public string TypeId

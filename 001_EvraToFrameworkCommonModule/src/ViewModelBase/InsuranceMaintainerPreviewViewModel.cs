@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InsuranceMaintainerPreviewViewModel : BaseEntityWrapper<InsuranceMaintainerPreview>
     {
+        public InsuranceMaintainerPreviewViewModel()
+        {
+        }
+
+        public InsuranceMaintainerPreviewViewModel(InsuranceMaintainerPreview entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         #region Properties
 
         public string PviId

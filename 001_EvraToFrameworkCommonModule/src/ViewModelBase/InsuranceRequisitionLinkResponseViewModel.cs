@@ -28,6 +28,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class InsuranceRequisitionLinkResponseViewModel : BaseEntityWrapper<InsuranceRequisitionLinkResponse>
     {
+        public InsuranceRequisitionLinkResponseViewModel()
+        {
+        }
+
+        public InsuranceRequisitionLinkResponseViewModel(InsuranceRequisitionLinkResponse entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         //entity properties start
         /// <summary>
         /// The on selection changed

@@ -20,6 +20,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PurchasingVesselInsuranceViewModel : BaseEntityWrapper<PurchasingVesselInsurance>
     {
+        public PurchasingVesselInsuranceViewModel(PurchasingVesselInsurance entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PurchasingVesselInsuranceViewModel(PurchasingVesselInsurance entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Private Members
         private PURCHInsuranceHullMachineryViewModel _hmDetail = null;
         private PURCHInsurancePiclubViewModel _piClubDetail = null;

@@ -179,6 +179,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselInsuranceDetailsRequestViewModel : BaseEntityWrapper<VesselInsuranceDetailsRequest>
     {
+        public VesselInsuranceDetailsRequestViewModel()
+        {
+        }
+
+        public VesselInsuranceDetailsRequestViewModel(VesselInsuranceDetailsRequest entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Public Properties
         //Start Vessel Insurance Details Section
         public string VesselName

@@ -12,6 +12,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselInsuranceAuditLogDetailViewModel : BaseEntityWrapper<VesselInsuranceAuditLogDetail>
     {
+        public VesselInsuranceAuditLogDetailViewModel()
+        {
+        }
+
+        public VesselInsuranceAuditLogDetailViewModel(VesselInsuranceAuditLogDetail entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         #region Public Properties
 
         public string VesInsuranceLogId

@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselInsuranceDetailsResponseViewModel : BaseEntityWrapper<VesselInsuranceDetailsResponse>
     {
+        public VesselInsuranceDetailsResponseViewModel(VesselInsuranceDetailsResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         /// <summary>
         /// Every property below follows one pattern. The getter returns null while there is no
         /// Entity. The setter ignores the write when there is no Entity and raises no notification.
