@@ -22,6 +22,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazoccLinkResponseViewModel : BaseEntityWrapper<HazoccLinkResponse>
     {
+        public bool IsAddButton
+        {
+            get { return _isAddButton; }
+            set { Set(() => IsAddButton, ref _isAddButton, value); }
+        }
+
         public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context) : this(entity, context, true)
         {
         }

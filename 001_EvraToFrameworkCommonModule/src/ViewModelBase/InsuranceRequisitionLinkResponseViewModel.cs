@@ -28,6 +28,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class InsuranceRequisitionLinkResponseViewModel : BaseEntityWrapper<InsuranceRequisitionLinkResponse>
     {
+        public bool IsAddButton
+        {
+            get { return _isAddButton; }
+            set { Set(() => IsAddButton, ref _isAddButton, value); }
+        }
+
+        private bool _hasPurchasingAccess;
+
+        public bool HasPurchasingAccess
+        {
+            get { return _hasPurchasingAccess; }
+            set { Set(() => HasPurchasingAccess, ref _hasPurchasingAccess, value); }
+        }
+
         public InsuranceRequisitionLinkResponseViewModel()
         {
         }

@@ -18,6 +18,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class LinkedDefectWorkOrderDetailViewModel : BaseEntityWrapper<LinkedDefectWorkOrderDetail>
     {
+        public bool IsAddButton
+        {
+            get { return _isAddButton; }
+            set { Set(() => IsAddButton, ref _isAddButton, value); }
+        }
+
         /// <summary>
         /// Field declared in this part; any use of it lies outside what is shown here.
         /// </summary>
