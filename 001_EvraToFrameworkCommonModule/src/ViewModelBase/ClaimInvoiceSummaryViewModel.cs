@@ -255,6 +255,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Always wraps a fresh, empty ClaimInvoiceSummary. So at construction InvoiceStatus is
         /// whatever the new entity defaults to.
         /// </summary>
+        public ClaimInvoiceSummaryViewModel(ClaimInvoiceSummary entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         public ClaimInvoiceSummaryViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new ClaimInvoiceSummary(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();

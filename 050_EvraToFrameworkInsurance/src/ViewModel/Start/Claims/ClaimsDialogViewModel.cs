@@ -243,7 +243,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Claims
 
             if (IsInDesignMode)
             {
-                INavigationContext navContext = Default.NavigationContext.DesignContext();
+                INavigationContext navContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
                 this.AccountingCompanyId = "3696";
                 this.VesselName = "SAMPLE VESSEL";
                 this.InsuranceClaim = new InsuranceClaimViewModel(new InsuranceClaim { Title = "Insurance Title", Name = "Insurance Name", Number = "Claim1234679", AccNumber = "Account12345679", Date = DateTime.Now.AddDays(-5), OpenDate = DateTime.Now.AddDays(-10), ClosedDate = DateTime.Now, Description = "Test comments", Costs = costs, Where = "Navi Mumbai", NumberAux = "Test1" }, navContext);
