@@ -27,6 +27,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningActivityDetailViewModel : BaseEntityWrapper<PortPlanningActivityDetail>
     {
+        public PortPlanningActivityDetailViewModel()
+        {
+        }
+
+        public PortPlanningActivityDetailViewModel(PortPlanningActivityDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PortPlanningActivityDetailViewModel(PortPlanningActivityDetail entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PortPlanningActivityDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new PortPlanningActivityDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         private bool _canAdd;
         private bool _canEditTask;
         #pragma warning disable 618
