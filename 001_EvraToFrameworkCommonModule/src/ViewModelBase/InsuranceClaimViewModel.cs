@@ -888,9 +888,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return TypeId; }
         }
 
-        private DateTime _startDate;
-        private DateTime _endDate;
-
         /// <summary>
         /// Start of the period the claim list was searched for; linked records are looked up in it.
         /// </summary>
