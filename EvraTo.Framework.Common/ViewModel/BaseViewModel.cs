@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
+using System.Threading.Tasks;
 using CommonServiceLocator;
 using EvraTo.Framework.Common.Model.VChat;
 using EvraTo.Framework.Common.Services;
@@ -247,6 +248,23 @@ namespace EvraTo.Framework.Common.ViewModel
             if (_busyCount == 0)
             {
                 RaiseIsBusyChanged();
+            }
+        }
+
+        /// <summary>
+        /// Keeps the model busy until the given operation has run.
+        /// </summary>
+        /// <param name="task">The running operation.</param>
+        public async Task AddIsBusyAsync(Task task)
+        {
+            AddIsBusy();
+            try
+            {
+                await task;
+            }
+            finally
+            {
+                RemoveIsBusy();
             }
         }
 
@@ -531,6 +549,14 @@ namespace EvraTo.Framework.Common.ViewModel
                 ViewModelName = viewModelName,
                 Token = token
             });
+        }
+
+        /// <summary>
+        /// Stops this model receiving messenger messages.
+        /// </summary>
+        protected void CleanupMessageReceiever()
+        {
+            MessengerInstance.Unregister(this);
         }
 
         #endregion

@@ -9,6 +9,9 @@ using GalaSoft.MvvmLight.Command;
 using System.Threading;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Common;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Events;
+using System;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -36,6 +39,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set { _searchRequest = value; }
         }
 
+
+        public TrainingNeedsTrackingCollectionViewModel(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
 
         private RelayCommand _addTrainingNeedsCommand;
 
@@ -134,6 +141,92 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             // The list is fully built before it is assigned, so a reader never sees it
             // part-filled.
             TrainingNeedsContextMenu = menuItem;
+        }
+
+        /// <summary>
+        /// Adds a new, unsaved training need row and selects it.
+        /// </summary>
+        private void AddTrainingNeeds()
+        {
+            var trainingNeed = new TrainingNeedSearchResponseViewModel();
+            Add(trainingNeed);
+            SelectedItem = trainingNeed;
+        }
+
+        /// <summary>
+        /// Opens the selected training need for editing.
+        /// </summary>
+        private void EditTrainingNeeds()
+        {
+            if (SelectedItem != null && SelectedItem.EditCommand.CanExecute(null))
+            {
+                SelectedItem.EditCommand.Execute(null);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the selected training need and takes it out of the list once the delete succeeded.
+        /// </summary>
+        private async void DeleteTrainingNeeds()
+        {
+            var trainingNeed = SelectedItem;
+            if (trainingNeed == null)
+            {
+                return;
+            }
+
+            if (trainingNeed.IsNew)
+            {
+                Remove(trainingNeed);
+                return;
+            }
+
+            bool isDeleted = false;
+            EventHandler<EventArgs<bool>> onDeleted = (sender, args) => isDeleted = args.Data;
+            trainingNeed.DeleteExecuted += onDeleted;
+            await trainingNeed.Delete();
+            trainingNeed.DeleteExecuted -= onDeleted;
+
+            if (isDeleted)
+            {
+                Remove(trainingNeed);
+            }
+        }
+
+        /// <summary>
+        /// Marks the selected training need as validated and saves it.
+        /// </summary>
+        private async void ValidateTrainingNeeds()
+        {
+            if (SelectedItem != null)
+            {
+                SelectedItem.ValidationStatusDesc = "Validated";
+                await SelectedItem.Save();
+            }
+        }
+
+        /// <summary>
+        /// Marks the selected training need as approved and saves it.
+        /// </summary>
+        private async void AcceptTrainingNeeds()
+        {
+            if (SelectedItem != null)
+            {
+                SelectedItem.TrainingNeedStatus = "Approved";
+                await SelectedItem.Save();
+            }
+        }
+
+        /// <summary>
+        /// Marks the selected training need as rejected and saves it.
+        /// </summary>
+        private async void RejectTrainingNeeds()
+        {
+            if (SelectedItem != null)
+            {
+                SelectedItem.TrainingNeedStatus = "Rejected";
+                await SelectedItem.Save();
+            }
         }
 
         /// <summary>

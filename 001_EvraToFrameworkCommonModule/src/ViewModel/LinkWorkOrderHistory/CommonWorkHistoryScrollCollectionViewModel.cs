@@ -34,6 +34,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.LinkWorkOrderHistory
             get { return _selectedVessel; }
         }
 
+        private readonly InvalidResultEntityViewModel _invalidResultEntityView = new InvalidResultEntityViewModel();
+
+        /// <summary>
+        /// The messages shown in place of rows when the history holds none.
+        /// </summary>
+        public InvalidResultEntityViewModel InvalidResultEntityView
+        {
+            get { return _invalidResultEntityView; }
+        }
+
         #endregion
 
         #region Constructor

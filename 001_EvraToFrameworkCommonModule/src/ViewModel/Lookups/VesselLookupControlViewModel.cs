@@ -44,6 +44,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         public bool IsFetchActiveUserResVesselFlag { get => _isFetchActiveUserResVesselFlag; }
 
+        public bool IsCoyVesselLookup { get => _isCoyVesselLookup; }
+        public bool IsCoyVesselWithTotalDebitLookup { get => _isCoyVesselWithTotalDebitLookup; }
+        public bool IsCoyVesselWithBroker { get => _isCoyVesselWithBroker; }
+        public bool IsMultiSelect { get => _isMultiSelect; }
+        public bool IsRequired { get => _isRequired; }
+        public bool IncludeNull { get => _includeNull; }
+        private bool _isCoyVesselLookup;
+        private bool _isCoyVesselWithTotalDebitLookup;
+        private bool _isCoyVesselWithBroker;
+        private bool _isMultiSelect;
+        private bool _isRequired;
+        private bool _includeNull;
+
         /// <summary>
         /// Looks up every vessel, not only those currently in management.
         /// </summary>
@@ -163,6 +176,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
           enableFirstResultDefaultSelection, showPurchasingDateColumns) {
             _fetchOnlyActivatedAccountingCompanies = fetchOnlyActivatedAccountingCompanies;
             _selectedItem = selectedItem;
+        }
+
+        /// <summary>
+        /// Takes the filter flags by name; every flag left out keeps its default, so all vessels are
+        /// looked up (showAllVessels) and the post-fixture filter stays unset.
+        /// </summary>
+        public VesselLookupControlViewModel(INavigationContext context,
+             System.Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged,
+             bool isCoyVesselLookup = false,
+             bool isCoyVesselWithTotalDebitLookup = false,
+             bool isCoyVesselWithBroker = false,
+             bool? isPostFixtureCoy = null,
+             bool isMultiSelect = false,
+             bool isRequired = false,
+             bool includeNull = false,
+             bool showAllVessels = true)
+          : this(context, selectedVesselChanged, !showAllVessels)
+        {
+            _isCoyVesselLookup = isCoyVesselLookup;
+            _isCoyVesselWithTotalDebitLookup = isCoyVesselWithTotalDebitLookup;
+            _isCoyVesselWithBroker = isCoyVesselWithBroker;
+            IsPostFixtureCoy = isPostFixtureCoy;
+            _isMultiSelect = isMultiSelect;
+            _isRequired = isRequired;
+            _includeNull = includeNull;
         }
 
         protected override async Task<ScrollResult<List<BaseScrollItem<VesselLookupWrapper>>>> GetItems(PagedRequest request, string searchText, CancellationToken token)

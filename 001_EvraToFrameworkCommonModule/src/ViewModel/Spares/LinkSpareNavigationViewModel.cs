@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
                 };
                 PartList.ShipSearchBarText = NavigationContext.MainViewMainTitle;
                 // Selectability and selection hooks can only be applied once the pages are loaded.
-                PartList.OnAllDataLoaded = OnAllDataLoaded;
+                PartList.OnRefreshComplete = OnAllDataLoaded;
                 RaiseCommandChanges();
             }));
         }

@@ -52,6 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         private bool _isConsumable;
         private bool _isAllSelected;
         private string _plateSheetNumber;
+        private string _shipSearchBarText;
         private RelayCommand _searchCommand;
         private RelayCommand _clearCommand;
         #endregion
@@ -109,6 +110,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Spares
         {
             get { return _plateSheetNumber; }
             set { _plateSheetNumber = value; RaisePropertyChanged(() => PlateSheetNumber); }
+        }
+        /// <summary>
+        /// The title of the vessel whose spares are searched, shown in the search bar.
+        /// </summary>
+        public string ShipSearchBarText
+        {
+            get { return _shipSearchBarText; }
+            set { _shipSearchBarText = value; RaisePropertyChanged(() => ShipSearchBarText); }
         }
         #endregion
 

@@ -195,6 +195,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
 
 
         /// <summary>
+        /// Creates the reports menu of this item, replacing the one it had; it is cleaned up with the item.
+        /// </summary>
+        private void GetReports()
+        {
+            _reports?.Cleanup();
+            _reports = new MenuItem();
+        }
+
+        /// <summary>
         /// GetPriorityFilter
         /// </summary>
         /// <param name="filters">filters</param>
