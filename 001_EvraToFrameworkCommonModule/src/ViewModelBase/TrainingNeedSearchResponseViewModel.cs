@@ -484,5 +484,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private int _serialNumber;
+
+        /// <summary>
+        /// The row's one-based position in the list, set by the list's owner after each refresh.
+        /// </summary>
+        public int SerialNumber
+        {
+            get { return _serialNumber; }
+            set { Set(() => SerialNumber, ref _serialNumber, value); }
+        }
     }
 }
