@@ -31,10 +31,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private DS.TableAttribute _selectedCandidateType;
         private DS.TableAttribute _selectedRejectReason;
+        private AssetNotificationModel _assetNotificationModel = new AssetNotificationModel { AssetName = "Interview" };
 
         #endregion
 
         #region Properties
+
+        /// <summary>
+        /// The record the save and create messages name.
+        /// </summary>
+        public AssetNotificationModel AssetNotificationModel
+        {
+            get { return _assetNotificationModel; }
+            set { Set(() => AssetNotificationModel, ref _assetNotificationModel, value); }
+        }
 
         /// <summary>
         /// Sets and gets the CriId property.

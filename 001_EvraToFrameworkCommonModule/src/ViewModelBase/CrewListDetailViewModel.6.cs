@@ -253,6 +253,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The mobile icon is green for a crew member with mobile details and blue otherwise.
+        /// </summary>
+        private void SetCrewMobileIconColor()
+        {
+            this.CrewMobileDetailsIconForegroundColor = this.CrewMobileDetails != null ? KPI.Green : KPI.Blue;
+        }
+
+        /// <summary>
         /// Each branch sets only what it lists. Off sets no background, so the previous colour
         /// stays. Any other value, or no value, changes nothing.
         /// </summary>

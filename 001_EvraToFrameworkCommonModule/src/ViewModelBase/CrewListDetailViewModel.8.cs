@@ -136,6 +136,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Whether forward planning applies to this berth, as the list row carries it; passed on
+        /// to the propose screen.
+        /// </summary>
+        public bool IsFowardPlanningApplicable
+        {
+            get { return Entity != null && Entity.IsForwardPlanning.GetValueOrDefault(); }
+        }
+
         public CrewMobileDetailViewModel CrewMobileDetails
         {
             get

@@ -288,6 +288,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 		private string _rankDecription;
 		private DateTime _startDateAllowedPastDays;
+		private int _recruitmentRequestStartDateLeadDays;
 		public string Notes {
 			get => Entity?.Notes;
 			set {
@@ -788,6 +789,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _startDateAllowedPastDays = value;
                 RaisePropertyChanged(() => StartDateAllowedPastDays);
+            }
+        }
+
+        /// <summary>
+        /// Days after the received date from which the requested start date is allowed.
+        /// </summary>
+        public int RecruitmentRequestStartDateLeadDays
+        {
+            get { return _recruitmentRequestStartDateLeadDays; }
+            set
+            {
+                _recruitmentRequestStartDateLeadDays = value;
+                RaisePropertyChanged(() => RecruitmentRequestStartDateLeadDays);
             }
         }
 	}

@@ -1664,6 +1664,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Sets the display text to the attachment's file name.
+        /// </summary>
+        private void ShowFileName()
+        {
+            this._displayText = new DisplayTextViewModel(this.FileName);
+        }
+
+        /// <summary>
         /// Gets the size of the file in MB.
         /// </summary>
         /// <value>The size of the file in MB.</value>

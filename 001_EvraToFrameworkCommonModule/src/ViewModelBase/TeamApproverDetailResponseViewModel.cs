@@ -16,6 +16,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Global Declaration
         private string _vesselId;
         private string _teamRole;
+        private bool _isAppraiser;
         private string _wandRRole;
         private string _crewFullName;
         private bool _isUnsyncCrewMember;
@@ -527,6 +528,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // "Approver, Data Admin", which uses a comma and a space, unlike TeamRole; Data
                 // Admin on its own gives "Data Admin".
                 WandRRole += (!string.IsNullOrWhiteSpace(this.WandRRole) ? ", " : "") + "Data Admin";
+            }
+        }
+
+        /// <summary>
+        /// A team lead is the appraiser of the team, as SetResponsibility names the role.
+        /// </summary>
+        private void SetAppraiserFlag()
+        {
+            this.IsAppraiser = IsTeamLead;
+        }
+
+        public bool IsAppraiser
+        {
+            get { return _isAppraiser; }
+            set
+            {
+                _isAppraiser = value;
+                RaisePropertyChanged(() => IsAppraiser);
             }
         }
 

@@ -10,7 +10,7 @@ namespace EvraTo.DataServices.Shared.Definitions
         [DataMember]
         public string CcnNote { get; set; }
         [DataMember]
-        public string Country { get; set; }
+        public ContactCountry Country { get; set; }
         [DataMember]
         public bool? CcnPrimary { get; set; }
     }

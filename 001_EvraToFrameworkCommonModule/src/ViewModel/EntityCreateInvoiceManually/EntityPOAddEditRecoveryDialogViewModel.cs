@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
         public EntityPOAddEditRecoveryDialogViewModel() : base($"Add Recovery", "Add Recovery", null)
         {
             if (IsInDesignMode)
-                RecoveryLineCollection = new EntityPORecoveryCollectionViewModel(NavigationContext, new List<RecoveryEditEntityResponse>(), null,null,null,null,null,null,String.Empty);
+                RecoveryLineCollection = new EntityPORecoveryCollectionViewModel(NavigationContext, new List<RecoveryEditEntityResponse>(), null,null,null,null,null,null,String.Empty,null,null);
         }
 
         public override async Task RefreshAsync(object parameter)
@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
 
                 // Built with the previous _recoveryLines, which is null on first open, and with a
                 // null _curId, because nothing in this class assigns CurId's field.
-                RecoveryLineCollection = new EntityPORecoveryCollectionViewModel(NavigationContext, _recoveryLines, _curId, _chhId, RaiseCommandChanges, _coyId,null,null,null,_coyCurrencyId);
+                RecoveryLineCollection = new EntityPORecoveryCollectionViewModel(NavigationContext, _recoveryLines, _chhId, _coyId, RaiseCommandChanges, _curId,_coyCurrencyId,null,null,null,null);
 
                 if(navParamters.ContainsKey("ActionOnSave"))
                     _actionOnSave = navParamters["ActionOnSave"] as Action<List<RecoveryEditEntityResponse>>;
@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
             try
             {
                 // The second argument is true only when the line id is non-blank.
-                _recoveryLines = await QueryManagersService.AccountsEntityPortProForma.EntityGetRecoveryEditLineShipAddEditMode(iedId, !String.IsNullOrWhiteSpace(iedId));
+                _recoveryLines = await VMService.DataService.AccountsServiceCoreAPI.GetEntInvRecoveryLinesByIedId(iedId, System.Threading.CancellationToken.None);
                 RecoveryLineCollection.RefreshRecoveryCollection(_recoveryLines);
             }
             catch (Exception ex)

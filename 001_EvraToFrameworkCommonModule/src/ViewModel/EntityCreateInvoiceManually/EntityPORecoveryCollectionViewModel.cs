@@ -224,6 +224,45 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityCreateInvoiceManually
         #endregion [ Cleanup ]
 
 
+        /// <summary>
+        /// The customer company of the invoice line the recovery lines belong to; new lines take it.
+        /// </summary>
+        internal string _selectedTaxCoyId
+        {
+            get { return _customerCompany; }
+            set { _customerCompany = value; }
+        }
+
+        /// <summary>
+        /// The invoice line's description, given to the first line created in an empty list.
+        /// </summary>
+        internal string _ediDescription
+        {
+            get { return _description; }
+            set { _description = value; }
+        }
+
+        /// <summary>
+        /// The invoice line's amount, given to the first line created in an empty list.
+        /// </summary>
+        internal decimal? _ediLineAmount
+        {
+            get { return _amount; }
+            set { _amount = value; }
+        }
+
+        /// <summary>
+        /// Replaces the lines with the given recovery lines, each keeping its own text and amount.
+        /// </summary>
+        public void RefreshRecoveryCollection(List<RecoveryEditEntityResponse> items)
+        {
+            Clear();
+            if (items != null)
+            {
+                AddRange(items.Select(vm => new EntityPORecoveryDetailWrapperViewModel(vm, base.NavigationContext, _chhId, _coyId, CompanyTypeList, _curId, _coyCurId, vm.IndText2, vm.IndAmountCurr, _customerCompany)));
+            }
+        }
+
         public string CurId
         {
             get { return _curId; }
