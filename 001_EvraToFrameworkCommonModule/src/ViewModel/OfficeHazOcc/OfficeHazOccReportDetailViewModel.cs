@@ -44,6 +44,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         private List<Lookup> _genderList;
         private List<Lookup> _hazOccYesNoLoopUp;
         private string _severityDesc;
+        private List<Lookup> _ashoreLocations;
+        private List<Lookup> _onBoardLocations;
+        private List<Lookup> _reportLocations;
+        private Lookup _selectedLocation;
+        private bool _isAshore;
+        private bool _isOnBoard;
+        private bool _isNight;
         #endregion
         #region Public Properties
 
@@ -547,6 +554,87 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
         }
 
 
+        public bool? Daylight
+        {
+            get { return (Entity != null ? Entity.Daylight : null); }
+            set
+            {
+                if (Entity is null) return;
+                if (!object.Equals(Entity.Daylight, value))
+                {
+                    Entity.Daylight = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => Daylight);
+            }
+        }
+
+        public bool? Ashore
+        {
+            get { return (Entity != null ? Entity.Ashore : null); }
+            set
+            {
+                if (Entity is null) return;
+                if (!object.Equals(Entity.Ashore, value))
+                {
+                    Entity.Ashore = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => Ashore);
+            }
+        }
+
+        public string LocationId
+        {
+            get { return (Entity != null ? Entity.LocationId : null); }
+            set
+            {
+                if (Entity is null) return;
+                if (!object.Equals(Entity.LocationId, value))
+                {
+                    Entity.LocationId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => LocationId);
+            }
+        }
+
+        /// <summary>
+        /// Night is when Daylight is false.
+        /// </summary>
+        public bool IsNight
+        {
+            get { return _isNight; }
+            set { Set(() => IsNight, ref _isNight, value); }
+        }
+
+        public bool IsAshore
+        {
+            get { return _isAshore; }
+            set { Set(() => IsAshore, ref _isAshore, value); }
+        }
+
+        public bool IsOnBoard
+        {
+            get { return _isOnBoard; }
+            set { Set(() => IsOnBoard, ref _isOnBoard, value); }
+        }
+
+        /// <summary>
+        /// The shore or on-board locations, as the report was made ashore or on board.
+        /// </summary>
+        public List<Lookup> ReportLocations
+        {
+            get { return _reportLocations; }
+            set { Set(() => ReportLocations, ref _reportLocations, value); }
+        }
+
+        public Lookup SelectedLocation
+        {
+            get { return _selectedLocation; }
+            set { Set(() => SelectedLocation, ref _selectedLocation, value); }
+        }
+
         /// <summary>
         /// This is a nullable mirror of ReportDate so the picker can be blanked. A blank value is
         /// reported by validation, and only a non-null value is copied into the entity.
@@ -780,6 +868,46 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
             ClearIsDirty();
         }
 
+        /// <summary>
+        /// Sets the location list and the matching IsAshore or IsOnBoard flag, and selects the
+        /// saved location through the backing field, so loading does not mark the form dirty.
+        /// </summary>
+        private void SetReportedLocations()
+        {
+            if (Ashore == true)
+            {
+                IsAshore = true;
+                ReportLocations = _ashoreLocations;
+            }
+            else
+            {
+                ReportLocations = _onBoardLocations;
+                IsOnBoard = true;
+            }
+            if (ReportLocations != null)
+            {
+                _selectedLocation = ReportLocations.Find(x => x.Identifier == LocationId);
+                RaisePropertyChanged(() => this.SelectedLocation);
+            }
+        }
+
+        /// <summary>
+        /// Only a null or true Daylight is forced to true; a stored false, meaning night, is kept.
+        /// The value is written to the entity directly, so loading does not mark the form dirty.
+        /// </summary>
+        private void SetDaylight()
+        {
+            if (Daylight ?? true)
+            {
+                Entity.Daylight = true;
+                IsNight = false;
+            }
+            else
+            {
+                IsNight = true;
+            }
+        }
+
         private void InitialiseHazoccLookup()
         {
             if (hazOccLookup is null)
@@ -893,6 +1021,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.OfficeHazOcc
                 if (_statuses is not null)
                 {
                     SelectedReportStatus = _statuses.Find(x => x.Identifier == ReportStatusId);
+                }
+
+                // Passenger-accident reports use the passenger location code sets, the others the
+                // shore and vessel sets.
+                if (IncidentCommon != null && IncidentCommon.IsPassengerAccident)
+                {
+                    _ashoreLocations = await VMService.DataService.VesselHazoccService.GetIncidentStatCodes(EnumsHelper.GetKeyValue(HazOccStatCodes.Pax_LocalShoreReport), token);
+                    _onBoardLocations = await VMService.DataService.VesselHazoccService.GetIncidentStatCodes(EnumsHelper.GetKeyValue(HazOccStatCodes.Pax_VesselReport), token);
+                }
+                else
+                {
+                    _ashoreLocations = await VMService.DataService.VesselHazoccService.GetIncidentStatCodes(EnumsHelper.GetKeyValue(HazOccStatCodes.LocalShoreReport), token);
+                    _onBoardLocations = await VMService.DataService.VesselHazoccService.GetIncidentStatCodes(EnumsHelper.GetKeyValue(HazOccStatCodes.VesselReport), token);
                 }
 
                 // Classifications are only loaded when the report already has a type description

@@ -7,6 +7,8 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
     public class OfficeHazOccReportDetail
     {
         [DataMember]
+        public bool? Ashore { get; set; }
+        [DataMember]
         public string ClassificationId { get; set; }
         [DataMember]
         public DateTime? CloseDate { get; set; }
@@ -16,6 +18,8 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
         public string CreatedByName { get; set; }
         [DataMember]
         public DateTime? CreatedOn { get; set; }
+        [DataMember]
+        public bool? Daylight { get; set; }
         [DataMember]
         public string Description { get; set; }
         [DataMember]
@@ -34,6 +38,8 @@ namespace EvraTo.Framework.Common.Model.Marine.OfficeHazOcc
         public DateTime IncidentDate { get; set; }
         [DataMember]
         public string InvestigateRoleId { get; set; }
+        [DataMember]
+        public string LocationId { get; set; }
         [DataMember]
         public string Msq { get; set; }
         [DataMember]
