@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 
@@ -15,6 +16,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class WarehouseOrderDetailsViewModel : BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseOrderDetails>
     {
         private string _freightOrderNo;
+
+        public WarehouseOrderDetailsViewModel(EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseOrderDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
 
         public string OrderId
         {

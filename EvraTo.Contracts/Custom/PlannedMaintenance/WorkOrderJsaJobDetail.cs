@@ -38,6 +38,6 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public DateTime? CrewMeetingDate { get; set; }
         [DataMember]
-        public List<object> PermitList { get; set; }
+        public List<PPMJobParameterMap> PermitList { get; set; }
     }
 }

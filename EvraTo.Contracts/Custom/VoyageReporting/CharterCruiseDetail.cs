@@ -38,7 +38,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting
         [DataMember]
         public string Comments { get; set; }
         [DataMember]
-        public string Company { get; set; }
+        public EvraTo.Contracts.DataServices.Queries.VesselOperations.CharterCruiseListItemTypes.Company Company { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]

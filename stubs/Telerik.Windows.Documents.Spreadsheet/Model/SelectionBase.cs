@@ -30,9 +30,9 @@ namespace Telerik.Windows.Documents.Spreadsheet.Model
             Apply(p => p.Format = format);
         }
 
-        public void SetIsBold(bool value)
+        public void SetIsBold(bool isBold)
         {
-            Apply(p => p.IsBold = value);
+            Apply(p => p.IsBold = isBold);
         }
 
         public void SetUnderline(UnderlineType value)

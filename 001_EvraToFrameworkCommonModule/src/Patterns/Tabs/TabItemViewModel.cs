@@ -331,15 +331,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
                 { "CompanyId", parameter.Entity.CmpId },
                 { "SubTabSelected", Title }
             };
-            var current = NavigationContext.PageSourceDetails.PageSource as PageSourceParameters;
+            var current = (NavigationContext.PageSourceDetails.PageSource ?? string.Empty).Split('?')[0].Split('/');
             NavigationContext.PageSourceDetails.SetURL(new PageSourceParameters
             {
                 Title = Title,
                 PageTags = ContextDataHelper.GenerateSourceTags(new { CompanyId = parameter.Entity.CmpId, SubTabSelected = Title }),
                 NavigationDetails = new PageSourceNavigationDetails
                 {
-                    ModuleName = current?.NavigationDetails?.ModuleName,
-                    ViewName = current?.NavigationDetails?.ViewName,
+                    ModuleName = current[0],
+                    ViewName = current.Length > 1 ? current[1] : null,
                     Param = data
                 }
             });

@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Contracts.Custom.DefectManager;
@@ -11,6 +12,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
+using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -1254,6 +1256,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             if (!string.IsNullOrWhiteSpace(VesselId))
             {
                 VMService.ModuleNavigationService.Vessel.VesselNavigationListingItem(VesselId);
+            }
+        }
+
+        private void NavigateShipRefIncidentReporting()
+        {
+            // Opens the incident reporting of this row's vessel; skipped when there is no vessel id.
+            if (!string.IsNullOrWhiteSpace(VesselId))
+            {
+                var param = new HazOcsParameter { VesselId = VesselId };
+                param.IncidentFilter.VesselIds = new List<string> { VesselId };
+                VMService.ModuleNavigationService.HazOcs.NavigateVesselStartExisting(param);
             }
         }
 

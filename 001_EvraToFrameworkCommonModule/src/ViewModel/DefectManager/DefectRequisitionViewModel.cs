@@ -224,15 +224,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string Priority
         {
-            get { return this.Entity == null ? null : this.Entity.Priority; }
+            get { return this.Entity == null ? null : this.Entity.Priority.GetKeyValue(); }
             set
             {
                 if (this.Entity != null)
                 {
                     OnPriorityChanging(ref value);
-                    if (!object.Equals(this.Entity.Priority, value))
+                    var priority = (PurchaseOrderPriority)SetPurchaseOrderEnum(value, typeof(PurchaseOrderPriority));
+                    if (!object.Equals(this.Entity.Priority, priority))
                     {
-                        this.Entity.Priority = value;
+                        this.Entity.Priority = priority;
                         AddConditionalIsDirty();
                         OnPriorityChanged();
                     }
@@ -243,15 +244,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string Status
         {
-            get { return this.Entity == null ? null : this.Entity.Status; }
+            get { return this.Entity == null ? null : this.Entity.Status?.GetKeyValue(); }
             set
             {
                 if (this.Entity != null)
                 {
                     OnStatusChanging(ref value);
-                    if (!object.Equals(this.Entity.Status, value))
+                    var status = string.IsNullOrWhiteSpace(value) ? (PurchaseOrderStatus?)null : (PurchaseOrderStatus)SetPurchaseOrderEnum(value, typeof(PurchaseOrderStatus));
+                    if (!object.Equals(this.Entity.Status, status))
                     {
-                        this.Entity.Status = value;
+                        this.Entity.Status = status;
                         AddConditionalIsDirty();
                         OnStatusChanged();
                     }
@@ -281,15 +283,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         }
         public string OrderType
         {
-            get { return this.Entity == null ? null : this.Entity.OrderType; }
+            get { return this.Entity == null ? null : this.Entity.OrderType.GetKeyValue(); }
             set
             {
                 if (this.Entity != null)
                 {
                     OnOrderTypeChanging(ref value);
-                    if (!object.Equals(this.Entity.OrderType, value))
+                    var orderType = (PurchaseOrderType)SetPurchaseOrderEnum(value, typeof(PurchaseOrderType));
+                    if (!object.Equals(this.Entity.OrderType, orderType))
                     {
-                        this.Entity.OrderType = value;
+                        this.Entity.OrderType = orderType;
                         AddConditionalIsDirty();
                         OnOrderTypeChanged();
                     }

@@ -31,6 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private bool _isSelectedItemFirstSelection;
         private Action<Auxiliary, AuxiliaryListLookupWrapper> _auxiliaryAction;
         private bool _isEditableTextFocused;
+        private bool _isReadOnly;
 
         /// <summary>
         /// The _exclude deleted company services flag.
@@ -247,6 +248,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// Gets the exclude deleted company services flag.
         /// </summary>
         public bool? ExcludeDeletedCompanyServices { get { return this._excludeDeletedCompanyServices; } set { this._excludeDeletedCompanyServices = value; } }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the lookup is read only; a read-only lookup allows no lookup.
+        /// </summary>
+        public bool IsReadOnly
+        {
+            get => this._isReadOnly;
+            set
+            {
+                this._isReadOnly = value;
+                this.AllowLookup = !value;
+            }
+        }
 
         #region Constructor/s
 

@@ -23,6 +23,7 @@ using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
 using WindForce = EvraTo.Contracts.DtoClasses.WindForce;
+using Company = EvraTo.Contracts.DataServices.Queries.VesselOperations.CharterCruiseListItemTypes.Company;
 #endregion
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Voyage

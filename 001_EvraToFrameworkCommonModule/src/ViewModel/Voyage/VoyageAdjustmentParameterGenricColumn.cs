@@ -1,6 +1,8 @@
 using System;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Controls;
@@ -171,6 +173,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
                 return null;
             });
         }
+        /// <summary>
+        /// Sets the type flags from the data type id, as the attribute data type keys name them; a
+        /// key matching none of them leaves every flag false.
+        /// </summary>
+        private void SetOtherDetails()
+        {
+            _isText = DataTypeId == EnumsHelper.GetKeyValue(AttributeDataTypeEnum.Text);
+            RaisePropertyChanged(() => IsText);
+            _isNumeric = DataTypeId == EnumsHelper.GetKeyValue(AttributeDataTypeEnum.Numeric);
+            RaisePropertyChanged(() => IsNumeric);
+            _isBoolean = DataTypeId == EnumsHelper.GetKeyValue(AttributeDataTypeEnum.YesNo);
+            RaisePropertyChanged(() => IsBoolean);
+            _isDate = DataTypeId == EnumsHelper.GetKeyValue(AttributeDataTypeEnum.Date);
+            RaisePropertyChanged(() => IsDate);
+        }
+
         /// <summary>
         /// Loads a value without marking dirty or raising OnParameterValueChanged; use it for
         /// filling the grid, and the setter for user edits.

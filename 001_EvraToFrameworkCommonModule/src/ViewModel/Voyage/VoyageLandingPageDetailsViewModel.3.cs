@@ -1014,6 +1014,37 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
         }
 
+        /// <summary>
+        /// The vessel's replication state, set by the dashboard that lists the vessel; its overdue
+        /// days give the replication flags.
+        /// </summary>
+        public Sdcontracts.DtoClasses.ReplicationSummary ReplicationInfo
+        {
+            get
+            {
+                return this._replicationInfo;
+            }
+            set
+            {
+                this.Set(() => this.ReplicationInfo, ref this._replicationInfo, value);
+            }
+        }
+
+        /// <summary>
+        /// The route forecast's properties of the vessel; its error report gives the AIS difference flag.
+        /// </summary>
+        public EvraTo.Framework.Common.Model.Marine.VesselConsumption.RouteVesselProperties RouteVesselProperties
+        {
+            get
+            {
+                return this._routeVesselProperties;
+            }
+            set
+            {
+                this.Set(() => this.RouteVesselProperties, ref this._routeVesselProperties, value);
+            }
+        }
+
         public List<PosseapassageEntity> SeaPassages
         {
             get

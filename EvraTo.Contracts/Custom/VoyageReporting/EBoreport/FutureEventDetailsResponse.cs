@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.VoyageReporting.EBoreport
     public class FutureEventDetailsResponse
     {
         [DataMember]
-        public List<object> FuelConsumptionList { get; set; }
+        public List<FutureEventFuelConsumptionDetail> FuelConsumptionList { get; set; }
         [DataMember]
         public DateTime? ActivityEndDate { get; set; }
         [DataMember]

@@ -7,13 +7,13 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer
     public class IBANValidateResponse
     {
         [DataMember]
-        public List<object> IBANReqFailedMessage { get; set; }
+        public List<IBANReqFailedMessage> IBANReqFailedMessage { get; set; }
         [DataMember]
         public string CountryOnly { get; set; }
         [DataMember]
         public string IBANRequestHistoryId { get; set; }
         [DataMember]
-        public List<object> IBANSEPASchemas { get; set; }
+        public List<IBANSEPASchema> IBANSEPASchemas { get; set; }
         [DataMember]
         public string IBANValidationStatusID { get; set; }
         [DataMember]

@@ -574,9 +574,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.Accounts
                     // C3 code; each callback writes the chosen item back onto the terms and its
                     // Company.
                     this.HfmC1Lookup = new AuxiliaryListLookupControlViewModel(this.NavigationContext,
-                                        null, Auxiliary.Default8, CmpCoyId, new Action<Auxiliary, AuxiliaryListLookupWrapper>(this.RaiseHfmC1AuxilaryValueChanged), isReadOnly: false);
+                                        null, Auxiliary.Default8, CmpCoyId, new Action<Auxiliary, AuxiliaryListLookupWrapper>(this.RaiseHfmC1AuxilaryValueChanged)) { IsReadOnly = false };
                     this.HfmC3Lookup = new AuxiliaryListLookupControlViewModel(this.NavigationContext,
-                                        null, Auxiliary.Default10, CmpCoyId, new Action<Auxiliary, AuxiliaryListLookupWrapper>(this.RaiseHfmC3AuxilaryValueChanged), isReadOnly: false);
+                                        null, Auxiliary.Default10, CmpCoyId, new Action<Auxiliary, AuxiliaryListLookupWrapper>(this.RaiseHfmC3AuxilaryValueChanged)) { IsReadOnly = false };
                     // The saved reporting code is shown by building a selected item from stored
                     // identifier, description and short code instead of looking it up again.
                     if (!string.IsNullOrWhiteSpace(companyPaymentTerms.Company.DefaultHfmc1) && this.HfmC1Lookup != null)

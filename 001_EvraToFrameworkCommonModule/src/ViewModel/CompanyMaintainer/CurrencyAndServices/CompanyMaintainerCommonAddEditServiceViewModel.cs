@@ -250,7 +250,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
         /// vetting is required; credit control is true only when a mapping matches both the service
         /// type and the category with IsCreditControl set.
         /// </summary>
-        private List<CommonServiceDetailsWrapper> ConvertMappedServiceList(List<CompanyServiceResponse> services)
+        private List<CommonServiceDetailsWrapper> ConvertMappedServiceList(List<CompanyService> services)
         {
             var serviceList = new List<CommonServiceDetailsWrapper>();
 

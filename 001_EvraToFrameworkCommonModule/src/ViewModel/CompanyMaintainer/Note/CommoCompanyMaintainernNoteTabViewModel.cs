@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Command;
+using Microsoft.Practices.ObjectBuilder2;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.MessageTypes;

@@ -199,6 +199,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
 
         #region Methods
         /// <summary>
+        /// Builds the five attribute rows of this vessel, one per setup attribute key, each
+        /// reporting its switch changes to <see cref="OnAttributeBitValueChanged"/>. Only the
+        /// verification start row needs a date while switched on.
+        /// </summary>
+        private void InitialiseAttributes()
+        {
+            EnableDigitalVerification = new DigitalVerificationSetupAttributesDetailsViewModel(NavigationContext, _raiseCommandChange, OnAttributeBitValueChanged, VesselId, EnumsHelper.GetKeyValue(DigitalVerificationAttributes.VoyageDigitalVerificationStartDate), true);
+            MaxEventDays = new DigitalVerificationSetupAttributesDetailsViewModel(NavigationContext, _raiseCommandChange, OnAttributeBitValueChanged, VesselId, EnumsHelper.GetKeyValue(DigitalVerificationAttributes.VoyageNoOfEventsWithoutVerification));
+            EnableFuelAcknoledgement = new DigitalVerificationSetupAttributesDetailsViewModel(NavigationContext, _raiseCommandChange, OnAttributeBitValueChanged, VesselId, EnumsHelper.GetKeyValue(DigitalVerificationAttributes.VoyageEnableFuelConsumptionVerification));
+            AdditionalEvent = new DigitalVerificationSetupAttributesDetailsViewModel(NavigationContext, _raiseCommandChange, OnAttributeBitValueChanged, VesselId, EnumsHelper.GetKeyValue(DigitalVerificationAttributes.VoyageEnableAdditionalEventsForVerification));
+            SubmitAudit = new DigitalVerificationSetupAttributesDetailsViewModel(NavigationContext, _raiseCommandChange, OnAttributeBitValueChanged, VesselId, EnumsHelper.GetKeyValue(DigitalVerificationAttributes.VoyageDigitalVerificationIntegrationVesselMappingLloyrd));
+        }
+
+        /// <summary>
         /// These are the cascade rules between attribute switches, reached through each row's bit
         /// callback. Turning verification on records who turned it on and today's local date, with
         /// no time part. Turning it off also turns off fuel acknowledgement and submit audit. Each

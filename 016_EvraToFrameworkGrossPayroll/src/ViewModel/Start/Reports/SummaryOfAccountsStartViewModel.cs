@@ -334,7 +334,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
             // The title spans rows 0–1 across every exported column. It is styled and filled only
             // through its top-left cell.
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(1, columns.Count - 1)].Merge();
-            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetIsBold(value: true);
+            worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetIsBold(isBold: true);
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetFontSize((double)16);
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetValue(string.Format("SUMMARY OF ACCOUNT  - " + this.VesselName + " - " + this.FromDate.Value.ToShortDateString() + " - " + this.ToDate.Value.ToShortDateString() + ""));
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetVerticalAlignment(RadVerticalAlignment.Center);
