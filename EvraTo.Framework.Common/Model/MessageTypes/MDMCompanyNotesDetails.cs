@@ -9,5 +9,9 @@ namespace EvraTo.Framework.Common.Model.MessageTypes
         public string NoteDescription { get; set; }
         [DataMember]
         public string NoteIdentifier { get; set; }
+        [DataMember]
+        public string UserId { get; set; }
+        [DataMember]
+        public bool IsEditVisible { get; set; }
     }
 }
