@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Maintainer;
@@ -18,6 +20,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The name of the IsCaptureRiskRating property, for PropertyChanged listeners.
         /// </summary>
         public const string IS_CAPTURE_RISK_RATING_PROPERTY = nameof(IsCaptureRiskRating);
+
+        /// <summary>
+        /// The id of a list that is not saved yet: it has none until the server gives it one on save.
+        /// </summary>
+        public const string DEFAULT_USER_DEFINED_LIST_ID = null;
 
         #region Delegates
 
@@ -715,6 +722,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public UserDefinedListLibraryResponseViewModel(INavigationContext context) : this(context, true)
         {
+        }
+
+        /// <summary>
+        /// A list with the given id whose save outcome goes to saveExecuted; the default id gives a new,
+        /// unsaved list.
+        /// </summary>
+        public UserDefinedListLibraryResponseViewModel(string qalId, INavigationContext context, EventHandler<EvraTo.Framework.Common.Events.EventArgs<bool>> saveExecuted)
+            : base(new UserDefinedListLibraryResponse() { QalId = qalId }, context, qalId == DEFAULT_USER_DEFINED_LIST_ID, true, true)
+        {
+            OnInitialised();
+            SaveExecuted += saveExecuted;
+        }
+
+        /// <summary>
+        /// Wraps the given list or list value (a new one when none is given); in edit mode it is a saved
+        /// record, otherwise a new one. The colour list resolves the stored colour id to SelectedColor.
+        /// </summary>
+        public UserDefinedListLibraryResponseViewModel(INavigationContext context, UserDefinedListLibraryResponse entity = null, List<Lookup> ColorList = null, bool isEditMode = false)
+            : base(entity ?? new UserDefinedListLibraryResponse(), context, !isEditMode, true, true)
+        {
+            OnInitialised();
+            if (ColorList != null && !string.IsNullOrWhiteSpace(ColorId))
+            {
+                SelectedColor = ColorList.FirstOrDefault(x => x.Identifier == ColorId);
+            }
         }
 
         public Lookup SelectedColor

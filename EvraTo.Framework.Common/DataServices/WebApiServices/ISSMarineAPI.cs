@@ -38,6 +38,7 @@ using EvraTo.Framework.Common.Model.Marine.SEEMP;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
+using VesselManagementDetail = EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;

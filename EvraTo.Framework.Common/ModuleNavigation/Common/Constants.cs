@@ -17,6 +17,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public const string CoyCurrencyId = "CoyCurrencyId";
 
         /// <summary>
+        /// The company id of the head office: the all-zero id, the company whose vessels need no office limit.
+        /// </summary>
+        public const string HeadOfficeCoyId = "0000";
+
+        /// <summary>
         /// The key InventoryStatus.
         /// </summary>
         public const string InventoryStatus = "InventoryStatus";

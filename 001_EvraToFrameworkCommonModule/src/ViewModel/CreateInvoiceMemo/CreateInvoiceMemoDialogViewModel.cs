@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CreateInvoiceMemo
             else
             {
                 if (_invoiceDetail != null &&
-                      _invoiceDetail.CoyId != Framework.Common.Constants.HeadOfficeCoyId)
+                      _invoiceDetail.CoyId != Framework.Common.ModuleNavigation.Common.Constants.HeadOfficeCoyId)
                 {
                     CreateMemoView.IsReply = false;
                     CreateMemoView.RecipientList = new List<MemoRecipientType>();

@@ -168,6 +168,82 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             }
         }
 
+        /// <summary>
+        /// The order's name as the order search gives it; it is the order title.
+        /// </summary>
+        public string OrderName
+        {
+            get
+            {
+                return OrderTitle;
+            }
+            set
+            {
+                OrderTitle = value;
+            }
+        }
+
+        /// <summary>
+        /// The order's number as the order search gives it; it is the order number.
+        /// </summary>
+        public string Number
+        {
+            get
+            {
+                return OrderNumber;
+            }
+            set
+            {
+                OrderNumber = value;
+            }
+        }
+
+        /// <summary>
+        /// The order's status as the order search gives it; it is the status the colour is taken from.
+        /// </summary>
+        public EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus OrderStatusId
+        {
+            get
+            {
+                return Status.GetValueOrDefault();
+            }
+            set
+            {
+                Status = value;
+            }
+        }
+
+        /// <summary>
+        /// The status text shown in the row's status tag; it is kept as the status code.
+        /// </summary>
+        public string OrderStatusShortCode
+        {
+            get
+            {
+                return StatusCode;
+            }
+            set
+            {
+                StatusCode = value;
+            }
+        }
+
+        private string _orderStatusDescription;
+        /// <summary>
+        /// The status description shown with the row.
+        /// </summary>
+        public string OrderStatusDescription
+        {
+            get
+            {
+                return _orderStatusDescription;
+            }
+            set
+            {
+                Set(() => OrderStatusDescription, ref _orderStatusDescription, value);
+            }
+        }
+
         #endregion Properties
 
         #region Constructor

@@ -1131,6 +1131,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
 
         /// <summary>
+        /// The description of the order's status, or null when it has none.
+        /// </summary>
+        public string OrderStatusText
+        {
+            get
+            {
+                return PurchaseOrderStatus.HasValue ? EnumsHelper.GetDescription(PurchaseOrderStatus.Value) : null;
+            }
+        }
+
+        /// <summary>
         /// This property will return the color as per the order status. This property is read only.
         /// </summary>
         public KPI OrderStatusColor

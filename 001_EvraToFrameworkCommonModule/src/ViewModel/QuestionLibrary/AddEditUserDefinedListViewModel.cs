@@ -199,7 +199,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
                 {
                     // Values are loaded by the id held on the returned detail rather than by the
                     // id that was passed in.
-                    ListValues = await VMService.DataService.VesselServiceCoreAPI.GetUserListValues(Guid.Parse(UserDefinedListDetail.QuserId.ToString()), NavigationContext, cancelToken);
+                    ListValues = await VMService.DataService.VesselServiceCoreAPI.GetUserListValues(Guid.Parse(UserDefinedListDetail.QalId.ToString()), NavigationContext, cancelToken);
                     // Runs before the PropertyChanged handler is attached, so the initial sync of
                     // risk-rating flags does not also go through the handler.
                     SetListValuesRiskRatings();

@@ -32,6 +32,32 @@ namespace EvraTo.Framework.Common.Module.ViewModel.QuestionLibrary
             _colorList = colorList;
             _vlkIdSource = vlkIdSource;
         }
+        /// <summary>
+        /// An empty list of values, for a new list.
+        /// </summary>
+        public UserDefinedListEditableCollection(Services.INavigationContext navigationContext) : this(navigationContext, null, null, null)
+        {
+        }
+
+        /// <summary>
+        /// A list of values already wrapped; the collection takes the values' navigation context and hooks
+        /// the same handlers as loaded values get.
+        /// </summary>
+        public UserDefinedListEditableCollection(IEnumerable<UserDefinedListLibraryResponseViewModel> listValues) : base(null)
+        {
+            var values = listValues != null ? listValues.ToList() : new List<UserDefinedListLibraryResponseViewModel>();
+            NavigationContext = values.Select(x => x.NavigationContext).FirstOrDefault(x => x != null);
+            AddRange(values);
+            values.ForEach(x =>
+            {
+                x.PropertyChanged += OnPropertyChanged;
+                x.CheckForDuplicateColor += OnCheckForDuplicateColor;
+                x.CheckForDuplicateListSequence += OnCheckForDuplicateListSequence;
+                x.CheckForDuplicateName += OnCheckForDuplicateListValue;
+            });
+            UpdateListValuesCount();
+        }
+
         public UserDefinedListEditableCollection() : base(Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)

@@ -8,7 +8,7 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 {
     public partial class VesselManagementDetailResponseViewModel:
-        BaseEntityWrapper<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>
+        BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail>
     {
 
         #region Callbacks
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #region Entity
         #region VesId
         /// <summary>
-        /// The VesId property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The VesId property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string VesId
         {
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region CoyId
         /// <summary>
-        /// The CoyId property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The CoyId property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string CoyId
         {
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenAlternativeCode
         /// <summary>
-        /// The WelnerenAlternativeCode property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenAlternativeCode property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string WelnerenAlternativeCode
         {
@@ -132,7 +132,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenId
         /// <summary>
-        /// The WelnerenId property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenId property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string WelnerenId
         {
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region VmoId
         /// <summary>
-        /// The VmoId property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The VmoId property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string VmoId
         {
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenBenOwner
         /// <summary>
-        /// The WelnerenBenOwner property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenBenOwner property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string WelnerenBenOwner
         {
@@ -207,7 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenOwner
         /// <summary>
-        /// The WelnerenOwner property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenOwner property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string WelnerenOwner
         {
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenRegOwner
         /// <summary>
-        /// The WelnerenRegOwner property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenRegOwner property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string WelnerenRegOwner
         {
@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenAuxcode
         /// <summary>
-        /// The WelnerenAuxcode property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenAuxcode property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string WelnerenAuxcode
         {
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenVesselName
         /// <summary>
-        /// The WelnerenVesselName property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenVesselName property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public string WelnerenVesselName
         {
@@ -303,7 +303,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenManageStart
         /// <summary>
-        /// The WelnerenManageStart property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenManageStart property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.DateTime? WelnerenManageStart
         {
@@ -331,7 +331,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenManageEnd
         /// <summary>
-        /// The WelnerenManageEnd property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenManageEnd property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.DateTime? WelnerenManageEnd
         {
@@ -407,7 +407,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The VesselBeneficiaryOwner associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselBeneficiaryOwner
+        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails VesselBeneficiaryOwner
         {
             get { return Entity != null ? Entity.VesselBeneficiaryOwner : default; }
             set
@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The VesselOwner associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselOwner
+        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails VesselOwner
         {
             get { return Entity != null ? Entity.VesselOwner : default; }
             set
@@ -455,7 +455,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The VesselRegisteredOwner associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselRegisteredOwner
+        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails VesselRegisteredOwner
         {
             get { return Entity != null ? Entity.VesselRegisteredOwner : default; }
             set
@@ -479,7 +479,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The CompanyGroupEffectiveClient associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyGroupEffectiveClient
+        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails CompanyGroupEffectiveClient
         {
             get { return Entity != null ? Entity.CompanyGroupEffectiveClient : default; }
             set
@@ -501,7 +501,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenAuthOfficeLimit
         /// <summary>
-        /// The WelnerenAuthOfficeLimit property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenAuthOfficeLimit property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.Decimal? WelnerenAuthOfficeLimit
         {
@@ -531,7 +531,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenAuthLevel1
         /// <summary>
-        /// The WelnerenAuthLevel1 property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenAuthLevel1 property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.Decimal? WelnerenAuthLevel1
         {
@@ -555,7 +555,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenAuthLevel2
         /// <summary>
-        /// The WelnerenAuthLevel2 property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenAuthLevel2 property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.Decimal? WelnerenAuthLevel2
         {
@@ -579,7 +579,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenAuthLevel3
         /// <summary>
-        /// The WelnerenAuthLevel3 property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenAuthLevel3 property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.Decimal? WelnerenAuthLevel3
         {
@@ -603,7 +603,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenAuthVesselLimit
         /// <summary>
-        /// The WelnerenAuthVesselLimit property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenAuthVesselLimit property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.Decimal? WelnerenAuthVesselLimit
         {
@@ -627,7 +627,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenPurchStart
         /// <summary>
-        /// The WelnerenPurchStart property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenPurchStart property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.DateTime? WelnerenPurchStart
         {
@@ -651,7 +651,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenPurchEnd
         /// <summary>
-        /// The WelnerenPurchEnd property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenPurchEnd property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.DateTime? WelnerenPurchEnd
         {
@@ -675,7 +675,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenManEstdateStart
         /// <summary>
-        /// The WelnerenManEstdateStart property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenManEstdateStart property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.DateTime? WelnerenManEstdateStart
         {
@@ -699,7 +699,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region WelnerenManEstdateEnd
         /// <summary>
-        /// The WelnerenManEstdateEnd property of the wrapped EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail object.
+        /// The WelnerenManEstdateEnd property of the wrapped EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail object.
         /// </summary>
         public System.DateTime? WelnerenManEstdateEnd
         {
@@ -728,7 +728,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// Initializes a new instance of the VesselManagementDetailResponseViewModel class.
         /// </summary>
         public VesselManagementDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) :
-            base(new EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail(), context, true, isStartMarkingDirty, true)
+            base(new EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail(), context, true, isStartMarkingDirty, true)
         {
 
             // OnCreated runs before the collections exist, so it must not touch
@@ -842,13 +842,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnVesselChanged();
         partial void OnVesselManagementOfficeTypeChanging(ref EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementOfficeTypeDetails value);
         partial void OnVesselManagementOfficeTypeChanged();
-        partial void OnVesselBeneficiaryOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
+        partial void OnVesselBeneficiaryOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
         partial void OnVesselBeneficiaryOwnerChanged();
-        partial void OnVesselOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
+        partial void OnVesselOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
         partial void OnVesselOwnerChanged();
-        partial void OnVesselRegisteredOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
+        partial void OnVesselRegisteredOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
         partial void OnVesselRegisteredOwnerChanged();
-        partial void OnCompanyGroupEffectiveClientChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
+        partial void OnCompanyGroupEffectiveClientChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
         partial void OnCompanyGroupEffectiveClientChanged();
         partial void OnWelnerenAuthOfficeLimitChanging(ref System.Decimal? value);
         partial void OnWelnerenAuthOfficeLimitChanged();

@@ -149,10 +149,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ModuleAssociation.Requisition
                 {
                     var item = new LinkedOrderRequisitionDetailViewModel
                     {
-                        OrderId = order.Id,
-                        OrderName = order.Name,
-                        Number = order.Number,
-                        OrderStatusId = order.OrderStatus.GetValueOrDefault(),
+                        OrderId = order.OrdId,
+                        OrderName = order.OrderName,
+                        Number = order.OrderNumber,
+                        OrderStatusId = order.PurchaseOrderStatus.GetValueOrDefault(),
                         OrderStatusShortCode = order.OrderStatusText,
                         OrderStatusDescription = order.OrderStatusText,
                     };

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Module.ViewModelBase.PMSLibrary;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary;
+using System.Linq;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Model.DocumentManager.Interface;
+
+namespace EvraTo.Framework.Common.Module.ViewModel.DocumentManager
+{
+    /// <summary>
+    /// Planned maintenance library components linked to a document folder, loaded on demand.
+    /// </summary>
+    public class DocManLinkedPMSLibraryComponentDetailCollection : SpecialisedObservableCollection<DocManLinkedPMSLibraryComponentDetailResponseViewModel>, IDocManLinkedModuleDetailList
+    {
+        /// <summary>
+        /// The document folder whose links are listed; the service is called with this value.
+        /// </summary>
+        private string _dmfId = string.Empty;
+
+        private bool _isInitialized = false;
+
+        public bool IsInitialized => _isInitialized;
+
+        public DocManLinkedPMSLibraryComponentDetailCollection(INavigationContext navigationContext, string dmfId) : base(navigationContext)
+        {
+            _dmfId = dmfId;
+        }
+
+        public async Task LoadListing()
+        {
+            // Marked before loading, so callers treating true as already loaded do not start a
+            // second load while this one is pending or after it is cancelled.
+            _isInitialized = true;
+            var response = new List<DocManLinkedPMSLibraryComponentDetailResponse>();
+            AddIsBusy();
+            try
+            {
+                response = await VMService.DataService.PMSLibraryService.GetDocManLinkedPMSLibraryComponentsDetail(_dmfId, GetCurrentCancellationToken());
+            }
+            catch (OperationCanceledException)
+            {
+
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+            // Repeated loads append, so calling again duplicates the rows.
+            if (response != null && response.Any())
+            {
+                AddRange(response.Select(x => new DocManLinkedPMSLibraryComponentDetailResponseViewModel(x, NavigationContext)));
+            }
+        }
+    }
+}
