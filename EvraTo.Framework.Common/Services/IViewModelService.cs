@@ -66,6 +66,11 @@ namespace EvraTo.Framework.Common.Services
         IErrorHandlingService ErrorHandlingService { get; }
 
         /// <summary>
+        /// Gets the cache of the lookup lists view models resolve by text.
+        /// </summary>
+        ILookupCacheService LookupCacheService { get; }
+
+        /// <summary>
         /// Gets the service that sends e-mail, or null when none is registered.
         /// </summary>
         EvraTo.DataServices.Shared.Interfaces.IMailService MailService { get; }

@@ -88,6 +88,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             else
                 return InspectionsFilter.WithInTime;
         }
+
+        /// <summary>
+        /// Builds the item's reports menu, captioned with the inspection it belongs to.
+        /// </summary>
+        private void GetReports()
+        {
+            Reports = new MenuItem("Reports", Entity != null ? Entity.InspectionTypeName : null);
+        }
         #endregion
 
         #region Property Overrides
@@ -145,6 +153,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isDefectLinked = value;
                 RaisePropertyChanged(() => IsDefectLinked);
+            }
+        }
+
+        /// <summary>
+        /// The item's reports menu, built when the item is created.
+        /// </summary>
+        public MenuItem Reports
+        {
+            get { return _reports; }
+            set
+            {
+                _reports = value;
+                RaisePropertyChanged(() => Reports);
             }
         }
 

@@ -33,6 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isColumnLoaded;
         private string _vesselId;
         private string _totalBreakInTime;
+        private SpecialisedObservableCollection<SeaPassageReportDetailsViewModel> _events;
  
         #endregion Fields
  
@@ -438,6 +439,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _additionalColumns = value;
                 RaisePropertyChanged(() => AdditionalColumns);
+            }
+        }
+
+        /// <summary>
+        /// The events reported during the passage.
+        /// </summary>
+        public SpecialisedObservableCollection<SeaPassageReportDetailsViewModel> Events
+        {
+            get { return _events; }
+            set
+            {
+                _events = value;
+                RaisePropertyChanged(() => Events);
             }
         }
 

@@ -41,6 +41,7 @@ namespace EvraTo.Framework.Common.Services.Default
             VesselInfoService = vesselInfoService;
             AnalysisInfoService = analysisInfoService;
             ErrorHandlingService = new ErrorHandlingService(loggerService);
+            LookupCacheService = new LookupCacheService(dataService);
         }
 
         /// <inheritdoc />
@@ -80,6 +81,9 @@ namespace EvraTo.Framework.Common.Services.Default
         /// Gets the handler of failures of work nobody awaits.
         /// </summary>
         public IErrorHandlingService ErrorHandlingService { get; private set; }
+
+        /// <inheritdoc />
+        public ILookupCacheService LookupCacheService { get; private set; }
 
         /// <summary>
         /// Gets the service that sends e-mail from the container, or null when none is registered.

@@ -149,6 +149,61 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         /// <summary>
+        /// The flags callers set by name. selectItemOnLoad selects the first result of a search,
+        /// showAllVessels looks up every vessel instead of only those in management, and
+        /// isPostFixtureCoy limits the search to post-fixture companies; the other flags are kept
+        /// on the lookup for the views that show it.
+        /// </summary>
+        public VesselLookupControlViewModel(INavigationContext context,
+             System.Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged,
+             bool selectItemOnLoad = false,
+             bool useExtendedWidth = false,
+             bool loadAsTVFilter = false,
+             bool loadVesselCompany = false,
+             bool isCoyVesselLookup = false,
+             bool isCoyVesselWithTotalDebitLookup = false,
+             bool isCoyVesselWithBroker = false,
+             bool? isPostFixtureCoy = null,
+             bool isMultiSelect = false,
+             bool isRequired = false,
+             bool includeNull = false,
+             bool showAllVessels = false)
+          : base(context, selectedVesselChanged, selectItemOnLoad)
+        {
+            AllowLookup = true;
+            _showPurchasingDateColumns = true;
+            _isVesselsCurrentlyInManagement = !showAllVessels;
+            IsPostFixtureCoy = isPostFixtureCoy;
+            UseExtendedWidth = useExtendedWidth;
+            LoadAsTVFilter = loadAsTVFilter;
+            LoadVesselCompany = loadVesselCompany;
+            IsCoyVesselLookup = isCoyVesselLookup;
+            IsCoyVesselWithTotalDebitLookup = isCoyVesselWithTotalDebitLookup;
+            IsCoyVesselWithBroker = isCoyVesselWithBroker;
+            IsMultiSelect = isMultiSelect;
+            IsRequired = isRequired;
+            IncludeNull = includeNull;
+        }
+
+        public bool UseExtendedWidth { get; }
+
+        public bool LoadAsTVFilter { get; }
+
+        public bool LoadVesselCompany { get; }
+
+        public bool IsCoyVesselLookup { get; }
+
+        public bool IsCoyVesselWithTotalDebitLookup { get; }
+
+        public bool IsCoyVesselWithBroker { get; }
+
+        public bool IsMultiSelect { get; }
+
+        public bool IsRequired { get; }
+
+        public bool IncludeNull { get; }
+
+        /// <summary>
         /// Seeds the selection through the field instead of SelectedItem, so the change callback is
         /// not raised during construction.
         /// </summary>
