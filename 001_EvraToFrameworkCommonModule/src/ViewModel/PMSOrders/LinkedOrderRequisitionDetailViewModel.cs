@@ -213,18 +213,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
             }
         }
 
+        private string _orderStatusShortCode;
         /// <summary>
-        /// The status text shown in the row's status tag; it is kept as the status code.
+        /// The status text shown in the row's status tag.
         /// </summary>
         public string OrderStatusShortCode
         {
             get
             {
-                return StatusCode;
+                return _orderStatusShortCode;
             }
             set
             {
-                StatusCode = value;
+                Set(() => OrderStatusShortCode, ref _orderStatusShortCode, value);
             }
         }
 
