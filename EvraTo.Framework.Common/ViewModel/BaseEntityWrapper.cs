@@ -259,6 +259,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         public async Task Save()
         {
+            ValidateInternal(ValidationLayer.Entity);
             if (!Validate())
             {
                 SaveExecuted?.Invoke(this, new EventArgs<bool>(false));
@@ -450,6 +451,15 @@ namespace EvraTo.Framework.Common.ViewModel
         public virtual void AddValidationRule()
         {
             AddAttributeValidationRules();
+        }
+
+        /// <summary>
+        /// Runs the wrapper's own checks of the given layer, beside its property rules; <see cref="Save"/> runs the
+        /// entity layer before validating.
+        /// </summary>
+        /// <param name="validationLayer">The checks to run.</param>
+        protected virtual void ValidateInternal(ValidationLayer validationLayer)
+        {
         }
 
         /// <summary>

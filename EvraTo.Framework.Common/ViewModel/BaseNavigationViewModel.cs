@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private bool _isDataLoaded;
         private bool _showTransparentBackground;
         private bool _isDialog;
+        private ViewMode _viewMode = ViewMode.Edit;
         private string _pageSource;
         private string _pageTags;
         private EvraTo.DataServices.Shared.Contracts.Common.User _userDetail;
@@ -146,6 +147,16 @@ namespace EvraTo.Framework.Common.ViewModel
         {
             get { return _isDialog; }
             set { Set(() => IsDialog, ref _isDialog, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the view shows, adds or edits its record; a view opens for editing unless the
+        /// one who opens it sets otherwise.
+        /// </summary>
+        public ViewMode ViewMode
+        {
+            get { return _viewMode; }
+            set { Set(() => ViewMode, ref _viewMode, value); }
         }
 
         /// <summary>

@@ -1938,6 +1938,69 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		}
 
 		/// <summary>
+		/// Loads this node's children from the vessel's tree, once. A node with no system area of
+		/// its own (the vessel root) is read under systemAreaId when one is given. The loaded event
+		/// is raised while the located component is still being looked for, so a walk down the tree
+		/// goes on.
+		/// </summary>
+		public async Task LoadChildComponents(string vesselId, string componentId, string syaId, string categoryId, string systemAreaId, bool useTreeWithComponentHierarchy, bool isComponentLocated)
+		{
+			AddIsBusy();
+			IsLoaded = true;
+			IsLoadedOndemand = true;
+
+			if (!_isChildLoaded)
+			{
+				if (ChildCategoryComponent != null && ChildCategoryComponent.Any())
+				{
+					ChildCategoryComponent.Clear();
+				}
+
+				_isChildLoaded = true;
+				List<ComponentCategoryTreeResponse> childComponents = null;
+				var request = new ComponentCategoryTreeRequest
+				{
+					SyaId = string.IsNullOrWhiteSpace(syaId) ? systemAreaId : syaId,
+					CategoryId = categoryId,
+					VesselId = vesselId,
+					UseTreeWithComponentHierarchy = useTreeWithComponentHierarchy
+				};
+
+				if (!string.IsNullOrWhiteSpace(componentId))
+				{
+					request.ComponentId = componentId;
+					request.IsComponentClick = true;
+				}
+
+				try
+				{
+					childComponents = await VMService.DataService.VesselServiceCoreAPI.GetVesselSysAreaComponentTree(request, GetCurrentCancellationToken());
+				}
+				catch (OperationCanceledException)
+				{
+				}
+
+				if (childComponents != null && childComponents.Any())
+				{
+					SetChildNodes(childComponents);
+				}
+			}
+
+			if (ChildCategoryComponent != null && !ChildCategoryComponent.Any())
+			{
+				IsLoaded = false;
+			}
+
+			IsExpanded = true;
+			IsLoadedOndemand = false;
+			RemoveIsBusy();
+			if (!isComponentLocated)
+			{
+				RaiseOnChildCategoryComponentLoaded();
+			}
+		}
+
+		/// <summary>
 		/// Always reads the vessel tree and has no master option. The loaded event fires only when
 		/// a hierarchy is present.
 		/// </summary>

@@ -50,6 +50,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public ComponentCategoryTreeResponseViewModel SelectedCategoryComponent = null;
         private bool _isComponentRelatedDefect = false;
         private List<BreakInHeaderResponseViewModel> _linkedBreakInList = null;
+        private List<BreakInHeaderResponse> _defectImpactDetails = null;
         private bool _offhireVCalloutIsOpen = false;
         private bool _isAddHSEIconVisible = false;
         private DefectAuditLogDetailViewModel _riskAndSafetyAcknowledgementDetail = null;
@@ -480,6 +481,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
 
                 // An empty response is treated the same as no response, and no list is created.
+                DefectImpactDetails = response;
                 if (response != null && response.Any())
                 {
                     // Each break-in row is given the close action so that it can close this row's
@@ -1414,6 +1416,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _linkedBreakInList = value;
                 RaisePropertyChanged(() => LinkedBreakInList);
+            }
+        }
+
+        /// <summary>
+        /// The break-in records (off-hire impact) the service returned for this defect.
+        /// </summary>
+        public List<BreakInHeaderResponse> DefectImpactDetails
+        {
+            get { return _defectImpactDetails; }
+            set
+            {
+                _defectImpactDetails = value;
+                RaisePropertyChanged(() => DefectImpactDetails);
             }
         }
 

@@ -535,6 +535,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return !string.IsNullOrWhiteSpace(VesselId) && NoOfDefects != null && NoOfDefects > 0;
         }
 
+        /// <summary>
+        /// Enabled only for a row with a vessel and at least one work order; a null or zero count
+        /// disables the command.
+        /// </summary>
+        private bool CanViewWorkOrders()
+        {
+            return !string.IsNullOrWhiteSpace(VesselId) && NoOfWorkOrders != null && NoOfWorkOrders > 0;
+        }
+
+        /// <summary>
+        /// Opens the planned maintenance work basket of this row's vessel.
+        /// </summary>
+        private void ViewWorkOrders()
+        {
+            var selectedVessel = new EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem
+            {
+                Identifier = VesselId,
+                DisplayText = VesselName,
+                UserMenuItemType = EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType.Vessel
+            };
+            VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkBasket(selectedVessel, null, null, true, false);
+        }
+
         private async void ViewDefects()
         {
             await ViewDefectsAsync();

@@ -2092,6 +2092,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			SetVibrationAnalysisParameters();
 		}
 
+		/// <summary>
+		/// Rebuilds the vibration parameters from the list on screen: saved ones are updated in
+		/// place, new ones are added to the entity.
+		/// </summary>
+		private void SetVibrationAnalysisParameters()
+		{
+			if (OilParameterList != null && OilParameterList.Any())
+			{
+				foreach (var parameter in OilParameterList)
+				{
+					if (!string.IsNullOrWhiteSpace(parameter.CtvId))
+					{
+						UpdateExistingParameter(parameter);
+					}
+					else
+					{
+						Entity.CBMTaskParameterValue.Add(parameter.Entity);
+					}
+				}
+			}
+		}
+
 		private async Task SetOilsParameterList()
 		{
 			if (OilParameterList == null)

@@ -1131,6 +1131,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private CompanyEntityDetailsViewModel _clientDetail;
+        private GalaSoft.MvvmLight.Command.RelayCommand _getClientDetailCommand;
+
+        /// <summary>
+        /// The client company's details, loaded once by GetClientDetailCommand for the client
+        /// callout.
+        /// </summary>
+        public CompanyEntityDetailsViewModel ClientDetail
+        {
+            get { return _clientDetail; }
+            set { Set(() => ClientDetail, ref _clientDetail, value); }
+        }
+
+        public GalaSoft.MvvmLight.Command.RelayCommand GetClientDetailCommand
+        {
+            get { return _getClientDetailCommand ?? (_getClientDetailCommand = new GalaSoft.MvvmLight.Command.RelayCommand(GetClientDetail)); }
+        }
+
+        private void GetClientDetail()
+        {
+            if (ClientDetail == null && !string.IsNullOrWhiteSpace(ClientCmpId))
+            {
+                _ = GetClientDetailAsync();
+            }
+        }
+
+        private async System.Threading.Tasks.Task GetClientDetailAsync()
+        {
+            EvraTo.Framework.Common.Model.Accounts.CompanyEntityDetails company = null;
+            AddIsBusy();
+            try
+            {
+                ReleaseCurrentCancelationToken();
+                var cancelToken = CreateCurrentCancelationToken();
+                company = await VMService.DataService.ShipsureMaintainerService.GetCompanyEntityDetails(ClientCmpId, cancelToken);
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+
+            if (company != null)
+            {
+                ClientDetail = new CompanyEntityDetailsViewModel(company, NavigationContext);
+            }
+        }
+
 
 
         /// <summary>

@@ -762,6 +762,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Opens the lineup (crew planning) tab of the tile's vessel's crew list, with no lineup
+        /// preselected.
+        /// </summary>
+        private void ShowPlanningView()
+        {
+            VMService.ModuleNavigationService.Crew.NavigateToCrewlistLineupTab(VesselId, VesselName, null);
+        }
+
+        /// <summary>
         /// SelectedFlag is assigned before sending because receivers, this tile among them, read it
         /// from the sender through SelectedItem. Reordering these lines would make every tile react
         /// to the previous selection.

@@ -358,6 +358,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             base.VMService.ModuleNavigationService.VoyageReporting.NavigateAttachmentsPopupView(base.NavigationContext, attachmentParameter);
         }
 
+        /// <summary>
+        /// Opens the project order view for this charter, from its start date.
+        /// </summary>
+        void ViewProjectOrder()
+        {
+            base.VMService.ModuleNavigationService.VoyageReporting.NavigateEditProjectOrderView(base.NavigationContext, VesselId, ID, null, StartDate);
+        }
+
         public bool HasOrders
         {
             get { return _hasOrders; }

@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     private Dictionary<string, object> _parameters;
     private List<SeempAttributeLookup> _robSortingList;
     private List<JourneyRoutesWeather> _routeForecastAlerts;
+    private EvraTo.Framework.Common.Model.Marine.VesselConsumption.RouteVesselProperties _routeVesselProperties;
     private bool _isSpeedPerformanceRed;
     private bool _isConsumptionPerformanceRed;
     private bool _isReplicationAmber;
@@ -2650,6 +2651,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _routeForecastAlerts = value;
                 RaisePropertyChanged(() => RouteForecastAlerts);
+            }
+        }
+
+        /// <summary>
+        /// The vessel's properties from the route forecast; an AIS difference in its error report
+        /// raises IsAisDifference.
+        /// </summary>
+        public EvraTo.Framework.Common.Model.Marine.VesselConsumption.RouteVesselProperties RouteVesselProperties
+        {
+            get { return _routeVesselProperties; }
+            set
+            {
+                _routeVesselProperties = value;
+                RaisePropertyChanged(() => RouteVesselProperties);
             }
         }
 

@@ -29,6 +29,8 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
+        public EvraTo.Contracts.Custom.Accounts.ChartAccountCodeDetailResponse AccountCodeDetails { get; set; }
+        [DataMember]
         public bool IsFundReqAutomation { get; set; }
         [DataMember]
         public string MgmtOfficeDetailId { get; set; }

@@ -153,6 +153,27 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether its host may offer saving, and editing and resetting, while it
+        /// is shown; it never changes on dirty.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool canEnableSave, bool canEnableEditReset = false)
+            : this(navigationContext, title, canChangeTabOnDirty: false)
+        {
+            CanEnableSave = canEnableSave;
+            CanEnableEditReset = canEnableEditReset;
+        }
+
+        /// <summary>
+        /// Whether the host may offer saving while this tab is shown.
+        /// </summary>
+        public bool CanEnableSave { get; }
+
+        /// <summary>
+        /// Whether the host may offer editing and resetting while this tab is shown.
+        /// </summary>
+        public bool CanEnableEditReset { get; }
+
+        /// <summary>
         /// Whether the tab may be closed by the user.
         /// </summary>
         public bool AllowClose { get; }

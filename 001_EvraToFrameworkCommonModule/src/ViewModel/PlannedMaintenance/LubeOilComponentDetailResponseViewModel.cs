@@ -343,7 +343,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 			// data loaded earlier.
 			var originalViewModel = new LubeOilComponentDetailResponseViewModel(Context, StartMarkingDirty);
 			CopyValuesFrom(originalViewModel);
-			Entity.ForceIsDirty(false);	// else object will be dirty if we reset the property values, this cannot be done using readonly
+			ClearIsDirty();	// else object will be dirty if we reset the property values, this cannot be done using readonly
 		}
 
 

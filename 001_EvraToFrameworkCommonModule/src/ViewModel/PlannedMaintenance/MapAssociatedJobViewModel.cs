@@ -323,7 +323,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             if (SelectedCategoryComponent != null)
             {
                 List<Task> loadTasks = new List<Task>();
-                var s = SelectedCategoryComponent.LoadChildComponents(_vesselId, SelectedCategoryComponent.ComponentId, SelectedCategoryComponent.SyaId, SelectedCategoryComponent.Categoty, _systemAreaId, _useTreeWithComponentHierarchy, _isComponentLocated);
+                var s = SelectedCategoryComponent.LoadChildComponents(_vesselId, SelectedCategoryComponent.ComponentId, SelectedCategoryComponent.SyaId, SelectedCategoryComponent.CategoryId, _systemAreaId, _useTreeWithComponentHierarchy, _isComponentLocated);
 
                 loadTasks.Add(s);
 

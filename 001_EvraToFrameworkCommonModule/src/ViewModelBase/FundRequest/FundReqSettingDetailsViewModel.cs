@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model.Finance;
@@ -335,6 +336,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.FundRequest
                         AddConditionalIsDirty();
                     }
                     RaisePropertyChanged(() => ExtraInfo);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The fund receive account code; its currency type is kept in AccountCodeCurrencyType for
+        /// the validation.
+        /// </summary>
+        public ChartAccountCodeDetailResponse AccountCodeDetails
+        {
+            get { return Entity != null ? Entity.AccountCodeDetails : default(ChartAccountCodeDetailResponse); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.AccountCodeDetails, value))
+                    {
+                        Entity.AccountCodeDetails = value;
+                        AddConditionalIsDirty();
+                    }
+                    AccountCodeCurrencyType = value?.ChartCurrencyType;
+                    RaisePropertyChanged(() => AccountCodeDetails);
                 }
             }
         }

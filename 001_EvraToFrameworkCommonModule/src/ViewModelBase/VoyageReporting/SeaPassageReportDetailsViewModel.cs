@@ -934,6 +934,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.VoyageReporting
             return speed != null && charterSpeed > 0 && speed < charterSpeed;
         }
 
+        /// <summary>
+        /// The wind is in error when the reported wind speed is above the charter's good weather
+        /// limit, Beaufort force 4 (16 knots). A null wind speed never raises the flag.
+        /// </summary>
+        private bool GetWindForceError()
+        {
+            return WindSpeed != null && WindSpeed > GoodWeatherWindSpeedLimit;
+        }
+
+        private const decimal GoodWeatherWindSpeedLimit = 16M;
+
         private bool _isAverageSpeedError;
         private bool _isWindForceError;
         private bool _isFOError;

@@ -2,6 +2,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselConsumption
 {
     public enum RouteForecastErrorCode
     {
-        AisDifference,
+        AisDifference = 6,
     }
 }
