@@ -696,7 +696,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // than null.
                 if(pendingOrders != null && pendingOrders.Any())
                 {
-                    PendingOrderList.AddRange(pendingOrders.Select(x => new PendingEntityOrderSpareDetailViewModel(x, NavigationContext, false)).ToList());
+                    PendingOrderList.AddRange(pendingOrders.Select(x => new PendingEntityOrderSpareDetailViewModel(x, NavigationContext, false) { CoyId = _coyId }).ToList());
                 }
 
             }

@@ -942,6 +942,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps an entity shown for editing or, with isEdit false, only shown: a wrapper that is
+        /// only shown marks no change dirty.
+        /// </summary>
+        public GoodReceiptDetailResponseViewModel(GoodReceiptDetailResponse entity, bool isEdit, INavigationContext navigationContext, bool isService = false) : this(entity, navigationContext, isStartMarkingDirty: isEdit)
+        {
+            _isService = isService;
+        }
+
+        /// <summary>
         /// Wraps an existing entity. The base is told the wrapper was not initialised by the
         /// entity.
         /// </summary>

@@ -821,5 +821,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string ExpiryDuration
+        {
+            get { return Entity != null ? Entity.ExpiryDuration : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ExpiryDuration, value))
+                    {
+                        Entity.ExpiryDuration = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ExpiryDuration);
+                }
+            }
+        }
     }
 }

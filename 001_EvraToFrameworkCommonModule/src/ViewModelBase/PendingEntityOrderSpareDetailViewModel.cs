@@ -132,6 +132,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The accounting company that placed the order; the order opens under it.
+        /// </summary>
+        public string CoyId
+        {
+            get { return _coyId; }
+            set
+            {
+                _coyId = value;
+                RaisePropertyChanged(() => this.CoyId);
+            }
+        }
+
+        /// <summary>
+        /// Opens the order in purchasing. Nothing happens unless both the order number and the
+        /// company id are present.
+        /// </summary>
+        private void ViewOrder()
+        {
+            if (!string.IsNullOrWhiteSpace(OrderNumber) && !string.IsNullOrWhiteSpace(_coyId))
+            {
+                VMService.ModuleNavigationService.Purchasing.PurchasingNavigateItem(OrderNumber, _coyId);
+            }
+        }
+
         private RelayCommand _viewOrderCommand;
 
         /// <summary>

@@ -310,7 +310,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RelayCommand ViewCrewMaintainerCommand { get { return _viewCrewMaintainerCommand ?? (_viewCrewMaintainerCommand = new RelayCommand(ViewCrewMaintainer, () => CanViewCrewMaintainer)); } }
 
         private RelayCommand _addCommand;
-        public RelayCommand AddCommand { get { return _addCommand ?? (_addCommand = new RelayCommand(Add, CanAdd)); } }
+        public RelayCommand AddCommand { get { return _addCommand ?? (_addCommand = new RelayCommand(Add, () => CanAdd)); } }
 
         /// <summary>
         /// Formats the name as "Last, First Middle". The comma appears only when there is a last
@@ -363,6 +363,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 VMService.ModuleNavigationService.Crew.CrewListStartView(VesselId, VesselName, false);                        
             }
 
+        }
+
+        /// <summary>
+        /// The add tile opens crew management for its vessel over the tile's date window, where
+        /// crew are added.
+        /// </summary>
+        private void Add()
+        {
+            VMService.ModuleNavigationService.OnboardCrewing.NavigateToCrewManagement(NavigationContext, GetOnboardParameters());
         }
 
         /// <summary>

@@ -551,6 +551,70 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        #region IPortTask
+
+        /// <summary>
+        /// An order is still open for the port while it is neither completed nor cancelled in the
+        /// voyage.
+        /// </summary>
+        private bool IsOpenForPort()
+        {
+            return Entity != null && !_isCompleted
+                && OrderStatus != PurchaseOrderStatus.CompletetalteFen
+                && OrderStatus != PurchaseOrderStatus.CancelledInVoyage;
+        }
+
+        public bool CanComplete()
+        {
+            return IsOpenForPort();
+        }
+
+        /// <summary>
+        /// Marks the order completed in the voyage.
+        /// </summary>
+        public void Complete()
+        {
+            if (CanComplete())
+            {
+                OrderStatus = PurchaseOrderStatus.CompletetalteFen;
+                _isCompleted = true;
+            }
+        }
+
+        public bool CanPostPoneToNextPort()
+        {
+            return IsOpenForPort() && OrderStatus != PurchaseOrderStatus.PendingInVoyage;
+        }
+
+        /// <summary>
+        /// Leaves the order pending in the voyage, for the next port.
+        /// </summary>
+        public void PostPoneToNextPort()
+        {
+            if (CanPostPoneToNextPort())
+            {
+                OrderStatus = PurchaseOrderStatus.PendingInVoyage;
+            }
+        }
+
+        public bool CanCancel()
+        {
+            return IsOpenForPort();
+        }
+
+        /// <summary>
+        /// Marks the order cancelled in the voyage.
+        /// </summary>
+        public void Cancel()
+        {
+            if (CanCancel())
+            {
+                OrderStatus = PurchaseOrderStatus.CancelledInVoyage;
+            }
+        }
+
+        #endregion
+
         public bool CanViewOrder
         {
             get { return _canViewOrder; }

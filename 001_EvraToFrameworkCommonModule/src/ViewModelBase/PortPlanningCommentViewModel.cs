@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Private variables
         private RelayCommand _editCommentCommand;
         private RelayCommand _deleteCommentCommand;
+        private bool _isInEditMode;
         #endregion Private variables
 
         #region Public Properties
@@ -22,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get
             {
-                return _editCommentCommand ?? (_editCommentCommand = new RelayCommand(EditComment, CanEditComment));
+                return _editCommentCommand ?? (_editCommentCommand = new RelayCommand(EditComment, () => CanEditComment));
             }
         }
 
@@ -196,10 +197,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion Public Properties
 
+        /// <summary>
+        /// Whether the comment's text is open for editing.
+        /// </summary>
+        public bool IsInEditMode
+        {
+            get { return _isInEditMode; }
+            set { Set(() => IsInEditMode, ref _isInEditMode, value); }
+        }
+
         #region Public events
         public Action OnCommentsEdited;
         #endregion
         #region Private Methods
+
+        /// <summary>
+        /// Opens the comment's text for editing; the activity saves the changed text with the rest
+        /// of its changes.
+        /// </summary>
+        private void EditComment()
+        {
+            IsInEditMode = true;
+            RaiseOnCommentsEdited();
+        }
 
         /// <summary>
         /// Asks before flagging the comment as deleted; see OnClosed.

@@ -38,5 +38,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         public string PermitId { get; set; }
         [DataMember]
         public string PermitName { get; set; }
+        [DataMember]
+        public string ExpiryDuration { get; set; }
     }
 }

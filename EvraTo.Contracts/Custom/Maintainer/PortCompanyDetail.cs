@@ -14,6 +14,6 @@ namespace EvraTo.Contracts.Custom.Maintainer
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]
-        public string CompanyDetail { get; set; }
+        public CompanyDetail CompanyDetail { get; set; }
     }
 }

@@ -42,5 +42,7 @@ namespace EvraTo.Contracts.Custom.ManagementOfChange
         public string PermitId { get; set; }
         [DataMember]
         public string PermitFormName { get; set; }
+        [DataMember]
+        public string ExpiryDuration { get; set; }
     }
 }

@@ -58,9 +58,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
+        public void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback)
         {
-            Navigate(nameof(CompanyMaintainerNavigateAddEditContactView), navigationContext, value, text, value2);
+            Navigate(nameof(CompanyMaintainerNavigateAddEditContactView), navigationContext, value, text, callback);
         }
 
         /// <inheritdoc />

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAddEditContactView stands for.
         /// </summary>
-        void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2);
+        void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAssociateSupplierView stands for.

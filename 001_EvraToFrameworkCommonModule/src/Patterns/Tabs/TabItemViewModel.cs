@@ -154,10 +154,10 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
 
         /// <summary>
         /// A tab that says whether its host may offer saving, and editing and resetting, while it
-        /// is shown; it never changes on dirty.
+        /// is shown.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string title, bool canEnableSave, bool canEnableEditReset = false)
-            : this(navigationContext, title, canChangeTabOnDirty: false)
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool canEnableSave, bool canEnableEditReset = false, bool isSelected = false, bool canChangeTabOnDirty = false)
+            : this(navigationContext, title, canChangeTabOnDirty: canChangeTabOnDirty, isSelected: isSelected)
         {
             CanEnableSave = canEnableSave;
             CanEnableEditReset = canEnableEditReset;

@@ -425,6 +425,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
                 this.ContactPerson = obj.FirstName + " " + obj.LastName;
             }
         }
+
+        /// <summary>
+        /// Callback from the add/edit contact view: the new contact becomes this record's contact,
+        /// as a linked one does. A null result changes nothing.
+        /// </summary>
+        public void OnContactAdded(CompanyContactViewModel obj)
+        {
+            OnContactLinked(obj);
+        }
         #endregion
 
         #region command

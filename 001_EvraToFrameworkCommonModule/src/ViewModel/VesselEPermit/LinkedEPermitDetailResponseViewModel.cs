@@ -813,6 +813,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselEPermit
 				}
 			}
 		}
+
+		public string ExpiryDuration
+		{
+			get { return Entity != null ? Entity.ExpiryDuration : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!object.Equals(Entity.ExpiryDuration, value))
+					{
+						Entity.ExpiryDuration = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => this.ExpiryDuration);
+				}
+			}
+		}
 	}
 
 }

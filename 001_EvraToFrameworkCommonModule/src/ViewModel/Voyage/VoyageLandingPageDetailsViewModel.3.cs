@@ -945,6 +945,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         }
 
         /// <summary>
+        /// The vessel's properties from the route forecast; an AIS difference in its error report
+        /// raises IsAisDifference.
+        /// </summary>
+        public EvraTo.Framework.Common.Model.Marine.VesselConsumption.RouteVesselProperties RouteVesselProperties
+        {
+            get
+            {
+                return this._routeVesselProperties;
+            }
+            set
+            {
+                this.Set(() => this.RouteVesselProperties, ref this._routeVesselProperties, value);
+            }
+        }
+
+        /// <summary>
         /// Held in a field only; setting it marks nothing dirty, so it is not part of the tracked
         /// entity changes.
         /// </summary>

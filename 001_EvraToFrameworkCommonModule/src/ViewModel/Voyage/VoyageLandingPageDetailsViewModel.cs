@@ -45,6 +45,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         /// The route forecast alerts.
         /// </summary>
         private List<JourneyRoutesWeather> _routeForecastAlerts;
+        private EvraTo.Framework.Common.Model.Marine.VesselConsumption.RouteVesselProperties _routeVesselProperties;
 
         private bool _isSpeedPerformanceRed;
         private bool _isConsumptionPerformanceRed;

@@ -46,5 +46,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselEPermit
         public string JjdId { get; set; }
         [DataMember]
         public string EpmName { get; set; }
+        [DataMember]
+        public string ExpiryDuration { get; set; }
     }
 }
