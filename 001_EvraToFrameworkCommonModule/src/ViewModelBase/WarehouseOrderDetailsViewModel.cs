@@ -537,15 +537,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 else return false;
             }
         }
-
-        /// <summary>
-        /// Initializes a new instance of the <see cref="WarehouseOrderDetailsViewModel"/> class.
-        /// </summary>
-        /// <param name="entity">The entity.</param>
-        /// <param name="context">The context.</param>
-        public WarehouseOrderDetailsViewModel(EvraTo.DataServices.Shared.Contracts.Purchasing.WarehouseOrderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

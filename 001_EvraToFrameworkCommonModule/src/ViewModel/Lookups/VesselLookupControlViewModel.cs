@@ -204,18 +204,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         public bool LoadVesselCompany { get; }
 
-        public bool IsCoyVesselLookup { get; }
-
-        public bool IsCoyVesselWithTotalDebitLookup { get; }
-
-        public bool IsCoyVesselWithBroker { get; }
-
-        public bool IsMultiSelect { get; }
-
-        public bool IsRequired { get; }
-
-        public bool IncludeNull { get; }
-
         /// <summary>
         /// Seeds the selection through the field instead of SelectedItem, so the change callback is
         /// not raised during construction.

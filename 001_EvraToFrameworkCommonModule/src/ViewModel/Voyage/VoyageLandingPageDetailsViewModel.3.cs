@@ -1046,21 +1046,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             }
         }
 
-        /// <summary>
-        /// The route forecast's properties of the vessel; its error report gives the AIS difference flag.
-        /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.VesselConsumption.RouteVesselProperties RouteVesselProperties
-        {
-            get
-            {
-                return this._routeVesselProperties;
-            }
-            set
-            {
-                this.Set(() => this.RouteVesselProperties, ref this._routeVesselProperties, value);
-            }
-        }
-
         public List<PosseapassageEntity> SeaPassages
         {
             get

@@ -54,7 +54,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         private bool _isReplicationRed;
         private bool _isAisDifference;
         private Sdcontracts.DtoClasses.ReplicationSummary _replicationInfo;
-        private EvraTo.Framework.Common.Model.Marine.VesselConsumption.RouteVesselProperties _routeVesselProperties;
         private List<PosseapassageEntity> _seaPassages;
 
         /// <summary>
