@@ -190,12 +190,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             UseExtendedWidth = useExtendedWidth;
             LoadAsTVFilter = loadAsTVFilter;
             LoadVesselCompany = loadVesselCompany;
-            IsCoyVesselLookup = isCoyVesselLookup;
-            IsCoyVesselWithTotalDebitLookup = isCoyVesselWithTotalDebitLookup;
-            IsCoyVesselWithBroker = isCoyVesselWithBroker;
-            IsMultiSelect = isMultiSelect;
-            IsRequired = isRequired;
-            IncludeNull = includeNull;
+            _isCoyVesselLookup = isCoyVesselLookup;
+            _isCoyVesselWithTotalDebitLookup = isCoyVesselWithTotalDebitLookup;
+            _isCoyVesselWithBroker = isCoyVesselWithBroker;
+            _isMultiSelect = isMultiSelect;
+            _isRequired = isRequired;
+            _includeNull = includeNull;
         }
 
         public bool UseExtendedWidth { get; }
@@ -219,31 +219,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
           enableFirstResultDefaultSelection, showPurchasingDateColumns) {
             _fetchOnlyActivatedAccountingCompanies = fetchOnlyActivatedAccountingCompanies;
             _selectedItem = selectedItem;
-        }
-
-        /// <summary>
-        /// Takes the filter flags by name; every flag left out keeps its default, so all vessels are
-        /// looked up (showAllVessels) and the post-fixture filter stays unset.
-        /// </summary>
-        public VesselLookupControlViewModel(INavigationContext context,
-             System.Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged,
-             bool isCoyVesselLookup = false,
-             bool isCoyVesselWithTotalDebitLookup = false,
-             bool isCoyVesselWithBroker = false,
-             bool? isPostFixtureCoy = null,
-             bool isMultiSelect = false,
-             bool isRequired = false,
-             bool includeNull = false,
-             bool showAllVessels = true)
-          : this(context, selectedVesselChanged, !showAllVessels)
-        {
-            _isCoyVesselLookup = isCoyVesselLookup;
-            _isCoyVesselWithTotalDebitLookup = isCoyVesselWithTotalDebitLookup;
-            _isCoyVesselWithBroker = isCoyVesselWithBroker;
-            IsPostFixtureCoy = isPostFixtureCoy;
-            _isMultiSelect = isMultiSelect;
-            _isRequired = isRequired;
-            _includeNull = includeNull;
         }
 
         protected override async Task<ScrollResult<List<BaseScrollItem<VesselLookupWrapper>>>> GetItems(PagedRequest request, string searchText, CancellationToken token)
