@@ -69,6 +69,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string InvoiceId
+        {
+            get { return Entity?.InvoiceId; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.InvoiceId, value))
+                    {
+                        Entity.InvoiceId = value;
+                        AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => InvoiceId);
+                }
+            }
+        }
+
         /// <summary>
         /// With no Entity this reads as default(SalesInvoiceStatus), the enum's zero value, not
         /// null, so an unset wrapper cannot be told apart from a request for that status.

@@ -26,6 +26,8 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.Framework.Dashboard.EntityO2C.Data;
+using static EvraTo.Framework.Dashboard.EntityO2C.Data.Enumerations;
 using EvraTo.Framework.Ledger.Model;
 
 namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel

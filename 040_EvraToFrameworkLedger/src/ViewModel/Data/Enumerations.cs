@@ -89,7 +89,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             [EnumValueData(Name = "Interco Voucher (Reversing)", KeyValue = "Create Interco Voucher (Reversing)")]
             IntercoAccruals,
             [EnumValueData(Name = "Journal with R/R", KeyValue = "Journal with R/R")]
-            JournalWithRecovery
+            JournalWithRecovery,
+            CostApproval,
+            SrMgmtLanding
         }
 
         /// <summary>

@@ -1,9 +1,10 @@
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement
 {
     [DataContract]
-    public class SeniorMgmtEntityInvoiceCountResponse
+    public class SeniorMgmtEntityInvoiceCountResponse : BaseViewModel
     {
         [DataMember]
         public int? AwaitingApprovalSalesOrderCount { get; set; }

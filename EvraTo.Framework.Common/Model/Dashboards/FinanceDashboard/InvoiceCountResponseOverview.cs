@@ -5,7 +5,7 @@ using EvraTo.Framework.Common.ViewModel;
 namespace EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard
 {
     [DataContract]
-    public class InvoiceCountResponseOverview
+    public class InvoiceCountResponseOverview : BaseViewModel
     {
         [DataMember]
         public string CoyID { get; set; }

@@ -12,6 +12,8 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
+        public string InvoiceId { get; set; }
+        [DataMember]
         public bool FetchNotes { get; set; }
         [DataMember]
         public string CustomerId { get; set; }
