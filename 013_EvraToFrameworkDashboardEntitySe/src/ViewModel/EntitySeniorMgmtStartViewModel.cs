@@ -34,6 +34,7 @@ using EvraTo.Framework.Dashboard.EntitySeniorManager.Data;
 using static EvraTo.Framework.Dashboard.EntitySeniorManager.Data.Enumerations;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using DisplaySize = EvraTo.Framework.Common.ViewModel.Menu.DisplaySize;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 

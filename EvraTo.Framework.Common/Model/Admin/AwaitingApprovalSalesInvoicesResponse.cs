@@ -17,6 +17,6 @@ namespace EvraTo.Framework.Common.Model.Admin
         [DataMember]
         public string InvoiceId { get; set; }
         [DataMember]
-        public string Attribute { get; set; }
+        public long Attribute { get; set; }
     }
 }

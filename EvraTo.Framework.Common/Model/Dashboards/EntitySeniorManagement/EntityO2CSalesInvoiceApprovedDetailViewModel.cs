@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement
         [DataMember]
         public DateTime? InvoiceDate { get; set; }
         [DataMember]
-        public string Attribute { get; set; }
+        public long Attribute { get; set; }
         [DataMember]
         public string DepId { get; set; }
         [DataMember]

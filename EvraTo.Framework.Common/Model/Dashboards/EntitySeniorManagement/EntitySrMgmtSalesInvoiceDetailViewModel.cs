@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement
         [DataMember]
         public string CurId { get; set; }
         [DataMember]
-        public string Attribute { get; set; }
+        public long Attribute { get; set; }
         [DataMember]
         public string DepId { get; set; }
         [DataMember]

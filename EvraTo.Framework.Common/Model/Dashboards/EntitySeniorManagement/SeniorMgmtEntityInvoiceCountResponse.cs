@@ -11,19 +11,19 @@ namespace EvraTo.Framework.Common.Model.Dashboards.EntitySeniorManagement
         [DataMember]
         public string AwaitingApprovalSalesOrderTotalAmountUSD { get; set; }
         [DataMember]
-        public string AwaitingApprovalSalesAllAmountUSD { get; set; }
+        public decimal AwaitingApprovalSalesAllAmountUSD { get; set; }
         [DataMember]
-        public string AwaitingApprovalSalesInvoicesCnt { get; set; }
+        public decimal AwaitingApprovalSalesInvoicesCnt { get; set; }
         [DataMember]
-        public string PurchaseCreditNoteAwaitingApprovalAmtUSD { get; set; }
+        public decimal PurchaseCreditNoteAwaitingApprovalAmtUSD { get; set; }
         [DataMember]
         public int PurchaseCreditNoteAwaitingApprovalCnt { get; set; }
         [DataMember]
-        public string PurchaseInvoiceAwaitingApprovalAmtUSD { get; set; }
+        public decimal PurchaseInvoiceAwaitingApprovalAmtUSD { get; set; }
         [DataMember]
         public int PurchaseInvoiceAwaitingApprovalCnt { get; set; }
         [DataMember]
-        public string PurchaseInvoiceDisputedAmtUSD { get; set; }
+        public decimal PurchaseInvoiceDisputedAmtUSD { get; set; }
         [DataMember]
         public int PurchaseInvoiceDisputedCnt { get; set; }
     }
