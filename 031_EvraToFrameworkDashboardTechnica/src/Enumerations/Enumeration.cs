@@ -1,4 +1,3 @@
-using Contracts.Enums.DataAttributes;
 using EvraTo.DataServices.Shared.DataAttributes;
 
 namespace EvraTo.Framework.Dashboard.TechnicalManager.Enumerations

@@ -13,6 +13,12 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Model
 
         private string _displayText;
 
+        private string _officeId;
+
+        private string _keyValue;
+
+        private bool _isCritical;
+
         public string ViewToNavigate
         {
             get
@@ -46,6 +52,42 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.Model
             set
             {
                 Set(() => DisplayText, ref _displayText, value);
+            }
+        }
+
+        public string OfficeId
+        {
+            get
+            {
+                return _officeId;
+            }
+            set
+            {
+                Set(() => OfficeId, ref _officeId, value);
+            }
+        }
+
+        public string KeyValue
+        {
+            get
+            {
+                return _keyValue;
+            }
+            set
+            {
+                Set(() => KeyValue, ref _keyValue, value);
+            }
+        }
+
+        public bool IsCritical
+        {
+            get
+            {
+                return _isCritical;
+            }
+            set
+            {
+                Set(() => IsCritical, ref _isCritical, value);
             }
         }
     }

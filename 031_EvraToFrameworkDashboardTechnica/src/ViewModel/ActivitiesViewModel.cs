@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Input;
-    using global::Contracts.Enums;
+    using EvraTo.Contracts.Enums;
     using GalaSoft.MvvmLight.Command;
     using Microsoft.Practices.Prism.PubSubEvents;
     using Sdcontracts.Custom.Activities;

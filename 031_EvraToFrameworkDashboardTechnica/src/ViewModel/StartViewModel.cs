@@ -1,4 +1,5 @@
-using Contracts.Enums;
+using EvraTo.Contracts.Enums;
+using EvraTo.DataServices.Shared.Enumerations;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
