@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class InspectionSummary
     {
         [DataMember]
-        public string DateFrom { get; set; }
+        public DateTime? DateFrom { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]

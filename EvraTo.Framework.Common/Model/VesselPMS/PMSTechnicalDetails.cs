@@ -8,11 +8,11 @@ namespace EvraTo.Framework.Common.Model.VesselPMS
     public class PMSTechnicalDetails : BaseViewModel
     {
         [DataMember]
-        public DateTime? DueDate { get; set; }
+        public DateTime DueDate { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public int? OverdueMaintenanceCount { get; set; }
+        public string OverdueMaintenanceCount { get; set; }
         [DataMember]
         public string VesselName { get; set; }
         [DataMember]

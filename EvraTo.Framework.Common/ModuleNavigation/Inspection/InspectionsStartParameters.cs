@@ -243,5 +243,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
             MenuType = menuType;
             SelectedTab = selectedTab;
         }
+
+        /// <summary>
+        /// Creates the parameter of a period and a vessel, with the menu item the inspections
+        /// screen selects.
+        /// </summary>
+        public InspectionsStartParameters(System.DateTime? startDate, System.DateTime? endDate, string vesselId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
+        {
+            FromDate = startDate;
+            ToDate = endDate;
+            VesselId = vesselId;
+            Filter = userMenuItem;
+        }
     }
 }

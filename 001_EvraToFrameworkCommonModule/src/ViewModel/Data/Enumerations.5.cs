@@ -500,6 +500,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MarineSuptAnnualInspection,
             [EnumValueData(Name = "Vsl Inspection Report (At Sea)", KeyValue = "79")]
             VslInspectionReport,
+            Oil_Major_Vetting_Observation_Report,
+            PSC_Inspection_Report,
+            Inter_Consolidation,
         }
     }
 }

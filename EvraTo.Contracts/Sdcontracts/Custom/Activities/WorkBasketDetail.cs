@@ -7,7 +7,7 @@ namespace Sdcontracts.Custom.Activities
     public class WorkBasketDetail
     {
         [DataMember]
-        public DateTime? DueDate { get; set; }
+        public DateTime DueDate { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
