@@ -156,6 +156,60 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
         }
 
         /// <summary>
+        /// Creates the filters of every activity type the overdue, upcoming and for-review lists
+        /// offer; the lists share these objects, so their counts are shared.
+        /// </summary>
+        /// <returns>dictionary</returns>
+        private Dictionary<ActivityType, FilterItemViewModel> CreateAllFilters()
+        {
+            return new Dictionary<ActivityType, FilterItemViewModel>
+            {
+                {ActivityType.PlannedMaintenance, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.PlannedMaintenance,
+                    IsEnabled = true,
+                    Text = "Planned Maintenance"
+                }},
+                {ActivityType.Inspections, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Inspections,
+                    IsEnabled = true,
+                    Text = "Inspections"
+                }},
+                {ActivityType.Certificates, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Certificates,
+                    IsEnabled = true,
+                    Text = "Certificates"
+                }},
+                {ActivityType.Defects, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Defects,
+                    IsEnabled = true,
+                    Text = "Defects"
+                }},
+                {ActivityType.JobSafetyAnalysis, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.JobSafetyAnalysis,
+                    IsEnabled = true,
+                    Text = "Job Safety Analysis"
+                }},
+                {ActivityType.Findings, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Findings,
+                    IsEnabled = true,
+                    Text = "Findings"
+                }},
+                {ActivityType.Approvalinspections, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Approvalinspections,
+                    IsEnabled = true,
+                    Text = "Approval Inspections"
+                }}
+            };
+        }
+
+        /// <summary>
         /// Gets the overdue filters
         /// </summary>
         /// <returns>overdue filters</returns>

@@ -282,6 +282,18 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Overview
         }
 
         /// <summary>
+        /// First load, before the side filter has chosen an office: the tiles show all offices,
+        /// sent as the " " office id as GetData does for the root node.
+        /// </summary>
+        private async Task GetOfficesData(CancellationToken token)
+        {
+            SelectedOffice = new UserMenuItem { Identifier = " ", DisplayText = "All Offices" };
+            Header = SelectedOffice.DisplayText;
+            token.ThrowIfCancellationRequested();
+            await GenerateFilters(SelectedOffice.Identifier);
+        }
+
+        /// <summary>
         /// Stores the current user's id for the count requests. Every busy increment is matched by
         /// a decrement in finally, even when the call is cancelled.
         /// </summary>

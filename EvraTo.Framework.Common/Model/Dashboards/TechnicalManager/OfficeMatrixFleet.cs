@@ -91,6 +91,8 @@ namespace EvraTo.Framework.Common.Model.Dashboards.TechnicalManager
         [DataMember]
         public decimal? SolmelixEmissionsAverage { get; set; }
         [DataMember]
+        public decimal? ScoreRatio { get; set; }
+        [DataMember]
         public decimal? SolmelixFuelEfficiencyAverage { get; set; }
         [DataMember]
         public decimal? SolmelixLtifAverage { get; set; }

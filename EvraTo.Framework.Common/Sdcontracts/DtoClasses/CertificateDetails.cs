@@ -1,9 +1,10 @@
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace Sdcontracts.DtoClasses
 {
     [DataContract]
-    public class CertificateDetails
+    public class CertificateDetails : BaseViewModel
     {
         [DataMember]
         public string VesselId { get; set; }
