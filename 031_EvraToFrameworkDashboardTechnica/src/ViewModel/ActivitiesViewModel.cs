@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Input;
-    using global::Contracts.Enums;
+    using EvraTo.Contracts.Enums;
     using GalaSoft.MvvmLight.Command;
     using Microsoft.Practices.Prism.PubSubEvents;
     using Sdcontracts.Custom.Activities;
@@ -153,6 +153,60 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel
         private Dictionary<ActivityType, Type> CreateActivityTypeMap()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Creates the filters of every activity type the overdue, upcoming and for-review lists
+        /// offer; the lists share these objects, so their counts are shared.
+        /// </summary>
+        /// <returns>dictionary</returns>
+        private Dictionary<ActivityType, FilterItemViewModel> CreateAllFilters()
+        {
+            return new Dictionary<ActivityType, FilterItemViewModel>
+            {
+                {ActivityType.PlannedMaintenance, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.PlannedMaintenance,
+                    IsEnabled = true,
+                    Text = "Planned Maintenance"
+                }},
+                {ActivityType.Inspections, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Inspections,
+                    IsEnabled = true,
+                    Text = "Inspections"
+                }},
+                {ActivityType.Certificates, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Certificates,
+                    IsEnabled = true,
+                    Text = "Certificates"
+                }},
+                {ActivityType.Defects, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Defects,
+                    IsEnabled = true,
+                    Text = "Defects"
+                }},
+                {ActivityType.JobSafetyAnalysis, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.JobSafetyAnalysis,
+                    IsEnabled = true,
+                    Text = "Job Safety Analysis"
+                }},
+                {ActivityType.Findings, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Findings,
+                    IsEnabled = true,
+                    Text = "Findings"
+                }},
+                {ActivityType.Approvalinspections, new FilterItemViewModel
+                {
+                    FilterItemType = ActivityType.Approvalinspections,
+                    IsEnabled = true,
+                    Text = "Approval Inspections"
+                }}
+            };
         }
 
         /// <summary>

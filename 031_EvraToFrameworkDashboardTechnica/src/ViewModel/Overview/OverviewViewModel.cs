@@ -4,7 +4,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
-using Contracts.Enums;
+using EvraTo.Contracts.Enums;
+using EvraTo.DataServices.Shared.Enumerations;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
@@ -278,6 +279,18 @@ namespace EvraTo.Framework.Dashboard.TechnicalManager.ViewModel.Overview
             }
             catch (OperationCanceledException) { }
             finally { RemoveIsBusy(); }
+        }
+
+        /// <summary>
+        /// First load, before the side filter has chosen an office: the tiles show all offices,
+        /// sent as the " " office id as GetData does for the root node.
+        /// </summary>
+        private async Task GetOfficesData(CancellationToken token)
+        {
+            SelectedOffice = new UserMenuItem { Identifier = " ", DisplayText = "All Offices" };
+            Header = SelectedOffice.DisplayText;
+            token.ThrowIfCancellationRequested();
+            await GenerateFilters(SelectedOffice.Identifier);
         }
 
         /// <summary>
