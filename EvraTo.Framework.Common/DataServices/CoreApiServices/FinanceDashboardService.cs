@@ -41,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GlAwaitingApprovalVoucherCountResponse>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityGeneralLedgerAwaitingApprovalVoucherList", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken)
+        public Task<List<InvoiceDetailsOverviewModel>> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus", invoiceDetailsRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<InvoiceDetailsOverviewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus", invoiceDetailsRequestParameters, cancellationToken);
         }
 
         public Task<List<InvoiceCountResponseOverview>> GetEntityInvoiceOverviewCount(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
@@ -71,19 +71,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<object>("api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntityO2CDisputedInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntityO2CDisputedInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntityO2CDisputedInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<SeniorMgmtEntityInvoiceCountResponse> GetSrMgmtEntityCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
@@ -91,24 +91,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SeniorMgmtEntityInvoiceCountResponse, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<object> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<PendingActivitiesOverviewCount> GetSystemAdminActivitiesCount(PendingActivitiesRequestParameter pendingActivitiesRequestParameter, CancellationToken cancellationToken)

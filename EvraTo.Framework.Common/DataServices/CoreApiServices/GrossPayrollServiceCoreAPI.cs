@@ -210,9 +210,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, PayrollClientReportRequest>("api/v1/GrossPayrollAPI/GenerateReportSummaryOfEarningsBatch", reportRequest, cancellationToken);
         }
 
-        public Task<string> GenerateTimesheetExcelTemplate(object request, CancellationToken cancellationToken)
+        public Task<string> GenerateTimesheetExcelTemplate(GenerateTimesheetExcelTemplateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/GrossPayrollAPI/GenerateTimesheetExcelTemplate", request, cancellationToken);
+            return this.PostAsJSon<string, GenerateTimesheetExcelTemplateRequest>("api/v1/GrossPayrollAPI/GenerateTimesheetExcelTemplate", request, cancellationToken);
         }
 
         public Task<List<AccumulatorHistoryResponse>> GetAccumulatorHistoryForCrew(AccumulationHistoryRequest request, CancellationToken cancellationToken)
@@ -375,24 +375,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CrewAllotmentDetailsResponse, AllotmentSummaryRequest>("api/v1/GrossPayrollAPI/GetCrewAllotmentHeaderDetails", request, cancellationToken);
         }
 
-        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceSummaryTrackingDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceSummaryTrackingDetails(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceSummaryTrackingDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetCrewAllowanceSummaryTrackingDetails", searchRequest, cancellationToken);
         }
 
-        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackerEarningsDeductionDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackerEarningsDeductionDetails(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionDetails", searchRequest, cancellationToken);
         }
 
-        public Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAllowanceTrackerPayscaleColumns>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackerPayscaleColumns>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns", searchRequest, cancellationToken);
         }
 
-        public Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerPayscaleColumns(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerPayscaleColumns(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAllowanceTrackerPayscaleColumns>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerPayscaleColumns", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackerPayscaleColumns>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerPayscaleColumns", searchRequest, cancellationToken);
         }
 
         public Task<List<CrewAllowanceTrackerSummary>> GetCrewAllowanceTrackerSummary(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
@@ -400,9 +400,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewAllowanceTrackerSummary>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary", searchRequest, cancellationToken);
         }
 
-        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackingDetails(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, object>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewAllowanceTrackingDetails>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails", searchRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<CrewEarningDeductionSummaryResponse>>> GetCrewAwaitingForReviewListPaged(CorePagedRequest<PayrollSummaryRequest> request, CancellationToken cancellationToken)
@@ -485,9 +485,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewInvalidAllotmentDetail>>("api/v1/GrossPayrollAPI/GetCrewInvalidAllotment?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<PagedResponse<List<CrewLeaveSummaryResponse>>> GetCrewLeaveSummaryPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewLeaveSummaryResponse>>> GetCrewLeaveSummaryPaged(CorePagedRequest<CrewLeaveSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<CrewLeaveSummaryResponse>>, object>("api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewLeaveSummaryResponse>>, CorePagedRequest<CrewLeaveSummaryRequest>>("api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged", request, cancellationToken);
         }
 
         public Task<List<CrewProfileDetailResponse>> GetCrewMissingContractList(string payId, CancellationToken cancellationToken)
@@ -545,9 +545,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<BulkAdjustmentMultiTypeTransactionDetails>, List<BulkAdjustmentMultiTypeTransactionDetails>>("api/v1/GrossPayrollAPI/GetDuplicteTransactionDetailsForImport_MV", crewDetailList, cancellationToken);
         }
 
-        public Task<List<CrewTimesheetPayscaleDetail>> GetDynamicTimesheetPayscale(object request, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetPayscaleDetail>> GetDynamicTimesheetPayscale(SearchDynamicTimesheetPayscaleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewTimesheetPayscaleDetail>, object>("api/v1/GrossPayrollAPI/GetDynamicTimesheetPayscale", request, cancellationToken);
+            return this.PostAsJSon<List<CrewTimesheetPayscaleDetail>, SearchDynamicTimesheetPayscaleRequest>("api/v1/GrossPayrollAPI/GetDynamicTimesheetPayscale", request, cancellationToken);
         }
 
         public Task<List<PayRollPayScaleItemDetail>> GetEarningsAndContributionByWagescaleId(string wagescaleId, CancellationToken cancellationToken)
@@ -565,9 +565,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayrollAuditLogResponse>>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById?pecId={0}", cancellationToken, QueryString.Value(pecId));
         }
 
-        public Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById_MV(object request, CancellationToken cancellationToken)
+        public Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById_MV(SearchMVExtraCrewAuditLogByIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PayrollAuditLogResponse>, object>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById_MV", request, cancellationToken);
+            return this.PostAsJSon<List<PayrollAuditLogResponse>, SearchMVExtraCrewAuditLogByIdRequest>("api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById_MV", request, cancellationToken);
         }
 
         public Task<List<PayrollColumnHeader>> GetExtraCrewColumnHeaders(object payId, CancellationToken cancellationToken)
@@ -1065,7 +1065,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ServiceValidationCountResponse, ServiceValidationRequest>("api/v1/GrossPayrollAPI/GetServiceValidationErrorCount", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<ServiceValidationResponse>>> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ServiceValidationResponse>>> GetServiceValidationErrors(ServiceValidationRequest validationRequest, PagedRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<PagedResponse<List<ServiceValidationResponse>>, object>("api/v1/GrossPayrollAPI/GetServiceValidationErrors", new { validationRequest, request }, cancellationToken);
         }
@@ -1095,14 +1095,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<TimesheetTrackerMissingCrewDetails>>("api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew?ptkId={0}", cancellationToken, QueryString.Value(ptkId));
         }
 
-        public Task<List<TimesheetTrackerSearchResponse>> GetTimesheetTrackerVesselDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<TimesheetTrackerSearchResponse>> GetTimesheetTrackerVesselDetails(TimesheetTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TimesheetTrackerSearchResponse>, object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<TimesheetTrackerSearchResponse>, TimesheetTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselDetails", searchRequest, cancellationToken);
         }
 
-        public Task<List<TimesheetTrackerVesselSummary>> GetTimesheetTrackerVesselSummary(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<TimesheetTrackerVesselSummary>> GetTimesheetTrackerVesselSummary(TimesheetTrackerSearchRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TimesheetTrackerVesselSummary>, object>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselSummary", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<TimesheetTrackerVesselSummary>, TimesheetTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselSummary", searchRequest, cancellationToken);
         }
 
         public Task<List<TravelPayPayscaleDetails>> GetTravelPayLookupList(CancellationToken cancellationToken)
@@ -1395,9 +1395,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, List<PayCenterSignCompanyDetail>>("api/v1/GrossPayrollAPI/SaveSigningCompanyDetail", companiesForSave, cancellationToken);
         }
 
-        public Task<bool> SaveTimesheetRequestForRevision(object requests, CancellationToken cancellationToken)
+        public Task<bool> SaveTimesheetRequestForRevision(List<TimesheetRevisionRequest> requests, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision?requests={0}", cancellationToken, QueryString.Value(requests));
+            return this.PostAsJSon<bool, List<TimesheetRevisionRequest>>("api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision", requests, cancellationToken);
         }
 
         public Task<bool> SaveTimesheetTrackerMissingCrew(string ptkId, List<TimesheetTrackerMissingCrewDetails> crewDetails, CancellationToken cancellationToken)
@@ -1455,9 +1455,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ExternalBulkAdjustmentTransactionDetails>, ExternalBulkAdjustmentTransactionRequest>("api/v1/GrossPayrollAPI/ValidateExternalAdjustments", request, cancellationToken);
         }
 
-        public Task<List<CrewTimesheetTrackerDetails>> ValidateImportedTimesheets(object timesheetsRequests, CancellationToken cancellationToken)
+        public Task<List<CrewTimesheetTrackerDetails>> ValidateImportedTimesheets(List<ValidateImportedTimesheetsRequest> timesheetsRequests, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/ValidateImportedTimesheets?timesheetsRequests={0}", cancellationToken, QueryString.Value(timesheetsRequests));
+            return this.PostAsJSon<List<CrewTimesheetTrackerDetails>, List<ValidateImportedTimesheetsRequest>>("api/v1/GrossPayrollAPI/ValidateImportedTimesheets", timesheetsRequests, cancellationToken);
         }
 
         public Task<List<BulkAdjustmentExcelDetails>> ValidatePayrollBulkAdjustments(ValidateCrewBulkAdjustmentRequest request, CancellationToken cancellationToken)

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceDetailsByStatus
         /// </summary>
-        Task<object> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken);
+        Task<List<InvoiceDetailsOverviewModel>> GetEntityInvoiceDetailsByStatus(InvoiceRequestParameters invoiceDetailsRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetEntityInvoiceOverviewCount
@@ -65,17 +65,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail
         /// </summary>
-        Task<object> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail
         /// </summary>
-        Task<object> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail
         /// </summary>
-        Task<object> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary
@@ -85,22 +85,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail
         /// </summary>
-        Task<object> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail
         /// </summary>
-        Task<object> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail
         /// </summary>
-        Task<object> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntitySalesInvoiceDetail
         /// </summary>
-        Task<object> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSystemAdminActivitiesCount

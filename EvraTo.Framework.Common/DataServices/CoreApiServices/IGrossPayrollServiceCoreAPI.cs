@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateTimesheetExcelTemplate
         /// </summary>
-        Task<string> GenerateTimesheetExcelTemplate(object request, CancellationToken cancellationToken);
+        Task<string> GenerateTimesheetExcelTemplate(GenerateTimesheetExcelTemplateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetAccumulatorHistoryForCrew
@@ -369,22 +369,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceSummaryTrackingDetails
         /// </summary>
-        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceSummaryTrackingDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceSummaryTrackingDetails(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionDetails
         /// </summary>
-        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackerEarningsDeductionDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackerEarningsDeductionDetails(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns
         /// </summary>
-        Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerEarningsDeductionsPayscaleColumns(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerPayscaleColumns
         /// </summary>
-        Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerPayscaleColumns(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackerPayscaleColumns>> GetCrewAllowanceTrackerPayscaleColumns(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackerSummary
@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAllowanceTrackingDetails
         /// </summary>
-        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackingDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewAllowanceTrackingDetails>> GetCrewAllowanceTrackingDetails(CrewAllowanceTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewAwaitingForReviewListPaged
@@ -479,7 +479,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetCrewLeaveSummaryPaged
         /// </summary>
-        Task<PagedResponse<List<CrewLeaveSummaryResponse>>> GetCrewLeaveSummaryPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewLeaveSummaryResponse>>> GetCrewLeaveSummaryPaged(CorePagedRequest<CrewLeaveSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetCrewMissingContractList
@@ -539,7 +539,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetDynamicTimesheetPayscale
         /// </summary>
-        Task<List<CrewTimesheetPayscaleDetail>> GetDynamicTimesheetPayscale(object request, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetPayscaleDetail>> GetDynamicTimesheetPayscale(SearchDynamicTimesheetPayscaleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetEarningsAndContributionByWagescaleId
@@ -559,7 +559,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetExtraCrewAuditLogById_MV
         /// </summary>
-        Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById_MV(object request, CancellationToken cancellationToken);
+        Task<List<PayrollAuditLogResponse>> GetExtraCrewAuditLogById_MV(SearchMVExtraCrewAuditLogByIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetExtraCrewColumnHeaders
@@ -1059,7 +1059,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetServiceValidationErrors
         /// </summary>
-        Task<PagedResponse<List<ServiceValidationResponse>>> GetServiceValidationErrors(object validationRequest, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ServiceValidationResponse>>> GetServiceValidationErrors(ServiceValidationRequest validationRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetSummaryOfAccountsList
@@ -1089,12 +1089,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselDetails
         /// </summary>
-        Task<List<TimesheetTrackerSearchResponse>> GetTimesheetTrackerVesselDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<List<TimesheetTrackerSearchResponse>> GetTimesheetTrackerVesselDetails(TimesheetTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetTimesheetTrackerVesselSummary
         /// </summary>
-        Task<List<TimesheetTrackerVesselSummary>> GetTimesheetTrackerVesselSummary(object searchRequest, CancellationToken cancellationToken);
+        Task<List<TimesheetTrackerVesselSummary>> GetTimesheetTrackerVesselSummary(TimesheetTrackerSearchRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetTravelPayLookupList
@@ -1387,9 +1387,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<bool>> SaveSigningCompanyDetail(List<PayCenterSignCompanyDetail> companiesForSave, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision
+        /// POST api/v1/GrossPayrollAPI/SaveTimesheetRequestForRevision
         /// </summary>
-        Task<bool> SaveTimesheetRequestForRevision(object requests, CancellationToken cancellationToken);
+        Task<bool> SaveTimesheetRequestForRevision(List<TimesheetRevisionRequest> requests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveTimesheetTrackerMissingCrew
@@ -1447,9 +1447,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<ExternalBulkAdjustmentTransactionDetails>> ValidateExternalAdjustments(ExternalBulkAdjustmentTransactionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/ValidateImportedTimesheets
+        /// POST api/v1/GrossPayrollAPI/ValidateImportedTimesheets
         /// </summary>
-        Task<List<CrewTimesheetTrackerDetails>> ValidateImportedTimesheets(object timesheetsRequests, CancellationToken cancellationToken);
+        Task<List<CrewTimesheetTrackerDetails>> ValidateImportedTimesheets(List<ValidateImportedTimesheetsRequest> timesheetsRequests, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidatePayrollBulkAdjustments

@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingListForInspection
         /// </summary>
-        Task<object> GetFindingListForInspection(object request, CancellationToken cancellationToken);
+        Task<List<FindingListForInspectionResponse>> GetFindingListForInspection(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InspectionManagerAPI/GetFindingReopenDetail

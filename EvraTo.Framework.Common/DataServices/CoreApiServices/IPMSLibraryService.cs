@@ -7,6 +7,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Custom.SpareMaintainer;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -19,6 +20,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/PMSLibraryAPI/AddEditGenericComponent
         /// </summary>
         Task<UpdateResponse<GenericComponentDetail>> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/PMSLibraryAPI/GetDocManLinkedPMSLibraryComponentsDetail
+        /// </summary>
+        Task<List<DocManLinkedPMSLibraryComponentDetailResponse>> GetDocManLinkedPMSLibraryComponentsDetail(string dmfId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/PMSLibraryAPI/GetDocManLinkedPMSLibraryJobsDetail
+        /// </summary>
+        Task<List<DocManLinkedPMSLibraryJobDetailResponse>> GetDocManLinkedPMSLibraryJobsDetail(string dmfId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PMSLibraryAPI/GetGenericJobDetail

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetCrewChangeLineup
         /// </summary>
-        Task<List<PortCrewChangeLineupDetail>> GetCrewChangeLineup(object request, CancellationToken cancellationToken);
+        Task<List<PortCrewChangeLineupDetail>> GetCrewChangeLineup(PortCrewLineupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetCrewListByLnpId
@@ -53,12 +53,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetInspectionPortActivities
         /// </summary>
-        Task<List<PortPlanningActivityDetail>> GetInspectionPortActivities(object request, CancellationToken cancellationToken);
+        Task<List<PortPlanningActivityDetail>> GetInspectionPortActivities(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortActivities
         /// </summary>
-        Task<List<PortPlanningActivityDetail>> GetPortActivities(object request, CancellationToken cancellationToken);
+        Task<List<PortPlanningActivityDetail>> GetPortActivities(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortActivitiesByVesselId
@@ -68,12 +68,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortAlertHeaderDetails
         /// </summary>
-        Task<object> GetPortAlertHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<object> GetPortAlertHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList
         /// </summary>
-        Task<object> GetPortAlertPositionAcknowledgementList(object request, CancellationToken cancellationToken);
+        Task<object> GetPortAlertPositionAcknowledgementList(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortCallHeaderDetails
@@ -88,17 +88,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortLineupCrews
         /// </summary>
-        Task<List<PortCrewLineupDetail>> GetPortLineupCrews(object request, CancellationToken cancellationToken);
+        Task<List<PortCrewLineupDetail>> GetPortLineupCrews(PortCrewLineupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortOrders
         /// </summary>
-        Task<List<PortOrderDetail>> GetPortOrders(object request, CancellationToken cancellationToken);
+        Task<List<PortOrderDetail>> GetPortOrders(PortOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortOtherHeaderDetails
         /// </summary>
-        Task<PortOtherHeaderDetails> GetPortOtherHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<PortOtherHeaderDetails> GetPortOtherHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetPortPlanningActivity
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails
         /// </summary>
-        Task<List<PortLandingFormDetails>> GetPortPlanningLandingFormDetails(object request, CancellationToken cancellationToken);
+        Task<List<PortLandingFormDetails>> GetPortPlanningLandingFormDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PortPlanningAPI/GetPortPlanningTemplateDetail
@@ -143,12 +143,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveCertificateStatus
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCertificateStatus(PortActivityStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning
         /// </summary>
-        Task<UpdateResponse<bool>> SaveDefectManagerInPortPlanning(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveDefectManagerInPortPlanning(PortActivityStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveFuelChangeOverDetail
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus
         /// </summary>
-        Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(PortActivityStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/SavePortActivities
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/UpdatePortActivityStatus
         /// </summary>
-        Task<UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdatePortActivityStatus(PortActivityStatusRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/ValidateTemplateName

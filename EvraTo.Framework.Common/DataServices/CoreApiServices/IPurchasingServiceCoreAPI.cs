@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/CloseOrder
         /// </summary>
-        Task<UpdateResponse<CloseOrderDetail>> CloseOrder(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CloseOrderDetail>> CloseOrder(CloseOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/CreateEntityInvoice
@@ -292,7 +292,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAvailableUserForTOMRole
         /// </summary>
-        Task<PagedResponse<List<UserDetails>>> GetAvailableUserForTOMRole(object getUnmappedCrewToRoleRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetAvailableUserForTOMRole(CorePagedRequest<GetAvailableUserForTOMRoleRequest> getUnmappedCrewToRoleRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatIdsFromComponentIds
@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder
         /// </summary>
-        Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken);
+        Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(CatalogSupplierRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCatalogsByCompanyId
@@ -407,7 +407,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetComponentAccountCode
         /// </summary>
-        Task<Lookup> GetComponentAccountCode(object request, CancellationToken cancellationToken);
+        Task<Lookup> GetComponentAccountCode(GetComponentAccountCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetComponentsForOrder
@@ -607,12 +607,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetFilesExportedImported
         /// </summary>
-        Task<object> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken);
+        Task<List<FilesExportedImportedResponse>> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetFreightOrderCargoInfoDetails
         /// </summary>
-        Task<List<FreightOrderCargoEntityDetails>> GetFreightOrderCargoInfoDetails(object request, CancellationToken cancellationToken);
+        Task<List<FreightOrderCargoEntityDetails>> GetFreightOrderCargoInfoDetails(GetFreightOrderCargoDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetGoodReceipt
@@ -642,32 +642,32 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetLastFreightFileExported
         /// </summary>
-        Task<object> GetLastFreightFileExported(CancellationToken cancellationToken);
+        Task<LastFileResponse> GetLastFreightFileExported(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetLastFreightFileImported
         /// </summary>
-        Task<object> GetLastFreightFileImported(CancellationToken cancellationToken);
+        Task<LastFileResponse> GetLastFreightFileImported(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetLastMTMLFileExported
         /// </summary>
-        Task<object> GetLastMTMLFileExported(CancellationToken cancellationToken);
+        Task<LastFileResponse> GetLastMTMLFileExported(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetLastMTMLFileImported
         /// </summary>
-        Task<object> GetLastMTMLFileImported(CancellationToken cancellationToken);
+        Task<LastFileResponse> GetLastMTMLFileImported(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetLastShipServFileExported
         /// </summary>
-        Task<object> GetLastShipServFileExported(CancellationToken cancellationToken);
+        Task<LastFileResponse> GetLastShipServFileExported(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetLastShipServFileImported
         /// </summary>
-        Task<object> GetLastShipServFileImported(CancellationToken cancellationToken);
+        Task<LastFileResponse> GetLastShipServFileImported(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetLinkedDefectsByOrderId
@@ -717,7 +717,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetMappedUserForTOMRole
         /// </summary>
-        Task<PagedResponse<List<UserDetails>>> GetMappedUserForTOMRole(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserDetails>>> GetMappedUserForTOMRole(CorePagedRequest<GetMappedUserForTOMRoleRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetMemoDetailById
@@ -767,7 +767,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderFreightHeader
         /// </summary>
-        Task<object> GetOrderFreightHeader(object request, CancellationToken cancellationToken);
+        Task<object> GetOrderFreightHeader(GetOrderFreightHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderInvoiceDeliveryDetail
@@ -797,12 +797,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineHistory
         /// </summary>
-        Task<List<OrderLineHistory>> GetOrderLineHistory(object request, CancellationToken cancellationToken);
+        Task<List<OrderLineHistory>> GetOrderLineHistory(GetOrderLineHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineHistoryByInvId
         /// </summary>
-        Task<List<OrderLineHistoryResponse>> GetOrderLineHistoryByInvId(object request, CancellationToken cancellationToken);
+        Task<List<OrderLineHistoryResponse>> GetOrderLineHistoryByInvId(OrderLineHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetOrderLineList
@@ -887,7 +887,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingCertOrderLine
         /// </summary>
-        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertOrderLine(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertOrderLine(CorePagedRequest<GetPendingCertOrderLineRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetPendingCertOrderLineCount
@@ -897,7 +897,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingCertServiceOrderLine
         /// </summary>
-        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServiceOrderLine(object corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServiceOrderLine(CorePagedRequest<GetPendingCertServiceOrderLineRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingCertServicesForUserMenuItem
@@ -917,7 +917,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingFreightOrderDetail
         /// </summary>
-        Task<List<FreightOrderDetail>> GetPendingFreightOrderDetail(object request, CancellationToken cancellationToken);
+        Task<List<FreightOrderDetail>> GetPendingFreightOrderDetail(GetPendingFreightOrderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetPendingOrdersByInventoryId
@@ -972,7 +972,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetServiceDateForComponent
         /// </summary>
-        Task<List<SearchJobMapComponentResponse>> GetServiceDateForComponent(object request, CancellationToken cancellationToken);
+        Task<List<SearchJobMapComponentResponse>> GetServiceDateForComponent(GetServiceDateForComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetServiceDetailByCoyIdOrderNo
@@ -1002,12 +1002,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoDetails
         /// </summary>
-        Task<SummaryPurchaseOrderDetails> GetSummaryPoDetails(object request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderDetails> GetSummaryPoDetails(GetSummaryPoDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightCargo
         /// </summary>
-        Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(GetSummaryPoFreightCargoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoFreightDetails
@@ -1017,7 +1017,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSummaryPoSupplier
         /// </summary>
-        Task<SummaryPurchaseOrderSupplier> GetSummaryPoSupplier(object request, CancellationToken cancellationToken);
+        Task<SummaryPurchaseOrderSupplier> GetSummaryPoSupplier(GetSummaryPoSuppliersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetSupplierAssessmentDetail
@@ -1042,7 +1042,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierListByPurchaseOrder
         /// </summary>
-        Task<List<SupplierOrderDetail>> GetSupplierListByPurchaseOrder(object request, CancellationToken cancellationToken);
+        Task<List<SupplierOrderDetail>> GetSupplierListByPurchaseOrder(SupplierPurchaseOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderLineDetail
@@ -1057,7 +1057,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderNotes
         /// </summary>
-        Task<string> GetSupplierOrderNotes(object request, CancellationToken cancellationToken);
+        Task<string> GetSupplierOrderNotes(GetSupplierOrderNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetSupplierOrderlineQuotes
@@ -1142,12 +1142,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselInventoryLocation
         /// </summary>
-        Task<List<InventoryLocation>> GetVesselInventoryLocation(object request, CancellationToken cancellationToken);
+        Task<List<InventoryLocation>> GetVesselInventoryLocation(GetVesselInventoryLocationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselOrderLineDetail
         /// </summary>
-        Task<List<OrderLineDetail>> GetVesselOrderLineDetail(object request, CancellationToken cancellationToken);
+        Task<List<OrderLineDetail>> GetVesselOrderLineDetail(GetVesselOrderLineDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselOrderLineDetailForOrders
@@ -1167,12 +1167,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselRequisitionForCopy
         /// </summary>
-        Task<CreateRequisitionRequest> GetVesselRequisitionForCopy(object request, CancellationToken cancellationToken);
+        Task<CreateRequisitionRequest> GetVesselRequisitionForCopy(GetVesselRequisitionForCopyRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetVesselRequisitionForEdit
         /// </summary>
-        Task<CreateRequisitionRequest> GetVesselRequisitionForEdit(object request, CancellationToken cancellationToken);
+        Task<CreateRequisitionRequest> GetVesselRequisitionForEdit(GetVesselRequisitionForEditRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetWarehousesByVessel
@@ -1207,12 +1207,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapTOMCategoryListToRole
         /// </summary>
-        Task<bool> MapTOMCategoryListToRole(object request, CancellationToken cancellationToken);
+        Task<bool> MapTOMCategoryListToRole(MapTOMCategoryListToRoleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapTOMRoleListToCategory
         /// </summary>
-        Task<bool> MapTOMRoleListToCategory(object request, CancellationToken cancellationToken);
+        Task<bool> MapTOMRoleListToCategory(MapTOMRoleListToCategoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapUserListToTOMRole
@@ -1227,7 +1227,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/ReceiveCertForServiceOrders
         /// </summary>
-        Task<object> ReceiveCertForServiceOrders(object request, CancellationToken cancellationToken);
+        Task<object> ReceiveCertForServiceOrders(ReceiveCertForServiceOrdersRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/ReceiveCertificateForOrderLine
@@ -1375,9 +1375,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<OrderMemoDetail>> SaveOrderMemoDetail(SaveOrderMemoDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/SavePTOMPartTypeAndCategory
+        /// POST api/v1/PurchasingAPI/SavePTOMPartTypeAndCategory
         /// </summary>
-        Task<bool> SavePTOMPartTypeAndCategory(object parts, CancellationToken cancellationToken);
+        Task<bool> SavePTOMPartTypeAndCategory(List<PTOMVesselInventoryEquipmentMain> parts, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveReceiptOfOrder
@@ -1425,9 +1425,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<PagedResponse<List<EntityInventoryResponse>>> SearchEntitySparePartDetail(CorePagedRequest<EntityInventoryRequest> temp, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/PurchasingAPI/SearchPTOMPartList
+        /// POST api/v1/PurchasingAPI/SearchPTOMPartList
         /// </summary>
-        Task<PagedResponse<List<PTOMPartDetails>>> SearchPTOMPartList(object requestObject, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PTOMPartDetails>>> SearchPTOMPartList(CorePagedRequest<PTOMPartFilter> requestObject, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SearchProjectsByDescription

@@ -28,12 +28,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
         /// </summary>
-        Task<object> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<CrewDetails>> GetActivitiesOverviewCrew(object typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetActivitiesOverviewCrew
         /// </summary>
-        Task<object> GetActivitiesOverviewCrew(object typeId);
+        Task<List<CrewDetails>> GetActivitiesOverviewCrew(object typeId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections

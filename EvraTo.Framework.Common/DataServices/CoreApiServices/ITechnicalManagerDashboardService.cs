@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,16 +19,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/TechnicalManagerDashboardAPI/GetOfficeSummaryData
         /// </summary>
-        Task<object> GetOfficeSummaryData(CancellationToken cancellationToken);
+        Task<List<OfficeMatrixFleet>> GetOfficeSummaryData(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/TechnicalManagerDashboardAPI/GetOltFleetCellPerformanceByOffice
         /// </summary>
-        Task<object> GetOltFleetCellPerformanceByOffice(object office, CancellationToken cancellationToken);
+        Task<List<FleetLevelDetails>> GetOltFleetCellPerformanceByOffice(object office, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/TechnicalManagerDashboardAPI/GetOltFleetCellVesselPerformanceByFleetCell
         /// </summary>
-        Task<object> GetOltFleetCellVesselPerformanceByFleetCell(object fleetCellId, CancellationToken cancellationToken);
+        Task<List<VesselLevelDetails>> GetOltFleetCellVesselPerformanceByFleetCell(object fleetCellId, CancellationToken cancellationToken);
     }
 }

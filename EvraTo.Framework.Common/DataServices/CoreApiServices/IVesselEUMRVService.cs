@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
 using EvraTo.Contracts.DtoClasses.EUMRVVoyageTypes;
 using EvraTo.DataServices.Shared;
@@ -34,7 +35,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVDashboardDetail
         /// </summary>
-        Task<List<EUMRVDashboardResponse>> GetEUMRVDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<EUMRVDashboardResponse>> GetEUMRVDashboardDetail(EUMRVDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVDetailSearch
@@ -54,7 +55,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail
         /// </summary>
-        Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken);
+        Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageDetail(EumrvVoyageDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/GetEUMRVVoyageSummary
@@ -119,12 +120,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(EumrvVoyageDetailRequest request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveEmissionSources
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEmissionSources(object equipmentDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveEmissionSources(EmissionSourceRequest equipmentDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor
@@ -134,7 +135,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveMeasuringEquipment
         /// </summary>
-        Task<UpdateResponse<bool>> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMeasuringEquipment(MeasuringEquipmentRequest equipmentDetails, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselEUMRVAPI/SaveMonitoringPlanFuelTank

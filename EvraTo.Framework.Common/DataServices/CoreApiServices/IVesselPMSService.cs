@@ -50,7 +50,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone
         /// </summary>
-        Task<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>> AcknowledgeRejectReportWorkDone(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>> AcknowledgeRejectReportWorkDone(AcknowledgeRejectReportWorkDoneRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/AddEditLandingFormDetail
@@ -85,7 +85,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CanSubmitMonthlyReportForApproval
         /// </summary>
-        Task<bool?> CanSubmitMonthlyReportForApproval(object request, CancellationToken cancellationToken);
+        Task<bool?> CanSubmitMonthlyReportForApproval(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CancelLandingForm
@@ -115,12 +115,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckComponentExistsByAlternativeNumber
         /// </summary>
-        Task<bool> CheckComponentExistsByAlternativeNumber(object request, CancellationToken cancellationToken);
+        Task<bool> CheckComponentExistsByAlternativeNumber(ComponentCheckRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckConsumableGradeMapped
         /// </summary>
-        Task<bool> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken);
+        Task<bool> CheckConsumableGradeMapped(CheckConsumableGradeMappedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CheckWorkOrderHistoryMappedAgainstODS
@@ -140,7 +140,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/CopySparesFromAnotherComponent
         /// </summary>
-        Task<UpdateResponse<CopySpareFromAnotherComponentRequest>> CopySparesFromAnotherComponent(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CopySpareFromAnotherComponentRequest>> CopySparesFromAnotherComponent(CopySpareFromAnotherComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/DeletePurchaseBasketByCompId
@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAdhocJobsForCopy
         /// </summary>
-        Task<PagedResponse<List<COWCopyAdhocJobResponse>>> GetAdhocJobsForCopy(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<COWCopyAdhocJobResponse>>> GetAdhocJobsForCopy(COWCopyAdhocJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetAgentDetails
@@ -200,12 +200,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalCount
         /// </summary>
-        Task<int> GetCOWAwaitingAreaAuthorityApprovalCount(object request, CancellationToken cancellationToken);
+        Task<int> GetCOWAwaitingAreaAuthorityApprovalCount(COWAwaitingAreaAuthorityApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail
         /// </summary>
-        Task<List<COWAwaitingAreaAuthorityApprovalResponse>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWAwaitingAreaAuthorityApprovalResponse>> GetCOWAwaitingAreaAuthorityApprovalDetail(COWAwaitingAreaAuthorityApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetCOWClosureDetails
@@ -220,7 +220,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobHistoryDetail
         /// </summary>
-        Task<PagedResponse<List<COWJobHistoryDetailResponse>>> GetCOWJobHistoryDetail(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<COWJobHistoryDetailResponse>>> GetCOWJobHistoryDetail(CorePagedRequest<COWJobHistoryDetailRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobPreviousStopWorkDetails
@@ -245,7 +245,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails
         /// </summary>
-        Task<COWJobToolboxTalkDetailRes> GetCOWJobToolboxTalkLogDetails(object request, CancellationToken cancellationToken);
+        Task<COWJobToolboxTalkDetailRes> GetCOWJobToolboxTalkLogDetails(COWJobToolboxTalkDetailReq request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWMappedRelatedJobsDetail
@@ -275,12 +275,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerCount
         /// </summary>
-        Task<int> GetCOWPendingToInformDutyOfficerCount(object request, CancellationToken cancellationToken);
+        Task<int> GetCOWPendingToInformDutyOfficerCount(COWPendingToInformDutyOfficerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail
         /// </summary>
-        Task<List<COWPendingToInformDutyOfficerResponse>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken);
+        Task<List<COWPendingToInformDutyOfficerResponse>> GetCOWPendingToInformDutyOfficerDetail(COWPendingToInformDutyOfficerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWRelatedJobsForMapping
@@ -335,7 +335,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCmtParameterReadingHistory
         /// </summary>
-        Task<List<CmtParameterReadingHistory>> GetCmtParameterReadingHistory(object request, CancellationToken cancellationToken);
+        Task<List<CmtParameterReadingHistory>> GetCmtParameterReadingHistory(CmtParameterReadingHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetComponentAuditLogDetail
@@ -495,7 +495,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetJobDetail
         /// </summary>
-        Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(SearchJobRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetJobDetailForEdit
@@ -565,7 +565,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLandingFormAuditLogDetail
         /// </summary>
-        Task<List<PPMAuditLogDetail>> GetLandingFormAuditLogDetail(object request, CancellationToken cancellationToken);
+        Task<List<PPMAuditLogDetail>> GetLandingFormAuditLogDetail(GetLandingFormAuditLogDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLandingFormDetail
@@ -595,17 +595,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLastMeterResetReadings
         /// </summary>
-        Task<List<ComponentLastResetMeterReading>> GetLastMeterResetReadings(object request, CancellationToken cancellationToken);
+        Task<List<ComponentLastResetMeterReading>> GetLastMeterResetReadings(ComponentLastResetMeterReadingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryByLocation
         /// </summary>
-        Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryByLocation(object request, CancellationToken cancellationToken);
+        Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryByLocation(InventoryStockVerificationHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail
         /// </summary>
-        Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryDetail(object request, CancellationToken cancellationToken);
+        Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryDetail(InventoryStockVerificationHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLatestWorkOrderAndRescheduleDataFromOffice
@@ -625,7 +625,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLinkedHazoccForComponent
         /// </summary>
-        Task<List<LinkedHazoccForComponentResponse>> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken);
+        Task<List<LinkedHazoccForComponentResponse>> GetLinkedHazoccForComponent(LinkedHazoccForComponentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLinkedInspectionDefectCOCDetails
@@ -665,7 +665,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilConsumptionAuditLog
         /// </summary>
-        Task<List<LubeOilConsumptionAuditLogDetail>> GetLubeOilConsumptionAuditLog(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilConsumptionAuditLogDetail>> GetLubeOilConsumptionAuditLog(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilConsumptionDashboardResponse
@@ -675,37 +675,37 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilDashboardGradeConsumptionDetail
         /// </summary>
-        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeConsumptionDetail(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeConsumptionDetail(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilDashboardGradeWiseDetail
         /// </summary>
-        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeWiseDetail(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeWiseDetail(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData
         /// </summary>
-        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeConsumptionData(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeConsumptionData(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged
         /// </summary>
-        Task<PagedResponse<List<LubeOilGradeDetailsResponse>>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LubeOilGradeDetailsResponse>>> GetLubeOilGradeDetailsPaged(LubeOilGradeDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData
         /// </summary>
-        Task<List<LubeOilGradeSupplyDetail>> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeSupplyDetail>> GetLubeOilGradeSupplyData(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeWiseDetail
         /// </summary>
-        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeWiseDetail(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeWiseDetail(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetLubeOilGradeWiseEquipmentSummary
         /// </summary>
-        Task<List<LubeOilGradeWiseEquipmentSummary>> GetLubeOilGradeWiseEquipmentSummary(object request, CancellationToken cancellationToken);
+        Task<List<LubeOilGradeWiseEquipmentSummary>> GetLubeOilGradeWiseEquipmentSummary(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetLubeOilMappedComponentCount
@@ -740,7 +740,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetMonthlyReportLatestSubmissionData
         /// </summary>
-        Task<MonthlyReportSubmissionData> GetMonthlyReportLatestSubmissionData(object request, CancellationToken cancellationToken);
+        Task<MonthlyReportSubmissionData> GetMonthlyReportLatestSubmissionData(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetOfficeJobDescription
@@ -780,7 +780,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetParentCounterMeterDetail
         /// </summary>
-        Task<ParentCounterMeterDetailResponse> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken);
+        Task<ParentCounterMeterDetailResponse> GetParentCounterMeterDetail(ParentCounterMeterDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetPartsForDefectReportWorkDone
@@ -830,7 +830,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetRecentWorkOrderHistoryToUpdate
         /// </summary>
-        Task<List<RecentWorkOrderHistoryResponse>> GetRecentWorkOrderHistoryToUpdate(object request, CancellationToken cancellationToken);
+        Task<List<RecentWorkOrderHistoryResponse>> GetRecentWorkOrderHistoryToUpdate(RecentWorkOrderHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselPMSAPI/GetRejectedReportWorkDoneList
@@ -1010,7 +1010,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail
         /// </summary>
-        Task<PagedResponse<List<LubeOilSummaryDetail>>> GetVesselLubeOilSummaryDetail(object searchRequest);
+        Task<PagedResponse<List<LubeOilSummaryDetail>>> GetVesselLubeOilSummaryDetail(LubeOilSummaryRequest searchRequest);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetVesselWOPlannedForDetails
@@ -1090,7 +1090,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList
         /// </summary>
-        Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetWorkOrdersToPostpone
@@ -1150,7 +1150,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/RemoveConsumableGradeMapping
         /// </summary>
-        Task<UpdateResponse<bool>> RemoveConsumableGradeMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RemoveConsumableGradeMapping(RemoveConsumableGradeMappingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/ReportPerformanceRangeWorkOrder
@@ -1305,12 +1305,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UnlinkRelatedJobFromCOW
         /// </summary>
-        Task<UpdateResponse<bool>> UnlinkRelatedJobFromCOW(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UnlinkRelatedJobFromCOW(COWUnlinkRelatedJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateComponentCode
         /// </summary>
-        Task<UpdateResponse<bool>> UpdateComponentCode(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateComponentCode(UpdateComponentCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/UpdateDefectCOCDetails

@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempDetails
         /// </summary>
-        Task<SeempVoyageMissingRecord> SaveSeempDetails(object request, CancellationToken cancellationToken);
+        Task<SeempVoyageMissingRecord> SaveSeempDetails(SeempDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempVesselMasterComments
@@ -103,11 +103,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails
         /// </summary>
-        Task<SeempVoyageMissingRecord> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken);
+        Task<SeempVoyageMissingRecord> SaveSeempWithoutVoyageDetails(SeempDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselSEEMPAPI/UpdateSeempStatus
         /// </summary>
-        Task<UpdateResponse<SeempStatusRequest>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SeempStatusRequest>> UpdateSeempStatus(SeempStatusRequest request, bool value, CancellationToken cancellationToken);
     }
 }

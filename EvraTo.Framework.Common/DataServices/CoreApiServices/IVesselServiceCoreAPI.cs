@@ -369,19 +369,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<bool> DeleteInsuranceClaim(object id, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/DeleteInsuranceClaimAction
+        /// POST api/v1/VesselAPI/DeleteInsuranceClaimAction
         /// </summary>
-        Task<bool> DeleteInsuranceClaimAction(object deleteInsuranceAction, CancellationToken cancellationToken);
+        Task<bool> DeleteInsuranceClaimAction(DeleteInsuranceClaimActionRequest deleteInsuranceAction, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteJob
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteJob(DeleteJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteLocations
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteLocations(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteLocations(DeleteLocationsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteMappedTaskWorkOrder
@@ -416,7 +416,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteSpare
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteSpare(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteSpare(DeleteSpareRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeleteVesModuleAssociationLink
@@ -741,7 +741,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCertficateWorkOrderHistory
         /// </summary>
-        Task<CertificateReportWorkOrder> GetCertficateWorkOrderHistory(object request, CancellationToken cancellationToken);
+        Task<CertificateReportWorkOrder> GetCertficateWorkOrderHistory(GetCertficateWorkOrderHistoryRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCertificatesOnVesselDetailById
@@ -751,7 +751,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetChangeOverHoursDetail
         /// </summary>
-        Task<RENTEVIADetail> GetChangeOverHoursDetail(object request, CancellationToken cancellationToken);
+        Task<RENTEVIADetail> GetChangeOverHoursDetail(GetChangeOverHoursDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCharterDetailByCharterId
@@ -786,7 +786,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetComponentByVesIdAndName
         /// </summary>
-        Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken);
+        Task<ComponentDetail> GetComponentByVesIdAndName(GetComponentByVesIdAndNameRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetComponentDetailByPtrId
@@ -876,7 +876,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetConditionalTriggeredJobs
         /// </summary>
-        Task<List<JobsToTrigger>> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken);
+        Task<List<JobsToTrigger>> GetConditionalTriggeredJobs(GetConditionalTriggeredJobsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetConsumablesRequisitionMasterSysAreaComponentTree
@@ -919,9 +919,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<CrewServiceDetailResponse>> GetCrewDetailForCombine(object request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetCrewFromOffice
+        /// POST api/v1/VesselAPI/GetCrewFromOffice
         /// </summary>
-        Task<List<CrewServiceDetailResponse>> GetCrewFromOffice(object parameter, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewFromOffice(CrewServiceDetailRequest parameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetCrewMemberForEdit
@@ -931,7 +931,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMemberFromHistory
         /// </summary>
-        Task<List<CrewServiceDetailResponse>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken);
+        Task<List<CrewServiceDetailResponse>> GetCrewMemberFromHistory(CrewServiceDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCrewMonthHistory
@@ -1101,7 +1101,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails
         /// </summary>
-        Task<DeleteWorkOrderRequest> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken);
+        Task<DeleteWorkOrderRequest> GetDeleteWorkOrderRequestDetails(GetDeleteWorkOrderRequestDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDeletedComponents
@@ -1366,7 +1366,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetFindingDescription
         /// </summary>
-        Task<object> GetFindingDescription(object request, CancellationToken cancellationToken);
+        Task<List<InspectionRatingFindingDetail>> GetFindingDescription(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetFindingVesselReference
@@ -1761,7 +1761,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged
         /// </summary>
-        Task<PagedResponse<List<InsuranceClaim>>> GetInsuranceClaimsByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InsuranceClaim>>> GetInsuranceClaimsByVesselsPaged(CorePagedRequest<GetInsuranceClaimsByVesselsPagedRequest> corePagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInsuranceLinkOrders
@@ -2056,7 +2056,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedInventoryIds
         /// </summary>
-        Task<List<string>> GetMappedInventoryIds(object request, CancellationToken cancellationToken);
+        Task<List<string>> GetMappedInventoryIds(GetMappedInventoryIdsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMappedJobIdForComponent
@@ -2391,7 +2391,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPostponeWorkOrderDetail
         /// </summary>
-        Task<PostponeWODetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken);
+        Task<PostponeWODetail> GetPostponeWorkOrderDetail(GetPostponeWorkOrderDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPostponementSetupDetails
@@ -2431,7 +2431,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetQRCodeSummaryStats
         /// </summary>
-        Task<QRCodeStatResponse> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken);
+        Task<QRCodeStatResponse> GetQRCodeSummaryStats(GetQRCodeSummaryStatsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetQuestionUserListDetails
@@ -2461,7 +2461,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail
         /// </summary>
-        Task<List<RENTEVIAFuelChangeOver>> GetRENTEVIAFuelChangeOverDetail(object request, CancellationToken cancellationToken);
+        Task<List<RENTEVIAFuelChangeOver>> GetRENTEVIAFuelChangeOverDetail(GetRENTEVIAFuelChangeOverDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRankDefaultHourDetail
@@ -3126,7 +3126,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesPositionListForReceipt
         /// </summary>
-        Task<List<VesselPositionLookup>> GetVesPositionListForReceipt(object request, CancellationToken cancellationToken);
+        Task<List<VesselPositionLookup>> GetVesPositionListForReceipt(GetVesPositionListForReceiptRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselAgentsByPositionList
@@ -3441,7 +3441,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselSeniorCrewInPeriod
         /// </summary>
-        Task<List<OnboardSeniorOfficer>> GetVesselSeniorCrewInPeriod(object request, CancellationToken cancellationToken);
+        Task<List<OnboardSeniorOfficer>> GetVesselSeniorCrewInPeriod(GetVesselSeniorCrewInPeriodRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselSeniorOfficer
@@ -3521,7 +3521,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageDetailByDate
         /// </summary>
-        Task<RENTEVIADetail> GetVoyageDetailByDate(object request, CancellationToken cancellationToken);
+        Task<RENTEVIADetail> GetVoyageDetailByDate(GetVoyageDetailByDateRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVoyageDetails
@@ -3604,9 +3604,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<WorkOrderDetail> GetWorkOrderDetail(string workOrderId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselAPI/GetWorkOrderDetailForEditRequest
+        /// POST api/v1/VesselAPI/GetWorkOrderDetailForEditRequest
         /// </summary>
-        Task<PMSRequest> GetWorkOrderDetailForEditRequest(object requestParameter, CancellationToken cancellationToken);
+        Task<PMSRequest> GetWorkOrderDetailForEditRequest(GetWorkOrderDetailForEditRequest requestParameter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetWorkOrderHeaderDetail
@@ -3831,7 +3831,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveJob
         /// </summary>
-        Task<UpdateResponse<bool>> RetrieveJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RetrieveJob(RetrieveJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveSireInspectionAndFindingsImportLogs
@@ -4486,7 +4486,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/UnmapReportForm
         /// </summary>
-        Task<UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UnmapReportForm(UnmapReportFormRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/UnmapWorkOrderFromJsa

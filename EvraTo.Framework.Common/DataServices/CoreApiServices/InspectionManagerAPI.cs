@@ -40,9 +40,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<FindingClosureDetailResponse, FindingClosureDetailRequest>("api/v1/InspectionManagerAPI/GetFindingClosureDetail", request, cancellationToken);
         }
 
-        public Task<object> GetFindingListForInspection(object request, CancellationToken cancellationToken)
+        public Task<List<FindingListForInspectionResponse>> GetFindingListForInspection(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InspectionManagerAPI/GetFindingListForInspection", request, cancellationToken);
+            return this.PostAsJSon<List<FindingListForInspectionResponse>, object>("api/v1/InspectionManagerAPI/GetFindingListForInspection", request, cancellationToken);
         }
 
         public Task<FindingReopenDetailResponse> GetFindingReopenDetail(FindingReopenDetailRequest request, CancellationToken cancellationToken)

@@ -9,6 +9,7 @@ using EvraTo.Contracts.Custom.SpareMaintainer;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PMSLibrary;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 
@@ -27,6 +28,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<UpdateResponse<GenericComponentDetail>> AddEditGenericComponent(GenericComponentDetail entity, bool value, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<GenericComponentDetail>, GenericComponentDetail>(string.Format("api/v1/PMSLibraryAPI/AddEditGenericComponent?value={0}", QueryString.Value(value)), entity, cancellationToken);
+        }
+
+        public Task<List<DocManLinkedPMSLibraryComponentDetailResponse>> GetDocManLinkedPMSLibraryComponentsDetail(string dmfId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<DocManLinkedPMSLibraryComponentDetailResponse>>("api/v1/PMSLibraryAPI/GetDocManLinkedPMSLibraryComponentsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
+        }
+
+        public Task<List<DocManLinkedPMSLibraryJobDetailResponse>> GetDocManLinkedPMSLibraryJobsDetail(string dmfId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<DocManLinkedPMSLibraryJobDetailResponse>>("api/v1/PMSLibraryAPI/GetDocManLinkedPMSLibraryJobsDetail?dmfId={0}", cancellationToken, QueryString.Value(dmfId));
         }
 
         public Task<GenericSearchJobResponse> GetGenericJobDetail(string linkJobId, CancellationToken cancellationToken)

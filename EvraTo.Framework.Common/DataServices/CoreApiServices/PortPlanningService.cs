@@ -44,9 +44,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CountryList>>("api/v1/PortPlanningAPI/GetCountryList", cancellationToken);
         }
 
-        public Task<List<PortCrewChangeLineupDetail>> GetCrewChangeLineup(object request, CancellationToken cancellationToken)
+        public Task<List<PortCrewChangeLineupDetail>> GetCrewChangeLineup(PortCrewLineupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortCrewChangeLineupDetail>, object>("api/v1/PortPlanningAPI/GetCrewChangeLineup", request, cancellationToken);
+            return this.PostAsJSon<List<PortCrewChangeLineupDetail>, PortCrewLineupRequest>("api/v1/PortPlanningAPI/GetCrewChangeLineup", request, cancellationToken);
         }
 
         public Task<List<CompletedCrewLineupDetail>> GetCrewListByLnpId(object request, CancellationToken cancellationToken)
@@ -59,14 +59,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PortDefectManagerDetails>, object>("api/v1/PortPlanningAPI/GetDefectsByPosId", request, cancellationToken);
         }
 
-        public Task<List<PortPlanningActivityDetail>> GetInspectionPortActivities(object request, CancellationToken cancellationToken)
+        public Task<List<PortPlanningActivityDetail>> GetInspectionPortActivities(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortPlanningActivityDetail>, object>("api/v1/PortPlanningAPI/GetInspectionPortActivities", request, cancellationToken);
+            return this.PostAsJSon<List<PortPlanningActivityDetail>, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetInspectionPortActivities", request, cancellationToken);
         }
 
-        public Task<List<PortPlanningActivityDetail>> GetPortActivities(object request, CancellationToken cancellationToken)
+        public Task<List<PortPlanningActivityDetail>> GetPortActivities(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortPlanningActivityDetail>, object>("api/v1/PortPlanningAPI/GetPortActivities", request, cancellationToken);
+            return this.PostAsJSon<List<PortPlanningActivityDetail>, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortActivities", request, cancellationToken);
         }
 
         public Task<List<PortPlanningReport>> GetPortActivitiesByVesselId(PortPlanningReportRequest request, CancellationToken cancellationToken)
@@ -74,14 +74,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PortPlanningReport>, PortPlanningReportRequest>("api/v1/PortPlanningAPI/GetPortActivitiesByVesselId", request, cancellationToken);
         }
 
-        public Task<object> GetPortAlertHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<object> GetPortAlertHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortAlertHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<object, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortAlertHeaderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetPortAlertPositionAcknowledgementList(object request, CancellationToken cancellationToken)
+        public Task<object> GetPortAlertPositionAcknowledgementList(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList", request, cancellationToken);
+            return this.PostAsJSon<object, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList", request, cancellationToken);
         }
 
         public Task<PortCallHeaderDetails> GetPortCallHeaderDetails(PortCallHeaderRequest request, CancellationToken cancellationToken)
@@ -94,19 +94,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PortPlanningHeaderDetail>("api/v1/PortPlanningAPI/GetPortHeaderDetails?posId={0}&vesselId={1}", cancellationToken, QueryString.Value(posId), QueryString.Value(vesselId));
         }
 
-        public Task<List<PortCrewLineupDetail>> GetPortLineupCrews(object request, CancellationToken cancellationToken)
+        public Task<List<PortCrewLineupDetail>> GetPortLineupCrews(PortCrewLineupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortCrewLineupDetail>, object>("api/v1/PortPlanningAPI/GetPortLineupCrews", request, cancellationToken);
+            return this.PostAsJSon<List<PortCrewLineupDetail>, PortCrewLineupRequest>("api/v1/PortPlanningAPI/GetPortLineupCrews", request, cancellationToken);
         }
 
-        public Task<List<PortOrderDetail>> GetPortOrders(object request, CancellationToken cancellationToken)
+        public Task<List<PortOrderDetail>> GetPortOrders(PortOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortOrderDetail>, object>("api/v1/PortPlanningAPI/GetPortOrders", request, cancellationToken);
+            return this.PostAsJSon<List<PortOrderDetail>, PortOrderRequest>("api/v1/PortPlanningAPI/GetPortOrders", request, cancellationToken);
         }
 
-        public Task<PortOtherHeaderDetails> GetPortOtherHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<PortOtherHeaderDetails> GetPortOtherHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PortOtherHeaderDetails, object>("api/v1/PortPlanningAPI/GetPortOtherHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<PortOtherHeaderDetails, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortOtherHeaderDetails", request, cancellationToken);
         }
 
         public Task<PortPlanningActivityDetail> GetPortPlanningActivity(string ppaId, CancellationToken cancellationToken)
@@ -114,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PortPlanningActivityDetail>("api/v1/PortPlanningAPI/GetPortPlanningActivity?ppaId={0}", cancellationToken, QueryString.Value(ppaId));
         }
 
-        public Task<List<PortLandingFormDetails>> GetPortPlanningLandingFormDetails(object request, CancellationToken cancellationToken)
+        public Task<List<PortLandingFormDetails>> GetPortPlanningLandingFormDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PortLandingFormDetails>, object>("api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PortLandingFormDetails>, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortPlanningLandingFormDetails", request, cancellationToken);
         }
 
         public Task<PortPlanningSearchParameters> GetPortPlanningTemplateDetail(string templateId, CancellationToken cancellationToken)
@@ -149,14 +149,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, PortPlanningPosponeActivityRequest>("api/v1/PortPlanningAPI/PostponeActivity", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCertificateStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCertificateStatus(PortActivityStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveCertificateStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PortActivityStatusRequest>("api/v1/PortPlanningAPI/SaveCertificateStatus", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveDefectManagerInPortPlanning(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveDefectManagerInPortPlanning(PortActivityStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PortActivityStatusRequest>("api/v1/PortPlanningAPI/SaveDefectManagerInPortPlanning", request, cancellationToken);
         }
 
         public Task<UpdateResponse<FuelChangeOverDetail>> SaveFuelChangeOverDetail(FuelChangeOverDetail entity, CancellationToken cancellationToken)
@@ -169,9 +169,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, PortCallRequest>("api/v1/PortPlanningAPI/SaveItemInPortPlanning", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveLandingFormDetailsStatus(PortActivityStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PortActivityStatusRequest>("api/v1/PortPlanningAPI/SaveLandingFormDetailsStatus", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SavePortActivities(List<PortPlanningActivityDetail> portPlanningList, bool value, CancellationToken cancellationToken)
@@ -189,9 +189,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<PortPlanningSearchTemplate>, PortPlanningSearchTemplate>(string.Format("api/v1/PortPlanningAPI/SaveSearchTemplate?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdatePortActivityStatus(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdatePortActivityStatus(PortActivityStatusRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/PortPlanningAPI/UpdatePortActivityStatus", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, PortActivityStatusRequest>("api/v1/PortPlanningAPI/UpdatePortActivityStatus", request, cancellationToken);
         }
 
         public Task<bool> ValidateTemplateName(object request, CancellationToken cancellationToken)

@@ -168,9 +168,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<EntityCloseOrderDetail>, CloseEntityOrderRequest>("api/v1/PurchasingAPI/CloseEntityOrder", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<CloseOrderDetail>> CloseOrder(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CloseOrderDetail>> CloseOrder(CloseOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CloseOrderDetail>, object>("api/v1/PurchasingAPI/CloseOrder", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CloseOrderDetail>, CloseOrderRequest>("api/v1/PurchasingAPI/CloseOrder", request, cancellationToken);
         }
 
         public Task<EntityInvoiceResponse> CreateEntityInvoice(EntityInvoiceRequest entity, CancellationToken cancellationToken)
@@ -298,9 +298,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PTOMRoleDetail>>("api/v1/PurchasingAPI/GetAvailableTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
-        public Task<PagedResponse<List<UserDetails>>> GetAvailableUserForTOMRole(object getUnmappedCrewToRoleRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetAvailableUserForTOMRole(CorePagedRequest<GetAvailableUserForTOMRoleRequest> getUnmappedCrewToRoleRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/PurchasingAPI/GetAvailableUserForTOMRole", getUnmappedCrewToRoleRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, CorePagedRequest<GetAvailableUserForTOMRoleRequest>>("api/v1/PurchasingAPI/GetAvailableUserForTOMRole", getUnmappedCrewToRoleRequest, cancellationToken);
         }
 
         public Task<List<string>> GetCatIdsFromComponentIds(GetCatIdsFromComponentIdsRequest request, CancellationToken cancellationToken)
@@ -313,9 +313,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CatalogueItemDetails>("api/v1/PurchasingAPI/GetCatalogItemDetail?catalogItemId={0}", cancellationToken, QueryString.Value(catalogItemId));
         }
 
-        public Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(object request, CancellationToken cancellationToken)
+        public Task<List<CatalogSupplierResponse>> GetCatalogSuppliersOfferForOrder(CatalogSupplierRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CatalogSupplierResponse>, object>("api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<CatalogSupplierResponse>, CatalogSupplierRequest>("api/v1/PurchasingAPI/GetCatalogSuppliersOfferForOrder", request, cancellationToken);
         }
 
         public Task<List<CatalogueHeaderDetail>> GetCatalogsByCompanyId(string companyId, CancellationToken cancellationToken)
@@ -413,9 +413,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CompanyProcurementStatisticsResponse, CompanyProcurementStatisticsRequest>("api/v1/PurchasingAPI/GetCompanyProcurementStatsById", request, cancellationToken);
         }
 
-        public Task<Lookup> GetComponentAccountCode(object request, CancellationToken cancellationToken)
+        public Task<Lookup> GetComponentAccountCode(GetComponentAccountCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Lookup, object>("api/v1/PurchasingAPI/GetComponentAccountCode", request, cancellationToken);
+            return this.PostAsJSon<Lookup, GetComponentAccountCodeRequest>("api/v1/PurchasingAPI/GetComponentAccountCode", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ComponentSearchResponse>>> GetComponentsForOrder(CorePagedRequest<ComponentSearchRequest> corePagedrequest, CancellationToken cancellationToken)
@@ -613,14 +613,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ExpectedOrderDetail>>("api/v1/PurchasingAPI/GetExpectedOrdersByPosition?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken)
+        public Task<List<FilesExportedImportedResponse>> GetFilesExportedImported(bool includeDate, bool includeRFQSent, bool includeFreightSent, bool includeQuotesReceived, bool includeFreightReceived, DateTime date, string filename, string coy_id, string orderno, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetFilesExportedImported?includeDate={0}&includeRFQSent={1}&includeFreightSent={2}&includeQuotesReceived={3}&includeFreightReceived={4}&date={5}&filename={6}&coy_id={7}&orderno={8}", cancellationToken, QueryString.Value(includeDate), QueryString.Value(includeRFQSent), QueryString.Value(includeFreightSent), QueryString.Value(includeQuotesReceived), QueryString.Value(includeFreightReceived), QueryString.Value(date), QueryString.Value(filename), QueryString.Value(coy_id), QueryString.Value(orderno));
+            return this.Get<List<FilesExportedImportedResponse>>("api/v1/PurchasingAPI/GetFilesExportedImported?includeDate={0}&includeRFQSent={1}&includeFreightSent={2}&includeQuotesReceived={3}&includeFreightReceived={4}&date={5}&filename={6}&coy_id={7}&orderno={8}", cancellationToken, QueryString.Value(includeDate), QueryString.Value(includeRFQSent), QueryString.Value(includeFreightSent), QueryString.Value(includeQuotesReceived), QueryString.Value(includeFreightReceived), QueryString.Value(date), QueryString.Value(filename), QueryString.Value(coy_id), QueryString.Value(orderno));
         }
 
-        public Task<List<FreightOrderCargoEntityDetails>> GetFreightOrderCargoInfoDetails(object request, CancellationToken cancellationToken)
+        public Task<List<FreightOrderCargoEntityDetails>> GetFreightOrderCargoInfoDetails(GetFreightOrderCargoDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FreightOrderCargoEntityDetails>, object>("api/v1/PurchasingAPI/GetFreightOrderCargoInfoDetails", request, cancellationToken);
+            return this.PostAsJSon<List<FreightOrderCargoEntityDetails>, GetFreightOrderCargoDetailsRequest>("api/v1/PurchasingAPI/GetFreightOrderCargoInfoDetails", request, cancellationToken);
         }
 
         public Task<GoodReceiptHeaderDetail> GetGoodReceipt(GoodReceiptDetailRequest request, CancellationToken cancellationToken)
@@ -648,34 +648,34 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntityComparatorInvoiceSearchResponse>>, object>("api/v1/PurchasingAPI/GetLandingEntityComparatorInvoiceList", coreRequest, cancellationToken);
         }
 
-        public Task<object> GetLastFreightFileExported(CancellationToken cancellationToken)
+        public Task<LastFileResponse> GetLastFreightFileExported(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetLastFreightFileExported", cancellationToken);
+            return this.Get<LastFileResponse>("api/v1/PurchasingAPI/GetLastFreightFileExported", cancellationToken);
         }
 
-        public Task<object> GetLastFreightFileImported(CancellationToken cancellationToken)
+        public Task<LastFileResponse> GetLastFreightFileImported(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetLastFreightFileImported", cancellationToken);
+            return this.Get<LastFileResponse>("api/v1/PurchasingAPI/GetLastFreightFileImported", cancellationToken);
         }
 
-        public Task<object> GetLastMTMLFileExported(CancellationToken cancellationToken)
+        public Task<LastFileResponse> GetLastMTMLFileExported(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetLastMTMLFileExported", cancellationToken);
+            return this.Get<LastFileResponse>("api/v1/PurchasingAPI/GetLastMTMLFileExported", cancellationToken);
         }
 
-        public Task<object> GetLastMTMLFileImported(CancellationToken cancellationToken)
+        public Task<LastFileResponse> GetLastMTMLFileImported(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetLastMTMLFileImported", cancellationToken);
+            return this.Get<LastFileResponse>("api/v1/PurchasingAPI/GetLastMTMLFileImported", cancellationToken);
         }
 
-        public Task<object> GetLastShipServFileExported(CancellationToken cancellationToken)
+        public Task<LastFileResponse> GetLastShipServFileExported(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetLastShipServFileExported", cancellationToken);
+            return this.Get<LastFileResponse>("api/v1/PurchasingAPI/GetLastShipServFileExported", cancellationToken);
         }
 
-        public Task<object> GetLastShipServFileImported(CancellationToken cancellationToken)
+        public Task<LastFileResponse> GetLastShipServFileImported(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetLastShipServFileImported", cancellationToken);
+            return this.Get<LastFileResponse>("api/v1/PurchasingAPI/GetLastShipServFileImported", cancellationToken);
         }
 
         public Task<List<LinkedDefectDetailsResponse>> GetLinkedDefectsByOrderId(GetLinkedDefectsByOrderIdRequest request, CancellationToken cancellationToken)
@@ -723,9 +723,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PTOMRoleDetail>>("api/v1/PurchasingAPI/GetMappedTOMRoleForCategory?categoryId={0}", cancellationToken, QueryString.Value(categoryId));
         }
 
-        public Task<PagedResponse<List<UserDetails>>> GetMappedUserForTOMRole(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserDetails>>> GetMappedUserForTOMRole(CorePagedRequest<GetMappedUserForTOMRoleRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<UserDetails>>, object>("api/v1/PurchasingAPI/GetMappedUserForTOMRole", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserDetails>>, CorePagedRequest<GetMappedUserForTOMRoleRequest>>("api/v1/PurchasingAPI/GetMappedUserForTOMRole", corePagedRequest, cancellationToken);
         }
 
         public Task<OrderNoteDetails> GetMemoDetailById(object morId, CancellationToken cancellationToken)
@@ -773,9 +773,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CreateInvoiceOrderDetails, GetOrderDetailsToCreateInvoiceRequest>("api/v1/PurchasingAPI/GetOrderDetailsToCreateInvoice", request, cancellationToken);
         }
 
-        public Task<object> GetOrderFreightHeader(object request, CancellationToken cancellationToken)
+        public Task<object> GetOrderFreightHeader(GetOrderFreightHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/GetOrderFreightHeader", request, cancellationToken);
+            return this.PostAsJSon<object, GetOrderFreightHeaderRequest>("api/v1/PurchasingAPI/GetOrderFreightHeader", request, cancellationToken);
         }
 
         public Task<OrderInvoiceDeliveryDetail> GetOrderInvoiceDeliveryDetail(GetOrderInvoiceDeliveryDetailRequest request, CancellationToken cancellationToken)
@@ -803,14 +803,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntityPOInvoiceOrderLineDetail>, GetOrderLineDetailsForPOInvoiceRequest>("api/v1/PurchasingAPI/GetOrderLineDetailsForPOInvoice", request, cancellationToken);
         }
 
-        public Task<List<OrderLineHistory>> GetOrderLineHistory(object request, CancellationToken cancellationToken)
+        public Task<List<OrderLineHistory>> GetOrderLineHistory(GetOrderLineHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OrderLineHistory>, object>("api/v1/PurchasingAPI/GetOrderLineHistory", request, cancellationToken);
+            return this.PostAsJSon<List<OrderLineHistory>, GetOrderLineHistoryRequest>("api/v1/PurchasingAPI/GetOrderLineHistory", request, cancellationToken);
         }
 
-        public Task<List<OrderLineHistoryResponse>> GetOrderLineHistoryByInvId(object request, CancellationToken cancellationToken)
+        public Task<List<OrderLineHistoryResponse>> GetOrderLineHistoryByInvId(OrderLineHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OrderLineHistoryResponse>, object>("api/v1/PurchasingAPI/GetOrderLineHistoryByInvId", request, cancellationToken);
+            return this.PostAsJSon<List<OrderLineHistoryResponse>, OrderLineHistoryRequest>("api/v1/PurchasingAPI/GetOrderLineHistoryByInvId", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<OrderLineDetail>>> GetOrderLineList(CorePagedRequest<GetOrderLineListRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -893,9 +893,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, GetPTOMSystemAreaListForLookupRequest>("api/v1/PurchasingAPI/GetPTOMSystemAreaListForLookup", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertOrderLine(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertOrderLine(CorePagedRequest<GetPendingCertOrderLineRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, object>("api/v1/PurchasingAPI/GetPendingCertOrderLine", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, CorePagedRequest<GetPendingCertOrderLineRequest>>("api/v1/PurchasingAPI/GetPendingCertOrderLine", corePageRequest, cancellationToken);
         }
 
         public Task<int> GetPendingCertOrderLineCount(string vesselId, CancellationToken cancellationToken)
@@ -903,9 +903,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/PurchasingAPI/GetPendingCertOrderLineCount?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServiceOrderLine(object corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServiceOrderLine(CorePagedRequest<GetPendingCertServiceOrderLineRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, object>("api/v1/PurchasingAPI/GetPendingCertServiceOrderLine", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingCertificateOrderLine>>, CorePagedRequest<GetPendingCertServiceOrderLineRequest>>("api/v1/PurchasingAPI/GetPendingCertServiceOrderLine", corePageRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<PendingCertificateOrderLine>>> GetPendingCertServicesForUserMenuItem(CorePagedRequest<UserMenuItem> pagedRequestParameter, CancellationToken cancellationToken)
@@ -923,9 +923,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, GetPendingFreightOrderCountRequest>("api/v1/PurchasingAPI/GetPendingFreightOrderCount", request, cancellationToken);
         }
 
-        public Task<List<FreightOrderDetail>> GetPendingFreightOrderDetail(object request, CancellationToken cancellationToken)
+        public Task<List<FreightOrderDetail>> GetPendingFreightOrderDetail(GetPendingFreightOrderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FreightOrderDetail>, object>("api/v1/PurchasingAPI/GetPendingFreightOrderDetail", request, cancellationToken);
+            return this.PostAsJSon<List<FreightOrderDetail>, GetPendingFreightOrderDetailRequest>("api/v1/PurchasingAPI/GetPendingFreightOrderDetail", request, cancellationToken);
         }
 
         public Task<List<PendingOrderDetailResponse>> GetPendingOrdersByInventoryId(PendingOrderDetailRequest pendingOrderRequest, CancellationToken cancellationToken)
@@ -978,9 +978,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SalesLinkedPODetails>>("api/v1/PurchasingAPI/GetSalesLinkedPODetails?accountingCompanyId={0}&orderNumber={1}", cancellationToken, QueryString.Value(accountingCompanyId), QueryString.Value(orderNumber));
         }
 
-        public Task<List<SearchJobMapComponentResponse>> GetServiceDateForComponent(object request, CancellationToken cancellationToken)
+        public Task<List<SearchJobMapComponentResponse>> GetServiceDateForComponent(GetServiceDateForComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SearchJobMapComponentResponse>, object>("api/v1/PurchasingAPI/GetServiceDateForComponent", request, cancellationToken);
+            return this.PostAsJSon<List<SearchJobMapComponentResponse>, GetServiceDateForComponentRequest>("api/v1/PurchasingAPI/GetServiceDateForComponent", request, cancellationToken);
         }
 
         public Task<VesselServiceRequest> GetServiceDetailByCoyIdOrderNo(GetServiceDetailByCoyIdOrderNoRequest request, CancellationToken cancellationToken)
@@ -1008,14 +1008,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SparePartType>>("api/v1/PurchasingAPI/GetSparePartTypes", cancellationToken);
         }
 
-        public Task<SummaryPurchaseOrderDetails> GetSummaryPoDetails(object request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderDetails> GetSummaryPoDetails(GetSummaryPoDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SummaryPurchaseOrderDetails, object>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderDetails, GetSummaryPoDetailsRequest>("api/v1/PurchasingAPI/GetSummaryPoDetails", request, cancellationToken);
         }
 
-        public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(object request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightCargo(GetSummaryPoFreightCargoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, object>("api/v1/PurchasingAPI/GetSummaryPoFreightCargo", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, GetSummaryPoFreightCargoRequest>("api/v1/PurchasingAPI/GetSummaryPoFreightCargo", request, cancellationToken);
         }
 
         public Task<SummaryPurchaseOrderFreightCargo> GetSummaryPoFreightDetails(GetSummaryPoFreightDetailsRequest request, CancellationToken cancellationToken)
@@ -1023,9 +1023,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SummaryPurchaseOrderFreightCargo, GetSummaryPoFreightDetailsRequest>("api/v1/PurchasingAPI/GetSummaryPoFreightDetails", request, cancellationToken);
         }
 
-        public Task<SummaryPurchaseOrderSupplier> GetSummaryPoSupplier(object request, CancellationToken cancellationToken)
+        public Task<SummaryPurchaseOrderSupplier> GetSummaryPoSupplier(GetSummaryPoSuppliersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SummaryPurchaseOrderSupplier, object>("api/v1/PurchasingAPI/GetSummaryPoSupplier", request, cancellationToken);
+            return this.PostAsJSon<SummaryPurchaseOrderSupplier, GetSummaryPoSuppliersRequest>("api/v1/PurchasingAPI/GetSummaryPoSupplier", request, cancellationToken);
         }
 
         public Task<SupplierAssessmentDetails> GetSupplierAssessmentDetail(string cmpId, CancellationToken cancellationToken)
@@ -1048,9 +1048,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CompanyInfoDetail, CompanyInfoDetail>("api/v1/PurchasingAPI/GetSupplierDetailById", request, cancellationToken);
         }
 
-        public Task<List<SupplierOrderDetail>> GetSupplierListByPurchaseOrder(object request, CancellationToken cancellationToken)
+        public Task<List<SupplierOrderDetail>> GetSupplierListByPurchaseOrder(SupplierPurchaseOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SupplierOrderDetail>, object>("api/v1/PurchasingAPI/GetSupplierListByPurchaseOrder", request, cancellationToken);
+            return this.PostAsJSon<List<SupplierOrderDetail>, SupplierPurchaseOrderRequest>("api/v1/PurchasingAPI/GetSupplierListByPurchaseOrder", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntitySupplierOrderLineQuoteDetail>>> GetSupplierOrderLineDetail(CorePagedRequest<string> corePagedRequest, CancellationToken cancellationToken)
@@ -1063,9 +1063,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<SupplierOrderLineQuoteDetail>>, CorePagedRequest<GetSupplierOrderLineListRequest>>("api/v1/PurchasingAPI/GetSupplierOrderLineList", corePagedRequest, cancellationToken);
         }
 
-        public Task<string> GetSupplierOrderNotes(object request, CancellationToken cancellationToken)
+        public Task<string> GetSupplierOrderNotes(GetSupplierOrderNotesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<string, object>("api/v1/PurchasingAPI/GetSupplierOrderNotes", request, cancellationToken);
+            return this.PostAsJSon<string, GetSupplierOrderNotesRequest>("api/v1/PurchasingAPI/GetSupplierOrderNotes", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<SupplierOrderLineQuoteDetail>>> GetSupplierOrderlineQuotes(CorePagedRequest<GetSupplierOrderlineQuotesRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -1148,14 +1148,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AccountCompanyInfo>("api/v1/PurchasingAPI/GetVesselAccountCompanyInfo?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<InventoryLocation>> GetVesselInventoryLocation(object request, CancellationToken cancellationToken)
+        public Task<List<InventoryLocation>> GetVesselInventoryLocation(GetVesselInventoryLocationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InventoryLocation>, object>("api/v1/PurchasingAPI/GetVesselInventoryLocation", request, cancellationToken);
+            return this.PostAsJSon<List<InventoryLocation>, GetVesselInventoryLocationRequest>("api/v1/PurchasingAPI/GetVesselInventoryLocation", request, cancellationToken);
         }
 
-        public Task<List<OrderLineDetail>> GetVesselOrderLineDetail(object request, CancellationToken cancellationToken)
+        public Task<List<OrderLineDetail>> GetVesselOrderLineDetail(GetVesselOrderLineDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OrderLineDetail>, object>("api/v1/PurchasingAPI/GetVesselOrderLineDetail", request, cancellationToken);
+            return this.PostAsJSon<List<OrderLineDetail>, GetVesselOrderLineDetailRequest>("api/v1/PurchasingAPI/GetVesselOrderLineDetail", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<OrdersOrderLineDetail>>> GetVesselOrderLineDetailForOrders(CorePagedRequest<List<VesselOrderLineDetailRequest>> requestConverter, CancellationToken cancellationToken)
@@ -1173,14 +1173,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PartDetail, GetVesselPartDetailRequest>("api/v1/PurchasingAPI/GetVesselPartDetail", request, cancellationToken);
         }
 
-        public Task<CreateRequisitionRequest> GetVesselRequisitionForCopy(object request, CancellationToken cancellationToken)
+        public Task<CreateRequisitionRequest> GetVesselRequisitionForCopy(GetVesselRequisitionForCopyRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CreateRequisitionRequest, object>("api/v1/PurchasingAPI/GetVesselRequisitionForCopy", request, cancellationToken);
+            return this.PostAsJSon<CreateRequisitionRequest, GetVesselRequisitionForCopyRequest>("api/v1/PurchasingAPI/GetVesselRequisitionForCopy", request, cancellationToken);
         }
 
-        public Task<CreateRequisitionRequest> GetVesselRequisitionForEdit(object request, CancellationToken cancellationToken)
+        public Task<CreateRequisitionRequest> GetVesselRequisitionForEdit(GetVesselRequisitionForEditRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CreateRequisitionRequest, object>("api/v1/PurchasingAPI/GetVesselRequisitionForEdit", request, cancellationToken);
+            return this.PostAsJSon<CreateRequisitionRequest, GetVesselRequisitionForEditRequest>("api/v1/PurchasingAPI/GetVesselRequisitionForEdit", request, cancellationToken);
         }
 
         public Task<List<WarehouseDetails>> GetWarehousesByVessel(GetWarehousesByVesselRequest request, CancellationToken cancellationToken)
@@ -1213,14 +1213,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/MapEntPurchaseSpareComponent", req, cancellationToken);
         }
 
-        public Task<bool> MapTOMCategoryListToRole(object request, CancellationToken cancellationToken)
+        public Task<bool> MapTOMCategoryListToRole(MapTOMCategoryListToRoleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/MapTOMCategoryListToRole", request, cancellationToken);
+            return this.PostAsJSon<bool, MapTOMCategoryListToRoleRequest>("api/v1/PurchasingAPI/MapTOMCategoryListToRole", request, cancellationToken);
         }
 
-        public Task<bool> MapTOMRoleListToCategory(object request, CancellationToken cancellationToken)
+        public Task<bool> MapTOMRoleListToCategory(MapTOMRoleListToCategoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/PurchasingAPI/MapTOMRoleListToCategory", request, cancellationToken);
+            return this.PostAsJSon<bool, MapTOMRoleListToCategoryRequest>("api/v1/PurchasingAPI/MapTOMRoleListToCategory", request, cancellationToken);
         }
 
         public Task<bool> MapUserListToTOMRole(MapUserListToTOMRoleRequest request, CancellationToken cancellationToken)
@@ -1233,9 +1233,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ProcessIHMExtractExcelExportRequest>("api/v1/PurchasingAPI/ProcessIHMExtractExcelExport", request, cancellationToken);
         }
 
-        public Task<object> ReceiveCertForServiceOrders(object request, CancellationToken cancellationToken)
+        public Task<object> ReceiveCertForServiceOrders(ReceiveCertForServiceOrdersRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/ReceiveCertForServiceOrders", request, cancellationToken);
+            return this.PostAsJSon<object, ReceiveCertForServiceOrdersRequest>("api/v1/PurchasingAPI/ReceiveCertForServiceOrders", request, cancellationToken);
         }
 
         public Task<UpdateResponse<CertificateReceivedRequest>> ReceiveCertificateForOrderLine(ReceiveCertificateForOrderLineRequest request, CancellationToken cancellationToken)
@@ -1383,9 +1383,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OrderMemoDetail>, SaveOrderMemoDetailRequest>("api/v1/PurchasingAPI/SaveOrderMemoDetail", request, cancellationToken);
         }
 
-        public Task<bool> SavePTOMPartTypeAndCategory(object parts, CancellationToken cancellationToken)
+        public Task<bool> SavePTOMPartTypeAndCategory(List<PTOMVesselInventoryEquipmentMain> parts, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/PurchasingAPI/SavePTOMPartTypeAndCategory?parts={0}", cancellationToken, QueryString.Value(parts));
+            return this.PostAsJSon<bool, List<PTOMVesselInventoryEquipmentMain>>("api/v1/PurchasingAPI/SavePTOMPartTypeAndCategory", parts, cancellationToken);
         }
 
         public Task<UpdateResponse<GoodReceipt>> SaveReceiptOfOrder(GoodReceiptRequest request, CancellationToken cancellationToken)
@@ -1433,9 +1433,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntityInventoryResponse>>, CorePagedRequest<EntityInventoryRequest>>("api/v1/PurchasingAPI/SearchEntitySparePartDetail", temp, cancellationToken);
         }
 
-        public Task<PagedResponse<List<PTOMPartDetails>>> SearchPTOMPartList(object requestObject, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PTOMPartDetails>>> SearchPTOMPartList(CorePagedRequest<PTOMPartFilter> requestObject, CancellationToken cancellationToken)
         {
-            return this.Get<PagedResponse<List<PTOMPartDetails>>>("api/v1/PurchasingAPI/SearchPTOMPartList?requestObject={0}", cancellationToken, QueryString.Value(requestObject));
+            return this.PostAsJSon<PagedResponse<List<PTOMPartDetails>>, CorePagedRequest<PTOMPartFilter>>("api/v1/PurchasingAPI/SearchPTOMPartList", requestObject, cancellationToken);
         }
 
         public Task<List<Lookup>> SearchProjectsByDescription(SearchProjectsByDescriptionRequest request, CancellationToken cancellationToken)

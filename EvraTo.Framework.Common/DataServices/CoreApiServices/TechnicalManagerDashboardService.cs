@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.Dashboards.TechnicalManager;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -23,19 +25,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<DateTime?>("api/v1/TechnicalManagerDashboardAPI/GetLastRefreshedDate", cancellationToken);
         }
 
-        public Task<object> GetOfficeSummaryData(CancellationToken cancellationToken)
+        public Task<List<OfficeMatrixFleet>> GetOfficeSummaryData(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/TechnicalManagerDashboardAPI/GetOfficeSummaryData", cancellationToken);
+            return this.Get<List<OfficeMatrixFleet>>("api/v1/TechnicalManagerDashboardAPI/GetOfficeSummaryData", cancellationToken);
         }
 
-        public Task<object> GetOltFleetCellPerformanceByOffice(object office, CancellationToken cancellationToken)
+        public Task<List<FleetLevelDetails>> GetOltFleetCellPerformanceByOffice(object office, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/TechnicalManagerDashboardAPI/GetOltFleetCellPerformanceByOffice?office={0}", cancellationToken, QueryString.Value(office));
+            return this.Get<List<FleetLevelDetails>>("api/v1/TechnicalManagerDashboardAPI/GetOltFleetCellPerformanceByOffice?office={0}", cancellationToken, QueryString.Value(office));
         }
 
-        public Task<object> GetOltFleetCellVesselPerformanceByFleetCell(object fleetCellId, CancellationToken cancellationToken)
+        public Task<List<VesselLevelDetails>> GetOltFleetCellVesselPerformanceByFleetCell(object fleetCellId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/TechnicalManagerDashboardAPI/GetOltFleetCellVesselPerformanceByFleetCell?fleetCellId={0}", cancellationToken, QueryString.Value(fleetCellId));
+            return this.Get<List<VesselLevelDetails>>("api/v1/TechnicalManagerDashboardAPI/GetOltFleetCellVesselPerformanceByFleetCell?fleetCellId={0}", cancellationToken, QueryString.Value(fleetCellId));
         }
     }
 }

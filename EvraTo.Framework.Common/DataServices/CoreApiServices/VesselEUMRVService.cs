@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV;
 using EvraTo.Contracts.DtoClasses.EUMRVVoyageTypes;
 using EvraTo.DataServices.Shared;
@@ -40,9 +41,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EumrvAttributeLookup>, List<EumrvAttributeEnum>>("api/v1/VesselEUMRVAPI/GetEUMRVAttributeLookup", items, cancellationToken);
         }
 
-        public Task<List<EUMRVDashboardResponse>> GetEUMRVDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EUMRVDashboardResponse>> GetEUMRVDashboardDetail(EUMRVDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EUMRVDashboardResponse>, object>("api/v1/VesselEUMRVAPI/GetEUMRVDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EUMRVDashboardResponse>, EUMRVDashboardRequest>("api/v1/VesselEUMRVAPI/GetEUMRVDashboardDetail", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EumrvDetailSearchResponse>>> GetEUMRVDetailSearch(CorePagedRequest<EumrvDetailSearchRequest> request, CancellationToken cancellationToken)
@@ -60,9 +61,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselEUMRVAPI/GetEUMRVReportComment?evhId={0}", cancellationToken, QueryString.Value(evhId));
         }
 
-        public Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageDetail(object request, CancellationToken cancellationToken)
+        public Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageDetail(EumrvVoyageDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EUMRVVoyageDetail>, object>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail", request, cancellationToken);
+            return this.PostAsJSon<List<EUMRVVoyageDetail>, EumrvVoyageDetailRequest>("api/v1/VesselEUMRVAPI/GetEUMRVVoyageDetail", request, cancellationToken);
         }
 
         public Task<List<EUMRVVoyageDetail>> GetEUMRVVoyageSummary(EumrvPerformanceDetailRequest request, CancellationToken cancellationToken)
@@ -125,14 +126,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, SaveEUMRVReportCommentRequest>("api/v1/VesselEUMRVAPI/SaveEUMRVReportComment", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEUMRVVoyageDetails(EumrvVoyageDetailRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EumrvVoyageDetailRequest>(string.Format("api/v1/VesselEUMRVAPI/SaveEUMRVVoyageDetails?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveEmissionSources(object equipmentDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveEmissionSources(EmissionSourceRequest equipmentDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveEmissionSources", equipmentDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EmissionSourceRequest>("api/v1/VesselEUMRVAPI/SaveEmissionSources", equipmentDetails, cancellationToken);
         }
 
         public Task<UpdateResponse<FuelTypeEmissionFactor>> SaveFuelTypeAndEmissionFactor(FuelTypeEmissionFactor entity, CancellationToken cancellationToken)
@@ -140,9 +141,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<FuelTypeEmissionFactor>, FuelTypeEmissionFactor>("api/v1/VesselEUMRVAPI/SaveFuelTypeAndEmissionFactor", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveMeasuringEquipment(object equipmentDetails, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMeasuringEquipment(MeasuringEquipmentRequest equipmentDetails, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselEUMRVAPI/SaveMeasuringEquipment", equipmentDetails, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, MeasuringEquipmentRequest>("api/v1/VesselEUMRVAPI/SaveMeasuringEquipment", equipmentDetails, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveMonitoringPlanFuelTank(string vesselId, List<MonitoringPlanFuelTank> fuelTankList, CancellationToken cancellationToken)

@@ -14,6 +14,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.JobSafetyAnalysis;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Common;
@@ -73,9 +74,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<JSACrewDetail>, GetCrewForJobRequest>("api/v1/VesselJSAAPI/GetCrewForJob", request, cancellationToken);
         }
 
-        public Task<List<EPermitOtherPermitsResponse>> GetEPermitOtherPermits(object request, CancellationToken cancellationToken)
+        public Task<List<EPermitOtherPermitsResponse>> GetEPermitOtherPermits(EPermitOtherPermitsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EPermitOtherPermitsResponse>, object>("api/v1/VesselJSAAPI/GetEPermitOtherPermits", request, cancellationToken);
+            return this.PostAsJSon<List<EPermitOtherPermitsResponse>, EPermitOtherPermitsRequest>("api/v1/VesselJSAAPI/GetEPermitOtherPermits", request, cancellationToken);
         }
 
         public Task<List<JSAAttributeLookup>> GetJSAAttributeLookup(CancellationToken cancellationToken)

@@ -56,9 +56,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>> AcknowledgeRejectReportWorkDone(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>> AcknowledgeRejectReportWorkDone(AcknowledgeRejectReportWorkDoneRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>, object>("api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AcknowledgeRejectReportWorkDoneRequest>, AcknowledgeRejectReportWorkDoneRequest>("api/v1/VesselPMSAPI/AcknowledgeRejectReportWorkDone", request, cancellationToken);
         }
 
         public Task<UpdateResponse<LandingFormDetail>> AddEditLandingFormDetail(LandingFormDetail entity, CancellationToken cancellationToken)
@@ -91,9 +91,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CopyComponentResponse>("api/v1/VesselPMSAPI/CanCopyComponentDetails?componentId={0}&systemAreaId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(systemAreaId));
         }
 
-        public Task<bool?> CanSubmitMonthlyReportForApproval(object request, CancellationToken cancellationToken)
+        public Task<bool?> CanSubmitMonthlyReportForApproval(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/VesselPMSAPI/CanSubmitMonthlyReportForApproval", request, cancellationToken);
+            return this.PostAsJSon<bool?, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/CanSubmitMonthlyReportForApproval", request, cancellationToken);
         }
 
         public Task<UpdateResponse<LandingFormDetail>> CancelLandingForm(object entity, CancellationToken cancellationToken)
@@ -121,14 +121,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<string>("api/v1/VesselPMSAPI/CheckCanReportCOWJob?workPlanningId={0}", cancellationToken, QueryString.Value(workPlanningId));
         }
 
-        public Task<bool> CheckComponentExistsByAlternativeNumber(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckComponentExistsByAlternativeNumber(ComponentCheckRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckComponentExistsByAlternativeNumber", request, cancellationToken);
+            return this.PostAsJSon<bool, ComponentCheckRequest>("api/v1/VesselPMSAPI/CheckComponentExistsByAlternativeNumber", request, cancellationToken);
         }
 
-        public Task<bool> CheckConsumableGradeMapped(object request, CancellationToken cancellationToken)
+        public Task<bool> CheckConsumableGradeMapped(CheckConsumableGradeMappedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselPMSAPI/CheckConsumableGradeMapped", request, cancellationToken);
+            return this.PostAsJSon<bool, CheckConsumableGradeMappedRequest>("api/v1/VesselPMSAPI/CheckConsumableGradeMapped", request, cancellationToken);
         }
 
         public Task<bool> CheckWorkOrderHistoryMappedAgainstODS(MaintenanceLogMappedHistoryRequest request, CancellationToken cancellationToken)
@@ -146,9 +146,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ComponentMain, CopyComponentRequest>("api/v1/VesselPMSAPI/CopyComponentDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<CopySpareFromAnotherComponentRequest>> CopySparesFromAnotherComponent(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CopySpareFromAnotherComponentRequest>> CopySparesFromAnotherComponent(CopySpareFromAnotherComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<CopySpareFromAnotherComponentRequest>, object>("api/v1/VesselPMSAPI/CopySparesFromAnotherComponent", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CopySpareFromAnotherComponentRequest>, CopySpareFromAnotherComponentRequest>("api/v1/VesselPMSAPI/CopySparesFromAnotherComponent", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeletePurchaseBasketByCompId(string componentId, CancellationToken cancellationToken)
@@ -166,9 +166,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/DeleteSpareSerialNumber", entity, cancellationToken);
         }
 
-        public Task<PagedResponse<List<COWCopyAdhocJobResponse>>> GetAdhocJobsForCopy(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<COWCopyAdhocJobResponse>>> GetAdhocJobsForCopy(COWCopyAdhocJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<COWCopyAdhocJobResponse>>, object>("api/v1/VesselPMSAPI/GetAdhocJobsForCopy", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<COWCopyAdhocJobResponse>>, COWCopyAdhocJobRequest>("api/v1/VesselPMSAPI/GetAdhocJobsForCopy", request, cancellationToken);
         }
 
         public Task<List<AgentDetailResponse>> GetAgentDetails(AgentDetailRequest request, CancellationToken cancellationToken)
@@ -206,14 +206,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<BlockedSpareDetail>, BlockedSpareDetailRequest>("api/v1/VesselPMSAPI/GetBlockedSpareDetail", request, cancellationToken);
         }
 
-        public Task<int> GetCOWAwaitingAreaAuthorityApprovalCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetCOWAwaitingAreaAuthorityApprovalCount(COWAwaitingAreaAuthorityApprovalRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalCount", request, cancellationToken);
+            return this.PostAsJSon<int, COWAwaitingAreaAuthorityApprovalRequest>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalCount", request, cancellationToken);
         }
 
-        public Task<List<COWAwaitingAreaAuthorityApprovalResponse>> GetCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWAwaitingAreaAuthorityApprovalResponse>> GetCOWAwaitingAreaAuthorityApprovalDetail(COWAwaitingAreaAuthorityApprovalRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<COWAwaitingAreaAuthorityApprovalResponse>, object>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWAwaitingAreaAuthorityApprovalResponse>, COWAwaitingAreaAuthorityApprovalRequest>("api/v1/VesselPMSAPI/GetCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
         }
 
         public Task<List<COWClosureQuestionDetail>> GetCOWClosureDetails(CancellationToken cancellationToken)
@@ -226,9 +226,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<COWJobCancelDetailRes, COWJobCancelDetailReq>("api/v1/VesselPMSAPI/GetCOWJobCancelDetails", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<COWJobHistoryDetailResponse>>> GetCOWJobHistoryDetail(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<COWJobHistoryDetailResponse>>> GetCOWJobHistoryDetail(CorePagedRequest<COWJobHistoryDetailRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<COWJobHistoryDetailResponse>>, object>("api/v1/VesselPMSAPI/GetCOWJobHistoryDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<COWJobHistoryDetailResponse>>, CorePagedRequest<COWJobHistoryDetailRequest>>("api/v1/VesselPMSAPI/GetCOWJobHistoryDetail", pagedRequest, cancellationToken);
         }
 
         public Task<COWJobStopWorkDetailRes> GetCOWJobPreviousStopWorkDetails(COWJobStopWorkDetailReq request, CancellationToken cancellationToken)
@@ -251,9 +251,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<COWJobStopWorkDetailRes, COWJobStopWorkDetailReq>("api/v1/VesselPMSAPI/GetCOWJobStopWorkDetails", request, cancellationToken);
         }
 
-        public Task<COWJobToolboxTalkDetailRes> GetCOWJobToolboxTalkLogDetails(object request, CancellationToken cancellationToken)
+        public Task<COWJobToolboxTalkDetailRes> GetCOWJobToolboxTalkLogDetails(COWJobToolboxTalkDetailReq request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<COWJobToolboxTalkDetailRes, object>("api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails", request, cancellationToken);
+            return this.PostAsJSon<COWJobToolboxTalkDetailRes, COWJobToolboxTalkDetailReq>("api/v1/VesselPMSAPI/GetCOWJobToolboxTalkLogDetails", request, cancellationToken);
         }
 
         public Task<List<COWRelatedJobsDetailResponse>> GetCOWMappedRelatedJobsDetail(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
@@ -281,14 +281,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<COWPendingPermitApprovalDetailResponse>, COWPendingPermitApprovalDetailRequest>("api/v1/VesselPMSAPI/GetCOWPendingPermitApprovalDetail", request, cancellationToken);
         }
 
-        public Task<int> GetCOWPendingToInformDutyOfficerCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetCOWPendingToInformDutyOfficerCount(COWPendingToInformDutyOfficerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerCount", request, cancellationToken);
+            return this.PostAsJSon<int, COWPendingToInformDutyOfficerRequest>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerCount", request, cancellationToken);
         }
 
-        public Task<List<COWPendingToInformDutyOfficerResponse>> GetCOWPendingToInformDutyOfficerDetail(object request, CancellationToken cancellationToken)
+        public Task<List<COWPendingToInformDutyOfficerResponse>> GetCOWPendingToInformDutyOfficerDetail(COWPendingToInformDutyOfficerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<COWPendingToInformDutyOfficerResponse>, object>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
+            return this.PostAsJSon<List<COWPendingToInformDutyOfficerResponse>, COWPendingToInformDutyOfficerRequest>("api/v1/VesselPMSAPI/GetCOWPendingToInformDutyOfficerDetail", request, cancellationToken);
         }
 
         public Task<List<COWRelatedJobsDetailResponse>> GetCOWRelatedJobsForMapping(COWRelatedJobsDetailRequest request, CancellationToken cancellationToken)
@@ -341,9 +341,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<WorkHistoryResponse>>, WorkHistoryRequest>("api/v1/VesselPMSAPI/GetClosedWorkOrderHistory", workHistoryRequest, cancellationToken);
         }
 
-        public Task<List<CmtParameterReadingHistory>> GetCmtParameterReadingHistory(object request, CancellationToken cancellationToken)
+        public Task<List<CmtParameterReadingHistory>> GetCmtParameterReadingHistory(CmtParameterReadingHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CmtParameterReadingHistory>, object>("api/v1/VesselPMSAPI/GetCmtParameterReadingHistory", request, cancellationToken);
+            return this.PostAsJSon<List<CmtParameterReadingHistory>, CmtParameterReadingHistoryRequest>("api/v1/VesselPMSAPI/GetCmtParameterReadingHistory", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<PPMAuditLogDetail>>> GetComponentAuditLogDetail(CorePagedRequest<GetComponentAuditLogDetailRequest> request, CancellationToken cancellationToken)
@@ -501,9 +501,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PPMAuditLogDetail>>, CorePagedRequest<GetJobAuditLogDetailRequest>>("api/v1/VesselPMSAPI/GetJobAuditLogDetail", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(SearchJobRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<SearchJobResponse>>, object>("api/v1/VesselPMSAPI/GetJobDetail", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchJobResponse>>, SearchJobRequest>("api/v1/VesselPMSAPI/GetJobDetail", searchRequest, cancellationToken);
         }
 
         public Task<MaintenanceJob> GetJobDetailForEdit(string vesselId, string jobId, CancellationToken cancellationToken)
@@ -571,9 +571,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LandingBasketRequestedQtyDetail>, LandingBasketRequest>("api/v1/VesselPMSAPI/GetLandingBasketRequestDetail", request, cancellationToken);
         }
 
-        public Task<List<PPMAuditLogDetail>> GetLandingFormAuditLogDetail(object request, CancellationToken cancellationToken)
+        public Task<List<PPMAuditLogDetail>> GetLandingFormAuditLogDetail(GetLandingFormAuditLogDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PPMAuditLogDetail>, object>("api/v1/VesselPMSAPI/GetLandingFormAuditLogDetail", request, cancellationToken);
+            return this.PostAsJSon<List<PPMAuditLogDetail>, GetLandingFormAuditLogDetailRequest>("api/v1/VesselPMSAPI/GetLandingFormAuditLogDetail", request, cancellationToken);
         }
 
         public Task<LandingFormDetail> GetLandingFormDetail(string vesselId, string lfdId, CancellationToken cancellationToken)
@@ -601,19 +601,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LandingFormDetailResponse>, LandingFormDetailRequest>("api/v1/VesselPMSAPI/GetLandingForms", request, cancellationToken);
         }
 
-        public Task<List<ComponentLastResetMeterReading>> GetLastMeterResetReadings(object request, CancellationToken cancellationToken)
+        public Task<List<ComponentLastResetMeterReading>> GetLastMeterResetReadings(ComponentLastResetMeterReadingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ComponentLastResetMeterReading>, object>("api/v1/VesselPMSAPI/GetLastMeterResetReadings", request, cancellationToken);
+            return this.PostAsJSon<List<ComponentLastResetMeterReading>, ComponentLastResetMeterReadingRequest>("api/v1/VesselPMSAPI/GetLastMeterResetReadings", request, cancellationToken);
         }
 
-        public Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryByLocation(object request, CancellationToken cancellationToken)
+        public Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryByLocation(InventoryStockVerificationHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InventoryStockVerificationHistoryResponse>, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryByLocation", request, cancellationToken);
+            return this.PostAsJSon<List<InventoryStockVerificationHistoryResponse>, InventoryStockVerificationHistoryRequest>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryByLocation", request, cancellationToken);
         }
 
-        public Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryDetail(object request, CancellationToken cancellationToken)
+        public Task<List<InventoryStockVerificationHistoryResponse>> GetLatestInventoryStockVerificationHistoryDetail(InventoryStockVerificationHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InventoryStockVerificationHistoryResponse>, object>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail", request, cancellationToken);
+            return this.PostAsJSon<List<InventoryStockVerificationHistoryResponse>, InventoryStockVerificationHistoryRequest>("api/v1/VesselPMSAPI/GetLatestInventoryStockVerificationHistoryDetail", request, cancellationToken);
         }
 
         public Task<LatestWorkOrderRescheduleOfficeData> GetLatestWorkOrderAndRescheduleDataFromOffice(LatestWorkOrderRescheduleOfficeDataRequest request, CancellationToken cancellationToken)
@@ -631,9 +631,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HazoccLinkResponse>, LinkedHazoccListRequest>("api/v1/VesselPMSAPI/GetLinkedHazoccDefectDetails", request, cancellationToken);
         }
 
-        public Task<List<LinkedHazoccForComponentResponse>> GetLinkedHazoccForComponent(object request, CancellationToken cancellationToken)
+        public Task<List<LinkedHazoccForComponentResponse>> GetLinkedHazoccForComponent(LinkedHazoccForComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LinkedHazoccForComponentResponse>, object>("api/v1/VesselPMSAPI/GetLinkedHazoccForComponent", request, cancellationToken);
+            return this.PostAsJSon<List<LinkedHazoccForComponentResponse>, LinkedHazoccForComponentRequest>("api/v1/VesselPMSAPI/GetLinkedHazoccForComponent", request, cancellationToken);
         }
 
         public Task<List<InspectionFindingDetailSearchResponse>> GetLinkedInspectionDefectCOCDetails(string dwoId, string vesselId, CancellationToken cancellationToken)
@@ -671,9 +671,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LubeOilComponentGradeDetail>>("api/v1/VesselPMSAPI/GetLubeOilComponentGradeDetails?ptrId={0}&vesselId={1}", cancellationToken, QueryString.Value(ptrId), QueryString.Value(vesselId));
         }
 
-        public Task<List<LubeOilConsumptionAuditLogDetail>> GetLubeOilConsumptionAuditLog(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilConsumptionAuditLogDetail>> GetLubeOilConsumptionAuditLog(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LubeOilConsumptionAuditLogDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilConsumptionAuditLog", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilConsumptionAuditLogDetail>, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetLubeOilConsumptionAuditLog", request, cancellationToken);
         }
 
         public Task<List<LubeOilConsumptionDashboardResponse>> GetLubeOilConsumptionDashboardResponse(LubeOilConsumptionDashboardRequest request, CancellationToken cancellationToken)
@@ -681,39 +681,39 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LubeOilConsumptionDashboardResponse>, LubeOilConsumptionDashboardRequest>("api/v1/VesselPMSAPI/GetLubeOilConsumptionDashboardResponse", request, cancellationToken);
         }
 
-        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeConsumptionDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeConsumptionDetail(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeConsumptionDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeConsumptionDetail", request, cancellationToken);
         }
 
-        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeWiseDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilDashboardGradeWiseDetail(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeWiseDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetLubeOilDashboardGradeWiseDetail", request, cancellationToken);
         }
 
-        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeConsumptionData(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeConsumptionData(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetLubeOilGradeConsumptionData", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<LubeOilGradeDetailsResponse>>> GetLubeOilGradeDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LubeOilGradeDetailsResponse>>> GetLubeOilGradeDetailsPaged(LubeOilGradeDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<LubeOilGradeDetailsResponse>>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LubeOilGradeDetailsResponse>>, LubeOilGradeDetailsRequest>("api/v1/VesselPMSAPI/GetLubeOilGradeDetailsPaged", request, cancellationToken);
         }
 
-        public Task<List<LubeOilGradeSupplyDetail>> GetLubeOilGradeSupplyData(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeSupplyDetail>> GetLubeOilGradeSupplyData(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LubeOilGradeSupplyDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeSupplyDetail>, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetLubeOilGradeSupplyData", request, cancellationToken);
         }
 
-        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeWiseDetail(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeConsumptionDetail>> GetLubeOilGradeWiseDetail(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseDetail", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeConsumptionDetail>, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseDetail", request, cancellationToken);
         }
 
-        public Task<List<LubeOilGradeWiseEquipmentSummary>> GetLubeOilGradeWiseEquipmentSummary(object request, CancellationToken cancellationToken)
+        public Task<List<LubeOilGradeWiseEquipmentSummary>> GetLubeOilGradeWiseEquipmentSummary(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<LubeOilGradeWiseEquipmentSummary>, object>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseEquipmentSummary", request, cancellationToken);
+            return this.PostAsJSon<List<LubeOilGradeWiseEquipmentSummary>, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetLubeOilGradeWiseEquipmentSummary", request, cancellationToken);
         }
 
         public Task<int?> GetLubeOilMappedComponentCount(object identifier, CancellationToken cancellationToken)
@@ -746,9 +746,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<BlockedSpareDetail>, BlockedSpareDetailRequest>("api/v1/VesselPMSAPI/GetMappedWorkOrderDetailForSpare", request, cancellationToken);
         }
 
-        public Task<MonthlyReportSubmissionData> GetMonthlyReportLatestSubmissionData(object request, CancellationToken cancellationToken)
+        public Task<MonthlyReportSubmissionData> GetMonthlyReportLatestSubmissionData(LubeOilGradeConsumptionRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<MonthlyReportSubmissionData, object>("api/v1/VesselPMSAPI/GetMonthlyReportLatestSubmissionData", request, cancellationToken);
+            return this.PostAsJSon<MonthlyReportSubmissionData, LubeOilGradeConsumptionRequest>("api/v1/VesselPMSAPI/GetMonthlyReportLatestSubmissionData", request, cancellationToken);
         }
 
         public Task<OfficeJobDescriptionResponse> GetOfficeJobDescription(OfficeJobDescriptionRequest request, CancellationToken cancellationToken)
@@ -786,9 +786,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SearchCounterResponse>>("api/v1/VesselPMSAPI/GetParentComponentFuelTypes?vesselId={0}&componentId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(componentId));
         }
 
-        public Task<ParentCounterMeterDetailResponse> GetParentCounterMeterDetail(object request, CancellationToken cancellationToken)
+        public Task<ParentCounterMeterDetailResponse> GetParentCounterMeterDetail(ParentCounterMeterDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ParentCounterMeterDetailResponse, object>("api/v1/VesselPMSAPI/GetParentCounterMeterDetail", request, cancellationToken);
+            return this.PostAsJSon<ParentCounterMeterDetailResponse, ParentCounterMeterDetailRequest>("api/v1/VesselPMSAPI/GetParentCounterMeterDetail", request, cancellationToken);
         }
 
         public Task<List<DefectReportWorkOrderPartsUsed>> GetPartsForDefectReportWorkDone(DefectReportWorkDonePartsRequest request, CancellationToken cancellationToken)
@@ -836,9 +836,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LandingFormItemDetail>>("api/v1/VesselPMSAPI/GetReceiveFormItems?vesselId={0}&lfdId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(lfdId));
         }
 
-        public Task<List<RecentWorkOrderHistoryResponse>> GetRecentWorkOrderHistoryToUpdate(object request, CancellationToken cancellationToken)
+        public Task<List<RecentWorkOrderHistoryResponse>> GetRecentWorkOrderHistoryToUpdate(RecentWorkOrderHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RecentWorkOrderHistoryResponse>, object>("api/v1/VesselPMSAPI/GetRecentWorkOrderHistoryToUpdate", request, cancellationToken);
+            return this.PostAsJSon<List<RecentWorkOrderHistoryResponse>, RecentWorkOrderHistoryRequest>("api/v1/VesselPMSAPI/GetRecentWorkOrderHistoryToUpdate", request, cancellationToken);
         }
 
         public Task<List<RejectedReportWorkDoneDetail>> GetRejectedReportWorkDoneList(object identifier, CancellationToken cancellationToken)
@@ -1016,9 +1016,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselLubeOilGradeDetail>>("api/v1/VesselPMSAPI/GetVesselLubeOilGrades?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<PagedResponse<List<LubeOilSummaryDetail>>> GetVesselLubeOilSummaryDetail(object searchRequest)
+        public Task<PagedResponse<List<LubeOilSummaryDetail>>> GetVesselLubeOilSummaryDetail(LubeOilSummaryRequest searchRequest)
         {
-            return this.PostAsJSon<PagedResponse<List<LubeOilSummaryDetail>>, object>("api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail", searchRequest, CancellationToken.None);
+            return this.PostAsJSon<PagedResponse<List<LubeOilSummaryDetail>>, LubeOilSummaryRequest>("api/v1/VesselPMSAPI/GetVesselLubeOilSummaryDetail", searchRequest, CancellationToken.None);
         }
 
         public Task<List<VesselPlannedForWODetailRes>> GetVesselWOPlannedForDetails(VesselPlannedForWODetailReq vesselPlannedForWODetailReq, CancellationToken cancellationToken)
@@ -1096,9 +1096,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<WorkOrderRequiredSpareDetail>, WorkOrderRequiredSpareRequest>("api/v1/VesselPMSAPI/GetWorkOrderRequiredSpares", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, object>("api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, PendingJobRequest>("api/v1/VesselPMSAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<PostponeWODetail>>> GetWorkOrdersToPostpone(PostponeBulkWorkOrderRequest request, CancellationToken cancellationToken)
@@ -1156,9 +1156,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, RemoveComponenLubeOilMappingRequest>("api/v1/VesselPMSAPI/RemoveComponentLubeOilMapping", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> RemoveConsumableGradeMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RemoveConsumableGradeMapping(RemoveConsumableGradeMappingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/RemoveConsumableGradeMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, RemoveConsumableGradeMappingRequest>("api/v1/VesselPMSAPI/RemoveConsumableGradeMapping", request, cancellationToken);
         }
 
         public Task<UpdateResponse<RescheduleWorkOrderDetail>> ReportPerformanceRangeWorkOrder(RescheduleWorkOrderDetail entity, bool value, CancellationToken cancellationToken)
@@ -1311,14 +1311,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/SubmitMonthlyLubeOilReportForApproval", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UnlinkRelatedJobFromCOW(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UnlinkRelatedJobFromCOW(COWUnlinkRelatedJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UnlinkRelatedJobFromCOW", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, COWUnlinkRelatedJobRequest>("api/v1/VesselPMSAPI/UnlinkRelatedJobFromCOW", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UpdateComponentCode(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateComponentCode(UpdateComponentCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselPMSAPI/UpdateComponentCode", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, UpdateComponentCodeRequest>("api/v1/VesselPMSAPI/UpdateComponentCode", request, cancellationToken);
         }
 
         public Task<UpdateResponse<UpdateDefectCOCDetailsResponse>> UpdateDefectCOCDetails(UpdateDefectCOCDetailsResponse entity, bool value, CancellationToken cancellationToken)

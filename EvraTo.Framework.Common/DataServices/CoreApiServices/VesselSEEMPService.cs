@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselSEEMPAPI/IsVesselSetupCompleted?vesId={0}", cancellationToken, QueryString.Value(vesId));
         }
 
-        public Task<SeempVoyageMissingRecord> SaveSeempDetails(object request, CancellationToken cancellationToken)
+        public Task<SeempVoyageMissingRecord> SaveSeempDetails(SeempDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SeempVoyageMissingRecord, object>("api/v1/VesselSEEMPAPI/SaveSeempDetails", request, cancellationToken);
+            return this.PostAsJSon<SeempVoyageMissingRecord, SeempDetailRequest>("api/v1/VesselSEEMPAPI/SaveSeempDetails", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<SeempVesselMasterComment>>> SaveSeempVesselMasterComments(List<SeempVesselMasterComment> comments, bool value, CancellationToken cancellationToken)
@@ -109,14 +109,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SeempVoyageMissingRecord>, List<SEEMPVoyageDetail>>(string.Format("api/v1/VesselSEEMPAPI/SaveSeempVoyageMissingDetails?value={0}", QueryString.Value(value)), seempVoyageDetails, cancellationToken);
         }
 
-        public Task<SeempVoyageMissingRecord> SaveSeempWithoutVoyageDetails(object request, CancellationToken cancellationToken)
+        public Task<SeempVoyageMissingRecord> SaveSeempWithoutVoyageDetails(SeempDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SeempVoyageMissingRecord, object>("api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails", request, cancellationToken);
+            return this.PostAsJSon<SeempVoyageMissingRecord, SeempDetailRequest>("api/v1/VesselSEEMPAPI/SaveSeempWithoutVoyageDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<SeempStatusRequest>> UpdateSeempStatus(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SeempStatusRequest>> UpdateSeempStatus(SeempStatusRequest request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<SeempStatusRequest>, object>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SeempStatusRequest>, SeempStatusRequest>(string.Format("api/v1/VesselSEEMPAPI/UpdateSeempStatus?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
     }
 }

@@ -377,19 +377,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/VesselAPI/DeleteInsuranceClaim?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<bool> DeleteInsuranceClaimAction(object deleteInsuranceAction, CancellationToken cancellationToken)
+        public Task<bool> DeleteInsuranceClaimAction(DeleteInsuranceClaimActionRequest deleteInsuranceAction, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/VesselAPI/DeleteInsuranceClaimAction?deleteInsuranceAction={0}", cancellationToken, QueryString.Value(deleteInsuranceAction));
+            return this.PostAsJSon<bool, DeleteInsuranceClaimActionRequest>("api/v1/VesselAPI/DeleteInsuranceClaimAction", deleteInsuranceAction, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteJob(DeleteJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteJobRequest>("api/v1/VesselAPI/DeleteJob", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteLocations(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteLocations(DeleteLocationsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteLocations", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteLocationsRequest>("api/v1/VesselAPI/DeleteLocations", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteMappedTaskWorkOrder(DeleteMappedTaskWorkOrderRequest request, CancellationToken cancellationToken)
@@ -422,9 +422,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteRENTEVIA?rENTEVIADetailId={0}", cancellationToken, QueryString.Value(rENTEVIADetailId));
         }
 
-        public Task<UpdateResponse<bool>> DeleteSpare(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteSpare(DeleteSpareRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/DeleteSpare", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteSpareRequest>("api/v1/VesselAPI/DeleteSpare", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteVesModuleAssociationLink(DeleteVesModuleAssociationLinkRequest request, CancellationToken cancellationToken)
@@ -747,9 +747,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CertificateReportWorkOrder, GetCertficateWODetailForReportRequest>("api/v1/VesselAPI/GetCertficateWODetailForReport", request, cancellationToken);
         }
 
-        public Task<CertificateReportWorkOrder> GetCertficateWorkOrderHistory(object request, CancellationToken cancellationToken)
+        public Task<CertificateReportWorkOrder> GetCertficateWorkOrderHistory(GetCertficateWorkOrderHistoryRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CertificateReportWorkOrder, object>("api/v1/VesselAPI/GetCertficateWorkOrderHistory", request, cancellationToken);
+            return this.PostAsJSon<CertificateReportWorkOrder, GetCertficateWorkOrderHistoryRequest>("api/v1/VesselAPI/GetCertficateWorkOrderHistory", request, cancellationToken);
         }
 
         public Task<CertificatesOnVesselDetailsResponse> GetCertificatesOnVesselDetailById(object scdId, CancellationToken cancellationToken)
@@ -757,9 +757,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CertificatesOnVesselDetailsResponse>("api/v1/VesselAPI/GetCertificatesOnVesselDetailById?scdId={0}", cancellationToken, QueryString.Value(scdId));
         }
 
-        public Task<RENTEVIADetail> GetChangeOverHoursDetail(object request, CancellationToken cancellationToken)
+        public Task<RENTEVIADetail> GetChangeOverHoursDetail(GetChangeOverHoursDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<RENTEVIADetail, object>("api/v1/VesselAPI/GetChangeOverHoursDetail", request, cancellationToken);
+            return this.PostAsJSon<RENTEVIADetail, GetChangeOverHoursDetailRequest>("api/v1/VesselAPI/GetChangeOverHoursDetail", request, cancellationToken);
         }
 
         public Task<CharterDetailLookup> GetCharterDetailByCharterId(string charterId, CancellationToken cancellationToken)
@@ -792,9 +792,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ComponentHierarchyResponse>, ComponentCategoryTreeRequest>("api/v1/VesselAPI/GetComponentBreadcrumb", treeRequest, cancellationToken);
         }
 
-        public Task<ComponentDetail> GetComponentByVesIdAndName(object request, CancellationToken cancellationToken)
+        public Task<ComponentDetail> GetComponentByVesIdAndName(GetComponentByVesIdAndNameRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ComponentDetail, object>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
+            return this.PostAsJSon<ComponentDetail, GetComponentByVesIdAndNameRequest>("api/v1/VesselAPI/GetComponentByVesIdAndName", request, cancellationToken);
         }
 
         public Task<VesselInventoryEquip> GetComponentDetailByPtrId(string componentId, CancellationToken cancellationToken)
@@ -882,9 +882,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CBMTaskCondition>>("api/v1/VesselAPI/GetConditionValuesForTask?pstId={0}", cancellationToken, QueryString.Value(pstId));
         }
 
-        public Task<List<JobsToTrigger>> GetConditionalTriggeredJobs(object request, CancellationToken cancellationToken)
+        public Task<List<JobsToTrigger>> GetConditionalTriggeredJobs(GetConditionalTriggeredJobsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<JobsToTrigger>, object>("api/v1/VesselAPI/GetConditionalTriggeredJobs", request, cancellationToken);
+            return this.PostAsJSon<List<JobsToTrigger>, GetConditionalTriggeredJobsRequest>("api/v1/VesselAPI/GetConditionalTriggeredJobs", request, cancellationToken);
         }
 
         public Task<List<ComponentCategoryTreeResponse>> GetConsumablesRequisitionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)
@@ -927,9 +927,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewServiceDetailResponse>, object>("api/v1/VesselAPI/GetCrewDetailForCombine", request, cancellationToken);
         }
 
-        public Task<List<CrewServiceDetailResponse>> GetCrewFromOffice(object parameter, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewFromOffice(CrewServiceDetailRequest parameter, CancellationToken cancellationToken)
         {
-            return this.Get<List<CrewServiceDetailResponse>>("api/v1/VesselAPI/GetCrewFromOffice?parameter={0}", cancellationToken, QueryString.Value(parameter));
+            return this.PostAsJSon<List<CrewServiceDetailResponse>, CrewServiceDetailRequest>("api/v1/VesselAPI/GetCrewFromOffice", parameter, cancellationToken);
         }
 
         public Task<VesselCrewMember> GetCrewMemberForEdit(string crewId, CancellationToken cancellationToken)
@@ -937,9 +937,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VesselCrewMember>("api/v1/VesselAPI/GetCrewMemberForEdit?crewId={0}", cancellationToken, QueryString.Value(crewId));
         }
 
-        public Task<List<CrewServiceDetailResponse>> GetCrewMemberFromHistory(object request, CancellationToken cancellationToken)
+        public Task<List<CrewServiceDetailResponse>> GetCrewMemberFromHistory(CrewServiceDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewServiceDetailResponse>, object>("api/v1/VesselAPI/GetCrewMemberFromHistory", request, cancellationToken);
+            return this.PostAsJSon<List<CrewServiceDetailResponse>, CrewServiceDetailRequest>("api/v1/VesselAPI/GetCrewMemberFromHistory", request, cancellationToken);
         }
 
         public Task<CrewMonthHistory> GetCrewMonthHistory(CrewMonthHistoryRequest request, CancellationToken cancellationToken)
@@ -1107,9 +1107,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<DefectWorkOrder>("api/v1/VesselAPI/GetDefectWorkOrderForEdit?defectWorkOrderId={0}", cancellationToken, QueryString.Value(defectWorkOrderId));
         }
 
-        public Task<DeleteWorkOrderRequest> GetDeleteWorkOrderRequestDetails(object request, CancellationToken cancellationToken)
+        public Task<DeleteWorkOrderRequest> GetDeleteWorkOrderRequestDetails(GetDeleteWorkOrderRequestDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<DeleteWorkOrderRequest, object>("api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails", request, cancellationToken);
+            return this.PostAsJSon<DeleteWorkOrderRequest, GetDeleteWorkOrderRequestDetailsRequest>("api/v1/VesselAPI/GetDeleteWorkOrderRequestDetails", request, cancellationToken);
         }
 
         public Task<List<RetrieveComponentDetail>> GetDeletedComponents(RetrieveComponentDetailRequest request, CancellationToken cancellationToken)
@@ -1372,9 +1372,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FindingActionSummary>, GetFindingActionsByVesselIdsRequest>("api/v1/VesselAPI/GetFindingActionsByVesselIds", request, cancellationToken);
         }
 
-        public Task<object> GetFindingDescription(object request, CancellationToken cancellationToken)
+        public Task<List<InspectionRatingFindingDetail>> GetFindingDescription(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetFindingDescription", request, cancellationToken);
+            return this.PostAsJSon<List<InspectionRatingFindingDetail>, object>("api/v1/VesselAPI/GetFindingDescription", request, cancellationToken);
         }
 
         public Task<string> GetFindingVesselReference(GetFindingVesselReferenceRequest request, CancellationToken cancellationToken)
@@ -1767,9 +1767,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InsuranceClaimLogs>>("api/v1/VesselAPI/GetInsuranceClaimLogsByClaimId?claimId={0}", cancellationToken, QueryString.Value(claimId));
         }
 
-        public Task<PagedResponse<List<InsuranceClaim>>> GetInsuranceClaimsByVesselsPaged(object corePagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InsuranceClaim>>> GetInsuranceClaimsByVesselsPaged(CorePagedRequest<GetInsuranceClaimsByVesselsPagedRequest> corePagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<InsuranceClaim>>, object>("api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged", corePagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InsuranceClaim>>, CorePagedRequest<GetInsuranceClaimsByVesselsPagedRequest>>("api/v1/VesselAPI/GetInsuranceClaimsByVesselsPaged", corePagedRequest, cancellationToken);
         }
 
         public Task<List<InsuranceRequisitionLinkResponse>> GetInsuranceLinkOrders(InsuranceRequisitionLinkRequest request, CancellationToken cancellationToken)
@@ -2062,9 +2062,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselManageFleetDetail>, GetMappedFleetsForManagementRequest>("api/v1/VesselAPI/GetMappedFleetsForManagement", request, cancellationToken);
         }
 
-        public Task<List<string>> GetMappedInventoryIds(object request, CancellationToken cancellationToken)
+        public Task<List<string>> GetMappedInventoryIds(GetMappedInventoryIdsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, object>("api/v1/VesselAPI/GetMappedInventoryIds", request, cancellationToken);
+            return this.PostAsJSon<List<string>, GetMappedInventoryIdsRequest>("api/v1/VesselAPI/GetMappedInventoryIds", request, cancellationToken);
         }
 
         public Task<List<string>> GetMappedJobIdForComponent(string componentId, CancellationToken cancellationToken)
@@ -2397,9 +2397,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetPosTradeTypeForVoyage?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<PostponeWODetail> GetPostponeWorkOrderDetail(object request, CancellationToken cancellationToken)
+        public Task<PostponeWODetail> GetPostponeWorkOrderDetail(GetPostponeWorkOrderDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PostponeWODetail, object>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
+            return this.PostAsJSon<PostponeWODetail, GetPostponeWorkOrderDetailRequest>("api/v1/VesselAPI/GetPostponeWorkOrderDetail", request, cancellationToken);
         }
 
         public Task<PostponementSetupResponse> GetPostponementSetupDetails(object value, CancellationToken cancellationToken)
@@ -2437,9 +2437,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GroupedItemSummary>, GetPurchaseHistoryGroupInfoRequest>("api/v1/VesselAPI/GetPurchaseHistoryGroupInfo", request, cancellationToken);
         }
 
-        public Task<QRCodeStatResponse> GetQRCodeSummaryStats(object request, CancellationToken cancellationToken)
+        public Task<QRCodeStatResponse> GetQRCodeSummaryStats(GetQRCodeSummaryStatsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<QRCodeStatResponse, object>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
+            return this.PostAsJSon<QRCodeStatResponse, GetQRCodeSummaryStatsRequest>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
         }
 
         public Task<object> GetQuestionUserListDetails(Guid value, INavigationContext navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
@@ -2467,9 +2467,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RENTEVIAEquipmentDetail>>("api/v1/VesselAPI/GetRENTEVIAEquimentDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<List<RENTEVIAFuelChangeOver>> GetRENTEVIAFuelChangeOverDetail(object request, CancellationToken cancellationToken)
+        public Task<List<RENTEVIAFuelChangeOver>> GetRENTEVIAFuelChangeOverDetail(GetRENTEVIAFuelChangeOverDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RENTEVIAFuelChangeOver>, object>("api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail", request, cancellationToken);
+            return this.PostAsJSon<List<RENTEVIAFuelChangeOver>, GetRENTEVIAFuelChangeOverDetailRequest>("api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken)
@@ -3132,9 +3132,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<VesselPositionLookup>, GetVesPositionForRequisitionRequest>("api/v1/VesselAPI/GetVesPositionForRequisition", request, cancellationToken);
         }
 
-        public Task<List<VesselPositionLookup>> GetVesPositionListForReceipt(object request, CancellationToken cancellationToken)
+        public Task<List<VesselPositionLookup>> GetVesPositionListForReceipt(GetVesPositionListForReceiptRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselPositionLookup>, object>("api/v1/VesselAPI/GetVesPositionListForReceipt", request, cancellationToken);
+            return this.PostAsJSon<List<VesselPositionLookup>, GetVesPositionListForReceiptRequest>("api/v1/VesselAPI/GetVesPositionListForReceipt", request, cancellationToken);
         }
 
         public Task<List<VesselAgent>> GetVesselAgentsByPositionList(GetVesselAgentsByPositionListRequest request, CancellationToken cancellationToken)
@@ -3447,9 +3447,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ResponsibleRankDetail>>("api/v1/VesselAPI/GetVesselResponsibleRanks?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<List<OnboardSeniorOfficer>> GetVesselSeniorCrewInPeriod(object request, CancellationToken cancellationToken)
+        public Task<List<OnboardSeniorOfficer>> GetVesselSeniorCrewInPeriod(GetVesselSeniorCrewInPeriodRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<OnboardSeniorOfficer>, object>("api/v1/VesselAPI/GetVesselSeniorCrewInPeriod", request, cancellationToken);
+            return this.PostAsJSon<List<OnboardSeniorOfficer>, GetVesselSeniorCrewInPeriodRequest>("api/v1/VesselAPI/GetVesselSeniorCrewInPeriod", request, cancellationToken);
         }
 
         public Task<List<OnboardSeniorOfficer>> GetVesselSeniorOfficer(string vesselId, CancellationToken cancellationToken)
@@ -3527,9 +3527,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CorePagedRequest<CharterCruiseRequest>>("api/v1/VesselAPI/GetVoyageCharterCruiseListPaged", request, cancellationToken);
         }
 
-        public Task<RENTEVIADetail> GetVoyageDetailByDate(object request, CancellationToken cancellationToken)
+        public Task<RENTEVIADetail> GetVoyageDetailByDate(GetVoyageDetailByDateRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<RENTEVIADetail, object>("api/v1/VesselAPI/GetVoyageDetailByDate", request, cancellationToken);
+            return this.PostAsJSon<RENTEVIADetail, GetVoyageDetailByDateRequest>("api/v1/VesselAPI/GetVoyageDetailByDate", request, cancellationToken);
         }
 
         public Task<Voyage> GetVoyageDetails(string id, CancellationToken cancellationToken = default)
@@ -3612,9 +3612,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<WorkOrderDetail>("api/v1/VesselAPI/GetWorkOrderDetail?workOrderId={0}", cancellationToken, QueryString.Value(workOrderId));
         }
 
-        public Task<PMSRequest> GetWorkOrderDetailForEditRequest(object requestParameter, CancellationToken cancellationToken)
+        public Task<PMSRequest> GetWorkOrderDetailForEditRequest(GetWorkOrderDetailForEditRequest requestParameter, CancellationToken cancellationToken)
         {
-            return this.Get<PMSRequest>("api/v1/VesselAPI/GetWorkOrderDetailForEditRequest?requestParameter={0}", cancellationToken, QueryString.Value(requestParameter));
+            return this.PostAsJSon<PMSRequest, GetWorkOrderDetailForEditRequest>("api/v1/VesselAPI/GetWorkOrderDetailForEditRequest", requestParameter, cancellationToken);
         }
 
         public Task<WorkOrderHeaderDetail> GetWorkOrderHeaderDetail(string workOrderId, CancellationToken cancellationToken)
@@ -3837,9 +3837,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/RetrieveComponent?componentId={0}", cancellationToken, QueryString.Value(componentId));
         }
 
-        public Task<UpdateResponse<bool>> RetrieveJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RetrieveJob(RetrieveJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/RetrieveJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, RetrieveJobRequest>("api/v1/VesselAPI/RetrieveJob", request, cancellationToken);
         }
 
         public Task<object> RetrieveSireInspectionAndFindingsImportLogs(object request, CancellationToken cancellationToken)
@@ -4492,9 +4492,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<string>>, List<string>>(string.Format("api/v1/VesselAPI/UnapproveCrewMemberDetail?value={0}", QueryString.Value(value)), unApproveHours, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> UnmapReportForm(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UnmapReportForm(UnmapReportFormRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/UnmapReportForm", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, UnmapReportFormRequest>("api/v1/VesselAPI/UnmapReportForm", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UnmapWorkOrderFromJsa(MapWorkOrderJSARequest request, CancellationToken cancellationToken)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Catalogue;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
@@ -13,11 +14,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged
         /// </summary>
-        Task<object> GetCatalogueItemDetailsPaged(object catalogueRequest, CancellationToken cancellationToken);
+        Task<object> GetCatalogueItemDetailsPaged(CatalogueItemDetailRequest catalogueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCatalogueAPI/GetCatalogueMappedComponents
         /// </summary>
-        Task<List<CatalogueMappedComponentResponse>> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken);
+        Task<List<CatalogueMappedComponentResponse>> GetCatalogueMappedComponents(CatalogueMappedComponentRequest request, CancellationToken cancellationToken);
     }
 }

@@ -126,7 +126,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/FetchSeafarerRecoveryDuplicateDetails
         /// </summary>
-        Task<object> FetchSeafarerRecoveryDuplicateDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SeafarerRecoveryDuplicatesResponse>>> FetchSeafarerRecoveryDuplicateDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GenerateConsolidatedPrepaymentVouchers
@@ -506,7 +506,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesInvoiceConsolidatedDetails
         /// </summary>
-        Task<object> GetSalesInvoiceConsolidatedDetails(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesInvoiceConsolidatedDetail>>> GetSalesInvoiceConsolidatedDetails(object pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesInvoiceDetail

@@ -38,7 +38,6 @@ using EvraTo.Framework.Common.Model.Marine.SEEMP;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-using VesselManagementDetail = EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
@@ -253,7 +252,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkOrdersTotalCount
         /// </summary>
-        Task<int> GetLinkOrdersTotalCount(object request, CancellationToken cancellationToken);
+        Task<int> GetLinkOrdersTotalCount(OrderTotalLinkCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetLinkedBreakInPassageDetails
@@ -353,7 +352,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSeaPassageHeaderDetails
         /// </summary>
-        Task<SeaPassageHeaderDetailResponse> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken);
+        Task<SeaPassageHeaderDetailResponse> GetSeaPassageHeaderDetails(SeaPassageHeaderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetSecRoles
@@ -428,17 +427,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselEPermitLegends
         /// </summary>
-        Task<VesselEPermitLegendsResponse> GetVesselEPermitLegends(object request, CancellationToken cancellationToken);
+        Task<VesselEPermitLegendsResponse> GetVesselEPermitLegends(VesselEPermitLegendsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselEPermitSectionsByEpmId
         /// </summary>
-        Task<List<VesselEPermitSectionDetail>> GetVesselEPermitSectionsByEpmId(object request, CancellationToken cancellationToken);
+        Task<List<VesselEPermitSectionDetail>> GetVesselEPermitSectionsByEpmId(VesselEPermitDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselEPermitStatusTrackers
         /// </summary>
-        Task<List<VesselEPermitStatusTrackerResponse>> GetVesselEPermitStatusTrackers(object request, CancellationToken cancellationToken);
+        Task<List<VesselEPermitStatusTrackerResponse>> GetVesselEPermitStatusTrackers(VesselEPermitStatusTrackerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselGeneralDetails
@@ -638,7 +637,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselManagementDetail
         /// </summary>
-        Task<UpdateResponse<VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping

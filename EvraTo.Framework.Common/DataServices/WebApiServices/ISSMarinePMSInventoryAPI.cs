@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Sentinel;
 using EvraTo.DataServices.Shared;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
 using EvraTo.Framework.Common.Model.IO;
 using EvraTo.Framework.Common.Model.Marine.PMSInventory;
@@ -44,7 +45,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged
         /// </summary>
-        Task<PagedResponse<List<LocationGroupTree>>> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<LocationGroupTree>>> GetLocationQRDetailPaged(LocationQRDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarinePMSInventoryAPI/GetLocationTreeForVessel

@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetJobDetail
         /// </summary>
-        Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(SearchJobRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetMappedCertificatesWithScheduleTaskList
@@ -42,6 +42,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList
         /// </summary>
-        Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingComponentRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken);
     }
 }

@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder
         /// </summary>
-        Task<List<SuppliersForRequisitionResponse>> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken);
+        Task<List<SuppliersForRequisitionResponse>> GetDefaultSuppliersForOrder(DefaultSuppliersForOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetLinkedHDMForOrder
@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetServicesForOrder
         /// </summary>
-        Task<List<ServicesForOrderResponse>> GetServicesForOrder(object request, CancellationToken cancellationToken);
+        Task<List<ServicesForOrderResponse>> GetServicesForOrder(ServicesForOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetVesInventoryForEditOrder

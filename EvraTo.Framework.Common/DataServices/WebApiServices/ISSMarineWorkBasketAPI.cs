@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.EventAggregator.IntertabPMSEvents;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.LandingForm;
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
 using EvraTo.Framework.Common.Model.Marine.PMSWorkBasket;
@@ -36,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail
         /// </summary>
-        Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(MaintenanceDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetMaintenanceHistoryCountForComponent
@@ -46,12 +47,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetPendingReviewWorkOrders
         /// </summary>
-        Task<object> GetPendingReviewWorkOrders(object request, CancellationToken cancellationToken);
+        Task<object> GetPendingReviewWorkOrders(PendingReviewWorkOrderRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs
         /// </summary>
-        Task<List<RescheduleViaMocAssociatedJobsResponse>> GetRescheduleViaMocAssociatedJobs(object request, CancellationToken cancellationToken);
+        Task<List<RescheduleViaMocAssociatedJobsResponse>> GetRescheduleViaMocAssociatedJobs(RescheduleViaMocAssociatedJobsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetScheduleTasksToTrigger

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(DeleteCrewAuthorityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetAuthorityCrew
@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail
         /// </summary>
-        Task<List<CrewAuthorityMappingDetailResponse>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken);
+        Task<List<CrewAuthorityMappingDetailResponse>> GetCrewAuthorityMappingDetail(CrewAuthorityMappingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetLinkedWorkPlanning
@@ -105,12 +105,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders
         /// </summary>
-        Task<List<WorkPlannedDetailResponse>> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlannedDetailResponse>> GetMyPlannedWorkOrders(WorkPlanningRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlannedList
         /// </summary>
-        Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetWorkPlannedList(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetWorkPlannedList(WorkPlanningRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningAuditLog
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist
         /// </summary>
-        Task<List<WorkPlanningChecklistResponse>> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken);
+        Task<List<WorkPlanningChecklistResponse>> GetWorkPlanningChecklist(WorkPlanningChecklistRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSWorkPlanningAPI/GetWorkPlanningCrewlistAndOtherAttendees
@@ -165,7 +165,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs
         /// </summary>
-        Task<List<SimultaneousJobDetailResponse>> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken);
+        Task<List<SimultaneousJobDetailResponse>> GetWorkPlanningSimultaneousJobs(WorkPlanningSimultaneousJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/GetWorkPlanningStatusTrackerStepDetail
@@ -185,22 +185,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob
         /// </summary>
-        Task<UpdateResponse<bool>> RejectWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> RejectWorkPlanningJob(RejectWorkPlanningJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob
         /// </summary>
-        Task<UpdateResponse<bool>> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> ReopenWorkPlanningJob(ReopenWorkPlanningJobRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail
         /// </summary>
-        Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(COWAwaitingAreaAuthorityApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping
         /// </summary>
-        Task<UpdateResponse<SaveCrewAuthorityRequest>> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveCrewAuthorityRequest>> SaveCrewAuthorityMapping(SaveCrewAuthorityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/SaveWorkPlanningDetail
@@ -225,7 +225,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/StartWorkPlanningJob
         /// </summary>
-        Task<UpdateResponse<bool>> StartWorkPlanningJob(StartWorkPlanningJobRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSWorkPlanningAPI/StopWorkPlanningJob

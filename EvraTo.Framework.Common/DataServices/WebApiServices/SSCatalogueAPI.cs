@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Catalogue;
 
@@ -18,14 +19,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetCatalogueItemDetailsPaged(object catalogueRequest, CancellationToken cancellationToken)
+        public Task<object> GetCatalogueItemDetailsPaged(CatalogueItemDetailRequest catalogueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged", catalogueRequest, cancellationToken);
+            return this.PostAsJSon<object, CatalogueItemDetailRequest>("api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged", catalogueRequest, cancellationToken);
         }
 
-        public Task<List<CatalogueMappedComponentResponse>> GetCatalogueMappedComponents(object request, CancellationToken cancellationToken)
+        public Task<List<CatalogueMappedComponentResponse>> GetCatalogueMappedComponents(CatalogueMappedComponentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CatalogueMappedComponentResponse>, object>("api/v1/SSCatalogueAPI/GetCatalogueMappedComponents", request, cancellationToken);
+            return this.PostAsJSon<List<CatalogueMappedComponentResponse>, CatalogueMappedComponentRequest>("api/v1/SSCatalogueAPI/GetCatalogueMappedComponents", request, cancellationToken);
         }
     }
 }

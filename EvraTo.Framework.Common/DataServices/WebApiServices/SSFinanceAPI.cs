@@ -131,9 +131,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<EntSeafarerRecoveriesDetailsResponse>>, object>("api/v1/SSFinanceAPI/FetchOCRSeafarerRecoveryDetailsPaged", searchRequest, cancellationToken);
         }
 
-        public Task<object> FetchSeafarerRecoveryDuplicateDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SeafarerRecoveryDuplicatesResponse>>> FetchSeafarerRecoveryDuplicateDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/FetchSeafarerRecoveryDuplicateDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SeafarerRecoveryDuplicatesResponse>>, object>("api/v1/SSFinanceAPI/FetchSeafarerRecoveryDuplicateDetails", searchRequest, cancellationToken);
         }
 
         public Task<object> GenerateConsolidatedPrepaymentVouchers(object prepayment, CancellationToken cancellationToken)
@@ -511,9 +511,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int?, SalesInvAwaitingApprovalCountRequest>("api/v1/SSFinanceAPI/GetSalesInvConsAwaitingApprovalCount", request, cancellationToken);
         }
 
-        public Task<object> GetSalesInvoiceConsolidatedDetails(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesInvoiceConsolidatedDetail>>> GetSalesInvoiceConsolidatedDetails(object pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesInvoiceConsolidatedDetails", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesInvoiceConsolidatedDetail>>, object>("api/v1/SSFinanceAPI/GetSalesInvoiceConsolidatedDetails", pagedRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<SalesInvoiceDetail>>> GetSalesInvoiceDetail(SalesInvoiceDetailPagedRequest pagedRequest, CancellationToken cancellationToken)

@@ -41,7 +41,6 @@ using EvraTo.Framework.Common.Model.Marine.SEEMP;
 using EvraTo.Framework.Common.Model.Marine.Shared;
 using EvraTo.Framework.Common.Model.Marine.VesselDashboard;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
-using VesselManagementDetail = EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail;
 using EvraTo.Framework.Common.Model.Marine.VesselEPermit;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
 using EvraTo.Framework.Common.Model.Marine.VoyageReporting;
@@ -258,9 +257,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<JsaStatusTrackerResponse>, object>("api/v1/SSMarineAPI/GetJsaStatusTracker", request, cancellationToken);
         }
 
-        public Task<int> GetLinkOrdersTotalCount(object request, CancellationToken cancellationToken)
+        public Task<int> GetLinkOrdersTotalCount(OrderTotalLinkCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, object>("api/v1/SSMarineAPI/GetLinkOrdersTotalCount", request, cancellationToken);
+            return this.PostAsJSon<int, OrderTotalLinkCountRequest>("api/v1/SSMarineAPI/GetLinkOrdersTotalCount", request, cancellationToken);
         }
 
         public Task<List<BreakInHeaderResponse>> GetLinkedBreakInPassageDetails(VesModuleAssociationDetail request, CancellationToken cancellationToken)
@@ -358,9 +357,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<StatisticsHeaderResponse>, object>("api/v1/SSMarineAPI/GetMyTasksStatisticsHeader", request, cancellationToken);
         }
 
-        public Task<SeaPassageHeaderDetailResponse> GetSeaPassageHeaderDetails(object request, CancellationToken cancellationToken)
+        public Task<SeaPassageHeaderDetailResponse> GetSeaPassageHeaderDetails(SeaPassageHeaderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SeaPassageHeaderDetailResponse, object>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<SeaPassageHeaderDetailResponse, SeaPassageHeaderRequest>("api/v1/SSMarineAPI/GetSeaPassageHeaderDetails", request, cancellationToken);
         }
 
         public Task<List<SecRoleResponse>> GetSecRoles(SecRoleRequest request, CancellationToken cancellationToken)
@@ -433,19 +432,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselDischargeResponse>, VesselDischargeRequest>("api/v1/SSMarineAPI/GetVesselDischargeStatistics", request, cancellationToken);
         }
 
-        public Task<VesselEPermitLegendsResponse> GetVesselEPermitLegends(object request, CancellationToken cancellationToken)
+        public Task<VesselEPermitLegendsResponse> GetVesselEPermitLegends(VesselEPermitLegendsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<VesselEPermitLegendsResponse, object>("api/v1/SSMarineAPI/GetVesselEPermitLegends", request, cancellationToken);
+            return this.PostAsJSon<VesselEPermitLegendsResponse, VesselEPermitLegendsRequest>("api/v1/SSMarineAPI/GetVesselEPermitLegends", request, cancellationToken);
         }
 
-        public Task<List<VesselEPermitSectionDetail>> GetVesselEPermitSectionsByEpmId(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEPermitSectionDetail>> GetVesselEPermitSectionsByEpmId(VesselEPermitDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselEPermitSectionDetail>, object>("api/v1/SSMarineAPI/GetVesselEPermitSectionsByEpmId", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEPermitSectionDetail>, VesselEPermitDetailsRequest>("api/v1/SSMarineAPI/GetVesselEPermitSectionsByEpmId", request, cancellationToken);
         }
 
-        public Task<List<VesselEPermitStatusTrackerResponse>> GetVesselEPermitStatusTrackers(object request, CancellationToken cancellationToken)
+        public Task<List<VesselEPermitStatusTrackerResponse>> GetVesselEPermitStatusTrackers(VesselEPermitStatusTrackerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselEPermitStatusTrackerResponse>, object>("api/v1/SSMarineAPI/GetVesselEPermitStatusTrackers", request, cancellationToken);
+            return this.PostAsJSon<List<VesselEPermitStatusTrackerResponse>, VesselEPermitStatusTrackerRequest>("api/v1/SSMarineAPI/GetVesselEPermitStatusTrackers", request, cancellationToken);
         }
 
         public Task<VesselDetail> GetVesselGeneralDetails(object id, CancellationToken cancellationToken)
@@ -643,9 +642,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<VesselExtraInfoDetails>, VesselInsuranceRequest>("api/v1/SSMarineAPI/SaveVesselInsurance", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<VesselManagementDetail>, SaveVesselManagementRequest>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>, SaveVesselManagementRequest>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(VesselModuleAssociationRequest request, CancellationToken cancellationToken)

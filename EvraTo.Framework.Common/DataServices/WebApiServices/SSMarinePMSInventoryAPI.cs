@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Contracts.Sentinel;
 using EvraTo.DataServices.Shared;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Spare;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.IO;
@@ -49,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<VesselInventoryLocationDetail>, LocationCountRequest>("api/v1/SSMarinePMSInventoryAPI/GetLocationInventoryCount", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<LocationGroupTree>>> GetLocationQRDetailPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<LocationGroupTree>>> GetLocationQRDetailPaged(LocationQRDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<LocationGroupTree>>, object>("api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<LocationGroupTree>>, LocationQRDetailRequest>("api/v1/SSMarinePMSInventoryAPI/GetLocationQRDetailPaged", request, cancellationToken);
         }
 
         public Task<List<LocationGroupTree>> GetLocationTreeForVessel(object identifier, CancellationToken cancellationToken)

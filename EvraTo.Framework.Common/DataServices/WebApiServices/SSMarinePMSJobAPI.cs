@@ -27,9 +27,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSMarinePMSJobAPI/GetJobDescriptionByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(SearchJobRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<SearchJobResponse>>, object>("api/v1/SSMarinePMSJobAPI/GetJobDetail", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SearchJobResponse>>, SearchJobRequest>("api/v1/SSMarinePMSJobAPI/GetJobDetail", searchRequest, cancellationToken);
         }
 
         public Task<List<MappedCertificatesWithScheduleTaskResponse>> GetMappedCertificatesWithScheduleTaskList(MappedCertificatesWithScheduleTaskRequest request, CancellationToken cancellationToken)
@@ -47,9 +47,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<PendingJobResponse>, PendingJobRequest>("api/v1/SSMarinePMSJobAPI/GetPendingJobRequestList", requestParameter, cancellationToken);
         }
 
-        public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(PendingComponentRequest request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingJobResponse>>> GetWorkOrderUpdatePendingList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, PendingComponentRequest>("api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingJobResponse>>, object>("api/v1/SSMarinePMSJobAPI/GetWorkOrderUpdatePendingList", request, cancellationToken);
         }
     }
 }

@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder", searchPartRequest, cancellationToken);
         }
 
-        public Task<List<SuppliersForRequisitionResponse>> GetDefaultSuppliersForOrder(object request, CancellationToken cancellationToken)
+        public Task<List<SuppliersForRequisitionResponse>> GetDefaultSuppliersForOrder(DefaultSuppliersForOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SuppliersForRequisitionResponse>, object>("api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<SuppliersForRequisitionResponse>, DefaultSuppliersForOrderRequest>("api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder", request, cancellationToken);
         }
 
         public Task<List<LinkedHDMResponse>> GetLinkedHDMForOrder(LinkedOrdersModuleDetailRequest request, CancellationToken cancellationToken)
@@ -71,9 +71,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<OrderMemoDetail, OrderMemoDetailRequest>("api/v1/SSMarinePMSOrdersAPI/GetOrderLatestMemoMessageDetail", request, cancellationToken);
         }
 
-        public Task<List<ServicesForOrderResponse>> GetServicesForOrder(object request, CancellationToken cancellationToken)
+        public Task<List<ServicesForOrderResponse>> GetServicesForOrder(ServicesForOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ServicesForOrderResponse>, object>("api/v1/SSMarinePMSOrdersAPI/GetServicesForOrder", request, cancellationToken);
+            return this.PostAsJSon<List<ServicesForOrderResponse>, ServicesForOrderRequest>("api/v1/SSMarinePMSOrdersAPI/GetServicesForOrder", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<VesselInventoryResponse>>> GetVesInventoryForEditOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken)

@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.EventAggregator.IntertabPMSEvents;
 using EvraTo.Framework.AppUpdater.Helpers;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.LandingForm;
 using EvraTo.Framework.Common.Model.Marine.PMSJobs;
@@ -41,9 +42,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, InactiveComponentWorkOrdersRequest>("api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders", request, cancellationToken);
         }
 
-        public Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(MaintenanceDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, object>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, MaintenanceDashboardRequest>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail", request, cancellationToken);
         }
 
         public Task<int> GetMaintenanceHistoryCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)
@@ -51,14 +52,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<int>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceHistoryCountForComponent?componentId={0}&vesselId={1}", cancellationToken, QueryString.Value(componentId), QueryString.Value(vesselId));
         }
 
-        public Task<object> GetPendingReviewWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<object> GetPendingReviewWorkOrders(PendingReviewWorkOrderRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineWorkBasketAPI/GetPendingReviewWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<object, PendingReviewWorkOrderRequest>("api/v1/SSMarineWorkBasketAPI/GetPendingReviewWorkOrders", request, cancellationToken);
         }
 
-        public Task<List<RescheduleViaMocAssociatedJobsResponse>> GetRescheduleViaMocAssociatedJobs(object request, CancellationToken cancellationToken)
+        public Task<List<RescheduleViaMocAssociatedJobsResponse>> GetRescheduleViaMocAssociatedJobs(RescheduleViaMocAssociatedJobsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<RescheduleViaMocAssociatedJobsResponse>, object>("api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs", request, cancellationToken);
+            return this.PostAsJSon<List<RescheduleViaMocAssociatedJobsResponse>, RescheduleViaMocAssociatedJobsRequest>("api/v1/SSMarineWorkBasketAPI/GetRescheduleViaMocAssociatedJobs", request, cancellationToken);
         }
 
         public Task<List<JobsToTrigger>> GetScheduleTasksToTrigger(string scheduleTaskId, object tcmId, CancellationToken cancellationToken)

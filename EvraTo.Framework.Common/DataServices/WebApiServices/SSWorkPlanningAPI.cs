@@ -45,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, CompleteWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/CompleteWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteCrewAuthorityMapping(DeleteCrewAuthorityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DeleteCrewAuthorityRequest>("api/v1/SSWorkPlanningAPI/DeleteCrewAuthorityMapping", request, cancellationToken);
         }
 
         public Task<List<AuthorityCrewResponse>> GetAuthorityCrew(string vesId, CancellationToken cancellationToken)
@@ -70,9 +70,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<CertifiedCrewListResponse>, CertifiedCrewListRequest>("api/v1/SSWorkPlanningAPI/GetCertifiedCrewList", request, cancellationToken);
         }
 
-        public Task<List<CrewAuthorityMappingDetailResponse>> GetCrewAuthorityMappingDetail(object request, CancellationToken cancellationToken)
+        public Task<List<CrewAuthorityMappingDetailResponse>> GetCrewAuthorityMappingDetail(CrewAuthorityMappingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewAuthorityMappingDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
+            return this.PostAsJSon<List<CrewAuthorityMappingDetailResponse>, CrewAuthorityMappingDetailRequest>("api/v1/SSWorkPlanningAPI/GetCrewAuthorityMappingDetail", request, cancellationToken);
         }
 
         public Task<List<LinkedWorkPlanningDetailResponse>> GetLinkedWorkPlanning(LinkedWorkPlanningDetailRequest request, CancellationToken cancellationToken)
@@ -110,14 +110,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<MappedSafetyPrecautionResponse>, MappedSafetyPrecautionRequest>("api/v1/SSWorkPlanningAPI/GetMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<List<WorkPlannedDetailResponse>> GetMyPlannedWorkOrders(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlannedDetailResponse>> GetMyPlannedWorkOrders(WorkPlanningRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WorkPlannedDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlannedDetailResponse>, WorkPlanningRequest>("api/v1/SSWorkPlanningAPI/GetMyPlannedWorkOrders", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetWorkPlannedList(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetWorkPlannedList(WorkPlanningRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<WorkPlannedDetailResponse>>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlannedList", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<WorkPlannedDetailResponse>>, WorkPlanningRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlannedList", request, cancellationToken);
         }
 
         public Task<List<WorkPlanningAuditLogResponse>> GetWorkPlanningAuditLog(WorkPlanningAuditLogRequest request, CancellationToken cancellationToken)
@@ -125,9 +125,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<WorkPlanningAuditLogResponse>, WorkPlanningAuditLogRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningAuditLog", request, cancellationToken);
         }
 
-        public Task<List<WorkPlanningChecklistResponse>> GetWorkPlanningChecklist(object request, CancellationToken cancellationToken)
+        public Task<List<WorkPlanningChecklistResponse>> GetWorkPlanningChecklist(WorkPlanningChecklistRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<WorkPlanningChecklistResponse>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist", request, cancellationToken);
+            return this.PostAsJSon<List<WorkPlanningChecklistResponse>, WorkPlanningChecklistRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningChecklist", request, cancellationToken);
         }
 
         public Task<List<WorkPlanningCrewListResponse>> GetWorkPlanningCrewlistAndOtherAttendees(object vesselId, object ppwId, CancellationToken cancellationToken)
@@ -170,9 +170,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<WorkPlanningLocationDetail>>("api/v1/SSWorkPlanningAPI/GetWorkPlanningLocations", cancellationToken);
         }
 
-        public Task<List<SimultaneousJobDetailResponse>> GetWorkPlanningSimultaneousJobs(object request, CancellationToken cancellationToken)
+        public Task<List<SimultaneousJobDetailResponse>> GetWorkPlanningSimultaneousJobs(WorkPlanningSimultaneousJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<SimultaneousJobDetailResponse>, object>("api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs", request, cancellationToken);
+            return this.PostAsJSon<List<SimultaneousJobDetailResponse>, WorkPlanningSimultaneousJobRequest>("api/v1/SSWorkPlanningAPI/GetWorkPlanningSimultaneousJobs", request, cancellationToken);
         }
 
         public Task<List<WorkPlanningStatusTrackerStepDetailResponse>> GetWorkPlanningStatusTrackerStepDetail(WorkPlanningStatusTrackerStepDetailRequest request, CancellationToken cancellationToken)
@@ -190,24 +190,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<WorkPlanningTrackerDetailResponse>("api/v1/SSWorkPlanningAPI/GetWorkPlanningTrackerData?vesselId={0}&ppwId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(ppwId));
         }
 
-        public Task<UpdateResponse<bool>> RejectWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> RejectWorkPlanningJob(RejectWorkPlanningJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, RejectWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/RejectWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> ReopenWorkPlanningJob(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> ReopenWorkPlanningJob(ReopenWorkPlanningJobRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, ReopenWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/ReopenWorkPlanningJob", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveCOWAwaitingAreaAuthorityApprovalDetail(COWAwaitingAreaAuthorityApprovalRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, COWAwaitingAreaAuthorityApprovalRequest>("api/v1/SSWorkPlanningAPI/SaveCOWAwaitingAreaAuthorityApprovalDetail", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<SaveCrewAuthorityRequest>> SaveCrewAuthorityMapping(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveCrewAuthorityRequest>> SaveCrewAuthorityMapping(SaveCrewAuthorityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<SaveCrewAuthorityRequest>, object>("api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveCrewAuthorityRequest>, SaveCrewAuthorityRequest>("api/v1/SSWorkPlanningAPI/SaveCrewAuthorityMapping", request, cancellationToken);
         }
 
         public Task<UpdateResponse<WorkPlanningDetailResponse>> SaveWorkPlanningDetail(WorkPlanningDetailResponse entity, CancellationToken cancellationToken)
@@ -230,9 +230,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, WorkPlanningJobOnHoldRequest>("api/v1/SSWorkPlanningAPI/SetWorkPlanningJobOnHold", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> StartWorkPlanningJob(StartWorkPlanningJobRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> StartWorkPlanningJob(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, StartWorkPlanningJobRequest>("api/v1/SSWorkPlanningAPI/StartWorkPlanningJob", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/SSWorkPlanningAPI/StartWorkPlanningJob", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> StopWorkPlanningJob(StopWorkPlanningJobRequest request, CancellationToken cancellationToken)
