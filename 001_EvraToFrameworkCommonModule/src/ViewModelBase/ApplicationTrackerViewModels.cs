@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.ComponentModel;
@@ -105,6 +106,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        #region Constructors
+
+        public ApplicationTrackerDetailViewModel(ApplicationTrackerDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ApplicationTrackerDetailViewModel(ApplicationTrackerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ApplicationTrackerDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ApplicationTrackerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ApplicationTrackerDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ApplicationTrackerDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 
     public partial class ApplicationTrackerRequestViewModel : BaseEntityWrapper<ApplicationTrackerRequest>
@@ -226,6 +255,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         partial void OnFromDateChanged();
+
+        #region Constructors
+
+        public ApplicationTrackerRequestViewModel(ApplicationTrackerRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ApplicationTrackerRequestViewModel(ApplicationTrackerRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ApplicationTrackerRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ApplicationTrackerRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ApplicationTrackerRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ApplicationTrackerRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 
 

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
@@ -125,6 +126,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			get { return Entity?.ChangeId; }
 			set { if (Entity != null) { if (!Equals(Entity.ChangeId, value)) { Entity.ChangeId = value; AddConditionalIsDirty(); } RaisePropertyChanged(() => ChangeId); } }
 		}
+        #endregion
+
+        #region Constructors
+
+        public ChangeLogTrackingDetailsViewModel(ChangeLogTrackingDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ChangeLogTrackingDetailsViewModel(ChangeLogTrackingDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ChangeLogTrackingDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ChangeLogTrackingDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ChangeLogTrackingDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ChangeLogTrackingDetailsViewModel()
+        {
+        }
+
         #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -135,5 +136,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedActionStatus);
             }
         }
+
+        #region Constructors
+
+        public ConflictRuleDetailViewModel(ConflictRuleDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ConflictRuleDetailViewModel(ConflictRuleDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ConflictRuleDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ConflictRuleDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ConflictRuleDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ConflictRuleDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -246,5 +247,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public DatabaseBackupHistoryDetailViewModel(Contracts.Custom.Replication.DatabaseBackupHistoryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DatabaseBackupHistoryDetailViewModel(Contracts.Custom.Replication.DatabaseBackupHistoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DatabaseBackupHistoryDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public DatabaseBackupHistoryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new Contracts.Custom.Replication.DatabaseBackupHistoryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public DatabaseBackupHistoryDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -742,6 +743,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        #endregion
+
+        #region Constructors
+
+        public DatabaseHealthRecordDetailViewModel(DatabaseHealthRecordDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DatabaseHealthRecordDetailViewModel(DatabaseHealthRecordDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DatabaseHealthRecordDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public DatabaseHealthRecordDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DatabaseHealthRecordDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public DatabaseHealthRecordDetailViewModel()
+        {
+        }
+
         #endregion
     }
 }

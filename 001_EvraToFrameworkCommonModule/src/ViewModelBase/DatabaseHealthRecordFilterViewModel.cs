@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -104,6 +105,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        #endregion
+
+        #region Constructors
+
+        public DatabaseHealthRecordFilterViewModel(DatabaseHealthRecordFilter entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DatabaseHealthRecordFilterViewModel(DatabaseHealthRecordFilter entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public DatabaseHealthRecordFilterViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public DatabaseHealthRecordFilterViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new DatabaseHealthRecordFilter(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public DatabaseHealthRecordFilterViewModel()
+        {
+        }
+
         #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.ComponentModel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
@@ -380,5 +381,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }        
+
+        #region Constructors
+
+        public EventLogDetailViewModel(EventLogDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EventLogDetailViewModel(EventLogDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EventLogDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public EventLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EventLogDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public EventLogDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

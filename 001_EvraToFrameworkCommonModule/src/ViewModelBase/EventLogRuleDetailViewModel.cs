@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
 
@@ -317,5 +318,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedActionRequired);
             }
         }
+
+        #region Constructors
+
+        public EventLogRuleDetailViewModel(EventLogRuleDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EventLogRuleDetailViewModel(EventLogRuleDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EventLogRuleDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public EventLogRuleDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EventLogRuleDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public EventLogRuleDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.ComponentModel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
@@ -162,5 +163,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public EventLogSearchRequestViewModel(EventLogSearchRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EventLogSearchRequestViewModel(EventLogSearchRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EventLogSearchRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public EventLogSearchRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EventLogSearchRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public EventLogSearchRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -388,5 +389,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public FailedRecordDetailViewModel(FailedRecordDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public FailedRecordDetailViewModel(FailedRecordDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public FailedRecordDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public FailedRecordDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new FailedRecordDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public FailedRecordDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

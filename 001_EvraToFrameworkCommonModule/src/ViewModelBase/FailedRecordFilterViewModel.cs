@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
@@ -200,5 +201,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public FailedRecordFilterViewModel(FailedRecordFilter entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public FailedRecordFilterViewModel(FailedRecordFilter entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public FailedRecordFilterViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public FailedRecordFilterViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new FailedRecordFilter(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public FailedRecordFilterViewModel()
+        {
+        }
+
+        #endregion
     }
 }

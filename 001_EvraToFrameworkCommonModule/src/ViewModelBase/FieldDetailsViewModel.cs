@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -77,5 +78,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public FieldDetailsViewModel(FieldDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public FieldDetailsViewModel(FieldDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public FieldDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public FieldDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new FieldDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public FieldDetailsViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ViewModel;
@@ -248,5 +249,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        #region Constructors
+
+        public FleetDetailViewModel(FleetDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public FleetDetailViewModel(FleetDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            AddValidationRules();
+        }
+
+        public FleetDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public FleetDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new FleetDetail(), context, true, isStartMarkingDirty, true)
+        {
+            AddValidationRules();
+        }
+
+        public FleetDetailViewModel()
+        {
+            AddValidationRules();
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using System.Windows;
 using GalaSoft.MvvmLight.Command;
@@ -314,5 +315,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedChangeLogFrequency);
             }
         }
+
+        #region Constructors
+
+        public HUBSetupDetailViewModel(HUBSetupDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public HUBSetupDetailViewModel(HUBSetupDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public HUBSetupDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public HUBSetupDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new HUBSetupDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public HUBSetupDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

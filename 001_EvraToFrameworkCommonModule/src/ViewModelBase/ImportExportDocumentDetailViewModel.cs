@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using System.Windows;
 using EvraTo.Contracts.Common.GlobalConstants;
@@ -317,5 +318,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public ImportExportDocumentDetailViewModel(ImportExportDocumentDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ImportExportDocumentDetailViewModel(ImportExportDocumentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ImportExportDocumentDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ImportExportDocumentDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ImportExportDocumentDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ImportExportDocumentDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -481,5 +482,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+
+        #region Constructors
+
+        public ManageSiteDetailViewModel(ManageSiteDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ManageSiteDetailViewModel(ManageSiteDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ManageSiteDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ManageSiteDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ManageSiteDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ManageSiteDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Common;
@@ -276,5 +277,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public ManagementVesselDetailViewModel(ManagementVesselDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ManagementVesselDetailViewModel(ManagementVesselDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ManagementVesselDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ManagementVesselDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ManagementVesselDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ManagementVesselDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using System.Windows;
 using EvraTo.Contracts.Common.GlobalConstants;
@@ -87,6 +88,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => TableName, () => string.IsNullOrWhiteSpace(this.TableName) ? "Table is mandatory." :  null);
 
             AddPropertyValidation(() => PrimaryKeyValue, () => string.IsNullOrWhiteSpace(this.PrimaryKeyValue) ? "Unique Identifer Value is mandatory." : null);
+        }
+
+        #endregion
+
+        #region Constructors
+
+        public ManualChangeLogRequestViewModel(ManualChangeLogRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ManualChangeLogRequestViewModel(ManualChangeLogRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ManualChangeLogRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ManualChangeLogRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ManualChangeLogRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ManualChangeLogRequestViewModel()
+        {
         }
 
         #endregion

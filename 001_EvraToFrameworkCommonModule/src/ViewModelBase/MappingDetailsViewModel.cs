@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Contracts.Custom.Security;
@@ -167,5 +168,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         System.Action<MappingDetails> _onChangedAction;
         partial void OnHasPermissionChanged();
+
+        #region Constructors
+
+        public MappingDetailsViewModel(MappingDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MappingDetailsViewModel(MappingDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public MappingDetailsViewModel(MappingDetails entity, INavigationContext context, Action<MappingDetails> onChangedAction)
+            : this(entity, context, true)
+        {
+            _onChangedAction = onChangedAction;
+        }
+
+        public MappingDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public MappingDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new MappingDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public MappingDetailsViewModel()
+        {
+        }
+
+        #endregion
     }
 }

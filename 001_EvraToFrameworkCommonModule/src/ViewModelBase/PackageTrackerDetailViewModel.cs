@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 
 using GalaSoft.MvvmLight;
@@ -199,5 +200,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public PackageTrackerDetailViewModel(PackageTrackerDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PackageTrackerDetailViewModel(PackageTrackerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageTrackerDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public PackageTrackerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PackageTrackerDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageTrackerDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 
 using GalaSoft.MvvmLight;
@@ -223,5 +224,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         partial void OnFromDateChanged();
+
+        #region Constructors
+
+        public PackageTrackerRequestViewModel(PackageTrackerRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PackageTrackerRequestViewModel(PackageTrackerRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageTrackerRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public PackageTrackerRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PackageTrackerRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageTrackerRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

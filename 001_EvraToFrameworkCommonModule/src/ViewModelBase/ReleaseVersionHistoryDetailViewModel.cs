@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 
 using EvraTo.Contracts.Custom.Replication;
@@ -248,5 +249,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return IsActive == null ? "Field is mandatory." : null;
             });
         }
+
+        #region Constructors
+
+        public ReleaseVersionHistoryDetailViewModel(ReleaseVersionHistoryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ReleaseVersionHistoryDetailViewModel(ReleaseVersionHistoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReleaseVersionHistoryDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ReleaseVersionHistoryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ReleaseVersionHistoryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReleaseVersionHistoryDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared.Enumerations.Replication;
@@ -119,5 +120,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Items);
             }
         }
+
+        #region Constructors
+
+        public RepCompanyDetailViewModel(RepCompanyDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public RepCompanyDetailViewModel(RepCompanyDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public RepCompanyDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public RepCompanyDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RepCompanyDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public RepCompanyDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

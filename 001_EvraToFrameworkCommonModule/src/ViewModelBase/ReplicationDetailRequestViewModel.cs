@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Threading.Tasks;
 using System.Diagnostics.CodeAnalysis;
 using EvraTo.Contracts;
@@ -217,5 +218,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public ReplicationDetailRequestViewModel(ReplicationDetailRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ReplicationDetailRequestViewModel(ReplicationDetailRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReplicationDetailRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ReplicationDetailRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ReplicationDetailRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReplicationDetailRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
@@ -356,5 +357,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        #region Constructors
+
+        public ReplicationDetailViewModel(ReplicationDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ReplicationDetailViewModel(ReplicationDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReplicationDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ReplicationDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ReplicationDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReplicationDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
@@ -135,5 +136,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public ReplicationRequestListResponseViewModel(ReplicationRequestListResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ReplicationRequestListResponseViewModel(ReplicationRequestListResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReplicationRequestListResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ReplicationRequestListResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ReplicationRequestListResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ReplicationRequestListResponseViewModel()
+        {
+        }
+
+        #endregion
     }
 }

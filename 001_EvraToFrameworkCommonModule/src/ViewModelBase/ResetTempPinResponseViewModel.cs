@@ -1,4 +1,5 @@
 using EvraTo.Framework.Common.Model.Marine.OnboardCrewing;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -114,5 +115,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PcnNumber);
             }
         }
+
+        #region Constructors
+
+        public ResetTempPinResponseViewModel(ResetUserPinResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ResetTempPinResponseViewModel(ResetUserPinResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ResetTempPinResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ResetTempPinResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ResetUserPinResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public ResetTempPinResponseViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -93,5 +93,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        #region Constructors
+
+        public RunningProcessDetailViewModel(RunningProcessDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public RunningProcessDetailViewModel(RunningProcessDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public RunningProcessDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public RunningProcessDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RunningProcessDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public RunningProcessDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.DTO.ShipSure;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Replication;
@@ -66,6 +67,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }        
+        #endregion
+
+        #region Constructors
+
+        public SchedulerFrequencyDetailViewModel(SchedulerFrequencyDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SchedulerFrequencyDetailViewModel(SchedulerFrequencyDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SchedulerFrequencyDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SchedulerFrequencyDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SchedulerFrequencyDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public SchedulerFrequencyDetailViewModel()
+        {
+        }
+
         #endregion
     }
 }

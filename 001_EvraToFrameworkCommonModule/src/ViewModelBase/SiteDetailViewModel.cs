@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -206,5 +207,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public SiteDetailViewModel(SiteDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SiteDetailViewModel(SiteDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SiteDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SiteDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SiteDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public SiteDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

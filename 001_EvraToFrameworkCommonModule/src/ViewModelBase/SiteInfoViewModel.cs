@@ -17,6 +17,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public SiteInfoViewModel()
+        {
+        }
+
 				/// <summary>
 				/// Each setter is a no-op when Entity is null. Dirty is marked only when the value
 				/// changes, but the change event is raised on every assignment.

@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -131,5 +132,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedIssueType);
             }
         }
+
+        #region Constructors
+
+        public SupportRemarksSaveRequestViewModel(SupportRemarksSaveRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel(SupportRemarksSaveRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SupportRemarksSaveRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
@@ -167,5 +168,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         partial void OnFromDateChanged();
+
+        #region Constructors
+
+        public SupportRemarksSearchRequestViewModel(SupportRemarksSearchRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel(SupportRemarksSearchRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SupportRemarksSearchRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

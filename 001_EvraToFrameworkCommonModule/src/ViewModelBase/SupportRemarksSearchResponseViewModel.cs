@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -330,5 +331,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public SupportRemarksSearchResponseViewModel(SupportRemarksSearchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SupportRemarksSearchResponseViewModel(SupportRemarksSearchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSearchResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SupportRemarksSearchResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SupportRemarksSearchResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSearchResponseViewModel()
+        {
+        }
+
+        #endregion
     }
 }

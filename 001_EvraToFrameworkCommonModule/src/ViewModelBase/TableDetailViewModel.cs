@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -46,5 +47,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        #region Constructors
+
+        public TableDetailViewModel(TableDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public TableDetailViewModel(TableDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public TableDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public TableDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TableDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public TableDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
@@ -353,6 +354,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        #endregion
+
+        #region Constructors
+
+        public TableFieldDetailViewModel(TableFieldDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public TableFieldDetailViewModel(TableFieldDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public TableFieldDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public TableFieldDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TableFieldDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public TableFieldDetailViewModel()
+        {
+        }
+
         #endregion
     }
 }

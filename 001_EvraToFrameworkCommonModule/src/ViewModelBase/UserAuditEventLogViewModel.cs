@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
@@ -198,6 +199,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.UserRole);
                 }
             }
+        }
+
+        #endregion
+
+        #region Constructors
+
+        public UserAuditEventLogViewModel(UserAuditEventLog entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public UserAuditEventLogViewModel(UserAuditEventLog entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserAuditEventLogViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public UserAuditEventLogViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new UserAuditEventLog(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserAuditEventLogViewModel()
+        {
         }
 
         #endregion

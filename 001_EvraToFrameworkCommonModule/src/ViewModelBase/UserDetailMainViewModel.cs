@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Reflection;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
@@ -555,5 +556,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnFirstNameChanged();
         partial void OnLastNameChanged();
+
+        #region Constructors
+
+        public UserDetailMainViewModel(UserDetailMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public UserDetailMainViewModel(UserDetailMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserDetailMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public UserDetailMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new UserDetailMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserDetailMainViewModel()
+        {
+        }
+
+        #endregion
     }
 }

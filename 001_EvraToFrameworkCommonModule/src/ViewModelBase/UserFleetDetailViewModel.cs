@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Security;
@@ -247,6 +248,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public int NewUserFleetId
+        {
+            get { return _newUserFleetId; }
+            set { Set(() => NewUserFleetId, ref _newUserFleetId, value); }
+        }
+
+        public bool IsAlreadyMapped
+        {
+            get { return _isAlreadyMapped; }
+            set { Set(() => IsAlreadyMapped, ref _isAlreadyMapped, value); }
+        }
+
+        public SpecialisedObservableCollection<VesselManagementDetailForUserFleetViewModel> MappedVesselList
+        {
+            get { return _mappedVesselList; }
+            set { Set(() => MappedVesselList, ref _mappedVesselList, value); }
+        }
+
+        public SpecialisedObservableCollection<VesselManagementDetailForUserFleetViewModel> VesselList
+        {
+            get { return _vesselList; }
+            set { Set(() => VesselList, ref _vesselList, value); }
+        }
+
         #endregion
 
         #region Methods
@@ -291,6 +316,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 OnChangedCheckValidation = null;
             }
             base.Cleanup();
+        }
+
+        #endregion
+
+        #region Constructors
+
+        public UserFleetDetailViewModel(UserFleetDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public UserFleetDetailViewModel(UserFleetDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            AddValidationRules();
+        }
+
+        public UserFleetDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public UserFleetDetailViewModel(INavigationContext context, bool isAddMode)
+            : base(new UserFleetDetail(), context, true, isAddMode, true)
+        {
+            AddValidationRules();
+        }
+
+        public UserFleetDetailViewModel()
+        {
+            AddValidationRules();
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Framework.Common.Model;
@@ -231,5 +232,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isAlreadyMapped;
         partial void OnHasPermissionChanged();
+
+        #region Constructors
+
+        public UserRoleDetailViewModel(UserRoleDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public UserRoleDetailViewModel(UserRoleDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserRoleDetailViewModel(UserRoleDetail entity, INavigationContext context, Action<UserRoleDetail> onChangedAction)
+            : this(entity, context, true)
+        {
+            _onChangedAction = onChangedAction;
+        }
+
+        public UserRoleDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public UserRoleDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new UserRoleDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserRoleDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
@@ -257,6 +258,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => TechnicalOfficeName);
                 }
             }
+        }
+
+        #endregion
+
+        #region Constructors
+
+        public VesselManagementDetailForUserFleetViewModel(VesselManagementDetailForUserFleet entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementDetailForUserFleetViewModel(VesselManagementDetailForUserFleet entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementDetailForUserFleetViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselManagementDetailForUserFleetViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementDetailForUserFleet(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementDetailForUserFleetViewModel()
+        {
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
@@ -170,6 +171,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }        
+        #endregion
+
+        #region Constructors
+
+        public VesselProfilerDetailViewModel(VesselProfilerDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselProfilerDetailViewModel(VesselProfilerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselProfilerDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselProfilerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselProfilerDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselProfilerDetailViewModel()
+        {
+        }
+
         #endregion
     }
 }

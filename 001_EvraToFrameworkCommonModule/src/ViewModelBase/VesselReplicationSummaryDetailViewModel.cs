@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.Framework.Common.ViewModel;
@@ -208,6 +209,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }     
+        #endregion
+
+        #region Constructors
+
+        public VesselReplicationSummaryDetailViewModel(VesselReplicationSummaryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselReplicationSummaryDetailViewModel(VesselReplicationSummaryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselReplicationSummaryDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselReplicationSummaryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselReplicationSummaryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselReplicationSummaryDetailViewModel()
+        {
+        }
+
         #endregion
     }
 }

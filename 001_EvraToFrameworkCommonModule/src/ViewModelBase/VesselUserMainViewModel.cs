@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using System.Linq;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.DtoClasses;
@@ -762,5 +763,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnUsrForenameChanged();
         partial void OnUsrSurnameChanged();
+
+        #region Constructors
+
+        public VesselUserMainViewModel(VesselUserMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselUserMainViewModel(VesselUserMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselUserMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselUserMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselUserMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselUserMainViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -275,4 +276,32 @@ public class CertificatesOnVesselDetailsResponseViewModel : BaseEntityWrapper<Ce
         // whitespace-only key counts as blank.
         AddPropertyValidation(() => ThumbnailKey, () => string.IsNullOrWhiteSpace(ThumbnailKey) ? "Thumbprint cannot be blank." : null);
     }
+
+        #region Constructors
+
+        public CertificatesOnVesselDetailsResponseViewModel(CertificatesOnVesselDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel(CertificatesOnVesselDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CertificatesOnVesselDetailsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel()
+        {
+        }
+
+        #endregion
 }

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.SharedAPI
+{
+    [DataContract]
+    public class AccessRoleRequest
+    {
+        [DataMember]
+        public string RoleIdentifier { get; set; }
+    }
+}
