@@ -206,6 +206,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="FleetViewModel"/> class for an existing fleet.
+        /// </summary>
+        /// <param name="entity">The fleet.</param>
+        /// <param name="context">The navigation context.</param>
+        public FleetViewModel(Fleet entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Determines whether [is equal to] [the specified vm].
         /// </summary>
         /// <param name="vm">The vm.</param>

@@ -231,6 +231,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action<UserRoleDetail> _onChangedAction;
 
         private bool _isAlreadyMapped;
+
+        public bool IsAlreadyMapped
+        {
+            get { return _isAlreadyMapped; }
+            set { Set(() => IsAlreadyMapped, ref _isAlreadyMapped, value); }
+        }
         partial void OnHasPermissionChanged();
 
         #region Constructors

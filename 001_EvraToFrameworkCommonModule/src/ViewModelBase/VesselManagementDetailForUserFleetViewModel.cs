@@ -23,6 +23,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isAlreadyMap;
 
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set { _isDeleted = value; }
+        }
+
+        public bool IsAlreadyMap
+        {
+            get { return _isAlreadyMap; }
+            set { _isAlreadyMap = value; }
+        }
+
         #region STRING PROPERTY
 
         /// <summary>
@@ -265,13 +277,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Constructors
 
         public VesselManagementDetailForUserFleetViewModel(VesselManagementDetailForUserFleet entity, INavigationContext context)
-            : this(entity, context, true)
+            : base(entity, context, false, true, true)
         {
         }
 
-        public VesselManagementDetailForUserFleetViewModel(VesselManagementDetailForUserFleet entity, INavigationContext context, bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+        public VesselManagementDetailForUserFleetViewModel(VesselManagementDetailForUserFleet entity, INavigationContext context, bool isVesselAlreadyMapped)
+            : this(entity, context)
         {
+            _isAlreadyMap = isVesselAlreadyMapped;
         }
 
         public VesselManagementDetailForUserFleetViewModel(INavigationContext context)

@@ -9,9 +9,9 @@ namespace EvraTo.Contracts.Custom.Security
         [DataMember]
         public string EmailId { get; set; }
         [DataMember]
-        public List<object> Fleets { get; set; }
+        public List<UserFleetDetail> Fleets { get; set; }
         [DataMember]
-        public List<object> OfficeFleet { get; set; }
+        public List<UserFleetDetail> OfficeFleet { get; set; }
         [DataMember]
         public List<UserRoleDetail> Roles { get; set; }
         [DataMember]

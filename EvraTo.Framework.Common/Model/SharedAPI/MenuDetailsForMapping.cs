@@ -16,7 +16,7 @@ namespace EvraTo.Framework.Common.Model.SharedAPI
         [DataMember]
         public string MenuName { get; set; }
         [DataMember]
-        public string MenuSequence { get; set; }
+        public decimal? MenuSequence { get; set; }
         [DataMember]
         public bool IsQuickLink { get; set; }
         [DataMember]

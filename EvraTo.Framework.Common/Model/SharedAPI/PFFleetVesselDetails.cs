@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Model.SharedAPI
         [DataMember]
         public string ManagementId { get; set; }
         [DataMember]
-        public string ManagementStart { get; set; }
+        public DateTime? ManagementStart { get; set; }
         [DataMember]
         public string VessleId { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses;
 
 namespace EvraTo.Framework.Common.Model.VesselSharedService
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.VesselSharedService
     public class SaveClientFleetRequest
     {
         [DataMember]
-        public string FleetRequest { get; set; }
+        public Fleet FleetRequest { get; set; }
         [DataMember]
         public List<string> VesselManagementIds { get; set; }
     }

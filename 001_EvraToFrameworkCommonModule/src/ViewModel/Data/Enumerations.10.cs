@@ -406,7 +406,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Office", KeyValue = "0")]
             Office = 0,
             [EnumValueData(Name = "Role", KeyValue = "1")]
-            Role = 1
+            Role = 1,
+
+            OfficeWise,
+
+            RoleWise
         }
 
         /// <summary>

@@ -247,7 +247,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Purchasing = 2,
 
             [EnumValueData(Name = "Crew", KeyValue = "CREW")]
-            Crew = 3
+            Crew = 3,
+
+            Operations,
+
+            Nautical,
+
+            CrewingManager,
+
+            OperationsManager,
+
+            IT
         }
 
         public enum DigitalNoonActivityVerificationStatus : int

@@ -2929,6 +2929,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             GroupBasedKPI,
             PackagingLandingForm,
             ExcelPackagingLandingForm,
+
+            RolePermissions,
+
+            UserPermissions,
         }
     }
 }

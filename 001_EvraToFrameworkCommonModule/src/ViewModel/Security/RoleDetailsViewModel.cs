@@ -158,6 +158,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Security
 		{
 			OnInitialised();
 		}
+
+		public RoleDetailsViewModel(INavigationContext context) : this(context, true)
+		{
+		}
+
+		public RoleDetailsViewModel(EvraTo.Framework.Common.Model.SharedAPI.RoleDetails entity, INavigationContext context) : base(entity, context, false, true, true)
+		{
+			OnInitialised();
+		}
 		#endregion
 
 

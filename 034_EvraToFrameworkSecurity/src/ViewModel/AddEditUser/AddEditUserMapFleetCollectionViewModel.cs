@@ -29,7 +29,7 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
         /// <summary>
         /// Initializes a new instance of the AddEditUserMapFleetCollectionViewModel class.
         /// </summary>
-        public AddEditUserMapFleetCollectionViewModel(INavigationContext navigationContext, FleetType fleetType, string userId)
+        public AddEditUserMapFleetCollectionViewModel(INavigationContext navigationContext, FleetType fleetType, string userId = null)
             : base(navigationContext)
         {
             _fleetType = fleetType;

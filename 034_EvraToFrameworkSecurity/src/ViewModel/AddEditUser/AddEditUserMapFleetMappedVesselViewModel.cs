@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
         {
             if (IsInDesignMode)
             {
-                var navigationContext = Services.Default.NavigationContext.DesignContext();
+                var navigationContext = Framework.Common.Services.Default.NavigationContext.DesignContext();
                 this.FleetName = "Fleet Name";
                 this.OfficeName = "Office Name";
                 this.DepartmentName = "Department Name";

@@ -120,11 +120,11 @@ namespace EvraTo.Framework.Security.ViewModel.AddEditUser
 
         #region - Design Constructor -
 
-        public AddEditUserMapFleetOfficeSubTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "OFFICE", false)
+        public AddEditUserMapFleetOfficeSubTabViewModel() : base(Framework.Common.Services.Default.NavigationContext.DesignContext(), "OFFICE", false)
         {
             if (IsInDesignMode)
             {
-                var navigationContext = Services.Default.NavigationContext.DesignContext();
+                var navigationContext = Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 this.AvailableFleetList = new AddEditUserMapFleetCollectionViewModel(navigationContext, FleetType.NoValue, string.Empty);
                 this.AvailableFleetList.Add(new UserFleetDetailViewModel(new UserFleetDetail() { FleetName = "Accounts Fleet - Glasgow", OfficeName = "Sample Office Glasgow", DepartmentName = "Accounts", IsActive = true, }, navigationContext));

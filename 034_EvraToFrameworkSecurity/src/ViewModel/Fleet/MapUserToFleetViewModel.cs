@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Extensions;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
-using static EvraTo.Framework.Security.Helpers.SecurityViewModelGeneralHelper;
 using System.Collections;
 using EvraTo.Framework.Common.Model.VLink;
 

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Extensions;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;

@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Security.ViewModel.Fleet.PayrollFleetAddEdit
             this.RemoveRange(items);
         }
 
-        public void SetProperties(string fleetId)
+        public void SetProperties(string fleetId = null)
         {
             this._fleetId = fleetId;
         }
