@@ -13,6 +13,8 @@ using EvraTo.Framework.DatabaseReplication.View.Monitoring.FailedRecord;
 using EvraTo.Framework.DatabaseReplication.View.Monitoring.FailedRecord.Rules;
 using EvraTo.Framework.DatabaseReplication.View.Monitoring.ImportExportDocumentTracking;
 using EvraTo.Framework.DatabaseReplication.View.Monitoring.ManageSupportIssues;
+using EvraTo.Framework.DatabaseReplication.View.Monitoring.NewRecordHistory;
+using EvraTo.Framework.DatabaseReplication.View.Monitoring.PackageTracking;
 using EvraTo.Framework.DatabaseReplication.View.Monitoring.CertificatesOnVessel;
 using EvraTo.Framework.DatabaseReplication.View.Monitoring.ReleaseVersionHistory;
 using EvraTo.Framework.DatabaseReplication.View.Monitoring.Replication;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Security;
 
 namespace EvraTo.Framework.Common.Model.VesselSharedService
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.VesselSharedService
     public class SaveUserFleetRequest
     {
         [DataMember]
-        public string FleetDetail { get; set; }
+        public FleetDetail FleetDetail { get; set; }
         [DataMember]
         public List<string> VesselManagementIds { get; set; }
     }

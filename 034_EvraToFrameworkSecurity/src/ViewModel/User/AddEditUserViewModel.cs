@@ -12,6 +12,7 @@ namespace EvraTo.Framework.Security.ViewModel.User
     using EvraTo.DataServices.Shared.Contracts.Purchasing;
     using EvraTo.DataServices.Shared.Enumerations.Common;
     using EvraTo.Framework.Common.DataServices.WebApiServices;
+    using EvraTo.Framework.Common.Extensions;
     using EvraTo.Framework.Common.Model;
     using EvraTo.Framework.Common.Model.Icons;
     using EvraTo.Framework.Common.Model.SharedAPI;

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace EvraTo.Framework.DatabaseReplication.View.Monitoring.ManageSupportIssues
+{
+    public partial class ManageSupportIssuesListView : UserControl
+    {
+        public ManageSupportIssuesListView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum DatabaseHealthRecordViewType
+    {
+        None,
+        Shore,
+        Vessel,
+    }
+}

@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Replication
+{
+    public enum FailedRecordType
+    {
+        Data,
+        Schema,
+    }
+}

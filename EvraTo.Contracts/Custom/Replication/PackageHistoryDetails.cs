@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Replication
+{
+    [DataContract]
+    public class PackageHistoryDetails
+    {
+    }
+}
