@@ -1228,6 +1228,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         private bool _isActionsOpen;
         private bool _isLatestShipsureVersion;
+
+        public bool IsActionsOpen
+        {
+            get { return _isActionsOpen; }
+            set { Set(() => IsActionsOpen, ref _isActionsOpen, value); }
+        }
+
+        public bool IsItemAlreadySelected
+        {
+            get { return isItemAlreadySelected; }
+            set { Set(() => IsItemAlreadySelected, ref isItemAlreadySelected, value); }
+        }
         #region Site version details
         public DateTime? LatestVersionUpgradeDate
         {
@@ -1470,6 +1482,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region Constructor
         public ControlRoomDetailViewModel(ControlRoomDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ControlRoomDetailViewModel(ControlRoomDetail entity, INavigationContext context)
+            : this(entity, context, true)
         {
         }
 

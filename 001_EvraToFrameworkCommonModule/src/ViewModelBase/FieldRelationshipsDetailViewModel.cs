@@ -228,6 +228,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public FieldRelationshipsDetailViewModel(FieldRelationshipsDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public FieldRelationshipsDetailViewModel(INavigationContext context)
+            : base(new FieldRelationshipsDetail(), context, true, true, true)
+        {
+        }
+
         /// <summary>
         /// Chains to the base constructor first, so Entity is in place before the selected table is
         /// looked up from it.

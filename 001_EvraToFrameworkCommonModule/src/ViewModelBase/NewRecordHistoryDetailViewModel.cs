@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -203,5 +204,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        #region Constructors
+
+        public NewRecordHistoryDetailViewModel(NewRecordHistoryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public NewRecordHistoryDetailViewModel(NewRecordHistoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public NewRecordHistoryDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public NewRecordHistoryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new NewRecordHistoryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public NewRecordHistoryDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -138,5 +139,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        #region Constructors
+
+        public NewRecordHistoryRequestViewModel(NewRecordHistoryRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public NewRecordHistoryRequestViewModel(NewRecordHistoryRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public NewRecordHistoryRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public NewRecordHistoryRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new NewRecordHistoryRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public NewRecordHistoryRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

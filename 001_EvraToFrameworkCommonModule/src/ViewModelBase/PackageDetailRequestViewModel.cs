@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -159,5 +160,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        #region Constructors
+
+        public PackageDetailRequestViewModel(PackageDetailRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PackageDetailRequestViewModel(PackageDetailRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageDetailRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public PackageDetailRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PackageDetailRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageDetailRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -417,5 +418,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        #region Constructors
+
+        public PackageDetailResponseViewModel(PackageDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public PackageDetailResponseViewModel(PackageDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public PackageDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new PackageDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public PackageDetailResponseViewModel()
+        {
+        }
+
+        #endregion
     }
 }

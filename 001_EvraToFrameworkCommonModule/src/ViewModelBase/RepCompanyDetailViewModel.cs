@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts;
@@ -121,6 +122,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsMainNode
+        {
+            get { return _isMainNode; }
+            set
+            {
+                _isMainNode = value;
+                RaisePropertyChanged(() => IsMainNode);
+            }
+        }
+
         #region Constructors
 
         public RepCompanyDetailViewModel(RepCompanyDetail entity, INavigationContext context)
@@ -131,6 +142,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public RepCompanyDetailViewModel(RepCompanyDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+        }
+
+        public RepCompanyDetailViewModel(RepCompanyDetail entity, INavigationContext context, IEnumerable<RepCompanyDetailViewModel> items)
+            : this(entity, context, true)
+        {
+            Items = new SpecialisedObservableCollection<RepCompanyDetailViewModel>(context, items);
         }
 
         public RepCompanyDetailViewModel(INavigationContext context)

@@ -133,6 +133,56 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string CategoryName
+        {
+            get { return _categoryName; }
+            set
+            {
+                _categoryName = value;
+                RaisePropertyChanged(() => CategoryName);
+            }
+        }
+
+        public string TypeName
+        {
+            get { return _typeName; }
+            set
+            {
+                _typeName = value;
+                RaisePropertyChanged(() => TypeName);
+            }
+        }
+
+        public string Connectivity
+        {
+            get { return _connectivity; }
+            set
+            {
+                _connectivity = value;
+                RaisePropertyChanged(() => Connectivity);
+            }
+        }
+
+        public string ShisureVersion
+        {
+            get { return _shisureVersion; }
+            set
+            {
+                _shisureVersion = value;
+                RaisePropertyChanged(() => ShisureVersion);
+            }
+        }
+
         #region Constructors
 
         public SupportRemarksSaveRequestViewModel(SupportRemarksSaveRequest entity, INavigationContext context)

@@ -12,6 +12,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private Lookup _selectedIssueType;
         private Lookup _selectedResolveStatus;
 
+        public Lookup SelectedCategoryType
+        {
+            get { return _selectedCategoryType; }
+            set
+            {
+                _selectedCategoryType = value;
+                RaisePropertyChanged(() => SelectedCategoryType);
+            }
+        }
+
+        public Lookup SelectedIssueType
+        {
+            get { return _selectedIssueType; }
+            set
+            {
+                _selectedIssueType = value;
+                RaisePropertyChanged(() => SelectedIssueType);
+            }
+        }
+
+        public Lookup SelectedResolveStatus
+        {
+            get { return _selectedResolveStatus; }
+            set
+            {
+                _selectedResolveStatus = value;
+                RaisePropertyChanged(() => SelectedResolveStatus);
+            }
+        }
+
         /// <summary>
         /// Held as a string, so it is compared as text.
         /// </summary>

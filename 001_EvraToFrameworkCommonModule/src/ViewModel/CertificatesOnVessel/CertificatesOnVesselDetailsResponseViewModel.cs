@@ -21,6 +21,19 @@ public class CertificatesOnVesselDetailsResponseViewModel : BaseEntityWrapper<Ce
     private int _sequenceNumber;
 
     /// <summary>
+    ///     Gets or sets the SequenceNumber
+    /// </summary>
+    public int SequenceNumber
+    {
+        get => _sequenceNumber;
+        set
+        {
+            _sequenceNumber = value;
+            RaisePropertyChanged(() => SequenceNumber);
+        }
+    }
+
+    /// <summary>
     ///     Gets or sets the ScdId
     /// </summary>
     public string ScdId

@@ -36,14 +36,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         private string _searchText;
 
-        public string SearchText => _searchText;
+        public string SearchText { get => _searchText; set => _searchText = value; }
 
         private bool _isHubRequired;
 
         /// <summary>
         /// Get whether hub sites are required
         /// </summary>
-        public bool IsHubRequired => _isHubRequired;
+        public bool IsHubRequired { get => _isHubRequired; set => _isHubRequired = value; }
 
         /// <summary>
         /// Builds a site search from the text and the hub flag and asks the service for one page of

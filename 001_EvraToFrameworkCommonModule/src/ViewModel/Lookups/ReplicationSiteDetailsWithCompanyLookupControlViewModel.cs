@@ -29,10 +29,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         private string _selectedOfficeId;
 
-        public string SelectedOfficeId => _selectedOfficeId;
+        public string SelectedOfficeId { get => _selectedOfficeId; set => _selectedOfficeId = value; }
 
         private string _searchText;
-        public string SearchText => _searchText;
+        public string SearchText { get => _searchText; set => _searchText = value; }
 
         private SiteDetailsWithCompanyRequest _searchRequest;
         public SiteDetailsWithCompanyRequest SearchRequest

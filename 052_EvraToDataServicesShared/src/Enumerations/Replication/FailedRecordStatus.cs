@@ -9,5 +9,23 @@ namespace EvraTo.DataServices.Shared.Enumerations.Replication
 
         [EnumValueData(KeyValue = "6")]
         Failed,
+
+        Unprocessed,
+
+        Resubmitted,
+
+        Ignored,
+
+        Reflagged,
+
+        Processed,
+
+        Archived,
+
+        IgnoredArchived,
+
+        Insert,
+
+        Modify,
     }
 }
