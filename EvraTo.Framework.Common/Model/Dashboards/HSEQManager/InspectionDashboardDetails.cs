@@ -24,164 +24,164 @@ namespace EvraTo.Framework.Common.Model.Dashboards.HSEQManager
         [DataMember]
         public string PortStateCallLabel { get; set; }
         [DataMember]
-        public decimal? CDIDue { get; set; }
+        public int? CDIDue { get; set; }
         [DataMember]
-        public decimal? CDIOpenFindings { get; set; }
+        public int? CDIOpenFindings { get; set; }
         [DataMember]
-        public decimal? CDIOverdue { get; set; }
+        public int? CDIOverdue { get; set; }
         [DataMember]
-        public decimal? CDIOverdueFindings { get; set; }
+        public int? CDIOverdueFindings { get; set; }
         [DataMember]
-        public decimal? COCDue { get; set; }
+        public int? COCDue { get; set; }
         [DataMember]
-        public decimal? COCNeverDone { get; set; }
+        public int? COCNeverDone { get; set; }
         [DataMember]
-        public decimal? COCOpenFindings { get; set; }
+        public int? COCOpenFindings { get; set; }
         [DataMember]
-        public decimal? COCOverdue { get; set; }
+        public int? COCOverdue { get; set; }
         [DataMember]
-        public decimal? COCOverdueFindings { get; set; }
+        public int? COCOverdueFindings { get; set; }
         [DataMember]
-        public decimal? CargoAuditsDue { get; set; }
+        public int? CargoAuditsDue { get; set; }
         [DataMember]
-        public decimal? CargoAuditsNeverDone { get; set; }
+        public int? CargoAuditsNeverDone { get; set; }
         [DataMember]
-        public decimal? CargoAuditsOpenFindings { get; set; }
+        public int? CargoAuditsOpenFindings { get; set; }
         [DataMember]
-        public decimal? CargoAuditsOverdue { get; set; }
+        public int? CargoAuditsOverdue { get; set; }
         [DataMember]
-        public decimal? CargoAuditsOverdueFindings { get; set; }
+        public int? CargoAuditsOverdueFindings { get; set; }
         [DataMember]
-        public decimal? CyberSecurityAuditDue { get; set; }
+        public int? CyberSecurityAuditDue { get; set; }
         [DataMember]
-        public decimal? CyberSecurityAuditNeverDone { get; set; }
+        public int? CyberSecurityAuditNeverDone { get; set; }
         [DataMember]
-        public decimal? CyberSecurityAuditOpenFindings { get; set; }
+        public int? CyberSecurityAuditOpenFindings { get; set; }
         [DataMember]
-        public decimal? CyberSecurityAuditOverdue { get; set; }
+        public int? CyberSecurityAuditOverdue { get; set; }
         [DataMember]
-        public decimal? CyberSecurityAuditOverdueFindings { get; set; }
+        public int? CyberSecurityAuditOverdueFindings { get; set; }
         [DataMember]
-        public decimal? EnvironmentalComplianceDue { get; set; }
+        public int? EnvironmentalComplianceDue { get; set; }
         [DataMember]
-        public decimal? EnvironmentalComplianceNeverDone { get; set; }
+        public int? EnvironmentalComplianceNeverDone { get; set; }
         [DataMember]
-        public decimal? EnvironmentalComplianceOpenFindings { get; set; }
+        public int? EnvironmentalComplianceOpenFindings { get; set; }
         [DataMember]
-        public decimal? EnvironmentalComplianceOverdue { get; set; }
+        public int? EnvironmentalComplianceOverdue { get; set; }
         [DataMember]
-        public decimal? EnvironmentalComplianceOverdueFindings { get; set; }
+        public int? EnvironmentalComplianceOverdueFindings { get; set; }
         [DataMember]
-        public decimal? ExternalAuditsDue { get; set; }
+        public int? ExternalAuditsDue { get; set; }
         [DataMember]
-        public decimal? ExternalAuditsNeverDone { get; set; }
+        public int? ExternalAuditsNeverDone { get; set; }
         [DataMember]
-        public decimal? ExternalAuditsOpenFindings { get; set; }
+        public int? ExternalAuditsOpenFindings { get; set; }
         [DataMember]
-        public decimal? ExternalAuditsOverdue { get; set; }
+        public int? ExternalAuditsOverdue { get; set; }
         [DataMember]
-        public decimal? ExternalAuditsOverdueFindings { get; set; }
+        public int? ExternalAuditsOverdueFindings { get; set; }
         [DataMember]
-        public decimal? FlagDue { get; set; }
+        public int? FlagDue { get; set; }
         [DataMember]
-        public decimal? FlagOpenFindings { get; set; }
+        public int? FlagOpenFindings { get; set; }
         [DataMember]
-        public decimal? FlagOverdue { get; set; }
+        public int? FlagOverdue { get; set; }
         [DataMember]
-        public decimal? FlagOverdueFindings { get; set; }
+        public int? FlagOverdueFindings { get; set; }
         [DataMember]
-        public decimal? InternalAuditsDue { get; set; }
+        public int? InternalAuditsDue { get; set; }
         [DataMember]
-        public decimal? InternalAuditsNeverDone { get; set; }
+        public int? InternalAuditsNeverDone { get; set; }
         [DataMember]
-        public decimal? InternalAuditsOpenFindings { get; set; }
+        public int? InternalAuditsOpenFindings { get; set; }
         [DataMember]
-        public decimal? InternalAuditsOverdue { get; set; }
+        public int? InternalAuditsOverdue { get; set; }
         [DataMember]
-        public decimal? InternalAuditsOverdueFindings { get; set; }
+        public int? InternalAuditsOverdueFindings { get; set; }
         [DataMember]
-        public decimal? NavigationAuditDue { get; set; }
+        public int? NavigationAuditDue { get; set; }
         [DataMember]
-        public decimal? NavigationAuditNeverDone { get; set; }
+        public int? NavigationAuditNeverDone { get; set; }
         [DataMember]
-        public decimal? NavigationAuditOpenFindings { get; set; }
+        public int? NavigationAuditOpenFindings { get; set; }
         [DataMember]
-        public decimal? NavigationAuditOverdue { get; set; }
+        public int? NavigationAuditOverdue { get; set; }
         [DataMember]
-        public decimal? NavigationAuditOverdueFindings { get; set; }
+        public int? NavigationAuditOverdueFindings { get; set; }
         [DataMember]
-        public decimal? OilMajorVettingDue { get; set; }
+        public int? OilMajorVettingDue { get; set; }
         [DataMember]
-        public decimal? OilMajorVettingOpenFindings { get; set; }
+        public int? OilMajorVettingOpenFindings { get; set; }
         [DataMember]
-        public decimal? OilMajorVettingOverdue { get; set; }
+        public int? OilMajorVettingOverdue { get; set; }
         [DataMember]
-        public decimal? OilMajorVettingOverdueFindings { get; set; }
+        public int? OilMajorVettingOverdueFindings { get; set; }
         [DataMember]
-        public decimal? OtherDue { get; set; }
+        public int? OtherDue { get; set; }
         [DataMember]
-        public decimal? OtherNeverDone { get; set; }
+        public int? OtherNeverDone { get; set; }
         [DataMember]
-        public decimal? OtherOpenFindings { get; set; }
+        public int? OtherOpenFindings { get; set; }
         [DataMember]
-        public decimal? OtherOverdue { get; set; }
+        public int? OtherOverdue { get; set; }
         [DataMember]
-        public decimal? OtherOverdueFindings { get; set; }
+        public int? OtherOverdueFindings { get; set; }
         [DataMember]
-        public decimal? PortStateControlDue { get; set; }
+        public int? PortStateControlDue { get; set; }
         [DataMember]
-        public decimal? PortStateControlOpenFindings { get; set; }
+        public int? PortStateControlOpenFindings { get; set; }
         [DataMember]
-        public decimal? PortStateControlOverdue { get; set; }
+        public int? PortStateControlOverdue { get; set; }
         [DataMember]
-        public decimal? PortStateControlOverdueFindings { get; set; }
+        public int? PortStateControlOverdueFindings { get; set; }
         [DataMember]
-        public decimal? TotalDue { get; set; }
+        public int? TotalDue { get; set; }
         [DataMember]
-        public decimal? TotalNeverDone { get; set; }
+        public int? TotalNeverDone { get; set; }
         [DataMember]
-        public decimal? TotalOpenFindings { get; set; }
+        public int? TotalOpenFindings { get; set; }
         [DataMember]
-        public decimal? TotalOverdue { get; set; }
+        public int? TotalOverdue { get; set; }
         [DataMember]
-        public decimal? TotalOverdueFindings { get; set; }
+        public int? TotalOverdueFindings { get; set; }
         [DataMember]
-        public decimal? CDIOverdueNeverDone { get; set; }
+        public int? CDIOverdueNeverDone { get; set; }
         [DataMember]
-        public decimal? CDIRecent { get; set; }
+        public int? CDIRecent { get; set; }
         [DataMember]
-        public decimal? EnvironmentalComplianceRecent { get; set; }
+        public int? EnvironmentalComplianceRecent { get; set; }
         [DataMember]
         public string ExternalAuditsLabel { get; set; }
         [DataMember]
-        public decimal? ExternalAuditsRecent { get; set; }
+        public int? ExternalAuditsRecent { get; set; }
         [DataMember]
-        public decimal? FlagNeverDone { get; set; }
+        public int? FlagNeverDone { get; set; }
         [DataMember]
-        public decimal? FlagRecent { get; set; }
+        public int? FlagRecent { get; set; }
         [DataMember]
         public string InternalAuditsLabel { get; set; }
         [DataMember]
-        public decimal? InternalAuditsRecent { get; set; }
+        public int? InternalAuditsRecent { get; set; }
         [DataMember]
-        public decimal? NavigationAuditRecent { get; set; }
+        public int? NavigationAuditRecent { get; set; }
         [DataMember]
-        public decimal? OilMajorVettingNeverDone { get; set; }
+        public int? OilMajorVettingNeverDone { get; set; }
         [DataMember]
-        public decimal? OilMajorVettingRecent { get; set; }
+        public int? OilMajorVettingRecent { get; set; }
         [DataMember]
-        public decimal? PortStateControlNeverDone { get; set; }
+        public int? PortStateControlNeverDone { get; set; }
         [DataMember]
-        public decimal? PortStateControlRecent { get; set; }
+        public int? PortStateControlRecent { get; set; }
         [DataMember]
-        public decimal? TotalRecent { get; set; }
+        public int? TotalRecent { get; set; }
         [DataMember]
-        public decimal? COCRecent { get; set; }
+        public int? COCRecent { get; set; }
         [DataMember]
-        public decimal? CargoAuditsRecent { get; set; }
+        public int? CargoAuditsRecent { get; set; }
         [DataMember]
-        public decimal? CyberSecurityAuditRecent { get; set; }
+        public int? CyberSecurityAuditRecent { get; set; }
         [DataMember]
-        public decimal? OtherRecent { get; set; }
+        public int? OtherRecent { get; set; }
     }
 }

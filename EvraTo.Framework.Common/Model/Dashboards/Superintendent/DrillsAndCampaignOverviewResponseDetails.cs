@@ -8,13 +8,13 @@ namespace EvraTo.Framework.Common.Model.Dashboards.Superintendent
         [DataMember]
         public string GroupName { get; set; }
         [DataMember]
-        public decimal? TotalIsDue { get; set; }
+        public int? TotalIsDue { get; set; }
         [DataMember]
-        public decimal? TotalIsNotPlanned { get; set; }
+        public int? TotalIsNotPlanned { get; set; }
         [DataMember]
-        public decimal? TotalIsOverdue { get; set; }
+        public int? TotalIsOverdue { get; set; }
         [DataMember]
-        public decimal? TotalIsReschedule { get; set; }
+        public int? TotalIsReschedule { get; set; }
         [DataMember]
         public string VesId { get; set; }
         [DataMember]
