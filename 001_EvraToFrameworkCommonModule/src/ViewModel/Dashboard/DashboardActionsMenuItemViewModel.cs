@@ -22,6 +22,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
         private MenuItem _actions;
 
         /// <summary>
+        ///     Creates the dashboard actions around the dashboard's Refresh action.
+        /// </summary>
+        /// <param name="refreshAction">The dashboard's Refresh action.</param>
+        public DashboardActionsMenuItemViewModel(Action refreshAction)
+        {
+            _refreshAction = refreshAction;
+            BuildMenuItems();
+        }
+
+        /// <summary>
         ///     Refreshes the dashboard's resource.
         /// </summary>
         private void RefreshDashboard()

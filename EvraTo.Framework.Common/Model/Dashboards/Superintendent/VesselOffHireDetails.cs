@@ -6,6 +6,22 @@ namespace EvraTo.Framework.Common.Model.Dashboards.Superintendent
     [DataContract]
     public class VesselOffHireDetails
     {
+        public VesselOffHireDetails()
+        {
+        }
+
+        /// <summary>
+        /// Creates a copy of another row.
+        /// </summary>
+        public VesselOffHireDetails(VesselOffHireDetails other)
+        {
+            PositionFromDate = other.PositionFromDate;
+            VesId = other.VesId;
+            PositionToDate = other.PositionToDate;
+            PositionId = other.PositionId;
+            VesselName = other.VesselName;
+        }
+
         [DataMember]
         public DateTime? PositionFromDate { get; set; }
         [DataMember]
