@@ -922,6 +922,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Dashboard
             }
         }
 
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                _isChecked = value;
+                RaisePropertyChanged(() => IsChecked);
+            }
+        }
+
         public string PositionPopupLabel
         {
             get { return _positionPopupLabel; }

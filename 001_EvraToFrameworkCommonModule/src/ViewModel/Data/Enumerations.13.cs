@@ -402,7 +402,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             AwaitingClosure = 20,
 
             [EnumValueData(Name = "Cancelled", KeyValue = "SYST00000529")]
-            Cancelled = 21
+            Cancelled = 21,
+            AwaitingExeApproval
         }
 
         /// <summary>

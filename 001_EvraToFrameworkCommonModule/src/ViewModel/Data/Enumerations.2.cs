@@ -158,6 +158,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         SelectServiceHistoryTab,
         ServiceRecordTab,
         TravelAndContracts,
+        Appraisals,
     }
     /// <summary>
     /// Name and KeyValue equal the member names, so the key text changes only if the attribute is

@@ -6,6 +6,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.VesselStatus
     internal enum VesselStatusContentType
     {
         Map = 0,
-        Timeline = 1
+        Timeline = 1,
+        List
     }
 }

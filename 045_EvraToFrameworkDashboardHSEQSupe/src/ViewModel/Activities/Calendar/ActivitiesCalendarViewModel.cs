@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using EvraTo.Framework.Common.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
