@@ -133,6 +133,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public int? SupportCategoryId
+        {
+            get { return _supportCategoryId; }
+            set
+            {
+                _supportCategoryId = value;
+                RaisePropertyChanged(() => SupportCategoryId);
+            }
+        }
+
         public string VesselName
         {
             get { return _vesselName; }

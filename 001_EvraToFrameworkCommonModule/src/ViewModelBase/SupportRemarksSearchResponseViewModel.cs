@@ -13,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         private string _resolvedStatus;
 
+        public string ResolvedStatus
+        {
+            get { return _resolvedStatus; }
+            set
+            {
+                _resolvedStatus = value;
+                RaisePropertyChanged(() => ResolvedStatus);
+            }
+        }
+
 
         /// <summary>
         /// Reads 0 when there is no entity.

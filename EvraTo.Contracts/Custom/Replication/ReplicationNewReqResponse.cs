@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public string ValidationMessage { get; set; }
         [DataMember]
-        public decimal? ValidationSuccess { get; set; }
+        public bool? ValidationSuccess { get; set; }
         [DataMember]
         public int? RequestId { get; set; }
     }

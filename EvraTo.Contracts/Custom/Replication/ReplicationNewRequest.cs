@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public ExportImportRequestType RequestTypeId { get; set; }
         [DataMember]
-        public string SiteId { get; set; }
+        public int SiteId { get; set; }
         [DataMember]
         public List<RegenerateRequestPackagesInfo> RegeneratePackagesInfo { get; set; }
     }

@@ -259,12 +259,12 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.FieldRelationship
             // is null, this check is skipped and only the duplicate check applies.
             if(SelectedField != null && SelectedField.FieldId == item.ChildFieldId)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Warning, "Can not save reference to same field.");
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Warning, "Can not save reference to same field.");
                 return false;
             }
             else if (this.Where(field => field.ChildFieldId == item.ChildFieldId).Count() > 1)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Warning, "The table field relationship already exist.");
+                VMService.DialogService.AlertOnUI(Common.Model.MessageType.Warning, "The table field relationship already exist.");
                 return false;
             }
 

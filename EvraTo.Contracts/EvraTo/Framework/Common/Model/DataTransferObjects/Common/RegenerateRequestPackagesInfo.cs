@@ -6,8 +6,8 @@ namespace EvraTo.Framework.Common.Model.DataTransferObjects.Common
     public class RegenerateRequestPackagesInfo
     {
         [DataMember]
-        public string PackageNo { get; set; }
+        public int PackageNo { get; set; }
         [DataMember]
-        public string PackageTypeId { get; set; }
+        public int PackageTypeId { get; set; }
     }
 }
