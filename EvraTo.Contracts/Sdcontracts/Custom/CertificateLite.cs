@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace Sdcontracts.Custom
@@ -6,11 +7,11 @@ namespace Sdcontracts.Custom
     public class CertificateLite
     {
         [DataMember]
-        public string ExpiresEnd { get; set; }
+        public DateTime? ExpiresEnd { get; set; }
         [DataMember]
         public string Expiry { get; set; }
         [DataMember]
-        public string Due { get; set; }
+        public DateTime? Due { get; set; }
         [DataMember]
         public string VesId { get; set; }
     }

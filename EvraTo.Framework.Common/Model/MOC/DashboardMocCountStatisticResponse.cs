@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.MOC
         [DataMember]
         public int? approvalPendingCount { get; set; }
         [DataMember]
-        public decimal? finalApprovalPending { get; set; }
+        public int? finalApprovalPending { get; set; }
         [DataMember]
         public int? requestForChangeCount { get; set; }
     }

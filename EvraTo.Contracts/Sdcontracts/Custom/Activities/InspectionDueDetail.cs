@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace Sdcontracts.Custom.Activities
@@ -6,9 +7,9 @@ namespace Sdcontracts.Custom.Activities
     public class InspectionDueDetail
     {
         [DataMember]
-        public string LastOccuredEnd { get; set; }
+        public DateTime? LastOccuredEnd { get; set; }
         [DataMember]
-        public string NextDue { get; set; }
+        public DateTime? NextDue { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
