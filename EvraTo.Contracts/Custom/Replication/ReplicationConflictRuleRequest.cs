@@ -6,9 +6,9 @@ namespace EvraTo.Contracts.Custom.Replication
     public class ReplicationConflictRuleRequest
     {
         [DataMember]
-        public bool IsActive { get; set; }
+        public bool? IsActive { get; set; }
         [DataMember]
-        public int TableId { get; set; }
+        public int? TableId { get; set; }
         [DataMember]
         public int ConflictRuleId { get; set; }
         [DataMember]

@@ -34,7 +34,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.DataTracker
             AutoPage = false;
         }
 
-        public DataTrackerCollectionViewModel() : base(NavigationContext.DesignContext(), false)
+        public DataTrackerCollectionViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), false)
         {
         }
 
