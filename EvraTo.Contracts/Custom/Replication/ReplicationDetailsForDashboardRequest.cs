@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Replication
@@ -6,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Replication
     public class ReplicationDetailsForDashboardRequest
     {
         [DataMember]
-        public string VesselIDs { get; set; }
+        public List<string> VesselIDs { get; set; }
         [DataMember]
         public DashboardReplDayFilter? DayFilter { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Replication
         [DataMember]
         public DateTime? LastReplicatedDate { get; set; }
         [DataMember]
-        public string OverdueReplicationDays { get; set; }
+        public short? OverdueReplicationDays { get; set; }
         [DataMember]
         public string TransportDesc { get; set; }
         [DataMember]

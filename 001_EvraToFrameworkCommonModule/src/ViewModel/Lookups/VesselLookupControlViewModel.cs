@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
     public class VesselLookupControlViewModel : BaseLookupViewModel<BaseScrollItem<VesselLookupWrapper>>
     {
         public bool ShowPurchasingDateColumns { get => _showPurchasingDateColumns; }
-        public bool IsVesselsCurrentlyInManagement { get => _isVesselsCurrentlyInManagement; }
+        public bool IsVesselsCurrentlyInManagement { get => _isVesselsCurrentlyInManagement; set => _isVesselsCurrentlyInManagement = value; }
         private bool _showPurchasingDateColumns;
         private bool _isVesselsCurrentlyInManagement;
         [SuppressMessage("Design", "CA1051:Do not declare visible instance fields", Justification = "Need for  changes for 1.5.0 release")]

@@ -1,4 +1,3 @@
-using CommanEnum= EvraTo.Framework.Common.Enumerations.MOC.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.MOC.Enumerations;
 using EvraTo.Framework.Dashboard.HSEQSuperintendent.Shared.ViewModels;
 

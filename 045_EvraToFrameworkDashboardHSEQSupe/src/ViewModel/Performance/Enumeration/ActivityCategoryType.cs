@@ -1,5 +1,4 @@
 using EvraTo.DataServices.Shared.DataAttributes;
-using global::Contracts.Enums.DataAttributes;
 
 namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Performance.Enumeration
 {
