@@ -44,6 +44,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
 						// so it must run after OnCreated has had its chance to set up the entity.
 						OnInitialised();
 		}
+
+			public ControlOfWorkDashboardDetailsViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.ControlOfWorkDashboardDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+			OnInitialised();
+		}
 			#region Properties
 		/// <summary>
 		/// Every property below follows one pattern: reads return the type's default when there is

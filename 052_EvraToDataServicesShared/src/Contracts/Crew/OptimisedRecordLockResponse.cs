@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.DataServices.Shared.Contracts.Crew
 {
@@ -6,12 +7,12 @@ namespace EvraTo.DataServices.Shared.Contracts.Crew
     public class OptimisedRecordLockResponse
     {
         [DataMember]
-        public string RecordType { get; set; }
+        public OptimiserLockObjectType? RecordType { get; set; }
         [DataMember]
         public string PlanningCell { get; set; }
         [DataMember]
         public string PlanningCellManager { get; set; }
         [DataMember]
-        public string RecordLockStatus { get; set; }
+        public OptimiserLockingStatus? RecordLockStatus { get; set; }
     }
 }
