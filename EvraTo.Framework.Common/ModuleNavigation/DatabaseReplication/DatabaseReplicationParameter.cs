@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <summary>
         /// Gets or sets OnSaveChanged.
         /// </summary>
-        public object OnSaveChanged { get; set; }
+        public System.Action<object> OnSaveChanged { get; set; }
 
         /// <summary>
         /// Gets or sets PackageListingRequest.

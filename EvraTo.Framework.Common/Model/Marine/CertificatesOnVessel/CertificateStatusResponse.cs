@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel
         [DataMember]
         public string StatusDescription { get; set; }
         [DataMember]
-        public string CertificateStatus { get; set; }
+        public CertificateActiveStatus CertificateStatus { get; set; }
     }
 }
