@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Sdcontracts.Enums.Activities;
+using Sdcontracts.Enums.Inspections;
 
 namespace Sdcontracts.Custom
 {
@@ -12,7 +12,7 @@ namespace Sdcontracts.Custom
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public ActivityType ActivityType { get; set; }
+        public InspectionActivityType ActivityType { get; set; }
         [DataMember]
         public string Details { get; set; }
         [DataMember]
