@@ -38,5 +38,6 @@ namespace Sdcontracts.Enums.Common
         SuperintendentLeftWithFleetCoy,
         TechnicalAdministratorLeavingWithAdmin,
         Vop,
+        All,
     }
 }
