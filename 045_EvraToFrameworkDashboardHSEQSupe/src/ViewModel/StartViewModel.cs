@@ -2,6 +2,7 @@ using GalaSoft.MvvmLight;
 using Microsoft.Practices.Prism.Regions;
 using Microsoft.Practices.Prism.PubSubEvents;
 using Unity;
+using Unity.Resolution;
 using System;
 using System.Collections.Generic;
 
