@@ -15,6 +15,7 @@ using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Enumera
 using Contracts.Custom;
 using Contracts.Enums;
 using Contracts.Enums.HazOcs;
+using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 using SharedEnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;

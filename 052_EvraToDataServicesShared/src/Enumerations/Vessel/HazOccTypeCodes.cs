@@ -131,5 +131,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         UnsafeActOrCondition = 77,
         UnsafeObs = 78,
         Unsafe_Actand_Condition = 79,
+        UnsafeAct,
+        LostTime,
+        LostTimeAccident,
+        OilSpill,
+        Fire,
+        Grounding,
+        Pollution,
+        Navigation,
+        Violation,
+        Weather,
     }
 }
