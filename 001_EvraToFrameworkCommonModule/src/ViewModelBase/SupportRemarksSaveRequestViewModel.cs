@@ -1,4 +1,5 @@
 using EvraTo.Contracts.Custom.Replication;
+using EvraTo.Framework.Common.Services;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -131,5 +132,93 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedIssueType);
             }
         }
+
+        public int? SupportCategoryId
+        {
+            get { return _supportCategoryId; }
+            set
+            {
+                _supportCategoryId = value;
+                RaisePropertyChanged(() => SupportCategoryId);
+            }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set
+            {
+                _vesselName = value;
+                RaisePropertyChanged(() => VesselName);
+            }
+        }
+
+        public string CategoryName
+        {
+            get { return _categoryName; }
+            set
+            {
+                _categoryName = value;
+                RaisePropertyChanged(() => CategoryName);
+            }
+        }
+
+        public string TypeName
+        {
+            get { return _typeName; }
+            set
+            {
+                _typeName = value;
+                RaisePropertyChanged(() => TypeName);
+            }
+        }
+
+        public string Connectivity
+        {
+            get { return _connectivity; }
+            set
+            {
+                _connectivity = value;
+                RaisePropertyChanged(() => Connectivity);
+            }
+        }
+
+        public string ShisureVersion
+        {
+            get { return _shisureVersion; }
+            set
+            {
+                _shisureVersion = value;
+                RaisePropertyChanged(() => ShisureVersion);
+            }
+        }
+
+        #region Constructors
+
+        public SupportRemarksSaveRequestViewModel(SupportRemarksSaveRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel(SupportRemarksSaveRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SupportRemarksSaveRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSaveRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

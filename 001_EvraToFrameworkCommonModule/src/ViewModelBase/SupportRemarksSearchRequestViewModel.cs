@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Contracts.Custom.Replication;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
@@ -10,6 +11,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private Lookup _selectedCategoryType;
         private Lookup _selectedIssueType;
         private Lookup _selectedResolveStatus;
+
+        public Lookup SelectedCategoryType
+        {
+            get { return _selectedCategoryType; }
+            set
+            {
+                _selectedCategoryType = value;
+                RaisePropertyChanged(() => SelectedCategoryType);
+            }
+        }
+
+        public Lookup SelectedIssueType
+        {
+            get { return _selectedIssueType; }
+            set
+            {
+                _selectedIssueType = value;
+                RaisePropertyChanged(() => SelectedIssueType);
+            }
+        }
+
+        public Lookup SelectedResolveStatus
+        {
+            get { return _selectedResolveStatus; }
+            set
+            {
+                _selectedResolveStatus = value;
+                RaisePropertyChanged(() => SelectedResolveStatus);
+            }
+        }
 
         /// <summary>
         /// Held as a string, so it is compared as text.
@@ -167,5 +198,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         partial void OnFromDateChanged();
+
+        #region Constructors
+
+        public SupportRemarksSearchRequestViewModel(SupportRemarksSearchRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel(SupportRemarksSearchRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SupportRemarksSearchRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public SupportRemarksSearchRequestViewModel()
+        {
+        }
+
+        #endregion
     }
 }

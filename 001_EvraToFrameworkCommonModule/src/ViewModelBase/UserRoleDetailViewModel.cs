@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.Framework.Common.Model;
@@ -230,6 +231,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public Action<UserRoleDetail> _onChangedAction;
 
         private bool _isAlreadyMapped;
+
+        public bool IsAlreadyMapped
+        {
+            get { return _isAlreadyMapped; }
+            set { Set(() => IsAlreadyMapped, ref _isAlreadyMapped, value); }
+        }
         partial void OnHasPermissionChanged();
+
+        #region Constructors
+
+        public UserRoleDetailViewModel(UserRoleDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public UserRoleDetailViewModel(UserRoleDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserRoleDetailViewModel(UserRoleDetail entity, INavigationContext context, Action<UserRoleDetail> onChangedAction)
+            : this(entity, context, true)
+        {
+            _onChangedAction = onChangedAction;
+        }
+
+        public UserRoleDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public UserRoleDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new UserRoleDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public UserRoleDetailViewModel()
+        {
+        }
+
+        #endregion
     }
 }

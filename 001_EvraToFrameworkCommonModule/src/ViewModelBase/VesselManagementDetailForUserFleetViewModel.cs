@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
@@ -21,6 +22,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isDeleted;
 
         private bool _isAlreadyMap;
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set { _isDeleted = value; }
+        }
+
+        public bool IsAlreadyMap
+        {
+            get { return _isAlreadyMap; }
+            set { _isAlreadyMap = value; }
+        }
 
         #region STRING PROPERTY
 
@@ -257,6 +270,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => TechnicalOfficeName);
                 }
             }
+        }
+
+        #endregion
+
+        #region Constructors
+
+        public VesselManagementDetailForUserFleetViewModel(VesselManagementDetailForUserFleet entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public VesselManagementDetailForUserFleetViewModel(VesselManagementDetailForUserFleet entity, INavigationContext context, bool isVesselAlreadyMapped)
+            : this(entity, context)
+        {
+            _isAlreadyMap = isVesselAlreadyMapped;
+        }
+
+        public VesselManagementDetailForUserFleetViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselManagementDetailForUserFleetViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementDetailForUserFleet(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementDetailForUserFleetViewModel()
+        {
         }
 
         #endregion

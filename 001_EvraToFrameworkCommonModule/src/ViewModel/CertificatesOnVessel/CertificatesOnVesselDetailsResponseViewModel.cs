@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Model.Marine.CertificatesOnVessel;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -18,6 +19,19 @@ public class CertificatesOnVesselDetailsResponseViewModel : BaseEntityWrapper<Ce
     ///     Defines the _sequenceNumber
     /// </summary>
     private int _sequenceNumber;
+
+    /// <summary>
+    ///     Gets or sets the SequenceNumber
+    /// </summary>
+    public int SequenceNumber
+    {
+        get => _sequenceNumber;
+        set
+        {
+            _sequenceNumber = value;
+            RaisePropertyChanged(() => SequenceNumber);
+        }
+    }
 
     /// <summary>
     ///     Gets or sets the ScdId
@@ -275,4 +289,32 @@ public class CertificatesOnVesselDetailsResponseViewModel : BaseEntityWrapper<Ce
         // whitespace-only key counts as blank.
         AddPropertyValidation(() => ThumbnailKey, () => string.IsNullOrWhiteSpace(ThumbnailKey) ? "Thumbprint cannot be blank." : null);
     }
+
+        #region Constructors
+
+        public CertificatesOnVesselDetailsResponseViewModel(CertificatesOnVesselDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel(CertificatesOnVesselDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CertificatesOnVesselDetailsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public CertificatesOnVesselDetailsResponseViewModel()
+        {
+        }
+
+        #endregion
 }
