@@ -96,9 +96,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntitySrMgmtNonPOInvoiceDetailViewModel>> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntitySrMgmtNonPOInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)

@@ -50,9 +50,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections", fleets, cancellationToken);
         }
 
-        public Task<object> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken)
+        public Task<List<WorkAndRestViolation>> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetWorkAndRestVoilations?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
+            return this.Get<List<WorkAndRestViolation>>("api/v1/HSEQManagerDashboardAPI/GetWorkAndRestVoilations?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
         }
     }
 }

@@ -90,7 +90,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail
         /// </summary>
-        Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
+        Task<List<EntitySrMgmtNonPOInvoiceDetailViewModel>> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail

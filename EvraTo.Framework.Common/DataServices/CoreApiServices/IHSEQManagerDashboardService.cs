@@ -44,6 +44,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetWorkAndRestVoilations
         /// </summary>
-        Task<object> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken);
+        Task<List<WorkAndRestViolation>> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken);
     }
 }

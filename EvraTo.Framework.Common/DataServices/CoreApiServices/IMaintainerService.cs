@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged
         /// </summary>
-        Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, VesselInsuranceDetailsRequest insuranceDetailRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VesselInsuranceDetailsResponse>>> GetVesselInsuranceDetailsPaged(PagedRequest request, VesselInsuranceDetailsRequest insuranceDetailRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/GetVesselsForInsurancePaged

@@ -19,6 +19,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MocAPI/GetVesselMocDetails
         /// </summary>
-        Task<object> GetVesselMocDetails(object vesselDetailForSelectedMenuTypeReq, CancellationToken cancellationToken);
+        Task<List<DashboardMocDetailStatisticResponse>> GetVesselMocDetails(DashboardMocDetailsStatisticRequest vesselDetailForSelectedMenuTypeReq, CancellationToken cancellationToken);
     }
 }

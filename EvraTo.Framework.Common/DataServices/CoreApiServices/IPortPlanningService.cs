@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortAlertHeaderDetails
         /// </summary>
-        Task<object> GetPortAlertHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken);
+        Task<PortAlertHeaderDetails> GetPortAlertHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList

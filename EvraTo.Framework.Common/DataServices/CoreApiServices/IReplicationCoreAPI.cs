@@ -21,17 +21,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/AddManualConflictRequest
         /// </summary>
-        Task<bool> AddManualConflictRequest(object request, CancellationToken cancellationToken);
+        Task<bool> AddManualConflictRequest(ManualConflictRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/DeleteEventLogs
         /// </summary>
-        Task<bool> DeleteEventLogs(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteEventLogs(EventLogsCommentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/ForceFailedRecordsRequest
         /// </summary>
-        Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken);
+        Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(FailedRecordTablesInfo failedRecordTablesInfo, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GenerateDBBackupNumber
@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetAllFieldsByStatus
         /// </summary>
-        Task<List<FieldDetails>> GetAllFieldsByStatus(object request, CancellationToken cancellationToken);
+        Task<List<FieldDetails>> GetAllFieldsByStatus(TableFieldRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetAllSites
@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetConflictRulesList
         /// </summary>
-        Task<PagedResponse<List<ConflictRuleDetail>>> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ConflictRuleDetail>>> GetConflictRulesList(CorePagedRequest<ReplicationConflictRuleRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetControlRoomDetail
@@ -141,7 +141,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetFailedRecordHistory
         /// </summary>
-        Task<object> GetFailedRecordHistory(object failedRecordsRequest, CancellationToken cancellationToken);
+        Task<List<FailedRecordsHistoryDetails>> GetFailedRecordHistory(FailedRecordsHistoryRequest failedRecordsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetFailedRecordListPaged
@@ -201,12 +201,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageHistory
         /// </summary>
-        Task<object> GetPackageHistory(object packageRequest, CancellationToken cancellationToken);
+        Task<List<PackageHistoryDetails>> GetPackageHistory(PackageHistoryRequest packageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageList
         /// </summary>
-        Task<bool> GetPackageList(object filter, CancellationToken cancellationToken);
+        Task<bool> GetPackageList(PackageRegenateRequest filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageListPaged
@@ -301,7 +301,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSupportIssueHistory
         /// </summary>
-        Task<object> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken);
+        Task<List<SupportIssueHistoryResponse>> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetSupportIssueSearch
@@ -386,17 +386,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/MarkLogsAsReviewed
         /// </summary>
-        Task<bool> MarkLogsAsReviewed(object request, CancellationToken cancellationToken);
+        Task<bool> MarkLogsAsReviewed(EventLogsCommentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/ReflagFailedRecord
         /// </summary>
-        Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object value, CancellationToken cancellationToken);
+        Task<bool> ReflagFailedRecord(List<ReflagFailedRecordRequest> reflagFailedRecordList, object value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/RegenerateOutPackagesV2
         /// </summary>
-        Task<bool> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken);
+        Task<bool> RegenerateOutPackagesV2(RegenerateOutPackagesRequest regenerateOutPackagesRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/RemoveTableFieldRelation
@@ -451,7 +451,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveSupportIssue
         /// </summary>
-        Task<object> SaveSupportIssue(SupportRemarksSaveRequest saveObj, CancellationToken cancellationToken);
+        Task<ReplicationSaveResponse> SaveSupportIssue(SupportRemarksSaveRequest saveObj, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveTableFieldMapping
@@ -476,12 +476,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateEventLogsComment
         /// </summary>
-        Task<bool> UpdateEventLogsComment(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateEventLogsComment(EventLogsCommentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateFailedRecordStatus
         /// </summary>
-        Task<SpecialisedObservableCollection<MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken);
+        Task<bool> UpdateFailedRecordStatus(UpdateFailedRecordInfo updateFailedRecordInfo, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateSiteDetail

@@ -330,7 +330,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/MapCategoriesToUser
         /// </summary>
-        Task<bool> MapCategoriesToUser(object request, CancellationToken cancellationToken);
+        Task<bool> MapCategoriesToUser(EvraTo.Framework.Common.Model.MapCategoriesToUserRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/SaveAccountPayableGroups

@@ -3,8 +3,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Contracts.Custom;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using Sdcontracts.Custom;
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCrewAppraisalDetailsResponseSummary
         /// </summary>
-        Task<object> GetCrewAppraisalDetailsResponseSummary(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string identifier, string coyId);
+        Task<List<CrewAppraisalDetailResponse>> GetCrewAppraisalDetailsResponseSummary(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string identifier, string coyId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCrewOverviewDetailsHSEQManager
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails
         /// </summary>
-        Task<UpdateCrewServiceDetailResponse> GetCrewPendingApprovalDetails(CrewPendingApprovalRequest approvalsRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PendingApprovalDetailsResponse>>> GetCrewPendingApprovalDetails(CrewPendingApprovalRequest approvalsRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVessel

@@ -506,7 +506,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetAccountsFleetList
         /// </summary>
-        Task<List<FleetDetail>> GetAccountsFleetList(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetAccountsFleetList(GetAccountsFleetListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetActionByActionIdandClaimId
@@ -586,7 +586,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetAvailableFleets
         /// </summary>
-        Task<List<UserFleetDetail>> GetAvailableFleets(object request, CancellationToken cancellationToken);
+        Task<List<UserFleetDetail>> GetAvailableFleets(GetAvailableFleetsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetAvailableFleetsByCompanyId
@@ -771,7 +771,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetClientFleets
         /// </summary>
-        Task<List<FleetDetail>> GetClientFleets(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetClientFleets(GetClientFleetsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetCompletedDefectWorkOrder
@@ -2106,7 +2106,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedVesselsForFRFleet
         /// </summary>
-        Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForFRFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForFRFleet(CorePagedRequest<GetMappedVesselsForFRFleetRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetMappedVesselsForPayrollFleet
@@ -2186,7 +2186,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetOfficeFleets
         /// </summary>
-        Task<List<FleetDetail>> GetOfficeFleets(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetOfficeFleets(GetOfficeFleetsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetOilGradeType
@@ -2301,7 +2301,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPayrollFleetList
         /// </summary>
-        Task<List<FleetDetail>> GetPayrollFleetList(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetPayrollFleetList(GetPayrollFleetListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetPcInventoryDetailByPciId
@@ -3026,12 +3026,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselsForOfficeFlt
         /// </summary>
-        Task<List<ManagementVesselDetail>> GetUnMappedVesselsForOfficeFlt(object request, CancellationToken cancellationToken);
+        Task<List<ManagementVesselDetail>> GetUnMappedVesselsForOfficeFlt(GetUnMappedVesselsForOfficeFltRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetUnMappedVesselsForTechFleet
         /// </summary>
-        Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselsForTechFleet(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselsForTechFleet(CorePagedRequest<GetUnMappedVesselsForTechFleetRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUnmappedInvLocationCount
@@ -3061,7 +3061,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetUserFleets
         /// </summary>
-        Task<List<FleetDetail>> GetUserFleets(object request, CancellationToken cancellationToken);
+        Task<List<FleetDetail>> GetUserFleets(GetUserFleetsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetUserFleetsForDashboard
@@ -3731,7 +3731,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/MapUsersToFleet
         /// </summary>
-        Task<bool> MapUsersToFleet(object request, CancellationToken cancellationToken);
+        Task<bool> MapUsersToFleet(MapUsersToFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/MapWorkOrderWithJSA
@@ -4126,7 +4126,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOfficeFleet
         /// </summary>
-        Task<List<Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken);
+        Task<List<Lookup>> SaveOfficeFleet(SaveOfficeFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOzoneDischargeDetail
@@ -4201,7 +4201,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveShipsureVesselCertificateDetail
         /// </summary>
-        Task<object> SaveShipsureVesselCertificateDetail(object request, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveCertificatesOnVesselDetail>> SaveShipsureVesselCertificateDetail(SaveCertificatesOnVesselDetail request, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSireInspection

@@ -307,9 +307,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<UserDefinedListLibraryResponse>>("api/v1/MaintainerAPI/GetUserDefinedListValuesBySectionId?ratingId={0}&sectionId={1}", cancellationToken, QueryString.Value(ratingId), QueryString.Value(sectionId));
         }
 
-        public Task<object> GetVesselInsuranceDetailsPaged(PagedRequest request, VesselInsuranceDetailsRequest insuranceDetailRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VesselInsuranceDetailsResponse>>> GetVesselInsuranceDetailsPaged(PagedRequest request, VesselInsuranceDetailsRequest insuranceDetailRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged", new { request, insuranceDetailRequest }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VesselInsuranceDetailsResponse>>, object>("api/v1/MaintainerAPI/GetVesselInsuranceDetailsPaged", new { request, insuranceDetailRequest }, cancellationToken);
         }
 
         public Task<PagedResponse<List<VesselDetailsResponse>>> GetVesselsForInsurancePaged(PagedRequest request, VesselDetailsRequest searchDetails, CancellationToken cancellationToken)

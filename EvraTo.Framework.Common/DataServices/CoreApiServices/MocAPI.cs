@@ -25,9 +25,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<DashboardMocCountStatisticResponse>, VesselDetailForSelectedMenuTypeReq>("api/v1/MocAPI/GetVesselMocCount", request, cancellationToken);
         }
 
-        public Task<object> GetVesselMocDetails(object vesselDetailForSelectedMenuTypeReq, CancellationToken cancellationToken)
+        public Task<List<DashboardMocDetailStatisticResponse>> GetVesselMocDetails(DashboardMocDetailsStatisticRequest vesselDetailForSelectedMenuTypeReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/MocAPI/GetVesselMocDetails", vesselDetailForSelectedMenuTypeReq, cancellationToken);
+            return this.PostAsJSon<List<DashboardMocDetailStatisticResponse>, DashboardMocDetailsStatisticRequest>("api/v1/MocAPI/GetVesselMocDetails", vesselDetailForSelectedMenuTypeReq, cancellationToken);
         }
     }
 }

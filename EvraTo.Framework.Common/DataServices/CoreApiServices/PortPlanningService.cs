@@ -74,9 +74,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PortPlanningReport>, PortPlanningReportRequest>("api/v1/PortPlanningAPI/GetPortActivitiesByVesselId", request, cancellationToken);
         }
 
-        public Task<object> GetPortAlertHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken)
+        public Task<PortAlertHeaderDetails> GetPortAlertHeaderDetails(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortAlertHeaderDetails", request, cancellationToken);
+            return this.PostAsJSon<PortAlertHeaderDetails, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortAlertHeaderDetails", request, cancellationToken);
         }
 
         public Task<object> GetPortAlertPositionAcknowledgementList(PortPlanningActivityRequest request, CancellationToken cancellationToken)

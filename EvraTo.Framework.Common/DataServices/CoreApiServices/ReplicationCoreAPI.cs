@@ -27,19 +27,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<bool> AddManualConflictRequest(object request, CancellationToken cancellationToken)
+        public Task<bool> AddManualConflictRequest(ManualConflictRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/AddManualConflictRequest", request, cancellationToken);
+            return this.PostAsJSon<bool, ManualConflictRequest>("api/v1/ReplicationAPI/AddManualConflictRequest", request, cancellationToken);
         }
 
-        public Task<bool> DeleteEventLogs(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteEventLogs(EventLogsCommentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/DeleteEventLogs", request, cancellationToken);
+            return this.PostAsJSon<bool, EventLogsCommentRequest>("api/v1/ReplicationAPI/DeleteEventLogs", request, cancellationToken);
         }
 
-        public Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(object failedRecordTablesInfo, CancellationToken cancellationToken)
+        public Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(FailedRecordTablesInfo failedRecordTablesInfo, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, object>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
+            return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, FailedRecordTablesInfo>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
         }
 
         public Task<ReplicationUpdateResponse<int?>> GenerateDBBackupNumber(object value, CancellationToken cancellationToken)
@@ -62,9 +62,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReplicationNewReqResponse, ReplicationDocumentRequest>("api/v1/ReplicationAPI/GenerateNewDocumentRequest", requestDetails, cancellationToken);
         }
 
-        public Task<List<FieldDetails>> GetAllFieldsByStatus(object request, CancellationToken cancellationToken)
+        public Task<List<FieldDetails>> GetAllFieldsByStatus(TableFieldRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FieldDetails>, object>("api/v1/ReplicationAPI/GetAllFieldsByStatus", request, cancellationToken);
+            return this.PostAsJSon<List<FieldDetails>, TableFieldRequest>("api/v1/ReplicationAPI/GetAllFieldsByStatus", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ManageSiteDetail>>> GetAllSites(object pagedRequest, CancellationToken cancellationToken)
@@ -97,9 +97,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ChangeLogTrackingDetails>>, object>("api/v1/ReplicationAPI/GetChangeLogTrackingDetailsList", pagedRequest, cancellationToken);
         }
 
-        public Task<PagedResponse<List<ConflictRuleDetail>>> GetConflictRulesList(object pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ConflictRuleDetail>>> GetConflictRulesList(CorePagedRequest<ReplicationConflictRuleRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<ConflictRuleDetail>>, object>("api/v1/ReplicationAPI/GetConflictRulesList", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ConflictRuleDetail>>, CorePagedRequest<ReplicationConflictRuleRequest>>("api/v1/ReplicationAPI/GetConflictRulesList", pagedRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<ControlRoomDetail>>> GetControlRoomDetail(object pagedRequest, CancellationToken cancellationToken)
@@ -147,9 +147,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PackageDetail>>, object>(string.Format("api/v1/ReplicationAPI/GetExportPackageListPaged?isRegenerate={0}", QueryString.Value(isRegenerate)), pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetFailedRecordHistory(object failedRecordsRequest, CancellationToken cancellationToken)
+        public Task<List<FailedRecordsHistoryDetails>> GetFailedRecordHistory(FailedRecordsHistoryRequest failedRecordsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetFailedRecordHistory", failedRecordsRequest, cancellationToken);
+            return this.PostAsJSon<List<FailedRecordsHistoryDetails>, FailedRecordsHistoryRequest>("api/v1/ReplicationAPI/GetFailedRecordHistory", failedRecordsRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<FailedRecordDetail>>> GetFailedRecordListPaged(object pagedRequest, CancellationToken cancellationToken)
@@ -207,14 +207,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<NewRecordHistoryDetail>>, object>("api/v1/ReplicationAPI/GetNewRecordHistoryListPaged", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetPackageHistory(object packageRequest, CancellationToken cancellationToken)
+        public Task<List<PackageHistoryDetails>> GetPackageHistory(PackageHistoryRequest packageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/GetPackageHistory", packageRequest, cancellationToken);
+            return this.PostAsJSon<List<PackageHistoryDetails>, PackageHistoryRequest>("api/v1/ReplicationAPI/GetPackageHistory", packageRequest, cancellationToken);
         }
 
-        public Task<bool> GetPackageList(object filter, CancellationToken cancellationToken)
+        public Task<bool> GetPackageList(PackageRegenateRequest filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/GetPackageList", filter, cancellationToken);
+            return this.PostAsJSon<bool, PackageRegenateRequest>("api/v1/ReplicationAPI/GetPackageList", filter, cancellationToken);
         }
 
         public Task<PagedResponse<List<PackageDetailResponse>>> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
@@ -307,9 +307,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/ReplicationAPI/GetSupportCategories", cancellationToken);
         }
 
-        public Task<object> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken)
+        public Task<List<SupportIssueHistoryResponse>> GetSupportIssueHistory(object supportId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetSupportIssueHistory?supportId={0}", cancellationToken, QueryString.Value(supportId));
+            return this.Get<List<SupportIssueHistoryResponse>>("api/v1/ReplicationAPI/GetSupportIssueHistory?supportId={0}", cancellationToken, QueryString.Value(supportId));
         }
 
         public Task<List<SupportRemarksSearchResponse>> GetSupportIssueSearch(SupportRemarksSearchRequest requestParameter, CancellationToken cancellationToken)
@@ -392,19 +392,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>(string.Format("api/v1/ReplicationAPI/IgnoreDocuments?isvessel={0}", QueryString.Value(isvessel)), documentToIgnoreList, cancellationToken);
         }
 
-        public Task<bool> MarkLogsAsReviewed(object request, CancellationToken cancellationToken)
+        public Task<bool> MarkLogsAsReviewed(EventLogsCommentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/MarkLogsAsReviewed", request, cancellationToken);
+            return this.PostAsJSon<bool, EventLogsCommentRequest>("api/v1/ReplicationAPI/MarkLogsAsReviewed", request, cancellationToken);
         }
 
-        public Task<bool> ReflagFailedRecord(object reflagFailedRecordList, object value, CancellationToken cancellationToken)
+        public Task<bool> ReflagFailedRecord(List<ReflagFailedRecordRequest> reflagFailedRecordList, object value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/ReplicationAPI/ReflagFailedRecord?value={0}", QueryString.Value(value)), reflagFailedRecordList, cancellationToken);
+            return this.PostAsJSon<bool, List<ReflagFailedRecordRequest>>(string.Format("api/v1/ReplicationAPI/ReflagFailedRecord?value={0}", QueryString.Value(value)), reflagFailedRecordList, cancellationToken);
         }
 
-        public Task<bool> RegenerateOutPackagesV2(object regenerateOutPackagesRequest, CancellationToken cancellationToken)
+        public Task<bool> RegenerateOutPackagesV2(RegenerateOutPackagesRequest regenerateOutPackagesRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/RegenerateOutPackagesV2", regenerateOutPackagesRequest, cancellationToken);
+            return this.PostAsJSon<bool, RegenerateOutPackagesRequest>("api/v1/ReplicationAPI/RegenerateOutPackagesV2", regenerateOutPackagesRequest, cancellationToken);
         }
 
         public Task<bool> RemoveTableFieldRelation(object selectedItems, CancellationToken cancellationToken)
@@ -457,9 +457,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReplicationUpdateResponse<bool>, object>("api/v1/ReplicationAPI/SaveSiteDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveSupportIssue(SupportRemarksSaveRequest saveObj, CancellationToken cancellationToken)
+        public Task<ReplicationSaveResponse> SaveSupportIssue(SupportRemarksSaveRequest saveObj, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SupportRemarksSaveRequest>("api/v1/ReplicationAPI/SaveSupportIssue", saveObj, cancellationToken);
+            return this.PostAsJSon<ReplicationSaveResponse, SupportRemarksSaveRequest>("api/v1/ReplicationAPI/SaveSupportIssue", saveObj, cancellationToken);
         }
 
         public Task<object> SaveTableFieldMapping(object entity, CancellationToken cancellationToken)
@@ -482,14 +482,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ReplicationAPI/SetQuickImportExportFlag?isAllowImportExport={0}", cancellationToken, QueryString.Value(isAllowImportExport));
         }
 
-        public Task<bool> UpdateEventLogsComment(object request, CancellationToken cancellationToken)
+        public Task<bool> UpdateEventLogsComment(EventLogsCommentRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/UpdateEventLogsComment", request, cancellationToken);
+            return this.PostAsJSon<bool, EventLogsCommentRequest>("api/v1/ReplicationAPI/UpdateEventLogsComment", request, cancellationToken);
         }
 
-        public Task<SpecialisedObservableCollection<MenuItem>> UpdateFailedRecordStatus(object updateFailedRecordInfo, CancellationToken cancellationToken)
+        public Task<bool> UpdateFailedRecordStatus(UpdateFailedRecordInfo updateFailedRecordInfo, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, object>("api/v1/ReplicationAPI/UpdateFailedRecordStatus", updateFailedRecordInfo, cancellationToken);
+            return this.PostAsJSon<bool, UpdateFailedRecordInfo>("api/v1/ReplicationAPI/UpdateFailedRecordStatus", updateFailedRecordInfo, cancellationToken);
         }
 
         public Task<ReplicationUpdateResponse<bool>> UpdateSiteDetail(object entity, CancellationToken cancellationToken)

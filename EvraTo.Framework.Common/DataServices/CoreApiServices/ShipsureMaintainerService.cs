@@ -336,9 +336,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/ShipsureMaintainerAPI/IsMakerAttached?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<bool> MapCategoriesToUser(object request, CancellationToken cancellationToken)
+        public Task<bool> MapCategoriesToUser(MapCategoriesToUserRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/ShipsureMaintainerAPI/MapCategoriesToUser", request, cancellationToken);
+            return this.PostAsJSon<bool, MapCategoriesToUserRequest>("api/v1/ShipsureMaintainerAPI/MapCategoriesToUser", request, cancellationToken);
         }
 
         public Task<AccountPayableGroupResult> SaveAccountPayableGroups(object entity)

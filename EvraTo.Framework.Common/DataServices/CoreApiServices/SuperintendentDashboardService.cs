@@ -4,8 +4,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Contracts.Custom;
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
+using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
@@ -69,9 +69,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetCrewAppraisalCountSummary?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}&coyId={5}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId), QueryString.Value(coyId));
         }
 
-        public Task<object> GetCrewAppraisalDetailsResponseSummary(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string identifier, string coyId)
+        public Task<List<CrewAppraisalDetailResponse>> GetCrewAppraisalDetailsResponseSummary(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string identifier, string coyId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCrewAppraisalDetailsResponseSummary?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&identifier={4}&coyId={5}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(coyId));
+            return this.Get<List<CrewAppraisalDetailResponse>>("api/v1/SuperintendentDashboardAPI/GetCrewAppraisalDetailsResponseSummary?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&identifier={4}&coyId={5}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(coyId));
         }
 
         public Task<object> GetCrewOverviewDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
@@ -84,9 +84,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, CrewPendingApprovalRequest>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalCount", request, cancellationToken);
         }
 
-        public Task<UpdateCrewServiceDetailResponse> GetCrewPendingApprovalDetails(CrewPendingApprovalRequest approvalsRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PendingApprovalDetailsResponse>>> GetCrewPendingApprovalDetails(CrewPendingApprovalRequest approvalsRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateCrewServiceDetailResponse, CrewPendingApprovalRequest>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails", approvalsRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PendingApprovalDetailsResponse>>, CrewPendingApprovalRequest>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails", approvalsRequest, cancellationToken);
         }
 
         public Task<string> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)

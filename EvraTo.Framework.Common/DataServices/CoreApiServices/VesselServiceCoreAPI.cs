@@ -512,9 +512,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, InspectionVIRReportRequest>("api/v1/VesselAPI/GenerateVesselInspectionSummaryReport", request, cancellationToken);
         }
 
-        public Task<List<FleetDetail>> GetAccountsFleetList(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetAccountsFleetList(GetAccountsFleetListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetAccountsFleetList", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, GetAccountsFleetListRequest>("api/v1/VesselAPI/GetAccountsFleetList", request, cancellationToken);
         }
 
         public Task<InsuranceClaimActions> GetActionByActionIdandClaimId(GetActionByActionIdandClaimIdRequest request, CancellationToken cancellationToken)
@@ -592,9 +592,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RescheduleMappedWODetail>, RescheduleAssociatedJobRequest>("api/v1/VesselAPI/GetAssociatedJobsToReschedule", request, cancellationToken);
         }
 
-        public Task<List<UserFleetDetail>> GetAvailableFleets(object request, CancellationToken cancellationToken)
+        public Task<List<UserFleetDetail>> GetAvailableFleets(GetAvailableFleetsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<UserFleetDetail>, object>("api/v1/VesselAPI/GetAvailableFleets", request, cancellationToken);
+            return this.PostAsJSon<List<UserFleetDetail>, GetAvailableFleetsRequest>("api/v1/VesselAPI/GetAvailableFleets", request, cancellationToken);
         }
 
         public Task<List<VesselManageFleetDetail>> GetAvailableFleetsByCompanyId(string cmpId, CancellationToken cancellationToken)
@@ -777,9 +777,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ChartererDetail>("api/v1/VesselAPI/GetChartererDetail?charterId={0}", cancellationToken, QueryString.Value(charterId));
         }
 
-        public Task<List<FleetDetail>> GetClientFleets(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetClientFleets(GetClientFleetsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetClientFleets", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, GetClientFleetsRequest>("api/v1/VesselAPI/GetClientFleets", request, cancellationToken);
         }
 
         public Task<List<PendingDefectWorkOrderDetail>> GetCompletedDefectWorkOrder(UserMenuItem request, CancellationToken cancellationToken)
@@ -2112,9 +2112,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ManagementVesselDetail>>("api/v1/VesselAPI/GetMappedVesselsByFleetId?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
         }
 
-        public Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForFRFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForFRFleet(CorePagedRequest<GetMappedVesselsForFRFleetRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, object>("api/v1/VesselAPI/GetMappedVesselsForFRFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, CorePagedRequest<GetMappedVesselsForFRFleetRequest>>("api/v1/VesselAPI/GetMappedVesselsForFRFleet", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<ManagementVesselDetail>>> GetMappedVesselsForPayrollFleet(CorePagedRequest<string> request, CancellationToken cancellationToken)
@@ -2192,9 +2192,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetOMVInspectionActionType?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<FleetDetail>> GetOfficeFleets(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetOfficeFleets(GetOfficeFleetsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetOfficeFleets", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, GetOfficeFleetsRequest>("api/v1/VesselAPI/GetOfficeFleets", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetOilGradeType(object oilCategory, CancellationToken cancellationToken)
@@ -2307,9 +2307,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<SearchPartResponse>>, CorePagedRequest<SearchPartRequest>>("api/v1/VesselAPI/GetPartsForReportWorkOrder", corePageRequest, cancellationToken);
         }
 
-        public Task<List<FleetDetail>> GetPayrollFleetList(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetPayrollFleetList(GetPayrollFleetListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetPayrollFleetList", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, GetPayrollFleetListRequest>("api/v1/VesselAPI/GetPayrollFleetList", request, cancellationToken);
         }
 
         public Task<PcInventoryDetails> GetPcInventoryDetailByPciId(GetPcInventoryDetailByPciIdRequest request, CancellationToken cancellationToken)
@@ -3032,14 +3032,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ManagementVesselDetail>, GetUnMappedVesselsForClientFltRequest>("api/v1/VesselAPI/GetUnMappedVesselsForClientFlt", request, cancellationToken);
         }
 
-        public Task<List<ManagementVesselDetail>> GetUnMappedVesselsForOfficeFlt(object request, CancellationToken cancellationToken)
+        public Task<List<ManagementVesselDetail>> GetUnMappedVesselsForOfficeFlt(GetUnMappedVesselsForOfficeFltRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<ManagementVesselDetail>, object>("api/v1/VesselAPI/GetUnMappedVesselsForOfficeFlt", request, cancellationToken);
+            return this.PostAsJSon<List<ManagementVesselDetail>, GetUnMappedVesselsForOfficeFltRequest>("api/v1/VesselAPI/GetUnMappedVesselsForOfficeFlt", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselsForTechFleet(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ManagementVesselDetail>>> GetUnMappedVesselsForTechFleet(CorePagedRequest<GetUnMappedVesselsForTechFleetRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, object>("api/v1/VesselAPI/GetUnMappedVesselsForTechFleet", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ManagementVesselDetail>>, CorePagedRequest<GetUnMappedVesselsForTechFleetRequest>>("api/v1/VesselAPI/GetUnMappedVesselsForTechFleet", request, cancellationToken);
         }
 
         public Task<int> GetUnmappedInvLocationCount(object identifier, CancellationToken cancellationToken)
@@ -3067,9 +3067,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselDetails>>("api/v1/VesselAPI/GetUserFleetVessels", cancellationToken);
         }
 
-        public Task<List<FleetDetail>> GetUserFleets(object request, CancellationToken cancellationToken)
+        public Task<List<FleetDetail>> GetUserFleets(GetUserFleetsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<FleetDetail>, object>("api/v1/VesselAPI/GetUserFleets", request, cancellationToken);
+            return this.PostAsJSon<List<FleetDetail>, GetUserFleetsRequest>("api/v1/VesselAPI/GetUserFleets", request, cancellationToken);
         }
 
         public Task<List<UserFleet>> GetUserFleetsForDashboard(string value)
@@ -3737,9 +3737,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/MapTaskWorkOrder", request, cancellationToken);
         }
 
-        public Task<bool> MapUsersToFleet(object request, CancellationToken cancellationToken)
+        public Task<bool> MapUsersToFleet(MapUsersToFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/VesselAPI/MapUsersToFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, MapUsersToFleetRequest>("api/v1/VesselAPI/MapUsersToFleet", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> MapWorkOrderWithJSA(object request, CancellationToken cancellationToken)
@@ -4132,9 +4132,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<Task<UpdateResponse<NoonReportDetails>>, NoonReportDetails>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<List<Lookup>> SaveOfficeFleet(object request, CancellationToken cancellationToken)
+        public Task<List<Lookup>> SaveOfficeFleet(SaveOfficeFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, SaveOfficeFleetRequest>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
         }
 
         public Task<UpdateResponse<OzoneDischargeDetail>> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken)
@@ -4207,9 +4207,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SewageDischargeDetail>, SewageDischargeDetail>(string.Format("api/v1/VesselAPI/SaveSewageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveShipsureVesselCertificateDetail(object request, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveCertificatesOnVesselDetail>> SaveShipsureVesselCertificateDetail(SaveCertificatesOnVesselDetail request, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveCertificatesOnVesselDetail>, SaveCertificatesOnVesselDetail>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
         public Task<object> SaveSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken)

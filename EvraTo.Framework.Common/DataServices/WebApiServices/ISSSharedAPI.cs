@@ -69,7 +69,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetControlByIdentifier
         /// </summary>
-        Task<bool> GetControlByIdentifier(object request, CancellationToken cancellationToken);
+        Task<ControlDetails> GetControlByIdentifier(ControlsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetControlList
@@ -154,22 +154,22 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetModuleDetailsByRole
         /// </summary>
-        Task<List<MappingDetails>> GetModuleDetailsByRole(object request, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> GetModuleDetailsByRole(AccessRoleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetModules
         /// </summary>
-        Task<bool> GetModules(object request, CancellationToken cancellationToken);
+        Task<List<ModuleDetails>> GetModules(ModuleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetPostFixtureFleets
         /// </summary>
-        Task<object> GetPostFixtureFleets(object request);
+        Task<object> GetPostFixtureFleets(PFFleetSearchRequest request);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleByIdentifier
         /// </summary>
-        Task<RoleDetails> GetRoleByIdentifier(object request, CancellationToken cancellationToken);
+        Task<RoleDetails> GetRoleByIdentifier(AccessRoleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleDetails
@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleDetailsByControl
         /// </summary>
-        Task<List<MappingDetails>> GetRoleDetailsByControl(object request, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> GetRoleDetailsByControl(ControlsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetRoleDetailsByModule
@@ -189,7 +189,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleList
         /// </summary>
-        Task<object> GetRoleList(GetRoleListRequest request, CancellationToken cancellationToken);
+        Task<List<RoleDetails>> GetRoleList(GetRoleListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetTableAttributesByName
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetUserAuditLogsPaged
         /// </summary>
-        Task<object> GetUserAuditLogsPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<UserAuditEventLog>>> GetUserAuditLogsPaged(GetUserAuditLogsPagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetUserDetail
@@ -269,12 +269,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/MapMenuAndControlToRole
         /// </summary>
-        Task<bool> MapMenuAndControlToRole(object request, CancellationToken cancellationToken);
+        Task<bool> MapMenuAndControlToRole(MenuControlRoleMappingDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/MapRolesToUser
         /// </summary>
-        Task<bool> MapRolesToUser(object request, CancellationToken cancellationToken);
+        Task<bool> MapRolesToUser(MapRolesToUserRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSSharedAPI/ResetUserPassword
@@ -294,27 +294,27 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveModule
         /// </summary>
-        Task<bool> SaveModule(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveModule(ModuleDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveModulesForRole
         /// </summary>
-        Task<object> SaveModulesForRole(object request, CancellationToken cancellationToken);
+        Task<object> SaveModulesForRole(MappingDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveRole
         /// </summary>
-        Task<bool> SaveRole(object request, CancellationToken cancellationToken);
+        Task<bool> SaveRole(RoleDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveRolesForControl
         /// </summary>
-        Task<List<MappingDetails>> SaveRolesForControl(object request, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> SaveRolesForControl(MappingDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveRolesForModule
         /// </summary>
-        Task<bool> SaveRolesForModule(object request, CancellationToken cancellationToken);
+        Task<bool> SaveRolesForModule(SaveRolesForModuleRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveUserDetail
@@ -339,11 +339,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/UpdateUserPCNNumber
         /// </summary>
-        Task<object> UpdateUserPCNNumber(object request, CancellationToken cancellationToken);
+        Task<bool?> UpdateUserPCNNumber(UpdateUserPCNNumberRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/UpdateUserSite
         /// </summary>
-        Task<bool?> UpdateUserSite(object request, CancellationToken cancellationToken);
+        Task<bool?> UpdateUserSite(UpdateUserSiteRequest request, CancellationToken cancellationToken);
     }
 }

@@ -74,9 +74,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<MappingDetails>>("api/v1/SSSharedAPI/GetAvailableRolesForUser?selectedUserId={0}&isVesselView={1}", cancellationToken, QueryString.Value(selectedUserId), QueryString.Value(isVesselView));
         }
 
-        public Task<bool> GetControlByIdentifier(object request, CancellationToken cancellationToken)
+        public Task<ControlDetails> GetControlByIdentifier(ControlsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetControlByIdentifier", request, cancellationToken);
+            return this.PostAsJSon<ControlDetails, ControlsRequest>("api/v1/SSSharedAPI/GetControlByIdentifier", request, cancellationToken);
         }
 
         public Task<List<ControlDetails>> GetControlList(ControlListRequest request, CancellationToken cancellationToken)
@@ -159,24 +159,24 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<int, GetMaxAuthLevelOfUserByWorkRequest>("api/v1/SSSharedAPI/GetMaxAuthLevelOfUserByWorkFlow", request, cancellationToken);
         }
 
-        public Task<List<MappingDetails>> GetModuleDetailsByRole(object request, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> GetModuleDetailsByRole(AccessRoleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappingDetails>, object>("api/v1/SSSharedAPI/GetModuleDetailsByRole", request, cancellationToken);
+            return this.PostAsJSon<List<MappingDetails>, AccessRoleRequest>("api/v1/SSSharedAPI/GetModuleDetailsByRole", request, cancellationToken);
         }
 
-        public Task<bool> GetModules(object request, CancellationToken cancellationToken)
+        public Task<List<ModuleDetails>> GetModules(ModuleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/GetModules", request, cancellationToken);
+            return this.PostAsJSon<List<ModuleDetails>, ModuleRequest>("api/v1/SSSharedAPI/GetModules", request, cancellationToken);
         }
 
-        public Task<object> GetPostFixtureFleets(object request)
+        public Task<object> GetPostFixtureFleets(PFFleetSearchRequest request)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetPostFixtureFleets", request, CancellationToken.None);
+            return this.PostAsJSon<object, PFFleetSearchRequest>("api/v1/SSSharedAPI/GetPostFixtureFleets", request, CancellationToken.None);
         }
 
-        public Task<RoleDetails> GetRoleByIdentifier(object request, CancellationToken cancellationToken)
+        public Task<RoleDetails> GetRoleByIdentifier(AccessRoleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<RoleDetails, object>("api/v1/SSSharedAPI/GetRoleByIdentifier", request, cancellationToken);
+            return this.PostAsJSon<RoleDetails, AccessRoleRequest>("api/v1/SSSharedAPI/GetRoleByIdentifier", request, cancellationToken);
         }
 
         public Task<List<RoleDetailResponse>> GetRoleDetails(RoleDetailRequest request, CancellationToken cancellationToken)
@@ -184,9 +184,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<RoleDetailResponse>, RoleDetailRequest>("api/v1/SSSharedAPI/GetRoleDetails", request, cancellationToken);
         }
 
-        public Task<List<MappingDetails>> GetRoleDetailsByControl(object request, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> GetRoleDetailsByControl(ControlsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappingDetails>, object>("api/v1/SSSharedAPI/GetRoleDetailsByControl", request, cancellationToken);
+            return this.PostAsJSon<List<MappingDetails>, ControlsRequest>("api/v1/SSSharedAPI/GetRoleDetailsByControl", request, cancellationToken);
         }
 
         public Task<object> GetRoleDetailsByModule(string selectedModuleIdentifier, CancellationToken cancellationToken)
@@ -194,9 +194,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSSharedAPI/GetRoleDetailsByModule?selectedModuleIdentifier={0}", cancellationToken, QueryString.Value(selectedModuleIdentifier));
         }
 
-        public Task<object> GetRoleList(GetRoleListRequest request, CancellationToken cancellationToken)
+        public Task<List<RoleDetails>> GetRoleList(GetRoleListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetRoleListRequest>("api/v1/SSSharedAPI/GetRoleList", request, cancellationToken);
+            return this.PostAsJSon<List<RoleDetails>, GetRoleListRequest>("api/v1/SSSharedAPI/GetRoleList", request, cancellationToken);
         }
 
         public Task<List<TableAttribute>> GetTableAttributesByName(string invoiceHeader, CancellationToken cancellationToken)
@@ -214,9 +214,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<PagedResponse<List<PFFleetVesselDetails>>>("api/v1/SSSharedAPI/GetUnMappedVesselForPFFleet?fleetId={0}", QueryString.Value(fleetId));
         }
 
-        public Task<object> GetUserAuditLogsPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<UserAuditEventLog>>> GetUserAuditLogsPaged(GetUserAuditLogsPagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/GetUserAuditLogsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<UserAuditEventLog>>, GetUserAuditLogsPagedRequest>("api/v1/SSSharedAPI/GetUserAuditLogsPaged", request, cancellationToken);
         }
 
         public Task<VesselLoggedInUserDetail> GetUserDetail(CancellationToken cancellationToken)
@@ -274,14 +274,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, ReportLight>("api/v1/SSSharedAPI/InitiateShipsureMIReportRequest", reportRequest, cancellationToken);
         }
 
-        public Task<bool> MapMenuAndControlToRole(object request, CancellationToken cancellationToken)
+        public Task<bool> MapMenuAndControlToRole(MenuControlRoleMappingDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/MapMenuAndControlToRole", request, cancellationToken);
+            return this.PostAsJSon<bool, MenuControlRoleMappingDetailRequest>("api/v1/SSSharedAPI/MapMenuAndControlToRole", request, cancellationToken);
         }
 
-        public Task<bool> MapRolesToUser(object request, CancellationToken cancellationToken)
+        public Task<bool> MapRolesToUser(MapRolesToUserRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/MapRolesToUser", request, cancellationToken);
+            return this.PostAsJSon<bool, MapRolesToUserRequest>("api/v1/SSSharedAPI/MapRolesToUser", request, cancellationToken);
         }
 
         public Task<bool?> ResetUserPassword(string selectedUserId, CancellationToken cancellationToken)
@@ -299,29 +299,29 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/SSSharedAPI/SaveGlobalSettingsValue?changedSettings={0}", cancellationToken, QueryString.Value(changedSettings));
         }
 
-        public Task<bool> SaveModule(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveModule(ModuleDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveModule", entity, cancellationToken);
+            return this.PostAsJSon<bool, ModuleDetails>("api/v1/SSSharedAPI/SaveModule", entity, cancellationToken);
         }
 
-        public Task<object> SaveModulesForRole(object request, CancellationToken cancellationToken)
+        public Task<object> SaveModulesForRole(MappingDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/SaveModulesForRole", request, cancellationToken);
+            return this.PostAsJSon<object, MappingDetailsRequest>("api/v1/SSSharedAPI/SaveModulesForRole", request, cancellationToken);
         }
 
-        public Task<bool> SaveRole(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveRole(RoleDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveRole", request, cancellationToken);
+            return this.PostAsJSon<bool, RoleDetailsRequest>("api/v1/SSSharedAPI/SaveRole", request, cancellationToken);
         }
 
-        public Task<List<MappingDetails>> SaveRolesForControl(object request, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> SaveRolesForControl(MappingDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappingDetails>, object>("api/v1/SSSharedAPI/SaveRolesForControl", request, cancellationToken);
+            return this.PostAsJSon<List<MappingDetails>, MappingDetailsRequest>("api/v1/SSSharedAPI/SaveRolesForControl", request, cancellationToken);
         }
 
-        public Task<bool> SaveRolesForModule(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveRolesForModule(SaveRolesForModuleRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSSharedAPI/SaveRolesForModule", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveRolesForModuleRequest>("api/v1/SSSharedAPI/SaveRolesForModule", request, cancellationToken);
         }
 
         public Task<bool?> SaveUserDetail(object entity, CancellationToken cancellationToken)
@@ -344,14 +344,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, UpdateUserActiveStatusRequest>("api/v1/SSSharedAPI/UpdateUserActiveStatus", request, cancellationToken);
         }
 
-        public Task<object> UpdateUserPCNNumber(object request, CancellationToken cancellationToken)
+        public Task<bool?> UpdateUserPCNNumber(UpdateUserPCNNumberRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSSharedAPI/UpdateUserPCNNumber", request, cancellationToken);
+            return this.PostAsJSon<bool?, UpdateUserPCNNumberRequest>("api/v1/SSSharedAPI/UpdateUserPCNNumber", request, cancellationToken);
         }
 
-        public Task<bool?> UpdateUserSite(object request, CancellationToken cancellationToken)
+        public Task<bool?> UpdateUserSite(UpdateUserSiteRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool?, object>("api/v1/SSSharedAPI/UpdateUserSite", request, cancellationToken);
+            return this.PostAsJSon<bool?, UpdateUserSiteRequest>("api/v1/SSSharedAPI/UpdateUserSite", request, cancellationToken);
         }
     }
 }
