@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Model
         string FileName { get; }
 
         /// <summary>
+        /// Gets the state of the document's upload.
+        /// </summary>
+        UploadStates UploadState { get; }
+
+        /// <summary>
         /// Uploads (saves) the document.
         /// </summary>
         Task Save();

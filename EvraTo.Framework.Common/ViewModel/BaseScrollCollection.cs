@@ -391,6 +391,25 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Shows an item that was created elsewhere: it is added at the top of the list when the list doesn't
+        /// hold it yet, and becomes the selection.
+        /// </summary>
+        protected virtual void EntityCreated(T entity)
+        {
+            if (entity == null)
+            {
+                return;
+            }
+
+            if (IndexOf(entity) < 0)
+            {
+                Insert(0, entity);
+            }
+
+            SelectedItem = entity;
+        }
+
+        /// <summary>
         /// Creates the sorts the list offers; none by default.
         /// </summary>
         protected virtual SortDefinitionCollection CreateSorts()

@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public string RelatedToId { get; set; }
         [DataMember]
-        public string SourceEntity { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable SourceEntity { get; set; }
         [DataMember]
         public string SourceId { get; set; }
     }

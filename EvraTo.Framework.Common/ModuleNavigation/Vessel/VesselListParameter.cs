@@ -96,12 +96,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Gets or sets FromDate.
         /// </summary>
-        public System.DateTime FromDate { get; set; }
+        public System.DateTime? FromDate { get; set; }
 
         /// <summary>
         /// Gets or sets ToDate.
         /// </summary>
-        public System.DateTime ToDate { get; set; }
+        public System.DateTime? ToDate { get; set; }
 
         /// <summary>
         /// Gets or sets UpcomingResponsibility.
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <summary>
         /// Gets or sets SelectedTab.
         /// </summary>
-        public object SelectedTab { get; set; }
+        public string SelectedTab { get; set; }
 
         /// <summary>
         /// Gets or sets VlkIdMaintenanceType.

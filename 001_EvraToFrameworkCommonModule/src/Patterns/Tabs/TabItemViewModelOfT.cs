@@ -19,13 +19,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
 
         /// <summary>
         /// A tab that says whether it keeps its running load when it is left and whether it is a
-        /// tab within another tab.
+        /// tab within another tab, and whether a details tab comes with it.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false)
+        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false, bool includeDetailsTab = true)
             : base(navigationContext, commandTitle, isSelected)
         {
             IsNotReleaseToken = isNotReleaseToken;
             IsSubTab = isSubTab;
+            IncludeDetailsTab = includeDetailsTab;
         }
 
         protected TabItemViewModel(INavigationContext navigationContext, string title, bool canChangeTabOnDirty, bool isSelected = false)
@@ -36,6 +37,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         protected TabItemViewModel()
         {
         }
+
+        /// <summary>
+        /// Whether a details tab comes with this tab.
+        /// </summary>
+        public bool IncludeDetailsTab { get; }
 
         /// <summary>
         /// Whether the tab keeps its running load when another tab is selected.

@@ -2929,6 +2929,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             GroupBasedKPI,
             PackagingLandingForm,
             ExcelPackagingLandingForm,
+            VESSEL_INSURANCE_CLAIM_DAMAGE_REPORT,
+            CLAIM_DAMAGEREPORT,
+            InsuranceClaimsDetailsReport,
+            InsuranceClaimsListReport,
+            InsurenceClaimCostReport,
+            PORTPLANNING,
+            PORTPLANNINGEXCEL,
         }
     }
 }

@@ -36,7 +36,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
         /// This constructor serves the designer through a design context and is not used for
         /// runtime loading.
         /// </summary>
-        public PortDefectManagerCollection() : base(NavigationContext.DesignContext())
+        public PortDefectManagerCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
         /// Parameterless constructor for the designer. It adds a single sample form only in design
         /// mode.
         /// </summary>
-        public PortPlanningLandingFormCollection() : base(NavigationContext.DesignContext())
+        public PortPlanningLandingFormCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
         /// Parameterless constructor for the designer; it uses the design navigation context
         /// instead of a live one.
         /// </summary>
-        public EmissionDetailCollection() : base(NavigationContext.DesignContext())
+        public EmissionDetailCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
         }
     }

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
         /// <summary>
         /// Parameterless constructor that falls back to the design-time navigation context.
         /// </summary>
-        public VesselDischargeDetailCollection() : base(NavigationContext.DesignContext())
+        public VesselDischargeDetailCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
         }
 

@@ -21,7 +21,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
         /// Parameterless constructor that falls back to the design-time navigation context.
         /// </summary>
         public VesselNotificationCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
 
         }

@@ -164,7 +164,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SECA
         /// menus, so FuelChangeOverItems and AddItems stay null.
         /// </summary>
         public SECAStartItemsViewModel()
-            : base(NavigationContext.DesignContext(), "RENTEVIA")
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "RENTEVIA")
         {
         }
 

@@ -382,7 +382,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	}
 
 	public SEEMPStartItemsViewModel()
-		: base(NavigationContext.DesignContext(), "RENTEVIA")
+		: base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "RENTEVIA")
 	{
 	}
 

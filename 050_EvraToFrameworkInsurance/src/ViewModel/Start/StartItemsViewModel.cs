@@ -175,7 +175,7 @@ public class StartItemsViewModel : SideListViewModel<InsuranceClaimViewModel>
         }
     }
 
-    public StartItemsViewModel() : base(NavigationContext.DesignContext(), "Insurance")
+    public StartItemsViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Insurance")
     {
     }
 

@@ -36,7 +36,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.Data
         /// Parameterless constructor for the designer; the sample legs are only added in design
         /// mode.
         /// </summary>
-        public EumrvVoyageDetailCollection() : base(NavigationContext.DesignContext())
+        public EumrvVoyageDetailCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -80,7 +80,7 @@ namespace EvraTo.Framework.Insurance.ViewModel.Start.Data
         /// Design-time constructor; one placeholder item gives the designer something to show.
         /// </summary>
         public FileAttachmentListViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
