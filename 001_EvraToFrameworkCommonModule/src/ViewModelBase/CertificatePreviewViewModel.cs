@@ -758,6 +758,108 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string PpaId
+        {
+            get { return Entity != null ? Entity.PpaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PpaId, value))
+                    {
+                        Entity.PpaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PpaId);
+                }
+            }
+        }
+
+        public string VmaId
+        {
+            get { return Entity != null ? Entity.VmaId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VmaId, value))
+                    {
+                        Entity.VmaId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VmaId);
+                }
+            }
+        }
+
+        public string CrtPortActivityStatusId
+        {
+            get { return Entity != null ? Entity.CrtPortActivityStatusId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CrtPortActivityStatusId, value))
+                    {
+                        Entity.CrtPortActivityStatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CrtPortActivityStatusId);
+                }
+            }
+        }
+
+        public string CrtPortActivityStatus
+        {
+            get { return Entity != null ? Entity.CrtPortActivityStatus : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CrtPortActivityStatus, value))
+                    {
+                        Entity.CrtPortActivityStatus = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CrtPortActivityStatus);
+                }
+            }
+        }
+
+        public string CertificateNumber
+        {
+            get { return Entity != null ? Entity.CertificateNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CertificateNumber, value))
+                    {
+                        Entity.CertificateNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CertificateNumber);
+                }
+            }
+        }
+
+        public string RangeTypeDescription
+        {
+            get { return Entity != null ? Entity.RangeTypeDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.RangeTypeDescription, value))
+                    {
+                        Entity.RangeTypeDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.RangeTypeDescription);
+                }
+            }
+        }
+
         public CertificatePreviewViewModel()
         {
         }

@@ -15,6 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CountryListViewModel : BaseEntityWrapper<CountryList>
     {
+        #region Constructors
+        public CountryListViewModel()
+        {
+        }
+
+        public CountryListViewModel(CountryList entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+        #endregion
+
         #region Variables
         /// <summary>
         /// Public delegate fields set by the owner; they may be null, which is why each raise

@@ -9,6 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortDetailViewModel : BaseEntityWrapper<PortDetail>
     {
+        #region Constructors
+        public PortDetailViewModel()
+        {
+        }
+
+        public PortDetailViewModel(PortDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+        #endregion
+
         /// <summary>
         /// A public delegate field rather than an event, so a subscriber can replace all other
         /// handlers by assigning it. It is read only when selection change is signalled through

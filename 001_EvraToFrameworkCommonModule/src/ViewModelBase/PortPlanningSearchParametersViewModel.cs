@@ -35,6 +35,69 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private Boolean _hasMultipleCountries = false;        
         #endregion Private Variables
 
+        #region Constructors
+        public PortPlanningSearchParametersViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Wraps saved search parameters (e.g. a loaded template).
+        /// </summary>
+        public PortPlanningSearchParametersViewModel(PortPlanningSearchParameters entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// New, empty search parameters.
+        /// </summary>
+        public PortPlanningSearchParametersViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new PortPlanningSearchParameters(), context, true, isStartMarkingDirty)
+        {
+        }
+        #endregion Constructors
+
+        #region Template
+        /// <summary>
+        /// Gets or sets the identifier of the search template the parameters come from or are saved to.
+        /// </summary>
+        public String TemplateId
+        {
+            get { return _templateId; }
+            set
+            {
+                _templateId = value;
+                RaisePropertyChanged(() => TemplateId);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the name of the search template.
+        /// </summary>
+        public String TemplateName
+        {
+            get { return _templateName; }
+            set
+            {
+                _templateName = value;
+                RaisePropertyChanged(() => TemplateName);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the vessel tree node the search is made for.
+        /// </summary>
+        public FilterItemTree<EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem> SelectedUserMenuItem
+        {
+            get { return _selectedUserMenuItem; }
+            set
+            {
+                _selectedUserMenuItem = value;
+                RaisePropertyChanged(() => SelectedUserMenuItem);
+            }
+        }
+        #endregion Template
+
         #region Public Properties
 
         #region Menu Type

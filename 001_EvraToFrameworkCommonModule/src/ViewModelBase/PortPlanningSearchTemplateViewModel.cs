@@ -9,6 +9,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PortPlanningSearchTemplateViewModel : BaseEntityWrapper<PortPlanningSearchTemplate>
     {
+        #region Constructors
+        public PortPlanningSearchTemplateViewModel()
+        {
+        }
+
+        public PortPlanningSearchTemplateViewModel(PortPlanningSearchTemplate entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+        #endregion
+
         #region Private Variables
         private Boolean _isNewTemplate;
         #endregion Private Variables

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.PortPlanning
     public class PortPlanningSearchParameters
     {
         [DataMember]
-        public List<object> TemplateCountryObject { get; set; }
+        public List<CountryList> TemplateCountryObject { get; set; }
         [DataMember]
         public string MenuType { get; set; }
         [DataMember]

@@ -221,7 +221,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Shore Staff", KeyValue = "GLAS00000176")]
             ShoreStaff = 1,
             [EnumValueData(Name = "Third Party", KeyValue = "GLAS00000177")]
-            ThirdParty = 2
+            ThirdParty = 2,
+            Crew = 3,
+            Office = 4,
+            Contractor = 5
         }
 
         public enum StakeholderStatus

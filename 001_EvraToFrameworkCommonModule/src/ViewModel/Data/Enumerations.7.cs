@@ -270,6 +270,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             LandingForm = 7,
             [EnumValueData(Name = "DefectManager", KeyValue = "DefectManager")]
             DefectManager = 8,
+            PortActivity,
+            Certificate,
+            Contracts,
+            CrewChanges,
+            CrewLineUp,
+            Defects,
+            ExpectedDeliveries,
+            Inspection,
+            Inspections,
+            Lineup,
         }
 
         /// <summary>
@@ -367,6 +377,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IMO = 43,
             OffHireType = 44,
             GLASOFFH = 45,
+            PPAStatus = 46,
+            PPAActivityType = 47,
+            PortPlanningActivity = 48,
         }
 
         /// <summary>

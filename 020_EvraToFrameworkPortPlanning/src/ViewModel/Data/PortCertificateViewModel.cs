@@ -186,9 +186,9 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
         private void SetTriangleVisibility()
         {
             // Shown for Due, Past and Upcoming, so only Due marks the card overdue.
-            _isErrorTriangleVisible = RangeType == CertificateRangeType.Due || RangeType == CertificateRangeType.Past || RangeType == CertificateRangeType.Upcoming;
+            _isErrorTriangleVisible = RangeType == EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Due || RangeType == EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Past || RangeType == EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Upcoming;
             RaisePropertyChanged(() => IsErrorTriangleVisible);
-            IsOverDue = RangeType == CertificateRangeType.Due;
+            IsOverDue = RangeType == EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Due;
         }
 
         /// <summary>
@@ -199,11 +199,11 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
         {
             switch (RangeType)
             {
-                case CertificateRangeType.Past:
+                case EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Past:
                     return KPI.White;
-                case CertificateRangeType.Upcoming:
+                case EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Upcoming:
                     return KPI.Orange;
-                case CertificateRangeType.Due:
+                case EvraTo.DataServices.Shared.Enumerations.Vessel.CertificateRangeType.Due:
                     return KPI.Green;
                 default:
                     return KPI.Default;

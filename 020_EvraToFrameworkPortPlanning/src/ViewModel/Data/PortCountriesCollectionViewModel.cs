@@ -168,9 +168,9 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
             VMService.DialogService.Confirm(GetRemoveCountriesDialog());
         }
 
-        private Model.DialogParameters GetRemoveCountriesDialog()
+        private Common.Model.DialogParameters GetRemoveCountriesDialog()
         {
-            return new Model.DialogParameters
+            return new Common.Model.DialogParameters
             {
                 CancelButtonContent = Common.CommonResources.No,
                 Closed = OnConfirmationClosed,

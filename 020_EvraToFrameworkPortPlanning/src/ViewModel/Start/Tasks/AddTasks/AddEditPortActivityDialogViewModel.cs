@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ModuleNavigation.PortPlanning;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PortPlanning.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.AddTasks
 {
