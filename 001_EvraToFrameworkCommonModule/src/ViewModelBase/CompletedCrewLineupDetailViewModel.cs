@@ -461,5 +461,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselId);
             }
         }
+        public CompletedCrewLineupDetailViewModel()
+        {
+        }
+
+        public CompletedCrewLineupDetailViewModel(CompletedCrewLineupDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

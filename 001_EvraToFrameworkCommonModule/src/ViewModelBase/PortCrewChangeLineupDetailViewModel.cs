@@ -337,5 +337,62 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             parameterPortPlanning.PortHeaderDetails = portHeader;
             VMService.ModuleNavigationService.PortPlanning.NavigateCrewLineupList(NavigationContext, parameterPortPlanning);
         }        
+        public PortCrewChangeLineupDetailViewModel()
+        {
+        }
+
+        public PortCrewChangeLineupDetailViewModel(PortCrewChangeLineupDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
+        }
+
+        public string PortId
+        {
+            get { return _portId; }
+            set { Set(() => PortId, ref _portId, value); }
+        }
+
+        public string PosId
+        {
+            get { return _posId; }
+            set { Set(() => PosId, ref _posId, value); }
+        }
+
+        /// <summary>
+        /// The port call the line-up itself is assigned to.
+        /// </summary>
+        public string AssignedPosId
+        {
+            get { return _assignedPosId; }
+            set { Set(() => AssignedPosId, ref _assignedPosId, value); }
+        }
+
+        public string PortName
+        {
+            get { return _portName; }
+            set { Set(() => PortName, ref _portName, value); }
+        }
+
+        public string CountryCode
+        {
+            get { return _countryCode; }
+            set { Set(() => CountryCode, ref _countryCode, value); }
+        }
+
+        public void ShowCantMoveLineuprCardAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Crew change line-up cards cannot be moved here. Kindly update the line-up from the Crewing module.");
+        }
+
+        public void ShowCantMoveLineupCardToRecommendedAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "A crew change line-up card cannot be moved back to Recommended.");
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 
 using System.Linq.Expressions;
@@ -421,6 +422,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _canAdd = value;
                 RaisePropertyChanged(() => CanAdd);
             }
+        }
+        public PortCrewLineupDetailViewModel()
+        {
+        }
+
+        public PortCrewLineupDetailViewModel(PortCrewLineupDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Whether this item is the card that adds a line-up rather than a crew member.
+        /// </summary>
+        public bool IsAddButton
+        {
+            get { return _isAddButton; }
+            set { Set(() => IsAddButton, ref _isAddButton, value); }
+        }
+
+        public DateTime? FromDate
+        {
+            get { return _fromDate; }
+            set { Set(() => FromDate, ref _fromDate, value); }
+        }
+
+        public DateTime? ToDate
+        {
+            get { return _toDate; }
+            set { Set(() => ToDate, ref _toDate, value); }
+        }
+
+        public string PortId
+        {
+            get { return _portId; }
+            set { Set(() => PortId, ref _portId, value); }
+        }
+
+        public string PosId
+        {
+            get { return _posId; }
+            set { Set(() => PosId, ref _posId, value); }
+        }
+
+        public string PortName
+        {
+            get { return _portName; }
+            set { Set(() => PortName, ref _portName, value); }
+        }
+
+        public string CountryCode
+        {
+            get { return _countryCode; }
+            set { Set(() => CountryCode, ref _countryCode, value); }
+        }
+
+        /// <summary>
+        /// The crew member's names (first, middle, last) that are present, joined by spaces.
+        /// </summary>
+        public string CrewFullName
+        {
+            get
+            {
+                return Entity == null ? string.Empty : string.Join(" ", new[] { Entity.FirstName, Entity.MiddleName, Entity.LastName }.Where(name => !string.IsNullOrWhiteSpace(name)));
+            }
+        }
+
+        public void ShowCantMoveCrewCardAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Crew line-up cards cannot be moved here. Kindly update the line-up from the Crewing module.");
         }
     }
 }

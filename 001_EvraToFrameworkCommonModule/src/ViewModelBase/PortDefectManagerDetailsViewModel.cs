@@ -620,5 +620,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanExecuteRequisition);
             }
         }
+        public PortDefectManagerDetailsViewModel()
+        {
+        }
+
+        public PortDefectManagerDetailsViewModel(PortDefectManagerDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// True only when a port activity id is present.
+        /// </summary>
+        public bool HasPortActivity => !string.IsNullOrWhiteSpace(PpaId);
+
+        public void ShowCompletedToOtherCardAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "A completed defect card cannot be moved to another state.");
+        }
+
+        public void ShowCantMoveDefectManagerCardAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Kindly update the defect from the Defect Manager module.");
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -530,6 +531,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _hasPortActivity = value;
                 RaisePropertyChanged(() => HasPortActivity);
             }
+        }
+        public PortLandingFormDetailsViewModel()
+        {
+        }
+
+        public PortLandingFormDetailsViewModel(PortLandingFormDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// The crew member's fore name and surname, followed by the rank in brackets when one is known.
+        /// </summary>
+        public string CrewNameWithRank
+        {
+            get
+            {
+                var name = string.Join(" ", new[] { CrewForeName, CrewSurname }.Where(part => !string.IsNullOrWhiteSpace(part)));
+                return string.IsNullOrWhiteSpace(Entity?.CrewRankDescription) ? name : name + " (" + Entity.CrewRankDescription + ")";
+            }
+        }
+
+        public void ShowCantMoveLandingFormCardAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Kindly update the landing form from the Inventory Landing Form module.");
         }
     }
 }

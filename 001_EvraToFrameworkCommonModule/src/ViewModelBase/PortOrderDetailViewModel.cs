@@ -579,5 +579,112 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : this(entity, context, true)
         {
         }
+        /// <summary>
+        /// Whether this item is the card that adds an order rather than an order.
+        /// </summary>
+        public bool IsAddButton
+        {
+            get { return _isAddButton; }
+            set { Set(() => IsAddButton, ref _isAddButton, value); }
+        }
+
+        /// <summary>
+        /// Whether the user may open the purchasing module; set by the list that creates the item.
+        /// </summary>
+        public bool HasPurchasingAccess
+        {
+            get { return _hasPurchasingAcccess; }
+            set { Set(() => HasPurchasingAccess, ref _hasPurchasingAcccess, value); }
+        }
+
+        /// <summary>
+        /// Whether the order is the one selected; a change tells the owner.
+        /// </summary>
+        public override bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    RaiseOnSelectionChanged();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the order has been marked complete for the port call.
+        /// </summary>
+        public bool IsCompleted
+        {
+            get { return _isCompleted; }
+            set { Set(() => IsCompleted, ref _isCompleted, value); }
+        }
+
+        public string OrderTypeName => GetOrderTypeName();
+
+        public KPI OrderStatusColor => GetOrderStatusColur();
+
+        public string OrderNumberAndCoyId => GetOrderNumberAndCoyId();
+
+        public bool CanComplete()
+        {
+            return !IsAddButton && !IsCompleted;
+        }
+
+        public void Complete()
+        {
+            if (CanComplete())
+            {
+                IsCompleted = true;
+            }
+        }
+
+        public bool CanPostPoneToNextPort()
+        {
+            return !IsAddButton && !IsCompleted && IsSelected;
+        }
+
+        /// <summary>
+        /// An order's delivery port is changed on the order itself, so the order is opened.
+        /// </summary>
+        public void PostPoneToNextPort()
+        {
+            if (CanPostPoneToNextPort())
+            {
+                ViewOrder();
+            }
+        }
+
+        public bool CanCancel()
+        {
+            return !IsAddButton && !IsCompleted && IsSelected;
+        }
+
+        /// <summary>
+        /// Orders are cancelled in the purchasing module, which opens on this vessel's cancelled orders.
+        /// </summary>
+        public void Cancel()
+        {
+            if (CanCancel() && _hasPurchasingAcccess)
+            {
+                OpenPurchasingOrdersModule();
+            }
+        }
+
+        public void ShowCantMoveOrderCardAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Kindly update the order from the Purchasing module.");
+        }
+
+        public void ShowCantMoveOrderCardToRecommendedAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "An order card cannot be moved back to Recommended.");
+        }
+
+        public void ShowOrderIsAlreadyReceivedInVesselAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "The order is already received on the vessel.");
+        }
     }
 }

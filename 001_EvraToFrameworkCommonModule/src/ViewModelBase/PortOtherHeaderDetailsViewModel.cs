@@ -313,5 +313,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanOpenAwaitingInadequacy);
             }
         }
+        public DateTime? FromDate
+        {
+            get { return _fromDate; }
+            set
+            {
+                _fromDate = value;
+                RaisePropertyChanged(() => FromDate);
+            }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Common.User LoginBy
+        {
+            get { return _loginBy; }
+            set
+            {
+                _loginBy = value;
+                RaisePropertyChanged(() => LoginBy);
+            }
+        }
     }
 }

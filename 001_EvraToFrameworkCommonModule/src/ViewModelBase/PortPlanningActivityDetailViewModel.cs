@@ -1492,5 +1492,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanEditTask);
             }
         }
+        /// <summary>
+        /// Whether this item is the card that adds an activity rather than an activity.
+        /// </summary>
+        public bool IsAddButton
+        {
+            get { return _isAddButton; }
+            set { Set(() => IsAddButton, ref _isAddButton, value); }
+        }
+
+        /// <summary>
+        /// The earliest from-date the activity may have (the start of the port call); validation
+        /// rejects an earlier one.
+        /// </summary>
+        public DateTime? DefaultFromDate
+        {
+            get { return _defaultFromDate; }
+            set { Set(() => DefaultFromDate, ref _defaultFromDate, value); }
+        }
+
+        /// <summary>
+        /// True only when a port activity id is present.
+        /// </summary>
+        public bool HasPortActivity => !string.IsNullOrWhiteSpace(PpaId);
+
+        public void ShowCantMoveCardToCompletedAlert()
+        {
+            VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Kindly complete the inspection from the Inspection module.");
+        }
     }
 }

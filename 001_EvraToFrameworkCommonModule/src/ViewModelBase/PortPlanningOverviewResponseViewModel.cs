@@ -1994,5 +1994,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ISAckAlert);
             }
         }
+        /// <summary>
+        /// Whether a dry dock is linked to the port call.
+        /// </summary>
+        public bool IsDryDockMapped
+        {
+            get { return _isDryDockMapped; }
+            set { Set(() => IsDryDockMapped, ref _isDryDockMapped, value); }
+        }
     }
 }

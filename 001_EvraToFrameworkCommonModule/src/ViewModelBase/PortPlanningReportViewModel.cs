@@ -1167,5 +1167,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CanOpenVoyageReporting);
             }
         }
+        /// <summary>
+        /// Country code and port name, e.g. "XX - Port"; the separator only when both are present.
+        /// </summary>
+        public string FullPortName
+        {
+            get
+            {
+                return string.Join(" - ", new[] { CountryCode, PortName }.Where(part => !string.IsNullOrWhiteSpace(part)));
+            }
+        }
+
+        /// <summary>
+        /// The charter (cruise) number the port call is made under, printed as the header's
+        /// charter/cruise number.
+        /// </summary>
+        public string OfficeName => CharterNumber;
+
+        /// <summary>
+        /// Whether a dry dock is linked to the port call.
+        /// </summary>
+        public bool IsDryDockMapped
+        {
+            get { return _isDryDockMapped; }
+            set { Set(() => IsDryDockMapped, ref _isDryDockMapped, value); }
+        }
     }
 }

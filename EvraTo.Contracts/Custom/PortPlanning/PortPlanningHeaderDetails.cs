@@ -15,10 +15,10 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public DateTime? EndDate { get; set; }
         [DataMember]
-        public DateTime? EndDateLabel { get; set; }
+        public string EndDateLabel { get; set; }
         [DataMember]
         public DateTime? StartDate { get; set; }
         [DataMember]
-        public DateTime? StartDateLabel { get; set; }
+        public string StartDateLabel { get; set; }
     }
 }
