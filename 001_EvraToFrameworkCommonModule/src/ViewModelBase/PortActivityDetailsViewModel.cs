@@ -806,5 +806,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        /// <summary>
+        /// A new, empty port call activity.
+        /// </summary>
+        public PortActivityDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new PortActivityDetails(), context, true)
+        {
+            OnInitialised();
+        }
     }
 }

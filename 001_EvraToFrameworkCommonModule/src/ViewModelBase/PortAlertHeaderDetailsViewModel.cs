@@ -197,7 +197,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// A new empty PortAlertHeaderDetails is wrapped, so all counts start at zero and all dates
         /// at null until they are filled in.
         /// </summary>
-        public PortAlertHeaderDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) :
+        public PortAlertHeaderDetailsViewModel(PortAlertHeaderDetails entity, INavigationContext context, bool isStartMarkingDirty = true) :
+          base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public PortAlertHeaderDetailsViewModel(INavigationContext context, bool isStartMarkingDirty = true) :
           base(new PortAlertHeaderDetails(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();

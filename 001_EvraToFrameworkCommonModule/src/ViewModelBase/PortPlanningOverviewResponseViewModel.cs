@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// other constructor, which wraps a new empty entity.
         /// </summary>
         public PortPlanningOverviewResponseViewModel(PortPlanningOverviewResponse entity, EvraTo.Framework.Common.Services.INavigationContext context,
-            bool isStartMarkingDirty)
+            bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();

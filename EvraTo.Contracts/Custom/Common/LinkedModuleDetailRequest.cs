@@ -23,6 +23,6 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public List<string> SourceIds { get; set; }
         [DataMember]
-        public string RelatedIds { get; set; }
+        public System.Collections.Generic.List<string> RelatedIds { get; set; }
     }
 }

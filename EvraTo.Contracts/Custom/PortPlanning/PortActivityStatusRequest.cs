@@ -10,6 +10,8 @@ namespace EvraTo.Contracts.Custom.PortPlanning
         [DataMember]
         public string PosId { get; set; }
         [DataMember]
+        public string PortId { get; set; }
+        [DataMember]
         public string PpaId { get; set; }
         [DataMember]
         public string VmaId { get; set; }

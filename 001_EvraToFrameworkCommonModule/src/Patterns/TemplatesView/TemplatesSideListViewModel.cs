@@ -32,6 +32,20 @@ namespace EvraTo.Framework.Common.Module.Patterns.TemplatesView
 
         #endregion Fields
 
+        #region Constructors
+
+        /// <summary>
+        /// The saved templates of the given user in the given preference category (module).
+        /// </summary>
+        public TemplatesSideListViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string userId, string moduleId)
+            : base(navigationContext)
+        {
+            _userId = userId;
+            _moduleId = moduleId;
+        }
+
+        #endregion Constructors
+
         #region Commands
 
         private RelayCommand _searchCommand;

@@ -7,6 +7,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     public class CommonPortPlanningTaskCollection : BaseEntityCollection<CommonPortPlanningTaskItem>
     {
          /// <summary>
+         /// The tasks of a port call shown on the given screen.
+         /// </summary>
+         public CommonPortPlanningTaskCollection(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
+         /// <summary>
          /// Parameterless constructor for the designer; it fills in sample data only in design mode
          /// and stays empty at run time.
          /// </summary>

@@ -16,6 +16,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 	{
 		PortDefectManagerDetailsViewModel _defectmanager;
 
+		/// <summary>
+		/// The task of the given defect.
+		/// </summary>
+		public DefectManagerPortTaskItem(INavigationContext context, PortDefectManagerDetailsViewModel item) : base(context)
+		{
+			_defectmanager = item;
+		}
+
+		/// <summary>
+		/// Opens the linked defect. Nothing happens if no defect is attached.
+		/// </summary>
+		protected override void OpenLink()
+		{
+			_defectmanager?.NavigateToDefects();
+		}
+
 		public override void Cleanup()
 		{
 			if (_defectmanager != null)

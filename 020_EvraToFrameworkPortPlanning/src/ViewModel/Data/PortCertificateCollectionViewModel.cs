@@ -103,7 +103,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
         /// Call this before paging starts. Both the vessel and the filter objects are changed in
         /// place, so a later call affects the next page request.
         /// </summary>
-        public void SetParameters(string vesselId, DateTime? startDate, string posId)
+        public void SetParameters(string vesselId, DateTime? startDate, string posId = null)
         {
             if (_selectedVessel != null)
             {

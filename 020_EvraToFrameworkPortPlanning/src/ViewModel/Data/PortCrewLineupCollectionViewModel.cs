@@ -108,7 +108,7 @@ namespace EvraTo.Framework.PortPlanning.ViewModel.Data
             }
         }
 
-        public void SetParameters(PortCrewLineupRequest request, string vesselName)
+        public void SetParameters(PortCrewLineupRequest request, string vesselName = null)
         {
             _request = request;
             _vesselName = vesselName;

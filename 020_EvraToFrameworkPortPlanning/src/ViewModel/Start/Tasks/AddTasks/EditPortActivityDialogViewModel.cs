@@ -27,7 +27,7 @@ using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
-using PortHeaderDetailsViewModel = EvraTo.Framework.Common.Module.ViewModelBase.PortHeaderDetailsViewModel;
+using PortHeaderDetailsViewModel = EvraTo.Framework.PortPlanning.ViewModel.Data.PortHeaderDetailsViewModel;
 using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.PortPlanning.ViewModel.Start.Tasks.AddTasks
