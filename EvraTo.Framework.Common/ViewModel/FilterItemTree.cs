@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.ViewModel
     /// parent, and tells its <see cref="FilterGroupTree{T}"/> when the user selects it.
     /// </summary>
     /// <typeparam name="T">The type of the entity of a node.</typeparam>
-    public class FilterItemTree<T> : BaseViewModel, IFilterItem
+    public class FilterItemTree<T> : BaseFilterItem<T>, IFilterItem
     {
         private readonly SpecialisedObservableCollection<FilterItemTree<T>> _items = new SpecialisedObservableCollection<FilterItemTree<T>>();
         private FilterGroupTree<T> _group;
@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Gets or sets the entity of the node.
         /// </summary>
-        public T Entity
+        public override T Entity
         {
             get { return _entity; }
             set { Set(() => Entity, ref _entity, value); }

@@ -6,7 +6,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.Helper;
 using static EvraTo.Framework.Common.Module.Messages;
-using EvraTo.Framework.Common.Module.Messages.EnvironmentalManagement;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement;

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets Status.
         /// </summary>
-        public object Status { get; set; }
+        public global::EvraTo.DataServices.Shared.Enumerations.Vessel.SeempStatus? Status { get; set; }
 
         /// <summary>
         /// Gets or sets CanEditView.

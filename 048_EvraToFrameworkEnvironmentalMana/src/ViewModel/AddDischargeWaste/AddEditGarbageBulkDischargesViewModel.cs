@@ -356,12 +356,12 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         /// </summary>
         private async Task GetVoyageDetailsAsync(DateTime date, CancellationToken token = default(CancellationToken))
         {
-            var request = new Data.EnvironmentalManagement.VesselVoyageRequest()
+            var request = new EvraTo.Contracts.Custom.EnvironmentalManagement.VesselVoyageRequest()
             {
                 SelectedDate = date,
                 VesselId = _vesselId
             };
-            Data.EnvironmentalManagement.VesselVoyageResponse response = null;
+            EvraTo.Contracts.Custom.EnvironmentalManagement.VesselVoyageResponse response = null;
             AddIsBusy();
             try
             {
@@ -488,10 +488,10 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         private async Task SetGarbageDischargeTypesAsync(DischargeMethod dischargeMethod, CancellationToken token = default(CancellationToken))
         {
             AddIsBusy();
-            List<Data.EnvironmentalManagement.CategoriesDetail> response = null;
+            List<EvraTo.Contracts.Custom.EnvironmentalManagement.CategoriesDetail> response = null;
             try
             {
-                var request = new Data.EnvironmentalManagement.EnvironmentCategoryRequest()
+                var request = new EvraTo.Contracts.Custom.EnvironmentalManagement.EnvironmentCategoryRequest()
                 {
                     CategoriesTypeEnum = new List<EnvironmentCategoriesType>() { EnvironmentCategoriesType.Type },
                     DischargeMethod = dischargeMethod
@@ -625,7 +625,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         /// </summary>
         private async Task SaveAsync()
         {
-            DataServices.Shared.Contracts.UpdateResponse<List<Data.EnvironmentalManagement.GarbageDischargeDetail>> response = null;
+            DataServices.Shared.Contracts.UpdateResponse<List<EvraTo.Contracts.Custom.EnvironmentalManagement.GarbageDischargeDetail>> response = null;
             AddIsBusy();
             try
             {
@@ -672,7 +672,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         /// <summary>
         /// Upload Attachments
         /// </summary>
-        private async Task UploadAttachments(List<Data.EnvironmentalManagement.GarbageDischargeDetail> results)
+        private async Task UploadAttachments(List<EvraTo.Contracts.Custom.EnvironmentalManagement.GarbageDischargeDetail> results)
         {
             bool response = false;
             if (Items != null && Items.Any())
@@ -731,7 +731,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
         /// <param name="dischargeVolume"></param>
         /// <param name="garbageDetail"></param>
         /// <returns></returns>
-        private Contracts.Custom.EnvironmentalManagement.GarbageDischargeDetail GetCloneGarbageDischargeDetail(string categoryId, decimal? dischargeVolume, Data.EnvironmentalManagement.GarbageDischargeDetail garbageDetail)
+        private Contracts.Custom.EnvironmentalManagement.GarbageDischargeDetail GetCloneGarbageDischargeDetail(string categoryId, decimal? dischargeVolume, EvraTo.Contracts.Custom.EnvironmentalManagement.GarbageDischargeDetail garbageDetail)
         {
             if (garbageDetail != null && garbageDetail.WasteDischargeDetail != null)
             {
