@@ -1697,5 +1697,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        private bool _navigateToRwd;
+
+        /// <summary>
+        /// Whether the defect's report of work done is to be opened once the defect is saved.
+        /// </summary>
+        public bool NavigateToRwd
+        {
+            get { return _navigateToRwd; }
+            set { Set(() => NavigateToRwd, ref _navigateToRwd, value); }
+        }
     }
 }

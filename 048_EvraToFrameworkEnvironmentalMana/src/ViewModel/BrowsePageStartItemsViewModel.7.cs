@@ -279,6 +279,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         }
 
         /// <summary>
+        /// A changed filter reloads the list with the filters as they now stand.
+        /// </summary>
+        private void OnFilterChange()
+        {
+            Refresh();
+        }
+
+        /// <summary>
         /// Builds the filter strip. Each toggle's callback reads the other toggles' current
         /// IsChecked, so every toggle is declared up front and assigned before any callback can
         /// run.

@@ -50,6 +50,14 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
         }
 
         /// <summary>
+        /// Creates a menu item of a screen's menu; the item itself doesn't depend on the screen.
+        /// </summary>
+        public MenuItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string label, string toolTip, object icon, ICommand command = null)
+            : this(label, toolTip, icon, command)
+        {
+        }
+
+        /// <summary>
         /// Gets or sets the text shown.
         /// </summary>
         public string Label

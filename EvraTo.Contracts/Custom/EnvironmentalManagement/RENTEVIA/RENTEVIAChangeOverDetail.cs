@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA
         [DataMember]
         public bool IsExitChangeOverStageDataExists { get; set; }
         [DataMember]
-        public List<object> ListOfRENTEVIALatitudeLongitudeDetail { get; set; }
+        public List<RENTEVIALatitudeLongitudeDetail> ListOfRENTEVIALatitudeLongitudeDetail { get; set; }
         [DataMember]
         public RENTEVIATankDetail RENTEVIATankDetail { get; set; }
         [DataMember]
