@@ -139,5 +139,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WasteDischarge);
             }
         }
+        public AdditionalOperationalGeneralRemarkDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new AdditionalOperationalGeneralRemarkDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+        /// <summary>
+        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// </summary>
+        public AdditionalOperationalGeneralRemarkDetailViewModel(bool isCopy, AdditionalOperationalGeneralRemarkDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isCopy, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public AdditionalOperationalProcedureTemplateDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new AdditionalOperationalProcedureTemplateDetailsResponse(), context, true, isStartMarkingDirty, true)
         {
         }

@@ -560,7 +560,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public AdvancedNotificationWasteDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public AdvancedNotificationWasteDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new EvraTo.Contracts.Custom.EnvironmentalManagement.AdvancedNotificationWasteDetails(), context, true, isStartMarkingDirty, true)
         {
         }

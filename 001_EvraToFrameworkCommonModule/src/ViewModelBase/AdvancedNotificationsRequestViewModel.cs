@@ -196,5 +196,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public AdvancedNotificationsRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new AdvancedNotificationsRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

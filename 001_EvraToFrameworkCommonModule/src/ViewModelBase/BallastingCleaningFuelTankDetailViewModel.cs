@@ -254,5 +254,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new BallastingCleaningFuelTankDetail(), context, true, isStartMarkingDirty, true)
         {
         }
+        /// <summary>
+        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// </summary>
+        public BallastingCleaningFuelTankDetailViewModel(bool isCopy, BallastingCleaningFuelTankDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isCopy, isStartMarkingDirty, true)
+        {
+        }
     }
 }

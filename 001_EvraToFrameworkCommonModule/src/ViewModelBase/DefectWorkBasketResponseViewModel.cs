@@ -1697,8 +1697,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        private bool _navigateToRwd;
-
         /// <summary>
         /// Whether the defect's report of work done is to be opened once the defect is saved.
         /// </summary>

@@ -264,5 +264,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new DischargeOfDirtyBallastDetail(), context, true, isStartMarkingDirty, true)
         {
         }
+        /// <summary>
+        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// </summary>
+        public DischargeOfDirtyBallastDetailViewModel(bool isCopy, DischargeOfDirtyBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isCopy, isStartMarkingDirty, true)
+        {
+        }
     }
 }

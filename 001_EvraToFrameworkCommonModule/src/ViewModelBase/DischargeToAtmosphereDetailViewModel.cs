@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
-        public DischargeToAtmosphereDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+        public DischargeToAtmosphereDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new DischargeToAtmosphereDetail(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();

@@ -493,7 +493,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// overload passes false. Any tank types therefore come only from that new entity's
         /// defaults.
         /// </summary>
-        public EnvironmentLogbookDischargeEventViewModel(INavigationContext context, bool isStartMarkingDirty)
+        public EnvironmentLogbookDischargeEventViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new EnvironmentLogbookDischargeEvent(), context, true, isStartMarkingDirty,true)
         {
             OnInitialised();

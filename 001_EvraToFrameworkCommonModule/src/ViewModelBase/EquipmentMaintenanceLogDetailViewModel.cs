@@ -932,7 +932,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// This constructor creates a blank entity and passes true for the new flag. FromDate is
         /// then empty, so the start falls back to DateTime.MinValue.
         /// </summary>
-        public EquipmentMaintenanceLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+        public EquipmentMaintenanceLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new EquipmentMaintenanceLogDetail(), context, true, isStartMarkingDirty, true)
         {                 
             OnInitialised();            

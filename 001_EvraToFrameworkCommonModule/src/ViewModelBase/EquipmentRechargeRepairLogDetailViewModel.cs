@@ -666,7 +666,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// Creates a new, empty entry marked as new for the base wrapper.
         /// </summary>
-        public EquipmentRechargeRepairLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+        public EquipmentRechargeRepairLogDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new EquipmentRechargeRepairLogDetail(), context: context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();

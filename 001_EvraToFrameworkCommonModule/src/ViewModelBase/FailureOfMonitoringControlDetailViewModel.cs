@@ -222,5 +222,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, isNew)
         {
         }
+        /// <summary>
+        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// </summary>
+        public FailureOfMonitoringControlDetailViewModel(bool isCopy, FailureOfMonitoringControlDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isCopy, isStartMarkingDirty, true)
+        {
+        }
     }
 }

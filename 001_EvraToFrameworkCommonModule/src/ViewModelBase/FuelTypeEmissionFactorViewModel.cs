@@ -267,7 +267,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public FuelTypeEmissionFactorViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public FuelTypeEmissionFactorViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new FuelTypeEmissionFactor(), context, true, isStartMarkingDirty, true)
         {
         }

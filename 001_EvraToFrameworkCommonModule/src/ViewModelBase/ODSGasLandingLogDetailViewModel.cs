@@ -444,7 +444,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public ODSGasLandingLogDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public ODSGasLandingLogDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new ODSGasLandingLogDetail(), context, true, isStartMarkingDirty, true)
         {
         }

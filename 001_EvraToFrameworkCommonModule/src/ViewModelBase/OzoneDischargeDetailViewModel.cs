@@ -1261,13 +1261,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public OzoneDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public OzoneDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail(), context, true, isStartMarkingDirty, true)
         {
         }
 
         public OzoneDischargeDetailViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
+        {
+        }
+        /// <summary>
+        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// </summary>
+        public OzoneDischargeDetailViewModel(bool isCopy, EvraTo.Contracts.Custom.EnvironmentalManagement.OzoneDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
         }
     }

@@ -848,5 +848,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, isNew)
         {
         }
+        public RENTEVIAEquipmentDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new RENTEVIAEquipmentDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

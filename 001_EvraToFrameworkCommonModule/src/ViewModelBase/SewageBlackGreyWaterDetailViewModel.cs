@@ -854,7 +854,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// other constructor passes false for an existing entity. Both then run the same
         /// initialisation.
         /// </summary>
-        public SewageBlackGreyWaterDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+        public SewageBlackGreyWaterDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new SewageBlackGreyWaterDetail(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();

@@ -418,13 +418,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public SewageDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public SewageDischargeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail(), context, true, isStartMarkingDirty, true)
         {
         }
 
         public SewageDischargeDetailViewModel(Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
+        {
+        }
+        /// <summary>
+        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// </summary>
+        public SewageDischargeDetailViewModel(bool isCopy, Contracts.Custom.EnvironmentalManagement.SewageDischargeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isCopy, isStartMarkingDirty, true)
         {
         }
     }

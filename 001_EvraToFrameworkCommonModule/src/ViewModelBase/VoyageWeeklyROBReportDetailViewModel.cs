@@ -208,5 +208,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, isNew)
         {
         }
+        /// <summary>
+        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// </summary>
+        public VoyageWeeklyROBReportDetailViewModel(bool isCopy, VoyageWeeklyROBReportDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isCopy, isStartMarkingDirty, true)
+        {
+        }
     }
 }

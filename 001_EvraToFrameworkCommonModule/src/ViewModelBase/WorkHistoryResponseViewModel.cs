@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class WorkHistoryResponseViewModel : BaseEntityWrapper<WorkHistoryResponse>
     {
-        public WorkHistoryResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public WorkHistoryResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new WorkHistoryResponse(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();

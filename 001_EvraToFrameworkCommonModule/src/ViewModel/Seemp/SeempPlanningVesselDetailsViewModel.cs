@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Seemp
 		/// The base receives a freshly created entity, so Entity is non-null when OnInitialised
 		/// runs.
 		/// </summary>
-		public SeempPlanningVesselDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDetails(), context, true, isStartMarkingDirty, true)
+		public SeempPlanningVesselDetailsViewModel(INavigationContext context, bool isStartMarkingDirty = true) : base(new EvraTo.Framework.Common.Model.Marine.SEEMP.SeempPlanningVesselDetails(), context, true, isStartMarkingDirty, true)
 		{
             // OnCreated runs before the child wrappers are built, so anything it does to Entity is
             // reflected in them.

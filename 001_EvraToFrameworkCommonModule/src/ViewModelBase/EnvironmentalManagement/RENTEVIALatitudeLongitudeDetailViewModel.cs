@@ -509,7 +509,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
             }
         }
 
-        public RENTEVIALatitudeLongitudeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public RENTEVIALatitudeLongitudeDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(new RENTEVIALatitudeLongitudeDetail(), context, true, isStartMarkingDirty, true)
         {
         }

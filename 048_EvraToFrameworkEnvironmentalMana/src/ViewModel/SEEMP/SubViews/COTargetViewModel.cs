@@ -131,7 +131,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// With a null param, every flag keeps its false default and every list stays null. No
         /// graph or target list is built.
         /// </summary>
-        public COTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public COTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             if (param != null)
             {

@@ -97,7 +97,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// When param is null nothing is initialised: the flags stay false and TargetList and the
         /// chart collections stay null.
         /// </summary>
-        public CargoTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange)
+        public CargoTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null)
             : base(context)
         {
             if (param != null)

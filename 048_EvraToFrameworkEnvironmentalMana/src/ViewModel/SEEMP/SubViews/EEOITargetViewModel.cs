@@ -174,7 +174,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// <param name="context">Context.</param>
         /// <param name="param">Navigation param.</param>
         /// <param name="RaiseExternalCommandChange">Raise external command change.</param>
-        public EEOITargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public EEOITargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             if (param != null)
             {

@@ -98,7 +98,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         public bool HasVoyageDetails { get { return _hasVoyageDetails; } set { Set(() => HasVoyageDetails, ref _hasVoyageDetails, value); } }
         #endregion
 
-        public FuelConsumptionTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public FuelConsumptionTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             if (param != null)
             {

@@ -119,7 +119,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 				Set(() => ElectricalLoadCagoLegends, ref _electricalLoadCagoLegends, value);
 			}
 		}
-		public GeneratorElectricalLoadsTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+		public GeneratorElectricalLoadsTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
 		{
 
 			if (param != null)

@@ -100,7 +100,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         #endregion
 
         public GeneratorEnginesRunningTargetViewModel(INavigationContext context, SeempNavParameter param,
-            Action RaiseExternalCommandChange)
+            Action RaiseExternalCommandChange = null)
             : base(context)
         {
             if (param != null)

@@ -119,7 +119,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         #region Constructors
         
-        public HullOptimumTrimTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public HullOptimumTrimTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             // With a null parameter no state is set up and the lists stay null. Cleanup handles
             // that case.

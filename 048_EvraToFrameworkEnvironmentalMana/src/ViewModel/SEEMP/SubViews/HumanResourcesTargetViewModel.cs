@@ -63,7 +63,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
             set { Set(() => IsApproveEditable, ref _isApproveEditable, value); }
         }
 
-        public HumanResourcesTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public HumanResourcesTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             if (param != null)
             {

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
             set { Set(() => HasVoyageDetails, ref _hasVoyageDetails, value); }
         }
         bool _hasVoyageDetails;
-        public MainEngineLoadTargetViewModel(INavigationContext context, SeempNavParameter param, decimal? ncrValue, Action RaiseExternalCommandChange)
+        public MainEngineLoadTargetViewModel(INavigationContext context, SeempNavParameter param, decimal? ncrValue, Action RaiseExternalCommandChange = null)
             : base(context)
         {
             if (param != null)

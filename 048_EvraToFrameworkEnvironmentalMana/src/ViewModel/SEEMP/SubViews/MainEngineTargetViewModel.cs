@@ -153,7 +153,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// RaiseExternalCommandChange is stored only when the view is editable. A read-only view
         /// never calls back to the surrounding screen.
         /// </summary>
-        public MainEngineTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange)
+        public MainEngineTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null)
            : base(context)
         {
             if (param != null)

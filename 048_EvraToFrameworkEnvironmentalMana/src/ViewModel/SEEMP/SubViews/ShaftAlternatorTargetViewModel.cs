@@ -192,7 +192,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// RaiseExternalCommandChange is the host callback for edits. It is kept only when
         /// param.CanEditView is true, and it may be null.
         /// </summary>
-        public ShaftAlternatorTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public ShaftAlternatorTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             // A null param leaves every property at its default. TargetList and all chart series
             // stay null, and the flags stay false.

@@ -99,7 +99,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         #endregion
 
         #region Constructor
-        public ShipSpecificTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange)
+        public ShipSpecificTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null)
            : base(context)
         {
             if (param != null)

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
 
         #region ctor
 
-        public SteamPlantTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public SteamPlantTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             // With a null parameter nothing is initialised and the lists stay null, which Cleanup
             // tolerates.

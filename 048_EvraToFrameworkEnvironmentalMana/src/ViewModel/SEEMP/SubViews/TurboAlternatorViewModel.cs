@@ -104,7 +104,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// When param is null, nothing is initialised. All flags stay false and the lists stay
         /// null.
         /// </summary>
-        public TurboAlternatorViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange)
+        public TurboAlternatorViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null)
             : base(context)
         {
             if (param != null)

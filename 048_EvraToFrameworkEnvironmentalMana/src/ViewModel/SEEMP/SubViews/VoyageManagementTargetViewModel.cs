@@ -172,7 +172,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// targets or parameter detail change in an editable view, and whenever default comments
         /// are applied.
         /// </summary>
-        public VoyageManagementTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange)
+        public VoyageManagementTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null)
             : base(context)
         {
             // With a null parameter nothing is initialised. All lists stay null and every flag

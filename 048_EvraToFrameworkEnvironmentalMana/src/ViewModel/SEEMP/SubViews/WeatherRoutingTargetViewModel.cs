@@ -116,7 +116,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.SEEMP.SubViews
         /// A null param leaves every flag false and every list null, and nothing is charted or
         /// listed. RaiseExternalCommandChange is only kept when the view can be edited.
         /// </summary>
-        public WeatherRoutingTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange) : base(context)
+        public WeatherRoutingTargetViewModel(INavigationContext context, SeempNavParameter param, Action RaiseExternalCommandChange = null) : base(context)
         {
             if (param != null)
             {
