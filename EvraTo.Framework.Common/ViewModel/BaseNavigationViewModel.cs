@@ -26,6 +26,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private string _pageTags;
         private EvraTo.DataServices.Shared.Contracts.Common.User _userDetail;
         private RelayCommand _backCommand;
+        private RelayCommand _closeCommand;
 
         /// <summary>
         /// Creates a view model without title.
@@ -90,6 +91,14 @@ namespace EvraTo.Framework.Common.ViewModel
         public virtual RelayCommand BackCommand
         {
             get { return _backCommand ?? (_backCommand = new RelayCommand(Close, CanClose)); }
+        }
+
+        /// <summary>
+        /// Gets the command that closes the view (a dialog's close or cancel button) when it may close.
+        /// </summary>
+        public RelayCommand CloseCommand
+        {
+            get { return _closeCommand ?? (_closeCommand = new RelayCommand(Close, CanClose)); }
         }
 
         /// <summary>

@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Only this constructor lets the caller choose edit mode. The other entity constructors
         /// always pass false, and the new-entity constructors always pass true.
         /// </summary>
-        public CargoDischargeDetailViewModel(bool isEditMode, CargoDischargeDetail entity, INavigationContext context,bool isStartMarkingDirty) : base(entity, context, isEditMode, isStartMarkingDirty)
+        public CargoDischargeDetailViewModel(bool isEditMode, CargoDischargeDetail entity, INavigationContext context,bool isStartMarkingDirty = true) : base(entity, context, isEditMode, isStartMarkingDirty)
         {
             OnInitialised();
         }

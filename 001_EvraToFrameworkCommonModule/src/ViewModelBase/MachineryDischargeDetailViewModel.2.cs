@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// always opens in view mode.
         /// </summary>
         public MachineryDischargeDetailViewModel(bool isEditMode, MachineryDischargeDetail entity,
-            INavigationContext context, bool isStartMarkingDirty) : base(entity, context, isEditMode, isStartMarkingDirty, true)
+            INavigationContext context, bool isStartMarkingDirty = true) : base(entity, context, isEditMode, isStartMarkingDirty, true)
         {
             this.OnInitialised();
         }
