@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// other constructor, which wraps a new empty entity.
         /// </summary>
         public PortPlanningOverviewResponseViewModel(PortPlanningOverviewResponse entity, EvraTo.Framework.Common.Services.INavigationContext context,
-            bool isStartMarkingDirty)
+            bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
@@ -1993,6 +1993,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isAckAlert = value;
                 RaisePropertyChanged(() => ISAckAlert);
             }
+        }
+        /// <summary>
+        /// Whether a dry dock is linked to the port call.
+        /// </summary>
+        public bool IsDryDockMapped
+        {
+            get { return _isDryDockMapped; }
+            set { Set(() => IsDryDockMapped, ref _isDryDockMapped, value); }
         }
     }
 }

@@ -2933,6 +2933,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             RolePermissions,
 
             UserPermissions,
+            VESSEL_INSURANCE_CLAIM_DAMAGE_REPORT,
+            CLAIM_DAMAGEREPORT,
+            InsuranceClaimsDetailsReport,
+            InsuranceClaimsListReport,
+            InsurenceClaimCostReport,
+            PORTPLANNING,
+            PORTPLANNINGEXCEL,
         }
     }
 }
