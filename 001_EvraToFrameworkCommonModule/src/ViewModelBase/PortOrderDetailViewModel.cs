@@ -691,51 +691,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string OrderNumberAndCoyId => GetOrderNumberAndCoyId();
 
-        public bool CanComplete()
-        {
-            return !IsAddButton && !IsCompleted;
-        }
-
-        public void Complete()
-        {
-            if (CanComplete())
-            {
-                IsCompleted = true;
-            }
-        }
-
-        public bool CanPostPoneToNextPort()
-        {
-            return !IsAddButton && !IsCompleted && IsSelected;
-        }
-
-        /// <summary>
-        /// An order's delivery port is changed on the order itself, so the order is opened.
-        /// </summary>
-        public void PostPoneToNextPort()
-        {
-            if (CanPostPoneToNextPort())
-            {
-                ViewOrder();
-            }
-        }
-
-        public bool CanCancel()
-        {
-            return !IsAddButton && !IsCompleted && IsSelected;
-        }
-
-        /// <summary>
-        /// Orders are cancelled in the purchasing module, which opens on this vessel's cancelled orders.
-        /// </summary>
-        public void Cancel()
-        {
-            if (CanCancel() && _hasPurchasingAcccess)
-            {
-                OpenPurchasingOrdersModule();
-            }
-        }
-
         public void ShowCantMoveOrderCardAlert()
         {
             VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Information, "Kindly update the order from the Purchasing module.");

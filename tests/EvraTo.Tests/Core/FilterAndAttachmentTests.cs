@@ -42,6 +42,8 @@ namespace EvraTo.Tests.Core
 
             public string FileName { get; }
 
+            public EvraTo.Framework.Common.Model.UploadStates UploadState { get; }
+
             public System.Threading.Tasks.Task Save()
             {
                 return System.Threading.Tasks.Task.FromResult(0);
