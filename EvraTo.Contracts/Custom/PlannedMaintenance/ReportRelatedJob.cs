@@ -17,5 +17,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string DwrId { get; set; }
         [DataMember]
         public string PwoId { get; set; }
+        [DataMember]
+        public string PwhId { get; set; }
     }
 }

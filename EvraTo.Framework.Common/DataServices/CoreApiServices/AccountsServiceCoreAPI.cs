@@ -1272,9 +1272,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<UserMenuItem>>("api/v1/AccountsAPI/GetPFFleetTree", cancellationToken);
         }
 
-        public Task<Task<List<Lookup>>> GetPayScaleYear(CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetPayScaleYear(CancellationToken cancellationToken)
         {
-            return this.Get<Task<List<Lookup>>>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
+            return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetPayScaleYear", cancellationToken);
         }
 
         public Task<List<PrepaymentGLVoucherDetailsResponse>> GetPrepaymentGLVoucherDetails(PrepaymentGLVoucherDetailsRequest request, CancellationToken cancellationToken)

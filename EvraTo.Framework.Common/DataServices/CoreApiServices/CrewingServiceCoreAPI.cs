@@ -1477,9 +1477,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SaveMainEngineDetails", crewMainEngineDetails, cancellationToken);
         }
 
-        public Task<object> SavePayrollContractDetails(PayrollContractMain entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PayrollContractMain>> SavePayrollContractDetails(PayrollContractMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollContractMain>("api/v1/CrewingAPI/SavePayrollContractDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PayrollContractMain>, PayrollContractMain>("api/v1/CrewingAPI/SavePayrollContractDetails", entity, cancellationToken);
         }
 
         public Task<bool> SavePayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
@@ -1487,9 +1487,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/SavePayscaleRankEquivalentDetails", request, cancellationToken);
         }
 
-        public Task<object> SavePayscaleTemplateDetails(PayrollPayscaleTemplateMain entity, CancellationToken cancellationToken)
+        public Task<bool> SavePayscaleTemplateDetails(PayrollPayscaleTemplateMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollPayscaleTemplateMain>("api/v1/CrewingAPI/SavePayscaleTemplateDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, PayrollPayscaleTemplateMain>("api/v1/CrewingAPI/SavePayscaleTemplateDetails", entity, cancellationToken);
         }
 
         public Task<bool> SavePortCrewChangeCostDetails(List<PortCrewChangeCostDetail> changedPortCrewCosts, CancellationToken cancellationToken)

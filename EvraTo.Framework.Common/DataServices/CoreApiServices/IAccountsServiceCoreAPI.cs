@@ -1266,7 +1266,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetPayScaleYear
         /// </summary>
-        Task<Task<List<Lookup>>> GetPayScaleYear(CancellationToken cancellationToken);
+        Task<List<Lookup>> GetPayScaleYear(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetPrepaymentGLVoucherDetails

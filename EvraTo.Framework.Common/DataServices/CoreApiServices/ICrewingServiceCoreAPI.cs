@@ -1471,7 +1471,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePayrollContractDetails
         /// </summary>
-        Task<object> SavePayrollContractDetails(PayrollContractMain entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<PayrollContractMain>> SavePayrollContractDetails(PayrollContractMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePayscaleRankEquivalentDetails
@@ -1481,7 +1481,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePayscaleTemplateDetails
         /// </summary>
-        Task<object> SavePayscaleTemplateDetails(PayrollPayscaleTemplateMain entity, CancellationToken cancellationToken);
+        Task<bool> SavePayscaleTemplateDetails(PayrollPayscaleTemplateMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SavePortCrewChangeCostDetails

@@ -341,7 +341,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveDesignerDetail
         /// </summary>
-        Task<UpdateResponse<DesignerDetailResponse>> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
+        Task<UpdateResponse<DesignerDetailResponse>> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken token);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveEPermitMaintainerDetail

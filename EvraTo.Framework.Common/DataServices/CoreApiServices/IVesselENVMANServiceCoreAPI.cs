@@ -526,7 +526,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail
         /// </summary>
-        Task<Task<UpdateResponse<VoyageWeeklyROBReportDetail>>> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<VoyageWeeklyROBReportDetail>> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselENVMANAPI/SignOffEnvironmentalGarbageLogbook

@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/SaveMocDocument
         /// </summary>
-        Task<object> SaveMocDocument(List<MocDocumentDetail> items, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<MocDocumentDetail>>> SaveMocDocument(List<MocDocumentDetail> items, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselMOCAPI/UpdateRescheduleWorkOrderMocOnRwd

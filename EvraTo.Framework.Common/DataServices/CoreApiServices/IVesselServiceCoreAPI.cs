@@ -406,7 +406,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteRAOfficeReview
         /// </summary>
-        Task<object> DeleteRAOfficeReview(string raaId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteRAOfficeReview(string raaId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/DeleteRENTEVIA
@@ -1686,7 +1686,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged
         /// </summary>
-        Task<Task<PagedResponse<List<InspectionSectionRatingDocument>>>> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InspectionSectionRatingDocument>>> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionSystemAreas
@@ -3811,7 +3811,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ReportWorkOrder
         /// </summary>
-        Task<object> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<ReportWorkOrder>> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RescheduleDefectWorkOrder
@@ -3871,7 +3871,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCIICorrectionDetail
         /// </summary>
-        Task<Task<UpdateResponse<PosEventFuelCorrectionDetail>>> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<PosEventFuelCorrectionDetail>> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveCargoEventDetail
@@ -4121,7 +4121,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveNoonReportDetails
         /// </summary>
-        Task<Task<UpdateResponse<NoonReportDetails>>> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<NoonReportDetails>> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOfficeFleet
@@ -4186,7 +4186,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSTSparePartDetail
         /// </summary>
-        Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, CancellationToken _cancelationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSeaPassageActivity

@@ -347,9 +347,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CountryDetail>, CountryDetail>(string.Format("api/v1/MaintainerAPI/SaveCountryDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<DesignerDetailResponse>> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DesignerDetailResponse>> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken token)
         {
-            return this.PostAsJSon<UpdateResponse<DesignerDetailResponse>, DesignerDetailResponse>(string.Format("api/v1/MaintainerAPI/SaveDesignerDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DesignerDetailResponse>, DesignerDetailResponse>(string.Format("api/v1/MaintainerAPI/SaveDesignerDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, token);
         }
 
         public Task<UpdateResponse<EPermitMaintainerDetail>> SaveEPermitMaintainerDetail(EPermitMaintainerDetail entity, CancellationToken cancellationToken)

@@ -86,9 +86,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<UserMenuItem>, UserMenuItem>("api/v1/VesselDrillAndCampaignAPI/GetVesselTreeNodeSubLevel", userMenu, cancellationToken);
         }
 
-        public Task<Task<UpdateResponse<DrillCampaignHistoryDetail>>> ReportDrillCampaign(DrillCampaignHistoryDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<DrillCampaignHistoryDetail>> ReportDrillCampaign(DrillCampaignHistoryDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<UpdateResponse<DrillCampaignHistoryDetail>>, DrillCampaignHistoryDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<DrillCampaignHistoryDetail>, DrillCampaignHistoryDetail>(string.Format("api/v1/VesselDrillAndCampaignAPI/ReportDrillCampaign?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<DrillRescheduleRequest>> RescheduleDrill(RescheduleDrillRequest saveRequest, CancellationToken cancellationToken)

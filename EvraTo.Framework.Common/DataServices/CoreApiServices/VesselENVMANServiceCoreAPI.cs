@@ -532,9 +532,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<EnvmanAdditionalDetailsAnswerListLibraryResponse>, SaveEnvmanAdditionalDetailsAnswerListLibraryRequest>("api/v1/VesselENVMANAPI/SaveUserDefinedList", request, cancellationToken);
         }
 
-        public Task<Task<UpdateResponse<VoyageWeeklyROBReportDetail>>> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<VoyageWeeklyROBReportDetail>> SaveVoyageWeeklyROBReportDetail(VoyageWeeklyROBReportDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<UpdateResponse<VoyageWeeklyROBReportDetail>>, VoyageWeeklyROBReportDetail>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<VoyageWeeklyROBReportDetail>, VoyageWeeklyROBReportDetail>(string.Format("api/v1/VesselENVMANAPI/SaveVoyageWeeklyROBReportDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SignOffEnvironmentalGarbageLogbook(EnvironmentGarbageLogbookDetailRequest request, bool value, CancellationToken cancellationToken)

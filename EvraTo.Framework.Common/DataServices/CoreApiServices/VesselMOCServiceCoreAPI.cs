@@ -68,9 +68,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<MocImplementationDetail>, MocImplementationDetail>(string.Format("api/v1/VesselMOCAPI/ImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveMocDocument(List<MocDocumentDetail> items, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<MocDocumentDetail>>> SaveMocDocument(List<MocDocumentDetail> items, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<MocDocumentDetail>>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(value)), items, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<MocDocumentDetail>>, List<MocDocumentDetail>>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(value)), items, cancellationToken);
         }
 
         public Task<object> UpdateRescheduleWorkOrderMocOnRwd(object request, CancellationToken cancellationToken)

@@ -412,9 +412,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeletePosActivity?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> DeleteRAOfficeReview(string raaId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteRAOfficeReview(string raaId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/DeleteRAOfficeReview?raaId={0}", cancellationToken, QueryString.Value(raaId));
+            return this.Get<UpdateResponse<bool>>("api/v1/VesselAPI/DeleteRAOfficeReview?raaId={0}", cancellationToken, QueryString.Value(raaId));
         }
 
         public Task<UpdateResponse<bool>> DeleteRENTEVIA(object rENTEVIADetailId, CancellationToken cancellationToken)
@@ -1692,9 +1692,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<InspectionSectionRatingDocument>, InspectionRatingDocumentRequest>("api/v1/VesselAPI/GetInspectionSectionRatingDocument", request, cancellationToken);
         }
 
-        public Task<Task<PagedResponse<List<InspectionSectionRatingDocument>>>> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InspectionSectionRatingDocument>>> GetInspectionSectionRatingDocumentPaged(CorePagedRequest<InspectionRatingDocumentRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<PagedResponse<List<InspectionSectionRatingDocument>>>, CorePagedRequest<InspectionRatingDocumentRequest>>("api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InspectionSectionRatingDocument>>, CorePagedRequest<InspectionRatingDocumentRequest>>("api/v1/VesselAPI/GetInspectionSectionRatingDocumentPaged", request, cancellationToken);
         }
 
         public Task<List<InspectionSystemAreaResponse>> GetInspectionSystemAreas(InspectionSystemAreaRequest request, CancellationToken cancellationToken)
@@ -3817,9 +3817,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, CertificateReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ReportWorkOrder>> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ReportWorkOrder>, ReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<RescheduleDefectWorkOrder>> RescheduleDefectWorkOrder(RescheduleDefectWorkOrder entity, bool value, CancellationToken cancellationToken)
@@ -3877,9 +3877,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SeaPassageBreak>, SeaPassageBreak>("api/v1/VesselAPI/SaveBreakInPassage", entity, cancellationToken);
         }
 
-        public Task<Task<UpdateResponse<PosEventFuelCorrectionDetail>>> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<PosEventFuelCorrectionDetail>> SaveCIICorrectionDetail(PosEventFuelCorrectionDetail entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<UpdateResponse<PosEventFuelCorrectionDetail>>, PosEventFuelCorrectionDetail>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<PosEventFuelCorrectionDetail>, PosEventFuelCorrectionDetail>(string.Format("api/v1/VesselAPI/SaveCIICorrectionDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CargoEventDetail>> SaveCargoEventDetail(CargoEventDetail entity, bool value, CancellationToken cancellationToken)
@@ -4127,9 +4127,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, MappedSafetyPrecautionRequest>("api/v1/VesselAPI/SaveMappedSafetyPrecaution", request, cancellationToken);
         }
 
-        public Task<Task<UpdateResponse<NoonReportDetails>>> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<NoonReportDetails>> SaveNoonReportDetails(NoonReportDetails entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<UpdateResponse<NoonReportDetails>>, NoonReportDetails>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<NoonReportDetails>, NoonReportDetails>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<List<Lookup>> SaveOfficeFleet(SaveOfficeFleetRequest request, CancellationToken cancellationToken)
@@ -4192,9 +4192,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<SearchPartResponse>>, RequiredSpareRequest>(string.Format("api/v1/VesselAPI/SaveSTSparePartDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<SearchPartResponse>>> SaveSTSparePartDetail(RequiredSpareRequest request, CancellationToken _cancelationToken)
         {
-            return this.SaveSTSparePartDetail(request, default(bool), cancellationToken);
+            return this.SaveSTSparePartDetail(request, default(bool), _cancelationToken);
         }
 
         public Task<UpdateResponse<PosList>> SaveSeaPassageActivity(PosList entity, bool value, CancellationToken cancellationToken)

@@ -24,12 +24,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/DocumentManagerSubscribeFolders
         /// </summary>
-        Task<object> DocumentManagerSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DocumentManagerSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDocumentManagerAPI/DocumentManagerUnSubscribeFolders
         /// </summary>
-        Task<object> DocumentManagerUnSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DocumentManagerUnSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSDocumentManagerAPI/GetCurrentFileVersion

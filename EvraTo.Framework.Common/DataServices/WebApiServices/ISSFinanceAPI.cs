@@ -371,7 +371,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails
         /// </summary>
-        Task<object> GetFundReqSelectedMemoDetails(string memoId, CancellationToken cancellationToken);
+        Task<FundReqSelectedMemoDetails> GetFundReqSelectedMemoDetails(string memoId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetGLConsolidatedRecentVouchers

@@ -29,14 +29,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, DocumentManagerFolderFileActionRequest>("api/v1/SSDocumentManagerAPI/DeleteDocumentManagerFolderHierarchy", request, cancellationToken);
         }
 
-        public Task<object> DocumentManagerSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DocumentManagerSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DocumentManagerSubscribeRequest>("api/v1/SSDocumentManagerAPI/DocumentManagerSubscribeFolders", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DocumentManagerSubscribeRequest>("api/v1/SSDocumentManagerAPI/DocumentManagerSubscribeFolders", request, cancellationToken);
         }
 
-        public Task<object> DocumentManagerUnSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DocumentManagerUnSubscribeFolders(DocumentManagerSubscribeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DocumentManagerSubscribeRequest>("api/v1/SSDocumentManagerAPI/DocumentManagerUnSubscribeFolders", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DocumentManagerSubscribeRequest>("api/v1/SSDocumentManagerAPI/DocumentManagerUnSubscribeFolders", request, cancellationToken);
         }
 
         public Task<DocumentManagerFileCommentRequest> GetCurrentFileVersion(string dmfId, CancellationToken cancellationToken)

@@ -376,9 +376,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<FrJournalVesDetRes>("api/v1/SSFinanceAPI/GetFundDetailByVoucherAndCoy?coyId={0}&vouher={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(vouher));
         }
 
-        public Task<object> GetFundReqSelectedMemoDetails(string memoId, CancellationToken cancellationToken)
+        public Task<FundReqSelectedMemoDetails> GetFundReqSelectedMemoDetails(string memoId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails?memoId={0}", cancellationToken, QueryString.Value(memoId));
+            return this.Get<FundReqSelectedMemoDetails>("api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails?memoId={0}", cancellationToken, QueryString.Value(memoId));
         }
 
         public Task<object> GetGLConsolidatedRecentVouchers(string parentCoy, CancellationToken cancellationToken)
