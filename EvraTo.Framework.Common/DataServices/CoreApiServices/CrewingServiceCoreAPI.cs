@@ -107,14 +107,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/CopyPayscaleRankEquivalentDetails", request, cancellationToken);
         }
 
-        public Task<object> DeleteCrewAttributeValue(object attributeValueId, CancellationToken cancellationToken)
+        public Task<bool> DeleteCrewAttributeValue(object attributeValueId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/DeleteCrewAttributeValue?attributeValueId={0}", cancellationToken, QueryString.Value(attributeValueId));
+            return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewAttributeValue?attributeValueId={0}", cancellationToken, QueryString.Value(attributeValueId));
         }
 
-        public Task<object> DeleteCrewBankAllotment(string allotmentId, CancellationToken cancellationToken)
+        public Task<bool> DeleteCrewBankAllotment(string allotmentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/DeleteCrewBankAllotment?allotmentId={0}", cancellationToken, QueryString.Value(allotmentId));
+            return this.Get<bool>("api/v1/CrewingAPI/DeleteCrewBankAllotment?allotmentId={0}", cancellationToken, QueryString.Value(allotmentId));
         }
 
         public Task<bool> DeleteCrewDocumentScanned(DeleteCrewDocumentScannedRequest request, CancellationToken cancellationToken)
@@ -142,9 +142,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/DeleteTorvalixJobDetails?torvalixJobId={0}", cancellationToken, QueryString.Value(torvalixJobId));
         }
 
-        public Task<object> DeleteTravelDetail(string travelId, CancellationToken cancellationToken)
+        public Task<bool> DeleteTravelDetail(string travelId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/DeleteTravelDetail?travelId={0}", cancellationToken, QueryString.Value(travelId));
+            return this.Get<bool>("api/v1/CrewingAPI/DeleteTravelDetail?travelId={0}", cancellationToken, QueryString.Value(travelId));
         }
 
         public Task<bool> DiscardOptimiserResult(PublishOptimiserResultRequest optimiserResultRequest, CancellationToken cancellationToken)
@@ -1207,14 +1207,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<TorvalixJobApproverDetails, TorvalixJobApproverDetails>("api/v1/CrewingAPI/SaveApprovedTorvalixDetail", torvalixJobApproverDetails, cancellationToken);
         }
 
-        public Task<object> SaveCombineExpTemplateDetails(CrewCombineExpTemplateResponse entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCombineExpTemplateDetails(CrewCombineExpTemplateResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewCombineExpTemplateResponse>("api/v1/CrewingAPI/SaveCombineExpTemplateDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewCombineExpTemplateResponse>("api/v1/CrewingAPI/SaveCombineExpTemplateDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCovidVaccineDetail(CovidVaccineDetail entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CovidVaccineDetail>> SaveCovidVaccineDetail(CovidVaccineDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CovidVaccineDetail>("api/v1/CrewingAPI/SaveCovidVaccineDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CovidVaccineDetail>, CovidVaccineDetail>("api/v1/CrewingAPI/SaveCovidVaccineDetail", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewAddress(CrewAddressDetails entity, CancellationToken cancellationToken)
@@ -1237,14 +1237,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewingAPI/SaveCrewApprovalMemoDetails?memos={0}", cancellationToken, QueryString.Value(memos));
         }
 
-        public Task<object> SaveCrewAttributeValue(CrewAttributeValueMain entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewAttributeValue(CrewAttributeValueMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewAttributeValueMain>("api/v1/CrewingAPI/SaveCrewAttributeValue", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewAttributeValueMain>("api/v1/CrewingAPI/SaveCrewAttributeValue", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewAvailability(CrewAvailabilityNotificationMain crewAvailabilityNotificationMain, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewAvailability(CrewAvailabilityNotificationMain crewAvailabilityNotificationMain, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewAvailabilityNotificationMain>("api/v1/CrewingAPI/SaveCrewAvailability", crewAvailabilityNotificationMain, cancellationToken);
+            return this.PostAsJSon<bool, CrewAvailabilityNotificationMain>("api/v1/CrewingAPI/SaveCrewAvailability", crewAvailabilityNotificationMain, cancellationToken);
         }
 
         public Task<object> SaveCrewCentralisedRequestDetail(object entityForSave, CancellationToken cancellationToken)
@@ -1257,9 +1257,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewCloudDocumentForLineupDetail>("api/v1/CrewingAPI/SaveCrewCloudDocumentDetailForLineup", documentForLineupDetail, cancellationToken);
         }
 
-        public Task<object> SaveCrewContact(CrewContactDetailResponse entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewContact(CrewContactDetailResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewContactDetailResponse>("api/v1/CrewingAPI/SaveCrewContact", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewContactDetailResponse>("api/v1/CrewingAPI/SaveCrewContact", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<ContractDetails>> SaveCrewContractDetails(ContractDetails crewContractDetail, bool value, CancellationToken cancellationToken)
@@ -1277,9 +1277,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateAndNotifyResult, CrewDispensationDetail>("api/v1/CrewingAPI/SaveCrewDispensationDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewDocument(CrewDocumentEntityResponse entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken)
+        public Task<SaveCrewDocumentResponse> SaveCrewDocument(CrewDocumentEntityResponse entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewDocumentEntityResponse>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<SaveCrewDocumentResponse, CrewDocumentEntityResponse>(string.Format("api/v1/CrewingAPI/SaveCrewDocument?archiveExpiredDocuments={0}&value={1}", QueryString.Value(archiveExpiredDocuments), QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewDocumentTypeLight>> SaveCrewDocumentType(CrewDocumentTypeLight entity, CancellationToken cancellationToken)
@@ -1292,9 +1292,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<Task<UpdateResponse<CrewDocumentTypeGroup>>, CrewDocumentTypeGroup>("api/v1/CrewingAPI/SaveCrewDocumentTypeGroup", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewFormalWarningMain>("api/v1/CrewingAPI/SaveCrewFormalWarning", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewFormalWarningMain>("api/v1/CrewingAPI/SaveCrewFormalWarning", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewGenericAppraisalDetail>> SaveCrewGenericAppraisalDetail(CrewGenericAppraisalDetail entity, CancellationToken cancellationToken)
@@ -1332,14 +1332,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<SaveCrewMemoDetailsRequest>>("api/v1/CrewingAPI/SaveCrewMemoDetails", saveRequest, cancellationToken);
         }
 
-        public Task<object> SaveCrewPaymentCardDetails(CrewPaymentsCardDetails entity, CancellationToken cancellationToken)
+        public Task<SaveCrewPaymentCardDetailsResponse> SaveCrewPaymentCardDetails(CrewPaymentsCardDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewPaymentsCardDetails>("api/v1/CrewingAPI/SaveCrewPaymentCardDetails", entity, cancellationToken);
+            return this.PostAsJSon<SaveCrewPaymentCardDetailsResponse, CrewPaymentsCardDetails>("api/v1/CrewingAPI/SaveCrewPaymentCardDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewPersonalNote(CrewPersonalNoteMain entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewPersonalNote(CrewPersonalNoteMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewPersonalNoteMain>("api/v1/CrewingAPI/SaveCrewPersonalNote", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewPersonalNoteMain>("api/v1/CrewingAPI/SaveCrewPersonalNote", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewPoolDetail>> SaveCrewPoolDetail(CrewPoolDetail portDetail, CancellationToken cancellationToken)
@@ -1347,9 +1347,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CrewPoolDetail>, CrewPoolDetail>("api/v1/CrewingAPI/SaveCrewPoolDetail", portDetail, cancellationToken);
         }
 
-        public Task<object> SaveCrewRank(CrewRank entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewRank(CrewRank entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewRank>("api/v1/CrewingAPI/SaveCrewRank", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewRank>("api/v1/CrewingAPI/SaveCrewRank", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewRequirement(CrewRequirementMain crewRequirementMain, bool updateReleivernotRequired, CancellationToken cancellationToken)
@@ -1362,9 +1362,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SaveTransferLetterResponse, CrewSalaryTransferLetterDetail>("api/v1/CrewingAPI/SaveCrewSalaryTransferLetterDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewSeagullTest(CrewSeagullCmpTestMain entity, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewSeagullTest(CrewSeagullCmpTestMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewSeagullCmpTestMain>("api/v1/CrewingAPI/SaveCrewSeagullTest", entity, cancellationToken);
+            return this.PostAsJSon<bool, CrewSeagullCmpTestMain>("api/v1/CrewingAPI/SaveCrewSeagullTest", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> SaveCrewServiceDetail(CrewServiceDetailsEntity entity, CancellationToken cancellationToken)
@@ -1372,9 +1372,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, CrewServiceDetailsEntity>("api/v1/CrewingAPI/SaveCrewServiceDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewServiceEvent(CrewServiceEventMain crewServiceEventMain, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewServiceEvent(CrewServiceEventMain crewServiceEventMain, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewServiceEventMain>("api/v1/CrewingAPI/SaveCrewServiceEvent", crewServiceEventMain, cancellationToken);
+            return this.PostAsJSon<bool, CrewServiceEventMain>("api/v1/CrewingAPI/SaveCrewServiceEvent", crewServiceEventMain, cancellationToken);
         }
 
         public Task<UpdateCrewServiceDetailResponse> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken)

@@ -101,12 +101,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewAttributeValue
         /// </summary>
-        Task<object> DeleteCrewAttributeValue(object attributeValueId, CancellationToken cancellationToken);
+        Task<bool> DeleteCrewAttributeValue(object attributeValueId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteCrewBankAllotment
         /// </summary>
-        Task<object> DeleteCrewBankAllotment(string allotmentId, CancellationToken cancellationToken);
+        Task<bool> DeleteCrewBankAllotment(string allotmentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/DeleteCrewDocumentScanned
@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/DeleteTravelDetail
         /// </summary>
-        Task<object> DeleteTravelDetail(string travelId, CancellationToken cancellationToken);
+        Task<bool> DeleteTravelDetail(string travelId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/DiscardOptimiserResult
@@ -1201,12 +1201,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCombineExpTemplateDetails
         /// </summary>
-        Task<object> SaveCombineExpTemplateDetails(CrewCombineExpTemplateResponse entity, CancellationToken cancellationToken);
+        Task<bool> SaveCombineExpTemplateDetails(CrewCombineExpTemplateResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCovidVaccineDetail
         /// </summary>
-        Task<object> SaveCovidVaccineDetail(CovidVaccineDetail entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CovidVaccineDetail>> SaveCovidVaccineDetail(CovidVaccineDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAddress
@@ -1231,12 +1231,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAttributeValue
         /// </summary>
-        Task<object> SaveCrewAttributeValue(CrewAttributeValueMain entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewAttributeValue(CrewAttributeValueMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewAvailability
         /// </summary>
-        Task<object> SaveCrewAvailability(CrewAvailabilityNotificationMain crewAvailabilityNotificationMain, CancellationToken cancellationToken);
+        Task<bool> SaveCrewAvailability(CrewAvailabilityNotificationMain crewAvailabilityNotificationMain, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/SaveCrewCentralisedRequestDetail
@@ -1251,7 +1251,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContact
         /// </summary>
-        Task<object> SaveCrewContact(CrewContactDetailResponse entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewContact(CrewContactDetailResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewContractDetails
@@ -1271,7 +1271,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocument
         /// </summary>
-        Task<object> SaveCrewDocument(CrewDocumentEntityResponse entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken);
+        Task<SaveCrewDocumentResponse> SaveCrewDocument(CrewDocumentEntityResponse entity, bool? archiveExpiredDocuments, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewDocumentType
@@ -1286,7 +1286,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewFormalWarning
         /// </summary>
-        Task<object> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewGenericAppraisalDetail
@@ -1326,12 +1326,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewPaymentCardDetails
         /// </summary>
-        Task<object> SaveCrewPaymentCardDetails(CrewPaymentsCardDetails entity, CancellationToken cancellationToken);
+        Task<SaveCrewPaymentCardDetailsResponse> SaveCrewPaymentCardDetails(CrewPaymentsCardDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewPersonalNote
         /// </summary>
-        Task<object> SaveCrewPersonalNote(CrewPersonalNoteMain entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewPersonalNote(CrewPersonalNoteMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewPoolDetail
@@ -1341,7 +1341,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewRank
         /// </summary>
-        Task<object> SaveCrewRank(CrewRank entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewRank(CrewRank entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewRequirement
@@ -1356,7 +1356,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewSeagullTest
         /// </summary>
-        Task<object> SaveCrewSeagullTest(CrewSeagullCmpTestMain entity, CancellationToken cancellationToken);
+        Task<bool> SaveCrewSeagullTest(CrewSeagullCmpTestMain entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceDetail
@@ -1366,7 +1366,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceEvent
         /// </summary>
-        Task<object> SaveCrewServiceEvent(CrewServiceEventMain crewServiceEventMain, CancellationToken cancellationToken);
+        Task<bool> SaveCrewServiceEvent(CrewServiceEventMain crewServiceEventMain, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceNotes

@@ -3806,7 +3806,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ReportCertificateWorkOrder
         /// </summary>
-        Task<object> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CertificateReportWorkOrder>> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReportWorkOrder

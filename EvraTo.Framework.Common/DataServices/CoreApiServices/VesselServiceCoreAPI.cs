@@ -3812,9 +3812,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, ReopenInspectionReportRequest>("api/v1/VesselAPI/ReopenVesselInspectionReport", request, cancellationToken);
         }
 
-        public Task<object> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CertificateReportWorkOrder>> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CertificateReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CertificateReportWorkOrder>, CertificateReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<object> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken)

@@ -587,7 +587,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveMarineCausationDetail
         /// </summary>
-        Task<object> SaveMarineCausationDetail(SaveMarineCausationRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveMarineCausationDetail(SaveMarineCausationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveSparesBarcodeDetail

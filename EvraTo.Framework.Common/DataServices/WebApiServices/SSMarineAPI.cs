@@ -592,9 +592,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, SaveMaintainerRiskAssessmentDetailRequest>("api/v1/SSMarineAPI/SaveMaintainerRiskAssessmentDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveMarineCausationDetail(SaveMarineCausationRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveMarineCausationDetail(SaveMarineCausationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SaveMarineCausationRequest>("api/v1/SSMarineAPI/SaveMarineCausationDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, SaveMarineCausationRequest>("api/v1/SSMarineAPI/SaveMarineCausationDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveSparesBarcodeDetail(BarcodeGenerationRequest req, CancellationToken cancellationToken)
