@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Crew
@@ -11,5 +12,7 @@ namespace EvraTo.Contracts.Custom.Crew
         public bool IsAutoApproveSucceed { get; set; }
         [DataMember]
         public string ServiceId { get; set; }
+        [DataMember]
+        public List<string> DeletedSetIds { get; set; }
     }
 }

@@ -722,9 +722,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AccountingCompanyPreview>>, CorePagedRequest<AccountingCompanySearchRequest>>("api/v1/AccountsAPI/GetEntityAccCompanyPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<AccountingCompanySearchRequest> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<EntityAccountingCompanyDetail> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<AccountingCompanySearchRequest>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<EntityAccountingCompanyDetail>("api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<AccountingCompanyExtraInfoResponse> GetEntityAccountingCompanyExtraInfo(object coyId, CancellationToken cancellationToken)

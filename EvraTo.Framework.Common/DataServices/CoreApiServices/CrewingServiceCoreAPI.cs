@@ -1247,9 +1247,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewAvailabilityNotificationMain>("api/v1/CrewingAPI/SaveCrewAvailability", crewAvailabilityNotificationMain, cancellationToken);
         }
 
-        public Task<object> SaveCrewCentralisedRequestDetail(object entityForSave, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewCentralisedRequestDetail>> SaveCrewCentralisedRequestDetail(CrewCentralisedRequestDetail entityForSave, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/SaveCrewCentralisedRequestDetail?entityForSave={0}", cancellationToken, QueryString.Value(entityForSave));
+            return this.PostAsJSon<UpdateResponse<CrewCentralisedRequestDetail>, CrewCentralisedRequestDetail>("api/v1/CrewingAPI/SaveCrewCentralisedRequestDetail", entityForSave, cancellationToken);
         }
 
         public Task<bool> SaveCrewCloudDocumentDetailForLineup(CrewCloudDocumentForLineupDetail documentForLineupDetail, CancellationToken cancellationToken)
@@ -1287,9 +1287,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<CrewDocumentTypeLight>, CrewDocumentTypeLight>("api/v1/CrewingAPI/SaveCrewDocumentType", entity, cancellationToken);
         }
 
-        public Task<Task<UpdateResponse<CrewDocumentTypeGroup>>> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewDocumentTypeGroup>> SaveCrewDocumentTypeGroup(CrewDocumentTypeGroup entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<UpdateResponse<CrewDocumentTypeGroup>>, CrewDocumentTypeGroup>("api/v1/CrewingAPI/SaveCrewDocumentTypeGroup", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewDocumentTypeGroup>, CrewDocumentTypeGroup>("api/v1/CrewingAPI/SaveCrewDocumentTypeGroup", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewFormalWarning(CrewFormalWarningMain entity, CancellationToken cancellationToken)
@@ -1322,9 +1322,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewDocumentMarlinsMain>("api/v1/CrewingAPI/SaveCrewMarlinsTestDetails", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveCrewMedicalHistoryDetail(CrewMedicalHistoryMain entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewMedicalHistoryMain>> SaveCrewMedicalHistoryDetail(CrewMedicalHistoryMain entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, CrewMedicalHistoryMain>("api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewMedicalHistoryMain>, CrewMedicalHistoryMain>("api/v1/CrewingAPI/SaveCrewMedicalHistoryDetail", entity, cancellationToken);
         }
 
         public Task<bool> SaveCrewMemoDetails(List<SaveCrewMemoDetailsRequest> saveRequest, CancellationToken cancellationToken)
@@ -1387,9 +1387,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewServiceOnBoard>("api/v1/CrewingAPI/SaveCrewServiceOnboardDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, string recruitmentCellId, CancellationToken cancellationToken)
+        public Task<List<SaveCrewServicePlannedResponse>> SaveCrewServicePlannedDetail(List<CrewServicePlanned> items, string recruitmentCellId, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<CrewServicePlanned>>(string.Format("api/v1/CrewingAPI/SaveCrewServicePlannedDetail?recruitmentCellId={0}", QueryString.Value(recruitmentCellId)), items, cancellationToken);
+            return this.PostAsJSon<List<SaveCrewServicePlannedResponse>, List<CrewServicePlanned>>(string.Format("api/v1/CrewingAPI/SaveCrewServicePlannedDetail?recruitmentCellId={0}", QueryString.Value(recruitmentCellId)), items, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewTrainingNeedMain>> SaveCrewTrainingNeedDetail(CrewTrainingNeedMain entity, CancellationToken cancellationToken)

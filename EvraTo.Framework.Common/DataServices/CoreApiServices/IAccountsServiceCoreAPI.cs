@@ -33,6 +33,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Budget;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Document;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
+using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.Analysis;
 using EvraTo.Framework.Common.Model.Common;
@@ -716,7 +717,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyByCoyId
         /// </summary>
-        Task<AccountingCompanySearchRequest> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<EntityAccountingCompanyDetail> GetEntityAccountingCompanyByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityAccountingCompanyExtraInfo

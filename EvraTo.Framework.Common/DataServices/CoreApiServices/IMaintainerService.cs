@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveCountryDetail
         /// </summary>
-        Task<UpdateResponse<CountryDetail>> SaveCountryDetail(CountryDetail entity, bool updateLowLevelProperties, CancellationToken cancellationToken);
+        Task<UpdateResponse<CountryDetail>> SaveCountryDetail(CountryDetail entity, bool updateLowLevelProperties, CancellationToken token);
 
         /// <summary>
         /// POST api/v1/MaintainerAPI/SaveDesignerDetail

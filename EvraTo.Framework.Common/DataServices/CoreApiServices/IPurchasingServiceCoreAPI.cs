@@ -19,6 +19,7 @@ using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
 using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts.GeneralLedger;
 using EvraTo.DataServices.Shared.Contracts.CargoOps;
@@ -1252,7 +1253,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveChaseSetting
         /// </summary>
-        Task<object> SaveChaseSetting(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<ChaseSetting>> SaveChaseSetting(ChaseSetting entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveCompanyCertificate

@@ -3516,7 +3516,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageCharterCruiseListPaged
         /// </summary>
-        Task<object> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoyageCharterCruiseDetail>>> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageDetailByDate

@@ -342,9 +342,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<COWChecklistMaintainerResponse>, COWChecklistMaintainerResponse>("api/v1/MaintainerAPI/SaveCOWChecklistMaintainerDetail", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<CountryDetail>> SaveCountryDetail(CountryDetail entity, bool updateLowLevelProperties, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CountryDetail>> SaveCountryDetail(CountryDetail entity, bool updateLowLevelProperties, CancellationToken token)
         {
-            return this.PostAsJSon<UpdateResponse<CountryDetail>, CountryDetail>(string.Format("api/v1/MaintainerAPI/SaveCountryDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CountryDetail>, CountryDetail>(string.Format("api/v1/MaintainerAPI/SaveCountryDetail?updateLowLevelProperties={0}", QueryString.Value(updateLowLevelProperties)), entity, token);
         }
 
         public Task<UpdateResponse<DesignerDetailResponse>> SaveDesignerDetail(DesignerDetailResponse entity, bool updateLowLevelProperties, CancellationToken cancellationToken)

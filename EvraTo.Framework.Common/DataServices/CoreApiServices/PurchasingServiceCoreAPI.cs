@@ -20,6 +20,7 @@ using EvraTo.Contracts.DtoClasses.CompanyProcurementDetailTypes;
 using EvraTo.Contracts.Web.CustomEntities.PurchasingControlSchema.CustomEntity;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Accounts.GeneralLedger;
 using EvraTo.DataServices.Shared.Contracts.CargoOps;
@@ -1258,9 +1259,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, PtomcategoryDetailMain>("api/v1/PurchasingAPI/SaveCategoryDetail", request, cancellationToken);
         }
 
-        public Task<object> SaveChaseSetting(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<ChaseSetting>> SaveChaseSetting(ChaseSetting entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/SaveChaseSetting", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<ChaseSetting>, ChaseSetting>("api/v1/PurchasingAPI/SaveChaseSetting", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CompanyCertificateDocumentDetail>> SaveCompanyCertificate(SaveCompanyCertificateRequest request, CancellationToken cancellationToken)

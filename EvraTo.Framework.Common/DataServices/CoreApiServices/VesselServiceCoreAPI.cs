@@ -3522,9 +3522,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VoyageActivityReport>("api/v1/VesselAPI/GetVoyageActivityDetails?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoyageCharterCruiseDetail>>> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<CharterCruiseRequest>>("api/v1/VesselAPI/GetVoyageCharterCruiseListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoyageCharterCruiseDetail>>, CorePagedRequest<CharterCruiseRequest>>("api/v1/VesselAPI/GetVoyageCharterCruiseListPaged", request, cancellationToken);
         }
 
         public Task<RENTEVIADetail> GetVoyageDetailByDate(GetVoyageDetailByDateRequest request, CancellationToken cancellationToken)

@@ -1,9 +1,10 @@
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.DataServices.Shared.Definitions
 {
     [DataContract]
-    public class AddressMaster
+    public class AddressMaster : BaseViewModel
     {
         [DataMember]
         public string AddAddline1 { get; set; }
