@@ -3516,7 +3516,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageCharterCruiseListPaged
         /// </summary>
-        Task<object> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<VoyageCharterCruiseDetail>>> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVoyageDetailByDate
@@ -3806,7 +3806,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/ReportCertificateWorkOrder
         /// </summary>
-        Task<object> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<CertificateReportWorkOrder>> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/ReportWorkOrder

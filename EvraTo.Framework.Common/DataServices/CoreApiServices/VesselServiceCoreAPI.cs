@@ -3522,9 +3522,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<VoyageActivityReport>("api/v1/VesselAPI/GetVoyageActivityDetails?posId={0}", cancellationToken, QueryString.Value(posId));
         }
 
-        public Task<object> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<VoyageCharterCruiseDetail>>> GetVoyageCharterCruiseListPaged(CorePagedRequest<CharterCruiseRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<CharterCruiseRequest>>("api/v1/VesselAPI/GetVoyageCharterCruiseListPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<VoyageCharterCruiseDetail>>, CorePagedRequest<CharterCruiseRequest>>("api/v1/VesselAPI/GetVoyageCharterCruiseListPaged", request, cancellationToken);
         }
 
         public Task<RENTEVIADetail> GetVoyageDetailByDate(GetVoyageDetailByDateRequest request, CancellationToken cancellationToken)
@@ -3812,9 +3812,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, ReopenInspectionReportRequest>("api/v1/VesselAPI/ReopenVesselInspectionReport", request, cancellationToken);
         }
 
-        public Task<object> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CertificateReportWorkOrder>> ReportCertificateWorkOrder(CertificateReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CertificateReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CertificateReportWorkOrder>, CertificateReportWorkOrder>(string.Format("api/v1/VesselAPI/ReportCertificateWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<ReportWorkOrder>> ReportWorkOrder(ReportWorkOrder entity, bool value, CancellationToken cancellationToken)
