@@ -477,9 +477,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ApplicableAccountAuxiliaries>, AuxiliarySearchRequest>("api/v1/AccountsAPI/GetAuxiliaryByAccountCodes", auxRequest, cancellationToken);
         }
 
-        public Task<object> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken)
+        public Task<AuxiliaryDetail> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
+            return this.Get<AuxiliaryDetail>("api/v1/AccountsAPI/GetAuxiliaryDetailByGltId?gltId={0}", cancellationToken, QueryString.Value(gltId));
         }
 
         public Task<AuxiliaryDetail> GetAuxiliaryDetails(AuxiliaryDetail request, CancellationToken cancellationToken)
@@ -652,9 +652,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AuxiliaryParameter>, object>("api/v1/AccountsAPI/GetDefaultAuxByCustomerId", request, cancellationToken);
         }
 
-        public Task<object> GetDisputeDetailsFromLogs(GetDisputeDetailsFromLogsRequest request, CancellationToken cancellationToken)
+        public Task<InvoiceAuditLogDetail> GetDisputeDetailsFromLogs(GetDisputeDetailsFromLogsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetDisputeDetailsFromLogsRequest>("api/v1/AccountsAPI/GetDisputeDetailsFromLogs", request, cancellationToken);
+            return this.PostAsJSon<InvoiceAuditLogDetail, GetDisputeDetailsFromLogsRequest>("api/v1/AccountsAPI/GetDisputeDetailsFromLogs", request, cancellationToken);
         }
 
         public Task<bool> GetDocumentDataForInvoiceAuditLog(GetDocumentDataForInvoiceAuditLogRequest request, CancellationToken cancellationToken)
@@ -1257,9 +1257,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<IEnumerable<AuxiliaryResponse>, MultiAuxiliarySearchReq>("api/v1/AccountsAPI/GetMultipleAuxByCodes", request, cancellationToken);
         }
 
-        public Task<object> GetNationalityLookup(AuxiliarySearchRequestForLookUp searchRequest, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalityLookup(AuxiliarySearchRequestForLookUp searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AuxiliarySearchRequestForLookUp>("api/v1/AccountsAPI/GetNationalityLookup", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>, AuxiliarySearchRequestForLookUp>("api/v1/AccountsAPI/GetNationalityLookup", searchRequest, cancellationToken);
         }
 
         public Task<InvoiceOrderDetails> GetOrderDetailForInvComparator(string invoiceId, CancellationToken cancellationToken)

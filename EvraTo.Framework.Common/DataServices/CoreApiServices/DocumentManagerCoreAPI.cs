@@ -37,14 +37,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<LinkedDocumentManagerResponse>, LinkedModuleDetailRequest>("api/v1/DocumentManagerAPI/GetLinkedDocumentManagerDetails", linkedModuleRequest, cancellationToken);
         }
 
-        public Task<object> GetPublishedDocumentAndFolders(DocManFolderGetRequest fileRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<DocManFolderResponse>>> GetPublishedDocumentAndFolders(DocManFolderGetRequest fileRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DocManFolderGetRequest>("api/v1/DocumentManagerAPI/GetPublishedDocumentAndFolders", fileRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<DocManFolderResponse>>, DocManFolderGetRequest>("api/v1/DocumentManagerAPI/GetPublishedDocumentAndFolders", fileRequest, cancellationToken);
         }
 
-        public Task<object> GetSearchedDocumentDetails(SearchedDocumentDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager.SearchedDocumentDetailResponse>> GetSearchedDocumentDetails(SearchedDocumentDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SearchedDocumentDetailRequest>("api/v1/DocumentManagerAPI/GetSearchedDocumentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager.SearchedDocumentDetailResponse>, SearchedDocumentDetailRequest>("api/v1/DocumentManagerAPI/GetSearchedDocumentDetails", request, cancellationToken);
         }
 
         public Task<string> GetWebAddressByDatId(string datId, CancellationToken cancellationToken)

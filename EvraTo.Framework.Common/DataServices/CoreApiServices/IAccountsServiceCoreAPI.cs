@@ -471,7 +471,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAuxiliaryDetailByGltId
         /// </summary>
-        Task<object> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken);
+        Task<AuxiliaryDetail> GetAuxiliaryDetailByGltId(string gltId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxiliaryDetails
@@ -646,7 +646,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDisputeDetailsFromLogs
         /// </summary>
-        Task<object> GetDisputeDetailsFromLogs(GetDisputeDetailsFromLogsRequest request, CancellationToken cancellationToken);
+        Task<InvoiceAuditLogDetail> GetDisputeDetailsFromLogs(GetDisputeDetailsFromLogsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetDocumentDataForInvoiceAuditLog
@@ -1251,7 +1251,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetNationalityLookup
         /// </summary>
-        Task<object> GetNationalityLookup(AuxiliarySearchRequestForLookUp searchRequest, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetNationalityLookup(AuxiliarySearchRequestForLookUp searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetOrderDetailForInvComparator

@@ -31,12 +31,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetPublishedDocumentAndFolders
         /// </summary>
-        Task<object> GetPublishedDocumentAndFolders(DocManFolderGetRequest fileRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<DocManFolderResponse>>> GetPublishedDocumentAndFolders(DocManFolderGetRequest fileRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentManagerAPI/GetSearchedDocumentDetails
         /// </summary>
-        Task<object> GetSearchedDocumentDetails(SearchedDocumentDetailRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Marine.NodeJs.DocumentManager.SearchedDocumentDetailResponse>> GetSearchedDocumentDetails(SearchedDocumentDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentManagerAPI/GetWebAddressByDatId

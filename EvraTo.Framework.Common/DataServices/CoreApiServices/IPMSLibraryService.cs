@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/GetVesselMappingDetialsList
         /// </summary>
-        Task<object> GetVesselMappingDetialsList(PagedRequest pageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EvraTo.Contracts.Custom.PMSLibrary.MappingVesselDetails>>> GetVesselMappingDetialsList(PagedRequest pageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PMSLibraryAPI/InitiateCopyToVesselJob

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetComponentsForOrderLookup
         /// </summary>
-        Task<object> GetComponentsForOrderLookup(ComponentSearchRequest requestComponent, PagedRequest request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EvraTo.DataServices.Shared.Contracts.Purchasing.ComponentDetail>>> GetComponentsForOrderLookup(ComponentSearchRequest requestComponent, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ProcurementAPI/GetManagementVesselLookup

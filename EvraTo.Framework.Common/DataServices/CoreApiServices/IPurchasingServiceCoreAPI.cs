@@ -477,7 +477,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged
         /// </summary>
-        Task<object> GetEntCatalogueDetailsPaged(CorePagedRequest<EntCatalogueItemRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.EntityCatalogue.EntCatalogueItemDetails>>> GetEntCatalogueDetailsPaged(CorePagedRequest<EntCatalogueItemRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntCategoryDetails

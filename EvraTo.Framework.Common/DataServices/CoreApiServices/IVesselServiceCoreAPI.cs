@@ -4406,7 +4406,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SearchCertificates
         /// </summary>
-        Task<object> SearchCertificates(SearchCertificatesRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SearchCertificates(SearchCertificatesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchComponent
@@ -4446,7 +4446,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SearchVesselParticularPaged
         /// </summary>
-        Task<object> SearchVesselParticularPaged(CorePagedRequest<SearchComponentRequest> corePageRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EvraTo.DataServices.Shared.Contracts.Purchasing.ComponentDetail>>> SearchVesselParticularPaged(CorePagedRequest<SearchComponentRequest> corePageRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SearchVoyageForLookupPaged

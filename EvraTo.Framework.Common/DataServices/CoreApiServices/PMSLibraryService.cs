@@ -70,9 +70,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<string>>("api/v1/PMSLibraryAPI/GetMappedSystemAreaForReportForm?formId={0}", cancellationToken, QueryString.Value(formId));
         }
 
-        public Task<object> GetVesselMappingDetialsList(PagedRequest pageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EvraTo.Contracts.Custom.PMSLibrary.MappingVesselDetails>>> GetVesselMappingDetialsList(PagedRequest pageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PagedRequest>("api/v1/PMSLibraryAPI/GetVesselMappingDetialsList", pageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EvraTo.Contracts.Custom.PMSLibrary.MappingVesselDetails>>, PagedRequest>("api/v1/PMSLibraryAPI/GetVesselMappingDetialsList", pageRequest, cancellationToken);
         }
 
         public Task<List<string>> InitiateCopyToVesselJob(string jobId, List<CopyToVesselRequest> request, CancellationToken cancellationToken)

@@ -483,9 +483,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CompanyDeliveryAddress>, GetDeliveryAddressesByCompanyIdRequest>("api/v1/PurchasingAPI/GetDeliveryAddressesByCompanyId", request, cancellationToken);
         }
 
-        public Task<object> GetEntCatalogueDetailsPaged(CorePagedRequest<EntCatalogueItemRequest> request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.EntityCatalogue.EntCatalogueItemDetails>>> GetEntCatalogueDetailsPaged(CorePagedRequest<EntCatalogueItemRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<EntCatalogueItemRequest>>("api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.EntityCatalogue.EntCatalogueItemDetails>>, CorePagedRequest<EntCatalogueItemRequest>>("api/v1/PurchasingAPI/GetEntCatalogueDetailsPaged", request, cancellationToken);
         }
 
         public Task<List<EntCategoryDetails>> GetEntCategoryDetails(EntCategoryRequest request, CancellationToken cancellationToken)

@@ -4412,9 +4412,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/SaveWorkOrderResponsibility", entity, cancellationToken);
         }
 
-        public Task<object> SearchCertificates(SearchCertificatesRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> SearchCertificates(SearchCertificatesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SearchCertificatesRequest>("api/v1/VesselAPI/SearchCertificates", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>, SearchCertificatesRequest>("api/v1/VesselAPI/SearchCertificates", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<HierarchyExplorerSearchResponse>>> SearchComponent(CorePagedRequest<HierarchyExplorerSearchRequest> corePgedRequest, CancellationToken cancellationToken)
@@ -4452,9 +4452,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<OnboardCrewSearchResponse>>, CorePagedRequest<OnboardCrewSearchRequest>>("api/v1/VesselAPI/SearchVesselCrewPaged", corePagedRequest, cancellationToken);
         }
 
-        public Task<object> SearchVesselParticularPaged(CorePagedRequest<SearchComponentRequest> corePageRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EvraTo.DataServices.Shared.Contracts.Purchasing.ComponentDetail>>> SearchVesselParticularPaged(CorePagedRequest<SearchComponentRequest> corePageRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<SearchComponentRequest>>("api/v1/VesselAPI/SearchVesselParticularPaged", corePageRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EvraTo.DataServices.Shared.Contracts.Purchasing.ComponentDetail>>, CorePagedRequest<SearchComponentRequest>>("api/v1/VesselAPI/SearchVesselParticularPaged", corePageRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<VoyageSearchResponse>>> SearchVoyageForLookupPaged(CorePagedRequest<VoyageSearchRequest> request, CancellationToken cancellationToken)

@@ -616,7 +616,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveDefaultHfmDetails
         /// </summary>
-        Task<object> SaveDefaultHfmDetails(AddEditDefaultHfmRequest entity, CancellationToken cancellationToken);
+        Task<bool> SaveDefaultHfmDetails(AddEditDefaultHfmRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveDeferredIncomeGroup

@@ -621,9 +621,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ConsolidatedPostingResult, ConsolidatedVessInvoiceHeaderRequest>("api/v1/SSFinanceAPI/SaveConsolidatedVesselSalesInvoice", request, cancellationToken);
         }
 
-        public Task<object> SaveDefaultHfmDetails(AddEditDefaultHfmRequest entity, CancellationToken cancellationToken)
+        public Task<bool> SaveDefaultHfmDetails(AddEditDefaultHfmRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AddEditDefaultHfmRequest>("api/v1/SSFinanceAPI/SaveDefaultHfmDetails", entity, cancellationToken);
+            return this.PostAsJSon<bool, AddEditDefaultHfmRequest>("api/v1/SSFinanceAPI/SaveDefaultHfmDetails", entity, cancellationToken);
         }
 
         public Task<object> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken)
