@@ -15,6 +15,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
     /// </summary>
     public class CertificateLookupWrapper : BaseScrollItem<Lookup>
     {
+        public CertificateLookupWrapper(Lookup entity) : base(entity)
+        {
+        }
+
         public string CertificateCode
         {
             get
