@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TempCrewPersonalDetailsResponse>, TempCrewPersonalDetailsRequest>("api/v1/CrewAPI/GetTempCrewPersonalDetails", crewRequest, cancellationToken);
         }
 
-        public Task<object> GetUnrestrictedCrewDetails(UnrestrictedCrewDetailsRequest request, CancellationToken cancellationToken)
+        public Task<UnrestrictedCrewDetailsResponse> GetUnrestrictedCrewDetails(UnrestrictedCrewDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UnrestrictedCrewDetailsRequest>("api/v1/CrewAPI/GetUnrestrictedCrewDetails", request, cancellationToken);
+            return this.PostAsJSon<UnrestrictedCrewDetailsResponse, UnrestrictedCrewDetailsRequest>("api/v1/CrewAPI/GetUnrestrictedCrewDetails", request, cancellationToken);
         }
 
         public Task<object> SaveMSTMainEngines(object request, CancellationToken cancellationToken)

@@ -1192,9 +1192,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<string>>("api/v1/CrewingAPI/ReleasedCrewAcknowledgement", cphIds, cancellationToken);
         }
 
-        public Task<object> RemoveCrewFromWorkingList(List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken)
+        public Task<bool> RemoveCrewFromWorkingList(List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
+            return this.PostAsJSon<bool, List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
         }
 
         public Task<Dictionary<string, object>> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken)
@@ -1522,9 +1522,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<TorvalixJobDetail>, object>("api/v1/CrewingAPI/SaveTorvalixJobDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveUTRecipientNote(UserTaskRecipientNoteDetail entity, CancellationToken cancellationToken)
+        public Task<bool> SaveUTRecipientNote(UserTaskRecipientNoteDetail entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserTaskRecipientNoteDetail>("api/v1/CrewingAPI/SaveUTRecipientNote", entity, cancellationToken);
+            return this.PostAsJSon<bool, UserTaskRecipientNoteDetail>("api/v1/CrewingAPI/SaveUTRecipientNote", entity, cancellationToken);
         }
 
         public Task<bool> SaveWagescaleHeaderAndPayItemDetails(PayscaleHeaderDetails request, CancellationToken cancellationToken)

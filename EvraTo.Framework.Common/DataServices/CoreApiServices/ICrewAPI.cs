@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetUnrestrictedCrewDetails
         /// </summary>
-        Task<object> GetUnrestrictedCrewDetails(UnrestrictedCrewDetailsRequest request, CancellationToken cancellationToken);
+        Task<UnrestrictedCrewDetailsResponse> GetUnrestrictedCrewDetails(UnrestrictedCrewDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/SaveMSTMainEngines

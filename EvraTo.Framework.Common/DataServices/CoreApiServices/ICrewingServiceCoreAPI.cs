@@ -1186,7 +1186,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/RemoveCrewFromWorkingList
         /// </summary>
-        Task<object> RemoveCrewFromWorkingList(List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken);
+        Task<bool> RemoveCrewFromWorkingList(List<string> crewToDeleteFromWorkingList, bool flag, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/RunPlanningOptimisation
@@ -1516,7 +1516,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveUTRecipientNote
         /// </summary>
-        Task<object> SaveUTRecipientNote(UserTaskRecipientNoteDetail entity, CancellationToken cancellationToken);
+        Task<bool> SaveUTRecipientNote(UserTaskRecipientNoteDetail entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails

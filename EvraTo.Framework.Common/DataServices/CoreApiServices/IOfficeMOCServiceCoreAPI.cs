@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Marine.OfficeMoc;
@@ -39,8 +40,8 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<UpdateResponse<OfficeMocImplementationDetail>> OfficeImplementChangeRequest(OfficeMocImplementationDetail entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/OfficeMOCAPI/SaveOfficeMocDocument
+        /// POST api/v1/OfficeMOCAPI/SaveOfficeMocDocument
         /// </summary>
-        Task<object> SaveOfficeMocDocument(object value, bool value2, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<OfficeMocDocumentDetail>>> SaveOfficeMocDocument(List<OfficeMocDocumentDetail> value, bool value2, CancellationToken cancellationToken);
     }
 }

@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetAssociatedCompanies
         /// </summary>
-        Task<object> GetAssociatedCompanies(string companyId, CancellationToken cancellationToken);
+        Task<List<CompanyAssociate>> GetAssociatedCompanies(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetAttachableRelatedSuppliers
@@ -357,12 +357,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyAuditLogs
         /// </summary>
-        Task<object> GetCompanyAuditLogs(string companyId, CancellationToken cancellationToken);
+        Task<List<CompanyAuditLog>> GetCompanyAuditLogs(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyCertificateForEdit
         /// </summary>
-        Task<object> GetCompanyCertificateForEdit(string value, CancellationToken cancellationToken);
+        Task<CompanyCertificateDocumentDetail> GetCompanyCertificateForEdit(string value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyCertificateList
@@ -372,7 +372,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyDetailsById
         /// </summary>
-        Task<object> GetCompanyDetailsById(string companyId, CancellationToken cancellationToken);
+        Task<CompanyMain> GetCompanyDetailsById(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetCompanyDiscountByCmpId
@@ -427,7 +427,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContactListByCompanyId
         /// </summary>
-        Task<object> GetContactListByCompanyId(string companyId, CancellationToken cancellationToken);
+        Task<List<CompanyContact>> GetContactListByCompanyId(string companyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/PurchasingAPI/GetContractSupplierTypes
@@ -507,7 +507,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth
         /// </summary>
-        Task<object> GetEntSupDetailsForQuoteAuth(GetEntSupDetailsForQuoteAuthRequest request, CancellationToken cancellationToken);
+        Task<EntSupDetailsForQuoteAuthorization> GetEntSupDetailsForQuoteAuth(GetEntSupDetailsForQuoteAuthRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/GetEntityAuxiliaryDetailByEolId
@@ -1352,7 +1352,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveFreightOrderTransportDetails
         /// </summary>
-        Task<object> SaveFreightOrderTransportDetails(OrderFreightEntityDetails entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<OrderFreightEntityDetails>> SaveFreightOrderTransportDetails(OrderFreightEntityDetails entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/SaveInvoiceAddress

@@ -180,7 +180,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails
         /// </summary>
-        Task<object> GetCompanyPrimaryDetails(string companyId);
+        Task<CompanyPrimaryDetailsResponse> GetCompanyPrimaryDetails(string companyId);
 
         /// <summary>
         /// POST api/v1/ShipsureMaintainerAPI/GetCompanyRejectionReasons
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId
         /// </summary>
-        Task<object> GetCompanyTypeDetailsByCompanyId(string companyId);
+        Task<CompanyTypeDetails> GetCompanyTypeDetailsByCompanyId(string companyId);
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetCompanyTypeList

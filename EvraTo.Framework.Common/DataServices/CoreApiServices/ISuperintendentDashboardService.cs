@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData
         /// </summary>
-        Task<object> GetMissingReplicationCountData(string id);
+        Task<List<MissingReplicationCountData>> GetMissingReplicationCountData(string id);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeInspectionOverdueDetailsResponse

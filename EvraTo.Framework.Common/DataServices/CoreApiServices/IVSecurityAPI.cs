@@ -12,6 +12,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VSecurityAPI/SyncOmniUser
         /// </summary>
-        Task<object> SyncOmniUser(SyncOmniUserRequest request, CancellationToken cancellationToken);
+        Task<SyncOmniUserResponse> SyncOmniUser(SyncOmniUserRequest request, CancellationToken cancellationToken);
     }
 }

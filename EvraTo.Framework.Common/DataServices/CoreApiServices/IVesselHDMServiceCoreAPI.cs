@@ -324,7 +324,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHDMWorkOrder
         /// </summary>
-        Task<object> ReportHDMWorkOrder(HDMReportWorkOrder entity, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<HDMReportWorkOrder>> ReportHDMWorkOrder(HDMReportWorkOrder entity, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/ReportHotelDefectWorkOrder

@@ -991,7 +991,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetDefaultVESAttributeVlkId
         /// </summary>
-        Task<object> GetDefaultVESAttributeVlkId(VesselAttributeLookup defaultUserDefinedListSource, CancellationToken cancellationToken);
+        Task<string> GetDefaultVESAttributeVlkId(VesselAttributeLookup defaultUserDefinedListSource, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetDefectAuditLogDetail
@@ -4001,7 +4001,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEnvironmentDocument
         /// </summary>
-        Task<UpdateResponse<bool>> SaveEnvironmentDocument(List<EnvironmentDocumentDetail> docList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<EnvironmentDocumentDetail>>> SaveEnvironmentDocument(List<EnvironmentDocumentDetail> docList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveErrorComments

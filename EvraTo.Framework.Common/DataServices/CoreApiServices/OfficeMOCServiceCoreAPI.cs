@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Common;
+using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.OfficeManagementOfChange;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.AppUpdater.Helpers;
@@ -47,9 +48,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<OfficeMocImplementationDetail>, OfficeMocImplementationDetail>(string.Format("api/v1/OfficeMOCAPI/OfficeImplementChangeRequest?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> SaveOfficeMocDocument(object value, bool value2, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<OfficeMocDocumentDetail>>> SaveOfficeMocDocument(List<OfficeMocDocumentDetail> value, bool value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/OfficeMOCAPI/SaveOfficeMocDocument?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
+            return this.PostAsJSon<UpdateResponse<List<OfficeMocDocumentDetail>>, List<OfficeMocDocumentDetail>>(string.Format("api/v1/OfficeMOCAPI/SaveOfficeMocDocument?value2={0}", QueryString.Value(value2)), value, cancellationToken);
         }
     }
 }

@@ -253,9 +253,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AvailableCatalogResponse>, AvailableCatalogRequest>("api/v1/PurchasingAPI/GetApplicableCatalogIds", request, cancellationToken);
         }
 
-        public Task<object> GetAssociatedCompanies(string companyId, CancellationToken cancellationToken)
+        public Task<List<CompanyAssociate>> GetAssociatedCompanies(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetAssociatedCompanies?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyAssociate>>("api/v1/PurchasingAPI/GetAssociatedCompanies?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<PagedResponse<List<CompanySearchResponse>>> GetAttachableRelatedSuppliers(AttachedSupplierSearchRequest attachCompanySearchRequest, CancellationToken cancellationToken)
@@ -363,14 +363,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<IEnumerable<Lookup>, GetCommoditiesByCompanyIdRequest>("api/v1/PurchasingAPI/GetCommoditiesByCompanyId", request, cancellationToken);
         }
 
-        public Task<object> GetCompanyAuditLogs(string companyId, CancellationToken cancellationToken)
+        public Task<List<CompanyAuditLog>> GetCompanyAuditLogs(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyAuditLogs?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyAuditLog>>("api/v1/PurchasingAPI/GetCompanyAuditLogs?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyCertificateForEdit(string value, CancellationToken cancellationToken)
+        public Task<CompanyCertificateDocumentDetail> GetCompanyCertificateForEdit(string value, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyCertificateForEdit?value={0}", cancellationToken, QueryString.Value(value));
+            return this.Get<CompanyCertificateDocumentDetail>("api/v1/PurchasingAPI/GetCompanyCertificateForEdit?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<CompanyCertificateDocumentDetail>> GetCompanyCertificateList(string companyId, CancellationToken cancellationToken)
@@ -378,9 +378,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CompanyCertificateDocumentDetail>>("api/v1/PurchasingAPI/GetCompanyCertificateList?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyDetailsById(string companyId, CancellationToken cancellationToken)
+        public Task<CompanyMain> GetCompanyDetailsById(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetCompanyDetailsById?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<CompanyMain>("api/v1/PurchasingAPI/GetCompanyDetailsById?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<List<CompanyEarlyPaymentDiscountDetail>> GetCompanyDiscountByCmpId(string companyId, CancellationToken cancellationToken)
@@ -433,9 +433,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CompanyContact>("api/v1/PurchasingAPI/GetContactByContactId?ccoId={0}", cancellationToken, QueryString.Value(ccoId));
         }
 
-        public Task<object> GetContactListByCompanyId(string companyId, CancellationToken cancellationToken)
+        public Task<List<CompanyContact>> GetContactListByCompanyId(string companyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/PurchasingAPI/GetContactListByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
+            return this.Get<List<CompanyContact>>("api/v1/PurchasingAPI/GetContactListByCompanyId?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
         public Task<List<Lookup>> GetContractSupplierTypes(CancellationToken cancellationToken)
@@ -513,9 +513,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntSparePartResponse>>, object>("api/v1/PurchasingAPI/GetEntSparePartsPaged", entity, cancellationToken);
         }
 
-        public Task<object> GetEntSupDetailsForQuoteAuth(GetEntSupDetailsForQuoteAuthRequest request, CancellationToken cancellationToken)
+        public Task<EntSupDetailsForQuoteAuthorization> GetEntSupDetailsForQuoteAuth(GetEntSupDetailsForQuoteAuthRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetEntSupDetailsForQuoteAuthRequest>("api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth", request, cancellationToken);
+            return this.PostAsJSon<EntSupDetailsForQuoteAuthorization, GetEntSupDetailsForQuoteAuthRequest>("api/v1/PurchasingAPI/GetEntSupDetailsForQuoteAuth", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetEntityAuxiliaryDetailByEolId(GetEntityAuxiliaryDetailByEolIdRequest request, CancellationToken cancellationToken)
@@ -1358,9 +1358,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<EntityTechnicalDocument>, SaveEntityTechnicalDocumentRequest>("api/v1/PurchasingAPI/SaveEntityTechnicalDocument", request, cancellationToken);
         }
 
-        public Task<object> SaveFreightOrderTransportDetails(OrderFreightEntityDetails entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<OrderFreightEntityDetails>> SaveFreightOrderTransportDetails(OrderFreightEntityDetails entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, OrderFreightEntityDetails>("api/v1/PurchasingAPI/SaveFreightOrderTransportDetails", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<OrderFreightEntityDetails>, OrderFreightEntityDetails>("api/v1/PurchasingAPI/SaveFreightOrderTransportDetails", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<InvoiceAddressDetail>> SaveInvoiceAddress(SaveInvoiceAddressRequest request, CancellationToken cancellationToken)

@@ -186,9 +186,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CompanyEntityDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyEntityDetails?selectedSupplierId={0}", cancellationToken, QueryString.Value(selectedSupplierId));
         }
 
-        public Task<object> GetCompanyPrimaryDetails(string companyId)
+        public Task<CompanyPrimaryDetailsResponse> GetCompanyPrimaryDetails(string companyId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails?companyId={0}", QueryString.Value(companyId));
+            return this.Get<CompanyPrimaryDetailsResponse>("api/v1/ShipsureMaintainerAPI/GetCompanyPrimaryDetails?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<List<Lookup>> GetCompanyRejectionReasons(List<string> items, CancellationToken cancellationToken)
@@ -211,9 +211,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CompanyService>>("api/v1/ShipsureMaintainerAPI/GetCompanyServices?companyId={0}", cancellationToken, QueryString.Value(companyId));
         }
 
-        public Task<object> GetCompanyTypeDetailsByCompanyId(string companyId)
+        public Task<CompanyTypeDetails> GetCompanyTypeDetailsByCompanyId(string companyId)
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
+            return this.Get<CompanyTypeDetails>("api/v1/ShipsureMaintainerAPI/GetCompanyTypeDetailsByCompanyId?companyId={0}", QueryString.Value(companyId));
         }
 
         public Task<List<Lookup>> GetCompanyTypeList(CancellationToken cancellationToken)

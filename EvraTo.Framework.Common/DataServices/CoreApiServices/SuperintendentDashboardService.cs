@@ -149,9 +149,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<int>("api/v1/SuperintendentDashboardAPI/GetLTIDaysValueByParameterType?fleet={0}&identifier={1}", QueryString.Value(fleet), QueryString.Value(identifier));
         }
 
-        public Task<object> GetMissingReplicationCountData(string id)
+        public Task<List<MissingReplicationCountData>> GetMissingReplicationCountData(string id)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData?id={0}", QueryString.Value(id));
+            return this.Get<List<MissingReplicationCountData>>("api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData?id={0}", QueryString.Value(id));
         }
 
         public Task<object> GetOfficeInspectionOverdueDetailsResponse(string fleetid)

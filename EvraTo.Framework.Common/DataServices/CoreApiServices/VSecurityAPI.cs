@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> SyncOmniUser(SyncOmniUserRequest request, CancellationToken cancellationToken)
+        public Task<SyncOmniUserResponse> SyncOmniUser(SyncOmniUserRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SyncOmniUserRequest>("api/v1/VSecurityAPI/SyncOmniUser", request, cancellationToken);
+            return this.PostAsJSon<SyncOmniUserResponse, SyncOmniUserRequest>("api/v1/VSecurityAPI/SyncOmniUser", request, cancellationToken);
         }
     }
 }

@@ -330,9 +330,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>(string.Format("api/v1/VesselHDMAPI/RejectHotelDefect?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<object> ReportHDMWorkOrder(HDMReportWorkOrder entity, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<HDMReportWorkOrder>> ReportHDMWorkOrder(HDMReportWorkOrder entity, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HDMReportWorkOrder>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<HDMReportWorkOrder>, HDMReportWorkOrder>(string.Format("api/v1/VesselHDMAPI/ReportHDMWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
         public Task<UpdateResponse<HotelDefectReportWorkOrder>> ReportHotelDefectWorkOrder(HotelDefectReportWorkOrder entity, bool value, CancellationToken cancellationToken)

@@ -997,9 +997,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RiskAssessmentDetail>, GetDefaultRiskAssesmentDetailRequest>("api/v1/VesselAPI/GetDefaultRiskAssesmentDetail", request, cancellationToken);
         }
 
-        public Task<object> GetDefaultVESAttributeVlkId(VesselAttributeLookup defaultUserDefinedListSource, CancellationToken cancellationToken)
+        public Task<string> GetDefaultVESAttributeVlkId(VesselAttributeLookup defaultUserDefinedListSource, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetDefaultVESAttributeVlkId?defaultUserDefinedListSource={0}", cancellationToken, QueryString.Value(defaultUserDefinedListSource));
+            return this.Get<string>("api/v1/VesselAPI/GetDefaultVESAttributeVlkId?defaultUserDefinedListSource={0}", cancellationToken, QueryString.Value(defaultUserDefinedListSource));
         }
 
         public Task<List<DefectAuditLogDetail>> GetDefectAuditLogDetail(DefectAuditLogRequest request, CancellationToken cancellationToken)
@@ -4007,9 +4007,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<EngineLogBookVesselSetupResponse>>("api/v1/VesselAPI/SaveEngineLogBookSetup", entityCollectionToSave, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveEnvironmentDocument(List<EnvironmentDocumentDetail> docList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<EnvironmentDocumentDetail>>> SaveEnvironmentDocument(List<EnvironmentDocumentDetail> docList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, List<EnvironmentDocumentDetail>>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(value)), docList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<EnvironmentDocumentDetail>>, List<EnvironmentDocumentDetail>>(string.Format("api/v1/VesselAPI/SaveEnvironmentDocument?value={0}", QueryString.Value(value)), docList, cancellationToken);
         }
 
         public Task<UpdateResponse<List<TransactionComments>>> SaveErrorComments(List<TransactionComments> commentlist, bool refetchParameter, CancellationToken cancellationToken)

@@ -621,7 +621,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveDeferredIncomeGroup
         /// </summary>
-        Task<object> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken);
+        Task<bool> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveFRVoucherMapping

@@ -626,9 +626,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, AddEditDefaultHfmRequest>("api/v1/SSFinanceAPI/SaveDefaultHfmDetails", entity, cancellationToken);
         }
 
-        public Task<object> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken)
+        public Task<bool> SaveDeferredIncomeGroup(AddEditDeferredIncomeGroupRequest entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, AddEditDeferredIncomeGroupRequest>("api/v1/SSFinanceAPI/SaveDeferredIncomeGroup", entity, cancellationToken);
+            return this.PostAsJSon<bool, AddEditDeferredIncomeGroupRequest>("api/v1/SSFinanceAPI/SaveDeferredIncomeGroup", entity, cancellationToken);
         }
 
         public Task<bool> SaveFRVoucherMapping(FRVoucherMappingRequest request, CancellationToken cancellationToken)

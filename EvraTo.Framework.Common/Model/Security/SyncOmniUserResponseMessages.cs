@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.Security
     {
         [DataMember]
         public string Message { get; set; }
+        [DataMember]
+        public string Type { get; set; }
     }
 }

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Security
+{
+    [DataContract]
+    public class SyncOmniUserResponse
+    {
+        [DataMember]
+        public SyncOmniUserResult result { get; set; }
+    }
+}
