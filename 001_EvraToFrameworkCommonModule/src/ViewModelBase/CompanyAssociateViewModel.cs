@@ -14,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CompanyAssociateViewModel : BaseEntityWrapper<CompanyAssociate>
     {
+        public CompanyAssociateViewModel(CompanyAssociate entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Every property setter here follows the same rule. When Entity is null, the assignment is
         /// dropped without raising a change. A value equal to the current one does not mark the

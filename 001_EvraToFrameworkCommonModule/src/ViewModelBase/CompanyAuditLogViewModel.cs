@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class CompanyAuditLogViewModel : BaseEntityWrapper<CompanyAuditLog>
 	{
+		public CompanyAuditLogViewModel(CompanyAuditLog entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context, false, true, true)
+		{
+		}
+
 		public System.String AuditLogEvent
 		{
 			// Entity is checked again on each access, because the wrapped entity can be absent.

@@ -1,9 +1,10 @@
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Model.CrewExpenses
 {
     [DataContract]
-    public class CrewExpenseCategory
+    public class CrewExpenseCategory : BaseViewModel
     {
         [DataMember]
         public string Id { get; set; }
