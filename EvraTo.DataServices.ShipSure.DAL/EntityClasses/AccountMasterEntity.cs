@@ -21,6 +21,6 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string CurId { get; set; }
         public bool IsReportableForEntity { get; set; }
         public bool IsReportableForVessel { get; set; }
-        public List<object> ChartDetails { get; set; }
+        public List<ChartDetailEntity> ChartDetails { get; set; }
     }
 }

@@ -1297,9 +1297,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RechargeDetailsFromChartHeaderResponse>, List<string>>("api/v1/AccountsAPI/GetRechargeDetailsFromChartHdrs", request, cancellationToken);
         }
 
-        public Task<object> GetRecoveryLines(string indId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.ShipSure.DAL.EntityClasses.InvoiceDetailRechargeEntity>> GetRecoveryLines(string indId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetRecoveryLines?indId={0}", cancellationToken, QueryString.Value(indId));
+            return this.Get<List<EvraTo.DataServices.ShipSure.DAL.EntityClasses.InvoiceDetailRechargeEntity>>("api/v1/AccountsAPI/GetRecoveryLines?indId={0}", cancellationToken, QueryString.Value(indId));
         }
 
         public Task<string> GetResponsibleOfficeCountryByCoy(string supplierCoyId, CancellationToken cancellationToken)

@@ -1292,7 +1292,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetRecoveryLines
         /// </summary>
-        Task<object> GetRecoveryLines(string indId, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.ShipSure.DAL.EntityClasses.InvoiceDetailRechargeEntity>> GetRecoveryLines(string indId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetResponsibleOfficeCountryByCoy

@@ -2434,9 +2434,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<QRCodeStatResponse> GetQRCodeSummaryStats(GetQRCodeSummaryStatsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/GetQuestionUserListDetails
+        /// GET api/v1/VesselAPI/GetQuestionUserListDetails
         /// </summary>
-        Task<object> GetQuestionUserListDetails(Guid value, INavigationContext navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.Custom.Maintainer.UserDefinedListLibraryResponse> GetQuestionUserListDetails(Guid value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRALookupList
@@ -3069,9 +3069,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<List<UserFleet>> GetUserFleetsForDashboard(string value);
 
         /// <summary>
-        /// POST api/v1/VesselAPI/GetUserListValues
+        /// GET api/v1/VesselAPI/GetUserListValues
         /// </summary>
-        Task<object> GetUserListValues(Guid value, INavigationContext navigationContext, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Maintainer.UserDefinedListLibraryResponse>> GetUserListValues(Guid value, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVIRControlRights

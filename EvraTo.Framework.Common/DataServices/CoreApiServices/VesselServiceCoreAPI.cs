@@ -2442,9 +2442,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<QRCodeStatResponse, GetQRCodeSummaryStatsRequest>("api/v1/VesselAPI/GetQRCodeSummaryStats", request, cancellationToken);
         }
 
-        public Task<object> GetQuestionUserListDetails(Guid value, INavigationContext navigationContext, object userDefinedListDetail_SaveExecuted, CancellationToken cancellationToken)
+        public Task<EvraTo.Contracts.Custom.Maintainer.UserDefinedListLibraryResponse> GetQuestionUserListDetails(Guid value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, INavigationContext>(string.Format("api/v1/VesselAPI/GetQuestionUserListDetails?value={0}&userDefinedListDetail_SaveExecuted={1}", QueryString.Value(value), QueryString.Value(userDefinedListDetail_SaveExecuted)), navigationContext, cancellationToken);
+            return this.Get<EvraTo.Contracts.Custom.Maintainer.UserDefinedListLibraryResponse>("api/v1/VesselAPI/GetQuestionUserListDetails?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<Lookup>> GetRALookupList(List<RAAttributeLookupCodes> items, CancellationToken cancellationToken)
@@ -3077,9 +3077,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<UserFleet>>("api/v1/VesselAPI/GetUserFleetsForDashboard?value={0}", QueryString.Value(value));
         }
 
-        public Task<object> GetUserListValues(Guid value, INavigationContext navigationContext, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Maintainer.UserDefinedListLibraryResponse>> GetUserListValues(Guid value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, INavigationContext>(string.Format("api/v1/VesselAPI/GetUserListValues?value={0}", QueryString.Value(value)), navigationContext, cancellationToken);
+            return this.Get<List<EvraTo.Contracts.Custom.Maintainer.UserDefinedListLibraryResponse>>("api/v1/VesselAPI/GetUserListValues?value={0}", cancellationToken, QueryString.Value(value));
         }
 
         public Task<List<string>> GetVIRControlRights(object inspectionId, CancellationToken cancellationToken)

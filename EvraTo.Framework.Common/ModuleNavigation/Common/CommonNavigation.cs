@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void CompanyMaintainerInvEmailCompanyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails companyDetails)
+        public void CompanyMaintainerInvEmailCompanyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.CompanyDetails companyDetails)
         {
             Navigate(nameof(CompanyMaintainerInvEmailCompanyView), navigationContext, companyDetails);
         }

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view CompanyMaintainerInvEmailCompanyView stands for.
         /// </summary>
-        void CompanyMaintainerInvEmailCompanyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails companyDetails);
+        void CompanyMaintainerInvEmailCompanyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.CompanyDetails companyDetails);
 
         /// <summary>
         /// Opens the view CompanyMaintainerNavigateAddEditBankDetailsView stands for.

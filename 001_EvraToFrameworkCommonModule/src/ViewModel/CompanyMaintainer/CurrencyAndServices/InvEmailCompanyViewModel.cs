@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.CompanyMaintainer.CurrencyAnd
 {
     using EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer;
     using EvraTo.Framework.Common.ViewModel;
-    using CompanyDetails = EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails;
 
     public partial class InvEmailCompanyViewModel : BaseNavigationViewModel
     {
