@@ -448,6 +448,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsForHobGroup
+        {
+            get { return _isForHobGroup; }
+            set
+            {
+                _isForHobGroup = value;
+                RaisePropertyChanged(() => IsForHobGroup);
+            }
+        }
+
         public List<Lookup> MemberRoleList
         {
             get { return _memberRoleList; }

@@ -413,6 +413,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region "Methods"
         /// <summary>
+        /// Called once VesselReportRules has been given its rules: a change of the rules selected
+        /// re-evaluates the unmap command.
+        /// </summary>
+        public void InitialsedVesselReportList()
+        {
+            if (VesselReportRules != null)
+            {
+                VesselReportRules.OnSelectedItemsChanged = RaiseCommandChanges;
+            }
+        }
+
+        /// <summary>
         /// Method used to raise command changes
         /// </summary>
         protected override void RaiseCommandChanges()

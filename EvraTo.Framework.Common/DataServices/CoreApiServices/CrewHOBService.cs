@@ -32,9 +32,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<HobGroupReportsDetailsResponse>>, HobGroupReportsDetailsRequest>("api/v1/CrewHOBAPI/GetAllHobGroupReportsDetails", request, cancellationToken);
         }
 
-        public Task<Task<PagedResponse<List<HobReportsVesselDetailsResponse>>>> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<HobReportsVesselDetailsResponse>>> GetAllHobReportsVesselDetails(HobReportsVesselDetailsRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<PagedResponse<List<HobReportsVesselDetailsResponse>>>, HobReportsVesselDetailsRequest>("api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails", req, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<HobReportsVesselDetailsResponse>>, HobReportsVesselDetailsRequest>("api/v1/CrewHOBAPI/GetAllHobReportsVesselDetails", req, cancellationToken);
         }
 
         public Task<CrewHobCrewReportResponse> GetCrewDataDetails(CrewHobCrewReportRequest request, CancellationToken cancellationToken)
@@ -47,9 +47,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<HOBGroupVesselSearchResponse>>, HOBGroupVesselSearchRequest>("api/v1/CrewHOBAPI/GetHOBGroupVesselsLookup", vesselFilter, cancellationToken);
         }
 
-        public Task<FundRequestAccountTreeView> GetHOBGroupsTreeLevel(HOBGroupUserMenuItem entity, CancellationToken cancellationToken)
+        public Task<HOBGroupUserMenuItem> GetHOBGroupsTreeLevel(HOBGroupUserMenuItem entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<FundRequestAccountTreeView, HOBGroupUserMenuItem>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
+            return this.PostAsJSon<HOBGroupUserMenuItem, HOBGroupUserMenuItem>("api/v1/CrewHOBAPI/GetHOBGroupsTreeLevel", entity, cancellationToken);
         }
 
         public Task<List<HOBReportStatus>> GetHOBReportStatusList(CancellationToken cancellationToken)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.CrewHOB
@@ -35,6 +36,6 @@ namespace EvraTo.Framework.Common.Model.CrewHOB
         [DataMember]
         public DateTime? DueRelief { get; set; }
         [DataMember]
-        public string ValidationComments { get; set; }
+        public List<HobCrewValidationComment> ValidationComments { get; set; }
     }
 }

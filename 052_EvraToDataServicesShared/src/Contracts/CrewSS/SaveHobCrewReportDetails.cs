@@ -20,9 +20,9 @@ namespace EvraTo.DataServices.Shared.Contracts.CrewSS
         [DataMember]
         public string CrwPid { get; set; }
         [DataMember]
-        public string DOB { get; set; }
+        public DateTime? DOB { get; set; }
         [DataMember]
-        public string DueRelief { get; set; }
+        public DateTime? DueRelief { get; set; }
         [DataMember]
         public string Gender { get; set; }
         [DataMember]

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.CrewHOB;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.CrewHOB.ViewModel.Helper;
 
 namespace EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer
 {

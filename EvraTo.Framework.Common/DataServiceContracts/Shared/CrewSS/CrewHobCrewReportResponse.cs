@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.CrewHOB;
 
 namespace EvraTo.DataServices.Shared.Contracts.CrewSS
 {
@@ -7,6 +8,6 @@ namespace EvraTo.DataServices.Shared.Contracts.CrewSS
     public class CrewHobCrewReportResponse
     {
         [DataMember]
-        public List<object> ValidatedVesselCrew { get; set; }
+        public Dictionary<string, List<HobReportCrewDetailsResponse>> ValidatedVesselCrew { get; set; }
     }
 }
