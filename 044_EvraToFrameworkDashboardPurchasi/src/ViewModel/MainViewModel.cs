@@ -536,8 +536,11 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                     Response = await
                         VMService.DataService.PurchasingDataserviceAPI.GetLastShipServFileExported(CreateCurrentCancelationToken());
                 // string.Format turns a null file name into an empty string.
-                LastFilenameShipServExported = string.Format("{0}", Response.LastFilename);
-                LastDateTimeFileShipServExported = Response.LastFileDate.Value;
+                if (Response != null)
+                {
+                    LastFilenameShipServExported = string.Format("{0}", Response.LastFilename);
+                    LastDateTimeFileShipServExported = Response.LastFileDate.Value;
+                }
             }
             catch (OperationCanceledException)
             {
@@ -557,8 +560,11 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                 LastFileResponse
                     Response = await
                         VMService.DataService.PurchasingDataserviceAPI.GetLastMTMLFileImported(CreateCurrentCancelationToken());
-                LastFilenameMTMLImported = string.Format("{0}", Response.LastFilename);
-                LastDateTimeFileMTMLImported = Response.LastFileDate.Value;
+                if (Response != null)
+                {
+                    LastFilenameMTMLImported = string.Format("{0}", Response.LastFilename);
+                    LastDateTimeFileMTMLImported = Response.LastFileDate.Value;
+                }
             }
             catch (OperationCanceledException)
             {
@@ -578,8 +584,11 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                 LastFileResponse
                     Response = await
                         VMService.DataService.PurchasingDataserviceAPI.GetLastShipServFileImported(CreateCurrentCancelationToken());
-                LastFilenameShipServImported = string.Format("{0}", Response.LastFilename);
-                LastDateTimeFileShipServImported = Response.LastFileDate.Value;
+                if (Response != null)
+                {
+                    LastFilenameShipServImported = string.Format("{0}", Response.LastFilename);
+                    LastDateTimeFileShipServImported = Response.LastFileDate.Value;
+                }
             }
             catch (OperationCanceledException)
             {
@@ -599,8 +608,11 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                 LastFileResponse
                     Response = await
                         VMService.DataService.PurchasingDataserviceAPI.GetLastFreightFileExported(CreateCurrentCancelationToken());
-                LastFilenameFreightExported = string.Format("{0}", Response.LastFilename);
-                LastDateTimeFileFreightExported = Response.LastFileDate.Value;
+                if (Response != null)
+                {
+                    LastFilenameFreightExported = string.Format("{0}", Response.LastFilename);
+                    LastDateTimeFileFreightExported = Response.LastFileDate.Value;
+                }
             }
             catch (OperationCanceledException)
             {
@@ -621,8 +633,11 @@ namespace EvraTo.Framework.Dashboard.PurchasingInterfacesMonitor.ViewModel
                     Response = await
                         VMService.DataService.PurchasingDataserviceAPI.GetLastFreightFileImported(CreateCurrentCancelationToken());
 
-                    LastFilenameFreightImported = string.Format("{0}", Response.LastFilename);
-                    LastDateTimeFileFreightImported = Response.LastFileDate.Value;
+                    if (Response != null)
+                    {
+                        LastFilenameFreightImported = string.Format("{0}", Response.LastFilename);
+                        LastDateTimeFileFreightImported = Response.LastFileDate.Value;
+                    }
             }
             catch (OperationCanceledException)
             {

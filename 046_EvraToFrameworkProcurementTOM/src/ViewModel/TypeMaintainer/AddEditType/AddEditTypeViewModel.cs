@@ -156,9 +156,9 @@ namespace EvraTo.Framework.ProcurementTOM.ViewModel.TypeMaintainer.AddEditType
                 else
                 {
                     this.VMService.DialogService.AlertOnUI(MessageType.Error, "No details found");
-                    // After closing, execution continues to line 439, where TypeDetail may still
-                    // be null.
+                    // Nothing to edit, so the editor closes without going on.
                     Close();
+                    return;
                 }
                 result = null;
             }
