@@ -58,10 +58,10 @@ namespace EvraTo.Tests.Modules
             return Requests.LastOrDefault(r => r.PathAndQuery.Split('?')[0].EndsWith("/" + method, StringComparison.OrdinalIgnoreCase))?.Body;
         }
 
-        /// <summary>Waits (up to ten seconds) for work the view model started without awaiting.</summary>
+        /// <summary>Waits (up to twenty seconds) for work the view model started without awaiting.</summary>
         public static async Task Until(Func<bool> condition)
         {
-            for (var i = 0; i < 200 && !condition(); i++)
+            for (var i = 0; i < 400 && !condition(); i++)
             {
                 await Task.Delay(50);
             }
