@@ -17,11 +17,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		public PTOMTypeDetailViewModel(Services.INavigationContext context, bool isStartMarkingDirty)
 			: base(new PTOMTypeDetail(), context, true, isStartMarkingDirty, true)
 		{
+			AddValidationRules();
 		}
 
 		public PTOMTypeDetailViewModel(PTOMTypeDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
 			: base(entity, context, false, isStartMarkingDirty, true)
 		{
+			AddValidationRules();
 		}
 
 		public PTOMTypeDetailViewModel(PTOMTypeDetail entity, Services.INavigationContext context)

@@ -27,6 +27,7 @@ namespace EvraTo.Tests.Modules
 
                 type.TypeDetail.TypeName = " ";
                 type.SaveCommand.Execute(null);
+                Assert.Equal("Name is mandatory.", type.TypeDetail["TypeName"]);
                 Assert.Null(host.BodyOf("SaveTOMTypeDetail"));
 
                 type.TypeDetail.TypeName = "Spares";
