@@ -292,7 +292,8 @@ namespace EvraTo.Framework.WeeklyMinutes.ViewModel.Start.WeeklyMinutes
             }
             catch (OperationCanceledException)
             {
-
+                // A newer load is running; it sets the title.
+                return;
             }
             finally
             {
