@@ -917,10 +917,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private decimal? _noOfAirportRhtDescription;
-        private decimal? _travelTimeRhtDescription;
+        private string _noOfAirportRhtDescription;
+        private string _travelTimeRhtDescription;
 
-        public decimal? NoOfAirportRhtDescription
+        public string NoOfAirportRhtDescription
         {
             get { return _noOfAirportRhtDescription; }
             set
@@ -930,7 +930,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public decimal? TravelTimeRhtDescription
+        public string TravelTimeRhtDescription
         {
             get { return _travelTimeRhtDescription; }
             set

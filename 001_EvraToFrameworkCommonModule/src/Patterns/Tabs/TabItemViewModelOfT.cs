@@ -34,6 +34,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         {
         }
 
+        /// <summary>
+        /// A tab that says whether it is shown and whether the user may close it.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isVisible, bool closeable = false, bool isSelected = false)
+            : base(navigationContext, title, allowClose: closeable, isSelected: isSelected)
+        {
+            IsVisible = isVisible;
+        }
+
         protected TabItemViewModel()
         {
         }
