@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request;
 using Unity.Resolution;
 
 namespace EvraTo.Framework.Common.Services
@@ -59,6 +60,11 @@ namespace EvraTo.Framework.Common.Services
         /// Lets the user choose where to save; <paramref name="callback"/> receives the result and the parameters with the chosen file.
         /// </summary>
         void SaveFileDialog(FileDialogParameters parameters, Action<bool?, FileDialogParameters> callback);
+
+        /// <summary>
+        /// Lets the user choose a folder; <paramref name="callback"/> receives the result and the parameters with the chosen folder.
+        /// </summary>
+        void FolderBrowserDialog(FolderDialogParameters parameters, Action<System.Windows.Forms.DialogResult, FolderDialogParameters> callback);
 
         /// <summary>
         /// Opens a registered view as a dialog in a context opened from <paramref name="navigationContext"/>;

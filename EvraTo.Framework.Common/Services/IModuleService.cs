@@ -25,6 +25,11 @@ namespace EvraTo.Framework.Common.Services
         GlobalSettings GlobalSettings { get; set; }
 
         /// <summary>
+        /// Gets the addresses of the web pages the modules show.
+        /// </summary>
+        ManifestConfiguration ManifestConfiguration { get; }
+
+        /// <summary>
         /// Gets or sets the vessel the application runs for (its id is empty in the office).
         /// </summary>
         VesselDetails VesselDetails { get; set; }

@@ -64,6 +64,16 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Creates a view model with a title, description and icon that says whether its dialog is drawn
+        /// over a transparent background.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string description, bool showTransparentBackground, BaseIconViewModel icon)
+            : this(title, description, icon)
+        {
+            _showTransparentBackground = showTransparentBackground;
+        }
+
+        /// <summary>
         /// Creates a view model with a title, description and icon, already in a navigation context.
         /// </summary>
         protected BaseNavigationViewModel(string title, string description, INavigationContext navigationContext, BaseIconViewModel icon)
@@ -174,14 +184,6 @@ namespace EvraTo.Framework.Common.ViewModel
         public bool IsInitialised
         {
             get { return _isInitialised; }
-        }
-
-        /// <summary>
-        /// Joins the view model to the context of the view that shows it.
-        /// </summary>
-        public virtual void HookContext(INavigationContext navigationContext)
-        {
-            NavigationContext = Services.Default.NavigationContext.From(navigationContext);
         }
 
         /// <summary>

@@ -230,18 +230,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <summary>
-        /// Creates the parameter of a period, a vessel and (optionally) an inspection.
+        /// Creates the parameter of a period, a vessel and (optionally) an inspection, with the tab
+        /// (by its view model's class name) and the finding the inspection screen opens on. The menu
+        /// item the screen selects is <paramref name="filter"/>, or else the vessel's
+        /// <paramref name="parentUserMenuItem"/>.
         /// </summary>
-        public InspectionsStartParameters(System.DateTime? fromDate, System.DateTime? toDate, string vesselId, string inspectionId, EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter? inspectionFilter, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem filter, string menuType = null, string selectedTab = null)
+        public InspectionsStartParameters(System.DateTime? fromDate, System.DateTime? toDate, string vesselId, string inspectionId, EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter? inspectionFilter, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem filter = null, string navigateSubItemViewModelName = null, string findingId = null, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem parentUserMenuItem = null)
         {
             FromDate = fromDate;
             ToDate = toDate;
             VesselId = vesselId;
             InspectionId = inspectionId;
             InspectionFilter = inspectionFilter.GetValueOrDefault();
-            Filter = filter;
-            MenuType = menuType;
-            SelectedTab = selectedTab;
+            Filter = filter ?? parentUserMenuItem;
+            SelectedTab = navigateSubItemViewModelName;
+            FindingId = findingId;
         }
 
         /// <summary>

@@ -58,6 +58,9 @@ namespace EvraTo.Framework.Common.Services.Default
         public VesselDetails VesselDetails { get; set; } = CreateConfiguredVessel();
 
         /// <inheritdoc />
+        public ManifestConfiguration ManifestConfiguration { get; } = CreateManifestConfiguration();
+
+        /// <inheritdoc />
         public EvraTo.Contracts.DtoClasses.VesselUserMain VesselUserDetail { get; set; } = new EvraTo.Contracts.DtoClasses.VesselUserMain();
 
         /// <inheritdoc />
@@ -266,6 +269,11 @@ namespace EvraTo.Framework.Common.Services.Default
         private static VesselDetails CreateConfiguredVessel()
         {
             return new VesselDetails { VesselId = ConfigurationManager.AppSettings["VesselId"] };
+        }
+
+        private static ManifestConfiguration CreateManifestConfiguration()
+        {
+            return new ManifestConfiguration { PurposeCodeMaintainerUrl = ConfigurationManager.AppSettings["PurposeCodeMaintainerUrl"] };
         }
 
         private static string Key(string modulePath, string viewName)

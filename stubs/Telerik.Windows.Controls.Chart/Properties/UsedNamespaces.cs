@@ -49,3 +49,10 @@ namespace Telerik.Windows.Controls.IndicatorChart
     {
     }
 }
+
+namespace Telerik.Windows.Controls.ChartView.Gauge
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

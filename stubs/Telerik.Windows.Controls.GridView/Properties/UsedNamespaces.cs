@@ -147,3 +147,10 @@ namespace Telerik.Windows.Controls.TreeListView
     {
     }
 }
+
+namespace Telerik.Windows.Data.CollectionPreparation
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

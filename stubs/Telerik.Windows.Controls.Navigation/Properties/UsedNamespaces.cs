@@ -28,3 +28,17 @@ namespace Telerik.Windows.Controls.TreeView
     {
     }
 }
+
+namespace Telerik.Windows.Controls.Converters
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Telerik.Windows.Controls.Styles
+{
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -35,12 +35,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
-        /// A tab that says whether it is shown and whether the user may close it.
+        /// A tab that says whether it is shown, whether the user may close it, whether it is common to
+        /// the records it shows and whether it shows a page by its address.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isVisible, bool closeable = false, bool isSelected = false)
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isVisible = true, bool closeable = false, bool isSelected = false, bool isCommon = false, bool isUrlNavigation = false)
             : base(navigationContext, title, allowClose: closeable, isSelected: isSelected)
         {
             IsVisible = isVisible;
+            IsCommon = isCommon;
+            IsUrlNavigation = isUrlNavigation;
         }
 
         protected TabItemViewModel()
@@ -61,6 +64,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab is shown within another tab.
         /// </summary>
         public bool IsSubTab { get; }
+
+        /// <summary>
+        /// Whether the tab is common to the records it shows.
+        /// </summary>
+        public bool IsCommon { get; }
+
+        /// <summary>
+        /// Whether the tab shows a page by its address.
+        /// </summary>
+        public bool IsUrlNavigation { get; }
 
         /// <summary>
         /// The parameter as its type; a parameter of another type reads as the default.

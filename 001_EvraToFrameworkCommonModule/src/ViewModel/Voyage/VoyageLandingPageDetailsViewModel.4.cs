@@ -541,6 +541,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             OnInitialised();
         }
 
+        /// <summary>
+        /// The entity's view model that starts marking itself dirty, as the first constructor with true.
+        /// </summary>
+        public VoyageLandingPageDetailsViewModel(VoyageLandingPageDetails entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
         public VoyageLandingPageDetailsViewModel()
         {
         }

@@ -320,6 +320,18 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Overview
         }
 
         /// <summary>
+        /// First load, before the side filter has chosen an office: the tiles show all offices,
+        /// sent as the " " office id as GetData does for the root node.
+        /// </summary>
+        private async Task GetOfficesData(System.Threading.CancellationToken token)
+        {
+            this.SelectedOffice = new UserMenuItem { Identifier = " ", DisplayText = "All Offices" };
+            this.Header = this.SelectedOffice.DisplayText;
+            token.ThrowIfCancellationRequested();
+            await this.GenerateFilters(this.SelectedOffice.Identifier);
+        }
+
+        /// <summary>
         /// Looks up the current user only once. Later calls reuse the cached id, so every count
         /// request in a load goes out with the same user.
         /// </summary>

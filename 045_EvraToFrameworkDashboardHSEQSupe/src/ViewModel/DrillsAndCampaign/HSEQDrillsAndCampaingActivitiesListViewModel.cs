@@ -315,6 +315,34 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.DrillsAndCampa
             }
         }
 
+        /// <summary>
+        /// One filter per drill and campaign group, in the order UpdateFilterCounts writes the counts:
+        /// the total, drill, test, campaign and training. A selected row opens the record it belongs to.
+        /// </summary>
+        private Dictionary<DrillAndCampaignActivitySubType, FilterItemViewModel> CreateAllFilters()
+        {
+            var filters = new Dictionary<DrillAndCampaignActivitySubType, FilterItemViewModel>();
+            foreach (var (type, text) in new[]
+            {
+                (DrillAndCampaignActivitySubType.All, "Total"),
+                (DrillAndCampaignActivitySubType.Drill, "Drill"),
+                (DrillAndCampaignActivitySubType.Test, "Test"),
+                (DrillAndCampaignActivitySubType.Campaign, "Campaign"),
+                (DrillAndCampaignActivitySubType.Training, "Training")
+            })
+            {
+                filters.Add(type, new FilterItemViewModel
+                {
+                    FilterItemType = type,
+                    IsEnabled = true,
+                    Text = text,
+                    NavigateDetails = NavigateDrillsAndCampaignsById
+                });
+            }
+
+            return filters;
+        }
+
         private void SelectFilterExecute(FilterItemViewModel viewModel)
         {
            // Only a user selection through the command reloads the list right away.

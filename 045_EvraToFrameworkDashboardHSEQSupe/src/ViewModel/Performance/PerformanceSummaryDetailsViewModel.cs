@@ -439,15 +439,15 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Performance
         private int GetTypeIdInput()
         {
             return _menuItem.UserMenuItemType == UserMenuItemType.VesselPersonnel
-                ? (int)TypeId.Vessel
+                ? (int)Enumeration.TypeId.Vessel
                 : _menuItem.UserMenuItemType == UserMenuItemType.Division
-                    ? (int)TypeId.Division
+                    ? (int)Enumeration.TypeId.Division
                     : _menuItem.UserMenuItemType == UserMenuItemType.CompanyFleet
-                        ? (int)TypeId.APM
+                        ? (int)Enumeration.TypeId.APM
                         : _menuItem.UserMenuItemType == UserMenuItemType.Fleet
-                            ? (int)TypeId.Fleet
+                            ? (int)Enumeration.TypeId.Fleet
                             : _menuItem.UserMenuItemType == UserMenuItemType.Company
-                                ? (int)TypeId.Company
+                                ? (int)Enumeration.TypeId.Company
                                 : 0;
         }
 
@@ -540,7 +540,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Performance
                             menuItem.UserMenuItemType = UserMenuItemType.SuperintendentLeftWithCoy;
                             // This check compares against TypeId.SUP, while the surrounding checks
                             // use TypeIdTech values.
-                            if (parameter.TypeId == (int)TypeId.SUP)
+                            if (parameter.TypeId == (int)Enumeration.TypeId.SUP)
                             {
                                 menuItem.UserMenuItemType = UserMenuItemType.SuperintendentLeftWithFleetCoy;
                             }

@@ -26,5 +26,14 @@ namespace EvraTo.Framework.Common.Model.Dashboards.Superintendent
         public bool IsShowNotPlanned { get; set; }
         [DataMember]
         public bool IsShowOverDue { get; set; }
+
+        /// <summary>
+        /// Releases the identifiers the parameter holds when its view model is cleaned up.
+        /// </summary>
+        public void Cleanup()
+        {
+            Identifier = null;
+            CategoryId = null;
+        }
     }
 }

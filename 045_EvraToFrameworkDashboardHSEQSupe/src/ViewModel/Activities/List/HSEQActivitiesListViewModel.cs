@@ -124,6 +124,46 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Activities.Lis
         #region private methods
 
         /// <summary>
+        /// One filter per inspection category, in the order the counts are written: the audits, flag,
+        /// compliance, navigation, port state, vetting, CDI, CoC, cargo and cyber security, then other
+        /// and the total. A selected row opens the inspection or finding it belongs to.
+        /// </summary>
+        private Dictionary<InspectionActivityType, FilterItemViewModel> CreateAllFilters()
+        {
+            var filters = new Dictionary<InspectionActivityType, FilterItemViewModel>();
+            foreach (var (type, text) in new[]
+            {
+                (InspectionActivityType.InternalAudit, "Internal Audit"),
+                (InspectionActivityType.ExternalAudit, "External Audit"),
+                (InspectionActivityType.Flag, "Flag"),
+                (InspectionActivityType.EnvironmentalCompliance, "Env. Compliance"),
+                (InspectionActivityType.Navigation, "Navigation"),
+                (InspectionActivityType.PortState, "PSC"),
+                (InspectionActivityType.OilMajorVetting, "OMV"),
+                (InspectionActivityType.CDI, "CDI"),
+                (InspectionActivityType.COC, "CoC"),
+                (InspectionActivityType.CargoAudit, "Cargo Audit"),
+                (InspectionActivityType.CyberSecurity, "Cyber Security"),
+                (InspectionActivityType.Custom, "Other"),
+                (InspectionActivityType.Total, "Total")
+            })
+            {
+                filters.Add(type, new FilterItemViewModel
+                {
+                    FilterItemType = type,
+                    IsEnabled = true,
+                    Text = text,
+                    NavigateOverdueInspections = NavigateToInspections,
+                    NavigateOpenFindings = NavigateToFindings,
+                    NavigateOverdueFindings = NavigateToFindings,
+                    NavigateDueInspections = NavigateToDueInspections
+                });
+            }
+
+            return filters;
+        }
+
+        /// <summary>
         /// A filter chosen in the view is always reloaded and published.
         /// </summary>
         private void SelectFilterExecute(FilterItemViewModel viewModel)

@@ -5,5 +5,10 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintain
     [DataContract]
     public class FolderDialogParameters
     {
+        /// <summary>
+        /// Gets or sets the folder the dialog starts in and, once chosen, the chosen folder.
+        /// </summary>
+        [DataMember]
+        public string FolderName { get; set; }
     }
 }
