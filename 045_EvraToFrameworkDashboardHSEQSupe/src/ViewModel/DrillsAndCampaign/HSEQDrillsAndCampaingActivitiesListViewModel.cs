@@ -317,7 +317,8 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.DrillsAndCampa
 
         /// <summary>
         /// One filter per drill and campaign group, in the order UpdateFilterCounts writes the counts:
-        /// the total, drill, test, campaign and training. A selected row opens the record it belongs to.
+        /// the total, drill, test, campaign and training. Each loads the vessel rows of the request built
+        /// for it (its category and the current content type), and a selected row opens its record.
         /// </summary>
         private Dictionary<DrillAndCampaignActivitySubType, FilterItemViewModel> CreateAllFilters()
         {
@@ -336,6 +337,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.DrillsAndCampa
                     FilterItemType = type,
                     IsEnabled = true,
                     Text = text,
+                    RefreshDetails = request => VMService.DataService.SuperintendentDashboardService.GetDrillAndCampaignOverViewCount(request),
                     NavigateDetails = NavigateDrillsAndCampaignsById
                 });
             }
