@@ -171,7 +171,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportDetails
         /// </summary>
-        Task<ShipsureReportUploadResponse> SaveReportDetails(SaveReportDetailsRequest request, CancellationToken cancellationToken);
+        Task<bool> SaveReportDetails(SaveReportDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReportMaintainerAPI/SaveReportExportTypeFiles

@@ -95,7 +95,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetApplicationList
         /// </summary>
-        Task<object> GetApplicationList();
+        Task<List<EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request.ApplicationDetails>> GetApplicationList();
 
         /// <summary>
         /// GET api/v1/ShipsureMaintainerAPI/GetAssignedCustomerDetailsByCompanyId

@@ -2916,17 +2916,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness
         /// </summary>
-        Task<object> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting
         /// </summary>
-        Task<object> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical
         /// </summary>
-        Task<object> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankCargoType
@@ -2956,7 +2956,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTechnicalManagerVesselCountList
         /// </summary>
-        Task<object> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTechnicalOfficeForManagement
@@ -4126,7 +4126,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOfficeFleet
         /// </summary>
-        Task<List<Lookup>> SaveOfficeFleet(SaveOfficeFleetRequest request, CancellationToken cancellationToken);
+        Task<bool> SaveOfficeFleet(SaveOfficeFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveOzoneDischargeDetail
@@ -4251,7 +4251,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveUserFleet
         /// </summary>
-        Task<FleetDetail> SaveUserFleet(SaveUserFleetRequest request, CancellationToken cancellationToken);
+        Task<bool> SaveUserFleet(SaveUserFleetRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveVesInventoryStockDetails

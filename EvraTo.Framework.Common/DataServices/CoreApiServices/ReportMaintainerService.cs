@@ -177,9 +177,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, SaveMultiSelectParametersRequest>("api/v1/ReportMaintainerAPI/SaveMultiSelectParameters", request, cancellationToken);
         }
 
-        public Task<ShipsureReportUploadResponse> SaveReportDetails(SaveReportDetailsRequest request, CancellationToken cancellationToken)
+        public Task<bool> SaveReportDetails(SaveReportDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ShipsureReportUploadResponse, SaveReportDetailsRequest>("api/v1/ReportMaintainerAPI/SaveReportDetails", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveReportDetailsRequest>("api/v1/ReportMaintainerAPI/SaveReportDetails", request, cancellationToken);
         }
 
         public Task<bool> SaveReportExportTypeFiles(SaveReportExportTypeFilesRequest request, CancellationToken cancellationToken)

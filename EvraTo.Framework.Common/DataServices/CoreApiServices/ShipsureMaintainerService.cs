@@ -101,9 +101,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ApplicableDocumentTypeResponseDTO>, ApplicableDocumentTypeRequest>("api/v1/ShipsureMaintainerAPI/GetApplicableDocType", request, cancellationToken);
         }
 
-        public Task<object> GetApplicationList()
+        public Task<List<EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request.ApplicationDetails>> GetApplicationList()
         {
-            return this.Get<object>("api/v1/ShipsureMaintainerAPI/GetApplicationList");
+            return this.Get<List<EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request.ApplicationDetails>>("api/v1/ShipsureMaintainerAPI/GetApplicationList");
         }
 
         public Task<List<AssignedCustomersDetails>> GetAssignedCustomerDetailsByCompanyId(string companyId)

@@ -49,9 +49,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InspectionDashboardDetails>("api/v1/SuperintendentDashboardAPI/GetAllOverviewHseqInspections?selectedVesselId={0}", QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetCertificatesDashboardHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<Sdcontracts.Custom.CertificateDashboardSummary>> GetCertificatesDashboardHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCertificatesDashboardHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<List<Sdcontracts.Custom.CertificateDashboardSummary>>("api/v1/SuperintendentDashboardAPI/GetCertificatesDashboardHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<List<CertificateLite>> GetCertificatesDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)

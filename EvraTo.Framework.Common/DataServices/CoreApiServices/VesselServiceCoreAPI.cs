@@ -2922,19 +2922,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<IEnumerable<TechnicalManagementDetails>, TMDBTechnicalManagementVesselsDetailsRequest>("api/v1/VesselAPI/GetTMDBTechnicalManagementVessels", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, TMDBCommercialAndBusinessVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TMDBCommercialAndBusinessVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, TMDBInspectionAndVettingVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TMDBInspectionAndVettingVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting", request, cancellationToken);
         }
 
-        public Task<object> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, TMDBPMSAndTechnicalVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TMDBPMSAndTechnicalVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetTankCargoType(CancellationToken cancellationToken)
@@ -2962,9 +2962,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FleetDetail>, GetTechnicalFleetListRequest>("api/v1/VesselAPI/GetTechnicalFleetList", request, cancellationToken);
         }
 
-        public Task<object> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, TechnicalManagerVesselCountListRequest>("api/v1/VesselAPI/GetTechnicalManagerVesselCountList", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TechnicalManagerVesselCountListRequest>("api/v1/VesselAPI/GetTechnicalManagerVesselCountList", request, cancellationToken);
         }
 
         public Task<string> GetTechnicalOfficeForManagement(string welnerenId, CancellationToken cancellationToken)
@@ -4132,9 +4132,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<NoonReportDetails>, NoonReportDetails>(string.Format("api/v1/VesselAPI/SaveNoonReportDetails?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<List<Lookup>> SaveOfficeFleet(SaveOfficeFleetRequest request, CancellationToken cancellationToken)
+        public Task<bool> SaveOfficeFleet(SaveOfficeFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, SaveOfficeFleetRequest>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveOfficeFleetRequest>("api/v1/VesselAPI/SaveOfficeFleet", request, cancellationToken);
         }
 
         public Task<UpdateResponse<OzoneDischargeDetail>> SaveOzoneDischargeDetail(OzoneDischargeDetail entity, bool value, CancellationToken cancellationToken)
@@ -4257,9 +4257,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<UnplannedWorkOrderDetail>, UnplannedWorkOrderDetail>(string.Format("api/v1/VesselAPI/SaveUnplannedWorkOrder?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<FleetDetail> SaveUserFleet(SaveUserFleetRequest request, CancellationToken cancellationToken)
+        public Task<bool> SaveUserFleet(SaveUserFleetRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<FleetDetail, SaveUserFleetRequest>("api/v1/VesselAPI/SaveUserFleet", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveUserFleetRequest>("api/v1/VesselAPI/SaveUserFleet", request, cancellationToken);
         }
 
         public Task<UpdateResponse<List<VesselInventoryLocation>>> SaveVesInventoryStockDetails(InventoryDetailRequest request, bool value, CancellationToken cancellationToken)

@@ -164,7 +164,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetPostFixtureFleets
         /// </summary>
-        Task<object> GetPostFixtureFleets(PFFleetSearchRequest request);
+        Task<EvraTo.Contracts.Custom.Security.PFFleetSearchResponse> GetPostFixtureFleets(PFFleetSearchRequest request);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleByIdentifier
@@ -184,7 +184,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSSharedAPI/GetRoleDetailsByModule
         /// </summary>
-        Task<object> GetRoleDetailsByModule(string selectedModuleIdentifier, CancellationToken cancellationToken);
+        Task<List<MappingDetails>> GetRoleDetailsByModule(string selectedModuleIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetRoleList
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveRolesForControl
         /// </summary>
-        Task<List<MappingDetails>> SaveRolesForControl(MappingDetailsRequest request, CancellationToken cancellationToken);
+        Task<bool> SaveRolesForControl(MappingDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/SaveRolesForModule

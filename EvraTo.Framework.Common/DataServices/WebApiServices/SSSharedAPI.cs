@@ -169,9 +169,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<ModuleDetails>, ModuleRequest>("api/v1/SSSharedAPI/GetModules", request, cancellationToken);
         }
 
-        public Task<object> GetPostFixtureFleets(PFFleetSearchRequest request)
+        public Task<EvraTo.Contracts.Custom.Security.PFFleetSearchResponse> GetPostFixtureFleets(PFFleetSearchRequest request)
         {
-            return this.PostAsJSon<object, PFFleetSearchRequest>("api/v1/SSSharedAPI/GetPostFixtureFleets", request, CancellationToken.None);
+            return this.PostAsJSon<EvraTo.Contracts.Custom.Security.PFFleetSearchResponse, PFFleetSearchRequest>("api/v1/SSSharedAPI/GetPostFixtureFleets", request, CancellationToken.None);
         }
 
         public Task<RoleDetails> GetRoleByIdentifier(AccessRoleRequest request, CancellationToken cancellationToken)
@@ -189,9 +189,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<MappingDetails>, ControlsRequest>("api/v1/SSSharedAPI/GetRoleDetailsByControl", request, cancellationToken);
         }
 
-        public Task<object> GetRoleDetailsByModule(string selectedModuleIdentifier, CancellationToken cancellationToken)
+        public Task<List<MappingDetails>> GetRoleDetailsByModule(string selectedModuleIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSSharedAPI/GetRoleDetailsByModule?selectedModuleIdentifier={0}", cancellationToken, QueryString.Value(selectedModuleIdentifier));
+            return this.Get<List<MappingDetails>>("api/v1/SSSharedAPI/GetRoleDetailsByModule?selectedModuleIdentifier={0}", cancellationToken, QueryString.Value(selectedModuleIdentifier));
         }
 
         public Task<List<RoleDetails>> GetRoleList(GetRoleListRequest request, CancellationToken cancellationToken)
@@ -314,9 +314,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, RoleDetailsRequest>("api/v1/SSSharedAPI/SaveRole", request, cancellationToken);
         }
 
-        public Task<List<MappingDetails>> SaveRolesForControl(MappingDetailsRequest request, CancellationToken cancellationToken)
+        public Task<bool> SaveRolesForControl(MappingDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<MappingDetails>, MappingDetailsRequest>("api/v1/SSSharedAPI/SaveRolesForControl", request, cancellationToken);
+            return this.PostAsJSon<bool, MappingDetailsRequest>("api/v1/SSSharedAPI/SaveRolesForControl", request, cancellationToken);
         }
 
         public Task<bool> SaveRolesForModule(SaveRolesForModuleRequest request, CancellationToken cancellationToken)

@@ -8,6 +8,8 @@ namespace EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintain
         [DataMember]
         public string ApplicationId { get; set; }
         [DataMember]
+        public string ApplicationName { get; set; }
+        [DataMember]
         public bool IsCheckVersionForDownload { get; set; }
     }
 }
