@@ -455,6 +455,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 base(entity, context, false, isStartMarkingDirty, true)
         {
            OnInitialised();
+           AddValidationRules();
         }
 
         /// <summary>

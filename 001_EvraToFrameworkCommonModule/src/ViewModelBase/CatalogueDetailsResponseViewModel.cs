@@ -31,6 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CatalogueDetailsResponseViewModel(CatalogueDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {
+            AddValidationRules();
         }
 
         /// <summary>
@@ -40,6 +41,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
+            AddValidationRules();
         }
 
         /// <summary>

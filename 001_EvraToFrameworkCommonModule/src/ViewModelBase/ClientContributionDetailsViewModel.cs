@@ -128,6 +128,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context, isNew)
         {
             OnInitialised();
+            AddValidationRules();
         }
 
         /// <summary>

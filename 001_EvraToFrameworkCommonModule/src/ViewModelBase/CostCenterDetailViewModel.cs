@@ -403,6 +403,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CostCenterDetailViewModel(CostCenterDetail entity, INavigationContext context)
             : base(entity, context)
         {
+            AddValidationRules();
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntCatalogueSupplierDetailsViewModel(EntCatalogueSupplierDetails entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            AddValidationRules();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -42,6 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntCatalogueSupplierDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new EntCatalogueSupplierDetails(), context, true, isStartMarkingDirty, true)
         {
+            AddValidationRules();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>

@@ -236,6 +236,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntityTechnicalDocumentViewModel(EntityTechnicalDocument entity, INavigationContext navigationContext, bool isStartMarkingDirty)
             : base(entity, navigationContext, false, isStartMarkingDirty, true)
         {
+            AddValidationRules();
         }
 
         /// <summary>
@@ -244,6 +245,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public EntityTechnicalDocumentViewModel(INavigationContext navigationContext, bool isStartMarkingDirty)
             : base(new EntityTechnicalDocument(), navigationContext, true, isStartMarkingDirty, true)
         {
+            AddValidationRules();
         }
 
         /// <summary>

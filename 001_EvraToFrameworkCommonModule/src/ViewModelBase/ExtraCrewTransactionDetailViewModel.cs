@@ -230,6 +230,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
             this.OnInitialised();
+            this.AddValidationRules();
         }
 
         /// <summary>

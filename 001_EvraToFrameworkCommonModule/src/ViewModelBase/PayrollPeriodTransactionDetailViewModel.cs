@@ -505,6 +505,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
             OnInitialised();
+            AddValidationRules();
         }
 
         /// <summary>

@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselDeliveryFeedbackDetailRequestViewModel(VesselDeliveryFeedbackDetailRequest entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            AddValidationRules();
         }
 
         /// <summary>Creates a wrapper for a new entity.</summary>
@@ -34,6 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public VesselDeliveryFeedbackDetailRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselDeliveryFeedbackDetailRequest(), context, true, isStartMarkingDirty, true)
         {
+            AddValidationRules();
         }
 
         /// <summary>[For WCF]Default constructor.</summary>

@@ -166,6 +166,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Security
 		public RoleDetailsViewModel(EvraTo.Framework.Common.Model.SharedAPI.RoleDetails entity, INavigationContext context) : base(entity, context, false, true, true)
 		{
 			OnInitialised();
+			AddValidationRules();
 		}
 		#endregion
 

@@ -193,6 +193,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
             : base(entity, context, isNew: false, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnInitialised();
+            AddValidationRules();
         }
 
         #endregion
