@@ -121,6 +121,8 @@ namespace EvraTo.Tests.Modules
 
             public void SaveFileDialog(FileDialogParameters parameters, Action<bool?, FileDialogParameters> callback) => callback?.Invoke(false, parameters);
 
+            public void FolderBrowserDialog(EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request.FolderDialogParameters parameters, Action<System.Windows.Forms.DialogResult, EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request.FolderDialogParameters> callback) => callback?.Invoke(System.Windows.Forms.DialogResult.Cancel, parameters);
+
             public void ShowInContext(string modulePath, string viewName, ResolverOverride overrides, INavigationContext navigationContext) => Shown.Add(modulePath + "/" + viewName);
 
             public void ShowInContext(string modulePath, string viewName, object parameter, INavigationContext navigationContext) => Shown.Add(modulePath + "/" + viewName);
