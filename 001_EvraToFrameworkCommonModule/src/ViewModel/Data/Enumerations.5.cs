@@ -503,6 +503,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Oil_Major_Vetting_Observation_Report,
             PSC_Inspection_Report,
             Inter_Consolidation,
+            PSC,
+            Flag,
+            ClassSurvey,
+            OilCompany,
+            SIRE,
+            FlagDocAudit,
+            SafetySoc,
+            CDIEnvironment,
+            CDIOnboardTraining,
+            CDITankerVetting,
+            COCAction,
+            ExternalAudit,
+            InternalAudit,
+            InsuranceInspection,
         }
     }
 }

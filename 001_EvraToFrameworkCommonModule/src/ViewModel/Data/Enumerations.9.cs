@@ -2940,6 +2940,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             InsurenceClaimCostReport,
             PORTPLANNING,
             PORTPLANNINGEXCEL,
+            CrewingExperienceCertifierCount,
         }
     }
 }

@@ -440,7 +440,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Fleet", KeyValue = "U")]
             Fleet,
             [EnumValueData(Name = "Client", KeyValue = "C")]
-            Client
+            Client,
+            VessFltInclFltTree,
+            VessFltIndFltTree,
+            VessFltCoreOnly,
+            VessFltAllCos,
+            VessFltExclFltTree
         }
 
         /// <summary>

@@ -86,7 +86,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Filters
             }
         }
 
-        public VesselFilterItem(INavigationContext context, FilterItemTree<UserMenuItem> parent, UserMenuItem entity, bool includeVessels)
+        public VesselFilterItem(INavigationContext context, FilterItemTree<UserMenuItem> parent, UserMenuItem entity, bool includeVessels = true)
             : base(context, parent, entity.DisplayText, GetIconByType(entity.UserMenuItemType), string.Empty, entity)
         {
             _includeVessels = includeVessels;

@@ -28,7 +28,6 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
-using Hyperlink = Telerik.Windows.Documents.Spreadsheet.Model.Hyperlink;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 
 namespace EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.CertificatesOnVessel

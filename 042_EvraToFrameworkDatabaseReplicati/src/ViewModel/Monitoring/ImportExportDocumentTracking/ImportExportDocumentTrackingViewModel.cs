@@ -17,7 +17,6 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.ViewModel;
-using LookupModelSPs = EvraTo.Framework.Common.Module.Model.StoredProcedures;
 using VM = EvraTo.Framework.Common.ViewModel;
 using VMLookup = EvraTo.Framework.Common.Module.ViewModel.Lookups;
 

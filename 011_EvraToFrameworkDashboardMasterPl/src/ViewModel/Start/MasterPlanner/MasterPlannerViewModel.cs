@@ -1,0 +1,73 @@
+using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.Crew;
+using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.ViewModel;
+
+namespace EvraTo.Framework.Dashboard.MasterPlanner.ViewModel.Start.MasterPlanner
+{
+    /// <summary>
+    /// The master planner details shown by the dashboard's start view: the planning cells and the
+    /// unplanned berth details with their counts by urgency level.
+    /// </summary>
+    public class MasterPlannerViewModel : BaseViewModel
+    {
+        #region Private Members
+        private MasterPlannerCollectionViewModel _planningCells;
+        #endregion
+
+        #region Properties
+        public MasterPlannerCollectionViewModel PlanningCells
+        {
+            get
+            {
+                return _planningCells;
+            }
+
+            set
+            {
+                Set(() => PlanningCells, ref _planningCells, value);
+            }
+        }
+        #endregion
+
+        #region Constructors
+
+        public MasterPlannerViewModel(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
+        #endregion Constructors
+
+        #region Methods
+
+        /// <summary>
+        /// Replaces the planning cells with a fresh collection and loads the unplanned berth
+        /// details for the given search request (a request with no filters when none is given).
+        /// </summary>
+        public Task RefreshAsync(object parameter)
+        {
+            if (_planningCells != null)
+            {
+                _planningCells.Cleanup();
+            }
+
+            PlanningCells = new MasterPlannerCollectionViewModel(NavigationContext);
+            PlanningCells.UpdateRowDetails(parameter as MPDPlanningCellSearchRequest ?? new MPDPlanningCellSearchRequest());
+            return Task.CompletedTask;
+        }
+
+        #endregion Methods
+
+        #region Overrides
+        public override void Cleanup()
+        {
+            if (_planningCells != null)
+            {
+                _planningCells.Cleanup();
+                _planningCells = null;
+            }
+            base.Cleanup();
+        }
+        #endregion
+    }
+}
