@@ -14,12 +14,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PortPlanning
         /// <summary>
         /// Gets or sets StartDate.
         /// </summary>
-        public object StartDate { get; set; }
+        public System.DateTime? StartDate { get; set; }
 
         /// <summary>
         /// Gets or sets EndDate.
         /// </summary>
-        public object EndDate { get; set; }
+        public System.DateTime? EndDate { get; set; }
 
         /// <summary>
         /// Gets or sets LnpId.
