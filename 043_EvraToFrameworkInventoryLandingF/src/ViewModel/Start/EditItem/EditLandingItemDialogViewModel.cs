@@ -17,7 +17,6 @@ using EvraTo.Contracts.Custom.LandingForm;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using CustomMLP = EvraTo.Contracts.Custom.MenuLinkPermission;
 using EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
