@@ -261,5 +261,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         PermitStatus = 127,
         RiskAssessmentActivity = 128,
         RiskFactor = 129,
+        CompanyTypeMappingAgaintAdjustmentReason = 130,
     }
 }

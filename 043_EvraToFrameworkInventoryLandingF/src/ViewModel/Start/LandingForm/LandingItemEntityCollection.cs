@@ -214,7 +214,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandingForm
         /// <param name="lfdId">Lfd id</param>
         /// <param name="landingFormTitle">Landing form title</param>
         /// <param name="landingFormTypeId">Landing form type id</param>
-        public LandingItemEntityCollection(INavigationContext navigationContext, string vesselId, string lfdId, string landingFormTitle, string landingFormTypeId) : base(navigationContext)
+        public LandingItemEntityCollection(INavigationContext navigationContext, string vesselId, string lfdId, string landingFormTitle, string landingFormTypeId = null) : base(navigationContext)
         {
             // Every message token is prefixed with this instance's ID, so replies from dialogs
             // opened by this collection reach only this instance and not other open landing forms.

@@ -48,7 +48,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.ReceiveForm
             }
         }
 
-        public ReceiveFormItemEditableCollection(INavigationContext navigationContext, string vesselId, string lfdId, string landingFormTitle)
+        public ReceiveFormItemEditableCollection(INavigationContext navigationContext, string vesselId, string lfdId, string landingFormTitle = null)
             : base(navigationContext)
         {
             // The message tokens include this collection's ID, so only the dialogs opened from
