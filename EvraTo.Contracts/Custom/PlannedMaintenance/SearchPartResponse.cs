@@ -109,5 +109,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public bool IsDeleted { get; set; }
         [DataMember]
         public string SsnId { get; set; }
+        [DataMember]
+        public string SerialNumber { get; set; }
     }
 }

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         #region Constructor
 
-        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters, Action<BaseScrollItem<CompanySearchResponse>> selectionAction = null, bool enableFirstResultDefaultSelection = false, bool isNew = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
+        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters = null, Action<BaseScrollItem<CompanySearchResponse>> selectionAction = null, bool enableFirstResultDefaultSelection = false, bool isNew = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
         {
             IsNew = isNew;
             AllowLookup = true;
