@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.PortWeather
     public class SeaRoutesRouteResponse
     {
         [DataMember]
-        public List<object> features { get; set; }
+        public List<SeaRoutesRouteFeatures> features { get; set; }
         [DataMember]
         public string properties { get; set; }
     }
