@@ -13,7 +13,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using EvraTo.Framework.Common.Model.Detail.PortOperation;
 using EvraTo.Framework.Common.Model.Common;
 
 namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList
