@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 
@@ -229,6 +230,24 @@ namespace EvraTo.Framework.Common.Extensions
                 // A cancelled load is not an error; it yields no result.
                 return default(T);
             }
+        }
+
+        /// <summary>
+        /// Awaits the task until it ends or the token is cancelled, whichever comes first; a
+        /// cancelled token throws OperationCanceledException and leaves the task running.
+        /// </summary>
+        public static async Task<T> WithWaitCancellation<T>(this Task<T> task, CancellationToken cancellationToken)
+        {
+            var cancelled = new TaskCompletionSource<bool>();
+            using (cancellationToken.Register(() => cancelled.TrySetResult(true)))
+            {
+                if (task != await Task.WhenAny(task, cancelled.Task).ConfigureAwait(false))
+                {
+                    throw new OperationCanceledException(cancellationToken);
+                }
+            }
+
+            return await task.ConfigureAwait(false);
         }
 
         /// <summary>

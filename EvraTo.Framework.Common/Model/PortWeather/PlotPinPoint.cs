@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using Telerik.Windows.Controls.Map;
 
 namespace EvraTo.Framework.Common.Model.PortWeather
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.PortWeather
     public class PlotPinPoint
     {
         [DataMember]
-        public string Location { get; set; }
+        public Location Location { get; set; }
         [DataMember]
         public string ToolTip { get; set; }
         [DataMember]

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class GetVesPosListRangePagedRequest
     {
         [DataMember]
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
         [DataMember]
         public DateTime StartDate { get; set; }
         [DataMember]

@@ -948,7 +948,7 @@ namespace EvraTo.Framework.PositionList.ViewModel.Start.PositionList {
                 await GetPastPorts(selectedPosition.Entity.Id);
                 await LoadNextPort(selectedPosition.Entity.Id);
 
-                VesselPorts = new VesselPortCollection(NavigationContext, _filter.Filter.DateFrom, _filter.Filter.DateTo,selectedPosition.Entity.Id, CentreMap);
+                VesselPorts = new VesselPortCollection(NavigationContext, _filter.Filter.DateFrom.GetValueOrDefault(), _filter.Filter.DateTo.GetValueOrDefault(),selectedPosition.Entity.Id, CentreMap);
                 VesselPorts.Refresh();
             }
         }

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Telerik.Windows.Controls.Map;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Services;
