@@ -19,6 +19,6 @@ namespace EvraTo.Framework.Common.Model.PortWeather
         [DataMember]
         public string NoonReportWeatherColour { get; set; }
         [DataMember]
-        public string Tag { get; set; }
+        public object Tag { get; set; }
     }
 }
