@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using Telerik.Windows.Controls.Map;
 
 namespace EvraTo.Framework.Common.Model.PortWeather
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.PortWeather
     public class PlotPinPoint
     {
         [DataMember]
-        public string Location { get; set; }
+        public Location Location { get; set; }
         [DataMember]
         public string ToolTip { get; set; }
         [DataMember]
@@ -18,6 +19,6 @@ namespace EvraTo.Framework.Common.Model.PortWeather
         [DataMember]
         public string NoonReportWeatherColour { get; set; }
         [DataMember]
-        public string Tag { get; set; }
+        public object Tag { get; set; }
     }
 }
