@@ -302,6 +302,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Reloads the model asynchronously for its current parameter.
+        /// </summary>
+        public Task RefreshAsync()
+        {
+            return RefreshAsync(Parameter);
+        }
+
+        /// <summary>
         /// Re-evaluates the commands' CanExecute.
         /// </summary>
         public virtual void RaiseCommandChanges()

@@ -3,6 +3,7 @@ using System.Reflection;
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -14,6 +15,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityInvoiceComparatorSummaryViewModel : BaseEntityWrapper<EntityInvoiceComparatorSummary>
     {
+        public EntityInvoiceComparatorSummaryViewModel(EntityInvoiceComparatorSummary entity, INavigationContext context) : base(entity, context, false, true, true) { }
+
+        public EntityInvoiceComparatorSummaryViewModel(INavigationContext context) : base(new EntityInvoiceComparatorSummary(), context, true, true, true) { }
+
         #region Entity Properties
 
         public UserMenuItemType ComparatorSummaryListType

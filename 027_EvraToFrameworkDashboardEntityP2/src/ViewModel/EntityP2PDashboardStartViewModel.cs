@@ -27,6 +27,7 @@ using EvraTo.Framework.Common.Module.ViewModel.EntityNavigationTree;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Dashboard.EntityP2P.Data.Enumerations;
 using EvraTo.Framework.Invoicing.ViewModel.Data;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator;
 using GalaSoft.MvvmLight.Command;
