@@ -113,7 +113,8 @@ namespace EvraTo.Framework.Invoicing.Model
             [EnumValueData(Name = "Agent Invoices Pending", KeyValue = "AgentAdvancesPending")]
             AgentInvoicesPending = 26,
             [EnumValueData(Name = "Agent Invoices Awaiting", KeyValue = "AgentAdvancesAwaiting")]
-            AgentInvoicesAwaiting = 27
+            AgentInvoicesAwaiting = 27,
+            InvoicesTotal = 28
         }
 
         /// <summary>

@@ -354,7 +354,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "EntityPOInvoiceMergedDoc.pdf", KeyValue = "_EntityPOInvoiceMergedDoc.pdf")]
             EntityPOInvoiceMergedDoc,
             [EnumValueData(Name = "EntityComparatorMergedDoc.pdf", KeyValue = "_EntityComparatorMergedDoc.pdf")]
-            EntityComparatorMergedDoc
+            EntityComparatorMergedDoc,
+            InvoiceNo,
+            Default
         }
 
         /// <summary>

@@ -2940,6 +2940,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             InsurenceClaimCostReport,
             PORTPLANNING,
             PORTPLANNINGEXCEL,
+            ccrpbcmp,
+            PendingPOInvoicesList,
+            INVOICE_COMPARATOR_EXCEL_REPORT,
+            EntityInvoiceComparator_PDF,
+            EntityInvoiceComparator_Excel,
+            EXCEPTION_REPORT,
+            EXCEPTION_INVOICE_REPORT,
+            EXCEPTION_INVOICE_EXCEL_REPORT,
         }
     }
 }

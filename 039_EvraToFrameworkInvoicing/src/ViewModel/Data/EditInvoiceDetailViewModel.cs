@@ -11,7 +11,6 @@ using ContractsCommon = EvraTo.DataServices.Shared.Contracts.Common;
 using CommonModel = EvraTo.Framework.Common.Model.Common;
 using DataLookupModels = EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using CommonEnums = EvraTo.DataServices.Shared.Enumerations.Accounts;
-using CommonVMService = EvraTo.Framework.Common.ViewModel.Service;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.ViewModelBase;

@@ -38,7 +38,19 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             [EnumValueData(Name = "Change To Multi Invoice")]
             ChangeToMultiInvoice,
             [EnumValueData(Name = "Multi Allocate Account")]
-            MultiAllocateAccount
+            MultiAllocateAccount,
+            ActionAllocate,
+            ApproveMulti,
+            Authorise,
+            CopyToCredit,
+            CreateInvoiceMemo,
+            DeleteInvoice,
+            DisplayInvoiceDetail,
+            EditInvoice,
+            EditInvoiceEntity,
+            MultiAllocate,
+            NormalToMultiTypeChange,
+            ShowInvoiceDetail
         }
 
         public enum SeafarerRecoveriesAdditionalColumnsEnum

@@ -994,6 +994,13 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         WorkOnboard = 391,
         NonPOCostAccrualJournal = 392,
         BunkerFuelCostAccrualJournal = 393,
+        SupplierDisbursement = 394,
+        SupplierDisburskement = 395,
+        AccountReceivable_CreditNote = 396,
+        CashAppCreditNote = 397,
+        BoiDebit = 398,
+        BoiCredit = 399,
+        DisbursementNegative = 400,
     }
     /// <summary>
     /// Single-letter codes for the two ledgers; any new ledger needs a letter not already used

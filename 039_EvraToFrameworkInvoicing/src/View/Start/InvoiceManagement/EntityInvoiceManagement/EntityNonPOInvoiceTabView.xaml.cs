@@ -1,4 +1,3 @@
-using Common.WPF.Model;
 using GalaSoft.MvvmLight.CommandWpf;
 using System.Windows;
 using System.Windows.Controls;

@@ -41,7 +41,6 @@ using CurrencyConstants = EvraTo.DataServices.Shared.Enumerations.Accounts.Curre
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Contracts.Custom.InvoicingDocument;
-using PurchasingComponent = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchasingComponent;
 using EvraTo.Framework.Resource.Helpers.Spreadsheet;
 using EvraTo.Contracts.Custom;
 using EvraTo.DataServices.Shared.Contracts.Accounts;

@@ -1,6 +1,6 @@
-using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement
 {
+    using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel.DataAnnotations;
@@ -10,26 +10,15 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
     using System.Windows.Forms;
 
     using DataServices.Shared.Contracts.Accounts;
-    using DataServices.Shared.Contracts.Accounts.Data;
-    using DataServices.Shared.Contracts.Accounts.Design;
-    using DataServices.Shared.Contracts.Accounts.Design.EntityOrder;
-    using DataServices.Shared.Contracts.Accounts.EntityOrder;
     using DataServices.Shared.Contracts.Common;
-    using DataServices.Shared.Contracts.Data;
-    using DataServices.Shared.Contracts.Design;
     using DataServices.Shared.Enumerations;
     using DataServices.Shared.Enumerations.Accounts;
     using DataServices.Shared.Enumerations.Common;
     using DataServices.Shared.Helpers;
 
-    using Framework.Common.Default.Common.Config;
-    using Framework.Common.Message.Common;
     using Framework.Common.Module.Patterns;
-    using Framework.Common.Module.Patterns.Details;
     using Framework.Common.Module.Patterns.ListDetailView;
     using Framework.Common.Module.Patterns.Tabs;
-    using Framework.Common.Module.ServiceInterface;
-    using Framework.Common.Module.ViewModel.Accounts;
     using Framework.Common.Module.ViewModel.Crew;
     using Framework.Common.Module.ViewModel.Data;
     using Framework.Common.Module.ViewModel.EntityFilters;
@@ -37,11 +26,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
     using Framework.Common.Services;
     using Framework.Common.ViewModel;
     using Framework.Common.ViewModel.Data;
-    using Framework.Common.ViewModel.Detail;
-    using Framework.Common.ViewModel.Grid;
     using Framework.Common.ViewModel.Menu;
-    using Framework.Common.ViewModel.NewAccount;
-    using Framework.Common.ViewModel.Report;
 
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;

@@ -1,7 +1,7 @@
 using EvraTo.Framework.Common.Services;
-using Enumerations = EvraTo.Framework.Invoicing.Model.Enumerations;
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
 {
+    using Enumerations = EvraTo.Framework.Invoicing.ViewModel.Data.Enumerations;
     using DataServices.Shared.Contracts;
     using DataServices.Shared.Contracts.Accounts;
     using DataServices.Shared.Contracts.Common;
@@ -9,7 +9,6 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
     using DataServices.Shared.Enumerations;
     using DataServices.Shared.Enumerations.Accounts;
     using DataServices.Shared.Enumerations.Common;
-    using DataServices.Shared.ServiceModel.Response;
     using CefSharp;
     using Common.Messaging;
     using Common.Model;
@@ -27,15 +26,11 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
     using Contracts.Custom.GrossPayroll;
     using Contracts.DtoClasses;
     using Contracts.DtoClasses.ReportLightTypes;
-    using Controls;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using Helpers;
     using Model;
-    using ModuleModel;
     using Resource.Controls;
     using Resource.Helpers;
-    using Services;
     using System;
     using System.Collections;
     using System.Collections.Generic;
