@@ -30,6 +30,8 @@ using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.EntityOverview;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.NonPO;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.NonPO.EditInvoice;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.NonPO.SubViews;
+using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.Overview;
+using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.OverviewConsolidated;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.SeafarerRecoveries;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.SeafarerRecoveries.SuspenseJournal;
 using EvraTo.Framework.Invoicing.View.Start.InvoiceManagement.VesselCashAccountMapping;
