@@ -103,5 +103,11 @@ namespace EvraTo.Contracts.Custom.Accounts
         public decimal? InhDiscountAmount { get; set; }
         [DataMember]
         public List<DeletedInvoiceDetails> DeletedInvoiceDetails { get; set; }
+        [DataMember]
+        public string InvoiceType { get; set; }
+        [DataMember]
+        public string ProjectCode { get; set; }
+        [DataMember]
+        public int? CrDays { get; set; }
     }
 }

@@ -451,6 +451,195 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
         #endregion
+        public string SeafarerRecoveryId
+        {
+            get => Entity != null ? Entity.SeafarerRecoveryId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.SeafarerRecoveryId, value))
+                    {
+                        Entity.SeafarerRecoveryId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SeafarerRecoveryId);
+                }
+            }
+        }
+        public string RecoveryAction
+        {
+            get => Entity != null ? Entity.RecoveryAction : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RecoveryAction, value))
+                    {
+                        Entity.RecoveryAction = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RecoveryAction);
+                }
+            }
+        }
+        public string RecoveryCoyId
+        {
+            get => Entity != null ? Entity.RecoveryCoyId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RecoveryCoyId, value))
+                    {
+                        Entity.RecoveryCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RecoveryCoyId);
+                }
+            }
+        }
+        public string RecoveryCompanyId
+        {
+            get => Entity != null ? Entity.RecoveryCompanyId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RecoveryCompanyId, value))
+                    {
+                        Entity.RecoveryCompanyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RecoveryCompanyId);
+                }
+            }
+        }
+        public string RecoveryCompany
+        {
+            get => Entity != null ? Entity.RecoveryCompany : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.RecoveryCompany, value))
+                    {
+                        Entity.RecoveryCompany = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => RecoveryCompany);
+                }
+            }
+        }
+        public string VesselId
+        {
+            get => Entity != null ? Entity.VesselId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => VesselId);
+                }
+            }
+        }
+        public string ServiceId
+        {
+            get => Entity != null ? Entity.ServiceId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.ServiceId, value))
+                    {
+                        Entity.ServiceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => ServiceId);
+                }
+            }
+        }
+        public string CrewId
+        {
+            get => Entity != null ? Entity.CrewId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrewId, value))
+                    {
+                        Entity.CrewId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrewId);
+                }
+            }
+        }
+        public string CrewPCN
+        {
+            get => Entity != null ? Entity.CrewPCN : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrewPCN, value))
+                    {
+                        Entity.CrewPCN = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrewPCN);
+                }
+            }
+        }
+        public string CrewMovementId
+        {
+            get => Entity != null ? Entity.CrewMovementId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.CrewMovementId, value))
+                    {
+                        Entity.CrewMovementId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CrewMovementId);
+                }
+            }
+        }
+        public string InvLineId
+        {
+            get => Entity != null ? Entity.InvLineId : null;
+
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.InvLineId, value))
+                    {
+                        Entity.InvLineId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => InvLineId);
+                }
+            }
+        }
+
+
 
         public EntSeafarerRecoveriesDetailsResponseViewModel(EntSeafarerRecoveriesDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
@@ -1256,6 +1445,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             {
                 _isAuxiliaryVisible = value;
                 RaisePropertyChanged(() => IsAuxiliaryVisible);
+            }
+        }
+
+        public bool IsSelectedCopyLine
+        {
+            get { return _isSelectedCopyLine; }
+            set
+            {
+                _isSelectedCopyLine = value;
+                RaisePropertyChanged(() => IsSelectedCopyLine);
             }
         }
 
