@@ -9,6 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class APCostApprovalLandingPageResponseViewModel : BaseEntityWrapper<APCostApprovalLandingPageResponse>
     {
+        public APCostApprovalLandingPageResponseViewModel(APCostApprovalLandingPageResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         public string AccountingCompanyId
         {
             get

@@ -9,6 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class APPendingInvCountDeptwiseLandingPageResponseViewModel : BaseEntityWrapper<APPendingInvCountDeptwiseLandingPageResponse>
     {
+        public APPendingInvCountDeptwiseLandingPageResponseViewModel(APPendingInvCountDeptwiseLandingPageResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         public string AccountingCompanyId
         {
             get

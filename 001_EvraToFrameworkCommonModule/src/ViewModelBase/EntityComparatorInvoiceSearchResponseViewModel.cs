@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityComparatorInvoiceSearchResponseViewModel : BaseEntityWrapper<EntityComparatorInvoiceSearchResponse>
     {
+        public EntityComparatorInvoiceSearchResponseViewModel(EntityComparatorInvoiceSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         #region Properties
 
         /// <summary>

@@ -10,6 +10,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EntityInvoiceOrderDetailsViewModel : BaseEntityWrapper<EntityInvoiceOrderDetails>
 	{
+        public EntityInvoiceOrderDetailsViewModel(EntityInvoiceOrderDetails entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         public String AccountingCompanyId
         {
             get

@@ -9,6 +9,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityInvoiceSearchResponseViewModel : BaseEntityWrapper<EntityInvoiceSearchResponse>
     {
+        public EntityInvoiceSearchResponseViewModel(EntityInvoiceSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         #region Properties
 
         /// <summary>

@@ -13,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ExceptionInvoiceResponseViewModel : BaseEntityWrapper<ExceptionInvoiceResponse>
     {
+        public ExceptionInvoiceResponseViewModel(ExceptionInvoiceResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         #region Properties
 
         public String IncId

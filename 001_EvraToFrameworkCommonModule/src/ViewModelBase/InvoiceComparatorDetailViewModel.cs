@@ -16,6 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceComparatorDetailViewModel : BaseEntityWrapper<InvoiceComparatorDetail>
     {
+        public InvoiceComparatorDetailViewModel(InvoiceComparatorDetail entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         /// <summary>
         /// This getter returns null both when Entity is null and when the stored date is empty, so
         /// a binding cannot tell the two cases apart.

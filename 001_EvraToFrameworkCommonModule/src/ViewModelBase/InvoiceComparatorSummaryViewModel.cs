@@ -13,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceComparatorSummaryViewModel : BaseEntityWrapper<InvoiceComparatorSummary>
     {
+        public InvoiceComparatorSummaryViewModel(InvoiceComparatorSummary entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         public UserMenuItemType ComparatorSummaryListType
         {
             get => Entity != null ? Entity.ComparatorSummaryListType : default(UserMenuItemType);

@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceHeaderViewModel : BaseEntityWrapper<InvoiceHeader>
     {
+        public InvoiceHeaderViewModel(InvoiceHeader entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         public string AccountingCompanyID
         {
             get { return Entity != null ? Entity.AccountingCompanyID : null; }

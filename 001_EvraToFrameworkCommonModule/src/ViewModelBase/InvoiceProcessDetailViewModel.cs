@@ -12,6 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceProcessDetailViewModel : BaseEntityWrapper<InvoiceProcessDetail>
     {
+        public InvoiceProcessDetailViewModel(InvoiceProcessDetail entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         #region Properties
 
         public string AccountingCompanyId

@@ -13,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceSearchResponseViewModel : BaseEntityWrapper<InvoiceSearchResponse>
     {
+        public InvoiceSearchResponseViewModel(InvoiceSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         #region ChangeTracking properties
         public JournalType JournalType
         {

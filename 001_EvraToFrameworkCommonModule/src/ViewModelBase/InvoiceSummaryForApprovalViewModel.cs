@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -11,6 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceSummaryForApprovalViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.Accounts.InvoiceSummaryForApproval>
     {
+        public InvoiceSummaryForApprovalViewModel(InvoiceSummaryForApproval entity, INavigationContext context) : base(entity, context, false, true, true) { }
+
         #region Properties declaration
         /// <summary>
         /// The AccountingCompanyId property. 

@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class OBAuditLogDetailViewModel : BaseEntityWrapper<OBAuditLogDetail>
     {
+        public OBAuditLogDetailViewModel(OBAuditLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         #region Properties
 
         /// <summary>

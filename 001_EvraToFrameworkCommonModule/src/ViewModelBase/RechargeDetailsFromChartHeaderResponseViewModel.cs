@@ -12,6 +12,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class RechargeDetailsFromChartHeaderResponseViewModel : BaseEntityWrapper<RechargeDetailsFromChartHeaderResponse>
     {
+        public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
         /// <summary>
         /// Gets or sets the ChartHeaderId
         /// </summary>

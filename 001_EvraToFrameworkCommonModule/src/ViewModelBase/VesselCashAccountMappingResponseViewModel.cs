@@ -19,6 +19,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselCashAccountMappingResponseViewModel : BaseEntityWrapper<VesselCashAccountMappingResponse>
     {
+        public VesselCashAccountMappingResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new VesselCashAccountMappingResponse(), context, true, isStartMarkingDirty, true) { }
+
         /// <summary>
         /// One row mapping an onboard cash transaction type to a chart-of-account code; the
         /// description and account-type text are supplied by whoever subscribes to the lookup

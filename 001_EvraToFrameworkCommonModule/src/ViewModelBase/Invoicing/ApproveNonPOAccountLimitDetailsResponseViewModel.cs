@@ -11,6 +11,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     /// </summary>
     public class ApproveNonPOAccountLimitDetailsResponseViewModel : BaseEntityWrapper<ApproveNonPOAccountLimitDetailsResponse>
     {
+        public ApproveNonPOAccountLimitDetailsResponseViewModel(ApproveNonPOAccountLimitDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
+
 
         public decimal? OfficeLimit
         {

@@ -95,6 +95,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
             _vesManagementDetailsList = vesManagementDetailsList;
         }
 
+        /// <summary>
+        /// For an accounting company's landing page row: no user limits, management details or
+        /// default voucher; threeMonthsOlder asks for the aged invoices only.
+        /// </summary>
+        public CostApprovalOverviewNonPODetailViewModel(string accountingCompanyId,
+            string vesselEntityName, bool isForEntityAccountingCompany,
+            UserMenuItem menuItem,
+            INavigationContext context,
+            AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceType,
+            List<InvoiceApprovalStatus> invoiceApprovalStatus = null,
+            bool threeMonthsOlder = false,
+            bool isShowAllDepartment = true)
+            : this(accountingCompanyId, vesselEntityName, isForEntityAccountingCompany, menuItem, context, null, null, null,
+                  default(VesselEntityType), awaitingApprovalInvoiceType, invoiceApprovalStatus, threeMonthsOlder, isShowAllDepartment)
+        {
+        }
+
         protected async override Task<ScrollResult<List<NonPOOverviewCostApprovalViewModel>>> GetItems(PagedRequest pagedRequest, CancellationToken token)
         {
             // Without an accounting company no service call is made and an empty page is returned.
