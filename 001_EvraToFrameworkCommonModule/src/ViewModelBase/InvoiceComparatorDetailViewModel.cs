@@ -16,6 +16,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceComparatorDetailViewModel : BaseEntityWrapper<InvoiceComparatorDetail>
     {
+        public InvoiceComparatorDetailViewModel() { }
+
         public InvoiceComparatorDetailViewModel(InvoiceComparatorDetail entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
 
         /// <summary>
