@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace EvraTo.Framework.Common
 {
     /// <summary>
@@ -9,5 +11,78 @@ namespace EvraTo.Framework.Common
         /// The identifier and caption of an "all" choice in a filter list.
         /// </summary>
         public const string All = "All";
+
+        /// <summary>
+        /// The columns of the non-PO invoice import's header sheet, in template order; an imported sheet must have exactly these.
+        /// </summary>
+        public static readonly List<string> NonPoInvoiceHeaderImportColumnList = new List<string>
+        {
+            "Invoice Type",
+            "Coy Id",
+            "Cmp Id",
+            "Project",
+            "Currency",
+            "Invoice No",
+            "Amount",
+            "Department",
+            "Invoice Date",
+            "Payment Term",
+            "Description",
+            "ATC Code",
+            "Net Value",
+            "KID No"
+        };
+
+        /// <summary>
+        /// The columns of the non-PO invoice import's detail line sheet, in template order; an imported sheet must have exactly these.
+        /// </summary>
+        public static readonly List<string> NonPoInvoiceDetailLineImportColumnList = new List<string>
+        {
+            "Coy Id",
+            "Invoice No",
+            "Rec No",
+            "Acc Id",
+            "Amount",
+            "Text",
+            "Recharge Company",
+            "Recharge Type",
+            "Vessel",
+            "Dept",
+            "Employee",
+            "Project",
+            "Group",
+            "Expense",
+            "Aux 7",
+            "Aux 8",
+            "Aux 9",
+            "HFM C1",
+            "HFM C3"
+        };
+
+        /// <summary>
+        /// The columns of the non-PO invoice import's recovery line sheet, in template order; an imported sheet must have exactly these.
+        /// </summary>
+        public static readonly List<string> NonPoInvoiceRecoveryLineImportColumnList = new List<string>
+        {
+            "Coy Id",
+            "Invoice No",
+            "Rec No",
+            "Acc Id",
+            "Amount",
+            "Recovery Text",
+            "Recovery Type",
+            "Recovery Company",
+            "Vessel",
+            "Dept",
+            "Employee",
+            "Project",
+            "Group",
+            "Expense",
+            "Aux 7",
+            "Aux 8",
+            "Aux 9",
+            "HFM C1",
+            "HFM C3"
+        };
     }
 }

@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         /// <summary>
         /// Initializes a new instance of the <see cref="EntityApproveInvoiceViewModel" /> class.
         /// </summary>
-        public EntityApproveInvoiceViewModel(INavigationContext context, System.Action onSelectionAction)
+        public EntityApproveInvoiceViewModel(INavigationContext context, System.Action onSelectionAction = null)
             : base(context)
         {
             // May be null; the selection setter uses a null-conditional call, so rows built
