@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
         }
 
         public VesselInvoiceManagementSideViewModel()
-            : base(Default.NavigationContext.DesignContext(), "")
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "")
         {
         }
 

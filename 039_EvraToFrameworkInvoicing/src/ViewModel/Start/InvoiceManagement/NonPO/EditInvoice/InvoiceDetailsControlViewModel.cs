@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
         /// <summary>
         /// Design-time constructor. Outside design mode, InvoiceDetails stays null until it is set.
         /// </summary>
-        public InvoiceDetailsControlViewModel() : base(Services.Default.NavigationContext.DesignContext())
+        public InvoiceDetailsControlViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
 
             // In Design-Mode, initialize the collection with default/mock values.

@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
         }
 
         public RecoveriesDetailCollection()
-           : base(Default.NavigationContext.DesignContext())
+           : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
