@@ -1043,6 +1043,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        partial void AfterIndAmountCurrChanged();
+        protected virtual void AfterIndAmountCurrChanged()
+        {
+        }
     }
 }

@@ -1321,6 +1321,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        partial void AfterIndAmountCurrChanged();
+        protected virtual void AfterIndAmountCurrChanged()
+        {
+        }
     }
 }

@@ -1862,7 +1862,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		partial void OnInhTotalCurrChanged();
 		partial void OnAcccompanyChanged();
 
-		partial void AfterInhDateSupInvChanged();
-		partial void AfterInhDateSupPayChanged();
+		protected virtual void AfterInhDateSupInvChanged()
+		{
+		}
+
+		protected virtual void AfterInhDateSupPayChanged()
+		{
+		}
 	}
 }
