@@ -17,6 +17,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewMo
     using EvraTo.Framework.Common.ViewModel;
     using EvraTo.Framework.Common.ViewModel.Menu;
     using EvraTo.Framework.Resource.Module;
+    using EvraTo.Framework.Common.NavigationArguments;
 
     public class InvoiceComparatorMainViewModel : BaseNavigationViewModel
     {

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.SubViewModel;
+using EvraTo.Framework.Common.NavigationArguments;
 
 namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Comparator
 {

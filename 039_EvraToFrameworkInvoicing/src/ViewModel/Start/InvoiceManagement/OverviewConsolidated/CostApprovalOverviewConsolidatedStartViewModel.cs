@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.OverviewC
         private bool _isAgentsVisible;
         private AwaitingApprovalInvoiceTypeEnum _awaitingApprovalInvoiceType;
         private MenuItem _searchActions;
-        private List<CPConsolidatedPendingInvCountDeptwiseViewModel> _pendingDeptWise;
+        private List<APPendingInvCountDeptwiseLandingPageResponseViewModel> _pendingDeptWise;
 
         public VesselAccountingCompanyStartItemsFilterViewModel SideListFilter
         {
@@ -439,7 +439,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.OverviewC
                     CreateCurrentCancelationToken());
                 if (result != null)
                 {
-                    _pendingDeptWise = result.Select(x => new CPConsolidatedPendingInvCountDeptwiseViewModel(x, NavigationContext)).ToList();
+                    _pendingDeptWise = result.Select(x => new APPendingInvCountDeptwiseLandingPageResponseViewModel(x, NavigationContext)).ToList();
                 }
             }
             catch (OperationCanceledException)
