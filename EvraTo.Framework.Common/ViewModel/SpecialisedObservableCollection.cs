@@ -220,9 +220,17 @@ namespace EvraTo.Framework.Common.ViewModel
                 _suppressNotification = value;
                 if (!value)
                 {
-                    OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+                    OnSuppressNotificationChanged();
                 }
             }
+        }
+
+        /// <summary>
+        /// Raises one reset, so that views show the items (and their filter) as they now stand.
+        /// </summary>
+        protected void OnSuppressNotificationChanged()
+        {
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
 
         /// <summary>

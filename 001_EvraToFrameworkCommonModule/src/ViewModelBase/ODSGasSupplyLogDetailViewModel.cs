@@ -18,6 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         private DateTime? _maxValidDate;
         private PortLookupControlViewModel _portLookupControl;
+        private bool _isInternalTransfer;
 
         /// <summary>
         /// Invoked only when FromDate really changes.
@@ -199,6 +200,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 RaisePropertyChanged(() => ComponentId);
             }
+        }
+
+        /// <summary>
+        /// Whether the gas is moved between the ship's own cylinders rather than supplied to it.
+        /// </summary>
+        public bool IsInternalTransfer
+        {
+            get => _isInternalTransfer;
+            set => Set(() => IsInternalTransfer, ref _isInternalTransfer, value);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Data;
 using System.Windows.Media;
 using EvraTo.Framework.Common.Model;
-using Telerik.Windows.Documents.Spreadsheet.Model.DataValidation;
 
 namespace EvraTo.Framework.EnvironmentalManagement.Converters
 {

@@ -17,7 +17,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string Param1 { get; set; }
         [DataMember]
-        public decimal? TypeValue { get; set; }
+        public string TypeValue { get; set; }
         [DataMember]
         public string Name { get; set; }
         [DataMember]

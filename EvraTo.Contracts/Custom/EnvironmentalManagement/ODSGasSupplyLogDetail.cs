@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Contracts.Custom.EnvironmentalManagement
 {
@@ -9,9 +10,9 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
     public class ODSGasSupplyLogDetail
     {
         [DataMember]
-        public List<object> PurchaseOrderLinkingDetail { get; set; }
+        public List<VesModuleAssociationDetail> PurchaseOrderLinkingDetail { get; set; }
         [DataMember]
-        public List<object> SupplyToShipDetail { get; set; }
+        public List<ODSGasSupplytoShipDetail> SupplyToShipDetail { get; set; }
         [DataMember]
         public string DischargeId { get; set; }
         [DataMember]

@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
     public class OilRecord
     {
         [DataMember]
-        public int? WasteTypeSubItemIsLatLongApplicable { get; set; }
+        public bool? WasteTypeSubItemIsLatLongApplicable { get; set; }
         [DataMember]
         public string WasteTypeCode { get; set; }
         [DataMember]

@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Document;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Contracts.Custom.Reporting
 {
@@ -10,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Reporting
     public class MergeReportRequest
     {
         [DataMember]
-        public string AttributeType { get; set; }
+        public VesselSpecificAttributeType AttributeType { get; set; }
         [DataMember]
         public DocumentCategory DocumentCategory { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 
 namespace EvraTo.Framework.Common.Model.VesselEUMRV
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VesselEUMRV
     public class GetMeasuringEquipmentBySourceRequest
     {
         [DataMember]
-        public string Source { get; set; }
+        public MeauringEquipmentSource Source { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

@@ -841,12 +841,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Enable Onboarding Communications Account", KeyValue = "GLAS00000618")]
             EnableOnboardCommunications,
             #endregion AIP-32825
-            Vessel,
-            OilDiscRType,
-            SignOffSigneeDetails,
-            LogbookDocuments,
-            SewageRecordBook_ClosingReport,
-            MLC_discharge_monitoring_and_control_logs,
         }
         /// <summary>
         /// Defines VesselTrackerStatus

@@ -27,7 +27,6 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EnvironmentalManagement.ViewModel.Data;
-using Environment = EvraTo.DataServices.Shared.Enumerations.Vessel.Environment;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.AddDischargeWaste
 {

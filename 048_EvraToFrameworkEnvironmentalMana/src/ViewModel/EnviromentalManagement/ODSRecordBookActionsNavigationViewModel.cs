@@ -32,7 +32,7 @@ using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using System.ComponentModel;
-using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement
 {

@@ -24,7 +24,7 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Contracts.Custom.Reporting;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
-using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement
 {

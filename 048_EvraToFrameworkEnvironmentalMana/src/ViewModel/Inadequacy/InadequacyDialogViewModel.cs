@@ -721,7 +721,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Inadequacy
                     // Parameters are matched by substring, so every parameter whose name contains
                     // the marker receives the value. Parameters without either marker keep their
                     // defaults.
-                    foreach (ReportLightTypes.ReportParameter parameter in reportRequest.ReportParameters)
+                    foreach (EvraTo.Contracts.DtoClasses.ReportLightTypes.ReportParameter parameter in reportRequest.ReportParameters)
                     {
                         if (parameter.ParameterName.Contains("@sVES_ID"))
                         {

@@ -496,5 +496,25 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Logs
 		}
 
 		#endregion
+
+		#region Cancellation
+
+		/// <summary>
+		/// Cancels the trail load still running, if any.
+		/// </summary>
+		private void CancelToken()
+		{
+			CancelCurrentOperation();
+		}
+
+		/// <summary>
+		/// Starts a new trail load and gives its token.
+		/// </summary>
+		private CancellationToken CreateCancelToken()
+		{
+			return CreateCurrentCancelationToken();
+		}
+
+		#endregion
 	}
 }

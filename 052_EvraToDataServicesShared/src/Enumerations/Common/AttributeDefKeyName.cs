@@ -123,5 +123,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         IndustryType = 45,
         Methodology = 46,
         MonitoringMethod = 47,
+        EumrvFuelMethod = 48,
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model.Marine;
 
 namespace EvraTo.Framework.Common.Model.Marine.Common
@@ -12,6 +13,6 @@ namespace EvraTo.Framework.Common.Model.Marine.Common
         [DataMember]
         public string SourcePkId { get; set; }
         [DataMember]
-        public string DischargeType { get; set; }
+        public DischargeType DischargeType { get; set; }
     }
 }

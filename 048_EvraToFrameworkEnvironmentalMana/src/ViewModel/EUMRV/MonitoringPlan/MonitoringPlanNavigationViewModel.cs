@@ -18,7 +18,6 @@ using EvraTo.Framework.Common.Controls;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Messages.Lookups;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModel.Filters;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;

@@ -263,7 +263,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPla
 
         private async Task GetMeasuringEquipment(CancellationToken canceltoken)
         {
-            List<MeasuringEquipment> measuringEquipmentList = null;
+            List<EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV.MeasuringEquipment> measuringEquipmentList = null;
 
             AddIsBusy();
 

@@ -20,7 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using static EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using FuelType = EvraTo.DataServices.Shared.Enumerations.VoyageReporting.FuelType;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.MonitoringPlan.FuelTypeEmissionFactor
