@@ -163,6 +163,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string Location
+        {
+            get { return Entity == null ? default(string) : Entity.Location; }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Equals(Entity.Location, value))
+                    {
+                        Entity.Location = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => Location);
+                }
+            }
+        }
+
         public bool ShowDeleted
         {
             get { return Entity == null ? default(bool) : Entity.ShowDeleted; }

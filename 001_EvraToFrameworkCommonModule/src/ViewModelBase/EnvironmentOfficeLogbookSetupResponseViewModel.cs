@@ -596,5 +596,59 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new EnvironmentOfficeLogbookSetupResponse(), context, true, isStartMarkingDirty, true)
         {
         }
+
+        /// <summary>
+        /// Whether the oil record book part I is ticked for activation on this vessel.
+        /// </summary>
+        public bool IsCheckedPartA
+        {
+            get { return _isCheckedPartA; }
+            set { Set(() => IsCheckedPartA, ref _isCheckedPartA, value); }
+        }
+
+        /// <summary>
+        /// Whether the oil record book part II is ticked for activation on this vessel.
+        /// </summary>
+        public bool IsCheckedPartB
+        {
+            get { return _isCheckedPartB; }
+            set { Set(() => IsCheckedPartB, ref _isCheckedPartB, value); }
+        }
+
+        /// <summary>
+        /// Whether the garbage record book is ticked for activation on this vessel.
+        /// </summary>
+        public bool IsCheckedPartGrb
+        {
+            get { return _isCheckedPartGrb; }
+            set { Set(() => IsCheckedPartGrb, ref _isCheckedPartGrb, value); }
+        }
+
+        /// <summary>
+        /// Whether the ODS record book is ticked for activation on this vessel.
+        /// </summary>
+        public bool IsCheckedPartRB
+        {
+            get { return _isCheckedPartRB; }
+            set { Set(() => IsCheckedPartRB, ref _isCheckedPartRB, value); }
+        }
+
+        /// <summary>
+        /// Whether the waste water logbook is ticked for activation on this vessel.
+        /// </summary>
+        public bool IsCheckedPartWasteWater
+        {
+            get { return _isCheckedPartWasteWater; }
+            set { Set(() => IsCheckedPartWasteWater, ref _isCheckedPartWasteWater, value); }
+        }
+
+        /// <summary>
+        /// Whether the water ballast logbook is ticked for activation on this vessel.
+        /// </summary>
+        public bool IsCheckedWaterBallastLogBook
+        {
+            get { return _isCheckedWaterBallastLogBook; }
+            set { Set(() => IsCheckedWaterBallastLogBook, ref _isCheckedWaterBallastLogBook, value); }
+        }
     }
 }

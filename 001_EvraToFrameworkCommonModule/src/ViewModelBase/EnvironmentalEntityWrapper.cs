@@ -636,10 +636,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         
         /// <summary>
-        /// VgtId is passed through as it is, and nothing here checks it against
+        /// VgtId is passed through as an opaque string, and nothing here checks it against
         /// VesselId.
         /// </summary>
-        public long? VgtId 
+        public string VgtId 
         { 
             get => Entity?.VgtId; 
             set

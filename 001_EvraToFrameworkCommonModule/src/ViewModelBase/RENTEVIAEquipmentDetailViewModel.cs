@@ -341,6 +341,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Only commands that have already been created are refreshed, so a command the view never
         /// bound is not built here.
         /// </summary>
+        /// <summary>
+        /// Sets the vessel the equipment's images are added, edited and read for.
+        /// </summary>
+        public void SetData(string vesselId)
+        {
+            VesselId = vesselId;
+        }
+
         public void RaiseImageCommandChanges()
         {
             if (_addImageCommand != null)

@@ -1468,6 +1468,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Gives this row its own cells, one per fuel column of the grid, each reporting its changes
+        /// to <see cref="OnValuesChanged"/>. The row's earlier cells are replaced.
+        /// </summary>
+        public void SetColumns(SpecialisedObservableCollection<BunkeringFuelAdditionalColumn> columns)
+        {
+            var cells = new SpecialisedObservableCollection<BunkeringFuelAdditionalColumn>(NavigationContext);
+            if (columns != null)
+            {
+                foreach (BunkeringFuelAdditionalColumn column in columns)
+                {
+                    var cell = new BunkeringFuelAdditionalColumn(NavigationContext)
+                    {
+                        Identifier = column.Identifier,
+                        Header = column.Header,
+                        HeaderToolTip = column.HeaderToolTip,
+                        CellStyle = column.CellStyle,
+                        VesselId = column.VesselId,
+                        PlkId = column.PlkId,
+                        PlkName = column.PlkName,
+                        PlkDescription = column.PlkDescription,
+                        IsReadOnly = column.IsReadOnly,
+                        FooterStyle = column.FooterStyle,
+                        PrimaryKey = column.PrimaryKey
+                    };
+                    cell.OnValuesChanged = OnValuesChanged;
+                    cells.Add(cell);
+                }
+            }
+
+            Columns = cells;
+        }
+
+        /// <summary>
         /// Loads the grid cells from the stored missing-attribute records. It does nothing if there
         /// are no columns, no entity, or no records.
         /// </summary>

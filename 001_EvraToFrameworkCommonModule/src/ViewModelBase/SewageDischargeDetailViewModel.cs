@@ -386,11 +386,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         /// <summary>
+        /// The owner's say whether the discharged quantity is checked; when given, it decides
+        /// <see cref="IsDischargeQuantityNeedToValidate"/>.
+        /// </summary>
+        public Func<bool> ValidateDischargeQuantity = null;
+
+        /// <summary>
         /// When true, the initial volume and the discharge quantity are required and checked.
         /// </summary>
         public bool IsDischargeQuantityNeedToValidate
         {
-            get { return _isDischargeQuantityNeedToValidate; }
+            get { return ValidateDischargeQuantity != null ? ValidateDischargeQuantity() : _isDischargeQuantityNeedToValidate; }
             set
             {
                 _isDischargeQuantityNeedToValidate = value;

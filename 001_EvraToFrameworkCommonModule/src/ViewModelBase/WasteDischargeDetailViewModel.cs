@@ -1345,6 +1345,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string BargeName
+        {
+            get { return Entity != null ? Entity.BargeName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.BargeName, value))
+                    {
+                        Entity.BargeName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.BargeName);
+                }
+            }
+        }
+
         private bool _isRemarksRquired;
         private int _monthsBackCountForStartDateValidation;
 

@@ -98,7 +98,7 @@ namespace EvraTo.DataServices.Shared.Helpers
             return attributeList;
         }
 
-        public static Int64 GetActualValueFromBinaryValues(List<Int64> attributeList)
+        public static Int64 GetActualValueFromBinaryValues(this List<Int64> attributeList)
         {
             Int64 actualValue = 0;
 

@@ -13,6 +13,8 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string Port { get; set; }
         [DataMember]
+        public string Location { get; set; }
+        [DataMember]
         public bool ShowDeleted { get; set; }
         [DataMember]
         public string VesselId { get; set; }

@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public long? VgtId { get; set; }
+        public string VgtId { get; set; }
         [DataMember]
         public DateTime? FromDate { get; set; }
         [DataMember]

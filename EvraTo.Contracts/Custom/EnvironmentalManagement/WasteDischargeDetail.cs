@@ -67,6 +67,8 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public string PortName { get; set; }
         [DataMember]
+        public string BargeName { get; set; }
+        [DataMember]
         public string CertifiedByFirstName { get; set; }
         [DataMember]
         public string CertifiedByLastName { get; set; }

@@ -346,6 +346,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
+        public void NavigateToRENTEVIARegionMap(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string renteviaDetailId)
+        {
+            Navigate(nameof(NavigateToRENTEVIARegionMap), navigationContext, renteviaDetailId);
+        }
+
+        /// <inheritdoc />
         public void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
             Navigate(nameof(NavigateToRenteviaSetup), navigationContext, text);

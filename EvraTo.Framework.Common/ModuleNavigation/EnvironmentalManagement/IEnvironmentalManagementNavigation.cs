@@ -281,6 +281,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         void NavigateToRENTEVIAExit(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.RENTEVIAParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateToRENTEVIARegionMap stands for.
+        /// </summary>
+        void NavigateToRENTEVIARegionMap(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string renteviaDetailId);
+
+        /// <summary>
         /// Opens the view NavigateToRenteviaSetup stands for.
         /// </summary>
         void NavigateToRenteviaSetup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);

@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets FromDate.
         /// </summary>
-        public System.DateTime FromDate { get; set; }
+        public System.DateTime? FromDate { get; set; }
 
         /// <summary>
         /// Gets or sets SeempHeader.
@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets ToDate.
         /// </summary>
-        public System.DateTime ToDate { get; set; }
+        public System.DateTime? ToDate { get; set; }
 
         /// <summary>
         /// Gets or sets ParentId.

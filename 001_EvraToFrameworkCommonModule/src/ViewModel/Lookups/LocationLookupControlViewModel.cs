@@ -31,6 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string VesselId
         {
             get { return _vesselId; }
+            set { _vesselId = value; }
         }
 
         public LocationLookupControlViewModel(INavigationContext context, string vesselId, Action<BaseScrollItem<Lookup>> selectionAction)

@@ -593,7 +593,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                                         AddIsBusy();
                                         try
                                         {
-                                            response = await partDetail.DocumentItems.UploadAttachments(_vesselId, z.SsnId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.AIRPOLLUTIONPREVENTION_ODSGasSupplyLog);
+                                            response = await partDetail.DocumentItems.UploadAttachments(_vesselId, z.SsnId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.AIRPOLLUTIONPREVENTION_ODSGasSupplyLogEntry);
                                         }
                                         catch (OperationCanceledException)
                                         {
@@ -969,7 +969,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Add_Discharge_Waste
                                                 AddIsBusy();
                                                 try
                                                 {
-                                                    response = await partDetail.DocumentItems.UploadAttachments(_vesselId, z.SsnId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.AIRPOLLUTIONPREVENTION_ODSGasSupplyLog);
+                                                    response = await partDetail.DocumentItems.UploadAttachments(_vesselId, z.SsnId, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory.AIRPOLLUTIONPREVENTION_ODSGasSupplyLogEntry);
                                                 }
                                                 catch (OperationCanceledException)
                                                 {

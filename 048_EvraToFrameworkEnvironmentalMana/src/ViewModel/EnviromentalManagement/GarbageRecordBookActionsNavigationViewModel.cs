@@ -1,4 +1,3 @@
-using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagement
 {
     using GalaSoft.MvvmLight.Command;
@@ -22,6 +21,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
     using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
     using EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement;
     using EvraTo.Framework.Common.ViewModel;
+    using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
     public class GarbageRecordBookActionsNavigationViewModel : BaseNavigationViewModel
     {

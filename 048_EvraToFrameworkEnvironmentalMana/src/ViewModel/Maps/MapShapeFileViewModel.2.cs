@@ -12,7 +12,6 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using System.Windows;
 using EvraTo.Contracts;
 using System.Resources;
-using ExportFormat = EvraTo.Framework.Common.Constants.ExportFormat;
 using System.Windows.Controls;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Maps {

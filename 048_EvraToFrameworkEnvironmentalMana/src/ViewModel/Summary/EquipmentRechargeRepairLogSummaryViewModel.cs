@@ -13,7 +13,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using S_NavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
-using S_InstanceProvider = EvraTo.Framework.Common.Services.Default.InstanceProvider;
 using Telerik.Windows.Controls.GridView;
 
 namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Summary
