@@ -289,7 +289,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Mandatory", KeyValue = "2")]
             Mandatory = 1,
             [EnumValueData(Name = "Non-Mandatory", KeyValue = "3")]
-            NonMandatory = 2
+            NonMandatory = 2,
+            TotalMandatoryTrainingNeeds,
+            TotalTrainingNeeds,
         }
 
         /// <summary>
@@ -546,7 +548,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Mandatory Task completion to close JSA", KeyValue = "MRAA00000183")]
             MandatoryTaskCompletionToCloseJSA = 4,
             [EnumValueData(Name = "Component Code Editable", KeyValue = "MRAA00000194")]
-            ComponentCodeEditable = 5
+            ComponentCodeEditable = 5,
+            JSATaskBreakdownMandatory,
+            VesselSpecificAttribute,
         }
 
         /// <summary>

@@ -105,6 +105,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MocElectronicPermits = 41,
             VesselHazardousOccurrenceReport = 43,
             VesselMocTaskDetails = 44,
+            Jsa,
+            Ves,
         }
 
 

@@ -122,6 +122,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 
           Contract_Dates,
           Contractuals,
+          Certificates,
+          CrewCV,
+          Dispensation,
+          Summary,
       }
       /// <summary>
       /// Four KeyValues here also appear in CrewBioDataSubTab: PersonalTabViewModel,
@@ -159,6 +163,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         ServiceRecordTab,
         TravelAndContracts,
         Appraisals,
+        AdditionalCrewDetails,
+        Crew,
+        ScheduleContact,
     }
     /// <summary>
     /// Name and KeyValue equal the member names, so the key text changes only if the attribute is
@@ -295,6 +302,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           Phone,
           [EnumValueData(Name = "Photo", KeyValue = "3")]
           Photo,
+          Ice,
       }
       /// <summary>
       /// NA is the only member whose KeyValue is an abbreviation. Its Name is the spelled-out form.

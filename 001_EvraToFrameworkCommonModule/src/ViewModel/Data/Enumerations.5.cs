@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PendingWO = 0,
             [EnumValueData(Name = "Linked WO", KeyValue = "002")]
             LinkedWO = 1,
+            LinkedWorkOrder,
+            PendingWorkOrder,
         }
 
         /// <summary>
@@ -34,6 +36,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CommunicationProtocol = 4,
             [EnumValueData(Name = "CrewMeetingGuidelines", KeyValue = "CrewMeetingGuidelines")]
             CrewMeetingGuidelines = 5,
+            CommunicationProtocols,
+            OfficeApproval,
+            PermitInfo,
+            SafetyPrecautions,
         }
 
         /// <summary>

@@ -324,6 +324,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Ratings,
             [EnumValueData(Name = "Other", KeyValue = "VSHP00000015")]
             Other,
+            Cadet,
+            Officer,
+            Others,
+            PettyOfficer,
         }
 
         public enum RecruitmentStatusDescription

@@ -2940,6 +2940,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             InsurenceClaimCostReport,
             PORTPLANNING,
             PORTPLANNINGEXCEL,
+            JSAReportForContractorsAndMarinersSignature,
+            JSAReportSignature,
+            JobSafetyAnalysisOverview,
+            JobSafetyPendingWOReport,
+            Rpt_JhaPermitExport_2019,
+            Rpt_JhaProcedureExport_2019,
+            Rpt_JhaRiskAnalysisExport_2019,
         }
     }
 }

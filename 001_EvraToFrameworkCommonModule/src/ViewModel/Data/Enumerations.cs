@@ -563,7 +563,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "My Contacts", KeyValue = "My Contacts")]
             MyContacts,
             [EnumValueData(Name = "All", KeyValue = "All")]
-            All
+            All,
+            AssignedToMe,
         }
 
         /// <summary>

@@ -92,7 +92,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
             Complete,
             Rejected,
             Reopened,
-            Cancelled
+            Cancelled,
+            TBD
         }
     }
 }

@@ -1,4 +1,4 @@
-using Enumerations;
+using static EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 

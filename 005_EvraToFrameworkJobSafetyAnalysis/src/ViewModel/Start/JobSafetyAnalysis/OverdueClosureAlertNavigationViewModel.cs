@@ -243,7 +243,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             {
                 // Approval goes through the status-change navigation with the Approved status. The
                 // lists reload once the change is saved.
-                VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
+                VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
                 {
                     JobId = selectedItem.JobId,
                     status = JSAStatus.Approved,
@@ -263,7 +263,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
 
             if (obj == true)
             {
-                VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
+                VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
                 {
                     JobId = selectedItem.JobId,
                     status = JSAStatus.Approved,
@@ -304,7 +304,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         private void ReopenJsa()
         {
             var selectedItem = IsOfficeApprovalPendingSelected ? SelectedOfficeApprovalDetail : IsVesselApprovalPendingSelected ? SelectedVesselApprovalDetail : null;
-            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
+            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
             {
                 JobId = selectedItem.JobId,
                 status = JSAStatus.ReOpened,
@@ -337,7 +337,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         private void RejectJsa()
         {
             var selectedItem = IsOfficeApprovalPendingSelected ? SelectedOfficeApprovalDetail : IsVesselApprovalPendingSelected ? SelectedVesselApprovalDetail : null;
-            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
+            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
             {
                 JobId = selectedItem.JobId,
                 status = JSAStatus.Rejected,
@@ -695,7 +695,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         private void EditJsa()
         {
             var vesselName = _param is not null && _param.SelectedVessel is not null ? _param.SelectedVessel.DisplayText : null;
-            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCreateJobWizardView(NavigationContext, new ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter()
+            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCreateJobWizardView(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter()
             {
                 vesselId = _vesselId,
                 JobId = ReopenedJsaDetail.SelectedItem.JobId,
@@ -897,7 +897,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
         private void CancelJobSafetyAnalysis()
         {
             var selectedItem = ReopenedJsaDetail != null && ReopenedJsaDetail.Any() && SelectedReopenDetail != null ? SelectedReopenDetail : null;
-            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
+            VMService.ModuleNavigationService.JobSafetyAnalysis.NavigateCancelJobSafetyAnalysis(NavigationContext, new EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter
             {
                 JobId = selectedItem.JobId,
                 status = JSAStatus.Cancelled,

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                 if (TaskBreakdownList.Any(x => x.IsItemChecked && !x.ActualCompletionDate.HasValue))
                 {
                     result = false;
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Completion Date and Time is mandatory for all selected records.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Completion Date and Time is mandatory for all selected records.");
                 }
             }
 
@@ -250,7 +250,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             // any other outcome keeps the dialog open with the user's entries.
             if (result != null && result.OperationSuccess)
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Success, "Task(s) completed successfully.");
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Success, "Task(s) completed successfully.");
 
                 if (_onSaveRefresh != null)
                 {
@@ -261,7 +261,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             }
             else
             {
-                VMService.DialogService.AlertOnUI(Model.MessageType.Error, "Task completion failed.");
+                VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "Task completion failed.");
             }
         }
 

@@ -348,7 +348,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
         }
 
         public JobSafetyAnalysisRiskAssessmentTabViewModel()
-        : base(Default.NavigationContext.DesignContext(), "RISK ASSESSMENT", true, false)
+        : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "RISK ASSESSMENT", true, false)
         {
             if (IsInDesignMode)
             {

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
             if (IsInDesignMode)
             {
                 JobName = "Validation";
-                Jobs = new SpecialisedObservableCollection<JsaJobDetailResponseViewModel>(Default.NavigationContext.DesignContext());
+                Jobs = new SpecialisedObservableCollection<JsaJobDetailResponseViewModel>(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 Jobs.Add(new JsaJobDetailResponseViewModel(new JsaJobDetailResponse
                 {
                     EstimatedEndDate = DateTime.Now,
@@ -42,7 +42,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
                     JobName = "Validation new job",
                     LastName = "Morgan",
                     RefNumber = 107
-                }, Default.NavigationContext.DesignContext()));
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()));
             }
         }
         #endregion
