@@ -16,7 +16,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public string JobName { get; set; }
         [DataMember]
-        public string RiskAssessments { get; set; }
+        public List<JSARiskAssessmentDetail> RiskAssessments { get; set; }
         [DataMember]
         public string CreatedBy { get; set; }
         [DataMember]

@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.JSA
     {
         [DataMember]
         public string RoleName { get; set; }
+        [DataMember]
+        public string RoleId { get; set; }
     }
 }
