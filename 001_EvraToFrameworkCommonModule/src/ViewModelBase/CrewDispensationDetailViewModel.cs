@@ -544,6 +544,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public CrewDispensationDetailViewModel(CrewDispensationDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
         #endregion
         #region Private Methods
 

@@ -302,6 +302,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public CrewMOMissingNOKCrewDetailsViewModel(CrewMOMissingNOKCrewDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         public string CrewFullName

@@ -136,6 +136,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public CrewMOOffSignerDetailResponseViewModel(CrewMOOffSignerDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// This works out the lineup flag and the onboard travel display flags once. Nothing shown
         /// here runs it again when IsOnboardCrewHasFlightDetails, OnboardTravelProviderId,

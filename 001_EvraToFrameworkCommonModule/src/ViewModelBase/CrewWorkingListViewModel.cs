@@ -534,6 +534,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public CrewWorkingListViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #endregion
 
         #region "Methods"

@@ -283,6 +283,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             this.OnInitialised();
         }
+
+        public MODigitalPresenceDetailViewModel(MODigitalPresenceDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            this.OnInitialised();
+        }
         #endregion
 
         #region Method(s)

@@ -48,6 +48,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new MODocVerificationSummary(), context, true, isStartMarkingDirty)
         {
         }
+
+        public MODocVerificationSummaryViewModel(MODocVerificationSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
         #endregion
     }
 }

@@ -108,6 +108,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public MOManningFactorSummaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public MOManningFactorSummaryViewModel(MOManningFactorSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Backing field for the onboard plus onshore total, kept as a double for display.
         /// </summary>

@@ -408,6 +408,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public MOOverdueContractDetailsViewModel(MOOverdueContractDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
         
         /// <summary>
         /// Builds the display strings from the current entity values. It must run again after any

@@ -110,6 +110,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public MoCrewTravelDetailsViewModel(MoCrewTravelDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The derived texts are computed once, here. None of the entity setters recompute them, so
         /// a later change to TravelCost, TravelCurrency, TravelFrom, TravelTo or the dates leaves
