@@ -2949,6 +2949,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             EXCEPTION_REPORT,
             EXCEPTION_INVOICE_REPORT,
             EXCEPTION_INVOICE_EXCEL_REPORT,
+            JSAReportForContractorsAndMarinersSignature,
+            JSAReportSignature,
+            JobSafetyAnalysisOverview,
+            JobSafetyPendingWOReport,
+            Rpt_JhaPermitExport_2019,
+            Rpt_JhaProcedureExport_2019,
+            Rpt_JhaRiskAnalysisExport_2019,
         }
     }
 }
