@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class GeneralLedgerVoucherRequest
+    {
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
+        [DataMember]
+        public string VoucherNumber { get; set; }
+    }
+}

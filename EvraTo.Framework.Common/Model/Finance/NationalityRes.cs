@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class NationalityRes
+    {
+        [DataMember]
+        public string NatId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class VesselAuxRes
+    {
+        [DataMember]
+        public string WelnerenAuxcode { get; set; }
+    }
+}
