@@ -1,3 +1,5 @@
+using EvraTo.DataServices.Shared.Contracts.Common;
+
 namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Gets or sets Filter.
         /// </summary>
-        public object Filter { get; set; }
+        public BaseFilter Filter { get; set; }
 
         /// <summary>
         /// Gets or sets ChhId.

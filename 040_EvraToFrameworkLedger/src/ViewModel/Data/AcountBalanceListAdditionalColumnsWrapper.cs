@@ -2,7 +2,7 @@ using GalaSoft.MvvmLight;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 
-using static EvraTo.Framework.Ledger.ViewModel.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

@@ -1,7 +1,7 @@
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.ViewModel.Data;
-using static EvraTo.Framework.Ledger.ViewModel.Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {

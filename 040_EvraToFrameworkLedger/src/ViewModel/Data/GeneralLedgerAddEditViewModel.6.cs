@@ -29,7 +29,6 @@ using System.Windows;
 
 using EvraTo.DataServices.ShipSure.DAL;
 
-using Microsoft.Office.Interop.Excel;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Fixed.Model;
 using Telerik.Windows.Documents.Fixed.Model.Editing;

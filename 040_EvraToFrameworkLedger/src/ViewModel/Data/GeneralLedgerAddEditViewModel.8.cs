@@ -8,12 +8,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
     using DataServices.Shared.Enumerations.Accounts;
     using DataServices.Shared.Helpers;
     using Framework.Common.Model;
-    using Framework.Common.Module.Controls;
     using Framework.Common.Module.ViewModelBase;
-    using Framework.Common.Module.ViewModel.AddressBookMaster;
     using Framework.Common.Module.ViewModel.AuxiliaryControls;
     using Framework.Common.Module.ViewModel.Lookups;
-    using Framework.Ledger.Methods;
     using Framework.Ledger.Model;
     using CommonServiceLocator;
     using System;

@@ -23,7 +23,6 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Resource.Shared;
-using ColumnHelper = EvraTo.Framework.Common.Module.Helpers.ColumnHelper;
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {
     public partial class GeneralLedgerAddEditViewModel : GeneralLedgerVoucherDetailViewModel

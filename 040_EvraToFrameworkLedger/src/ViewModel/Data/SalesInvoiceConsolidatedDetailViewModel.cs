@@ -657,7 +657,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                     // The stored CustomerType key is mapped to an enum item name, parsed, and then
                     // converted to its display description. Enum.Parse throws when the key does
                     // not match a CustomerTypes item.
-                    return EnumsHelper.GetDescription((Enumerations.CustomerTypes)Enum.Parse(typeof(Enumerations.CustomerTypes), EnumsHelper.GetEnumItemFromKeyValue(typeof(Enumerations.CustomerTypes), Entity.CustomerType)));
+                    return EnumsHelper.GetDescription((EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CustomerTypes)Enum.Parse(typeof(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CustomerTypes), EnumsHelper.GetEnumItemFromKeyValue(typeof(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CustomerTypes), Entity.CustomerType)));
                 }
                 return null;
             }

@@ -25,7 +25,6 @@ using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using static EvraTo.Framework.Ledger.ViewModel.Start.LedgerViewModel;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using System.Windows.Controls;
-using static EvraTo.Contracts.Custom.Accounts.VesselVoucherDetails;
 using EvraTo.Contracts.Custom;
 
 

@@ -23,7 +23,6 @@ using Telerik.Windows.Documents.Spreadsheet.Model;
 using System.Data;
 using EvraTo.Framework.Common.ViewModel;
 using System.IO;
-using ExportToExcelProvider;
 using GalaSoft.MvvmLight.Threading;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start

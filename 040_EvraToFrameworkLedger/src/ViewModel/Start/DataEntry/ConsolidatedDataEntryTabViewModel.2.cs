@@ -26,7 +26,6 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Model.Finance;
-using ValidationResult = EvraTo.Framework.Common.Model.ValidationResult;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 {

@@ -24,7 +24,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using System.Threading;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using static EvraTo.DataServices.Shared.Enumerations.Common.Enum;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using System.Windows;
 

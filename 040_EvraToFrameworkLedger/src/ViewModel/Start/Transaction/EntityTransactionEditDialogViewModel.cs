@@ -22,7 +22,6 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
     using System.Linq;
     using EvraTo.Contracts.Custom.Accounts;
     using EvraTo.DataServices.Shared.Enumerations;
-    using ModuleServices.Ledger.Contracts;
 
     #endregion namespace
 

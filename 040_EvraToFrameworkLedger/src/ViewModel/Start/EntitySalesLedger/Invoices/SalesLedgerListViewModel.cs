@@ -18,8 +18,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Ledger.Model;
 
-using Button = EvraTo.DataServices.Shared.Enumerations.Button;
-using EventLogType = EvraTo.DataServices.Shared.Enumerations.Common.EventLogType;
 
 
 namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger.Invoices

@@ -13,10 +13,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
     using Framework.Common.Model.DocumentAPI;
     using Framework.Common.Model.Finance;
     using Framework.Common.Module.Helper.Data;
-    using Framework.Common.Module.Lookups;
     using Framework.Common.Module.Patterns.ListDetailView;
-    using Framework.Common.Module.Resources;
-    using Framework.Common.Module.SalesNavigation;
     using Framework.Common.Module.ViewModel.Data;
     using Framework.Common.Module.ViewModel.Filters;
     using Framework.Common.Module.ViewModel.Lookups;
