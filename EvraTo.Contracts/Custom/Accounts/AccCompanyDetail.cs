@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class AccCompanyDetail
     {
         [DataMember]
-        public List<object> VesselManagementDetail { get; set; }
+        public List<AccountVesselManagementDetail> VesselManagementDetail { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
@@ -39,7 +39,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CoyName { get; set; }
         [DataMember]
-        public List<object> AccountingFinancialYears { get; set; }
+        public List<AccountingFinancialYearDetail> AccountingFinancialYears { get; set; }
         [DataMember]
         public bool? CoyReqApprovalBankVoucher { get; set; }
         [DataMember]

@@ -18,7 +18,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public List<object> Details { get; set; }
+        public List<GeneralLedgerVoucherDetail> Details { get; set; }
         [DataMember]
         public bool IsOpen { get; set; }
         [DataMember]

@@ -137,6 +137,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         public const string splitHeader = "splitHeader";
 
         /// <summary>
+        /// The key transactionId.
+        /// </summary>
+        public const string transactionId = "transactionId";
+
+        /// <summary>
         /// The key voucherNumber.
         /// </summary>
         public const string voucherNumber = "voucherNumber";

@@ -29,6 +29,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         }
 
         /// <summary>
+        /// True until the detail's first search has run.
+        /// </summary>
+        public bool IsInitialLoad { get; set; } = true;
+
+        /// <summary>
         /// The child collection built at once; null when the detail builds it asynchronously.
         /// </summary>
         protected virtual INavigationChildCollection InitialiseItems()

@@ -641,7 +641,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Memo Tab", KeyValue = "MemoTab")]
             Default,
             [EnumValueData(Name = "Enter Quote Wizard", KeyValue = "EnterQuoteWizard")]
-            EnterQuoteWizard
+            EnterQuoteWizard,
+            EntityLedger,
+            Entity
         }
 
         /// <summary>

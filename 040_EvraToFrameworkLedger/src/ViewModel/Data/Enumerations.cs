@@ -91,7 +91,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             [EnumValueData(Name = "Journal with R/R", KeyValue = "Journal with R/R")]
             JournalWithRecovery,
             CostApproval,
-            SrMgmtLanding
+            SrMgmtLanding,
+            AddGeneralLedgerTransactions,
+            CopyTransactionDuplication,
+            EditDate,
+            EditDateTransaction,
+            GeneralLedgerAdd
         }
 
         /// <summary>
@@ -352,7 +357,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             [EnumValueData(Name = "Approved Date", KeyValue = "Approved Date")]
             ApprovedDate,
             [EnumValueData(Name = "Management Office", KeyValue = "Management Office")]
-            ManagementOffice
+            ManagementOffice,
+            None
         }
 
         public enum ReversalOrPreviousYearTransactionMenu

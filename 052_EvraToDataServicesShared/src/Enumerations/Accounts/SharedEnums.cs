@@ -994,6 +994,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         WorkOnboard = 391,
         NonPOCostAccrualJournal = 392,
         BunkerFuelCostAccrualJournal = 393,
+        Child = 394,
+        ConsolidatedVoucher = 395,
     }
     /// <summary>
     /// Single-letter codes for the two ledgers; any new ledger needs a letter not already used

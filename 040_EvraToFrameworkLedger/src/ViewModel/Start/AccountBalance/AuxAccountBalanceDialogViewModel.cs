@@ -245,7 +245,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
             if (parameter != null)
             {
                 Dictionary<string, object> input = parameter as Dictionary<string, object>;
-                _auxRequest = (AuxDetailRequest)input[ModuleNavigation.Ledger.Constants.AuxDetailRequest];
+                _auxRequest = (AuxDetailRequest)input[Common.ModuleNavigation.Ledger.Constants.AuxDetailRequest];
                 CoyId = _auxRequest.CoyId;
                 AccountId = _auxRequest.AccountId;
                 FromDate = _auxRequest.DateFrom;
@@ -261,8 +261,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AccountBalance
 
                 BaseCurrency = input["BaseCurrency"] as string;
 
-                _accountDescription = input[ModuleNavigation.Ledger.Constants.AccountDescription] as string;
-                _accountType = input[ModuleNavigation.Ledger.Constants.AccountType] as string;
+                _accountDescription = input[Common.ModuleNavigation.Ledger.Constants.AccountDescription] as string;
+                _accountType = input[Common.ModuleNavigation.Ledger.Constants.AccountType] as string;
                 _isVessel = _auxRequest.IsVessel;
 
                 List<AccountBalanceAuxDetailResponse> data = null;

@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes {
         /// Design-time constructor; the sample data is built only when the designer is running.
         /// </summary>
         public AttachmentsAndNotesTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "", false) {
+            : base(Common.Services.Default.NavigationContext.DesignContext(), "", false) {
             if (IsInDesignMode) {
                 this.VoucherNotes = new GeneralLedgerNotesMainViewModel() {
                     Notes = "Testing Notes"

@@ -44,11 +44,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             });
         }
 
-        public DataEntryAdditionalDetailsViewModel() : base(Services.Default.NavigationContext.DesignContext())
+        public DataEntryAdditionalDetailsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
-            TabItems = new TabCollectionViewModel(Services.Default.NavigationContext.DesignContext(), new TabItemViewModel[] {
-                new DataEntrySummaryViewModel(Services.Default.NavigationContext.DesignContext(), null) { IsSelected = true}
-                ,new DataEntryAttachmentViewModel(Services.Default.NavigationContext.DesignContext(), null, false,AccountingCompanyType.ShipOwner,null)
+            TabItems = new TabCollectionViewModel(Common.Services.Default.NavigationContext.DesignContext(), new TabItemViewModel[] {
+                new DataEntrySummaryViewModel(Common.Services.Default.NavigationContext.DesignContext(), null) { IsSelected = true}
+                ,new DataEntryAttachmentViewModel(Common.Services.Default.NavigationContext.DesignContext(), null, false,AccountingCompanyType.ShipOwner,null)
             });
         }
 

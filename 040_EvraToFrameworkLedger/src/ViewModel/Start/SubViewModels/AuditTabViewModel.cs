@@ -45,7 +45,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         /// <summary>
         /// Design-time constructor. Sample data is loaded only in design mode.
         /// </summary>
-        public AuditTabViewModel() : base(Default.NavigationContext.DesignContext(), "LOGS", false)
+        public AuditTabViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "LOGS", false)
         {
             if (IsInDesignMode)
             {

@@ -911,11 +911,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             if (parameter != null)
             {
                 var dictionary = parameter as Dictionary<string, object>;
-                _items = dictionary[ModuleNavigation.Ledger.Constants.items] as GeneralLedgerAddEditCollectionViewModel;
-                AccountingCompany = dictionary[ModuleNavigation.Ledger.Constants.accountingCompany] as AccCompanyDetail;
-                _voucherNumber = dictionary[ModuleNavigation.Ledger.Constants.voucherNumber] as string;
+                _items = dictionary[Common.ModuleNavigation.Ledger.Constants.items] as GeneralLedgerAddEditCollectionViewModel;
+                AccountingCompany = dictionary[Common.ModuleNavigation.Ledger.Constants.accountingCompany] as AccCompanyDetail;
+                _voucherNumber = dictionary[Common.ModuleNavigation.Ledger.Constants.voucherNumber] as string;
 
-                var splitHeader = dictionary[ModuleNavigation.Ledger.Constants.splitHeader] as GeneralLedgerTransactionSplitDetailsViewModel;
+                var splitHeader = dictionary[Common.ModuleNavigation.Ledger.Constants.splitHeader] as GeneralLedgerTransactionSplitDetailsViewModel;
 
                 Title = splitHeader == null ? "Split" : "Edit Split";
 
