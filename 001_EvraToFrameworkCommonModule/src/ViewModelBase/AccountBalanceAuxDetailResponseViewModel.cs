@@ -18,6 +18,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AccountBalanceAuxDetailResponseViewModel: BaseEntityWrapper<AccountBalanceAuxDetailResponse>
     {
+        public AccountBalanceAuxDetailResponseViewModel(AccountBalanceAuxDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public AccountBalanceAuxDetailResponseViewModel(AccountBalanceAuxDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         #region Property
 
         public string ShortCode

@@ -4,6 +4,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -15,6 +16,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
   /// </summary>
   public class CustomerStatementReportParameterViewModel : BaseEntityWrapper<CustomerStatementReportParameter>
   {
+        public CustomerStatementReportParameterViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public CustomerStatementReportParameterViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CustomerStatementReportParameter(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public CustomerStatementReportParameterViewModel(CustomerStatementReportParameter entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
     public bool IsExportAsPdf
     {

@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntPurchaseLedgerInvoiceDetailResponseViewModel : BaseEntityWrapper<EntPurchaseLedgerInvoiceDetailResponse>
     {
+        public EntPurchaseLedgerInvoiceDetailResponseViewModel(EntPurchaseLedgerInvoiceDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Maps the supplier type shown on screen back to its enum key by comparing it with each
         /// enum description in turn. An exact string match is needed, so a description that differs

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -10,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityPurchaseLedgerInvoiceListViewModel : BaseEntityWrapper<EntityPurchaseLedgerInvoiceList>
     {
+        public EntityPurchaseLedgerInvoiceListViewModel(EntityPurchaseLedgerInvoiceList entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Text flag derived only from whether DocumentId is non-empty: null Entity, null or ""
         /// DocumentId all give "No".

@@ -1,6 +1,7 @@
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
 using System; 
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -11,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class GeneralAuxiliaryRequestViewModel : BaseEntityWrapper<GeneralAuxiliaryRequest>
 	{
+        public GeneralAuxiliaryRequestViewModel(GeneralAuxiliaryRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
 		public string CodeTypeId
 		{
 			get

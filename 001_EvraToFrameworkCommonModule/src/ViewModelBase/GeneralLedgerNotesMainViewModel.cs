@@ -1,6 +1,7 @@
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
 using System; 
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -12,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class GeneralLedgerNotesMainViewModel : BaseEntityWrapper<GeneralLedgerNotesMain>
 	{
+        public GeneralLedgerNotesMainViewModel(GeneralLedgerNotesMain entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 		/// <summary>
 		/// No assignment is shown here, so this stays null unless set elsewhere in the class. While
 		/// it is null, OnNotesChanged does nothing.

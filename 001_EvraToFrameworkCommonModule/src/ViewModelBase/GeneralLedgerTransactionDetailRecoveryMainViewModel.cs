@@ -3,6 +3,7 @@ using System.Windows;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -14,6 +15,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GeneralLedgerTransactionDetailRecoveryMainViewModel : BaseEntityWrapper<GeneralLedgerTransactionDetailRecoveryMain> 
     {
+        public GeneralLedgerTransactionDetailRecoveryMainViewModel(GeneralLedgerTransactionDetailRecoveryMain entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public GeneralLedgerTransactionDetailRecoveryMainViewModel(GeneralLedgerTransactionDetailRecoveryMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
 		public string AccountId
         {
 			get { return Entity != null ? this.Entity.AccountId : default(string); }

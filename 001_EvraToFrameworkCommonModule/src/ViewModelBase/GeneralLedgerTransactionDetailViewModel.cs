@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GeneralLedgerTransactionDetailViewModel : BaseEntityWrapper<GeneralLedgerTransactionDetail>
     {
+        public GeneralLedgerTransactionDetailViewModel(GeneralLedgerTransactionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public GeneralLedgerTransactionDetailViewModel(GeneralLedgerTransactionDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         #region Properties
         /// <summary>
         /// Every property in this class follows the same pattern. The getter reads through to the

@@ -8,11 +8,17 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class GeneralLedgerTransactionResponseViewModel : BaseEntityWrapper<GeneralLedgerTransactionResponse>
     {
+        public GeneralLedgerTransactionResponseViewModel(GeneralLedgerTransactionResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         #region Fields
         /// <summary>
         /// Backing field for the auxiliary lookups, released and nulled in Cleanup.

@@ -3,6 +3,7 @@ using System;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -13,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GltransactionLineLevelDocumentViewModel: BaseEntityWrapper<GltransactionLineLevelDocument>
     {
+        public GltransactionLineLevelDocumentViewModel(GltransactionLineLevelDocument entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 		#region Public Properties	
 
         public String GeneralLedgerTransactionId

@@ -3,6 +3,7 @@ using System;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class IHExtraInfoRequestViewModel: BaseEntityWrapper<IHExtraInfoRequest>
     {
+        public IHExtraInfoRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public IHExtraInfoRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new IHExtraInfoRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public IHExtraInfoRequestViewModel(IHExtraInfoRequest entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string CoyId
         {
             get

@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -16,6 +17,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceComparatorDetailViewModel : BaseEntityWrapper<InvoiceComparatorDetail>
     {
+        public InvoiceComparatorDetailViewModel(InvoiceComparatorDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// This getter returns null both when Entity is null and when the stored date is empty, so
         /// a binding cannot tell the two cases apart.

@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -14,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceHeaderViewModel : BaseEntityWrapper<InvoiceHeader>
     {
+        public InvoiceHeaderViewModel(InvoiceHeader entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string AccountingCompanyID
         {
             get { return Entity != null ? Entity.AccountingCompanyID : null; }

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class JournalApprovalQuestionDetailViewModel : BaseEntityWrapper<JournalApprovalQuestionDetail>
     {
+        public JournalApprovalQuestionDetailViewModel(JournalApprovalQuestionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Public delegate field that callers may assign; nothing in this file invokes it.
         /// </summary>

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PurchaseLedgerGroupInvoiceDetailViewModel : BaseEntityWrapper<PurchaseLedgerGroupInvoiceDetail>
     {
+        public PurchaseLedgerGroupInvoiceDetailViewModel(PurchaseLedgerGroupInvoiceDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// Gets or sets the SupplierId
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -14,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PurchaseLedgerInvoiceDetailViewModel : BaseEntityWrapper<PurchaseLedgerInvoiceDetail>
     {
+        public PurchaseLedgerInvoiceDetailViewModel(PurchaseLedgerInvoiceDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>Gets or sets the MaxAccountNumber property</summary>
         public System.String MaxAccountNumber
         {

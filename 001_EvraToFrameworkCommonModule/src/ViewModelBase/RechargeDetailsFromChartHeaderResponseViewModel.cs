@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -12,6 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class RechargeDetailsFromChartHeaderResponseViewModel : BaseEntityWrapper<RechargeDetailsFromChartHeaderResponse>
     {
+        public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// Gets or sets the ChartHeaderId
         /// </summary>

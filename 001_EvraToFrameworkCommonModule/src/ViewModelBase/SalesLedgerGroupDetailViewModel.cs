@@ -5,11 +5,17 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SalesLedgerGroupDetailViewModel : BaseEntityWrapper<SalesLedgerGroupDetail>
     {
+        public SalesLedgerGroupDetailViewModel(SalesLedgerGroupDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Fields
         /// <summary>
         /// Holds the contact details for the last customer looked up. It is replaced on each lookup

@@ -5,6 +5,7 @@ using System;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -18,6 +19,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SalesLedgerInvoiceSearchRequestViewModel: BaseEntityWrapper<SalesLedgerInvoiceSearchRequest>
     {
+        public SalesLedgerInvoiceSearchRequestViewModel(SalesLedgerInvoiceSearchRequest entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public SalesLedgerInvoiceSearchRequestViewModel(SalesLedgerInvoiceSearchRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// Gets or Sets AccountCode
         /// </summary>

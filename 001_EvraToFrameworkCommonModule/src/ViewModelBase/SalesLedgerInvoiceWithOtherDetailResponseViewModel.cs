@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -18,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SalesLedgerInvoiceWithOtherDetailResponseViewModel : BaseEntityWrapper<SalesLedgerInvoiceWithOtherDetailResponse>
     {
+        public SalesLedgerInvoiceWithOtherDetailResponseViewModel(SalesLedgerInvoiceWithOtherDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         /// <summary>
         /// A string field, compared with object.Equals, which for strings is ordinal and
         /// case-sensitive. Changing "abc" to "ABC" counts as an edit. Null and "" also count as

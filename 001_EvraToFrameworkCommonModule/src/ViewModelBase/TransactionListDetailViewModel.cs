@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class TransactionListDetailViewModel : BaseEntityWrapper<TransactionListDetail>
     {
+        public TransactionListDetailViewModel(TransactionListDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public TransactionListDetailViewModel(TransactionListDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         public string GltId
         {
             get { return Entity == null ? null : Entity.GltId; }

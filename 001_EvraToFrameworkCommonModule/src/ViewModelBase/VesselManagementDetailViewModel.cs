@@ -6,11 +6,18 @@ using System.Threading.Tasks;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselManagementDetailViewModel : BaseEntityWrapper<VesselManagementDetail>
     {
+        public VesselManagementDetailViewModel(VesselManagementDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         bool _isInitialised;
         bool _fundingAvailable;
         bool _fundingAvailableYes;

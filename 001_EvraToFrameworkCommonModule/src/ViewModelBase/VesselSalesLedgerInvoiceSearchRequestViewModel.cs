@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -13,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselSalesLedgerInvoiceSearchRequestViewModel : BaseEntityWrapper<VesselSalesLedgerInvoiceSearchRequest>
     {
+        public VesselSalesLedgerInvoiceSearchRequestViewModel(VesselSalesLedgerInvoiceSearchRequest entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string AccountCode
         {
             get

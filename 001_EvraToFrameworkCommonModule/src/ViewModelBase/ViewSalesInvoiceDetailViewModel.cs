@@ -4,6 +4,7 @@ using EvraTo.Contracts;
 using EvraTo.Contracts.Base;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -13,6 +14,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ViewSalesInvoiceDetailViewModel : BaseEntityWrapper<ViewSalesInvoiceDetail>
     {
+        public ViewSalesInvoiceDetailViewModel(ViewSalesInvoiceDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string InhId
         {
             get

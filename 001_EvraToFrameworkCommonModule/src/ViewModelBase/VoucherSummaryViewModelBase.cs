@@ -23,6 +23,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -31,6 +32,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
 	public partial class VoucherSummaryViewModel : BaseEntityWrapper <EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>
 	{
+        public VoucherSummaryViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 	
 		#region Properties
 

@@ -23,6 +23,7 @@ using GalaSoft.MvvmLight.Command;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Resource;
 using EvraTo.Contracts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -31,6 +32,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
 	public partial class VoyageCostCenterViewModel : BaseEntityWrapper <EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>
 	{
+        public VoyageCostCenterViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
 	
 		#region Properties
 

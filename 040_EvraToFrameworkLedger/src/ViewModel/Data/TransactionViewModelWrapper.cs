@@ -242,6 +242,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             _getRunningBalanceFromCollection = getRunningBalanceFromCollection;
         }
 
+        public TransactionViewModelWrapper(GeneralLedgerTransactionDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public TransactionViewModelWrapper()
         {
         }

@@ -24,6 +24,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
 {
 	public class SalesGroupedInvoiceConsolidatedSearchRequestViewModel : BaseEntityWrapper<SalesGroupedInvoiceConsolidatedSearchRequest>
 	{
+        public SalesGroupedInvoiceConsolidatedSearchRequestViewModel(SalesGroupedInvoiceConsolidatedSearchRequest entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 		private BankLookupWrapper _bankSelectedItem;
 		private string _chartHeaderId;
 		private List<InvoiceLedgerStatusCodeViewModel> _clientInvoiceStatusCategoryList;
