@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using System.Text;
 
 namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
     public class EntityRecoveryDetailLineRequest
     {
         [DataMember]
-        public string Errors { get; set; }
+        public StringBuilder Errors { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]

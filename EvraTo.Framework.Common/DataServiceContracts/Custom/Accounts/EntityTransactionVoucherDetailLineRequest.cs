@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using System.Text;
 
 namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
     public class EntityTransactionVoucherDetailLineRequest
     {
         [DataMember]
-        public string Errors { get; set; }
+        public StringBuilder Errors { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
