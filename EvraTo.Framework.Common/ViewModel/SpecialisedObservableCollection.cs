@@ -366,7 +366,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Replaces the multi-selection with those of the given objects that are items of this type.
         /// </summary>
-        public void TypeCastSelectedItems(IEnumerable<object> selectedItems)
+        public void TypeCastSelectedItems(System.Collections.IEnumerable selectedItems)
         {
             MarkSelectedItems(selectedItems == null ? null : selectedItems.OfType<T>());
         }

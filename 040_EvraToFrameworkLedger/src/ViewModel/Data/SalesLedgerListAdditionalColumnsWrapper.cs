@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.Ledger.ViewModel.Data;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.Ledger.ViewModel.Data
 {
