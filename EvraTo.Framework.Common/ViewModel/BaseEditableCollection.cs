@@ -24,6 +24,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private readonly List<T> _removedItems = new List<T>();
         private readonly List<T> _updatedItems = new List<T>();
         private RelayCommand _deleteCommand;
+        private RelayCommand _addCommand;
         private List<MenuItem> _contextMenu;
         private bool _isLoading;
         private bool _isInEditMode;
@@ -77,6 +78,14 @@ namespace EvraTo.Framework.Common.ViewModel
         public IReadOnlyList<T> UpdatedItems
         {
             get { return _updatedItems; }
+        }
+
+        /// <summary>
+        /// Gets the command that adds a new item (see <see cref="Create"/>) and selects it.
+        /// </summary>
+        public RelayCommand AddCommand
+        {
+            get { return _addCommand ?? (_addCommand = new RelayCommand(ExecuteAdd, CanAdd)); }
         }
 
         /// <summary>
@@ -285,6 +294,26 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Adds a new item made by <see cref="Create"/> and selects it.
+        /// </summary>
+        protected virtual void ExecuteAdd()
+        {
+            if (Create() is T item)
+            {
+                Add(item);
+                SelectedItem = item;
+            }
+        }
+
+        /// <summary>
+        /// Gets whether an item can be added.
+        /// </summary>
+        protected virtual bool CanAdd()
+        {
+            return !IsBusy && !IsInEditMode;
+        }
+
+        /// <summary>
         /// Deletes the selected items (or the selected item).
         /// </summary>
         protected virtual void ExecuteDelete()
@@ -343,6 +372,7 @@ namespace EvraTo.Framework.Common.ViewModel
         protected virtual void RaiseCommandChanges()
         {
             _deleteCommand?.RaiseCanExecuteChanged();
+            _addCommand?.RaiseCanExecuteChanged();
         }
 
         /// <summary>

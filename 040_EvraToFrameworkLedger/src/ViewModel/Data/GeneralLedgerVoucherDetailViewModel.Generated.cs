@@ -1192,8 +1192,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         /// <summary>
         /// Wraps an existing entity. OnCreated is not called on this path, only OnInitialised.
         /// </summary>
-        public GeneralLedgerVoucherDetailViewModel(GeneralLedgerVoucherDetail entity, INavigationContext context)
-            : base(entity, context, false, true)
+        public GeneralLedgerVoucherDetailViewModel(GeneralLedgerVoucherDetail item, INavigationContext navigationContext)
+            : base(item, navigationContext, false, true)
         {
             this.OnInitialised();
         }

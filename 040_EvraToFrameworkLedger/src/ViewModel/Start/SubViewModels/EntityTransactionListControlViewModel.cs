@@ -514,6 +514,26 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         }
 
         /// <summary>
+        /// Opens the edit dialog of one entity transaction line; bank, cash, contra and credit card
+        /// lines allow corrections. The list reloads once the dialog saves.
+        /// </summary>
+        private void OpenTransactionDetailDialogue(EntityTransactionViewModelWrapper transactionVM)
+        {
+            var isCorrectionAllowed = false;
+            var jrnType = transactionVM.Entity != null ? transactionVM.Entity.JrnType : null;
+            if (!string.IsNullOrEmpty(jrnType) && (jrnType == EnumsHelper.GetKeyValue(JournalType.CashPayment) || jrnType == EnumsHelper.GetKeyValue(JournalType.CashReceipt)
+                || jrnType == EnumsHelper.GetKeyValue(JournalType.BankReceipt) || jrnType == EnumsHelper.GetKeyValue(JournalType.BankPayment)
+                || jrnType == EnumsHelper.GetKeyValue(JournalType.ContraReceipt)
+                || jrnType == EnumsHelper.GetKeyValue(JournalType.CreditCardPayment)))
+            {
+                isCorrectionAllowed = true;
+            }
+
+            var companyDetails = LedgerParameterForAuxTransaction != null && LedgerParameterForAuxTransaction.Entity != null ? LedgerParameterForAuxTransaction.Entity.AccoutingCompanyDetails : null;
+            VMService.ModuleNavigationService.Ledger.EntityTransactionEditDialogView(NavigationContext, transactionVM.Entity != null ? transactionVM.Entity.GltId : null, new Action(() => TransactionList?.Refresh()), true, isCorrectionAllowed, companyDetails);
+        }
+
+        /// <summary>
         /// Controls whether Export can run; TransactionListOnRefresh must raise CanExecuteChanged
         /// after data loads or the button keeps its old state.
         /// </summary>

@@ -532,6 +532,32 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             }
         }
 
+        /// <summary>
+        /// Opens the edit dialog of one transaction line; cash receipts and payments open as
+        /// on-account payments. The list reloads once the dialog saves.
+        /// </summary>
+        private void OpenTransactionDetailDialogue(TransactionViewModelWrapper transactionVM)
+        {
+            var isOnAccountPayment = false;
+            var jrnType = transactionVM.Entity != null ? transactionVM.Entity.JrnType : null;
+            if (!string.IsNullOrEmpty(jrnType))
+            {
+                if (jrnType == JournalType.CashReceipt.GetKeyValue()
+                    || jrnType == JournalType.CashReceiptReversal.GetKeyValue()
+                    || jrnType == JournalType.NonComMgmtRcpt.GetKeyValue()
+                    || jrnType == JournalType.NonComMgmtRcptRev.GetKeyValue()
+                    || jrnType == JournalType.CashPayment.GetKeyValue()
+                    || jrnType == JournalType.BulkVesselInvoiceCashPayment.GetKeyValue())
+                {
+                    isOnAccountPayment = true;
+                }
+            }
+
+            var companyDetails = LedgerParameterForAuxTransaction != null && LedgerParameterForAuxTransaction.Entity != null ? LedgerParameterForAuxTransaction.Entity.AccoutingCompanyDetails : null;
+            var coyType = companyDetails != null ? companyDetails.CoyCoyType : AccountingCompanyType.Vessel;
+            VMService.ModuleNavigationService.Ledger.TransactionEditDialogueView(NavigationContext, transactionVM.Entity, new Action(() => TransactionList?.Refresh()), true, coyType, isOnAccountPayment, companyDetails);
+        }
+
         private bool CanExport(VGridView dataGrid)
         {
             // Export is allowed only when the grid has at least one item.
