@@ -1289,6 +1289,19 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         }
 
         /// <summary>
+        /// Opens the transaction dialog of the chosen line, read only, with the line mapped to a
+        /// general ledger transaction.
+        /// </summary>
+        private void TransactionDetails(TransactionConsWrapperViewModel selectedTransaction)
+        {
+            if (selectedTransaction != null && selectedTransaction.Entity != null)
+            {
+                var companyDetails = Parameter != null && Parameter.Entity != null ? Parameter.Entity.AccoutingCompanyDetails : null;
+                VMService.ModuleNavigationService.Ledger.TransactionEditDialogueView(NavigationContext, MappingGLTransaction(selectedTransaction.Entity), null, false, AccountingCompanyType.Vessel, false, companyDetails);
+            }
+        }
+
+        /// <summary>
         /// Method to mapping the Vessel Transaction Details to View Model
         /// </summary>
         /// <param name="entity">TransactionConsDetailResponse</param>

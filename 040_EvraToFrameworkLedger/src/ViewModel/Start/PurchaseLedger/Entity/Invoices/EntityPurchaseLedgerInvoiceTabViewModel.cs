@@ -909,7 +909,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
             Stream stream = new MemoryStream();
             // The workbook is built from the grid as it is displayed, so client-side column
             // filters and hidden columns shape the export.
-            Telerik.Windows.Documents.Spreadsheet.Model.Workbook workbook = LedgerExportGridHelper.CreateWorkbook(grid, header, false, true);
+            Telerik.Windows.Documents.Spreadsheet.Model.Workbook workbook = EvraTo.Framework.Common.Module.Helper.Data.ExportGridHelper.CreateWorkbook(grid, header, false, true);
 
             formatProvider.Export(workbook, stream);
             // The stream is rewound after writing so the download service reads the workbook from

@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
 
             IWorkbookFormatProvider formatProvider = new XlsxFormatProvider();
             Stream stream = new MemoryStream();
-            Workbook workbook = LedgerExportGridHelper.CreateWorkbook(grid, header);
+            Workbook workbook = EvraTo.Framework.Common.Module.Helper.Data.ExportGridHelper.CreateWorkbook(grid, header);
             formatProvider.Export(workbook, stream);
             // The stream is rewound after Export so the download service reads the workbook from
             // the start rather than from its end.

@@ -1,0 +1,7 @@
+namespace EvraTo.DataServices.ShipSure.DAL
+{
+    public enum GeneralLedgerTransactionFieldIndex
+    {
+        AccId,
+    }
+}
