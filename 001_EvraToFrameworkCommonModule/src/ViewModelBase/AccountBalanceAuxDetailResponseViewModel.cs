@@ -18,6 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AccountBalanceAuxDetailResponseViewModel: BaseEntityWrapper<AccountBalanceAuxDetailResponse>
     {
+        public AccountBalanceAuxDetailResponseViewModel()
+        {
+        }
+
         public AccountBalanceAuxDetailResponseViewModel(AccountBalanceAuxDetailResponse entity, INavigationContext context)
             : base(entity, context)
         {

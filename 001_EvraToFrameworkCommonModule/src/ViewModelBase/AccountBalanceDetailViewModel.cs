@@ -18,6 +18,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AccountBalanceDetailViewModel : BaseEntityWrapper<AccountBalanceDetail>
     {
+        public AccountBalanceDetailViewModel()
+        {
+        }
+
         public AccountBalanceDetailViewModel(AccountBalanceDetail entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty)
         {

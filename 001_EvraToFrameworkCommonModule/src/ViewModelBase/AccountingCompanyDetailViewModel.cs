@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class AccountingCompanyDetailViewModel : BaseEntityWrapper<AccountingCompanyDetail>
     {
-        public AccountingCompanyDetailViewModel(AccountingCompanyDetail entity, Services.INavigationContext context, bool isStartMarkingDirty)
+        public AccountingCompanyDetailViewModel(AccountingCompanyDetail entity, Services.INavigationContext context, bool isStartMarkingDirty = true)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
         }

@@ -16,6 +16,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
   /// </summary>
   public class CustomerStatementReportParameterViewModel : BaseEntityWrapper<CustomerStatementReportParameter>
   {
+        public CustomerStatementReportParameterViewModel()
+        {
+        }
+
         public CustomerStatementReportParameterViewModel(INavigationContext context)
             : this(context, true)
         {

@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntPurchaseLedgerInvoiceDetailResponseViewModel : BaseEntityWrapper<EntPurchaseLedgerInvoiceDetailResponse>
     {
+        public EntPurchaseLedgerInvoiceDetailResponseViewModel()
+        {
+        }
+
         public EntPurchaseLedgerInvoiceDetailResponseViewModel(EntPurchaseLedgerInvoiceDetailResponse entity, INavigationContext context)
             : base(entity, context)
         {

@@ -11,6 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityPurchaseLedgerInvoiceListViewModel : BaseEntityWrapper<EntityPurchaseLedgerInvoiceList>
     {
+        public EntityPurchaseLedgerInvoiceListViewModel()
+        {
+        }
+
         public EntityPurchaseLedgerInvoiceListViewModel(EntityPurchaseLedgerInvoiceList entity, INavigationContext context)
             : base(entity, context)
         {

@@ -12,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class GeneralAuxiliaryRequestViewModel : BaseEntityWrapper<GeneralAuxiliaryRequest>
 	{
+        public GeneralAuxiliaryRequestViewModel()
+        {
+        }
+
         public GeneralAuxiliaryRequestViewModel(GeneralAuxiliaryRequest entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty)
         {

@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class GeneralLedgerNotesMainViewModel : BaseEntityWrapper<GeneralLedgerNotesMain>
 	{
+        public GeneralLedgerNotesMainViewModel()
+        {
+        }
+
         public GeneralLedgerNotesMainViewModel(GeneralLedgerNotesMain entity, INavigationContext context)
             : base(entity, context)
         {

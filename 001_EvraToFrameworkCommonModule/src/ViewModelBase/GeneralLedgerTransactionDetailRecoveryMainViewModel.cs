@@ -15,6 +15,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GeneralLedgerTransactionDetailRecoveryMainViewModel : BaseEntityWrapper<GeneralLedgerTransactionDetailRecoveryMain> 
     {
+        public GeneralLedgerTransactionDetailRecoveryMainViewModel()
+        {
+        }
+
         public GeneralLedgerTransactionDetailRecoveryMainViewModel(GeneralLedgerTransactionDetailRecoveryMain entity, INavigationContext context)
             : base(entity, context)
         {

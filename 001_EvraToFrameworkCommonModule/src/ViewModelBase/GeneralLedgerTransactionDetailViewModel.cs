@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GeneralLedgerTransactionDetailViewModel : BaseEntityWrapper<GeneralLedgerTransactionDetail>
     {
+        public GeneralLedgerTransactionDetailViewModel()
+        {
+        }
+
         public GeneralLedgerTransactionDetailViewModel(GeneralLedgerTransactionDetail entity, INavigationContext context)
             : base(entity, context)
         {

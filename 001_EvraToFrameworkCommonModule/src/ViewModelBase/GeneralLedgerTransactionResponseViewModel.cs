@@ -14,6 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class GeneralLedgerTransactionResponseViewModel : BaseEntityWrapper<GeneralLedgerTransactionResponse>
     {
+        public GeneralLedgerTransactionResponseViewModel()
+        {
+        }
+
         public GeneralLedgerTransactionResponseViewModel(GeneralLedgerTransactionResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty)
         {

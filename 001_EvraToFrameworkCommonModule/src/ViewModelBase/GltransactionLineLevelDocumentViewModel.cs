@@ -14,6 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GltransactionLineLevelDocumentViewModel: BaseEntityWrapper<GltransactionLineLevelDocument>
     {
+        public GltransactionLineLevelDocumentViewModel()
+        {
+        }
+
         public GltransactionLineLevelDocumentViewModel(GltransactionLineLevelDocument entity, INavigationContext context)
             : base(entity, context)
         {

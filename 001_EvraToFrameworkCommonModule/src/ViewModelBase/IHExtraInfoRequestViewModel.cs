@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class IHExtraInfoRequestViewModel: BaseEntityWrapper<IHExtraInfoRequest>
     {
+        public IHExtraInfoRequestViewModel()
+        {
+        }
+
         public IHExtraInfoRequestViewModel(INavigationContext context)
             : this(context, true)
         {

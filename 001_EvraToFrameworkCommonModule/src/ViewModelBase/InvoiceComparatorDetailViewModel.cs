@@ -17,6 +17,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceComparatorDetailViewModel : BaseEntityWrapper<InvoiceComparatorDetail>
     {
+        public InvoiceComparatorDetailViewModel()
+        {
+        }
+
         public InvoiceComparatorDetailViewModel(InvoiceComparatorDetail entity, INavigationContext context)
             : base(entity, context)
         {

@@ -15,6 +15,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InvoiceHeaderViewModel : BaseEntityWrapper<InvoiceHeader>
     {
+        public InvoiceHeaderViewModel()
+        {
+        }
+
         public InvoiceHeaderViewModel(InvoiceHeader entity, INavigationContext context)
             : base(entity, context)
         {

@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class JournalApprovalQuestionDetailViewModel : BaseEntityWrapper<JournalApprovalQuestionDetail>
     {
+        public JournalApprovalQuestionDetailViewModel()
+        {
+        }
+
         public JournalApprovalQuestionDetailViewModel(JournalApprovalQuestionDetail entity, INavigationContext context)
             : base(entity, context)
         {

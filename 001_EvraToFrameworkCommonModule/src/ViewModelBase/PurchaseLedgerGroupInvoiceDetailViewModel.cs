@@ -12,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PurchaseLedgerGroupInvoiceDetailViewModel : BaseEntityWrapper<PurchaseLedgerGroupInvoiceDetail>
     {
+        public PurchaseLedgerGroupInvoiceDetailViewModel()
+        {
+        }
+
         public PurchaseLedgerGroupInvoiceDetailViewModel(PurchaseLedgerGroupInvoiceDetail entity, INavigationContext context)
             : base(entity, context)
         {

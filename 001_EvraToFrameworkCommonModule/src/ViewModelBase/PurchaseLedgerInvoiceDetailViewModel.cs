@@ -15,6 +15,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PurchaseLedgerInvoiceDetailViewModel : BaseEntityWrapper<PurchaseLedgerInvoiceDetail>
     {
+        public PurchaseLedgerInvoiceDetailViewModel()
+        {
+        }
+
         public PurchaseLedgerInvoiceDetailViewModel(PurchaseLedgerInvoiceDetail entity, INavigationContext context)
             : base(entity, context)
         {

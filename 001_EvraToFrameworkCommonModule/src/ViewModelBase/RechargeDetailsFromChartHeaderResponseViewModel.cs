@@ -13,6 +13,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class RechargeDetailsFromChartHeaderResponseViewModel : BaseEntityWrapper<RechargeDetailsFromChartHeaderResponse>
     {
+        public RechargeDetailsFromChartHeaderResponseViewModel()
+        {
+        }
+
         public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, INavigationContext context)
             : base(entity, context)
         {

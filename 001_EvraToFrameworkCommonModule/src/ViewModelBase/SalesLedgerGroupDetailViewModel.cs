@@ -11,6 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class SalesLedgerGroupDetailViewModel : BaseEntityWrapper<SalesLedgerGroupDetail>
     {
+        public SalesLedgerGroupDetailViewModel()
+        {
+        }
+
         public SalesLedgerGroupDetailViewModel(SalesLedgerGroupDetail entity, INavigationContext context)
             : base(entity, context)
         {

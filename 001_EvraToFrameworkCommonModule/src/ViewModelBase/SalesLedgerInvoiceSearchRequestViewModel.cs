@@ -19,6 +19,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SalesLedgerInvoiceSearchRequestViewModel: BaseEntityWrapper<SalesLedgerInvoiceSearchRequest>
     {
+        public SalesLedgerInvoiceSearchRequestViewModel()
+        {
+        }
+
         public SalesLedgerInvoiceSearchRequestViewModel(SalesLedgerInvoiceSearchRequest entity, INavigationContext context)
             : base(entity, context)
         {

@@ -19,6 +19,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class SalesLedgerInvoiceWithOtherDetailResponseViewModel : BaseEntityWrapper<SalesLedgerInvoiceWithOtherDetailResponse>
     {
+        public SalesLedgerInvoiceWithOtherDetailResponseViewModel()
+        {
+        }
+
         public SalesLedgerInvoiceWithOtherDetailResponseViewModel(SalesLedgerInvoiceWithOtherDetailResponse entity, INavigationContext context)
             : base(entity, context)
         {

@@ -12,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class TransactionListDetailViewModel : BaseEntityWrapper<TransactionListDetail>
     {
+        public TransactionListDetailViewModel()
+        {
+        }
+
         public TransactionListDetailViewModel(TransactionListDetail entity, INavigationContext context)
             : base(entity, context)
         {

@@ -12,6 +12,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselManagementDetailViewModel : BaseEntityWrapper<VesselManagementDetail>
     {
+        public VesselManagementDetailViewModel()
+        {
+        }
+
         public VesselManagementDetailViewModel(VesselManagementDetail entity, INavigationContext context)
             : base(entity, context)
         {

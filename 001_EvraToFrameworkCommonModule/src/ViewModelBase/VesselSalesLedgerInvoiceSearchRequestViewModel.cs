@@ -14,6 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class VesselSalesLedgerInvoiceSearchRequestViewModel : BaseEntityWrapper<VesselSalesLedgerInvoiceSearchRequest>
     {
+        public VesselSalesLedgerInvoiceSearchRequestViewModel()
+        {
+        }
+
         public VesselSalesLedgerInvoiceSearchRequestViewModel(VesselSalesLedgerInvoiceSearchRequest entity, INavigationContext context)
             : base(entity, context)
         {

@@ -14,6 +14,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ViewSalesInvoiceDetailViewModel : BaseEntityWrapper<ViewSalesInvoiceDetail>
     {
+        public ViewSalesInvoiceDetailViewModel()
+        {
+        }
+
         public ViewSalesInvoiceDetailViewModel(ViewSalesInvoiceDetail entity, INavigationContext context)
             : base(entity, context)
         {

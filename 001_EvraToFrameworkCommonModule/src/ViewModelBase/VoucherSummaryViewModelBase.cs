@@ -32,6 +32,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
 	public partial class VoucherSummaryViewModel : BaseEntityWrapper <EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary>
 	{
+        public VoucherSummaryViewModel()
+        {
+        }
+
         public VoucherSummaryViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.VoucherSummary entity, INavigationContext context)
             : base(entity, context)
         {

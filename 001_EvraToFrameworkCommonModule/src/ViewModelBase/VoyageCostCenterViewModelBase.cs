@@ -32,6 +32,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
 	public partial class VoyageCostCenterViewModel : BaseEntityWrapper <EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter>
 	{
+        public VoyageCostCenterViewModel()
+        {
+        }
+
         public VoyageCostCenterViewModel(EvraTo.DataServices.Shared.Contracts.Accounts.VoyageCostCenter entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty)
         {

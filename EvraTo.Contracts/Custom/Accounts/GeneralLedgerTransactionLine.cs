@@ -67,7 +67,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string GltClaims { get; set; }
         [DataMember]
-        public string GltOpen { get; set; }
+        public int? GltOpen { get; set; }
         [DataMember]
         public string GltStatus { get; set; }
         [DataMember]

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Accounts;
 
 namespace EvraTo.Framework.Common.Model.Finance
 {
@@ -7,13 +8,13 @@ namespace EvraTo.Framework.Common.Model.Finance
     public class FRDetailsForVocuherResponse
     {
         [DataMember]
-        public int? DebitAccount { get; set; }
+        public ChartAccountDetailResponse DebitAccount { get; set; }
         [DataMember]
         public decimal? Amount { get; set; }
         [DataMember]
         public string Currency { get; set; }
         [DataMember]
-        public int? CreditAccount { get; set; }
+        public ChartAccountDetailResponse CreditAccount { get; set; }
         [DataMember]
         public DateTime FundRequestDate { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Finance
@@ -14,9 +15,9 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string FrmId { get; set; }
         [DataMember]
-        public decimal? ReqFrom { get; set; }
+        public DateTime? ReqFrom { get; set; }
         [DataMember]
-        public decimal? ReqTo { get; set; }
+        public DateTime? ReqTo { get; set; }
         [DataMember]
         public decimal? OutstandingAmt { get; set; }
     }

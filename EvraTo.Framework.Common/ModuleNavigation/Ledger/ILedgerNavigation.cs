@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <summary>
         /// Opens the view ConsolidatedGLCoyListingDialogView stands for.
         /// </summary>
-        void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object items);
 
         /// <summary>
         /// Opens the view ConsolidatedVoucherActionsDialogView stands for.

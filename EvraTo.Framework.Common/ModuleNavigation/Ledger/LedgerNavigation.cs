@@ -52,7 +52,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         }
 
         /// <inheritdoc />
-        public void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void ConsolidatedGLCoyListingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object items)
         {
             Navigate(nameof(ConsolidatedGLCoyListingDialogView), navigationContext, items);
         }

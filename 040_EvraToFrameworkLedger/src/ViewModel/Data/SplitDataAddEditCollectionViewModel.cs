@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             }
         }
 
-        public SplitDataAddEditCollectionViewModel(INavigationContext context, List<SplitDataAddEditViewModel> items, decimal originalAmount, DateTime? originalTranDate, DateTime startDate, DateTime endDate, Action raiseCommandChanged) : base(context)
+        public SplitDataAddEditCollectionViewModel(INavigationContext context, List<SplitDataAddEditViewModel> items, decimal originalAmount, DateTime? originalTranDate, DateTime startDate, DateTime endDate, Action raiseCommandChanged = null) : base(context)
         {
             items.ForEach(x => Items.Add(x));
             this.RaiseCommandChanged = raiseCommandChanged;

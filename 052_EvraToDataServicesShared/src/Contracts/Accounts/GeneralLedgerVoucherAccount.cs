@@ -55,6 +55,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         public bool IsVoyage { get; set; }
 
         [DataMember]
-        public string GltOpen { get; set; }
+        public int? GltOpen { get; set; }
     }
 }
