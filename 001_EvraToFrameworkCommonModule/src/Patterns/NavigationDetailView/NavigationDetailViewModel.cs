@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Messaging;
+using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
@@ -8,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.NavigationDetailView
     public abstract partial class NavigationDetailViewModel : BaseNavigationViewModel
     {
         private INavigationChild _detail;
+
+        protected NavigationDetailViewModel()
+        {
+        }
+
+        protected NavigationDetailViewModel(string title, string description, BaseIconViewModel icon)
+            : base(title, description, icon)
+        {
+        }
 
         protected abstract INavigationChild CreateDetail();
 

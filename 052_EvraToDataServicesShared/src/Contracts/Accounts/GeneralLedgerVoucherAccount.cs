@@ -56,5 +56,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
 
         [DataMember]
         public int? GltOpen { get; set; }
+        [DataMember]
+        public bool UseLineLevelOpen { get; set; }
     }
 }
