@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Helpers;

@@ -8,6 +8,7 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;

@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Constants;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Common.Model;

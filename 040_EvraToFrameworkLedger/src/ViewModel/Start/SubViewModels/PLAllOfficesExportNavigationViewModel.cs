@@ -1,4 +1,5 @@
 using System;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Ledger.ViewModel.Data;
