@@ -6,6 +6,7 @@ using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -1447,6 +1448,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => Level3Limit);
                 }
             }
+        }
+
+        public InvoiceComparatorDetailViewModel(InvoiceComparatorDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
         }
     }
 }

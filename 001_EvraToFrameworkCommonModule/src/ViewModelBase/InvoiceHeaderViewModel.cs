@@ -2,6 +2,7 @@ using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -1064,6 +1065,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.InvId);
                 }
             }
+        }
+        public InvoiceHeaderViewModel()
+        {
+        }
+
+        public InvoiceHeaderViewModel(InvoiceHeader entity, INavigationContext context)
+            : base(entity, context)
+        {
         }
     }
 }

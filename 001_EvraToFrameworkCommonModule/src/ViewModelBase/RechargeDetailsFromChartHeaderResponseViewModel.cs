@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -280,6 +281,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.ChartClientRechargeCurrencyType);
                 }
             }
+        }
+        public RechargeDetailsFromChartHeaderResponseViewModel()
+        {
+        }
+
+        public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
         }
 
     }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -647,6 +648,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _vesselServices; }
             set { Set(() => VesselServices, ref _vesselServices, value); }
+        }
+        public VesselManagementDetailViewModel()
+        {
+        }
+
+        public VesselManagementDetailViewModel(VesselManagementDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
         }
     }
 }

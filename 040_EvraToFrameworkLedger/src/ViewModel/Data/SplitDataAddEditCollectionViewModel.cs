@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Enumerations;
+using static EvraTo.Framework.Ledger.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Ledger.Model;
@@ -156,7 +156,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             }
         }
 
-        public SplitDataAddEditCollectionViewModel(INavigationContext context, List<SplitDataAddEditViewModel> items, decimal originalAmount, DateTime? originalTranDate, DateTime startDate, DateTime endDate, Action raiseCommandChanged) : base(context)
+        public SplitDataAddEditCollectionViewModel(INavigationContext context, List<SplitDataAddEditViewModel> items, decimal originalAmount, DateTime? originalTranDate, DateTime startDate, DateTime endDate, Action raiseCommandChanged = null) : base(context)
         {
             items.ForEach(x => Items.Add(x));
             this.RaiseCommandChanged = raiseCommandChanged;

@@ -1001,6 +1001,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         BoiDebit = 398,
         BoiCredit = 399,
         DisbursementNegative = 400,
+        Child = 394,
+        ConsolidatedVoucher = 395,
     }
     /// <summary>
     /// Single-letter codes for the two ledgers; any new ledger needs a letter not already used
