@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities
 {

@@ -14,6 +14,7 @@ using EvraTo.Framework.Dashboard.HSEQManager.View.KPI;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets.Enumerations;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI
 {

@@ -18,6 +18,7 @@ using Microsoft.Practices.Prism.PubSubEvents;
 using Microsoft.Practices.Prism.Regions;
 using System.Windows.Input;
 using System.Windows.Controls;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Targets

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using EvraTo.Framework.Resource.Common.Behaviors;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.View.Activities.Layout
 {

@@ -24,6 +24,7 @@ using Contracts.Custom;
 using System.Linq.Expressions;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
 using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart
 {

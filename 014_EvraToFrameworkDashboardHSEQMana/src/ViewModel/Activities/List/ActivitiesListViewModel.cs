@@ -22,6 +22,7 @@ using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Events;
 using EvraTo.Framework.Common.Model.Dashboards.HSEQManager;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
 using InspectionsDueSummary = EvraTo.Contracts.Custom.Inspections.InspectionsDueSummary;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List
 {

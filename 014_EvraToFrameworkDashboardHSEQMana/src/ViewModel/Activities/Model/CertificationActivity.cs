@@ -1,0 +1,10 @@
+namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model
+{
+    /// <summary>
+    /// Certificate activity that also records the issuing organization.
+    /// </summary>
+    class CertificationActivity : VesselActivity
+    {
+        public string Organization { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model
+{
+    /// <summary>
+    /// Critical maintenance activity; adds nothing beyond the base fields.
+    /// </summary>
+    class CriticalMaintenanceActivity : VesselActivity
+    {
+    }
+}

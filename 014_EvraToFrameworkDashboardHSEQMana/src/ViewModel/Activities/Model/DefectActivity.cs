@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model
+{
+    /// <summary>
+    /// Defect activity; its type alone separates it from other entries.
+    /// </summary>
+    class DefectActivity : VesselActivity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model
+{
+    /// <summary>
+    /// Inspection activity; its type alone marks the kind of entry.
+    /// </summary>
+    class InspectionActivity : VesselActivity
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Model
+{
+    /// <summary>
+    /// Routine maintenance activity, kept apart from the critical maintenance type.
+    /// </summary>
+    class MaintenanceActivity : VesselActivity
+    {
+    }
+}
