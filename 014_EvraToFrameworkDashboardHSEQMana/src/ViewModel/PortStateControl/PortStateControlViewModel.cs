@@ -14,12 +14,12 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.PortStateControl
     public class PortStateControlViewModel : TileViewModel
     {
         private string _selectedVesselId;
-        private List<Common.Model.Dashboards.HSEQManager.PortStateControl> _portStateControlDetail;
+        private List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.PortStateControl> _portStateControlDetail;
         private int _yAxis1Max;
         private int _yAxisInterval;
         private RelayCommand _navigateShipsureBI;
 
-        public List<Common.Model.Dashboards.HSEQManager.PortStateControl> PortStateControlDetail
+        public List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.PortStateControl> PortStateControlDetail
         {
             get { return _portStateControlDetail; }
             set

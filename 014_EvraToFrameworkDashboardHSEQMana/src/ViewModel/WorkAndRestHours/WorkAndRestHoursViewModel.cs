@@ -22,7 +22,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours
     {
         #region Private Fields
         string _selectedVesselId;
-        SpecialisedObservableCollection<Model.WorkAndRestViolation> _result;
+        SpecialisedObservableCollection<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.WorkAndRestViolation> _result;
         int _yAxis1Max = 0;
         double _yAxis1Interval = 0;
         int _yAxis2Max = 0;
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours
 
         #region Public Properties
 
-        public SpecialisedObservableCollection<Model.WorkAndRestViolation> Result
+        public SpecialisedObservableCollection<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.WorkAndRestViolation> Result
         {
             get => _result;
             set => Set(() => Result, ref _result, value);
@@ -111,13 +111,13 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours
         {
             if (Result == null)
             {
-                Result = new SpecialisedObservableCollection<Model.WorkAndRestViolation>();
+                Result = new SpecialisedObservableCollection<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.WorkAndRestViolation>();
             }
 
             // Clears the old points before fetching, so the chart is empty while the request runs
             // and stays empty if it fails.
             Result.Reset();
-            var violations = new System.Collections.Generic.List<Model.WorkAndRestViolation>();
+            var violations = new System.Collections.Generic.List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.WorkAndRestViolation>();
             AddIsBusy();
             try
             {
@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.WorkAndRestHours
             if (input != null)
             {
                 var axisItem = (AxisItemDataContext)input;
-                var violation = axisItem.Item as Common.Model.Dashboards.HSEQManager.WorkAndRestViolation;
+                var violation = axisItem.Item as EvraTo.Framework.Common.Model.Dashboards.HSEQManager.WorkAndRestViolation;
                 // Sends an overview request to open the details view for the clicked month; the
                 // details tile's Refresh then reads the date.
                 Messenger.Default.Send(new OverviewWorkAndRestViewModel("TargetsContentKey", "WorkAndRestDetailsView", 0)

@@ -1,6 +1,7 @@
 namespace EvraTo.Framework.Dashboard.HSEQManager.View.OfficeInspectionsOD.Layout
 {
 	using System;
+	using EvraTo.Framework.Dashboard.HSEQManager.Model;
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using Infragistics.Windows.DataPresenter;

@@ -1,5 +1,6 @@
 namespace EvraTo.Framework.Dashboard.HSEQManager.View.OfficeInspectionsOD.Layout
 {
+    using EvraTo.Framework.Dashboard.HSEQManager.Model;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
