@@ -9,11 +9,7 @@ using EvraTo.Framework.Common.Model.Dashboards.Superintendent;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Enumerations;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI;
-using static EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Enumerations;
-using ContentTabItemViewModel = EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI.ContentTabItemViewModel;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign
 {
