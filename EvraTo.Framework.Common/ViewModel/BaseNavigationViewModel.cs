@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <summary>
         /// Joins the view model to the context of the view that shows it.
         /// </summary>
-        public virtual void HookContext(INavigationContext navigationContext)
+        public override void HookContext(INavigationContext navigationContext)
         {
             NavigationContext = Services.Default.NavigationContext.From(navigationContext);
         }

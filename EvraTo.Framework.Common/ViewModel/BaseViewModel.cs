@@ -83,6 +83,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Joins the view model to the context of the view that shows it.
+        /// </summary>
+        public virtual void HookContext(INavigationContext navigationContext)
+        {
+            NavigationContext = Services.Default.NavigationContext.From(navigationContext);
+        }
+
+        /// <summary>
         /// Gets the view-model services (data, dialogs, navigation, session).
         /// </summary>
         public IViewModelService VMService

@@ -537,7 +537,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
                 case nameof(WebBrowser):
                     if (WebBrowser != null)
                     {
-                        WebBrowser.DownloadHandler = new Common.Chromium.DownloadHandler();
+                        WebBrowser.DownloadHandler = new EvraTo.Framework.Common.Chromium.DownloadHandler();
                        
                         WebBrowser.JavascriptObjectRepository.Register("vwrBroker", new VesselWeatherRoutingBroker(this), true, CefSharp.BindingOptions.DefaultBinder);
                         IsVesselDetailTab = false;

@@ -8,5 +8,8 @@ namespace Contracts.Enums
         Vessel,
         Vmanager,
         Client,
+        Mobile,
+        Crew,
+        CBT,
     }
 }

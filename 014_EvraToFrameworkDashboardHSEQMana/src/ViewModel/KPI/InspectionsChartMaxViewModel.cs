@@ -78,6 +78,12 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.KPI
         }
         
 
+        public TargetsCategoryType? CurrentContentType
+        {
+            get => _currentContentType;
+            set => Set(nameof(CurrentContentType), ref _currentContentType, value);
+        }
+
         private int _chartInterval;
 
         public int ChartInterval

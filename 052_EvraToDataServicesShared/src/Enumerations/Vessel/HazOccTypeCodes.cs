@@ -141,5 +141,16 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Navigation,
         Violation,
         Weather,
+        PolicyProcedureAndStandards,
+        SevereAccident,
+        MinorAccident,
+        MinorInjury,
+        HumanInjury,
+        Medivac,
+        VesselCollision,
+        GroundingStranding,
+        MachineryFailure,
+        ENVPollutionOilContanmination,
+        PropertyDamage,
     }
 }

@@ -7,5 +7,6 @@ namespace Contracts.Enums.HazOcs
     {
         New,
         Open,
+        Draft,
     }
 }
