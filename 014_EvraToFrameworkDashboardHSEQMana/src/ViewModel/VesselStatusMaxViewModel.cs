@@ -7,7 +7,6 @@ using Sdcontracts.Custom.Activities;
 using Sdcontracts.Custom.VesselStatus;
 using Sdcontracts.DtoClasses;
 using Sdcontracts.Enums.Common;
-using Sdcontracts.PagedResult;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

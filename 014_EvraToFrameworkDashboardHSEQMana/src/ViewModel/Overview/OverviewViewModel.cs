@@ -3,8 +3,6 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Microsoft.Practices.Prism.PubSubEvents;
-using Sdcontracts.Common.FleetVessel;
-using Sdcontracts.Custom.JobSafetyAnalysis;
 using Sdcontracts.Custom.OfficeSafetyAnalysis;
 using Sdcontracts.Enums.Common;
 using System;

@@ -6,10 +6,10 @@ namespace EvraTo.Framework.Common.Model.Dashboards.HSEQManager
     public class OilMajorVetting
     {
         [DataMember]
-        public string AverageFindingsPerInspection { get; set; }
+        public double? AverageFindingsPerInspection { get; set; }
         [DataMember]
-        public string SixMonthRollingAverageFindingsPerInspection { get; set; }
+        public double? SixMonthRollingAverageFindingsPerInspection { get; set; }
         [DataMember]
-        public string TotalInspections { get; set; }
+        public int? TotalInspections { get; set; }
     }
 }

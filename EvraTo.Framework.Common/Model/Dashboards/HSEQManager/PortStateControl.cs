@@ -7,8 +7,8 @@ namespace EvraTo.Framework.Common.Model.Dashboards.HSEQManager
     public class PortStateControl
     {
         [DataMember]
-        public string ThreeMonthRollingAverage { get; set; }
+        public double? ThreeMonthRollingAverage { get; set; }
         [DataMember]
-        public DateTime? YearToDate { get; set; }
+        public double? YearToDate { get; set; }
     }
 }

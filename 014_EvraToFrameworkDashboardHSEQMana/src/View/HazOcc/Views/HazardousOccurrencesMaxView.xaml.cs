@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using EvraTo.Framework.Dashboard.HSEQManager.View.Shared.Views;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.View.HazOcc.Views
 {
