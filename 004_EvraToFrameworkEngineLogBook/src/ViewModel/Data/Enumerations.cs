@@ -222,5 +222,80 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             [EnumValueData(Name = "View SECA Details", KeyValue = "View SECA Details")]
             ViewSulphurEmissionControlAreaDetails
         }
+        /// <summary>
+        /// The states a meter reading can be remarked with instead of a value.
+        /// </summary>
+        public enum EngineLogBookMeterState
+        {
+            Faulty,
+            Negative,
+            NoMeterAvailable,
+            NotPastSea,
+            OnDuty,
+            Overage,
+            Resting,
+        }
+        /// <summary>
+        /// The engine logbook parameters the views read by name.
+        /// </summary>
+        public enum EngineLogBookParameters
+        {
+            CylHeadInTemp,
+            CylHeadOutTem,
+            CylinderOilConsumed,
+            CylinderOilOnHand,
+            CylinderOilReceived,
+            CylinderUnitCylHeadInTemp403cc,
+            CylinderUnitCylHeadOutTemp403cc,
+            CylinderUnitExhaManifoldInTemp403cc,
+            CylinderUnitExhaManifoldInTemp480cc,
+            CylinderUnitExhaManifoldOutTemp403cc,
+            CylinderUnitExhaManifoldOutTemp480cc,
+            CylinderUnitExhaManifoldTemp403cc,
+            CylinderUnitExhaManifoldTemp480cc,
+            CylinderUnitExhaOutletTemp403cc,
+            CylinderUnitExhaOutletTemp480cc,
+            ExhaManifInTem,
+            ExhaManifOutTem,
+            ExhaManifoldTem,
+            FreshWaterConsumed,
+            FreshWaterOnHand,
+            FreshWaterReceived,
+            Generator2RunHours,
+            GeneratorCrankCaseConsumed,
+            GeneratorCrankCaseOnHand,
+            GeneratorCrankCaseReceived,
+            MainEngine1AverageRPM3,
+            MainEngine1LoadedSpeed2,
+            MainEngineCrankCaseConsumed,
+            MainEngineCrankCaseOnHand,
+            MainEngineCrankCaseReceived,
+            TotalEngineMiles,
+            TotalObservedMiles,
+            TotalRunningTimeL,
+            TotalTotalRevolutions,
+        }
+        /// <summary>
+        /// The groups the engine logbook parameters are shown in.
+        /// </summary>
+        public enum EngineLogBookParameterGroups
+        {
+            CylinderOilAccount,
+            CylinderOilAndFWAccounts,
+            FLOWMETERCOUNTERS,
+            FLOWMETERCOUNTERSREADING,
+            FUELOIL,
+            FuelConsumptionAccount,
+            MEPortConsumption,
+            MainEngineRunningHours,
+            NoonReport,
+            OperatingHours,
+            PortConsumptionParameters,
+            TanksBilgeWater,
+            TanksFreshWater,
+            TanksMarpol,
+            TanksOil,
+            TanksOilResidue,
+        }
     }
 }

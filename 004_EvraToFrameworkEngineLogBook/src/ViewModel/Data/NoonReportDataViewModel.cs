@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Helpers;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 {

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Automation.Peers;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 {

@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Services;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 {

@@ -13,6 +13,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
     using DataServices.Shared.Enumerations;
     using System;
     using GetELBParameterByGroupIdRequest = EvraTo.Framework.Common.Model.EngineLogBook.GetELBParameterByGroupIdRequest;
+    using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
     /// <summary>
     /// View model for the noon flow meter counter readings; it turns one flat parameter list into
     /// groups, each holding its own values.

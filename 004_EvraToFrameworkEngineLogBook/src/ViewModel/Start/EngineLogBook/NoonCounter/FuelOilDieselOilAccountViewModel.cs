@@ -23,6 +23,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
     using ELBFuelAttributeDetail = EvraTo.Framework.Common.Model.EngineLogBook.ELBFuelAttributeDetail;
     using GetELBParameterByGroupIdRequest = EvraTo.Framework.Common.Model.EngineLogBook.GetELBParameterByGroupIdRequest;
     using VesselApplicableFuelDetailsResponse = EvraTo.Framework.Common.Model.Marine.VoyageReporting.VesselApplicableFuelDetailsResponse;
+    using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
     /// <summary>
     /// View model for the fuel consumption grid; each applicable fuel type is a selectable column

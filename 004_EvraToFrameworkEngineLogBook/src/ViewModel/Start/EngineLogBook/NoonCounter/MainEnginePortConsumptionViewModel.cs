@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.MEConsumption;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCounter
 {
