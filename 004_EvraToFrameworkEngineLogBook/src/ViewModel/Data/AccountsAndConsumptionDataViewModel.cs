@@ -3,7 +3,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
-using static Enumerations;
+using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
 {
