@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Enums;
 
 namespace EvraTo.Framework.Common.Model.EngineLogBook
 {
@@ -9,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.EngineLogBook
         [DataMember]
         public DateTime LogDate { get; set; }
         [DataMember]
-        public string ParameterGroup { get; set; }
+        public EngineLogBookParameterGroups ParameterGroup { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

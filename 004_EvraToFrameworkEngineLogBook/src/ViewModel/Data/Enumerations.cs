@@ -275,27 +275,5 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             TotalRunningTimeL,
             TotalTotalRevolutions,
         }
-        /// <summary>
-        /// The groups the engine logbook parameters are shown in.
-        /// </summary>
-        public enum EngineLogBookParameterGroups
-        {
-            CylinderOilAccount,
-            CylinderOilAndFWAccounts,
-            FLOWMETERCOUNTERS,
-            FLOWMETERCOUNTERSREADING,
-            FUELOIL,
-            FuelConsumptionAccount,
-            MEPortConsumption,
-            MainEngineRunningHours,
-            NoonReport,
-            OperatingHours,
-            PortConsumptionParameters,
-            TanksBilgeWater,
-            TanksFreshWater,
-            TanksMarpol,
-            TanksOil,
-            TanksOilResidue,
-        }
     }
 }

@@ -26,6 +26,7 @@ using System.Threading;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.MEConsumption;
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption;
+using EvraTo.Framework.Common.Enums;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 {

@@ -1,0 +1,25 @@
+namespace EvraTo.Framework.Common.Enums
+{
+    /// <summary>
+    /// The groups the engine logbook parameters are shown in.
+    /// </summary>
+    public enum EngineLogBookParameterGroups
+    {
+        CylinderOilAccount,
+        CylinderOilAndFWAccounts,
+        FLOWMETERCOUNTERS,
+        FLOWMETERCOUNTERSREADING,
+        FUELOIL,
+        FuelConsumptionAccount,
+        MEPortConsumption,
+        MainEngineRunningHours,
+        NoonReport,
+        OperatingHours,
+        PortConsumptionParameters,
+        TanksBilgeWater,
+        TanksFreshWater,
+        TanksMarpol,
+        TanksOil,
+        TanksOilResidue,
+    }
+}
