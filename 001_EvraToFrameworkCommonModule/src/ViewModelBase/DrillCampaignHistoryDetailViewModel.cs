@@ -891,6 +891,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Contructors
 
+        public DrillCampaignHistoryDetailViewModel(DrillCampaignHistoryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing entity.
+        /// </summary>
+        public DrillCampaignHistoryDetailViewModel(DrillCampaignHistoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a new, empty DrillCampaignHistoryDetail. Every getter then returns
         /// the entity's defaults until values are assigned.

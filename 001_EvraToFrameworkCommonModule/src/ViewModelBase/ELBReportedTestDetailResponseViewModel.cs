@@ -271,6 +271,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public ELBReportedTestDetailResponseViewModel(ELBReportedTestDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing entity.
+        /// </summary>
+        public ELBReportedTestDetailResponseViewModel(ELBReportedTestDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always wraps a fresh empty response; callers replace the entity afterwards if they need
         /// existing data.

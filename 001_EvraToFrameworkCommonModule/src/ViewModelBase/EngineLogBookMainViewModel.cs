@@ -153,5 +153,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return result;
         }
+
+        /// <summary>
+        /// Wraps an existing engine logbook.
+        /// </summary>
+        public EngineLogBookMainViewModel(EngineLogBookMain entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

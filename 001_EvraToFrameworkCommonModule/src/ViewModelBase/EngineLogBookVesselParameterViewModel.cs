@@ -259,5 +259,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.OnIsDirtyChanged();
         }
+
+        /// <summary>
+        /// Wraps an existing vessel parameter; the action runs when the wrapper's dirty state changes.
+        /// </summary>
+        public EngineLogBookVesselParameterViewModel(EngineLogBookVesselParameter entity, EvraTo.Framework.Common.Services.INavigationContext context, Action onDirtyChanged)
+            : base(entity, context, false, true, true)
+        {
+            _onDirtyChanged = onDirtyChanged;
+        }
     }
 }

@@ -172,6 +172,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public EngineLogbookDocumentResponseViewModel(EngineLogbookDocumentResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing entity.
+        /// </summary>
+        public EngineLogbookDocumentResponseViewModel(EngineLogbookDocumentResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public EngineLogbookDocumentResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new EngineLogbookDocumentResponse(), context, true, isStartMarkingDirty, true)
         {
             OnInitialised();

@@ -522,6 +522,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public LinkBilgeSludgeEventDetailResponseViewModel(LinkBilgeSludgeEventDetailResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing entity.
+        /// </summary>
+        public LinkBilgeSludgeEventDetailResponseViewModel(LinkBilgeSludgeEventDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The wrapper always starts from a fresh, empty response entity. The base receives
         /// isStartMarkingDirty, which controls whether edits count as dirty from the start, along

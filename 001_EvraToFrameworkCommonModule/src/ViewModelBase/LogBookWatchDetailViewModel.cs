@@ -170,5 +170,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         private bool _isSelected;
         private CompletionStatus _status;
+
+        /// <summary>
+        /// Wraps an existing watch detail.
+        /// </summary>
+        public LogBookWatchDetailViewModel(LogBookWatchDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

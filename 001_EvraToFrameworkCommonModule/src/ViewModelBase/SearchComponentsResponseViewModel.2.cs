@@ -593,6 +593,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             _changesAction = changesAction;
         }
 
+        public SearchComponentsResponseViewModel(INavigationContext context, Action changesAction)
+            : this(context, changesAction, true)
+        {
+        }
+
         /// <summary>
         /// Runs no OnInitialised. The icon flags stay false, LandingFormMessage stays null and no
         /// ComponentCode baseline is captured.
