@@ -1137,5 +1137,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsOverDue);
             }
         }
+
+        /// <summary>
+        /// Gets or sets whether the item is marked for removal from the list it is mapped in.
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set { Set(() => IsDeleted, ref _isDeleted, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item can be selected; an item already mapped cannot be picked again.
+        /// </summary>
+        public bool IsSelectionEnabled
+        {
+            get { return _isSelectionEnabled; }
+            set { Set(() => IsSelectionEnabled, ref _isSelectionEnabled, value); }
+        }
     }
 }

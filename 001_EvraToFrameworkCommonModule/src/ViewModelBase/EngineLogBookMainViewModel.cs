@@ -155,6 +155,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a new, empty engine logbook.
+        /// </summary>
+        public EngineLogBookMainViewModel()
+        {
+        }
+
+        /// <summary>
         /// Wraps an existing engine logbook.
         /// </summary>
         public EngineLogBookMainViewModel(EngineLogBookMain entity, INavigationContext context)

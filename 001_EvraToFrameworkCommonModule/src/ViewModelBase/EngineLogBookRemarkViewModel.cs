@@ -446,5 +446,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             
             base.Cleanup();
         }
+
+        public bool IsReadOnlyRemarks
+        {
+            get { return _isReadOnlyRemarks; }
+            set { Set(() => IsReadOnlyRemarks, ref _isReadOnlyRemarks, value); }
+        }
+
+        public CompletionStatus Status
+        {
+            get { return _status; }
+            set { Set(() => Status, ref _status, value); }
+        }
+
+        public bool IsAddedNotedCondition
+        {
+            get { return _isAddedNotedCondition; }
+            set { Set(() => IsAddedNotedCondition, ref _isAddedNotedCondition, value); }
+        }
     }
 }

@@ -261,6 +261,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a new, empty vessel parameter.
+        /// </summary>
+        public EngineLogBookVesselParameterViewModel()
+        {
+        }
+
+        /// <summary>
         /// Wraps an existing vessel parameter; the action runs when the wrapper's dirty state changes.
         /// </summary>
         public EngineLogBookVesselParameterViewModel(EngineLogBookVesselParameter entity, EvraTo.Framework.Common.Services.INavigationContext context, Action onDirtyChanged)

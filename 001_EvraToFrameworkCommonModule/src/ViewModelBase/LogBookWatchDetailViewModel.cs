@@ -172,11 +172,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private CompletionStatus _status;
 
         /// <summary>
+        /// Wraps a new, empty watch detail.
+        /// </summary>
+        public LogBookWatchDetailViewModel()
+        {
+        }
+
+        /// <summary>
         /// Wraps an existing watch detail.
         /// </summary>
         public LogBookWatchDetailViewModel(LogBookWatchDetail entity, INavigationContext context)
             : base(entity, context, false, true, true)
         {
+        }
+
+        public CompletionStatus Status
+        {
+            get { return _status; }
+            set { Set(() => Status, ref _status, value); }
         }
     }
 }

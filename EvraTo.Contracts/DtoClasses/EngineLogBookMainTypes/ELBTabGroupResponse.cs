@@ -7,5 +7,9 @@ namespace EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes
     {
         [DataMember]
         public string GroupId { get; set; }
+        [DataMember]
+        public string GroupName { get; set; }
+        [DataMember]
+        public bool? IsActive { get; set; }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using EvraTo.Framework.Common.Enums;
 
 namespace EvraTo.Framework.Common.Model.EngineLogBook
 {

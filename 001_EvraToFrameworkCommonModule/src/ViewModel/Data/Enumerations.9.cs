@@ -2940,6 +2940,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             InsurenceClaimCostReport,
             PORTPLANNING,
             PORTPLANNINGEXCEL,
+
+            EngineLogBookReport,
         }
     }
 }

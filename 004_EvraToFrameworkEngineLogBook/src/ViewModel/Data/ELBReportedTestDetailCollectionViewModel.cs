@@ -77,7 +77,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             Messenger.Default.Register<ELBReportedTestDetailResponse>(this, ID + "EditTest", EditTest);
         }
 
-        public ELBReportedTestDetailCollectionViewModel() : base(NavigationContext.DesignContext())
+        public ELBReportedTestDetailCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -275,5 +275,26 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             TotalRunningTimeL,
             TotalTotalRevolutions,
         }
+        /// <summary>
+        /// The conditions the engine room can be logged in.
+        /// </summary>
+        public enum EngineRoomCondition
+        {
+            Shutdown,
+        }
+        /// <summary>
+        /// The engine logbook tabs whose parameters are looked up by tab.
+        /// </summary>
+        public enum LogBookTabStructure
+        {
+            MainEngineCounters,
+        }
+        /// <summary>
+        /// The engine logbook module's security areas.
+        /// </summary>
+        public enum EngineLogBookModule
+        {
+            EngineLogBook,
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.DataServices.Shared.Contracts.Vessel
 {
@@ -7,5 +8,11 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
     {
         [DataMember]
         public string TabStructureId { get; set; }
+        [DataMember]
+        public string TabId { get; set; }
+        [DataMember]
+        public string TabName { get; set; }
+        [DataMember]
+        public CompletionStatus TabCompletionStatus { get; set; }
     }
 }

@@ -5,5 +5,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting
     [DataContract]
     public class ExternalDocumentImplementationResponse
     {
+        [DataMember]
+        public bool OperationSuccess { get; set; }
     }
 }

@@ -213,7 +213,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                             {
                                 if ((x.ComponentParameters as List<Parameter>).Any(y => y.Values.Any(z => z.CurrentTimeSlot == this.SelectedParameter.CurrentTimeSlot)))
                                 {
-                                    (x.ComponentParameters as List<Parameter>).ForEach(y => (y.Values.Where(z => z.CurrentTimeSlot == this.SelectedParameter.CurrentTimeSlot).FirstOrDefault().IsSelected = true));
+                                    (x.ComponentParameters as List<Parameter>).ForEach(y => y.Values.Where(z => z.CurrentTimeSlot == this.SelectedParameter.CurrentTimeSlot).FirstOrDefault().IsSelected = true);
                                     (x.ComponentParameters as List<Parameter>).ForEach(y => y.Values.Where(z => z.CurrentTimeSlot != this.SelectedParameter.CurrentTimeSlot).ToList().ForEach(i => i.IsSelected = false));
                                 }
                             }
@@ -221,8 +221,8 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                             {
                                 if ((x.ComponentParameters as List<Component>).Any(j => (j.Parameters.Any(k => (k.Values.Any(l => l.CurrentTimeSlot == this.SelectedParameter.CurrentTimeSlot))))))
                                 {
-                                    (x.ComponentParameters as List<Component>).ForEach(j => j.Parameters.ForEach(k => (k.Values.Where(l => l.CurrentTimeSlot == this.SelectedParameter.CurrentTimeSlot).FirstOrDefault().IsSelected = true)));
-                                    (x.ComponentParameters as List<Component>).ForEach(j => j.Parameters.ForEach(k => (k.Values.Where(l => l.CurrentTimeSlot != this.SelectedParameter.CurrentTimeSlot).ToList().ForEach(i => i.IsSelected = false))));
+                                    (x.ComponentParameters as List<Component>).ForEach(j => j.Parameters.ForEach(k => k.Values.Where(l => l.CurrentTimeSlot == this.SelectedParameter.CurrentTimeSlot).FirstOrDefault().IsSelected = true));
+                                    (x.ComponentParameters as List<Component>).ForEach(j => j.Parameters.ForEach(k => k.Values.Where(l => l.CurrentTimeSlot != this.SelectedParameter.CurrentTimeSlot).ToList().ForEach(i => i.IsSelected = false)));
                                 }
                             }
                         });
@@ -828,7 +828,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
                 }
                 else if (x.ComponentParameters is List<Parameter>)
                 {
-                    (x.ComponentParameters as List<Parameter>).ForEach(y => (y.Values.Where(z => z.IsDirty).ToList().ForEach(z => { z.ClearIsDirty(); })));
+                    (x.ComponentParameters as List<Parameter>).ForEach(y => y.Values.Where(z => z.IsDirty).ToList().ForEach(z => { z.ClearIsDirty(); }));
                 }
             });
         }

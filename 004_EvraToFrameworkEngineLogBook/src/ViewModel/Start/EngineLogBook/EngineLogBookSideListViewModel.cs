@@ -117,7 +117,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
             _fromDate = DateTime.SpecifyKind(_fromDate, DateTimeKind.Unspecified);
         }
 
-        public EngineLogBookSideListViewModel() : base(NavigationContext.DesignContext(), "")
+        public EngineLogBookSideListViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "")
         {
             _toDate = DateTime.Now.Date;
             _fromDate = ToDate.AddDays(-30);

@@ -26,7 +26,6 @@ using System.Threading;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.MEConsumption;
 using static EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data.FuelConsumption;
-using EvraTo.Framework.Common.Enums;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 {
@@ -655,7 +654,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
             // the operating hours and cylinder oil checks. The noon report section decides this
             // through its own SetTabcompletionStatus.
             if ((FuelOilDieselOilAccount.IsActive && FuelOilDieselOilAccount.FuelConsumptions != null && FuelOilDieselOilAccount.FuelConsumptions.Any()
-                && FuelOilDieselOilAccount.FuelConsumptions.Any(x => (x.ConsumptionTypeId != GetKeyValue(ELBConsumptionEnums.Lubricating) && x.Columns != null && x.Columns.Any(y => y.CellValue != null)))) ||
+                && FuelOilDieselOilAccount.FuelConsumptions.Any(x => (x.ConsumptionTypeId != EnumsHelper.GetKeyValue(ELBConsumptionEnums.Lubricating) && x.Columns != null && x.Columns.Any(y => y.CellValue != null)))) ||
                 (OperatingHours.IsActive && OperatingHours.OperatingHoursParameterGroups.Any(x => !"Previous".Equals(x.ComponentParameterId) && x.Values != null && x.Values.Any(y => !string.IsNullOrWhiteSpace(y.CurrentValue)))) ||
                 (CylinderOilFreshWaterAccountViewModel.IsActive && CylinderOilFreshWaterAccountViewModel.CylinderOilAndFreshWaterAccountParametersGroups.Any(x => !"Previous".Equals(x.ComponentParameterId) && x.Values != null && x.Values.Any(y => !string.IsNullOrWhiteSpace(y.CurrentValue)))) ||
                 (MainEnginePortConsumption.IsActive && MainEnginePortConsumption.MeConsumptions != null && MainEnginePortConsumption.MeConsumptions.Any(x => x.Columns != null && x.Columns.Any(y => y.CellValue != null))) ||

@@ -25,7 +25,6 @@ using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using ControlPermission = EvraTo.DataServices.Shared.Contracts.Common.ControlPermission;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
-using EvraTo.Framework.Common.Enums;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 {

@@ -14,7 +14,6 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
     using System;
     using GetELBParameterByGroupIdRequest = EvraTo.Framework.Common.Model.EngineLogBook.GetELBParameterByGroupIdRequest;
     using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
-    using EvraTo.Framework.Common.Enums;
     /// <summary>
     /// View model for the noon flow meter counter readings; it turns one flat parameter list into
     /// groups, each holding its own values.

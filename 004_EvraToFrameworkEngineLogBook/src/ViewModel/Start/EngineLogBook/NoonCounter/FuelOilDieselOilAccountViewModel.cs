@@ -1,6 +1,5 @@
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCounter
 {
-    using Common.Enums;
     using Common.Extensions;
     using Common.Model.EngineLogBook;
     using Common.Model.Marine.VoyageReporting;

@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.EngineLogBook.ViewModel.Data;
 using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
-using EvraTo.Framework.Common.Enums;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCounter
 {

@@ -1,4 +1,4 @@
-namespace EvraTo.Framework.Common.Enums
+namespace EvraTo.Framework.Common.Model.EngineLogBook
 {
     /// <summary>
     /// The groups the engine logbook parameters are shown in.
