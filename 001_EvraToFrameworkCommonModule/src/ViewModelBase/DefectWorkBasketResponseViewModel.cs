@@ -1720,5 +1720,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _navigateToRwd; }
             set { Set(() => NavigateToRwd, ref _navigateToRwd, value); }
         }
+
+        public bool IsOverDueVisible
+        {
+            get { return _isOverDueVisible; }
+            set { Set(() => IsOverDueVisible, ref _isOverDueVisible, value); }
+        }
     }
 }

@@ -2941,5 +2941,107 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public DefectWorkOrderViewModel()
         {
         }
+
+        public string ComponentName
+        {
+            get { return _componentName; }
+            set { Set(() => ComponentName, ref _componentName, value); }
+        }
+
+        public SpecialisedObservableCollection<LinkedDrillCampaignResponseViewModel> CorrectiveActionLinkedDrillsAndCampaigns
+        {
+            get { return _correctiveActionLinkedDrillsAndCampaigns; }
+            set { Set(() => CorrectiveActionLinkedDrillsAndCampaigns, ref _correctiveActionLinkedDrillsAndCampaigns, value); }
+        }
+
+        public SpecialisedObservableCollection<LinkedInspectionFindingsResponseViewModel> CorrectiveActionLinkedFinding
+        {
+            get { return _correctiveActionLinkedFinding; }
+            set { Set(() => CorrectiveActionLinkedFinding, ref _correctiveActionLinkedFinding, value); }
+        }
+
+        public SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> CorrectiveActionLinkedRequisition
+        {
+            get { return _correctiveActionLinkedRequisition; }
+            set { Set(() => CorrectiveActionLinkedRequisition, ref _correctiveActionLinkedRequisition, value); }
+        }
+
+        public SpecialisedObservableCollection<LinkedDocumentManagerResponseViewModel> CorrectiveActionLinkedTechnicalCircular
+        {
+            get { return _correctiveActionLinkedTechnicalCircular; }
+            set { Set(() => CorrectiveActionLinkedTechnicalCircular, ref _correctiveActionLinkedTechnicalCircular, value); }
+        }
+
+        public SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel> CorrectiveActionLinkedWorkOrder
+        {
+            get { return _correctiveActionLinkedWorkOrder; }
+            set { Set(() => CorrectiveActionLinkedWorkOrder, ref _correctiveActionLinkedWorkOrder, value); }
+        }
+
+        public string DamageFormLabel
+        {
+            get { return _damageFormLabel; }
+            set { Set(() => DamageFormLabel, ref _damageFormLabel, value); }
+        }
+
+        public bool IsCreateIncidentReport
+        {
+            get { return _isCreateIncidentReport; }
+            set { Set(() => IsCreateIncidentReport, ref _isCreateIncidentReport, value); }
+        }
+
+        public bool IsFromBreakInPassage
+        {
+            get { return _isFromBreakInPassage; }
+            set { Set(() => IsFromBreakInPassage, ref _isFromBreakInPassage, value); }
+        }
+
+        public bool IsFromPortCallEvent
+        {
+            get { return _isFromPortCallEvent; }
+            set { Set(() => IsFromPortCallEvent, ref _isFromPortCallEvent, value); }
+        }
+
+        public bool IsLinkIncidentReport
+        {
+            get { return _isLinkIncidentReport; }
+            set { Set(() => IsLinkIncidentReport, ref _isLinkIncidentReport, value); }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set { Set(() => IsViewMode, ref _isViewMode, value); }
+        }
+
+        public MarineCorrectiveActionDetailCollection MarineCorrectiveActionDetails
+        {
+            get { return _marineCorrectiveActionDetails; }
+            set { Set(() => MarineCorrectiveActionDetails, ref _marineCorrectiveActionDetails, value); }
+        }
+
+        public HazoccLinkResponseViewModel OffhireIncidentForDelete
+        {
+            get { return _offhireIncidentForDelete; }
+            set { Set(() => OffhireIncidentForDelete, ref _offhireIncidentForDelete, value); }
+        }
+
+        public string OwnerSpecificId
+        {
+            get { return _ownerSpecificId; }
+            set { Set(() => OwnerSpecificId, ref _ownerSpecificId, value); }
+        }
+
+        public string SpecificAttributeValue
+        {
+            get { return _specificAttributeValue; }
+            set { Set(() => SpecificAttributeValue, ref _specificAttributeValue, value); }
+        }
+
+        public string SystemAreaName
+        {
+            get { return _systemAreaName; }
+            set { Set(() => SystemAreaName, ref _systemAreaName, value); }
+        }
     }
 }

@@ -290,5 +290,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new LinkedInsuranceClaimResponse(), context, true, isStartMarkingDirty, true)
         {
         }
+
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set { Set(() => IsDeleted, ref _isDeleted, value); }
+        }
     }
 }

@@ -691,5 +691,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public bool CanCheckRescheduleRules
+        {
+            get { return _canCheckRescheduleRules; }
+            set { Set(() => CanCheckRescheduleRules, ref _canCheckRescheduleRules, value); }
+        }
     }
 }

@@ -1115,5 +1115,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CertificateList);
             }
         }
+
+        public string CocRequiredNote
+        {
+            get { return _cocRequiredNote; }
+            set { Set(() => CocRequiredNote, ref _cocRequiredNote, value); }
+        }
+
+        public bool IsCocTagVisible
+        {
+            get { return _isCocTagVisible; }
+            set { Set(() => IsCocTagVisible, ref _isCocTagVisible, value); }
+        }
+
+        public bool ShowReportWorkDoneAlert
+        {
+            get { return _showReportWorkDoneAlert; }
+            set { Set(() => ShowReportWorkDoneAlert, ref _showReportWorkDoneAlert, value); }
+        }
     }
 }

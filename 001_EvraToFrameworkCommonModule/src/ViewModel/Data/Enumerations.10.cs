@@ -37,7 +37,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Office", KeyValue = "GLAS00000551")]
             Office = 1,
             [EnumValueData(Name = "ThirdParty", KeyValue = "GLAS00000552")]
-            ThirdParty = 2
+            ThirdParty = 2,
+            Rank,
+            Role,
+            Ship,
         }
 
         /// <summary>
@@ -512,13 +515,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "VOI 4", KeyValue = "D90200000004")]
             VOI4 = 3,
             [EnumValueData(Name = "VOI 5", KeyValue = "D90200000005")]
-            VOI5 = 4
+            VOI5 = 4,
+            A,
+            B,
+            C,
         }
 
         public enum VOISource
         {
             [EnumValueData(Name = "Defect Manager", KeyValue = "GLAS00000287")]
-            DefectManager = 0
+            DefectManager = 0,
+            Defect,
+            DefectManagerActionReport,
         }
 
         public enum VOIStatus

@@ -105,6 +105,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MocElectronicPermits = 41,
             VesselHazardousOccurrenceReport = 43,
             VesselMocTaskDetails = 44,
+            DrillAndCampaign,
         }
 
 

@@ -847,6 +847,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             LogbookDocuments,
             SewageRecordBook_ClosingReport,
             MLC_discharge_monitoring_and_control_logs,
+            DEFECT_MANAGER_HIERARCHY_TEMPLATE,
+            MAKE_USE_OF_DEFECT_SYSTEM_AREA_HIERARCHY_PLUS_COMPONENT_HIERARCHY_TREE,
+            MAKE_USE_OF_RISK_AND_SAFETY_MANDATORY_FOR_DEFECT,
         }
         /// <summary>
         /// Defines VesselTrackerStatus

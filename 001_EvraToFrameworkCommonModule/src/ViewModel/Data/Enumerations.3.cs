@@ -143,6 +143,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CLMDC_004 = 8,
             [EnumValueData(Name = "CLMDC_005", KeyValue = "CLMDC_005")]
             CLMDC_005 = 9,
+            DEFCDIRLOC,
+            DEFCDIRUNTSAFE,
+            MIPL,
+            MMCI,
+            SAPR,
+            SATC,
+            SOFV,
         }
 
         /// <summary>
@@ -202,8 +209,43 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Due in 30 Days", KeyValue = "DaughterDueIn30Days")]
             DaughterDueIn30Days = 21,
             [EnumValueData(Name = "Critical", KeyValue = "DaughterCriticalDefect")]
-            DaughterCriticalDefect = 22
-
+            DaughterCriticalDefect = 22,
+            AwaitingCOC,
+            AwaitingClosure,
+            AwaitingFlag,
+            Critical,
+            DaughterCraftDefectCriticalDefects,
+            DaughterCraftDefectDueIn30DaysDefects,
+            DaughterCraftDefectOpenDefects,
+            DaughterCraftDefectOverDueDefects,
+            DefectList_Due,
+            DefectList_OverDue,
+            DueInThirtyDays,
+            FleetDefect_COC_ApprovedCount,
+            Open,
+            OpenWorkOrders,
+            OptionAllDefect,
+            OptionDefectCategory,
+            OptionDefectSiteType,
+            OptionDefectStatusOpen,
+            OptionDefectStatusOverdue,
+            OptionDefectStatusWithin7Days,
+            OptionDefectSystemArea,
+            OptionDefectVOI,
+            OverDue,
+            PendingReschedule,
+            PlannedAtPort,
+            PlannedAtPortApproved,
+            PlannedAtSea,
+            PlannedAtSeaApproved,
+            PlannedForDrydock,
+            PlannedForDrydockApproved,
+            PlannedForLayover,
+            PlannedForLayoverApproved,
+            RescheduleWorkOrders,
+            VOIRating,
+            VesselDefect_COC_ApprovedCount,
+            VesselDefect_COC_OpenCount,
         }
 
         /// <summary>
@@ -234,6 +276,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             FlagPending = 9,
             [EnumValueData(Name = "Flag Dispensation Issued", KeyValue = "FlagApproved")]
             FlagApproved = 10,
+            AddedInDamageForm,
+            ApprovedJobs,
+            ApprovedTotal,
+            CompletedTotal,
+            GaurenteeClaim,
+            OpenJobs,
+            OpenTotal,
+            RejectedCoc,
+            TotalOffHire,
+            VesselTotal,
         }
         public enum Department
         {

@@ -2942,6 +2942,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PORTPLANNINGEXCEL,
 
             EngineLogBookReport,
+            DEFECT_MANAGER_REPORT,
+            DEFECT_MANAGER_REPORT_EXCEL,
+            ReportDefectDamageDetail,
+            ReportDefectDamageListing,
+            ReportDefectManagerDetails,
+            ReportDefectManagerListing,
         }
     }
 }

@@ -372,5 +372,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             : this(entity, context, true)
         {
         }
-  }
+
+        public string PstId
+        {
+            get { return _pstId; }
+            set { Set(() => PstId, ref _pstId, value); }
+        }
+    }
 }
