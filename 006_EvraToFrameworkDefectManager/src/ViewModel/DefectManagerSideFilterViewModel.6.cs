@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
 using DefectStatistics = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.DefectStatistics;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 
 
 namespace EvraTo.Framework.DefectManager.ViewModel

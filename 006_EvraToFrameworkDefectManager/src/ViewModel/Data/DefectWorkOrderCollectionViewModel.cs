@@ -29,6 +29,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Data
 {

@@ -684,7 +684,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 RelatedId = null,
                 SourceId = _defectWorkOrderId,
                 RelatedToName = EnumsHelper.GetKeyValue<VesselModuleAssociationTable>(VesselModuleAssociationTable.PortCallDetails),
-                SourceName = EnumsHelper.GetKeyValue<Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.DefectWorkOrder),
+                SourceName = EnumsHelper.GetKeyValue<Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.DefectWorkOrder),
                 AssociationTypeId = EnumsHelper.GetKeyValue<VesselModuleAssociationType>(VesselModuleAssociationType.PortEvent),
                 IsSource = true
             };
@@ -723,9 +723,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 VesId = _vesselId,
                 RelatedId = null,
                 SourceId = _defectWorkOrderId,
-                RelatedTo = EnumsHelper.GetKeyValue<Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakPassage),
-                SourceName = EnumsHelper.GetKeyValue<Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.DefectWorkOrder),
-                AssociationTypeId = EnumsHelper.GetKeyValue<Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType>(Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationType.DefectBreakIn),
+                RelatedTo = EnumsHelper.GetKeyValue<Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakPassage),
+                SourceName = EnumsHelper.GetKeyValue<Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.DefectWorkOrder),
+                AssociationTypeId = EnumsHelper.GetKeyValue<Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationType>(Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationType.DefectBreakIn),
                 IsSource = false
             };
         }

@@ -685,7 +685,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                                     AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.LinkedTechnicalCircularForCorrectiveAction),
                                     SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.MarineCorrectiveAction),
                                     SourceId = MarineCorrectiveAction.MacId,
-                                    RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.DocumentManagerFile),
+                                    RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.DocumentManagerFile),
                                     RelatedId = x.DmfId,
                                     IsDeleted = x.IsDeleted,
                                 };

@@ -31,6 +31,7 @@ using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using Task = System.Threading.Tasks.Task;
 using Enums = EvraTo.DataServices.Shared.Enumerations;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 {

@@ -25,6 +25,7 @@ using EvraTo.Framework.DefectManager.ViewModel.Data;
 using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.VoyageReporting;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 {

@@ -32,6 +32,8 @@ using EvraTo.Framework.Common.ViewModel;
 using DesignNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
 using DefectAttribute = EvraTo.DataServices.Shared.Enumerations.Vessel.DefectAttribute;
 using LinkedOrderRequisitionDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
+using VesselModuleAssociationTable = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {

@@ -20,6 +20,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Vessel;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 #endregion
 

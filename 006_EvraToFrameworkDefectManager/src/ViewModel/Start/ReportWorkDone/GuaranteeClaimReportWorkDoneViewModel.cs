@@ -23,6 +23,7 @@ using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {
