@@ -1726,5 +1726,103 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isOverDueVisible; }
             set { Set(() => IsOverDueVisible, ref _isOverDueVisible, value); }
         }
+
+        public string AccountCode
+        {
+            get { return Entity != null ? Entity.AccountCode : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.AccountCode, value))
+                {
+                    Entity.AccountCode = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => AccountCode);
+            }
+        }
+
+        public string Category
+        {
+            get { return Entity != null ? Entity.Category : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.Category, value))
+                {
+                    Entity.Category = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => Category);
+            }
+        }
+
+        public string DefectName
+        {
+            get { return Entity != null ? Entity.DefectName : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.DefectName, value))
+                {
+                    Entity.DefectName = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => DefectName);
+            }
+        }
+
+        public string DefectNumber
+        {
+            get { return Entity != null ? Entity.DefectNumber : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.DefectNumber, value))
+                {
+                    Entity.DefectNumber = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => DefectNumber);
+            }
+        }
+
+        public string Priority
+        {
+            get { return Entity != null ? Entity.Priority : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.Priority, value))
+                {
+                    Entity.Priority = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => Priority);
+            }
+        }
+
+        public string SiteTypeDescription
+        {
+            get { return Entity != null ? Entity.SiteTypeDescription : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.SiteTypeDescription, value))
+                {
+                    Entity.SiteTypeDescription = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => SiteTypeDescription);
+            }
+        }
+
+        public int? YardGuaranteeClaimNumber
+        {
+            get { return Entity != null ? Entity.YardGuaranteeClaimNumber : default(int?); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.YardGuaranteeClaimNumber, value))
+                {
+                    Entity.YardGuaranteeClaimNumber = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => YardGuaranteeClaimNumber);
+            }
+        }
     }
 }

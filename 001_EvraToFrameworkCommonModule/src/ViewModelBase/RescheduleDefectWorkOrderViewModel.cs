@@ -697,5 +697,89 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _canCheckRescheduleRules; }
             set { Set(() => CanCheckRescheduleRules, ref _canCheckRescheduleRules, value); }
         }
+
+        public string ApprovedBy
+        {
+            get { return Entity != null ? Entity.ApprovedBy : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.ApprovedBy, value))
+                {
+                    Entity.ApprovedBy = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => ApprovedBy);
+            }
+        }
+
+        public string ApproverRole
+        {
+            get { return Entity != null ? Entity.ApproverRole : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.ApproverRole, value))
+                {
+                    Entity.ApproverRole = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => ApproverRole);
+            }
+        }
+
+        public string RequestedBy
+        {
+            get { return Entity != null ? Entity.RequestedBy : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.RequestedBy, value))
+                {
+                    Entity.RequestedBy = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => RequestedBy);
+            }
+        }
+
+        public string RequesterRole
+        {
+            get { return Entity != null ? Entity.RequesterRole : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.RequesterRole, value))
+                {
+                    Entity.RequesterRole = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => RequesterRole);
+            }
+        }
+
+        public string StatusShortCode
+        {
+            get { return Entity != null ? Entity.StatusShortCode : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.StatusShortCode, value))
+                {
+                    Entity.StatusShortCode = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => StatusShortCode);
+            }
+        }
+
+        public string WorkOrderReasonDescription
+        {
+            get { return Entity != null ? Entity.WorkOrderReasonDescription : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.WorkOrderReasonDescription, value))
+                {
+                    Entity.WorkOrderReasonDescription = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => WorkOrderReasonDescription);
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
 
 namespace EvraTo.Contracts.Custom.DefectManager
 {
@@ -71,5 +72,15 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public int? OffHireMin { get; set; }
         [DataMember]
         public List<DefectActionTaken> ActionTaken { get; set; }
+        [DataMember]
+        public List<DefectReportWorkOrderSymptom> Symptoms { get; set; }
+        [DataMember]
+        public List<DefectReportWorkOrderRank> StaffRank { get; set; }
+        [DataMember]
+        public List<DefectReportWorkOrderPartsUsed> PartsUsed { get; set; }
+        [DataMember]
+        public List<RelatedJobsDetailResponse> AdditionalJobs { get; set; }
+        [DataMember]
+        public List<DefectReportWorkOrderHSE> HSEAssessment { get; set; }
     }
 }

@@ -378,5 +378,75 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
             get { return _pstId; }
             set { Set(() => PstId, ref _pstId, value); }
         }
+
+        public string ControlRequired
+        {
+            get { return Entity != null ? Entity.ControlRequired : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.ControlRequired, value))
+                {
+                    Entity.ControlRequired = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => ControlRequired);
+            }
+        }
+
+        public string DhrId
+        {
+            get { return Entity != null ? Entity.DhrId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.DhrId, value))
+                {
+                    Entity.DhrId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => DhrId);
+            }
+        }
+
+        public string DrwId
+        {
+            get { return Entity != null ? Entity.DrwId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.DrwId, value))
+                {
+                    Entity.DrwId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => DrwId);
+            }
+        }
+
+        public string HSEHazard
+        {
+            get { return Entity != null ? Entity.HSEHazard : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.HSEHazard, value))
+                {
+                    Entity.HSEHazard = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => HSEHazard);
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.VesId, value))
+                {
+                    Entity.VesId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => VesId);
+            }
+        }
     }
 }
