@@ -1824,5 +1824,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => YardGuaranteeClaimNumber);
             }
         }
+
+        public DefectWorkBasketResponseViewModel(DefectWorkBasketResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

@@ -164,5 +164,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
+
+        public EngineLogbookDocumentRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public EngineLogbookDocumentRequestViewModel(EngineLogbookDocumentRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EngineLogbookDocumentRequestViewModel(EngineLogbookDocumentRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -1452,5 +1452,11 @@ using ScheduleJobIntervalType = EvraTo.DataServices.Shared.Enumerations.Vessel.S
             set { Set(() => ShowActionTitle, ref _showActionTitle, value); }
         }
         #endregion
+
+        public Guid AdditionalDetailRowIdentifier
+        {
+            get { return _additionalDetailRowIdentifier; }
+            set { Set(() => AdditionalDetailRowIdentifier, ref _additionalDetailRowIdentifier, value); }
+        }
     }
 }

@@ -720,5 +720,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public ScheduleTaskHSERiskViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

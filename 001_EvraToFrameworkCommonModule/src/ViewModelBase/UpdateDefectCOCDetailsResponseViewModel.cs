@@ -1133,5 +1133,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _showReportWorkDoneAlert; }
             set { Set(() => ShowReportWorkDoneAlert, ref _showReportWorkDoneAlert, value); }
         }
+
+        public UpdateDefectCOCDetailsResponseViewModel(UpdateDefectCOCDetailsResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

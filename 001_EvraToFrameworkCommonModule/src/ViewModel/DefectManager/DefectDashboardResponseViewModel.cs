@@ -2387,5 +2387,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             get { return _daughterCriticalDefect; }
             set { Set(() => DaughterCriticalDefect, ref _daughterCriticalDefect, value); }
         }
+
+        public DefectDashboardResponseViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

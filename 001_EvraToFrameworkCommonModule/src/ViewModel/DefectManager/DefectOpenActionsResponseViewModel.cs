@@ -1407,5 +1407,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         {
             await ViewVOIRatingDetailsAsync();
         }
+
+        public DefectOpenActionsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public DefectOpenActionsResponseViewModel(DefectOpenActionsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DefectOpenActionsResponseViewModel(DefectOpenActionsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

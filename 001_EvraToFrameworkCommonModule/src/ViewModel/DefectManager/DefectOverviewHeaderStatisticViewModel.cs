@@ -140,5 +140,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnStatisticChanged();
         partial void OnCountChanging(ref int value);
         partial void OnCountChanged();
+
+        public DefectOverviewHeaderStatisticViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public DefectOverviewHeaderStatisticViewModel(DefectOverviewHeaderStatistic entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DefectOverviewHeaderStatisticViewModel(DefectOverviewHeaderStatistic entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -96,5 +96,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         partial void OnStatisticChanged();
         partial void OnCountChanging(ref int value);
         partial void OnCountChanged();
+
+        public DefectWorkOrderStatisticViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

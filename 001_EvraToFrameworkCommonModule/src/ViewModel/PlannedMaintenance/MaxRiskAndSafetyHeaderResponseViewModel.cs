@@ -179,5 +179,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         partial void OnMaxRiskFactorChanged();
         partial void OnSafetyPrecautionsCountChanging(ref Int32 value);
         partial void OnSafetyPrecautionsCountChanged();
+
+        public MaxRiskAndSafetyHeaderResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public MaxRiskAndSafetyHeaderResponseViewModel(MaxRiskAndSafetyHeaderResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MaxRiskAndSafetyHeaderResponseViewModel(MaxRiskAndSafetyHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -849,5 +849,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
         partial void OnBreakInPassageTypeChanged();
         partial void OnLinkedDefectWorkOrderDetailChanging(ref EvraTo.Contracts.Custom.Common.LinkedDefectWorkOrderDetail value);
         partial void OnLinkedDefectWorkOrderDetailChanged();
+
+        public PortcallHeaderDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

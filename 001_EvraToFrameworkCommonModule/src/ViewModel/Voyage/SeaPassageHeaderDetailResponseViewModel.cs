@@ -354,5 +354,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
 		partial void OnEndDateChanged();
 		partial void OnIsVesselLoadedFlagChanging(ref bool? value);
 		partial void OnIsVesselLoadedFlagChanged();
-	}
+
+        public SeaPassageHeaderDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public SeaPassageHeaderDetailResponseViewModel(SeaPassageHeaderDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SeaPassageHeaderDetailResponseViewModel(SeaPassageHeaderDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+    }
 }

@@ -328,7 +328,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Causation
         partial void OnLongDescriptionChanged();
         partial void OnLookupCodeChanging(ref string value);
         partial void OnLookupCodeChanged();
-    }
 
-    #endregion
+        public MarineCausationDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public MarineCausationDetailViewModel(MarineCausationDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MarineCausationDetailViewModel(MarineCausationDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+    }
 }

@@ -2443,5 +2443,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         {
             var task = ViewVOIRatingDetailsAsync();
         }
+
+        public DaughterCraftDefectDashboardDetailsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public DaughterCraftDefectDashboardDetailsResponseViewModel(DaughterCraftDefectDashboardDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DaughterCraftDefectDashboardDetailsResponseViewModel(DaughterCraftDefectDashboardDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }
