@@ -15,6 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using DesignNavigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext;
+using EvraTo.Contracts.Custom.DefectManager;
 
 namespace EvraTo.Framework.DefectManager.ViewModel
 {

@@ -21,6 +21,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
     using EvraTo.DataServices.Shared.Enumerations;
     using System.Threading;
     using System.Threading.Tasks;
+    using EvraTo.Contracts.Custom.DefectManager;
 
     /// <summary>
     /// Findings linked to one defect work order; keeps LinkedFindingsCount and IsLinkButtonVisible

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Contracts.Custom.DefectManager;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Data
 {

@@ -251,5 +251,38 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             [EnumValueData(Name = "Rejected", KeyValue = "GLAS00000044")]
             Rejected
         }
+        /// <summary>
+        /// The keys of the navigation parameters the repair job views pass on.
+        /// </summary>
+        public enum NavigateParameters
+        {
+            VesselId,
+            VesselName,
+            ChangeSystemArea,
+            ComponentSelectionMandatory,
+        }
+        /// <summary>
+        /// The messenger tokens the repair job views register under.
+        /// </summary>
+        public enum MessageTokens
+        {
+            ChangedSystemArea,
+            ActionAddEditToken,
+        }
+        /// <summary>
+        /// The vessel tables a defect's linked records belong to.
+        /// </summary>
+        public enum VesselTable
+        {
+            IncidentsManager,
+            DefectWorkOrders,
+        }
+        /// <summary>
+        /// The kinds of HSE assessment entries.
+        /// </summary>
+        public enum HSETypeEnum
+        {
+            Impact,
+        }
     }
 }

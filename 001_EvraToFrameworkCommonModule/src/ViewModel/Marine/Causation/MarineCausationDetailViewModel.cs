@@ -345,4 +345,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Causation
             OnInitialised();
         }
     }
+
+    #endregion
 }

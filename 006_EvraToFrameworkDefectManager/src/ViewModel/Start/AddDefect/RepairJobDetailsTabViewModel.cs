@@ -1292,11 +1292,11 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
         /// Constructor for Design time
         /// </summary>
         public RepairJobDetailsTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "REPAIR/JOB DETAILS", canRemove: true)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "REPAIR/JOB DETAILS", canRemove: true)
         {
             if (IsInDesignMode)
             {
-                SharedObject = new DefectWorkOrderViewModel(new Contracts.Custom.DefectManager.DefectWorkOrder(), Default.NavigationContext.DesignContext())
+                SharedObject = new DefectWorkOrderViewModel(new Contracts.Custom.DefectManager.DefectWorkOrder(), EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                 {
                     DwoId = "123456",
                     DefectName = "Test Defect",
@@ -1364,19 +1364,19 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 SharedObject.RankLookupControl = new RankLookupControlViewModel(NavigationContext, null);
                 SharedObject.RankLookupControl.SelectedItem = new BaseScrollItem<SearchCrewRankResponse>(new SearchCrewRankResponse() { RankDescription = "1st Engg." }, NavigationContext);
 
-                var designActionList = new ActionTakenCollectionViewModel(Default.NavigationContext.DesignContext(), default(DateTime?), null, null);
+                var designActionList = new ActionTakenCollectionViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), default(DateTime?), null, null);
                 designActionList.Add(new DefectActionTakenViewModel(new DefectActionTaken()
                 {
                     Date = DateTime.Today,
                     ReportedBy = "John Smith",
                     Action = "Item entered"
-                }, Default.NavigationContext.DesignContext()));
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()));
                 designActionList.Add(new DefectActionTakenViewModel(new DefectActionTaken()
                 {
                     Date = DateTime.Today.AddDays(4),
                     ReportedBy = "Mary Jones",
                     Action = "RL 261 has been raised for the same"
-                }, Default.NavigationContext.DesignContext()));
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()));
                 ActionList = designActionList;
             }
         }

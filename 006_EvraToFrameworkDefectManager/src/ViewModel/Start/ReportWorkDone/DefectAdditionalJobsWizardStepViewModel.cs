@@ -226,7 +226,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
         /// Create instance with default (without Navigation context) for design time
         /// </summary>
         public DefectAdditionalJobsWizardStepViewModel()
-            : base(Default.NavigationContext.DesignContext(), "Additional Jobs", null, null, 5)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Additional Jobs", null, null, 5)
         {
             if (IsInDesignMode)
             {

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModelBase.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
 {
