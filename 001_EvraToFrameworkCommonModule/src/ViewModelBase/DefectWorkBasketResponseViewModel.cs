@@ -1829,5 +1829,61 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : this(entity, context, true)
         {
         }
+
+        public string ComponentId
+        {
+            get { return Entity != null ? Entity.ComponentId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.ComponentId, value))
+                {
+                    Entity.ComponentId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => ComponentId);
+            }
+        }
+
+        public string DwcId
+        {
+            get { return Entity != null ? Entity.DwcId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.DwcId, value))
+                {
+                    Entity.DwcId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => DwcId);
+            }
+        }
+
+        public string SiteTypeId
+        {
+            get { return Entity != null ? Entity.SiteTypeId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.SiteTypeId, value))
+                {
+                    Entity.SiteTypeId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => SiteTypeId);
+            }
+        }
+
+        public string VoiRatingId
+        {
+            get { return Entity != null ? Entity.VoiRatingId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.VoiRatingId, value))
+                {
+                    Entity.VoiRatingId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => VoiRatingId);
+            }
+        }
     }
 }

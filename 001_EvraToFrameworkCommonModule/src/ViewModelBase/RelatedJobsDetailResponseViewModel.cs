@@ -1039,5 +1039,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _reportFormCompletedValue; }
             set { Set(() => ReportFormCompleted, ref _reportFormCompletedValue, value); }
         }
+
+        public string DwrId
+        {
+            get { return Entity != null ? Entity.DwrId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.DwrId, value))
+                {
+                    Entity.DwrId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => DwrId);
+            }
+        }
+
+        public string PgrId
+        {
+            get { return Entity != null ? Entity.PgrId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.PgrId, value))
+                {
+                    Entity.PgrId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => PgrId);
+            }
+        }
+
+        public string PtrId
+        {
+            get { return Entity != null ? Entity.PtrId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.PtrId, value))
+                {
+                    Entity.PtrId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => PtrId);
+            }
+        }
     }
 }

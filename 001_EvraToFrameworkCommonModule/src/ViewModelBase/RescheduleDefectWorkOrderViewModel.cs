@@ -781,5 +781,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => WorkOrderReasonDescription);
             }
         }
+
+        public string DwoSiteTypeId
+        {
+            get { return Entity != null ? Entity.DwoSiteTypeId : default(string); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.DwoSiteTypeId, value))
+                {
+                    Entity.DwoSiteTypeId = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => DwoSiteTypeId);
+            }
+        }
     }
 }

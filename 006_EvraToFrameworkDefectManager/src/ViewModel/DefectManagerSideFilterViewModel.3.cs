@@ -160,7 +160,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                                 }
                             }
                         })
-                    { Entity = status, IsChecked = _filter != null && _filter.IsSelectAllStatus != null && (bool)_filter.IsSelectAllStatus ? true : status.DalId == EnumsHelper.GetKeyValue(Vessel.DefectWorkOrderStatus.NotStarted) || status.DalId == EnumsHelper.GetKeyValue(Vessel.DefectWorkOrderStatus.CompletedAndAwaitingApproval) });
+                    { Entity = status, IsChecked = _filter != null && _filter.IsSelectAllStatus != null && (bool)_filter.IsSelectAllStatus ? true : status.DalId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.DefectWorkOrderStatus.NotStarted) || status.DalId == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.DefectWorkOrderStatus.CompletedAndAwaitingApproval) });
                 }
             }
 

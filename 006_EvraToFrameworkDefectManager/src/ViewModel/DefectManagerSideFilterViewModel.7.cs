@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using EvraTo.Framework.Common.Model.Marine.VesselOperationalIndex;
-using MenuItem = EvraTo.Framework.Common.Module.ViewModel.MenuItem;
+using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace EvraTo.Framework.DefectManager.ViewModel

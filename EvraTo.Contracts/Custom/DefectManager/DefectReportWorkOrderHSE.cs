@@ -32,5 +32,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string VesId { get; set; }
         [DataMember]
         public string DrwId { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
     }
 }

@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string DrwId { get; set; }
         [DataMember]
         public string PwsId { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
     }
 }

@@ -114,5 +114,13 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public int? AllActionsCount { get; set; }
         [DataMember]
         public int? OpenActionsCount { get; set; }
+        [DataMember]
+        public string SiteTypeId { get; set; }
+        [DataMember]
+        public string DwcId { get; set; }
+        [DataMember]
+        public string ComponentId { get; set; }
+        [DataMember]
+        public string VoiRatingId { get; set; }
     }
 }

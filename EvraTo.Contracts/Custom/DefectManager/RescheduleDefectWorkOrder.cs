@@ -45,5 +45,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         public string RescheduleWorkOrderStatus { get; set; }
         [DataMember]
         public string PwrId { get; set; }
+        [DataMember]
+        public string DwoSiteTypeId { get; set; }
     }
 }

@@ -36,5 +36,11 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         public string PwhId { get; set; }
         [DataMember]
         public string WorkOrderStatusId { get; set; }
+        [DataMember]
+        public string PtrId { get; set; }
+        [DataMember]
+        public string PgrId { get; set; }
+        [DataMember]
+        public string DwrId { get; set; }
     }
 }

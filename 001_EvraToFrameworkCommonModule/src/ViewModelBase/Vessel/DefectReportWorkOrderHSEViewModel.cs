@@ -448,5 +448,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
                 RaisePropertyChanged(() => VesId);
             }
         }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null && !object.Equals(Entity.IsDeleted, value))
+                {
+                    Entity.IsDeleted = value;
+                    AddConditionalIsDirty();
+                }
+                RaisePropertyChanged(() => IsDeleted);
+            }
+        }
     }
 }

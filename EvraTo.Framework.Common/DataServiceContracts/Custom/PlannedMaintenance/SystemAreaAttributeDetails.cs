@@ -7,5 +7,9 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
     {
         [DataMember]
         public bool IsDualFuelTypesApplicable { get; set; }
+        [DataMember]
+        public string Name { get; set; }
+        [DataMember]
+        public bool? IsCOCRequired { get; set; }
     }
 }
