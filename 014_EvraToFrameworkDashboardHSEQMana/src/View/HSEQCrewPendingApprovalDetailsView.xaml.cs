@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace EvraTo.Framework.Dashboard.HSEQManager.View
+{
+    /// <summary>
+    /// Interaction logic for HSEQCrewPendingApprovalDetailsView.xaml
+    /// </summary>
+    public partial class HSEQCrewPendingApprovalDetailsView : UserControl
+    {
+        /// <summary>
+        /// The tile's content comes from the XAML; its data context is the tile's view model.
+        /// </summary>
+        public HSEQCrewPendingApprovalDetailsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

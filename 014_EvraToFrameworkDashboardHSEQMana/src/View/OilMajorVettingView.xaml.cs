@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace EvraTo.Framework.Dashboard.HSEQManager.View
+{
+    /// <summary>
+    /// Interaction logic for OilMajorVettingView.xaml
+    /// </summary>
+    public partial class OilMajorVettingView : UserControl
+    {
+        /// <summary>
+        /// The tile's content comes from the XAML; its data context is the tile's view model.
+        /// </summary>
+        public OilMajorVettingView()
+        {
+            InitializeComponent();
+        }
+    }
+}
