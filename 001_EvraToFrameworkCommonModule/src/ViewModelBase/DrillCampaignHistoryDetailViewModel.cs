@@ -891,6 +891,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Contructors
 
+        public DrillCampaignHistoryDetailViewModel(DrillCampaignHistoryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing entity.
+        /// </summary>
+        public DrillCampaignHistoryDetailViewModel(DrillCampaignHistoryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a new, empty DrillCampaignHistoryDetail. Every getter then returns
         /// the entity's defaults until values are assigned.
@@ -1122,6 +1136,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isOverDue = value;
                 RaisePropertyChanged(() => IsOverDue);
             }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item is marked for removal from the list it is mapped in.
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set { Set(() => IsDeleted, ref _isDeleted, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item can be selected; an item already mapped cannot be picked again.
+        /// </summary>
+        public bool IsSelectionEnabled
+        {
+            get { return _isSelectionEnabled; }
+            set { Set(() => IsSelectionEnabled, ref _isSelectionEnabled, value); }
         }
     }
 }

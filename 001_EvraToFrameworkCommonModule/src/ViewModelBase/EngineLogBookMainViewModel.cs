@@ -153,5 +153,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             return result;
         }
+
+        /// <summary>
+        /// Wraps a new, empty engine logbook.
+        /// </summary>
+        public EngineLogBookMainViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing engine logbook.
+        /// </summary>
+        public EngineLogBookMainViewModel(EngineLogBookMain entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
     }
 }

@@ -522,6 +522,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+        public LinkBilgeSludgeEventDetailResponseViewModel(LinkBilgeSludgeEventDetailResponse entity, Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing entity.
+        /// </summary>
+        public LinkBilgeSludgeEventDetailResponseViewModel(LinkBilgeSludgeEventDetailResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The wrapper always starts from a fresh, empty response entity. The base receives
         /// isStartMarkingDirty, which controls whether edits count as dirty from the start, along
@@ -621,6 +635,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _eventStatusColor = value;
                 RaisePropertyChanged(() => EventStatusColor);
             }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item is marked for removal from the list it is mapped in.
+        /// </summary>
+        public bool IsDeleted
+        {
+            get { return _isDeleted; }
+            set { Set(() => IsDeleted, ref _isDeleted, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the item can be selected; an item already mapped cannot be picked again.
+        /// </summary>
+        public bool IsSelectionEnabled
+        {
+            get { return _isSelectionEnabled; }
+            set { Set(() => IsSelectionEnabled, ref _isSelectionEnabled, value); }
+        }
+
+        public LinkBilgeSludgeEventDetailResponseViewModel(Services.INavigationContext context)
+            : this(context, true)
+        {
         }
     }
 }

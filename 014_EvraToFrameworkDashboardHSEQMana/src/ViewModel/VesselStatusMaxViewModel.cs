@@ -7,7 +7,6 @@ using Sdcontracts.Custom.Activities;
 using Sdcontracts.Custom.VesselStatus;
 using Sdcontracts.DtoClasses;
 using Sdcontracts.Enums.Common;
-using Sdcontracts.PagedResult;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -537,7 +536,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel
                 case nameof(WebBrowser):
                     if (WebBrowser != null)
                     {
-                        WebBrowser.DownloadHandler = new Common.Chromium.DownloadHandler();
+                        WebBrowser.DownloadHandler = new EvraTo.Framework.Common.Chromium.DownloadHandler();
                        
                         WebBrowser.JavascriptObjectRepository.Register("vwrBroker", new VesselWeatherRoutingBroker(this), true, CefSharp.BindingOptions.DefaultBinder);
                         IsVesselDetailTab = false;

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.EngineLogBook
         [DataMember]
         public DateTime LogDate { get; set; }
         [DataMember]
-        public string ParameterGroup { get; set; }
+        public EngineLogBookParameterGroups ParameterGroup { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

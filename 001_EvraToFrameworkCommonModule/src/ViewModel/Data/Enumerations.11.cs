@@ -107,6 +107,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VesselMocTaskDetails = 44,
             Jsa,
             Ves,
+            DrillAndCampaign,
         }
 
 

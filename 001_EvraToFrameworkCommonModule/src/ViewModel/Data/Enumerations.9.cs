@@ -2997,6 +2997,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SalesLedgerReport,
             ViewMemo,
             fnclPaymentAllocation_AccStatement,
+
+            EngineLogBookReport,
+            DEFECT_MANAGER_REPORT,
+            DEFECT_MANAGER_REPORT_EXCEL,
+            ReportDefectDamageDetail,
+            ReportDefectDamageListing,
+            ReportDefectManagerDetails,
+            ReportDefectManagerListing,
         }
     }
 }

@@ -222,5 +222,79 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
             [EnumValueData(Name = "View SECA Details", KeyValue = "View SECA Details")]
             ViewSulphurEmissionControlAreaDetails
         }
+        /// <summary>
+        /// The states a meter reading can be remarked with instead of a value.
+        /// </summary>
+        public enum EngineLogBookMeterState
+        {
+            Faulty,
+            Negative,
+            NoMeterAvailable,
+            NotPastSea,
+            OnDuty,
+            Overage,
+            Resting,
+        }
+        /// <summary>
+        /// The engine logbook parameters the views read by name.
+        /// </summary>
+        public enum EngineLogBookParameters
+        {
+            CylHeadInTemp,
+            CylHeadOutTem,
+            CylinderOilConsumed,
+            CylinderOilOnHand,
+            CylinderOilReceived,
+            CylinderUnitCylHeadInTemp403cc,
+            CylinderUnitCylHeadOutTemp403cc,
+            CylinderUnitExhaManifoldInTemp403cc,
+            CylinderUnitExhaManifoldInTemp480cc,
+            CylinderUnitExhaManifoldOutTemp403cc,
+            CylinderUnitExhaManifoldOutTemp480cc,
+            CylinderUnitExhaManifoldTemp403cc,
+            CylinderUnitExhaManifoldTemp480cc,
+            CylinderUnitExhaOutletTemp403cc,
+            CylinderUnitExhaOutletTemp480cc,
+            ExhaManifInTem,
+            ExhaManifOutTem,
+            ExhaManifoldTem,
+            FreshWaterConsumed,
+            FreshWaterOnHand,
+            FreshWaterReceived,
+            Generator2RunHours,
+            GeneratorCrankCaseConsumed,
+            GeneratorCrankCaseOnHand,
+            GeneratorCrankCaseReceived,
+            MainEngine1AverageRPM3,
+            MainEngine1LoadedSpeed2,
+            MainEngineCrankCaseConsumed,
+            MainEngineCrankCaseOnHand,
+            MainEngineCrankCaseReceived,
+            TotalEngineMiles,
+            TotalObservedMiles,
+            TotalRunningTimeL,
+            TotalTotalRevolutions,
+        }
+        /// <summary>
+        /// The conditions the engine room can be logged in.
+        /// </summary>
+        public enum EngineRoomCondition
+        {
+            Shutdown,
+        }
+        /// <summary>
+        /// The engine logbook tabs whose parameters are looked up by tab.
+        /// </summary>
+        public enum LogBookTabStructure
+        {
+            MainEngineCounters,
+        }
+        /// <summary>
+        /// The engine logbook module's security areas.
+        /// </summary>
+        public enum EngineLogBookModule
+        {
+            EngineLogBook,
+        }
     }
 }

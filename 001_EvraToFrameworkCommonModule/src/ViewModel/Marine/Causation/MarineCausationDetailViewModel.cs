@@ -328,6 +328,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.Causation
         partial void OnLongDescriptionChanged();
         partial void OnLookupCodeChanging(ref string value);
         partial void OnLookupCodeChanged();
+
+        public MarineCausationDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public MarineCausationDetailViewModel(MarineCausationDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MarineCausationDetailViewModel(MarineCausationDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 
     #endregion

@@ -1,6 +1,5 @@
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCounter
 {
-    using Common.Enums;
     using Common.Extensions;
     using Common.Model.EngineLogBook;
     using Common.Model.Marine.VoyageReporting;
@@ -23,6 +22,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.NoonCount
     using ELBFuelAttributeDetail = EvraTo.Framework.Common.Model.EngineLogBook.ELBFuelAttributeDetail;
     using GetELBParameterByGroupIdRequest = EvraTo.Framework.Common.Model.EngineLogBook.GetELBParameterByGroupIdRequest;
     using VesselApplicableFuelDetailsResponse = EvraTo.Framework.Common.Model.Marine.VoyageReporting.VesselApplicableFuelDetailsResponse;
+    using static EvraTo.Framework.EngineLogBook.ViewModel.Data.Enumerations;
 
     /// <summary>
     /// View model for the fuel consumption grid; each applicable fuel type is a selectable column
