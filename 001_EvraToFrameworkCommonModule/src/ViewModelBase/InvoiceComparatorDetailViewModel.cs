@@ -1449,10 +1449,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-
-        public InvoiceComparatorDetailViewModel(InvoiceComparatorDetail entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

@@ -1069,10 +1069,5 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public InvoiceHeaderViewModel()
         {
         }
-
-        public InvoiceHeaderViewModel(InvoiceHeader entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
     }
 }

@@ -286,11 +286,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, INavigationContext context)
-            : base(entity, context)
-        {
-        }
-
         public RechargeDetailsFromChartHeaderResponseViewModel(RechargeDetailsFromChartHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty)
         {

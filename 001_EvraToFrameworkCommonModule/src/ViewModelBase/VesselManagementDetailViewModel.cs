@@ -12,7 +12,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselManagementDetailViewModel : BaseEntityWrapper<VesselManagementDetail>
     {
-        public VesselManagementDetailViewModel(VesselManagementDetail entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
 
         bool _isInitialised;
         bool _fundingAvailable;

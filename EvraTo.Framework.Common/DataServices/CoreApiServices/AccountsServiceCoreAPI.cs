@@ -312,9 +312,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/ExportTransactionDetailsWithRecoveriesReport", request, cancellationToken);
         }
 
-        public Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Accounts.PeriodEndOverviewAccrualDetail>> FetchEntityAccrualDetailsOverview(EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Contracts.Custom.Accounts.PeriodEndOverviewAccrualDetail>, EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
         }
 
         public Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken)
@@ -357,9 +357,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<AccCompanyDetail>("api/v1/AccountsAPI/GetAccCompanySettingsById?accountingCompanyID={0}", cancellationToken, QueryString.Value(accountingCompanyID));
         }
 
-        public Task<object> GetAccSourceTypes(bool isForEntityAccountingCompany, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.AccSourceTypeResponse>> GetAccSourceTypes(bool isForEntityAccountingCompany, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetAccSourceTypes?isForEntityAccountingCompany={0}", cancellationToken, QueryString.Value(isForEntityAccountingCompany));
+            return this.Get<List<EvraTo.Framework.Common.Model.Finance.AccSourceTypeResponse>>("api/v1/AccountsAPI/GetAccSourceTypes?isForEntityAccountingCompany={0}", cancellationToken, QueryString.Value(isForEntityAccountingCompany));
         }
 
         public Task<PagedResponse<List<AccountBalanceDetail>>> GetAccountBalanceForAccCompany(object request, CancellationToken cancellationToken)
@@ -1102,9 +1102,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetInvoiceDisputedReasons?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<object> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentDetail> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetInvoiceDocumentById?invoiceDocumentIdentifier={0}", cancellationToken, QueryString.Value(invoiceDocumentIdentifier));
+            return this.Get<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentDetail>("api/v1/AccountsAPI/GetInvoiceDocumentById?invoiceDocumentIdentifier={0}", cancellationToken, QueryString.Value(invoiceDocumentIdentifier));
         }
 
         public Task<AccountsPayableInvoice> GetInvoiceHeaderByInvoiceId(string matchingInvoiceId, CancellationToken cancellationToken)
@@ -1697,9 +1697,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<GeneralLedgerVoucher>, object>("api/v1/AccountsAPI/SaveEntityGeneralLedgerVoucher", entity, cancellationToken);
         }
 
-        public Task<object> SaveEntityInvoice(InvoiceHeaderEditEntityResponse entity, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.EntityPostingResult> SaveEntityInvoice(InvoiceHeaderEditEntityResponse entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InvoiceHeaderEditEntityResponse>("api/v1/AccountsAPI/SaveEntityInvoice", entity, cancellationToken);
+            return this.PostAsJSon<EvraTo.Framework.Common.Model.Finance.EntityPostingResult, InvoiceHeaderEditEntityResponse>("api/v1/AccountsAPI/SaveEntityInvoice", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken)
@@ -1722,9 +1722,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, SaveIndirectInvoiceRelationRequest>("api/v1/AccountsAPI/SaveIndirectInvoiceRelations", request, cancellationToken);
         }
 
-        public Task<object> SaveInvDocument(object saveInvoiceDocumentReq, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentDetail>> SaveInvDocument(object saveInvoiceDocumentReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SaveInvDocument", saveInvoiceDocumentReq, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentDetail>, object>("api/v1/AccountsAPI/SaveInvDocument", saveInvoiceDocumentReq, cancellationToken);
         }
 
         public Task<List<string>> SaveInvScheduleRateDetails(object request, CancellationToken cancellationToken)

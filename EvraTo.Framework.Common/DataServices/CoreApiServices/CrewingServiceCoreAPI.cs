@@ -1197,9 +1197,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<string>>(string.Format("api/v1/CrewingAPI/RemoveCrewFromWorkingList?flag={0}", QueryString.Value(flag)), crewToDeleteFromWorkingList, cancellationToken);
         }
 
-        public Task<Dictionary<string, object>> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken)
+        public Task<string> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Dictionary<string, object>, OptimiserConfiguration>("api/v1/CrewingAPI/RunPlanningOptimisation", tempResult, cancellationToken);
+            return this.PostAsJSon<string, OptimiserConfiguration>("api/v1/CrewingAPI/RunPlanningOptimisation", tempResult, cancellationToken);
         }
 
         public Task<TorvalixJobApproverDetails> SaveApprovedTorvalixDetail(TorvalixJobApproverDetails torvalixJobApproverDetails, CancellationToken cancellationToken)

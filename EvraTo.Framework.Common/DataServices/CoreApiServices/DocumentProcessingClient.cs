@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
@@ -18,14 +19,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetAttachmentByHeaderAndDetailId(string inhId, string indId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileStatusResponse>> GetAttachmentByHeaderAndDetailId(string inhId, string indId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderAndDetailId?inhId={0}&indId={1}", cancellationToken, QueryString.Value(inhId), QueryString.Value(indId));
+            return this.Get<List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileStatusResponse>>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderAndDetailId?inhId={0}&indId={1}", cancellationToken, QueryString.Value(inhId), QueryString.Value(indId));
         }
 
-        public Task<object> GetAttachmentByHeaderId(object inhId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileStatusResponse>> GetAttachmentByHeaderId(object inhId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderId?inhId={0}", cancellationToken, QueryString.Value(inhId));
+            return this.Get<List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileStatusResponse>>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderId?inhId={0}", cancellationToken, QueryString.Value(inhId));
         }
 
         public Task<object> SearchReceivedDocuments(object searchRequest, PagedRequest request, CancellationToken cancellationToken)

@@ -66,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PendingActivitiesOverviewDetails>, PendingActivitiesRequestParameter>("api/v1/FinanceDashboardAPI/GetEntityPendingActivitiesOverviewDetailsByType", pendingActivitiesRequestParameter, cancellationToken);
         }
 
-        public Task<object> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard.GlAwaitingApprovalVoucherDetailsResponse>> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard.GlAwaitingApprovalVoucherDetailsResponse>>("api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CEntityDisputedInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)

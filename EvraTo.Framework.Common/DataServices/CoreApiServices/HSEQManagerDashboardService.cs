@@ -30,9 +30,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<IncidentFleetSafety>, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetIncidentFleetSafety", fleets, cancellationToken);
         }
 
-        public Task<object> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.JobSafetyAnalysis>> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
+            return this.Get<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.JobSafetyAnalysis>>("api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis?selectedFleetId={0}", cancellationToken, QueryString.Value(selectedFleetId));
         }
 
         public Task<List<OilMajorVetting>> GetOilMajorVetting(string selectedVesselId, CancellationToken cancellationToken)
@@ -45,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PortStateControl>>("api/v1/HSEQManagerDashboardAPI/GetPortStateControl?selectedVesselId={0}", cancellationToken, QueryString.Value(selectedVesselId));
         }
 
-        public Task<object> GetThirdPartyInspections(UserFleet fleets, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.FleetThirdPartyInspection>> GetThirdPartyInspections(UserFleet fleets, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections", fleets, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.FleetThirdPartyInspection>, UserFleet>("api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections", fleets, cancellationToken);
         }
 
         public Task<List<WorkAndRestViolation>> GetWorkAndRestVoilations(string selectedVesselId, CancellationToken cancellationToken)

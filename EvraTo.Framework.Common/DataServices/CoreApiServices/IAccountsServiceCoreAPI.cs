@@ -307,7 +307,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview
         /// </summary>
-        Task<List<PendingActivitiesOverviewDetails>> FetchEntityAccrualDetailsOverview(EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Accounts.PeriodEndOverviewAccrualDetail>> FetchEntityAccrualDetailsOverview(EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GenerateCutomerStatementReport
@@ -352,7 +352,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetAccSourceTypes
         /// </summary>
-        Task<object> GetAccSourceTypes(bool isForEntityAccountingCompany, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.AccSourceTypeResponse>> GetAccSourceTypes(bool isForEntityAccountingCompany, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAccountBalanceForAccCompany
@@ -1097,7 +1097,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceDocumentById
         /// </summary>
-        Task<object> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentDetail> GetInvoiceDocumentById(object invoiceDocumentIdentifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetInvoiceHeaderByInvoiceId
@@ -1692,7 +1692,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveEntityInvoice
         /// </summary>
-        Task<object> SaveEntityInvoice(InvoiceHeaderEditEntityResponse entity, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.EntityPostingResult> SaveEntityInvoice(InvoiceHeaderEditEntityResponse entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerMemo
@@ -1717,7 +1717,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvDocument
         /// </summary>
-        Task<object> SaveInvDocument(object saveInvoiceDocumentReq, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentDetail>> SaveInvDocument(object saveInvoiceDocumentReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveInvScheduleRateDetails

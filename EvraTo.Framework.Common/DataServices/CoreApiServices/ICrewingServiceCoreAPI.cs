@@ -1191,7 +1191,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/RunPlanningOptimisation
         /// </summary>
-        Task<Dictionary<string, object>> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken);
+        Task<string> RunPlanningOptimisation(OptimiserConfiguration tempResult, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveApprovedTorvalixDetail

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts;
@@ -12,12 +13,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/DocumentProcessingClient/GetAttachmentByHeaderAndDetailId
         /// </summary>
-        Task<object> GetAttachmentByHeaderAndDetailId(string inhId, string indId, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileStatusResponse>> GetAttachmentByHeaderAndDetailId(string inhId, string indId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentProcessingClient/GetAttachmentByHeaderId
         /// </summary>
-        Task<object> GetAttachmentByHeaderId(object inhId, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileStatusResponse>> GetAttachmentByHeaderId(object inhId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/DocumentProcessingClient/SearchReceivedDocuments

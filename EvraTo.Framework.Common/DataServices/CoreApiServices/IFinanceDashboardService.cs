@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/FinanceDashboardAPI/GetGeneralLedgerAwaitingApprovalVoucherDetails
         /// </summary>
-        Task<object> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard.GlAwaitingApprovalVoucherDetailsResponse>> GetGeneralLedgerAwaitingApprovalVoucherDetails(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetJobSafetAnalysis
         /// </summary>
-        Task<object> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.JobSafetyAnalysis>> GetJobSafetAnalysis(string selectedFleetId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetOilMajorVetting
@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/HSEQManagerDashboardAPI/GetThirdPartyInspections
         /// </summary>
-        Task<object> GetThirdPartyInspections(UserFleet fleets, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.FleetThirdPartyInspection>> GetThirdPartyInspections(UserFleet fleets, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/HSEQManagerDashboardAPI/GetWorkAndRestVoilations

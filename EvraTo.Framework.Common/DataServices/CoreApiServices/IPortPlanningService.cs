@@ -73,7 +73,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList
         /// </summary>
-        Task<object> GetPortAlertPositionAcknowledgementList(PortPlanningActivityRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.PortPlanning.PortAlertPositionAcknowledgementDetail>> GetPortAlertPositionAcknowledgementList(PortPlanningActivityRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PortPlanningAPI/GetPortCallHeaderDetails

@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetCrewOverviewDetailsHSEQManager
         /// </summary>
-        Task<object> GetCrewOverviewDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
+        Task<List<Sdcontracts.Custom.CrewContractLite>> GetCrewOverviewDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId);
 
         /// <summary>
         /// POST api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalCount
@@ -83,7 +83,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVessel
         /// </summary>
-        Task<string> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
+        Task<List<string>> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetDashboardVesselDetail
@@ -148,12 +148,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeInspectionOverdueDetailsResponse
         /// </summary>
-        Task<object> GetOfficeInspectionOverdueDetailsResponse(string fleetid);
+        Task<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.OfficeInspectionOverdueDetailsResponse>> GetOfficeInspectionOverdueDetailsResponse(string fleetid);
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeInspectionsOverdueCount
         /// </summary>
-        Task<object> GetOfficeInspectionsOverdueCount();
+        Task<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.OfficeInspectionOverdueCountResponse> GetOfficeInspectionsOverdueCount();
 
         /// <summary>
         /// GET api/v1/SuperintendentDashboardAPI/GetOfficeSafetyDashboardCountHSEQ

@@ -1256,7 +1256,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetEngineLogBookDefaultRemarks
         /// </summary>
-        Task<object> GetEngineLogBookDefaultRemarks(EngineLogDetailsRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Contracts.Vessel.EngineLogBookDefaultRemarks>> GetEngineLogBookDefaultRemarks(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEngineLogBookDetail
@@ -1941,7 +1941,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedDryDockDetails
         /// </summary>
-        Task<bool> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Common.LinkedDryDockReponse>> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetLinkedEFormDetails
@@ -2701,7 +2701,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetSeaPassages
         /// </summary>
-        Task<object> GetSeaPassages(GetSeaPassageReportsRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.PortWeather.SeaPassageReport>> GetSeaPassages(GetSeaPassageReportsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSectionDetailForAddVesselTemplate
@@ -3991,7 +3991,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/SaveEngineLogBookDetail
         /// </summary>
-        Task<object> SaveEngineLogBookDetail(object engineLogBookDetailToSave, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<List<EvraTo.Contracts.DtoClasses.EngineLogBookDetailMain>>> SaveEngineLogBookDetail(object engineLogBookDetailToSave, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveEngineLogBookSetup

@@ -79,9 +79,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PortAlertHeaderDetails, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortAlertHeaderDetails", request, cancellationToken);
         }
 
-        public Task<object> GetPortAlertPositionAcknowledgementList(PortPlanningActivityRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.PortPlanning.PortAlertPositionAcknowledgementDetail>> GetPortAlertPositionAcknowledgementList(PortPlanningActivityRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Contracts.Custom.PortPlanning.PortAlertPositionAcknowledgementDetail>, PortPlanningActivityRequest>("api/v1/PortPlanningAPI/GetPortAlertPositionAcknowledgementList", request, cancellationToken);
         }
 
         public Task<PortCallHeaderDetails> GetPortCallHeaderDetails(PortCallHeaderRequest request, CancellationToken cancellationToken)

@@ -74,9 +74,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewAppraisalDetailResponse>>("api/v1/SuperintendentDashboardAPI/GetCrewAppraisalDetailsResponseSummary?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&identifier={4}&coyId={5}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(identifier), QueryString.Value(coyId));
         }
 
-        public Task<object> GetCrewOverviewDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
+        public Task<List<Sdcontracts.Custom.CrewContractLite>> GetCrewOverviewDetailsHSEQManager(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedFleetId)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetCrewOverviewDetailsHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedFleetId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
+            return this.Get<List<Sdcontracts.Custom.CrewContractLite>>("api/v1/SuperintendentDashboardAPI/GetCrewOverviewDetailsHSEQManager?typeId={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedFleetId={4}", QueryString.Value(typeId), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedFleetId));
         }
 
         public Task<int> GetCrewPendingApprovalCount(CrewPendingApprovalRequest request, CancellationToken cancellationToken)
@@ -89,9 +89,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PendingApprovalDetailsResponse>>, CrewPendingApprovalRequest>("api/v1/SuperintendentDashboardAPI/GetCrewPendingApprovalDetails", approvalsRequest, cancellationToken);
         }
 
-        public Task<string> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
+        public Task<List<string>> GetDashboardVessel(int value, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
         {
-            return this.Get<string>("api/v1/SuperintendentDashboardAPI/GetDashboardVessel?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
+            return this.Get<List<string>>("api/v1/SuperintendentDashboardAPI/GetDashboardVessel?value={0}&isEnteringMgmt={1}&isLeftMgmt={2}&isLeavingMgmt={3}&selectedId={4}", QueryString.Value(value), QueryString.Value(isEnteringMgmt), QueryString.Value(isLeftMgmt), QueryString.Value(isLeavingMgmt), QueryString.Value(selectedId));
         }
 
         public Task<List<Lookup>> GetDashboardVesselDetail(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)
@@ -154,14 +154,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<MissingReplicationCountData>>("api/v1/SuperintendentDashboardAPI/GetMissingReplicationCountData?id={0}", QueryString.Value(id));
         }
 
-        public Task<object> GetOfficeInspectionOverdueDetailsResponse(string fleetid)
+        public Task<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.OfficeInspectionOverdueDetailsResponse>> GetOfficeInspectionOverdueDetailsResponse(string fleetid)
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetOfficeInspectionOverdueDetailsResponse?fleetid={0}", QueryString.Value(fleetid));
+            return this.Get<List<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.OfficeInspectionOverdueDetailsResponse>>("api/v1/SuperintendentDashboardAPI/GetOfficeInspectionOverdueDetailsResponse?fleetid={0}", QueryString.Value(fleetid));
         }
 
-        public Task<object> GetOfficeInspectionsOverdueCount()
+        public Task<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.OfficeInspectionOverdueCountResponse> GetOfficeInspectionsOverdueCount()
         {
-            return this.Get<object>("api/v1/SuperintendentDashboardAPI/GetOfficeInspectionsOverdueCount");
+            return this.Get<EvraTo.Framework.Common.Model.Dashboards.HSEQManager.OfficeInspectionOverdueCountResponse>("api/v1/SuperintendentDashboardAPI/GetOfficeInspectionsOverdueCount");
         }
 
         public Task<List<TORVALIXDetailCount>> GetOfficeSafetyDashboardCountHSEQ(int typeId, bool isEnteringMgmt, bool isLeftMgmt, bool isLeavingMgmt, string selectedId)

@@ -1262,9 +1262,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EmissionDetailResponse>, EmissionDetailRequest>("api/v1/VesselAPI/GetEmissionDetails", request, cancellationToken);
         }
 
-        public Task<object> GetEngineLogBookDefaultRemarks(EngineLogDetailsRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.Shared.Contracts.Vessel.EngineLogBookDefaultRemarks>> GetEngineLogBookDefaultRemarks(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookDefaultRemarks", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.DataServices.Shared.Contracts.Vessel.EngineLogBookDefaultRemarks>, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookDefaultRemarks", request, cancellationToken);
         }
 
         public Task<EngineLogBookResponse> GetEngineLogBookDetail(string elbId, CancellationToken cancellationToken)
@@ -1947,9 +1947,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<DrillCampaignHistoryDetail>>("api/v1/VesselAPI/GetLinkedDrillCampaignDetailToELB?engineLogBookTypeId={0}", cancellationToken, QueryString.Value(engineLogBookTypeId));
         }
 
-        public Task<bool> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Common.LinkedDryDockReponse>> GetLinkedDryDockDetails(LinkedModuleDetailRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedDryDockDetails", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Contracts.Custom.Common.LinkedDryDockReponse>, LinkedModuleDetailRequest>("api/v1/VesselAPI/GetLinkedDryDockDetails", request, cancellationToken);
         }
 
         public Task<List<LinkedEFormDetail>> GetLinkedEFormDetails(LinkedEFormRequest request, CancellationToken cancellationToken)
@@ -2707,9 +2707,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InspectionOmvScreeningLite>("api/v1/VesselAPI/GetScreeningDetailForOmvInspection?inspectionId={0}", cancellationToken, QueryString.Value(inspectionId));
         }
 
-        public Task<object> GetSeaPassages(GetSeaPassageReportsRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.PortWeather.SeaPassageReport>> GetSeaPassages(GetSeaPassageReportsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetSeaPassageReportsRequest>("api/v1/VesselAPI/GetSeaPassages", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.PortWeather.SeaPassageReport>, GetSeaPassageReportsRequest>("api/v1/VesselAPI/GetSeaPassages", request, cancellationToken);
         }
 
         public Task<VesselInspectionTemplateDetail> GetSectionDetailForAddVesselTemplate(string templateId, CancellationToken cancellationToken)
@@ -3997,9 +3997,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<EngineLogBookMain>>, List<EngineLogBookMain>>("api/v1/VesselAPI/SaveEngineLogBook", listOfEngineLogBook, cancellationToken);
         }
 
-        public Task<object> SaveEngineLogBookDetail(object engineLogBookDetailToSave, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<List<EvraTo.Contracts.DtoClasses.EngineLogBookDetailMain>>> SaveEngineLogBookDetail(object engineLogBookDetailToSave, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/SaveEngineLogBookDetail?engineLogBookDetailToSave={0}", cancellationToken, QueryString.Value(engineLogBookDetailToSave));
+            return this.Get<EvraTo.DataServices.Shared.Contracts.UpdateResponse<List<EvraTo.Contracts.DtoClasses.EngineLogBookDetailMain>>>("api/v1/VesselAPI/SaveEngineLogBookDetail?engineLogBookDetailToSave={0}", cancellationToken, QueryString.Value(engineLogBookDetailToSave));
         }
 
         public Task<bool> SaveEngineLogBookSetup(List<EngineLogBookVesselSetupResponse> entityCollectionToSave, CancellationToken cancellationToken)

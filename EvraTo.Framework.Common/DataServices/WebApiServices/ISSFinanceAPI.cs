@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetAccountInfoByVoucher
         /// </summary>
-        Task<object> GetAccountInfoByVoucher(object request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.AccountDetailByVoucher>> GetAccountInfoByVoucher(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetAdditionalCloudDocsByInhId
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise
         /// </summary>
-        Task<object> GetCPConsolidatedPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Accounts.APPendingInvCountDeptwiseLandingPageResponse>> GetCPConsolidatedPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice
@@ -521,7 +521,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetSeafarerRecoveryAuditLogsByFcrId
         /// </summary>
-        Task<object> GetSeafarerRecoveryAuditLogsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.SeafarerRecoveriesAuditLogsResponse>> GetSeafarerRecoveryAuditLogsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetSeafarerRecoveryAuxDetailsByFcrId
@@ -556,7 +556,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetVesselCashAccountDocument
         /// </summary>
-        Task<object> GetVesselCashAccountDocument(object accountHeaderId, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.DocumentSearchResponse>> GetVesselCashAccountDocument(object accountHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetVesselCashAccountOverviewDetailsPaged
@@ -706,7 +706,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/ValidateVCAInvoiceGenerationV2
         /// </summary>
-        Task<object> ValidateVCAInvoiceGenerationV2(string oahId, string coyId, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.ValidateVCAErrorResponse> ValidateVCAInvoiceGenerationV2(string oahId, string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateVesselVoucherDetails

@@ -171,9 +171,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<AccountDetailsForApproveResponse>, AccountDetailsForApproveRequest>("api/v1/SSFinanceAPI/GetAccounCodeDetailOfDetailLines", request, cancellationToken);
         }
 
-        public Task<object> GetAccountInfoByVoucher(object request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.AccountDetailByVoucher>> GetAccountInfoByVoucher(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetAccountInfoByVoucher", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Finance.AccountDetailByVoucher>, object>("api/v1/SSFinanceAPI/GetAccountInfoByVoucher", request, cancellationToken);
         }
 
         public Task<List<InvAdditionalDocumentDetails>> GetAdditionalCloudDocsByInhId(string inhId, CancellationToken cancellationToken)
@@ -191,9 +191,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<ATCMaintainerResponse>, AtcCodeSearchReq>("api/v1/SSFinanceAPI/GetAtcCodeDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetCPConsolidatedPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Accounts.APPendingInvCountDeptwiseLandingPageResponse>> GetCPConsolidatedPendingInvCountDeptwise(object menuItem, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
+            return this.Get<List<EvraTo.Contracts.Custom.Accounts.APPendingInvCountDeptwiseLandingPageResponse>>("api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
         }
 
         public Task<object> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken)
@@ -526,9 +526,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<SalesInvoiceConsolidatedDetail>>, object>("api/v1/SSFinanceAPI/GetSalesLedgerConsolidatedInvByCustomer", pagedRequest, cancellationToken);
         }
 
-        public Task<object> GetSeafarerRecoveryAuditLogsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.SeafarerRecoveriesAuditLogsResponse>> GetSeafarerRecoveryAuditLogsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuditLogsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
+            return this.Get<List<EvraTo.Framework.Common.Model.Finance.SeafarerRecoveriesAuditLogsResponse>>("api/v1/SSFinanceAPI/GetSeafarerRecoveryAuditLogsByFcrId?seafarerRecoveryId={0}", cancellationToken, QueryString.Value(seafarerRecoveryId));
         }
 
         public Task<List<Lookup>> GetSeafarerRecoveryAuxDetailsByFcrId(string seafarerRecoveryId, CancellationToken cancellationToken)
@@ -561,9 +561,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<VesPurLedConsInvoiceListResponse>>, object>("api/v1/SSFinanceAPI/GetVesPurchLedgerConsolidatedInvoiceList", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetVesselCashAccountDocument(object accountHeaderId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.DocumentSearchResponse>> GetVesselCashAccountDocument(object accountHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetVesselCashAccountDocument?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
+            return this.Get<List<EvraTo.Framework.Common.Model.Finance.DocumentSearchResponse>>("api/v1/SSFinanceAPI/GetVesselCashAccountDocument?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
         public Task<PagedResponse<List<VesselCashAccountResponse>>> GetVesselCashAccountOverviewDetailsPaged(object searchRequest, CancellationToken cancellationToken)
@@ -711,9 +711,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateInterCoVoucherImportDetailsRequest>("api/v1/SSFinanceAPI/ValidateInterCoImportVoucherDetails", request, cancellationToken);
         }
 
-        public Task<object> ValidateVCAInvoiceGenerationV2(string oahId, string coyId, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.ValidateVCAErrorResponse> ValidateVCAInvoiceGenerationV2(string oahId, string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/ValidateVCAInvoiceGenerationV2?oahId={0}&coyId={1}", cancellationToken, QueryString.Value(oahId), QueryString.Value(coyId));
+            return this.Get<EvraTo.Framework.Common.Model.Finance.ValidateVCAErrorResponse>("api/v1/SSFinanceAPI/ValidateVCAInvoiceGenerationV2?oahId={0}&coyId={1}", cancellationToken, QueryString.Value(oahId), QueryString.Value(coyId));
         }
 
         public Task<ValidateVesselVoucherDetailsResponse> ValidateVesselVoucherDetails(ValidateVesselVoucherDetailsRequest request, CancellationToken cancellationToken)
