@@ -1037,9 +1037,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayScaleItemResponse>>("api/v1/CrewingAPI/GetStaticPayscales", cancellationToken);
         }
 
-        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTMDBVesselCountEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, EnvironmentalTrainingComplianceRequest>("api/v1/CrewingAPI/GetTMDBVesselCountEnviromentalCompliance", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>, EnvironmentalTrainingComplianceRequest>("api/v1/CrewingAPI/GetTMDBVesselCountEnviromentalCompliance", request, cancellationToken);
         }
 
         public Task<IEnumerable<EnvironmentalTrainingComplianceDetail>> GetTMDBVesselDetailEnviromentalCompliance(EnvironmentalTrainingComplianceRequest request, CancellationToken cancellationToken)

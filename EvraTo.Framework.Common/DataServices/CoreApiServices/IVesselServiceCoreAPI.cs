@@ -2916,17 +2916,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness
         /// </summary>
-        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting
         /// </summary>
-        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical
         /// </summary>
-        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTankCargoType
@@ -2956,7 +2956,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetTechnicalManagerVesselCountList
         /// </summary>
-        Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetTechnicalOfficeForManagement

@@ -2922,19 +2922,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<IEnumerable<TechnicalManagementDetails>, TMDBTechnicalManagementVesselsDetailsRequest>("api/v1/VesselAPI/GetTMDBTechnicalManagementVessels", request, cancellationToken);
         }
 
-        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTMDBVesselCountCommercialAndBusiness(TMDBCommercialAndBusinessVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TMDBCommercialAndBusinessVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>, TMDBCommercialAndBusinessVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountCommercialAndBusiness", request, cancellationToken);
         }
 
-        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTMDBVesselCountInspectionAndVetting(TMDBInspectionAndVettingVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TMDBInspectionAndVettingVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>, TMDBInspectionAndVettingVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountInspectionAndVetting", request, cancellationToken);
         }
 
-        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTMDBVesselCountPMSAndTechnical(TMDBPMSAndTechnicalVesselCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TMDBPMSAndTechnicalVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>, TMDBPMSAndTechnicalVesselCountRequest>("api/v1/VesselAPI/GetTMDBVesselCountPMSAndTechnical", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetTankCargoType(CancellationToken cancellationToken)
@@ -2962,9 +2962,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<FleetDetail>, GetTechnicalFleetListRequest>("api/v1/VesselAPI/GetTechnicalFleetList", request, cancellationToken);
         }
 
-        public Task<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>> GetTechnicalManagerVesselCountList(TechnicalManagerVesselCountListRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.OfficeAnalytics.Model.BaseSummaryViewModel>, TechnicalManagerVesselCountListRequest>("api/v1/VesselAPI/GetTechnicalManagerVesselCountList", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Dashboard.TechnicalManager.Model.BaseSummaryViewModel>, TechnicalManagerVesselCountListRequest>("api/v1/VesselAPI/GetTechnicalManagerVesselCountList", request, cancellationToken);
         }
 
         public Task<string> GetTechnicalOfficeForManagement(string welnerenId, CancellationToken cancellationToken)

@@ -1,9 +1,9 @@
 using EvraTo.Framework.Common.ViewModel;
 
-namespace EvraTo.Framework.Dashboard.OfficeAnalytics.Model
+namespace EvraTo.Framework.Dashboard.TechnicalManager.Model
 {
     /// <summary>
-    /// Summary item: a vessel count, a display text, its count key and office, and the view key to open when selected.
+    /// Summary item: a vessel count, a display text and the view key to open when selected.
     /// </summary>
     public class BaseSummaryViewModel : BaseViewModel
     {
@@ -13,9 +13,9 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.Model
 
         private string _displayText;
 
-        private string _keyValue;
-
         private string _officeId;
+
+        private string _keyValue;
 
         private bool _isCritical;
 
@@ -55,18 +55,6 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.Model
             }
         }
 
-        public string KeyValue
-        {
-            get
-            {
-                return _keyValue;
-            }
-            set
-            {
-                Set(() => KeyValue, ref _keyValue, value);
-            }
-        }
-
         public string OfficeId
         {
             get
@@ -76,6 +64,18 @@ namespace EvraTo.Framework.Dashboard.OfficeAnalytics.Model
             set
             {
                 Set(() => OfficeId, ref _officeId, value);
+            }
+        }
+
+        public string KeyValue
+        {
+            get
+            {
+                return _keyValue;
+            }
+            set
+            {
+                Set(() => KeyValue, ref _keyValue, value);
             }
         }
 

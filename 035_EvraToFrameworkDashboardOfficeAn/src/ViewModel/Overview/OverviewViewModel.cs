@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Model;
+using EvraTo.Framework.Dashboard.TechnicalManager.Model;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.ViewModel.Filters;
 using EvraTo.Framework.Dashboard.OfficeAnalytics.Enumerations;
 using CommonContracts = EvraTo.DataServices.Shared.Contracts.Common;
