@@ -904,13 +904,6 @@ namespace EvraTo.Framework.Resource.Interfaces
     }
 }
 
-namespace EvraTo.Framework.Resource.InventoryLandingForm
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
 namespace EvraTo.Framework.Resource.LandingForm
 {
     internal static class NamespaceMarker

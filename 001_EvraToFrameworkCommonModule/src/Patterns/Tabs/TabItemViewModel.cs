@@ -153,6 +153,19 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether it may be configured per client and whether it is enabled; it
+        /// never changes on dirty.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool enableClientConfigurableTab, bool enableTab, bool isSelected = false, bool allowClose = false, bool cacheContent = false)
+            : this(navigationContext, title, false, isSelected)
+        {
+            EnableClientConfigurableTab = enableClientConfigurableTab;
+            EnableTab = enableTab;
+            AllowClose = allowClose;
+            CacheContent = cacheContent;
+        }
+
+        /// <summary>
         /// A tab that says whether its host may offer saving, and editing and resetting, while it
         /// is shown.
         /// </summary>
@@ -182,6 +195,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab's content is kept while another tab is shown.
         /// </summary>
         public bool CacheContent { get; }
+
+        /// <summary>
+        /// Whether the tab may be configured per client.
+        /// </summary>
+        public bool EnableClientConfigurableTab { get; }
+
+        /// <summary>
+        /// Whether the tab was created enabled.
+        /// </summary>
+        public bool EnableTab { get; }
 
         /// <summary>
         /// Design-time constructor; it uses a design context and never subscribes to

@@ -32,6 +32,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private string _departmentId;
         private bool _crewChangedUsingAdvanceLookup;
         private string _rankId;
+        private bool _isRequired;
         private Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> _selectionAction;
 
         public string VesselId { get => _vesselId; set => _vesselId = value; }
@@ -39,13 +40,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string DepartmentId { get => _departmentId; }
         public bool CrewChangedUsingAdvanceLookup { get => _crewChangedUsingAdvanceLookup; }
         public string RankId { get => _rankId; set { _rankId = value; OnRankIdChanged(); } }
+        public bool IsRequired { get => _isRequired; }
         #endregion
 
         #region Constructors
-        public OnBoardCrewLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction = null, bool isTempCrewRequired = false) :
+        public OnBoardCrewLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction = null, bool isTempCrewRequired = false, bool isRequired = false) :
            base(context, SelectionAction, false)
         {
             AllowLookup = true;
+            _isRequired = isRequired;
             _crewSearchRequest = new OnboardCrewSearchRequest()
             {
                 IsTempCrewRequired = isTempCrewRequired
@@ -54,11 +57,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectionAction = SelectionAction;
         }
 
-        public OnBoardCrewLookupControlViewModel(INavigationContext context, BaseScrollItem<OnboardCrewSearchResponseViewModel> selectedItem, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction, bool isTempCrewRequired = false) :
+        public OnBoardCrewLookupControlViewModel(INavigationContext context, BaseScrollItem<OnboardCrewSearchResponseViewModel> selectedItem, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction, bool isTempCrewRequired = false, bool isRequired = false) :
             base(context, SelectionAction, false)
         {
             _selectedItem = selectedItem;
             AllowLookup = true;
+            _isRequired = isRequired;
             _crewSearchRequest = new OnboardCrewSearchRequest()
             {
                 IsTempCrewRequired = isTempCrewRequired

@@ -104,7 +104,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
             // and the lookup unset.
             if (IsInDesignMode)
             {
-                _vessels = new VesselFilters(null, isForOwnerOrganisation: true, UserMenuItemType.Fleet);
+                _vessels = new VesselFilters(null, includeVessels: true, UserMenuItemType.Fleet);
                 _vessels.Initialise();
                 VesselLookup = new CommonVesselLookupControlViewModel(NavigationContext, null, true)
                 {
@@ -283,7 +283,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
             _filters = new MenuItemGroup("Filters");
             // A toggle writes its state back to the shared navigation parameter, when there is
             // one, before raising the change, so the main view reads the updated flag.
-            _landingFormWithPort = new MenuItemToggleButton("Port Assigned", IconPaths.PortGeometry, (item, isChecked) =>
+            _landingFormWithPort = new MenuItemToggleButton("Port Assigned", Constant.PortGeometry, (item, isChecked) =>
             {
                 if (_landingPageParameter != null)
                     _landingPageParameter.GetLandingFormsWithPort = isChecked;
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
             })
             { IsChecked = _landingPageParameter != null ? _landingPageParameter.GetLandingFormsWithPort : false };
 
-            _landingFormWithoutPort = new MenuItemToggleButton("Port Un-assigned", IconPaths.PortGeometry, (item, isChecked) =>
+            _landingFormWithoutPort = new MenuItemToggleButton("Port Un-assigned", Constant.PortGeometry, (item, isChecked) =>
             {
                 if (_landingPageParameter != null)
                     _landingPageParameter.GetLandingFormsWithoutPort = isChecked;
@@ -311,7 +311,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
             _statusList = new MenuItemMultiSelection("Status", item =>
             {
                 RaiseFilterChange();
-            }, CreateAllStatus()) { DisplaySize = DisplaySize.Small, Icon = IconPaths.FilterGeometry };
+            }, CreateAllStatus()) { DisplaySize = DisplaySize.Small, Icon = Constant.FilterGeometry };
 
             if (_filterStatusList != null)
             {
@@ -427,7 +427,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
             _landingTypes = new MenuItemMultiSelection("Type", item =>
             {
                 RaiseFilterChange();
-            }, CreateAllLandingType()) { DisplaySize = DisplaySize.Small, Icon = IconPaths.FilterGeometry };
+            }, CreateAllLandingType()) { DisplaySize = DisplaySize.Small, Icon = Constant.FilterGeometry };
 
             if (_filterLandingTypeList != null)
             {

@@ -30,6 +30,11 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.AddNewItem
         private string _vesselId;
         private string _parentId;
         private string _landingFormTypeId;
+
+        /// <summary>
+        /// Gives a grid row's combo box the names it offers for the bound item.
+        /// </summary>
+        public static readonly System.Windows.Data.IValueConverter InventoryItemLocationNameConverter = new InventoryItemLocationNameConverter();
         #region Properties
         private NewLandingItemEditableCollection _landingItems;
 

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandSpares
             // spares here.
             Messenger.Default.Register<List<LandingFormItemDetail>>(
                 this,
-                ID + nameof(LandingFormMessage.SearchedSpares),
+                ID + nameof(Constant.SearchedSpares),
                 SelectedSpares);
 
             _vesselId = vesselId;
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start.LandSpares
             // collection no longer receives search results.
             Messenger.Default.Unregister<List<LandingFormItemDetail>>(
                 this,
-                ID + nameof(LandingFormMessage.SearchedSpares),
+                ID + nameof(Constant.SearchedSpares),
                 SelectedSpares);
 
             // Clearing the callback releases its subscribers.
