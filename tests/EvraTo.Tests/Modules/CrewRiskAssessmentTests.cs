@@ -22,7 +22,7 @@ namespace EvraTo.Tests.Modules
                 bool? saved = null;
                 var dialog = new ReopenCancelTorvalixJobDetailsViewModel();
                 dialog.HookContext(new NavigationContext("CrewRiskAssessment", "Re-open"));
-                await dialog.OnNavigatedTo(new TorvalixNavigationParameter { JobId = "J42", Status = TorvalixJobStatus.Reopened, SaveExecuted = s => saved = s });
+                await dialog.OnNavigatedTo(new TorvalixNavigationParameter { JobId = "J42", Status = TorvalixJobStatus.Reopened, SaveExecuted = s => saved = saved ?? s });
 
                 dialog.Remarks = "Crew changed";
                 dialog.SaveCommand.Execute(null);
