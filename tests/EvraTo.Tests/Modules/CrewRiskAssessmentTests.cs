@@ -36,5 +36,23 @@ namespace EvraTo.Tests.Modules
                 Assert.StartsWith("Success", host.Dialogs.Alerts.Single());
             }
         }
+        [Fact]
+        public async Task BlankRemarksSendNothing()
+        {
+            using (var host = new ModuleHost())
+            {
+                var dialog = new ReopenCancelTorvalixJobDetailsViewModel();
+                dialog.HookContext(new NavigationContext("CrewRiskAssessment", "Cancel"));
+                await dialog.OnNavigatedTo(new TorvalixNavigationParameter { JobId = "J42", Status = TorvalixJobStatus.CancelByOffice });
+
+                dialog.Remarks = "   ";
+                Assert.True(dialog.SaveCommand.CanExecute(null));
+                dialog.SaveCommand.Execute(null);
+                await Task.Delay(300);
+
+                Assert.Empty(host.Requests);
+                Assert.Empty(host.Dialogs.Alerts);
+            }
+        }
     }
 }

@@ -41,5 +41,29 @@ namespace EvraTo.Tests.Modules
                 Assert.Contains("\"Name\":\"Overtime\"", host.BodyOf("SaveAccountPayableGroups"));
             }
         }
+        [Fact]
+        public async Task ARefusedSaveShowsTheServersReasonAndKeepsTheForm()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveAccountPayableGroups", "{\"ActionResult\":false,\"ErrorMessage\":\"Name already in use\"}");
+                var saved = false;
+                var form = new AddEditAccountPaygroupViewModel();
+                form.HookContext(new NavigationContext("GeneralMaintenance", "Invoice Paygroup"));
+                await form.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "ParentAccountGroupId", null }, { "ParentAccountGroupName", null },
+                    { "Action", new Action<AccountPayableGroup>(g => saved = true) }, { "Invoice", null },
+                });
+
+                form.AccountPayableGroup.Name = "Wages";
+                form.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Equal("Failure: Name already in use", host.Dialogs.Alerts.Single());
+                Assert.False(saved);
+                Assert.Equal("Wages", form.AccountPayableGroup.Name);
+            }
+        }
     }
 }
