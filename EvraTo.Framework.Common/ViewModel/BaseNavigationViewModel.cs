@@ -64,6 +64,14 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Creates a view model with a title, long title (its description) and resource icon.
+        /// </summary>
+        protected BaseNavigationViewModel(string title, string long_title, EvraTo.Framework.Common.Model.Icons.ResourceIcon iconModel)
+            : this(title, long_title, (BaseIconViewModel)iconModel)
+        {
+        }
+
+        /// <summary>
         /// Creates a view model with a title, description and icon that says whether its dialog is drawn
         /// over a transparent background.
         /// </summary>

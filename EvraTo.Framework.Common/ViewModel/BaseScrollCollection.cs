@@ -77,6 +77,16 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Creates a collection in a navigation context whose data is paged (loaded page by page on demand) or not.
+        /// </summary>
+        /// <param name="navigationContext">The context of the view the collection belongs to.</param>
+        /// <param name="dataIsPaged">Whether further pages load when the view asks for them.</param>
+        protected BaseScrollCollection(INavigationContext navigationContext, bool dataIsPaged)
+            : this(navigationContext, dataIsPaged, true)
+        {
+        }
+
+        /// <summary>
         /// Gets the sorts the list offers (from <see cref="CreateSorts"/>); choosing another reloads the list.
         /// </summary>
         public SortDefinitionCollection SortDefinitions

@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.Replication
     public class ReplicationUpdateResponse<T>
     {
         [DataMember]
-        public ReplicationResponseStatus Status { get; set; }
+        public int Status { get; set; }
         [DataMember]
         public string Message { get; set; }
         [DataMember]

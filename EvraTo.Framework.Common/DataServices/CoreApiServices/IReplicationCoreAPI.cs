@@ -31,7 +31,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/ForceFailedRecordsRequest
         /// </summary>
-        Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(FailedRecordTablesInfo failedRecordTablesInfo, CancellationToken cancellationToken);
+        Task<bool> ForceFailedRecordsRequest(FailedRecordTablesInfo failedRecordTablesInfo, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GenerateDBBackupNumber
@@ -166,7 +166,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetHUBSiteId
         /// </summary>
-        Task<object> GetHUBSiteId(CancellationToken cancellationToken);
+        Task<int?> GetHUBSiteId(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetImportExportDocumentTrackingList
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageList
         /// </summary>
-        Task<bool> GetPackageList(PackageRegenateRequest filter, CancellationToken cancellationToken);
+        Task<List<PackageDetail>> GetPackageList(PackageRegenateRequest filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetPackageListPaged
@@ -231,7 +231,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetail
         /// </summary>
-        Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<ReplicationDetailRequest> pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetailForVessel
@@ -276,7 +276,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetSiteDetailBySiteId
         /// </summary>
-        Task<SiteDetail> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken);
+        Task<ManageSiteDetail> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetSiteDetailListPaged
@@ -361,7 +361,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselProfilerDetail
         /// </summary>
-        Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(CancellationToken cancellationToken);
+        Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(CancellationToken token);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/GetVesselProfilerDetailById
@@ -456,7 +456,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveTableFieldMapping
         /// </summary>
-        Task<object> SaveTableFieldMapping(object entity, CancellationToken cancellationToken);
+        Task<bool> SaveTableFieldMapping(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/SaveTableFieldRelation
@@ -491,7 +491,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/UpdateTableFieldMapping
         /// </summary>
-        Task<object> UpdateTableFieldMapping(object entity, CancellationToken cancellationToken);
+        Task<bool> UpdateTableFieldMapping(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ReplicationAPI/VerifyIsServer

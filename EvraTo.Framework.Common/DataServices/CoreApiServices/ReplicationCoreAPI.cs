@@ -37,9 +37,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, EventLogsCommentRequest>("api/v1/ReplicationAPI/DeleteEventLogs", request, cancellationToken);
         }
 
-        public Task<SpecialisedObservableCollection<MenuItem>> ForceFailedRecordsRequest(FailedRecordTablesInfo failedRecordTablesInfo, CancellationToken cancellationToken)
+        public Task<bool> ForceFailedRecordsRequest(FailedRecordTablesInfo failedRecordTablesInfo, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SpecialisedObservableCollection<MenuItem>, FailedRecordTablesInfo>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
+            return this.PostAsJSon<bool, FailedRecordTablesInfo>("api/v1/ReplicationAPI/ForceFailedRecordsRequest", failedRecordTablesInfo, cancellationToken);
         }
 
         public Task<ReplicationUpdateResponse<int?>> GenerateDBBackupNumber(object value, CancellationToken cancellationToken)
@@ -172,9 +172,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<HUBSetupDetail>("api/v1/ReplicationAPI/GetHUBSetupDetail", cancellationToken);
         }
 
-        public Task<object> GetHUBSiteId(CancellationToken cancellationToken)
+        public Task<int?> GetHUBSiteId(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/ReplicationAPI/GetHUBSiteId", cancellationToken);
+            return this.Get<int?>("api/v1/ReplicationAPI/GetHUBSiteId", cancellationToken);
         }
 
         public Task<PagedResponse<List<ImportExportDocumentDetail>>> GetImportExportDocumentTrackingList(object pagedRequest, CancellationToken cancellationToken)
@@ -212,9 +212,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<PackageHistoryDetails>, PackageHistoryRequest>("api/v1/ReplicationAPI/GetPackageHistory", packageRequest, cancellationToken);
         }
 
-        public Task<bool> GetPackageList(PackageRegenateRequest filter, CancellationToken cancellationToken)
+        public Task<List<PackageDetail>> GetPackageList(PackageRegenateRequest filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, PackageRegenateRequest>("api/v1/ReplicationAPI/GetPackageList", filter, cancellationToken);
+            return this.PostAsJSon<List<PackageDetail>, PackageRegenateRequest>("api/v1/ReplicationAPI/GetPackageList", filter, cancellationToken);
         }
 
         public Task<PagedResponse<List<PackageDetailResponse>>> GetPackageListPaged(object pagedRequest, CancellationToken cancellationToken)
@@ -237,9 +237,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ReplicatingVesselDetailsResponse>, ReplicatingVesselDetailsRequest>("api/v1/ReplicationAPI/GetReplicatingVesselDetails", request, cancellationToken);
         }
 
-        public Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetail(CorePagedRequest<ReplicationDetailRequest> pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<PagedResponse<List<ReplicationDetail>>, CorePagedRequest<string>>("api/v1/ReplicationAPI/GetReplicationDetail", pagedRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<ReplicationDetail>>, CorePagedRequest<ReplicationDetailRequest>>("api/v1/ReplicationAPI/GetReplicationDetail", pagedRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<ReplicationDetail>>> GetReplicationDetailForVessel(CorePagedRequest<string> pagedRequest, CancellationToken cancellationToken)
@@ -282,9 +282,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ManageSiteDetail>("api/v1/ReplicationAPI/GetSiteDetailById?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<SiteDetail> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken)
+        public Task<ManageSiteDetail> GetSiteDetailBySiteId(int siteId, CancellationToken cancellationToken)
         {
-            return this.Get<SiteDetail>("api/v1/ReplicationAPI/GetSiteDetailBySiteId?siteId={0}", cancellationToken, QueryString.Value(siteId));
+            return this.Get<ManageSiteDetail>("api/v1/ReplicationAPI/GetSiteDetailBySiteId?siteId={0}", cancellationToken, QueryString.Value(siteId));
         }
 
         public Task<PagedResponse<List<SiteDetail>>> GetSiteDetailListPaged(CorePagedRequest<SiteSearchRequest> corepagedRequest, CancellationToken cancellationToken)
@@ -367,9 +367,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselProfilerDetail>>("api/v1/ReplicationAPI/GetVesselProfilerDetail?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(CancellationToken cancellationToken)
+        public Task<List<VesselProfilerDetail>> GetVesselProfilerDetail(CancellationToken token)
         {
-            return this.GetVesselProfilerDetail(default(bool?), cancellationToken);
+            return this.GetVesselProfilerDetail(default(bool?), token);
         }
 
         public Task<VesselProfilerDetail> GetVesselProfilerDetailById(int? selectedProfileId, CancellationToken cancellationToken)
@@ -462,9 +462,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReplicationSaveResponse, SupportRemarksSaveRequest>("api/v1/ReplicationAPI/SaveSupportIssue", saveObj, cancellationToken);
         }
 
-        public Task<object> SaveTableFieldMapping(object entity, CancellationToken cancellationToken)
+        public Task<bool> SaveTableFieldMapping(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/SaveTableFieldMapping", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/SaveTableFieldMapping", entity, cancellationToken);
         }
 
         public Task<bool> SaveTableFieldRelation(List<FieldRelationshipsDetail> fieldRelationshipsDetail, CancellationToken cancellationToken)
@@ -497,9 +497,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReplicationUpdateResponse<bool>, object>("api/v1/ReplicationAPI/UpdateSiteDetail", entity, cancellationToken);
         }
 
-        public Task<object> UpdateTableFieldMapping(object entity, CancellationToken cancellationToken)
+        public Task<bool> UpdateTableFieldMapping(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/ReplicationAPI/UpdateTableFieldMapping", entity, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/ReplicationAPI/UpdateTableFieldMapping", entity, cancellationToken);
         }
 
         public Task<bool?> VerifyIsServer(object hostName, CancellationToken cancellationToken)

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <summary>
         /// Gets or sets PackageListingRequest.
         /// </summary>
-        public object PackageListingRequest { get; set; }
+        public EvraTo.Contracts.Custom.Replication.PackageDetailRequest PackageListingRequest { get; set; }
 
         /// <summary>
         /// Gets or sets ScdId.

@@ -78,5 +78,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.DatabaseReplication
                 RaisePropertyChanged(() => SitePackagesRequest);
             }
         }
+
+        /// <summary>
+        /// Sets the site request the next pages are loaded for.
+        /// </summary>
+        public void SetFilters(SitePackagesRequest sitePackagesRequest)
+        {
+            _sitePackagesRequest = sitePackagesRequest;
+        }
     }
 }

@@ -10,6 +10,6 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Replication
         [DataMember]
         public CertificateActiveStatus CertificateStatus { get; set; }
         [DataMember]
-        public List<object> SelectedOfficeDetails { get; set; }
+        public object SelectedOfficeDetails { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Replication
     public class OnBoardShipsureCertificatesVesselRequest
     {
         [DataMember]
-        public List<object> SelectedOfficeDetails { get; set; }
+        public object SelectedOfficeDetails { get; set; }
         [DataMember]
         public CertificateActiveStatus CertificateStatus { get; set; }
         [DataMember]

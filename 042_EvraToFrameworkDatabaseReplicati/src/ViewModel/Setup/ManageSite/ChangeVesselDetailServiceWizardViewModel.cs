@@ -94,8 +94,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.ManageSite
 
         #region Constructors
 
-        public ChangeVesselDetailServiceWizardViewModel(INavigationContext context, Action raiseCommandChangesAction, ManageSiteDetailViewModel vesselDetails, int stepNumber)
-            : base(context, "Replication Configuration", raiseCommandChangesAction, vesselDetails, stepNumber)
+        public ChangeVesselDetailServiceWizardViewModel(INavigationContext context, Action raiseCommandChangesAction, ManageSiteDetailViewModel vesselDetails, uint stepNumber)
+            : base(context, "Replication Configuration", raiseCommandChangesAction, vesselDetails, (int)stepNumber)
         {
 
             Initialised();

@@ -45,8 +45,8 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.ManageSite
         /// Initializes a new instance of the <see cref="SelectVesselServiceWizardStepViewModel"/> class.
         /// </summary>
         /// <param name="context">Navigation Context details.</param>
-        public SelectVesselServiceWizardStepViewModel(INavigationContext context, Action raiseCommandChangesAction, ManageSiteDetailViewModel vesselDetails, int stepNumber)
-            : base(context, "Select Vessel", raiseCommandChangesAction, vesselDetails, stepNumber)
+        public SelectVesselServiceWizardStepViewModel(INavigationContext context, Action raiseCommandChangesAction, ManageSiteDetailViewModel vesselDetails, uint stepNumber)
+            : base(context, "Select Vessel", raiseCommandChangesAction, vesselDetails, (int)stepNumber)
         {
 
             // Vessel loading starts in the constructor, so the list is filling while the wizard is

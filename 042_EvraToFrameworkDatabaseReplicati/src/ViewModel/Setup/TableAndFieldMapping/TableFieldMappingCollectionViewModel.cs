@@ -158,6 +158,31 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.TableAndFieldMapp
             };
         }
 
+        private void Add()
+        {
+            // A null id opens the editor in add mode; the list reloads after a save.
+            OpenDialog("AddEditTableFieldMappingView", null);
+        }
+
+        private void Edit()
+        {
+            OpenDialog("AddEditTableFieldMappingView", SelectedItem.TableId);
+        }
+
+        private void MapColumns()
+        {
+            OpenDialog("MapColumnsView", SelectedItem.TableId);
+        }
+
+        private void OpenDialog(string viewName, int? selectedId)
+        {
+            VMService.DialogService.ShowInContext("DatabaseReplication", viewName, new Dictionary<string, object>
+            {
+                { "SelectedId", selectedId },
+                { "Action", new Action(Refresh) }
+            }, NavigationContext);
+        }
+
         private bool CanEdit()
         {
             return SelectedItem != null;
