@@ -97,7 +97,7 @@ namespace EvraTo.Framework.DatabaseReplication.ViewModel.Setup.SpecialUtilities
 		/// </summary>
 		protected override void Initialise()
 		{
-			int currentBusyCount = AddIsBusy();
+			AddIsBusy();
 			SiteListLookupControl = new ReplicationSiteDetailsLookupControlViewModel(NavigationContext, SiteListLookupControl_SelectedItemChanged);
 			TableNameLookupControl = new TableNameLookupControlViewModel(NavigationContext, TableNameLookupControl_SelectedItemChanged);
 			RecordGenerationDetail = new ManualChangeLogRequestViewModel(NavigationContext);
