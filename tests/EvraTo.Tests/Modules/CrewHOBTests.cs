@@ -1,0 +1,45 @@
+using System.Threading.Tasks;
+using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 041: adding a HOB group.
+    /// </summary>
+    public class CrewHOBTests
+    {
+        [Fact]
+        public async Task ANewGroupNeedsAnOfficeAndIsSavedActiveUnderIt()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetGlobalSiteOffices", "[{\"CompanyId\":\"O1\",\"CompanyName\":\"London\"},{\"CompanyId\":\"O2\",\"CompanyName\":\"Oslo\"}]")
+                    .Answer("SaveHobGroupDetails", "{\"OperationSuccess\":true,\"Result\":{\"CrewPoolId\":\"P1\"}}");
+                var group = new AddEditHOBGroupDialogViewModel();
+                var closed = false;
+                group.Closed += (s, e) => closed = true;
+                await group.OnNavigatedTo(null);
+                Assert.Equal("Add HOB Group", group.Title);
+                Assert.Equal(2, group.Offices.Count);
+
+                group.HOBGroupDetail.CrewPoolDescription = "North Sea pool";
+                group.SaveCommand.Execute(null);
+                Assert.Equal("Office cannot be blank.", group["SelectedOffice"]);
+                Assert.Null(host.BodyOf("SaveHobGroupDetails"));
+
+                group.SelectedOffice = group.Offices[1];
+                group.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => closed);
+
+                var sent = JObject.Parse(host.BodyOf("SaveHobGroupDetails"));
+                Assert.Equal("North Sea pool", (string)sent["CrewPoolDescription"]);
+                Assert.Equal("O2", (string)sent["SiteId"]);
+                Assert.Equal("Oslo", (string)sent["SiteName"]);
+                Assert.True((bool)sent["IsCrewPoolActive"]);
+                Assert.Contains("Success: HOB group details added successfully.", host.Dialogs.Alerts);
+            }
+        }
+    }
+}
