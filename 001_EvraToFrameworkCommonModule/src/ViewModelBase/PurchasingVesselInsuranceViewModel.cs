@@ -23,6 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public PurchasingVesselInsuranceViewModel(PurchasingVesselInsurance entity, Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnInitialised();
         }
 
         public PurchasingVesselInsuranceViewModel(PurchasingVesselInsurance entity, Services.INavigationContext context)

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.CrewHOB.ViewModel.Start.HOBSystemMaintainer;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -20,6 +21,7 @@ namespace EvraTo.Tests.Modules
                 var group = new AddEditHOBGroupDialogViewModel();
                 var closed = false;
                 group.Closed += (s, e) => closed = true;
+                group.HookContext(new NavigationContext("HOB System Maintainer", "HOB Groups"));
                 await group.OnNavigatedTo(null);
                 Assert.Equal("Add HOB Group", group.Title);
                 Assert.Equal(2, group.Offices.Count);
