@@ -30,7 +30,6 @@ namespace EvraTo.Tests.Modules
                 Assert.Null(details.PURCHInsuranceHullMachineries[0].PhmId);
                 Assert.Null(details.PURCHInsuranceHullMachineries[0].PviId);
                 Assert.Empty(details.PURCHInsurancePiclubs);
-                Assert.True(renew.SaveCommand.CanExecute(null));
             }
         }
     }

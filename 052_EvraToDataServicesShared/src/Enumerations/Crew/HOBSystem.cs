@@ -8,6 +8,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
     {
         [DataAttributes.EnumValueData(Name = "HOB Group", KeyValue = "4")]
         HOBGroup = 0,
+        [DataAttributes.EnumValueData(KeyValue = "1")]
         CrewReport = 1,
     }
 }
