@@ -6,7 +6,13 @@ namespace EvraTo.Framework.Common.Model
     public class SeaRoutesWeatherFeatures
     {
         [DataMember]
+        public double latitude { get; set; }
+        [DataMember]
+        public double longitude { get; set; }
+        [DataMember]
         public SeaRoutesWeather weather { get; set; }
+        [DataMember]
+        public string WeatherSeverityColour { get; set; }
         [DataMember]
         public string CurrentSeverityColour { get; set; }
         [DataMember]

@@ -4,6 +4,7 @@ using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.VesselsIntoMang.ViewModels.VesselListing.Data;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
