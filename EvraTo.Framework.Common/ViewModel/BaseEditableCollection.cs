@@ -126,6 +126,29 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets the items as a collection, or replaces them all with the given ones (none for null).
+        /// </summary>
+        public ObservableCollection<T> ItemsSource
+        {
+            get
+            {
+                return this;
+            }
+
+            set
+            {
+                if (ReferenceEquals(value, this))
+                {
+                    return;
+                }
+
+                var items = value == null ? new List<T>() : value.ToList();
+                Clear();
+                AddRange(items);
+            }
+        }
+
+        /// <summary>
         /// Reloads the items (see <see cref="RefreshAsync"/>).
         /// </summary>
         public override void Refresh()

@@ -10,6 +10,6 @@ namespace EvraTo.Contracts.DtoClasses.EngineLogBookMainTypes
         [DataMember]
         public string GroupName { get; set; }
         [DataMember]
-        public bool? IsActive { get; set; }
+        public bool IsActive { get; set; }
     }
 }

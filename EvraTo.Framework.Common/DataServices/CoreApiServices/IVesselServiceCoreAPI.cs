@@ -196,7 +196,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookCompleted
         /// </summary>
-        Task<Task<bool>> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookSaved
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEngineLogBookSubmitted
         /// </summary>
-        Task<Task<bool>> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
+        Task<bool> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/CheckEventExistAgainstActivity
@@ -476,7 +476,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GenerateLogBookParameter
         /// </summary>
-        Task<object> GenerateLogBookParameter(object vesselId, CancellationToken cancellationToken);
+        Task<bool> GenerateLogBookParameter(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GenerateMultipleInspectionSectionPhotographReport
@@ -1282,6 +1282,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/VesselAPI/GetEngineLogBookRemark
         /// </summary>
         Task<List<EngineLogBookRemark>> GetEngineLogBookRemark(EngineLogDetailsRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/VesselAPI/GetEngineLogBookRemarks
+        /// </summary>
+        Task<List<EngineLogBookRemark>> GetEngineLogBookRemarks(string logId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetEngineLogBookSetupDetail

@@ -202,9 +202,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/VesselAPI/CheckClientFleetDoesNotExists", entity, cancellationToken);
         }
 
-        public Task<Task<bool>> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckEngineLogBookCompleted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<bool>, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookCompleted", request, cancellationToken);
+            return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookCompleted", request, cancellationToken);
         }
 
         public Task<bool> CheckEngineLogBookSaved(EngineLogDetailsRequest request, CancellationToken cancellationToken)
@@ -212,9 +212,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSaved", request, cancellationToken);
         }
 
-        public Task<Task<bool>> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
+        public Task<bool> CheckEngineLogBookSubmitted(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<bool>, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSubmitted", request, cancellationToken);
+            return this.PostAsJSon<bool, EngineLogDetailsRequest>("api/v1/VesselAPI/CheckEngineLogBookSubmitted", request, cancellationToken);
         }
 
         public Task<bool> CheckEventExistAgainstActivity(CheckActivityEventRequest request, CancellationToken cancellationToken)
@@ -482,9 +482,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, FixEquipmentCodeAndCountRequest>("api/v1/VesselAPI/FixEquipmentCodeAndCount", request, cancellationToken);
         }
 
-        public Task<object> GenerateLogBookParameter(object vesselId, CancellationToken cancellationToken)
+        public Task<bool> GenerateLogBookParameter(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GenerateLogBookParameter?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<bool>("api/v1/VesselAPI/GenerateLogBookParameter?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<string> GenerateMultipleInspectionSectionPhotographReport(object request, CancellationToken cancellationToken)
@@ -1290,6 +1290,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<List<EngineLogBookRemark>> GetEngineLogBookRemark(EngineLogDetailsRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<EngineLogBookRemark>, EngineLogDetailsRequest>("api/v1/VesselAPI/GetEngineLogBookRemark", request, cancellationToken);
+        }
+
+        public Task<List<EngineLogBookRemark>> GetEngineLogBookRemarks(string logId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<EngineLogBookRemark>>("api/v1/VesselAPI/GetEngineLogBookRemarks?logId={0}", cancellationToken, QueryString.Value(logId));
         }
 
         public Task<List<EngineLogBookVesselSetupResponse>> GetEngineLogBookSetupDetail(string vesId, CancellationToken cancellationToken)

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <summary>
         /// Gets or sets SelectedDate.
         /// </summary>
-        public object SelectedDate { get; set; }
+        public System.DateTime? SelectedDate { get; set; }
 
         /// <summary>
         /// Gets or sets VesselId.

@@ -282,6 +282,16 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// Creates a parameter value that saves on value change and reports no hours-run changes.
+        /// </summary>
+        /// <param name="navigationContext"></param>
+        /// <param name="onParameterValueChanged"></param>
+        public ParameterValue(INavigationContext navigationContext, Action onParameterValueChanged) : base(navigationContext)
+        {
+            _onParameterValueChanged = onParameterValueChanged;
+        }
+
         public ParameterValue(INavigationContext navigationContext, Action onParameterValueChanged, Action<List<EngineLogBookDetailMain>> setCurrentValueOnHoursRunChanged) : base(navigationContext)
         {
             _onParameterValueChanged = onParameterValueChanged;
@@ -530,7 +540,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Data
         /// </summary>
         private void RaiseCommandChanges()
         {
-            MeterStateMenu.ForEach(x => x.Command?.RaiseCanExecuteChanged());
+            MeterStateMenu.ForEach(x => (x.Command as RelayCommand)?.RaiseCanExecuteChanged());
         }
         #endregion
         #region Clean Up

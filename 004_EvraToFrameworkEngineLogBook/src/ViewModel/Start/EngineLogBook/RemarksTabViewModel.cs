@@ -823,7 +823,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook
 
         private void NavigateAddTest(object testDetail)
         {
-            base.VMService.ModuleNavigationService.EngineLogBook.NavigateToAddEditTestDialog(base.NavigationContext, testDetail);
+            base.VMService.ModuleNavigationService.EngineLogBook.NavigateToAddEditTestDialog(base.NavigationContext, testDetail as Dictionary<string, object>);
         }
         #endregion
 

@@ -488,7 +488,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
         /// Initializes a new instance of the <see cref="MotorPropulsionMainEngineListViewModel"/> class.
         /// MotorPropulsionMainEngineListViewModel - Constructor
         /// </summary>
-        public MotorPropulsionMainEngineListViewModel() : base(NavigationContext.DesignContext())
+        public MotorPropulsionMainEngineListViewModel() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             // Design-time only: three blank cylinders to match the designer's main engine count of
             // 3.

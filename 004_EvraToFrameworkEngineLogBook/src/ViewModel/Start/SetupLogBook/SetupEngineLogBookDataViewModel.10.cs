@@ -3,6 +3,7 @@ using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 {
@@ -19,7 +20,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
             {
                 if (_selectedPropulsionViewModel != null)
                 {
-                    if (_propulsionType == Vessel.EngineType.MotorTankers || _propulsionType == Vessel.EngineType.DualPropMotorTankers)
+                    if (_propulsionType == EngineType.MotorTankers || _propulsionType == EngineType.DualPropMotorTankers)
                     {
                         // A common flow meter leaves FlowMeterCount alone; otherwise there is one
                         // meter per engine unit of the selected type.
@@ -31,7 +32,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             SelectedPropulsionViewModel.FlowMeterCount = (_selectedPropulsionViewModel as MotorEngineViewModel).MainEngineCount;
                         }
                     }                        
-                    if (_propulsionType == Vessel.EngineType.DieselElectric)
+                    if (_propulsionType == EngineType.DieselElectric)
                     {
                         if (!SelectedPropulsionViewModel.IsCommonFlowMeterAvailable)
                         {
@@ -41,7 +42,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
 
                     // Steam turbine vessels count one flow meter per main boiler, e.g. 2 boilers
                     // give FlowMeterCount 2.
-                    if (_propulsionType == Vessel.EngineType.Turbines || _propulsionType == Vessel.EngineType.DualFuelTurbines)
+                    if (_propulsionType == EngineType.Turbines || _propulsionType == EngineType.DualFuelTurbines)
                     {
                         if (!_selectedPropulsionViewModel.IsCommonFlowMeterAvailable)
                         {
@@ -55,13 +56,13 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                 {
                     var setupValue = string.Empty;
                     // Only motor tankers, with one or two propellers, record the answers below.
-                    if (PropulsionType == Vessel.EngineType.DualPropMotorTankers || PropulsionType == Vessel.EngineType.MotorTankers)
+                    if (PropulsionType == EngineType.DualPropMotorTankers || PropulsionType == EngineType.MotorTankers)
                     {
                         MotorEngineViewModel motorEngine;
                         motorEngine = (_selectedPropulsionViewModel as MotorEngineViewModel);
                         // One main engine sump tank per main engine.
                         MESumpTankCount = motorEngine.MainEngineCount;
-                        setupValue = EnumsHelper.GetKeyValue(Vessel.EngineLogBookSetup.PropellerType);
+                        setupValue = EnumsHelper.GetKeyValue(EngineLogBookSetup.PropellerType);
                         // The first entry with this setup id is reused, so later duplicates with
                         // the same id are never updated here.
                         var existingWireTypeEntity = _entityCollection.Where(x => x.EngineLogBookSetupId == setupValue).FirstOrDefault();
@@ -76,7 +77,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                         }
 
                         // Any propeller type other than CP is stored as "V"; CP is stored as "F".
-                        var propellerType = motorEngine.SelectedPropellerType == Vessel.PropellerType.CP ? "F" : "V";
+                        var propellerType = motorEngine.SelectedPropellerType == PropellerType.CPP ? "F" : "V";
 
                         // An entry is written only when its answer changes, so unchanged answers
                         // are not touched again.
@@ -95,7 +96,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             }
                             this._entityCollection.Add(existingWireTypeEntity);
                         }
-                        setupValue = EnumsHelper.GetKeyValue(Vessel.EngineLogBookSetup.NoOfPropeller);
+                        setupValue = EnumsHelper.GetKeyValue(EngineLogBookSetup.NoOfPropeller);
                         var existingPropellerCountEntity = _entityCollection.Where(x => x.EngineLogBookSetupId == setupValue).FirstOrDefault();
                         if (existingPropellerCountEntity == null)
                         {
@@ -125,7 +126,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             this._entityCollection.Add(existingPropellerCountEntity);
                         }
 
-                        setupValue = EnumsHelper.GetKeyValue(Vessel.EngineLogBookSetup.RevolutionCounter);
+                        setupValue = EnumsHelper.GetKeyValue(EngineLogBookSetup.RevolutionCounterAvailable);
                         var existingRevolutionCounterEntity = _entityCollection.Where(x => x.EngineLogBookSetupId == setupValue).FirstOrDefault();
                         if (existingRevolutionCounterEntity == null)
                         {
@@ -150,7 +151,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             this._entityCollection.Add(existingRevolutionCounterEntity);
                         }
 
-                        setupValue = EnumsHelper.GetKeyValue(Vessel.EngineLogBookSetup.CamshaftTank);
+                        setupValue = EnumsHelper.GetKeyValue(EngineLogBookSetup.CamshaftMonitoringTankAvailable);
 
                         var existingCamshaftTankEntity = _entityCollection.Where(x => x.EngineLogBookSetupId == setupValue).FirstOrDefault();
                         if (existingCamshaftTankEntity == null)
@@ -174,7 +175,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             this._entityCollection.Add(existingCamshaftTankEntity);
                         }
 
-                        setupValue = EnumsHelper.GetKeyValue(Vessel.EngineLogBookSetup.CrankpinBearingMonitoring);
+                        setupValue = EnumsHelper.GetKeyValue(EngineLogBookSetup.CrankpinBearingMonitoringOnBoard);
 
                         var existingCrankpinBearingMonitoringOnboardEntity = _entityCollection.Where(x => x.EngineLogBookSetupId == setupValue).FirstOrDefault();
                         if (existingCrankpinBearingMonitoringOnboardEntity == null)
@@ -198,7 +199,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                             this._entityCollection.Add(existingCrankpinBearingMonitoringOnboardEntity);
                         }
 
-                        setupValue = EnumsHelper.GetKeyValue(Vessel.EngineLogBookSetup.MainBearingMonitoring);
+                        setupValue = EnumsHelper.GetKeyValue(EngineLogBookSetup.MainBearingMonitoringOnBoard);
                         var existingMainBearingMonitoringOnboardEntity = _entityCollection.Where(x => x.EngineLogBookSetupId == setupValue).FirstOrDefault();
                         if (existingMainBearingMonitoringOnboardEntity == null)
                         {

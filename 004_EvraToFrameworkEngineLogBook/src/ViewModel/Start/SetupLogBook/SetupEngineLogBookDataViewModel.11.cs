@@ -118,7 +118,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     {
                         // The entry is created with isSetupMarkDirty false. SetStartMarkDirty is
                         // called only after its setup id and vessel id are set.
-                        vesselDataVwModel = new EngineLogBookVesselSetupViewModel(NavigationContext, isSetupMarkDirty: false);
+                        vesselDataVwModel = new EngineLogBookVesselSetupViewModel(NavigationContext, isStartMarkingDirty: false);
                         vesselDataVwModel.EngineLogBookSetupId = setupValue;
                         vesselDataVwModel.VesselId = _vesselId;
                         vesselDataVwModel.SetStartMarkDirty();
@@ -238,7 +238,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     {
                         if (flowMeterVwModel == null)
                         {
-                            flowMeterVwModel = new EngineLogBookVesselSetupViewModel(NavigationContext, isSetupMarkDirty: false);
+                            flowMeterVwModel = new EngineLogBookVesselSetupViewModel(NavigationContext, isStartMarkingDirty: false);
                             flowMeterVwModel.EngineLogBookSetupId = setupValue;
                             flowMeterVwModel.VesselId = _vesselId;
                             flowMeterVwModel.SetStartMarkDirty();
@@ -278,7 +278,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
                     {
                         if (flowMeterVwModel == null)
                         {
-                            flowMeterVwModel = new EngineLogBookVesselSetupViewModel(NavigationContext, isSetupMarkDirty: false);
+                            flowMeterVwModel = new EngineLogBookVesselSetupViewModel(NavigationContext, isStartMarkingDirty: false);
                             flowMeterVwModel.EngineLogBookSetupId = setupValue;
                             flowMeterVwModel.VesselId = _vesselId;
                             flowMeterVwModel.SetStartMarkDirty();

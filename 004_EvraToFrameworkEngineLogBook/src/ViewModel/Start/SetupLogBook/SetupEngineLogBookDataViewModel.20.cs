@@ -10,14 +10,9 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
     using DataServices.Shared.Contracts.Common;
     using DataServices.Shared.Enumerations;
     using DataServices.Shared.Enumerations.Vessel;
-    using Framework.Common.Logging;
     using Framework.Common.Module.ViewModelBase;
-    using Framework.Common.Resource;
-    using Framework.Common.UserContext;
     using Framework.Common.ViewModel;
     using static Framework.EngineLogBook.ViewModel.Data.Enumerations;
-    using Framework.EngineLogBook.ViewModel.Data.Equipments;
-    using Framework.EngineLogBook.ViewModel.Start.Confirmation;
     using Unity;
 
     public partial class SetupEngineLogBookDataViewModel : BaseViewModel

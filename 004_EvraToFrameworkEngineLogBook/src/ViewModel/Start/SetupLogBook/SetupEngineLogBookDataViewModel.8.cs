@@ -155,7 +155,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.SetupLogBook
         /// This parameterless constructor uses a design-time navigation context.
         /// </summary>
         public SetupEngineLogBookDataViewModel()
-            : base(Services.Default.NavigationContext.DesignContext())
+            : base(Common.Services.Default.NavigationContext.DesignContext())
         { }
 
         public SetupEngineLogBookDataViewModel(SpecialisedObservableCollection<EngineLogBookVesselSetupViewModel> entityCollection, string vesselId, string vesselType, List<Lookup> vesselTypeList, INavigationContext context)

@@ -99,7 +99,7 @@ namespace EvraTo.Framework.EngineLogBook.ViewModel.Start.EngineLogBook.Remarks
 
         public override async Task RefreshItems(CancellationToken token)
         {
-            var remarks = await VMService.EngineLogBook.GetEngineLogBookRemarks(LogId, token);
+            var remarks = await VMService.DataService.VesselServiceCoreAPI.GetEngineLogBookRemarks(LogId, token);
 
             // A cancelled load leaves the previous ItemsSource in place rather than clearing it.
             if (token.IsCancellationRequested)
