@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using EvraTo.Framework.Common.Model.PortWeather;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -11,6 +13,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselGeolocationAPI/GetEcdisWaypoints
         /// </summary>
-        Task<object> GetEcdisWaypoints(object posId);
+        Task<List<EcdisWaypoint>> GetEcdisWaypoints(string posId);
     }
 }

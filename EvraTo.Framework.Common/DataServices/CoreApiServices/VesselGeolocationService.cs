@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.AppUpdater.Helpers;
 using EvraTo.Framework.Common.DataServices.WebApiServices;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Model.PortWeather;
 
 namespace EvraTo.Framework.Common.DataServices.CoreApiServices
 {
@@ -17,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetEcdisWaypoints(object posId)
+        public Task<List<EcdisWaypoint>> GetEcdisWaypoints(string posId)
         {
-            return this.Get<object>("api/v1/VesselGeolocationAPI/GetEcdisWaypoints?posId={0}", QueryString.Value(posId));
+            return this.Get<List<EcdisWaypoint>>("api/v1/VesselGeolocationAPI/GetEcdisWaypoints?posId={0}", QueryString.Value(posId));
         }
     }
 }
