@@ -30,6 +30,8 @@ using EvraTo.Framework.Dashboard.HSEQManager.View.Targets;
 using EvraTo.Framework.Dashboard.HSEQManager.View.VesselStatus;
 using EvraTo.Framework.Dashboard.HSEQManager.View.WorkAndRestHours;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.COW;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewAppraisal;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewPendingApproval;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.MOC;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.OMV;

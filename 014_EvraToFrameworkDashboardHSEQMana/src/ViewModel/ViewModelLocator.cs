@@ -8,6 +8,8 @@ using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.List;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.COW;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewAppraisal;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewPendingApproval;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.HazOcc;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.JSA;

@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary
         /// </summary>
-        Task<object> GetReplicationDetailsForDashboardSummary(ReplicationDetailsForDashboardRequest request, CancellationToken cancellationToken);
+        Task<List<ReplicationDetailsForDashboardSummaryResponse>> GetReplicationDetailsForDashboardSummary(ReplicationDetailsForDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ReplicationAPI/GetRunningProcessListPaged

@@ -252,9 +252,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<ReplicationDetailsForDashboardResponse>, ReplicationDetailsForDashboardRequest>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboard", parameter, cancellationToken);
         }
 
-        public Task<object> GetReplicationDetailsForDashboardSummary(ReplicationDetailsForDashboardRequest request, CancellationToken cancellationToken)
+        public Task<List<ReplicationDetailsForDashboardSummaryResponse>> GetReplicationDetailsForDashboardSummary(ReplicationDetailsForDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ReplicationDetailsForDashboardRequest>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary", request, cancellationToken);
+            return this.PostAsJSon<List<ReplicationDetailsForDashboardSummaryResponse>, ReplicationDetailsForDashboardRequest>("api/v1/ReplicationAPI/GetReplicationDetailsForDashboardSummary", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<RunningProcessDetail>>> GetRunningProcessListPaged(object pagedRequest, CancellationToken cancellationToken)

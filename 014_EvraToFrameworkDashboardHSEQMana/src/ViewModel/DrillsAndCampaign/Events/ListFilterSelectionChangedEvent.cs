@@ -1,0 +1,14 @@
+using Microsoft.Practices.Prism.PubSubEvents;
+using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Enumerations;
+
+namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.DrillsAndCampaign.Events
+{
+    /// <summary>
+    /// Prism event whose payload is the activity subtype chosen in the drills and campaign list
+    /// filter.
+    /// </summary>
+    class ListFilterSelectionChangedEvent : PubSubEvent<DrillAndCampaignActivitySubType>
+    {
+
+    }
+}
