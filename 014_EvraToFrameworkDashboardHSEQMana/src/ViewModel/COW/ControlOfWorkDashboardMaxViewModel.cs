@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.COW
         #region Constructors
 
         public ControlOfWorkDashboardMaxViewModel(IEventAggregator eventAggregator)
-            : base(eventAggregator, "MarineControlOfWorkDashboardMaxView")
+            : base(eventAggregator, "ControlOfWorkDashboardMaxView")
         {
             _activitiesHelper = new ActivitiesHelper();
             TabItems = CreateTabItems();
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.COW
         {
             // Reloads only when the filter or the tab index changed; unlike the other tiles there
             // is no auto-refresh path here.
-            if (parameter?.ViewKey == "MarineControlOfWorkDashboardMaxView" && (parameter.SelectedFilterId != _selectedFilter || parameter.TabIndex != _tabIndex))
+            if (parameter?.ViewKey == "ControlOfWorkDashboardMaxView" && (parameter.SelectedFilterId != _selectedFilter || parameter.TabIndex != _tabIndex))
             {
                 _selectedMenutype = parameter.VesselDetailForSelected;
                 // The tab must be chosen before the filter ids are set, because those ids are read

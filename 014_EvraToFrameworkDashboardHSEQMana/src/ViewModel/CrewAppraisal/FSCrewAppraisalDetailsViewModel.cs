@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewAppraisal
         #region Constructors
 
         public FSCrewAppraisalDetailsViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
-            : base(eventAggregator, "FSCrewAppraisalDetailsView")
+            : base(eventAggregator, "HSEQFSCrewAppraisalDetailsView")
         {
             
         }
@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewAppraisal
         {
             // Same reload gate as the other tiles; unlike them, the base refresh runs only when a
             // reload starts.
-            if (parameter != null && !string.IsNullOrWhiteSpace(parameter.ViewKey) && parameter.ViewKey.Equals("FSCrewAppraisalDetailsView") &&
+            if (parameter != null && !string.IsNullOrWhiteSpace(parameter.ViewKey) && parameter.ViewKey.Equals("HSEQFSCrewAppraisalDetailsView") &&
                 ((parameter.SelectedFilterId != _selectedId && parameter.TypeId != 0) ||
                 !(parameter.TypeId == TypeId && _isInitialised) || parameter.IsAutoRefresh))
             {

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewPendingApproval
         #region Constructors
 
         public CrewPendingApprovalDetailsViewModel(IRegionManager regionManager, IEventAggregator eventAggregator)
-            : base(eventAggregator, "CrewPendingApprovalDetailsView")
+            : base(eventAggregator, "HSEQCrewPendingApprovalDetailsView")
         {
 
         }
@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewPendingApproval
             // Reloads only for this view's key, and only when the filter changed for a non-zero
             // type, the type changed, the tile is not yet initialised, or an auto refresh is asked
             // for.
-            if (parameter != null && !string.IsNullOrWhiteSpace(parameter.ViewKey) && parameter.ViewKey.Equals("CrewPendingApprovalDetailsView") &&
+            if (parameter != null && !string.IsNullOrWhiteSpace(parameter.ViewKey) && parameter.ViewKey.Equals("HSEQCrewPendingApprovalDetailsView") &&
                 ((parameter.SelectedFilterId != _selectedId && parameter.TypeId != 0) ||
                 !(parameter.TypeId == TypeId && _isInitialised) || parameter.IsAutoRefresh))
             {

@@ -104,7 +104,7 @@ internal class ManagementOfChangeMaxViewModel : TileViewModel
     #region Constructor
 
     public ManagementOfChangeMaxViewModel(IEventAggregator eventAggregator) :
-        base(eventAggregator, "HSEQManagementOfChangeMaxView", false)
+        base(eventAggregator, "ManagementOfChangeMaxView", false)
     {
         _activitiesHelper = new ActivitiesHelper();
         TabItems = CreateTabItems();
@@ -121,7 +121,7 @@ internal class ManagementOfChangeMaxViewModel : TileViewModel
         // Only reacts to parameters addressed to this view and only when the filter, tab index or
         // filter index differs from what was last seen; an identical parameter set causes no
         // reload.
-        if (parameter != null && parameter.ViewKey == "HSEQManagementOfChangeMaxView"
+        if (parameter != null && parameter.ViewKey == "ManagementOfChangeMaxView"
                     && (_selectedFilter != parameter.SelectedFilterId || _tabIndex != parameter.TabIndex || _filterIndex != parameter.FilterIndex))
         {
             _selectedFilter = parameter.SelectedFilterId;
