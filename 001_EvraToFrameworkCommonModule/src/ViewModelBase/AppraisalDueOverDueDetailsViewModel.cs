@@ -5,6 +5,7 @@ using System;
 using System.Linq.Expressions;
 using System.Reflection;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -195,5 +196,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public AppraisalDueOverDueDetailsViewModel(AppraisalDueOverDueDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

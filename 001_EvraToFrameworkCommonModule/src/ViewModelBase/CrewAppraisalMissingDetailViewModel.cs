@@ -298,5 +298,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
         #endregion
+
+        public CrewAppraisalMissingDetailViewModel(CrewAppraisalMissingDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -209,5 +209,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public CrewCRMemoDetailsViewModel(CrewCRMemoDetails entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

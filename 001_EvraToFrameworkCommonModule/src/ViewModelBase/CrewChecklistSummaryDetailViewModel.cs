@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -597,6 +598,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private void OnCrewLastNameChanged()
         {
             RaisePropertyChanged(() => CrewFullName);
+        }
+
+        public CrewChecklistSummaryDetailViewModel(Contracts.Custom.Crew.CrewChecklistSummaryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

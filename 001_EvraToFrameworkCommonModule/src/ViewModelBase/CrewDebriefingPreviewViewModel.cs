@@ -457,5 +457,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewFullName);
             }
         }
+
+        public CrewDebriefingPreviewViewModel(CrewDebriefingPreview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

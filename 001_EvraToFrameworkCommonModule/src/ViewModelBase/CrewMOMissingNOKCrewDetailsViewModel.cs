@@ -319,5 +319,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewFullName);
             }
         }
+
+        public CrewMOMissingNOKCrewDetailsViewModel(CrewMOMissingNOKCrewDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

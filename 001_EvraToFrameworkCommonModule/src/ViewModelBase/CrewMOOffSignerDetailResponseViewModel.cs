@@ -125,6 +125,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Gets or sets the mobilisation cell the row is shown under.
+        /// </summary>
+        public Lookup SelectedMobilisationCell
+        {
+            get { return _selectedMobilisationCell; }
+            set { Set(() => SelectedMobilisationCell, ref _selectedMobilisationCell, value); }
+        }
+
+        /// <summary>
         /// A new empty CrewMOOffSignerDetailResponse is wrapped here. The third argument and
         /// isDefaultStartMarkingDirty are fixed at true, and the caller only chooses
         /// isStartMarkingDirty.

@@ -392,5 +392,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewFullName);
             }
         }
-	}
+
+        public CrewMOPendingApprovalAllotmentResponseViewModel(CrewMOPendingApprovalAllotmentResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+    }
 }

@@ -346,5 +346,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewFullName);
             }
         }
-	}
+
+        public CrewMOTrainingNeedsDetailsViewModel(CrewMOTrainingNeedsDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
  
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -307,6 +308,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => TotalVesselOnBoard);
                 }
             }
+        }
+
+        public CrewMOVesselDetailsViewModel(CrewMOVesselDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

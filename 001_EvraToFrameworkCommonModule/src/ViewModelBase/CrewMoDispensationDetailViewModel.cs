@@ -559,5 +559,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => TimeSpentForApproval);
             }
         }
+
+        public CrewMoDispensationDetailViewModel(CrewMoDispensationDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

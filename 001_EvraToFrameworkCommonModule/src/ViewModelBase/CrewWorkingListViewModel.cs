@@ -36,6 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         CrewBioDataTab? _tabToBeSelected;
         CrewBioDataSubTab? _subTabToBeSelected;
         CrewDispensationDetailViewModel _crewDispensationDetailViewModel;
+        string _documentId;
         /// <summary>
         /// Holds a geometry resource name used as the icon, set once in OnInitialised.
         /// </summary>
@@ -583,6 +584,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _tabToBeSelected = value;
                 RaisePropertyChanged(() => TabToBeSelected);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the dispensation to open when the crew's dispensation tab is shown.
+        /// </summary>
+        public CrewDispensationDetailViewModel CrewDispensationDetailViewModel
+        {
+            get { return _crewDispensationDetailViewModel; }
+            set
+            {
+                _crewDispensationDetailViewModel = value;
+                RaisePropertyChanged(() => CrewDispensationDetailViewModel);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the document to select when the crew's certificates tab is shown.
+        /// </summary>
+        public string DocumentId
+        {
+            get { return _documentId; }
+            set
+            {
+                _documentId = value;
+                RaisePropertyChanged(() => DocumentId);
             }
         }
     }

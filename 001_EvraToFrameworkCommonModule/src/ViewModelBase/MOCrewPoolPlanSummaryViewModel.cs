@@ -1,5 +1,6 @@
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -50,6 +51,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => CrewPoolDescription);
                 }
             }
+        }
+
+        public MOCrewPoolPlanSummaryViewModel(EvraTo.Contracts.Custom.Crew.MOCrewPoolPlanSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
         }
     }
 }

@@ -188,5 +188,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public MOEmbarkDisEmbarkSummaryViewModel(MOEmbarkDisEmbarkSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -748,5 +748,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => CrewContractLength);
             }
         }
+
+        public MOEmbarkDisembarkDetailViewModel(MOEmbarkDisembarkDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -97,5 +98,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 				}
         }
         #endregion
+
+        public MOOnshoreTypeSummaryViewModel(MOOnshoreTypeSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Crew;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -296,5 +297,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public MOPlanningSummaryViewModel(MOPlanningSummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public MOPlanningSummaryViewModel(MOPlanningSummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -68,5 +68,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public MORankCategorySummaryViewModel(MORankCategorySummary entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
     }
 }

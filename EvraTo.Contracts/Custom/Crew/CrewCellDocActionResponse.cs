@@ -7,8 +7,8 @@ namespace EvraTo.Contracts.Custom.Crew
     public class CrewCellDocActionResponse
     {
         [DataMember]
-        public int? ResultCount { get; set; }
+        public int ResultCount { get; set; }
         [DataMember]
-        public List<object> DetailsList { get; set; }
+        public List<CrewCellDocActionDetailResponse> DetailsList { get; set; }
     }
 }

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Crew
         [DataMember]
         public string CplId { get; set; }
         [DataMember]
-        public string DashboardType { get; set; }
+        public ChecklistSummaryDashboardType DashboardType { get; set; }
         [DataMember]
         public ChecklistSummaryType ChecklistType { get; set; }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Crew
@@ -6,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Crew
     public class SaveMobilisationAcceptanceRequest
     {
         [DataMember]
-        public string CrewReadyOn { get; set; }
+        public DateTime? CrewReadyOn { get; set; }
         [DataMember]
         public string ExtId { get; set; }
         [DataMember]

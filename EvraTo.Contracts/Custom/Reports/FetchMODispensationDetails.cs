@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.Contracts.Custom.Reports
 {
@@ -8,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Reports
         [DataMember]
         public string CrewPoolId { get; set; }
         [DataMember]
-        public string DetailType { get; set; }
+        public CrewMODispensationsDetailType DetailType { get; set; }
         [DataMember]
         public bool IsForMobilisationDashboard { get; set; }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Threading;
@@ -88,6 +89,21 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<List<CrewTrainingMatrixItemDetailsResponse>> TemplateRuleMappingDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<CrewTrainingMatrixItemDetailsResponse>, CrewTemplateMatrixItemDetailsRequest>("api/v1/ComplianceAPI/TemplateRuleMappingDetails", request, cancellationToken);
+        }
+
+        public Task<bool> GetViewBaselinePermissions(CancellationToken cancellationToken)
+        {
+            return this.Get<bool>("api/v1/ComplianceAPI/GetViewBaselinePermissions", cancellationToken);
+        }
+
+        public Task<DateTime?> GetComplianceLastProcessedDate(string mobilisationCellId, CancellationToken cancellationToken)
+        {
+            return this.Get<DateTime?>("api/v1/ComplianceAPI/GetComplianceLastProcessedDate?mobilisationCellId={0}", cancellationToken, QueryString.Value(mobilisationCellId));
+        }
+
+        public Task<CrewComplianceResult> GetCrewComplianceDetails(string mobilisationCellId, CancellationToken cancellationToken)
+        {
+            return this.Get<CrewComplianceResult>("api/v1/ComplianceAPI/GetCrewComplianceDetails?mobilisationCellId={0}", cancellationToken, QueryString.Value(mobilisationCellId));
         }
     }
 }

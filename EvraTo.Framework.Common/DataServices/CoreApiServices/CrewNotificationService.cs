@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/CrewNotificationAPI/CancelRunway?deletedSetIds={0}", cancellationToken, QueryString.Value(deletedSetIds));
         }
 
-        public Task<object> GetTrainingBookingSummary(object identifier, CancellationToken cancellationToken)
+        public Task<EvraTo.Contracts.Custom.Crew.TrainingBookingsSummary> GetTrainingBookingSummary(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewNotificationAPI/GetTrainingBookingSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<EvraTo.Contracts.Custom.Crew.TrainingBookingsSummary>("api/v1/CrewNotificationAPI/GetTrainingBookingSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
     }
 }

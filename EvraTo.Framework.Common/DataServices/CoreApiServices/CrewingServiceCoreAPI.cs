@@ -267,9 +267,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<CrewAppraisalQuestionDetails>>("api/v1/CrewingAPI/GetCrewAppraisalQuestionsByRnk?rankId={0}", cancellationToken, QueryString.Value(rankId));
         }
 
-        public Task<object> GetCrewAppraisalsCountByMobillisation(object identifier, CancellationToken cancellationToken)
+        public Task<CrewAppraisalsCount> GetCrewAppraisalsCountByMobillisation(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewAppraisalsCountByMobillisation?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<CrewAppraisalsCount>("api/v1/CrewingAPI/GetCrewAppraisalsCountByMobillisation?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<CrewApprovalMemoDetail>> GetCrewApprovalMemoDetails(CrewApprovalMemoRequest memoRequest, CancellationToken cancellationToken)
@@ -297,9 +297,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CrewChecklistSummaryResponse, CrewChecklistSummaryRequest>("api/v1/CrewingAPI/GetCrewChecklistSummary", crewChecklistSummaryRequest, cancellationToken);
         }
 
-        public Task<object> GetCrewChecklistSummaryDetails(CorePagedRequest<CrewChecklistSummaryRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewChecklistSummaryDetail>>> GetCrewChecklistSummaryDetails(CorePagedRequest<CrewChecklistSummaryRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<CrewChecklistSummaryRequest>>("api/v1/CrewingAPI/GetCrewChecklistSummaryDetails", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewChecklistSummaryDetail>>, CorePagedRequest<CrewChecklistSummaryRequest>>("api/v1/CrewingAPI/GetCrewChecklistSummaryDetails", request, cancellationToken);
         }
 
         public Task<List<CrewCloudDocumentForLineupDetail>> GetCrewCloudDocumentDetailForLineup(GetCrewCloudDocumentDetailForLineupRequest request, CancellationToken cancellationToken)
@@ -322,9 +322,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, object>("api/v1/CrewingAPI/GetCrewContractTemplates", request, cancellationToken);
         }
 
-        public Task<object> GetCrewDebriefingSummaryByCplId(object identifier, CancellationToken cancellationToken)
+        public Task<CrewDebriefingSummary> GetCrewDebriefingSummaryByCplId(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewDebriefingSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<CrewDebriefingSummary>("api/v1/CrewingAPI/GetCrewDebriefingSummaryByCplId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<PagedResponse<List<CMPCrewDetail>>> GetCrewDetailForCMPDashboard(CorePagedRequest<CMPDashboardRequest> request, CancellationToken cancellationToken)
@@ -577,9 +577,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<DepartmentLight>("api/v1/CrewingAPI/GetDepartmentById?departmentId={0}", cancellationToken, QueryString.Value(departmentId));
         }
 
-        public Task<object> GetDespensationsSummaryByPoolId(object request, CancellationToken cancellationToken)
+        public Task<CrewDispensationsSummary> GetDespensationsSummaryByPoolId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetDespensationsSummaryByPoolId", request, cancellationToken);
+            return this.PostAsJSon<CrewDispensationsSummary, object>("api/v1/CrewingAPI/GetDespensationsSummaryByPoolId", request, cancellationToken);
         }
 
         public Task<List<CrewDocumentTypeLight>> GetDocTypeDetailsByGroupId(object identifier, CancellationToken cancellationToken)
@@ -677,9 +677,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<MOOverdueContractDetails>, object>("api/v1/CrewingAPI/GetMOContractODDetailsByPoolId", request, cancellationToken);
         }
 
-        public Task<object> GetMOContractODSummaryByPoolId(object identifier, CancellationToken cancellationToken)
+        public Task<MOOverdueContractSummary> GetMOContractODSummaryByPoolId(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOContractODSummaryByPoolId?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MOOverdueContractSummary>("api/v1/CrewingAPI/GetMOContractODSummaryByPoolId?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<MOCrewPoolPlanSummary>> GetMOCrewPoolPlanSummary(object identifier, CancellationToken cancellationToken)
@@ -687,9 +687,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<MOCrewPoolPlanSummary>>("api/v1/CrewingAPI/GetMOCrewPoolPlanSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOCrewSignOnOffCountByCplId(object request, CancellationToken cancellationToken)
+        public Task<List<CrewSignOnOffCount>> GetMOCrewSignOnOffCountByCplId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOCrewSignOnOffCountByCplId", request, cancellationToken);
+            return this.PostAsJSon<List<CrewSignOnOffCount>, object>("api/v1/CrewingAPI/GetMOCrewSignOnOffCountByCplId", request, cancellationToken);
         }
 
         public Task<List<MoCrewTravelDetails>> GetMOCrewTravelDetailsByCplId(object request, CancellationToken cancellationToken)
@@ -707,9 +707,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<MODigitalPresenceDetail>>("api/v1/CrewingAPI/GetMODigitalPresenceDetails?identifier={0}&fetchCrewWithMobileApp={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(fetchCrewWithMobileApp));
         }
 
-        public Task<object> GetMODigitalPresenceSummary(object identifier, CancellationToken cancellationToken)
+        public Task<MODigitalPresenceSummary> GetMODigitalPresenceSummary(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMODigitalPresenceSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MODigitalPresenceSummary>("api/v1/CrewingAPI/GetMODigitalPresenceSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<CrewMoDispensationDetail>> GetMODispensationDetailsByCplId(FetchMODispensationDetails request, CancellationToken cancellationToken)
@@ -722,14 +722,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<MODocVerificationSummary>("api/v1/CrewingAPI/GetMODocVerificationCountById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<CrewOfficeSearchRequest> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken)
+        public Task<List<MOEmbarkDisembarkDetail>> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CrewOfficeSearchRequest, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId", request, cancellationToken);
+            return this.PostAsJSon<List<MOEmbarkDisembarkDetail>, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId", request, cancellationToken);
         }
 
-        public Task<List<CrewMoDispensationDetail>> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken)
+        public Task<List<MOEmbarkDisembarkDetail>> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<CrewMoDispensationDetail>, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolIdV2", request, cancellationToken);
+            return this.PostAsJSon<List<MOEmbarkDisembarkDetail>, object>("api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolIdV2", request, cancellationToken);
         }
 
         public Task<List<MOManningFactorSummary>> GetMOManFactorSummaryByPoolId(object identifier, CancellationToken cancellationToken)
@@ -782,9 +782,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<MORankCategorySummary>>("api/v1/CrewingAPI/GetMORankCategorySummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOScheduledContactSummary(object identifier, CancellationToken cancellationToken)
+        public Task<MOScheduledContactSummary> GetMOScheduledContactSummary(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOScheduledContactSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MOScheduledContactSummary>("api/v1/CrewingAPI/GetMOScheduledContactSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<MOScheduledContactSummaryDetail>> GetMOScheduledContactSummaryDetail(object contactRequest, CancellationToken cancellationToken)
@@ -797,19 +797,19 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<UserTaskDetails>>("api/v1/CrewingAPI/GetMOTaskDetails?identifier={0}&assignmentType={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(assignmentType));
         }
 
-        public Task<object> GetMOTasksSummary(object identifier, CancellationToken cancellationToken)
+        public Task<MOTasksSummary> GetMOTasksSummary(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMOTasksSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<MOTasksSummary>("api/v1/CrewingAPI/GetMOTasksSummary?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetMOTrainingNeedSummaryByPool(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken)
+        public Task<MOTrainingNeedsSummary> GetMOTrainingNeedSummaryByPool(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewDashboardTrainingNeedsRequest>("api/v1/CrewingAPI/GetMOTrainingNeedSummaryByPool", request, cancellationToken);
+            return this.PostAsJSon<MOTrainingNeedsSummary, CrewDashboardTrainingNeedsRequest>("api/v1/CrewingAPI/GetMOTrainingNeedSummaryByPool", request, cancellationToken);
         }
 
-        public Task<object> GetMOTravelDetailsSummaryByCplId(object request, CancellationToken cancellationToken)
+        public Task<TravelDetailsSummary> GetMOTravelDetailsSummaryByCplId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewingAPI/GetMOTravelDetailsSummaryByCplId", request, cancellationToken);
+            return this.PostAsJSon<TravelDetailsSummary, object>("api/v1/CrewingAPI/GetMOTravelDetailsSummaryByCplId", request, cancellationToken);
         }
 
         public Task<List<CrewMOVesselDetails>> GetMOVesselDetailsByPoolId(string selectedCrewPoolId, CancellationToken cancellationToken)
@@ -992,9 +992,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewReliefRuleTemplateResponse>("api/v1/CrewingAPI/GetReliefRuleTemplateDetails?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<Task<PagedResponse<List<CrewPoolPlanningResult>>>> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPoolPlanningResult>>> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<Task<PagedResponse<List<CrewPoolPlanningResult>>>, CorePagedRequest<CrewPoolPlanningRequest>>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<CrewPoolPlanningResult>>, CorePagedRequest<CrewPoolPlanningRequest>>("api/v1/CrewingAPI/GetRelieverByPoolId", request, cancellationToken);
         }
 
         public Task<List<ReportCrewControlResponse>> GetReportControlCrewList(ReportCrewControlSearchRequest searchRequest, CancellationToken cancellationToken)
@@ -1377,9 +1377,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, CrewServiceEventMain>("api/v1/CrewingAPI/SaveCrewServiceEvent", crewServiceEventMain, cancellationToken);
         }
 
-        public Task<UpdateCrewServiceDetailResponse> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken)
+        public Task<bool> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateCrewServiceDetailResponse, SaveCrewServiceNotesRequest>("api/v1/CrewingAPI/SaveCrewServiceNotes", request, cancellationToken);
+            return this.PostAsJSon<bool, SaveCrewServiceNotesRequest>("api/v1/CrewingAPI/SaveCrewServiceNotes", request, cancellationToken);
         }
 
         public Task<bool> SaveCrewServiceOnboardDetail(CrewServiceOnBoard entity, CancellationToken cancellationToken)
@@ -1605,6 +1605,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<bool> UpdateUserTaskDetails(UserTaskDetailMain userDetail, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<bool, UserTaskDetailMain>("api/v1/CrewingAPI/UpdateUserTaskDetails", userDetail, cancellationToken);
+        }
+
+        public Task<EvraTo.Framework.Common.Model.CrewCompliance.CrewComplianceResult> GetCrewComplianceDetails(string mobilisationCellId, CancellationToken cancellationToken)
+        {
+            return this.Get<EvraTo.Framework.Common.Model.CrewCompliance.CrewComplianceResult>("api/v1/CrewingAPI/GetCrewComplianceDetails?mobilisationCellId={0}", cancellationToken, QueryString.Value(mobilisationCellId));
         }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -80,5 +81,20 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/ComplianceAPI/TemplateRuleMappingDetails
         /// </summary>
         Task<List<CrewTrainingMatrixItemDetailsResponse>> TemplateRuleMappingDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ComplianceAPI/GetViewBaselinePermissions
+        /// </summary>
+        Task<bool> GetViewBaselinePermissions(CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ComplianceAPI/GetComplianceLastProcessedDate
+        /// </summary>
+        Task<DateTime?> GetComplianceLastProcessedDate(string mobilisationCellId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/ComplianceAPI/GetCrewComplianceDetails
+        /// </summary>
+        Task<CrewComplianceResult> GetCrewComplianceDetails(string mobilisationCellId, CancellationToken cancellationToken);
     }
 }

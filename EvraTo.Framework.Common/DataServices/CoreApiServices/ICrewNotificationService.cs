@@ -22,6 +22,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewNotificationAPI/GetTrainingBookingSummary
         /// </summary>
-        Task<object> GetTrainingBookingSummary(object identifier, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.Custom.Crew.TrainingBookingsSummary> GetTrainingBookingSummary(object identifier, CancellationToken cancellationToken);
     }
 }

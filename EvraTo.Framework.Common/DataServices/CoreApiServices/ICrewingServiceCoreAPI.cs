@@ -261,7 +261,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewAppraisalsCountByMobillisation
         /// </summary>
-        Task<object> GetCrewAppraisalsCountByMobillisation(object identifier, CancellationToken cancellationToken);
+        Task<CrewAppraisalsCount> GetCrewAppraisalsCountByMobillisation(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewApprovalMemoDetails
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewChecklistSummaryDetails
         /// </summary>
-        Task<object> GetCrewChecklistSummaryDetails(CorePagedRequest<CrewChecklistSummaryRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewChecklistSummaryDetail>>> GetCrewChecklistSummaryDetails(CorePagedRequest<CrewChecklistSummaryRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewCloudDocumentDetailForLineup
@@ -316,7 +316,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewDebriefingSummaryByCplId
         /// </summary>
-        Task<object> GetCrewDebriefingSummaryByCplId(object identifier, CancellationToken cancellationToken);
+        Task<CrewDebriefingSummary> GetCrewDebriefingSummaryByCplId(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewDetailForCMPDashboard
@@ -571,7 +571,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetDespensationsSummaryByPoolId
         /// </summary>
-        Task<object> GetDespensationsSummaryByPoolId(object request, CancellationToken cancellationToken);
+        Task<CrewDispensationsSummary> GetDespensationsSummaryByPoolId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetDocTypeDetailsByGroupId
@@ -671,7 +671,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOContractODSummaryByPoolId
         /// </summary>
-        Task<object> GetMOContractODSummaryByPoolId(object identifier, CancellationToken cancellationToken);
+        Task<MOOverdueContractSummary> GetMOContractODSummaryByPoolId(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOCrewPoolPlanSummary
@@ -681,7 +681,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOCrewSignOnOffCountByCplId
         /// </summary>
-        Task<object> GetMOCrewSignOnOffCountByCplId(object request, CancellationToken cancellationToken);
+        Task<List<CrewSignOnOffCount>> GetMOCrewSignOnOffCountByCplId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOCrewTravelDetailsByCplId
@@ -701,7 +701,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMODigitalPresenceSummary
         /// </summary>
-        Task<object> GetMODigitalPresenceSummary(object identifier, CancellationToken cancellationToken);
+        Task<MODigitalPresenceSummary> GetMODigitalPresenceSummary(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMODispensationDetailsByCplId
@@ -716,12 +716,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolId
         /// </summary>
-        Task<CrewOfficeSearchRequest> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken);
+        Task<List<MOEmbarkDisembarkDetail>> GetMOEmbarkingDetailsByPoolId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOEmbarkingDetailsByPoolIdV2
         /// </summary>
-        Task<List<CrewMoDispensationDetail>> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken);
+        Task<List<MOEmbarkDisembarkDetail>> GetMOEmbarkingDetailsByPoolIdV2(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOManFactorSummaryByPoolId
@@ -776,7 +776,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOScheduledContactSummary
         /// </summary>
-        Task<object> GetMOScheduledContactSummary(object identifier, CancellationToken cancellationToken);
+        Task<MOScheduledContactSummary> GetMOScheduledContactSummary(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOScheduledContactSummaryDetail
@@ -791,17 +791,17 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOTasksSummary
         /// </summary>
-        Task<object> GetMOTasksSummary(object identifier, CancellationToken cancellationToken);
+        Task<MOTasksSummary> GetMOTasksSummary(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOTrainingNeedSummaryByPool
         /// </summary>
-        Task<object> GetMOTrainingNeedSummaryByPool(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken);
+        Task<MOTrainingNeedsSummary> GetMOTrainingNeedSummaryByPool(CrewDashboardTrainingNeedsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetMOTravelDetailsSummaryByCplId
         /// </summary>
-        Task<object> GetMOTravelDetailsSummaryByCplId(object request, CancellationToken cancellationToken);
+        Task<TravelDetailsSummary> GetMOTravelDetailsSummaryByCplId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMOVesselDetailsByPoolId
@@ -986,7 +986,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetRelieverByPoolId
         /// </summary>
-        Task<Task<PagedResponse<List<CrewPoolPlanningResult>>>> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPoolPlanningResult>>> GetRelieverByPoolId(CorePagedRequest<CrewPoolPlanningRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetReportControlCrewList
@@ -1371,7 +1371,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceNotes
         /// </summary>
-        Task<UpdateCrewServiceDetailResponse> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken);
+        Task<bool> SaveCrewServiceNotes(SaveCrewServiceNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveCrewServiceOnboardDetail
@@ -1597,5 +1597,10 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/CrewingAPI/UpdateUserTaskDetails
         /// </summary>
         Task<bool> UpdateUserTaskDetails(UserTaskDetailMain userDetail, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// GET api/v1/CrewingAPI/GetCrewComplianceDetails
+        /// </summary>
+        Task<EvraTo.Framework.Common.Model.CrewCompliance.CrewComplianceResult> GetCrewComplianceDetails(string mobilisationCellId, CancellationToken cancellationToken);
     }
 }

@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount
         /// </summary>
-        Task<object> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken);
+        Task<CrewMOPoliciesSummaryDetails> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewPolicyOrBriefingRecordExists

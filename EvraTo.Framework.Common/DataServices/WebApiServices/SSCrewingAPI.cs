@@ -130,9 +130,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<CrewMOPoliciesDetails>>("api/v1/SSCrewingAPI/GetCrewPolicyDetails?identifier={0}&value={1}", cancellationToken, QueryString.Value(identifier), QueryString.Value(value));
         }
 
-        public Task<object> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken)
+        public Task<CrewMOPoliciesSummaryDetails> GetCrewPolicyDetailsCount(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<CrewMOPoliciesSummaryDetails>("api/v1/SSCrewingAPI/GetCrewPolicyDetailsCount?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<CrewPolicyOrBriefingRecordsResponse>> GetCrewPolicyOrBriefingRecordExists(List<string> items, CancellationToken cancellationToken)

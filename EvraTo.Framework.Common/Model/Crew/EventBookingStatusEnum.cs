@@ -1,9 +1,9 @@
-using System.Runtime.Serialization;
-
 namespace EvraTo.Framework.Common.Model.Crew
 {
-    [DataContract]
-    public class EventBookingStatusEnum
+    /// <summary>
+    /// The booking status a training booking list opens with; passed on as its integer value.
+    /// </summary>
+    public enum EventBookingStatusEnum
     {
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.CrewFly2c
     public class CheckCrewApprovalPermissionResponse
     {
         [DataMember]
-        public List<object> Result { get; set; }
+        public List<CrewApprovalPermission> Result { get; set; }
         [DataMember]
         public string ErrorMessage { get; set; }
     }

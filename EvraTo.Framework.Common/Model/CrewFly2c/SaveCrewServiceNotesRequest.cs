@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 
 namespace EvraTo.Framework.Common.Model.CrewFly2c
 {
@@ -6,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.CrewFly2c
     public class SaveCrewServiceNotesRequest
     {
         [DataMember]
-        public string NoteType { get; set; }
+        public ServiceNoteType NoteType { get; set; }
         [DataMember]
         public string Notes { get; set; }
         [DataMember]

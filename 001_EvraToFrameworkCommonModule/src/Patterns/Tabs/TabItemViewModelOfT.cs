@@ -36,14 +36,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
 
         /// <summary>
         /// A tab that says whether it is shown, whether the user may close it, whether it is common to
-        /// the records it shows and whether it shows a page by its address.
+        /// the records it shows, whether it shows a page by its address and whether it refreshes its view.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isVisible = true, bool closeable = false, bool isSelected = false, bool isCommon = false, bool isUrlNavigation = false)
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isVisible = true, bool closeable = false, bool isSelected = false, bool isCommon = false, bool isUrlNavigation = false, bool isRefreshView = true)
             : base(navigationContext, title, allowClose: closeable, isSelected: isSelected)
         {
             IsVisible = isVisible;
             IsCommon = isCommon;
             IsUrlNavigation = isUrlNavigation;
+            IsRefreshView = isRefreshView;
         }
 
         protected TabItemViewModel()
@@ -74,6 +75,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab shows a page by its address.
         /// </summary>
         public bool IsUrlNavigation { get; }
+
+        /// <summary>
+        /// Whether the tab refreshes its view.
+        /// </summary>
+        public bool IsRefreshView { get; }
 
         /// <summary>
         /// The parameter as its type; a parameter of another type reads as the default.

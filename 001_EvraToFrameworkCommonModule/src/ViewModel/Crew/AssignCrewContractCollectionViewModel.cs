@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
@@ -18,6 +19,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
     public class AssignCrewContractCollectionViewModel : BaseScrollCollection<CrewPlanningDetailsViewModel>
     {
         private CrewAssignedContractRequest _searchRequest;
+
+        public AssignCrewContractCollectionViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+            InitialiseSearchRequest();
+        }
 
         protected override async Task<ScrollResult<List<CrewPlanningDetailsViewModel>>> GetItems(EvraTo.DataServices.Shared.Contracts.PagedRequest request, CancellationToken token)
         {

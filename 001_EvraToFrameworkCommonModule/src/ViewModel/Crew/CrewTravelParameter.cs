@@ -38,6 +38,131 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Crew
         private SpecialisedObservableCollection<CrewTravelParameter> _passengerList;
 
         #endregion
+
+        #region Public Properties
+
+        public string LineupId
+        {
+            get { return _lineupId; }
+            set { Set(() => LineupId, ref _lineupId, value); }
+        }
+
+        public string VesselId
+        {
+            get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
+        }
+
+        public DateTime? ArrivalDate
+        {
+            get { return _arrivalDate; }
+            set { Set(() => ArrivalDate, ref _arrivalDate, value); }
+        }
+
+        public DateTime? DepartureDate
+        {
+            get { return _departureDate; }
+            set { Set(() => DepartureDate, ref _departureDate, value); }
+        }
+
+        public string PortName
+        {
+            get { return _portName; }
+            set { Set(() => PortName, ref _portName, value); }
+        }
+
+        public bool IsHistoricalTravelDetails
+        {
+            get { return _isHistoricalTravelDetails; }
+            set { Set(() => IsHistoricalTravelDetails, ref _isHistoricalTravelDetails, value); }
+        }
+
+        public DateTime? JoiningDate
+        {
+            get { return _joiningDate; }
+            set { Set(() => JoiningDate, ref _joiningDate, value); }
+        }
+
+        public int ContractLength
+        {
+            get { return _contractLength; }
+            set { Set(() => ContractLength, ref _contractLength, value); }
+        }
+
+        public string ContractLengthUnit
+        {
+            get { return _contractLengthUnit; }
+            set { Set(() => ContractLengthUnit, ref _contractLengthUnit, value); }
+        }
+
+        public string CrewId
+        {
+            get { return _crewId; }
+            set { Set(() => CrewId, ref _crewId, value); }
+        }
+
+        public string CrewServiceId
+        {
+            get { return _crewServiceId; }
+            set { Set(() => CrewServiceId, ref _crewServiceId, value); }
+        }
+
+        public string CrewFirstName
+        {
+            get { return _crewFirstName; }
+            set { Set(() => CrewFirstName, ref _crewFirstName, value); }
+        }
+
+        public string CrewMiddleName
+        {
+            get { return _crewMiddleName; }
+            set { Set(() => CrewMiddleName, ref _crewMiddleName, value); }
+        }
+
+        public string CrewLastName
+        {
+            get { return _crewLastName; }
+            set { Set(() => CrewLastName, ref _crewLastName, value); }
+        }
+
+        public string CrewType
+        {
+            get { return _crewType; }
+            set { Set(() => CrewType, ref _crewType, value); }
+        }
+
+        public string CrewTypeId
+        {
+            get { return _crewTypeId; }
+            set { Set(() => CrewTypeId, ref _crewTypeId, value); }
+        }
+
+        public string Rank
+        {
+            get { return _rank; }
+            set { Set(() => Rank, ref _rank, value); }
+        }
+
+        public string Nationality
+        {
+            get { return _nationality; }
+            set { Set(() => Nationality, ref _nationality, value); }
+        }
+
+        public SpecialisedObservableCollection<CrewTravelParameter> PassengerList
+        {
+            get { return _passengerList; }
+            set { Set(() => PassengerList, ref _passengerList, value); }
+        }
+
+        #endregion
+
         public override void Cleanup()
         {
             // The list is null until something assigns it, so cleanup must tolerate a parameter

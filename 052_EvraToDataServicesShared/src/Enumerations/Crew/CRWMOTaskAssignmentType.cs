@@ -18,6 +18,15 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         [EnumValueData(Name = "AssignedToMeDue", KeyValue = "6")] AssignedToMeDue = 6,
         [EnumValueData(Name = "AssignedToMyCrewpoolActive", KeyValue = "7")] AssignedToMyCrewpoolActive = 7,
         [EnumValueData(Name = "AssignedToMyCrewpoolOverdue", KeyValue = "8")] AssignedToMyCrewpoolOverdue = 8,
-        [EnumValueData(Name = "AssignedToMyCrewpoolDue", KeyValue = "9")] AssignedToMyCrewpoolDue = 9
+        [EnumValueData(Name = "AssignedToMyCrewpoolDue", KeyValue = "9")] AssignedToMyCrewpoolDue = 9,
+        TasksAssignedToMeLTE10 = 10,
+        TasksOwnedByMeLTE10 = 11,
+        TasksOwnedByMe = 12,
+        TasksOwnedByMeDue = 13,
+        TasksAssignedToMe = 14,
+        TaskAssignedToMeDue = 15,
+        TasksAssignedToCrewPoolLTE10 = 16,
+        TasksAssignedToCrewPoolGTE10 = 17,
+        TasksAssignedToCrewPoolDue = 18,
     }
 }

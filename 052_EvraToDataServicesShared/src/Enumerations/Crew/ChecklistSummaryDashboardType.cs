@@ -10,5 +10,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         [EnumValueData(Name = "Mobilisation Dashboard", KeyValue = "1")] MobilisationDashboard = 1,
         [EnumValueData(Name = "Planning Dashboard", KeyValue = "2")] PlanningDashboard = 2,
         Mobilisation = 3,
+        Crew = 4,
     }
 }

@@ -26,5 +26,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         LessThan6Months = 4,
         NotSeaService = 5,
         NotVessel = 6,
+        AppraisalCommentsMissing = 7,
+        AppraisalCommentsMissingOverdue = 8,
+        AppraisalPlanOfCareMissing = 9,
     }
 }

@@ -32,5 +32,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         [DataAttributes.EnumValueData(Name = "Debriefings", KeyValue = "9")]
         Debriefings = 8,
         AltCrewAvail = 9,
+        EmbarkingLessThanThirtyDays = 10,
+        EmbarkingNextSevenDays = 11,
+        EmbarkingWithinSixtyDays = 12,
+        EmbarkingWithinNinetyDays = 13,
+        EmbarkingNextTwoEightDays = 14,
+        EmbarkingNextFourEightDays = 15,
+        EmbarkingOver90Days = 16,
     }
 }

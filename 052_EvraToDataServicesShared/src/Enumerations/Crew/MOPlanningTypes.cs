@@ -35,5 +35,12 @@ namespace EvraTo.DataServices.Shared.Enumerations.Crew
         AwaitingAcceptance = 9,
         CrewApprovedAcceptance = 10,
         Released = 11,
+        AwaitingResponseSent = 12,
+        DueToExpireSent = 13,
+        ExpiredSent = 14,
+        Approved = 15,
+        ApprovedAwaiting = 16,
+        ApprovedAcceptance = 17,
+        ProposedSent = 18,
     }
 }

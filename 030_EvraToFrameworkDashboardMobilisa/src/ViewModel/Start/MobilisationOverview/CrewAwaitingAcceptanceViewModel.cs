@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 
             try
             {
-                CrewPoolDetails = await VMService.DataService.CrewingDataserviceAPI.GetCellMaintainerDetailsByType(new List<CrewPoolType> { CrewPoolType.MobilisationCell }, token: token);
+                CrewPoolDetails = await VMService.DataService.CrewingDataserviceAPI.GetCellMaintainerDetailsByType(new List<CrewPoolType> { CrewPoolType.MobilisationCell }, token);
             }
             catch (OperationCanceledException)
             { }

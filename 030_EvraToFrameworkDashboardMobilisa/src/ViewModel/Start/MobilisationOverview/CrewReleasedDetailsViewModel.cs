@@ -138,7 +138,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
             List<MenuItem> releasedCrewContextMenu = new List<MenuItem>();
 
             //Acknowledge Released crew
-            SecurityKey deleteMobilisationCellKey = VMService.ModuleService.GetSecurityKey("MobilisationOverviewDashboard", "E4DE48E5-CB5A-44CE-AC18-269E10E20F61");
+            ControlPermission deleteMobilisationCellKey = VMService.ModuleService.GetSecurityKey("MobilisationOverviewDashboard", "E4DE48E5-CB5A-44CE-AC18-269E10E20F61");
             // The Acknowledge Release item is added only with this permission. Without it the menu
             // stays empty.
             if (deleteMobilisationCellKey.Permission)

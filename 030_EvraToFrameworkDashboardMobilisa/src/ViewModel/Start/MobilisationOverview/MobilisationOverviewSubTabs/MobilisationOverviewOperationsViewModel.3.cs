@@ -20,11 +20,8 @@ using GalaSoft.MvvmLight.Command;
 using System.Windows;
 using EvraTo.Framework.Common.Messaging;
 using EvraTo.Framework.Resource.Custom;
-using EvraToCrewQueryGroup = EvraTo.Framework.Common.Model.SQLEditor.QueryGroup;
-using EvraToCrewQueryData = EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data.QueryData;
 
 
-using CrewDebriefingNoteModel = EvraTo.Framework.Common.Module.ViewModelBase.CrewDebriefingNoteModel;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Crew;
 using Unity;
@@ -39,7 +36,6 @@ using EvraTo.Framework.Resource.View.Controls;
 using Telerik.Windows.Controls.Input;
 using System.ComponentModel;
 using Telerik.Windows.Data;
-using KPICommon.VesselData;
 using EvraTo.Framework.Common.Module.ViewModel;
 #endregion Imports
 

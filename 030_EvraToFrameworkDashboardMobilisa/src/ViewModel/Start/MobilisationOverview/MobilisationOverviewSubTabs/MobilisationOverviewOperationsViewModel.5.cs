@@ -469,7 +469,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         // The result is stored in a local and not awaited. The header below is set
                         // without waiting for the load to finish, and the method can return before
                         // the rows arrive.
-                        var resultPEME = GetActionDetails(MobilisationOverviewCrewActions.PEM);
+                        var resultPEME = GetActionDetails(MobilisationOverviewCrewActions.PEME);
                         PlanningDetailHeader = flag.GetDescription();
                         break;
                     case MobilisationOverviewEnum.COC:
@@ -499,7 +499,7 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
                         IsAppraisalDueOverDueSelectionSelected = false;
                         IsPoliciesSectionSelected = false;
                         ExportFileName = _mobilisationCellName + flag.ToString() + _timeStamp;
-                        var resultTravelDocs = GetActionDetails(MobilisationOverviewCrewActions.TravelDocument);
+                        var resultTravelDocs = GetActionDetails(MobilisationOverviewCrewActions.TravelDocs);
                         PlanningDetailHeader = flag.GetDescription();
                         break;
                     case MobilisationOverviewEnum.DCE:

@@ -127,19 +127,19 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
         // nothing.
         switch (flag)
         {
-          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.PendingEmploymentMedical:
+          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.PEME:
             this.ActionPEMECount = response != null ? response.ResultCount : 0;
             break;
-          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.CommenceOfContract:
+          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.COC:
             this.ActionCOCCount = response != null ? response.ResultCount : 0;
             break;
-          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.DischargeCompletion:
+          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.DCE:
             this.ActionDCECount = response != null ? response.ResultCount : 0;
             break;
-          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.CRACompletion:
+          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.CRA:
             this.ActionCRACount = response != null ? response.ResultCount : 0;
             break;
-          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.TravelDocsNotUpdated:
+          case EvraTo.DataServices.Shared.Enumerations.Crew.MobilisationOverviewCrewActions.TravelDocs:
             this.ActionTravelDocsCount = response != null ? response.ResultCount : 0;
             break;
         }
