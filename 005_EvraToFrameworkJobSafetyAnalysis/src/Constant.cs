@@ -24,6 +24,15 @@ namespace EvraTo.Framework.JobSafetyAnalysis
         public static string OtherID = "Other";
 
         /// <summary>
+        /// Dialog title with a {0} placeholder for what is added, e.g. "Add Crew Members".
+        /// </summary>
+        public const string TITLE_ADD = "Add {0}";
+
+        public const string CREW_MEMBERS = "Crew Members";
+
+        public const string TITLE_ALREADY_ADDED_CREWMEMBERS = "Already Added Crew Members";
+
+        /// <summary>
         /// The const fields below are compile-time values copied into referencing assemblies, so a
         /// change only reaches callers when they are rebuilt.
         /// </summary>

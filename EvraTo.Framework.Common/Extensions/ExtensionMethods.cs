@@ -168,6 +168,15 @@ namespace EvraTo.Framework.Common.Extensions
         }
 
         /// <summary>
+        /// Formats the string with the given values in the current culture, e.g. "Add {0}" with
+        /// "Crew Members" gives "Add Crew Members".
+        /// </summary>
+        public static string CustomFormat(this string format, params object[] args)
+        {
+            return string.Format(CultureInfo.CurrentCulture, format, args);
+        }
+
+        /// <summary>
         /// Whether the value is of a numeric type (an integer, floating-point or decimal number).
         /// </summary>
         public static bool IsNumericType(this object value)

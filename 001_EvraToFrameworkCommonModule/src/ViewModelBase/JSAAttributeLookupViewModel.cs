@@ -1,6 +1,7 @@
 using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -143,6 +144,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => ParameterDetail);
                 }
             }
+        }
+
+        public JSAAttributeLookupViewModel(JSAAttributeLookup entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -3,6 +3,7 @@ using EvraTo.Contracts.Custom.JobSafetyAnalysis;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class JSACrewDetailViewModel : BaseEntityWrapper<JSACrewDetail>
@@ -690,6 +691,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isCrewSelectionEnable = value;
                 RaisePropertyChanged(() => IsCrewSelectionEnable);
             }
+        }
+
+        public JSACrewDetailViewModel(INavigationContext context)
+            : base(new JSACrewDetail(), context, true, true, true)
+        {
+            OnInitialised();
+        }
+
+        public JSACrewDetailViewModel(JSACrewDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public JSACrewDetailViewModel(JSACrewDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
 }

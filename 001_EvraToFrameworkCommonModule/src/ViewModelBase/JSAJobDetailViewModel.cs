@@ -948,6 +948,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a new empty entity with no navigation context, as the wizard steps create it.
+        /// </summary>
+        public JSAJobDetailViewModel()
+        {
+            OnInitialised();
+        }
+
+        public JSAJobDetailViewModel(Class.JSAJobDetail entity, INavigationContext context) : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Creates a new empty entity and passes true where the constructor above passes false.
         /// </summary>
         public JSAJobDetailViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new Class.JSAJobDetail(), context, true, isStartMarkingDirty, true)

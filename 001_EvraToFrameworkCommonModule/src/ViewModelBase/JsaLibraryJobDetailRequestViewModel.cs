@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     #region JobSafetyAnalysis
@@ -885,6 +886,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _sum; }
             set { Set(() => Sum, ref _sum, value); }
+        }
+
+        public JSARiskAssessmentDetailViewModel()
+        {
+            OnInitialised();
+        }
+
+        public JSARiskAssessmentDetailViewModel(JSARiskAssessmentDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        public JSARiskAssessmentDetailViewModel(JSARiskAssessmentDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
         }
     }
     #endregion

@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class JsaLibraryJobDetailResponseViewModel : BaseEntityWrapper<JsaLibraryJobDetailResponse>
@@ -340,6 +341,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _riskColor = value;
                 RaisePropertyChanged(() => RiskColor);
             }
+        }
+
+        public JsaLibraryJobDetailResponseViewModel(JsaLibraryJobDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
         }
     }
 }

@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class JsaLibraryJobDetailViewModel:BaseEntityWrapper<JsaLibraryJobDetail>
@@ -356,6 +357,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _communicationProtocol = value;
                 RaisePropertyChanged(() => CommunicationProtocol);
             }
+        }
+
+        public JsaLibraryJobDetailViewModel(JsaLibraryJobDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
         }
     }
 }

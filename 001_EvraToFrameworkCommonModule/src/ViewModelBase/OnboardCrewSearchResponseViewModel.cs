@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OnboardCrewSearchResponseViewModel : BaseEntityWrapper<OnboardCrewSearchResponse>
@@ -580,6 +581,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isCrewSelectionEnable = value;
                 RaisePropertyChanged(() => IsCrewSelectionEnable);
             }
+        }
+
+        public OnboardCrewSearchResponseViewModel(INavigationContext context)
+            : base(new OnboardCrewSearchResponse(), context, true, true, true)
+        {
         }
     }
 }

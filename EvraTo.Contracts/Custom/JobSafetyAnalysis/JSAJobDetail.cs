@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
         [DataMember]
         public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> AttributeList { get; set; }
         [DataMember]
-        public List<object> AdditionalHazardList { get; set; }
+        public List<JSAHazardDetail> AdditionalHazardList { get; set; }
         [DataMember]
         public string JobId { get; set; }
         [DataMember]

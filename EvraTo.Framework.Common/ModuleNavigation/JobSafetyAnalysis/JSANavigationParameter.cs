@@ -2,6 +2,7 @@ using EvraTo.Framework.Common.Model.Marine.WorkPlanning;
 using System.Collections.Generic;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.Framework.Common.Model.Marine.JSA;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
 {
     /// <summary>
@@ -32,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <summary>
         /// Gets or sets status.
         /// </summary>
-        public string status { get; set; }
+        public JSAStatus status { get; set; }
 
         /// <summary>
         /// Gets or sets vesselName.

@@ -1428,5 +1428,9 @@ using GalaSoft.MvvmLight.Messaging;
             }
         }
 
+        public JobSafetyAnalysisDashboardResponseViewModel(JobSafetyAnalysisDashboardResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

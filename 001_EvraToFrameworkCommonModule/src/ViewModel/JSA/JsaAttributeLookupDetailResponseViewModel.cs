@@ -248,5 +248,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSA
       partial void OnSortOrderChanged();
       partial void OnParam1Changing(ref string value);
       partial void OnParam1Changed();
-  }
+
+        public JsaAttributeLookupDetailResponseViewModel(JsaAttributeLookupDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+    }
 }

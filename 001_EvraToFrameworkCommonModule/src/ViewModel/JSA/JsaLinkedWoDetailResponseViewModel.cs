@@ -1025,5 +1025,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSA
       partial void OnJobEstimatedStartDateChanged();
       partial void OnJobEstimatedEndDateChanging(ref DateTime? value);
       partial void OnJobEstimatedEndDateChanged();
-  }
+
+        public JsaLinkedWoDetailResponseViewModel(JsaLinkedWoDetailResponse entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        public JsaLinkedWoDetailResponseViewModel(JsaLinkedWoDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+    }
 }

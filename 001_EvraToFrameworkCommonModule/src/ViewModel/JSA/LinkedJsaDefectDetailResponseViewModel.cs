@@ -350,5 +350,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.JSA
         partial void OnStatusColorChanged();
         partial void OnVesselIdChanging(ref string value);
         partial void OnVesselIdChanged();
+
+        public LinkedJsaDefectDetailResponseViewModel(LinkedJsaDefectDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

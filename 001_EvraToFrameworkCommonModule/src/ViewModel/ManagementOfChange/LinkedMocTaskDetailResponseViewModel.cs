@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.ManagementOfChange;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 #endregion Namespaces
 
 namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
@@ -410,5 +411,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ManagementOfChange
         partial void OnStatusNameChanged();
         partial void OnStatusColorChanging(ref string value);
         partial void OnStatusColorChanged();
+
+        public LinkedMocTaskDetailResponseViewModel(LinkedMocTaskDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

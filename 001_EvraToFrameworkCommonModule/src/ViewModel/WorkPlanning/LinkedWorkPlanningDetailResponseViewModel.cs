@@ -771,5 +771,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
         partial void OnPjbIdChanged();
         partial void OnPtrIdChanging(ref string value);
         partial void OnPtrIdChanged();
+
+        public LinkedWorkPlanningDetailResponseViewModel(LinkedWorkPlanningDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }
