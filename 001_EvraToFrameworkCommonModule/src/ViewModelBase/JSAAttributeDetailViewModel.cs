@@ -34,6 +34,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #region **Public Entity Mapping Variable with Validation**
 
         /// <summary>
+        /// Gets or sets whether the attribute is shown for editing.
+        /// </summary>
+        public bool EditMode
+        {
+            get { return _editmode; }
+            set { Set(() => EditMode, ref _editmode, value); }
+        }
+
+        /// <summary>
         /// Sets and gets the JadId. Changes to that property's value raise the PropertyChanged event. 
         /// </summary>
         public string JadId

@@ -1267,6 +1267,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
 
         #endregion
+
+        #region Header Properties
+
+        public SummaryResidualRiskViewModel MaxRisk
+        {
+            get { return _maxRisk; }
+            set { Set(() => MaxRisk, ref _maxRisk, value); }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI JobStatusKPI
+        {
+            get { return _jobStatusKPI; }
+            set { Set(() => JobStatusKPI, ref _jobStatusKPI, value); }
+        }
+
+        public string JobNumber
+        {
+            get { return _jobNumber; }
+            set { Set(() => JobNumber, ref _jobNumber, value); }
+        }
+
+        public string JobStatusDescription
+        {
+            get { return _jobStatusDescription; }
+            set { Set(() => JobStatusDescription, ref _jobStatusDescription, value); }
+        }
+
+        #endregion
         #region Cleanup
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     /// <summary>
@@ -208,6 +209,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => Comment);
                 }
             }
+        }
+
+        public JsaAuditLogDetailViewModel(JsaAuditLogDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
         }
     }
 }

@@ -32,5 +32,7 @@ namespace EvraTo.Contracts.Custom.JSALibrary
         public string PassengerSystemAreaName { get; set; }
         [DataMember]
         public List<EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAAttributeDetail> AttributeList { get; set; }
+        [DataMember]
+        public List<JSALibraryTaskBreakdownDetail> TaskBreakdownList { get; set; }
     }
 }

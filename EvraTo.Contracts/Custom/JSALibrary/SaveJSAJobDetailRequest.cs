@@ -8,6 +8,6 @@ namespace EvraTo.Contracts.Custom.JSALibrary
         [DataMember]
         public bool RefetchAfterSave { get; set; }
         [DataMember]
-        public string Request { get; set; }
+        public EvraTo.Contracts.Custom.JobSafetyAnalysis.JSAJobDetail Request { get; set; }
     }
 }

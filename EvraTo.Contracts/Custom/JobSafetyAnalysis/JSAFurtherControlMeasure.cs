@@ -7,13 +7,13 @@ namespace EvraTo.Contracts.Custom.JobSafetyAnalysis
     public class JSAFurtherControlMeasure
     {
         [DataMember]
-        public int? AdditionalControlRARNumber { get; set; }
+        public string AdditionalControlRARNumber { get; set; }
         [DataMember]
-        public DateTime? ActionDate { get; set; }
+        public DateTime ActionDate { get; set; }
         [DataMember]
         public string FurtherRisk { get; set; }
         [DataMember]
-        public DateTime? ReviewDate { get; set; }
+        public DateTime ReviewDate { get; set; }
         [DataMember]
         public string UpdatedBy { get; set; }
         [DataMember]

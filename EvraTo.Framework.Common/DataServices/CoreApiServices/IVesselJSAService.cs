@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselJSAAPI/GetJsaAuditLogByJobId
         /// </summary>
-        Task<object> GetJsaAuditLogByJobId(JSAAuditLogRequest request, CancellationToken cancellationToken);
+        Task<List<JsaAuditLogDetail>> GetJsaAuditLogByJobId(JSAAuditLogRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselJSAAPI/GetJsaCriticalMessage

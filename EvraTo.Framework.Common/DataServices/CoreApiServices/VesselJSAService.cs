@@ -134,9 +134,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<JSATaskBreakdownDetail>>("api/v1/VesselJSAAPI/GetJSATaskBreakDownDetail?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
-        public Task<object> GetJsaAuditLogByJobId(JSAAuditLogRequest request, CancellationToken cancellationToken)
+        public Task<List<JsaAuditLogDetail>> GetJsaAuditLogByJobId(JSAAuditLogRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, JSAAuditLogRequest>("api/v1/VesselJSAAPI/GetJsaAuditLogByJobId", request, cancellationToken);
+            return this.PostAsJSon<List<JsaAuditLogDetail>, JSAAuditLogRequest>("api/v1/VesselJSAAPI/GetJsaAuditLogByJobId", request, cancellationToken);
         }
 
         public Task<string> GetJsaCriticalMessage(CancellationToken cancellationToken)

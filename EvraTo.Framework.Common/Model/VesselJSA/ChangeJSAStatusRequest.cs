@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
 namespace EvraTo.Framework.Common.Model.VesselJSA
 {
@@ -10,6 +11,6 @@ namespace EvraTo.Framework.Common.Model.VesselJSA
         [DataMember]
         public string Remark { get; set; }
         [DataMember]
-        public string Status { get; set; }
+        public JSAStatus Status { get; set; }
     }
 }

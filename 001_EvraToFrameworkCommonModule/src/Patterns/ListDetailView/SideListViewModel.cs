@@ -93,6 +93,18 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 
         }
 
+        /// <summary>
+        /// Shows the selected item in the detail view again, e.g. after its rights were reloaded.
+        /// Nothing is sent while no item is selected.
+        /// </summary>
+        protected void NavigateToDetail()
+        {
+            if (SelectedItem != null)
+            {
+                Messenger.Default.Send(new SelectionMessage<T>(SelectedItem, NavigationContext.ID));
+            }
+        }
+
         protected abstract Task<ScrollResult<List<T>>> GetItems(PagedRequest request, object parameter, System.Threading.CancellationToken token);
 
         /// <summary>

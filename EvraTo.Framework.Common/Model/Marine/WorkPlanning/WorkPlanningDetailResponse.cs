@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
     public class WorkPlanningDetailResponse
     {
         [DataMember]
-        public List<object> AttributeValues { get; set; }
+        public List<WorkPlanningAttributeValueResponse> AttributeValues { get; set; }
         [DataMember]
         public DateTime? EstimatedCompletionDate { get; set; }
         [DataMember]
@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string PerformingAuthoritySurname { get; set; }
         [DataMember]
-        public List<object> TaskBreakdownList { get; set; }
+        public List<WorkPlanningTaskBreakdownResponse> TaskBreakdownList { get; set; }
         [DataMember]
         public string TaskDescription { get; set; }
         [DataMember]

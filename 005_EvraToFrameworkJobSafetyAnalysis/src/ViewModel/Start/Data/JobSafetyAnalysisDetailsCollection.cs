@@ -29,7 +29,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.Data
         JsaJobDetailRequest _request;
         private bool _isCompletedSelected;
 
-        public JobSafetyAnalysisDetailsCollection(INavigationContext context, JsaJobDetailRequest req, bool isCompletedSelected) : base(context, false)
+        public JobSafetyAnalysisDetailsCollection(INavigationContext context, JsaJobDetailRequest req, bool isCompletedSelected = false) : base(context, false)
         {
             // The fields must be set before Refresh, because Refresh fetches the first page
             // through GetItems, which reads _request and _isCompletedSelected.

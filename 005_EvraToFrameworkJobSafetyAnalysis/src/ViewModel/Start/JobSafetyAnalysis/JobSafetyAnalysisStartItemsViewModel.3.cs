@@ -25,8 +25,8 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             {
                 // The area group is found by its label; if no group carries that label, the job
                 // type list keeps whatever value it already had.
-                var vesel = SideFilter.Filter.Items.Where(x => x != null).Any(x => x.Label.Equals(EvraTo.DataServices.Shared.Constant.SystemArea))
-                             ? SideFilter.Filter.Items.Where(x => x != null && x.Label.Equals(EvraTo.DataServices.Shared.Constant.SystemArea)).FirstOrDefault() : null;
+                var vesel = SideFilter.Filter.Items.Where(x => x != null).Any(x => x.Label.Equals(Constant.SystemArea))
+                             ? SideFilter.Filter.Items.Where(x => x != null && x.Label.Equals(Constant.SystemArea)).FirstOrDefault() : null;
                 if (vesel != null && vesel.Items != null && vesel.Items.Any())
                 {
                     int selectedValueCount = vesel.Items.Where(x => x.IsChecked).Count();

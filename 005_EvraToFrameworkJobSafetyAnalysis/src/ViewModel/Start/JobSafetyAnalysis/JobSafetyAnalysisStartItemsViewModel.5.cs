@@ -21,7 +21,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
     public partial class JobSafetyAnalysisStartItemsViewModel : SideListViewModel<JsaJobDetailResponseViewModel>
     {
 
-        protected override async Task<ScrollResult<List<JsaJobDetailResponseViewModel>>> GetScrollItemsAsync(PagedRequest request, object parameter, CancellationToken token)
+        protected async Task<ScrollResult<List<JsaJobDetailResponseViewModel>>> GetScrollItemsAsync(PagedRequest request, object parameter, CancellationToken token)
         {
             var req = new JsaJobDetailRequest();
 
@@ -138,7 +138,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             return ScrollResult<List<JsaJobDetailResponseViewModel>>.EmptyResult();
         }
 
-        protected override async Task InitializeAsync(CancellationToken cancellationToken)
+        protected async Task InitializeAsync(CancellationToken cancellationToken)
         {
             // The user is cleared first, so it stays null if loading is cancelled.
             _loginUserDetail = null;

@@ -352,6 +352,14 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
         }
 
         /// <summary>
+        /// Lists the components of the given ids for a schedule kind, with no search request.
+        /// </summary>
+        public ComponentDetailsScrollCollectionViewModel(INavigationContext context, string vesselId, List<string> componentIds, string parentId, bool isCalendar, bool isRunningHours, bool isRevolutions, bool isEvents)
+            : this(context, vesselId, componentIds, parentId, null, isCalendar, isRunningHours, isRevolutions, isEvents)
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="ComponentDetailsScrollCollectionViewModel" /> class.,
         /// </summary>
         /// <param name="context">The context.></param>

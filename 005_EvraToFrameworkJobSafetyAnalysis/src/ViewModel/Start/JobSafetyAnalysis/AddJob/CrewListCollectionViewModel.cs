@@ -77,11 +77,11 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
             RaiseExternalCommandChanges = raiseExternalChange;
             
         }
-        public CrewListCollectionViewModel(INavigationContext NavigationContext) { }
+        public CrewListCollectionViewModel(INavigationContext NavigationContext) : base(NavigationContext) { }
         /// <summary>
         /// CrewListCollectionViewModel()
         /// </summary>
-        public CrewListCollectionViewModel()
+        public CrewListCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
 
         }

@@ -47,11 +47,22 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.A
             set => Set(() => SafetyCardsCount, ref _safetyCardsCount, value);
         }
         /// <summary>
-        /// HazardDetailsViewModel(INavigationContext context, bool isVisible)
+        /// Whether the details are shown for a hazard of a mapped risk assessment.
         /// </summary>
-        public HazardDetailsViewModel(INavigationContext context, bool isVisible) : base(context)
+        public bool IsFromRiskAssessment { get; }
+
+        /// <summary>
+        /// HazardDetailsViewModel(INavigationContext context, bool isVisible, bool isFromRiskAssessment, bool isDesignMode);
+        /// in design mode the sample hazard is shown.
+        /// </summary>
+        public HazardDetailsViewModel(INavigationContext context, bool isVisible = true, bool isFromRiskAssessment = true, bool isDesignMode = false) : base(context)
         {
             IsVisible = isVisible;
+            IsFromRiskAssessment = isFromRiskAssessment;
+            if (isDesignMode)
+            {
+                GetDummyData();
+            }
         }
 
         /// <summary>

@@ -1054,7 +1054,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis.J
         private void InitialiseData()
         {
             DetailsView = new HazardDetailsViewModel(NavigationContext, isDesignMode: true);
-            WorkActivityList = new SpecialisedObservableCollection<JSAHazardDetailViewModel>(context: NavigationContext);
+            WorkActivityList = new SpecialisedObservableCollection<JSAHazardDetailViewModel>(NavigationContext);
         }
 
         private void MapRiskAssessment()

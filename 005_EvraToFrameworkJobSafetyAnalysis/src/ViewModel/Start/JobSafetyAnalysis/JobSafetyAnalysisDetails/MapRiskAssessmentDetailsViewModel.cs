@@ -25,7 +25,6 @@ using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.ShipSure.DAL.HelperClasses;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Module.ViewModelBase;
-using GalaSoft.MvvmLight.Windows;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using System.Net.Http;
