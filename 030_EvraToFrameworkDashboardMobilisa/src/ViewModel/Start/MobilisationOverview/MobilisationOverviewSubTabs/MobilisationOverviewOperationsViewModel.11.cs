@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.Framework.Common.DataServices.CoreApiServices;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Data;
 
@@ -7,6 +10,25 @@ namespace EvraTo.Framework.Dashboard.MobilisationOverview.ViewModel.Start.Mobili
 {
     public partial class MobilisationOverviewOperationsViewModel : TabItemViewModel<MobilisationTabRefreshParameter>
     {
+        private List<MoCrewTravelDetailsViewModel> _travelDetailsSourceCollection;
+
+        /// <summary>
+        /// The kind of crew cell this dashboard shows.
+        /// </summary>
+        public CrewPoolType MobilisationFlag
+        {
+            get { return CrewPoolType.MobilisationCell; }
+        }
+
+        /// <summary>
+        /// The travel rows of the selected travel count.
+        /// </summary>
+        public List<MoCrewTravelDetailsViewModel> TravelDetailsSourceCollection
+        {
+            get { return _travelDetailsSourceCollection; }
+            set { Set(() => TravelDetailsSourceCollection, ref _travelDetailsSourceCollection, value); }
+        }
+
         /// <summary>
         /// The crewing service the crew travel of the cell is queried from.
         /// </summary>
