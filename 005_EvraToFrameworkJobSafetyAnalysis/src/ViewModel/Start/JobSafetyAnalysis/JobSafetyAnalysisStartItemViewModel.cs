@@ -673,7 +673,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             // from working.
             if(!obj)
             {
-                foreach (var item in Items)
+                foreach (TabItemViewModel item in Items)
                 {
                     if(item.GetType().Name == "JobSafetyAnalysisRiskAssessmentTabViewModel")
                     {
@@ -683,7 +683,7 @@ namespace EvraTo.Framework.JobSafetyAnalysis.ViewModel.Start.JobSafetyAnalysis
             }
             else
             {
-                foreach (var item in Items)
+                foreach (TabItemViewModel item in Items)
                 {
                     if(item.GetType().Name == "JSASummaryTabViewModel")
                     {
