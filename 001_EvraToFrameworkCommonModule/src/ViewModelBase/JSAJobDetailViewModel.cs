@@ -948,6 +948,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a new empty entity with no navigation context, as the wizard steps create it.
+        /// </summary>
+        public JSAJobDetailViewModel()
+        {
+            OnInitialised();
+        }
+
+        public JSAJobDetailViewModel(Class.JSAJobDetail entity, INavigationContext context) : base(entity, context)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Creates a new empty entity and passes true where the constructor above passes false.
         /// </summary>
         public JSAJobDetailViewModel(INavigationContext context, Boolean isStartMarkingDirty) : base(new Class.JSAJobDetail(), context, true, isStartMarkingDirty, true)
@@ -1252,6 +1265,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _jobNumber = null;
         private string _jobStatusDescription = null;
 
+
+        #endregion
+
+        #region Header Properties
+
+        public SummaryResidualRiskViewModel MaxRisk
+        {
+            get { return _maxRisk; }
+            set { Set(() => MaxRisk, ref _maxRisk, value); }
+        }
+
+        public EvraTo.Framework.Common.Model.KPI JobStatusKPI
+        {
+            get { return _jobStatusKPI; }
+            set { Set(() => JobStatusKPI, ref _jobStatusKPI, value); }
+        }
+
+        public string JobNumber
+        {
+            get { return _jobNumber; }
+            set { Set(() => JobNumber, ref _jobNumber, value); }
+        }
+
+        public string JobStatusDescription
+        {
+            get { return _jobStatusDescription; }
+            set { Set(() => JobStatusDescription, ref _jobStatusDescription, value); }
+        }
 
         #endregion
         #region Cleanup
