@@ -25,7 +25,8 @@ namespace EvraTo.Tests.Modules
 
         public ModuleHost()
         {
-            Bootstrapper = new Bootstrapper();
+            // The start's own bootstrapper, so that a part's view-model locator finds its container set up.
+            Bootstrapper = Bootstrapper.Instance;
             var container = Bootstrapper.CreateContainer();
             container.RegisterInstance<IDialogService>(Dialogs);
             Bootstrapper.RegisterServices(container);
@@ -49,6 +50,13 @@ namespace EvraTo.Tests.Modules
         public ModuleHost Answer(string method, string json)
         {
             _answers[method] = body => json;
+            return this;
+        }
+
+        /// <summary>Answers the web API method <paramref name="method"/> with what <paramref name="answer"/> makes of the request's body.</summary>
+        public ModuleHost Answer(string method, Func<string, string> answer)
+        {
+            _answers[method] = answer;
             return this;
         }
 

@@ -179,9 +179,9 @@ namespace EvraTo.Framework.Dashboard.SystemAdmin.Data.Enumerations
             FixedAssetPurchaseOrder = 27,
 
             /// <summary>
-            /// Uncleared Entries
+            /// Uncleared Entries: the controller's count with no date set (the name is the period its rows are asked for)
             /// </summary>
-            [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "Uncleared Entries", KeyValue = "UnclearedEntries")]
+            [EvraTo.DataServices.Shared.DataAttributes.EnumValueDataAttribute(Name = "No Date Set", KeyValue = "UnclearedEntries")]
             UnclearedEntries = 28
         }
     }

@@ -378,6 +378,8 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
         {
             var allMenuItem = new MenuItemCheckbox<List<MaintenanceAttributeLookup>>(name, null, (menuItem, isChecked) =>
             {
+                // The "All" item is checked while it is built, before it belongs to the list.
+                if (_statusList == null || !_statusList.MultiSelectItems.Contains(menuItem)) return;
                 // Only the single-value checkboxes are collected here, so the "All" item, whose
                 // entity is a list, is left out of the loop below.
                 var menuItems = _statusList.Items.OfType<MenuItemCheckbox<MaintenanceAttributeLookup>>().ToList();
@@ -481,6 +483,8 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
         {
             var allMenuItem = new MenuItemCheckbox<List<MaintenanceAttributeLookup>>(name, null, (menuItem, isChecked) =>
             {
+                // The "All" item is checked while it is built, before it belongs to the list.
+                if (_landingTypes == null || !_landingTypes.MultiSelectItems.Contains(menuItem)) return;
                 var menuItems = _landingTypes.Items.OfType<MenuItemCheckbox<MaintenanceAttributeLookup>>().ToList();
                 var multiSelectMenuItems = _landingTypes.MultiSelectItems.Where(x => !Equals(x, menuItem)).ToList();
                 var value = ((MenuItemCheckbox<List<MaintenanceAttributeLookup>>)menuItem).Entity;

@@ -322,13 +322,9 @@ namespace EvraTo.Framework.InventoryLandingForm.ViewModel.Start
                 // With no vessel chosen, no service call is made and the list stays empty.
                 if (!String.IsNullOrWhiteSpace(_vesselId))
                 {
-                    // A JSON round trip copies the paging fields of the untyped PagedRequest into
-                    // a typed CorePagedRequest, so the search entity can be attached to it.
-                    var pagedRequest = Newtonsoft.Json.JsonConvert.DeserializeObject<CorePagedRequest<LandingFormDetailRequest>>(Newtonsoft.Json.JsonConvert.SerializeObject(request));
-                    pagedRequest.RequestEntity = searchRequest;
                     // Pages of 500 are fetched until the total is reached, so the whole vessel
                     // list is loaded in this one call.
-                    response = await SharedFunctions.GetTotalItemsByPagedServiceAsync<LandingFormDetailResponse>(500, pageRequest => VMService.DataService.VesselPMSService.GetLandingFormPreviewPaged(pagedRequest, token));
+                    response = await SharedFunctions.GetTotalItemsByPagedServiceAsync<LandingFormDetailResponse>(500, pageRequest => VMService.DataService.VesselPMSService.GetLandingFormPreviewPaged(new CorePagedRequest<LandingFormDetailRequest>(pageRequest, searchRequest), token));
                 }
             }
             catch (OperationCanceledException) { }

@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 042: the replication control room, opened from a dashboard section on one vessel's site.
+    /// </summary>
+    public class DatabaseReplicationTests
+    {
+        private static async Task<ControlRoomViewModel> Open(object parameter)
+        {
+            var room = new ControlRoomViewModel();
+            room.HookContext(new NavigationContext("DatabaseReplication", "ControlRoomView"));
+            await room.OnNavigatedTo(parameter);
+            return room;
+        }
+
+        [Fact]
+        public async Task ASectionSearchesItsSiteAndOpensTheFirstRowsMissingDataPackages()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetControlRoomDetail", "{\"Result\":[{\"SiteId\":7,\"VesselId\":\"V7\",\"VesselName\":\"Aurora\",\"NoOfDataPackageMissing\":2}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":1}")
+                    .Answer("GetSitePackageDetailList", "{\"Result\":[{\"PackageNumber\":11},{\"PackageNumber\":12}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
+                var room = await Open(new Dictionary<string, object> { { "SiteId", 7 }, { "VesselName", "Aurora" }, { "VesselId", "V7" }, { "SectionName", "MissingDataPKGVessels" } });
+                await ModuleHost.Until(() => room.ControlRoomDetailList.FirstOrDefault()?.CurrentRowPackageList?.Count == 2);
+
+                var searched = JObject.Parse(host.BodyOf("GetControlRoomDetail"))["RequestEntity"];
+                Assert.Equal(7, (int)searched["SiteId"]);
+                Assert.True((bool)searched["IsActive"]);
+                var row = room.ControlRoomDetailList.Single();
+                Assert.Same(row, room.ControlRoomDetailList.SelectedItem);
+                var asked = JObject.Parse(host.BodyOf("GetSitePackageDetailList"))["RequestEntity"];
+                Assert.Equal(7, (int)asked["SiteId"]);
+                Assert.True((bool)asked["IsMissingPackage"]);
+                Assert.Equal(1, (int)asked["PackageTypeId"]);
+                Assert.Equal(new[] { 11, 12 }, row.CurrentRowPackageList.Select(p => p.PackageNumber));
+            }
+        }
+
+        [Fact]
+        public async Task SiteTextThatNamesNoChosenSiteStopsTheSearch()
+        {
+            using (var host = new ModuleHost())
+            {
+                var room = await Open(null);
+                room.SiteListLookupControl.CurrentTextSearch = "Aur";
+                room.SearchReplicationDetailCommand.Execute(null);
+
+                Assert.Equal("Select valid site or clear input", room["SiteListSearchText"]);
+                Assert.Null(host.BodyOf("GetControlRoomDetail"));
+            }
+        }
+    }
+}
