@@ -13,7 +13,7 @@ using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.COW.Enumerations;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Data;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Data;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Overview;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using ModuleContractsEnumsCommon = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;

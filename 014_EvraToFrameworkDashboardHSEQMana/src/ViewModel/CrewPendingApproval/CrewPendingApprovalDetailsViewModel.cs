@@ -11,8 +11,8 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQManager.Model;
 using EvraTo.Framework.Dashboard.HSEQManager.Shared.ViewModels;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Data;
-using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.EntityWrapper;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.Data;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel.EntityWrapper;
 
 namespace EvraTo.Framework.Dashboard.HSEQManager.ViewModel.CrewPendingApproval
 {
