@@ -34,6 +34,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         /// </summary>
         protected override void Initialise()
         {
+            Messenger.Default.Register<SelectionMessage<T>>(this, RefreshDetail);
             Detail = CreateDetail();
             SideList = CreateSideList();
 
