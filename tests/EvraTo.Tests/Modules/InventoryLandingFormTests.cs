@@ -1,6 +1,9 @@
 using System.Linq;
 using System.Threading.Tasks;
+using EvraTo.Contracts.Custom.LandingForm;
+using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.InventoryLandingForm.ViewModel;
 using EvraTo.Framework.InventoryLandingForm.ViewModel.Start;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -44,6 +47,23 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("LF-0", (string)sent["Description"]);
                 Assert.Equal(JTokenType.Null, sent["StatusIds"].Type);
                 Assert.Equal(new[] { "TY1" }, sent["TypeIds"].Select(t => (string)t));
+            }
+        }
+
+        [Fact]
+        public async Task AFormChosenInTheScreensListIsShownInItsDetail()
+        {
+            using (new ModuleHost())
+            {
+                var context = new NavigationContext("InventoryLandingForm", "InventoryLandingFormStartView");
+                var screen = ViewModelLocator.Start;
+                ViewModelBinder.Attach(screen, context, null);
+                await ModuleHost.Until(() => screen.SideList != null && screen.Detail != null);
+                var form = new LandingFormDetailResponseViewModel(new LandingFormDetailResponse { LfdId = "LF1", VesselId = "V1" }, context);
+
+                ((InventoryLandingFormStartItemsViewModel)screen.SideList).SelectedItem = form;
+
+                Assert.Same(form, ((InventoryLandingFormStartItemViewModel)screen.Detail).NavParameter);
             }
         }
     }
