@@ -5,7 +5,6 @@ using EvraTo.Contracts.Custom.GrossPayroll;
 using EvraTo.Framework.Common.Model.GrossPayroll;
 using EvraTo.Framework.Common.Module.ViewModelBase.GrossPayroll;
 using EvraTo.Framework.Common.Services;
-using EvraTo.Framework.Common.Module.Messages.GrossPayroll;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.GrossPayroll.ViewModel.Controls;
 using EvraTo.DataServices.Shared.Contracts.Common;

@@ -5,7 +5,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Common;
-using static EvraTo.Framework.GrossPayroll.ViewModel.Data.QueryModel.PayrollQueryModel;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Common.Model;

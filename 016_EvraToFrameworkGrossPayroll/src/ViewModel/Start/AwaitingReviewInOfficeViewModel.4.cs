@@ -9,7 +9,6 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
     using System.Threading.Tasks;
     using System.Windows.Media.Animation;
     using EvraTo.Contracts.Custom.GrossPayroll;
-    using static OfficeStartViewModel;
     using EvraTo.Framework.GrossPayroll.ViewModel.Data;
     using System;
     using System.ComponentModel;

@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.Module;
 using System.Windows.Threading;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.ShipSure.DAL;
-using PageOrientation = EvraTo.DataServices.Shared.PageOrientation;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.View.Payroll
 {

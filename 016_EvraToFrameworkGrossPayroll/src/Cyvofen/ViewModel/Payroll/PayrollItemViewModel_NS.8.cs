@@ -247,12 +247,12 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._payPeriodList != null)
         {
             this._payPeriodList.Cleanup();
-            this._payPeriodList = (PayPeriodCollectionResponseViewModel) null;
+            this._payPeriodList = null;
         }
         if (_payPeriodListSelectedItem != null)
         {
             this._payPeriodListSelectedItem.Cleanup();
-            this._payPeriodListSelectedItem = (PayPeriodResponseViewModel) null;
+            this._payPeriodListSelectedItem = null;
         }
         if (this._payPeriodeYearsList != null)
         {
@@ -262,12 +262,12 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._payrollActions != null)
         {
             this._payrollActions.Clear();
-            this._payrollActions = (BindableCollection<BaseMenuActionViewModel>) null;
+            this._payrollActions = null;
         }
         if (this._logActions != null)
         {
             this._logActions.Clear();
-            this._logActions = (BindableCollection<BaseMenuActionViewModel>) null;
+            this._logActions = null;
         }
         if (this._tempobj != null)
         {
@@ -282,7 +282,7 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._addActions != null)
         {
             this._addActions.Clear();
-            this._addActions = (BindableCollection<BaseMenuActionViewModel>) null;
+            this._addActions = null;
         }
         if (this._contextMenuActions != null)
         {
@@ -292,7 +292,7 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._payrollProcessTrackerList != null)
         {
             this._payrollProcessTrackerList.Cleanup();
-            this._payrollProcessTrackerList = (PayrollProcessTrackerListViewModel) null;
+            this._payrollProcessTrackerList = null;
         }
         if (this._additionalColumnsWrapper != null)
         {
@@ -304,7 +304,7 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._payrollHistoryList != null)
         {
             this._payrollHistoryList.Cleanup();
-            this._payrollHistoryList = (PayrollRerunHistoryListViewModel) null;
+            this._payrollHistoryList = null;
         }
         if(this._syncCrewDataCommand != null)
         {
@@ -324,12 +324,12 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
         if (this._menus != null)
         {
             this._menus.Clear();
-            this._menus = (BindableCollection<BaseMenuActionViewModel>) null;
+            this._menus = null;
         }
         if (this._exportToExcelsMenu != null)
         {
             this._exportToExcelsMenu.Cleanup();
-            this._exportToExcelsMenu = (PayrolllExportMenuActionViewModel) null;
+            this._exportToExcelsMenu = null;
         }
         if (this._importFile != null)
         {

@@ -11,7 +11,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.View.Payroll
     using EvraTo.Framework.Resource;
     using EvraTo.Framework.Resource.Events;
     using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll;
-    using static EvraTo.Framework.GrossPayroll.MultipleVessel.Data.PayrollData;
     using CommonServiceLocator;
     using EvraTo.Framework.Resource.Controls;
     using Telerik.Windows.Controls.Docking;

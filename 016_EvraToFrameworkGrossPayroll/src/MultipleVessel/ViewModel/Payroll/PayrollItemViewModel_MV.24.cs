@@ -27,7 +27,6 @@ using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Framework.Resource.Helpers.Helpers;
 using EvraTo.Framework.Resource.Theme;
 using Telerik.Windows;
-using ExportDataGrid = EvraTo.Framework.Common.Helpers.ExportDataGrid.ExportDataGrid;
 using EvraTo.Framework.Resource.Helpers.Messaging;
 using EvraTo.DataServices.ShipSure.DAL;
 using EvraTo.Contracts;

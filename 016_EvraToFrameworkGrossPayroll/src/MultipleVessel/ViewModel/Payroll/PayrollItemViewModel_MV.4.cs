@@ -8,8 +8,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
 
     using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
     using GalaSoft.MvvmLight.CommandWpf;
-    using global::GrossPayroll.ViewModels.Payroll.Processed;
-    using global::GrossPayroll.ViewModels.Transactions;
     using EvraTo.Framework.Common;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
@@ -23,9 +21,6 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
     using EvraTo.Framework.Resource.Extensions;
     using EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data;
 
-    using static Contracts.RetrieveDataWrapperEnum.GrossPayrollPostDataWrapper;
-    using static Contracts.RetrieveDataWrapperEnum.GrossPayrollGetDataWrapper;
-    using static Contracts.RetrieveDataWrapperEnum.GrossPayrollDeleteDataWrapper;
     using GalaSoft.MvvmLight.Command;
     using EvraTo.Framework.Resource;
     using Telerik.Windows.Spreadsheet.Dialogs;

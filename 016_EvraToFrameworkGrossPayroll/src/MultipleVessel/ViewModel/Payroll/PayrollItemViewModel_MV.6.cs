@@ -21,7 +21,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         /// so IsCrewOnBoardDetailsViewVisible also keeps its previous value. That value then
         /// decides whether extra-crew details are fetched at the end.
         /// </summary>
-        private void SetVisibility(Enumerations.GrossPayroll.PayrollStatus status)
+        private void SetVisibility(EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus status)
         {
             // With no period selected this is false, which hides the send, import and edit
             // initial-balance actions further down.

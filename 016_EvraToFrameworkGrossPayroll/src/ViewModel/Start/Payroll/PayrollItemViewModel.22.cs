@@ -27,7 +27,6 @@ using System.Runtime.CompilerServices;
 using EvraTo.Framework.Common.Model.Enums;
 using System.Collections.Concurrent;
 using System.Windows;
-using XLStyles = Spire.Xls.Core.Spreadsheet.Styles;
 using Telerik.Windows.Controls.Taskbar;
 using Telerik.Windows.Data.Collections.SerializationInfo;
 using Telerik.Windows.DragDrop;

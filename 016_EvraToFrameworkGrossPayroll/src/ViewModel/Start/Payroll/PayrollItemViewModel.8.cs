@@ -21,11 +21,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Resource.Enumerations;
 using EvraTo.Framework.Resource.Localization;
-using Mode = Telerik.Windows.Controls.GridView.Mode;
 using EvraTo.Contracts;
 using System.Windows.Documents;
-using MessageBox = Telerik.Windows.Controls.MessageBox;
-using MessageBoxButton = Telerik.Windows.Controls.MessageBoxButton;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 
 namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
