@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class AllotmentValidationResponse
     {
         [DataMember]
-        public List<object> ValidationErrors { get; set; }
+        public List<AllotmentValidationError> ValidationErrors { get; set; }
         [DataMember]
         public string PPC_Id { get; set; }
         [DataMember]

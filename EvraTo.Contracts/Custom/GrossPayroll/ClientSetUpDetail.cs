@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string ClientIdentifier { get; set; }
         [DataMember]
-        public List<object> AccumulatorList { get; set; }
+        public List<ClientAccumulatorMappingDetail> AccumulatorList { get; set; }
         [DataMember]
         public string AccountingCompanyName { get; set; }
         [DataMember]

@@ -15,5 +15,8 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
 
         [DataMember]
         public string HeaderId { get; set; }
+
+        [DataMember]
+        public string Comments { get; set; }
     }
 }

@@ -43,7 +43,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public decimal AccumulatedAmount { get; set; }
         [DataMember]
-        public List<object> CrewTransactionDetails { get; set; }
+        public List<CrewEarningDeductionColumnDetails> CrewTransactionDetails { get; set; }
         [DataMember]
         public bool IsExcluded { get; set; }
         [DataMember]

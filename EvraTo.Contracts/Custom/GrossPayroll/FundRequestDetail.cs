@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class FundRequestDetail
     {
         [DataMember]
-        public List<object> AllotmentsDetails { get; set; }
+        public List<FundRequestAllotmentDetails> AllotmentsDetails { get; set; }
         [DataMember]
         public string ClientId { get; set; }
         [DataMember]

@@ -12,6 +12,6 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public DateTime ToDate { get; set; }
         [DataMember]
-        public List<object> VesselIds { get; set; }
+        public List<string> VesselIds { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string PayId { get; set; }
         [DataMember]
-        public List<object> InvoiceDetailLines { get; set; }
+        public List<InvoiceDetailLineRequest> InvoiceDetailLines { get; set; }
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]

@@ -200,14 +200,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, MonthlyPayrollTransactionSummaryExportRequest>("api/v1/GrossPayrollAPI/GeneratePayrollTransactionExcelByVesselBatch", request, cancellationToken);
         }
 
-        public Task<object> GenerateReportMonthAnalysisBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken)
+        public Task<PayrollReportBatchResponse> GenerateReportMonthAnalysisBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollClientReportRequest>("api/v1/GrossPayrollAPI/GenerateReportMonthAnalysisBatch", reportRequest, cancellationToken);
+            return this.PostAsJSon<PayrollReportBatchResponse, PayrollClientReportRequest>("api/v1/GrossPayrollAPI/GenerateReportMonthAnalysisBatch", reportRequest, cancellationToken);
         }
 
-        public Task<object> GenerateReportSummaryOfEarningsBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken)
+        public Task<PayrollReportBatchResponse> GenerateReportSummaryOfEarningsBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PayrollClientReportRequest>("api/v1/GrossPayrollAPI/GenerateReportSummaryOfEarningsBatch", reportRequest, cancellationToken);
+            return this.PostAsJSon<PayrollReportBatchResponse, PayrollClientReportRequest>("api/v1/GrossPayrollAPI/GenerateReportSummaryOfEarningsBatch", reportRequest, cancellationToken);
         }
 
         public Task<string> GenerateTimesheetExcelTemplate(GenerateTimesheetExcelTemplateRequest request, CancellationToken cancellationToken)
@@ -845,9 +845,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<ClientSetUpResponse>("api/v1/GrossPayrollAPI/GetPayrollClientHeaderDetail_MV?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPayrollClientList(CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollClientList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPayrollClientList", cancellationToken);
+            return this.Get<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/GrossPayrollAPI/GetPayrollClientList", cancellationToken);
         }
 
         public Task<PagedResponse<List<ClientSetUpResponse>>> GetPayrollClientPagedList(CorePagedRequest<PayrollMenuHierarchyItem> request, CancellationToken cancellationToken)
@@ -1085,9 +1085,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<SupplierDetailsResponse>("api/v1/GrossPayrollAPI/GetSupplierDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetTimesheetApprovalPendingSummary(CrewAllowanceTrackerSearchRequest searchRequst, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.ShipSure.DAL.SP.TimesheetApprovalPendingSummary>> GetTimesheetApprovalPendingSummary(CrewAllowanceTrackerSearchRequest searchRequst, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary", searchRequst, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.DataServices.ShipSure.DAL.SP.TimesheetApprovalPendingSummary>, CrewAllowanceTrackerSearchRequest>("api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary", searchRequst, cancellationToken);
         }
 
         public Task<List<TimesheetTrackerMissingCrewDetails>> GetTimesheetTrackerMissingCrew(string ptkId, CancellationToken cancellationToken)
@@ -1245,14 +1245,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>(string.Format("api/v1/GrossPayrollAPI/ResetCrewInPayrollBatch?payId={0}&resetPayPeriod={1}", QueryString.Value(payId), QueryString.Value(resetPayPeriod)), new { crewList, excludeCrewPpcIdList }, cancellationToken);
         }
 
-        public Task<object> RollBackCrewByTranHeaderId(string offsignerPpcId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.ProcSsftpPRLRollbackCrewProjectionRow>> RollBackCrewByTranHeaderId(string offsignerPpcId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId?offsignerPpcId={0}", cancellationToken, QueryString.Value(offsignerPpcId));
+            return this.Get<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.ProcSsftpPRLRollbackCrewProjectionRow>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId?offsignerPpcId={0}", cancellationToken, QueryString.Value(offsignerPpcId));
         }
 
-        public Task<object> RollBackCrewByTranHeaderIds_MV(List<string> offsignerPPCIds, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.PROCPRLRollbackCrewMVResultRow>> RollBackCrewByTranHeaderIds_MV(List<string> offsignerPPCIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<string>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV", offsignerPPCIds, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.PROCPRLRollbackCrewMVResultRow>, List<string>>("api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV", offsignerPPCIds, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> RollbackTimesheet(string ptkId, CancellationToken cancellationToken)
@@ -1315,14 +1315,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<CrewTimesheetTrackerDetails>>, List<CrewTimesheetTrackerDetails>>("api/v1/GrossPayrollAPI/SaveCrewTimesheetTrackerDetails", list, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewAdjustments(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
+        public Task<List<ExtraCrewTransactionDetail>> SaveExtraCrewAdjustments(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments", request, cancellationToken);
+            return this.PostAsJSon<List<ExtraCrewTransactionDetail>, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments", request, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewAdjustments_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
+        public Task<List<ExtraCrewTransactionDetail>> SaveExtraCrewAdjustments_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments_MV", request, cancellationToken);
+            return this.PostAsJSon<List<ExtraCrewTransactionDetail>, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments_MV", request, cancellationToken);
         }
 
         public Task<UpdateResponse<SaveExtraCrewResponse>> SaveExtraCrewInPayoll(object entity, CancellationToken cancellationToken)
@@ -1335,9 +1335,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SaveExtraCrewResponse>, object>("api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll_MV", entity, cancellationToken);
         }
 
-        public Task<object> SaveExtraCrewInputs_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
+        public Task<List<ExtraCrewTransactionDetail>> SaveExtraCrewInputs_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV", request, cancellationToken);
+            return this.PostAsJSon<List<ExtraCrewTransactionDetail>, ExtraCrewAdjustmentDetails>("api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveExtraCrewStaticInputs_MV(List<ExtraCrewStaticInputDetail> crewList, string clientIdentifier, CancellationToken cancellationToken)
@@ -1440,9 +1440,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, SyncTransactionsToPayrollRequest>("api/v1/GrossPayrollAPI/SyncTransactionsToPayroll", request, cancellationToken);
         }
 
-        public Task<object> UnlockPayrollPeriods(List<Lookup> requestedPayIds, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.UnlockPayPeriodsProjectionRow>> UnlockPayrollPeriods(List<Lookup> requestedPayIds, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<Lookup>>("api/v1/GrossPayrollAPI/UnlockPayrollPeriods", requestedPayIds, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.UnlockPayPeriodsProjectionRow>, List<Lookup>>("api/v1/GrossPayrollAPI/UnlockPayrollPeriods", requestedPayIds, cancellationToken);
         }
 
         public Task<List<ValidateConfirmedPaymentModesResponse>> ValidateCrewSalaryPaymentModes(ClosePayrollPeriodsRequest closePayrollRequest, CancellationToken cancellationToken)

@@ -194,12 +194,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateReportMonthAnalysisBatch
         /// </summary>
-        Task<object> GenerateReportMonthAnalysisBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken);
+        Task<PayrollReportBatchResponse> GenerateReportMonthAnalysisBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateReportSummaryOfEarningsBatch
         /// </summary>
-        Task<object> GenerateReportSummaryOfEarningsBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken);
+        Task<PayrollReportBatchResponse> GenerateReportSummaryOfEarningsBatch(PayrollClientReportRequest reportRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GenerateTimesheetExcelTemplate
@@ -839,7 +839,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetPayrollClientList
         /// </summary>
-        Task<object> GetPayrollClientList(CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetPayrollClientList(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPayrollClientPagedList
@@ -1079,7 +1079,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetTimesheetApprovalPendingSummary
         /// </summary>
-        Task<object> GetTimesheetApprovalPendingSummary(CrewAllowanceTrackerSearchRequest searchRequst, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.ShipSure.DAL.SP.TimesheetApprovalPendingSummary>> GetTimesheetApprovalPendingSummary(CrewAllowanceTrackerSearchRequest searchRequst, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetTimesheetTrackerMissingCrew
@@ -1239,12 +1239,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderId
         /// </summary>
-        Task<object> RollBackCrewByTranHeaderId(string offsignerPpcId, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.ProcSsftpPRLRollbackCrewProjectionRow>> RollBackCrewByTranHeaderId(string offsignerPpcId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/RollBackCrewByTranHeaderIds_MV
         /// </summary>
-        Task<object> RollBackCrewByTranHeaderIds_MV(List<string> offsignerPPCIds, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.PROCPRLRollbackCrewMVResultRow>> RollBackCrewByTranHeaderIds_MV(List<string> offsignerPPCIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/RollbackTimesheet
@@ -1309,12 +1309,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments
         /// </summary>
-        Task<object> SaveExtraCrewAdjustments(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
+        Task<List<ExtraCrewTransactionDetail>> SaveExtraCrewAdjustments(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewAdjustments_MV
         /// </summary>
-        Task<object> SaveExtraCrewAdjustments_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
+        Task<List<ExtraCrewTransactionDetail>> SaveExtraCrewAdjustments_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewInPayoll
@@ -1329,7 +1329,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewInputs_MV
         /// </summary>
-        Task<object> SaveExtraCrewInputs_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
+        Task<List<ExtraCrewTransactionDetail>> SaveExtraCrewInputs_MV(ExtraCrewAdjustmentDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/SaveExtraCrewStaticInputs_MV
@@ -1434,7 +1434,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/UnlockPayrollPeriods
         /// </summary>
-        Task<object> UnlockPayrollPeriods(List<Lookup> requestedPayIds, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.ShipSure.DAL.TypedViewClasses.UnlockPayPeriodsProjectionRow>> UnlockPayrollPeriods(List<Lookup> requestedPayIds, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/ValidateCrewSalaryPaymentModes

@@ -85,20 +85,20 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             if (parameter != null)
             {
                 var input = parameter as Dictionary<string, object>;
-                _clientId = input[EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.ClientId] as string;
-                _status = input[EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.Status] as PayrollStatus?;
-                Currency = input[EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.CurrencyCode] as string;
-                _isCrewOffsigner = (bool)input[EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.IsCrewOffSigner];
+                _clientId = input[Constant.ClientId] as string;
+                _status = input[Constant.Status] as PayrollStatus?;
+                Currency = input[Constant.Currency] as string;
+                _isCrewOffsigner = (bool)input[Constant.IsCrewOffsigner];
 
-                IsForDirectEmployment = input.ContainsKey(EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.IsForDirectEmployment) ? (bool)input[EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.IsForDirectEmployment] : false;
+                IsForDirectEmployment = input.ContainsKey(Constant.IsForDirectEmployment) ? (bool)input[Constant.IsForDirectEmployment] : false;
                 // Crew details are read only when a status was passed; otherwise CrewDetails keeps
                 // any earlier value and the adjustment list is built from that.
                 if (_status.HasValue)
                 {
-                    CrewDetails = input[EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.CrewDetail] as CrewTransactionContracViewModel;
+                    CrewDetails = input[Constant.CrewDetail] as CrewTransactionContracViewModel;
                 }
 
-                _payId = input[EvraTo.Framework.GrossPayroll.Constants.NavigationContextKeys.Payid] as string;
+                _payId = input[Constant.PayId] as string;
             }
 
             // Without crew details no adjustment list exists, so CanSaveData stays false and Save

@@ -168,7 +168,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             }
         }
 
-        private Dictionary<string, object> _inputParameters;
+        private Dictionary<string, dynamic> _inputParameters;
 
         /// <summary>
         /// Gets or sets the DataField  Crew Allotment Summary details
