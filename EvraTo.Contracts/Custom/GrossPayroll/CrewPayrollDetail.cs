@@ -24,7 +24,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public int SerialNumber { get; set; }
         [DataMember]
-        public DateTime SignOnDate { get; set; }
+        public DateTime? SignOnDate { get; set; }
         [DataMember]
         public bool IsExtraCrew { get; set; }
     }

@@ -20,7 +20,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string CrewStatus { get; set; }
         [DataMember]
-        public List<object> CrewTransactionDetails { get; set; }
+        public List<CrewEarningDeductionColumnDetails> CrewTransactionDetails { get; set; }
         [DataMember]
         public string DepartmentName { get; set; }
         [DataMember]

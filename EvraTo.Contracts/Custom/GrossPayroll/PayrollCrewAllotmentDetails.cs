@@ -20,7 +20,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string CAL_Id { get; set; }
         [DataMember]
-        public int? BeneficiaryAccountNumber { get; set; }
+        public string BeneficiaryAccountNumber { get; set; }
         [DataMember]
         public string BeneficiaryBank { get; set; }
         [DataMember]

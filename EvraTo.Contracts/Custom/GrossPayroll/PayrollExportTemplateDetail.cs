@@ -6,6 +6,6 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class PayrollExportTemplateDetail
     {
         [DataMember]
-        public string TemplateVersion { get; set; }
+        public decimal? TemplateVersion { get; set; }
     }
 }

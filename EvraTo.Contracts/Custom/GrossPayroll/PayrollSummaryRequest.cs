@@ -8,9 +8,9 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class PayrollSummaryRequest
     {
         [DataMember]
-        public DateTime? FromDate { get; set; }
+        public DateTime FromDate { get; set; }
         [DataMember]
-        public DateTime? ToDate { get; set; }
+        public DateTime ToDate { get; set; }
         [DataMember]
         public string PayId { get; set; }
         [DataMember]

@@ -20,7 +20,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public DateTime ToDate { get; set; }
         [DataMember]
-        public DateTime TransactionMonth { get; set; }
+        public DateTime? TransactionMonth { get; set; }
         [DataMember]
         public List<string> VesselIds { get; set; }
     }

@@ -12,12 +12,12 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string PPCId { get; set; }
         [DataMember]
-        public decimal PPIValue { get; set; }
+        public decimal? PPIValue { get; set; }
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]
         public string PPHId { get; set; }
         [DataMember]
-        public string PSNId { get; set; }
+        public int? PSNId { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
     public class PayrollSummaryRequest_NS
     {
         [DataMember]
-        public DateTime? FromDate { get; set; }
+        public DateTime FromDate { get; set; }
         [DataMember]
         public List<string> VesselIds { get; set; }
         [DataMember]

@@ -560,8 +560,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
             base.Cleanup();
         }
         #endregion
-        private decimal _balance;
-        public decimal Balance
+        private decimal? _balance;
+        public decimal? Balance
         {
             get { return _balance; }
             set

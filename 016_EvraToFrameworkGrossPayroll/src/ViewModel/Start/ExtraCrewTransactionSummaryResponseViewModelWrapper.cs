@@ -122,8 +122,8 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                 
             }
         }
-        private int _finalBalance;
-        public int FinalBalance
+        private decimal? _finalBalance;
+        public decimal? FinalBalance
         {
             get { return _finalBalance; }
             set

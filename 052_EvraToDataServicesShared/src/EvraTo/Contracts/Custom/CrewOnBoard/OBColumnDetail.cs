@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.CrewOnBoard
     public class OBColumnDetail
     {
         [DataMember]
-        public decimal Amount { get; set; }
+        public decimal? Amount { get; set; }
         [DataMember]
         public string Currency { get; set; }
         [DataMember]
