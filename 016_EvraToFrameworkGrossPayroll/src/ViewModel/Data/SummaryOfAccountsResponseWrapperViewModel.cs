@@ -39,7 +39,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
            
         }
 
-        public SummaryOfAccountsResponseWrapperViewModel(): base(NavigationContext.DesignContext())
+        public SummaryOfAccountsResponseWrapperViewModel(): base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode == true)
             {

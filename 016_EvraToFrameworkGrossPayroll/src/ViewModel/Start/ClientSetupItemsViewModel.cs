@@ -77,7 +77,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         /// Constructor for unit/Design tests.
         /// </summary>
         /// <remarks>Use for unit/Design tests ONLY</remarks>
-        public ClientSetupItemsViewModel() : base(NavigationContext.DesignContext(), "Client Setup")
+        public ClientSetupItemsViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Client Setup")
         {
             if (IsInDesignMode)
             {

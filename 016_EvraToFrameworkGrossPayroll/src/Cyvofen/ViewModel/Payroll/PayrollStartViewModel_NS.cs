@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.Patterns;
 using System.Data;
+using EvraTo.Framework.GrossPayroll.Cyvofen.View.Payroll;
 
 namespace EvraTo.Framework.GrossPayroll.Cyvofen.ViewModel.Payroll;
 

@@ -128,12 +128,12 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Data
                 }
             }
 
-            if (Any())
+            if (this.Any())
             {
                 var count = 0;
                 // Numbering starts at 1 in current collection order, e.g. three rows become 1, 2,
                 // 3.
-                ToList().ForEach(x => x.SerialNumber = ++count);
+                this.ToList().ForEach(x => x.SerialNumber = ++count);
             }
             // Not in a finally block, so an exception other than cancellation leaves the busy
             // count raised.

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
             Messenger.Default.Register<CostCenterDetailViewModel>(this, "PayCenterRefreshToken", Refresh);
         }
 
-        public PaycenterMaintainerItemsViewModel() : base(NavigationContext.DesignContext(), "Pay Centre")
+        public PaycenterMaintainerItemsViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Pay Centre")
         {
             if (IsInDesignMode)
             {
