@@ -124,6 +124,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        public ClientContributionDetailsViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public ClientContributionDetailsViewModel(ClientContributionDetails entity, INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -11,6 +11,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class ClientSetUpResponseViewModel : BaseEntityWrapper<ClientSetUpResponse>
     {
+        public ClientSetUpResponseViewModel(Services.INavigationContext context) : this(context, true)
+        {
+        }
+
         public ClientSetUpResponseViewModel()
             : base(new ClientSetUpResponse(), null, true)
         {

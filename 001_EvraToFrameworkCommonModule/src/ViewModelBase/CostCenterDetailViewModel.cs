@@ -395,6 +395,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CostCenterDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public CostCenterDetailViewModel()
             : base(new CostCenterDetail(), null, true)
         {

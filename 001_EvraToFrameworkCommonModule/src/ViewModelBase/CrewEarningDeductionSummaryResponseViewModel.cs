@@ -1300,6 +1300,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public CrewEarningDeductionSummaryResponseViewModel()
+            : base(new CrewEarningDeductionSummaryResponse(), null, true)
+        {
+        }
+
         public CrewEarningDeductionSummaryResponseViewModel(CrewEarningDeductionSummaryResponse entity, INavigationContext context)
             : base(entity, context)
         {

@@ -1183,6 +1183,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion Properties
 
+        public CrewPostAllotmentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : this(context, true)
+        {
+        }
+
         public CrewPostAllotmentDetailsViewModel(CrewPostAllotmentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -21,6 +21,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
 
+        public CrewTimesheetTrackerDetailsViewModel(CrewTimesheetTrackerDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="CrewTimesheetTrackerDetailsViewModel"/> class.
         /// </summary>

@@ -19,6 +19,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private KPI _statusColour;
         private string _statusShortCode;
 
+        public ExtraCrewTransactionSummaryResponseViewModel()
+            : base(new ExtraCrewTransactionSummaryResponse(), null, true)
+        {
+        }
+
         public ExtraCrewTransactionSummaryResponseViewModel(ExtraCrewTransactionSummaryResponse entity, INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -106,6 +106,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
 
+        public IncludeExcludeCrewSummaryDetailViewModel(INavigationContext context) : this(new IncludeExcludeCrewSummaryDetail(), context, true)
+        {
+        }
+
         public IncludeExcludeCrewSummaryDetailViewModel(IncludeExcludeCrewSummaryDetail entity, INavigationContext context)
             : base(entity, context)
         {

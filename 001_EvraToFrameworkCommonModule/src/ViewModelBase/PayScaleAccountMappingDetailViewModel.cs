@@ -308,6 +308,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        public PayScaleAccountMappingDetailViewModel()
+            : base(new PayScaleAccountMappingDetail(), null, true)
+        {
+        }
+
+        public PayScaleAccountMappingDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new PayScaleAccountMappingDetail(), context, true)
+        {
+        }
+
         public PayScaleAccountMappingDetailViewModel(PayScaleAccountMappingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

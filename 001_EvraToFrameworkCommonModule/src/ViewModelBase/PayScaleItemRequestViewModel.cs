@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class PayScaleItemRequestViewModel : BaseEntityWrapper<PayScaleItemRequest>
     {
+        public PayScaleItemRequestViewModel()
+        {
+        }
+
+        public PayScaleItemRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new PayScaleItemRequest(), context, true)
+        {
+        }
+
         #region Properties
         public string Code
         {

@@ -202,6 +202,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
 
+        public SummaryOfAccountsResponseViewModel()
+            : base(new SummaryOfAccountsResponse(), null, true)
+        {
+        }
+
         public SummaryOfAccountsResponseViewModel(SummaryOfAccountsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

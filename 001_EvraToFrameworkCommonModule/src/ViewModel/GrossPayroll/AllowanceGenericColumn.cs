@@ -12,6 +12,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.GrossPayroll
     /// </summary>
     public class AllowanceGenericColumn : GenericColumn
     {
+        public AllowanceGenericColumn(EvraTo.Framework.Common.Services.INavigationContext navigationContext, CrewAllowanceTrackingDetailsViewModel parent)
+            : base(navigationContext)
+        {
+            _parent = parent;
+        }
+
 
         #region Fields
 

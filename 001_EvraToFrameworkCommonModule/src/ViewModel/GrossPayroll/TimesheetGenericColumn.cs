@@ -7,6 +7,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.GrossPayroll
 {
    public class TimesheetGenericColumn : GenericColumn
     {
+        public TimesheetGenericColumn(EvraTo.Framework.Common.Services.INavigationContext navigationContext, CrewTimesheetTrackerDetailsViewModel parent)
+            : base(navigationContext)
+        {
+            _parent = parent;
+        }
+
         private CrewTimesheetTrackerDetailsViewModel _parent;
         private decimal? _payScaleValue;
         public decimal? PayScaleValue
