@@ -210,6 +210,7 @@ namespace EvraTo.Framework.Common.ViewModel
 
                 Initialise();
                 await InitialiseAsync(parameter);
+                await Initialise(parameter);
             }
 
             Parameter = parameter;
@@ -260,6 +261,15 @@ namespace EvraTo.Framework.Common.ViewModel
         /// </summary>
         protected new virtual void Initialise()
         {
+        }
+
+        /// <summary>
+        /// Initialises the model from the navigation parameter; runs once, after <see cref="InitialiseAsync"/> and
+        /// before the first refresh.
+        /// </summary>
+        protected virtual Task Initialise(object parameter)
+        {
+            return Task.CompletedTask;
         }
 
         /// <summary>

@@ -42,6 +42,16 @@ namespace EvraTo.Framework.Common.Module.Helper
         {
             obj.SetValue(CustomHeaderNameForExportProperty, value);
         }
+        public static bool GetIsDateTimeType(DependencyObject obj)
+        {
+            return (bool)obj.GetValue(IsDateTimeTypeProperty);
+        }
+
+        public static void SetIsDateTimeType(DependencyObject obj, bool value)
+        {
+            obj.SetValue(IsDateTimeTypeProperty, value);
+        }
+
         public static readonly DependencyProperty IsDateTimeTypeProperty = DependencyProperty.RegisterAttached("IsDateTimeType", typeof(bool), typeof(GridViewExportHelper), new PropertyMetadata(false));
         public static readonly DependencyProperty IsLongDateTimeTypeProperty = DependencyProperty.RegisterAttached("IsLongDateTimeType", typeof(bool), typeof(GridViewExportHelper), new PropertyMetadata(false));
 

@@ -458,9 +458,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => this.SequenceNumber, () => ((this.SequenceNumber != null && this.SequenceNumber > 0) ? null : "Sequence number cannot be blank."));
             AddPropertyValidation(() => this.CenDescription, () => (string.IsNullOrWhiteSpace(this.CenDescription) ? "Pay center description cannot be blank." : null));
         }
-        public bool IsShipManOffice
+        public bool? IsShipManOffice
         {
-            get { return Entity == null ? default(bool) : Entity.IsShipManOffice; }
+            get { return Entity == null ? default(bool?) : Entity.IsShipManOffice; }
             set
             {
                 if (Entity != null)

@@ -108,9 +108,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int PayRatio
+        public decimal? PayRatio
         {
-            get { return Entity == null ? default(int) : Entity.PayRatio; }
+            get { return Entity == null ? default(decimal?) : Entity.PayRatio; }
             set
             {
                 if (Entity != null)

@@ -97,7 +97,7 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return Enum.GetNames(enumType).FirstOrDefault(x => string.Equals(GetKey(enumType, x), keyValue, StringComparison.OrdinalIgnoreCase));
         }
 
-        public static string GetEnumNameFromKeyValue(Type enumType, string keyValue)
+        public static string GetEnumNameFromKeyValue(this Type enumType, string keyValue)
         {
             return GetEnumItemFromKeyValue(enumType, keyValue);
         }

@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public bool? IsOfficeApprovalRequired { get; set; }
         [DataMember]
-        public bool IsRequiredOnBoard { get; set; }
+        public bool? IsRequiredOnBoard { get; set; }
         [DataMember]
         public string PayScaleItemId { get; set; }
         [DataMember]

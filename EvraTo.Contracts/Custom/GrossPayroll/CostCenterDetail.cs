@@ -51,6 +51,6 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public List<PayrollBankTemplate> BankFiles { get; set; }
         [DataMember]
-        public bool IsShipManOffice { get; set; }
+        public bool? IsShipManOffice { get; set; }
     }
 }

@@ -9,5 +9,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string PswId { get; set; }
         [DataMember]
         public string ContractId { get; set; }
+        [DataMember]
+        public string PbsId { get; set; }
     }
 }

@@ -14,6 +14,6 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string ClientMovementId { get; set; }
         [DataMember]
-        public int PayRatio { get; set; }
+        public decimal? PayRatio { get; set; }
     }
 }

@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string PswId { get; set; }
     [DataMember]
     public string RnkId { get; set; }
+        [DataMember]
+        public decimal? PswCol4 { get; set; }
 }
 }

@@ -12,5 +12,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string PsnId { get; set; }
             [DataMember]
         public decimal? PpiValue { get; set; }
+        [DataMember]
+        public string PpiId { get; set; }
 }
 }

@@ -13,5 +13,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public string CcdId { get; set; }
         [DataMember]
         public string CrwId { get; set; }
+        [DataMember]
+        public string PalIdStatus { get; set; }
     }
 }

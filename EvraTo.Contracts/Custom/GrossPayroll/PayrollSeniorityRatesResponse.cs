@@ -13,5 +13,11 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         public decimal? CompanySeniorityRates { get; set; }
         [DataMember]
         public decimal? RankSeniorityRates { get; set; }
+        [DataMember]
+        public decimal SeniorityMax { get; set; }
+        [DataMember]
+        public int? RankSeniorityYears { get; set; }
+        [DataMember]
+        public int? CompanySeniorityYears { get; set; }
     }
 }

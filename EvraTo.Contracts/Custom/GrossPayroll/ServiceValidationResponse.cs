@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.GrossPayroll
@@ -49,6 +50,6 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public bool IsSummary { get; set; }
         [DataMember]
-        public string ValidationErrors { get; set; }
+        public List<ServiceValidationError> ValidationErrors { get; set; }
     }
 }

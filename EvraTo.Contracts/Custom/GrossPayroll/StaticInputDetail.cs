@@ -18,6 +18,6 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string PPHId { get; set; }
         [DataMember]
-        public int? PSNId { get; set; }
+        public string PSNId { get; set; }
     }
 }

@@ -230,9 +230,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetActivityScheduleTemplate", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken token)
         {
-            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", cancellationToken, QueryString.Value(empty));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", token, QueryString.Value(empty));
         }
 
         public Task<List<ManualAdjustmentResponse>> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken)
@@ -655,9 +655,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<MismatchedCrewDetails>, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken token)
         {
-            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetMovementTypes?isActiveOnly={0}", cancellationToken, QueryString.Value(isActiveOnly));
+            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetMovementTypes?isActiveOnly={0}", token, QueryString.Value(isActiveOnly));
         }
 
         public Task<List<NonApprovedCrewDetailResponse>> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken)
@@ -995,9 +995,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewPendingPushToAPSHeaderDetails>("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSHeader?clientId={0}", cancellationToken, QueryString.Value(clientId));
         }
 
-        public Task<object> GetPendingAllotmentsPushToAPSPaged(object x, string clientId, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<CrewPendingPushToAPSAllotmentDetails>>> GetPendingAllotmentsPushToAPSPaged(PagedRequest request, string clientId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSPaged?x={0}&clientId={1}", cancellationToken, QueryString.Value(x), QueryString.Value(clientId));
+            return this.PostAsJSon<PagedResponse<List<CrewPendingPushToAPSAllotmentDetails>>, PagedRequest>(string.Format("api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSPaged?clientId={0}", QueryString.Value(clientId)), request, cancellationToken);
         }
 
         public Task<PagedResponse<List<BankFileDetail>>> GetPendingBankFileForNonAPS(CorePagedRequest<SearchPendingBankFileForNonAPSRequest> corePagedRequest, CancellationToken cancellationToken)

@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems
         /// </summary>
-        Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken token);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentsByClientId
@@ -649,7 +649,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMovementTypes
         /// </summary>
-        Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken token);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails
@@ -987,9 +987,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<CrewPendingPushToAPSHeaderDetails> GetPendingAllotmentsPushToAPSHeader(string clientId, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSPaged
+        /// POST api/v1/GrossPayrollAPI/GetPendingAllotmentsPushToAPSPaged
         /// </summary>
-        Task<object> GetPendingAllotmentsPushToAPSPaged(object x, string clientId, CancellationToken cancellationToken);
+        Task<PagedResponse<List<CrewPendingPushToAPSAllotmentDetails>>> GetPendingAllotmentsPushToAPSPaged(PagedRequest request, string clientId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetPendingBankFileForNonAPS

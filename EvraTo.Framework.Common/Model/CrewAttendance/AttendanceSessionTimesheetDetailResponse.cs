@@ -10,6 +10,6 @@ namespace EvraTo.Framework.Common.Model.CrewAttendance
         [DataMember]
         public string AstsId { get; set; }
         [DataMember]
-        public string OtMinutes { get; set; }
+        public int? OtMinutes { get; set; }
     }
 }

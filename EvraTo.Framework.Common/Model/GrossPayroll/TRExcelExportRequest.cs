@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.GrossPayroll
@@ -8,6 +9,6 @@ namespace EvraTo.Framework.Common.Model.GrossPayroll
         [DataMember]
         public string PayId { get; set; }
         [DataMember]
-        public string PpcIds { get; set; }
+        public List<string> PpcIds { get; set; }
     }
 }

@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            Navigate(nameof(CrewTransactionDetails), navigationContext, text);
+            Navigate(nameof(CrewTransactionDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <summary>
         /// Opens the view CrewTransactionDetails stands for.
         /// </summary>
-        void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text);
+        void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter);
 
         /// <summary>
         /// Opens the view GrossPayrollAuditLogView stands for.

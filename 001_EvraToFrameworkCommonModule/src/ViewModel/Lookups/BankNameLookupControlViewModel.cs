@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         public string SearchText => this._searchText;
         public string CountryId => this._countryId;
-        public bool IsFetchProvider => this._isFetchProvider;
+        public bool IsFetchProvider { get => this._isFetchProvider; set => this._isFetchProvider = value; }
         #endregion
 
         #region Public member functions

@@ -31,6 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public bool FetchDirectCrewClients
         {
             get { return _fetchDirectCrewClients; }
+            set { Set(() => FetchDirectCrewClients, ref _fetchDirectCrewClients, value); }
         }
 
         public PayrollVesselLookupControlViewModel(INavigationContext context, Action<BaseScrollItem<ClientSetUpResponseViewModel>> selectionAction) 
@@ -51,7 +52,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
                 SearchParameter.MenuItemType = UserMenuItemType.Vessel;
             }
             SearchParameter.SearchText = searchText;
-            // FetchDirectCrewClients has no setter here, so the default false is always sent.
+            // FetchDirectCrewClients is false unless the caller sets it.
             SearchParameter.FetchDirectCrewClients = FetchDirectCrewClients;
             // Empty search text skips the service call and returns an empty result; the null check
             // is always true after the block above.

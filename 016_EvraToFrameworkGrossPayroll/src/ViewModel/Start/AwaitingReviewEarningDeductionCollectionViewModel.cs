@@ -42,6 +42,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 		string contentTemplateValue = "AmountCellTemplate";
 
 		public AwaitingReviewEarningDeductionCollectionViewModel(INavigationContext navigationContext)
+			: base(navigationContext)
 		{
 			#region Dynamic Columns
 			// SetData must run before GenerateColumns, because every column footer reads _dataList
@@ -53,6 +54,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
 		}
 
 		public AwaitingReviewEarningDeductionCollectionViewModel(INavigationContext navigationContext, AwaitingReviewEarningDeductionWrapperViewModel entity)
+			: base(navigationContext)
 		{			
 			#region Dynamic Columns
 			// This keeps the same order as the other constructor: footers need _dataList filled

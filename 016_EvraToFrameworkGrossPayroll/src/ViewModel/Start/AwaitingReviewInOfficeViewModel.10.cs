@@ -193,7 +193,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
         }
         private void RegeneratePayrollPreview()
         {
-            GeneratePaySlipPreview(isRegeneratePayslip: true);
+            GeneratePaySlipPreview(isRegenerate: true);
         }
         private async void RegeneratePayPeriodPayslip()
         {

@@ -826,5 +826,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         public bool IsVesselAlternateIdMandatory { get; set; }
         [DataMember]
         public string GblSettings { get; set; }
+        [DataMember]
+        public string GblPrlFundRequestBankChargeText { get; set; }
     }
 }

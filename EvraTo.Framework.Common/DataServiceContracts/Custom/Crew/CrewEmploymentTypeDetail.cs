@@ -9,6 +9,6 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
         [DataMember]
         public DateTime? LeaveStartDate { get; set; }
         [DataMember]
-        public string LeaveType { get; set; }
+        public int? LeaveType { get; set; }
     }
 }

@@ -6,6 +6,6 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Crew
     public class CrewPersonalLeaveDetailsCount
     {
         [DataMember]
-        public string TotalLeaveUsed { get; set; }
+        public decimal? TotalLeaveUsed { get; set; }
     }
 }

@@ -299,7 +299,7 @@ public partial class PayrollItemViewModel_NS: DetailViewModel<ClientSetUpRespons
 
             _additionalColumnsWrapper.Clear();
             this._additionalColumnsWrapper.Cleanup();
-            this._additionalColumnsWrapper = (GrossPayrollAdditionalColumnsWrapper) null;
+            this._additionalColumnsWrapper = null;
         }
         if (this._payrollHistoryList != null)
         {

@@ -105,13 +105,13 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
             // is disabled.
             if (CrewDetails != null)
                 CrewAdjustmentList = new Data.CrewTransactionAdjustmentCollectionViewModel_MV(
-                    navigationContext: NavigationContext,
-                    commandChangeCallBackAction: RaiseCommandChanges,
-                    ClientId: _clientId,
-                    PPCId: CrewDetails.PPCId,
-                    payroll: _payId,
-                    status: _status,
-                    ppcheaderId: CrewDetails.PPHId
+                    NavigationContext,
+                    RaiseCommandChanges,
+                    _clientId,
+                    CrewDetails.PPCId,
+                    _payId,
+                    _status,
+                    CrewDetails.PPHId
                     );
 
             base.Refresh(parameter);

@@ -862,7 +862,7 @@ namespace EvraTo.Framework.GrossPayroll.MultipleVessel.ViewModel.Payroll
         /// </summary>
         /// <param name="ppcId">As list of PPC ids</param>
         /// <returns>Returns  Task Result</returns>
-        public async Task RefreshPayrollSummaryList(List<string> ppcId)
+        public async Task RefreshPayrollSummaryList(List<string> ppcId = null)
         {
             // A refresh does nothing until a search has set _request.
             if (_request != null)

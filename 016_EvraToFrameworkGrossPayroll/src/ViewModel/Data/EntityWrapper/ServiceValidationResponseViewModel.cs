@@ -534,10 +534,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data.EntityWrapper
                 };
 
                 VMService.ModuleNavigationService.Crew.CrewNavigateCrewSummary(
-                    navParam: crewWorkingListViewModel,
-                    crewId: CrewId,
-                    viewPosition: null,
-                    includeClosingFunctionOnViewModelCleanUp: false);
+                    crewWorkingListViewModel,
+                    CrewId,
+                    null,
+                    false);
             }
         }
         public override void Cleanup()

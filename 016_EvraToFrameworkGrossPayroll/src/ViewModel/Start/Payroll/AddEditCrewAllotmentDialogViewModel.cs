@@ -114,7 +114,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         /// Without a transaction date, today's date is used, and it is the date sent on save.
         /// </summary>
         public AddEditCrewAllotmentDialogViewModel(string allotmentId, DateTime? transactionDate, INavigationContext navigationContext)
-            : base("Crew Bank Allotments", "Crew Bank Allotments", navigationContext)
+            : base("Crew Bank Allotments", "Crew Bank Allotments", navigationContext, null)
         {
             if (transactionDate.HasValue)
             {

@@ -64,7 +64,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
         #region Constructor
 
-        public CreateDirectPaymentInvoiceNavigationViewModel() : base(ScreenTitle: "Create Invoice", ScreenDescription: "Create Invoice")
+        public CreateDirectPaymentInvoiceNavigationViewModel() : base("Create Invoice", "Create Invoice")
         {
         }
 
@@ -326,7 +326,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                 if (CrewAllotmentHeader != null)
                 {
-                    InvoiceList = new CreateInvoiceCollectionViewModel(NavigationContext, ChartHeaderId: CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null);
+                    InvoiceList = new CreateInvoiceCollectionViewModel(NavigationContext, chartHeaderId: CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null);
 
                     // Reference and text are written to Entity before the wrappers are built,
                     // because the wrappers are created from x.Entity. For example, company "C01"

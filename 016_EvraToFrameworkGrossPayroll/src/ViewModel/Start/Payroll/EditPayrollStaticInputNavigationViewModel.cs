@@ -271,7 +271,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 crewList.Add(new StaticInputDetail
                 {
                     PPCId = crew.PPCId,
-                    PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.OBDays))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.OBDays))).PayScaleId : (int?)null,
+                    PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.OBDays))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.OBDays))).PayScaleId : null,
                     PPIValue = crew.ObDays,
                     IsLeaver = crew.IsLeaver.GetValueOrDefault(),
                     ExcludeCrew = crew.IsExcluded
@@ -279,7 +279,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 crewList.Add(new StaticInputDetail
                 {
                     PPCId = crew.PPCId,
-                    PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.TravelDays))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.TravelDays))).PayScaleId : (int?)null,
+                    PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.TravelDays))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.TravelDays))).PayScaleId : null,
                     PPIValue = crew.TravelDays,
                     IsLeaver = crew.IsLeaver.GetValueOrDefault(),
                     ExcludeCrew = crew.IsExcluded
@@ -287,7 +287,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 crewList.Add(new StaticInputDetail
                 {
                     PPCId = crew.PPCId,
-                    PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.Overtime))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.Overtime))).PayScaleId : (int?)null,
+                    PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.Overtime))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(StaticPayscale.Overtime))).PayScaleId : null,
                     PPIValue = crew.OTHours,
                     IsLeaver = crew.IsLeaver.GetValueOrDefault(),
                     ExcludeCrew = crew.IsExcluded
@@ -299,7 +299,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     crewList.Add(new StaticInputDetail
                     {
                         PPCId = crew.PPCId,
-                        PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(PensionFundPayscale.PensionFund))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(PensionFundPayscale.PensionFund))).PayScaleId : (int?)null,
+                        PSNId = _staticPayscales.Any(z => !string.IsNullOrWhiteSpace(z.Code) && z.Code.Equals(EnumsHelper.GetKeyValue(PensionFundPayscale.PensionFund))) ? _staticPayscales.FirstOrDefault(z => z.Code.Equals(EnumsHelper.GetKeyValue(PensionFundPayscale.PensionFund))).PayScaleId : null,
                         PPIValue = crew.PensionFundD.GetValueOrDefault() / 100 * -1,
                         IsLeaver = crew.IsLeaver.GetValueOrDefault(),
                         ExcludeCrew = crew.IsExcluded

@@ -305,21 +305,21 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     _adjustmentList.Where(item => item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualNonTaxableAddition)) || item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualTaxableAddition))).ToList()
                     : new List<ManualAdjustmentResponse>();
             AdditionalEarningList = new ExtraCrewTransactionAdjustmentCollectionViewModel(NavigationContext, ClientDetail.ClientIdentifier, PecId, PayRollPeriodItem.PayId, _status, CrewDetail.CrewFullName,
-                isMultiTransAllowed: true,
+                true,
                 _refreshCrewSummaryAfterSave,
                 addtionalEarningPayScaleList);
 
             //Deduction
             List<ManualAdjustmentResponse> deductionPayScaleList = _adjustmentList != null ? _adjustmentList.Where(item => item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualDeduction))).ToList() : new List<ManualAdjustmentResponse>();
             DeductionList = new ExtraCrewTransactionAdjustmentCollectionViewModel(NavigationContext, ClientDetail.ClientIdentifier, PecId, PayRollPeriodItem.PayId, _status, CrewDetail.CrewFullName,
-                isMultiTransAllowed: true,
+                true,
                 _refreshCrewSummaryAfterSave,
                 deductionPayScaleList);
 
             //Expenses
             List<ManualAdjustmentResponse> expensePayScaleList = _adjustmentList != null ? _adjustmentList.Where(item => item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualCrewExpenses))).ToList() : new List<ManualAdjustmentResponse>();
             ExpenseList = new ExtraCrewTransactionAdjustmentCollectionViewModel(NavigationContext, ClientDetail.ClientIdentifier, PecId, PayRollPeriodItem.PayId, _status, CrewDetail.CrewFullName,
-                isMultiTransAllowed: true,
+                true,
                 _refreshCrewSummaryAfterSave,
                 expensePayScaleList);
 

@@ -373,7 +373,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     // so a single cancel stops them all.
                     foreach (var id in payEttIds)
                     {
-                        DownloadPayslipForPeirodByIdentifier(id, viewDocument: true, multiPayslipsInIndividualFormat, token);
+                        DownloadPayslipForPeirodByIdentifier(id, true, multiPayslipsInIndividualFormat, token);
                     }
                 }
             }
@@ -389,7 +389,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     bool multiPayslipsInIndividualFormat = payEttIds.Any() && payEttIds.Count() > 1;
                     foreach (var id in payEttIds)
                     {
-                        DownloadPayslipForPeirodByIdentifier(id, viewDocument: true, multiPayslipsInIndividualFormat, token);
+                        DownloadPayslipForPeirodByIdentifier(id, true, multiPayslipsInIndividualFormat, token);
                     }
                 }
             }

@@ -238,9 +238,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         /// </summary>
         public PostAllotmentsViewModel() :
             base(
-                title: "Allotments",
-                caption: "Allotments",
-                icon: new ResourceIcon(resourceKey: "AllotmentsGeometry"))
+                "Allotments",
+                "Allotments",
+                new ResourceIcon(resourceKey: "AllotmentsGeometry"))
         {
             // Check and Skip Execution in Design Mode
             if (IsInDesignMode) { return; }

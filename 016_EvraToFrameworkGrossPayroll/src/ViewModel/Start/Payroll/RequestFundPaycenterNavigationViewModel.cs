@@ -123,7 +123,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
         #region constructors
 
-        public RequestFundPaycenterNavigationViewModel() : base(kTitle: "Request Fund", kDescription: "Request Fund", icon: null)
+        public RequestFundPaycenterNavigationViewModel() : base("Request Fund", "Request Fund", icon: null)
         {
         }
 

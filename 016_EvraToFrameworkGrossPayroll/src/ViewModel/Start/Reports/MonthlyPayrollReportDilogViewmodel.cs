@@ -194,7 +194,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Error, $"Failed to initiate transaction summary export request for transaction period '{request.FromDate.ToString(Constants.ApplicationDateFormat)}' - '{request.ToDate.ToString(Constants.ApplicationDateFormat)}'.");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, $"Failed to initiate transaction summary export request for transaction period '{request.FromDate.ToString(Constants.ApplicationDateFormat)}' - '{request.ToDate.ToString(Constants.ApplicationDateFormat)}'.");
                 }
 
             }

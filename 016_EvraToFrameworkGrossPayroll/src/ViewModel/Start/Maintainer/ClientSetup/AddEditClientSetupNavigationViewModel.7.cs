@@ -194,7 +194,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.ClientSetup
                         {
                             // Source entries are matched by PSNName, not by id, so every source
                             // entry sharing a selected name is marked.
-                            AccumulatorSourceList.Where(pd => pd.Value.PSNName == selectedItem.PSNName).ToList().ForEach(y => y.IsSelected = true);
+                            AccumulatorSourceList.Where(pd => pd.Entity.PSNName == selectedItem.PSNName).ToList().ForEach(y => y.IsSelected = true);
                         }
                     }
                 }

@@ -32,6 +32,10 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
             get { return _headerDetail; }
             set { Set(() => HeaderDetail, ref _headerDetail, value); }
         }
+        public PaycenterMaintainerItemViewModel(INavigationContext navigationContext) : base(navigationContext)
+        {
+        }
+
         public PaycenterMaintainerItemViewModel() : base(NavigationContext.DesignContext())
         {
             if (IsInDesignMode)

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Maintainer.PayCenter
             finally {  RemoveIsBusy(); }
             if (result != null && result.Any())
             {
-                return new ScrollResult<System.Collections.Generic.List<CostCenterDetailViewModel>>(result.Select(x => new CostCenterDetailViewModel(x, NavigationContext)).ToList());
+                return new ScrollResult<System.Collections.Generic.List<CostCenterDetailViewModel>>(result.Select(x => new CostCenterDetailViewModel(x, NavigationContext)).ToList(), 1, result.Count, result.Count, 1);
             }
             return ScrollResult<System.Collections.Generic.List<CostCenterDetailViewModel>>.EmptyResult();
         }

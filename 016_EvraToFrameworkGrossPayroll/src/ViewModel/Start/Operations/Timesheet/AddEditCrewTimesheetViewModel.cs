@@ -205,7 +205,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
         }
         #region Save Command
 
-        public AddEditCrewTimesheetViewModel(INavigationContext navigationContext, TimesheetTrackerSearchResponse parent, Action raiseCommandChanged, Action raiseCancelClicked, DateTime fromDate, Action<bool> onMaximised, Action refreshSideList) : base("Add edit timesheet details", "Add edit timesheet details", navigationContext)
+        public AddEditCrewTimesheetViewModel(INavigationContext navigationContext, TimesheetTrackerSearchResponse parent, Action raiseCommandChanged, Action raiseCancelClicked, DateTime fromDate, Action<bool> onMaximised, Action refreshSideList) : base("Add edit timesheet details", "Add edit timesheet details", navigationContext, null)
         {
             // Status is compared by enum description text against the parent's status string, so
             // the description attribute must match the server value exactly.
