@@ -384,6 +384,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Cunstructor 
 
+        public ClientVesselDetailViewModel(ClientVesselDetail entity, INavigationContext context, Action onPropertiesChanged)
+            : this(entity, context)
+        {
+            OnPropertiesChanged = onPropertiesChanged;
+        }
+
         public ClientVesselDetailViewModel(ClientVesselDetail entity, INavigationContext context)
             : base(entity, context)
         {

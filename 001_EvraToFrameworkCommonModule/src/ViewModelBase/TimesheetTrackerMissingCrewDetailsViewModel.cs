@@ -8,8 +8,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class TimesheetTrackerMissingCrewDetailsViewModel : BaseEntityWrapper<TimesheetTrackerMissingCrewDetails>
     {
         /// <summary>
-        /// Not read or written in this part of the class; OnIsSelectedChanged below is the only
-        /// selection hook shown.
+        /// Backing field for IsSelected.
         /// </summary>
         private bool _isSelected;
         /// <summary>
@@ -277,6 +276,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Nulls become empty strings, so the empty record gives "  " (two spaces) and a
             // missing middle name leaves a double space, as in "Ann  Lee".
             CrewFullName = CrewForeName + " " + CrewMiddleName + " " + CrewSurName;
+        }
+
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set
+            {
+                if (Set(() => IsSelected, ref _isSelected, value))
+                {
+                    OnIsSelectedChanged?.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets the selection from outside (select all) without raising OnIsSelectedChanged.
+        /// </summary>
+        public void UpdateSelection(bool isSelected)
+        {
+            _isSelected = isSelected;
+            RaisePropertyChanged(() => IsSelected);
         }
 
         /// <summary>

@@ -6,10 +6,10 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
     public class SeniorityRateFile
     {
         [DataMember]
-        public string PeriodId { get; set; }
+        public TemplateCellPosition PeriodId { get; set; }
         [DataMember]
-        public string TemplateId { get; set; }
+        public TemplateCellPosition TemplateId { get; set; }
         [DataMember]
-        public string ColumnHeader { get; set; }
+        public TemplateCellPosition ColumnHeader { get; set; }
     }
 }

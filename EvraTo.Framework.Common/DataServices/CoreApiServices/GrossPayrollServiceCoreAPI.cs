@@ -230,9 +230,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetActivityScheduleTemplate", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken token)
+        public Task<List<PayScaleItemDetail>> GetAdjustmentPayscaleItems(string empty, CancellationToken token)
         {
-            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", token, QueryString.Value(empty));
+            return this.Get<List<PayScaleItemDetail>>("api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems?empty={0}", token, QueryString.Value(empty));
         }
 
         public Task<List<ManualAdjustmentResponse>> GetAdjustmentsByClientId(string clientId, bool value, CancellationToken cancellationToken)
@@ -655,9 +655,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<MismatchedCrewDetails>, PayrollCrewCountRequest>("api/v1/GrossPayrollAPI/GetMismatchedCrewDetails_NS", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken token)
+        public Task<List<MovementTypeDetail>> GetMovementTypes(bool isActiveOnly, CancellationToken token)
         {
-            return this.Get<List<Lookup>>("api/v1/GrossPayrollAPI/GetMovementTypes?isActiveOnly={0}", token, QueryString.Value(isActiveOnly));
+            return this.Get<List<MovementTypeDetail>>("api/v1/GrossPayrollAPI/GetMovementTypes?isActiveOnly={0}", token, QueryString.Value(isActiveOnly));
         }
 
         public Task<List<NonApprovedCrewDetailResponse>> GetNonApprovedCrewDetails(object payId, List<string> crewList, CancellationToken cancellationToken)

@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentPayscaleItems
         /// </summary>
-        Task<List<Lookup>> GetAdjustmentPayscaleItems(string empty, CancellationToken token);
+        Task<List<PayScaleItemDetail>> GetAdjustmentPayscaleItems(string empty, CancellationToken token);
 
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetAdjustmentsByClientId
@@ -649,7 +649,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/GrossPayrollAPI/GetMovementTypes
         /// </summary>
-        Task<List<Lookup>> GetMovementTypes(bool isActiveOnly, CancellationToken token);
+        Task<List<MovementTypeDetail>> GetMovementTypes(bool isActiveOnly, CancellationToken token);
 
         /// <summary>
         /// POST api/v1/GrossPayrollAPI/GetNonApprovedCrewDetails

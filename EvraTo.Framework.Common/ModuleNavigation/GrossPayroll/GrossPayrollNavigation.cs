@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigateChartDetailAccountsTreeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateChartDetailAccountsTreeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
             Navigate(nameof(NavigateChartDetailAccountsTreeLookupView), navigationContext, text, callback);
         }

@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <summary>
         /// Opens the view NavigateChartDetailAccountsTreeLookupView stands for.
         /// </summary>
-        void NavigateChartDetailAccountsTreeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback);
+        void NavigateChartDetailAccountsTreeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback);
 
         /// <summary>
         /// Opens the view NavigateClosePayrollSummaryDetailsDialogView stands for.
