@@ -55,6 +55,22 @@ namespace EvraTo.Framework.Common.Extensions
         }
 
         /// <summary>
+        /// Parses the text as an int; null when it is not one.
+        /// </summary>
+        public static int? ToInt(this string value)
+        {
+            return value.ToIntSafe();
+        }
+
+        /// <summary>
+        /// Parses the text as a decimal; null when it is not one.
+        /// </summary>
+        public static decimal? ToDecimal(this string value)
+        {
+            return decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out var result) ? result : (decimal?)null;
+        }
+
+        /// <summary>
         /// Parses the text as a date; null when it is not one.
         /// </summary>
         public static DateTime? ToDateTime(this string value)

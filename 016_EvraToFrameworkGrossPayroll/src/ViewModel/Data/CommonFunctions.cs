@@ -88,7 +88,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
         /// </summary>
         /// <param name="reportRequestId">The report request id.</param>
         /// <param name="isBatchRequest">Specifies whether the request is a single report request or a batch request.</param>
-        public static void InitiateReportRequestAlert(string reportRequestId, bool isBatchRequest)
+        public static void InitiateReportRequestAlert(string reportRequestId, bool isBatchRequest = false)
         {
             // Same create, use and discard pattern as the permission check.
             CurrrentInstance.ReportRequestAlert(reportRequestId, isBatchRequest);

@@ -277,7 +277,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Data
 
         public enum UnlockPayRollValidationErrorType
         {
-            SignOffNotComplete
+            SignOffNotComplete = 1
         }
 
 }

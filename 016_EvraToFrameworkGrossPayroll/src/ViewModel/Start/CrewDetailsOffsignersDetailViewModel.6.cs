@@ -217,7 +217,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start
                                 // type other than SignOffNotComplete, gets the success message.
                                 data = unlockedPayroll.Where(item => item.PpcId == offsigner.PeriodTransactionHeaderId).FirstOrDefault();
                             }
-                            if (data?.ErrorType is not null && data.ErrorType == UnlockPayRollValidationErrorType.SignOffNotComplete)
+                            if (data?.ErrorType is not null && data.ErrorType == (int)UnlockPayRollValidationErrorType.SignOffNotComplete)
                             {
                                 // This line and the one below read _startDate.Value and
                                 // _endDate.Value, so both dates must be set before an unlock

@@ -338,7 +338,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         crewPostallotmentDetailsViewModel.Entity.InvoiceHeaderText = crewPostallotmentDetailsViewModel.CrewFirstName + " " + crewPostallotmentDetailsViewModel.CrewLastName + "-Allot-" + _headerDate.ToString("MMM-yy");
                     }
 
-                    InvoiceList.AddRange(crewPostAllotmentList.Select(x => new CrewPostAllotmentWrapperViewModel(x.Entity, NavigationContext, ChartHeaderId: CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null, ReferenceLookupUpdate: null, isLookupRequired: false)));
+                    InvoiceList.AddRange(crewPostAllotmentList.Select(x => new CrewPostAllotmentWrapperViewModel(x.Entity, NavigationContext, CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null, null, false)));
 
                     // Rules are attached only after AddRange, since they are registered per
                     // existing row.

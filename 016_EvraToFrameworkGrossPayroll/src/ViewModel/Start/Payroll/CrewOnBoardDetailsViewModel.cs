@@ -751,12 +751,12 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             {
                 AddIsBusy();
                 PayrollCrewCALNEVIODetailsCollectionViewModel payrollCALNEVIODetails = new PayrollCrewCALNEVIODetailsCollectionViewModel(
-                                                                                                payPeriodDate: null,
-                                                                                                payId: _payId,
-                                                                                                context: NavigationContext);
+                                                                                                null,
+                                                                                                _payId,
+                                                                                                NavigationContext);
                 payrollCALNEVIODetails.PayPeriodStartDate = PayrollParameter.FromDate;
                 payrollCALNEVIODetails.CollectionRangeChanged += CalnevioCrewDetails_CollectionRangeChanged;
-                payrollCALNEVIODetails.DisplayDynamicColumns();
+                payrollCALNEVIODetails.DisplayDynamicColumns(false);
                 payrollCALNEVIODetails.Refresh();
             }
         }

@@ -318,7 +318,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                 // Starts as true until GetData works out the real state. A new balance summary is
                 // created before loading, because the load tasks write into it.
                 IsPayrollProcessed = true;
-                CrewBalanceSummaryDetail = new CrewBalanceSummaryDetailsViewModel(new CrewBalanceSummaryDetails(), NavigationContext, isInEditMode: false);
+                CrewBalanceSummaryDetail = new CrewBalanceSummaryDetailsViewModel(new CrewBalanceSummaryDetails(), NavigationContext, false);
                 GetData();
             }
 

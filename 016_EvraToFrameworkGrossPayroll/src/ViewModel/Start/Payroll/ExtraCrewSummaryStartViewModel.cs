@@ -207,7 +207,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                 // The balance details are reset on every refresh, so totals from an earlier load
                 // are not carried over.
-                CrewBalanceSummaryDetail = new CrewBalanceSummaryDetailsViewModel(new CrewBalanceSummaryDetails(), NavigationContext, IsRevertViewVisible: false);
+                CrewBalanceSummaryDetail = new CrewBalanceSummaryDetailsViewModel(new CrewBalanceSummaryDetails(), NavigationContext, false);
 
                 // Rebuilt before GetData, because GetData loads its pay items alongside the
                 // transactions.

@@ -333,7 +333,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Reports
 
             // This runs after the busy indicator is removed, on success, failure and cancellation
             // alike. When the request failed, _reportRequestId is still null here.
-            CommonFunctions.InitiateReportRequestAlert(_reportRequestId, isSingleReport: true);
+            CommonFunctions.InitiateReportRequestAlert(_reportRequestId, true);
         }
 
         private void SendRequestMessenger()

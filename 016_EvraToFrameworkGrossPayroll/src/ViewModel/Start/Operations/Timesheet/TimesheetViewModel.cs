@@ -1594,7 +1594,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Operations.Timesheet
             TimesheetTrackerVesselDetails = new SpecialisedObservableCollection<TimesheetTrackerSearchResponseViewModel>();
             TimeSheetTrackerVesselSummaries = new SpecialisedObservableCollection<TimesheetTrackerVesselSummaryViewModel>();
             SelectedTimesheetTrackerVesselDetails = new List<TimesheetTrackerSearchResponseViewModel>();
-            ClientLookup = new PayrollClientLookupControlViewModel(NavigationContext, SelectedClientChanged, canSelectSingleResultByDefault: true, isMultiselect: false);
+            ClientLookup = new PayrollClientLookupControlViewModel(NavigationContext, SelectedClientChanged, true, false);
             // Constructed with single-result selection on and then switched off, so a lone client
             // is not selected automatically on this screen.
             ClientLookup.CanSelectSingleResultByDefault = false;
