@@ -395,6 +395,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CostCenterDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
         public CostCenterDetailViewModel()
             : base(new CostCenterDetail(), null, true)
         {
@@ -454,9 +458,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddPropertyValidation(() => this.SequenceNumber, () => ((this.SequenceNumber != null && this.SequenceNumber > 0) ? null : "Sequence number cannot be blank."));
             AddPropertyValidation(() => this.CenDescription, () => (string.IsNullOrWhiteSpace(this.CenDescription) ? "Pay center description cannot be blank." : null));
         }
-        public bool IsShipManOffice
+        public bool? IsShipManOffice
         {
-            get { return Entity == null ? default(bool) : Entity.IsShipManOffice; }
+            get { return Entity == null ? default(bool?) : Entity.IsShipManOffice; }
             set
             {
                 if (Entity != null)

@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.GrossPayroll
         [DataMember]
         public string PPCId { get; set; }
         [DataMember]
-        public decimal PPIValue { get; set; }
+        public decimal? PPIValue { get; set; }
         [DataMember]
         public string CrewId { get; set; }
         [DataMember]

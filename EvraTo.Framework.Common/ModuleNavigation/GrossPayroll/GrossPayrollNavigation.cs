@@ -52,9 +52,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
+        public void CrewTransactionDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parameter)
         {
-            Navigate(nameof(CrewTransactionDetails), navigationContext, text);
+            Navigate(nameof(CrewTransactionDetails), navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         }
 
         /// <inheritdoc />
-        public void NavigateChartDetailAccountsTreeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
+        public void NavigateChartDetailAccountsTreeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
             Navigate(nameof(NavigateChartDetailAccountsTreeLookupView), navigationContext, text, callback);
         }

@@ -64,7 +64,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
         #region Constructor
 
-        public CreateDirectPaymentInvoiceNavigationViewModel() : base(ScreenTitle: "Create Invoice", ScreenDescription: "Create Invoice")
+        public CreateDirectPaymentInvoiceNavigationViewModel() : base("Create Invoice", "Create Invoice")
         {
         }
 
@@ -326,7 +326,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                 if (CrewAllotmentHeader != null)
                 {
-                    InvoiceList = new CreateInvoiceCollectionViewModel(NavigationContext, ChartHeaderId: CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null);
+                    InvoiceList = new CreateInvoiceCollectionViewModel(NavigationContext, chartHeaderId: CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null);
 
                     // Reference and text are written to Entity before the wrappers are built,
                     // because the wrappers are created from x.Entity. For example, company "C01"
@@ -338,7 +338,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                         crewPostallotmentDetailsViewModel.Entity.InvoiceHeaderText = crewPostallotmentDetailsViewModel.CrewFirstName + " " + crewPostallotmentDetailsViewModel.CrewLastName + "-Allot-" + _headerDate.ToString("MMM-yy");
                     }
 
-                    InvoiceList.AddRange(crewPostAllotmentList.Select(x => new CrewPostAllotmentWrapperViewModel(x.Entity, NavigationContext, ChartHeaderId: CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null, ReferenceLookupUpdate: null, isLookupRequired: false)));
+                    InvoiceList.AddRange(crewPostAllotmentList.Select(x => new CrewPostAllotmentWrapperViewModel(x.Entity, NavigationContext, CrewAllotmentHeader != null ? CrewAllotmentHeader.ChartHeaderId : null, null, false)));
 
                     // Rules are attached only after AddRange, since they are registered per
                     // existing row.

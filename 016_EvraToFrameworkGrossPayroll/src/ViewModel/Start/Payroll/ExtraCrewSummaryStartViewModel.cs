@@ -207,7 +207,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
 
                 // The balance details are reset on every refresh, so totals from an earlier load
                 // are not carried over.
-                CrewBalanceSummaryDetail = new CrewBalanceSummaryDetailsViewModel(new CrewBalanceSummaryDetails(), NavigationContext, IsRevertViewVisible: false);
+                CrewBalanceSummaryDetail = new CrewBalanceSummaryDetailsViewModel(new CrewBalanceSummaryDetails(), NavigationContext, false);
 
                 // Rebuilt before GetData, because GetData loads its pay items alongside the
                 // transactions.
@@ -305,21 +305,21 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
                     _adjustmentList.Where(item => item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualNonTaxableAddition)) || item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualTaxableAddition))).ToList()
                     : new List<ManualAdjustmentResponse>();
             AdditionalEarningList = new ExtraCrewTransactionAdjustmentCollectionViewModel(NavigationContext, ClientDetail.ClientIdentifier, PecId, PayRollPeriodItem.PayId, _status, CrewDetail.CrewFullName,
-                isMultiTransAllowed: true,
+                true,
                 _refreshCrewSummaryAfterSave,
                 addtionalEarningPayScaleList);
 
             //Deduction
             List<ManualAdjustmentResponse> deductionPayScaleList = _adjustmentList != null ? _adjustmentList.Where(item => item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualDeduction))).ToList() : new List<ManualAdjustmentResponse>();
             DeductionList = new ExtraCrewTransactionAdjustmentCollectionViewModel(NavigationContext, ClientDetail.ClientIdentifier, PecId, PayRollPeriodItem.PayId, _status, CrewDetail.CrewFullName,
-                isMultiTransAllowed: true,
+                true,
                 _refreshCrewSummaryAfterSave,
                 deductionPayScaleList);
 
             //Expenses
             List<ManualAdjustmentResponse> expensePayScaleList = _adjustmentList != null ? _adjustmentList.Where(item => item.PsnPayAttribute == int.Parse(EnumsHelper.GetKeyValue<CrewTransactionType>(CrewTransactionType.ManualCrewExpenses))).ToList() : new List<ManualAdjustmentResponse>();
             ExpenseList = new ExtraCrewTransactionAdjustmentCollectionViewModel(NavigationContext, ClientDetail.ClientIdentifier, PecId, PayRollPeriodItem.PayId, _status, CrewDetail.CrewFullName,
-                isMultiTransAllowed: true,
+                true,
                 _refreshCrewSummaryAfterSave,
                 expensePayScaleList);
 

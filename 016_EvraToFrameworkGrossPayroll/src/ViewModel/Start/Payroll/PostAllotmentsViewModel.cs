@@ -168,7 +168,7 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
             }
         }
 
-        private Dictionary<string, object> _inputParameters;
+        private Dictionary<string, dynamic> _inputParameters;
 
         /// <summary>
         /// Gets or sets the DataField  Crew Allotment Summary details
@@ -238,9 +238,9 @@ namespace EvraTo.Framework.GrossPayroll.ViewModel.Start.Payroll
         /// </summary>
         public PostAllotmentsViewModel() :
             base(
-                title: "Allotments",
-                caption: "Allotments",
-                icon: new ResourceIcon(resourceKey: "AllotmentsGeometry"))
+                "Allotments",
+                "Allotments",
+                new ResourceIcon(resourceKey: "AllotmentsGeometry"))
         {
             // Check and Skip Execution in Design Mode
             if (IsInDesignMode) { return; }
