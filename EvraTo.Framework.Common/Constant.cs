@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
 
 namespace EvraTo.Framework.Common
 {
@@ -83,6 +85,29 @@ namespace EvraTo.Framework.Common
             "Aux 9",
             "HFM C1",
             "HFM C3"
+        };
+
+        /// <summary>
+        /// The source type keys (AstId) of the invoices raised without a purchase order.
+        /// </summary>
+        public static readonly List<string> NonPoAstIds = new List<string>
+        {
+            EnumsHelper.GetKeyValue(AccountsSourceType.NonPoInvoice),
+            EnumsHelper.GetKeyValue(AccountsSourceType.MultiInvoiceNonPO),
+            EnumsHelper.GetKeyValue(AccountsSourceType.UploadNonPoInvoice)
+        };
+
+        /// <summary>
+        /// The origin keys (InhOrigin) of the invoices raised without a purchase order.
+        /// </summary>
+        public static readonly List<string> NonPoInhOrigins = new List<string>
+        {
+            EnumsHelper.GetKeyValue(OriginType.CrewTravelInvoice),
+            EnumsHelper.GetKeyValue(OriginType.CrewWagesInvoice),
+            EnumsHelper.GetKeyValue(OriginType.VesselCashInvoice),
+            EnumsHelper.GetKeyValue(OriginType.DisbursementsInvoice),
+            EnumsHelper.GetKeyValue(OriginType.SundryInvoice),
+            EnumsHelper.GetKeyValue(OriginType.CateringInvoice)
         };
     }
 }

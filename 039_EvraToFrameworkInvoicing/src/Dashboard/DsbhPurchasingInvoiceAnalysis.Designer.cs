@@ -229,7 +229,7 @@ namespace EvraTo.Framework.Invoicing.Dashboard {
             // dashboardObjectDataSource1
             // 
             this.dashboardObjectDataSource1.ComponentName = "dashboardObjectDataSource1";
-            this.dashboardObjectDataSource1.DataSource = typeof(Common.Model.Analysis.InvoiceComparatorDetail);
+            this.dashboardObjectDataSource1.DataSource = typeof(EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail);
             this.dashboardObjectDataSource1.Name = "InvoiceDataSource";
             // 
             // dashboardTabPage1
@@ -528,7 +528,7 @@ namespace EvraTo.Framework.Invoicing.Dashboard {
             // dashboardObjectDataSource2
             // 
             this.dashboardObjectDataSource2.ComponentName = "dashboardObjectDataSource2";
-            this.dashboardObjectDataSource2.DataSource = typeof(Common.Model.Analysis.InvoiceComparatorDetail);
+            this.dashboardObjectDataSource2.DataSource = typeof(EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail);
             this.dashboardObjectDataSource2.Name = "PurchasingdataSource";
             // 
             // dashboardTabPage4
@@ -552,7 +552,7 @@ namespace EvraTo.Framework.Invoicing.Dashboard {
             // dashboardObjectDataSource3
             // 
             this.dashboardObjectDataSource3.ComponentName = "dashboardObjectDataSource3";
-            this.dashboardObjectDataSource3.DataSource = typeof(Common.Model.Analysis.InvoiceComparatorDetail);
+            this.dashboardObjectDataSource3.DataSource = typeof(EvraTo.DataServices.Shared.Contracts.Accounts.InvoiceComparatorDetail);
             this.dashboardObjectDataSource3.Name = "VesselOrderStatus";
             // 
             // dashboardTabPage2

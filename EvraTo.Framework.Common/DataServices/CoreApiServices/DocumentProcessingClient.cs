@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileStatusResponse>>("api/v1/DocumentProcessingClient/GetAttachmentByHeaderId?inhId={0}", cancellationToken, QueryString.Value(inhId));
         }
 
-        public Task<object> SearchReceivedDocuments(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.PagedListDTO<EvraTo.Framework.Common.Model.Finance.SearchReceivedDocumentsResponse>> SearchReceivedDocuments(object searchRequest, PagedRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/DocumentProcessingClient/SearchReceivedDocuments", new { searchRequest, request }, cancellationToken);
+            return this.PostAsJSon<EvraTo.Framework.Common.Model.Finance.PagedListDTO<EvraTo.Framework.Common.Model.Finance.SearchReceivedDocumentsResponse>, object>("api/v1/DocumentProcessingClient/SearchReceivedDocuments", new { searchRequest, request }, cancellationToken);
         }
 
         public Task<object> UploadOcrFile(object oCRRecoveryFileImport, CancellationToken cancellationToken)

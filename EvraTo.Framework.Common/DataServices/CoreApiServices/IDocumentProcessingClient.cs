@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/DocumentProcessingClient/SearchReceivedDocuments
         /// </summary>
-        Task<object> SearchReceivedDocuments(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.PagedListDTO<EvraTo.Framework.Common.Model.Finance.SearchReceivedDocumentsResponse>> SearchReceivedDocuments(object searchRequest, PagedRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/DocumentProcessingClient/UploadOcrFile

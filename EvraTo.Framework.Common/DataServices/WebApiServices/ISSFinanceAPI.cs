@@ -191,7 +191,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice
         /// </summary>
-        Task<object> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.GetCashAccDetForInvResponse> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCashAccountHeaderDetails

@@ -196,9 +196,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<EvraTo.Contracts.Custom.Accounts.APPendingInvCountDeptwiseLandingPageResponse>>("api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
         }
 
-        public Task<object> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.GetCashAccDetForInvResponse> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
+            return this.Get<EvraTo.Framework.Common.Model.Finance.GetCashAccDetForInvResponse>("api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
         public Task<CashAccountHeaderDetailsResponse> GetCashAccountHeaderDetails(string coyId, string voucherNumber, CancellationToken cancellationToken)

@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.ComparatorException
             MenuItem actions = new MenuItem();
             // The delete item appears only when this security key grants permission; otherwise an
             // empty menu is returned.
-            SecurityKey deleteSection = VMService.ModuleService.GetSecurityKey("Invoicing", "399F3B79-5A5D-4941-8E0F-477D65D56A85");
+            ControlPermission deleteSection = VMService.ModuleService.GetSecurityKey("Invoicing", "399F3B79-5A5D-4941-8E0F-477D65D56A85");
             if (deleteSection.Permission)
             {
                 MenuItem delete = new MenuItem("Delete", "Delete Invoice", "DeleteGeometry", this.ExceptionInvoiceList.DeleteCommand) { EllipseSize = 16 };

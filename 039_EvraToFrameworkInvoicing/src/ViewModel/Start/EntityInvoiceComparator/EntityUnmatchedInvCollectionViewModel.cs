@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
 
             try
             {
-                result = await VMService.DataService.AccountsServiceCoreAPI.GetUnmatchedComparatorInvoiceDetails(new Model.Common.CorePagedRequest<EntityComparatorInvoiceListRequest>(request, invoiceListRequest), token);
+                result = await VMService.DataService.AccountsServiceCoreAPI.GetUnmatchedComparatorInvoiceDetails(new Framework.Common.Model.Common.CorePagedRequest<EntityComparatorInvoiceListRequest>(request, invoiceListRequest), token);
             }
             catch (OperationCanceledException) { }
 

@@ -758,7 +758,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             {
                 if (SelectedItems.Any((EntityNonPOInvoiceForApprovalViewModel x) => x.IsInitiallyApproved))
                 {
-                    VMService.DialogService.Alert(EvraTo.Framework.Resource.Messages.ChangeRoutingApprovedInvoiceFailureMessage(SelectedItemCount));
+                    VMService.DialogService.Alert(EvraTo.Framework.Invoicing.Messages.ChangeRoutingApprovedInvoiceFailureMessage(SelectedItemCount));
                     return;
                 }           
 

@@ -236,7 +236,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
             try
             {
                 result = await VMService.DataService.AccountsServiceCoreAPI.GetEntityCostApprovalSummary
-                            (new Model.Common.CorePagedRequest<Framework.Common.Model.Finance.GetEntityCostApprovalSummaryRequest>(request,
+                            (new Framework.Common.Model.Common.CorePagedRequest<Framework.Common.Model.Finance.GetEntityCostApprovalSummaryRequest>(request,
                             new Framework.Common.Model.Finance.GetEntityCostApprovalSummaryRequest() { ShowAllDepartment = _isShowAllDepartment }), token);
             }
             catch (OperationCanceledException)

@@ -1174,7 +1174,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO
             {
                 if (SelectedItems.Any(x => x.IsInitiallyApproved))
                 {
-                    VMService.DialogService.Alert(Common.Module.ViewModel.Glossary.Messages.ChangeRoutingApprovedInvoiceFailureMessage(SelectedItemCount));
+                    VMService.DialogService.Alert(EvraTo.Framework.Invoicing.Messages.ChangeRoutingApprovedInvoiceFailureMessage(SelectedItemCount));
                     return;
                 }
                 var invoices = SelectedItems.Select(j => j.Entity).ToList();

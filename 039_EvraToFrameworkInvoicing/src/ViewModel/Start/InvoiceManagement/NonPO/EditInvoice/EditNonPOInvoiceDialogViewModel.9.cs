@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
         /// Runs once per dialog. It is async void, so callers cannot await it and an exception
         /// thrown after the first await is not returned to the caller.
         /// </summary>
-        public async override void InitializeOnce(object parameter)
+        protected override async void Refresh(object parameter)
         {
             // The department list is fetched only once. It must be ready before the default
             // department is chosen further down.
@@ -262,7 +262,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
 
         #region Protected Methods
 
-        protected override async Task Refresh(CancellationToken token)
+        protected async Task GetInvoice(CancellationToken token)
         {
             // The header is cleared first, so a failed or cancelled load leaves it null rather
             // than stale.
