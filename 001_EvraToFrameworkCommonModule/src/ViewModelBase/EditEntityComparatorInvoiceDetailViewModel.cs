@@ -290,6 +290,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public EditEntityComparatorInvoiceDetailViewModel(EditEntityComparatorInvoiceDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Rounds to two decimal places using the framework default of banker's rounding: 2.345
         /// becomes 2.34 and 2.355 becomes 2.36. Null passes through untouched.

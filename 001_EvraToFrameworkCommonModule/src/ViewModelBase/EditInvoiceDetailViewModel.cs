@@ -107,6 +107,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             AddValidationRules();
         }
 
+        public EditInvoiceDetailViewModel(EditInvoiceDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public EditInvoiceDetailViewModel(EditInvoiceDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Rules are keyed by property name and return null when valid; registering them more than
         /// once could duplicate messages, so this runs from OnInitialised.

@@ -30,6 +30,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public EntityCostApprovalSummaryResultViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityCostApprovalSummaryResult(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
         //This constructor is used when the ViewModel is passed Entity and Context. If you don't need some of the arguments you should use the other constructors. 
         //The ViewModel instance is resolved through the ViewFactory.Resolve(context, entity) method call.
         public EntityCostApprovalSummaryResultViewModel (INavigationContext context, EntityCostApprovalSummaryResult entity) : this(entity, context)

@@ -436,6 +436,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public EntityEditInvoiceDetailViewModel(EntityEditInvoiceDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         #region : Private Methods :

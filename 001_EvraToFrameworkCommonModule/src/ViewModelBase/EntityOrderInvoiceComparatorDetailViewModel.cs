@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class EntityOrderInvoiceComparatorDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.EntityPurchasing.EntityOrderInvoiceComparatorDetail>
     {
+        public EntityOrderInvoiceComparatorDetailViewModel(EvraTo.Contracts.Custom.EntityPurchasing.EntityOrderInvoiceComparatorDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Custom Properties
         /// <summary>
         /// The Invoice Status.<br/>

@@ -866,6 +866,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// Wraps a loaded vessel summary.
+        /// </summary>
+        public OBCrewVesselSummaryViewModel(OBCrewVesselSummary entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Gets the onboard period header the summary belongs to.
+        /// </summary>
+        public string OnboardPeriodHeaderId
+        {
+            get => Entity != null ? Entity.OnboardPeriodHeaderId : default;
+        }
+
+        /// <summary>
         /// The relay command to navigate to the selected vessel.
         /// </summary>
         public RelayCommand NavigateVesselCommand => _navigateVesselCommand ??

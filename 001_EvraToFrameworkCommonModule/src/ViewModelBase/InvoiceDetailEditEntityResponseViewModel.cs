@@ -1002,6 +1002,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // already use Entity and the context.
             OnInitialised();
         }
+
+        public InvoiceDetailEditEntityResponseViewModel(InvoiceDetailEditEntityResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public InvoiceDetailEditEntityResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public InvoiceDetailEditEntityResponseViewModel()
+        {
+        }
         #endregion
 
         #region Methods

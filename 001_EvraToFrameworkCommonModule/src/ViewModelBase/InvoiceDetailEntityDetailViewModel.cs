@@ -1225,6 +1225,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public InvoiceDetailEntityDetailViewModel(InvoiceDetailEntityDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Starts from a fresh, empty InvoiceDetailEntityDetail, so every wrapper property begins
         /// at its entity default.

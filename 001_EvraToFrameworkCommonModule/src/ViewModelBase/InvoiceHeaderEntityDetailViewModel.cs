@@ -1801,6 +1801,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			OnCreated();
 			OnInitialised();
 		}
+
+		public InvoiceHeaderEntityDetailViewModel(InvoiceHeaderEntityDetail entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
 		/// <summary>
 		/// Runs only after the setter has stored a new supplier invoice date. It rebuilds the
 		/// stored value from its year, month, day, hour, minute and second with

@@ -17,6 +17,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         public InvoiceHeaderViewModel(InvoiceHeader entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
 
+        public InvoiceHeaderViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new InvoiceHeader(), context, true, isStartMarkingDirty, true) { }
+
         public string AccountingCompanyID
         {
             get { return Entity != null ? Entity.AccountingCompanyID : null; }

@@ -14,6 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         public InvoiceProcessDetailViewModel(InvoiceProcessDetail entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
 
+        public InvoiceProcessDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(new InvoiceProcessDetail(), context, true, true, true) { }
+
         #region Properties
 
         public string AccountingCompanyId

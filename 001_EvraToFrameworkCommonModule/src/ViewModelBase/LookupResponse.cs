@@ -367,6 +367,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// <seealso cref="BaseEntityWrapper{T}" />
 	public class InvoiceLookupRequestViewModel : BaseEntityWrapper<InvoiceLookupRequest>
 	{ 
+		public InvoiceLookupRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+			: base(new InvoiceLookupRequest(), context, true, isStartMarkingDirty, true)
+		{
+		}
+
 		/// <summary>  Gets or sets the entity AccountingCompanyId. </summary> 
 		public string AccountingCompanyId
 		{

@@ -38,6 +38,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public RecoveryEditEntityResponseViewModel()
+        {
+        }
+
         #region LLBLGen Properties
 
         /// <summary>

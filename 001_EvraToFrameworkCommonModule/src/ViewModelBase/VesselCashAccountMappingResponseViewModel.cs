@@ -21,12 +21,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         public VesselCashAccountMappingResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new VesselCashAccountMappingResponse(), context, true, isStartMarkingDirty, true) { }
 
+        public VesselCashAccountMappingResponseViewModel(VesselCashAccountMappingResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) { }
+
         /// <summary>
         /// One row mapping an onboard cash transaction type to a chart-of-account code; the
         /// description and account-type text are supplied by whoever subscribes to the lookup
         /// events.
         /// </summary>
         List<OBAccountTransactionMapping> _transactionTypeList;
+
+        /// <summary>
+        /// Gets or sets the transaction types offered for the row's account type.
+        /// </summary>
+        public List<OBAccountTransactionMapping> TransactionTypeList
+        {
+            get => _transactionTypeList;
+            set => Set(() => TransactionTypeList, ref _transactionTypeList, value);
+        }
         #region Properties
         string _selectedTransactionTypeId;
         public Action SelectedTransactionAccountTypeIdChanged;

@@ -85,7 +85,7 @@ namespace EvraTo.DataServices.Shared.Helpers
         /// ORs together the bits of the given members without touching the current mask. A null
         /// array gives 0.
         /// </summary>
-        public long GetAttributeValue(T[] attributeEnums)
+        public long GetAttributeValue(params T[] attributeEnums)
         {
             long attributeValue = 0;
             if (attributeEnums != null)

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class AcccompanyAuxSearchRequest
     {
         [DataMember]
-        public List<object> MultipleAccountCodes { get; set; }
+        public List<string> MultipleAccountCodes { get; set; }
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]

@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CmpCoyId { get; set; }
         [DataMember]
-        public List<object> CompanyPayments { get; set; }
+        public List<CompanyPaymentEntityDetail> CompanyPayments { get; set; }
         [DataMember]
         public string CntId { get; set; }
         [DataMember]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Accounts
@@ -7,5 +8,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     {
         [DataMember]
         public string AccId { get; set; }
+        [DataMember]
+        public List<ChartDetDetail> ChartDetails { get; set; } = new List<ChartDetDetail>();
     }
 }

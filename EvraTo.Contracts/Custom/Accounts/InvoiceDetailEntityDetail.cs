@@ -124,5 +124,13 @@ namespace EvraTo.Contracts.Custom.Accounts
         public decimal? TotalGoodsAmtEuro { get; set; }
         [DataMember]
         public bool ByPassAutoAuditing { get; set; }
+
+        /// <summary>
+        /// Copies the line's values into a new line.
+        /// </summary>
+        public InvoiceDetailEntityDetail CopyToNewEntity()
+        {
+            return (InvoiceDetailEntityDetail)MemberwiseClone();
+        }
     }
 }

@@ -7,5 +7,11 @@ namespace EvraTo.Contracts.Custom.Accounts
     {
         [DataMember]
         public string PrjId { get; set; }
+        [DataMember]
+        public string ProjectDescription { get; set; }
+        [DataMember]
+        public string IheCoyId { get; set; }
+        [DataMember]
+        public string IheVoucher { get; set; }
     }
 }

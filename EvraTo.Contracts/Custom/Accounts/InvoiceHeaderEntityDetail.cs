@@ -203,5 +203,17 @@ namespace EvraTo.Contracts.Custom.Accounts
         public List<InvoiceDetailEntityDetail> InvoiceDetailsRemovedEntitiesTracker { get; set; }
         [DataMember]
         public List<InvoiceHDRExtraInfoEntityDetail> InvoiceHDRExtraInfos { get; set; }
+
+        /// <summary>
+        /// Copies the header's own values into a new header; its line collections start empty, so the
+        /// lines are copied one by one.
+        /// </summary>
+        public InvoiceHeaderEntityDetail CopyToNewEntity()
+        {
+            var copy = (InvoiceHeaderEntityDetail)MemberwiseClone();
+            copy.InvoiceDetails = new List<InvoiceDetailEntityDetail>();
+            copy.InvoiceDetailsRemovedEntitiesTracker = new List<InvoiceDetailEntityDetail>();
+            return copy;
+        }
     }
 }

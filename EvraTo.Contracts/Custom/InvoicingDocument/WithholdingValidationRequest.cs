@@ -7,6 +7,6 @@ namespace EvraTo.Contracts.Custom.InvoicingDocument
     public class WithholdingValidationRequest
     {
         [DataMember]
-        public List<object> WithholdingSuppliersAndCoy { get; set; }
+        public List<EvraTo.Contracts.Custom.Accounts.WithholdingCompany> WithholdingSuppliersAndCoy { get; set; }
     }
 }

@@ -87,9 +87,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, UpdateComparatorInvoiceRequest>("api/v1/AccountsAPI/AuthoriseComparatorInvoice", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken)
+        public Task<bool> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice", request, cancellationToken);
         }
 
         public Task<bool> ChangeInvoiceRouting(object request, CancellationToken cancellationToken)
@@ -232,9 +232,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteInvScheduleRateDetail", request, cancellationToken);
         }
 
-        public Task<object> DeleteInvoiceComparator(object accountInvoicingServicesId)
+        public Task<bool> DeleteInvoiceComparator(object accountInvoicingServicesId)
         {
-            return this.Get<object>("api/v1/AccountsAPI/DeleteInvoiceComparator?accountInvoicingServicesId={0}", QueryString.Value(accountInvoicingServicesId));
+            return this.Get<bool>("api/v1/AccountsAPI/DeleteInvoiceComparator?accountInvoicingServicesId={0}", QueryString.Value(accountInvoicingServicesId));
         }
 
         public Task<bool> DeleteInvoiceDetails(DeleteInvoiceDetailRequest request, CancellationToken cancellationToken)
@@ -290,6 +290,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<bool> EditVesselSalesInvoiceDate(EditVesselSalesInvoiceDateRequest request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<bool, EditVesselSalesInvoiceDateRequest>("api/v1/AccountsAPI/EditVesselSalesInvoiceDate", request, cancellationToken);
+        }
+
+        public Task<bool> DisputeOrResolveDisputeInv(DisputeInvoiceRequest disputeInvoiceRequest, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<bool, DisputeInvoiceRequest>("api/v1/AccountsAPI/DisputeOrResolveDisputeInv", disputeInvoiceRequest, cancellationToken);
         }
 
         public Task<bool> EntityDisputeOrResolveDisputeInv(object disputeInvoiceRequest, CancellationToken cancellationToken)
@@ -827,14 +832,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntityInvoiceComparatorDetail>, EntityComparatorInvoiceListRequestForDashboard>("api/v1/AccountsAPI/GetEntityInvoiceCreditNoteComparatorListForDashboard", invoiceListRequest, cancellationToken);
         }
 
-        public Task<object> GetEntityInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSideDetails> GetEntityInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntityInvoiceDetail?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
+            return this.Get<EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSideDetails>("api/v1/AccountsAPI/GetEntityInvoiceDetail?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetEntityInvoiceDetailByCoyAndVoucherPaged(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.InvoiceDetailEditEntityResponse>>> GetEntityInvoiceDetailByCoyAndVoucherPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailByCoyAndVoucherPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.InvoiceDetailEditEntityResponse>>, object>("api/v1/AccountsAPI/GetEntityInvoiceDetailByCoyAndVoucherPaged", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntityInvoiceDetails>>> GetEntityInvoiceDetailsPaged(CorePagedRequest<InvoiceDetReq> request, CancellationToken cancellationToken)
@@ -1607,9 +1612,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ProcessBotNonPoInvoiceResponse, ProcessBotNonPoInvoiceRequest>("api/v1/AccountsAPI/ProcessBotNonPoInvoiceTemplate", req, cancellationToken);
         }
 
-        public Task<SaveEntityInvoiceResponse> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<SaveEntityInvoiceResponse>> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<SaveEntityInvoiceResponse, object>("api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.Contracts.UpdateResponse<SaveEntityInvoiceResponse>, object>("api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator", request, cancellationToken);
         }
 
         public Task<string> ProcessInterCompanySettlementBatch(DateTime settleDate, bool isCommit, CancellationToken cancellationToken)

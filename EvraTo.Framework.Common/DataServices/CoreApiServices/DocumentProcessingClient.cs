@@ -34,9 +34,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EvraTo.Framework.Common.Model.Finance.PagedListDTO<EvraTo.Framework.Common.Model.Finance.SearchReceivedDocumentsResponse>, object>("api/v1/DocumentProcessingClient/SearchReceivedDocuments", new { searchRequest, request }, cancellationToken);
         }
 
-        public Task<object> UploadOcrFile(object oCRRecoveryFileImport, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileImportResponse> UploadOcrFile(object oCRRecoveryFileImport, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/DocumentProcessingClient/UploadOcrFile?oCRRecoveryFileImport={0}", cancellationToken, QueryString.Value(oCRRecoveryFileImport));
+            return this.Get<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileImportResponse>("api/v1/DocumentProcessingClient/UploadOcrFile?oCRRecoveryFileImport={0}", cancellationToken, QueryString.Value(oCRRecoveryFileImport));
         }
     }
 }

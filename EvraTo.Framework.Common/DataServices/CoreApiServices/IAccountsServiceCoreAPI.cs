@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/AuthoriseEntityComparatorInvoice
         /// </summary>
-        Task<UpdateResponse<bool>> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken);
+        Task<bool> AuthoriseEntityComparatorInvoice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeInvoiceRouting
@@ -227,7 +227,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteInvoiceComparator
         /// </summary>
-        Task<object> DeleteInvoiceComparator(object accountInvoicingServicesId);
+        Task<bool> DeleteInvoiceComparator(object accountInvoicingServicesId);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteInvoiceDetails
@@ -283,6 +283,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/AccountsAPI/EditVesselSalesInvoiceDate
         /// </summary>
         Task<bool> EditVesselSalesInvoiceDate(EditVesselSalesInvoiceDateRequest request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/AccountsAPI/DisputeOrResolveDisputeInv
+        /// </summary>
+        Task<bool> DisputeOrResolveDisputeInv(DisputeInvoiceRequest disputeInvoiceRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/EntityDisputeOrResolveDisputeInv
@@ -822,12 +827,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntityInvoiceDetail
         /// </summary>
-        Task<object> GetEntityInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.Accounts.EntityInvoiceSideDetails> GetEntityInvoiceDetail(object invoiceHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceDetailByCoyAndVoucherPaged
         /// </summary>
-        Task<object> GetEntityInvoiceDetailByCoyAndVoucherPaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.InvoiceDetailEditEntityResponse>>> GetEntityInvoiceDetailByCoyAndVoucherPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityInvoiceDetailsPaged
@@ -1602,7 +1607,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ProcessEntityInvoiceFromComparator
         /// </summary>
-        Task<SaveEntityInvoiceResponse> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<SaveEntityInvoiceResponse>> ProcessEntityInvoiceFromComparator(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/ProcessInterCompanySettlementBatch

@@ -28,6 +28,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/DocumentProcessingClient/UploadOcrFile
         /// </summary>
-        Task<object> UploadOcrFile(object oCRRecoveryFileImport, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.OCRRecoveryFileImportResponse> UploadOcrFile(object oCRRecoveryFileImport, CancellationToken cancellationToken);
     }
 }

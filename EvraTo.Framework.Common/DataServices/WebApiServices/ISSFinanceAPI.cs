@@ -311,7 +311,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityCostApprovalDetails
         /// </summary>
-        Task<object> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityCostApprovalDetailsResult>>> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId

@@ -316,9 +316,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices", req, cancellationToken);
         }
 
-        public Task<object> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityCostApprovalDetailsResult>>> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityCostApprovalDetails", costApprovalRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityCostApprovalDetailsResult>>, object>("api/v1/SSFinanceAPI/GetEntityCostApprovalDetails", costApprovalRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(string glrId, CancellationToken cancellationToken)

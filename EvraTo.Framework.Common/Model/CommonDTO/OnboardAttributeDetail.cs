@@ -7,5 +7,7 @@ namespace EvraTo.Framework.Common.Model.CommonDTO
     {
         [DataMember]
         public string OblId { get; set; }
+        [DataMember]
+        public string OblName { get; set; }
     }
 }

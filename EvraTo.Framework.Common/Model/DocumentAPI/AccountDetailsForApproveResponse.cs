@@ -8,6 +8,8 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public decimal? ProjectedAccrual { get; set; }
         [DataMember]
+        public string AccountNo { get; set; }
+        [DataMember]
         public string Status { get; set; }
         [DataMember]
         public int? AllocatedBudget { get; set; }

@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Finance
     public class SeafarerRecoveriesSearchRequest
     {
         [DataMember]
-        public List<object> CoyIds { get; set; }
+        public List<string> CoyIds { get; set; }
         [DataMember]
         public DateTime? FromDate { get; set; }
         [DataMember]

@@ -7,8 +7,8 @@ namespace EvraTo.Framework.Common.Model.Login
     public class AccountTransactionDetail
     {
         [DataMember]
-        public List<object> ListDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.CrewOnBoard.OBCrewAccountTransactionDetail> ListDetails { get; set; }
         [DataMember]
-        public List<object> SummaryDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.CrewOnBoard.OBCrewAccountTransactionDetail> SummaryDetails { get; set; }
     }
 }

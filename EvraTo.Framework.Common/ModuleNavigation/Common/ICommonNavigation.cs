@@ -403,7 +403,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view NavigateEntityOrderCreateInvoiceManually stands for.
         /// </summary>
-        void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateEntityOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null);
 
         /// <summary>
         /// Opens the view NavigateEntityPOAddEditRecoveryDialogView stands for.

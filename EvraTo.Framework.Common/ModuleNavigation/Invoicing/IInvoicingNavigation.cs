@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view EntityInvoicingNavigateRegisterInvoice stands for.
         /// </summary>
-        void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value);
+        void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default);
 
         /// <summary>
         /// Opens the view EntityInvoicingViewInvoiceOrderDetail stands for.
@@ -106,6 +106,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default, object value4 = default);
 
         /// <summary>
+        /// Opens the view InvoicingNavigateInvoiceManagement stands for, with the side filter's selection before the invoice type.
+        /// </summary>
+        void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum);
+
+        /// <summary>
         /// Opens the view InvoicingNavigateInvoiceSearch stands for.
         /// </summary>
         void InvoicingNavigateInvoiceSearch();
@@ -113,7 +118,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view InvoicingNavigateRegisterInvoice stands for.
         /// </summary>
-        void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, object value = default, bool flag2 = default);
+        void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default, object value = default, bool flag2 = default);
 
         /// <summary>
         /// Opens the view NavigateAddEditCommitmentsDialogView stands for.
@@ -248,7 +253,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view NavigateToAgentAdvances stands for.
         /// </summary>
-        void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null);
 
         /// <summary>
         /// Opens the view NavigateToEditEntityComparatorInvoice stands for.

@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
+        public void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
         {
             Navigate(nameof(EntityInvoicingNavigateRegisterInvoice), navigationContext, text, value);
         }
@@ -136,13 +136,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
+        public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum)
+        {
+            Navigate(nameof(InvoicingNavigateInvoiceManagement), value, value2, value3, flag, flag2, awaitingApprovalInvoiceTypeEnum, value4);
+        }
+
+        /// <inheritdoc />
         public void InvoicingNavigateInvoiceSearch()
         {
             Navigate(nameof(InvoicingNavigateInvoiceSearch));
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, object value = default, bool flag2 = default)
+        public void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default, object value = default, bool flag2 = default)
         {
             Navigate(nameof(InvoicingNavigateRegisterInvoice), navigationContext, text, flag, value, flag2);
         }
@@ -304,7 +310,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null)
         {
             Navigate(nameof(NavigateToAgentAdvances), navigationContext, items);
         }

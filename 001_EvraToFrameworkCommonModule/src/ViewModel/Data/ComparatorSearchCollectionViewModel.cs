@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// </summary>
         private InvoiceSearchRequest _searchRequest;
 
-        public InvoiceSearchRequest SearchRequest { get => _searchRequest; private set => _searchRequest = value; }
+        public InvoiceSearchRequest SearchRequest { get => _searchRequest; set => _searchRequest = value; }
 
         /// <summary>
         /// Created lazily and dropped in Cleanup, so a later access builds a new command.

@@ -53,6 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.EntityOverview
         public EntityComparatorInvoiceListRequest InvoiceListRequest
         {
             get { return _invoiceListRequest; }
+            set { _invoiceListRequest = value; }
         }
 
         public Boolean HasPurchasingRights

@@ -69,6 +69,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 
         public decimal? ActualSpend => Entity?.ActualSpend;
         public decimal? InvLineAmt => Entity?.InvLineAmt;
+        public string AccountNo => Entity?.AccountNo;
+        public string IndId => Entity?.IndId;
 
         /// <summary>
         /// The same test guards the document commands and every validation rule, so a change to the
@@ -302,6 +304,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             // Raised after the dialog is shown; if the dialog does not block, the confirmed
             // removal raises them again from the callback.
             RaiseCommandChanges();
+        }
+
+        /// <summary>
+        /// Gets the document attached to the line for upload (its name and local path), or null.
+        /// </summary>
+        public Lookup GetDocToUpload()
+        {
+            return _attachedDocument;
         }
 
         private bool CanAddDocument()

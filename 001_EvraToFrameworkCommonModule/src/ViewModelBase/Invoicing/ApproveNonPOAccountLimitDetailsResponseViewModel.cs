@@ -13,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     {
         public ApproveNonPOAccountLimitDetailsResponseViewModel(ApproveNonPOAccountLimitDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : base(entity, context, false, true, true) { }
 
+        public ApproveNonPOAccountLimitDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context) : base(new ApproveNonPOAccountLimitDetailsResponse(), context, true, true, true) { }
+
 
         public decimal? OfficeLimit
         {

@@ -16,6 +16,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using EvraTo.Framework.Common.Extensions;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 
@@ -636,7 +637,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
 
             // The merged records come back as one result, so the caller treats everything as
             // already loaded.
-            ScrollResult<List<T>> scrollResult = new ScrollResult<List<T>>(result.Result, 1, result.TotalRecords, result.TotalRecords, 1);
+            ScrollResult<List<T>> scrollResult = new ScrollResult<List<T>>(result.Result, 1, result.TotalRecords, result.TotalRecords.GetValueOrDefault(), 1);
 
             return scrollResult;
         }
@@ -918,6 +919,12 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             }
 
             base.Cleanup();
+            IsClean = true;
         }
+
+        /// <summary>
+        /// Gets whether the collection has been cleaned up; paging stops once it has.
+        /// </summary>
+        protected bool IsClean { get; private set; }
     }
 }

@@ -484,6 +484,31 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             }
             return false;
         }
+
+        /// <summary>
+        /// Opens the authorise dialog for the selected invoice; the list reloads with it selected after a save.
+        /// </summary>
+        private void Authorise()
+        {
+            OpenAuthoriseDispute(true);
+        }
+
+        private void OpenAuthoriseDispute(bool isAuthorised)
+        {
+            if (SelectedItem == null)
+            {
+                return;
+            }
+
+            string invoiceId = SelectedItem.InvoiceId;
+            Dictionary<string, object> navigationParameter = new Dictionary<string, object>
+            {
+                { "SelectedInvoiceDetail", SelectedItem.Entity },
+                { "IsAuthorised", isAuthorised },
+                { "Action", new Action(() => RefreshWithselction(invoiceId)) }
+            };
+            VMService.DialogService.ShowInContext("Invoicing", "AuthoriseDisputeInvoiceView", navigationParameter, NavigationContext);
+        }
         #endregion
         #region Dispute
         private bool CanDispute()
@@ -509,6 +534,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             }
             return false;
         }
+
+        /// <summary>
+        /// Opens the dispute dialog for the selected invoice; the list reloads with it selected after a save.
+        /// </summary>
+        private void Dispute()
+        {
+            OpenAuthoriseDispute(false);
+        }
         #endregion
         #region ViewOrderDetail
         private void ViewOrderDetail()
@@ -528,6 +561,26 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         {
             // Only items whose comparison ended in Success can be processed.
             return SelectedItem != null && !IsCoyInactive && SelectedItem.ComparatorWarningType == WarningPriority.Success ? true : false;
+        }
+
+        /// <summary>
+        /// Opens the process dialog for the selected invoice; the list reloads with it selected after a save.
+        /// </summary>
+        private void ProcessInvoice()
+        {
+            if (!CanProcessInvoice())
+            {
+                return;
+            }
+
+            string invoiceId = SelectedItem.InvoiceId;
+            Dictionary<string, object> navigationParameter = new Dictionary<string, object>
+            {
+                { "InvoiceId", invoiceId },
+                { "OrderStage", SelectedItem.Entity.OrderStage },
+                { "Action", new Action(() => RefreshWithselction(invoiceId)) }
+            };
+            VMService.DialogService.ShowInContext("Invoicing", "ProcessInvoiceView", navigationParameter, NavigationContext);
         }
         protected override async Task ExecuteDelete(InvoiceComparatorDetailViewModel item)
         {
@@ -650,6 +703,26 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
         {
             // Only invoices still in Submitted status can be edited.
             return SelectedItem != null && !IsCoyInactive && SelectedItem.StatusInComparator == InvoiceComparatorStatus.Submitted ? true : false;
+        }
+
+        /// <summary>
+        /// Opens the comparator editor for the selected invoice; the list reloads with it selected after a save.
+        /// </summary>
+        private void EditComparator()
+        {
+            if (SelectedItem == null)
+            {
+                return;
+            }
+
+            string invoiceId = SelectedItem.InvoiceId;
+            Dictionary<string, object> navigationParameter = new Dictionary<string, object>
+            {
+                { "isFreightOrder", SelectedItem.Entity.OrderStage == PurchaseOrderStage.FreightOrder },
+                { "Action", new Action(() => RefreshWithselction(invoiceId)) },
+                { "InvoiceId", invoiceId }
+            };
+            VMService.DialogService.ShowInContext("Invoicing", "EditComparatorView", navigationParameter, NavigationContext);
         }
         #endregion
         #endregion

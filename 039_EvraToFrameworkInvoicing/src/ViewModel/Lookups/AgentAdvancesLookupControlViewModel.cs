@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Lookups
             {
                 // Passes the voucher numbers already chosen, or null when there are none, so the
                 // view can leave those advances out.
-                VMService.ModuleNavigationService.Invoicing.AgentAdvancesLookupView(NavigationContext, CurrencyId, SelectedItemChanged, _searchRequest, _selectedInvoiceList != null && _selectedInvoiceList.Any() ? _selectedInvoiceList.Select(x => x.VoucherNumber).ToList() : null);
+                VMService.ModuleNavigationService.Invoicing.AgentAdvancesLookupView(NavigationContext, CurrencyId, new Action<object>(SelectedItemChanged), _searchRequest, _selectedInvoiceList != null && _selectedInvoiceList.Any() ? _selectedInvoiceList.Select(x => x.VoucherNumber).ToList() : null);
             }
         }
 

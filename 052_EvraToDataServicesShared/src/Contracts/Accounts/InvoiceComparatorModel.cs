@@ -19,6 +19,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         [DataMember] public string OrderId { get; set; }
         [DataMember] public JournalType? JournalType { get; set; }
         [DataMember] public string InvoiceId { get; set; }
+        [DataMember] public string AccountInvoicingServicesId { get; set; }
         [DataMember] public string VesselName { get; set; }
         [DataMember] public string AllocatedUserName { get; set; }
         [DataMember] public string OrderNumber { get; set; }
@@ -342,7 +343,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Accounts
         [DataMember]
         public string PONo { get; set; }
         [DataMember]
-        public string AuthStatus { get; set; }
+        public int? AuthStatus { get; set; }
         [DataMember]
         public DateTime? InvoiceDueDate { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Contracts.Common
@@ -825,6 +826,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public bool IsVesselAlternateIdMandatory { get; set; }
         [DataMember]
-        public string GblSettings { get; set; }
+        public Dictionary<string, string> GblSettings { get; set; }
     }
 }

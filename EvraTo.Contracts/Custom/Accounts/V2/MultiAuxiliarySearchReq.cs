@@ -10,6 +10,6 @@ namespace EvraTo.Contracts.Custom.Accounts.V2
         [DataMember]
         public List<string> ShortCodes { get; set; }
         [DataMember]
-        public AuxCodeType AuxCodeType { get; set; }
+        public string AuxCodeType { get; set; }
     }
 }

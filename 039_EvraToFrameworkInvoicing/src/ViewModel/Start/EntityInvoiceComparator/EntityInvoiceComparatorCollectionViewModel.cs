@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
         public EntityInvoiceComparatorCollectionViewModel(INavigationContext context) : base(context)
         {
         }
-        public EntityInvoiceComparatorCollectionViewModel() : base(NavigationContext.DesignContext())
+        public EntityInvoiceComparatorCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
         }
         public void RefreshWithSelection(string eicId)

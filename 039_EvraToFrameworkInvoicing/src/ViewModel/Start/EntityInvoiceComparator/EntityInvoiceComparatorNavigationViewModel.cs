@@ -163,8 +163,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator
             else
             {
                 // Outside design mode both tabs start with the authorisation-pending flag set.
-                _entityInvoiceComparatorListTabViewModel = new EntityInvoiceComparatorListTabViewModel(NavigationContext, showOnlyAuthorisationPendingInv: true);
-                _entityUnmatchedInvTabViewModel = new EntityUnmatchedInvTabViewModel(NavigationContext, showOnlyAuthorisationPendingInv: true);
+                _entityInvoiceComparatorListTabViewModel = new EntityInvoiceComparatorListTabViewModel(NavigationContext, isSelected: true);
+                _entityUnmatchedInvTabViewModel = new EntityUnmatchedInvTabViewModel(NavigationContext, isFromComparator: true);
                 Items = new TabCollectionViewModel(NavigationContext,
                     _entityInvoiceComparatorListTabViewModel, _entityUnmatchedInvTabViewModel);
             }

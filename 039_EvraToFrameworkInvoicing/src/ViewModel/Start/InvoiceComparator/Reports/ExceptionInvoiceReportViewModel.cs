@@ -359,7 +359,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
             request.SuccessMessage = "The exception invoice report has been downloaded successfully.";
             request.FailureMessage = "The exception invoice report has failed.";
 
-            Messenger.Default.Send(new EntityChangedMessage<CustomQueueRequest>(request, NavigationContext.ID));
+            Messenger.Default.Send(new EntityChangedMessage<CustomQueueRequest>(request, ChangeTypes.Add, NavigationContext.ID));
         }
 
         /// <summary>

@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.Reports
             request.SuccessMessage = "The invoice comparator report has been downloaded successfully.";
             request.FailureMessage = "The invoice comparator report has failed.";
 
-            Messenger.Default.Send(new EntityChangedMessage<CustomQueueRequest>(request, NavigationContext.ID));
+            Messenger.Default.Send(new EntityChangedMessage<CustomQueueRequest>(request, ChangeTypes.Add, NavigationContext.ID));
         }
 
         /// <summary>

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 			if (IsInDesignMode)
 			{
 				this.InvoiceHeader = new EditInvoiceHeaderViewModel(NavigationContext, null, AccountingCompanyType.Management, null,
-					ForAgentInvoices ? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances, showDecimalText: false)
+					ForAgentInvoices ? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances, isMultiInvoiceNonPo: false)
 				{
 					CoyId = "IMO!",
 					InhVoucher = "19289V1",
@@ -730,7 +730,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 			if (string.IsNullOrEmpty(_voucherNumber))
 			{
 				InvoiceHeader = new EditInvoiceHeaderViewModel(NavigationContext, RaiseCommandChanges, AccountingCompanyType.Management, null, 
-					ForAgentInvoices ? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances, showDecimalText: false);
+					ForAgentInvoices ? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances, isMultiInvoiceNonPo: false);
 				this.InvoiceHeader.PropertyChanged += InvoiceHeader_PropertyChanged;
 				InvoiceHeader.InhJournalType = ForAgentInvoices ? EnumsHelper.GetKeyValue(JournalType.AgentInvoice) : EnumsHelper.GetKeyValue(JournalType.AdvanceInvoice);
 				InvoiceHeader.SetOnCurrencyChangedAction(CheckCurrency);
@@ -965,9 +965,9 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 					InvoiceHeaderEntityDetail _invoice = await VMService.DataService.AccountsServiceCoreAPI.GetInvoiceByCoyAndVoucher(_accountingCompanyId, _voucherNumber, token);
 					if (_invoice != null)
 					{
-						InvoiceHeader = new EditInvoiceHeaderViewModel(_invoice, NavigationContext, createNewEntityInstance: false, performDirtyActionOnValueChange: this.RaiseCommandChanges, accountingCompanyType: AccountingCompanyType.Management, 
-							showDecimalText: false, forAgentInvoices: 
-							ForAgentInvoices? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances);
+						InvoiceHeader = new EditInvoiceHeaderViewModel(_invoice, NavigationContext, isQuickAccountAllocation: false, raiseDialogCommandChanges: this.RaiseCommandChanges, coyType: AccountingCompanyType.Management, 
+							isCopyCreditNote: false, eGroupINVCurrRestriction: null, invoiceSourceType: 
+							ForAgentInvoices? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances, isMultiInvoiceNonPo: false);
 
 						// Records the detail line count as the invoice was first loaded.
 						_originalRecordsCount = this.InvoiceHeader.InvoiceDetails.Count;
@@ -2203,7 +2203,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.AgentsAdv
 							_isDocumentDecisiionMade = false;
 							CleanupInvoice();
 							this.InvoiceHeader = new EditInvoiceHeaderViewModel(NavigationContext, RaiseCommandChanges, AccountingCompanyType.Management, null,
-								ForAgentInvoices ? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances, showDecimalText: false);
+								ForAgentInvoices ? AwaitingApprovalInvoiceTypeEnum.OutstandingAgentInvoice : AwaitingApprovalInvoiceTypeEnum.OutstandingAdvances, isMultiInvoiceNonPo: false);
 							this.InvoiceHeader.InhJournalType =
 							this.InvoiceHeader.InhJournalType = ForAgentInvoices ? EnumsHelper.GetKeyValue(JournalType.AgentInvoice) : EnumsHelper.GetKeyValue(JournalType.AdvanceInvoice);
 							this.InvoiceHeader.PropertyChanged += InvoiceHeader_PropertyChanged;

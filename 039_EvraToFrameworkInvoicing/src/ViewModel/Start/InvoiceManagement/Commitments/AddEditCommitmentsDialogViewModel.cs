@@ -368,7 +368,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
             int InvoiceAmount = 70;
             if (IsInDesignMode)
             {
-                this.InvoiceHeader = new EditInvoiceHeaderViewModel(this.NavigationContext, null, AccountingCompanyType.GroupAccounting)
+                this.InvoiceHeader = new EditInvoiceHeaderViewModel(this.NavigationContext, null, AccountingCompanyType.GroupAccounting, null, AwaitingApprovalInvoiceTypeEnum.Commitment, false)
                 {
                     CoyId = "TQAH",
                     InhVoucher = "971778GL",
@@ -420,7 +420,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
             if (objParameter != null && objParameter.ContainsKey("Title"))
             {
                 this.IsForEntityAccountingCompany = (bool)objParameter["IsCalledForEntitynvoiceManagement"];
-                this.InvoiceHeader = new EditInvoiceHeaderViewModel(this.NavigationContext, RaiseCommandChanges, this.IsForEntityAccountingCompany ? AccountingCompanyType.EntityAccounting : AccountingCompanyType.GroupAccounting, _eGroupINVCurrRestriction);
+                this.InvoiceHeader = new EditInvoiceHeaderViewModel(this.NavigationContext, RaiseCommandChanges, this.IsForEntityAccountingCompany ? AccountingCompanyType.EntityAccounting : AccountingCompanyType.GroupAccounting, _eGroupINVCurrRestriction, AwaitingApprovalInvoiceTypeEnum.Commitment, false);
                 this.InvoiceHeader.PropertyChanged += InvoiceHeader_PropertyChanged;
                 //Add New Commitment
                 Title = (string)objParameter["Title"];
@@ -852,7 +852,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
                 {
                     // Draft saving is offered only while the record has not yet been saved as a
                     // full commitment.
-                    this.InvoiceHeader = new EditInvoiceHeaderViewModel(result, NavigationContext, false, RaiseCommandChanges, this.IsForEntityAccountingCompany ? AccountingCompanyType.EntityAccounting : AccountingCompanyType.GroupAccounting, false, _eGroupINVCurrRestriction);
+                    this.InvoiceHeader = new EditInvoiceHeaderViewModel(result, NavigationContext, false, RaiseCommandChanges, this.IsForEntityAccountingCompany ? AccountingCompanyType.EntityAccounting : AccountingCompanyType.GroupAccounting, false, _eGroupINVCurrRestriction, AwaitingApprovalInvoiceTypeEnum.Commitment, false);
                     // The original detail count is kept here.
                     _originalRecordsCount = InvoiceHeader.InvoiceDetails.Count;
                     this.IsSaveAsDraftVisible = !InvoiceHeader.InhStartedAsCommitment.HasValue || !InvoiceHeader.InhStartedAsCommitment.Value;
@@ -1760,7 +1760,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.Commitmen
                                 CleanupInvoice();
 
 
-                                InvoiceHeader = new EditInvoiceHeaderViewModel(this.NavigationContext, RaiseCommandChanges, this.IsForEntityAccountingCompany ? AccountingCompanyType.EntityAccounting : AccountingCompanyType.GroupAccounting, _eGroupINVCurrRestriction);
+                                InvoiceHeader = new EditInvoiceHeaderViewModel(this.NavigationContext, RaiseCommandChanges, this.IsForEntityAccountingCompany ? AccountingCompanyType.EntityAccounting : AccountingCompanyType.GroupAccounting, _eGroupINVCurrRestriction, AwaitingApprovalInvoiceTypeEnum.Commitment, false);
                                 this.InvoiceHeader.PropertyChanged += InvoiceHeader_PropertyChanged;
                                 this.InvoiceHeader.InvoiceDetails.ToList().ForEach(id => id.PropertyChanged += InvoiceHeader_PropertyChanged);
                                 this.InvoiceHeader.Entity.DepId = SelectedDepartment.Identifier;

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource.DataTemplates;
 using EvraTo.DataServices.ShipSure.DAL.EntityClasses;
 using System;
@@ -431,8 +432,27 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         #region "Constructors"
 
         public EntityNonPOInvoiceForApprovalViewModel()
+            : base(null, false)
         {
 
+        }
+
+        /// <summary>
+        /// Wraps a loaded invoice row; the callback is kept for the row's selection changes.
+        /// </summary>
+        public EntityNonPOInvoiceForApprovalViewModel(EntityCostApprovalDetailsResult entity, INavigationContext context, Action onSelectionChanged)
+            : base(entity, context, onSelectionChanged)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a loaded invoice row with the attribute value that marks an invoice created in the
+        /// invoice approval page.
+        /// </summary>
+        public EntityNonPOInvoiceForApprovalViewModel(EntityCostApprovalDetailsResult entity, INavigationContext context, Action onSelectionChanged, long createdInInvoiceApproval)
+            : this(entity, context, onSelectionChanged)
+        {
+            _createdInInvoiceApproval = createdInInvoiceApproval;
         }
 
         #endregion

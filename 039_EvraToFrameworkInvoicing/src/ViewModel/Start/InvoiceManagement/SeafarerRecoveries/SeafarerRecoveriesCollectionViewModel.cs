@@ -175,6 +175,14 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
         }
 
         /// <summary>
+        /// A list without recovery actions and without a command callback, for the consumed recoveries.
+        /// </summary>
+        public SeafarerRecoveriesCollectionViewModel(INavigationContext navigationContext)
+            : this(navigationContext, null, null)
+        {
+        }
+
+        /// <summary>
         /// Each command is created lazily on first binding. Only commands that already exist are
         /// re-evaluated, and a null field means nothing is bound to it yet.
         /// </summary>
@@ -445,12 +453,49 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
                    && _selectedCopyItem == null;
         }
 
+        /// <summary>
+        /// Opens the dialog that changes the recovery company of the selected line; the list reloads after a save.
+        /// </summary>
+        private void ChangeCompanyAndCoy()
+        {
+            if (!CanChangeCompany())
+            {
+                return;
+            }
+
+            Dictionary<string, object> parameters = new Dictionary<string, object>
+            {
+                { "RefreshAction", new Action(Refresh) },
+                { "IsVesselAuxAvailable", SelectedItem.IsVesselAuxAvailable },
+                { "SeafarerRecovery", SelectedItem.Entity }
+            };
+            VMService.DialogService.ShowInContext("Invoicing", "SeafarerRecoveryEditCompanyDialogView", parameters, NavigationContext);
+        }
+
         private bool CanEditPcn()
         {
             // PCN editing is blocked only when IsUsedInAutoConsume is true. Null or false allows
             // it.
             return SelectedItems != null && SelectedItems.Count == 1 && SelectedItem != null
                 && (SelectedItem.IsUsedInAutoConsume != true) && _selectedCopyItem == null;
+        }
+
+        /// <summary>
+        /// Opens the dialog that changes the seafarer (PCN) of the selected line; the list reloads after a save.
+        /// </summary>
+        private void EditPcn()
+        {
+            if (!CanEditPcn())
+            {
+                return;
+            }
+
+            Dictionary<string, object> parameters = new Dictionary<string, object>
+            {
+                { "RefreshAction", new Action(Refresh) },
+                { "SeafarerRecovery", SelectedItem.Entity }
+            };
+            VMService.DialogService.ShowInContext("Invoicing", "SeafarerRecoveryEditPcnDialogView", parameters, NavigationContext);
         }
 
         /// <summary>
@@ -493,6 +538,26 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerR
         {
             // Apply needs both a pending source and at least one target, with a current item.
             return SelectedItems != null && SelectedItems.Any() && SelectedItem != null && _selectedCopyItem != null;
+        }
+
+        /// <summary>
+        /// Opens the dialog that copies the source line's recovery details onto the selected lines; the list
+        /// reloads after a save.
+        /// </summary>
+        private void ApplyCopy()
+        {
+            if (!CanApplyCopy())
+            {
+                return;
+            }
+
+            Dictionary<string, object> parameters = new Dictionary<string, object>
+            {
+                { "RefreshAction", new Action(Refresh) },
+                { "SelectedItemsForCopy", new System.Collections.ObjectModel.ObservableCollection<EntSeafarerRecoveriesDetailsResponseViewModel>(SelectedItems) },
+                { "SelectedCopyItem", _selectedCopyItem }
+            };
+            VMService.DialogService.ShowInContext("Invoicing", "SeafarerRecoveryApplyCopyDialogView", parameters, NavigationContext);
         }
 
         private async Task<List<AcccompanyAuxMain>> GetAccCompanyEntityAuxDetail(AcccompanyAuxSearchRequest auxRequest, CancellationToken token)

@@ -58,7 +58,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
             // Both ids are required; otherwise nothing is loaded and the previous list remains.
             if (!string.IsNullOrWhiteSpace(_vesselId) && !string.IsNullOrWhiteSpace(_oahId))
             {
-                await GetCashAccountApprovedLogsDetails(CancelToken);
+                await GetCashAccountApprovedLogsDetails(CreateCurrentCancelationToken());
             }
         }
 

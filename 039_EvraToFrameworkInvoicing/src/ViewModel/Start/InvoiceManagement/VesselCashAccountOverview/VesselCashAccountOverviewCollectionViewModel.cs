@@ -388,6 +388,31 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
         }
 
         /// <summary>
+        /// Opens the invoice dialog in cash invoice mode for the selected approved account line; the list
+        /// reloads after the invoice is saved.
+        /// </summary>
+        private void GenerateCashInvoice()
+        {
+            if (!CanGenerateCashInvoice())
+            {
+                return;
+            }
+
+            var selectedLine = SelectedItem;
+            Dictionary<string, object> parameters = new Dictionary<string, object>
+            {
+                { "Title", "Generate Cash Invoice" },
+                { "IsCalledForEntitynvoiceManagement", false },
+                { "IsGenerateCashInvoice", true },
+                { "InvoiceYear", selectedLine.YearDesc },
+                { "InvoiceId", GetInvoiceNumber() },
+                { "SelecetdVcaLine", selectedLine },
+                { "RefreshList", new Action(Refresh) }
+            };
+            VMService.DialogService.ShowInContext("Invoicing", "EditNonPOInvoiceDialogView", parameters, NavigationContext);
+        }
+
+        /// <summary>
         /// Builds the invoice number prefix from the account type, e.g. a cash account gives
         /// "VOBA/CA" and a petty cash account gives "VOBA/PCA"; any other type leaves just "VOBA".
         /// </summary>

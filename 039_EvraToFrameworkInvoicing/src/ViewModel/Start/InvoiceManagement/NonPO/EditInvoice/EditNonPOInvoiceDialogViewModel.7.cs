@@ -179,7 +179,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
         {
             CancellationToken token = GetCurrentCancellationToken();
             // Loads the cash invoice detail first; the header and lookups below depend on it.
-            await GetVesselCashInvoiceDetail(token);
+            await GetAccountingLineDetailBySelectedLine(token);
 
             string matchingInvoiceId = null;
 

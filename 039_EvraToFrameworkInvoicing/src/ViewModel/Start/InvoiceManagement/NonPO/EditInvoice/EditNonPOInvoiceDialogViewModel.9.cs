@@ -255,7 +255,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
             {
                 CustomerLookupVisibility = true;
             }
-            InitialiseNavigationContext(parameter);
+            base.Refresh(parameter);
         }
 
         #endregion

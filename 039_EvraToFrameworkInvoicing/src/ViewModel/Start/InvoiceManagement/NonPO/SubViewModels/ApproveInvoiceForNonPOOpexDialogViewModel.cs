@@ -293,7 +293,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Sub
 
         #region Initialising
         public ApproveInvoiceForNonPOOpexDialogViewModel()
-            : base(Title: "Approve", Header: "Approve", HeaderIcon: null)
+            : base(title: "Approve", description: "Approve", icon: null)
         {
         }
 
