@@ -16,6 +16,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>Creates a wrapper for an existing entity outside a navigation context.</summary>
+        public PayrollSummaryResponseViewModel(PayrollSummaryResponse entity)
+            : this(entity, null)
+        {
+        }
+
         /// <summary>Creates a wrapper for an existing entity.</summary>
         public PayrollSummaryResponseViewModel(PayrollSummaryResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)

@@ -1557,9 +1557,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AccCompanyApplicableRateRes>, List<string>>("api/v1/AccountsAPI/IsAccountingCompanyRateApplicable", distinct, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> IsValidForWithholdingTax(WithholdingValidationRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Accounts.WithholdingCompany>> IsValidForWithholdingTax(WithholdingValidationRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, WithholdingValidationRequest>("api/v1/AccountsAPI/IsValidForWithholdingTax", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Contracts.Custom.Accounts.WithholdingCompany>, WithholdingValidationRequest>("api/v1/AccountsAPI/IsValidForWithholdingTax", request, cancellationToken);
         }
 
         public Task<bool> IssueSalesInvoiceBatch(IssueSalesInvoiceBatchRequest issueRequest, CancellationToken cancellationToken)

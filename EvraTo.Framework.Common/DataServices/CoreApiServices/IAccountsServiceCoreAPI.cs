@@ -1552,7 +1552,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/IsValidForWithholdingTax
         /// </summary>
-        Task<List<TableAttribute>> IsValidForWithholdingTax(WithholdingValidationRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Accounts.WithholdingCompany>> IsValidForWithholdingTax(WithholdingValidationRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/IssueSalesInvoiceBatch

@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode
         /// </summary>
-        Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.SalesOrder.EntityProjectLookupSearchResponse>> GetEntityProjectByCoyAndCode(System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetEntityProjectDetailsById

@@ -66,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntityProjectAuditEventLogDetail>>, GetEntityProjectAuditEventLogsPagedRequest>("api/v1/SalesOrderAPI/GetEntityProjectAuditEventLogs", req, cancellationToken);
         }
 
-        public Task<List<TableAttribute>> GetEntityProjectByCoyAndCode(SearchMultiCompaniesPagedRequest request, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.SalesOrder.EntityProjectLookupSearchResponse>> GetEntityProjectByCoyAndCode(System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<TableAttribute>, SearchMultiCompaniesPagedRequest>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
+            return this.PostAsJSon<System.Collections.Generic.List<EvraTo.Framework.Common.Model.SalesOrder.EntityProjectLookupSearchResponse>, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/SalesOrderAPI/GetEntityProjectByCoyAndCode", request, cancellationToken);
         }
 
         public Task<EntProjectDetail> GetEntityProjectDetailsById(string projectId, CancellationToken cancellationToken)

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VesselOnboardCrew
     public class VesselCashAccountCodeMappingDetails
     {
         [DataMember]
-        public AccountType AccountType { get; set; }
+        public string AccountType { get; set; }
         [DataMember]
         public string ChartDetailId { get; set; }
         [DataMember]

@@ -160,9 +160,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default)
+        public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3 = default, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default, object value2 = default, bool fromSearch = default)
         {
-            Navigate(nameof(InvoiceMainDialogView), navigationContext, text, text2, text3, flag, flag2, value, flag3);
+            Navigate(nameof(InvoiceMainDialogView), navigationContext, text, text2, text3, flag, flag2, value, flag3, value2, fromSearch);
         }
 
         /// <inheritdoc />

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <summary>
         /// Opens the view InvoicingNavigateInvoiceManagement stands for, with the side filter's selection before the invoice type.
         /// </summary>
-        void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum);
+        void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default);
 
         /// <summary>
         /// Opens the view InvoicingNavigateInvoiceSearch stands for.

@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         }
 
         /// <inheritdoc />
-        public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum)
+        public void InvoicingNavigateInvoiceManagement(object value, object value2, object value3, bool flag, bool flag2, object value4, EvraTo.DataServices.Shared.Enumerations.Accounts.AwaitingApprovalInvoiceTypeEnum awaitingApprovalInvoiceTypeEnum = default)
         {
             Navigate(nameof(InvoicingNavigateInvoiceManagement), value, value2, value3, flag, flag2, awaitingApprovalInvoiceTypeEnum, value4);
         }

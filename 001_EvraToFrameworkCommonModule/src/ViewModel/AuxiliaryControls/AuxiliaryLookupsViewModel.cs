@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         /// flags object leaves every code optional, and no lookup is ever built. A snapshot of the
         /// entry's current codes is taken at the end so that RestoreAuxiliary can undo later edits.
         /// </summary>
-        public AuxiliaryLookupsViewModel(string accountingCompanyId, GeneralLedgerVoucherAccount entity, ApplicableAccountAuxiliariesViewModel flags, INavigationContext context, Action<Auxiliary, AuxiliaryListLookupWrapper> selectionAction, string heading, bool isValidationRequired = true)
+        public AuxiliaryLookupsViewModel(string accountingCompanyId, GeneralLedgerVoucherAccount entity, ApplicableAccountAuxiliariesViewModel flags, INavigationContext context, Action<Auxiliary, AuxiliaryListLookupWrapper> selectionAction, string heading = null, bool isValidationRequired = true)
             : base(entity, context)
         {
             _isValidationRequired = isValidationRequired;

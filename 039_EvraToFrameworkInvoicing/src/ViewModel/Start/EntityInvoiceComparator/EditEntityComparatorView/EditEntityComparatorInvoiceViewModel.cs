@@ -878,7 +878,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Edi
                         }
                         catch (Exception ex)
                         {
-                            VMService.DialogService.AlertOnUI(MessageType.Error, ex.GetSpirePdfMergeExceptionMessage());
+                            VMService.DialogService.AlertOnUI(MessageType.Error, EvraTo.Framework.Common.Module.Model.SharedFunctions.GetSpirePdfMergeExceptionMessage(ex));
                         }
                         finally
                         {

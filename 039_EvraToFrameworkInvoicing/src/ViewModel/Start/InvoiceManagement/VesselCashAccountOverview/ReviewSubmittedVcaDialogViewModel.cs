@@ -615,7 +615,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCas
                         {
                             EttId = document.EttId,
                             EtxId = document.EtxId
-                        }, token: cancelToken);
+                        }, cancellationToken: cancelToken);
                     }
                     catch (OperationCanceledException)
                     {

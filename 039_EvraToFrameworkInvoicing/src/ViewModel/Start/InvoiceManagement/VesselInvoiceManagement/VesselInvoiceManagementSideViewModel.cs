@@ -394,7 +394,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselInv
             if (_treeSelection != null)
             {
                 List<FilterItemTree<UserMenuItem>> path = new List<FilterItemTree<UserMenuItem>>();
-                var currentPath = _treeSelection;
+                FilterItemTree<UserMenuItem> currentPath = _treeSelection;
 
                 while (currentPath != null)
                 {

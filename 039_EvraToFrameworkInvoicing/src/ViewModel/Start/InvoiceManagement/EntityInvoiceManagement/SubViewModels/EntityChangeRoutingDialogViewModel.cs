@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInv
         #region Initialization
 
         public EntityChangeRoutingDialogViewModel()
-            : base(title: "Change Routing", header: "Change Routing", icon: null)
+            : base(title: "Change Routing", description: "Change Routing", icon: null)
         {
             AddValidationRules();
         }

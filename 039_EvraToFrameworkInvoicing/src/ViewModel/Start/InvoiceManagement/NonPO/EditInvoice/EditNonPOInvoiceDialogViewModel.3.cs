@@ -139,7 +139,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.Edi
                                 // as not applicable.
                                 var accCompRateApplicable = await this.IsAccountingCompanyRateApplicable(
                                                                     coyIds: new List<string>() { invoiceRequest.AccountingCompanyId },
-                                                                    token: this.GetCurrentCancellationToken()
+                                                                    cancellationToken: this.GetCurrentCancellationToken()
                                                                 );
 
                                 var isAccRateApplicable = accCompRateApplicable != null && accCompRateApplicable.Any(x => x.IsAccCompanyRateApplicable == true && x.CoyId == invoiceRequest.AccountingCompanyId);
