@@ -124,6 +124,8 @@ namespace EvraTo.Contracts.Custom.Accounts
         public decimal? TotalGoodsAmtEuro { get; set; }
         [DataMember]
         public bool ByPassAutoAuditing { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.ShipSure.DAL.HelperClasses.EntityCollection<EvraTo.DataServices.ShipSure.DAL.EntityClasses.InvoiceDetailRechargeEntity> InvoiceDetailRecharges { get; set; } = new EvraTo.DataServices.ShipSure.DAL.HelperClasses.EntityCollection<EvraTo.DataServices.ShipSure.DAL.EntityClasses.InvoiceDetailRechargeEntity>();
 
         /// <summary>
         /// Copies the line's values into a new line.

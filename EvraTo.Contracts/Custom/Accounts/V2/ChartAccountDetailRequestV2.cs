@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Accounts.V2
         [DataMember]
         public bool RestrictRetEarningsAccounts { get; set; }
         [DataMember]
-        public string ChartAccountType { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Accounts.ChartDetailAccountType? ChartAccountType { get; set; }
         [DataMember]
         public List<ChartDetailFilter> Filters { get; set; }
         [DataMember]
