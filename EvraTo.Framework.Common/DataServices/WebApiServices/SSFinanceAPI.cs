@@ -196,9 +196,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<EvraTo.Contracts.Custom.Accounts.APPendingInvCountDeptwiseLandingPageResponse>>("api/v1/SSFinanceAPI/GetCPConsolidatedPendingInvCountDeptwise?menuItem={0}", cancellationToken, QueryString.Value(menuItem));
         }
 
-        public Task<object> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.GetCashAccDetForInvResponse> GetCashAccountDetailsForInvoice(object accountHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
+            return this.Get<EvraTo.Framework.Common.Model.Finance.GetCashAccDetForInvResponse>("api/v1/SSFinanceAPI/GetCashAccountDetailsForInvoice?accountHeaderId={0}", cancellationToken, QueryString.Value(accountHeaderId));
         }
 
         public Task<CashAccountHeaderDetailsResponse> GetCashAccountHeaderDetails(string coyId, string voucherNumber, CancellationToken cancellationToken)
@@ -316,9 +316,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices", req, cancellationToken);
         }
 
-        public Task<object> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityCostApprovalDetailsResult>>> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetEntityCostApprovalDetails", costApprovalRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityCostApprovalDetailsResult>>, object>("api/v1/SSFinanceAPI/GetEntityCostApprovalDetails", costApprovalRequest, cancellationToken);
         }
 
         public Task<List<Lookup>> GetEntityGLRecoveryAuxDetailsByGlrId(string glrId, CancellationToken cancellationToken)

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using System.Collections.Generic;
 
 namespace EvraTo.DataServices.Shared.Contracts.Common
 {
@@ -825,7 +826,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Common
         [DataMember]
         public bool IsVesselAlternateIdMandatory { get; set; }
         [DataMember]
-        public string GblSettings { get; set; }
+        public Dictionary<string, string> GblSettings { get; set; }
         [DataMember]
         public string GblPrlFundRequestBankChargeText { get; set; }
     }
