@@ -17,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> UpdateEntityGLTransactionAuxiliary(object auxRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.UpdateResponse> UpdateEntityGLTransactionAuxiliary(object auxRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountLedgerOMNI/UpdateEntityGLTransactionAuxiliary", auxRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.Framework.Common.Model.Finance.UpdateResponse, object>("api/v1/AccountLedgerOMNI/UpdateEntityGLTransactionAuxiliary", auxRequest, cancellationToken);
         }
     }
 }

@@ -67,9 +67,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/AddRateSchedule", entity, cancellationToken);
         }
 
-        public Task<object> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Input.StatementGroupResponse> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, StatementGroupRequest>("api/v1/AccountsAPI/AddUpdateStatementGroup", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.Framework.Common.Model.Input.StatementGroupResponse, StatementGroupRequest>("api/v1/AccountsAPI/AddUpdateStatementGroup", request, cancellationToken);
         }
 
         public Task<List<InvoiceApprovalResult>> ApproveInvoices(ApproveInvoicesRequest request, CancellationToken cancellationToken)
@@ -157,9 +157,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<bool>("api/v1/AccountsAPI/CheckVesselShortNameExist?vccShortCode={0}", cancellationToken, QueryString.Value(vccShortCode));
         }
 
-        public Task<object> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken)
+        public Task<EvraTo.Contracts.Custom.Accounts.AssociateVoucherDetail> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, List<JournalType>>(string.Format("api/v1/AccountsAPI/CheckVoucherExist?coyId={0}&linkVoucher={1}", QueryString.Value(coyId), QueryString.Value(linkVoucher)), journalTypes, cancellationToken);
+            return this.PostAsJSon<EvraTo.Contracts.Custom.Accounts.AssociateVoucherDetail, List<JournalType>>(string.Format("api/v1/AccountsAPI/CheckVoucherExist?coyId={0}&linkVoucher={1}", QueryString.Value(coyId), QueryString.Value(linkVoucher)), journalTypes, cancellationToken);
         }
 
         public Task<List<GroupAccountMappingResponse>> CopyCustomerHOBInvoiceGroup(CopyCustomerHOBInvoiceGroupRequest request, CancellationToken cancellationToken)
@@ -317,14 +317,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EvraTo.Contracts.Custom.Accounts.PeriodEndOverviewAccrualDetail>, EvraTo.Framework.Common.Model.Finance.EntityAccrualDetailsOverviewRequest>("api/v1/AccountsAPI/FetchEntityAccrualDetailsOverview", request, cancellationToken);
         }
 
-        public Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken)
+        public Task<string> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GenerateCutomerStatementReport", request, cancellationToken);
+            return this.PostAsJSon<string, object>("api/v1/AccountsAPI/GenerateCutomerStatementReport", request, cancellationToken);
         }
 
-        public Task<object> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.EntPrepaymentVoucherDetail>> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GenerateEntPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
+            return this.Get<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.EntPrepaymentVoucherDetail>>("api/v1/AccountsAPI/GenerateEntPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
         }
 
         public Task<List<APCostApprovalLandingPageResponse>> GetAPCostApprovalOverview(object request, CancellationToken cancellationToken)
@@ -982,9 +982,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<GeneralLedgerVoucher, VoucherRequest>("api/v1/AccountsAPI/GetGLTransByCoyIdAndVoucherNo", requestParameters, cancellationToken);
         }
 
-        public Task<object> GetGLTransactionMemoRecipient(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetGLTransactionMemoRecipient(EvraTo.Framework.Common.Model.Finance.GetGLTransactionMemoRecipientRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGLTransactionMemoRecipient", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse, EvraTo.Framework.Common.Model.Finance.GetGLTransactionMemoRecipientRequest>("api/v1/AccountsAPI/GetGLTransactionMemoRecipient", request, cancellationToken);
         }
 
         public Task<GLVoucherCountDetail> GetGLVoucherCountByStatus(object coyId, DateTime value, object entity, CancellationToken cancellationToken)
@@ -1007,9 +1007,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId", request, cancellationToken);
         }
 
-        public Task<object> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionLine>>> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<VoucherRequest>>("api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionLine>>, CorePagedRequest<VoucherRequest>>("api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged", request, cancellationToken);
         }
 
         public Task<List<GltransactionLineLevelDocument>> GetGltransactionAutoVoucherLineLevelDocs(string accoutingCompanyId, DateTime? transactionDate, JournalType? journalType, CancellationToken cancellationToken)
@@ -1042,9 +1042,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<InvoiceComparatorDetail>>, CorePagedRequest<InvoiceComparatorSearchRequest>>("api/v1/AccountsAPI/GetInvComparatorListByMenuItem", request, cancellationToken);
         }
 
-        public Task<object> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentResponse>> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo", request, cancellationToken);
+            return this.PostAsJSon<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentResponse>, object>("api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo", request, cancellationToken);
         }
 
         public Task<List<InvoiceMemoResponse>> GetInvHeaderMemoByInvoiceId(GetInvHeaderMemoByInvoiceIdRequest request, CancellationToken cancellationToken)
@@ -1207,9 +1207,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<LedgerAuditLog>>("api/v1/AccountsAPI/GetLedgerLogs?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
-        public Task<object> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken)
+        public Task<EvraTo.Contracts.DtoClasses.GeneralLedgerNotesMain> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, GetLedgerNotesRequest>("api/v1/AccountsAPI/GetLedgerNotes", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.Contracts.DtoClasses.GeneralLedgerNotesMain, GetLedgerNotesRequest>("api/v1/AccountsAPI/GetLedgerNotes", request, cancellationToken);
         }
 
         public Task<List<GeneralLedgerTransactionDetailRecoveryMain>> GetLedgerRecoveryLines(string gltId, CancellationToken cancellationToken)
@@ -1242,9 +1242,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<RechargeRecoveryDocumentResponse>>("api/v1/AccountsAPI/GetLinkedRechargeRecoveryDocuments?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>> GetListTransactionByVoyage(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetListTransactionByVoyage", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>, object>("api/v1/AccountsAPI/GetListTransactionByVoyage", request, cancellationToken);
         }
 
         public Task<List<string>> GetMappedPrepaymentGLVoucher(MappedPrepaymentGLVoucherRequest request, CancellationToken cancellationToken)
@@ -1372,9 +1372,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SalesInvoiceTemplateData>>("api/v1/AccountsAPI/GetSalesTemplateSideList?isActiveStatus={0}", cancellationToken, QueryString.Value(isActiveStatus));
         }
 
-        public Task<object> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken)
+        public Task<EvraTo.Contracts.Custom.Accounts.GeneralLedgerSplitDetail> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetSplitDetailByGltId?gLTId={0}", cancellationToken, QueryString.Value(gLTId));
+            return this.Get<EvraTo.Contracts.Custom.Accounts.GeneralLedgerSplitDetail>("api/v1/AccountsAPI/GetSplitDetailByGltId?gLTId={0}", cancellationToken, QueryString.Value(gLTId));
         }
 
         public Task<object> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken)
@@ -1392,9 +1392,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TechnicalCostSplitUp>, TechnicalCostSplitUpRequest>("api/v1/AccountsAPI/GetTechCostSplitupsByBudget", request, cancellationToken);
         }
 
-        public Task<object> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionDetail>>> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetTransactionsByAccountCodePaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionDetail>>, object>("api/v1/AccountsAPI/GetTransactionsByAccountCodePaged", request, cancellationToken);
         }
 
         public Task<List<UnitOfMeasureMain>> GetUnitOfMeasureList(CancellationToken cancellationToken)
@@ -1472,9 +1472,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<AccountVesselManagementDetail>>("api/v1/AccountsAPI/GetVesselManagementByAccId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
-        public Task<object> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>, object>("api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun", request, cancellationToken);
         }
 
         public Task<List<InvoiceAuditLogDetail>> GetVesselSalesInvoiceAuditLog(object invoiceId, CancellationToken cancellationToken)
@@ -1512,9 +1512,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselSalesInvoiceTemplateType>>("api/v1/AccountsAPI/GetVesselSalesInvoiceTemplateType", cancellationToken);
         }
 
-        public Task<object> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>, object>("api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun", request, cancellationToken);
         }
 
         public Task<InvoiceTemplateDetails> GetVesselSalesTemplateDetail(string invoiceTemplateID, CancellationToken cancellationToken)
@@ -1522,14 +1522,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InvoiceTemplateDetails>("api/v1/AccountsAPI/GetVesselSalesTemplateDetail?invoiceTemplateID={0}", cancellationToken, QueryString.Value(invoiceTemplateID));
         }
 
-        public Task<object> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<ViewSalesInvoiceRequest>>("api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>, CorePagedRequest<ViewSalesInvoiceRequest>>("api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail", request, cancellationToken);
         }
 
-        public Task<object> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<ViewSalesInvoiceRequest>>("api/v1/AccountsAPI/GetViewSalesInvoiceDetail", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>, CorePagedRequest<ViewSalesInvoiceRequest>>("api/v1/AccountsAPI/GetViewSalesInvoiceDetail", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<VoucherSummary>>> GetVoucherSummaryListPaged(CorePagedRequest<SearchVoucherRequest> request, CancellationToken cancellationToken)
@@ -1702,9 +1702,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EvraTo.Framework.Common.Model.Finance.EntityPostingResult, InvoiceHeaderEditEntityResponse>("api/v1/AccountsAPI/SaveEntityInvoice", entity, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(EvraTo.Framework.Common.Model.Finance.SaveGeneralLedgerMemoRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/AccountsAPI/SaveGeneralLedgerMemo", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EvraTo.Framework.Common.Model.Finance.SaveGeneralLedgerMemoRequest>("api/v1/AccountsAPI/SaveGeneralLedgerMemo", request, cancellationToken);
         }
 
         public Task<UpdateResponse<GeneralLedgerVoucher>> SaveGeneralLedgerVoucher(object entity, CancellationToken cancellationToken)
@@ -1892,9 +1892,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateEntityComparatorInvoiceDetail", entity, cancellationToken);
         }
 
-        public Task<object> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken)
+        public Task<bool> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/UpdateEntityGLTransactionState", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateEntityGLTransactionState", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> UpdateGLTransactionState(UpdGlTransactionStateReq updGlTransactionStateReq, CancellationToken cancellationToken)

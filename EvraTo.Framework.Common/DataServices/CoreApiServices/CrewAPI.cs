@@ -42,9 +42,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewRanksDetailsResponse>, CrewRanksDetailsRequest>("api/v1/CrewAPI/GetCrewRanks", request, cancellationToken);
         }
 
-        public Task<object> GetMasterCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.MasterRankRes>> GetMasterCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewRanksDetailsRequest>("api/v1/CrewAPI/GetMasterCrewRanks", request, cancellationToken);
+            return this.PostAsJSon<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.MasterRankRes>, CrewRanksDetailsRequest>("api/v1/CrewAPI/GetMasterCrewRanks", request, cancellationToken);
         }
 
         public Task<List<TempCrewPersonalDetailsResponse>> GetTempCrewPersonalDetails(TempCrewPersonalDetailsRequest crewRequest, CancellationToken cancellationToken)

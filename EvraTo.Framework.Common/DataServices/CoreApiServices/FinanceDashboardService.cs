@@ -76,14 +76,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntityO2CDisputedInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntityDisputedInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntityO2CSalesInvoiceApprovedDetailViewModel>> GetO2CEntitySalesInvoiceCreditNoteApprovedDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EntityO2CDisputedInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntityO2CSalesInvoiceApprovedDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<List<EntityO2CDisputedInvoiceDetailViewModel>> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntityO2CUnallocatedPaymentDetailViewModel>> GetO2CUnallocatedPaymentDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EntityO2CDisputedInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntityO2CUnallocatedPaymentDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetO2CUnallocatedPaymentDetail", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<SeniorMgmtEntityInvoiceCountResponse> GetSrMgmtEntityCountSummary(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
@@ -91,9 +91,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<SeniorMgmtEntityInvoiceCountResponse, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityCountSummary", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntitySrMgmtJournalDetailViewModel>> GetSrMgmtEntityJournalDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntitySrMgmtJournalDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityJournalDetail", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<List<EntitySrMgmtNonPOInvoiceDetailViewModel>> GetSrMgmtEntityNonPOInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
@@ -101,9 +101,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<EntitySrMgmtNonPOInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityNonPOInvoiceDetail", invoiceRequestParameters, cancellationToken);
         }
 
-        public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
+        public Task<List<EntitySrMgmtPurchaseOrderDetailViewModel>> GetSrMgmtEntityPurchaseOrderDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<EntitySrMgmtSalesInvoiceDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail", invoiceRequestParameters, cancellationToken);
+            return this.PostAsJSon<List<EntitySrMgmtPurchaseOrderDetailViewModel>, InvoiceRequestParameters>("api/v1/FinanceDashboardAPI/GetSrMgmtEntityPurchaseOrderDetail", invoiceRequestParameters, cancellationToken);
         }
 
         public Task<List<EntitySrMgmtSalesInvoiceDetailViewModel>> GetSrMgmtEntitySalesInvoiceDetail(InvoiceRequestParameters invoiceRequestParameters, CancellationToken cancellationToken)

@@ -11,6 +11,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountLedgerOMNI/UpdateEntityGLTransactionAuxiliary
         /// </summary>
-        Task<object> UpdateEntityGLTransactionAuxiliary(object auxRequest, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.UpdateResponse> UpdateEntityGLTransactionAuxiliary(object auxRequest, CancellationToken cancellationToken);
     }
 }

@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/AddUpdateStatementGroup
         /// </summary>
-        Task<object> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Input.StatementGroupResponse> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ApproveInvoices
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckVoucherExist
         /// </summary>
-        Task<object> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.Custom.Accounts.AssociateVoucherDetail> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup
@@ -312,12 +312,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GenerateCutomerStatementReport
         /// </summary>
-        Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken);
+        Task<string> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GenerateEntPrepaymentVouchers
         /// </summary>
-        Task<object> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.EntPrepaymentVoucherDetail>> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAPCostApprovalOverview
@@ -977,7 +977,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLTransactionMemoRecipient
         /// </summary>
-        Task<object> GetGLTransactionMemoRecipient(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetGLTransactionMemoRecipient(EvraTo.Framework.Common.Model.Finance.GetGLTransactionMemoRecipientRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGLVoucherCountByStatus
@@ -1002,7 +1002,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged
         /// </summary>
-        Task<object> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionLine>>> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs
@@ -1037,7 +1037,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo
         /// </summary>
-        Task<object> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentResponse>> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvHeaderMemoByInvoiceId
@@ -1202,7 +1202,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLedgerNotes
         /// </summary>
-        Task<object> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.DtoClasses.GeneralLedgerNotesMain> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLedgerRecoveryLines
@@ -1237,7 +1237,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetListTransactionByVoyage
         /// </summary>
-        Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>> GetListTransactionByVoyage(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher
@@ -1367,7 +1367,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSplitDetailByGltId
         /// </summary>
-        Task<object> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.Custom.Accounts.GeneralLedgerSplitDetail> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetStatementGroupListByCoyId
@@ -1387,7 +1387,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetTransactionsByAccountCodePaged
         /// </summary>
-        Task<object> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionDetail>>> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetUnitOfMeasureList
@@ -1467,7 +1467,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun
         /// </summary>
-        Task<object> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceAuditLog
@@ -1507,7 +1507,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun
         /// </summary>
-        Task<object> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesTemplateDetail
@@ -1517,12 +1517,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail
         /// </summary>
-        Task<object> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetViewSalesInvoiceDetail
         /// </summary>
-        Task<object> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVoucherSummaryListPaged
@@ -1697,7 +1697,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerMemo
         /// </summary>
-        Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(EvraTo.Framework.Common.Model.Finance.SaveGeneralLedgerMemoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerVoucher
@@ -1887,7 +1887,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateEntityGLTransactionState
         /// </summary>
-        Task<object> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateGLTransactionState

@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/GetMasterCrewRanks
         /// </summary>
-        Task<object> GetMasterCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.MasterRankRes>> GetMasterCrewRanks(CrewRanksDetailsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewAPI/GetTempCrewPersonalDetails

@@ -11,6 +11,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/InsuranceAPI/GetInsuranceAuxByCoy
         /// </summary>
-        Task<object> GetInsuranceAuxByCoy(object insuranceCodeReq, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InsuranceCodeRes>> GetInsuranceAuxByCoy(object insuranceCodeReq, CancellationToken cancellationToken);
     }
 }

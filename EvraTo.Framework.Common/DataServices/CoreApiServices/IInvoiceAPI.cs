@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/InvoiceAPI/GetInvoiceHeaderDetails
         /// </summary>
-        Task<object> GetInvoiceHeaderDetails(string coyId, string voucherNo, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.InvoiceHeaderDetailResponse> GetInvoiceHeaderDetails(string coyId, string voucherNo, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InvoiceAPI/GetSalesInvAwaitingApprovalCount
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails
         /// </summary>
-        Task<object> GetSalesInvoicePaymentDetails(string coyId, string voucherNo, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.SalesInvoicePaymentDetailResponse>> GetSalesInvoicePaymentDetails(string coyId, string voucherNo, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/InvoiceAPI/UpdateInactiveInvoices

@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VVoyageAPI/GetNationality
         /// </summary>
-        Task<object> GetNationality(object nationalityReq, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.NationalityRes>> GetNationality(object nationalityReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VVoyageAPI/SaveDigitalNoonVerificationBatchDetail

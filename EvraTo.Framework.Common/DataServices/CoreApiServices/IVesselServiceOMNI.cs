@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselServiceOMNI/GetVesselAuxByAuxCodes
         /// </summary>
-        Task<object> GetVesselAuxByAuxCodes(object vesselAuxReq, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.VesselAuxRes>> GetVesselAuxByAuxCodes(object vesselAuxReq, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselServiceOMNI/GetVesselDetails

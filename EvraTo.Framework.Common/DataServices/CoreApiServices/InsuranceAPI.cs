@@ -17,9 +17,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetInsuranceAuxByCoy(object insuranceCodeReq, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InsuranceCodeRes>> GetInsuranceAuxByCoy(object insuranceCodeReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/InsuranceAPI/GetInsuranceAuxByCoy", insuranceCodeReq, cancellationToken);
+            return this.PostAsJSon<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InsuranceCodeRes>, object>("api/v1/InsuranceAPI/GetInsuranceAuxByCoy", insuranceCodeReq, cancellationToken);
         }
     }
 }

@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetInvoiceHeaderDetails(string coyId, string voucherNo, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.InvoiceHeaderDetailResponse> GetInvoiceHeaderDetails(string coyId, string voucherNo, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/InvoiceAPI/GetInvoiceHeaderDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
+            return this.Get<EvraTo.Framework.Common.Model.Finance.InvoiceHeaderDetailResponse>("api/v1/InvoiceAPI/GetInvoiceHeaderDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
         }
 
         public Task<int?> GetSalesInvAwaitingApprovalCount(SalesInvAwaitingApprovalCountRequest request, CancellationToken cancellationToken)
@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int?, SalesInvAwaitingApprovalCountRequest>("api/v1/InvoiceAPI/GetSalesInvAwaitingApprovalCount", request, cancellationToken);
         }
 
-        public Task<object> GetSalesInvoicePaymentDetails(string coyId, string voucherNo, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.SalesInvoicePaymentDetailResponse>> GetSalesInvoicePaymentDetails(string coyId, string voucherNo, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
+            return this.Get<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.SalesInvoicePaymentDetailResponse>>("api/v1/InvoiceAPI/GetSalesInvoicePaymentDetails?coyId={0}&voucherNo={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNo));
         }
 
         public Task<bool> UpdateInactiveInvoices(List<string> request, CancellationToken cancellationToken)

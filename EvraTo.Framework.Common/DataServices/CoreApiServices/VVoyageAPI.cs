@@ -18,9 +18,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetNationality(object nationalityReq, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.NationalityRes>> GetNationality(object nationalityReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VVoyageAPI/GetNationality", nationalityReq, cancellationToken);
+            return this.PostAsJSon<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.NationalityRes>, object>("api/v1/VVoyageAPI/GetNationality", nationalityReq, cancellationToken);
         }
 
         public Task<bool> SaveDigitalNoonVerificationBatchDetail(SaveDigitalNoonVerificationBatchDetailRequest request, CancellationToken cancellationToken)

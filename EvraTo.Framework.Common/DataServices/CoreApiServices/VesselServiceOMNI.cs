@@ -20,9 +20,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetVesselAuxByAuxCodes(object vesselAuxReq, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.VesselAuxRes>> GetVesselAuxByAuxCodes(object vesselAuxReq, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselServiceOMNI/GetVesselAuxByAuxCodes", vesselAuxReq, cancellationToken);
+            return this.PostAsJSon<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.VesselAuxRes>, object>("api/v1/VesselServiceOMNI/GetVesselAuxByAuxCodes", vesselAuxReq, cancellationToken);
         }
 
         public Task<List<VesselOwnerResponse>> GetVesselDetails(object request, CancellationToken cancellationToken)

@@ -131,7 +131,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GenerateConsolidatedPrepaymentVouchers
         /// </summary>
-        Task<object> GenerateConsolidatedPrepaymentVouchers(object prepayment, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.ConsolidatedPrepaymentVoucherDetailRes>> GenerateConsolidatedPrepaymentVouchers(object prepayment, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GenerateDocIdForPurchInv
@@ -206,7 +206,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsInvoiceComparatorInvDetails
         /// </summary>
-        Task<object> GetConsInvoiceComparatorInvDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceComparatorConsDetailResponse>>> GetConsInvoiceComparatorInvDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsPurchaseLedgerInvoicesDetails
@@ -221,12 +221,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount
         /// </summary>
-        Task<object> GetConsolidatedGLVoucherCount(ConsolidatedGLVoucherCountRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.ConsolidatedGLVoucherCountResponse> GetConsolidatedGLVoucherCount(ConsolidatedGLVoucherCountRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedGLVoucherDetails
         /// </summary>
-        Task<object> GetConsolidatedGLVoucherDetails(object searchFilter, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ConsolidatedGLVoucherDetailsResponse>>> GetConsolidatedGLVoucherDetails(object searchFilter, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedGLVoucherMapping
@@ -237,6 +237,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// GET api/v1/SSFinanceAPI/GetConsolidatedPrepaymentsCount
         /// </summary>
         Task<int?> GetConsolidatedPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSFinanceAPI/GetConsolidatedPrepaymentsPaged
+        /// </summary>
+        Task<PagedResponse<List<EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts.ConsolidatedPrepaymentLineDetailResponse>>> GetConsolidatedPrepaymentsPaged(CorePagedRequest<EntityPrepaymentLineDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetConsolidatedSalesInvoiceDetailByInvId
@@ -266,7 +271,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntPurchLedgerGroup
         /// </summary>
-        Task<object> GetEntPurchLedgerGroup(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.PurchaseLedgerGroupInvoiceDetail>>> GetEntPurchLedgerGroup(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntPurchLedgerInvDetails
@@ -306,7 +311,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices
         /// </summary>
-        Task<object> GetEntSalesLedgerInvoices(SalesLedgerInvPagedRequest req, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>> GetEntSalesLedgerInvoices(SalesLedgerInvPagedRequest req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityCostApprovalDetails
@@ -321,7 +326,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList
         /// </summary>
-        Task<object> GetEntityPurchLedgerInvoiceList(PurchLedgerInvSearchPagedRequest purchaseLedgerSearchRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityPurchaseLedgerInvoiceList>>> GetEntityPurchLedgerInvoiceList(PurchLedgerInvSearchPagedRequest purchaseLedgerSearchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntitySalesLedgerGroupInvoices
@@ -376,7 +381,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetGLConsolidatedRecentVouchers
         /// </summary>
-        Task<object> GetGLConsolidatedRecentVouchers(string parentCoy, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLConsolidatedRecentVouchersResponse>> GetGLConsolidatedRecentVouchers(string parentCoy, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetGLVoucherMapping
@@ -386,7 +391,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetGLVouchersScheduleDetails
         /// </summary>
-        Task<object> GetGLVouchersScheduleDetails(CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLVouchersScheduleDetailsResponse>> GetGLVouchersScheduleDetails(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetGenerateInvForSplitRNR
@@ -396,7 +401,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetGeneratedBankFileDetailsPaged
         /// </summary>
-        Task<object> GetGeneratedBankFileDetailsPaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GeneratedBankFileDetailResponse>>> GetGeneratedBankFileDetailsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHOBBatchCustomerDetails
@@ -496,7 +501,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesGroupedInvoiceConsolidatedDetails
         /// </summary>
-        Task<object> GetSalesGroupedInvoiceConsolidatedDetails(object searchGroupedRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.SalesGroupedInvoiceConsolidatedDetail>>> GetSalesGroupedInvoiceConsolidatedDetails(object searchGroupedRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetSalesInvConsAwaitingApprovalCount
@@ -541,12 +546,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetTransactionConsDetails
         /// </summary>
-        Task<object> GetTransactionConsDetails(object filters, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.TransactionConsDetailResponse>>> GetTransactionConsDetails(object filters, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetVesPurLedgerGroupedInvoiceConsDetails
         /// </summary>
-        Task<object> GetVesPurLedgerGroupedInvoiceConsDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.VesPurchaseLedgerGroupedInvConsDetailResponse>>> GetVesPurLedgerGroupedInvoiceConsDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetVesPurchLedgerConsolidatedInvoiceList

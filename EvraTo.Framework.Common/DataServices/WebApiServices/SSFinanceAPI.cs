@@ -136,9 +136,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<SeafarerRecoveryDuplicatesResponse>>, object>("api/v1/SSFinanceAPI/FetchSeafarerRecoveryDuplicateDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GenerateConsolidatedPrepaymentVouchers(object prepayment, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.ConsolidatedPrepaymentVoucherDetailRes>> GenerateConsolidatedPrepaymentVouchers(object prepayment, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GenerateConsolidatedPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
+            return this.Get<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.ConsolidatedPrepaymentVoucherDetailRes>>("api/v1/SSFinanceAPI/GenerateConsolidatedPrepaymentVouchers?prepayment={0}", cancellationToken, QueryString.Value(prepayment));
         }
 
         public Task<string> GenerateDocIdForPurchInv(InvoiceHdrRequest invoiceHdrRequest, CancellationToken cancellationToken)
@@ -211,9 +211,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, CompleteAuxCodeRequest>("api/v1/SSFinanceAPI/GetCompleteAuxCode", request, cancellationToken);
         }
 
-        public Task<object> GetConsInvoiceComparatorInvDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceComparatorConsDetailResponse>>> GetConsInvoiceComparatorInvDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsInvoiceComparatorInvDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceComparatorConsDetailResponse>>, object>("api/v1/SSFinanceAPI/GetConsInvoiceComparatorInvDetails", searchRequest, cancellationToken);
         }
 
         public Task<bool> GetConsPurchaseLedgerInvoicesDetails(object searchRequest, CancellationToken cancellationToken)
@@ -226,14 +226,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<AccountBalanceConsDetailResponse>>, object>("api/v1/SSFinanceAPI/GetConsolidatedAccountBalance", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetConsolidatedGLVoucherCount(ConsolidatedGLVoucherCountRequest request, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.ConsolidatedGLVoucherCountResponse> GetConsolidatedGLVoucherCount(ConsolidatedGLVoucherCountRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, ConsolidatedGLVoucherCountRequest>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.Framework.Common.Model.Finance.ConsolidatedGLVoucherCountResponse, ConsolidatedGLVoucherCountRequest>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherCount", request, cancellationToken);
         }
 
-        public Task<object> GetConsolidatedGLVoucherDetails(object searchFilter, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ConsolidatedGLVoucherDetailsResponse>>> GetConsolidatedGLVoucherDetails(object searchFilter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherDetails", searchFilter, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ConsolidatedGLVoucherDetailsResponse>>, object>("api/v1/SSFinanceAPI/GetConsolidatedGLVoucherDetails", searchFilter, cancellationToken);
         }
 
         public Task<ConsolidatedGLVoucherMappingResponse> GetConsolidatedGLVoucherMapping(object request, CancellationToken cancellationToken)
@@ -244,6 +244,11 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         public Task<int?> GetConsolidatedPrepaymentsCount(object accountingCompanyId, CancellationToken cancellationToken)
         {
             return this.Get<int?>("api/v1/SSFinanceAPI/GetConsolidatedPrepaymentsCount?accountingCompanyId={0}", cancellationToken, QueryString.Value(accountingCompanyId));
+        }
+
+        public Task<PagedResponse<List<EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts.ConsolidatedPrepaymentLineDetailResponse>>> GetConsolidatedPrepaymentsPaged(CorePagedRequest<EntityPrepaymentLineDetailRequest> request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<PagedResponse<List<EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts.ConsolidatedPrepaymentLineDetailResponse>>, CorePagedRequest<EntityPrepaymentLineDetailRequest>>("api/v1/SSFinanceAPI/GetConsolidatedPrepaymentsPaged", request, cancellationToken);
         }
 
         public Task<InvoiceTemporaryHeader> GetConsolidatedSalesInvoiceDetailByInvId(object invoiceId, CancellationToken cancellationToken)
@@ -271,9 +276,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<AccountBalanceDetail>>, object>("api/v1/SSFinanceAPI/GetEntAccountBalanceForAccCompany", entAccountBalancesPagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEntPurchLedgerGroup(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.PurchaseLedgerGroupInvoiceDetail>>> GetEntPurchLedgerGroup(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntPurchLedgerGroup", pagedRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.PurchaseLedgerGroupInvoiceDetail>>, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntPurchLedgerGroup", pagedRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<PurchaseLedgerInvoiceDetail>>> GetEntPurchLedgerInvDetails(PurchLedgerInvSearchPagedRequest pagedRequest, CancellationToken cancellationToken)
@@ -311,9 +316,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<SalesLedgerInvoiceWithOtherDetailResponse>>, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvCustomers", salesLedgerInvPagedRequest, cancellationToken);
         }
 
-        public Task<object> GetEntSalesLedgerInvoices(SalesLedgerInvPagedRequest req, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>> GetEntSalesLedgerInvoices(SalesLedgerInvPagedRequest req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices", req, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.SalesLedgerInvoiceDetail>>, SalesLedgerInvPagedRequest>("api/v1/SSFinanceAPI/GetEntSalesLedgerInvoices", req, cancellationToken);
         }
 
         public Task<object> GetEntityCostApprovalDetails(object costApprovalRequest, CancellationToken cancellationToken)
@@ -326,9 +331,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSFinanceAPI/GetEntityGLRecoveryAuxDetailsByGlrId?glrId={0}", cancellationToken, QueryString.Value(glrId));
         }
 
-        public Task<object> GetEntityPurchLedgerInvoiceList(PurchLedgerInvSearchPagedRequest purchaseLedgerSearchRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityPurchaseLedgerInvoiceList>>> GetEntityPurchLedgerInvoiceList(PurchLedgerInvSearchPagedRequest purchaseLedgerSearchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList", purchaseLedgerSearchRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.EntityPurchaseLedgerInvoiceList>>, PurchLedgerInvSearchPagedRequest>("api/v1/SSFinanceAPI/GetEntityPurchLedgerInvoiceList", purchaseLedgerSearchRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<SalesLedgerInvoiceDetail>>> GetEntitySalesLedgerGroupInvoices(SalesLedgerInvPagedRequest pagedRequest, CancellationToken cancellationToken)
@@ -381,9 +386,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<FundReqSelectedMemoDetails>("api/v1/SSFinanceAPI/GetFundReqSelectedMemoDetails?memoId={0}", cancellationToken, QueryString.Value(memoId));
         }
 
-        public Task<object> GetGLConsolidatedRecentVouchers(string parentCoy, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLConsolidatedRecentVouchersResponse>> GetGLConsolidatedRecentVouchers(string parentCoy, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetGLConsolidatedRecentVouchers?parentCoy={0}", cancellationToken, QueryString.Value(parentCoy));
+            return this.Get<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLConsolidatedRecentVouchersResponse>>("api/v1/SSFinanceAPI/GetGLConsolidatedRecentVouchers?parentCoy={0}", cancellationToken, QueryString.Value(parentCoy));
         }
 
         public Task<object> GetGLVoucherMapping(object glVoucherParams, CancellationToken cancellationToken)
@@ -391,9 +396,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<object>("api/v1/SSFinanceAPI/GetGLVoucherMapping?glVoucherParams={0}", cancellationToken, QueryString.Value(glVoucherParams));
         }
 
-        public Task<object> GetGLVouchersScheduleDetails(CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLVouchersScheduleDetailsResponse>> GetGLVouchersScheduleDetails(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetGLVouchersScheduleDetails", cancellationToken);
+            return this.Get<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLVouchersScheduleDetailsResponse>>("api/v1/SSFinanceAPI/GetGLVouchersScheduleDetails", cancellationToken);
         }
 
         public Task<bool> GetGenerateInvForSplitRNR(object hOBBatchProcReq, CancellationToken cancellationToken)
@@ -401,9 +406,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/GetGenerateInvForSplitRNR", hOBBatchProcReq, cancellationToken);
         }
 
-        public Task<object> GetGeneratedBankFileDetailsPaged(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GeneratedBankFileDetailResponse>>> GetGeneratedBankFileDetailsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetGeneratedBankFileDetailsPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GeneratedBankFileDetailResponse>>, object>("api/v1/SSFinanceAPI/GetGeneratedBankFileDetailsPaged", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<HOBBatchCustomerDetails>>> GetHOBBatchCustomerDetails(HOBBatchCustDetRequest hOBBatchCustDetRequest, CancellationToken cancellationToken)
@@ -501,9 +506,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<RelatedAccountingCompanyResponse>>, RelatedAccountingCompanyRequest>("api/v1/SSFinanceAPI/GetRelatedAccountingCompanyDetails", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetSalesGroupedInvoiceConsolidatedDetails(object searchGroupedRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.SalesGroupedInvoiceConsolidatedDetail>>> GetSalesGroupedInvoiceConsolidatedDetails(object searchGroupedRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetSalesGroupedInvoiceConsolidatedDetails", searchGroupedRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.SalesGroupedInvoiceConsolidatedDetail>>, object>("api/v1/SSFinanceAPI/GetSalesGroupedInvoiceConsolidatedDetails", searchGroupedRequest, cancellationToken);
         }
 
         public Task<int?> GetSalesInvConsAwaitingApprovalCount(SalesInvAwaitingApprovalCountRequest request, CancellationToken cancellationToken)
@@ -546,14 +551,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<SuspenseJournalResponse>>, object>("api/v1/SSFinanceAPI/GetSeafarerRecoverySuspenseJournals", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetTransactionConsDetails(object filters, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.TransactionConsDetailResponse>>> GetTransactionConsDetails(object filters, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetTransactionConsDetails?filters={0}", cancellationToken, QueryString.Value(filters));
+            return this.Get<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.TransactionConsDetailResponse>>>("api/v1/SSFinanceAPI/GetTransactionConsDetails?filters={0}", cancellationToken, QueryString.Value(filters));
         }
 
-        public Task<object> GetVesPurLedgerGroupedInvoiceConsDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.VesPurchaseLedgerGroupedInvConsDetailResponse>>> GetVesPurLedgerGroupedInvoiceConsDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetVesPurLedgerGroupedInvoiceConsDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.VesPurchaseLedgerGroupedInvConsDetailResponse>>, object>("api/v1/SSFinanceAPI/GetVesPurLedgerGroupedInvoiceConsDetails", searchRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<VesPurLedConsInvoiceListResponse>>> GetVesPurchLedgerConsolidatedInvoiceList(object searchRequest, CancellationToken cancellationToken)

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string EntityOrVesselName { get; set; }
         [DataMember]
-        public string MemoToSave { get; set; }
+        public EvraTo.Contracts.DtoClasses.GeneralLedgerMemoMain MemoToSave { get; set; }
         [DataMember]
         public string RepliedToMemoId { get; set; }
     }

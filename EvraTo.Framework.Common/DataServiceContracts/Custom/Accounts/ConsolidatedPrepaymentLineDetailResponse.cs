@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
         [DataMember]
         public string DocumentIdentifier { get; set; }
         [DataMember]
-        public decimal? InvoiceAmount { get; set; }
+        public decimal InvoiceAmount { get; set; }
         [DataMember]
         public string AccountCode { get; set; }
         [DataMember]
@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
         [DataMember]
         public string FipId { get; set; }
         [DataMember]
-        public DateTime? InhDatePost { get; set; }
+        public DateTime InhDatePost { get; set; }
         [DataMember]
         public string LineCoyId { get; set; }
         [DataMember]
