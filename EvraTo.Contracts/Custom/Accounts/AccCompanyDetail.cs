@@ -47,7 +47,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string AbsId { get; set; }
         [DataMember]
-        public string AccountingCompanyStatusCode { get; set; }
+        public AccountingCompanyStatusCode AccountingCompanyStatusCode { get; set; }
         [DataMember]
         public bool? CoySalesInvServicePeriodDates { get; set; }
         [DataMember]

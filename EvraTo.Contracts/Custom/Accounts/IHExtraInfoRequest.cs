@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public string InvoiceVoucherIds { get; set; }
+        public System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> InvoiceVoucherIds { get; set; }
         [DataMember]
         public DateTime? InvoicePromisedDate { get; set; }
     }

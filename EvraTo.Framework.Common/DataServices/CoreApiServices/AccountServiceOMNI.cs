@@ -31,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AccountingCompanyDetails>, List<string>>("api/v1/AccountServiceOMNI/GetAccCompanyDetails", coyIds, cancellationToken);
         }
 
-        public Task<object> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.AccountingCompanyAuxListResponse>> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountServiceOMNI/GetCoyAuxDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.AccountingCompanyAuxListResponse>>("api/v1/AccountServiceOMNI/GetCoyAuxDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<List<CoyDetailsResponse>> GetCoyDetailsByCoyIds(CoyDetailsRequest request, CancellationToken cancellationToken)

@@ -1002,9 +1002,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<AuxiliaryResponse>>, CorePagedRequest<GetGeneralAuxListByTypePagedRequest>>("api/v1/AccountsAPI/GetGeneralAuxListByTypePaged", request, cancellationToken);
         }
 
-        public Task<object> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.Contracts.DtoClasses.GeneralLedgerMemoMain>> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId", request, cancellationToken);
+            return this.PostAsJSon<System.Collections.Generic.List<EvraTo.Contracts.DtoClasses.GeneralLedgerMemoMain>, object>("api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId", request, cancellationToken);
         }
 
         public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionLine>>> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken)
@@ -1377,9 +1377,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<EvraTo.Contracts.Custom.Accounts.GeneralLedgerSplitDetail>("api/v1/AccountsAPI/GetSplitDetailByGltId?gLTId={0}", cancellationToken, QueryString.Value(gLTId));
         }
 
-        public Task<object> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetStatementGroupListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>>("api/v1/AccountsAPI/GetStatementGroupListByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<List<TaxCodeAndRate>> GetTaxCodesAndRates(string countryId, CancellationToken cancellationToken)

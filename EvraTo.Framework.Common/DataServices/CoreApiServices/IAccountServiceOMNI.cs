@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountServiceOMNI/GetCoyAuxDetails
         /// </summary>
-        Task<object> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.AccountingCompanyAuxListResponse>> GetCoyAuxDetails(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetCoyDetailsByCoyIds

@@ -997,7 +997,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId
         /// </summary>
-        Task<object> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Contracts.DtoClasses.GeneralLedgerMemoMain>> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged
@@ -1372,7 +1372,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetStatementGroupListByCoyId
         /// </summary>
-        Task<object> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetTaxCodesAndRates

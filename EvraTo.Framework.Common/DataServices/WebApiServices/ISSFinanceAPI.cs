@@ -211,7 +211,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsPurchaseLedgerInvoicesDetails
         /// </summary>
-        Task<bool> GetConsPurchaseLedgerInvoicesDetails(object searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<PurchaseLedgerInvConsResponse>>> GetConsPurchaseLedgerInvoicesDetails(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsolidatedAccountBalance
@@ -386,7 +386,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetGLVoucherMapping
         /// </summary>
-        Task<object> GetGLVoucherMapping(object glVoucherParams, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Finance.GLVoucherMappingResponse> GetGLVoucherMapping(object glVoucherParams, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetGLVouchersScheduleDetails

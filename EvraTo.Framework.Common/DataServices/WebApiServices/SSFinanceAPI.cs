@@ -216,9 +216,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceComparatorConsDetailResponse>>, object>("api/v1/SSFinanceAPI/GetConsInvoiceComparatorInvDetails", searchRequest, cancellationToken);
         }
 
-        public Task<bool> GetConsPurchaseLedgerInvoicesDetails(object searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<PurchaseLedgerInvConsResponse>>> GetConsPurchaseLedgerInvoicesDetails(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/GetConsPurchaseLedgerInvoicesDetails", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<PurchaseLedgerInvConsResponse>>, object>("api/v1/SSFinanceAPI/GetConsPurchaseLedgerInvoicesDetails", searchRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<AccountBalanceConsDetailResponse>>> GetConsolidatedAccountBalance(object searchRequest, CancellationToken cancellationToken)
@@ -391,9 +391,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLConsolidatedRecentVouchersResponse>>("api/v1/SSFinanceAPI/GetGLConsolidatedRecentVouchers?parentCoy={0}", cancellationToken, QueryString.Value(parentCoy));
         }
 
-        public Task<object> GetGLVoucherMapping(object glVoucherParams, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Finance.GLVoucherMappingResponse> GetGLVoucherMapping(object glVoucherParams, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetGLVoucherMapping?glVoucherParams={0}", cancellationToken, QueryString.Value(glVoucherParams));
+            return this.Get<EvraTo.Framework.Common.Model.Finance.GLVoucherMappingResponse>("api/v1/SSFinanceAPI/GetGLVoucherMapping?glVoucherParams={0}", cancellationToken, QueryString.Value(glVoucherParams));
         }
 
         public Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.GLVouchersScheduleDetailsResponse>> GetGLVouchersScheduleDetails(CancellationToken cancellationToken)

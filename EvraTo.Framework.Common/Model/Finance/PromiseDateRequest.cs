@@ -7,6 +7,6 @@ namespace EvraTo.Framework.Common.Model.Finance
     public class PromiseDateRequest
     {
         [DataMember]
-        public List<object> InvoiceCoyVoucherIds { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> InvoiceCoyVoucherIds { get; set; }
     }
 }

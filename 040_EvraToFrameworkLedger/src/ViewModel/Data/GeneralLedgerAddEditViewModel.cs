@@ -565,7 +565,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         }
         private string _voucherNumber;
         private JournalType _voucherType;
-        public GeneralLedgerAddEditViewModel(INavigationContext context, AccCompanyDetail accountingCompany, string voucherNumber, JournalType journalType, GLVoucherStatus voucherStatus, Action<GeneralLedgerAddEditViewModel> onChecked, Action onAmountChanged, Func<string, bool> checkAccountCurrency, GeneralLedgerVoucherDetailViewModel item, bool enableEdit, Action onLinkVoucher, Action setRecoveryTotalAmount, AccCompanyCurrencyRateHelper accCompanyCurrencyRateHelper, bool isConsolidated = false)
+        public GeneralLedgerAddEditViewModel(INavigationContext context, AccCompanyDetail accountingCompany, string voucherNumber, JournalType journalType, GLVoucherStatus voucherStatus, Action<GeneralLedgerAddEditViewModel> onChecked, Action onAmountChanged, Func<string, bool> checkAccountCurrency, GeneralLedgerVoucherDetailViewModel item, bool enableEdit, Action onLinkVoucher = null, Action setRecoveryTotalAmount = null, AccCompanyCurrencyRateHelper accCompanyCurrencyRateHelper = null, bool isConsolidated = false)
             : base(item.Entity, context)
         {
             if (!this.IsInDesignMode)
@@ -614,7 +614,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
         }
 
-        public GeneralLedgerAddEditViewModel(INavigationContext context, AccCompanyDetail accountingCompany, string voucherNumber, JournalType journalType, Action<GeneralLedgerAddEditViewModel> onChecked, Action onAmountChanged, Func<string, bool> checkAccountCurrency, bool isEndOfMonthDateRestriction, Action setRecoveryTotalAmount, AccCompanyCurrencyRateHelper accCompanyCurrencyRateHelper, bool isConsolidated = false)
+        public GeneralLedgerAddEditViewModel(INavigationContext context, AccCompanyDetail accountingCompany, string voucherNumber, JournalType journalType, Action<GeneralLedgerAddEditViewModel> onChecked, Action onAmountChanged, Func<string, bool> checkAccountCurrency = null, bool isEndOfMonthDateRestriction = false, Action setRecoveryTotalAmount = null, AccCompanyCurrencyRateHelper accCompanyCurrencyRateHelper = null, bool isConsolidated = false)
             : base(context)
         {
             _enableEdit = true;

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Model.Dashboards.FinanceDashboard
         [DataMember]
         public AccountingCompanyPreview AccCompPreview { get; set; }
         [DataMember]
-        public List<object> AccoutingCompanyDetails { get; set; }
+        public EvraTo.Contracts.Custom.Accounts.AccCompanyDetail AccoutingCompanyDetails { get; set; }
         [DataMember]
         public JournalType? EntryType { get; set; }
         [DataMember]

@@ -513,7 +513,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
         /// instance. It returns only successfully uploaded accounting-voucher documents for the
         /// given company and match ids.
         /// </summary>
-        public static async Task<List<CloudDocumentSearchResponse>> GetCloudDocumentList(List<string> MatchIds, string accountingCompanyId, CancellationToken token)
+        public static async Task<List<CloudDocumentSearchResponse>> GetCloudDocumentList(List<string> MatchIds, string accountingCompanyId, CancellationToken token = default(CancellationToken))
         {
             var present = ServiceLocator.Current.GetInstance<IViewModelService>();
 

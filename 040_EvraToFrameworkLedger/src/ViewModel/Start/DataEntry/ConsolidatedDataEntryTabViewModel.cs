@@ -553,7 +553,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             {
                 var source = new List<GeneralLedgerAddEditViewModel>
                         {
-                            new GeneralLedgerAddEditViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), companyDetail :null, voucherTypeId: "160005ID", voucherType: JournalType.CashReceipt, voucherDetailstatus: GLVoucherStatus.Draft, refreshParent: null, removeLine: null, verifyCreditAccount: null, generalLedgerVoucherDetail: new GeneralLedgerVoucherDetailViewModel()
+                            new GeneralLedgerAddEditViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null, "160005ID", JournalType.CashReceipt, GLVoucherStatus.Draft, null, null, null, new GeneralLedgerVoucherDetailViewModel()
                                                                 {
                                                                     TransactionDate = DateTime.Now,
                                                                     Amount = amount,
@@ -571,7 +571,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                                                     {
                                                                         AccountId = "7685888"
                                                                     }
-                                                                }, enableEdit: Parameter.Entity.EnableEdit, onSave: null, refreshVoucher: null, baseCompanyCurrency: null, isChildVoucher: false)
+                                                                }, Parameter.Entity.EnableEdit, null, null, null, false)
                             {
                                 DebitAccountLookup = new ChartDetailAccountLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null, "DEBIT") { SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = "160031ID" }, NavigationContext) },
                                 CreditAccountLookup = new ChartDetailAccountLookupControlViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null, "CREDIT") { SelectedItem = new ChartAccountDetailResponseViewModel(new ChartAccountDetailResponse { AccountId = "160031ID" }, NavigationContext) },
@@ -583,7 +583,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                         };
                 // The design-time collection receives an empty AccCompanyDetail and no refresh
                 // callback, so it can only be displayed and not saved.
-                DataEntry = new ConsGeneralLedgerAddEditCollectionViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), source, new AccCompanyDetail(), null, refreshParent: null, true);
+                DataEntry = new ConsGeneralLedgerAddEditCollectionViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), source, new AccCompanyDetail(), null, null, true);
                 SummaryVisible = true;
             }
         }

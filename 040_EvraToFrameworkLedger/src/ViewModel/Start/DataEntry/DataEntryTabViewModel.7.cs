@@ -272,23 +272,23 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                                                                                          _voucher.VoucherNumber,
                                                                                                          _voucher.VoucherType,
                                                                                                          _voucher.Status,
-                                                                                                         guid: null,
-                                                                                                         saveAction: null,
-                                                                                                         addNewVoucher: null,
-                                                                                                         multipleTransactionLines: vd,
-                                                                                                         enableEdit: parameter.Entity.EnableEdit,
-                                                                                                         raiseCommandChanges: RaiseCommandChanges,
-                                                                                                         cleanUpDirty: null,
+                                                                                                         null,
+                                                                                                         null,
+                                                                                                         null,
+                                                                                                         vd,
+                                                                                                         parameter.Entity.EnableEdit,
+                                                                                                         RaiseCommandChanges,
+                                                                                                         null,
                                                                                                          _accCompanyCurrencyRateHelper,
-                                                                                                         IsConsolidatedGLView: Parameter != null && Parameter.Entity != null ? Parameter.Entity.IsConsolidatedGLView : false)).ToList();
+                                                                                                         Parameter != null && Parameter.Entity != null ? Parameter.Entity.IsConsolidatedGLView : false)).ToList();
                 DataEntry = new GeneralLedgerAddEditCollectionViewModel(NavigationContext, 
                                                                         voucherWrappers, 
                                                                         parameter.Entity.AccoutingCompanyDetails, 
                                                                         _voucher, 
-                                                                        raiseCommandChanges: RaiseCommandChanges,                                                              
+                                                                        RaiseCommandChanges,                                                              
                                                                         _accCompanyCurrencyRateHelper,
                                                                         parameter.Entity.EnableEdit,
-                                                                        IsConsolidatedGLView: Parameter != null && Parameter.Entity != null ?  Parameter.Entity.IsConsolidatedGLView : false);
+                                                                        Parameter != null && Parameter.Entity != null ?  Parameter.Entity.IsConsolidatedGLView : false);
                 // This is reset before the first refresh, so the collection starts without state
                 // carried over from construction.
                 DataEntry.Reset();
