@@ -1,4 +1,5 @@
 using EvraTo.Contracts.DtoClasses;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System; 
 
@@ -12,6 +13,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class GeneralLedgerMemoMainViewModel : BaseEntityWrapper<GeneralLedgerMemoMain>
 	{
+		public GeneralLedgerMemoMainViewModel() { }
+		public GeneralLedgerMemoMainViewModel(GeneralLedgerMemoMain entity, INavigationContext context) : base(entity, context, false, true, true) { }
 		public string AccoutingCompanyId
 		{
 			get

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             }
         }
 
-        public CopyEditTransactionCollectionViewModel() : base(NavigationContext.DesignContext(), false)
+        public CopyEditTransactionCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
         }
 

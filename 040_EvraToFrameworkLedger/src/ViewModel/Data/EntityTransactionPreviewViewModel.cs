@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                                                 bool isMultiCurr,
                                                 System.Action gridAction = default,
                                                 RelayCommand downloadAllDocumentsCommand = default)
-                                                : base(context, autoPage: false)
+                                                : base(context, false)
         {
             // The field is always null at this point in a constructor, so this block always runs
             // and the paged request shares the same filter instance as Filters.
@@ -129,7 +129,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             _downloadAllDocumentsCommand = downloadAllDocumentsCommand;
         }
 
-        public EntityTransactionPreviewViewModel() : base(autoPage: false)
+        public EntityTransactionPreviewViewModel() : base(false)
         {
             if (IsInDesignMode)
             {

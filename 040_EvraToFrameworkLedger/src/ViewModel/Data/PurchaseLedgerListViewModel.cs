@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         #region INIT
 
         public PurchaseLedgerListViewModel(
-            INavigationContext context, VesselEntityType coyType, bool isCoyActive, bool isAgentInvoiceLinkAdvance)
+            INavigationContext context, VesselEntityType coyType, bool isCoyActive, bool isAgentInvoiceLinkAdvance = false)
             : base(context)
         {
             AutoPage = true;
@@ -218,7 +218,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 { Label = "Add Additional Document", Command = AddAdditionalDocumentCommand, Icon = "PlusGeometry", IsVisible = false });
 
 
-            SideDetailsView = new AgentsInvoiceSideViewModel(NavigationContext);
+            SideDetailsView = new AgentsInvoiceSideViewModel(NavigationContext, false);
             if (isAgentInvoiceLinkAdvance)
             {
                 if (SideDetailsView != null)

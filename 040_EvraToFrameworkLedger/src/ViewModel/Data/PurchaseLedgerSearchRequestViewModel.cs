@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         /// The same setup as the constructor above, with a crew ledger option added.
         /// IsCrewLedgerView is set first, so the status list below can use it.
         /// </summary>
-        public PurchaseLedgerSearchRequestViewModel(INavigationContext context, string accountingCompanyId, string chartHeaderId, Action searchParameterChanged, bool isEntityPurchaseLedger, UserMenuItem userMenuItem, bool headerIsVisible, bool isAgentView, bool isForAdvances, bool isCrewLedgerView)
+        public PurchaseLedgerSearchRequestViewModel(INavigationContext context, string accountingCompanyId = null, string chartHeaderId = null, Action searchParameterChanged = null, bool isEntityPurchaseLedger = false, UserMenuItem userMenuItem = null, bool headerIsVisible = false, bool isAgentView = false, bool isForAdvances = false, bool isCrewLedgerView = false)
           : base(context)
         {
             IsCrewLedgerView = isCrewLedgerView;

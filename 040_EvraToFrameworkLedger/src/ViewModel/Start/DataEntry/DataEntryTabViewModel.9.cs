@@ -105,7 +105,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                                     // Refreshes the company info before the cutoff is computed, so
                                     // the cutoff fields read below are current.
-                                    await Parameter.GetAccountCompanyAdditionalInfo();
+                                    await Parameter.GetAccountCompanyAdditionalInfo(false);
 
                                     // Each line refreshes its own cutoff and takes the current
                                     // status before Validate is called on it later.
@@ -327,7 +327,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
                                                             _changeTabsVisibility();
                                                         }
                                                         ClearNavigationContext();                                                       
-                                                        DisplayAlertAfterSave(result.Result.VoucherNumber);                                                        
+                                                        DisplayAlertAfterSave(result.Result.VoucherNumber, false, false);                                                        
                                                     }
                                                     else
                                                     {

@@ -15,7 +15,6 @@ using EvraTo.Framework.Ledger.Model;
 using EvraTo.Framework.Common.Helpers;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes;
-using CommonServiceLocator = CommonServiceLocator.ServiceLocator;
 using Formatting = Newtonsoft.Json.Formatting;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
@@ -385,7 +384,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             // The service locator's notification service keeps a reference to this view model
             // through this handler, so the tab stays reachable for as long as that service lives
             // unless the handler is removed elsewhere.
-            CommonServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived += AfterVoucherSaved;
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<INotificationService>().OnQueueResponseReceived += AfterVoucherSaved;
 
             // The vessel lookup reports selection changes through
             // VesselLookup_SelectedItemChanged, which drives the child and inter-vessel fields.

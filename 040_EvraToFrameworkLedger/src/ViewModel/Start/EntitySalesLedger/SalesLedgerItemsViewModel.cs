@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
         }
 
         public SalesLedgerItemsViewModel()
-            : this(NavigationContext.DesignContext())
+            : this(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

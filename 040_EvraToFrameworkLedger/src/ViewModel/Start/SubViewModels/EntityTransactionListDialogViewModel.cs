@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         // The original-currency balance column is shown only when the selected aux
                         // has a currency type equal to the foreign type key; a missing aux or
                         // empty currency type gives false.
-                        TransactionListControl.TransactionList = new EntityTransactionPreviewViewModel(NavigationContext, _searchFilters, null, DateTime.Now.Date, null, IsRunningBalanceOrig: TransactionListControl.IsRunningBalanceOrigChecked, showOrigBal: _selectdAux != null && !string.IsNullOrEmpty(_selectdAux.CurrencyType) ? _selectdAux.CurrencyType == EnumHelper.GetKeyValue(ChartDetailCurrencyType.Forgien) : false);
+                        TransactionListControl.TransactionList = new EntityTransactionPreviewViewModel(NavigationContext, _searchFilters, null, DateTime.Now.Date, null, TransactionListControl.IsRunningBalanceOrigChecked, _selectdAux != null && !string.IsNullOrEmpty(_selectdAux.CurrencyType) ? _selectdAux.CurrencyType == EnumHelper.GetKeyValue(ChartDetailCurrencyType.Forgien) : false);
                         // Subscribed before Refresh so the first completion is not missed; Search
                         // unsubscribes before replacing the list.
                         TransactionListControl.TransactionList.OnRefreshComplete += TransactionListControl.TransactionListOnRefresh;
@@ -228,7 +228,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                 // as set by Refresh.
                 _searchFilters.FromDate = FromDate.Value.Date;
                 _searchFilters.ToDate = ToDate.Value.Date;
-                TransactionListControl.TransactionList = new EntityTransactionPreviewViewModel(NavigationContext, _searchFilters, null, DateTime.Now.Date, null, IsRunningBalanceOrig: TransactionListControl.IsRunningBalanceOrigChecked, showOrigBal: _selectdAux != null && !string.IsNullOrEmpty(_selectdAux.CurrencyType) ? _selectdAux.CurrencyType == EnumHelper.GetKeyValue(ChartDetailCurrencyType.Forgien) : false);
+                TransactionListControl.TransactionList = new EntityTransactionPreviewViewModel(NavigationContext, _searchFilters, null, DateTime.Now.Date, null, TransactionListControl.IsRunningBalanceOrigChecked, _selectdAux != null && !string.IsNullOrEmpty(_selectdAux.CurrencyType) ? _selectdAux.CurrencyType == EnumHelper.GetKeyValue(ChartDetailCurrencyType.Forgien) : false);
                 TransactionListControl.TransactionList.OnRefreshComplete += TransactionListControl.TransactionListOnRefresh;
                 TransactionListControl.TransactionList.Refresh();
             }

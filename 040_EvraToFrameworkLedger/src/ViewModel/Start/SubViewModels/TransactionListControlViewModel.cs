@@ -462,7 +462,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         };
 
                         // A blank path means no file was produced, so nothing is opened.
-                        string path = await base.VMService.DataService.SolmeLixDocumentServiceAPI.DownloadInvoiceDocument(requestParams, cancelToken: cancelToken);
+                        string path = await base.VMService.DataService.SolmeLixDocumentServiceAPI.DownloadInvoiceDocument(requestParams, cancelToken);
                         if (!string.IsNullOrWhiteSpace(path))
                         {
                             // Process.Start opens the file with whatever program the shell

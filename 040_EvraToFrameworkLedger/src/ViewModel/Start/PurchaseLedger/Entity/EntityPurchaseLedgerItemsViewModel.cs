@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity
 		}
 
 		public EntityPurchaseLedgerItemsViewModel()
-			: this(NavigationContext.DesignContext())
+			: this(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
 		{
 		}
 

@@ -1075,7 +1075,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
                             EttId = selectedDocument.DocumentEttId,
                             CoyId = selectedDocument.AccountingCompanyID,
                             InhVoucher = selectedDocument.VoucherNumber
-                        }, cancelToken: cancelToken);
+                        }, cancelToken);
 
                     if (!string.IsNullOrWhiteSpace(path))
                     {
@@ -1124,7 +1124,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
                         {
                             EttId = invoiceComparatorDetails.EttId,
                             IndId = invoiceComparatorDetails.InvoiceDocumentId
-                        }, cancelToken: cancelToken);
+                        }, cancelToken);
 
                     if (!string.IsNullOrWhiteSpace(path))
                     {
@@ -1160,7 +1160,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Vessel
                     {
                         EttId = documentId,
                         EtxId = "GLAS00000020"              // Remittance Advice
-                    }, cancelToken: cancelToken);
+                    }, cancelToken);
 
                     if (!string.IsNullOrWhiteSpace(path))
                     {

@@ -670,7 +670,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                         EttId = selectedDocument.DocumentEttId,
                         CoyId = selectedDocument.AccountingCompanyID,
                         InhVoucher = selectedDocument.VoucherNumber
-                    }, cancelToken: cancelToken);
+                    }, cancelToken);
 
                     if (!string.IsNullOrWhiteSpace(path))
                     {
@@ -715,7 +715,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                     string path = await VMService.DataService.SolmeLixDocumentServiceAPI.DownloadInvoiceDocument(new Common.Model.DocumentAPI.DownloadInvoiceDocumentRequest()
                     {
                         IndId = documentId
-                    }, cancelToken: cancelToken);
+                    }, cancelToken);
                     if (!string.IsNullOrWhiteSpace(path))
                     {
                         Process.Start(path);
@@ -744,7 +744,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                     {
                         EttId = documentId,
                         EtxId = "GLAS00000020"
-                    }, cancelToken: cancelToken);
+                    }, cancelToken);
                     if (!string.IsNullOrWhiteSpace(path))
                     {
                         Process.Start(path);
