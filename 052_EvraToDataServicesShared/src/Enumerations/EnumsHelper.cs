@@ -128,7 +128,7 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return (T)Enum.Parse(typeof(T), name);
         }
 
-        public static bool HasValidEnumById<T>(string id)
+        public static bool HasValidEnumById<T>(this string id)
         {
             return GetEnumItemFromKeyValue(typeof(T), id) != null;
         }

@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.Document
         [DataMember]
         public List<string> MatchedIdentifiers { get; set; }
         [DataMember]
-        public string Status { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Document.CloudUploadStatus? Status { get; set; }
         [DataMember]
         public FieldInfo FieldInfo { get; set; }
         [DataMember]

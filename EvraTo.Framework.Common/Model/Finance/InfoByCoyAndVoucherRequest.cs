@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public int? VoucherNumber { get; set; }
+        public string VoucherNumber { get; set; }
     }
 }

@@ -7,5 +7,11 @@ namespace EvraTo.Framework.Common.Model.Finance
     {
         [DataMember]
         public int? VoucherNumber { get; set; }
+        [DataMember]
+        public bool IsSuccess { get; set; }
+        [DataMember]
+        public string ValidationError { get; set; }
+        [DataMember]
+        public string WebWorkerRequestID { get; set; }
     }
 }
