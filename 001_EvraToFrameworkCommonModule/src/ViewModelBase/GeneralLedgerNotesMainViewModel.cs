@@ -27,6 +27,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// it is null, OnNotesChanged does nothing.
 		/// </summary>
 		private System.Action _onNotesChanged;
+
+		/// <summary>
+		/// Sets the handler run whenever the notes change.
+		/// </summary>
+		public void ActionOnNotesChanged(System.Action onNotesChanged)
+		{
+			_onNotesChanged = onNotesChanged;
+		}
 		
 		public string AccountingCompanyId
 		{

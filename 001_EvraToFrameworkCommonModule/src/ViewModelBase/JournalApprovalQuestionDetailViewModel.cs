@@ -100,6 +100,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         private bool _isChecked;
+
+        /// <summary>
+        /// Whether the user has ticked this question; each change is reported to the owner.
+        /// </summary>
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                if (Set(() => IsChecked, ref _isChecked, value))
+                {
+                    OnIsCheckedChanged?.Invoke();
+                }
+            }
+        }
         #endregion
 
     }

@@ -262,7 +262,7 @@ namespace EvraTo.Framework.Ledger.Model
         {
             return new List<SalesLedgerGroupDetailViewModel>()
             {
-                new SalesLedgerGroupDetailViewModel(NavigationContext.DesignContext(), new SalesLedgerGroupDetail()
+                new SalesLedgerGroupDetailViewModel(new SalesLedgerGroupDetail()
                 {
                     Customer="NORDIC STAR",
                     CustomerType="V",
@@ -271,8 +271,8 @@ namespace EvraTo.Framework.Ledger.Model
                     TotalCurr=(decimal)872.88,
                     TotalBase=(decimal)8788.78,
                     AgeingDaysRange="491-494"
-                }),
-                new SalesLedgerGroupDetailViewModel(NavigationContext.DesignContext(), new SalesLedgerGroupDetail()
+                }, NavigationContext.DesignContext()),
+                new SalesLedgerGroupDetailViewModel(new SalesLedgerGroupDetail()
                 {
                     Customer="AURORA BAY",
                     CustomerType="E",
@@ -281,7 +281,7 @@ namespace EvraTo.Framework.Ledger.Model
                     TotalCurr=(decimal)872.88,
                     TotalBase=(decimal)8788.78,
                     AgeingDaysRange="491-494"
-                })
+                }, NavigationContext.DesignContext())
             };
         }
 

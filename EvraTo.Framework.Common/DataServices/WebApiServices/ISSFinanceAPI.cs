@@ -441,7 +441,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetInterCoVoucherDetails
         /// </summary>
-        Task<AccCompanyDetail> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.GeneralLedgerIntercoVoucherDetail>> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetInvHdrDetails
@@ -656,7 +656,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher
         /// </summary>
-        Task<AccCompanyDetail> SaveIntercoGeneralLedgerVoucher(IntercoGeneralLedgerVoucherRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Finance.InterCoGLVoucherResponse>> SaveIntercoGeneralLedgerVoucher(IntercoGeneralLedgerVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveInvoiceExcludeOpexDetails

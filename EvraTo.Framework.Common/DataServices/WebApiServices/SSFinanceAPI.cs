@@ -446,9 +446,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, object>("api/v1/SSFinanceAPI/GetHobCrewDetailsReport", request, cancellationToken);
         }
 
-        public Task<AccCompanyDetail> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.GeneralLedgerIntercoVoucherDetail>> GetInterCoVoucherDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<AccCompanyDetail, object>("api/v1/SSFinanceAPI/GetInterCoVoucherDetails", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Finance.GeneralLedgerIntercoVoucherDetail>, object>("api/v1/SSFinanceAPI/GetInterCoVoucherDetails", request, cancellationToken);
         }
 
         public Task<InvHdrDetails> GetInvHdrDetails(PFARInvDetailRequest searchRequest, CancellationToken cancellationToken)
@@ -661,9 +661,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, List<string>>(string.Format("api/v1/SSFinanceAPI/SaveHobAttachmentProcess?coyId={0}&invoiceId={1}", QueryString.Value(coyId), QueryString.Value(invoiceId)), hbiIds, cancellationToken);
         }
 
-        public Task<AccCompanyDetail> SaveIntercoGeneralLedgerVoucher(IntercoGeneralLedgerVoucherRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Finance.InterCoGLVoucherResponse>> SaveIntercoGeneralLedgerVoucher(IntercoGeneralLedgerVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<AccCompanyDetail, IntercoGeneralLedgerVoucherRequest>("api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Finance.InterCoGLVoucherResponse>, IntercoGeneralLedgerVoucherRequest>("api/v1/SSFinanceAPI/SaveIntercoGeneralLedgerVoucher", request, cancellationToken);
         }
 
         public Task<List<InvExclNOSaveResponse>> SaveInvoiceExcludeOpexDetails(List<InvoiceExcludeOpexDetailsRequest> request, CancellationToken cancellationToken)

@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default)
         {
             Navigate(nameof(EntityARInvoiceMainDialogView), navigationContext, text, value, value2);
         }
@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default)
+        public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3 = default, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default)
         {
             Navigate(nameof(InvoiceMainDialogView), navigationContext, text, text2, text3, flag, flag2, value, flag3);
         }

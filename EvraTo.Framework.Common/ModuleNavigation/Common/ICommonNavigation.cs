@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view EntityARInvoiceMainDialogView stands for.
         /// </summary>
-        void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
+        void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default);
 
         /// <summary>
         /// Opens the view EntityInvoiceCreateMemoDialog stands for.
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view InvoiceMainDialogView stands for.
         /// </summary>
-        void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default);
+        void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3 = default, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default);
 
         /// <summary>
         /// Opens the view InvoicingViewInvoiceOrderDetail stands for.

@@ -393,6 +393,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AuxiliaryControls
         bool? ExcludeDeletedCompanyServices = null;
 
         /// <summary>
+        /// Sets whether the vessel lookup leaves out vessels whose company services are deleted;
+        /// it applies to the lookups built by the next load.
+        /// </summary>
+        public void SetExcludeDeletedCompanyServicesForVesselLookup(bool excludeDeletedCompanyServices)
+        {
+            ExcludeDeletedCompanyServices = excludeDeletedCompanyServices;
+        }
+
+        /// <summary>
         /// Builds one lookup per required code and fills in codes already chosen. It runs once per
         /// load: later calls do nothing until RestoreAuxiliary clears _isLoaded. Any lookup built
         /// by an earlier run is replaced, not reused.

@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// default value. When preloaded, the fetch starts before the currency is stored and is not
         /// awaited.
         /// </summary>
-        public BankLookupControlViewModel(INavigationContext context, Action<BankLookupWrapper> selectionAction, string accountingCompanyId, InvoicePaymentTypeEnum? selectedPaymentType,bool isPreLoaded, string coyFunctionalCurrency)
+        public BankLookupControlViewModel(INavigationContext context, Action<BankLookupWrapper> selectionAction, string accountingCompanyId, InvoicePaymentTypeEnum? selectedPaymentType = null, bool isPreLoaded = false, string coyFunctionalCurrency = null)
             : base(context, selectionAction, false)
         {
             _coyId = accountingCompanyId;

@@ -27,6 +27,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string CoyId
         {
             get { return _coyId; }
+            set { _coyId = value; }
         }
 
         /// <summary>

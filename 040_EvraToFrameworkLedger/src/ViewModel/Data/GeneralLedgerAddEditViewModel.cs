@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         /// Called with an account and its applicable auxiliaries before an auxiliary lookup is
         /// built.
         /// </summary>
-        public delegate void GetHfmAuxDetails(EvraTo.Framework.Common.Module.ViewModelBase.ChartDetailViewModel selectedItem, EvraTo.Framework.Common.Module.ViewModelBase.ApplicableAccountAuxiliariesViewModel item);
+        public delegate void GetHfmAuxDetails(GeneralLedgerVoucherAccountViewModel selectedItem, EvraTo.Framework.Common.Module.ViewModelBase.ApplicableAccountAuxiliariesViewModel item);
         public GetHfmAuxDetails SetHfmDetails;
         public Action Cleandirty;
         public Action _setRecoveryTotalAmount;

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         public bool CanEditCollection
         {
             get { return _canEditCollection; }
-            set { Set("CanEditCollection", ref _canEditCollection, value); }
+            set { Set(() => CanEditCollection, ref _canEditCollection, value); }
         }
         public bool IsSelectAll
         {

@@ -349,7 +349,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             {
                 // True only for account payable invoice and account payable credit note journal
                 // types.
-                return Entity != null && (Entity.JournalType == EnumsHelper.GetKeyValue(JournalType.AccountPayableInvoice) || Entity.JournalType == EnumsHelper.GetKeyValue(JournalType.AccountPayableCreditNotes)) ? true : false;
+                return Entity != null && (Entity.JournalType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.AccountPayableInvoice) || Entity.JournalType == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Accounts.JournalType.AccountPayableCreditNotes)) ? true : false;
             }
         }
 

@@ -365,7 +365,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                                                                                                                                                                     Aux8Id = AuxiliaryReadOnly.AuxiliaryDetailsResult.Aux8Id,
                                                                                                                                                                     Aux9Id = AuxiliaryReadOnly.AuxiliaryDetailsResult.Aux9Id
                                                                                                                                                                 } }, 
-                                                                                                                                                AuxiliaryReadOnly.Flags, base.NavigationContext, TransactionVM.AuxChanged);
+                                                                                                                                                AuxiliaryReadOnly.Flags, base.NavigationContext, TransactionVM.AuxChanged, null);
                     TransactionVM.AddAuxiliaryValidationRules(_coyType.Value);
                     try
                     {

@@ -242,7 +242,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
             {
                 List<VesselSalesLedgerInvoiceDetailViewModel> list = new List<VesselSalesLedgerInvoiceDetailViewModel>()
                 {
-                    new VesselSalesLedgerInvoiceDetailViewModel(new VesselSalesLedgerInvoiceDetail()
+                    new VesselSalesLedgerInvoiceDetailViewModel(this.NavigationContext, new VesselSalesLedgerInvoiceDetail()
                     {
                         CurrencyID = "EUR",
                         DestinationCompanyStatusCode = (int)ApprovalInvoiceStatusEnum.WaitingFirstApproval,
@@ -260,8 +260,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
                         InvoiceAmount = 186.36M,
                         FunctionalAmount = 186.36M,
                         DocumentId = "DOC123"
-                    }, this.NavigationContext),
-                    new VesselSalesLedgerInvoiceDetailViewModel(new VesselSalesLedgerInvoiceDetail()
+                    }),
+                    new VesselSalesLedgerInvoiceDetailViewModel(this.NavigationContext, new VesselSalesLedgerInvoiceDetail()
                     {
                         CurrencyID = "EUR",
                         DestinationCompanyStatusCode = (int)ApprovalInvoiceStatusEnum.PaymentProcessed,
@@ -278,8 +278,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
                         InvoiceDate = new System.DateTime(2016, 8, 7),
                         InvoiceAmount = -448.78M,
                         FunctionalAmount = -448.78M
-                    }, this.NavigationContext),
-                    new VesselSalesLedgerInvoiceDetailViewModel(new VesselSalesLedgerInvoiceDetail()
+                    }),
+                    new VesselSalesLedgerInvoiceDetailViewModel(this.NavigationContext, new VesselSalesLedgerInvoiceDetail()
                     {
                         CurrencyID = "GBP",
                         DestinationCompanyName = "SAMPLE SEA GLORY",
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedger
                         InvoiceDate = new System.DateTime(2016, 8, 12),
                         InvoiceAmount = 1238.40M,
                         FunctionalAmount = 1124.84M
-                    }, this.NavigationContext)
+                    })
                 };
                 // The sample data is reported as a single page holding all rows, so paging
                 // controls show one page in the designer.
