@@ -36,9 +36,9 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public decimal? AmountLocal { get; set; }
         [DataMember]
-        public decimal AmountEuro { get; set; }
+        public decimal? AmountEuro { get; set; }
         [DataMember]
-        public decimal AmountUSD { get; set; }
+        public decimal? AmountUSD { get; set; }
         [DataMember]
         public string LinkedLineType { get; set; }
         [DataMember]

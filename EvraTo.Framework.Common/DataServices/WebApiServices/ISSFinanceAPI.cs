@@ -696,7 +696,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/ValidateEntityVoucherDetails
         /// </summary>
-        Task<ValidateVesselVoucherDetailsResponse> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken);
+        Task<ValidateEntityVoucherDetailsResponse> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/ValidateHomeServer

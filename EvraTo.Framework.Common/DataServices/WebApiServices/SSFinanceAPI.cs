@@ -701,9 +701,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/UpdateCrewAccountHeaderVocuher", request, cancellationToken);
         }
 
-        public Task<ValidateVesselVoucherDetailsResponse> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken)
+        public Task<ValidateEntityVoucherDetailsResponse> ValidateEntityVoucherDetails(string detailAccountRequest, object coyId, object permission, CancellationToken cancellationToken)
         {
-            return this.Get<ValidateVesselVoucherDetailsResponse>("api/v1/SSFinanceAPI/ValidateEntityVoucherDetails?detailAccountRequest={0}&coyId={1}&permission={2}", cancellationToken, QueryString.Value(detailAccountRequest), QueryString.Value(coyId), QueryString.Value(permission));
+            return this.Get<ValidateEntityVoucherDetailsResponse>("api/v1/SSFinanceAPI/ValidateEntityVoucherDetails?detailAccountRequest={0}&coyId={1}&permission={2}", cancellationToken, QueryString.Value(detailAccountRequest), QueryString.Value(coyId), QueryString.Value(permission));
         }
 
         public Task<UpdateResponse<string>> ValidateHomeServer(List<APILookup> request, CancellationToken cancellationToken)

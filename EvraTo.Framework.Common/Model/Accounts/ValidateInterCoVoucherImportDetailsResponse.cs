@@ -8,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
     public class ValidateInterCoVoucherImportDetailsResponse
     {
         [DataMember]
-        public IEnumerable<GeneralLedgerIntercoVoucherDetail> DetailsList { get; set; }
+        public List<GeneralLedgerIntercoVoucherDetail> DetailsList { get; set; }
         [DataMember]
         public bool IsError { get; set; }
     }

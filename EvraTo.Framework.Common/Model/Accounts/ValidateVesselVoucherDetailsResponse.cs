@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
     public class ValidateVesselVoucherDetailsResponse
     {
         [DataMember]
-        public IEnumerable<VesselVoucherDetailLineRequest> DetailsList { get; set; }
+        public List<VesselVoucherDetailLineRequest> DetailsList { get; set; }
         [DataMember]
         public decimal? BalanceDifference { get; set; }
         [DataMember]

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public DateTime PostingDate { get; set; }
         [DataMember]
-        public int? VoucherNumber { get; set; }
+        public string VoucherNumber { get; set; }
         [DataMember]
         public bool IsApplicableForAccCompanyRate { get; set; }
         [DataMember]
