@@ -454,10 +454,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// In this constructor the field initializer runs before the assignment. With loadThumbnail
         /// false, Thumbnail stays null, and bindings must allow for that.
         /// </summary>
-        public CloudDocumentSearchResponseViewModel(Contracts.Custom.Document.CloudDocumentSearchResponse entity, INavigationContext context, Boolean startMarkingDirty, Boolean loadThumbnail)
+        public CloudDocumentSearchResponseViewModel(Contracts.Custom.Document.CloudDocumentSearchResponse entity, INavigationContext context, Boolean startMarkingDirty = true, Boolean showThumbnailImage = true)
             : base(entity, context, false, startMarkingDirty, true)
         {
-            _loadThumbnail = loadThumbnail;
+            _loadThumbnail = showThumbnailImage;
             OnInitialised(); 
         }
         #endregion
@@ -703,6 +703,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         public CloudDocumentSearchResponseViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Leaves Entity unset; used by wrappers built in the designer.
+        /// </summary>
+        public CloudDocumentSearchResponseViewModel()
         {
         }
     }

@@ -650,7 +650,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
                 Summary.FunctionalCurrency = accountingCompany.CoyCurr;
 
-                DetailsView = new DataEntryAdditionalDetailsViewModel(NavigationContext, Summary, voucherHeader, CanEditCollection, this.Items.ToList());
+                DetailsView = new DataEntryAdditionalDetailsViewModel(NavigationContext, Summary, voucherHeader, CanEditCollection, this.Items.ToList(), _accountingCompany.CoyCoyType);
             }
         }
 

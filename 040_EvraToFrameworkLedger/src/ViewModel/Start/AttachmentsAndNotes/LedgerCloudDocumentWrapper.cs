@@ -169,8 +169,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
 
         }
 
-        public LedgerCloudDocumentWrapper(INavigationContext navigationContext, CloudDocumentSearchResponseViewModel entity, GeneralLedgerVoucherHeaderViewModel voucherHeader, bool isCloudDocument, AccountingCompanyType accountingCompanyType, bool loadThumbNail = true)
-            : base(entity.Entity, navigationContext, false, loadThumbNail)
+        public LedgerCloudDocumentWrapper(INavigationContext navigationContext, CloudDocumentSearchResponseViewModel entity, GeneralLedgerVoucherHeaderViewModel voucherHeader, bool isCloudDocument, AccountingCompanyType accountingCompanyType, bool loadThumbnail = true)
+            : base(entity.Entity, navigationContext, false, loadThumbnail)
         {
             // A non-null header always makes this a line-level document, whatever the entity
             // holds.

@@ -118,7 +118,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 
                     if (_voucher.VoucherType == JournalType.InterVesselTransfer)
                     {
-                        SetInterVesselDetails(parameter);
+                        SetInterVesselDetails(parameter, null);
                     }
 
                     var account = new List<GeneralLedgerAddEditViewModel>(); ;

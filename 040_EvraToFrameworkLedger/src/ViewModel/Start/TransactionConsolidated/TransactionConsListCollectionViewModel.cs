@@ -202,7 +202,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         /// <param name="accountingCompanyChhId">Account's company Chart Id</param>
         /// <param name="isRunningBalanceChecked">Running balance check box checked value</param>
         /// <param name="gridAction">Grid resize action</param>
-        public TransactionConsListCollectionViewModel(INavigationContext navigationContext, TransactionConsDetailRequest filters, DateTime? financialYearStartDate, string accountingCompanyChhId, bool isRunningBalanceChecked,
+        public TransactionConsListCollectionViewModel(INavigationContext navigationContext, TransactionConsDetailRequest filters = null, DateTime? financialYearStartDate = null, string accountingCompanyChhId = null, bool isRunningBalanceChecked = false,
              Action gridAction = null, RelayCommand downloadAllDocumentsCommand = null) : base(navigationContext, false)
         {
             Filters = filters;
