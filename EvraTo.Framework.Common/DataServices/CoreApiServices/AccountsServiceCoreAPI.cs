@@ -1857,9 +1857,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/UndoEntityVoucherCopyDocProcess", copyRequest, cancellationToken);
         }
 
-        public Task<object> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<string>> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UndoVoucherRequest>("api/v1/AccountsAPI/UndoVoucher", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<string>, UndoVoucherRequest>("api/v1/AccountsAPI/UndoVoucher", request, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> UnlockProcessRecord(List<ProcessingRecordDetails> request, CancellationToken cancellationToken)

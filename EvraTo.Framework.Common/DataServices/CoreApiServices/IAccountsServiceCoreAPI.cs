@@ -1852,7 +1852,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoVoucher
         /// </summary>
-        Task<object> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UnlockProcessRecord

@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Accounts
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public JournalType JournalType { get; set; }
+        public string JournalType { get; set; }
         [DataMember]
         public string VoucherDetails { get; set; }
     }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Entity
     public class GetAPSBankFileJVDetailsResponse
     {
         [DataMember]
-        public List<object> ErrorMessages { get; set; }
+        public List<string> ErrorMessages { get; set; }
         [DataMember]
         public List<EntityVoucherDetailLineRequest> EntityVoucherDetailLines { get; set; }
     }
