@@ -9,8 +9,8 @@ namespace EvraTo.DataServices.Shared.Contracts.Fleet
         [DataMember]
         public List<object> DetailRecoveryRequest { get; set; }
         [DataMember]
-        public string HasControlAccountRights { get; set; }
+        public bool HasControlAccountRights { get; set; }
         [DataMember]
-        public string HasControlRetEarningsAccountsRights { get; set; }
+        public bool HasControlRetEarningsAccountsRights { get; set; }
     }
 }

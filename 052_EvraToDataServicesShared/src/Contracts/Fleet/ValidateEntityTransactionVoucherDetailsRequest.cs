@@ -9,6 +9,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Fleet
         [DataMember]
         public List<object> DetailAccountRequest { get; set; }
         [DataMember]
-        public string HasControlAccountRights { get; set; }
+        public bool HasControlAccountRights { get; set; }
     }
 }

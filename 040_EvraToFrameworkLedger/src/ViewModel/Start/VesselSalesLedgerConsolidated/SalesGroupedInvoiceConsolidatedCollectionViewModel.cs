@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
         /// </summary>
         /// <param name="context">The navigation context</param>
         public SalesGroupedInvoiceConsolidatedCollectionViewModel(INavigationContext context)
-            : base(context, autoLoad: false)
+            : base(context, false)
         {
             // Loading is not automatic at construction, but once loading starts, further pages are
             // fetched as the grid scrolls.

@@ -594,7 +594,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.VesselSalesLedgerConsolidated
                 {
                     _reportRequestId = await VMService.DataService.SSSharedAPI.InitiateReportRequest(
                         reportRequest: reportRequest,
-                        token: token);
+                        cancellationToken: token);
                 }
                 catch (OperationCanceledException)
                 {
