@@ -273,7 +273,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             get
             {
                 // Not nullable: a missing entity reads as 0 rather than empty.
-                return Entity != null ? Math.Abs(Entity.AmountEuro) : 0m;
+                return Entity != null ? Math.Abs(Entity.AmountEuro ?? 0m) : 0m;
             }
             set
             {
@@ -297,7 +297,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
         {
             get
             {
-                return Entity != null ? Math.Abs(Entity.AmountUSD) : 0m;
+                return Entity != null ? Math.Abs(Entity.AmountUSD ?? 0m) : 0m;
             }
             set
             {

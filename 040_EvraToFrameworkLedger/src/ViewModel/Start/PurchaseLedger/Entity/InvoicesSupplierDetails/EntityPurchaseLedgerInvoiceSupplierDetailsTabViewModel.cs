@@ -719,25 +719,25 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                 // company.
                 if (accountingCompanyPreview.IsTravelType && this.AdditionalColumnsWrapper != null)
                 {
-                    if (!this.AdditionalColumnsWrapper.Any(x => x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference1))
+                    if (!this.AdditionalColumnsWrapper.Any(x => Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference1)))
                     {
                         this.AdditionalColumnsWrapper.Add(DataServices.Shared.Enumerations.EnumsHelper.GetValues<DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum>().Where(x => x == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference1)
                                                                                                .Select(x => new PurchaseLedgerListAdditionalColumnsWrapper { IsSelected = false, AdditionalColumn = x }).FirstOrDefault());
                     }
 
-                    if (!this.AdditionalColumnsWrapper.Any(x => x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference2))
+                    if (!this.AdditionalColumnsWrapper.Any(x => Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference2)))
                     {
                         this.AdditionalColumnsWrapper.Add(DataServices.Shared.Enumerations.EnumsHelper.GetValues<DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum>().Where(x => x == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference2)
                                                                                              .Select(x => new PurchaseLedgerListAdditionalColumnsWrapper { IsSelected = false, AdditionalColumn = x }).FirstOrDefault());
                     }
 
-                    if (!this.AdditionalColumnsWrapper.Any(x => x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference3))
+                    if (!this.AdditionalColumnsWrapper.Any(x => Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference3)))
                     {
                         this.AdditionalColumnsWrapper.Add(DataServices.Shared.Enumerations.EnumsHelper.GetValues<DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum>().Where(x => x == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference3)
                                                                                            .Select(x => new PurchaseLedgerListAdditionalColumnsWrapper { IsSelected = false, AdditionalColumn = x }).FirstOrDefault());
                     }
 
-                    if (!this.AdditionalColumnsWrapper.Any(x => x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.CostCenter))
+                    if (!this.AdditionalColumnsWrapper.Any(x => Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.CostCenter)))
                     {
                         this.AdditionalColumnsWrapper.Add(DataServices.Shared.Enumerations.EnumsHelper.GetValues<DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum>().Where(x => x == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.CostCenter)
                                                                                           .Select(x => new PurchaseLedgerListAdditionalColumnsWrapper { IsSelected = false, AdditionalColumn = x }).FirstOrDefault());
@@ -747,10 +747,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.PurchaseLedger.Entity.Invoices
                 {
                     // For other companies those columns are removed. Removing columns that are not
                     // present does nothing.
-                    this.AdditionalColumnsWrapper.RemoveRange(this.AdditionalColumnsWrapper.Where(x => x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference1 ||
-                                                                                                       x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference2 ||
-                                                                                                       x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference3 ||
-                                                                                                       x.AdditionalColumn == DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.CostCenter).ToList());
+                    this.AdditionalColumnsWrapper.RemoveRange(this.AdditionalColumnsWrapper.Where(x => Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference1) ||
+                                                                                                       Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference2) ||
+                                                                                                       Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.Reference3) ||
+                                                                                                       Equals(x.AdditionalColumn, DataServices.Shared.Enumerations.Accounts.EntLedgerAdditionalColumnsEnum.CostCenter)).ToList());
                 }
 
 
