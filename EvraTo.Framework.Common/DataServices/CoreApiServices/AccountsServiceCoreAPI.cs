@@ -1922,14 +1922,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/UpdateVesselInactiveInvoices", inactiveInvoiceResponseList, cancellationToken);
         }
 
-        public Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityRecoveryDetails(ValidateEntityRecoveryDetailsRequest validateEntityRecoveryRequest, CancellationToken cancellationToken)
+        public Task<ValidateEntityRecoveryDetailsResponse> ValidateEntityRecoveryDetails(ValidateEntityRecoveryDetailsRequest validateEntityRecoveryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateEntityRecoveryDetailsRequest>("api/v1/AccountsAPI/ValidateEntityRecoveryDetails", validateEntityRecoveryRequest, cancellationToken);
+            return this.PostAsJSon<ValidateEntityRecoveryDetailsResponse, ValidateEntityRecoveryDetailsRequest>("api/v1/AccountsAPI/ValidateEntityRecoveryDetails", validateEntityRecoveryRequest, cancellationToken);
         }
 
-        public Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityTransactionVoucherDetails(ValidateEntityTransactionVoucherDetailsRequest validateEntityTransactionRequest, CancellationToken cancellationToken)
+        public Task<ValidateEntityTransactionVoucherDetailsResponse> ValidateEntityTransactionVoucherDetails(ValidateEntityTransactionVoucherDetailsRequest validateEntityTransactionRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ValidateInterCoVoucherImportDetailsResponse, ValidateEntityTransactionVoucherDetailsRequest>("api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails", validateEntityTransactionRequest, cancellationToken);
+            return this.PostAsJSon<ValidateEntityTransactionVoucherDetailsResponse, ValidateEntityTransactionVoucherDetailsRequest>("api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails", validateEntityTransactionRequest, cancellationToken);
         }
 
         public Task<UpdateResponse<string>> ValidatePrepaymentRollback(PrepaymentGLVoucherDetailsRequest prepaymentGLVoucherDetailsRequest, CancellationToken cancellationToken)

@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetIsBold(true);
             worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetFontSize(16);
             string companyShortName = string.Empty;
-            if (Parameter != null && Parameter.Entity != null && Parameter.Entity.AccoutingCompanyDetails != null && !string.IsNullOrWhiteSpace(Parameter.Entity.AccoutingCompanyDetails.CoyCoyType.ToString()) && Parameter.Entity.AccoutingCompanyDetails.CoyCoyType != CoyCoyType.ShipOwner)
+            if (Parameter != null && Parameter.Entity != null && Parameter.Entity.AccoutingCompanyDetails != null && !string.IsNullOrWhiteSpace(Parameter.Entity.AccoutingCompanyDetails.CoyCoyType.ToString()) && Parameter.Entity.AccoutingCompanyDetails.CoyCoyType != AccountingCompanyType.ShipOwner)
             {
                 companyShortName = Parameter.CoyIdShortName;
             }

@@ -528,7 +528,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
             #region ConsVoucherPopup
 
             //Call back code to save the lookup selected value. Also this property will return the lookup's selected item     
-            VesselLookup = new VesselLookupControlViewModel(NavigationContext, VesselLookup_SelectedItemChanged, false, false, onlyActiveCompanies: false, true);
+            VesselLookup = new VesselLookupControlViewModel(NavigationContext, VesselLookup_SelectedItemChanged, false, false, false, true);
 
             #endregion
 

@@ -127,7 +127,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.DataEntry
 			worksheet.Cells[new CellIndex(0, 0), new CellIndex(0, 0)].SetFontSize(16);
 
 			string coyCode = string.Empty;
-			if (Parameter != null && Parameter.Entity != null && Parameter.Entity.AccoutingCompanyDetails != null && !string.IsNullOrWhiteSpace(Parameter.Entity.AccoutingCompanyDetails.CoyCoyType.ToString()) && Parameter.Entity.AccoutingCompanyDetails.CoyCoyType != EnumCoyType.Owner)
+			if (Parameter != null && Parameter.Entity != null && Parameter.Entity.AccoutingCompanyDetails != null && !string.IsNullOrWhiteSpace(Parameter.Entity.AccoutingCompanyDetails.CoyCoyType.ToString()) && Parameter.Entity.AccoutingCompanyDetails.CoyCoyType != AccountingCompanyType.ShipOwner)
 			{
 				coyCode = Parameter.CoyIdShortName;
 			}

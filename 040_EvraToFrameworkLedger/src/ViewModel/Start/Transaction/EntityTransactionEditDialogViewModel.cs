@@ -282,7 +282,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
                 // null.
                 Title = CanEdit.Value ? "Edit Transaction Details" : "View Transaction Details";
                 _isExceptionalCostChecked = false;
-                AuxiliaryReadOnly = new AuxiliariesReadOnlyViewModel(_gltId, NavigationContext);
+                AuxiliaryReadOnly = new AuxiliariesReadOnlyViewModel(_gltId, NavigationContext, null, AccountingCompanyType.Entity);
 
                 // Any earlier load still running is cancelled so its results cannot overwrite this
                 // one.
@@ -339,7 +339,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Transaction
 
                 if (data != null)
                 {
-                    TransactionVM = new GeneralLedgerTransactionResponseViewModel(data, NavigationContext, false, data.CoyId);
+                    TransactionVM = new GeneralLedgerTransactionResponseViewModel(data, NavigationContext, false);
                     IsExceptionalCostChecked = string.IsNullOrEmpty(TransactionVM.Entity.GltExcptCost) ? false : true;
 
                     // Every edit to the transaction re-evaluates whether Save can run.

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
+
+namespace EvraTo.Framework.Common.Model.Accounts
+{
+    [DataContract]
+    public class ValidateEntityRecoveryDetailsResponse
+    {
+        [DataMember]
+        public List<EntityRecoveryDetailLineRequest> DetailsList { get; set; }
+        [DataMember]
+        public bool IsError { get; set; }
+    }
+}
