@@ -62,7 +62,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/AddUpdateStatementGroup
         /// </summary>
-        Task<object> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Input.StatementGroupResponse> AddUpdateStatementGroup(StatementGroupRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ApproveInvoices
@@ -152,7 +152,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/CheckVoucherExist
         /// </summary>
-        Task<object> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.Custom.Accounts.AssociateVoucherDetail> CheckVoucherExist(string coyId, string linkVoucher, List<JournalType> journalTypes, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CopyCustomerHOBInvoiceGroup
@@ -317,12 +317,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GenerateCutomerStatementReport
         /// </summary>
-        Task<object> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken);
+        Task<string> GenerateCutomerStatementReport(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GenerateEntPrepaymentVouchers
         /// </summary>
-        Task<object> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<EvraTo.Framework.Common.Model.Finance.EntPrepaymentVoucherDetail>> GenerateEntPrepaymentVouchers(object prepayment, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAPCostApprovalOverview
@@ -982,7 +982,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGLTransactionMemoRecipient
         /// </summary>
-        Task<object> GetGLTransactionMemoRecipient(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.Common.UserSearchResponse> GetGLTransactionMemoRecipient(EvraTo.Framework.Common.Model.Finance.GetGLTransactionMemoRecipientRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGLVoucherCountByStatus
@@ -1002,12 +1002,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGeneralLedgerMemosByCoyId
         /// </summary>
-        Task<object> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Contracts.DtoClasses.GeneralLedgerMemoMain>> GetGeneralLedgerMemosByCoyId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetGlTranByCoyIdVoucherNoPaged
         /// </summary>
-        Task<object> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionLine>>> GetGlTranByCoyIdVoucherNoPaged(CorePagedRequest<VoucherRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetGltransactionAutoVoucherLineLevelDocs
@@ -1042,7 +1042,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvDocByCoyIdAndVoucherNo
         /// </summary>
-        Task<object> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceDocumentResponse>> GetInvDocByCoyIdAndVoucherNo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetInvHeaderMemoByInvoiceId
@@ -1207,7 +1207,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetLedgerNotes
         /// </summary>
-        Task<object> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.DtoClasses.GeneralLedgerNotesMain> GetLedgerNotes(GetLedgerNotesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetLedgerRecoveryLines
@@ -1242,7 +1242,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetListTransactionByVoyage
         /// </summary>
-        Task<object> GetListTransactionByVoyage(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Accounts.TransactionListDetail>>> GetListTransactionByVoyage(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetMappedPrepaymentGLVoucher
@@ -1372,12 +1372,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSplitDetailByGltId
         /// </summary>
-        Task<object> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.Custom.Accounts.GeneralLedgerSplitDetail> GetSplitDetailByGltId(object gLTId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetStatementGroupListByCoyId
         /// </summary>
-        Task<object> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup>> GetStatementGroupListByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetTaxCodesAndRates
@@ -1392,7 +1392,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetTransactionsByAccountCodePaged
         /// </summary>
-        Task<object> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Custom.Accounts.GeneralLedgerTransactionDetail>>> GetTransactionsByAccountCodePaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetUnitOfMeasureList
@@ -1472,7 +1472,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselPurchaseInvoicesForPayrun
         /// </summary>
-        Task<object> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>> GetVesselPurchaseInvoicesForPayrun(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesInvoiceAuditLog
@@ -1512,7 +1512,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoicesForPayrun
         /// </summary>
-        Task<object> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.ViewInvoiceConsolidatedDetails>>> GetVesselSalesInvoicesForPayrun(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetVesselSalesTemplateDetail
@@ -1522,12 +1522,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetViewPurchaseInvoiceDetail
         /// </summary>
-        Task<object> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>> GetViewPurchaseInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetViewSalesInvoiceDetail
         /// </summary>
-        Task<object> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Contracts.Base.ViewSalesInvoiceDetail>>> GetViewSalesInvoiceDetail(CorePagedRequest<ViewSalesInvoiceRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVoucherSummaryListPaged
@@ -1702,7 +1702,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerMemo
         /// </summary>
-        Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveGeneralLedgerMemo(EvraTo.Framework.Common.Model.Finance.SaveGeneralLedgerMemoRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveGeneralLedgerVoucher
@@ -1857,7 +1857,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UndoVoucher
         /// </summary>
-        Task<object> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<string>> UndoVoucher(UndoVoucherRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UnlockProcessRecord
@@ -1892,7 +1892,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateEntityGLTransactionState
         /// </summary>
-        Task<object> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken);
+        Task<bool> UpdateEntityGLTransactionState(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/UpdateGLTransactionState
@@ -1922,12 +1922,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidateEntityRecoveryDetails
         /// </summary>
-        Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityRecoveryDetails(ValidateEntityRecoveryDetailsRequest validateEntityRecoveryRequest, CancellationToken cancellationToken);
+        Task<ValidateEntityRecoveryDetailsResponse> ValidateEntityRecoveryDetails(ValidateEntityRecoveryDetailsRequest validateEntityRecoveryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidateEntityTransactionVoucherDetails
         /// </summary>
-        Task<ValidateInterCoVoucherImportDetailsResponse> ValidateEntityTransactionVoucherDetails(ValidateEntityTransactionVoucherDetailsRequest validateEntityTransactionRequest, CancellationToken cancellationToken);
+        Task<ValidateEntityTransactionVoucherDetailsResponse> ValidateEntityTransactionVoucherDetails(ValidateEntityTransactionVoucherDetailsRequest validateEntityTransactionRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ValidatePrepaymentRollback

@@ -124,7 +124,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         }
 
         /// <inheritdoc />
-        public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
+        public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default)
         {
             Navigate(nameof(EntityARInvoiceMainDialogView), navigationContext, text, value, value2);
         }

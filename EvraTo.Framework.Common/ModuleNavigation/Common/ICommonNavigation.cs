@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Opens the view EntityARInvoiceMainDialogView stands for.
         /// </summary>
-        void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
+        void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default);
 
         /// <summary>
         /// Opens the view EntityInvoiceCreateMemoDialog stands for.
