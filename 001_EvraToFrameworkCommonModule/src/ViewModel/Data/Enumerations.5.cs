@@ -14,8 +14,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PendingWO = 0,
             [EnumValueData(Name = "Linked WO", KeyValue = "002")]
             LinkedWO = 1,
-            LinkedWorkOrder,
-            PendingWorkOrder,
+            LinkedWorkOrder = LinkedWO,
+            PendingWorkOrder = PendingWO,
         }
 
         /// <summary>

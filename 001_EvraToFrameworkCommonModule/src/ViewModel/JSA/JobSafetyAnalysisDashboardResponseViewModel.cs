@@ -1431,6 +1431,8 @@ using GalaSoft.MvvmLight.Messaging;
         public JobSafetyAnalysisDashboardResponseViewModel(JobSafetyAnalysisDashboardResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            OnCreated();
+            OnInitialised();
         }
     }
 }
