@@ -26,27 +26,27 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public float? SvsDesMesfoc { get; set; }
         [DataMember]
-        public decimal? SvsDesSlip { get; set; }
+        public float? SvsDesSlip { get; set; }
         [DataMember]
         public float? SvsVoyHrs { get; set; }
         [DataMember]
-        public decimal? CharterSpeed { get; set; }
+        public float? CharterSpeed { get; set; }
         [DataMember]
         public decimal? MCR { get; set; }
         [DataMember]
         public float? SvdEngineLoad { get; set; }
         [DataMember]
-        public decimal? SvdHFOConsumption { get; set; }
+        public float? SvdHFOConsumption { get; set; }
         [DataMember]
-        public decimal? SvdLFOConsumption { get; set; }
+        public float? SvdLFOConsumption { get; set; }
         [DataMember]
-        public decimal? SvdLNGConsumption { get; set; }
+        public float? SvdLNGConsumption { get; set; }
         [DataMember]
-        public decimal? SvdMDOConsumption { get; set; }
+        public float? SvdMDOConsumption { get; set; }
         [DataMember]
-        public decimal? SvdMGOConsumption { get; set; }
+        public float? SvdMGOConsumption { get; set; }
         [DataMember]
-        public decimal? SvsAncHrs { get; set; }
+        public float? SvsAncHrs { get; set; }
         [DataMember]
         public float? SvsCargo { get; set; }
         [DataMember]
@@ -64,7 +64,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public float? SvsDerTurbUtilise { get; set; }
         [DataMember]
-        public decimal? SvsDesAeutilise { get; set; }
+        public float? SvsDesAeutilise { get; set; }
         [DataMember]
         public float? SvsDesCo2 { get; set; }
         [DataMember]
@@ -74,7 +74,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public decimal? SvsDesShftUtilise { get; set; }
         [DataMember]
-        public decimal? SvsDesTrim { get; set; }
+        public float? SvsDesTrim { get; set; }
         [DataMember]
         public decimal? SvsDesTurbUtilise { get; set; }
         [DataMember]
@@ -82,7 +82,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public float? SvsSludge { get; set; }
         [DataMember]
-        public decimal? SvsSpeed { get; set; }
+        public float? SvsSpeed { get; set; }
         [DataMember]
         public float? SvsTurbHrs { get; set; }
         [DataMember]

@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Common.ViewModel
         public bool IsNew
         {
             get { return _isNew; }
-            protected set { Set(() => IsNew, ref _isNew, value); }
+            set { Set(() => IsNew, ref _isNew, value); }
         }
 
         /// <summary>

@@ -23,13 +23,13 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <param name="label">The text shown.</param>
         /// <param name="identifier">The value the node filters on.</param>
         /// <param name="filterType">The kind of node.</param>
-        public TreeViewFilterItem(INavigationContext navigationContext, List<TreeViewFilterItem> childItems, string label, string identifier, TreeFilterNodeType filterType = TreeFilterNodeType.Node)
+        public TreeViewFilterItem(INavigationContext navigationContext, List<TreeViewFilterItem> childItems, string label, string identifier, TreeFilterNodeType? filterType = TreeFilterNodeType.Node)
             : base(navigationContext)
         {
             _childItems = childItems ?? new List<TreeViewFilterItem>();
             Label = label;
             Identifier = identifier;
-            FilterType = filterType;
+            FilterType = filterType ?? TreeFilterNodeType.Node;
             foreach (var child in _childItems)
             {
                 child.ParentItem = this;

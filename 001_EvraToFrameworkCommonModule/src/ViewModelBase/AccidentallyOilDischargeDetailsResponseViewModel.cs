@@ -219,5 +219,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        public AccidentallyOilDischargeDetailsResponseViewModel(AccidentallyOilDischargeDetailsResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public AccidentallyOilDischargeDetailsResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isNew = true)
+            : base(new AccidentallyOilDischargeDetailsResponse(), context, isNew)
+        {
+        }
     }
 }

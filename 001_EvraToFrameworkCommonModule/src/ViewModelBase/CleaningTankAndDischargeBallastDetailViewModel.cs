@@ -403,8 +403,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        public CleaningTankAndDischargeBallastDetailViewModel(CleaningTankAndDischargeBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
-            : base(entity, context, isNew)
+        public CleaningTankAndDischargeBallastDetailViewModel(CleaningTankAndDischargeBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isEditable)
+            : base(entity, context, isEditable)
         {
         }
     }

@@ -636,8 +636,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public CrewListDetailViewModel(
             CrewListDetail entity,
             INavigationContext context,
-            bool isStartMarkingDirty)
-            : base(entity, context, false, isStartMarkingDirty, true)
+            bool isDirty)
+            : base(entity, context, false, isDirty, true)
         {
             OnInitialised();
         }

@@ -265,10 +265,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
         /// <summary>
-        /// Wraps a loaded record; a copy (<paramref name="isCopy"/>) is saved as a new record.
+        /// Wraps a loaded record; with <paramref name="isReadOnly"/> set (a copy) it is saved as a new record.
         /// </summary>
-        public DischargeOfDirtyBallastDetailViewModel(bool isCopy, DischargeOfDirtyBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
-            : base(entity, context, isCopy, isStartMarkingDirty, true)
+        public DischargeOfDirtyBallastDetailViewModel(bool isReadOnly, DischargeOfDirtyBallastDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, isReadOnly, isStartMarkingDirty, true)
         {
         }
     }

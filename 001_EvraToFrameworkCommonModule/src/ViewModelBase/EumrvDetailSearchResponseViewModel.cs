@@ -250,5 +250,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        /// <summary>
+        /// Creates an empty row, as the side list's item type requires.
+        /// </summary>
+        public EumrvDetailSearchResponseViewModel()
+        {
+        }
     }
 }

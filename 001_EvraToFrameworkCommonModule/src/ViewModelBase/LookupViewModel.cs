@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// A new empty Lookup starts with IsAccessible false, so OnInitialised always enables it
         /// without checking the permission.
         /// </summary>
-        public LookupViewModel(INavigationContext context, Boolean isStartMarkingDirty)
+        public LookupViewModel(INavigationContext context, Boolean isStartMarkingDirty = true)
             : base(new EvraTo.DataServices.Shared.Contracts.Common.Lookup(), context, true, isStartMarkingDirty, true)
         {
            OnInitialised();

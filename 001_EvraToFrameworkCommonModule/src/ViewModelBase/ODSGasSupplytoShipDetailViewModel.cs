@@ -414,6 +414,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public ODSGasSupplytoShipDetailViewModel(ODSGasSupplytoShipDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public ODSGasSupplytoShipDetailViewModel(ODSGasSupplytoShipDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
             : base(entity, context, isNew)
         {

@@ -90,6 +90,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             this.OnInitialised();
         }
+        /// <summary>
+        /// Wraps a coordinate the service returned; both coordinates must be set.
+        /// </summary>
+        public RENTEVIARegionCoordinatesDetailViewModel(RENTEVIARegionCoordinatesDetail entity, INavigationContext context) : base(entity, context)
+        {
+            this.OnInitialised();
+        }
         private void OnInitialised()
         {
             // .Value throws InvalidOperationException when a coordinate is null, so both must be

@@ -381,5 +381,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        /// <summary>
+        /// Creates an empty row, as the side list's item type requires.
+        /// </summary>
+        public SeempHeaderResponseViewModel()
+        {
+        }
     }
 }

@@ -330,5 +330,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public ShipInformationDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new ShipInformationDetail(), context, true)
+        {
+        }
     }
 }

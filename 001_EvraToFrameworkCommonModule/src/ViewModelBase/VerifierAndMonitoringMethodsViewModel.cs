@@ -56,5 +56,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(entity, context)
         {
         }
+
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public VerifierAndMonitoringMethodsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new VerifierAndMonitoringMethods(), context, true)
+        {
+        }
     }
 }

@@ -259,7 +259,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         /// they always navigate. logbookType, annexureType and sharedObject are not read in this
         /// method.
         /// </summary>
-        async Task GetAddPopupAsync(EnvironmentalManagementParameter startParameter, EnvironmentalManagerLogbookType logbookType, ODSAnnexure? annexureType, string navigateView, DialogParameters dialogParameters, object sharedObject = null)
+        async Task GetAddPopupAsync(EnvironmentalManagementParameter startParameter, EnvironmentalManagerLogbookType logbookType, ODSAnnexure? annexureType, string navigateView, DialogParameters dialogParameters = null, object sharedObject = null)
         {
             if (dialogParameters != null)
             {

@@ -174,5 +174,39 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             }
         }
         #endregion
+
+        /// <summary>
+        /// Loads the side list again from page 1 for the current start parameter.
+        /// </summary>
+        private void SideListView()
+        {
+            Refresh();
+        }
+
+        /// <summary>
+        /// Takes the selected row out of the list once its record was deleted; with
+        /// <paramref name="reload"/> set the whole list is loaded again instead. Nothing changes
+        /// when the request was cancelled.
+        /// </summary>
+        private void RemoveRow(CancellationToken token, bool reload)
+        {
+            if (token.IsCancellationRequested)
+            {
+                return;
+            }
+
+            if (reload)
+            {
+                SideListView();
+                return;
+            }
+
+            var row = SelectedItem;
+            if (row != null)
+            {
+                Remove(row);
+            }
+        }
+
     }
 }

@@ -233,7 +233,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         /// Keeps the sea and port toggles consistent with the chosen method; Refresh runs only when
         /// a toggle actually changes, which avoids redundant reloads.
         /// </summary>
-        private void SetDichargeMethodSyncWithFilter(MenuItemToggleButton seaMenu, MenuItemToggleButton portMenu, DischargeMethod? method)
+        private void SetDichargeMethodSyncWithFilter(MenuItemToggleButton seaMenu, MenuItemToggleButton portMenu, DischargeMethod? method = null)
         {
             switch (method)
             {

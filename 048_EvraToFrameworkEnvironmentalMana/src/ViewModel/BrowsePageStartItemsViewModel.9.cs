@@ -319,7 +319,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
         /// Sets IsLogbookActivated for the current vessel and logbook type by asking for the
         /// electronic logbook's lock date.
         /// </summary>
-        private async Task GetElectronicLogBookDate(EnvironmentalManagementParameter startParameter, string navigateView, Framework.Common.Model.DialogParameters dialogParameters, object sharedObject = null)
+        private async Task GetElectronicLogBookDate(EnvironmentalManagementParameter startParameter, string navigateView = null, Framework.Common.Model.DialogParameters dialogParameters = null, object sharedObject = null)
         {
             // With no vessel selected no request is sent, and IsLogbookActivated keeps its
             // previous value.

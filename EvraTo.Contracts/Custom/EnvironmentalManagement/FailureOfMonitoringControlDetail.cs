@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement
         [DataMember]
         public FailureOfMonitoringControlDetail LinkedEventDetail { get; set; }
         [DataMember]
-        public List<object> DefectDetail { get; set; }
+        public List<EvraTo.Contracts.Custom.DefectManager.DefectWorkBasketResponse> DefectDetail { get; set; }
         [DataMember]
         public OilRecord OilRecord { get; set; }
         [DataMember]

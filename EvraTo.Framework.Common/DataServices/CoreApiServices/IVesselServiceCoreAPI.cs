@@ -2521,7 +2521,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaRegionCoordinates
         /// </summary>
-        Task<object> GetRenteviaRegionCoordinates(CancellationToken cancellationToken);
+        Task<List<RENTEVIARegionCoordinatesDetail>> GetRenteviaRegionCoordinates(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaStageCoordinates
@@ -4041,7 +4041,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeInBulk
         /// </summary>
-        Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<GarbageDischargeDetail>>> SaveGarbageDischargeInBulk(List<GarbageDischargeDetail> garbageDischargeList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGenericActivity

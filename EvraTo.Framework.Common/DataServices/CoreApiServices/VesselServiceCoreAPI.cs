@@ -2527,9 +2527,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetRenteviaRegion", cancellationToken);
         }
 
-        public Task<object> GetRenteviaRegionCoordinates(CancellationToken cancellationToken)
+        public Task<List<RENTEVIARegionCoordinatesDetail>> GetRenteviaRegionCoordinates(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRenteviaRegionCoordinates", cancellationToken);
+            return this.Get<List<RENTEVIARegionCoordinatesDetail>>("api/v1/VesselAPI/GetRenteviaRegionCoordinates", cancellationToken);
         }
 
         public Task<List<RENTEVIAStageCoordinatesDetail>> GetRenteviaStageCoordinates(string edlId, CancellationToken cancellationToken)
@@ -4047,9 +4047,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<GarbageDischargeDetail>, GarbageDischargeDetail>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<GarbageDischargeDetail>>> SaveGarbageDischargeInBulk(List<GarbageDischargeDetail> garbageDischargeList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(value)), garbageDischargeList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<GarbageDischargeDetail>>, List<GarbageDischargeDetail>>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(value)), garbageDischargeList, cancellationToken);
         }
 
         public Task<UpdateResponse<GenericActivityDetail>> SaveGenericActivity(GenericActivityDetail entity, bool value, CancellationToken cancellationToken)

@@ -7,8 +7,8 @@ namespace EvraTo.Framework.Common.Model.Vessel
     public class EumrvConsumptionEmissionDetail
     {
         [DataMember]
-        public DateTime? CO2Emission { get; set; }
+        public decimal? CO2Emission { get; set; }
         [DataMember]
-        public DateTime? FuelConsumption { get; set; }
+        public decimal? FuelConsumption { get; set; }
     }
 }

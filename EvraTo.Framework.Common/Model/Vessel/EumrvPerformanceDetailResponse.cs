@@ -12,7 +12,7 @@ namespace EvraTo.Framework.Common.Model.Vessel
         [DataMember]
         public List<EmissionSources> EmissionSource { get; set; }
         [DataMember]
-        public List<object> VoyageAggregatedDetail { get; set; }
+        public List<EumrvVoyageAggregatedDetail> VoyageAggregatedDetail { get; set; }
         [DataMember]
         public List<EumrvConsumptionEmissionDetail> consumptionEmissionDetail { get; set; }
     }

@@ -382,7 +382,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         }
 
         /// <inheritdoc />
-        public void NavigateToSEEMP(System.Collections.Generic.Dictionary<string, object> items)
+        public void NavigateToSEEMP(object items)
         {
             Navigate(nameof(NavigateToSEEMP), items);
         }

@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets FromDate.
         /// </summary>
-        public System.DateTime? FromDate { get; set; }
+        public System.DateTime FromDate { get; set; }
 
         /// <summary>
         /// Gets or sets ApplicableForSea.
@@ -89,7 +89,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets ToDate.
         /// </summary>
-        public System.DateTime? ToDate { get; set; }
+        public System.DateTime ToDate { get; set; }
 
         /// <summary>
         /// Gets or sets RequisitionDetail.
@@ -239,7 +239,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Gets or sets OnSearchAndLinkAddItemsSelect.
         /// </summary>
-        public object OnSearchAndLinkAddItemsSelect { get; set; }
+        public System.Action<System.Collections.Generic.List<EvraTo.Contracts.Custom.EnvironmentalManagement.LandedInventoryItemForODSResponse>> OnSearchAndLinkAddItemsSelect { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedEquipment.

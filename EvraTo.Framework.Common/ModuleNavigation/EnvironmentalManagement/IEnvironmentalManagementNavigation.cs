@@ -313,7 +313,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <summary>
         /// Opens the view NavigateToSEEMP stands for.
         /// </summary>
-        void NavigateToSEEMP(System.Collections.Generic.Dictionary<string, object> items);
+        void NavigateToSEEMP(object items);
 
         /// <summary>
         /// Opens the view NavigateToSEEMPVesselParameterView stands for.

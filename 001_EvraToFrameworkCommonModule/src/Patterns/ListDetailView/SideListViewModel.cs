@@ -93,6 +93,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 
         }
 
+        /// <summary>
+        /// Starts the side list on the parameter its screen was opened with; by default the list is
+        /// reloaded for it.
+        /// </summary>
+        public virtual void BeginNavigation(object parameter)
+        {
+            Refresh(parameter);
+        }
+
         protected abstract Task<ScrollResult<List<T>>> GetItems(PagedRequest request, object parameter, System.Threading.CancellationToken token);
 
         /// <summary>

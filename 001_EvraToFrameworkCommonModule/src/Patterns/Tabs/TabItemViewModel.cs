@@ -177,6 +177,28 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether it is built for the designer: such a tab shows its title but does
+        /// not follow the dirty state of its context.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isDesignMode, bool isSelected = false, bool allowClose = false, bool cacheContent = false, bool enableTab = true, bool canChangeTabOnDirty = false)
+            : base(navigationContext)
+        {
+            _propertiesToValidate = new List<string>();
+            Title = title;
+            IsSelected = isSelected;
+            IsVisible = true;
+            IsTabValid = true;
+            AllowClose = allowClose;
+            CacheContent = cacheContent;
+            EnableTab = enableTab;
+            _canChangeTabOnDirty = canChangeTabOnDirty;
+            if (!isDesignMode)
+            {
+                navigationContext.IsDirtyChanged += NavigationContextOnIsDirtyChanged;
+            }
+        }
+
+        /// <summary>
         /// Whether the host may offer saving while this tab is shown.
         /// </summary>
         public bool CanEnableSave { get; }

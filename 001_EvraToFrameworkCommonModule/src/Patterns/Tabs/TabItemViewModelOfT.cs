@@ -46,9 +46,23 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             IsUrlNavigation = isUrlNavigation;
         }
 
+        /// <summary>
+        /// A tab that says whether it shows its busy overlay while it is the visible tab.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool showBusyOverlayWhenVisible, bool isSelected = false, bool canChangeTabOnDirty = false)
+            : base(navigationContext, title, canChangeTabOnDirty, isSelected)
+        {
+            ShowBusyOverlayWhenVisible = showBusyOverlayWhenVisible;
+        }
+
         protected TabItemViewModel()
         {
         }
+
+        /// <summary>
+        /// Whether the tab shows its busy overlay while it is the visible tab.
+        /// </summary>
+        public bool ShowBusyOverlayWhenVisible { get; } = true;
 
         /// <summary>
         /// Whether a details tab comes with this tab.

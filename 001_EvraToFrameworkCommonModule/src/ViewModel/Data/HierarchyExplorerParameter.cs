@@ -58,6 +58,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             _vesselName = vesselName;
             _selectType = hierarchySelectionType;
         }
+
+        /// <summary>
+        /// Creates a parameter whose vessel, parent and mode are set through the properties.
+        /// </summary>
+        public HierarchyExplorerParameter()
+        {
+        }
         private string _hierarchyTemplateId;
         private bool _showMasterTree;
         private string _componentId;

@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
         }
 
+        public TanksWashingTransferredViewModel(WasteTankDetailsResponse entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+        }
+
         protected override void UpdateFinalQuantity()
         {
             if (Entity != null)

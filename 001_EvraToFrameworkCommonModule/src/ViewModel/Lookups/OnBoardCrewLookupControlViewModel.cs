@@ -33,6 +33,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private bool _crewChangedUsingAdvanceLookup;
         private string _rankId;
         private bool _isRequired;
+        private bool _enableRefresh = true;
         private Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> _selectionAction;
 
         public string VesselId { get => _vesselId; set => _vesselId = value; }
@@ -41,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public bool CrewChangedUsingAdvanceLookup { get => _crewChangedUsingAdvanceLookup; }
         public string RankId { get => _rankId; set { _rankId = value; OnRankIdChanged(); } }
         public bool IsRequired { get => _isRequired; }
+        public bool EnableRefresh { get => _enableRefresh; }
         #endregion
 
         #region Constructors
@@ -57,12 +59,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _selectionAction = SelectionAction;
         }
 
-        public OnBoardCrewLookupControlViewModel(INavigationContext context, BaseScrollItem<OnboardCrewSearchResponseViewModel> selectedItem, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction, bool isTempCrewRequired = false, bool isRequired = false) :
+        public OnBoardCrewLookupControlViewModel(INavigationContext context, BaseScrollItem<OnboardCrewSearchResponseViewModel> selectedItem, Action<BaseScrollItem<OnboardCrewSearchResponseViewModel>> SelectionAction, bool isTempCrewRequired = false, bool isRequired = false, bool enableRefresh = true) :
             base(context, SelectionAction, false)
         {
             _selectedItem = selectedItem;
             AllowLookup = true;
             _isRequired = isRequired;
+            _enableRefresh = enableRefresh;
             _crewSearchRequest = new OnboardCrewSearchRequest()
             {
                 IsTempCrewRequired = isTempCrewRequired

@@ -1357,6 +1357,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         {
         }
 
+        public VesselOrderSearchResponseViewModel(Framework.Common.Model.Marine.PMSOrders.VesselOrderSearchResponse entity, Framework.Common.Services.INavigationContext context, bool isNew) : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
 
         private void OnInitialised()
         {

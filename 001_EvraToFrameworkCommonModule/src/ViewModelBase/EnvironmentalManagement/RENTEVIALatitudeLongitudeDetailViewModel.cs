@@ -519,8 +519,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         {
         }
 
-        public RENTEVIALatitudeLongitudeDetailViewModel(RENTEVIALatitudeLongitudeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew)
-            : base(entity, context, isNew)
+        public RENTEVIALatitudeLongitudeDetailViewModel(RENTEVIALatitudeLongitudeDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isFromNavigation)
+            : base(entity, context, isFromNavigation)
         {
         }
     }

@@ -224,8 +224,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement
         {
         }
 
-        public RENTEVIATankDetailViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIATankDetail entity, INavigationContext context, bool isStartMarkingDirty)
-        : base(entity, context, false, isStartMarkingDirty, true)
+        public RENTEVIATankDetailViewModel(EvraTo.Contracts.Custom.EnvironmentalManagement.RENTEVIA.RENTEVIATankDetail entity, INavigationContext context, bool isFromNavigation)
+        : base(entity, context, false, isFromNavigation, true)
         {
             OnInitialised();
         }

@@ -21,6 +21,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
     #endregion
 
+    #region Constructors
+
+    /// <summary>
+    /// A monitoring method's row with one column per emission source of <paramref name="columns"/>.
+    /// </summary>
+    public EmissionSourceViewModel(EvraTo.Framework.Common.Services.INavigationContext context, List<EmissionSourceGenericColumn> columns)
+      : base(context)
+    {
+      SetColumns(columns);
+    }
+
+    #endregion
 
     #region Methods
 

@@ -95,7 +95,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.Data
         /// Listens on its own ID as the token, so the detail screen sends results back only to the
         /// collection that opened it (ParentId = ID).
         /// </summary>
-        public SupplyDetailsCollectionViewModel(INavigationContext context, string vesselId, string dischargeId, Common.Model.Marine.PMSOrders.VesselOrderSearchResponse orderDetail, bool isRequisitionMode, Action RaiseExternalChanges)
+        public SupplyDetailsCollectionViewModel(INavigationContext context, string vesselId, string dischargeId, Common.Model.Marine.PMSOrders.VesselOrderSearchResponse orderDetail, bool isRequisitionMode, Action RaiseExternalChanges = null)
             : base(context)
         {
             Messenger.Default.Register<ODSGasSupplytoShipDetailViewModel>(this, ID, AddEditSupply);

@@ -384,7 +384,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
 
         private void NavigatePart(EnvironmentODSLogbookResponseViewModel selectedItem)
         {
-            this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(this.NavigationContext, _envParameter.MenuItem, selectedItem.VivId, selectedItem.PartComponentId, null, isSpareViewMode:true);
+            this.VMService.ModuleNavigationService.PlannedMaintenance.NavigateAddOrEditSpares(this.NavigationContext, _envParameter.MenuItem, selectedItem.VivId, selectedItem.PartComponentId, null, isReadOnly: true);
         }
 
         RelayCommand _signOffCommand;

@@ -702,7 +702,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                     VesselId = _envParameter.MenuItem.Identifier,
                     RecordId = selectedId,
                     LogbookTypeId = EnvironmentalManagerLogbookType.SewageRecordBook.GetKeyValue(),
-                    VgtId = VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null ? VesselHeaderDetail.VesselDetail.VgtId : (long?)null
+                    VgtId = VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null ? VesselHeaderDetail.VesselDetail.VgtId : null
                 };
             }
             else
@@ -711,7 +711,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EnviromentalManagem
                 {
                     LogbookTypeId = EnvironmentalManagerLogbookType.SewageRecordBook.GetKeyValue(),
                     VesselId = _envParameter.MenuItem.Identifier,
-                    VgtId = VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null ? VesselHeaderDetail.VesselDetail.VgtId : (long?)null
+                    VgtId = VesselHeaderDetail != null && VesselHeaderDetail.VesselDetail != null ? VesselHeaderDetail.VesselDetail.VgtId : null
                 };
             }
 

@@ -408,7 +408,7 @@ public class SEEMPStartItemsViewModel : SideListViewModel<SeempHeaderResponseVie
 	{
 		if (parameter != null)
 		{
-			_startParameter = await ViewModelLocator.ParameterTransform.Transform<EnvironmentalManagementParameter>(parameter);
+			_startParameter = await ViewModelLocator.ParameterTransform.Transform(parameter);
 		}
 		if (base.IsVesselView && base.VMService.ModuleService.VesselDetails != null && !string.IsNullOrWhiteSpace(base.VMService.ModuleService.VesselDetails.VesselId))
 		{

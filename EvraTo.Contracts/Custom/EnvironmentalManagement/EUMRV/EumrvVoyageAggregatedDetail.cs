@@ -9,5 +9,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
         public string AggregatedDetailPoint { get; set; }
         [DataMember]
         public decimal AggregationValue { get; set; }
+        [DataMember]
+        public int SortOrder { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.EnvironmentalManagement.EUMRV
     public class MonitoringPlanFuelTank
     {
         [DataMember]
-        public List<object> MeasuringEquipment { get; set; }
+        public List<MeasuringEquipmentSource> MeasuringEquipment { get; set; }
         [DataMember]
         public int? DensityMethodFactor { get; set; }
         [DataMember]

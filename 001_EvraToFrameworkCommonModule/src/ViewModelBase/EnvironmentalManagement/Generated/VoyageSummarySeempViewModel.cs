@@ -24,15 +24,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.G
         /// 1.00 over a stored 1.0 counts as equal, so the record keeps 1.0 and the edit is not
         /// flagged. Setting null over a value, or a value over null, counts as a change.
         /// </summary>
-        public decimal? SvdHFOConsumption { get { return Entity == null ? default(decimal?) : Entity.SvdHFOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdHFOConsumption, value)) { Entity.SvdHFOConsumption = value; AddConditionalIsDirty(); }
+        public float? SvdHFOConsumption { get { return Entity == null ? default(float?) : Entity.SvdHFOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdHFOConsumption, value)) { Entity.SvdHFOConsumption = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvdHFOConsumption); } } }
-        public decimal? SvdLFOConsumption { get { return Entity == null ? default(decimal?) : Entity.SvdLFOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdLFOConsumption, value)) { Entity.SvdLFOConsumption = value; AddConditionalIsDirty(); }
+        public float? SvdLFOConsumption { get { return Entity == null ? default(float?) : Entity.SvdLFOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdLFOConsumption, value)) { Entity.SvdLFOConsumption = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvdLFOConsumption); } } }
-        public decimal? SvdMDOConsumption { get { return Entity == null ? default(decimal?) : Entity.SvdMDOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdMDOConsumption, value)) { Entity.SvdMDOConsumption = value; AddConditionalIsDirty(); }
+        public float? SvdMDOConsumption { get { return Entity == null ? default(float?) : Entity.SvdMDOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdMDOConsumption, value)) { Entity.SvdMDOConsumption = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvdMDOConsumption); } } }
-        public decimal? SvdMGOConsumption { get { return Entity == null ? default(decimal?) : Entity.SvdMGOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdMGOConsumption, value)) { Entity.SvdMGOConsumption = value; AddConditionalIsDirty(); }
+        public float? SvdMGOConsumption { get { return Entity == null ? default(float?) : Entity.SvdMGOConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdMGOConsumption, value)) { Entity.SvdMGOConsumption = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvdMGOConsumption); } } }
-        public decimal? SvdLNGConsumption { get { return Entity == null ? default(decimal?) : Entity.SvdLNGConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdLNGConsumption, value)) { Entity.SvdLNGConsumption = value; AddConditionalIsDirty(); }
+        public float? SvdLNGConsumption { get { return Entity == null ? default(float?) : Entity.SvdLNGConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdLNGConsumption, value)) { Entity.SvdLNGConsumption = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvdLNGConsumption); } } }
         /// <summary>
         /// MCR and NCR are decimal? here. Each wrapper type must match the record's member type,
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.G
                     RaisePropertyChanged(() => MCR); } } }
         public decimal? NCR { get { return Entity == null ? default(decimal?) : Entity.NCR; } set { if ((Entity != null)) { if (!object.Equals(Entity.NCR, value)) { Entity.NCR = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => NCR); } } }
-        public decimal? CharterSpeed { get { return Entity == null ? default(decimal?) : Entity.CharterSpeed; } set { if ((Entity != null)) { if (!object.Equals(Entity.CharterSpeed, value)) { Entity.CharterSpeed = value; AddConditionalIsDirty(); }
+        public float? CharterSpeed { get { return Entity == null ? default(float?) : Entity.CharterSpeed; } set { if ((Entity != null)) { if (!object.Equals(Entity.CharterSpeed, value)) { Entity.CharterSpeed = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => CharterSpeed); } } }
         public decimal? SvdLNGCargoConsumption { get { return Entity == null ? default(decimal?) : Entity.SvdLNGCargoConsumption; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvdLNGCargoConsumption, value)) { Entity.SvdLNGCargoConsumption = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvdLNGCargoConsumption); } } }
@@ -57,7 +57,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.G
                     RaisePropertyChanged(() => DesignTargetEEOI); } } }
         public decimal? EEOIRollingAverage { get { return Entity == null ? default(decimal?) : Entity.EEOIRollingAverage; } set { if ((Entity != null)) { if (!object.Equals(Entity.EEOIRollingAverage, value)) { Entity.EEOIRollingAverage = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => EEOIRollingAverage); } } }
-        public decimal? SvsAncHrs { get { return Entity == null ? default(decimal?) : Entity.SvsAncHrs; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsAncHrs, value)) { Entity.SvsAncHrs = value; AddConditionalIsDirty(); }
+        public float? SvsAncHrs { get { return Entity == null ? default(float?) : Entity.SvsAncHrs; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsAncHrs, value)) { Entity.SvsAncHrs = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsAncHrs); } } }
         /// <summary>
         /// For float? properties, object.Equals compares exact bits of value, not a tolerance. For
@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.G
         /// SvsDesTurbUtilise are decimal?. SvsDesCo2, SvsDesEeoi and SvsDesMesfoc stay float?, so
         /// the same group mixes both comparison behaviours described above.
         /// </summary>
-        public decimal? SvsDesAeutilise { get { return Entity == null ? default(decimal?) : Entity.SvsDesAeutilise; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesAeutilise, value)) { Entity.SvsDesAeutilise = value; AddConditionalIsDirty(); }
+        public float? SvsDesAeutilise { get { return Entity == null ? default(float?) : Entity.SvsDesAeutilise; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesAeutilise, value)) { Entity.SvsDesAeutilise = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsDesAeutilise); } } }
         public float? SvsDesCo2 { get { return Entity == null ? default(float?) : Entity.SvsDesCo2; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesCo2, value)) { Entity.SvsDesCo2 = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsDesCo2); } } }
@@ -114,9 +114,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.G
                     RaisePropertyChanged(() => SvsDesMesfoc); } } }
         public decimal? SvsDesShftUtilise { get { return Entity == null ? default(decimal?) : Entity.SvsDesShftUtilise; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesShftUtilise, value)) { Entity.SvsDesShftUtilise = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsDesShftUtilise); } } }
-        public decimal? SvsDesSlip { get { return Entity == null ? default(decimal?) : Entity.SvsDesSlip; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesSlip, value)) { Entity.SvsDesSlip = value; AddConditionalIsDirty(); }
+        public float? SvsDesSlip { get { return Entity == null ? default(float?) : Entity.SvsDesSlip; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesSlip, value)) { Entity.SvsDesSlip = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsDesSlip); } } }
-        public decimal? SvsDesTrim { get { return Entity == null ? default(decimal?) : Entity.SvsDesTrim; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesTrim, value)) { Entity.SvsDesTrim = value; AddConditionalIsDirty(); }
+        public float? SvsDesTrim { get { return Entity == null ? default(float?) : Entity.SvsDesTrim; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesTrim, value)) { Entity.SvsDesTrim = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsDesTrim); } } }
         public decimal? SvsDesTurbUtilise { get { return Entity == null ? default(decimal?) : Entity.SvsDesTurbUtilise; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsDesTurbUtilise, value)) { Entity.SvsDesTurbUtilise = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsDesTurbUtilise); } } }
@@ -130,7 +130,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EnvironmentalManagement.G
                     RaisePropertyChanged(() => SvsShaftHrs); } } }
         public float? SvsSludge { get { return Entity == null ? default(float?) : Entity.SvsSludge; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsSludge, value)) { Entity.SvsSludge = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsSludge); } } }
-        public decimal? SvsSpeed { get { return Entity == null ? default(decimal?) : Entity.SvsSpeed; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsSpeed, value)) { Entity.SvsSpeed = value; AddConditionalIsDirty(); }
+        public float? SvsSpeed { get { return Entity == null ? default(float?) : Entity.SvsSpeed; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsSpeed, value)) { Entity.SvsSpeed = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsSpeed); } } }
         public decimal? SvsTransportation { get { return Entity == null ? default(decimal?) : Entity.SvsTransportation; } set { if ((Entity != null)) { if (!object.Equals(Entity.SvsTransportation, value)) { Entity.SvsTransportation = value; AddConditionalIsDirty(); }
                     RaisePropertyChanged(() => SvsTransportation); } } }

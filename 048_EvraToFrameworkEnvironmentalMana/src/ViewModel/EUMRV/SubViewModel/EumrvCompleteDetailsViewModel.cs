@@ -277,7 +277,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel.EUMRV.SubViewModel
                         ContentTemplate = "EuMrvDetailsEmissionCellTemplate",
                         CellStyle = "GridViewCellZeroPaddingStyle",
 
-                        HeaderTextWrapping = "Wrap",
+                        HeaderTextWrapping = System.Windows.TextWrapping.Wrap,
                         Width = 100,
 
                         EngineId = emissionSourceType.EalId,
