@@ -1,5 +1,7 @@
+using System.Collections.ObjectModel;
 using System.Windows;
 using EvraTo.Framework.Resource.Controls;
+using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 
 namespace EvraTo.Framework.EnvironmentalManagement.Controls
 {
@@ -12,6 +14,14 @@ namespace EvraTo.Framework.EnvironmentalManagement.Controls
         static DropDownGridControl()
         {
             DefaultStyleKeyProperty.OverrideMetadata(typeof(DropDownGridControl), new FrameworkPropertyMetadata(typeof(VDropDownGridControl)));
+        }
+
+        /// <summary>
+        /// Columns of the drop-down grid, under the name some views give them.
+        /// </summary>
+        public ObservableCollection<GridViewColumn> GridViewColumns
+        {
+            get { return Columns; }
         }
     }
 }
