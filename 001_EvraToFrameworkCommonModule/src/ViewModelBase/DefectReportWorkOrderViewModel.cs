@@ -36,6 +36,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private int _mappedHseCount;
         private KPI _maxRiskColor;
         private string _maxRiskFactorDesc;
+        private bool _isFromBreakInPassage;
+        private List<EvraTo.Framework.Common.Module.ViewModel.Voyage.BreakInHeaderResponseViewModel> _linkedBreakInList;
+        private EvraTo.Framework.Common.Module.ViewModel.Voyage.SeaPassageHeaderDetailResponseViewModel _seaPassageHeader;
+        private string _findingId;
+        private bool _clearCocDefectLinkedFinding;
+        private EvraTo.Framework.Common.Module.ViewModel.Lookups.JSALookupControlViewModel _jsaLookup;
+        private bool _isAdditionalJobVisible;
+        private bool _isGasFree;
+        private string _curId;
+        private string _hotelDefectWorkOrderId;
+        private HazoccLinkResponseViewModel _offhireIncidentForDelete;
 
         /// <summary>
         /// Called when a staff row's values change, so the owner can total the hours again.
@@ -76,6 +87,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public DefectReportWorkOrderViewModel(INavigationContext context)
             : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Creates an empty report, as the wizard's shared data type requires.
+        /// </summary>
+        public DefectReportWorkOrderViewModel()
         {
         }
 
@@ -973,6 +991,105 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _linkedOffhireIncident; }
             set { Set(() => LinkedOffhireIncident, ref _linkedOffhireIncident, value); }
+        }
+
+        /// <summary>
+        /// Whether the report was opened from a break-in passage of the voyage.
+        /// </summary>
+        public bool IsFromBreakInPassage
+        {
+            get { return _isFromBreakInPassage; }
+            set { Set(() => IsFromBreakInPassage, ref _isFromBreakInPassage, value); }
+        }
+
+        /// <summary>
+        /// The break-in passages the report is linked to.
+        /// </summary>
+        public List<EvraTo.Framework.Common.Module.ViewModel.Voyage.BreakInHeaderResponseViewModel> LinkedBreakInList
+        {
+            get { return _linkedBreakInList; }
+            set { Set(() => LinkedBreakInList, ref _linkedBreakInList, value); }
+        }
+
+        /// <summary>
+        /// The sea passage the report was opened from.
+        /// </summary>
+        public EvraTo.Framework.Common.Module.ViewModel.Voyage.SeaPassageHeaderDetailResponseViewModel SeaPassageHeader
+        {
+            get { return _seaPassageHeader; }
+            set { Set(() => SeaPassageHeader, ref _seaPassageHeader, value); }
+        }
+
+        /// <summary>
+        /// The inspection finding the defect is linked to.
+        /// </summary>
+        public string FindingId
+        {
+            get { return _findingId; }
+            set { Set(() => FindingId, ref _findingId, value); }
+        }
+
+        /// <summary>
+        /// Whether saving the report clears the finding linked to the defect's condition of class.
+        /// </summary>
+        public bool ClearCocDefectLinkedFinding
+        {
+            get { return _clearCocDefectLinkedFinding; }
+            set { Set(() => ClearCocDefectLinkedFinding, ref _clearCocDefectLinkedFinding, value); }
+        }
+
+        /// <summary>
+        /// The lookup of the job safety analysis the work was done under.
+        /// </summary>
+        public EvraTo.Framework.Common.Module.ViewModel.Lookups.JSALookupControlViewModel JsaLookup
+        {
+            get { return _jsaLookup; }
+            set { Set(() => JsaLookup, ref _jsaLookup, value); }
+        }
+
+        /// <summary>
+        /// Whether the defect has additional jobs to show.
+        /// </summary>
+        public bool IsAdditionalJobVisible
+        {
+            get { return _isAdditionalJobVisible; }
+            set { Set(() => IsAdditionalJobVisible, ref _isAdditionalJobVisible, value); }
+        }
+
+        /// <summary>
+        /// Whether the work needs a gas-free space.
+        /// </summary>
+        public bool IsGasFree
+        {
+            get { return _isGasFree; }
+            set { Set(() => IsGasFree, ref _isGasFree, value); }
+        }
+
+        /// <summary>
+        /// The currency of the defect's costs.
+        /// </summary>
+        public string CurId
+        {
+            get { return _curId; }
+            set { Set(() => CurId, ref _curId, value); }
+        }
+
+        /// <summary>
+        /// The hotel defect work order the defect came from.
+        /// </summary>
+        public string HotelDefectWorkOrderId
+        {
+            get { return _hotelDefectWorkOrderId; }
+            set { Set(() => HotelDefectWorkOrderId, ref _hotelDefectWorkOrderId, value); }
+        }
+
+        /// <summary>
+        /// The off-hire incident link to remove when the report is saved.
+        /// </summary>
+        public HazoccLinkResponseViewModel OffhireIncidentForDelete
+        {
+            get { return _offhireIncidentForDelete; }
+            set { Set(() => OffhireIncidentForDelete, ref _offhireIncidentForDelete, value); }
         }
 
         public SaveRiskAssessmentDetailRequest RiskAssessmentForNavigation

@@ -29,7 +29,6 @@ using Telerik.Windows.Documents.Fixed.Model.Resources;
 using Telerik.Windows.Documents.Spreadsheet.Theming;
 using EvraTo.Framework.Resource.Helpers;
 using System.Windows.Forms;
-using DataFormatter = EvraTo.Framework.DefectManager.CommonData.DataFormatter;
 
 namespace EvraTo.Framework.DefectManager.ViewModel
 {

@@ -51,7 +51,6 @@ using Telerik.Windows.Documents.Spreadsheet.FormatProviders;
 using Telerik.Windows.Documents.Spreadsheet.Formatting.Gradient;
 using Telerik.Windows.Documents.Spreadsheet.PropertySystem;
 using Telerik.Windows.Documents.Spreadsheet.Utilities;
-using DocumentGuidance = EvraTo.Contracts.Custom.Documents.DocumentGuidance;
 
 namespace EvraTo.Framework.DefectManager.ViewModel
 {

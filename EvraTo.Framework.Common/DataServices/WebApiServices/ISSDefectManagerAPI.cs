@@ -33,12 +33,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectDashboardDetail
         /// </summary>
-        Task<object> GetDefectDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<DefectDashboardDetailResponse> GetDefectDashboardDetail(DefectDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectOpenActions
         /// </summary>
         Task<PagedResponse<List<DefectOpenActionsResponse>>> GetDefectOpenActions(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSDefectManagerAPI/GetDefectOpenOrders
+        /// </summary>
+        Task<List<DefectOpenOrdersResponse>> GetDefectOpenOrders(DefectOpenActionsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectRescheduleRules

@@ -38,14 +38,19 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<DefectRequisition>>("api/v1/SSDefectManagerAPI/GetDefectCorrectiveActionLinkedRequisitionDetails?dwoId={0}", cancellationToken, QueryString.Value(dwoId));
         }
 
-        public Task<object> GetDefectDashboardDetail(object request, CancellationToken cancellationToken)
+        public Task<DefectDashboardDetailResponse> GetDefectDashboardDetail(DefectDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/GetDefectDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<DefectDashboardDetailResponse, DefectDashboardRequest>("api/v1/SSDefectManagerAPI/GetDefectDashboardDetail", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<DefectOpenActionsResponse>>> GetDefectOpenActions(object request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<PagedResponse<List<DefectOpenActionsResponse>>, object>("api/v1/SSDefectManagerAPI/GetDefectOpenActions", request, cancellationToken);
+        }
+
+        public Task<List<DefectOpenOrdersResponse>> GetDefectOpenOrders(DefectOpenActionsRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<List<DefectOpenOrdersResponse>, DefectOpenActionsRequest>("api/v1/SSDefectManagerAPI/GetDefectOpenOrders", request, cancellationToken);
         }
 
         public Task<List<DefectRescheduleRulesResponse>> GetDefectRescheduleRules(DefectRescheduleRulesRequest request, CancellationToken cancellationToken)

@@ -1167,6 +1167,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         /// Wraps a new, empty DefectOpenOrdersResponse. OnCreated runs before OnInitialised, so any
         /// partial setup done in OnCreated is already in place when the indicators are derived.
         /// </summary>
+        public DefectOpenOrdersResponseViewModel(DefectOpenOrdersResponse entity, INavigationContext context) : base(entity, context)
+        {
+        }
+
         public DefectOpenOrdersResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new DefectOpenOrdersResponse(), context, true, isStartMarkingDirty, true)
         {
             OnCreated();

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
-using Constant = EvraTo.Framework.DefectManager.Common.Constant.Constant;
+using Constant = EvraTo.Framework.DefectManager.Constant;
 using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft;
 using EvraTo.Framework.Common.Module.ViewModel.Data;

@@ -14,8 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModel.DefectManager;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.DefectManager.ViewModel.Data;
 using EvraTo.Framework.Resource;
-using FMSModel = EvraTo.Framework.Common.Model.Marine.FMS;
-using SecuritiesModel = EvraTo.Framework.Common.Model.Securities;
 using System.Runtime.CompilerServices;
 using EnumsHelper = EvraTo.DataServices.Shared.Enumerations.EnumsHelper;
 using static EvraTo.Framework.DefectManager.ViewModel.Data.Enumerations;
