@@ -11,6 +11,7 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine.DefectManager;
 using EvraTo.Framework.Common.ModuleNavigation.Drydock;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -126,6 +127,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => ApprovedOn);
                 }
             }
+        }
+
+        public RescheduleDefectWorkOrderViewModel()
+        {
+        }
+
+        public RescheduleDefectWorkOrderViewModel(RescheduleDefectWorkOrder entity, INavigationContext context)
+            : this(entity, context, false)
+        {
+        }
+
+        public RescheduleDefectWorkOrderViewModel(RescheduleDefectWorkOrder entity, INavigationContext context, bool isNew)
+            : base(entity, context, isNew)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// A reschedule of a work order of the vessel <paramref name="vesselId"/>, whose rules and
+        /// dry-dock details are looked up for that vessel.
+        /// </summary>
+        public RescheduleDefectWorkOrderViewModel(RescheduleDefectWorkOrder entity, INavigationContext context, string vesselId, string vesselName, bool isNew)
+            : base(entity, context, isNew)
+        {
+            _vesselId = vesselId;
+            _vesselName = vesselName;
+            OnInitialised();
         }
 
         /// <summary>

@@ -12,9 +12,9 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string DwcId { get; set; }
         [DataMember]
-        public List<object> StaffDetail { get; set; }
+        public List<DefectReportWorkOrderRank> StaffDetail { get; set; }
         [DataMember]
-        public List<object> Specification { get; set; }
+        public List<DefectSpecification> Specification { get; set; }
         [DataMember]
         public string COCStatusId { get; set; }
         [DataMember]

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets StartDate.
         /// </summary>
-        public System.DateTime StartDate { get; set; }
+        public System.DateTime? StartDate { get; set; }
 
         /// <summary>
         /// Gets or sets DwoId.
@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets EndDate.
         /// </summary>
-        public System.DateTime EndDate { get; set; }
+        public System.DateTime? EndDate { get; set; }
 
         /// <summary>
         /// Gets or sets IsGuaranteeClaim.
@@ -128,7 +128,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets OnSaveChanged.
         /// </summary>
-        public object OnSaveChanged { get; set; }
+        public System.Action<object> OnSaveChanged { get; set; }
 
         /// <summary>
         /// Gets or sets ParentComponentId.
@@ -163,7 +163,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets OnSaveContinueChanged.
         /// </summary>
-        public object OnSaveContinueChanged { get; set; }
+        public System.Action<object> OnSaveContinueChanged { get; set; }
 
         /// <summary>
         /// Gets or sets IsSelectAllStatus.
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
-        public object RaiseFilterChanged { get; set; }
+        public System.Action RaiseFilterChanged { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedVessel.

@@ -55,9 +55,27 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             ShowBusyOverlayWhenVisible = showBusyOverlayWhenVisible;
         }
 
+        /// <summary>
+        /// A tab that says whether it stays in place while the user moves between the steps it
+        /// belongs to.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSticky, bool isSelected = false, bool canChangeTabOnDirty = false, bool isVisible = true, bool isCommon = false, bool isUrlNavigation = false)
+            : base(navigationContext, title, canChangeTabOnDirty, isSelected)
+        {
+            IsSticky = isSticky;
+            IsVisible = isVisible;
+            IsCommon = isCommon;
+            IsUrlNavigation = isUrlNavigation;
+        }
+
         protected TabItemViewModel()
         {
         }
+
+        /// <summary>
+        /// Whether the tab stays in place while the user moves between the steps it belongs to.
+        /// </summary>
+        public bool IsSticky { get; }
 
         /// <summary>
         /// Whether the tab shows its busy overlay while it is the visible tab.

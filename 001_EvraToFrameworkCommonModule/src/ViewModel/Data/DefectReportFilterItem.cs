@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		private int _value;
 		private bool _isDefault;
 
+		public DefectReportFilterItem()
+		{
+		}
+
+		public DefectReportFilterItem(INavigationContext navigationContext)
+			: base(navigationContext)
+		{
+		}
+
 		public string Description
 		{
 			get

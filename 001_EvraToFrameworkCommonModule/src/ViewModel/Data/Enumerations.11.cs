@@ -108,6 +108,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Jsa,
             Ves,
             DrillAndCampaign,
+            BreakPassage,
+            DocumentManagerFile,
+            SeaPassage,
         }
 
 

@@ -150,6 +150,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SAPR,
             SATC,
             SOFV,
+            Immediate,
+            Contributing,
+            ICompany,
+            Office,
+            Vessel,
         }
 
         /// <summary>

@@ -380,6 +380,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PPAStatus = 46,
             PPAActivityType = 47,
             PortPlanningActivity = 48,
+            OffhireType,
         }
 
         /// <summary>

@@ -404,9 +404,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Defect", KeyValue = "GLAS00000547")]
             Defect,
             [EnumValueData(Name = "InspectionFinding", KeyValue = "GLAS00000566")]
-            InspectionFinding
-
-
+            InspectionFinding,
+            DefectReportWorkOrder,
         }
 
         /// <summary>

@@ -216,7 +216,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             AtPort,
 
             [EnumValueData(Name = "At Sea", KeyValue = "GLAS00000037")]
-            AtSea
+            AtSea,
+            Owner,
+            OffHire,
         }
 
         /// <summary>

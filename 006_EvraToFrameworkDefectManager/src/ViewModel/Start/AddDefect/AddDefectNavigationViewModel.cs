@@ -725,7 +725,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
                 SourceId = _defectWorkOrderId,
                 RelatedTo = EnumsHelper.GetKeyValue<Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BreakPassage),
                 SourceName = EnumsHelper.GetKeyValue<Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable>(Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable.DefectWorkOrder),
-                AssociationTypeId = EnumsHelper.GetKeyValue<Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationType>(Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationType.DefectBreakIn),
+                AssociationTypeId = EnumsHelper.GetKeyValue<EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType>(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.DefectBreakIn),
                 IsSource = false
             };
         }
