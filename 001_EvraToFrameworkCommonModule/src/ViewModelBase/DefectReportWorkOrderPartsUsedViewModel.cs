@@ -22,6 +22,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public DefectReportWorkOrderPartsUsedViewModel(DefectReportWorkOrderPartsUsed entity, Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
+            : base(entity, context, isNew, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Wraps a new, empty part used.
+        /// </summary>
+        public DefectReportWorkOrderPartsUsedViewModel(Services.INavigationContext context)
+            : base(new DefectReportWorkOrderPartsUsed(), context, true, true, true)
+        {
+            OnInitialised();
+        }
+
+        public DefectReportWorkOrderPartsUsedViewModel()
+        {
+        }
+
         #region Privtae Member Variables
 
         private bool _isViewMode;

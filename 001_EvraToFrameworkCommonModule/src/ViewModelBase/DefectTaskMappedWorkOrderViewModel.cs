@@ -17,6 +17,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         DefectWorkOrderStatus _statusCode = new DefectWorkOrderStatus();
 
+        public DefectTaskMappedWorkOrderViewModel(Contracts.Custom.DefectManager.DefectTaskMappedWorkOrder entity, Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// The status shown for the mapped work order.
+        /// </summary>
+        public DefectWorkOrderStatus StatusCode
+        {
+            get { return _statusCode; }
+            set { Set(() => StatusCode, ref _statusCode, value); }
+        }
+
         /// <summary>
         /// Reads give null when no entity is wrapped. Writes are then dropped without any change
         /// notification.

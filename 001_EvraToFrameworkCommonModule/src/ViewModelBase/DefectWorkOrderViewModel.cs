@@ -2938,6 +2938,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        /// <summary>
+        /// Wraps a new work order of the vessel <paramref name="vesselId"/>.
+        /// </summary>
+        public DefectWorkOrderViewModel(INavigationContext context, bool isStartMarkingDirty, string vesselId)
+            : this(context, isStartMarkingDirty)
+        {
+            VesselId = vesselId;
+        }
+
         public DefectWorkOrderViewModel()
         {
         }

@@ -11,6 +11,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GuaranteeClaimApprovalViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.Custom.DefectManager.GuaranteeClaimApproval>
     {
+        public GuaranteeClaimApprovalViewModel(EvraTo.Contracts.Custom.DefectManager.GuaranteeClaimApproval entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GuaranteeClaimApprovalViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.DefectManager.GuaranteeClaimApproval(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        public GuaranteeClaimApprovalViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         #region public Property
         public string DwoId
         {

@@ -994,6 +994,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public SearchPartResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SearchPartResponse(), context, true, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public bool IsNewRecord
         {
             get { return _isNewRecord; }

@@ -64,6 +64,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         #endregion
 
         #region Constructor
+        /// <summary>
+        /// The parts used of the defect work order in <paramref name="request"/>; nothing is loaded
+        /// without a request.
+        /// </summary>
+        public DefectSparePartCollectionViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, DefectReportWorkDonePartsRequest request)
+            : base(navigationContext)
+        {
+            _request = request;
+        }
+
         public DefectSparePartCollectionViewModel()
             : base(Services.Default.NavigationContext.DesignContext())
         {

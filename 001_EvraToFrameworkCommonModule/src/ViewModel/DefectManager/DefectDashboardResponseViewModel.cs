@@ -2392,5 +2392,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             : this(context, true)
         {
         }
+
+        public DefectDashboardResponseViewModel(EvraTo.Framework.Common.Model.Marine.DefectManager.DefectDashboardResponse entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -236,6 +236,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         public DefectSystemAreaViewModel()
         {
         }
+
+        public DefectSystemAreaViewModel(EvraTo.Framework.Common.Model.Marine.DefectManager.DefectSystemArea entity, Common.Services.INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
         /// <summary>
         /// Creates an empty entity without a list, so OnInitialised leaves Count, Paramters and
         /// SystemAreaType unset and AreaType resolves to None unless OnCreated sets the short code.

@@ -101,5 +101,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             : this(context, true)
         {
         }
+
+        public DefectWorkOrderStatisticViewModel(EvraTo.Framework.Common.Model.Marine.DefectManager.DefectWorkOrderStatistic entity, Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
     }
 }

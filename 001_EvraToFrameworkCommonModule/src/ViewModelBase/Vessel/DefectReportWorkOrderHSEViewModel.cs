@@ -373,6 +373,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
         {
         }
 
+        /// <summary>
+        /// Wraps a new, empty assessment.
+        /// </summary>
+        public DefectReportWorkOrderHSEViewModel(Services.INavigationContext context)
+            : this(new DefectReportWorkOrderHSE(), context)
+        {
+        }
+
         public string PstId
         {
             get { return _pstId; }
