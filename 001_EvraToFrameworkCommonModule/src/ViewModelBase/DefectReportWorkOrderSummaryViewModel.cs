@@ -20,6 +20,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// Wraps a new, empty summary.
+        /// </summary>
+        public DefectReportWorkOrderSummaryViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new DefectReportWorkOrderSummary(), context, true)
+        {
+        }
+
         string _actualTimeDescription;
         /// <summary>
         /// Builds a short off-hire text from the non-positive-skipping parts. For example, (2, 0,

@@ -51,6 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _currencyCode;
         private DefectWorkOrderAttribute _selectedSiteType;
         private DefectWorkOrderAttribute _selectedStaffType;
+        private bool _canOpenSurveyReport = true;
         private DefectWorkOrderAttribute _selectedPriority;
         private AccountCodeLookupControlViewModel _accountLookupControl;
         private RankLookupControlViewModel _rankLookupControl;
@@ -2766,6 +2767,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _selectedStaffType = value;
                 RaisePropertyChanged(() => SelectedStaffType);
             }
+        }
+
+        /// <summary>
+        /// Whether the survey report of the work order may be opened.
+        /// </summary>
+        public bool CanOpenSurveyReport
+        {
+            get { return _canOpenSurveyReport; }
+            set
+            {
+                _canOpenSurveyReport = value;
+                RaisePropertyChanged(() => CanOpenSurveyReport);
+            }
+        }
+
+        /// <summary>
+        /// Assigns the work order to the staff type <paramref name="staffType"/>; null clears it.
+        /// </summary>
+        public void SetAssingedTo(DefectWorkOrderAttribute staffType)
+        {
+            SelectedStaffType = staffType;
+            StaffTypeId = staffType != null ? staffType.DalId : null;
+            StaffType = staffType != null ? staffType.AttributeName : null;
         }
 
         public DefectWorkOrderAttribute SelectedPriority

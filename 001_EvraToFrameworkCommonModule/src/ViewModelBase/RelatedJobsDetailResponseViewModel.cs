@@ -171,6 +171,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
 
         #region Constructor
+        public RelatedJobsDetailResponseViewModel(RelatedJobsDetailResponse entity, INavigationContext context)
+            : this(entity, context, true, false)
+        {
+        }
+
         /// <summary>
         /// The base constructor is called before the fields are set. InitialiseData and the HSE
         /// load run after the flags are stored, because both read them.

@@ -118,9 +118,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool flag = default, bool flag2 = default, bool flag3 = default, object value4 = default, bool flag4 = default)
+        public void NavigateAddOrEditComponent(object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedVessel, object value3 = default, bool isDetailBackNavigation = default, bool isFromAddOrEdit = default, bool isViewMode = default, object value4 = default, bool isSchedulerMode = default)
         {
-            Navigate(nameof(NavigateAddOrEditComponent), value, text, text2, value2, userMenuItem, value3, flag, flag2, flag3, value4, flag4);
+            Navigate(nameof(NavigateAddOrEditComponent), value, text, text2, value2, selectedVessel, value3, isDetailBackNavigation, isFromAddOrEdit, isViewMode, value4, isSchedulerMode);
         }
 
         /// <inheritdoc />

@@ -215,12 +215,21 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
             Title = title;
         }
 
+        /// <summary>
+        /// A step whose command states are refreshed through <paramref name="raiseCommandChangesAction"/>.
+        /// </summary>
+        public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction) : base(context)
+        {
+            Title = title;
+            _raiseCommandChangesAction = raiseCommandChangesAction;
+        }
+
         [Obsolete("Marked as obsolete on 06 Apr 2018 By Alex Morgan. Must use constructor with stepNumber to ensure validation works correctly.")]
-        public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction, T sharedData) : base(context)
+        public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction, T sharedObject) : base(context)
         {
             // The step number keeps its initial value of 0 for steps built this way.
             Title = title;
-            _sharedData = sharedData;
+            _sharedData = sharedObject;
             _raiseCommandChangesAction = raiseCommandChangesAction;
         }
 

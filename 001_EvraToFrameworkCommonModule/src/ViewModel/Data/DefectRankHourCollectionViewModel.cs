@@ -69,6 +69,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 		}
 
 		/// <summary>
+		/// An empty list of ship staff, or of shore staff with <paramref name="isShoreStaff"/>; a
+		/// list built for the designer (<paramref name="isDesignMode"/>) reports no value changes.
+		/// </summary>
+		public DefectRankHourCollectionViewModel(INavigationContext context, System.Action onValueChanged, bool isShoreStaff = false, bool isDesignMode = false)
+			: this(context, isDesignMode ? null : onValueChanged, null, isShoreStaff, !isShoreStaff)
+		{
+		}
+
+		/// <summary>
 		/// Used at design time. The sample row appears only in design mode.
 		/// </summary>
 		public DefectRankHourCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())

@@ -28,6 +28,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         {
         }
 
+        public VesselInventoryResponseWrapper(EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, isStartMarkingDirty)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty inventory item.
+        /// </summary>
+        public VesselInventoryResponseWrapper(Services.INavigationContext context)
+            : base(context, true)
+        {
+        }
+
         #region Public
         /// <summary>
         /// To be called when the item is deleted from view.

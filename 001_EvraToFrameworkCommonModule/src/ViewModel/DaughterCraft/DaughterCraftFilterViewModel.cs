@@ -15,6 +15,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
         private bool _isSelected;
         #endregion
 
+        #region Constructors
+        public DaughterCraftFilterViewModel()
+        {
+        }
+
+        public DaughterCraftFilterViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+        #endregion
+
         #region Properties
         /// <summary>
         /// Identifier

@@ -56,6 +56,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
 
         #endregion Datamembers
 
+        #region Constructors
+        public DaughterCraftTreeViewModel()
+        {
+        }
+
+        /// <summary>
+        /// A craft tree whose selection changes are passed to <paramref name="onSelectedChanged"/>.
+        /// </summary>
+        public DaughterCraftTreeViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, Action<DaughterCraftCommon.DaughterCraftTreeResponseViewModel> onSelectedChanged)
+            : base(navigationContext)
+        {
+            OnSelectedChanged = onSelectedChanged;
+        }
+        #endregion Constructors
+
         #region Methods
         /// <summary>
         /// Replaces the whole tree with a fresh single-root collection; if the call fails or
@@ -161,6 +176,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Sets the vessel whose node the next loaded tree selects; without
+        /// <paramref name="initialiseFromSelectedVessel"/> the root node is selected instead.
+        /// </summary>
+        public void SetSelectedVesselId(bool initialiseFromSelectedVessel, string vesselId)
+        {
+            _initaiseFromSelectedVessel = initialiseFromSelectedVessel;
+            _vesselID = vesselId;
         }
 
         /// <summary>

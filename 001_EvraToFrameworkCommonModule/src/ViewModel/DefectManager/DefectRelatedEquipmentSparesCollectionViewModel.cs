@@ -40,6 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         public int EquipmentSpareCount
         {
             get { return _equipmentSpareCount; }
+            set { Set(() => EquipmentSpareCount, ref _equipmentSpareCount, value); }
         }
 
         private List<MenuItem> _linkMenu;

@@ -23,7 +23,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         public Action OnRefreshComplete;
 
         private int _actionListCount;
-        public int ActionListCount => _actionListCount;
+        public int ActionListCount
+        {
+            get { return _actionListCount; }
+            set { Set(() => ActionListCount, ref _actionListCount, value); }
+        }
 
         /// <summary>
         /// The actions the request names, for an owner that does not follow their links.

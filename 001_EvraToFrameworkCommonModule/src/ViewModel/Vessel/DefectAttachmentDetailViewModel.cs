@@ -509,6 +509,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        /// <summary>
+        /// Cleans this instance fully, an uploaded document included.
+        /// </summary>
+        public void CleanupAll()
+        {
+            PropertyChanged -= DefectAttachmentDetailViewModel_PropertyChanged;
+            CleanupProgess();
+            _viewFileCommand = null;
+            CleanupThumbnail();
+            base.Cleanup();
+        }
+
         private void ProgressIndicatorOnProgressComplete(object sender, EventArgs eventArgs)
         {
             CleanupProgess();

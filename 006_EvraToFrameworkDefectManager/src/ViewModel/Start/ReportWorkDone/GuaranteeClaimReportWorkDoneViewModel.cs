@@ -204,7 +204,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
             // Sample data for the designer only. At runtime everything is loaded in RefreshAsync.
             if (IsInDesignMode)
             {
-                GuaranteeClaimReportWorkDone = new DefectReportWorkOrderViewModel(NavigationContext.DesignContext());
+                GuaranteeClaimReportWorkDone = new DefectReportWorkOrderViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 GuaranteeClaimReportWorkDone.IsClaimApproved = true;
                 GuaranteeClaimReportWorkDone.SparesReceivedDate = DateTime.Now.AddDays(-5);
                 GuaranteeClaimReportWorkDone.ServiceReceivedDate = DateTime.Now.AddDays(-7);
@@ -220,9 +220,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.ReportWorkDone
                     ComponentName = "Main Engine Detail",
                     ComponentPosition = "Bridge",
                     MakerName = "Nantong COSCO KHI Ship Engineering Co.,Ltd"
-                }, NavigationContext.DesignContext());
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
 
-                DefectHeaderDetail = new DefectDetailViewModel(NavigationContext.DesignContext());
+                DefectHeaderDetail = new DefectDetailViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 DefectHeaderDetail.DueDate = DateTime.Now.Date;
                 DefectHeaderDetail.DefectDescription = "Test defect description";
                 DefectHeaderDetail.HeaderDetail = new DefectHeaderDetail

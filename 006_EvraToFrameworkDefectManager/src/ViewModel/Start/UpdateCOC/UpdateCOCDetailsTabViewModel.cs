@@ -277,10 +277,15 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.UpdateCOC
 
         #endregion
 
+        /// <summary>
+        /// Whether the tab was opened from a defect's report.
+        /// </summary>
+        public bool IsFromDefectReport { get; }
+
         #region Constructor and Destructor
         public UpdateCOCDetailsTabViewModel(INavigationContext navigationContext, string vesselId, string vesselName,
           DefectWorkOrderViewModel sharedObject, UpdateDefectCOCDetailsResponseViewModel defectCocDetail, Action onChange, string userId = null, string userName = null,
-          bool isSelected = true, bool isViewMode = false, bool areActionsEnable = true) :
+          bool isSelected = true, bool isViewMode = false, bool areActionsEnable = true, bool isFromDefectReport = false) :
           base(navigationContext, "CLASS/FLAG STATUS", true, isSelected)
         {
 
@@ -300,6 +305,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.UpdateCOC
             _userName = userName;
             IsInViewMode = isViewMode;
             IsActionsEnable = areActionsEnable;
+            IsFromDefectReport = isFromDefectReport;
             SetupData(sharedObject, defectCocDetail);
         }
         public UpdateCOCDetailsTabViewModel()
