@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _damageFormLabel;
         private bool _isOffHireRequired;
         private bool _isViewMode;
-        private string _specificAttributeValue;
+        private decimal? _specificAttributeValue;
         private string _ownerSpecificId;
         private BaseScrollItem<SearchCrewRankResponse> _selectedResponsibilityRank;
         private string _componentName;
@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isFromBreakInPassage;
         private bool _isFromPortCallEvent;
         private MarineCorrectiveActionDetailCollection _marineCorrectiveActionDetails;
-        private SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> _correctiveActionLinkedRequisition;
+        private SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel> _correctiveActionLinkedRequisition;
         private SpecialisedObservableCollection<LinkedInspectionFindingsResponseViewModel> _correctiveActionLinkedFinding;
         private SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel> _correctiveActionLinkedWorkOrder;
         private SpecialisedObservableCollection<LinkedDrillCampaignResponseViewModel> _correctiveActionLinkedDrillsAndCampaigns;
@@ -2993,7 +2993,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => CorrectiveActionLinkedFinding, ref _correctiveActionLinkedFinding, value); }
         }
 
-        public SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> CorrectiveActionLinkedRequisition
+        public SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel> CorrectiveActionLinkedRequisition
         {
             get { return _correctiveActionLinkedRequisition; }
             set { Set(() => CorrectiveActionLinkedRequisition, ref _correctiveActionLinkedRequisition, value); }
@@ -3065,7 +3065,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => OwnerSpecificId, ref _ownerSpecificId, value); }
         }
 
-        public string SpecificAttributeValue
+        public decimal? SpecificAttributeValue
         {
             get { return _specificAttributeValue; }
             set { Set(() => SpecificAttributeValue, ref _specificAttributeValue, value); }

@@ -53,6 +53,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private KPI _manageActionColor;
         private bool _isHidden;
         private string _responsibility;
+        private string _vesselName;
 
         #region Command
 
@@ -174,6 +175,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        /// <summary>
+        /// The name of the finding's vessel, as the list that shows it knows it.
+        /// </summary>
+        public string VesselName
+        {
+            get { return _vesselName; }
+            set { Set(() => VesselName, ref _vesselName, value); }
+        }
+
         public string VesselId
         {
             get { return (Entity != null) ? Entity.VesselId : null; }

@@ -687,6 +687,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public ScheduleTaskHSERiskViewModel(ScheduleTaskHSERisk entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public string PstId
         {
             get { return Entity == null ? default(string) : Entity.PstId; }

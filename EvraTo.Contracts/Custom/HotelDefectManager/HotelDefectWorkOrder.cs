@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
     public class HotelDefectWorkOrder
     {
         [DataMember]
-        public List<object> CommentList { get; set; }
+        public List<HDMWorkorderCommentMApping> CommentList { get; set; }
         [DataMember]
         public string HdwId { get; set; }
         [DataMember]

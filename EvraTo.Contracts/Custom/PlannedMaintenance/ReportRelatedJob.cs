@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.PlannedMaintenance
@@ -12,7 +13,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ReasonId { get; set; }
         [DataMember]
-        public string Risks { get; set; }
+        public List<ScheduleTaskHSERisk> Risks { get; set; }
         [DataMember]
         public string DwrId { get; set; }
         [DataMember]

@@ -2581,7 +2581,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRequisitionToMap
         /// </summary>
-        Task<object> GetRequisitionToMap(object request, CancellationToken cancellationToken);
+        Task<List<DefectRequisition>> GetRequisitionToMap(GetRequisitionToMapRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRescheduleHistoryByPwhId
@@ -3961,7 +3961,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDefectInvestigationFinding
         /// </summary>
-        Task<object> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDeleteWorkOrderRequest

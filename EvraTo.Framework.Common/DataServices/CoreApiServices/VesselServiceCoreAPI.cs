@@ -2587,9 +2587,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SearchPartResponse>>("api/v1/VesselAPI/GetRequiredSparesDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetRequisitionToMap(object request, CancellationToken cancellationToken)
+        public Task<List<DefectRequisition>> GetRequisitionToMap(GetRequisitionToMapRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRequisitionToMap", request, cancellationToken);
+            return this.PostAsJSon<List<DefectRequisition>, GetRequisitionToMapRequest>("api/v1/VesselAPI/GetRequisitionToMap", request, cancellationToken);
         }
 
         public Task<List<RescheduleWorkOrderDetail>> GetRescheduleHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken)
@@ -3967,9 +3967,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<List<CrewServiceDetailResponse>>>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(value));
         }
 
-        public Task<object> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DefectInvestigationFinding>("api/v1/VesselAPI/SaveDefectInvestigationFinding", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DefectInvestigationFinding>("api/v1/VesselAPI/SaveDefectInvestigationFinding", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)

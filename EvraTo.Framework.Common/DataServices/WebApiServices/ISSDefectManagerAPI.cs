@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/SetRequireCOCApprovalForDefect
         /// </summary>
-        Task<object> SetRequireCOCApprovalForDefect(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<RequireCOCApprovalRequest>> SetRequireCOCApprovalForDefect(RequireCOCApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ValidateDefectCorrectiveAction

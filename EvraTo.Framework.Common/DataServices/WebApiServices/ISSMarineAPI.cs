@@ -567,7 +567,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveCorrectiveActionDetail
         /// </summary>
-        Task<object> SaveCorrectiveActionDetail(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<SaveMarineCorrectiveActionRequest>> SaveCorrectiveActionDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveEditedVRules

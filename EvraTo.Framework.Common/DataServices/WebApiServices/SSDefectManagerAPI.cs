@@ -103,9 +103,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<bool>, ReopenReportedDefectWorkOrderRequest>("api/v1/SSDefectManagerAPI/ReopenReportedDefectWorkOrder", request, cancellationToken);
         }
 
-        public Task<object> SetRequireCOCApprovalForDefect(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<RequireCOCApprovalRequest>> SetRequireCOCApprovalForDefect(RequireCOCApprovalRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSDefectManagerAPI/SetRequireCOCApprovalForDefect", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<RequireCOCApprovalRequest>, RequireCOCApprovalRequest>("api/v1/SSDefectManagerAPI/SetRequireCOCApprovalForDefect", request, cancellationToken);
         }
 
         public Task<ValidateDefectCorrectiveActionResponse> ValidateDefectCorrectiveAction(ValidateDefectCorrectiveActionRequest request, CancellationToken cancellationToken)

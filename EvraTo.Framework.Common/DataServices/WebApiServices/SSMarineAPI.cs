@@ -572,9 +572,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<CharterCruiseDetail>, CharterCruiseDetail>("api/v1/SSMarineAPI/SaveCharterCruiseDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveCorrectiveActionDetail(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SaveMarineCorrectiveActionRequest>> SaveCorrectiveActionDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/SaveCorrectiveActionDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SaveMarineCorrectiveActionRequest>, object>("api/v1/SSMarineAPI/SaveCorrectiveActionDetail", request, cancellationToken);
         }
 
         public Task<object> SaveEditedVRules(object request, CancellationToken cancellationToken)

@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets DateIssued.
         /// </summary>
-        public object DateIssued { get; set; }
+        public System.DateTime? DateIssued { get; set; }
 
         /// <summary>
         /// Gets or sets IsFromBreakInPassage.
@@ -79,7 +79,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets DateDue.
         /// </summary>
-        public object DateDue { get; set; }
+        public System.DateTime? DateDue { get; set; }
 
         /// <summary>
         /// Gets or sets HazoccId.
@@ -154,7 +154,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets BreakInPassageHeader.
         /// </summary>
-        public object BreakInPassageHeader { get; set; }
+        public EvraTo.Framework.Common.Model.Marine.VoyageReporting.BreakInHeaderResponse BreakInPassageHeader { get; set; }
 
         /// <summary>
         /// Gets or sets BreakInPassageStartTime.
@@ -184,12 +184,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets PortCallHeader.
         /// </summary>
-        public object PortCallHeader { get; set; }
+        public EvraTo.Framework.Common.Model.Marine.VoyageReporting.PortcallHeaderDetailResponse PortCallHeader { get; set; }
 
         /// <summary>
         /// Gets or sets SeaPassageHeader.
         /// </summary>
-        public object SeaPassageHeader { get; set; }
+        public EvraTo.Framework.Common.Model.Marine.VoyageReporting.SeaPassageHeaderDetailResponse SeaPassageHeader { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedCorrectiveActionId.
@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Gets or sets voyageListParameter.
         /// </summary>
-        public object voyageListParameter { get; set; }
+        public EvraTo.Framework.Common.ModuleNavigation.VoyageReporting.VoyageListParameter voyageListParameter { get; set; }
 
         /// <summary>
         /// Creates an empty parameter.
@@ -221,7 +221,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Creates the parameter of a defect raised from another record (a report, an inspection finding).
         /// </summary>
-        public AddDefectNavigationViewParameters(string systemAreaId, string componentId, string vesselId, string vesselName, string defectWorkOrderId, string damageFormLabel, string parentComponentIdKey, bool isViewMode, string description, string rank, string rankId, object assignedTo, object dateIssued, object dateDue, string findingsId, string parentId)
+        public AddDefectNavigationViewParameters(string systemAreaId, string componentId, string vesselId, string vesselName, string defectWorkOrderId, string damageFormLabel, string parentComponentIdKey, bool isViewMode, string description, string rank, string rankId, object assignedTo, System.DateTime? dateIssued, System.DateTime? dateDue, string findingsId, string parentId)
         {
             SystemAreaId = systemAreaId;
             ComponentId = componentId;

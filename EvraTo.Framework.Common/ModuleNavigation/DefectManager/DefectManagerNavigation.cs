@@ -70,7 +70,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
+        public void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool? flag)
         {
             Navigate(nameof(NavigateDefectHistory), navigationContext, text, text2, text3, text4, flag);
         }

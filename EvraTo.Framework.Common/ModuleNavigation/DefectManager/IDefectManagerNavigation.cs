@@ -53,7 +53,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <summary>
         /// Opens the view NavigateDefectHistory stands for.
         /// </summary>
-        void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag);
+        void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool? flag);
 
         /// <summary>
         /// Opens the view NavigateDefectReportWorkOrder stands for.

@@ -199,6 +199,63 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab section that may be removed by the user and may show that it holds mandatory fields.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool canRemove, bool hasRequiredLabel = false, bool canSave = false, bool isExpandable = false, bool bolHasMinimizeButton = false, bool isSelected = false, bool canChangeTabOnDirty = false)
+            : this(navigationContext, title, canChangeTabOnDirty, isSelected)
+        {
+            CanRemoveSection = canRemove;
+            HasRequiredLabel = hasRequiredLabel;
+            CanSaveSection = canSave;
+            IsExpandable = isExpandable;
+            HasMinimizeButton = bolHasMinimizeButton;
+        }
+
+        /// <summary>
+        /// A tab section that saves on its own and may be expanded and collapsed.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool canSave, bool isExpandable = false, bool canRemove = false, bool hasRequiredLabel = false, bool bolHasMinimizeButton = false, bool isSelected = false, bool canChangeTabOnDirty = false, bool cacheContent = false)
+            : this(navigationContext, title, canRemove, hasRequiredLabel, canSave, isExpandable, bolHasMinimizeButton, isSelected, canChangeTabOnDirty)
+        {
+            CacheContent = cacheContent;
+        }
+
+        /// <summary>
+        /// A tab section with a button that minimises it.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool bolHasMinimizeButton, bool isExpandable = false, bool canSave = false, bool canRemove = false, bool hasRequiredLabel = false, bool isSelected = false, bool canChangeTabOnDirty = false, bool cacheContent = false, bool allowClose = false)
+            : this(navigationContext, title, canRemove, hasRequiredLabel, canSave, isExpandable, bolHasMinimizeButton, isSelected, canChangeTabOnDirty)
+        {
+            CacheContent = cacheContent;
+            AllowClose = allowClose;
+        }
+
+        /// <summary>
+        /// Whether the user may remove the section.
+        /// </summary>
+        public bool CanRemoveSection { get; }
+
+        /// <summary>
+        /// Whether the section shows that it holds mandatory fields.
+        /// </summary>
+        public bool HasRequiredLabel { get; }
+
+        /// <summary>
+        /// Whether the section saves on its own.
+        /// </summary>
+        public bool CanSaveSection { get; }
+
+        /// <summary>
+        /// Whether the section may be expanded and collapsed.
+        /// </summary>
+        public bool IsExpandable { get; }
+
+        /// <summary>
+        /// Whether the section has a button that minimises it.
+        /// </summary>
+        public bool HasMinimizeButton { get; }
+
+        /// <summary>
         /// Whether the host may offer saving while this tab is shown.
         /// </summary>
         public bool CanEnableSave { get; }

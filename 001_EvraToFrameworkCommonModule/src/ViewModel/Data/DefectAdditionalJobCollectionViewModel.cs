@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
 			}
 		}
 
-		public DefectAdditionalJobCollectionViewModel(INavigationContext context, Dictionary<string, object> parameters)
+		public DefectAdditionalJobCollectionViewModel(INavigationContext context, Dictionary<string, object> parameters = null)
 			: base(context)
 		{
 			Messenger.Default.Register<bool>(this, "AdditionalJobSelection", GridSelectionChanged);

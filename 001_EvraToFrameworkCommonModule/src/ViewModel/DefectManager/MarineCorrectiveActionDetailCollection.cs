@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             base.RaiseCommandChanges();
         }
 
-        public async Task GetActionList(System.Threading.CancellationToken token)
+        public async Task GetActionList(System.Threading.CancellationToken token = default)
         {
             AddIsBusy();
             List<MarineCorrectiveActionDetail> responseList = null;

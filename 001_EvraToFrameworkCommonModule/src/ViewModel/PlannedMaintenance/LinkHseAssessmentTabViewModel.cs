@@ -38,7 +38,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             }
         }
 
-        public LinkHseAssessmentTabViewModel(INavigationContext navigationContext, PMSNavigationParameter parameters)
+        public LinkHseAssessmentTabViewModel(INavigationContext navigationContext, PMSNavigationParameter parameters = null)
             : base(navigationContext, "HSE", true, true)
         {
             Parameter = parameters;

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             set => Set(() => SafetyPrecaution, ref _safetyPrecaution, value);
         }
 
-        public SafetyPrecautionsTabViewModel(INavigationContext navigationContext, PMSNavigationParameter parameters)
+        public SafetyPrecautionsTabViewModel(INavigationContext navigationContext, PMSNavigationParameter parameters = null)
             : base(navigationContext, "SAFETY PRECAUTIONS", isSubTab: true)
         {
             Parameter = parameters;

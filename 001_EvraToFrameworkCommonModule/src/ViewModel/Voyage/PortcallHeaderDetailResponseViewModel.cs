@@ -682,6 +682,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage
             OnInitialised();
         }
 
+        /// <summary>
+        /// Wraps a port call whose voyage navigation parameter is already known, so its links open
+        /// with <paramref name="voyageListParameter"/>.
+        /// </summary>
+        public PortcallHeaderDetailResponseViewModel(PortcallHeaderDetailResponse entity, INavigationContext context, VoyageListParameter voyageListParameter) : this(entity, context, true)
+        {
+            _param = voyageListParameter;
+        }
+
         public PortcallHeaderDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new PortcallHeaderDetailResponse(), context, true, isStartMarkingDirty, true)
         {

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
         private DateTime? _maxDate;
         private string _userId;
         private int _count;
-        public ActionTakenCollectionViewModel(INavigationContext context, DateTime? maxDate, List<DefectActionTaken> actionTakenList, string userId) : base(context)
+        public ActionTakenCollectionViewModel(INavigationContext context, DateTime? maxDate = null, List<DefectActionTaken> actionTakenList = null, string userId = null) : base(context)
         {
             _maxDate = maxDate;
             _userId = userId;

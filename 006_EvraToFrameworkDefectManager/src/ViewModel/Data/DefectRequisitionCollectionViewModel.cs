@@ -526,7 +526,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             if (requisitionCreated != null)
             {
                 VMService.DialogService.AlertOnUI(
-                    Model.MessageType.Info,
+                    Common.Model.MessageType.Info,
                     "Requisition successfully mapped to defect.");
 
                 // just refresh

@@ -16,5 +16,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Standard,
         VesselPlannedMaintenance,
         WorkOrder,
+        PMS,
     }
 }

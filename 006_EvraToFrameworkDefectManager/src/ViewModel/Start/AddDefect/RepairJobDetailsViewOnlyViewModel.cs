@@ -186,7 +186,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
         #endregion
 
         #region constructor
-        public RepairJobDetailsViewOnlyViewModel(INavigationContext navigationContext, string vesselId, string vesselName, DefectWorkOrderViewModel sharedObject, string userId, string userName,bool isGuaranteeClaim, bool isSelected)
+        public RepairJobDetailsViewOnlyViewModel(INavigationContext navigationContext, string vesselId, string vesselName, DefectWorkOrderViewModel sharedObject, string userId, string userName,bool isGuaranteeClaim, bool isSelected = false)
             : base(navigationContext, "REPAIR/JOB DETAILS", true, isSelected)
         {
             // Both registrations are keyed by token and must be undone in Cleanup, or the
