@@ -2302,6 +2302,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// The child components of the node, under the name the defect lists give them.
+        /// </summary>
+        public SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel> Childernodes
+        {
+            get { return ChildCategoryComponent; }
+            set { ChildCategoryComponent = value; }
+        }
+
         public string ParentComponentId
         {
             get { return _parentComponentId; }

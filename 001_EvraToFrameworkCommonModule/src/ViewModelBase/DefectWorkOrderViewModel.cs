@@ -63,7 +63,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _damageFormLabel;
         private bool _isOffHireRequired;
         private bool _isViewMode;
-        private decimal? _specificAttributeValue;
+        private string _specificAttributeValue;
         private string _ownerSpecificId;
         private BaseScrollItem<SearchCrewRankResponse> _selectedResponsibilityRank;
         private string _componentName;
@@ -3065,7 +3065,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => OwnerSpecificId, ref _ownerSpecificId, value); }
         }
 
-        public decimal? SpecificAttributeValue
+        public string SpecificAttributeValue
         {
             get { return _specificAttributeValue; }
             set { Set(() => SpecificAttributeValue, ref _specificAttributeValue, value); }

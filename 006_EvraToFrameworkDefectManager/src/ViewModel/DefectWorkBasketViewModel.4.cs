@@ -425,6 +425,19 @@ namespace EvraTo.Framework.DefectManager.ViewModel
                 DefectsFilterView.OnSelectedCraftChanged(vessel);
             }
         }
+        /// <summary>
+        /// Takes the previously loaded child components off the selected node before its children
+        /// are loaded again.
+        /// </summary>
+        private void DetachChildComponents()
+        {
+            if (SelectedCategoryComponent != null && SelectedCategoryComponent.Childernodes != null && SelectedCategoryComponent.Childernodes.Any())
+            {
+                SelectedCategoryComponent.Childernodes.CleanupItems();
+                SelectedCategoryComponent.Childernodes.Clear();
+            }
+        }
+
         private async Task GetChildComponents()
         {
             if (SelectedCategoryComponent != null && SelectedVessel != null && !string.IsNullOrWhiteSpace(SelectedVessel.Identifier) && !string.IsNullOrWhiteSpace(SelectedCategoryComponent.ComponentId))

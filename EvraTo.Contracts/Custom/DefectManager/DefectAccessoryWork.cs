@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string DalId { get; set; }
         [DataMember]
-        public decimal? SpecificValue { get; set; }
+        public string SpecificValue { get; set; }
         [DataMember]
         public string DawId { get; set; }
         [DataMember]

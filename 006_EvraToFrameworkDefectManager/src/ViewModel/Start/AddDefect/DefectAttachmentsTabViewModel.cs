@@ -63,7 +63,7 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Start.AddDefect
 
         #region Constructor
 
-        public DefectAttachmentsTabViewModel(INavigationContext context, string vesselId, string defectWorkOrderId, DocumentDetailCollectionViewModel documents, System.Action onChanged, bool isViewMode) : base(context, "ATTACHMENTS", true, false)
+        public DefectAttachmentsTabViewModel(INavigationContext context, string vesselId, string defectWorkOrderId, DocumentDetailCollectionViewModel documents, System.Action onChanged, bool isViewMode, bool isSelected = false) : base(context, "ATTACHMENTS", true, isSelected)
         {
             Items = documents;
             IsViewMode = isViewMode;
