@@ -1811,9 +1811,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int? YardGuaranteeClaimNumber
+        public string YardGuaranteeClaimNumber
         {
-            get { return Entity != null ? Entity.YardGuaranteeClaimNumber : default(int?); }
+            get { return Entity != null ? Entity.YardGuaranteeClaimNumber : default(string); }
             set
             {
                 if (Entity != null && !object.Equals(Entity.YardGuaranteeClaimNumber, value))

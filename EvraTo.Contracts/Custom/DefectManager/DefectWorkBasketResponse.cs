@@ -47,7 +47,7 @@ namespace EvraTo.Contracts.Custom.DefectManager
         [DataMember]
         public string SiteTypeDescription { get; set; }
         [DataMember]
-        public int? YardGuaranteeClaimNumber { get; set; }
+        public string YardGuaranteeClaimNumber { get; set; }
         [DataMember]
         public string DalIdCocStatus { get; set; }
         [DataMember]

@@ -263,6 +263,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             ChangeSystemArea,
             ComponentSelectionMandatory,
         }
+
+        /// <summary>
+        /// The further keys of the parameters the component tree is opened with.
+        /// </summary>
+        public enum ComponentTreeViewAdditionalParameters
+        {
+            SystemAreaOriginModule,
+        }
         /// <summary>
         /// The messenger tokens the repair job views register under.
         /// </summary>
