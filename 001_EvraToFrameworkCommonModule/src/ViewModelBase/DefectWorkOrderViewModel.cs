@@ -51,6 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _currencyCode;
         private DefectWorkOrderAttribute _selectedSiteType;
         private DefectWorkOrderAttribute _selectedStaffType;
+        private bool _canOpenSurveyReport = true;
         private DefectWorkOrderAttribute _selectedPriority;
         private AccountCodeLookupControlViewModel _accountLookupControl;
         private RankLookupControlViewModel _rankLookupControl;
@@ -75,7 +76,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private bool _isFromBreakInPassage;
         private bool _isFromPortCallEvent;
         private MarineCorrectiveActionDetailCollection _marineCorrectiveActionDetails;
-        private SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> _correctiveActionLinkedRequisition;
+        private SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel> _correctiveActionLinkedRequisition;
         private SpecialisedObservableCollection<LinkedInspectionFindingsResponseViewModel> _correctiveActionLinkedFinding;
         private SpecialisedObservableCollection<LinkedWorkOrderDetailViewModel> _correctiveActionLinkedWorkOrder;
         private SpecialisedObservableCollection<LinkedDrillCampaignResponseViewModel> _correctiveActionLinkedDrillsAndCampaigns;
@@ -2768,6 +2769,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        /// <summary>
+        /// Whether the survey report of the work order may be opened.
+        /// </summary>
+        public bool CanOpenSurveyReport
+        {
+            get { return _canOpenSurveyReport; }
+            set
+            {
+                _canOpenSurveyReport = value;
+                RaisePropertyChanged(() => CanOpenSurveyReport);
+            }
+        }
+
+        /// <summary>
+        /// Assigns the work order to the staff type <paramref name="staffType"/>; null clears it.
+        /// </summary>
+        public void SetAssingedTo(DefectWorkOrderAttribute staffType)
+        {
+            SelectedStaffType = staffType;
+            StaffTypeId = staffType != null ? staffType.DalId : null;
+            StaffType = staffType != null ? staffType.AttributeName : null;
+        }
+
         public DefectWorkOrderAttribute SelectedPriority
         {
             get { return _selectedPriority; }
@@ -2938,6 +2962,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        /// <summary>
+        /// Wraps a new work order of the vessel <paramref name="vesselId"/>.
+        /// </summary>
+        public DefectWorkOrderViewModel(INavigationContext context, bool isStartMarkingDirty, string vesselId)
+            : this(context, isStartMarkingDirty)
+        {
+            VesselId = vesselId;
+        }
+
         public DefectWorkOrderViewModel()
         {
         }
@@ -2960,7 +2993,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => CorrectiveActionLinkedFinding, ref _correctiveActionLinkedFinding, value); }
         }
 
-        public SpecialisedObservableCollection<LinkedOrderRequisitionDetailViewModel> CorrectiveActionLinkedRequisition
+        public SpecialisedObservableCollection<EvraTo.Framework.Common.Module.ViewModel.PMSOrders.LinkedOrderRequisitionDetailViewModel> CorrectiveActionLinkedRequisition
         {
             get { return _correctiveActionLinkedRequisition; }
             set { Set(() => CorrectiveActionLinkedRequisition, ref _correctiveActionLinkedRequisition, value); }

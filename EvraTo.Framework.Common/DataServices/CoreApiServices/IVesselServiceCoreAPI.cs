@@ -2526,7 +2526,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaRegionCoordinates
         /// </summary>
-        Task<object> GetRenteviaRegionCoordinates(CancellationToken cancellationToken);
+        Task<List<RENTEVIARegionCoordinatesDetail>> GetRenteviaRegionCoordinates(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRenteviaStageCoordinates
@@ -2586,7 +2586,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRequisitionToMap
         /// </summary>
-        Task<object> GetRequisitionToMap(object request, CancellationToken cancellationToken);
+        Task<List<DefectRequisition>> GetRequisitionToMap(GetRequisitionToMapRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRescheduleHistoryByPwhId
@@ -3966,7 +3966,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDefectInvestigationFinding
         /// </summary>
-        Task<object> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveDeleteWorkOrderRequest
@@ -4046,7 +4046,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGarbageDischargeInBulk
         /// </summary>
-        Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool value, CancellationToken cancellationToken);
+        Task<UpdateResponse<List<GarbageDischargeDetail>>> SaveGarbageDischargeInBulk(List<GarbageDischargeDetail> garbageDischargeList, bool value, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveGenericActivity

@@ -2532,9 +2532,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/VesselAPI/GetRenteviaRegion", cancellationToken);
         }
 
-        public Task<object> GetRenteviaRegionCoordinates(CancellationToken cancellationToken)
+        public Task<List<RENTEVIARegionCoordinatesDetail>> GetRenteviaRegionCoordinates(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetRenteviaRegionCoordinates", cancellationToken);
+            return this.Get<List<RENTEVIARegionCoordinatesDetail>>("api/v1/VesselAPI/GetRenteviaRegionCoordinates", cancellationToken);
         }
 
         public Task<List<RENTEVIAStageCoordinatesDetail>> GetRenteviaStageCoordinates(string edlId, CancellationToken cancellationToken)
@@ -2592,9 +2592,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<SearchPartResponse>>("api/v1/VesselAPI/GetRequiredSparesDetail?scheduleTaskId={0}", cancellationToken, QueryString.Value(scheduleTaskId));
         }
 
-        public Task<object> GetRequisitionToMap(object request, CancellationToken cancellationToken)
+        public Task<List<DefectRequisition>> GetRequisitionToMap(GetRequisitionToMapRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/GetRequisitionToMap", request, cancellationToken);
+            return this.PostAsJSon<List<DefectRequisition>, GetRequisitionToMapRequest>("api/v1/VesselAPI/GetRequisitionToMap", request, cancellationToken);
         }
 
         public Task<List<RescheduleWorkOrderDetail>> GetRescheduleHistoryByPwhId(string workOrderHistoryId, CancellationToken cancellationToken)
@@ -3972,9 +3972,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<UpdateResponse<List<CrewServiceDetailResponse>>>("api/v1/VesselAPI/SaveCrewSignOffDetail?selectedCrew={0}&value={1}", cancellationToken, QueryString.Value(selectedCrew), QueryString.Value(value));
         }
 
-        public Task<object> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveDefectInvestigationFinding(DefectInvestigationFinding request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DefectInvestigationFinding>("api/v1/VesselAPI/SaveDefectInvestigationFinding", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, DefectInvestigationFinding>("api/v1/VesselAPI/SaveDefectInvestigationFinding", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveDeleteWorkOrderRequest(object entity, CancellationToken cancellationToken)
@@ -4052,9 +4052,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<GarbageDischargeDetail>, GarbageDischargeDetail>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
         }
 
-        public Task<bool> SaveGarbageDischargeInBulk(object garbageDischargeList, bool value, CancellationToken cancellationToken)
+        public Task<UpdateResponse<List<GarbageDischargeDetail>>> SaveGarbageDischargeInBulk(List<GarbageDischargeDetail> garbageDischargeList, bool value, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(value)), garbageDischargeList, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<List<GarbageDischargeDetail>>, List<GarbageDischargeDetail>>(string.Format("api/v1/VesselAPI/SaveGarbageDischargeInBulk?value={0}", QueryString.Value(value)), garbageDischargeList, cancellationToken);
         }
 
         public Task<UpdateResponse<GenericActivityDetail>> SaveGenericActivity(GenericActivityDetail entity, bool value, CancellationToken cancellationToken)

@@ -33,12 +33,17 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectDashboardDetail
         /// </summary>
-        Task<object> GetDefectDashboardDetail(object request, CancellationToken cancellationToken);
+        Task<DefectDashboardDetailResponse> GetDefectDashboardDetail(DefectDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectOpenActions
         /// </summary>
         Task<PagedResponse<List<DefectOpenActionsResponse>>> GetDefectOpenActions(object request, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/SSDefectManagerAPI/GetDefectOpenOrders
+        /// </summary>
+        Task<List<DefectOpenOrdersResponse>> GetDefectOpenOrders(DefectOpenActionsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/GetDefectRescheduleRules
@@ -93,7 +98,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/SetRequireCOCApprovalForDefect
         /// </summary>
-        Task<object> SetRequireCOCApprovalForDefect(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<RequireCOCApprovalRequest>> SetRequireCOCApprovalForDefect(RequireCOCApprovalRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSDefectManagerAPI/ValidateDefectCorrectiveAction

@@ -152,6 +152,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
             return Task.FromResult(new List<GroupedItemSummary>());
         }
 
+        /// <summary>
+        /// Starts the side list on the parameter its screen was opened with; by default the list is
+        /// reloaded for it.
+        /// </summary>
+        public virtual void BeginNavigation(object parameter)
+        {
+            Refresh(parameter);
+        }
+
         #endregion Events / Messages
     }
 }

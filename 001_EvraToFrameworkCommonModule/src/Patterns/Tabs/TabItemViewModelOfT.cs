@@ -47,9 +47,41 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             IsRefreshView = isRefreshView;
         }
 
+        /// <summary>
+        /// A tab that says whether it shows its busy overlay while it is the visible tab.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool showBusyOverlayWhenVisible, bool isSelected = false, bool canChangeTabOnDirty = false)
+            : base(navigationContext, title, canChangeTabOnDirty, isSelected)
+        {
+            ShowBusyOverlayWhenVisible = showBusyOverlayWhenVisible;
+        }
+
+        /// <summary>
+        /// A tab that says whether it stays in place while the user moves between the steps it
+        /// belongs to.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSticky, bool isSelected = false, bool canChangeTabOnDirty = false, bool isVisible = true, bool isCommon = false, bool isUrlNavigation = false)
+            : base(navigationContext, title, canChangeTabOnDirty, isSelected)
+        {
+            IsSticky = isSticky;
+            IsVisible = isVisible;
+            IsCommon = isCommon;
+            IsUrlNavigation = isUrlNavigation;
+        }
+
         protected TabItemViewModel()
         {
         }
+
+        /// <summary>
+        /// Whether the tab stays in place while the user moves between the steps it belongs to.
+        /// </summary>
+        public bool IsSticky { get; }
+
+        /// <summary>
+        /// Whether the tab shows its busy overlay while it is the visible tab.
+        /// </summary>
+        public bool ShowBusyOverlayWhenVisible { get; } = true;
 
         /// <summary>
         /// Whether a details tab comes with this tab.

@@ -216,7 +216,9 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             AtPort,
 
             [EnumValueData(Name = "At Sea", KeyValue = "GLAS00000037")]
-            AtSea
+            AtSea,
+            Owner,
+            OffHire,
         }
 
         /// <summary>
@@ -260,6 +262,14 @@ namespace EvraTo.Framework.DefectManager.ViewModel.Data
             VesselName,
             ChangeSystemArea,
             ComponentSelectionMandatory,
+        }
+
+        /// <summary>
+        /// The further keys of the parameters the component tree is opened with.
+        /// </summary>
+        public enum ComponentTreeViewAdditionalParameters
+        {
+            SystemAreaOriginModule,
         }
         /// <summary>
         /// The messenger tokens the repair job views register under.
