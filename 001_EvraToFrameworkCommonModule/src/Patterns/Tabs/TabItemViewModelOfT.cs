@@ -60,13 +60,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// A tab that says whether it stays in place while the user moves between the steps it
         /// belongs to.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSticky, bool isSelected = false, bool canChangeTabOnDirty = false, bool isVisible = true, bool isCommon = false, bool isUrlNavigation = false)
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isSticky, bool isSelected = false, bool canChangeTabOnDirty = false, bool isVisible = true, bool isCommon = false, bool isUrlNavigation = false, bool isRefreshView = true)
             : base(navigationContext, title, canChangeTabOnDirty, isSelected)
         {
             IsSticky = isSticky;
             IsVisible = isVisible;
             IsCommon = isCommon;
             IsUrlNavigation = isUrlNavigation;
+            IsRefreshView = isRefreshView;
         }
 
         protected TabItemViewModel()
