@@ -237,7 +237,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // added again. This line reads item before the null check below.
             if (this.Items != null && this.Items.Where(y => y.SequenceNumber != item.SequenceNumber).Any(x => x.UserId == item.UserId))
             {
-                VMService.DialogService.AlertOnUI(MessageType.Error, ViewModel.Messages.ReviewerAlreadyAddedMessage);
+                VMService.DialogService.AlertOnUI(MessageType.Error, Inspection.Messages.ReviewerAlreadyAddedMessage);
                 return false;
             }
 

@@ -175,7 +175,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
                 //Confirm message box only when in new Mode and template exist
                 DialogParameters confirmBoxParameters = new DialogParameters
                 {
-                    Content = Resource.Messages.SaveInspectionConfirmationMessageWithTempate,
+                    Content = Inspection.Messages.SaveInspectionConfirmationMessageWithTempate,
                     OkButtonContent = "OK",
                     CancelButtonContent = "Cancel",
                     Closed = delegate (bool? value)

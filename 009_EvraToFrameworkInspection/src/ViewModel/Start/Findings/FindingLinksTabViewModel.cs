@@ -226,7 +226,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             // An empty or null selection leaves the list, the dirty flag and the count untouched.
             if (_requisitionList != null && requisitions != null && requisitions.Any())
             {
-                _requisitionList.AddRange(requisitions.Select(req => new LinkedOrderRequisitionDetailViewModel(new Contracts.Custom.Common.LinkedOrderRequisitionDetail()
+                _requisitionList.AddRange(requisitions.Select(req => new LinkedOrderRequisitionDetailViewModel(new EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail()
                 {
                     CoyId = req.CoyId,
                     Department = req.DepartmentName,
@@ -488,7 +488,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
                 SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.InspectionFinding),
                 VesselId = _vesselId
             };
-            List<Contracts.Custom.Common.LinkedOrderRequisitionDetail> result = null;
+            List<EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail> result = null;
             try
             {
                 // Skipped for an unsaved finding, leaving an empty order list.

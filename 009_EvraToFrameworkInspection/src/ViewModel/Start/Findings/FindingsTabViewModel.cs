@@ -1012,11 +1012,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
             return parameters;
         }
 
-        private Contracts.Custom.Common.VesModuleAssociationDetail GetVesModuleAssociationDetail(VesselModuleAssociationTable relatedTable, VesselModuleAssociationType associationType)
+        private EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail GetVesModuleAssociationDetail(VesselModuleAssociationTable relatedTable, VesselModuleAssociationType associationType)
         {
             // Without a vessel parameter or a selected finding, no association detail is sent.
             return Parameter != null && _finding != null
-                ? new Contracts.Custom.Common.VesModuleAssociationDetail
+                ? new EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail
                 {
                     SourceId = _finding.DefId,
                     SourceName =

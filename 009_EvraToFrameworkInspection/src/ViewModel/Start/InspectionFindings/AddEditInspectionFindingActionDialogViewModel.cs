@@ -1480,7 +1480,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                             AssociationTypeId = VesselModuleAssociationType.InspectionWorkBasket.GetKeyValue(),
                             SourceName = VesselModuleAssociationTable.InspectionManager.GetKeyValue(),
                             SourceId = MarineCorrectiveAction.MacId,
-                            RelatedTo = EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.PmsWorkBasket.GetKeyValue(),
+                            RelatedTo = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.PmsWorkBasket.GetKeyValue(),
                             RelatedId = x.DefectId,
                             IsDeleted = x.IsDeleted
                         };
@@ -1509,7 +1509,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings
                             AssociationTypeId = VesselModuleAssociationType.InspectionDocument.GetKeyValue(),
                             SourceName = VesselModuleAssociationTable.InspectionManager.GetKeyValue(),
                             SourceId = MarineCorrectiveAction.MacId,
-                            RelatedTo = EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.Document.GetKeyValue(),
+                            RelatedTo = EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.Document.GetKeyValue(),
                             RelatedId = x.DmfId,
                             IsDeleted = x.IsDeleted
                         };

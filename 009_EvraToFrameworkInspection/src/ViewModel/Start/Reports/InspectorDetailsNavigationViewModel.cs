@@ -275,7 +275,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
                 }
                 else
                 {
-                    VMService.DialogService.AlertOnUI(Model.MessageType.Error, "No details found");
+                    VMService.DialogService.AlertOnUI(EvraTo.Framework.Common.Model.MessageType.Error, "No details found");
                 }
             }
             catch (OperationCanceledException) { }

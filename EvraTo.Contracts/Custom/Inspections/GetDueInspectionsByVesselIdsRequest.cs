@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Inspections
+{
+    [DataContract]
+    public class GetDueInspectionsByVesselIdsRequest
+    {
+        [DataMember]
+        public List<string> VesselIds { get; set; }
+    }
+}

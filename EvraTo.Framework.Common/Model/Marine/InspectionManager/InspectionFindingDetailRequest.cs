@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.InspectionManager
+{
+    [DataContract]
+    public class InspectionFindingDetailRequest
+    {
+        [DataMember]
+        public string FindingId { get; set; }
+        [DataMember]
+        public string InspectionId { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.InspectionManager
+{
+    [DataContract]
+    public class OutstandingFindingRequest
+    {
+        [DataMember]
+        public string Identifier { get; set; }
+        [DataMember]
+        public string MenuType { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public List<string> VesselIds { get; set; }
+    }
+}
