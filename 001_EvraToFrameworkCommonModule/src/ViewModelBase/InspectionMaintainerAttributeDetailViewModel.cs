@@ -17,6 +17,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         public Action<InspectionMaintainerAttributeDetailViewModel> OnSelected;
 
+        /// <summary>
+        /// Gets or sets whether this attribute is ticked as a reason in a reasons list; a change
+        /// is forwarded to OnSelected.
+        /// </summary>
+        public bool IsReasonSelected
+        {
+            get { return _isReasonSelected; }
+            set
+            {
+                if (_isReasonSelected != value)
+                {
+                    _isReasonSelected = value;
+                    RaisePropertyChanged(() => IsReasonSelected);
+                    OnIsSelectedChanged();
+                }
+            }
+        }
+
         public String IalId
         {
             get { return Entity == null ? null : Entity.IalId; }

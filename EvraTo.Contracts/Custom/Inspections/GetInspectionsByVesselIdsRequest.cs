@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -8,5 +9,11 @@ namespace EvraTo.Contracts.Custom.Inspections
     {
         [DataMember]
         public List<string> VesselIds { get; set; }
+        [DataMember]
+        public bool CalculateTotals { get; set; }
+        [DataMember]
+        public DateTime FromDate { get; set; }
+        [DataMember]
+        public DateTime ToDate { get; set; }
     }
 }

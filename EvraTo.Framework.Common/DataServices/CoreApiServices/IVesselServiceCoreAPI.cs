@@ -1586,22 +1586,22 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForFleetsPaged
         /// </summary>
-        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForOfficesPaged
         /// </summary>
-        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForResponsibilitiesPaged
         /// </summary>
-        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionLandingPageSummariesForVesselsPaged
         /// </summary>
-        Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInspectionMasterSysAreaComponentTree

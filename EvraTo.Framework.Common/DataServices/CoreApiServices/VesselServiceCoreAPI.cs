@@ -1592,24 +1592,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<InspectionIsmCodeResponse>>("api/v1/VesselAPI/GetInspectionIsmCodeByViqId?viqId={0}", cancellationToken, QueryString.Value(viqId));
         }
 
-        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForFleetsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForFleetsPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForFleetsPaged", request, cancellationToken);
         }
 
-        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForOfficesPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForOfficesPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForOfficesPaged", request, cancellationToken);
         }
 
-        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForResponsibilitiesPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForResponsibilitiesPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForResponsibilitiesPaged", request, cancellationToken);
         }
 
-        public Task<List<InspectionsDueSummary>> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>> GetInspectionLandingPageSummariesForVesselsPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionsDueSummary>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForVesselsPaged", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.Vessel.VesselInspectionSummaries>>, object>("api/v1/VesselAPI/GetInspectionLandingPageSummariesForVesselsPaged", request, cancellationToken);
         }
 
         public Task<List<ComponentCategoryTreeResponse>> GetInspectionMasterSysAreaComponentTree(ComponentCategoryTreeRequest request, CancellationToken cancellationToken)

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets InspectionFilter.
         /// </summary>
-        public EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter InspectionFilter { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionsFilter? InspectionFilter { get; set; }
 
         /// <summary>
         /// Gets or sets VesselId.
@@ -68,7 +68,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets IsInspection.
         /// </summary>
-        public bool IsInspection { get; set; }
+        public bool? IsInspection { get; set; }
 
         /// <summary>
         /// Gets or sets InDays.
@@ -241,7 +241,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
             ToDate = toDate;
             VesselId = vesselId;
             InspectionId = inspectionId;
-            InspectionFilter = inspectionFilter.GetValueOrDefault();
+            InspectionFilter = inspectionFilter;
             Filter = filter ?? parentUserMenuItem;
             SelectedTab = navigateSubItemViewModelName;
             FindingId = findingId;

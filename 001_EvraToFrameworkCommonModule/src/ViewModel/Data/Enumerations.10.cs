@@ -41,6 +41,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Rank,
             Role,
             Ship,
+            INTERNAL_ROLES,
+            THIRD_PARTY_POSITIONS,
+            ThirdPartyPosition,
+            ThirdPartyRole,
+            VESSEL_RANKS,
         }
 
         /// <summary>
@@ -98,7 +103,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Medium", KeyValue = "VGRP00000007")]
             Medium = 2,
             [EnumValueData(Name = "High", KeyValue = "VGRP00000008")]
-            High = 3
+            High = 3,
+            Level_3,
         }
 
         public enum RiskRatingMatrixEnum
@@ -110,7 +116,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Poor", KeyValue = "VGRP00000003")]
             Poor = 2,
             [EnumValueData(Name = "Unsatisfactory", KeyValue = "VGRP00000004")]
-            Unsatisfactory = 3
+            Unsatisfactory = 3,
+            ConsiderableRisk,
+            HighRisk,
+            ModerateRisk,
         }
 
         public enum ScheduleBasedOnType
@@ -598,8 +607,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Finding Causation Updated", KeyValue = "GLAS00000019")]
             FindingCausationUpdated= 14,
             [EnumValueData(Name = "Detention Details Updated", KeyValue = "GLAS00000020")]
-            DetentionDetailsUpdated = 15
-
+            DetentionDetailsUpdated = 15,
+            InspectionDetentionDetailsUpdated,
         }
 
     }

@@ -108,6 +108,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Jsa,
             Ves,
             DrillAndCampaign,
+            DrillsAndCampaigns,
         }
 
 

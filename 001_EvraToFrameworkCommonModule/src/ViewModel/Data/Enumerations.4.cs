@@ -440,8 +440,52 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [DataAttributes.EnumValueData(Name = "CocInspectionOverdueType", KeyValue = "CocInspectionOverdueType")]
             CocInspectionOverdueType = 20,
             [DataAttributes.EnumValueData(Name = "FindingsOpenActionType", KeyValue = "FindingsOpenActionType")]
-            FindingsOpenActionType = 21
-		}
+            FindingsOpenActionType = 21,
+            AssignedDue,
+            AssignedOverdue,
+            Ballasting,
+            BunkerLogBallasting,
+            BunkerLogPlanned,
+            COCDueDetail,
+            COCOverdueDetail,
+            CargoOpsPlanned,
+            CargoTransferBallasting,
+            CargoTransferPlanned,
+            DaughterCraftInspectionOutstandingWithInspectionConducted,
+            DaughterCraftInspectionOutstandingWithInspectionNotConducted,
+            DetenedInspection,
+            DueCOCInspections,
+            DueDetail,
+            ExpiredCOC,
+            Historical,
+            HistoricalDetentionMou,
+            HistoricalInspection,
+            HistoricalOMV,
+            HistoricalPSC,
+            InspectionDueFinding,
+            NeverDoneDetail,
+            NotCompiledYetClosed,
+            NotCompiledYetOpen,
+            NotUploaded,
+            OpenActions,
+            OpenCOC,
+            OpenCOCInspections,
+            OpenDaughterCraftInspectionsFinding,
+            OverdueDetail,
+            PendingClosureAll,
+            PendingClosureAudit,
+            PendingClosureCloseAudit,
+            PendingClosureCloseNonAudit,
+            PendingClosureOverdueAudit,
+            PendingClosureOverdueNonAudit,
+            PendingUploadClosed,
+            PendingUploadOpen,
+            PlannedInspection,
+            StatMou,
+            StatOMV,
+            StatVIR,
+            Ungraded,
+        }
 
         /// <summary>
         /// The day count exists only in the label and key text. No member value holds 7, 30, 60 or
@@ -484,7 +528,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [DataAttributes.EnumValueData(Name = "Require Next Due Date", KeyValue = "GLAS00000083")]
             RequireNextDueDate = 1,
             [DataAttributes.EnumValueData(Name = "Require Expiry Date", KeyValue = "GLAS00000084")]
-            RequireExpiryDate = 2
+            RequireExpiryDate = 2,
+            InspectionExpiry,
+            None,
         }
 
         public enum InspectionStatusPriority

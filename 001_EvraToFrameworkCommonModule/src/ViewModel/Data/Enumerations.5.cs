@@ -523,6 +523,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ExternalAudit,
             InternalAudit,
             InsuranceInspection,
+            OCIMFMarineVetting,
+            OCIMFOilMajorsAudit,
+            OMVInspection,
+            OVIQ,
+            Offhireinspection,
+            PortStateInspection,
+            SSA,
+            VIR,
+            VesselPSCInspection,
+            Vetting,
         }
     }
 }

@@ -3005,6 +3005,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ReportDefectDamageListing,
             ReportDefectManagerDetails,
             ReportDefectManagerListing,
+            EverGreenFindings,
+            InspectionDashFor_AllVessel,
+            InspectionDashFor_SingleVessel,
+            InspectionOverviewSummaryExcel,
+            InspectionOverviewSummaryPDF,
+            InspectionSIRECausesList,
+            InspectionSummary,
+            InspectionSummary_Excel,
+            InspectionSummary_Pdf,
+            InspectorDetailsReport,
+            ReportListInspectionRankInspectionDetails,
+            SIREReportRiskRankIndicatorWiseSummaryInspectionDetails,
+            TmsaReport,
+            VIR_BLANK_TEMPLATE_REPORT,
+            VIR_QA_BLANK_TEMPLATE_REPORT,
+            VesselInspectionOutstandingFindings,
         }
     }
 }

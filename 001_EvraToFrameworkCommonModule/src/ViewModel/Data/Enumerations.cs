@@ -404,9 +404,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Defect", KeyValue = "GLAS00000547")]
             Defect,
             [EnumValueData(Name = "InspectionFinding", KeyValue = "GLAS00000566")]
-            InspectionFinding
-
-
+            InspectionFinding,
+            FindingMinor,
+            INS,
         }
 
         /// <summary>
@@ -420,9 +420,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Closed", KeyValue = "GLAS00000549")]
             Closed,
             [EnumValueData(Name = "Reopened", KeyValue = "GLAS00000582")]
-            Reopened
-
-
+            Reopened,
+            OPEN,
+            ReopenMarine,
         }
 
         public enum AnalysisFltTypes
@@ -445,7 +445,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VessFltIndFltTree,
             VessFltCoreOnly,
             VessFltAllCos,
-            VessFltExclFltTree
+            VessFltExclFltTree,
+            AnalysisByMyFavoriteVessel,
+            AnalysisByMyOfficeVessel,
+            AnalysisByMyResponsibilityVessel,
+            Fav,
+            GeneralCargoDry,
+            Inspections,
+            MANAGED,
+            Office,
+            Resp,
         }
 
         /// <summary>
@@ -523,6 +532,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             myRespVessels,
             myFavourites,
             myOffices,
+            All,
+            AllFleet,
+            Favourites,
+            MyFav,
+            MyFavourites,
+            MyOffice,
+            MyOfficeVessels,
+            MyResp,
+            MyResponsibilities,
+            MyVessels,
+            Offices,
+            OfflineVessels,
+            Responsible,
         }
 
         /// <summary>
@@ -554,7 +576,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Defect", KeyValue = "GLAS00000546")]
             Defect,
             [EnumValueData(Name = "Inspection Finding", KeyValue = "GLAS00000567")]
-            InspectionFinding
+            InspectionFinding,
+            EmberTickInspection,
+            Findings,
+            HazOccCause,
         }
 
         /// <summary>

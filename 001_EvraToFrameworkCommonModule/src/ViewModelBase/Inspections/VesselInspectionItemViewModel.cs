@@ -329,6 +329,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
             }
         }
 
+        /// <summary>
+        /// Gets or sets whether vessel mapping is enabled for the row's inspection.
+        /// </summary>
+        public bool VesselMappingEnabled { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the findings tab opens when the item is shown; null leaves the tab
+        /// as it is.
+        /// </summary>
+        public bool? IsFindingTabSelected { get; set; }
+
+        /// <summary>
+        /// Gets or sets the finding to select once the findings tab has loaded.
+        /// </summary>
+        public string SelectedFindingId { get; set; }
+
+        /// <summary>
+        /// Gets or sets whether the manage-actions dialog opens for the selected finding.
+        /// </summary>
+        public bool IsManageActionsSelected { get; set; }
+
         public InspectionTypes InspectionType
         {
             get { return _inspectionType; }

@@ -122,6 +122,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             Expired,
             [EnumValueDataAttribute(Name = "Closed", KeyValue = "Closed")]
             Closed,
+            None,
         }
 
         public enum OSFindingAdditionalColumns
@@ -174,6 +175,13 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             Quarter3,
             [EnumValueDataAttribute(Name = "Quarter 4", KeyValue = "4")]
             Quarter4,
+        }
+
+        public enum CorrectiveActionStatus
+        {
+            OPN,
+            INP,
+            CLS,
         }
     }
 }

@@ -25,6 +25,7 @@ using EvraTo.Framework.Resource.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
 using LinkedOrderRequisitionDetail = EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail;
 using VesModuleAssociationDetail = EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail;
+using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Data
 {
@@ -990,6 +991,41 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             _openLinksCommand = null;
             base.Cleanup();
         }
+
+        #region Findings dialog parameters
+
+        /// <summary>
+        /// Parameters for adding a new finding to the current inspection.
+        /// </summary>
+        private FindingsDialogParameters GetAddFindingParameters()
+        {
+            var parameters = GetEditViewFindingParameters(false, false, null, false, false);
+            parameters.DefId = null;
+            return parameters;
+        }
+
+        /// <summary>
+        /// Parameters for the findings dialog on the current inspection. A null defId falls back
+        /// to the selected finding; the flags pick read-only mode, the tab the dialog opens on
+        /// (corrective actions or links) and whether closing the finding is offered.
+        /// </summary>
+        private FindingsDialogParameters GetEditViewFindingParameters(bool isInViewMode, bool isCorrectiveActionsTabSelected, string defId, bool isLinksTabSelected, bool isCloseFindingVisible)
+        {
+            return new FindingsDialogParameters
+            {
+                InspectionId = _inspection.InspectionId,
+                VesselId = _inspection.VesselId,
+                VesselName = _inspection.VesselName,
+                DefId = defId ?? SelectedItem?.DefId,
+                IsInViewMode = isInViewMode,
+                IsCorrectiveActionsTabSelected = isCorrectiveActionsTabSelected,
+                IsLinksTabSelected = isLinksTabSelected,
+                IsCloseFindingVisible = isCloseFindingVisible,
+                IsRootAndDirectCauseMandatory = _inspection.IsRootAndDirectClauseMandatory
+            };
+        }
+
+        #endregion
         #endregion
     }
 }

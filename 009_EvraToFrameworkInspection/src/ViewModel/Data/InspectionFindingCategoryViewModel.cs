@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
 
             var request = new InspectionMaintainerAttributeRequest()
             {
-                LookupCode = Enumerations.Vessel.InspectionMaintainerAttribute.InspectionFindingSubCategoryType,
+                LookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionMaintainerAttribute.InspectionFindingSubCategoryType,
                 SearchTag = IalId
             };
 
@@ -90,9 +90,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
 
             // Only rows whose lookup code matches the subcategory type are kept. If none match,
             // SubCategoryList is left unchanged, not set to an empty list.
-            if (response != null && response.Any(x => x.LookupCode == EnumsHelper.GetKeyValue(Enumerations.Vessel.InspectionMaintainerAttribute.InspectionFindingSubCategoryType)))
+            if (response != null && response.Any(x => x.LookupCode == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionMaintainerAttribute.InspectionFindingSubCategoryType)))
             {
-                SubCategoryList = response.Where(x => x.LookupCode == EnumsHelper.GetKeyValue(Enumerations.Vessel.InspectionMaintainerAttribute.InspectionFindingSubCategoryType)).Select(c => new MultiSelectDropdownItemViewModel<InspectionMaintainerAttributeDetail>()
+                SubCategoryList = response.Where(x => x.LookupCode == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.InspectionMaintainerAttribute.InspectionFindingSubCategoryType)).Select(c => new MultiSelectDropdownItemViewModel<InspectionMaintainerAttributeDetail>()
                 {
                     Entity = c
                 }).ToList();

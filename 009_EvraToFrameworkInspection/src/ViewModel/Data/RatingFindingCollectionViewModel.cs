@@ -209,11 +209,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// <summary>
         /// Design-time constructor; it seeds one empty row so the designer has something to render.
         /// </summary>
-        public RatingFindingCollectionViewModel() : base(Default.NavigationContext.DesignContext())
+        public RatingFindingCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
-                INavigationContext context = Default.NavigationContext.DesignContext();
+                INavigationContext context = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
                 Add(new InspectionRatingFindingDetailViewModel(new InspectionRatingFindingDetail(), context));
             }
         }

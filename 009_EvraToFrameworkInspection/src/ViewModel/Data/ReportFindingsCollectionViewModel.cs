@@ -26,6 +26,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections;
+using EvraTo.Framework.Inspection.ViewModel.Start.Findings;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Data
 {
@@ -799,6 +800,42 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // Cleanup.
             base.Cleanup();
         }
+
+        #region Findings dialog parameters
+
+        /// <summary>
+        /// Parameters for adding a new finding to the current inspection.
+        /// </summary>
+        private FindingsDialogParameters GetAddFindingParameters()
+        {
+            var parameters = GetEditViewFindingParameters(false, false, null, false, false);
+            parameters.DefId = null;
+            return parameters;
+        }
+
+        /// <summary>
+        /// Parameters for the findings dialog on the current inspection. A null defId falls back
+        /// to the selected finding; the flags pick read-only mode, the tab the dialog opens on
+        /// (corrective actions or links) and whether closing the finding is offered.
+        /// </summary>
+        private FindingsDialogParameters GetEditViewFindingParameters(bool isInViewMode = false, bool isCorrectiveActionsTabSelected = false, string defId = null, bool isLinksTabSelected = false, bool isCloseFindingVisible = false)
+        {
+            return new FindingsDialogParameters
+            {
+                InspectionId = _inspectionNavigationParameter.InspectionId,
+                VesselId = _inspectionNavigationParameter.VesselId,
+                VesselName = _inspectionNavigationParameter.VesselName,
+                DefId = defId ?? SelectedItem?.DefId,
+                IsInViewMode = isInViewMode,
+                IsCorrectiveActionsTabSelected = isCorrectiveActionsTabSelected,
+                IsLinksTabSelected = isLinksTabSelected,
+                IsCloseFindingVisible = isCloseFindingVisible,
+                OnSaveAction = _inspectionNavigationParameter.OnSaveAction,
+                IsRootAndDirectCauseMandatory = _inspectionNavigationParameter.IsRootAndDirectCauseMandatory
+            };
+        }
+
+        #endregion
         #endregion
     }//ReportFindingsCollectionViewModel
 }

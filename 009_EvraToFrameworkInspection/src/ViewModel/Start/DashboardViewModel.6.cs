@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.Command;
 using Unity;
+using Unity.Resolution;
 using System;
 using System.Collections.Generic;
 using System.Linq;

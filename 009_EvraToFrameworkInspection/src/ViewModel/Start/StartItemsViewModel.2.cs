@@ -26,6 +26,7 @@ using EvraTo.Framework.Inspection.ViewModel.Start.AdvancedSearch;
 using EvraTo.Framework.Resource.UserControlItems;
 using EvraTo.Framework.Resource.ViewActivation;
 using Unity;
+using Unity.Resolution;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -505,12 +505,12 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         {
             // Each Unregister must use the same message type, token and handler as its Register,
             // or the handler stays subscribed.
-            Messenger.Default.Unregister<InspectionsStartParameters>(this, MessageToken.RefreshSideList, FilterSideList);
-            Messenger.Default.Unregister<string>(this, MessageToken.RefreshSideList, RefreshById);
+            Messenger.Default.Unregister<InspectionsStartParameters>(this, Constant.RefreshSideList, FilterSideList);
+            Messenger.Default.Unregister<string>(this, Constant.RefreshSideList, RefreshById);
 
-            Messenger.Default.Unregister<bool>(this, MessageToken.RefreshInspectionSideList, RefreshInspectionSideListDetail);
+            Messenger.Default.Unregister<bool>(this, Constant.RefreshInspectionSideList, RefreshInspectionSideListDetail);
 
-            Messenger.Default.Unregister<string>(this, MessageToken.RefreshSelectedInspection,
+            Messenger.Default.Unregister<string>(this, Constant.RefreshSelectedInspection,
                 RefreshSelectedInspectionDetail);
 
             // The side view is cleaned up before its reference is dropped, so its own resources

@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
             // Load Design Data
             if (IsInDesignMode)
             {
-                INavigationContext navigationContext = Default.NavigationContext.DesignContext();
+                INavigationContext navigationContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
 
                 _inspectionType = "Vessel Inspection Report";
                 RaisePropertyChanged(() => InspectionType);

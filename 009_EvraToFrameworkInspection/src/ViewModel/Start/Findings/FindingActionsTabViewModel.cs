@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model;
+using GalaSoft.MvvmLight.Messaging;
 
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings

@@ -5,6 +5,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Inspection.ViewModel.Start.Reports.SubTabs;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports
 {

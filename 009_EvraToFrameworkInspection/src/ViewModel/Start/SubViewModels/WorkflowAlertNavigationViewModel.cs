@@ -4,6 +4,7 @@ using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel;
+using GalaSoft.MvvmLight.Messaging;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
 {

@@ -125,7 +125,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
         /// unset.
         /// </summary>
         public ReportFindingsTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "FINDINGS", false, false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "FINDINGS", false, false)
         {
             if(this.IsInDesignMode)
             {

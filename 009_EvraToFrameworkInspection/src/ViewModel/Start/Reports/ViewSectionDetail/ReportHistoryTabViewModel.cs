@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Reports.ViewSectionDetail
         /// Design-time constructor. It uses the "DETAILS" header and sets no ids.
         /// </summary>
         public ReportHistoryTabViewModel()
-            : base(Default.NavigationContext.DesignContext(), "DETAILS", true, false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "DETAILS", true, false)
         {
             if (this.IsInDesignMode)
             {
