@@ -22,5 +22,6 @@ namespace EvraTo.Framework.Common.Model
         Custom,
         Invoice,
         Invoice_And_CashAccount,
+        DownloadStandardManagementDocument,
     }
 }

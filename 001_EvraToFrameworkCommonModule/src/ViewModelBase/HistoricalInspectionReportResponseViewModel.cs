@@ -11,6 +11,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HistoricalInspectionReportResponseViewModel : BaseEntityWrapper<HistoricalInspectionReportResponse>
     {
+        /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public HistoricalInspectionReportResponseViewModel(HistoricalInspectionReportResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         private string _reportDescription;
 
         public string VstId

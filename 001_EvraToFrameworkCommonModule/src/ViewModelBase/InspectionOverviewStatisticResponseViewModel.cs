@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class InspectionOverviewStatisticResponseViewModel : BaseEntityWrapper<InspectionOverviewStatisticResponse>
     {
         /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public InspectionOverviewStatisticResponseViewModel(InspectionOverviewStatisticResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Holds the route text that the Location property reads; OnInitialised writes it through
         /// the Location setter rather than directly.
         /// </summary>

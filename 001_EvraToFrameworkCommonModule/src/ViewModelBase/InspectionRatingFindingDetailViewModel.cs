@@ -11,6 +11,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class InspectionRatingFindingDetailViewModel : BaseEntityWrapper<InspectionRatingFindingDetail>
     {
+        /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public InspectionRatingFindingDetailViewModel(InspectionRatingFindingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
 
         /// <summary>
         /// Holds the value that ParentId exposes; it is passed into the manage-actions navigation

@@ -9,6 +9,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class InspectionReportRatingDetailViewModel : BaseEntityWrapper<InspectionReportRatingDetail>
     {
         /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public InspectionReportRatingDetailViewModel(InspectionReportRatingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Flags set in OnInitialised from the current report value compared with the averages and
         /// the standard scale; the PI and operational flags are declared but never set in this
         /// file.
@@ -481,6 +490,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public string InspectionId
+        {
+            get { return _inspectionId; }
+            set
+            {
+                _inspectionId = value;
+                RaisePropertyChanged(() => InspectionId);
+            }
+        }
 
         public List<string> InspectionIds
         {

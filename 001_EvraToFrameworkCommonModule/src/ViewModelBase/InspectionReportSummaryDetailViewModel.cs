@@ -6,6 +6,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class InspectionReportSummaryDetailViewModel : BaseEntityWrapper<InspectionReportSummaryDetail>
     {
         /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public InspectionReportSummaryDetailViewModel(InspectionReportSummaryDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// The operational and average flags are declared here but not set in this file.
         /// </summary>
         private bool _isGeneralStandardScaleBelowAverage;

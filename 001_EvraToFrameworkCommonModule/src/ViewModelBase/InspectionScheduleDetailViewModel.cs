@@ -7,6 +7,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class InspectionScheduleDetailViewModel : BaseEntityWrapper<InspectionScheduleDetail>
     {
         /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public InspectionScheduleDetailViewModel(InspectionScheduleDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        /// <summary>
         /// A public delegate field rather than an event, so any caller can replace or clear the
         /// whole handler list, not only add to it.
         /// </summary>

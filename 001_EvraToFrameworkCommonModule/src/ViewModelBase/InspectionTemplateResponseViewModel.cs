@@ -12,6 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class InspectionTemplateResponseViewModel : BaseEntityWrapper<InspectionTemplateResponse>
     {
+        /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public InspectionTemplateResponseViewModel(InspectionTemplateResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         #region [.Voy Navigation Command.]
 
         /// <summary>

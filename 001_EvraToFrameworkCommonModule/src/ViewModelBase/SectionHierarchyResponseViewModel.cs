@@ -13,6 +13,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class SectionHierarchyResponseViewModel : BaseEntityWrapper<SectionHierarchyResponse>
     {
         /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public SectionHierarchyResponseViewModel(SectionHierarchyResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        /// <summary>
         /// Display label: with code "2.1" and name "Hull" it reads "2.1 - Hull"; a null, empty or
         /// whitespace code shows the name alone. It is computed, so no change notification is
         /// raised for it when SectionCode or SectionName change.

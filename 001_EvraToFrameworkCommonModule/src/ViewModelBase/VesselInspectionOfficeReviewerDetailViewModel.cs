@@ -16,6 +16,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class VesselInspectionOfficeReviewerDetailViewModel : BaseEntityWrapper<VesselInspectionOfficeReviewerDetail>
     {
         /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public VesselInspectionOfficeReviewerDetailViewModel(VesselInspectionOfficeReviewerDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Wraps a new, empty entity in the given context.
+        /// </summary>
+        public VesselInspectionOfficeReviewerDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new VesselInspectionOfficeReviewerDetail(), context, true, true, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Per-instance counter, starting at zero; OnInitialised hands out its current value and
         /// then increments it.
         /// </summary>

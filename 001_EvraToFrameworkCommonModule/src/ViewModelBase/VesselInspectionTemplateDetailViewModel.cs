@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class VesselInspectionTemplateDetailViewModel: BaseEntityWrapper<VesselInspectionTemplateDetail>
     {
         /// <summary>
+        /// Wraps the given entity in the given context.
+        /// </summary>
+        public VesselInspectionTemplateDetailViewModel(VesselInspectionTemplateDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty entity in the given context.
+        /// </summary>
+        public VesselInspectionTemplateDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new VesselInspectionTemplateDetail(), context, true, true, true)
+        {
+        }
+
+        /// <summary>
         /// Execute Save
         /// </summary>
         protected override async Task<UpdateResponse<VesselInspectionTemplateDetail>> ExecuteSave(VesselInspectionTemplateDetail entity, CancellationToken token)

@@ -1626,7 +1626,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionOmvScreeningTypes
         /// </summary>
-        Task<object> GetInspectionOmvScreeningTypes(CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.DtoClasses.InspectionOmvScreeningTypeLite>> GetInspectionOmvScreeningTypes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetInspectionOmvScreeningsByInspectionId

@@ -1632,9 +1632,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InspectionOmvScreeningLite>("api/v1/VesselAPI/GetInspectionOmvScreeningById?screeningId={0}", cancellationToken, QueryString.Value(screeningId));
         }
 
-        public Task<object> GetInspectionOmvScreeningTypes(CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.DtoClasses.InspectionOmvScreeningTypeLite>> GetInspectionOmvScreeningTypes(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetInspectionOmvScreeningTypes", cancellationToken);
+            return this.Get<List<EvraTo.Contracts.DtoClasses.InspectionOmvScreeningTypeLite>>("api/v1/VesselAPI/GetInspectionOmvScreeningTypes", cancellationToken);
         }
 
         public Task<List<InspectionOmvScreeningLite>> GetInspectionOmvScreeningsByInspectionId(object inspectionId, CancellationToken cancellationToken)

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using IDataService = EvraTo.DataServices.Shared.Contracts.IDataService;
+using IDataService = EvraTo.Framework.Common.DataServices.IDataService;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Events;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;

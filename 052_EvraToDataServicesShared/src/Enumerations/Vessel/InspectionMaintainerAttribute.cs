@@ -22,5 +22,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         INSPECTIONS,
         ScreeningReasons,
         SireVesselType,
+        InspectionFindingSubCategoryType,
     }
 }
