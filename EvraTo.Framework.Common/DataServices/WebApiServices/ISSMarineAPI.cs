@@ -507,12 +507,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselTechnicalFleet
         /// </summary>
-        Task<object> GetVesselTechnicalFleet(object request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Marine.InspectionManager.VesselTechnicalDetailResponse>> GetVesselTechnicalFleet(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselTechnicalOffice
         /// </summary>
-        Task<object> GetVesselTechnicalOffice(object request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Marine.InspectionManager.VesselTechnicalDetailResponse>> GetVesselTechnicalOffice(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselVoiRating

@@ -512,14 +512,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<VesselTankLubeOilDetails>>("api/v1/SSMarineAPI/GetVesselTankLubeOilList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselTechnicalFleet(object request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Marine.InspectionManager.VesselTechnicalDetailResponse>> GetVesselTechnicalFleet(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselTechnicalFleet", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Marine.InspectionManager.VesselTechnicalDetailResponse>, object>("api/v1/SSMarineAPI/GetVesselTechnicalFleet", request, cancellationToken);
         }
 
-        public Task<object> GetVesselTechnicalOffice(object request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Marine.InspectionManager.VesselTechnicalDetailResponse>> GetVesselTechnicalOffice(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSMarineAPI/GetVesselTechnicalOffice", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Marine.InspectionManager.VesselTechnicalDetailResponse>, object>("api/v1/SSMarineAPI/GetVesselTechnicalOffice", request, cancellationToken);
         }
 
         public Task<VesselVoiRatingResponse> GetVesselVoiRating(string vesselId, CancellationToken cancellationToken)
