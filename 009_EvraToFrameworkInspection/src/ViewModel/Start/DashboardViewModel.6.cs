@@ -224,19 +224,19 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         /// </summary>
         private bool CanViewAnalysisReports()
         {
-            SecurityKey securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "84E66CE6-80B9-4F93-8A99-6F08770C1384");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "84E66CE6-80B9-4F93-8A99-6F08770C1384");
             return securityKeyModel.Permission;
         }
 
         private bool CanViewAnalysisSIREReport()
         {
-            SecurityKey securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "EED5484E-9C0D-433F-8BC6-D076424DF99E");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "EED5484E-9C0D-433F-8BC6-D076424DF99E");
             return securityKeyModel.Permission;
         }
 
         private bool CanViewAnalysisPSCRiskReport()
         {
-            SecurityKey securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "5C4FFEEB-6883-4C60-9C6C-6F1BB6577CA1");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "5C4FFEEB-6883-4C60-9C6C-6F1BB6577CA1");
             return securityKeyModel.Permission;
         }
 
@@ -244,7 +244,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
 
         private bool CanImportInspection()
         {
-            SecurityKey securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "7E884AC2-84EF-4EAA-9577-A188FCD3FA3A");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "7E884AC2-84EF-4EAA-9577-A188FCD3FA3A");
             return securityKeyModel.Permission;
         }
 
@@ -259,14 +259,14 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
 
         private bool CanImportDocInspection()
         {
-            SecurityKey securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "44EB4995-1607-4AAA-A661-2122F039097F");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "44EB4995-1607-4AAA-A661-2122F039097F");
             return securityKeyModel.Permission;
         }
         #endregion
 
         private bool CanAddInspection()
         {
-            SecurityKey securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "2927CE06-60DA-4BF0-919C-75316C5B6ED4");
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "2927CE06-60DA-4BF0-919C-75316C5B6ED4");
             return securityKeyModel.Permission;
         }
 

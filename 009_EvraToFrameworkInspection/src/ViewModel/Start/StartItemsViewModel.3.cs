@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Inspection.ViewModel.Data;
+using InspectionType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.InspectionType;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

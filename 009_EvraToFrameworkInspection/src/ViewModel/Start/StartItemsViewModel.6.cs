@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
 using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ModuleNavigation.Inspection;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using InspectionType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.InspectionType;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase.Inspections;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.Patterns.ListDetailView;
+using InspectionType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.InspectionType;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start
 {
