@@ -186,6 +186,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         void NavigateToUpdateDetentionDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter);
 
         /// <summary>
+        /// Opens the view NavigateUpdateExecutiveSummary stands for.
+        /// </summary>
+        void NavigateUpdateExecutiveSummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter);
+
+        /// <summary>
         /// Opens the view NavigateUpdateCaption stands for.
         /// </summary>
         void NavigateUpdateCaption(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter);

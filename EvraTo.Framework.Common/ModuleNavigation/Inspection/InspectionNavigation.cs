@@ -232,6 +232,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         }
 
         /// <inheritdoc />
+        public void NavigateUpdateExecutiveSummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateUpdateExecutiveSummary), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
         public void NavigateUpdateCaption(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
             Navigate(nameof(NavigateUpdateCaption), navigationContext, parameter);

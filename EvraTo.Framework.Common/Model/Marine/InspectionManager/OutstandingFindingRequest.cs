@@ -14,5 +14,9 @@ namespace EvraTo.Framework.Common.Model.Marine.InspectionManager
         public string VesselId { get; set; }
         [DataMember]
         public List<string> VesselIds { get; set; }
+        [DataMember]
+        public int PageNumber { get; set; }
+        [DataMember]
+        public int PageSize { get; set; }
     }
 }
