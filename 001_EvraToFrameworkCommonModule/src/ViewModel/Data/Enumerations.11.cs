@@ -111,6 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             BreakPassage,
             DocumentManagerFile,
             SeaPassage,
+            DrillsAndCampaigns,
         }
 
 

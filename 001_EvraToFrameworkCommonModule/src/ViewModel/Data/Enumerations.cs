@@ -406,6 +406,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "InspectionFinding", KeyValue = "GLAS00000566")]
             InspectionFinding,
             DefectReportWorkOrder,
+            FindingMinor,
+            INS,
         }
 
         /// <summary>
@@ -419,7 +421,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Closed", KeyValue = "GLAS00000549")]
             Closed,
             [EnumValueData(Name = "Reopened", KeyValue = "GLAS00000582")]
-            Reopened
+            Reopened,
+            OPEN,
+            ReopenMarine,
 
 
         }
@@ -444,7 +448,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VessFltIndFltTree,
             VessFltCoreOnly,
             VessFltAllCos,
-            VessFltExclFltTree
+            VessFltExclFltTree,
+            AnalysisByMyFavoriteVessel,
+            AnalysisByMyOfficeVessel,
+            AnalysisByMyResponsibilityVessel,
+            Fav,
+            GeneralCargoDry,
+            Inspections,
+            MANAGED,
+            Office,
+            Resp,
         }
 
         /// <summary>
@@ -522,6 +535,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             myRespVessels,
             myFavourites,
             myOffices,
+            All,
+            AllFleet,
+            Favourites,
+            MyFav,
+            MyFavourites,
+            MyOffice,
+            MyOfficeVessels,
+            MyResp,
+            MyResponsibilities,
+            MyVessels,
+            Offices,
+            OfflineVessels,
+            Responsible,
         }
 
         /// <summary>
@@ -553,7 +579,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Defect", KeyValue = "GLAS00000546")]
             Defect,
             [EnumValueData(Name = "Inspection Finding", KeyValue = "GLAS00000567")]
-            InspectionFinding
+            InspectionFinding,
+            EmberTickInspection,
+            Findings,
+            HazOccCause,
         }
 
         /// <summary>
