@@ -2215,6 +2215,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string FirstApprovalClosureComment
+        {
+            get { return _firstApprovalClosureComment; }
+            set
+            {
+                _firstApprovalClosureComment = value;
+                RaisePropertyChanged(() => FirstApprovalClosureComment);
+            }
+        }
+
+        public string SecondApprovalClosureComment
+        {
+            get { return _secondApprovalClosureComment; }
+            set
+            {
+                _secondApprovalClosureComment = value;
+                RaisePropertyChanged(() => SecondApprovalClosureComment);
+            }
+        }
+
+        public bool IsFirstApproverCommentsAvailable
+        {
+            get { return _isFirstApproverCommentsAvailable; }
+            set
+            {
+                _isFirstApproverCommentsAvailable = value;
+                RaisePropertyChanged(() => IsFirstApproverCommentsAvailable);
+            }
+        }
+
+        public bool IsSecondApproverCommentsAvailable
+        {
+            get { return _isSecondApproverCommentsAvailable; }
+            set
+            {
+                _isSecondApproverCommentsAvailable = value;
+                RaisePropertyChanged(() => IsSecondApproverCommentsAvailable);
+            }
+        }
+
         public bool IsEquipmentFailureEnabled
         {
             get { return _isEquipmentFailureEnabled; }

@@ -733,6 +733,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsFirstApproverCommentsAvailable
+        {
+            get { return _isFirstApproverCommentsAvailable; }
+            set
+            {
+                _isFirstApproverCommentsAvailable = value;
+                RaisePropertyChanged(() => IsFirstApproverCommentsAvailable);
+            }
+        }
+
+        public bool IsSecondApproverCommentsAvailable
+        {
+            get { return _isSecondApproverCommentsAvailable; }
+            set
+            {
+                _isSecondApproverCommentsAvailable = value;
+                RaisePropertyChanged(() => IsSecondApproverCommentsAvailable);
+            }
+        }
+
         public string FirstApprovalClosureComment
         {
             get { return Entity != null ? Entity.FirstApprovalClosureComment : null; }

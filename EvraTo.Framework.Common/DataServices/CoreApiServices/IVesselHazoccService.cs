@@ -152,12 +152,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccStatistics
         /// </summary>
-        Task<object> GetHazOccStatistics(object vesselId, CancellationToken cancellationToken);
+        Task<List<HazOccStatistics>> GetHazOccStatistics(object vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccTypeFilterList
         /// </summary>
-        Task<object> GetHazOccTypeFilterList(CancellationToken cancellationToken);
+        Task<List<HazOccTypeDetailResponse>> GetHazOccTypeFilterList(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazoccActionDetailById

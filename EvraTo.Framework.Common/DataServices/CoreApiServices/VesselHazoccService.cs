@@ -158,14 +158,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<Lookup>, List<HazOccStatCodes>>("api/v1/VesselHazoccAPI/GetHazOccStatLookup", hazOccCode, cancellationToken);
         }
 
-        public Task<object> GetHazOccStatistics(object vesselId, CancellationToken cancellationToken)
+        public Task<List<HazOccStatistics>> GetHazOccStatistics(object vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<HazOccStatistics>>("api/v1/VesselHazoccAPI/GetHazOccStatistics?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetHazOccTypeFilterList(CancellationToken cancellationToken)
+        public Task<List<HazOccTypeDetailResponse>> GetHazOccTypeFilterList(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetHazOccTypeFilterList", cancellationToken);
+            return this.Get<List<HazOccTypeDetailResponse>>("api/v1/VesselHazoccAPI/GetHazOccTypeFilterList", cancellationToken);
         }
 
         public Task<HazoccActionDetail> GetHazoccActionDetailById(string iaeId, CancellationToken cancellationToken)

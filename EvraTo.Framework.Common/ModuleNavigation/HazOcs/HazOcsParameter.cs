@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Contracts.DtoClasses;
 
@@ -31,7 +32,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Gets or sets TypeClassificationIds.
         /// </summary>
-        public object TypeClassificationIds { get; set; }
+        public List<HazOccTypeDetailResponse> TypeClassificationIds { get; set; }
 
         /// <summary>
         /// Gets or sets PopupTitle.

@@ -844,6 +844,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MAKE_USE_OF_DEFECT_SYSTEM_AREA_HIERARCHY_PLUS_COMPONENT_HIERARCHY_TREE,
             MAKE_USE_OF_RISK_AND_SAFETY_MANDATORY_FOR_DEFECT,
             #endregion AIP-32825
+            MedicalManagerAccess,
+            MedicaManager
         }
         /// <summary>
         /// Defines VesselTrackerStatus

@@ -335,7 +335,28 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [DataAttributes.EnumValueData(Name = "Other", KeyValue = "Other")]
             Other = 21,
             [DataAttributes.EnumValueData(Name = "Offhire", KeyValue = "Offhire")]
-            Offhire = 22
+            Offhire = 22,
+            Accident = 23,
+            Incident = 24,
+            InjuryAccident = 25,
+            FatalityAccident = 26,
+            LostTimeInjuryCases = 27,
+            MedicalOrFatalityCase = 28,
+            ReportedPassengerCases = 29,
+            ReportedThirdPartyCases = 30,
+            Safe_Act_and_Condition = 31,
+            Unsafe_Actand_Condition = 32,
+            Showmore = 33,
+            DaughterCraftOpenSoon = 34,
+            DaughterCraftOpenOfficeReview = 35,
+            DaughterCraftObservationCount = 36,
+            OpenThirdPartyInjuryCount = 37,
+            OpenPassengerInjuryCount = 38,
+            OpenIllnessInjuryCount = 39,
+            ShowLostTimeInjuryDays = 40,
+            PendingActionCount = 41,
+            InvestigationsPending = 42,
+            InvestigationReviewPending = 43
         }
 
         /// <summary>

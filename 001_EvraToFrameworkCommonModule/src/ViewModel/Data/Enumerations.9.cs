@@ -3005,6 +3005,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             ReportDefectDamageListing,
             ReportDefectManagerDetails,
             ReportDefectManagerListing,
+            PassengerAccidentInjuryListImrReport,
+            IncReportWitness,
+            IncReportInvestigationDetails,
+            IncReport,
+            HazoccWitnessIncidentImrReport,
+            HazoccAndExlReport,
+            HazOccs,
+            HaozccVesselIncidentImrReport,
+            HaozccInvestigationIncidentImrReport,
+            CRPTLisitingHazoccFilters,
+            CRPTLisitingHazocc,
+            CRPTHazoccDtlsPdfAndExl,
+            ACCIDENT_WIS_PAS
         }
     }
 }

@@ -445,7 +445,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VessFltIndFltTree,
             VessFltCoreOnly,
             VessFltAllCos,
-            VessFltExclFltTree
+            VessFltExclFltTree,
+            Responsibilities,
+            Offices,
+            Favourites
         }
 
         /// <summary>
@@ -523,6 +526,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             myRespVessels,
             myFavourites,
             myOffices,
+            MyCompanyVessels,
+            MyFavourites,
+            Offices
         }
 
         /// <summary>
@@ -660,7 +666,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Onboard", KeyValue = "Onboard")]
             Onboard,
             [EnumValueData(Name = "Ashore", KeyValue = "Ashore")]
-            Ashore
+            Ashore,
+            OnBoard
         }
 
         /// <summary>
@@ -711,7 +718,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "SeamansBook", KeyValue = "GLAS00000091")]
             SeamansBook,
             [EnumValueData(Name = "SeamanRegistrationId", KeyValue = "GLAS00000093")]
-            SeamanRegistrationId
+            SeamanRegistrationId,
+            DocTypeVGRP00000000,
+            DocTypeVGRP00000001
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
@@ -13,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
     /// </summary>
     public class HazoccReportCompletedByUserDetailViewModel : BaseEntityWrapper<HazoccReportCompletedByUserDetail>
     {
+        #region Constructor
+
+        public HazoccReportCompletedByUserDetailViewModel(HazoccReportCompletedByUserDetail entity, INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        #endregion
+
         #region Properties
 
         /// <summary>

@@ -164,7 +164,8 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data
         /// Yes, No and NA options.
         /// </summary>
         [EnumValueData(Name = "Yes/No/Na", KeyValue = "Yes/No/Na")]
-        YesNoNa
+        YesNoNa,
+        No = YesNo
     } 
 
     /// <summary>

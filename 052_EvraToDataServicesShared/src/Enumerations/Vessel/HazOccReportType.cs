@@ -12,5 +12,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         UnsafeAct,
         UnsafeCondition,
         VesselHazard,
+        Incident,
+        Accident,
+        IllnessReport
     }
 }

@@ -114,5 +114,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         ToolsAndEquipmentsRelatedQuestions,
         TrainingAndSupervisionRelatedQuestions,
         VesselReport,
+        ACTIVITY_PERFORMED
     }
 }

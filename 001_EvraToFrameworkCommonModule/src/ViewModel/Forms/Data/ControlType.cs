@@ -11,6 +11,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Forms.Data
         CheckBox = 2,
         Dropdown = 3,
         VGridView = 4,
-        RadioButton = 5
+        RadioButton = 5,
+        Partial = 6
     }
 }

@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.HazOcc
+{
+    [DataContract]
+    public class DaughterCraftHazoccReportDetailsRequest
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public DateTime StartDate { get; set; }
+        [DataMember]
+        public DateTime EndDate { get; set; }
+        [DataMember]
+        public bool ShowDaughterOpenPendingOfficeRev { get; set; }
+        [DataMember]
+        public bool ShowDaughterOpenPendingItems { get; set; }
+    }
+}
