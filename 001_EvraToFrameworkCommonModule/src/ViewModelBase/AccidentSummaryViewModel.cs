@@ -9,11 +9,26 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class AccidentSummaryViewModel : BaseEntityWrapper<AccidentSummary>
     {
+        #region Constructor
+
+        public AccidentSummaryViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new AccidentSummary(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public AccidentSummaryViewModel(AccidentSummary entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         private string _closureComments;
         private bool _isClosureCommentVisible;
         private bool _isFirstApproverCommentsAvailable;

@@ -2,12 +2,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using System;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.Services;
     /// <summary>
     /// Wraps a request to close a hazardous occurrence report. Fleet manager and HSEQ manager each
     /// have their own id, comments and completion date, kept as separate fields.
     /// </summary>
     public class CloseHazOccRequestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.HazardousOccurrences.CloseHazOccRequest>
     {
+        #region Constructor
+
+        public CloseHazOccRequestViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new EvraTo.Contracts.Custom.HazardousOccurrences.CloseHazOccRequest(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public CloseHazOccRequestViewModel(EvraTo.Contracts.Custom.HazardousOccurrences.CloseHazOccRequest entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         public System.String VesselId
         {
             get { return Entity == null ? null : Entity.VesselId; }

@@ -1,11 +1,26 @@
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CopyChildReportDetailViewModel : BaseEntityWrapper<Contracts.Custom.HazardousOccurrences.CopyChildReportDetail>
     {
+        #region Constructor
+
+        public CopyChildReportDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new Contracts.Custom.HazardousOccurrences.CopyChildReportDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public CopyChildReportDetailViewModel(Contracts.Custom.HazardousOccurrences.CopyChildReportDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Each Copy* flag asks for one part of the parent report to be copied into the child
         /// report. With no Entity, the getters return null or false and the setters ignore the

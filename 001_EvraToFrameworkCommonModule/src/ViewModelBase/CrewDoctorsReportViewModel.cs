@@ -2,6 +2,7 @@ using System.Threading;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CrewDoctorsReportViewModel : BaseEntityWrapper<CrewDoctorsReport>
     {
+		#region Constructor
+
+		public CrewDoctorsReportViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+			: base(new CrewDoctorsReport(), context, true, isStartMarkingDirty)
+		{
+		}
+
+		public CrewDoctorsReportViewModel(CrewDoctorsReport entity, INavigationContext context, bool isStartMarkingDirty = true)
+			: base(entity, context, false, isStartMarkingDirty)
+		{
+		}
+
+		#endregion
+
         /// <summary>
         /// Saving goes to the vessel hazardous-occurrence service with the flag set to true. The
         /// cancellation token is passed on so the caller can abort the request.

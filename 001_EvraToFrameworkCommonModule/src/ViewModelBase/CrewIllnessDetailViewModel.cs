@@ -18,11 +18,26 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.VesselDetails;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewIllnessDetailViewModel : BaseEntityWrapper<CrewIllnessDetail>
     {
+        #region Constructor
+
+        public CrewIllnessDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new CrewIllnessDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public CrewIllnessDetailViewModel(CrewIllnessDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         private bool _isViewMode;
         private bool _isInitialLoad;
         private RankLookupControlViewModel _rankLookup;

@@ -6,11 +6,26 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CrewTreatmentDetailViewModel : BaseEntityWrapper<CrewTreatmentDetail>
     {
+        #region Constructor
+
+        public CrewTreatmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new CrewTreatmentDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public CrewTreatmentDetailViewModel(CrewTreatmentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Shared source of the "Yes"/"No" choices that stand in for the two plain bool fields,
         /// IsCrewOffSigned and IsCrewTreatedAshore. Cleanup sets it to null.

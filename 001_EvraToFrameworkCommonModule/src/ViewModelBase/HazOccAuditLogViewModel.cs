@@ -2,12 +2,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     using System;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.Services;
     /// <summary>
     /// Wraps one hazardous-occurrence audit log entry. It uses the same write-through setters as
     /// the other wrappers, so bound edits change the wrapped entry and mark it dirty.
     /// </summary>
     public class HazOccAuditLogViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.HazardousOccurrences.HazOccAuditLog>
     {
+        #region Constructor
+
+        public HazOccAuditLogViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new EvraTo.Contracts.Custom.HazardousOccurrences.HazOccAuditLog(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccAuditLogViewModel(EvraTo.Contracts.Custom.HazardousOccurrences.HazOccAuditLog entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         public System.String IalId
         {
             get { return Entity == null ? null : Entity.IalId; }

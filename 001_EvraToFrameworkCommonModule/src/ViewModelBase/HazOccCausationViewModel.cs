@@ -5,11 +5,26 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazOccCausationViewModel : BaseEntityWrapper<HazOccCausation>
     {
+        #region Constructor
+
+        public HazOccCausationViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new HazOccCausation(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccCausationViewModel(HazOccCausation entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Display label for the cause category, set from LookupCode in OnInitialised.
         /// </summary>

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -14,6 +15,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HazOccInitialFindingViewModel : Framework.Common.ViewModel.BaseEntityWrapper<HazOccInitialFinding>
     {
+        #region Constructor
+
+        public HazOccInitialFindingViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new HazOccInitialFinding(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccInitialFindingViewModel(HazOccInitialFinding entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccInitialFindingViewModel(HazOccInitialFinding entity, INavigationContext context, string vesselId)
+            : base(entity, context, false, true)
+        {
+            _vesselId = vesselId;
+        }
+
+        #endregion
+
 
         private string _vesselId;
 

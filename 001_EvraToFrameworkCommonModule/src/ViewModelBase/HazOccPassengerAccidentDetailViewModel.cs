@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -13,6 +14,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HazOccPassengerAccidentDetailViewModel : BaseEntityWrapper<HazOccPassengerAccidentDetail>
     {
+        #region Constructor
+
+        public HazOccPassengerAccidentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new HazOccPassengerAccidentDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccPassengerAccidentDetailViewModel(HazOccPassengerAccidentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Hands the save to the vessel incident data service and returns its task unawaited. The
         /// caller's cancellation token is passed through unchanged.

@@ -14,11 +14,26 @@ using EvraTo.Framework.Common.Module.ViewModel.DaughterCraft;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Module;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazOccPreviewResponseViewModel : BaseEntityWrapper<HazOccPreviewResponse>
     {
+        #region Constructor
+
+        public HazOccPreviewResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new HazOccPreviewResponse(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccPreviewResponseViewModel(HazOccPreviewResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         private IncidentCommon _incidentCommon;
         private bool _isChildParentAvailable;
         private KPI _reportStatusKPI;

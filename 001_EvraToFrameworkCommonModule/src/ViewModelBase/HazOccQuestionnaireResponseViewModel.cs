@@ -9,6 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -17,6 +18,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class HazOccQuestionnaireResponseViewModel : BaseEntityWrapper<HazOccQuestionnaireResponse>
     {
+        #region Constructor
+
+        public HazOccQuestionnaireResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new HazOccQuestionnaireResponse(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccQuestionnaireResponseViewModel(HazOccQuestionnaireResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Occurs when the external changes are to be raised
         /// </summary>

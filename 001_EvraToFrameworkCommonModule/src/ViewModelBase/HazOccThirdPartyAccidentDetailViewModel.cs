@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HazOccThirdPartyAccidentDetailViewModel : BaseEntityWrapper<HazOccThirdPartyAccidentDetail>
     {
+        #region Constructor
+
+        public HazOccThirdPartyAccidentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new HazOccThirdPartyAccidentDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazOccThirdPartyAccidentDetailViewModel(HazOccThirdPartyAccidentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Passes the entity to the third-party save on the vessel incident data service with the
         /// literal true and the caller's token. The returned task is not awaited here.

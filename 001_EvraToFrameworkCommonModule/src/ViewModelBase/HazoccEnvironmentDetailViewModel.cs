@@ -8,6 +8,7 @@ using Telerik.Windows.Data;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -18,6 +19,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HazoccEnvironmentDetailViewModel : BaseEntityWrapper<HazoccEnvironmentDetail>
     {
+        #region Constructor
+
+        public HazoccEnvironmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new HazoccEnvironmentDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public HazoccEnvironmentDetailViewModel(HazoccEnvironmentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        public HazoccEnvironmentDetailViewModel(HazoccEnvironmentDetail entity, INavigationContext context, string vesselId)
+            : base(entity, context, false, true)
+        {
+            _vesselId = vesselId;
+        }
+
+        #endregion
+
         /// <summary>
         /// Never assigned in this class, so ExecuteSave passes whatever value it holds to the
         /// service, null unless set elsewhere. Saving depends on it being set first.

@@ -9,11 +9,26 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IllnessReportSummaryViewModel : BaseEntityWrapper<IllnessReportSummary>
     {
+        #region Constructor
+
+        public IllnessReportSummaryViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IllnessReportSummary(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IllnessReportSummaryViewModel(IllnessReportSummary entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         private string _closureComments;
         private bool _isClosureCommentVisible;
         private bool _isFirstApproverCommentsAvailable;

@@ -21,12 +21,27 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IllnessReportViewModel: BaseEntityWrapper<IllnessReport>
     {
+        #region Constructor
+
+        public IllnessReportViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IllnessReport(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IllnessReportViewModel(IllnessReport entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         #region Fields
         private bool _hasAccessToMedicalManager;
         private RankLookupControlViewModel _rankLookup;

@@ -10,11 +10,26 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IncidentDataLightViewModel: BaseEntityWrapper<IncidentDataLight>, IScrollItem
     {
+        #region Constructor
+
+        public IncidentDataLightViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IncidentDataLight(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentDataLightViewModel(IncidentDataLight entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         #region Fields
 
         public Action<LandingPageDetails> AccAllActionCommand;

@@ -7,11 +7,26 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
 using IncidentDetailedPerAcc = EvraTo.Contracts.DtoClasses.IncidentDetailedPerAcc;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IncidentDetailedPerAccViewModel : BaseEntityWrapper<IncidentDetailedPerAcc>
     {
+        #region Constructor
+
+        public IncidentDetailedPerAccViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IncidentDetailedPerAcc(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentDetailedPerAccViewModel(IncidentDetailedPerAcc entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         private bool _isFromEventDetails;
         private bool _showSpecsWorn;
         private string _reportTitle;

@@ -8,11 +8,26 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IncidentEventDetailViewModel : Framework.Common.ViewModel.BaseEntityWrapper<IncidentEventDetail>
     {
+        #region Constructor
+
+        public IncidentEventDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IncidentEventDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentEventDetailViewModel(IncidentEventDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
 
         private List<Lookup> _operationsLookup;
         private Lookup _selectedOperation;

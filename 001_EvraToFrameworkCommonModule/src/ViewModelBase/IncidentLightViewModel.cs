@@ -18,11 +18,32 @@ using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IncidentLightViewModel : BaseEntityWrapper<IncidentLight>
     {
+        #region Constructor
+
+        public IncidentLightViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IncidentLight(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentLightViewModel(IncidentLight entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentLightViewModel(INavigationContext context, string vesselId)
+            : base(new IncidentLight(), context, true, true)
+        {
+            VesselId = vesselId;
+        }
+
+        #endregion
+
         #region Events
 
         /// <summary>

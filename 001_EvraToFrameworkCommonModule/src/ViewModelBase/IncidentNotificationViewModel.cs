@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -16,6 +17,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class IncidentNotificationViewModel : Framework.Common.ViewModel.BaseEntityWrapper<IncidentNotification>
     {
+        #region Constructor
+
+        public IncidentNotificationViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IncidentNotification(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentNotificationViewModel(IncidentNotification entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
 
         /// <summary>
         /// Saves the entity through the vessel data service with the given token and returns the

@@ -19,6 +19,7 @@ using Telerik.Windows.Data;
 using EvraTo.DataServices.Shared.Enumerations;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -27,6 +28,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class IncidentPreviewViewModel: BaseEntityWrapper<IncidentPreview>
     {
+        #region Constructor
+
+        public IncidentPreviewViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IncidentPreview(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentPreviewViewModel(IncidentPreview entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         #region constant
             // constants for the report status to be shown in the list
         const string _reportDeleted = "DELETED";

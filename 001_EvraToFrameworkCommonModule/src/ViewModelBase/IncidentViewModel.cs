@@ -14,12 +14,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.Framework.Common.Module.ViewModel.Lookups;
     using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
     using EvraTo.Framework.Common.ViewModel;
+    using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.DataServiceContracts.Custom.HazardousOccurrences;
     using IncidentTypes = EvraTo.Contracts.DtoClasses.IncidentTypes;
     #endregion
 
     public partial class IncidentViewModel : BaseEntityWrapper<Incident>
     {
+        #region Constructor
+
+        public IncidentViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new Incident(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentViewModel(Incident entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         #region Events
 
         public Action IsBusyChanged;

@@ -7,11 +7,33 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 	public partial class IncidentWitnessViewModel : BaseEntityWrapper<IncidentWitness>
 	{
+		#region Constructor
+
+		public IncidentWitnessViewModel(IncidentWitness entity, INavigationContext context, bool isStartMarkingDirty = true)
+			: base(entity, context, false, isStartMarkingDirty)
+		{
+		}
+
+		public IncidentWitnessViewModel(INavigationContext context, string vesselId, bool isStartMarkingDirty = true)
+			: base(new IncidentWitness(), context, true, isStartMarkingDirty)
+		{
+			_vesselId = vesselId;
+		}
+
+		public IncidentWitnessViewModel(IncidentWitness entity, string vesselId, INavigationContext context, bool isStartMarkingDirty = true)
+			: base(entity, context, false, isStartMarkingDirty)
+		{
+			_vesselId = vesselId;
+		}
+
+		#endregion
+
 		/// <summary>
 		/// Vessel whose crew ranks are loaded; when it is null or blank the rank lookup is skipped
 		/// and CrewRanks keeps its current value.

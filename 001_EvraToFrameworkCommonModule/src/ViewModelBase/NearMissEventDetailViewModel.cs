@@ -12,12 +12,27 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Enumerations = EvraTo.DataServices.Shared.Enumerations;
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase {
     /// <summary>
     /// View model class for the Near Miss Event report type.
     /// </summary>
     public partial class NearMissEventDetailViewModel : BaseEntityWrapper<NearMissEventDetail>
     {
+        #region Constructor
+
+        public NearMissEventDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new NearMissEventDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public NearMissEventDetailViewModel(NearMissEventDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
 
         #region Fields
 

@@ -10,11 +10,26 @@ using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.View;
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class NearMissSummaryViewModel : BaseEntityWrapper<NearMissSummary>
     {     
+        #region Constructor
+
+        public NearMissSummaryViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new NearMissSummary(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public NearMissSummaryViewModel(NearMissSummary entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Holds the closure comment chosen by SetClosureComments; it is not kept in sync with
         /// later edits.

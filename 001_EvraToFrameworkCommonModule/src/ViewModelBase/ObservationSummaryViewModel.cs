@@ -10,11 +10,26 @@ using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class ObservationSummaryViewModel : BaseEntityWrapper<ObservationSummary>
     {
+        #region Constructor
+
+        public ObservationSummaryViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new ObservationSummary(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public ObservationSummaryViewModel(ObservationSummary entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         /// <summary>
         /// Set only in OnInitialised from ReportTypeId; later changes to ReportTypeId do not update
         /// it, so the work-stopped rule keeps the report type the screen opened with.

@@ -4,11 +4,26 @@ using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class PassengerTreatmentDetailViewModel : BaseEntityWrapper<PassengerTreatmentDetail>
     {
+        #region Constructor
+
+        public PassengerTreatmentDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new PassengerTreatmentDetail(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public PassengerTreatmentDetailViewModel(PassengerTreatmentDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         #region Events
 
         /// <summary>

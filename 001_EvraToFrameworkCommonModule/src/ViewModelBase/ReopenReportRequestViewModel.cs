@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.HazardousOccurrences;
 using EvraTo.DataServices.Shared.Constants;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -11,6 +12,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ReopenReportRequestViewModel : BaseEntityWrapper<ReopenReportRequest>
     {
+        #region Constructor
+
+        public ReopenReportRequestViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new ReopenReportRequest(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public ReopenReportRequestViewModel(ReopenReportRequest entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         #region Validation
 
         /// <summary>

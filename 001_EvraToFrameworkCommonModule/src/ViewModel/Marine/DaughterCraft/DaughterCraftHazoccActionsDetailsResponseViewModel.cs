@@ -16,6 +16,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
     /// </summary>
     public partial class DaughterCraftHazoccActionsDetailsResponseViewModel : BaseEntityWrapper<DaughterCraftHazoccActionsDetailsResponse>
     {
+        #region Constructor
+
+        public DaughterCraftHazoccActionsDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new DaughterCraftHazoccActionsDetailsResponse(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public DaughterCraftHazoccActionsDetailsResponseViewModel(DaughterCraftHazoccActionsDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        #endregion
+
         RelayCommand _navigateShipRefIncidentReportingCommand;
 
         public RelayCommand NavigateShipRefIncidentReportingCommand { get { return _navigateShipRefIncidentReportingCommand ?? (_navigateShipRefIncidentReportingCommand = new RelayCommand(NavigateShipRefIncidentReporting)); } }
