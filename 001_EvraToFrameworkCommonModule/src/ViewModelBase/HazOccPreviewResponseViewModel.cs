@@ -1031,5 +1031,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ParentId);
             }
         }
+
+        /// <summary>
+        /// True when the report was opened from the pending-actions list.
+        /// </summary>
+        public bool IsFromPendingActions
+        {
+            get { return _isFromPendingActions; }
+            set { Set(() => IsFromPendingActions, ref _isFromPendingActions, value); }
+        }
     }
 }

@@ -175,5 +175,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
         #endregion
+
+        /// <summary>
+        /// Checked state of the report type in the picker; a real change invokes IsCheckedChanged.
+        /// </summary>
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                if (Set(() => IsChecked, ref _isChecked, value))
+                {
+                    IsCheckedChanged?.Invoke();
+                }
+            }
+        }
+
+        private bool _isEnabled = true;
+        public bool IsEnabled
+        {
+            get { return _isEnabled; }
+            set { Set(() => IsEnabled, ref _isEnabled, value); }
+        }
     }
 }

@@ -799,5 +799,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public HazoccLinkResponseViewModel(INavigationContext context) : this(context, true)
         {
         }
+
+        private CopyChildReportDetailViewModel _childCopyObj;
+
+        /// <summary>
+        /// The copy-to-child choices made for this linked report.
+        /// </summary>
+        public CopyChildReportDetailViewModel ChildCopyObj
+        {
+            get { return _childCopyObj; }
+            set { Set(() => ChildCopyObj, ref _childCopyObj, value); }
+        }
     }
 }

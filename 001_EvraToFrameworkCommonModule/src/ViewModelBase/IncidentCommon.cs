@@ -161,6 +161,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public bool IsClosed { get; set; }
 
+        public bool IsReopened { get; set; }
+
         public bool IsDraft { get; set; }
 
         public bool IsPassengerVessel { get; set; }

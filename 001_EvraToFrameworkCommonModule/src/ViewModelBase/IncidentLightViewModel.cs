@@ -1561,5 +1561,58 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsAccident);
             }
         }
+
+        public bool CreateDefect
+        {
+            get { return _createDefect; }
+            set { Set(() => CreateDefect, ref _createDefect, value); }
+        }
+
+        public HierarchyExplorerMappingDetailViewModel ComponentToCreateDefect
+        {
+            get { return _componentToCreateDefect; }
+            set { Set(() => ComponentToCreateDefect, ref _componentToCreateDefect, value); }
+        }
+
+        /// <summary>
+        /// True while the selected vessel's management period covers today; an open start or end
+        /// counts as covering it.
+        /// </summary>
+        public bool IsSelectedVesselInManagement
+        {
+            get { return _isSelectedVesselInManagement; }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+        }
+
+        public VesselLookupWrapper SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                if (Set(() => SelectedVessel, ref _selectedVessel, value))
+                {
+                    if (SelectedVessel != null)
+                    {
+                        VesselId = SelectedVessel.VesselId;
+                        _vesselName = SelectedVessel.VesselName;
+                        _isSelectedVesselInManagement = (!SelectedVessel.ManagementStartDate.HasValue || SelectedVessel.ManagementStartDate.Value.Date <= DateTime.Today)
+                            && (!SelectedVessel.ManagementEndDate.HasValue || SelectedVessel.ManagementEndDate.Value.Date >= DateTime.Today);
+                    }
+                    else
+                    {
+                        VesselId = null;
+                        _vesselName = null;
+                        _isSelectedVesselInManagement = false;
+                    }
+
+                    RaisePropertyChanged(() => VesselName);
+                    RaisePropertyChanged(() => IsSelectedVesselInManagement);
+                }
+            }
+        }
     }
 }

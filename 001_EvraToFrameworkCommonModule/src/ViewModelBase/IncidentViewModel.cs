@@ -3642,5 +3642,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return !string.IsNullOrWhiteSpace(ReportTypeId) && Vessel != null && Vessel.Vestype != null; }
         }
 
+        public bool IsFleetManager
+        {
+            get { return _isFleetManager; }
+            set { Set(() => IsFleetManager, ref _isFleetManager, value); }
+        }
     }
 }

@@ -28,5 +28,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public string ShipRefno { get; set; }
         [DataMember]
         public List<string> IncidentIds { get; set; }
+        [DataMember]
+        public string SearchString { get; set; }
     }
 }

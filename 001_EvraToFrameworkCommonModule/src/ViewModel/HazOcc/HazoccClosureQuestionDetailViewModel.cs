@@ -37,5 +37,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         }
 
         #endregion
+
+        private string _radioButtonGroupName;
+
+        /// <summary>
+        /// Group name shared by the answer radio buttons of this question, so each question's
+        /// answers exclude only one another.
+        /// </summary>
+        public string RadioButtonGroupName
+        {
+            get { return _radioButtonGroupName; }
+            set { Set(() => RadioButtonGroupName, ref _radioButtonGroupName, value); }
+        }
     }
 }
