@@ -9,6 +9,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class CloseHazoccActionRequestViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.HazardousOccurrences.CloseHazoccActionRequest>
     {
+        public CloseHazoccActionRequestViewModel(EvraTo.Contracts.Custom.HazardousOccurrences.CloseHazoccActionRequest entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// These fields hold the screen state that decides which closure fields are required. The
         /// rules in AddValidations read them, so changing how they are set changes what gets

@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase;
 
 public partial class HazoccActionDetailViewModel : BaseEntityWrapper<HazoccActionDetail>
 {
+    public HazoccActionDetailViewModel(HazoccActionDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+        : base(entity, context, false, isStartMarkingDirty)
+    {
+    }
+
     /// <summary>
     /// These three flags decide which assignee field is required: a rank for ship staff, a role for
     /// office, a free-text position for a third party.

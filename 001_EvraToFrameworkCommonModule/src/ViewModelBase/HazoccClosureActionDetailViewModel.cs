@@ -11,6 +11,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazoccClosureActionDetailViewModel : BaseEntityWrapper<HazoccClosureActionDetail>
     {
+        public HazoccClosureActionDetailViewModel(HazoccClosureActionDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         /// <summary>
         /// Holds whether the responsibility section is shown; it is set only in OnInitialised, so
         /// later changes to VlkIdClosedBy do not update it or the selection flags below.

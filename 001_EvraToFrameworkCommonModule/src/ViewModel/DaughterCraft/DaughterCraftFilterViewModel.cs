@@ -1,3 +1,4 @@
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
@@ -13,6 +14,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
         private string _displayName;
         private int _count;
         private bool _isSelected;
+        #endregion
+
+        #region Constructor
+
+        public DaughterCraftFilterViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         #endregion
 
         #region Properties

@@ -12,6 +12,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 {
 	public partial class HazOccPendingActionResponseViewModel : BaseEntityWrapper<HazOccPendingActionResponse>
     {
+		public HazOccPendingActionResponseViewModel(HazOccPendingActionResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
+			: base(entity, context, false, isStartMarkingDirty)
+		{
+		}
+
 
 		#region [Constructor]'s
 		/// <summary>

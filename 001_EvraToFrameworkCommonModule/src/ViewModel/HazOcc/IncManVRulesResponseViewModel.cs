@@ -10,6 +10,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 {
 	public partial class IncManVRulesResponseViewModel : BaseEntityWrapper<IncManVRulesResponse>
     {
+		public IncManVRulesResponseViewModel(IncManVRulesResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
+			: base(entity, context, false, isStartMarkingDirty)
+		{
+		}
+
 
 
 		#region [Constructor]'s

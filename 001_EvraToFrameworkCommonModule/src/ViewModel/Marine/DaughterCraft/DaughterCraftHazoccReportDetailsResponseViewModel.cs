@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 {
     public partial class DaughterCraftHazoccReportDetailsResponseViewModel : BaseEntityWrapper<DaughterCraftHazoccReportDetailsResponse>
     {
+        public DaughterCraftHazoccReportDetailsResponseViewModel(DaughterCraftHazoccReportDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
         #region View Model Properties
         /// <summary>
         /// Backing text for WorkRelated. Only OnInitialised writes it, so later changes to
