@@ -23,7 +23,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         [DataMember]
         public List<string> IncidentStatus { get; set; }
         [DataMember]
-        public string IncidentDeleted { get; set; }
+        public bool IncidentDeleted { get; set; }
         [DataMember]
         public string ShipRefno { get; set; }
         [DataMember]
