@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ImdId { get; set; }
         [DataMember]
-        public string Attributes { get; set; }
+        public IncidentTypeAttributes Attributes { get; set; }
         [DataMember]
         public string ImdEuipRequired { get; set; }
         [DataMember]
