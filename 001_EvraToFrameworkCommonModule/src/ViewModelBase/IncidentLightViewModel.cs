@@ -18,11 +18,32 @@ using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations.Crew;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class IncidentLightViewModel : BaseEntityWrapper<IncidentLight>
     {
+        #region Constructor
+
+        public IncidentLightViewModel(INavigationContext context, bool isStartMarkingDirty = true)
+            : base(new IncidentLight(), context, true, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentLightViewModel(IncidentLight entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty)
+        {
+        }
+
+        public IncidentLightViewModel(INavigationContext context, string vesselId)
+            : base(new IncidentLight(), context, true, true)
+        {
+            VesselId = vesselId;
+        }
+
+        #endregion
+
         #region Events
 
         /// <summary>
@@ -1538,6 +1559,59 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _isAccident = value;
                 RaisePropertyChanged(() => IsAccident);
+            }
+        }
+
+        public bool CreateDefect
+        {
+            get { return _createDefect; }
+            set { Set(() => CreateDefect, ref _createDefect, value); }
+        }
+
+        public HierarchyExplorerMappingDetailViewModel ComponentToCreateDefect
+        {
+            get { return _componentToCreateDefect; }
+            set { Set(() => ComponentToCreateDefect, ref _componentToCreateDefect, value); }
+        }
+
+        /// <summary>
+        /// True while the selected vessel's management period covers today; an open start or end
+        /// counts as covering it.
+        /// </summary>
+        public bool IsSelectedVesselInManagement
+        {
+            get { return _isSelectedVesselInManagement; }
+        }
+
+        public string VesselName
+        {
+            get { return _vesselName; }
+        }
+
+        public VesselLookupWrapper SelectedVessel
+        {
+            get { return _selectedVessel; }
+            set
+            {
+                if (Set(() => SelectedVessel, ref _selectedVessel, value))
+                {
+                    if (SelectedVessel != null)
+                    {
+                        VesselId = SelectedVessel.VesselId;
+                        _vesselName = SelectedVessel.VesselName;
+                        _isSelectedVesselInManagement = (!SelectedVessel.ManagementStartDate.HasValue || SelectedVessel.ManagementStartDate.Value.Date <= DateTime.Today)
+                            && (!SelectedVessel.ManagementEndDate.HasValue || SelectedVessel.ManagementEndDate.Value.Date >= DateTime.Today);
+                    }
+                    else
+                    {
+                        VesselId = null;
+                        _vesselName = null;
+                        _isSelectedVesselInManagement = false;
+                    }
+
+                    RaisePropertyChanged(() => VesselName);
+                    RaisePropertyChanged(() => IsSelectedVesselInManagement);
+                }
             }
         }
     }

@@ -23,10 +23,12 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         [DataMember]
         public List<string> IncidentStatus { get; set; }
         [DataMember]
-        public string IncidentDeleted { get; set; }
+        public bool IncidentDeleted { get; set; }
         [DataMember]
         public string ShipRefno { get; set; }
         [DataMember]
         public List<string> IncidentIds { get; set; }
+        [DataMember]
+        public string SearchString { get; set; }
     }
 }

@@ -847,6 +847,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             EnableVesselMappingInspectionsSOF,
             INSPECTIONS,
             TechnicalNewSystemAreaAndComponentTreeStructure,
+            #endregion AIP-32825
+            MedicalManagerAccess,
+            MedicaManager,
         }
         /// <summary>
         /// Defines VesselTrackerStatus

@@ -3021,6 +3021,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VIR_BLANK_TEMPLATE_REPORT,
             VIR_QA_BLANK_TEMPLATE_REPORT,
             VesselInspectionOutstandingFindings,
+            PassengerAccidentInjuryListImrReport,
+            IncReportWitness,
+            IncReportInvestigationDetails,
+            IncReport,
+            HazoccWitnessIncidentImrReport,
+            HazoccAndExlReport,
+            HazOccs,
+            HaozccVesselIncidentImrReport,
+            HaozccInvestigationIncidentImrReport,
+            CRPTLisitingHazoccFilters,
+            CRPTLisitingHazocc,
+            CRPTHazoccDtlsPdfAndExl,
+            ACCIDENT_WIS_PAS,
         }
     }
 }

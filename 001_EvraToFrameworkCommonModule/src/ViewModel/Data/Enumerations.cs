@@ -458,6 +458,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             MANAGED,
             Office,
             Resp,
+            Responsibilities,
+            Offices,
+            Favourites,
         }
 
         /// <summary>
@@ -548,6 +551,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Offices,
             OfflineVessels,
             Responsible,
+            MyCompanyVessels,
         }
 
         /// <summary>
@@ -688,7 +692,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Onboard", KeyValue = "Onboard")]
             Onboard,
             [EnumValueData(Name = "Ashore", KeyValue = "Ashore")]
-            Ashore
+            Ashore,
+            OnBoard,
         }
 
         /// <summary>
@@ -739,7 +744,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "SeamansBook", KeyValue = "GLAS00000091")]
             SeamansBook,
             [EnumValueData(Name = "SeamanRegistrationId", KeyValue = "GLAS00000093")]
-            SeamanRegistrationId
+            SeamanRegistrationId,
+            DocTypeVGRP00000000,
+            DocTypeVGRP00000001,
         }
 
         /// <summary>

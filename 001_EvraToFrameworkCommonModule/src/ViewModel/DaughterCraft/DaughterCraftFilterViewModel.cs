@@ -1,4 +1,5 @@
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
 {
@@ -63,6 +64,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
         {
             get { return _isSelected; }
             set { Set(() => IsSelected, ref _isSelected, value); }
+        }
+        #endregion
+
+        #region Constructor
+
+        public DaughterCraftFilterViewModel(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
         }
         #endregion
 
