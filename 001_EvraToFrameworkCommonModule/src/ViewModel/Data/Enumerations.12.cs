@@ -843,11 +843,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             DEFECT_MANAGER_HIERARCHY_TEMPLATE,
             MAKE_USE_OF_DEFECT_SYSTEM_AREA_HIERARCHY_PLUS_COMPONENT_HIERARCHY_TREE,
             MAKE_USE_OF_RISK_AND_SAFETY_MANDATORY_FOR_DEFECT,
-            #endregion AIP-32825,
+            #endregion AIP-32825
             EnableVesselMappingInspectionsSOF,
             INSPECTIONS,
             TechnicalNewSystemAreaAndComponentTreeStructure,
-            #endregion AIP-32825
             MedicalManagerAccess,
             MedicaManager,
         }

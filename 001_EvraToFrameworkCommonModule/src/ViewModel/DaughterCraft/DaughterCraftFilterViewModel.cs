@@ -67,14 +67,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DaughterCraft
         }
         #endregion
 
-        #region Constructor
-
-        public DaughterCraftFilterViewModel(INavigationContext navigationContext)
-            : base(navigationContext)
-        {
-        }
-        #endregion
-
 
 
     }
