@@ -1,0 +1,42 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.GrossPayroll.ViewModel;
+using EvraTo.Framework.GrossPayroll.ViewModel.Start.Overview;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 016: the gross payroll overview lists the payroll fleets and shows this month's vessel counts.
+    /// </summary>
+    public class GrossPayrollTests
+    {
+        [Fact]
+        public async Task TheOverviewListsThePayrollFleetsAndShowsThisMonthsPayrollCounts()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetPayrollMenuTree", "[{\"Identifier\":\"F1\",\"Description\":\"North Fleet\",\"MenuItemType\":1},{\"Identifier\":\"F2\",\"Description\":\"South Fleet\",\"MenuItemType\":1}]")
+                    .Answer("GetOverallPayrollStatusVesselCount", "{\"TotalVesselCount\":28,\"AwaitingReviewInOfficeCount\":4}");
+                var start = ViewModelLocator.GrossPayrollStartViewModel;
+                ViewModelBinder.Attach(start, new NavigationContext("GrossPayroll", "GrossPayrollStartView"), null);
+                await ModuleHost.Until(() => start.Items != null);
+                var overview = start.Items.OfType<GrossPayrollOverviewTabViewModel>().Single();
+                await ModuleHost.Until(() => overview.OverallVesselCount != null && start.SideFilterView.First().Items.Count() == 2);
+
+                var fleets = start.SideFilterView.Single();
+                Assert.Equal("Payroll Fleets", start.SelectedItemDisplayText);
+                Assert.Equal(new[] { "North Fleet", "South Fleet" }, fleets.Items.Select(f => ((PayrollHierarchyItemViewModel)f).Entity.Description));
+                Assert.Equal(28, overview.OverallVesselCount.Entity.TotalVesselCount);
+                Assert.Equal(4, overview.OverallVesselCount.Entity.AwaitingReviewInOfficeCount);
+                var month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+                Assert.Contains("seletedMonth=" + month.ToString("yyyy-MM"), Uri.UnescapeDataString(host.Requests.Last(r => r.PathAndQuery.Contains("GetOverallPayrollStatusVesselCount")).PathAndQuery));
+                Assert.Equal(1, (int)JObject.Parse(host.BodyOf("GetOverallPayrollStatusVesselCount"))["MenuItemType"]);
+                Assert.Empty(host.Dialogs.Alerts);
+            }
+        }
+    }
+}
