@@ -58,8 +58,10 @@ namespace EvraTo.Framework.Common.ViewModel
         /// Creates a collection.
         /// </summary>
         /// <param name="enableLoadOnDemand">Whether further pages load when the view asks for them.</param>
-        protected BaseScrollCollection(bool enableLoadOnDemand)
-            : this(null, enableLoadOnDemand)
+        /// <param name="maintainSelection">Whether a refresh selects again the item that matches the earlier selection.</param>
+        /// <param name="disablePaging">Whether further pages are never loaded on demand.</param>
+        protected BaseScrollCollection(bool enableLoadOnDemand = true, bool maintainSelection = true, bool disablePaging = false)
+            : this(null, enableLoadOnDemand && !disablePaging, maintainSelection)
         {
         }
 

@@ -22,7 +22,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string CmpId { get; set; }
         [DataMember]
-        public List<object> OcrRecoveryToConsumeDetails { get; set; }
+        public List<EvraTo.Framework.Common.Model.Finance.OCRRecoveryToConsumeDetails> OcrRecoveryToConsumeDetails { get; set; }
         [DataMember]
         public string AstId { get; set; }
         [DataMember]

@@ -12,7 +12,7 @@ namespace EvraTo.Contracts.Custom.EntityPurchasing
         [DataMember]
         public string Reason { get; set; }
         [DataMember]
-        public int? DirId { get; set; }
+        public string DirId { get; set; }
         [DataMember]
         public string OfficeTitleForMemo { get; set; }
         [DataMember]

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
             return workbook;
         }
 
-        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol = false, bool removeLastCol = false)
+        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol = false, bool removeLastCol = false, bool isFrozenColumnHeader = false)
         {
             var workbook = new Workbook();
             var worksheet = workbook.Worksheets.Add();
@@ -71,6 +71,10 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
             {
                 AddHeaderRow(workbook, worksheet, ((GridViewDataControl)grid).GroupDescriptors.Count, columns);
                 headerIndex = 1;
+                if (isFrozenColumnHeader)
+                {
+                    worksheet.ViewState.FreezePanes(1, 0);
+                }
             }
 
             // add data rows

@@ -21,9 +21,10 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// A tab that says whether it keeps its running load when it is left and whether it is a
         /// tab within another tab, and whether a details tab comes with it.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false, bool includeDetailsTab = true)
+        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false, bool includeDetailsTab = true, bool isPrintable = true)
             : base(navigationContext, commandTitle, isSelected)
         {
+            IsPrintable = isPrintable;
             IsNotReleaseToken = isNotReleaseToken;
             IsSubTab = isSubTab;
             IncludeDetailsTab = includeDetailsTab;
@@ -73,6 +74,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         protected TabItemViewModel()
         {
         }
+
+        /// <summary>
+        /// Gets whether the tab's content may be printed.
+        /// </summary>
+        public bool IsPrintable { get; }
 
         /// <summary>
         /// Whether the tab stays in place while the user moves between the steps it belongs to.

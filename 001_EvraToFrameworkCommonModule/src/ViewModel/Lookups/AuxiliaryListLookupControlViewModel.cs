@@ -60,6 +60,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             private set => this._accountingCompanyId = value;
         }
 
+        public bool IsAdd { get; }
+
+        public bool IsCloudAccount { get; }
+
         #endregion
 
         #region ValidationCheck
@@ -285,7 +289,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// <param name="isValidationRequired">
         /// The is validation required.
         /// </param>
-        public AuxiliaryListLookupControlViewModel(INavigationContext context, AuxiliaryListLookupWrapper selectedAuxCode, Auxiliary auxiliaryName, string accountingCompanyId, Action<Auxiliary, AuxiliaryListLookupWrapper> auxiliaryAction, bool isValidationRequired = true)
+        public AuxiliaryListLookupControlViewModel(INavigationContext context, AuxiliaryListLookupWrapper selectedAuxCode, Auxiliary auxiliaryName, string companyId, Action<Auxiliary, AuxiliaryListLookupWrapper> actionOnSelectionChange, bool isValidationRequired = true, bool isAdd = false, bool isCloudAccount = false)
             : base(context, null, false)
         {
             // The first validation query for SelectedItem is skipped, so a control that opens with
@@ -295,11 +299,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             this._isValidationRequired = isValidationRequired;
             // The callback is stored before the initial item is assigned, so any change
             // notification raised by that assignment can already reach the owner.
-            this._auxiliaryAction = auxiliaryAction;
+            this._auxiliaryAction = actionOnSelectionChange;
             this.SelectedItem = selectedAuxCode;
             this.AuxName = auxiliaryName;
-            this.AccountingCompanyId = accountingCompanyId;
+            this.AccountingCompanyId = companyId;
             this.AllowLookup = true;
+            this.IsAdd = isAdd;
+            this.IsCloudAccount = isCloudAccount;
             // The messenger token is this instance's ID, and Lookup passes the same ID to the
             // dialog. A code chosen there is therefore delivered only to this control, not to
             // every auxiliary lookup on the screen. Cleanup must unregister with the same token

@@ -33,11 +33,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         public bool IsNew { get; }
 
+        public bool IsAdd { get; }
+
         #region Constructor
 
-        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters = null, Action<BaseScrollItem<CompanySearchResponse>> selectionAction = null, bool enableFirstResultDefaultSelection = false, bool isNew = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
+        public CompanyLookupControlViewModel(INavigationContext context, CompanyLookupParameters parameters = null, Action<BaseScrollItem<CompanySearchResponse>> selectionAction = null, bool enableFirstResultDefaultSelection = false, bool isNew = false, bool isAdd = false) : base(context, selectionAction, enableFirstResultDefaultSelection)
         {
             IsNew = isNew;
+            IsAdd = isAdd;
             AllowLookup = true;
 
             if (parameters != null)

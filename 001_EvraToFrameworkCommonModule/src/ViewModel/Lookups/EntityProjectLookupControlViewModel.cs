@@ -82,7 +82,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             Messenger.Default.Register<SelectionMessage<EntityProjectLookupViewModel>>(this, SelectedItemChanged);
         }
 
-        public EntityProjectLookupControlViewModel(INavigationContext context, Action<EntityProjectLookupViewModel> selectionAction,string coyId)
+        public EntityProjectLookupControlViewModel(INavigationContext context, Action<EntityProjectLookupViewModel> selectionAction,string coyId = null)
             : base(context, selectionAction, false)
         {
             CoyId = coyId;

@@ -127,14 +127,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public VesselLookupControlViewModel(INavigationContext context,
               System.Action<BaseScrollItem<VesselLookupWrapper>> selectedVesselChanged,
               bool isVesselsCurrentlyInManagement,
-              bool enableFirstResultDefaultSelection,
-              bool showPurchasingDateColumns,
-              bool fetchOnlyActivatedAccountingCompanies, 
-              bool? fetchOnlyActivatedCoys)
+              bool enableFirstResultDefaultSelection = false,
+              bool showPurchasingDateColumns = false,
+              bool fetchOnlyActivatedAccountingCompanies = false, 
+              bool? fetchOnlyActivatedCoys = null,
+              bool enableMultiSelection = false,
+              bool isNonPoyAddEditInvoice = false,
+              bool isAgent = false)
          : this(context, selectedVesselChanged, isVesselsCurrentlyInManagement,
              enableFirstResultDefaultSelection, showPurchasingDateColumns, fetchOnlyActivatedAccountingCompanies)
         {
             _fetchOnlyActivatedCoys = fetchOnlyActivatedCoys;
+            _isMultiSelect = enableMultiSelection;
+            IsNonPoyAddEditInvoice = isNonPoyAddEditInvoice;
+            IsAgent = isAgent;
         }
 
         /// <summary>
@@ -199,6 +205,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         public bool UseExtendedWidth { get; }
+
+        public bool IsNonPoyAddEditInvoice { get; }
+
+        public bool IsAgent { get; }
 
         public bool LoadAsTVFilter { get; }
 

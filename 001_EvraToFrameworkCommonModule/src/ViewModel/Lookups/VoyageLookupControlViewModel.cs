@@ -40,15 +40,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         /// <param name="context"></param>
         /// <param name="selectionChanged"></param>
-        public VoyageLookupControlViewModel(INavigationContext  context, bool recordContainingSearchText, bool isAdvancePortPlanning, Action<VoyageSearchResponseViewModel> selectionChanged) : base(context, selectionChanged, false)
+        public VoyageLookupControlViewModel(INavigationContext  context, bool enableForPort, bool enableForAdhoc, Action<VoyageSearchResponseViewModel> selectetalteFenChanged) : base(context, selectetalteFenChanged, false)
         {
             // Registering under the control's ID lets the lookup screen send the chosen voyage
             // back to this instance only.
             Messenger.Default.Register<string>(this, ID, SetSelectedItem);
             AllowSearch = true;
             AllowLookup = true;
-            _recordContainingSearchText = recordContainingSearchText;
-            _isAdvancePortPlanning = isAdvancePortPlanning;
+            _recordContainingSearchText = enableForPort;
+            _isAdvancePortPlanning = enableForAdhoc;
         }
 
         public VoyageLookupControlViewModel(INavigationContext context, Action<VoyageSearchResponseViewModel> selectionChanged, bool enableFirstResultDefaultSelection)

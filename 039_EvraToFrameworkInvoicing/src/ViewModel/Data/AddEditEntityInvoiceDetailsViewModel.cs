@@ -328,6 +328,8 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             get { return _ocrRecoveryFileStatusResponseData; }
             set { Set(() => OcrRecoveryFileStatusResponseData, ref _ocrRecoveryFileStatusResponseData, value); }
         }
+        public bool HasReadOnlyAccessForEntityInvoice { get; }
+
         public bool ShowRcyFileStatusIcon
         {
             get { return _showRcyFileStatusIcon; }
@@ -436,9 +438,10 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Data
             RaisePropertyChanged(() => this.IsShowSeafarerRecovery);
         }
 
-        public AddEditEntityInvoiceDetailsViewModel(INavigationContext context, Action<CurrencyValues> onDetailAmountChanged, string accountingCompanyChhId, string accountingCompanyId, string baseCurrency, string localCurrency, string headerCurrency, Action raiseCommandChanges, bool fromReplaceAccountCodes, bool startMarkingDirty, List<FNAttributeLookupCodeDetails> crewSpecificAccountType)
+        public AddEditEntityInvoiceDetailsViewModel(INavigationContext context, Action<CurrencyValues> onDetailAmountChanged, string accountingCompanyChhId, string accountingCompanyId, string baseCurrency, string localCurrency, string headerCurrency, Action raiseCommandChanges, bool fromReplaceAccountCodes = false, bool startMarkingDirty = false, List<FNAttributeLookupCodeDetails> crewSpecificAccountType = null, bool hasReadOnlyAccessForEntityInvoice = false)
             : base(context)
         {
+            HasReadOnlyAccessForEntityInvoice = hasReadOnlyAccessForEntityInvoice;
             // A new line starts at zero with a zero committed baseline, so any amount entered on a
             // line with recovery counts as a change.
             IndAmountCurr = 0;

@@ -8,6 +8,6 @@ namespace EvraTo.Contracts.Custom.Accounts.V2
         [DataMember]
         public bool IsPagingNotRequire { get; set; }
         [DataMember]
-        public string SearchRequest { get; set; }
+        public EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts.AcccompanyAuxSearch SearchRequest { get; set; }
     }
 }

@@ -316,7 +316,7 @@ namespace EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Aut
                         Reason = this.Comment,
                         MemoTitle = memoTitle,
                         OfficeTitleForMemo = "Glasgow",
-                        DirId = SelectedDisputeInvoiceReason != null ? SelectedDisputeInvoiceReason.DirId : (Int32?) null,
+                        DirId = SelectedDisputeInvoiceReason != null ? SelectedDisputeInvoiceReason.DirId : null,
                         SciId = SelectedDisputeInvoiceReason != null ? SelectedDisputeInvoiceReason.SciId : 0 }, cancelToken);
 
             }
