@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string DocumentFilename { get; set; }
         [DataMember]
-        public string CanRequestDocument { get; set; }
+        public bool CanRequestDocument { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
         [DataMember]
@@ -27,7 +27,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string DocumentDescription { get; set; }
         [DataMember]
-        public string DocumentSizeInBytes { get; set; }
+        public int DocumentSizeInBytes { get; set; }
         [DataMember]
         public string EntityReference1 { get; set; }
         [DataMember]
@@ -41,7 +41,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string UploadBy { get; set; }
         [DataMember]
-        public DateTime? UploadDate { get; set; }
+        public DateTime UploadDate { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

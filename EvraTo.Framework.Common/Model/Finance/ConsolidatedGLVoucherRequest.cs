@@ -23,6 +23,6 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string Voucher { get; set; }
         [DataMember]
-        public List<GLVoucherStatus> VoucherStatus { get; set; }
+        public string VoucherStatus { get; set; }
     }
 }

@@ -114,6 +114,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 }
             }
         }
+        public AccountingCompanyPreview AccCompPreview => Entity;
         public string AccountingCompanyId => Entity != null ? Entity.AccountingCompanyId : "";
         public string CoySourceLocation => Entity != null ? Entity.CoySourceLocation : "";
         public string AccountingCompanyTitle

@@ -647,7 +647,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 chd_id = LedgerViewModel.Entity.AccoutingCompanyDetails.ChhId;
             }
 
-            DebitAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlDr_SelectedChanged, lookupType: "DEBIT");
+            DebitAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlDr_SelectedChanged, source: "DEBIT");
             
             if (LedgerViewModel != null && LedgerViewModel.Entity is not null && LedgerViewModel.Entity.AccoutingCompanyDetails is not null && LedgerViewModel.Entity.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity)
             {
@@ -676,7 +676,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 };
             }
 
-            CreditAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlCr_SelectedChanged, lookupType: "CREDIT");
+            CreditAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlCr_SelectedChanged, source: "CREDIT");
 
             if (LedgerViewModel != null && LedgerViewModel.Entity is not null && LedgerViewModel.Entity.AccoutingCompanyDetails is not null && LedgerViewModel.Entity.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity)
             {
@@ -709,7 +709,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
             // it against the counterpart's chart.
             if (InterCoAccountLookup == null)
             {
-                InterCoAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlInterCo_SelectedChanged, lookupType: "CREDIT");
+                InterCoAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlInterCo_SelectedChanged, source: "CREDIT");
               
                 if (LedgerViewModel != null && LedgerViewModel.Entity is not null && LedgerViewModel.Entity.AccoutingCompanyDetails is not null && LedgerViewModel.Entity.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity)
                 {
@@ -1143,7 +1143,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                 }
             }
 
-            InterCoAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlInterCo_SelectedChanged, lookupType: "CREDIT");
+            InterCoAccountLookup = new ChartDetailAccountLookupControlViewModel(NavigationContext, AccountListControlInterCo_SelectedChanged, source: "CREDIT");
             
             if ((LedgerViewModel != null && LedgerViewModel.Entity is not null && LedgerViewModel.Entity.AccoutingCompanyDetails is not null)
                 && (LedgerViewModel.Entity.AccoutingCompanyDetails.CoyCoyType == AccountingCompanyType.Entity))

@@ -101,13 +101,16 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
 
         }
 
+        public bool IsForEntity { get; }
+
         /// <summary>
         /// The same setup as the constructor above, with a crew ledger option added.
         /// IsCrewLedgerView is set first, so the status list below can use it.
         /// </summary>
-        public PurchaseLedgerSearchRequestViewModel(INavigationContext context, string accountingCompanyId = null, string chartHeaderId = null, Action searchParameterChanged = null, bool isEntityPurchaseLedger = false, UserMenuItem userMenuItem = null, bool headerIsVisible = false, bool isAgentView = false, bool isForAdvances = false, bool isCrewLedgerView = false)
+        public PurchaseLedgerSearchRequestViewModel(INavigationContext context, string accountingCompanyId = null, string chartHeaderId = null, Action searchParameterChanged = null, bool isEntityPurchaseLedger = false, UserMenuItem userMenuItem = null, bool headerIsVisible = false, bool isAgentView = false, bool isForAdvances = false, bool isCrewLedgerView = false, bool isForEntity = false)
           : base(context)
         {
+            IsForEntity = isForEntity;
             IsCrewLedgerView = isCrewLedgerView;
             SearchParameterChanged = searchParameterChanged;
             this._headerIsVisible = headerIsVisible;

@@ -124,6 +124,23 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
             _dataEntryItems = dataEntryItems;
         }
 
+        /// <summary>
+        /// A view-only list of a voucher's documents: no voucher header, no adding or deleting.
+        /// </summary>
+        public LedgerDocumentCollectionViewModel(INavigationContext context, string accountingCompanyId, string voucherNo, bool isVoucherAttachmentVM = true, bool fromModule = true, bool isAppLineData = true)
+            : this(context, accountingCompanyId, voucherNo, null, false, false, null, false, default(AccountingCompanyType))
+        {
+            IsVoucherAttachmentVM = isVoucherAttachmentVM;
+            FromModule = fromModule;
+            IsAppLineData = isAppLineData;
+        }
+
+        public bool IsVoucherAttachmentVM { get; }
+
+        public bool FromModule { get; }
+
+        public bool IsAppLineData { get; }
+
         private List<MenuItem> InitialiseContextMenu()
         {
             List<MenuItem> menus = new List<MenuItem>();
@@ -439,7 +456,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.AttachmentsAndNotes
                 if (result != null)
                 {
                     // Search results are added in reverse of the order the service returned them.
-                    AddRange(result.Select(x => new LedgerCloudDocumentWrapper(NavigationContext, new CloudDocumentSearchResponseViewModel(x, NavigationContext, showThumbnailImage: _loadThumbnail), _voucherHeader, accountingCompanyType: _accountingCompanyType, loadThumbnail: _loadThumbnail)).Reverse().ToList());
+                    AddRange(result.Select(x => new LedgerCloudDocumentWrapper(NavigationContext, new CloudDocumentSearchResponseViewModel(x, NavigationContext, showThumbnailImage: _loadThumbnail), _voucherHeader, true, accountingCompanyType: _accountingCompanyType, loadThumbnail: _loadThumbnail)).Reverse().ToList());
                 }
 
                 if (invDocument != null && invDocument.Any())

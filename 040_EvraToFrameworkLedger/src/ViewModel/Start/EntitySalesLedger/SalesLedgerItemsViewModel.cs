@@ -129,10 +129,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
         protected override SortDefinitionCollection CreateSorts()
         {
             return new SortDefinitionCollection(new[]{
-                new SortDefinition(nameof(Entity) +"."+ nameof(Entity.AccCompPreview) +"."+ nameof(Entity.AccCompPreview.AccountingCompanyId), "Company Id"), 
-                new SortDefinition(nameof(Entity) +"."+ nameof(Entity.AccountingCompanyTitle), "Name"), new 
-                SortDefinition(nameof(Entity) +"."+ nameof(Entity.AccCompPreview) +"."+ nameof(Entity.AccCompPreview.AccountingCompanyStatusDescription), "Status"), 
-                new SortDefinition(nameof(Entity) +"."+ "ManagementTypeDescription", "Management Type"),
+                new SortDefinition(nameof(BaseScrollItem<AccountingCompanyLedgerViewModel>.Entity) +"."+ nameof(AccountingCompanyLedgerViewModel.AccCompPreview) +"."+ nameof(AccountingCompanyLedgerViewModel.AccCompPreview.AccountingCompanyId), "Company Id"), 
+                new SortDefinition(nameof(BaseScrollItem<AccountingCompanyLedgerViewModel>.Entity) +"."+ nameof(AccountingCompanyLedgerViewModel.AccountingCompanyTitle), "Name"), new 
+                SortDefinition(nameof(BaseScrollItem<AccountingCompanyLedgerViewModel>.Entity) +"."+ nameof(AccountingCompanyLedgerViewModel.AccCompPreview) +"."+ nameof(AccountingCompanyLedgerViewModel.AccCompPreview.AccountingCompanyStatusDescription), "Status"), 
+                new SortDefinition(nameof(BaseScrollItem<AccountingCompanyLedgerViewModel>.Entity) +"."+ "ManagementTypeDescription", "Management Type"),
     
             });
         }
@@ -140,8 +140,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.EntitySalesLedger
         protected override GroupDefinitionCollection CreateGroups()
         {
             return new GroupDefinitionCollection(new[]{
-                new GroupDefinition(nameof(Entity) +"."+nameof(Entity.AccCompPreview) +"."+ nameof(Entity.AccCompPreview.AccountingCompanyStatusDescription), "Status"),
-                new GroupDefinition(nameof(Entity) +"."+ "ManagementTypeDescription", "Management Type"),
+                new GroupDefinition(nameof(BaseScrollItem<AccountingCompanyLedgerViewModel>.Entity) +"."+nameof(AccountingCompanyLedgerViewModel.AccCompPreview) +"."+ nameof(AccountingCompanyLedgerViewModel.AccCompPreview.AccountingCompanyStatusDescription), "Status"),
+                new GroupDefinition(nameof(BaseScrollItem<AccountingCompanyLedgerViewModel>.Entity) +"."+ "ManagementTypeDescription", "Management Type"),
             });
         }
 

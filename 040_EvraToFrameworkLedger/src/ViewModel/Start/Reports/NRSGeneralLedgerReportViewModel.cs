@@ -549,7 +549,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.Reports
                     // When all vessels are deselected, FromDate falls back to 1 January of the
                     // current year.
                     this.FromDate = IsSelectAllCompanies ? CompanyList?.Where(x => x.IsSelected && x.CoyFinancialYearStart != null).Select(x => x.CoyFinancialYearStart).FirstOrDefault() : new DateTime(DateTime.Now.Year, 1, 1);
-                    this.SelectableStartDate = CompanyList?.Where(x => x.IsSelected && x.CoyFinancialYearStart != null).Select(x => x.CoyFinancialYearStart).FirstOrDefault() != null ? CompanyList?.Where(x => x.IsSelected && x.CoyFinancialYearStart != null).Select(x => x.CoyFinancialYearStart).FirstOrDefault().Value : DateTime.Parse("1990-01-01");
+                    this.SelectableStartDate = CompanyList?.Where(x => x.IsSelected && x.CoyFinancialYearStart != null).Select(x => x.CoyFinancialYearStart).FirstOrDefault() != null ? (CompanyList?.Where(x => x.IsSelected && x.CoyFinancialYearStart != null).Select(x => x.CoyFinancialYearStart).FirstOrDefault()).Value : DateTime.Parse("1990-01-01");
                 }
             }
         }

@@ -541,7 +541,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         Orig_Amount = x.OrigAmount,
                         Text = x.Text,
                         Ref = x.Ref,
-                        Errors = x.Errors,
+                        Errors = new StringBuilder(x.Errors),
                         General1 = x.General1,
                         General3 = x.General3,
                         LineNumber = x.LineNumber,

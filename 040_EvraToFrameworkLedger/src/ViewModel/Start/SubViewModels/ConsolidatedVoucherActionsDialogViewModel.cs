@@ -1062,9 +1062,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
                         CoyId = SelectedAccountingCompanyId != null ? SelectedAccountingCompanyId.CoyId : _accCompPreview.AccountingCompanyId,
                         FromDate = fromDate,
                         ToDate = toDate,
-                        JournalType = journalType.HasValue ? journalType.Value.GetKeyValue() : (int?)null,
+                        JournalType = journalType.HasValue ? journalType.Value.GetKeyValue() : null,
                         Voucher = voucherNumber,
-                        VoucherStatus = _searchedVoucherStatus != null ? _searchedVoucherStatus.FirstOrDefault().GetKeyValue() : (int?)null,
+                        VoucherStatus = _searchedVoucherStatus != null ? _searchedVoucherStatus.FirstOrDefault().GetKeyValue() : null,
                         IsGroupByTranDate = _isGroupedByTransactionDate.HasValue ? _isGroupedByTransactionDate.Value : false,
                         // Fetch by specific coyid
                         IsFetchSingleCoy = SelectedAccountingCompanyId != null && SelectedAccountingCompanyId.CoyId != null ? true : false

@@ -284,6 +284,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
             _isInvisible = isVisible;
             _onTransitionStateChanged = onTransitionStateChanged;
         }
+        public EntityTransactionListControlViewModel(INavigationContext navigationContext) : this(navigationContext, null, false)
+        {
+        }
         /// <summary>
         /// Parameterless constructor for the designer only; outside design mode it leaves every
         /// field unset, including AdditionalColumnsWrapper.

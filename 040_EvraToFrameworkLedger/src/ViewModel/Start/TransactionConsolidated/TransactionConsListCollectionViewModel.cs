@@ -43,6 +43,8 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         /// </summary>
         private Action _gridAction;
 
+        public Action RaiseCommandChangesAction { get; }
+
         /// <summary>
         /// Download All documents command
         /// </summary>
@@ -203,8 +205,9 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.TransactionConsolidated
         /// <param name="isRunningBalanceChecked">Running balance check box checked value</param>
         /// <param name="gridAction">Grid resize action</param>
         public TransactionConsListCollectionViewModel(INavigationContext navigationContext, TransactionConsDetailRequest filters = null, DateTime? financialYearStartDate = null, string accountingCompanyChhId = null, bool isRunningBalanceChecked = false,
-             Action gridAction = null, RelayCommand downloadAllDocumentsCommand = null) : base(navigationContext, false)
+             Action gridAction = null, RelayCommand downloadAllDocumentsCommand = null, Action raiseCommandChanges = null) : base(navigationContext, false)
         {
+            RaiseCommandChangesAction = raiseCommandChanges;
             Filters = filters;
             _financialYearStartDate = financialYearStartDate;
             _accountingCompanyChhId = accountingCompanyChhId;
