@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public DateTime FinancialStartDate { get; set; }
         [DataMember]
-        public DateTime? FromDate { get; set; }
+        public DateTime FromDate { get; set; }
         [DataMember]
         public DateTime? GLLineDateTran { get; set; }
         [DataMember]
