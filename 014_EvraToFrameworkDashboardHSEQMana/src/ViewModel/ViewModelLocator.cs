@@ -3,6 +3,7 @@ using CommonServiceLocator;
 using Unity;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Calendar;
 using EvraTo.Framework.Dashboard.HSEQManager.ViewModel.Activities.Chart;

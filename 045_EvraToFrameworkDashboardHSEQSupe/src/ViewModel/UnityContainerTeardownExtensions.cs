@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Dashboard.HSEQSuperintendent.ViewModel
     /// <summary>
     /// The container's Teardown as the view model locator calls it.
     /// </summary>
-    internal static class UnityContainerTeardownExtensions
+    public static class UnityContainerTeardownExtensions
     {
         /// <summary>
         /// Tears down <paramref name="instance"/>: like Unity 4 for an instance the container doesn't own,
