@@ -13,6 +13,11 @@ namespace EvraTo.Framework.Common.Module.Patterns
 
         void Refresh(object parameter);
 
+        /// <summary>
+        /// Starts the collection on the parameter its screen was opened or refreshed with.
+        /// </summary>
+        void BeginNavigation(object parameter);
+
         void Clear();
 
         void AddRange(IEnumerable items);

@@ -81,7 +81,7 @@ namespace EvraTo.Framework.EnvironmentalManagement.ViewModel
             // Calls the base Refresh overload that takes a parameter, passing the start parameter
             // as updated above. A landing-page selection is not passed on, so the filters are read
             // from the parameter here.
-            Refresh(_startParameter);
+            base.Refresh(_startParameter);
         }
         private List<string> setStatusIds(Enum type)
         {

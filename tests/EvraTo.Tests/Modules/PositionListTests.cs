@@ -11,7 +11,7 @@ using Xunit;
 namespace EvraTo.Tests.Modules
 {
     /// <summary>
-    /// Part 017: the position list's vessels under the filter it is refreshed with.
+    /// Part 017: the position list's vessels under the filter it is opened with.
     /// </summary>
     public class PositionListTests
     {
@@ -23,10 +23,8 @@ namespace EvraTo.Tests.Modules
                 host.Answer("GetVesselPreviewsPaged", "{\"Result\":[{\"Id\":\"V1\",\"Name\":\"Aurora\"},{\"Id\":\"V2\",\"Name\":\"Borealis\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
                 var start = new StartViewModel();
                 start.HookContext(new NavigationContext("PositionList", "PositionListStartView"));
-                await start.OnNavigatedTo(null);
+                await start.OnNavigatedTo(new PositionListParameter { Filter = new VesselPreviewFilter { OfficeId = "O1" } });
                 var vessels = (StartItemsViewModel)start.SideList;
-
-                vessels.Refresh(new PositionListParameter { Filter = new VesselPreviewFilter { OfficeId = "O1" } });
                 await ModuleHost.Until(() => vessels.SelectedItem != null);
 
                 Assert.Equal("O1", (string)JObject.Parse(host.BodyOf("GetVesselPreviewsPaged"))["RequestEntity"]["OfficeId"]);

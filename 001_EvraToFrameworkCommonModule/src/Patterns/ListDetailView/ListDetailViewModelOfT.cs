@@ -63,6 +63,17 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
             }
         }
 
+        /// <summary>
+        /// The parameter the screen is refreshed with starts its side list.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            if (SideList != null)
+            {
+                SideList.BeginNavigation(parameter);
+            }
+        }
+
         public override void Cleanup()
         {
             // Unregistering first stops selection messages from arriving while the detail and side

@@ -62,6 +62,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
             }
         }
 
+        void INavigationChildCollection.BeginNavigation(object parameter)
+        {
+            Refresh(parameter);
+        }
+
         /// <summary>
         /// Appends the tabs of another collection; items that are not tabs are skipped.
         /// </summary>
