@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string Reference { get; set; }
         [DataMember]
-        public int LineNumber { get; set; }
+        public int? LineNumber { get; set; }
         [DataMember]
         public string BalancingIntercoAccountId { get; set; }
         [DataMember]

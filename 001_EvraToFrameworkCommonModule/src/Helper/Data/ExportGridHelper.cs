@@ -44,7 +44,12 @@ namespace EvraTo.Framework.Common.Module.Helper.Data
             return workbook;
         }
 
-        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol = false, bool removeLastCol = false, bool isFrozenColumnHeader = false)
+        /// <summary>
+        /// withFilters asks for the sheet's autofilter over the header row; the spreadsheet
+        /// stand-in has no autofilter yet, so the rows exported are grid.Items, the rows the
+        /// grid's own filters pass.
+        /// </summary>
+        public static Workbook CreateWorkbook(RadGridView grid, string fileHeader, bool removeFirstCol = false, bool removeLastCol = false, bool isFrozenColumnHeader = false, bool withFilters = false)
         {
             var workbook = new Workbook();
             var worksheet = workbook.Worksheets.Add();

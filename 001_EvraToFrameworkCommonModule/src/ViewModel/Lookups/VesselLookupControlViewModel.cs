@@ -133,7 +133,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
               bool? fetchOnlyActivatedCoys = null,
               bool enableMultiSelection = false,
               bool isNonPoyAddEditInvoice = false,
-              bool isAgent = false)
+              bool isAgent = false,
+              bool allowNull = true,
+              bool showVesselLookupButton = true,
+              bool hideConsolidated = false)
          : this(context, selectedVesselChanged, isVesselsCurrentlyInManagement,
              enableFirstResultDefaultSelection, showPurchasingDateColumns, fetchOnlyActivatedAccountingCompanies)
         {
@@ -141,6 +144,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _isMultiSelect = enableMultiSelection;
             IsNonPoyAddEditInvoice = isNonPoyAddEditInvoice;
             IsAgent = isAgent;
+            AllowNull = allowNull;
+            ShowVesselLookupButton = showVesselLookupButton;
+            HideConsolidated = hideConsolidated;
         }
 
         /// <summary>
@@ -213,6 +219,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public bool LoadAsTVFilter { get; }
 
         public bool LoadVesselCompany { get; }
+
+        public bool AllowNull { get; } = true;
+
+        public bool ShowVesselLookupButton { get; } = true;
+
+        public bool HideConsolidated { get; }
 
         /// <summary>
         /// Seeds the selection through the field instead of SelectedItem, so the change callback is

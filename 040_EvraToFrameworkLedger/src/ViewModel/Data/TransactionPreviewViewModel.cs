@@ -257,7 +257,7 @@ namespace EvraTo.Framework.Ledger.ViewModel.Data
                         CoyId = _filters.AccountingCompanyId,
                         FinancialStartDate = this._financialYearStartDate,
                         GLLineDateTran = data.Result == null || !data.Result.Any() ? null : data.Result.First().GltDateTran,
-                        FromDate = this._filters.FromDate,
+                        FromDate = this._filters.FromDate.GetValueOrDefault(),
                         ToDate = this._filters.ToDate
 
                     }, token);

@@ -452,6 +452,11 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
         private int _thresholdDays;
         public bool HasImportLines { get; set; }
 
+        /// <summary>
+        /// False where the ledger only carries a company for another view and no filter is built for it.
+        /// </summary>
+        public bool NeedsToCreateFilter { get; } = true;
+
         public LedgerViewModel(LedgerCustomEntity entity, INavigationContext context)
             : base(entity, context)
         {
@@ -461,11 +466,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start
         /// The threshold days come from global settings, and vessel and entity ledgers have
         /// separate limits. The two-argument constructor leaves the threshold at zero.
         /// </summary>
-        public LedgerViewModel(LedgerCustomEntity entity, INavigationContext context, bool isVessel)
+        public LedgerViewModel(LedgerCustomEntity entity, INavigationContext context, bool isVessel = false, bool needsToCreateFilter = true)
             : base(entity, context)
         {
             Entity = entity;
             _isVessel = isVessel;
+            NeedsToCreateFilter = needsToCreateFilter;
             if (_isVessel)
             {
                 _thresholdDays = VMService.ModuleService.GlobalSettings.AccVesselTransactionThresholdDays;

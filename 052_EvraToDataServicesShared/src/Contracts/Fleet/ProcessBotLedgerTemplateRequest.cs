@@ -9,6 +9,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Fleet
         [DataMember]
         public string FileName { get; set; }
         [DataMember]
-        public List<object> TransactionList { get; set; }
+        public IEnumerable<object> TransactionList { get; set; }
     }
 }

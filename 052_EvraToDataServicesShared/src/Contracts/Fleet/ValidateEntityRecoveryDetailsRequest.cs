@@ -7,7 +7,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Fleet
     public class ValidateEntityRecoveryDetailsRequest
     {
         [DataMember]
-        public List<object> DetailRecoveryRequest { get; set; }
+        public IEnumerable<object> DetailRecoveryRequest { get; set; }
         [DataMember]
         public bool HasControlAccountRights { get; set; }
         [DataMember]

@@ -7,7 +7,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Fleet
     public class ValidateEntityTransactionVoucherDetailsRequest
     {
         [DataMember]
-        public List<object> DetailAccountRequest { get; set; }
+        public IEnumerable<object> DetailAccountRequest { get; set; }
         [DataMember]
         public bool HasControlAccountRights { get; set; }
     }

@@ -230,6 +230,10 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
 
         private readonly Action _onTransitionStateChanged;
 
+        public bool IsBeforeSearch { get; }
+
+        public bool IsAfterSearch { get; }
+
         private bool _isInvisible;
         public bool IsInvisible
         {
@@ -277,10 +281,12 @@ namespace EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels
         /// <summary>
         /// The running-balance column is offered only when showRunningBalCheckBox is true.
         /// Otherwise only the group-reporting and local balance columns exist, and all start
-        /// unchecked.
+        /// unchecked. isBeforeSearch and isAfterSearch are kept as given.
         /// </summary>
-        public TransactionListControlViewModel(INavigationContext navigationContext, Action onTransitionStateChanged, bool showRunningBalCheckBox) : base(navigationContext)
+        public TransactionListControlViewModel(INavigationContext navigationContext, Action onTransitionStateChanged, bool showRunningBalCheckBox = true, bool isBeforeSearch = false, bool isAfterSearch = false) : base(navigationContext)
         {
+            IsBeforeSearch = isBeforeSearch;
+            IsAfterSearch = isAfterSearch;
             if (showRunningBalCheckBox)
             {
                 AdditionalColumnsWrapper = new SpecialisedObservableCollection<PurchaseLedgerListAdditionalColumnsWrapper>(NavigationContext);
