@@ -438,6 +438,37 @@ namespace EvraTo.Framework.DefectManager.ViewModel
             }
         }
 
+        /// <summary>
+        /// Gives each listed defect whose component is one of the loaded child nodes that child
+        /// node as its component. Each row gets its own wrapper over the node's entity, as the
+        /// work order list builds them, because a row cleans up its component with itself.
+        /// </summary>
+        private void AttachChildComponents(SpecialisedObservableCollection<ComponentCategoryTreeResponseViewModel> childNodes, Dictionary<string, List<DefectWorkBasketResponseViewModel>> defectsByComponentId)
+        {
+            if (childNodes == null || defectsByComponentId == null || !defectsByComponentId.Any())
+            {
+                return;
+            }
+
+            foreach (var childNode in childNodes)
+            {
+                List<DefectWorkBasketResponseViewModel> defects;
+                if (childNode == null || string.IsNullOrWhiteSpace(childNode.ComponentId) || !defectsByComponentId.TryGetValue(childNode.ComponentId, out defects))
+                {
+                    continue;
+                }
+
+                foreach (var defect in defects)
+                {
+                    if (defect.SelectedCategoryComponent != null)
+                    {
+                        defect.SelectedCategoryComponent.Cleanup();
+                    }
+                    defect.SelectedCategoryComponent = new ComponentCategoryTreeResponseViewModel(childNode.Entity, NavigationContext);
+                }
+            }
+        }
+
         private async Task GetChildComponents()
         {
             if (SelectedCategoryComponent != null && SelectedVessel != null && !string.IsNullOrWhiteSpace(SelectedVessel.Identifier) && !string.IsNullOrWhiteSpace(SelectedCategoryComponent.ComponentId))
