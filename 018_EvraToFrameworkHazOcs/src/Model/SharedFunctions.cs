@@ -129,7 +129,7 @@ namespace EvraTo.Framework.HazOcs.Model
                 {
                     // The control type of the first child decides the rule for the whole group:
                     // Partial groups may be left partly filled.
-                    if (item.Items.FirstOrDefault().Type != ControlType.Partial && item.Items.Where(x => x.Value.HasValue).Any() && item.Items.Where(x => !x.Value.HasValue).Any())
+                    if (item.Items.FirstOrDefault().Type != QuestionTypes.Partial && item.Items.Where(x => x.Value.HasValue).Any() && item.Items.Where(x => !x.Value.HasValue).Any())
                         return false;
                 }
             }

@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/CopyParentReportToChildReport
         /// </summary>
-        Task<object> CopyParentReportToChildReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CopyParentReportToChild>> CopyParentReportToChildReport(CopyParentReportToChild request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/DeleteHazoccAction
@@ -703,6 +703,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/VesselHazoccAPI/SavePassengerAccidentDetail
         /// </summary>
         Task<UpdateResponse<HazOccPassengerAccidentDetail>> SavePassengerAccidentDetail(HazOccPassengerAccidentDetail entity, bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselHazoccAPI/SavePassengerDoctorsReport
+        /// </summary>
+        Task<UpdateResponse<PassengerDoctorsReport>> SavePassengerDoctorsReport(PassengerDoctorsReport entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail

@@ -48,9 +48,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/CompleteHazOccReport", entity, cancellationToken);
         }
 
-        public Task<object> CopyParentReportToChildReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CopyParentReportToChild>> CopyParentReportToChildReport(CopyParentReportToChild request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/CopyParentReportToChildReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CopyParentReportToChild>, CopyParentReportToChild>("api/v1/VesselHazoccAPI/CopyParentReportToChildReport", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteHazoccAction(object iaeId, CancellationToken cancellationToken)
@@ -711,6 +711,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<UpdateResponse<HazOccPassengerAccidentDetail>> SavePassengerAccidentDetail(HazOccPassengerAccidentDetail entity, bool value, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<HazOccPassengerAccidentDetail>, HazOccPassengerAccidentDetail>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+        }
+
+        public Task<UpdateResponse<PassengerDoctorsReport>> SavePassengerDoctorsReport(PassengerDoctorsReport entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<PassengerDoctorsReport>, PassengerDoctorsReport>("api/v1/VesselHazoccAPI/SavePassengerDoctorsReport", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<PassengerTreatmentDetail>> SavePassengerTreatmentDetail(PassengerTreatmentDetail entity, bool value, CancellationToken cancellationToken)

@@ -165,7 +165,12 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data
         /// </summary>
         [EnumValueData(Name = "Yes/No/Na", KeyValue = "Yes/No/Na")]
         YesNoNa,
-        No = YesNo
+        No = YesNo,
+
+        /// <summary>
+        /// A group whose questions may be left partly answered.
+        /// </summary>
+        Partial
     } 
 
     /// <summary>
