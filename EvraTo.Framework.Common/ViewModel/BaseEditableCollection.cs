@@ -183,9 +183,9 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Loads the items.
+        /// Loads the items. Without a token the load cannot be cancelled.
         /// </summary>
-        public virtual Task RefreshItems(CancellationToken token)
+        public virtual Task RefreshItems(CancellationToken token = default)
         {
             return Task.FromResult<object>(null);
         }

@@ -71,12 +71,18 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <param name="navigationContext">The context of the view the collection belongs to.</param>
         /// <param name="enableLoadOnDemand">Whether further pages load when the view asks for them.</param>
         /// <param name="autoSelect">Whether a refresh selects again the item that matches the earlier selection.</param>
-        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand = true, bool autoSelect = true)
+        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand = true, bool autoSelect = true, bool enableGenericNavigation = true)
             : base(navigationContext)
         {
             _enableLoadOnDemand = enableLoadOnDemand;
             _autoSelect = autoSelect;
+            EnableGenericNavigation = enableGenericNavigation;
         }
+
+        /// <summary>
+        /// Whether the items may be opened through the generic navigation; given by the subclass.
+        /// </summary>
+        public bool EnableGenericNavigation { get; }
 
         /// <summary>
         /// Creates a collection in a navigation context whose data is paged (loaded page by page on demand) or not.

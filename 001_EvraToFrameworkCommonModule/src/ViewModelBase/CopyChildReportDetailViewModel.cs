@@ -411,6 +411,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnCopyInvestigationFindingChanging(ref bool value);
         partial void OnCopyInvestigationFindingChanged();
 
+        public string ParentTypeId
+        {
+            get { return _parentTypeId; }
+            set
+            {
+                _parentTypeId = value;
+                RaisePropertyChanged(() => ParentTypeId);
+            }
+        }
+
+        public string ParentCategoryId
+        {
+            get { return _parentCategoryId; }
+            set
+            {
+                _parentCategoryId = value;
+                RaisePropertyChanged(() => ParentCategoryId);
+            }
+        }
+
         public string ChildTypeId
         {
             get { return _childTypeId; }

@@ -1655,11 +1655,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-        public DefectWorkBasketResponseViewModel(DefectWorkBasketResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+        public DefectWorkBasketResponseViewModel(DefectWorkBasketResponse entity, Services.INavigationContext context, bool isStartMarkingDirty = true, bool enableGenericNavigation = true)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            EnableGenericNavigation = enableGenericNavigation;
             OnInitialised();
         }
+
+        /// <summary>
+        /// Whether the row may be opened through the generic navigation; given by the creator.
+        /// </summary>
+        public bool EnableGenericNavigation { get; }
 
         public bool IsAlreadyLinked
         {

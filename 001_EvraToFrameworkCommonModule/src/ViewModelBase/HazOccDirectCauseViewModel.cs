@@ -133,6 +133,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The incident the save is keyed by.
+        /// </summary>
+        public string IncidentId
+        {
+            get { return _incidentId; }
+            set { _incidentId = value; }
+        }
+
+        /// <summary>
+        /// Before the save, the stored direct causes are replaced by the changed act and condition
+        /// answers.
+        /// </summary>
+        public void SetSave()
+        {
+            ClearQuestions();
+            InitialiseQuestions();
+            SetActsForSave();
+            SetConditionsSave();
+        }
+
+        /// <summary>
         /// Must run before SetActsForSave and SetConditionsSave, so that DirectCauses ends up
         /// holding only the changed answers and not the full loaded list.
         /// </summary>

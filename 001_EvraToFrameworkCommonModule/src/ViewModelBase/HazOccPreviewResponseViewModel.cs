@@ -15,12 +15,20 @@ using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Module;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Messaging;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HazOccPreviewResponseViewModel : BaseEntityWrapper<HazOccPreviewResponse>
     {
         #region Constructor
+
+        /// <summary>
+        /// Builds an empty item, as the side lists create their rows.
+        /// </summary>
+        public HazOccPreviewResponseViewModel()
+        {
+        }
 
         public HazOccPreviewResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new HazOccPreviewResponse(), context, true, isStartMarkingDirty)
@@ -1039,6 +1047,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isFromPendingActions; }
             set { Set(() => IsFromPendingActions, ref _isFromPendingActions, value); }
+        }
+
+        /// <summary>
+        /// Tells the listeners in this navigation context that this report changed.
+        /// </summary>
+        public void RaiseEntityChangeMessage(ChangeTypes changeType)
+        {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new EntityChangedMessage<HazOccPreviewResponseViewModel>(this, changeType, NavigationContext?.ID ?? string.Empty));
         }
     }
 }

@@ -264,6 +264,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The incident the save is keyed by.
+        /// </summary>
+        public string IncidentId
+        {
+            get { return _incidentId; }
+            set { _incidentId = value; }
+        }
+
+        /// <summary>
         /// Saves the Entity
         /// </summary>
         /// <param name="entity">Questionnaire Response</param>

@@ -84,6 +84,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        /// The incident the save is keyed by.
+        /// </summary>
+        public string IncidentId
+        {
+            get { return _incidentId; }
+            set { _incidentId = value; }
+        }
+
+        /// <summary>
         /// Before the save, the stored root causes are replaced by the answers gathered while
         /// editing.
         /// </summary>

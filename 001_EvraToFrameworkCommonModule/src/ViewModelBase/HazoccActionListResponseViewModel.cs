@@ -21,6 +21,11 @@ public class HazoccActionListResponseViewModel : BaseEntityWrapper<HazoccActionL
 
     private RelayCommand _viewActionCommand;
 
+    public HazoccActionListResponseViewModel(HazoccActionListResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true)
+        : base(entity, context, false, isStartMarkingDirty)
+    {
+    }
+
     public string IaeId
     { 
         get => Entity?.IaeId;

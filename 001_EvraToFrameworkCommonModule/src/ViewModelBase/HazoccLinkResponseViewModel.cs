@@ -28,6 +28,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsAddButton, ref _isAddButton, value); }
         }
 
+        /// <summary>
+        /// Builds an empty item, which stands in where there is no report to show.
+        /// </summary>
+        public HazoccLinkResponseViewModel()
+        {
+        }
+
         public HazoccLinkResponseViewModel(HazoccLinkResponse entity, INavigationContext context) : this(entity, context, true)
         {
         }

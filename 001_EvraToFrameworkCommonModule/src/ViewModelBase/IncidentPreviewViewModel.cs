@@ -30,6 +30,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region Constructor
 
+        /// <summary>
+        /// Builds an empty item, as the side lists create their rows.
+        /// </summary>
+        public IncidentPreviewViewModel()
+        {
+        }
+
         public IncidentPreviewViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentPreview(), context, true, isStartMarkingDirty)
         {

@@ -17,6 +17,6 @@ namespace EvraTo.Contracts.Custom.Document
         [DataMember]
         public List<string> DctIds { get; set; }
         [DataMember]
-        public string DocumentSourceIds { get; set; }
+        public System.Collections.Generic.List<string> DocumentSourceIds { get; set; }
     }
 }

@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentDetPerAccById
         /// </summary>
-        Task<object> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.DtoClasses.IncidentDetailedPerAcc> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentDetailedConditions
@@ -292,7 +292,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged
         /// </summary>
-        Task<object> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<IncidentPreview>>> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSeverityDescription

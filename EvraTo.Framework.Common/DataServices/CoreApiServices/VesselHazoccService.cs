@@ -253,9 +253,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<IncidentDataLight>>, object>("api/v1/VesselHazoccAPI/GetIncidentDataLightPaged", new { request, incidentFilter }, cancellationToken);
         }
 
-        public Task<object> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken)
+        public Task<EvraTo.Contracts.DtoClasses.IncidentDetailedPerAcc> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentDetPerAccById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<EvraTo.Contracts.DtoClasses.IncidentDetailedPerAcc>("api/v1/VesselHazoccAPI/GetIncidentDetPerAccById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<IncidentDetConditions>> GetIncidentDetailedConditions(string codeType, string identifier, CancellationToken cancellationToken)
@@ -298,9 +298,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<IncidentPreview>, IncidentFilter>(string.Format("api/v1/VesselHazoccAPI/GetIncidentPreviewsForParent?reportID={0}", QueryString.Value(reportID)), hazOccFilter, cancellationToken);
         }
 
-        public Task<object> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<IncidentPreview>>> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged", new { request, filter }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<IncidentPreview>>, object>("api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged", new { request, filter }, cancellationToken);
         }
 
         public Task<string> GetIncidentSeverityDescription(string potentialSeverity, CancellationToken cancellationToken)

@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets DocumentSourceIds.
         /// </summary>
-        public string DocumentSourceIds { get; set; }
+        public System.Collections.Generic.List<string> DocumentSourceIds { get; set; }
 
         /// <summary>
         /// Gets or sets DctIds.

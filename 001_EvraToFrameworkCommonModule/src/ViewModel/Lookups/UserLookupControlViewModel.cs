@@ -58,13 +58,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         private bool _canSelectDepartment;
         /// <summary>
-        /// Fixed in the constructor: true only when no department was passed in, so a preset
-        /// department cannot be changed from this lookup.
+        /// Set by the constructor: true only when no department was passed in, so a preset
+        /// department cannot be changed from this lookup. A creator may set it afterwards.
         /// </summary>
         public bool CanSelectDepartment
         {
             get { return _canSelectDepartment; }
-            private set { _canSelectDepartment = value; }
+            set { _canSelectDepartment = value; }
         }
 
         /// <summary>

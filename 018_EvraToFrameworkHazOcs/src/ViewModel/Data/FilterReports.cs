@@ -1,4 +1,5 @@
 using System;
+using EvraTo.DataServices.Shared.Constants.Common;
 using System.Collections.Generic;
 using System.Linq;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -35,7 +36,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data
             {
                 // The incident codes are taken from the shared constants list, so that list
                 // decides which reports count as incidents.
-                return reports.Where(x => Common.ModuleNavigation.HazOcs.Constants.HazOccIncidentTypes.Contains(x.TypeId)).ToList();
+                return reports.Where(x => SettingsHelper.HazOccIncidentTypes.Contains(x.TypeId)).ToList();
             }
             else return null;
         }

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data
         /// Design-time constructor: fills four sample rows and registers no messenger handler, so
         /// Cleanup's unregister has nothing to remove.
         /// </summary>
-        public NotificationCollectionViewModel() : base(NavigationContext.DesignContext())
+        public NotificationCollectionViewModel() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             var context = NavigationContext.DesignContext();
             AddRange(new List<IncidentNotificationViewModel>()

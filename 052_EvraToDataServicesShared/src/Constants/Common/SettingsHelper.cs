@@ -1538,6 +1538,19 @@ namespace EvraTo.DataServices.Shared.Constants.Common
     });
 
     /// <summary>
+    /// The hazard occurrence observation type codes (safe and unsafe acts and conditions, and
+    /// observations, from the desktop and the mobile)
+    /// </summary>
+    public static readonly System.Collections.Generic.IList<string> HazOccObservationTypes = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new System.Collections.Generic.List<string>()
+    {
+      EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.SA),
+      EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.OB),
+      EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.SO),
+      EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.SOM),
+      EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.SAM),
+      EnumsHelper.GetKeyValue<HazOccTypeCodes>(HazOccTypeCodes.OBM)
+    });
+    /// <summary>
     /// The hazard occurrence unsafe class codes
     /// </summary>
     public static readonly System.Collections.Generic.IList<string> HazOccUnSafeTypes = new System.Collections.ObjectModel.ReadOnlyCollection<string>(new System.Collections.Generic.List<string>()

@@ -83,7 +83,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Actions
             _isVesselInManagement = isVesselInManagement;
         }
 
-        public ActionsTabViewModel() : base(Default.NavigationContext.DesignContext(), "ACTIONS", false)
+        public ActionsTabViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "ACTIONS", false)
         {
             if (IsInDesignMode)
             {

@@ -492,6 +492,43 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
         /// The new parameter replaces the old one only while one is held, so after Cleanup has
         /// cleared it a refresh has no effect.
         /// </summary>
+        /// <summary>
+        /// The quarters of a year the analysis can be narrowed to, identified "Q1" to "Q4".
+        /// </summary>
+        public static List<Lookup> QuarterList
+        {
+            get
+            {
+                return Enumerable.Range(1, 4).Select(quarter => new Lookup
+                {
+                    Identifier = "Q" + quarter,
+                    Description = "Q" + quarter,
+                    Display = "Quarter " + quarter
+                }).ToList();
+            }
+        }
+
+        /// <summary>
+        /// Gives the first day and the end of the last day of a quarter of the year. The quarter
+        /// is read from its number, with or without the leading "Q"; anything else gives the whole
+        /// year.
+        /// </summary>
+        public static void SelectedQuarterDates(string quarter, int year, out DateTime start, out DateTime end)
+        {
+            int number;
+            var text = (quarter ?? string.Empty).Trim().TrimStart('Q', 'q');
+            if (int.TryParse(text, out number) && number >= 1 && number <= 4)
+            {
+                start = new DateTime(year, (number - 1) * 3 + 1, 1);
+                end = start.AddMonths(3).AddSeconds(-1);
+            }
+            else
+            {
+                start = new DateTime(year, 1, 1);
+                end = start.AddYears(1).AddSeconds(-1);
+            }
+        }
+
         public void Refresh(HazOcsParameter filter)
         {
             AddIsBusy();

@@ -6,6 +6,7 @@ using GalaSoft.MvvmLight.Command;
 using CommonServiceLocator;
 using Newtonsoft.Json.Linq;
 using System;
+using EvraTo.DataServices.Shared.Constants.Common;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
@@ -275,15 +276,15 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
                 }
                 else if (e.DataSourceName == "HzOccRptsAcc")
                 {
-                    e.Data = _reports.Where(x => Constants.HazOccAccidentTypes.Contains(x.imdId)).ToList();
+                    e.Data = _reports.Where(x => SettingsHelper.HazOccAccidentTypes.Contains(x.imdId)).ToList();
                 }
                 else if (e.DataSourceName == "HzOccRptsInc")
                 {
-                    e.Data = _reports.Where(x => Constants.HazOccIncidentTypes.Contains(x.imdId)).ToList();
+                    e.Data = _reports.Where(x => SettingsHelper.HazOccIncidentTypes.Contains(x.imdId)).ToList();
                 }
                 else if (e.DataSourceName == "HzOccRptsObs")
                 {
-                    e.Data = _reports.Where(x => Constants.HazOccObservationTypes.Contains(x.imdId)).ToList();
+                    e.Data = _reports.Where(x => SettingsHelper.HazOccObservationTypes.Contains(x.imdId)).ToList();
                 }
                 else if (e.DataSourceName == "HzOccIncCls")
                 {

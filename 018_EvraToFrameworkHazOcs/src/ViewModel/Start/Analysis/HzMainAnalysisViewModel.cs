@@ -3,6 +3,7 @@ using DevExpress.Mvvm.POCO;
 using GalaSoft.MvvmLight.Command;
 using System.Collections.Generic;
 using System;
+using EvraTo.DataServices.Shared.Constants.Common;
 using System.Linq;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
@@ -387,15 +388,15 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Analysis
                 {
                     // Accidents, incidents and observations are split from the same report list by
                     // imdId, using the type sets in Constants.
-                    e.Data = _reports.Where(x => Constants.HazOccAccidentTypes.Contains(x.imdId)).ToList();
+                    e.Data = _reports.Where(x => SettingsHelper.HazOccAccidentTypes.Contains(x.imdId)).ToList();
                 }
                 else if (e.DataSourceName == "HzOccRptsInc")
                 {
-                    e.Data = _reports.Where(x => Constants.HazOccIncidentTypes.Contains(x.imdId)).ToList();
+                    e.Data = _reports.Where(x => SettingsHelper.HazOccIncidentTypes.Contains(x.imdId)).ToList();
                 }
                 else if (e.DataSourceName == "HzOccRptsObs")
                 {
-                    e.Data = _reports.Where(x => Constants.HazOccObservationTypes.Contains(x.imdId)).ToList();
+                    e.Data = _reports.Where(x => SettingsHelper.HazOccObservationTypes.Contains(x.imdId)).ToList();
                 }
                 else if (e.DataSourceName == "HzOccIncCls")
                 {

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.CreateReport
                 ReleaseCurrentCancelationToken();
                 var token = CreateCurrentCancelationToken();
 
-                var questions = await VMService.DataService.VesselHazoccService.GetIncidentStatCodes(GetKeyValue(HazOccStatCodes.Severity), token);
+                var questions = await VMService.DataService.VesselHazoccService.GetIncidentStatCodes(EnumsHelper.GetKeyValue(HazOccStatCodes.Severity), token);
                 // With no severity questions the user picks a report type directly; otherwise the
                 // questions screen comes first and can fall back to the type list.
                 if (questions == null)

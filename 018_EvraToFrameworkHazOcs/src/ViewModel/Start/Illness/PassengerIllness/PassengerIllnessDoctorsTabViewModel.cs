@@ -186,7 +186,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Illness.PassengerIllness
       this.CrewLookup.VesselId = parameter != null ? parameter.VesselId : null;
       // Only the date part is passed, so the crew lookup filters by day rather than by exact time.
       if (parameter != null && parameter.IncidentDate.HasValue)
-        this.CrewLookup.SelectedTransactionDate = new DateTime?(parameter.IncidentDate.Value.Date);
+        this.CrewLookup.SelectedTransactionDate = parameter.IncidentDate.Value.Date;
       await this.GetDoctorReport();
       this.UpdateControlsEnabilities();
     }
