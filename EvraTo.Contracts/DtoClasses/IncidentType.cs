@@ -10,7 +10,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public IncidentTypeAttributes Attributes { get; set; }
         [DataMember]
-        public string ImdEuipRequired { get; set; }
+        public bool ImdEuipRequired { get; set; }
         [DataMember]
         public string Comment { get; set; }
         [DataMember]

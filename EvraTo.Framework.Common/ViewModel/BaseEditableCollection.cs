@@ -183,9 +183,9 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Loads the items. Without a token the load cannot be cancelled.
+        /// Loads the items.
         /// </summary>
-        public virtual Task RefreshItems(CancellationToken token = default)
+        public virtual Task RefreshItems(CancellationToken token)
         {
             return Task.FromResult<object>(null);
         }

@@ -126,6 +126,18 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Gets whether daughter craft (boats carried by a vessel) are managed: the global setting of the same name.
+        /// </summary>
+        public bool IsDaughterCraftApplicable
+        {
+            get
+            {
+                var settings = VMService?.ModuleService?.GlobalSettings;
+                return settings != null && settings.IsDaughterCraftApplicable;
+            }
+        }
+
+        /// <summary>
         /// Gets whether the office program is used by a vessel's user (one whose user detail names a vessel site).
         /// </summary>
         public bool IsVesselOfficeUserView

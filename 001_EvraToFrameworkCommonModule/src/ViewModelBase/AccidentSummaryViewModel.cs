@@ -920,6 +920,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         /// <summary>
+        /// The report type of the report this summary belongs to, as the summary screen gives it.
+        /// </summary>
+        public string ParentReportTypeId
+        {
+            get { return _parentReportTypeId; }
+            set
+            {
+                _parentReportTypeId = value;
+                RaisePropertyChanged(() => ParentReportTypeId);
+            }
+        }
+
+        /// <summary>
         /// Read by the work-related validation rule. The NearMiss type exempts the report from that
         /// question.
         /// </summary>

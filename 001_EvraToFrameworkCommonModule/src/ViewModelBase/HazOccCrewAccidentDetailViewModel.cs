@@ -916,6 +916,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        /// <summary>
+        /// Wraps an existing record of the given vessel.
+        /// </summary>
+        public HazOccCrewAccidentDetailViewModel(HazOccCrewAccidentDetail entity, string vesselId, INavigationContext context, bool isPreview = false, bool isStartMarkingDirty = true)
+            : this(entity, context, isStartMarkingDirty)
+        {
+            _vesselId = vesselId;
+            IsPreview = isPreview;
+        }
+
+        /// <summary>
+        /// Creates a new, empty record for entry on the given vessel.
+        /// </summary>
+        public HazOccCrewAccidentDetailViewModel(string vesselId, INavigationContext context, bool isPreview = false, bool isStartMarkingDirty = true)
+            : this(context, isStartMarkingDirty)
+        {
+            _vesselId = vesselId;
+            IsPreview = isPreview;
+        }
+
+        /// <summary>
+        /// Whether the record is only shown, not entered; given by the creator.
+        /// </summary>
+        public bool IsPreview { get; }
         private void OnInitialised()
         {
             // The NullReportDate copy starts from the stored ReportedDate. Edits flow back only

@@ -19,6 +19,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region Constructor
 
+        /// <summary>
+        /// Builds a notification over a new, empty entry, outside any navigation context
+        /// (design-time data).
+        /// </summary>
+        public IncidentNotificationViewModel()
+            : base(new IncidentNotification(), null, true, false)
+        {
+        }
+
         public IncidentNotificationViewModel(INavigationContext context, bool isStartMarkingDirty = true)
             : base(new IncidentNotification(), context, true, isStartMarkingDirty)
         {

@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	{
 		#region Constructor
 
+		/// <summary>
+		/// Builds a statement over a new, empty witness entry, outside any navigation context
+		/// (design-time data).
+		/// </summary>
+		public IncidentWitnessViewModel()
+			: base(new IncidentWitness(), null, true, false)
+		{
+		}
+
 		public IncidentWitnessViewModel(IncidentWitness entity, INavigationContext context, bool isStartMarkingDirty = true)
 			: base(entity, context, false, isStartMarkingDirty)
 		{

@@ -13,10 +13,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
-        public OnboardCrewSearchResponseViewModel(OnboardCrewSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty)
+        public OnboardCrewSearchResponseViewModel(OnboardCrewSearchResponse entity, Services.INavigationContext context, bool isStartMarkingDirty = true, bool isReadOnly = false)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            IsReadOnly = isReadOnly;
         }
+
+        /// <summary>
+        /// Whether the crew member's details are only shown, not edited; given by the creator.
+        /// </summary>
+        public bool IsReadOnly { get; }
 
         public OnboardCrewSearchResponseViewModel(OnboardCrewSearchResponse entity, Services.INavigationContext context)
             : this(entity, context, true)

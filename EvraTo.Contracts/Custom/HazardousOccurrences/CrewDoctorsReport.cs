@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
     public class CrewDoctorsReport
     {
         [DataMember]
-        public string Visits { get; set; }
+        public System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.DoctorVisitReport> Visits { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

@@ -24,12 +24,12 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         [DataMember]
         public List<string> IncidentSeverity { get; set; }
         [DataMember]
-        public string IncidentDeleted { get; set; }
+        public bool IncidentDeleted { get; set; }
         [DataMember]
-        public int? HazOccReferenceNumber { get; set; }
+        public string HazOccReferenceNumber { get; set; }
         [DataMember]
         public bool IsWorkRelated { get; set; }
         [DataMember]
-        public List<object> TypeDetails { get; set; }
+        public List<HazOccTypeDetailResponse> TypeDetails { get; set; }
     }
 }

@@ -30,5 +30,7 @@ namespace EvraTo.Contracts.Custom.HazardousOccurrences
         public List<string> IncidentIds { get; set; }
         [DataMember]
         public string SearchString { get; set; }
+        [DataMember]
+        public string LandingPageStatus { get; set; }
     }
 }

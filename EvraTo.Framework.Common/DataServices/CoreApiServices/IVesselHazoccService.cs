@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccControlRights
         /// </summary>
-        Task<List<string>> GetHazOccControlRights(PagedRequest request, CancellationToken cancellationToken);
+        Task<List<string>> GetHazOccControlRights(HazOccWorkflowRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccDirectCauses

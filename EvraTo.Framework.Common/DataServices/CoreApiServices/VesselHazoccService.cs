@@ -98,9 +98,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GroupedItemSummary>, object>("api/v1/VesselHazoccAPI/GetFilteredIncidentPreviewGroupInfo", new { incidentFilter, item }, cancellationToken);
         }
 
-        public Task<List<string>> GetHazOccControlRights(PagedRequest request, CancellationToken cancellationToken)
+        public Task<List<string>> GetHazOccControlRights(HazOccWorkflowRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, PagedRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, HazOccWorkflowRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
         }
 
         public Task<HazOccDirectCause> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken)

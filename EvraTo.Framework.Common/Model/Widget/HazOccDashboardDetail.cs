@@ -8,9 +8,9 @@ namespace EvraTo.Framework.Common.Model.Widget
     public class HazOccDashboardDetail
     {
         [DataMember]
-        public List<object> HazOccDashboardList { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.HazOcc.HazoccDashboardResponse> HazOccDashboardList { get; set; }
         [DataMember]
-        public string HeaderDetail { get; set; }
+        public EvraTo.Framework.Common.Model.Marine.HazOcc.HazOccDashboardHeaderDetail HeaderDetail { get; set; }
         [DataMember]
         public List<MarineLookup> AccidentClassifications { get; set; }
     }

@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <summary>
         /// Gets or sets IsStatusFilterAll.
         /// </summary>
-        public object IsStatusFilterAll { get; set; }
+        public bool? IsStatusFilterAll { get; set; }
 
         /// <summary>
         /// Gets or sets SelectedNotification.

@@ -36,12 +36,13 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
         /// <param name="command">The command run when the item is clicked.</param>
         /// <param name="items">The sub-items.</param>
         /// <param name="parameter">The parameter of the command.</param>
-        public MenuItem(string label = null, string toolTip = null, object icon = null, ICommand command = null, IEnumerable<MenuItem> items = null, object parameter = null)
+        /// <param name="relayCommand">The command run when the item is clicked, where no <paramref name="command"/> is given.</param>
+        public MenuItem(string label = null, string toolTip = null, object icon = null, ICommand command = null, IEnumerable<MenuItem> items = null, object parameter = null, ICommand relayCommand = null)
         {
             _label = label;
             _toolTip = toolTip;
             _icon = icon;
-            _command = command;
+            _command = command ?? relayCommand;
             _commandParameter = parameter;
             if (items != null)
             {

@@ -21,9 +21,12 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// A tab that says whether it keeps its running load when it is left and whether it is a
         /// tab within another tab, and whether a details tab comes with it.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false, bool includeDetailsTab = true, bool isPrintable = true)
+        protected TabItemViewModel(INavigationContext navigationContext, string commandTitle, bool isNotReleaseToken = false, bool isSubTab = false, bool isSelected = false, bool includeDetailsTab = true, bool isPrintable = true, bool isEditable = true, bool hasErrorChecking = true, bool isSpecial = false)
             : base(navigationContext, commandTitle, isSelected)
         {
+            IsSpecial = isSpecial;
+            IsEditable = isEditable;
+            HasErrorChecking = hasErrorChecking;
             IsPrintable = isPrintable;
             IsNotReleaseToken = isNotReleaseToken;
             IsSubTab = isSubTab;
@@ -79,6 +82,21 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Gets whether the tab's content may be printed.
         /// </summary>
         public bool IsPrintable { get; }
+
+        /// <summary>
+        /// Whether the tab's content may be edited; given by the subclass.
+        /// </summary>
+        public bool IsEditable { get; }
+
+        /// <summary>
+        /// Whether the tab takes part in the error checking of its screen; given by the subclass.
+        /// </summary>
+        public bool HasErrorChecking { get; }
+
+        /// <summary>
+        /// Whether the tab is a special tab of its screen; given by the subclass.
+        /// </summary>
+        public bool IsSpecial { get; }
 
         /// <summary>
         /// Whether the tab stays in place while the user moves between the steps it belongs to.

@@ -111,7 +111,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
         /// Reloads the lookup data, then the document list, then rewires each item's handlers and
         /// dirty baseline.
         /// </summary>
-        public override async Task RefreshItems(CancellationToken token)
+        public override async Task RefreshItems(CancellationToken token = default)
         {
             // Categories, vessel profile, size limit and file extensions are loaded before the
             // documents so the items are built against current parameters.

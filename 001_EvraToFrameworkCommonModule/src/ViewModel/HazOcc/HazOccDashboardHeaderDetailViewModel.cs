@@ -1528,11 +1528,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
         /// isStartMarkingDirty is passed straight through, and the base decides from it whether
         /// edits made during setup already count as changes.
         /// </summary>
-        public HazOccDashboardHeaderDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+        public HazOccDashboardHeaderDetailViewModel(INavigationContext context, bool isStartMarkingDirty = true)
         : base(new HazOccDashboardHeaderDetail(), context, true, isStartMarkingDirty, true)
         {
             // OnCreated runs before OnInitialised. Any partial hook that depends on state prepared
             // in OnCreated must therefore live in OnInitialised, not the other way round.
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Wraps loaded header statistics.
+        /// </summary>
+        public HazOccDashboardHeaderDetailViewModel(HazOccDashboardHeaderDetail entity, INavigationContext context, bool isStartMarkingDirty = true)
+        : base(entity, context, false, isStartMarkingDirty, true)
+        {
             OnCreated();
             OnInitialised();
         }

@@ -1853,6 +1853,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HazOcc
 
             OnInitialised();
         }
+
+        /// <summary>
+        /// Initializes a new instance of the HazoccDashboardResponseViewModel class over a loaded row.
+        /// </summary>
+        public HazoccDashboardResponseViewModel(EvraTo.Framework.Common.Model.Marine.HazOcc.HazoccDashboardResponse entity, INavigationContext context, bool isStartMarkingDirty)
+              : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+
+            OnInitialised();
+        }
         private void OnInitialised()
         {
             // The age is worked out once, from whatever VesselBuiltDate holds at this point. A

@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         private string _vesselId;
         private string _posId;
         private bool _isAdvancePortPlanning;
-        public CharterLookupViewModel(INavigationContext context, Action<BaseScrollItem<Module.ViewModelBase.CharterDetailLookupViewModel>> selectionAction, string vesId, string posId, bool isAdvancePortPlanning) : base(context, selectionAction)
+        public CharterLookupViewModel(INavigationContext context, Action<BaseScrollItem<Module.ViewModelBase.CharterDetailLookupViewModel>> selectionAction, string vesId, string posId = null, bool isAdvancePortPlanning = false) : base(context, selectionAction)
         {
             // Only charter messages sent with this lookup's ID as the token update the selection.
             Messenger.Default.Register<CharterDetailLookupViewModel>(this, ID, SetSelectedItem);

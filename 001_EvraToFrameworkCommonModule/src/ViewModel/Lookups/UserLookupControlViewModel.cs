@@ -112,9 +112,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         /// </summary>
         public UserLookupControlViewModel(
               INavigationContext context
-            , List<UserDepartmentViewModel> userDepartments
-            , UserDepartmentViewModel defaultDepartment
-            , Action<BaseScrollItem<UserSearchResponse>> selectedItemChanged
+            , List<UserDepartmentViewModel> userDepartments = null
+            , UserDepartmentViewModel defaultDepartment = null
+            , Action<BaseScrollItem<UserSearchResponse>> selectedItemChanged = null
         ) : base(
               context
             , selectedItemChanged

@@ -51,7 +51,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
             _isAdvancePortPlanning = enableForAdhoc;
         }
 
-        public VoyageLookupControlViewModel(INavigationContext context, Action<VoyageSearchResponseViewModel> selectionChanged, bool enableFirstResultDefaultSelection)
+        public VoyageLookupControlViewModel(INavigationContext context, Action<VoyageSearchResponseViewModel> selectionChanged, bool enableFirstResultDefaultSelection = false)
             : base(context, selectionChanged, enableFirstResultDefaultSelection)
         {
             Messenger.Default.Register<string>(this, ID, SetSelectedItem);

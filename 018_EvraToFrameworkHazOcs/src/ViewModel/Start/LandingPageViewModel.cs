@@ -45,7 +45,7 @@ using System.Threading;
 using EvraTo.Framework.Common.Model.Sentinel;
 using HazOccDashboardHeaderDetailViewModel = EvraTo.Framework.Common.Module.ViewModel.HazOcc.HazOccDashboardHeaderDetailViewModel;
 using HazoccDashboardResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HazOcc.HazoccDashboardResponseViewModel;
-using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 namespace EvraTo.Framework.HazOcs.ViewModel.Start
 {
     public class LandingPageViewModel : BaseNavigationViewModel

@@ -152,7 +152,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
         }
 
         public SideFilterViewModel()
-            : base(Services.Default.NavigationContext.DesignContext())
+            : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
@@ -369,7 +369,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
             List<Lookup> reportSeverities = null;
             try
             {
-                reportSeverities = await VMService.DataService.VesselHazoccService.GetIncidentSeverityLookups(token: token);
+                reportSeverities = await VMService.DataService.VesselHazoccService.GetIncidentSeverityLookups(token);
             }
             catch (OperationCanceledException)
             {
@@ -724,7 +724,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start
             List<Lookup> stat = null;
             try
             {
-                stat = await VMService.DataService.VesselHazoccService.GetIncidentStatusLookups(token: token);
+                stat = await VMService.DataService.VesselHazoccService.GetIncidentStatusLookups(token);
             }
             catch (OperationCanceledException)
             {

@@ -36,7 +36,7 @@ using System.Threading;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using System.Dynamic;
 using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
-using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start

@@ -198,5 +198,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         TechnicalDefects,
         PlannedMaintenance_Modules_LubeOillSupplyOrders,
         PlannedMaintenance_Orders_LineItem,
+        HAZOCC_REPORT,
+        SEA_PASSAGE,
+        DELAY_EVENT,
+        BREAK_IN_PASSAGE,
     }
 }

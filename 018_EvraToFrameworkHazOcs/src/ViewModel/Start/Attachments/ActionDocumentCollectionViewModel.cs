@@ -33,7 +33,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Start.Attachments
         }
 
         public ActionDocumentCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

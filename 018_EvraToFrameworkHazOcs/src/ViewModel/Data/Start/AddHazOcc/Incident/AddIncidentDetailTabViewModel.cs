@@ -732,7 +732,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Incident
                         {
                             VesId = _vesselId,
                             SourceId = imrId,
-                            SourceName = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.HAZOCC_REPORT),
+                            SourceName = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.HAZOCC_REPORT),
                             RelatedId = x.EventId
                         };
 
@@ -751,7 +751,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel.Data.Start.AddHazOcc.Incident
                         }
                         else
                         {
-                            requestModule.RelatedTo = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.ViewModel.Data.Enumerations.VesselModuleAssociationTable.BREAK_IN_PASSAGE);
+                            requestModule.RelatedTo = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationTable.BREAK_IN_PASSAGE);
                             requestModule.AssociationTypeId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Common.VesselModuleAssociationType.HAZOCC_REPORT_HAS_BREAKINPASSAGE);
                         }
                         linkRequest.ModuleAssociations.Add(requestModule);
