@@ -42,7 +42,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/CopyParentReportToChildReport
         /// </summary>
-        Task<object> CopyParentReportToChildReport(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<CopyParentReportToChild>> CopyParentReportToChildReport(CopyParentReportToChild request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/DeleteHazoccAction
@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetHazOccControlRights
         /// </summary>
-        Task<List<string>> GetHazOccControlRights(PagedRequest request, CancellationToken cancellationToken);
+        Task<List<string>> GetHazOccControlRights(HazOccWorkflowRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetHazOccDirectCauses
@@ -247,7 +247,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentDetPerAccById
         /// </summary>
-        Task<object> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken);
+        Task<EvraTo.Contracts.DtoClasses.IncidentDetailedPerAcc> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentDetailedConditions
@@ -292,7 +292,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged
         /// </summary>
-        Task<object> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken);
+        Task<PagedResponse<List<IncidentPreview>>> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHazoccAPI/GetIncidentSeverityDescription
@@ -703,6 +703,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// POST api/v1/VesselHazoccAPI/SavePassengerAccidentDetail
         /// </summary>
         Task<UpdateResponse<HazOccPassengerAccidentDetail>> SavePassengerAccidentDetail(HazOccPassengerAccidentDetail entity, bool value, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselHazoccAPI/SavePassengerDoctorsReport
+        /// </summary>
+        Task<UpdateResponse<PassengerDoctorsReport>> SavePassengerDoctorsReport(PassengerDoctorsReport entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHazoccAPI/SavePassengerTreatmentDetail

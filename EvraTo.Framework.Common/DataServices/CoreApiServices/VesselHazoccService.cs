@@ -48,9 +48,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselHazoccAPI/CompleteHazOccReport", entity, cancellationToken);
         }
 
-        public Task<object> CopyParentReportToChildReport(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CopyParentReportToChild>> CopyParentReportToChildReport(CopyParentReportToChild request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/CopyParentReportToChildReport", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CopyParentReportToChild>, CopyParentReportToChild>("api/v1/VesselHazoccAPI/CopyParentReportToChildReport", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteHazoccAction(object iaeId, CancellationToken cancellationToken)
@@ -98,9 +98,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<GroupedItemSummary>, object>("api/v1/VesselHazoccAPI/GetFilteredIncidentPreviewGroupInfo", new { incidentFilter, item }, cancellationToken);
         }
 
-        public Task<List<string>> GetHazOccControlRights(PagedRequest request, CancellationToken cancellationToken)
+        public Task<List<string>> GetHazOccControlRights(HazOccWorkflowRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<string>, PagedRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
+            return this.PostAsJSon<List<string>, HazOccWorkflowRequest>("api/v1/VesselHazoccAPI/GetHazOccControlRights", request, cancellationToken);
         }
 
         public Task<HazOccDirectCause> GetHazOccDirectCauses(object identifier, object value, CancellationToken cancellationToken)
@@ -253,9 +253,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<IncidentDataLight>>, object>("api/v1/VesselHazoccAPI/GetIncidentDataLightPaged", new { request, incidentFilter }, cancellationToken);
         }
 
-        public Task<object> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken)
+        public Task<EvraTo.Contracts.DtoClasses.IncidentDetailedPerAcc> GetIncidentDetPerAccById(object identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHazoccAPI/GetIncidentDetPerAccById?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<EvraTo.Contracts.DtoClasses.IncidentDetailedPerAcc>("api/v1/VesselHazoccAPI/GetIncidentDetPerAccById?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<List<IncidentDetConditions>> GetIncidentDetailedConditions(string codeType, string identifier, CancellationToken cancellationToken)
@@ -298,9 +298,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<IncidentPreview>, IncidentFilter>(string.Format("api/v1/VesselHazoccAPI/GetIncidentPreviewsForParent?reportID={0}", QueryString.Value(reportID)), hazOccFilter, cancellationToken);
         }
 
-        public Task<object> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<IncidentPreview>>> GetIncidentPreviewsPaged(PagedRequest request, IncidentFilter filter, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged", new { request, filter }, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<IncidentPreview>>, object>("api/v1/VesselHazoccAPI/GetIncidentPreviewsPaged", new { request, filter }, cancellationToken);
         }
 
         public Task<string> GetIncidentSeverityDescription(string potentialSeverity, CancellationToken cancellationToken)
@@ -711,6 +711,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<UpdateResponse<HazOccPassengerAccidentDetail>> SavePassengerAccidentDetail(HazOccPassengerAccidentDetail entity, bool value, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<UpdateResponse<HazOccPassengerAccidentDetail>, HazOccPassengerAccidentDetail>(string.Format("api/v1/VesselHazoccAPI/SavePassengerAccidentDetail?value={0}", QueryString.Value(value)), entity, cancellationToken);
+        }
+
+        public Task<UpdateResponse<PassengerDoctorsReport>> SavePassengerDoctorsReport(PassengerDoctorsReport entity, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<PassengerDoctorsReport>, PassengerDoctorsReport>("api/v1/VesselHazoccAPI/SavePassengerDoctorsReport", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<PassengerTreatmentDetail>> SavePassengerTreatmentDetail(PassengerTreatmentDetail entity, bool value, CancellationToken cancellationToken)

@@ -19,7 +19,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
-using EvraTo.Framework.Security;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +36,7 @@ using System.Threading;
 using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 using System.Dynamic;
 using VesselPreview = EvraTo.DataServices.Shared.Contracts.Vessel.VesselPreview;
-using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 
 namespace EvraTo.Framework.HazOcs.ViewModel.Start
