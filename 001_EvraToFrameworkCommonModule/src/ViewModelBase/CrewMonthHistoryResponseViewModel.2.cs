@@ -1696,7 +1696,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => WorkAndRestStatusDescription, ref _workAndRestStatusDescription, value); }
         }
 
-        public CrewMonthHistoryResponseViewModel(CrewMonthHistoryResponse entity, INavigationContext context, Action onIsWorkAndRestRecordUpdated, bool isStartMarkingDirty)
+        public CrewMonthHistoryResponseViewModel(CrewMonthHistoryResponse entity, INavigationContext context, Action onIsWorkAndRestRecordUpdated, bool isStartMarkingDirty = true)
             : this(entity, context, isStartMarkingDirty)
         {
             // Same as the constructor above, without setting the date.

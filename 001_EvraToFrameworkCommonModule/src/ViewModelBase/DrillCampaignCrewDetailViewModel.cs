@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight.Command;
 using System;
 using EvraTo.Contracts.Custom.DrillCampaign;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -633,6 +634,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => AttendeeCompletionDate);
                 }
             }
+        }
+
+        /// <summary>
+        /// Wraps a crew attendee the service returned.
+        /// </summary>
+        public DrillCampaignCrewDetailViewModel(DrillCampaignCrewDetail entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnInitialised();
         }
 
         /// <summary>

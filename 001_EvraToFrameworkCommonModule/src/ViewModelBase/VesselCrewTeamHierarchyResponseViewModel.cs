@@ -160,6 +160,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => IsSelectionEnable, ref _isSelectionEnable, value); }
         }
 
+        /// <summary>
+        /// Whether the team's node is expanded in the hierarchy tree.
+        /// </summary>
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set { Set(() => IsExpanded, ref _isExpanded, value); }
+        }
+
         public SpecialisedObservableCollection<VesselCrewTeamHierarchyResponseViewModel> ChildDetail
         {
             get { return _childDetail; }

@@ -3034,6 +3034,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CRPTLisitingHazocc,
             CRPTHazoccDtlsPdfAndExl,
             ACCIDENT_WIS_PAS,
+            AdminReport,
+            AllCrewILOReport,
+            AppMonthlyBlankTemplate,
+            CrewDailyRequiredHours,
+            CrewHoursILO,
+            CrewMonthlyReport,
+            CrewMonthlyReportByDepartmentRankForVessel,
+            Crew_ILO,
+            DepartmentReportGenerator,
+            Individual_Monthly,
+            MonthlyMusterBlankTemplate,
+            Monthly_Blank,
+            Monthly_Blank_Template_WorkAndRest,
+            WorkAndRestIndividualMonthlyHours,
+            WorkAndRestIndividualMonthlyHoursExcel,
+            WorkAndRest_Individual_Monthly_Hours_Report,
         }
     }
 }

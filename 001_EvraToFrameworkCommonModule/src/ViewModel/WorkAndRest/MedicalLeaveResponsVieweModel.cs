@@ -230,6 +230,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
             }
         }
         /// <summary>
+        /// Wraps an entity the service returned; OnCreated runs before OnInitialised.
+        /// </summary>
+        public MedicalLeaveResponsVieweModel(MedicalLeaveResponse entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// A fresh empty entity is always wrapped here, so every property starts at its default
         /// until set. OnCreated runs before OnInitialised, so setup that depends on creation must
         /// go in the second hook.

@@ -217,6 +217,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         }
 
         /// <summary>
+        /// Wraps an entity the service returned; OnCreated runs before OnInitialised.
+        /// </summary>
+        public RemoveDrillHoursResponseViewModel(RemoveDrillHoursResponse entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// A fresh empty entity is wrapped, so WorkTransactionDetails is whatever the entity's
         /// constructor leaves it as.
         /// </summary>

@@ -111,6 +111,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkAndRest
         }
 
         /// <summary>
+        /// Wraps an entity the service returned; OnCreated runs before OnInitialised.
+        /// </summary>
+        public WorkAndRestDrillResponseViewModel(WorkAndRestDrillResponse entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// A new empty entity is wrapped; OnCreated runs before OnInitialised.
         /// </summary>
         public WorkAndRestDrillResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new WorkAndRestDrillResponse(), context, true, isStartMarkingDirty, true)

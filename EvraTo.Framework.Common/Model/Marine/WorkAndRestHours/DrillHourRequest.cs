@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.Marine.Enumerations;
 
 namespace EvraTo.Framework.Common.Model.Marine.WorkAndRestHours
 {
@@ -7,7 +8,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkAndRestHours
     public class DrillHourRequest
     {
         [DataMember]
-        public string HourOfDay { get; set; }
+        public HourOfDay HourOfDay { get; set; }
         [DataMember]
         public int ValueCount { get; set; }
         [DataMember]

@@ -22,6 +22,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Module.ViewModel.VesselReports;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using Services = EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {
     public class AdminCrewILOReportViewModel : BaseNavigationViewModel

@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

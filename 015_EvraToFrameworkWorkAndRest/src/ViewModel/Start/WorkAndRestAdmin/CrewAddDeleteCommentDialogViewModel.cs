@@ -292,6 +292,30 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         #endregion Commands
 
         #region Internal Methods
+        /// <summary>
+        /// A click on a day cell makes it the selected day: it is highlighted, its date is shown,
+        /// a comment may be added only to a day inside the crew member's service, and the day's
+        /// comment history is loaded into the panel and the edit box.
+        /// </summary>
+        private void SelectItemsChanged(CrewMonthHistoryResponseViewModel selectedDay)
+        {
+            if (selectedDay == null || selectedDay.Entity == null)
+            {
+                return;
+            }
+            if (_selectedDay != null)
+            {
+                _selectedDay.IsSelected = false;
+            }
+            _selectedDay = selectedDay;
+            _selectedDay.IsSelected = true;
+            _crewWorkAndRestDetails = selectedDay.Entity;
+            SelectedDate = selectedDay.TransactionDate;
+            CanAddComment = selectedDay.IsCommentIgnored;
+            _ = GetCrewHorsComments(selectedDay.Entity);
+            RaiseCommandChanges();
+        }
+
         private void UpdateCommentList()
         {
             // Empty or missing rows, or no selected cell, leave the grid untouched.

@@ -17,7 +17,6 @@ using EvraTo.Framework.Resource;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
 using EvraTo.Framework.Common.Module.ViewModel.Vessel;
-using static EvraTo.Framework.Common.ViewModel.NavigationViewModelBase;
 using System.Threading;
 #endregion
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin

@@ -517,238 +517,51 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 
         private ViewModelCommand.RelayCommand<IEnumerable<GridViewCellInfo>> _mouseUpCommand;
 
-        public ViewModelCommand.RelayCommand<IEnumerable<GridViewCellInfo>> DataTemplateMouseUpCommand
-        {
-            get
-            {
-                return _dataTemplateMouseUpCommand ?? (_dataTemplateMouseUpCommand = new ViewModelCommand.RelayCommand<IEnumerable<GridViewCellInfo>>(DataTemplateMouseUp));
-            }
-        }
-
         private ViewModelCommand.RelayCommand<IEnumerable<GridViewCellInfo>> _dataTemplateMouseUpCommand;
-
-        public ViewModelCommand.RelayCommand UndoCommand
-        {
-            get
-            {
-                return _undoCommand ?? (_undoCommand = new ViewModelCommand.RelayCommand(UndoAction, CanExecuteUndo));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _undoCommand;
 
-        public ViewModelCommand.RelayCommand RedoCommand
-        {
-            get
-            {
-                return _redoCommand ?? (_redoCommand = new ViewModelCommand.RelayCommand(RedoAction, CanExecuteRedo));
-            }
-        }
-        
         private ViewModelCommand.RelayCommand _redoCommand;
-
-        public ViewModelCommand.RelayCommand<CrewDailyHoursResponseViewModel> NavigateCrewHoursCommand
-        {
-            get
-            {
-                return _navigateCrewHoursCommand ?? (_navigateCrewHoursCommand = new ViewModelCommand.RelayCommand<CrewDailyHoursResponseViewModel>(NavigateCrewHours, CanExecuteNavigateCrewHours));
-            }
-        }
 
         private ViewModelCommand.RelayCommand<CrewDailyHoursResponseViewModel> _navigateCrewHoursCommand;
 
-        public ViewModelCommand.RelayCommand ViewRegimeCommand
-        {
-            get
-            {
-                return _viewRegimeCommand ?? (_viewRegimeCommand = new ViewModelCommand.RelayCommand(ViewRegimeAction, CanExecuteViewRegime));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _viewRegimeCommand;
-
-        public ViewModelCommand.RelayCommand ChangeRegimeCommand
-        {
-            get
-            {
-                return _changeRegimeCommand ?? (_changeRegimeCommand = new ViewModelCommand.RelayCommand(ChnageRegimeAction, CanExecuteChangeRegime));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _changeRegimeCommand;
 
-        public ViewModelCommand.RelayCommand EditCommand
-        {
-            get
-            {
-                return _editCommand ?? (_editCommand = new ViewModelCommand.RelayCommand(EditAction, CanExecuteEdit));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _editCommand;
-
-        public ViewModelCommand.RelayCommand ApproveCommand
-        {
-            get
-            {
-                // Approve and unapprove share one CanExecute predicate, so both are enabled or
-                // disabled together.
-                return _approveCommand ?? (_approveCommand = new ViewModelCommand.RelayCommand(ApproveAction, CanExecuteRejectApprove));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _approveCommand;
 
-        public ViewModelCommand.RelayCommand UnApproveCommand
-        {
-            get
-            {
-                return _unApproveCommand ?? (_unApproveCommand = new ViewModelCommand.RelayCommand(UnApproveAction, CanExecuteRejectApprove));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _unApproveCommand;
-
-        public ViewModelCommand.RelayCommand CombineCommand
-        {
-            get
-            {
-                return _combineCommand ?? (_combineCommand = new ViewModelCommand.RelayCommand(CombineAction, CanExecuteCombine));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _combineCommand;
         
-        public ViewModelCommand.RelayCommand CommitHoursCommand
-        {
-            get { return _commitHoursCommand ?? (_commitHoursCommand = new ViewModelCommand.RelayCommand(this.CommitHoursAction, this.CanExecuteCommitHours)); }
-        }
-
         private ViewModelCommand.RelayCommand _commitHoursCommand;
-
-        public ViewModelCommand.RelayCommand ClearGridCommand
-        {
-            get { return _clearGridCommand ?? (_clearGridCommand = new ViewModelCommand.RelayCommand(this.ClearAction, this.CanClear)); }
-        }
 
         private ViewModelCommand.RelayCommand _clearGridCommand;
 
-        public ViewModelCommand.RelayCommand SaveCommand
-        {
-            get { return _saveCommand ?? (_saveCommand = new ViewModelCommand.RelayCommand(this.SaveData, this.CanSave)); }
-        }
-
         private ViewModelCommand.RelayCommand _saveCommand;
-
-        public ViewModelCommand.RelayCommand CancelCommand
-        {
-            get { return _cancelCommand ?? (_cancelCommand = new ViewModelCommand.RelayCommand(this.Cancel)); }
-        }
 
         private ViewModelCommand.RelayCommand _cancelCommand;
 
-        public ViewModelCommand.RelayCommand CrewMonthlySummaryReportCommand
-        {
-            get
-            {
-                // Every report command opens a different report hook but uses the same
-                // CanExecuteReport check.
-                return _crewMonthlySummaryReportCommand ?? (_crewMonthlySummaryReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.CrewTimeSheetMonthly),this.CanExecuteReport));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _crewMonthlySummaryReportCommand;
-
-        public ViewModelCommand.RelayCommand CrewDailyHoursReportCommand
-        {
-            get
-            {
-                return _crewDailyHoursReportCommand ?? (_crewDailyHoursReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.CrewTimeSheet), this.CanExecuteReport));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _crewDailyHoursReportCommand;
 
-        public ViewModelCommand.RelayCommand IndividualMonthlyHoursReportCommand
-        {
-            get
-            {
-                return _individualMonthlyHoursReportCommand ?? (_individualMonthlyHoursReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.IndividualMonthlyTimeSheet), this.CanExecuteReport));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _individualMonthlyHoursReportCommand;
-
-        public ViewModelCommand.RelayCommand MonthlyBlankTemplateReportCommand
-        {
-            get
-            {
-                return _monthlyBlankTemplateReportCommand ?? (_monthlyBlankTemplateReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.TimeSheetMonthlyBlankTemplate), this.CanExecuteReport));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _monthlyBlankTemplateReportCommand;
 
-        public ViewModelCommand.RelayCommand CrewILORestReportCommand
-        {
-            get
-            {
-                return _crewILORestReportCommand ?? (_crewILORestReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.CrewILOMonthReportRest), this.CanExecuteReport));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _crewILORestReportCommand;
-
-        public ViewModelCommand.RelayCommand CrewILOWorkReportCommand
-        {
-            get
-            {
-                return _crewILOWorkReportCommand ?? (_crewILOWorkReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.CrewILOMonthReportWork), this.CanExecuteReport));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _crewILOWorkReportCommand;
 
-        public ViewModelCommand.RelayCommand AdminReportCommand
-        {
-            get
-            {
-                return _adminReportCommand ?? (_adminReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.AdminMonthlyReport), this.CanExecuteReport));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _adminReportCommand;
-
-        public ViewModelCommand.RelayCommand VarianceReportCommand
-        {
-            get
-            {
-                return _varianceReportCommand ?? (_varianceReportCommand = new ViewModelCommand.RelayCommand(() => this.OpenReport(HooksConstants.VarianceMonthlyReport), this.CanExecuteReport));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _varianceReportCommand;
 
-        public ViewModelCommand.RelayCommand NavigateResponsibilityCommand
-        {
-            get
-            {
-                // Unlike most commands here, this one has no CanExecute predicate, so it is always
-                // enabled.
-                return _navigateResponsibilityCommand ?? (_navigateResponsibilityCommand = new ViewModelCommand.RelayCommand(() => this.NavigateTeamResponsibility()));
-            }
-        }
-
         private ViewModelCommand.RelayCommand _navigateResponsibilityCommand;
-
-        public ViewModelCommand.RelayCommand RemoveDrillHoursCommand
-        {
-            get
-            {
-                // This command also has no CanExecute predicate.
-                return _removeDrillHoursCommand ?? (_removeDrillHoursCommand = new ViewModelCommand.RelayCommand(RemoveDrillsAction));
-            }
-        }
 
         private ViewModelCommand.RelayCommand _removeDrillHoursCommand;
 

@@ -15,7 +15,6 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Crew;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Contracts.Custom;
-using static EvraTo.DataServices.Shared.Enumerations.General;
 using System.Threading.Tasks;
 using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;

@@ -6,7 +6,6 @@ using EvraTo.Framework.Resource;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Media.Media3D;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.WorkAndRest;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin

@@ -20,6 +20,7 @@ using System.Windows;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Framework.Common.Model.Icons;
 using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
+using Services = EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {
@@ -184,7 +185,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 Departments = new List<Lookup>() { new Lookup() { Description = "Deck" } };
                 SelectedDepartment = Departments.FirstOrDefault();
                 OnboardCrewList = new CrewOfficeList(Services.Default.NavigationContext.DesignContext());
-                OnboardCrewList.Add(new CrewServiceDetailResponseViewModel(new Contracts.Custom.WorkAndRest.CrewServiceDetailResponse(), Services.Default.NavigationContext.DesignContext()) { FirstName = "Sample", Gender = "Male", PcnNumber = "PCN0000001", Surname = "Sailor", DepartmentName = "Deck", RankDescription = "Master", StartDate = DateTime.Now.AddMonths(-8), EndDate = DateTime.Now, Port = "Mumbai" });
+                OnboardCrewList.Add(new CrewServiceDetailResponseViewModel(new CrewServiceDetailResponse(), Services.Default.NavigationContext.DesignContext()) { FirstName = "Sample", Gender = "Male", PcnNumber = "PCN0000001", Surname = "Sailor", DepartmentName = "Deck", RankDescription = "Master", StartDate = DateTime.Now.AddMonths(-8), EndDate = DateTime.Now, Port = "Mumbai" });
             }
         }
         #endregion

@@ -22,6 +22,7 @@ using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Contracts.DtoClasses.ReportLightTypes;
 using EvraTo.DataServices.Shared.Contracts.Vessel;
+using Services = EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {
     /// <summary>

@@ -8,9 +8,6 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.WorkAndRest.ViewModel.Data;
-using AddVesselButtonVisibilityMessage = EvraTo.Framework.WorkAndRest.ViewModel.Mutual.VesselSelection.VesselSelectionListViewModel.AddVesselButtonVisibilityMessage;
-using AddVesselWithoutApprovalButtonVisibilityMessage = EvraTo.Framework.WorkAndRest.ViewModel.Mutual.VesselSelection.VesselSelectionListViewModel.AddVesselWithoutApprovalButtonVisibilityMessage;
-using ComboVisibilityMessage = EvraTo.Framework.WorkAndRest.ViewModel.Selector.VesselSelector.VesselSelectorViewModel.ComboVisibilityMessage;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
 {

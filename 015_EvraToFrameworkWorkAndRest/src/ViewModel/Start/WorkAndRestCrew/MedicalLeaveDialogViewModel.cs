@@ -25,6 +25,7 @@ using Contracts = EvraTo.Contracts.Custom.Common;
 using ContractsWR = EvraTo.Contracts.Custom.WorkAndRest;
 using HazOccCon = EvraTo.Contracts.Custom.HazardousOccurrences;
 using ModuleNavigation = EvraTo.Framework.Common.ModuleNavigation.WorkAndRest;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
 {
