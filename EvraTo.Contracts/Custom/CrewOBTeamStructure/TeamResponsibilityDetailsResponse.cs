@@ -7,11 +7,11 @@ namespace EvraTo.Contracts.Custom.CrewOBTeamStructure
     public class TeamResponsibilityDetailsResponse
     {
         [DataMember]
-        public List<object> TeamCrewDetail { get; set; }
+        public List<TeamCrewDetail> TeamCrewDetail { get; set; }
         [DataMember]
         public bool IsWKRDataAdmin { get; set; }
         [DataMember]
-        public List<object> TeamBerthDetail { get; set; }
+        public List<TeamBerthDetail> TeamBerthDetail { get; set; }
         [DataMember]
         public string CthId { get; set; }
         [DataMember]

@@ -7,6 +7,6 @@ namespace EvraTo.Contracts.Custom.WorkAndRest
     public class CrewMonthHistory
     {
         [DataMember]
-        public List<object> CrewMonthHistoryDetail { get; set; }
+        public List<CrewMonthHistoryResponse> CrewMonthHistoryDetail { get; set; }
     }
 }

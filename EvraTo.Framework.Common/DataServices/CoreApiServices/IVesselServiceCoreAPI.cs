@@ -2141,7 +2141,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetMonthlyCommentHistory
         /// </summary>
-        Task<object> GetMonthlyCommentHistory(CrewMonthHistoryRequest selectedcell, CancellationToken cancellationToken);
+        Task<List<CommentHistoryResponse>> GetMonthlyCommentHistory(CrewMonthHistoryRequest selectedcell, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetMyResponsibleVessels
@@ -2471,7 +2471,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRankDefaultHourDetail
         /// </summary>
-        Task<List<Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken);
+        Task<List<RankDefaultHours>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetRatingFindingList

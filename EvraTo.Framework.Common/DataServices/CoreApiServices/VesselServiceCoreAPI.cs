@@ -2147,9 +2147,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<MaxRiskAndSafetyHeaderResponse, MaxRiskAndSafetyHeaderRequest>("api/v1/VesselAPI/GetMaxRiskAndSafetyForHeader", request, cancellationToken);
         }
 
-        public Task<object> GetMonthlyCommentHistory(CrewMonthHistoryRequest selectedcell, CancellationToken cancellationToken)
+        public Task<List<CommentHistoryResponse>> GetMonthlyCommentHistory(CrewMonthHistoryRequest selectedcell, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CrewMonthHistoryRequest>("api/v1/VesselAPI/GetMonthlyCommentHistory", selectedcell, cancellationToken);
+            return this.PostAsJSon<List<CommentHistoryResponse>, CrewMonthHistoryRequest>("api/v1/VesselAPI/GetMonthlyCommentHistory", selectedcell, cancellationToken);
         }
 
         public Task<List<VesselPreview>> GetMyResponsibleVessels(CancellationToken cancellationToken)
@@ -2477,9 +2477,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<RENTEVIAFuelChangeOver>, GetRENTEVIAFuelChangeOverDetailRequest>("api/v1/VesselAPI/GetRENTEVIAFuelChangeOverDetail", request, cancellationToken);
         }
 
-        public Task<List<Lookup>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken)
+        public Task<List<RankDefaultHours>> GetRankDefaultHourDetail(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<Lookup>, object>("api/v1/VesselAPI/GetRankDefaultHourDetail", request, cancellationToken);
+            return this.PostAsJSon<List<RankDefaultHours>, object>("api/v1/VesselAPI/GetRankDefaultHourDetail", request, cancellationToken);
         }
 
         public Task<List<InspectionRatingFindingDetail>> GetRatingFindingList(InspectionRatingFindingRequest request, CancellationToken cancellationToken)

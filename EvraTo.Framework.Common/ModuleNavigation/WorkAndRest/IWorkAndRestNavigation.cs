@@ -153,7 +153,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <summary>
         /// Opens the view WorkAndRestVarianceReport stands for.
         /// </summary>
-        void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2 = default);
+        void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text2 = default);
 
         /// <summary>
         /// Opens the view WorkAndRestViewCrew stands for.

@@ -59,7 +59,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <summary>
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
-        public object RaiseFilterChanged { get; set; }
+        public System.Action RaiseFilterChanged { get; set; }
 
         /// <summary>
         /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.

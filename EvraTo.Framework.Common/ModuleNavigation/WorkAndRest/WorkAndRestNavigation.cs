@@ -190,9 +190,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         }
 
         /// <inheritdoc />
-        public void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2 = default)
+        public void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text2 = default)
         {
-            Navigate(nameof(WorkAndRestVarianceReport), navigationContext, text, text2);
+            Navigate(nameof(WorkAndRestVarianceReport), navigationContext, value, text2);
         }
 
         /// <inheritdoc />

@@ -192,9 +192,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
              bool isMultiSelect = false,
              bool isRequired = false,
              bool includeNull = false,
-             bool showAllVessels = false)
+             bool showAllVessels = false,
+             bool commonVesselNavigation = true)
           : base(context, selectedVesselChanged, selectItemOnLoad)
         {
+            CommonVesselNavigation = commonVesselNavigation;
             AllowLookup = true;
             _showPurchasingDateColumns = true;
             _isVesselsCurrentlyInManagement = !showAllVessels;
@@ -211,6 +213,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         }
 
         public bool UseExtendedWidth { get; }
+
+        /// <summary>
+        /// Whether the lookup takes part in the common vessel navigation; as its caller passed it.
+        /// </summary>
+        public bool CommonVesselNavigation { get; }
 
         public bool IsNonPoyAddEditInvoice { get; }
 

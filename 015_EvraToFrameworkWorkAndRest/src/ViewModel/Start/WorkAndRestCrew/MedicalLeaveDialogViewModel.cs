@@ -804,7 +804,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew
         {
             AddIsBusy();
             var permissionList = new List<VesselSpecificAttributeType> { VesselSpecificAttributeType.MedicalManager };
-            List<Contracts.VesselSpecificAttribute> attributeList = null;
+            List<Contracts.Custom.Common.VesselSpecificAttribute> attributeList = null;
             try
             {
                 if (!string.IsNullOrWhiteSpace(_vesselId))

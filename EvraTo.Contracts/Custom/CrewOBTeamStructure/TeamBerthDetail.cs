@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.CrewOBTeamStructure
+{
+    [DataContract]
+    public class TeamBerthDetail
+    {
+        [DataMember]
+        public string SvlId { get; set; }
+    }
+}
