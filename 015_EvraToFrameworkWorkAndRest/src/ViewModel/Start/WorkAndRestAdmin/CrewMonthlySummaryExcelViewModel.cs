@@ -41,6 +41,7 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
         private RankLookupControlViewModel _rankLookup;
         private BaseScrollItem<SearchCrewRankResponse> _selectedRank;
         private bool _isRankLookupReadOnly = false;
+        private readonly bool _exportToExcel = true;
         private string _vesselName;
         private string _vesselId = null;
         private RelayCommand _openTeamHierarchyCommand;
@@ -215,6 +216,16 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
             }
             #endregion
         }
+
+        /// <summary>
+        /// The same screen for the printable summary: with exportToExcel false the report keeps its
+        /// stored format.
+        /// </summary>
+        protected CrewMonthlySummaryExcelViewModel(bool exportToExcel)
+            : this()
+        {
+            _exportToExcel = exportToExcel;
+        }
         #endregion
 
         #region Public Methods
@@ -336,8 +347,11 @@ namespace EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin
                 ReportLight reportRequest = await VMService.DataService.ReportMaintainerService.GetReportLightByFilename(ReportMaster.CrewMonthlyReport.GetKeyValue(), token);
                 if (reportRequest != null)
                 {
-                    // The format is forced to Excel whatever the stored report format is.
-                    reportRequest.ReportFormat = ReportExportTypes.Excel;
+                    // For the Excel summary the format is forced to Excel whatever the stored format is.
+                    if (_exportToExcel)
+                    {
+                        reportRequest.ReportFormat = ReportExportTypes.Excel;
+                    }
                     // Parameter names are matched with Contains, so a name holding more than one
                     // key is set by each matching branch in turn. "VesselName" has no "@" prefix,
                     // unlike the others.
