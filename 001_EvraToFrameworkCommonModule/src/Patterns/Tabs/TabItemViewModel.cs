@@ -153,6 +153,25 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether the user may close it and whether it shows its busy ring; the
+        /// nullable flag keeps positional bool arguments on the constructors above.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? isCloseable, bool isRingEnabled = true)
+            : this(navigationContext, title, allowClose: isCloseable == true)
+        {
+            IsRingEnabled = isRingEnabled;
+        }
+
+        /// <summary>
+        /// A tab that is shown in a popup.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? isPopupTab)
+            : this(navigationContext, title)
+        {
+            IsPopupTab = isPopupTab == true;
+        }
+
+        /// <summary>
         /// A tab that says whether it may be configured per client and whether it is enabled; it
         /// never changes on dirty.
         /// </summary>
@@ -284,6 +303,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab was created enabled.
         /// </summary>
         public bool EnableTab { get; }
+
+        /// <summary>
+        /// Whether the tab shows its busy ring.
+        /// </summary>
+        public bool IsRingEnabled { get; }
+
+        /// <summary>
+        /// Whether the tab is shown in a popup.
+        /// </summary>
+        public bool IsPopupTab { get; }
 
         /// <summary>
         /// Design-time constructor; it uses a design context and never subscribes to
