@@ -119,6 +119,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
         #region ctor
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="VesselInspectionItemViewModel"/> class
+        /// without entity (the side list's item type).
+        /// </summary>
+        public VesselInspectionItemViewModel()
+            : base()
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="VesselInspectionItemViewModel"/> class.
         /// </summary>
         /// <param name="entity">The inspection item entity to link.</param>
@@ -447,6 +456,46 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Inspections
             {
                 _isHidden = value;
                 RaisePropertyChanged(() => IsHidden);
+            }
+        }
+
+        public string ScreeningStatusDescription
+        {
+            get { return _screeningStatusDescription; }
+            set
+            {
+                _screeningStatusDescription = value;
+                RaisePropertyChanged(() => ScreeningStatusDescription);
+            }
+        }
+
+        public bool IsVisibleScreeningStatus
+        {
+            get { return _isVisibleScreeningStatus; }
+            set
+            {
+                _isVisibleScreeningStatus = value;
+                RaisePropertyChanged(() => IsVisibleScreeningStatus);
+            }
+        }
+
+        public bool ShowScreeningCompany
+        {
+            get { return _showScreeningCompany; }
+            set
+            {
+                _showScreeningCompany = value;
+                RaisePropertyChanged(() => ShowScreeningCompany);
+            }
+        }
+
+        public bool ShowOMSDetails
+        {
+            get { return _ShowOMSDetails; }
+            set
+            {
+                _ShowOMSDetails = value;
+                RaisePropertyChanged(() => ShowOMSDetails);
             }
         }
 

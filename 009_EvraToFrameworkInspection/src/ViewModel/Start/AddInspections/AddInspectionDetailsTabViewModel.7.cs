@@ -19,7 +19,6 @@ using EvraTo.Contracts.Custom.Marine;
 using EvraTo.Contracts.Custom.Security;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Module.ViewModel.InspectionManager;
-using static EvraTo.Framework.Common.Module.ViewModelBase.ExportMongoDBEventHandler;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
 {

@@ -7,7 +7,6 @@ using EvraTo.Framework.Common.ViewModel;
 using System;
 using DevExpress.Mvvm;
 using EvraTo.Framework.Common.Module.Model;
-using static EvraTo.Framework.Common.Module.ViewModelBase.ExportMongoDBEventHandler;
 
 namespace EvraTo.Framework.Inspection.ViewModel.Start.AddInspections
 {

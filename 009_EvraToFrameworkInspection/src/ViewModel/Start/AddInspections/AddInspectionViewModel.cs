@@ -20,7 +20,6 @@ using EvraTo.Framework.Common.Module.ViewModel.CommonLinkFindingWizard;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
-using EvraTo.Framework.Common.ViewModel.BaseWrapper;
 using EvraTo.Framework.Inspection.ViewModel.Data;
 using EvraTo.Contracts.Custom.VoyageReporting;
 using EvraTo.DataServices.Shared.Enumerations.Common;

@@ -2,7 +2,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
 {
     using Common.Module.ViewModel.DefectManager;
     using Common.Services;
-    using Common.UIHelper;
     using Common.ViewModel;
     using Contracts.Custom.Common;
     using Contracts.DtoClasses;
@@ -12,7 +11,6 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.Findings
     using DataServices.Shared.Enumerations.Vessel;
     using Framework.Common.Module.Patterns.Tabs;
     using Framework.Common.Module.ViewModelBase;
-    using Framework.Common.Module.ViewModelBase.BaseWrappers;
     using Framework.Common.Model;
     using Framework.Common.Model.Marine.Common;
     using Framework.Common.Model.Marine.DefectManager;
