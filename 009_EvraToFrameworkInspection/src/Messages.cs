@@ -297,5 +297,6 @@ namespace EvraTo.Framework.Inspection
             "Section wise photograph report request generated successfully.";
         public static string InspectionSectionWiseReportDownloadFailureMessage =
             "Section wise photograph report request generation failed.";
+        public const string DateBlankMessage = "Date cannot be blank.";
     }
 }

@@ -86,7 +86,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public bool IsInspectedByShipStaff { get; set; }
         [DataMember]
-        public string OfficeReviewerDetail { get; set; }
+        public List<EvraTo.Contracts.Custom.Maintainer.VesselInspectionOfficeReviewerDetail> OfficeReviewerDetail { get; set; }
         [DataMember]
         public byte? RefusalofAccessIssued { get; set; }
         [DataMember]
@@ -100,13 +100,13 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public bool? IsInternalType { get; set; }
         [DataMember]
-        public string MappedQuestions { get; set; }
+        public List<EvraTo.Contracts.Custom.Marine.MarineQuestionAnswerDetailResponse> MappedQuestions { get; set; }
         [DataMember]
         public string PortName { get; set; }
         [DataMember]
         public byte ReportRequired { get; set; }
         [DataMember]
-        public List<object> ScheduleDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.Inspections.InspectionScheduleDetail> ScheduleDetails { get; set; }
         [DataMember]
         public string StatusId { get; set; }
         [DataMember]

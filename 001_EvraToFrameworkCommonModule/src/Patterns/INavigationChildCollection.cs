@@ -16,5 +16,10 @@ namespace EvraTo.Framework.Common.Module.Patterns
         void Clear();
 
         void AddRange(IEnumerable items);
+
+        /// <summary>
+        /// Gets the number of items in the collection.
+        /// </summary>
+        int Count { get; }
     }
 }

@@ -133,5 +133,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             });
         }
         #endregion
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="CrewRankGroupsViewModel"/> over an existing entity.
+        /// </summary>
+        public CrewRankGroupsViewModel(CrewRankGroups entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+}
 }

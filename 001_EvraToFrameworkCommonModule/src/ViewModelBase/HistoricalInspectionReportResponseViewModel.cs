@@ -21,6 +21,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private string _reportDescription;
 
+        /// <summary>
+        /// Gets or sets the label the report is listed under (e.g. "Current Report" or "Mar 2023").
+        /// </summary>
+        public string ReportDescription
+        {
+            get { return _reportDescription; }
+            set
+            {
+                _reportDescription = value;
+                this.RaisePropertyChanged(() => this.ReportDescription);
+            }
+        }
+
         public string VstId
         {
             get

@@ -362,5 +362,21 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IntervalDesc);
             }
         }
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionOverviewPendingClosureResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionOverviewPendingClosureResponseViewModel(InspectionOverviewPendingClosureResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionOverviewPendingClosureResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionOverviewPendingClosureResponseViewModel(InspectionOverviewPendingClosureResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+}
 }

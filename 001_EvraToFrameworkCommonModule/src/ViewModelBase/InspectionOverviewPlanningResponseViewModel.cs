@@ -1011,5 +1011,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionOverviewPlanningResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionOverviewPlanningResponseViewModel(Contracts.Custom.Inspections.InspectionOverviewPlanningResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+}
 }

@@ -67,5 +67,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Location);
             }
         }
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionRatingHistoryDetailViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionRatingHistoryDetailViewModel(InspectionRatingHistoryDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+}
 }

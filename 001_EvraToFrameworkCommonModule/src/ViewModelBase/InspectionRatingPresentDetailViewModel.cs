@@ -418,5 +418,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ShowRatingDetails);
             }
         }
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionRatingPresentDetailViewModel"/> over a new entity.
+        /// </summary>
+        public InspectionRatingPresentDetailViewModel(INavigationContext context)
+            : base(new InspectionRatingPresentDetail(), context, true, true, true)
+        {
+            OnInitialised();
+        }
+}
 }

@@ -229,5 +229,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PotentialRiskFullDescription);
             }
         }
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionReferenceQuestionResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionReferenceQuestionResponseViewModel(InspectionReferenceQuestionResponse entity, Services.INavigationContext context) : this(entity, context, true)
+        {
+        }
+}
 }

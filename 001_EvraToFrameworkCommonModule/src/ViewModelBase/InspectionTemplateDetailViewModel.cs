@@ -296,6 +296,29 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #region Constructor
         /// <summary>
+        /// Initializes a new instance of <see cref="InspectionTemplateDetailViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionTemplateDetailViewModel(InspectionTemplateDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionTemplateDetailViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionTemplateDetailViewModel(InspectionTemplateDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionTemplateDetailViewModel"/> over a new entity.
+        /// </summary>
+        public InspectionTemplateDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        /// <summary>
         /// Always wraps a new InspectionTemplateDetail. Validation rules and the initial status are
         /// set up in OnInitialised.
         /// </summary>

@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// <summary>
         /// An attribute can be ticked only outside view mode.
         /// </summary>
-        public InspectionTemplateSectionAttributeViewModel(InspectionTemplateSectionAttribute entity, INavigationContext context, bool isStartMarkingDirty, bool isViewMode)
+        public InspectionTemplateSectionAttributeViewModel(InspectionTemplateSectionAttribute entity, INavigationContext context, bool isStartMarkingDirty, bool isViewMode = false)
             : base(entity, context, false, isStartMarkingDirty)
         {
             _isAttributeEnabled = !isViewMode;

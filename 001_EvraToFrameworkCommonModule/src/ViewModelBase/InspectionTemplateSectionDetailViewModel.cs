@@ -415,6 +415,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        /// <summary>
+        /// Wraps a new empty entity that marks itself dirty from the start.
+        /// </summary>
+        public InspectionTemplateSectionDetailViewModel(INavigationContext context) : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps an existing section for editing (not in view mode), marking it dirty from the start.
+        /// </summary>
+        public InspectionTemplateSectionDetailViewModel(InspectionTemplateSectionDetail entity, INavigationContext context) : this(context, entity, false, true)
+        {
+        }
         #endregion
         #region Private Methods
         private void OnInitialised()

@@ -455,7 +455,79 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public string DefectStatusDescription { get => _defectStatusDescription; set => _defectStatusDescription = value; }
         public string DefectStatusId { get => _defectStatusId; set => _defectStatusId = value; }
-        public bool IsDeleted { get => _isDeleted; set => _isDeleted = value; }
+        public bool IsDeleted
+        {
+            get => _isDeleted;
+            set
+            {
+                // The owner's callback runs only on a real change of the flag.
+                if (_isDeleted != value)
+                {
+                    _isDeleted = value;
+                    OnDeletedChanged?.Invoke();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Called whenever IsDeleted actually changes.
+        /// </summary>
+        public Action OnDeletedChanged;
+
+        private string _additionalDetail;
+        private Guid _additionalDetailRowIdentifier;
+
+        public string AdditionalDetail
+        {
+            get { return _additionalDetail; }
+            set { Set(() => AdditionalDetail, ref _additionalDetail, value); }
+        }
+
+        public Guid AdditionalDetailRowIdentifier
+        {
+            get { return _additionalDetailRowIdentifier; }
+            set { Set(() => AdditionalDetailRowIdentifier, ref _additionalDetailRowIdentifier, value); }
+        }
+
+        public string Responsibility
+        {
+            get { return Entity == null ? null : Entity.Responsibility; }
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Object.Equals(Entity.Responsibility, value))
+                {
+                    Entity.Responsibility = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => Responsibility);
+            }
+        }
+
+        public string ComponentName
+        {
+            get { return Entity == null ? null : Entity.ComponentName; }
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Object.Equals(Entity.ComponentName, value))
+                {
+                    Entity.ComponentName = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => ComponentName);
+            }
+        }
         public int? RescheduleCount
         {
             get { return Entity == null ? null : Entity.RescheduleCount; }

@@ -205,5 +205,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => RiskRatingFullDescription);
             }
         }
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="RiskRatingDetailViewModel"/> over an existing entity.
+        /// </summary>
+        public RiskRatingDetailViewModel(RiskRatingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+}
 }

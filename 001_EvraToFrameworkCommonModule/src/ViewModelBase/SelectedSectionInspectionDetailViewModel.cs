@@ -125,5 +125,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="SelectedSectionInspectionDetailViewModel"/> over an existing entity.
+        /// </summary>
+        public SelectedSectionInspectionDetailViewModel(SelectedSectionInspectionDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+}
 }

@@ -149,5 +149,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="ValidateInspectionReportResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public ValidateInspectionReportResponseViewModel(ValidateInspectionReportResponse entity, EvraTo.Framework.Common.Services.INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="ValidateInspectionReportResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public ValidateInspectionReportResponseViewModel(ValidateInspectionReportResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Gets whether the executive summary counts as missing (see IsSummaryMissingCheck).
+        /// </summary>
+        public bool IsSummaryMissing
+        {
+            get { return IsSummaryMissingCheck(); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the executive summary is shown for the report.
+        /// </summary>
+        public bool IsExecutiveSummaryVisible
+        {
+            get { return _isExecutiveSummaryVisible; }
+            set
+            {
+                _isExecutiveSummaryVisible = value;
+                RaisePropertyChanged(() => IsExecutiveSummaryVisible);
+            }
+        }
+}
 }

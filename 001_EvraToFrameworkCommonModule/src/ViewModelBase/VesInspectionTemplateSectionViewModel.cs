@@ -610,6 +610,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool IsTopSectionHeader
+        {
+            get { return _isTopSectionHeader; }
+            set
+            {
+                _isTopSectionHeader = value;
+                RaisePropertyChanged(() => IsTopSectionHeader);
+            }
+        }
+
+        public bool IsExpanded
+        {
+            get { return _isExpanded; }
+            set
+            {
+                _isExpanded = value;
+                RaisePropertyChanged(() => IsExpanded);
+            }
+        }
+
         public bool IsSection
         {
             get { return _isSection; }

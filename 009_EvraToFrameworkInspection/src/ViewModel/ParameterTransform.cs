@@ -209,7 +209,7 @@ namespace EvraTo.Framework.Inspection.ViewModel
             try
             {
                 IDataService service = this.VMService.DataService;
-                var response = await service.VesselServiceCoreAPI.GetVesselInspectionNavigationParameterDetail(new VesInspectionNavigationParameterRequest { InspectionId = inspectionId }, cancelationToken: cancelToken);
+                var response = await service.VesselServiceCoreAPI.GetVesselInspectionNavigationParameterDetail(new VesInspectionNavigationParameterRequest { InspectionId = inspectionId }, cancelToken);
                 return response;
             }
             catch (OperationCanceledException)

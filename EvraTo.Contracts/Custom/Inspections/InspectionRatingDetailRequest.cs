@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.Inspections
         [DataMember]
         public string SectionId { get; set; }
         [DataMember]
-        public string Questions { get; set; }
+        public System.Collections.Generic.List<InspectionRatingQuestionDetail> Questions { get; set; }
         [DataMember]
         public string VstId { get; set; }
         [DataMember]

@@ -14,7 +14,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public DateTime? StartDate { get; set; }
         [DataMember]
-        public InspectionsFilter InspectionsFilter { get; set; }
+        public InspectionsFilter? InspectionsFilter { get; set; }
         [DataMember]
         public bool IsAllSelected { get; set; }
         [DataMember]
@@ -72,7 +72,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string VesselFlag { get; set; }
         [DataMember]
-        public VesselType VesselType { get; set; }
+        public string VesselType { get; set; }
         [DataMember]
         public string Where { get; set; }
         [DataMember]

@@ -1521,7 +1521,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetHistoricalInspectionReport
         /// </summary>
-        Task<List<HistoricalInspectionReportResponse>> GetHistoricalInspectionReport(InspectionReportRatingRequest request, CancellationToken cancellationToken);
+        Task<List<HistoricalInspectionReportResponse>> GetHistoricalInspectionReport(EvraTo.Contracts.Custom.Inspections.HistoricalInspectionReportRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetHistoricalRatings
@@ -2336,7 +2336,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetPhotograhsToDownload
         /// </summary>
-        Task<UpdateResponse<bool>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Inspections.DownloadPhotographResponse>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetPortAgentDetail
@@ -2636,7 +2636,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetRiskRatingDetail
         /// </summary>
-        Task<List<InspectionIsmCodeResponse>> GetRiskRatingDetail(object req, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Inspections.RiskRatingDetail>> GetRiskRatingDetail(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetRiskTypeDetail
@@ -3841,7 +3841,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveSireInspectionAndFindingsImportLogs
         /// </summary>
-        Task<object> RetrieveSireInspectionAndFindingsImportLogs(object request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Contracts.Custom.Inspections.SireUploadLog>> RetrieveSireInspectionAndFindingsImportLogs(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/RetrieveSireInspectionImportLogs
@@ -4211,7 +4211,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSireInspection
         /// </summary>
-        Task<object> SaveSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/SaveSparePartDetail

@@ -1527,9 +1527,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HierarchyExplorerMappingDetail>, GetHierarchyExplorerMappingRequest>("api/v1/VesselAPI/GetHierarchyExplorerMapping", request, cancellationToken);
         }
 
-        public Task<List<HistoricalInspectionReportResponse>> GetHistoricalInspectionReport(InspectionReportRatingRequest request, CancellationToken cancellationToken)
+        public Task<List<HistoricalInspectionReportResponse>> GetHistoricalInspectionReport(EvraTo.Contracts.Custom.Inspections.HistoricalInspectionReportRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<HistoricalInspectionReportResponse>, InspectionReportRatingRequest>("api/v1/VesselAPI/GetHistoricalInspectionReport", request, cancellationToken);
+            return this.PostAsJSon<List<HistoricalInspectionReportResponse>, EvraTo.Contracts.Custom.Inspections.HistoricalInspectionReportRequest>("api/v1/VesselAPI/GetHistoricalInspectionReport", request, cancellationToken);
         }
 
         public Task<List<HistoricalInspectionReportResponse>> GetHistoricalRatings(HistoricalRatingsRequest request, CancellationToken cancellationToken)
@@ -2342,9 +2342,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<CompareVesPerformanceResponse, CompareVesPerformanceRequest>("api/v1/VesselAPI/GetPerformanceDataForCompare", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Inspections.DownloadPhotographResponse>> GetPhotograhsToDownload(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, object>("api/v1/VesselAPI/GetPhotograhsToDownload", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Contracts.Custom.Inspections.DownloadPhotographResponse>, object>("api/v1/VesselAPI/GetPhotograhsToDownload", request, cancellationToken);
         }
 
         public Task<PortCallAgentDetail> GetPortAgentDetail(string posId, CancellationToken cancellationToken)
@@ -2642,9 +2642,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<HazardsDetail>>("api/v1/VesselAPI/GetRiskAssessmentHazardDetail?riskAssessmentVesselId={0}", cancellationToken, QueryString.Value(riskAssessmentVesselId));
         }
 
-        public Task<List<InspectionIsmCodeResponse>> GetRiskRatingDetail(object req, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Inspections.RiskRatingDetail>> GetRiskRatingDetail(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<InspectionIsmCodeResponse>, object>("api/v1/VesselAPI/GetRiskRatingDetail", req, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Contracts.Custom.Inspections.RiskRatingDetail>, object>("api/v1/VesselAPI/GetRiskRatingDetail", req, cancellationToken);
         }
 
         public Task<List<RiskTypeDetail>> GetRiskTypeDetail(CancellationToken cancellationToken)
@@ -3847,9 +3847,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, RetrieveJobRequest>("api/v1/VesselAPI/RetrieveJob", request, cancellationToken);
         }
 
-        public Task<object> RetrieveSireInspectionAndFindingsImportLogs(object request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Contracts.Custom.Inspections.SireUploadLog>> RetrieveSireInspectionAndFindingsImportLogs(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselAPI/RetrieveSireInspectionAndFindingsImportLogs", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Contracts.Custom.Inspections.SireUploadLog>, object>("api/v1/VesselAPI/RetrieveSireInspectionAndFindingsImportLogs", request, cancellationToken);
         }
 
         public Task<List<SireImportLogLight>> RetrieveSireInspectionImportLogs(object request, CancellationToken cancellationToken)
@@ -4217,9 +4217,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<SaveCertificatesOnVesselDetail>, SaveCertificatesOnVesselDetail>(string.Format("api/v1/VesselAPI/SaveShipsureVesselCertificateDetail?value={0}", QueryString.Value(value)), request, cancellationToken);
         }
 
-        public Task<object> SaveSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>> SaveSireInspection(SireInspectionSaveParameters inspection, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, SireInspectionSaveParameters>("api/v1/VesselAPI/SaveSireInspection", inspection, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.Contracts.UpdateResponse<string>, SireInspectionSaveParameters>("api/v1/VesselAPI/SaveSireInspection", inspection, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselInventory>> SaveSparePartDetail(VesselInventory entity, bool value, CancellationToken cancellationToken)

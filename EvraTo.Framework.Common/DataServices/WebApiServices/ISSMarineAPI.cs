@@ -217,7 +217,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetInspectionManagerDashboardDetail
         /// </summary>
-        Task<object> GetInspectionManagerDashboardDetail(InspectionManagerDashboardRequest request, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Marine.InspectionManager.InspectionManagerDashboardDetail> GetInspectionManagerDashboardDetail(InspectionManagerDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetJSADashboardDetail

@@ -222,9 +222,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<HotelDefectWorkBasketResponse>>, object>("api/v1/SSMarineAPI/GetHotelDefectWorkBasket", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetInspectionManagerDashboardDetail(InspectionManagerDashboardRequest request, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Marine.InspectionManager.InspectionManagerDashboardDetail> GetInspectionManagerDashboardDetail(InspectionManagerDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, InspectionManagerDashboardRequest>("api/v1/SSMarineAPI/GetInspectionManagerDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.Framework.Common.Model.Marine.InspectionManager.InspectionManagerDashboardDetail, InspectionManagerDashboardRequest>("api/v1/SSMarineAPI/GetInspectionManagerDashboardDetail", request, cancellationToken);
         }
 
         public Task<List<JobSafetyAnalysisDashboardResponse>> GetJSADashboardDetail(JobSafetyAnalysisDashboardRequest request, CancellationToken cancellationToken)

@@ -6,12 +6,12 @@ namespace EvraTo.Framework.Common.Model.Analysis
     public class PSCInspection
     {
         [DataMember]
-        public string defOverDue { get; set; }
+        public int defOverDue { get; set; }
         [DataMember]
-        public string defout { get; set; }
+        public int defout { get; set; }
         [DataMember]
-        public string vstDetained { get; set; }
+        public int vstDetained { get; set; }
         [DataMember]
-        public string vstRefAcc { get; set; }
+        public int vstRefAcc { get; set; }
     }
 }

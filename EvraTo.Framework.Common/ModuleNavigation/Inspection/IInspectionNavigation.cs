@@ -229,5 +229,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// Opens the view NavigateWorkflowAlertReportView stands for.
         /// </summary>
         void NavigateWorkflowAlertReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateSelectCoverPhotograph stands for.
+        /// </summary>
+        void NavigateSelectCoverPhotograph(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter);
+
+        /// <summary>
+        /// Opens the view NavigateToMultipleInspectionSectionPhotographReportView stands for.
+        /// </summary>
+        void NavigateToMultipleInspectionSectionPhotographReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter);
     }
 }

@@ -284,5 +284,17 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         {
             Navigate(nameof(NavigateWorkflowAlertReportView), navigationContext, parameter);
         }
+
+        /// <inheritdoc />
+        public void NavigateSelectCoverPhotograph(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateSelectCoverPhotograph), navigationContext, parameter);
+        }
+
+        /// <inheritdoc />
+        public void NavigateToMultipleInspectionSectionPhotographReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
+        {
+            Navigate(nameof(NavigateToMultipleInspectionSectionPhotographReportView), navigationContext, parameter);
+        }
     }
 }

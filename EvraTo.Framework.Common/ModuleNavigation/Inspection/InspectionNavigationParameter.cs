@@ -28,7 +28,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets AreAccessible.
         /// </summary>
-        public bool AreAccessible { get; set; }
+        public bool? AreAccessible { get; set; }
 
         /// <summary>
         /// Gets or sets InspectionType.
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets OnSaveChanged.
         /// </summary>
-        public object OnSaveChanged { get; set; }
+        public System.Action<object> OnSaveChanged { get; set; }
 
         /// <summary>
         /// Gets or sets InspectionTypeId.
@@ -143,7 +143,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets OnSaveContinueChanged.
         /// </summary>
-        public object OnSaveContinueChanged { get; set; }
+        public System.Action<object> OnSaveContinueChanged { get; set; }
 
         /// <summary>
         /// Gets or sets Title.
@@ -308,7 +308,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets FindingDetails.
         /// </summary>
-        public object FindingDetails { get; set; }
+        public List<EvraTo.Contracts.Custom.Common.InspectionRatingFindingDetail> FindingDetails { get; set; }
 
         /// <summary>
         /// Gets or sets InspectionDetail.
@@ -403,6 +403,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets ReportTypeList.
         /// </summary>
-        public object ReportTypeList { get; set; }
+        public List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> ReportTypeList { get; set; }
     }
 }

@@ -103,12 +103,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <summary>
         /// Gets or sets SelectedFindingFilter.
         /// </summary>
-        public int SelectedFindingFilter { get; set; }
+        public int? SelectedFindingFilter { get; set; }
 
         /// <summary>
         /// Gets or sets IsInspectionDeleted.
         /// </summary>
-        public object IsInspectionDeleted { get; set; }
+        public bool? IsInspectionDeleted { get; set; }
 
         /// <summary>
         /// Gets or sets MenuType.

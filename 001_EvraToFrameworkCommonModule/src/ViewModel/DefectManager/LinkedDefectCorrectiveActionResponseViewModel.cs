@@ -344,6 +344,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
         #endregion
         #region Constructor
         /// <summary>
+        /// Initializes a new instance of <see cref="LinkedDefectCorrectiveActionResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public LinkedDefectCorrectiveActionResponseViewModel(LinkedDefectCorrectiveActionResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="LinkedDefectCorrectiveActionResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public LinkedDefectCorrectiveActionResponseViewModel(LinkedDefectCorrectiveActionResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Wraps a new empty entity, so Entity is set from the start and property writes apply at
         /// once.
         /// </summary>

@@ -1379,6 +1379,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         #endregion
         #region Constructor
         /// <summary>
+        /// Initializes a new instance of <see cref="InspectionFindingDetailViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionFindingDetailViewModel(InspectionFindingDetail entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionFindingDetailViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionFindingDetailViewModel(InspectionFindingDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// The base receives a fresh InspectionFindingDetail, so Entity is non-null from the start
         /// and the property setters take effect. OnCreated runs before OnInitialised.
         /// </summary>

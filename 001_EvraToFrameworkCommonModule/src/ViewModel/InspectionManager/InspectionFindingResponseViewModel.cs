@@ -761,6 +761,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 
         #region Constructor
         /// <summary>
+        /// Initializes a new instance of <see cref="InspectionFindingResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionFindingResponseViewModel(InspectionFindingResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionFindingResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionFindingResponseViewModel(InspectionFindingResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Always wraps a fresh, empty InspectionFindingResponse, so every wrapped property reads
         /// null or 0 until the entity is filled in. OnCreated runs before OnInitialised.
         /// </summary>

@@ -2394,5 +2394,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         partial void OnIsMotherChanged();
         partial void OnDaughterDueCountChanging(ref Int32 value);
         partial void OnDaughterDueCountChanged();
-    }
+    
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionManagerDashboardResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionManagerDashboardResponseViewModel(InspectionManagerDashboardResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+}
 }

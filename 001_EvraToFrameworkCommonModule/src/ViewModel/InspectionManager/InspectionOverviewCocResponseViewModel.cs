@@ -280,6 +280,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
         
         #endregion Entity Properties
         /// <summary>
+        /// Initializes a new instance of <see cref="InspectionOverviewCocResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionOverviewCocResponseViewModel(InspectionOverviewCocResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="InspectionOverviewCocResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public InspectionOverviewCocResponseViewModel(InspectionOverviewCocResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Initializes a new instance of <see cref="InspectionOverviewCocResponseViewModel"/>
         /// </summary>
 		public InspectionOverviewCocResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new InspectionOverviewCocResponse(), context, true, isStartMarkingDirty, true)

@@ -1326,14 +1326,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.InspectionManager
 
         #region Constructor
 
+        /// <summary>
+        /// Gets whether the rating was built for the summary of its parent report.
+        /// </summary>
+        public bool FromParentSummary { get; private set; }
+
         public InspectionRatingDetailViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new InspectionRatingDetail(), context, true, isStartMarkingDirty)
         {
             OnInitialised();
         }
 
-        public InspectionRatingDetailViewModel(INavigationContext navigationContext, InspectionRatingDetail entity, bool showQuestion, bool isStartMarkingDirty) : base(entity, navigationContext, false, isStartMarkingDirty)
+        public InspectionRatingDetailViewModel(INavigationContext navigationContext, InspectionRatingDetail entity, bool showQuestion, bool isStartMarkingDirty = true, bool fromParentSummary = false) : base(entity, navigationContext, false, isStartMarkingDirty)
         {
             _showQuestions = showQuestion;
+            FromParentSummary = fromParentSummary;
             RaisePropertyChanged(() => ShowQuestions);
             OnInitialised();
         }

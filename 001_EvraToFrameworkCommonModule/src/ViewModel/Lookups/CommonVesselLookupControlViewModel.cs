@@ -34,7 +34,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public bool IsVesselsCurrentlyInManagement => _isVesselsCurrentlyInManagement;
         public bool? AvoidCoyIdCheck => _avoidCoyIdCheck;
         public bool IsVesselsInPurchasingManagement => _isVesselsInPurchasingManagement;
-        public string ImoNumber => _imoNumber;
+        public string ImoNumber { get => _imoNumber; set => _imoNumber = value; }
 
         /// <summary>
         /// The first three overloads always turn lookup on. Fields they do not set stay false or

@@ -96,6 +96,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
                 return GetOrderNumberAndCoyId();
             }
         }
+        private bool _isAddButton;
+
+        /// <summary>
+        /// Gets or sets whether the row stands for the list's add button rather than a requisition.
+        /// </summary>
+        public bool IsAddButton
+        {
+            get
+            {
+                return _isAddButton;
+            }
+            set
+            {
+                Set(() => IsAddButton, ref _isAddButton, value);
+            }
+        }
         private string _additionalDetail;
         public string AdditionalDetail
         {

@@ -116,6 +116,11 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         }
         #endregion
 
+        /// <summary>
+        /// The selection state the children were last added with.
+        /// </summary>
+        private bool _isChildrenSelected;
+
         #region Constructor
         public FindingRootCauseViewModel(INavigationContext context, HazOccStatDetailResponse hazOccStatDetail, bool isStartMarkingDirty)
             : base(context, isStartMarkingDirty)
@@ -131,6 +136,14 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
                 LookupCode = hazOccStatDetail.LookupCode;
                 Children = new SpecialisedObservableCollection<FindingRootCauseViewModel>(NavigationContext);
             }
+        }
+
+        /// <summary>
+        /// A node of the cause tree that does not mark itself dirty, as the tree's own children.
+        /// </summary>
+        public FindingRootCauseViewModel(INavigationContext context, HazOccStatDetailResponse hazOccStatDetail)
+            : this(context, hazOccStatDetail, false)
+        {
         }
 
         public FindingRootCauseViewModel(INavigationContext context, MarineCausationDetail entity)
@@ -170,8 +183,9 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// with no parent becomes a direct child of this node; otherwise only items whose IdaParent
         /// equals this IadId are added.
         /// </summary>
-        public void AddChildren(List<HazOccStatDetailResponse> items, bool isOthersGroupingEnabled = false)
+        public void AddChildren(List<HazOccStatDetailResponse> items, bool isOthersGroupingEnabled = false, bool isSelected = false)
         {
+            _isChildrenSelected = isSelected;
             if (isOthersGroupingEnabled && items != null && items.Any(item => string.IsNullOrWhiteSpace(item.IdaParent)))
             {
                 Children.AddRange(items.Where(x => string.IsNullOrWhiteSpace(x.IdaParent)).Select(x => new FindingRootCauseViewModel(NavigationContext, x, false) { ExternalChanges = RaiseRootCauseAnswerChanged }));

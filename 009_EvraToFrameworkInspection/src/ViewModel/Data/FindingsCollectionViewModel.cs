@@ -549,6 +549,70 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
             // block it.
             return SelectedItem != null && SelectedItem.DateCleared.HasValue && !_inspection.IsDeleted && VMService.ModuleService.GetSecurityKey("Inspection", "2F94CCFC-83D6-4899-BED4-E33723AA5D8C").Permission && AreButtonsAccessible && _isVesselInManagement;
         }
+        private void ReopenFinding()
+        {
+            var result = ReopenFindingAsync();
+        }
+
+        /// <summary>
+        /// Reopens the selected (cleared) finding, then reloads the findings and the inspection's
+        /// counts.
+        /// </summary>
+        private async Task ReopenFindingAsync()
+        {
+            if (SelectedItem == null)
+            {
+                return;
+            }
+
+            _selectedfindingId = SelectedItem.DefId;
+            var token = GetCurrentCancellationToken();
+            AddIsBusy();
+            try
+            {
+                var response = await VMService.DataService.VesselServiceCoreAPI.ReopenFindingAction(SelectedItem.Entity, token);
+                if (response != null && response.RecordsAffected > 0)
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Success, "Finding reopened successfully.");
+                    Refresh();
+                    RaiseCommandChanges();
+                }
+                else
+                {
+                    VMService.DialogService.AlertOnUI(MessageType.Error, "Finding failed to reopen.");
+                }
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                RemoveIsBusy();
+            }
+            RefreshInspectionListing();
+        }
+
+        /// <summary>
+        /// Opens the attachments of the finding; cleared findings keep their documents.
+        /// </summary>
+        private void OpenAttachment(FindingListForInspectionResponseViewModel finding)
+        {
+            if (finding == null)
+            {
+                return;
+            }
+
+            var parameters = new EvraTo.Framework.Common.Module.ViewModel.Data.ViewDocumentsParameters(NavigationContext)
+            {
+                AttachmentsParameters = GetAttachmentParameters(finding.DefId, finding.VesselId, finding.DateCleared),
+                ParentId = ID,
+                SourceId = finding.DefId,
+                TemplateViewModel = new EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentViewModels.InspectionFindingsAttachmentViewModel(NavigationContext, finding),
+                OnSaveAction = Refresh
+            };
+            VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(NavigationContext, parameters);
+        }
+
         private AttachmentParameters GetAttachmentParameters(string sourceId, string vesselId, DateTime? dateCleared)
         {
             return new AttachmentParameters

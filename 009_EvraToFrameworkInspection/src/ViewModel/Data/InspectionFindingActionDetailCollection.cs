@@ -133,7 +133,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// Design-time constructor. It uses the design navigation context and loads no data.
         /// </summary>
         public InspectionFindingActionDetailCollection()
-            : base(Services.Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             { }

@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// Parameterless constructor for the designer; sample rows are added only in design mode.
         /// </summary>
         public OfficeReviewerEditableCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (this.IsInDesignMode)
             {

@@ -734,6 +734,27 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// Attachments can be deleted only while the finding has no cleared date, since the delete
         /// check captures that date.
         /// </summary>
+        /// <summary>
+        /// Opens the attachments of the finding; cleared findings keep their documents.
+        /// </summary>
+        private void OpenAttachment(InspectionRatingFindingDetailViewModel finding)
+        {
+            if (finding == null)
+            {
+                return;
+            }
+
+            var parameters = new EvraTo.Framework.Common.Module.ViewModel.Data.ViewDocumentsParameters(NavigationContext)
+            {
+                AttachmentsParameters = GetAttachmentParameters(finding.FindingId, finding.VesselId, finding.DateCleared),
+                ParentId = ID,
+                SourceId = finding.FindingId,
+                TemplateViewModel = new EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentViewModels.InspectionFindingsAttachmentViewModel(NavigationContext, finding),
+                OnSaveAction = Refresh
+            };
+            VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(NavigationContext, parameters);
+        }
+
         private AttachmentParameters GetAttachmentParameters(string sourceId, string vesselId, DateTime? dateCleared)
         {
             return new AttachmentParameters

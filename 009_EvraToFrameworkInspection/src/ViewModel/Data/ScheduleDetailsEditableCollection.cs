@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Data
         /// so at runtime it starts empty with a design context.
         /// </summary>
         public ScheduleDetailsEditableCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

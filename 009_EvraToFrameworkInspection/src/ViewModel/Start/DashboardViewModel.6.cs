@@ -262,6 +262,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
             EvraTo.DataServices.Shared.Contracts.Common.ControlPermission securityKeyModel = VMService.ModuleService.GetSecurityKey("Inspection", "44EB4995-1607-4AAA-A661-2122F039097F");
             return securityKeyModel.Permission;
         }
+
+        /// <summary>
+        /// Starts the import of an inspection document: the importer begins as soon as it is
+        /// created, and the dashboard is reloaded when it is done.
+        /// </summary>
+        private void ImportDocumentInspection()
+        {
+            var importer = new AddInspections.ImportDocumentInspection(Refresh);
+        }
         #endregion
 
         private bool CanAddInspection()

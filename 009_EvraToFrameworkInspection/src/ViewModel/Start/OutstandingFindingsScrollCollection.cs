@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         /// result.
         /// </summary>
         public OutstandingFindingsScrollCollection()
-            : base(NavigationContext.DesignContext(), false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

@@ -30,5 +30,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         Saved = 16,
         Submitted = 17,
         SubmittedToOffice = 18,
+        Finalize = 19,
     }
 }

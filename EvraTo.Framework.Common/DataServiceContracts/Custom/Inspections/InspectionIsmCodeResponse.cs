@@ -6,7 +6,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Inspections
     public class InspectionIsmCodeResponse
     {
         [DataMember]
-        public bool IsmId { get; set; }
+        public string IsmId { get; set; }
         [DataMember]
         public string IsmCode { get; set; }
     }

@@ -322,6 +322,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         #region Constructors
 
         /// <summary>
+        /// Initializes a new instance of <see cref="DaughterCraftInspectionFindingDetailsResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public DaughterCraftInspectionFindingDetailsResponseViewModel(DaughterCraftInspectionFindingDetailsResponse entity, INavigationContext context) : this(entity, context, true)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="DaughterCraftInspectionFindingDetailsResponseViewModel"/> over an existing entity.
+        /// </summary>
+        public DaughterCraftInspectionFindingDetailsResponseViewModel(DaughterCraftInspectionFindingDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="DaughterCraftInspectionFindingDetailsResponseViewModel" /> class.
         /// </summary>
         public DaughterCraftInspectionFindingDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)

@@ -8,6 +8,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentVie
         /// <summary> backing for inspection finding. </summary>
         private object _finding;
 
+        /// <summary> Creates the view model without finding. </summary>
+        public InspectionFindingsAttachmentViewModel()
+        {
+        }
+
+        /// <summary> Creates the view model of a finding on the given screen. </summary>
+        public InspectionFindingsAttachmentViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object finding)
+            : base(navigationContext)
+        {
+            this._finding = finding;
+        }
+
         /// <summary> property for inspection finding. </summary>
         public object Finding
         {

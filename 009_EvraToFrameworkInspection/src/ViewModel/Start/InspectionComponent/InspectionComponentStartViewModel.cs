@@ -436,7 +436,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
             Messenger.Default.Register<InspectionTemplateResponse>(this, this.ID, GetHierarchy);
             if (this.IsInDesignMode)
             {
-                var designContext = Services.Default.NavigationContext.DesignContext();
+                var designContext = EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext();
             }
         }
 

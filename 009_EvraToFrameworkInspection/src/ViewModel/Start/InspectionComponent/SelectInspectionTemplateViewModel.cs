@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionComponent
             System.Collections.Generic.List<InspectionTemplateResponse> templates = null;
             try
             {
-                templates = await VMService.DataService.VesselServiceCoreAPI.GetAvailableInspectionTemplates(cancelToken:
+                templates = await VMService.DataService.VesselServiceCoreAPI.GetAvailableInspectionTemplates(
                                                                                                                 cancelToken);
 
             }

@@ -286,7 +286,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
         #region Data Access
         private async Task GetInspectionDetail()
         {
-            Inspection inspectionDetail = null;
+            EvraTo.Contracts.DtoClasses.Inspection inspectionDetail = null;
             // Any earlier load's token is released before a new one is made, so each refresh gets
             // its own token.
             ReleaseCurrentCancelationToken();

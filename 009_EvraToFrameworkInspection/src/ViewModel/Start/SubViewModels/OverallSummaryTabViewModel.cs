@@ -105,6 +105,15 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.SubViewModels
         {
             return _inspection != null;
         }
+
+        /// <summary>
+        /// Opens the executive summary of the inspection for editing.
+        /// </summary>
+        private void EditSummary()
+        {
+            var navigationParameter = new EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter { InspectionId = _inspectionId, ParentId = ID };
+            VMService.ModuleNavigationService.Inspection.NavigateUpdateExecutiveSummary(NavigationContext, navigationParameter);
+        }
         private void CopyFindingDetail()
         {
             string copiedText = HTMLToText(Summary);

@@ -67,7 +67,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start.InspectionFindings.Links
             SetTitle(0);
         }
 
-        protected void SetInfoIconText(string infoIconText)
+        protected void SetInfoIconText(string infoIconText = null)
         {
             _infoIconText = infoIconText;
             // A null or whitespace text hides the info icon. Only IsInfoIconVisible is raised, so
