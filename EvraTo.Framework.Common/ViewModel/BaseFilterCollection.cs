@@ -69,5 +69,11 @@ namespace EvraTo.Framework.Common.ViewModel
             ValueChanged = null;
             base.Cleanup();
         }
+        /// <summary>
+        /// Creates the filters without context (design time).
+        /// </summary>
+        protected BaseFilterCollection()
+        {
+        }
     }
 }
