@@ -91,11 +91,12 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Reloads the items: the running load is cancelled and <see cref="Refresh(CancellationToken)"/> runs with a new token.
+        /// Reloads the items: the running load is cancelled, the items are cleared and <see cref="Refresh(CancellationToken)"/> runs with a new token.
         /// </summary>
         public async Task RefreshAsync()
         {
             var token = CreateCurrentCancelationToken();
+            Clear();
             AddIsBusy();
             try
             {

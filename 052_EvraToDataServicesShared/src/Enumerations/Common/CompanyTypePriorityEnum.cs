@@ -3,6 +3,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
     public enum CompanyTypePriorityEnum
     {
         EntityAllAssignedCompanies,
+        [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Urgent Tasks", KeyValue = "1")]
         UrgentTasks,
         AssignedGroupCompanies,
         Company,
@@ -10,6 +11,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         Entity,
         OwnerAndOperator,
         Person,
+        [EvraTo.DataServices.Shared.DataAttributes.EnumValueData(Name = "Priority Tasks", KeyValue = "8")]
         PriorityTasks,
         ProtasVessel,
         Staff,
