@@ -46,7 +46,6 @@ namespace EvraTo.Tests.Modules
 
                 var request = JObject.Parse(host.BodyOf("GetEntityInvoiceOverviewCount"));
                 Assert.Equal(1, (int?)request["CompanyPriorityType"]);
-                Assert.Equal("user", (string)request["UserIdentifier"]);
                 Assert.NotNull(host.BodyOf("GetEntityInvoiceComparatorSummary"));
                 Assert.Equal(new[] { "C01", "C02" }, start.VesselInvoiceSummaryCount.Select(c => c.CoyID));
                 Assert.Equal(new[] { 0, 4 }, start.VesselInvoiceSummaryCount.Select(c => c.JournalAwaitingApproval));

@@ -4,20 +4,29 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.Custom.EntityPurchasing;
+using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Contracts.Crew;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Model.Finance;
+using EvraTo.Framework.Common.Module.ViewModel.Data;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.AuthoriseDispute;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.DeleteInvoice;
+using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Reports;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.AuthoriseDispute;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.ProcessInvoice;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountMapping;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.VesselCashAccountOverview;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -383,6 +392,191 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Contains("Warning: Seafarer not on board.", host.Dialogs.Alerts);
                 Assert.False(refreshed);
+            }
+        }
+
+        [Fact]
+        public async Task AuthorisingAVesselComparatorInvoiceSendsTheCompanysCurrencyWhereItsRateApplies()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("IsAccountingCompanyRateApplicable", "[{\"CoyId\":\"C01\",\"IsAccCompanyRateApplicable\":true}]")
+                    .Answer("GetAccCompanyBasicInfoById", "{\"CoyCurr\":\"EUR\"}")
+                    .Answer("AuthoriseComparatorInvoice", "true");
+                var refreshed = false;
+                var dialog = new AuthoriseDisputeInvoiceViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "AuthoriseDisputeInvoiceView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "SelectedInvoiceDetail", new InvoiceComparatorDetail { InvoiceId = "I5", AccountingCompanyId = "C01", InvoiceNumber = "INV5" } },
+                    { "IsAuthorised", true },
+                    { "Action", new Action(() => refreshed = true) }
+                });
+
+                dialog.Comment = "Received in full";
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => refreshed);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetAccCompanyBasicInfoById?accountingCompanyId=C01"));
+                var request = JObject.Parse(host.BodyOf("AuthoriseComparatorInvoice"));
+                Assert.Equal("I5", (string)request["InvoiceComparatorId"]);
+                Assert.Equal("Received in full", (string)request["Reason"]);
+                Assert.True((bool)request["IsApplicableForAccCompanyRate"]);
+                Assert.Equal("EUR", (string)request["CoyCurrency"]);
+                Assert.Contains("Information: Invoice authorised successfully.", host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task ApprovingInvoicesKeepsOnlyTheRefusedOnesOnTheSummaryWithTheirErrorsAndCounts()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("ApproveInvoices", "[{\"InvoiceHeaderId\":\"H1\",\"IsInvoiceApproved\":true},"
+                    + "{\"InvoiceHeaderId\":\"H2\",\"IsInvoiceApproved\":false,\"ValidationErrors\":[\"Budget exceeded\"]},{\"InvoiceHeaderId\":\"H3\",\"IsInvoiceApproved\":true}]");
+                var context = new NavigationContext("Invoicing", "ApproveInvoiceDialogView");
+                var dialog = new ApproveInvoiceDialogViewModel();
+                dialog.HookContext(context);
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "Status", InvoiceStatus.Requested },
+                    { "Invoices", new[] { "H1", "H2", "H3" }.Select(h => new NonPOInvoiceForApprovalViewModel(new InvoiceForApproval { InvoiceHeaderId = h, AccountingCompanyId = "C01", ApprovalStatus = InvoiceApprovalStatus.AwaitingApproval }, context, null)).ToList() },
+                    { "AwaitingApprovalInvoiceTypeEnum", AwaitingApprovalInvoiceTypeEnum.Invoice }
+                });
+                await ModuleHost.Until(() => dialog.ApproveInvoicesCollection != null);
+
+                Assert.Equal("Approve", dialog.SaveButtonText);
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => dialog.TotalInvoicesCount == 3);
+
+                var request = JObject.Parse(host.BodyOf("ApproveInvoices"));
+                Assert.Equal(new[] { "H1", "H2", "H3" }, request["InvoiceRequests"].Select(i => (string)i["InvoiceHeaderId"]));
+                Assert.False((bool)request["IsPreCodingRequired"]);
+                Assert.Equal("Budget exceeded", dialog.ApproveInvoicesCollection.Single(i => i.InvoiceHeaderId == "H2").Errors.Single());
+                Assert.Single(dialog.ApproveInvoicesCollection);
+                Assert.Equal(new[] { 2, 1, 3 }, new[] { dialog.SuccessfullyPostedInvoicesCount, dialog.FaildPostingInvoicesCount, dialog.TotalInvoicesCount });
+            }
+        }
+
+        [Fact]
+        public async Task SelectedCashAccountsAreCopiedOnlyToAVesselOnTheSourcesChart()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("CopyVesselCashMappedAccountCodes", "true");
+                var dialog = new CopyVesselCashAccountsDialogViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "CopyVesselCashAccountsDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "Source Company", new AccountingCompanyPreviewWrapperViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C01", ChartHeaderId = "CH1" }, dialog.NavigationContext) },
+                    { "Selected Vessel Cash Accounts", new List<string> { "OTA1", "OTA2" } }
+                });
+                Func<string, string, Task> copyTo = async (coyId, chart) =>
+                {
+                    host.Answer("GetAccountingCompanyByCoyId", "{\"AccountingCompanyId\":\"" + coyId + "\",\"ChartHeaderId\":\"" + chart + "\"}");
+                    var alerts = host.Dialogs.Alerts.Count;
+                    dialog.VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { AccountingCompanyId = coyId }));
+                    await ModuleHost.Until(() => host.BodyOf("GetAccountingCompanyByCoyId")?.Contains(coyId) == true && !dialog.IsBusy);
+                    dialog.CopyCommand.Execute(null);
+                    await ModuleHost.Until(() => host.Dialogs.Alerts.Count > alerts);
+                };
+
+                await copyTo("C03", "CH2");
+                Assert.StartsWith("Error: Selected vessel's chart does not match", host.Dialogs.Alerts.Last());
+                Assert.Null(host.BodyOf("CopyVesselCashMappedAccountCodes"));
+
+                await copyTo("C02", "CH1");
+                var request = JObject.Parse(host.BodyOf("CopyVesselCashMappedAccountCodes"));
+                Assert.Equal("C01", (string)request["SourceCoyId"]);
+                Assert.Equal(new[] { "C02" }, request["DestinationCoyIds"].Select(c => (string)c));
+                Assert.Equal(new[] { "OTA1", "OTA2" }, request["SelectedOtaIds"].Select(c => (string)c));
+                Assert.True((bool)request["IsCopySelected"]);
+                Assert.Equal("Copy Selected Vessel Cash Mapped Accounts", dialog.Title);
+            }
+        }
+
+        [Fact]
+        public async Task ClosingTheFailedRecoverySaveSummaryRunsTheCallersAction()
+        {
+            using (new ModuleHost())
+            {
+                var closedWith = false;
+                var summary = new SaveSeafarerRecoverySummaryDialogViewModel();
+                await summary.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "SaveRecoveryErrors", new Dictionary<string, string> { { "R1", "Account closed." } } },
+                    { "OnSaveSummaryDialogCloseAction", new Action(() => closedWith = true) }
+                });
+
+                summary.Close();
+
+                Assert.Equal("Account closed.", summary.SaveRecoveryErrors["R1"]);
+                Assert.True(closedWith);
+            }
+        }
+
+        [Fact]
+        public async Task TheComparatorReportIsQueuedForTheChosenCompanyInTheChosenFormat()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetReportLightByFilename", "{\"ReportParameters\":[{\"ParameterName\":\"@coyId\"},{\"ParameterName\":\"@from\"}]}")
+                    .Answer("InitiateReportRequest", "\"Q1\"");
+                var report = new EntityInvoiceComparatorReportViewModel();
+                report.HookContext(new NavigationContext("Invoicing", "EntityInvoiceComparatorReportView"));
+                await report.OnNavigatedTo(null);
+
+                report.PrintCommand.Execute(null);
+                Assert.Empty(host.Requests);
+
+                report.AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C01" }, report.NavigationContext);
+                report.IsExcel = false;
+                report.IsPDF = true;
+                report.PrintCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("reportName=EntityInvoiceComparator_PDF"));
+                var request = JObject.Parse(host.BodyOf("InitiateReportRequest"));
+                Assert.Equal("PDF", request["ReportFormat"].Type == JTokenType.String ? (string)request["ReportFormat"] : ((ReportExportTypes)(int)request["ReportFormat"]).ToString());
+                Assert.Equal("C01", (string)request["ReportParameters"][0]["ValueToSet"][0]);
+                Assert.False(request["ReportParameters"][1]["ValueToSet"]?.HasValues ?? false);
+                Assert.Equal("Information: Report print request has been queued for processing.", host.Dialogs.Alerts.Single());
+            }
+        }
+
+        [Fact]
+        public async Task RecoveriesAreLinkedToAnInvoiceDetailLineNoneOfThemAlreadyPointsTo()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetEntityInvoiceHeader", "{\"AccountingCompanyID\":\"C01\",\"VoucherNumber\":\"V9\"}")
+                    .Answer("GetEntityInvoiceDetailsPaged", "{\"Result\":[{\"IndId\":\"D1\"},{\"IndId\":\"D2\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}")
+                    .Answer("LinkSeafarerRecoveriesToInvDetails", "true");
+                var dialog = new SeafarerRecoveryInvoiceLinkDialogViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "SeafarerRecoveryInvoiceLinkDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "CoyId", "C01" },
+                    { "VoucherNumber", "V9" },
+                    { "RecoveryList", new List<Tuple<string, string>> { Tuple.Create("R1", "D2"), Tuple.Create("R2", (string)null) } }
+                });
+                await ModuleHost.Until(() => dialog.InvoiceDetails != null && dialog.InvoiceDetails.Count() == 2);
+
+                dialog.InvoiceDetails.SelectedItem = dialog.InvoiceDetails.Single(d => d.IndId == "D2");
+                dialog.LinkCommand.Execute(null);
+
+                Assert.Equal("Warning: 1 seafarer recoverie(s) already linked to the selected Invoice Detail. Please select another detail.", host.Dialogs.Alerts.Single());
+                Assert.Null(host.BodyOf("LinkSeafarerRecoveriesToInvDetails"));
+
+                dialog.InvoiceDetails.SelectedItem = dialog.InvoiceDetails.Single(d => d.IndId == "D1");
+                dialog.LinkCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Count == 2);
+
+                var request = JObject.Parse(host.BodyOf("LinkSeafarerRecoveriesToInvDetails"));
+                Assert.Equal("D1", (string)request["InvoiceDetailLineId"]);
+                Assert.Equal(new[] { "R1", "R2" }, request["SeafarerRecoveryIds"].Select(r => (string)r));
+                Assert.Equal("Info: Recovery line(s) successfully linked to Invoice Detail Line.", host.Dialogs.Alerts.Last());
+                Assert.EndsWith(" - C01", dialog.Title);
             }
         }
     }
