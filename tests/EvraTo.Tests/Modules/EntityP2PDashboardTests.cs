@@ -29,7 +29,8 @@ namespace EvraTo.Tests.Modules
         private static async Task<EntityP2PDashboardStartViewModel> Open(ModuleHost host)
         {
             host.Answer("GetEntityInvoiceOverviewCount", Counts)
-                .Answer("GetEntityGeneralLedgerAwaitingApprovalVoucherList", "[{\"CoyId\":\"C02\",\"VoucherCount\":4},{\"CoyId\":\"C09\",\"VoucherCount\":7}]");
+                .Answer("GetEntityGeneralLedgerAwaitingApprovalVoucherList", "[{\"CoyId\":\"C02\",\"VoucherCount\":4},{\"CoyId\":\"C09\",\"VoucherCount\":7}]")
+                .Answer("GetEntityInvoiceComparatorSummary", "{\"ComparatorAgedLimit\":45}");
             var start = new EntityP2PDashboardStartViewModel();
             start.HookContext(new NavigationContext("EntityP2PDashboard", "EntityP2PDashboardStartView"));
             await start.OnNavigatedTo(null);
@@ -46,7 +47,8 @@ namespace EvraTo.Tests.Modules
 
                 var request = JObject.Parse(host.BodyOf("GetEntityInvoiceOverviewCount"));
                 Assert.Equal(1, (int?)request["CompanyPriorityType"]);
-                Assert.NotNull(host.BodyOf("GetEntityInvoiceComparatorSummary"));
+                Assert.Null((string)JObject.Parse(host.BodyOf("GetEntityInvoiceComparatorSummary"))["Identifier"]);
+                Assert.Equal(45, start.ComparatorInvoiceSummary.ComparatorAgedLimit);
                 Assert.Equal(new[] { "C01", "C02" }, start.VesselInvoiceSummaryCount.Select(c => c.CoyID));
                 Assert.Equal(new[] { 0, 4 }, start.VesselInvoiceSummaryCount.Select(c => c.JournalAwaitingApproval));
                 Assert.Equal(7, start.AllInvoicesSummaryCount.PendingInvoiceCount);

@@ -23,6 +23,7 @@ using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.DeleteI
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.Reports;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.AuthoriseDispute;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceComparator.ProcessInvoice;
+using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.EntityInvoiceManagement.SubViewModels;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.NonPO.SubViewModels;
 using EvraTo.Framework.Invoicing.ViewModel.Start.InvoiceManagement.SeafarerRecoveries;
@@ -577,6 +578,40 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "R1", "R2" }, request["SeafarerRecoveryIds"].Select(r => (string)r));
                 Assert.Equal("Info: Recovery line(s) successfully linked to Invoice Detail Line.", host.Dialogs.Alerts.Last());
                 Assert.EndsWith(" - C01", dialog.Title);
+            }
+        }
+
+        [Fact]
+        public async Task ResolvingAnEntityDisputeWritesToItsRecipientAndSaysTheMemoWasNotMailedWithoutAnAddress()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetEntityDisputeInvRecipient", "{\"UserId\":\"U1\",\"ExternalUserId\":\"X1\",\"UserName\":\"Ann Lee\",\"UserEmail\":\"\"}")
+                    .Answer("EntityDisputeOrResolveDisputeInv", "true");
+                var refreshed = false;
+                var dialog = new EntityDisputeNonPOInvoiceDialogViewModel();
+                dialog.HookContext(new NavigationContext("Invoicing", "EntityDisputeNonPOInvoiceDialogView"));
+                await dialog.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "SelectedInvoiceDetail", new EntityCostApprovalDetailsResult { AccountingCompanyId = "C01", InvoiceHeaderId = "H7", InvoiceHeaderStatus = InvoiceStatus.DISPUTE } },
+                    { "EntityCompanyName", "North" },
+                    { "IsDisputeResolved", true },
+                    { "Action", new Action(() => refreshed = true) },
+                    { "InvoiceTitle", "Resolve Dispute - INV7" }
+                });
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetEntityDisputeInvRecipient?invoiceHeaderId=H7"));
+                dialog.Comments = "Credit note received";
+                dialog.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => refreshed);
+
+                var request = JObject.Parse(host.BodyOf("EntityDisputeOrResolveDisputeInv"));
+                Assert.Equal("H7", (string)request["InvoiceHeaderId"]);
+                Assert.Equal("Credit note received", (string)request["Reason"]);
+                Assert.Equal("U1", (string)request["RecipientUserId"]);
+                Assert.Equal("North", (string)request["CompanyName"]);
+                Assert.True((bool)request["IsDisputeResolved"]);
+                Assert.Equal(new[] { "The memo has been recorded but not sent by mail.", "INFORMATION: Invoice dispute resolved successfully." }, host.Dialogs.Alerts);
             }
         }
     }
