@@ -17,6 +17,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Invoicing.ViewModel.Lookups;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.AuthoriseDispute;
 using EvraTo.Framework.Invoicing.ViewModel.Start.EntityInvoiceComparator.DeleteInvoice;
@@ -612,6 +613,49 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("North", (string)request["CompanyName"]);
                 Assert.True((bool)request["IsDisputeResolved"]);
                 Assert.Equal(new[] { "The memo has been recorded but not sent by mail.", "INFORMATION: Invoice dispute resolved successfully." }, host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task OnlyAnOpenAdvanceInTheInvoicesCurrencyIsLinkedAndOnlyUpToTheLimit()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetGlobalSetting", "{\"GblSettings\":{\"GBL_FN_AdvancesLinkedLimit\":\"2\"}}")
+                    .Answer("GetAgentAdvanceInvoices", "{\"Result\":[{\"VoucherNumber\":\"A1\",\"Currency\":\"USD\",\"StatusNo\":30,\"SupplierId\":\"S1\"},"
+                        + "{\"VoucherNumber\":\"A2\",\"Currency\":\"EUR\",\"StatusNo\":30,\"SupplierId\":\"S1\"}],\"PageNumber\":1,\"PageSize\":50,\"TotalPages\":1,\"TotalRecords\":2}");
+                InvoiceHeaderViewModel linked = null;
+                var linkedAlready = new List<string> { "A0" };
+                var lookup = new AgentAdvancesLookupViewModel();
+                lookup.HookContext(new NavigationContext("Invoicing", "AgentAdvancesLookupView"));
+                await lookup.OnNavigatedTo(new Dictionary<string, object>
+                {
+                    { "ActionForAddingAgents", new Action<InvoiceHeaderViewModel>(a => linked = a) },
+                    { "CurrencyId", "USD" },
+                    { "InvoiceLookupRequest", new InvoiceLookupRequest { AccountingCompanyId = "C01", SupplierId = "S1" } },
+                    { "SelectedAdvances", linkedAlready }
+                });
+                await ModuleHost.Until(() => lookup.AdvancesLinkedLimit == 2);
+                lookup.SearchCommand.Execute(null);
+                await ModuleHost.Until(() => lookup.AgentAdvancesList.Count() == 2);
+                Action<string> select = voucher =>
+                {
+                    lookup.AgentAdvancesList.SelectedItem = lookup.AgentAdvancesList.Single(a => a.VoucherNumber == voucher);
+                    lookup.SelectCommand.Execute(null);
+                };
+
+                select("A2");
+                Assert.Contains("Advance currency 'EUR' is different from invoice currency 'USD'.", host.Dialogs.Alerts.Single());
+                Assert.Null(linked);
+
+                select("A1");
+                Assert.Equal("A1", linked?.VoucherNumber);
+
+                linked = null;
+                linkedAlready.Add("A9");
+                select("A1");
+                Assert.Equal("Cannot link more than 2 advances.", host.Dialogs.Alerts.Last());
+                Assert.Null(linked);
             }
         }
     }

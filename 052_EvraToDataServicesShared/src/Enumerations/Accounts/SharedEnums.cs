@@ -221,6 +221,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         New = 45,
         OnHold = 46,
         OnHoldPayment = 47,
+        [EnumValueData(Name = "Open", KeyValue = "30")]
         Open = 48,
         Overdue = 49,
         Paid = 50,
