@@ -146,18 +146,6 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
-        /// Gets whether daughter craft (boats carried by a vessel) are managed: the global setting of the same name.
-        /// </summary>
-        public bool IsDaughterCraftApplicable
-        {
-            get
-            {
-                var settings = VMService?.ModuleService?.GlobalSettings;
-                return settings != null && settings.IsDaughterCraftApplicable;
-            }
-        }
-
-        /// <summary>
         /// Gets whether the collection is used by a designer.
         /// </summary>
         public bool IsInDesignMode

@@ -42,14 +42,22 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// A tab that says whether it is shown, whether the user may close it, whether it is common to
         /// the records it shows, whether it shows a page by its address and whether it refreshes its view.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isVisible = true, bool closeable = false, bool isSelected = false, bool isCommon = false, bool isUrlNavigation = false, bool isRefreshView = true, bool isOptional = false, bool canClose = false)
-            : base(navigationContext, title, allowClose: closeable || canClose, isSelected: isSelected)
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isVisible = true, bool closeable = false, bool isSelected = false, bool isCommon = false, bool isUrlNavigation = false, bool isRefreshView = true)
+            : base(navigationContext, title, allowClose: closeable, isSelected: isSelected)
         {
-            IsOptional = isOptional;
             IsVisible = isVisible;
             IsCommon = isCommon;
             IsUrlNavigation = isUrlNavigation;
             IsRefreshView = isRefreshView;
+        }
+
+        /// <summary>
+        /// A tab that says whether it is optional and whether the user may close it.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool isOptional, bool canClose = false, bool isSelected = false, bool canChangeTabOnDirty = false)
+            : base(navigationContext, title, allowClose: canClose, isSelected: isSelected)
+        {
+            IsOptional = isOptional;
         }
 
         /// <summary>
