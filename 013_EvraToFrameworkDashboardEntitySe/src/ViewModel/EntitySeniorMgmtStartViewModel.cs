@@ -390,7 +390,7 @@ namespace EvraTo.Framework.Dashboard.EntitySeniorManager.ViewModel
 
             SideListFilter = new EntitySideNavigationTreeViewModel(NavigationContext);
             SideListFilter.AccountingCompanyLookup = new AccountingCompanyLookupControlViewModel(NavigationContext, EntityCoyChanged);
-            SideListFilter.Refresh();
+            SideListFilter.Refresh(null);
             SideListFilter.IsEntityCompanyOpen = false;
             SideListFilter.EntityCompany.ValueChanged += EntityCompanys_ValueChanged;
             // SetSelectedWithoutRaise avoids firing EntityCompanys_ValueChanged, which would start

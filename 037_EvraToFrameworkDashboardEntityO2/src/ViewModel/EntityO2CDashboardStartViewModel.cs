@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Dashboard.EntityO2C.ViewModel
             // lookup, so each refresh wires up fresh instances.
             SideListFilter = new EntitySideNavigationTreeViewModel(NavigationContext);
             SideListFilter.AccountingCompanyLookup = new AccountingCompanyLookupControlViewModel(NavigationContext, EntityCoyChanged);
-            SideListFilter.Refresh();
+            SideListFilter.Refresh(null);
             SideListFilter.IsEntityCompanyOpen = false;
             SideListFilter.EntityCompany.ValueChanged += EntityCompanys_ValueChanged; ;
 

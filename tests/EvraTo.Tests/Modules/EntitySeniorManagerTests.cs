@@ -64,7 +64,9 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetSrMgmtEntitySalesInvoiceDetail", "[{\"InvoiceId\":\"I1\",\"Amount\":250},{\"InvoiceId\":\"I2\",\"Amount\":-10}]");
+                host.Answer("GetSrMgmtEntitySalesInvoiceDetail", "[{\"InvoiceId\":\"I1\",\"Amount\":250},{\"InvoiceId\":\"I2\",\"Amount\":-10}]")
+                    .Answer("GetEntityInvoiceComparatorListForDashboard", "[]").Answer("GetEntityInvoiceCreditNoteComparatorListForDashboard", "[]")
+                    .Answer("GetAwaitingApprovalSalesInvoiceCount", "{}");
                 var dashboard = await Open(host);
                 var click = new List<object> { OverviewLandingPageEnum.SalesCreditNoteAwaitingApproval };
 
@@ -91,7 +93,8 @@ namespace EvraTo.Tests.Modules
             using (var host = new ModuleHost())
             {
                 host.Answer("GetEntityInvoiceComparatorListForDashboard", "[{\"InvoiceNumber\":\"N1\",\"AccountingCompanyId\":\"C2\",\"OrderNumber\":\"O1\",\"ComparatorStatusEnum\":\"Disputed\"},"
-                    + "{\"InvoiceNumber\":\"N2\",\"ComparatorStatusEnum\":\"Accepted\"},{\"InvoiceNumber\":\"N3\",\"ComparatorStatusEnum\":\"Rejected\"}]");
+                    + "{\"InvoiceNumber\":\"N2\",\"ComparatorStatusEnum\":\"Accepted\"},{\"InvoiceNumber\":\"N3\",\"ComparatorStatusEnum\":\"Rejected\"}]")
+                    .Answer("GetEntityInvoiceCreditNoteComparatorListForDashboard", "[]").Answer("GetAwaitingApprovalSalesInvoiceCount", "{}");
                 var dashboard = await Open(host);
                 dashboard.SideListFilter.AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C2", AccountingCompanyName = "Two" }, null);
                 await ModuleHost.Until(() => (string)JObject.Parse(host.BodyOf("GetSrMgmtEntityCountSummary") ?? "{}")["CoyId"] == "C2" && dashboard.CountDetail?.AwaitingApprovalSalesOrderCount != null);
