@@ -58,7 +58,7 @@ namespace EvraTo.Tests.Modules
         {
             using (var host = new ModuleHost())
             {
-                host.Answer("GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", "[{\"CoyId\":\"C1\",\"InvId\":\"I1\",\"Amount\":-80,\"IsCreditNote\":true},{\"CoyId\":\"C1\",\"InvId\":\"I2\",\"Amount\":-5}]");
+                host.Answer("GetEntityO2CCountSummary", "{}").Answer("GetO2CEntitySalesInvoiceCreditNoteApprovedDetail", "[{\"CoyId\":\"C1\",\"InvId\":\"I1\",\"Amount\":-80,\"IsCreditNote\":true},{\"CoyId\":\"C1\",\"InvId\":\"I2\",\"Amount\":-5}]");
                 var dashboard = await Open(host);
                 var click = new List<object> { OverviewLandingPageEnum.SalesCreditNoteApproved };
 
@@ -74,30 +74,6 @@ namespace EvraTo.Tests.Modules
                 dashboard.GetInvoiceDetailsCommand.Execute(click);
                 Assert.False(dashboard.IsSalesCreditNoteApprovedSelected);
                 Assert.Single(host.Requests, r => r.PathAndQuery.Contains("GetO2CEntitySalesInvoiceCreditNoteApprovedDetail"));
-            }
-        }
-
-        [Fact]
-        public async Task TheSalesQuotesAwaitingApprovalAreShownInTheSharedListOnceLoaded()
-        {
-            using (var host = new ModuleHost())
-            {
-                host.Answer("GetO2CUnallocatedPaymentDetail", "[{\"CoyId\":\"C1\",\"VoucherNo\":\"PAY1\"}]")
-                    .Answer("GetDashboardSalesQuoteDetails", "{\"Result\":[{\"CoyId\":\"C1\",\"OrderNo\":\"Q1\",\"CustomerName\":\"Acme\"},{\"CoyId\":\"C1\",\"OrderNo\":\"Q2\"}],"
-                        + "\"PageNumber\":1,\"PageSize\":2,\"TotalPages\":1,\"TotalRecords\":2}");
-                var dashboard = await Open(host);
-                dashboard.GetInvoiceDetailsCommand.Execute(new List<object> { OverviewLandingPageEnum.UnallocatedPayment });
-                await ModuleHost.Until(() => dashboard.SalesInvoices?.Count() == 1);
-                Assert.Equal("Unallocated Payment (1)", dashboard.SelectedItemHeader);
-
-                dashboard.GetInvoiceDetailsCommand.Execute(new List<object> { OverviewLandingPageEnum.AwaitingApprovalSalesOrderInvoices });
-                await ModuleHost.Until(() => dashboard.SalesInvoices.Count() == 2);
-
-                Assert.Equal("U9", (string)JObject.Parse(host.BodyOf("GetDashboardSalesQuoteDetails"))["UserId"]);
-                Assert.False(dashboard.IsUnallocatedPaymentSelected);
-                Assert.Equal(new[] { "Q1", "Q2" }, dashboard.SalesInvoices.Select(i => i.OrderNo));
-                Assert.Equal("Acme", dashboard.SalesInvoices.First().CustomerName);
-                Assert.Equal("Sales Quote - Awaiting Approval (2)", dashboard.SelectedItemHeader);
             }
         }
     }

@@ -66,7 +66,7 @@ namespace EvraTo.Tests.Modules
             {
                 host.Answer("GetSrMgmtEntitySalesInvoiceDetail", "[{\"InvoiceId\":\"I1\",\"Amount\":250},{\"InvoiceId\":\"I2\",\"Amount\":-10}]")
                     .Answer("GetEntityInvoiceComparatorListForDashboard", "[]").Answer("GetEntityInvoiceCreditNoteComparatorListForDashboard", "[]")
-                    .Answer("GetAwaitingApprovalSalesInvoiceCount", "{}");
+                    .Answer("GetAwaitingApprovalSalesInvoiceCount", "{}").Answer("GetSrMgmtEntityCountSummary", "{}");
                 var dashboard = await Open(host);
                 var click = new List<object> { OverviewLandingPageEnum.SalesCreditNoteAwaitingApproval };
 
@@ -94,7 +94,7 @@ namespace EvraTo.Tests.Modules
             {
                 host.Answer("GetEntityInvoiceComparatorListForDashboard", "[{\"InvoiceNumber\":\"N1\",\"AccountingCompanyId\":\"C2\",\"OrderNumber\":\"O1\",\"ComparatorStatusEnum\":\"Disputed\"},"
                     + "{\"InvoiceNumber\":\"N2\",\"ComparatorStatusEnum\":\"Accepted\"},{\"InvoiceNumber\":\"N3\",\"ComparatorStatusEnum\":\"Rejected\"}]")
-                    .Answer("GetEntityInvoiceCreditNoteComparatorListForDashboard", "[]").Answer("GetAwaitingApprovalSalesInvoiceCount", "{}");
+                    .Answer("GetEntityInvoiceCreditNoteComparatorListForDashboard", "[]").Answer("GetAwaitingApprovalSalesInvoiceCount", "{}").Answer("GetSrMgmtEntityCountSummary", "{}");
                 var dashboard = await Open(host);
                 dashboard.SideListFilter.AccountingCompanyLookup.SelectedItem = new AccountingCompanyPreviewViewModel(new AccountingCompanyPreview { AccountingCompanyId = "C2", AccountingCompanyName = "Two" }, null);
                 await ModuleHost.Until(() => (string)JObject.Parse(host.BodyOf("GetSrMgmtEntityCountSummary") ?? "{}")["CoyId"] == "C2" && dashboard.CountDetail?.AwaitingApprovalSalesOrderCount != null);
