@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Contracts.Custom.Performance
 {
@@ -9,6 +10,6 @@ namespace EvraTo.Contracts.Custom.Performance
         [DataMember]
         public List<object> MonthlyPerformances { get; set; }
         [DataMember]
-        public List<object> VesselTrials { get; set; }
+        public List<VesselPerformanceTrialDate> VesselTrials { get; set; }
     }
 }

@@ -99,7 +99,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOBTransactionType
         /// </summary>
-        Task<object> GetOBTransactionType(object request, CancellationToken cancellationToken);
+        Task<List<TransactionTypeDetail>> GetOBTransactionType(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselOnboardCrewAPI/GetOnboardAttributeDetail

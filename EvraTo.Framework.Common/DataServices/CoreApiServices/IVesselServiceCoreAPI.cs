@@ -2741,7 +2741,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSettings
         /// </summary>
-        Task<object> GetSettings(CancellationToken cancellationToken);
+        Task<SettingsDetailsResponse> GetSettings(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSewageDischargeDetail

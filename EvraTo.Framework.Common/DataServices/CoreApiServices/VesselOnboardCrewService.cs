@@ -105,9 +105,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OBAuditLogDetail>, GetOBAuditLogByIdRequest>("api/v1/VesselOnboardCrewAPI/GetOBAuditLogById", request, cancellationToken);
         }
 
-        public Task<object> GetOBTransactionType(object request, CancellationToken cancellationToken)
+        public Task<List<TransactionTypeDetail>> GetOBTransactionType(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselOnboardCrewAPI/GetOBTransactionType", request, cancellationToken);
+            return this.PostAsJSon<List<TransactionTypeDetail>, object>("api/v1/VesselOnboardCrewAPI/GetOBTransactionType", request, cancellationToken);
         }
 
         public Task<List<OnboardAttributeDetail>> GetOnboardAttributeDetail(List<OnboardAttributeLookupCode> items, CancellationToken cancellationToken)

@@ -2747,9 +2747,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<PartSearchResponse>>, CorePagedRequest<GetServicesByVesselPagedRequest>>("api/v1/VesselAPI/GetServicesByVesselPaged", request, cancellationToken);
         }
 
-        public Task<object> GetSettings(CancellationToken cancellationToken)
+        public Task<SettingsDetailsResponse> GetSettings(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetSettings", cancellationToken);
+            return this.Get<SettingsDetailsResponse>("api/v1/VesselAPI/GetSettings", cancellationToken);
         }
 
         public Task<SewageDischargeDetail> GetSewageDischargeDetail(string sewageDetailId, CancellationToken cancellationToken)

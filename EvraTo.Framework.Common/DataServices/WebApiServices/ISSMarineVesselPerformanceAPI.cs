@@ -81,12 +81,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetPerformanceTrialDate
         /// </summary>
-        Task<object> GetPerformanceTrialDate(string vesselId, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Contracts.Vessel.VesselPerformanceTrialDate>> GetPerformanceTrialDate(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetTrailISOCorrected
         /// </summary>
-        Task<object> GetTrailISOCorrected(string vptId, CancellationToken cancellationToken);
+        Task<TrailISOCorrectedResponse> GetTrailISOCorrected(string vptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/GetVesComponentBySysAreaId

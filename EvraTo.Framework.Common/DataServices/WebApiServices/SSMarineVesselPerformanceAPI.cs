@@ -86,14 +86,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselPerformance>("api/v1/SSMarineVesselPerformanceAPI/GetPerformanceDetailForEdit?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
-        public Task<object> GetPerformanceTrialDate(string vesselId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.Shared.Contracts.Vessel.VesselPerformanceTrialDate>> GetPerformanceTrialDate(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetPerformanceTrialDate?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<EvraTo.DataServices.Shared.Contracts.Vessel.VesselPerformanceTrialDate>>("api/v1/SSMarineVesselPerformanceAPI/GetPerformanceTrialDate?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetTrailISOCorrected(string vptId, CancellationToken cancellationToken)
+        public Task<TrailISOCorrectedResponse> GetTrailISOCorrected(string vptId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetTrailISOCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
+            return this.Get<TrailISOCorrectedResponse>("api/v1/SSMarineVesselPerformanceAPI/GetTrailISOCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
         }
 
         public Task<List<VesselEngineDetailResponse>> GetVesComponentBySysAreaId(ComponentParameterValueRequest request, CancellationToken cancellationToken)

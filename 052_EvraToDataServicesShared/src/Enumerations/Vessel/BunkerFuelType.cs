@@ -18,5 +18,11 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         SEWAGE,
         SLUDGE,
         ShipsStorage,
+        FO,
+        DO,
+        GO,
+        LO,
+        LSFO,
+        LNG,
     }
 }

@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
 
         private async Task SaveCapacitiesAndDimensions()
         {
-            UpdateResponse<List<Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> tankDimensionCapacities = null;
+            UpdateResponse<List<EvraTo.Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> tankDimensionCapacities = null;
 
             // Releasing the previous token first means a second save cancels any earlier request
             // still in flight.
@@ -188,7 +188,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
                 // missing key throws.
                 var paramData = parameter as Dictionary<string, object>;
 
-                this.CapacitiesAndDimensions = new CargoCapacityAndDimensionsCollectionViewModel(this.NavigationContext, paramData[ModuleResources.ParamData_VesselId] as string, paramData[ModuleResources.ParamData_CargoCapacityAndDimensions] as IEnumerable<Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>);
+                this.CapacitiesAndDimensions = new CargoCapacityAndDimensionsCollectionViewModel(this.NavigationContext, paramData[ModuleResources.ParamData_VesselId] as string, paramData[ModuleResources.ParamData_CargoCapacityAndDimensions] as IEnumerable<EvraTo.Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>);
                 // Row edits inside the collection raise this event so the Save button updates as
                 // rows become dirty.
                 this.CapacitiesAndDimensions.RaiseExternalCommandChanges += this.RaiseCommandChanges;

@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
 
         private async Task SaveCarDeckLoadAndDeckAreaAsync()
         {
-            UpdateResponse<List<Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> containerHoldsList = null;
+            UpdateResponse<List<EvraTo.Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> containerHoldsList = null;
 
             // Releasing the current token cancels any earlier save still running before a new
             // token is issued.

@@ -117,7 +117,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
 
         private async Task SaveContainerHolds()
         {
-            UpdateResponse<List<Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> containerHoldsList = null;
+            UpdateResponse<List<EvraTo.Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> containerHoldsList = null;
 
             // Cancels any save still pending before starting this one with a fresh token.
             this.ReleaseCurrentCancelationToken();
@@ -183,7 +183,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
                 // Requires a dictionary with the vessel id and hold rows; a missing key throws.
                 var paramData = parameter as Dictionary<string, object>;
 
-                ContainerHoldsCollection = new ContainerHoldsCollectionViewModel(NavigationContext, paramData[ModuleResources.ParamData_VesselId] as string, paramData[ModuleResources.ParamData_CargoCapacityAndDimensions] as IEnumerable<Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>);
+                ContainerHoldsCollection = new ContainerHoldsCollectionViewModel(NavigationContext, paramData[ModuleResources.ParamData_VesselId] as string, paramData[ModuleResources.ParamData_CargoCapacityAndDimensions] as IEnumerable<EvraTo.Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>);
                 // Row edits raise this event so the Save button tracks dirty rows.
                 ContainerHoldsCollection.RaiseExternalCommandsChanges += this.RaiseCommandChanges;
             }

@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
             if (IsInDesignMode)
             {
                 Entity = new VesselAgreementUnionAndSubscriptionViewModel
-                    (new Contracts.Custom.Vessel.VesselAgreementUnionAndSubscription
+                    (new EvraTo.Contracts.Custom.Vessel.VesselAgreementUnionAndSubscription
                     {
                         AgreementTypeDescription = "Hoko",
                         AgreementNumber = "101",
@@ -112,7 +112,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
             {
                 // The keys CrewDetails, ParentId and VesselId must all be present or the indexer
                 // throws; CrewDetails may be null for a new agreement.
-                var model = (Contracts.Custom.Vessel.VesselAgreementUnionAndSubscription)keyValuePairs["CrewDetails"];
+                var model = (EvraTo.Contracts.Custom.Vessel.VesselAgreementUnionAndSubscription)keyValuePairs["CrewDetails"];
                 _parentId = (string)keyValuePairs["ParentId"];
                 _vesselId = (string)keyValuePairs["VesselId"];
 
@@ -120,7 +120,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
                 {
                     // Edits go to a field-by-field copy, so cancelling leaves the row shown in the
                     // list unchanged.
-                    var clonedModel = new Contracts.Custom.Vessel.VesselAgreementUnionAndSubscription();
+                    var clonedModel = new EvraTo.Contracts.Custom.Vessel.VesselAgreementUnionAndSubscription();
 
                     clonedModel.AgreementEndDate = model.AgreementEndDate;
                     clonedModel.AgreementNumber = model.AgreementNumber;

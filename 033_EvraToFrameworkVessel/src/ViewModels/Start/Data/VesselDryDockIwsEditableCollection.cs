@@ -50,14 +50,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         {
             if (IsInDesignMode)
             {
-                Add(new VesselDryDockIwsdetailViewModel(new Contracts.DtoClasses.VesselDryDockIwsdetail()
+                Add(new VesselDryDockIwsdetailViewModel(new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetail()
                 {
-                    Company = new Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Company() { CmpName = "Sample Shipyard Ltd" },
-                    Port = new Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { PrtName = "Mumbai" },
+                    Company = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Company() { CmpName = "Sample Shipyard Ltd" },
+                    Port = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { PrtName = "Mumbai" },
                     VdiFromDate = DateTime.Now.AddDays(-35),
                     VdiRemark = "Test 1",
                     VdiToDate = DateTime.Now,
-                    VesselAttributeLookup = new Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup()
+                    VesselAttributeLookup = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup()
                     {
                         VlkDescription = "Dry Dock"
                     }
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
 
         public async override Task RefreshItems(CancellationToken token)
         {
-            List<Contracts.DtoClasses.VesselDryDockIwsdetail> data = null;
+            List<EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetail> data = null;
             // A fresh token replaces the previous one, so an earlier load still in flight gets
             // cancelled.
             ReleaseCurrentCancelationToken();
@@ -110,7 +110,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         {
             // With three live rows and one soft-deleted, the new row is numbered "4.".
             var count = Items.Count(x => x.VdiDeleted == null || x.VdiDeleted == false) + 1;
-            return new VesselDryDockIwsdetailViewModel(new Contracts.DtoClasses.VesselDryDockIwsdetail() { VesId = _vesselId }, NavigationContext, _vesselId, true, OnDryDockDetailsUpdate)
+            return new VesselDryDockIwsdetailViewModel(new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetail() { VesId = _vesselId }, NavigationContext, _vesselId, true, OnDryDockDetailsUpdate)
             { SequenceNo = (count++).ToString() + "." };
         }
 

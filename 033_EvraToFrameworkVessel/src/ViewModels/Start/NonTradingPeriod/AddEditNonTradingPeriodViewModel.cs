@@ -76,7 +76,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.NonTradingPeriod
                 _isEditMode = true;
                 RaisePropertyChanged(() => IsEditMode);
 
-                NonTradingPeriod = new VesselNonTradingPeriodDetailViewModel(new Contracts.Custom.Vessel.VesselNonTradingPeriodDetail
+                NonTradingPeriod = new VesselNonTradingPeriodDetailViewModel(new EvraTo.Contracts.Custom.Vessel.VesselNonTradingPeriodDetail
                 {
                     EstimatedStartDate = new DateTime(2020, 6, 1),
                     EstimatedEndDate = new DateTime(2020, 10, 1),
@@ -204,7 +204,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.NonTradingPeriod
         /// </summary>
         private async Task GetNonTradingPeriodDetail(System.Threading.CancellationToken token)
         {
-            Contracts.Custom.Vessel.VesselNonTradingPeriodDetail nonTradingPeriodDetail = null;
+            EvraTo.Contracts.Custom.Vessel.VesselNonTradingPeriodDetail nonTradingPeriodDetail = null;
 
             try
             {

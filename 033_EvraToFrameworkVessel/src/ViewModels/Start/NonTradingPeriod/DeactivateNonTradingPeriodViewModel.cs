@@ -66,7 +66,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.NonTradingPeriod
             {
                 var mn = Common.Services.Default.NavigationContext.DesignContext();
 
-                NonTradingPeriod = new VesselNonTradingPeriodDetailViewModel(new Contracts.Custom.Vessel.VesselNonTradingPeriodDetail
+                NonTradingPeriod = new VesselNonTradingPeriodDetailViewModel(new EvraTo.Contracts.Custom.Vessel.VesselNonTradingPeriodDetail
                 {
                     EstimatedStartDate = new DateTime(2020, 6, 1),
                     EstimatedEndDate = new DateTime(2020, 10, 1),
@@ -167,7 +167,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.NonTradingPeriod
         /// </summary>
         private async Task GetNonTradingPeriodDetail(System.Threading.CancellationToken token)
         {
-            Contracts.Custom.Vessel.VesselNonTradingPeriodDetail nonTradingPeriodDetail = null;
+            EvraTo.Contracts.Custom.Vessel.VesselNonTradingPeriodDetail nonTradingPeriodDetail = null;
 
             try
             {

@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                 if (_isBusyRaised != null) { _isBusyRaised(true); }
                 try
                 {
-                    CorePagedRequest<SearchComponentsRequest> corePagedRequest = new Framework.Common.Model.Common.CorePagedRequest<Contracts.Custom.PlannedMaintenance.SearchComponentsRequest>(pagerequest, searchRequest);
+                    CorePagedRequest<SearchComponentsRequest> corePagedRequest = new Framework.Common.Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.PlannedMaintenance.SearchComponentsRequest>(pagerequest, searchRequest);
                     // The three searches run one after another with the same token. A cancellation
                     // stops the ones not yet awaited.
                     PagedResponse<List<SearchComponentsResponse>> resultEngine = await VMService.DataService.VesselServiceCoreAPI.GetComponentsSearch(corePagedRequest, token);
@@ -218,11 +218,11 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
                     // The same request object is reused for each search, with only SyatemAreaId
                     // changed between calls.
                     searchRequest.SyatemAreaId = "GLAS00000858"; //Propeller
-                    CorePagedRequest<SearchComponentsRequest> corePagedRequest2 = new Framework.Common.Model.Common.CorePagedRequest<Contracts.Custom.PlannedMaintenance.SearchComponentsRequest>(pagerequest, searchRequest);
+                    CorePagedRequest<SearchComponentsRequest> corePagedRequest2 = new Framework.Common.Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.PlannedMaintenance.SearchComponentsRequest>(pagerequest, searchRequest);
                     PagedResponse<List<SearchComponentsResponse>> resultPropeller = await VMService.DataService.VesselServiceCoreAPI.GetComponentsSearch(corePagedRequest2, token);
 
                     searchRequest.SyatemAreaId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(VesselComponentKeys.Thruster);
-                    CorePagedRequest<SearchComponentsRequest> corePagedRequest3 = new Framework.Common.Model.Common.CorePagedRequest<Contracts.Custom.PlannedMaintenance.SearchComponentsRequest>(pagerequest, searchRequest);
+                    CorePagedRequest<SearchComponentsRequest> corePagedRequest3 = new Framework.Common.Model.Common.CorePagedRequest<EvraTo.Contracts.Custom.PlannedMaintenance.SearchComponentsRequest>(pagerequest, searchRequest);
                     PagedResponse<List<SearchComponentsResponse>> resultThruster = await VMService.DataService.VesselServiceCoreAPI.GetComponentsSearch(corePagedRequest3, token);
 
                     // An empty or missing result leaves the matching local list null, and then the

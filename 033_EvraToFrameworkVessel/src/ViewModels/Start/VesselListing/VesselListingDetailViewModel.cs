@@ -30,7 +30,6 @@ using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Helpers;
 using EvraTo.Contracts.Custom.Vessel;
 using EvraTo.Contracts;
-using IVShips.DataServices.Framework.Vessel.DAL;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
 #endregion

@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
 
         private void GetOverdueDefects()
         {
-            var request = new Contracts.Custom.DefectManager.DefectWorkBasketResquest
+            var request = new EvraTo.Contracts.Custom.DefectManager.DefectWorkBasketResquest
             {
                 VesselId = _vesselId,
                 IsOverdue = true,
@@ -224,7 +224,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
 
         private void GetOpenDefects()
         {
-            var request = new Contracts.Custom.DefectManager.DefectWorkBasketResquest
+            var request = new EvraTo.Contracts.Custom.DefectManager.DefectWorkBasketResquest
             {
                 VesselId = _vesselId,
                 Status = new List<string> { "GLAS00000029", "GLAS00000033", "GLAS00000046", "GLAS00000032", "GLAS00000030" }

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.DaughterCraft
+{
+    [DataContract]
+    public class DaughterCraftMovementRequest
+    {
+        [DataMember]
+        public string CraftId { get; set; }
+    }
+}
