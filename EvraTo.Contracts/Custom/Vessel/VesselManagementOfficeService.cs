@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Vessel
@@ -28,5 +29,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string MinDateValidateFrom { get; set; }
         [DataMember]
         public string MaxDateValidateTo { get; set; }
+        [DataMember]
+        public List<string> RequiredForManagementType { get; set; }
     }
 }

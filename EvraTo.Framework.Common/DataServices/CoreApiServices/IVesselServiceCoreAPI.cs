@@ -3186,7 +3186,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCargoSpecification
         /// </summary>
-        Task<object> GetVesselCargoSpecification(string vgtId, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Enumerations.Vessel.VesselCargoSpecification>> GetVesselCargoSpecification(string vgtId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselCertificatesPaged

@@ -3192,9 +3192,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselCargoContainerHoldsAndCapacityDimension>>("api/v1/VesselAPI/GetVesselCargoHoldByVesselId?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
-        public Task<object> GetVesselCargoSpecification(string vgtId, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.Shared.Enumerations.Vessel.VesselCargoSpecification>> GetVesselCargoSpecification(string vgtId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselAPI/GetVesselCargoSpecification?vgtId={0}", cancellationToken, QueryString.Value(vgtId));
+            return this.Get<List<EvraTo.DataServices.Shared.Enumerations.Vessel.VesselCargoSpecification>>("api/v1/VesselAPI/GetVesselCargoSpecification?vgtId={0}", cancellationToken, QueryString.Value(vgtId));
         }
 
         public Task<PagedResponse<List<CertificatePreview>>> GetVesselCertificatesPaged(CorePagedRequest<CertificatePreviewFilter> corepageRequest, CancellationToken cancellationToken)

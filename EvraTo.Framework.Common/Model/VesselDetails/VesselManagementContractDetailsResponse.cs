@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
     public class VesselManagementContractDetailsResponse
     {
         [DataMember]
-        public List<object> ManagementTypes { get; set; }
+        public List<VesselManagementOfficeTypeEntityDetails> ManagementTypes { get; set; }
         [DataMember]
         public List<VesselResponsibilityTypeEntityDetails> AvailableResponsibilities { get; set; }
         [DataMember]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.VesselDetails
@@ -22,5 +23,7 @@ namespace EvraTo.Framework.Common.Model.VesselDetails
         public string VotId { get; set; }
         [DataMember]
         public string VotUpdateBy { get; set; }
+        [DataMember]
+        public List<string> RequiredForManagementType { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Contracts.Vessel
@@ -7,9 +8,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
     public class VesselPerformanceTrialDetail
     {
         [DataMember]
-        public string LoadPointDetail { get; set; }
+        public List<VesselPerformanceLoadPointDetail> LoadPointDetail { get; set; }
         [DataMember]
-        public string EngineDetail { get; set; }
+        public List<VesselEngineDetail> EngineDetail { get; set; }
         [DataMember]
         public decimal AfterShiftDraft { get; set; }
         [DataMember]

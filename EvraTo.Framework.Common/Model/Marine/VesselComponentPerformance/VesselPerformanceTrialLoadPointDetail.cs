@@ -21,7 +21,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         [DataMember]
         public bool? Deleted { get; set; }
         [DataMember]
-        public List<object> VesselPerformanceTrialSeaConditionDetails { get; set; }
+        public List<VesselPerformanceTrialSeaConditionDetail> VesselPerformanceTrialSeaConditionDetails { get; set; }
         [DataMember]
         public string VptId { get; set; }
     }

@@ -27,7 +27,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using EvraTo.Framework.Common.Module.Helper.Crew.EnumMetadataCache;
-using static SD.LLBLGen.Pro.ORMSupportClasses.QueryFuncs;
 using CrewServiceDetailResponse = EvraTo.Framework.Common.Model.Crew.CrewServiceDetailResponse;
 using VM = EvraTo.Framework.Common.Module.ViewModel;
 

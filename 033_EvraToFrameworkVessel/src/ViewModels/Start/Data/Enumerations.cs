@@ -119,6 +119,21 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
             Fleet
         }
 
+
+        /// <summary>
+        /// Events recorded in the management service history.
+        /// </summary>
+        public enum ManagementServiceHistoryEventType
+        {
+            NewServices,
+            ServicesRenewal,
+            VesselManagement,
+            ServiceOnVessel,
+            ServiceUpdated,
+            ServiceInsert,
+            ServiceDeleted
+        }
+
         #endregion//Management History
 
         #endregion //Management Details

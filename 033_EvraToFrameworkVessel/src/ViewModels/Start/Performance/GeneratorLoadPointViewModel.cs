@@ -566,7 +566,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
         /// </summary>
         /// <param name="context">navigation context</param>
         /// <param name="isViewMode">The is View Mode.</param>
-        public GeneratorLoadPointViewModel(INavigationContext context, List<Model.VesselPerformanceTrialEngineParameterDetail> loadPointParams, bool isViewMode = false)
+        public GeneratorLoadPointViewModel(INavigationContext context, List<Model::VesselPerformanceTrialEngineParameterDetail> loadPointParams, bool isViewMode = false)
             : base(context)
         {
             // View mode is set first so that later changes to the percentage know whether to
@@ -739,7 +739,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
         /// <summary>
         /// Creates the fixed set of parameters and fills in any stored values from the list.
         /// </summary>
-        private void SetupLoadParameters(List<Model.VesselPerformanceTrialEngineParameterDetail> loadPointParams)
+        private void SetupLoadParameters(List<Model::VesselPerformanceTrialEngineParameterDetail> loadPointParams)
         {
             // All parameter objects are created before the stored values are matched below,
             // because the matching compares against each object's ParameterId.
@@ -1045,7 +1045,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
         /// The stored value replaces the parameter's value; whether that marks the parameter dirty
         /// depends on the parameter class.
         /// </summary>
-        private void SetGeneratorLoadPointParameters(GeneratorTrialParameterViewModel<decimal> generatorLoadPointParameter, Model.VesselPerformanceTrialEngineParameterDetail trialParam)
+        private void SetGeneratorLoadPointParameters(GeneratorTrialParameterViewModel<decimal> generatorLoadPointParameter, Model::VesselPerformanceTrialEngineParameterDetail trialParam)
         {
             // The stored detail id is kept on the parameter so that saving can update the existing
             // record for it.

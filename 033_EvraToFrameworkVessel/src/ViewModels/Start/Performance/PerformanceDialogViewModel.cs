@@ -449,7 +449,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
                     // same current token.
                     ReleaseCurrentCancelationToken();
                     var token = CreateCurrentCancelationToken();
-                    EvraTo.Contracts.UpdateResponse<VesselPerformanceTrial>? vesselPerformanceTrialResponse = null;
+                    EvraTo.DataServices.Shared.Contracts.UpdateResponse<VesselPerformanceTrial>? vesselPerformanceTrialResponse = null;
                     AddIsBusy();
                     try
                     {
@@ -509,7 +509,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
             // Without a VptId there is nothing to correct, so no call is made.
             if (!string.IsNullOrWhiteSpace(vptId))
             {
-                EvraTo.Contracts.UpdateResponse<bool>? response = null;
+                EvraTo.DataServices.Shared.Contracts.UpdateResponse<bool>? response = null;
                 AddIsBusy();
                 try
                 {

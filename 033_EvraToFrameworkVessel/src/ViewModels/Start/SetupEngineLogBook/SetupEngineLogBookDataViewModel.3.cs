@@ -4,7 +4,6 @@ using System.Linq;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations;
-using static EvraTo.Framework.Vessel.ViewModels.Start.LogBookEngineViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.SetupEngineLogBook
 {

@@ -13,9 +13,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Start;
 using EvraTo.DataServices.Shared.Enumerations;
-using LinqMetaData = EvraTo.DataServices.ShipSure.DAL.Linq.LinqMetaData;
 using System.Windows.Documents;
-using static EvraTo.Framework.Common.Module.HelperClasses.AttributesHelper;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

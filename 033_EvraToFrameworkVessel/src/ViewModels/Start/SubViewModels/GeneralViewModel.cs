@@ -567,22 +567,22 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
 
                 DryDocDetails = new VesselDryDockIwsdetailViewModel(new VesselDryDockIwsdetail()
                 {
-                    Port = new VesselDryDockIwsdetailTypes.Port() { CntId = "IND", PrtName = "Mumbai" },
+                    Port = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { CntId = "IND", PrtName = "Mumbai" },
                     VdiFromDate = DateTime.Now.AddMonths(-5),
                     VdiRemark = "Test",
                     VdiToDate = DateTime.Now,
-                    VesselAttributeLookup = new VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "Dry Dock", VlkName = "Dry Dock" },
+                    VesselAttributeLookup = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "Dry Dock", VlkName = "Dry Dock" },
                     CmpIdYard = "Daewoo Heavy Industries Ltd",
                     VlkIdType = "GLAS00000066"
                 }, navContext);
 
                 IwsDetails = new VesselDryDockIwsdetailViewModel(new VesselDryDockIwsdetail()
                 {
-                    Port = new VesselDryDockIwsdetailTypes.Port() { CntId = "USA", PrtName = "Houstan" },
+                    Port = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { CntId = "USA", PrtName = "Houstan" },
                     VdiFromDate = DateTime.Now.AddMonths(-7),
                     VdiRemark = "Test 2",
                     VdiToDate = DateTime.Now,
-                    VesselAttributeLookup = new VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "In Water Survey", VlkName = "IWS" },
+                    VesselAttributeLookup = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "In Water Survey", VlkName = "IWS" },
                     CmpIdYard = "A&P Falmouth Ltd",
                     VlkIdType = "GLAS00000067"
                 }, navContext);
@@ -604,22 +604,22 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
                     NextEventDate = DateTime.Now.AddMonths(2),
                     NextEventDetail = new VesselDryDockIwsdetail()
                     {
-                        Port = new VesselDryDockIwsdetailTypes.Port() { CntId = "IND", PrtName = "Mumbai" },
+                        Port = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { CntId = "IND", PrtName = "Mumbai" },
                         VdiFromDate = DateTime.Now.AddMonths(2),
                         VdiRemark = "Test",
                         VdiToDate = DateTime.Now,
-                        VesselAttributeLookup = new VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "Dry Dock", VlkName = "Dry Dock" },
+                        VesselAttributeLookup = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "Dry Dock", VlkName = "Dry Dock" },
                         CmpIdYard = "Daewoo Heavy Industries Ltd",
                         VlkIdType = "GLAS00000066"
                     },
                     PreviousEventDate = DateTime.Now.AddMonths(-2),
                     PreviousEventDetail = new VesselDryDockIwsdetail()
                     {
-                        Port = new VesselDryDockIwsdetailTypes.Port() { CntId = "IND", PrtName = "Mumbai" },
+                        Port = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { CntId = "IND", PrtName = "Mumbai" },
                         VdiFromDate = DateTime.Now.AddMonths(-2),
                         VdiRemark = "Test",
                         VdiToDate = DateTime.Now,
-                        VesselAttributeLookup = new VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "Dry Dock", VlkName = "Dry Dock" },
+                        VesselAttributeLookup = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "Dry Dock", VlkName = "Dry Dock" },
                         CmpIdYard = "Daewoo Heavy Industries Ltd",
                         VlkIdType = "GLAS00000066"
                     }
@@ -631,22 +631,22 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
                     NextEventDate = DateTime.Now.AddMonths(3),
                     NextEventDetail = new VesselDryDockIwsdetail()
                     {
-                        Port = new VesselDryDockIwsdetailTypes.Port() { CntId = "USA", PrtName = "Houstan" },
+                        Port = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { CntId = "USA", PrtName = "Houstan" },
                         VdiFromDate = DateTime.Now.AddMonths(3),
                         VdiRemark = "Test 2",
                         VdiToDate = DateTime.Now,
-                        VesselAttributeLookup = new VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "In Water Survey", VlkName = "IWS" },
+                        VesselAttributeLookup = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "In Water Survey", VlkName = "IWS" },
                         CmpIdYard = "A&P Falmouth Ltd",
                         VlkIdType = "GLAS00000067"
                     },
                     PreviousEventDate = DateTime.Now.AddMonths(-7),
                     PreviousEventDetail = new VesselDryDockIwsdetail()
                     {
-                        Port = new VesselDryDockIwsdetailTypes.Port() { CntId = "USA", PrtName = "Houstan" },
+                        Port = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.Port() { CntId = "USA", PrtName = "Houstan" },
                         VdiFromDate = DateTime.Now.AddMonths(-7),
                         VdiRemark = "Test 2",
                         VdiToDate = DateTime.Now,
-                        VesselAttributeLookup = new VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "In Water Survey", VlkName = "IWS" },
+                        VesselAttributeLookup = new EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes.VesselAttributeLookup() { VlkDescription = "In Water Survey", VlkName = "IWS" },
                         CmpIdYard = "A&P Falmouth Ltd",
                         VlkIdType = "GLAS00000067"
                     }

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using static EvraTo.Framework.Vessel.ViewModels.Start.DaughterCrafts.DaughterCraftMovementListViewModel;
 
 namespace EvraTo.Framework.Vessel.View.Start.DaughterCraft.CraftMovement
 {

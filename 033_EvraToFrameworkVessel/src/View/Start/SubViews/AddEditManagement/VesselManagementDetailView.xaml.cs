@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Common;
-using MessageID = EvraTo.Framework.Vessel.Resources.Resources.MessageID;
 using EvraToStyle = EvraTo.Framework.Resource.Styles;
 using EvraTo.Framework.Resource.Controls;
 using Telerik.Windows.Automation.Peers;

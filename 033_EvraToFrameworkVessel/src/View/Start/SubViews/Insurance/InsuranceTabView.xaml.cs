@@ -6,7 +6,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using EvraTo.Framework.Resource;
 using EvraTo.Framework.Resource.Controls;
-using TelerikUtil = EvraTo.Framework.Common.Base.Utility.TelerikUtil;
 
 #endregion
 

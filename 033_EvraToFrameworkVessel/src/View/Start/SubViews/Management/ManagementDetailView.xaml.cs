@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Contracts = EvraTo.Framework.Vessel.DataContracts;
 using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.Resource.Translation;
 using EvraTo.Framework.Resource.Utils;

@@ -657,7 +657,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
         /// </summary>
         private bool CanMapUnassignedCrafts()
         {
-            SecurityFeaturePermissionViewModel model = VMService.ModuleService.
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission model = VMService.ModuleService.
               GetSecurityKey("DaughterCraft", "8B2E6586-218F-4B7F-A8DA-AE4ED41FBA7B");
 
             return model.Permission;
@@ -693,7 +693,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftMovement
 
         private bool CanUpdateCraftMovement()
         {
-            SecurityFeaturePermissionViewModel model = VMService.ModuleService.
+            EvraTo.DataServices.Shared.Contracts.Common.ControlPermission model = VMService.ModuleService.
                 GetSecurityKey("DaughterCraft", "1364959A-A565-42A1-8DDC-DD5055029A97");
 
             // Unassigned crafts cannot have a movement recorded. They are handled through the

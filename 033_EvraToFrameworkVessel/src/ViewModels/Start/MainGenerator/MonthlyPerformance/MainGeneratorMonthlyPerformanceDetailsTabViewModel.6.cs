@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
 using static EvraTo.Framework.Vessel.ViewModels.Start.Data.Enumerations;
-using EVRATO.Framework.Common.Patterns.Data.Store;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerformance

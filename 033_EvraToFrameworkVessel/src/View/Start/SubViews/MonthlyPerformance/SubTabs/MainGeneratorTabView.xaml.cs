@@ -4,7 +4,6 @@ using Telerik.Windows.Controls.ChartView;
 using Telerik.Windows.Controls;
 using System.Windows;
 using GalaSoft.MvvmLight;
-using CRUD;
 using Telerik.Windows.Controls.GridView;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.DataServices.Shared.Models;

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.FleetTypes;
+using EvraTo.Contracts.DtoClasses.VesselTypes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 
@@ -52,5 +55,14 @@ namespace EvraTo.Contracts.DtoClasses
         public string Client { get; set; }
         [DataMember]
         public string PandIclub { get; set; }
+        [DataMember]
+        public string VesselId { get; set; }
+        [DataMember]
+        public List<VesselCommunication> VesselCommunications { get; set; }
+        [DataMember]
+        public List<FleetVessel> FleetVessels { get; set; }
+        [DataMember]
+        public List<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail> VesselManagementDetail { get; set; }
     }
 }
+

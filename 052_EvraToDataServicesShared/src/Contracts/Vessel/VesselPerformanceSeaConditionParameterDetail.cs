@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.DataServices.Shared.Contracts.Vessel
+{
+    [DataContract]
+    public class VesselPerformanceSeaConditionParameterDetail
+    {
+        [DataMember]
+        public string SeaConditionNameId { get; set; }
+        [DataMember]
+        public string SeaConditionLoadPointId { get; set; }
+        [DataMember]
+        public string SeaConditionLookupValue { get; set; }
+        [DataMember]
+        public decimal? SeaConditionValue { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselDetails
+{
+    [DataContract]
+    public class UserDetailEntityDetails
+    {
+        [DataMember]
+        public string UsrDisplayName { get; set; }
+    }
+}
