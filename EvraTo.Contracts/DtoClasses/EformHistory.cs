@@ -52,5 +52,7 @@ namespace EvraTo.Contracts.DtoClasses
         public bool IsLocked { get; set; }
         [DataMember]
         public string UnlockedBy { get; set; }
+        [DataMember]
+        public string LockedBy { get; set; }
     }
 }

@@ -63,6 +63,10 @@ namespace EvraTo.Contracts.DtoClasses
         public List<FleetVessel> FleetVessels { get; set; }
         [DataMember]
         public List<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail> VesselManagementDetail { get; set; }
+        [DataMember]
+        public string VesselTypeId { get; set; }
+        [DataMember]
+        public string VesselStatusId { get; set; }
     }
 }
 

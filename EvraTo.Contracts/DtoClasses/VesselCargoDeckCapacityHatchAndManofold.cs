@@ -35,5 +35,9 @@ namespace EvraTo.Contracts.DtoClasses
         public int? NoOfAftManifolds { get; set; }
         [DataMember]
         public int? NoOfDeck { get; set; }
+        [DataMember]
+        public string VgtId { get; set; }
+        [DataMember]
+        public string VesId { get; set; }
     }
 }

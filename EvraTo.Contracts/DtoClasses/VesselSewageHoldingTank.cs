@@ -19,5 +19,9 @@ namespace EvraTo.Contracts.DtoClasses
         public bool? IsIoppTank { get; set; }
         [DataMember]
         public string VlkIdTankType { get; set; }
+        [DataMember]
+        public bool IsDeleted { get; set; }
+        [DataMember]
+        public string VshId { get; set; }
     }
 }

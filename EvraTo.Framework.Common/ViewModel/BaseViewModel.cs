@@ -22,6 +22,7 @@ namespace EvraTo.Framework.Common.ViewModel
     {
         private readonly string _id = Guid.NewGuid().ToString();
         private readonly Dictionary<string, Func<string>> _validationRules = new Dictionary<string, Func<string>>();
+        private List<string> _propertiesToValidate;
         private NavigationContext _navigationContext;
         private IViewModelService _vmService;
         private CancellationTokenSource _cancellationTokenSource;
@@ -461,6 +462,29 @@ namespace EvraTo.Framework.Common.ViewModel
             {
                 RaisePropertyChanged(name);
             }
+        }
+
+        /// <summary>
+        /// Gets the names of the properties that a partial validation checks (see <see cref="IsValidPropertyGroup"/>).
+        /// </summary>
+        public List<string> PropertiesToValidate
+        {
+            get { return _propertiesToValidate ?? (_propertiesToValidate = new List<string>()); }
+        }
+
+        /// <summary>
+        /// Gets whether the rules of the given properties pass; every rule is checked when no names are given.
+        /// </summary>
+        /// <param name="propertyNames">The property names, or null for all.</param>
+        public bool IsValidPropertyGroup(IEnumerable<string> propertyNames = null)
+        {
+            if (propertyNames == null)
+            {
+                return IsValid;
+            }
+
+            Func<string> rule;
+            return propertyNames.All(name => !_validationRules.TryGetValue(name, out rule) || string.IsNullOrEmpty(rule()));
         }
 
         /// <summary>

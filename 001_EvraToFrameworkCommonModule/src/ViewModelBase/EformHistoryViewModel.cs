@@ -8,6 +8,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class EformHistoryViewModel : BaseEntityWrapper<EformHistory>
     {
+
+        public bool IsLocked
+        {
+            get { return Entity != null ? Entity.IsLocked : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsLocked, value))
+                    {
+                        Entity.IsLocked = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsLocked);
+                }
+            }
+        }
+
+        public string LockedBy
+        {
+            get { return Entity != null ? Entity.LockedBy : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.LockedBy, value))
+                    {
+                        Entity.LockedBy = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.LockedBy);
+                }
+            }
+        }
+
         /// <summary>Creates a wrapper for an existing entity.</summary>
         public EformHistoryViewModel(EformHistory entity, INavigationContext context)
             : this(entity, context, true)

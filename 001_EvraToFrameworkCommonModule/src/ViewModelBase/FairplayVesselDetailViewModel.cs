@@ -227,6 +227,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string MakerId
+        {
+            get { return Entity != null ? Entity.MakerId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.MakerId, value))
+                    {
+                        Entity.MakerId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.MakerId);
+                }
+            }
+        }
+
         /// <summary>
         /// Wraps an existing record, so it starts as not new.
         /// </summary>

@@ -8,6 +8,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OnboardCrewSearchResponseViewModel : BaseEntityWrapper<OnboardCrewSearchResponse>
     {
+
+        private int _srNo;
+
+        public int SrNo
+        {
+            get { return _srNo; }
+            set { Set(() => SrNo, ref _srNo, value); }
+        }
+
         public OnboardCrewSearchResponseViewModel()
             : base(new OnboardCrewSearchResponse(), null, true)
         {

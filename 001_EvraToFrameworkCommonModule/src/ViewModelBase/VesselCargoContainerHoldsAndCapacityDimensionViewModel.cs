@@ -403,6 +403,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         #endregion
         #endregion
+
+        public string UniqueIdentifier
+        {
+            get { return Entity != null ? Entity.UniqueIdentifier : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.UniqueIdentifier, value))
+                    {
+                        Entity.UniqueIdentifier = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.UniqueIdentifier);
+                }
+            }
+        }
+
+        public int IsUpperWingTankFeeding
+        {
+            get { return Entity != null ? Entity.IsUpperWingTankFeeding : default(int); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsUpperWingTankFeeding, value))
+                    {
+                        Entity.IsUpperWingTankFeeding = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsUpperWingTankFeeding);
+                }
+            }
+        }
+
         /// <summary>
         /// Wraps an existing entity. The three flags choose which validation sets are registered,
         /// and more than one set can be registered at once.

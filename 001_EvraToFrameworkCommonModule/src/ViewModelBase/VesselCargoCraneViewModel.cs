@@ -64,6 +64,92 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #region Behaviours
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        public string VccId
+        {
+            get { return Entity != null ? Entity.VccId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VccId, value))
+                    {
+                        Entity.VccId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VccId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+        public string VchIdDischargeHold1
+        {
+            get { return Entity != null ? Entity.VchIdDischargeHold1 : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VchIdDischargeHold1, value))
+                    {
+                        Entity.VchIdDischargeHold1 = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VchIdDischargeHold1);
+                }
+            }
+        }
+
+        public string VchIdDischargeHold2
+        {
+            get { return Entity != null ? Entity.VchIdDischargeHold2 : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VchIdDischargeHold2, value))
+                    {
+                        Entity.VchIdDischargeHold2 = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VchIdDischargeHold2);
+                }
+            }
+        }
+
         public VesselCargoCraneViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselCargoCrane(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {

@@ -648,6 +648,74 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public string Comment
+        {
+            get { return Entity != null ? Entity.Comment : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.Comment, value))
+                    {
+                        Entity.Comment = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.Comment);
+                }
+            }
+        }
+
+        public string CompanyAddress
+        {
+            get { return Entity != null ? Entity.CompanyAddress : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CompanyAddress, value))
+                    {
+                        Entity.CompanyAddress = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CompanyAddress);
+                }
+            }
+        }
+
+        public string CntId
+        {
+            get { return Entity != null ? Entity.CntId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CntId, value))
+                    {
+                        Entity.CntId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CntId);
+                }
+            }
+        }
+
+        public string CountryDescription
+        {
+            get { return Entity != null ? Entity.CountryDescription : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CountryDescription, value))
+                    {
+                        Entity.CountryDescription = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CountryDescription);
+                }
+            }
+        }
+
         public VesselContractSupplierDetailViewModel(VesselContractSupplierDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
             : base(entity, context)
         {

@@ -648,6 +648,58 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _vesselServices; }
             set { Set(() => VesselServices, ref _vesselServices, value); }
         }
+
+        public string VesselId
+        {
+            get { return Entity != null ? Entity.VesselId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselId, value))
+                    {
+                        Entity.VesselId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselId);
+                }
+            }
+        }
+
+        public string VesselManagementTypeId
+        {
+            get { return Entity != null ? Entity.VesselManagementTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselManagementTypeId, value))
+                    {
+                        Entity.VesselManagementTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselManagementTypeId);
+                }
+            }
+        }
+
+        public string CoyId
+        {
+            get { return Entity != null ? Entity.CoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CoyId, value))
+                    {
+                        Entity.CoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CoyId);
+                }
+            }
+        }
+
         public VesselManagementDetailViewModel()
         {
         }

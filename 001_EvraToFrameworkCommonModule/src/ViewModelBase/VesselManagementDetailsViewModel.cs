@@ -1579,5 +1579,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementShipMoneyDetails ShipMoneyDetails
+        {
+            get { return Entity != null ? Entity.ShipMoneyDetails : default(EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementShipMoneyDetails); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ShipMoneyDetails, value))
+                    {
+                        Entity.ShipMoneyDetails = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ShipMoneyDetails);
+                }
+            }
+        }
+
+        public bool IsRelieverNotRequired
+        {
+            get { return Entity != null ? Entity.IsRelieverNotRequired : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsRelieverNotRequired, value))
+                    {
+                        Entity.IsRelieverNotRequired = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsRelieverNotRequired);
+                }
+            }
+        }
+
     }
 }

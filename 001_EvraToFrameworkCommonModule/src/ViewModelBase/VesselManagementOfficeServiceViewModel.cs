@@ -512,5 +512,130 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        private bool _isServiceDateReadOnly;
+        private bool _isMappedServiceEdit;
+        private List<EvraTo.Framework.Common.Model.Marine.VesselManagementOfficeHistoryResponse> _historyList;
+
+        public string OfficeTypeId
+        {
+            get { return Entity != null ? Entity.OfficeTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OfficeTypeId, value))
+                    {
+                        Entity.OfficeTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OfficeTypeId);
+                }
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        public string OfficeServiceId
+        {
+            get { return Entity != null ? Entity.OfficeServiceId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OfficeServiceId, value))
+                    {
+                        Entity.OfficeServiceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OfficeServiceId);
+                }
+            }
+        }
+
+        public string OfficeType
+        {
+            get { return Entity != null ? Entity.OfficeType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OfficeType, value))
+                    {
+                        Entity.OfficeType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OfficeType);
+                }
+            }
+        }
+
+        public bool IsPrimary
+        {
+            get { return Entity != null ? Entity.IsPrimary : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPrimary, value))
+                    {
+                        Entity.IsPrimary = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPrimary);
+                }
+            }
+        }
+
+        public string VesselManagementId
+        {
+            get { return Entity != null ? Entity.VesselManagementId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselManagementId, value))
+                    {
+                        Entity.VesselManagementId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselManagementId);
+                }
+            }
+        }
+
+        public bool IsServiceDateReadOnly
+        {
+            get { return _isServiceDateReadOnly; }
+            set { Set(() => IsServiceDateReadOnly, ref _isServiceDateReadOnly, value); }
+        }
+
+        public bool IsMappedServiceEdit
+        {
+            get { return _isMappedServiceEdit; }
+            set { Set(() => IsMappedServiceEdit, ref _isMappedServiceEdit, value); }
+        }
+
+        public List<EvraTo.Framework.Common.Model.Marine.VesselManagementOfficeHistoryResponse> HistoryList
+        {
+            get { return _historyList; }
+            set { Set(() => HistoryList, ref _historyList, value); }
+        }
+
     }
 }

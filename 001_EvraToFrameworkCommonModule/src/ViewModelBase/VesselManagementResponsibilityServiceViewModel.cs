@@ -695,6 +695,82 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        private bool _isReadOnly;
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        public string ResponsibilityServiceId
+        {
+            get { return Entity != null ? Entity.ResponsibilityServiceId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ResponsibilityServiceId, value))
+                    {
+                        Entity.ResponsibilityServiceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ResponsibilityServiceId);
+                }
+            }
+        }
+
+        public bool IsKeyContact
+        {
+            get { return Entity != null ? Entity.IsKeyContact : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsKeyContact, value))
+                    {
+                        Entity.IsKeyContact = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsKeyContact);
+                }
+            }
+        }
+
+        public string VesselManagementId
+        {
+            get { return Entity != null ? Entity.VesselManagementId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselManagementId, value))
+                    {
+                        Entity.VesselManagementId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselManagementId);
+                }
+            }
+        }
+
+        public bool IsReadOnly
+        {
+            get { return _isReadOnly; }
+            set { Set(() => IsReadOnly, ref _isReadOnly, value); }
+        }
+
         public VesselManagementResponsibilityServiceViewModel(VesselManagementResponsibilityService entity, INavigationContext context) : this(entity, context, true)
         {
         }

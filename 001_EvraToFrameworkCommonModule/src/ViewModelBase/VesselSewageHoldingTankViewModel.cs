@@ -14,6 +14,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private bool _isDuplicate;
 
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        public string VshId
+        {
+            get { return Entity != null ? Entity.VshId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VshId, value))
+                    {
+                        Entity.VshId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VshId);
+                }
+            }
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="VesselSewageHoldingTankViewModel"/> class
         /// over a new tank.

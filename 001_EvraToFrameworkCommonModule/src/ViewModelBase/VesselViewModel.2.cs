@@ -113,6 +113,82 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isBlank = false;
 
+        public string VesselName
+        {
+            get { return Entity != null ? Entity.VesselName : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselName, value))
+                    {
+                        Entity.VesselName = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselName);
+                }
+            }
+        }
+
+        public string CallSign
+        {
+            get { return Entity != null ? Entity.CallSign : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.CallSign, value))
+                    {
+                        Entity.CallSign = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.CallSign);
+                }
+            }
+        }
+
+        private string _selectedFleetId;
+
+        public string VesselTypeId
+        {
+            get { return Entity != null ? Entity.VesselTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselTypeId, value))
+                    {
+                        Entity.VesselTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselTypeId);
+                }
+            }
+        }
+
+        public string VesselStatusId
+        {
+            get { return Entity != null ? Entity.VesselStatusId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselStatusId, value))
+                    {
+                        Entity.VesselStatusId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselStatusId);
+                }
+            }
+        }
+
+        public string SelectedFleetId
+        {
+            get { return _selectedFleetId; }
+            set { Set(() => SelectedFleetId, ref _selectedFleetId, value); }
+        }
+
         public VesselViewModel(EvraTo.Contracts.DtoClasses.Vessel entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -56,5 +56,13 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string AccId { get; set; }
         [DataMember]
         public string AccountCodeDescription { get; set; }
+        [DataMember]
+        public string Comment { get; set; }
+        [DataMember]
+        public string CompanyAddress { get; set; }
+        [DataMember]
+        public string CntId { get; set; }
+        [DataMember]
+        public string CountryDescription { get; set; }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.Custom.Common;
 using EvraTo.DataServices.Shared.Contracts.Common;
 
 namespace EvraTo.Contracts.Custom.Vessel
@@ -65,5 +67,31 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string VlkIdInvoiceType { get; set; }
         [DataMember]
         public string AuxiliaryCode { get; set; }
+        [DataMember]
+        public List<VesselSpecificAttribute> CashAccountCurrency { get; set; }
+        [DataMember]
+        public List<VesselSpecificAttribute> WelfareAccountCurrency { get; set; }
+        [DataMember]
+        public List<VesselSpecificAttribute> SlopchestAccountCurrency { get; set; }
+        [DataMember]
+        public List<VesselSpecificAttribute> PaymentCardAccountCurrency { get; set; }
+        [DataMember]
+        public List<VesselSpecificAttribute> CommunicationsAccountCurrency { get; set; }
+        [DataMember]
+        public List<VesselSpecificAttribute> TransactionTypes { get; set; }
+        [DataMember]
+        public VesselSpecificAttribute PaymentLimit { get; set; }
+        [DataMember]
+        public VesselSpecificAttribute EditTravelDays { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselCrewProfileDetail CrewProfile { get; set; }
+        [DataMember]
+        public List<VesselManagementOfficeService> OfficeServices { get; set; }
+        [DataMember]
+        public List<VesselManagementResponsibilityService> ResponsibilityServices { get; set; }
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementShipMoneyDetails ShipMoneyDetails { get; set; }
+        [DataMember]
+        public bool IsRelieverNotRequired { get; set; }
     }
 }

@@ -31,5 +31,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string MaxDateValidateTo { get; set; }
         [DataMember]
         public List<string> RequiredForManagementType { get; set; }
+        [DataMember]
+        public string VesselManagementId { get; set; }
     }
 }

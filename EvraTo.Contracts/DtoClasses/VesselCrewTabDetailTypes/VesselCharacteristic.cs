@@ -25,5 +25,7 @@ namespace EvraTo.Contracts.DtoClasses.VesselCrewTabDetailTypes
         public decimal? NewDailyFuelConsump { get; set; }
         [DataMember]
         public string MmcId { get; set; }
+        [DataMember]
+        public string EdtId { get; set; }
     }
 }

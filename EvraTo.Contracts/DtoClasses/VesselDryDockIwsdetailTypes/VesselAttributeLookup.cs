@@ -5,5 +5,9 @@ namespace EvraTo.Contracts.DtoClasses.VesselDryDockIwsdetailTypes
     [DataContract]
     public class VesselAttributeLookup
     {
+        [DataMember]
+        public string VlkDescription { get; set; }
+        [DataMember]
+        public string VlkName { get; set; }
     }
 }

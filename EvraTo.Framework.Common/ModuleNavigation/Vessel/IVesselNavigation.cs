@@ -26,6 +26,16 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         void NavigateAddEditCrewUnionDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2);
 
         /// <summary>
+        /// Opens the view NavigateAddEditEquipmentDialog stands for.
+        /// </summary>
+        void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = null);
+
+        /// <summary>
+        /// Opens the view NavigateAddEditPropellerPitch stands for.
+        /// </summary>
+        void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
+
+        /// <summary>
         /// Opens the view NavigateAddEditEform stands for.
         /// </summary>
         void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3);

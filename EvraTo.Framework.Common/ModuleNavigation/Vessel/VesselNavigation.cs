@@ -40,6 +40,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = null)
+        {
+            Navigate(nameof(NavigateAddEditEquipmentDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(NavigateAddEditPropellerPitch), navigationContext, value, text);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3)
         {
             Navigate(nameof(NavigateAddEditEform), text, text2, value, value2, callback, flag, text3);

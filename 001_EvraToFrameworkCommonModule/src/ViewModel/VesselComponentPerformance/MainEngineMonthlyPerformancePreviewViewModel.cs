@@ -464,6 +464,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
         }
     
+
+        private string _parentId;
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set { Set(() => ParentId, ref _parentId, value); }
+        }
+
         /// <summary>
         /// Each instance starts on a fresh empty entity; OnCreated runs before OnInitialised, so
         /// setup in OnInitialised can rely on anything OnCreated prepared.

@@ -265,6 +265,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         #endregion
 
         #region cons
+
+        private string _parentId;
+        private bool _isViewMode;
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set { Set(() => ParentId, ref _parentId, value); }
+        }
+
+        public bool IsViewMode
+        {
+            get { return _isViewMode; }
+            set { Set(() => IsViewMode, ref _isViewMode, value); }
+        }
+
         /// <summary>
         /// Starts on a fresh empty MainGeneratorPerformanceResponse, so PerformanceDate is normally
         /// null when OnInitialised runs and MonthAndYear stays null.

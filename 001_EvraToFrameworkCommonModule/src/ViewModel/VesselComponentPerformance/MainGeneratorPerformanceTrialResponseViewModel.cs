@@ -232,6 +232,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         #endregion
 
         #region cons
+
+        private string _parentId;
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set { Set(() => ParentId, ref _parentId, value); }
+        }
+
         /// <summary>
         /// Wraps a new empty MainGeneratorPerformanceTrialResponse; the three true/false flags are
         /// passed straight to BaseEntityWrapper along with isStartMarkingDirty.

@@ -887,6 +887,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         }
         #endregion
 
+        /// <summary>
+        /// Tells the listeners in this navigation context that this vessel changed.
+        /// </summary>
+        public void RaiseEntityChangeMessage(EvraTo.Framework.Common.Messaging.ChangeTypes changeType = EvraTo.Framework.Common.Messaging.ChangeTypes.Update)
+        {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new EvraTo.Framework.Common.Messaging.EntityChangedMessage<VesselPreviewViewModel>(this, changeType, NavigationContext?.ID ?? string.Empty));
+        }
+
         #region Constructors
 
         public VesselPreviewViewModel(VesselPreview entity, INavigationContext context)
@@ -898,6 +906,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselDashboard
         public VesselPreviewViewModel(VesselPreview entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true)
         {
             OnInitialised();
+        }
+
+        public VesselPreviewViewModel() : this(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
+        {
         }
 
         public VesselPreviewViewModel(INavigationContext context) : this(context, true)

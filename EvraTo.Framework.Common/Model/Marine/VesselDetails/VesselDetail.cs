@@ -165,5 +165,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         public string PortIdentifier { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
+        [DataMember]
+        public List<EvraTo.Framework.Common.Model.Accounts.VesselCommunicationDetails> VesselCommunications { get; set; }
     }
 }

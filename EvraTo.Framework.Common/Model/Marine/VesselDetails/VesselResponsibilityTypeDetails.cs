@@ -5,5 +5,11 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
     [DataContract]
     public class VesselResponsibilityTypeDetails
     {
+        [DataMember]
+        public string VrtDesc { get; set; }
+        [DataMember]
+        public bool? VrtKeyContact { get; set; }
+        [DataMember]
+        public string DepId { get; set; }
     }
 }

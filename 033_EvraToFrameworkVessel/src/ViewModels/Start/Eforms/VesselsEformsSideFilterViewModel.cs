@@ -19,7 +19,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Eforms
     /// Side filter for the form list. It pairs a fleet/vessel tree with a vessel lookup and offers
     /// due, overdue, never-completed and inactive toggles.
     /// </summary>
-    public class VesselsEformsSideFilterViewModel : SideListFilterViewModel
+    public class VesselsEformsSideFilterViewModel : EvraTo.Framework.Common.Module.ViewModel.Filters.SideListFilterViewModel
     {
         #region Properties
 

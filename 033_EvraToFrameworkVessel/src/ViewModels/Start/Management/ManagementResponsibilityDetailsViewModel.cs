@@ -11,7 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement;
-using VesselManagementDetailViewModel = EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement.VesselManagementDetailViewModel;
+using VesselManagementDetailViewModel = EvraTo.Framework.Common.Module.ViewModelBase.VesselManagementDetailViewModel;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
 {

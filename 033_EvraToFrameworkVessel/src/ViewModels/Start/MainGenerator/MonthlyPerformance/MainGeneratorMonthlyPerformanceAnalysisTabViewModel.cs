@@ -372,8 +372,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
             // through the messenger rather than the constructor. Both registrations must be
             // matched by the Unregister calls in Cleanup, or the messenger keeps delivering to
             // this tab.
-            Messenger.Default.Register<SpecialisedObservableCollection<CylinderEntity>>(this, MainGeneratorMonthlyPerformanceViewModel.MainGeneratorMonthlyPerformanceGraphToken, SetGraphs);
-            Messenger.Default.Register<VesselEngineDetailResponse>(this, MainGeneratorMonthlyPerformanceViewModel.MainGeneratorMonthlyPerformanceDetailsToken, SetDetails);
+            Messenger.Default.Register<SpecialisedObservableCollection<CylinderEntity>>(this, Constant.MainGeneratorMonthlyPerformanceGraphToken, SetGraphs);
+            Messenger.Default.Register<VesselEngineDetailResponse>(this, Constant.MainGeneratorMonthlyPerformanceDetailsToken, SetDetails);
         }
 
         /// <summary>
@@ -540,8 +540,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
         /// </summary>
         public override void Cleanup()
         {
-            Messenger.Default.Unregister<SpecialisedObservableCollection<CylinderEntity>>(this, MainGeneratorMonthlyPerformanceViewModel.MainGeneratorMonthlyPerformanceGraphToken, SetGraphs);
-            Messenger.Default.Unregister<VesselEngineDetailResponse>(this, MainGeneratorMonthlyPerformanceViewModel.MainGeneratorMonthlyPerformanceDetailsToken, SetDetails);
+            Messenger.Default.Unregister<SpecialisedObservableCollection<CylinderEntity>>(this, Constant.MainGeneratorMonthlyPerformanceGraphToken, SetGraphs);
+            Messenger.Default.Unregister<VesselEngineDetailResponse>(this, Constant.MainGeneratorMonthlyPerformanceDetailsToken, SetDetails);
 
             if (_cylinderList != null)
             {
