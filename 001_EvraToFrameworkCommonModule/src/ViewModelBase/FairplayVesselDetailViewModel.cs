@@ -253,6 +253,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public FairplayVesselDetailViewModel(FairplayVesselDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Starts from an empty record flagged as new.
         /// </summary>

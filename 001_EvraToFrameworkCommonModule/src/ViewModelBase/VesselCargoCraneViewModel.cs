@@ -150,6 +150,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public VesselCargoCraneViewModel(VesselCargoCrane entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselCargoCraneViewModel(VesselCargoCrane entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         public VesselCargoCraneViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselCargoCrane(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {

@@ -90,13 +90,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToCapacitiesAndDimensionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateToCapacitiesAndDimensionsView), navigationContext, text, value);
+            Navigate(nameof(NavigateToCapacitiesAndDimensionsView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
+            {
+                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_VesselId, text },
+                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+            });
         }
 
         /// <inheritdoc />
         public void NavigateToCarDeckLoadAndDeckAreaDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateToCarDeckLoadAndDeckAreaDialogView), navigationContext, text, value);
+            Navigate(nameof(NavigateToCarDeckLoadAndDeckAreaDialogView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
+            {
+                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_VesselId, text },
+                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+            });
         }
 
         /// <inheritdoc />
@@ -108,7 +116,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToContainerHoldsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateToContainerHoldsView), navigationContext, text, value);
+            Navigate(nameof(NavigateToContainerHoldsView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
+            {
+                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_VesselId, text },
+                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+            });
         }
 
         /// <inheritdoc />

@@ -14,6 +14,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
     {
         private INavigationChildCollection _sideList;
         private INavigationChild _detail;
+        private bool _listDetail;
 
         protected ListDetailViewModel()
         {
@@ -102,6 +103,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
                 _detail = value;
                 RaisePropertyChanged(() => Detail);
             }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the screen shows as a list with its detail (set in the vessel view).
+        /// </summary>
+        public bool ListDetail
+        {
+            get { return _listDetail; }
+            set { Set(() => ListDetail, ref _listDetail, value); }
         }
     }
 }

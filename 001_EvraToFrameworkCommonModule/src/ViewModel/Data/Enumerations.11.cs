@@ -188,7 +188,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "BargeTankerProfileGeometry", KeyValue = "BT")]
             BargeTanker,
             [EnumValueData(Name = "PassengerShipProfileGeometry", KeyValue = "PS")]
-            PassengerShip
+            PassengerShip,
+            Tonnage
         }
     }
 }

@@ -401,6 +401,17 @@ public RelayCommand<System.String> ViewDocumentCommand
     }
 }
 
+public CompanyDetailsViewModel(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+    : this(entity, context, true)
+{
+}
+
+public CompanyDetailsViewModel(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+    : base(entity, context, false, isStartMarkingDirty, true)
+{
+    OnInitialised();
+}
+
 public CompanyDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context,bool isStartMarkingDirty) : base(new EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails(), context,true,isStartMarkingDirty,true)
 {
     this.OnCreated();

@@ -163,6 +163,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
 
 
+		public CommunicationTypeDetailViewModel(CommunicationTypeDetail entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public CommunicationTypeDetailViewModel(CommunicationTypeDetail entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
 		/// <summary>
 		/// Initializes a new instance of the CommunicationTypeDetailViewModel class.
 		/// </summary>

@@ -259,6 +259,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
         }
 
+        public VesselBunkerDetailsViewModel(VesselBunkerDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselBunkerDetailsViewModel(VesselBunkerDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The entity always starts as a fresh empty VesselBunkerDetails.
         /// </summary>

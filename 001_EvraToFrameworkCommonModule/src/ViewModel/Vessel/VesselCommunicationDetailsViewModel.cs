@@ -334,6 +334,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             OnInitialised();
         }
 
+        public VesselCommunicationDetailsViewModel(VesselCommunicationDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Used for new entities when 'new' button used
         /// </summary>

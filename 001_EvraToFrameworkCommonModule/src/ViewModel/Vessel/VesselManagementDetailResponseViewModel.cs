@@ -724,6 +724,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
         #region Constructors
+        public VesselManagementDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the VesselManagementDetailResponseViewModel class.
         /// </summary>

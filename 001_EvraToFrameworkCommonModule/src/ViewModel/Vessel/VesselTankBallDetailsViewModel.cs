@@ -263,6 +263,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
         }
 
+        public VesselTankBallDetailsViewModel(VesselTankBallDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselTankBallDetailsViewModel(VesselTankBallDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="VesselTankBallDetailsViewModel"/> class.
         /// </summary>

@@ -255,6 +255,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
         }
 
+        public VesselTankBilgeDetailsViewModel(VesselTankBilgeDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselTankBilgeDetailsViewModel(VesselTankBilgeDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="VesselTankBilgeDetailsViewModel"/> class.
         /// </summary>

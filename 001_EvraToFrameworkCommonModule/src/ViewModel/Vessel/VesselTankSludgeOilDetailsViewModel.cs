@@ -22,6 +22,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
         }
 
+        public VesselTankSludgeOilDetailsViewModel(VesselTankSludgeOilDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselTankSludgeOilDetailsViewModel(VesselTankSludgeOilDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The base wrapper takes ownership of a fresh entity, so Entity is never null for view
         /// models built here; the partial hooks run once it exists.

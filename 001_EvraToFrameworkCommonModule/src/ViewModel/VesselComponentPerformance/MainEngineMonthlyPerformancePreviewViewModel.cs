@@ -473,6 +473,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             set { Set(() => ParentId, ref _parentId, value); }
         }
 
+        public MainEngineMonthlyPerformancePreviewViewModel(MainEngineMonthlyPerformancePreview entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MainEngineMonthlyPerformancePreviewViewModel(MainEngineMonthlyPerformancePreview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Each instance starts on a fresh empty entity; OnCreated runs before OnInitialised, so
         /// setup in OnInitialised can rely on anything OnCreated prepared.

@@ -281,6 +281,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             set { Set(() => IsViewMode, ref _isViewMode, value); }
         }
 
+        public MainGeneratorPerformanceResponseViewModel(MainGeneratorPerformanceResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MainGeneratorPerformanceResponseViewModel(MainGeneratorPerformanceResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Starts on a fresh empty MainGeneratorPerformanceResponse, so PerformanceDate is normally
         /// null when OnInitialised runs and MonthAndYear stays null.

@@ -241,6 +241,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             set { Set(() => ParentId, ref _parentId, value); }
         }
 
+        public MainGeneratorPerformanceTrialResponseViewModel(MainGeneratorPerformanceTrialResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MainGeneratorPerformanceTrialResponseViewModel(MainGeneratorPerformanceTrialResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Wraps a new empty MainGeneratorPerformanceTrialResponse; the three true/false flags are
         /// passed straight to BaseEntityWrapper along with isStartMarkingDirty.

@@ -248,6 +248,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         #endregion
 
         #region cons
+        public VesPerformanceAirCoolerViewModel(VesPerformanceAirCooler entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesPerformanceAirCoolerViewModel(VesPerformanceAirCooler entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Built around a new empty VesPerformanceAirCooler, so WaterLevel starts null and fails
         /// the blank check once validation is registered.

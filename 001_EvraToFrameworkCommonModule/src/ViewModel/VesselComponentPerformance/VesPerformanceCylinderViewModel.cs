@@ -766,6 +766,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             this.OnInitialised();
         }
 
+        public VesPerformanceCylinderViewModel(VesPerformanceCylinder entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the VesPerformanceCylinderViewModel class which wraps a new entity.
         /// </summary>

@@ -315,6 +315,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
         }
         
+	    public VesPerformanceISOCorrectedParameterResponseViewModel(VesPerformanceISOCorrectedParameterResponse entity, INavigationContext context)
+	    	: this(entity, context, true)
+	    {
+	    }
+
+	    public VesPerformanceISOCorrectedParameterResponseViewModel(VesPerformanceISOCorrectedParameterResponse entity, INavigationContext context, bool isStartMarkingDirty)
+	    	: base(entity, context, false, isStartMarkingDirty, true)
+	    {
+	    	OnInitialised();
+	    }
+
 		/// <summary>
         /// Initializes a new instance of the VesPerformanceISOCorrectedParameterResponseViewModel class. 
         /// </summary>

@@ -365,6 +365,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
         }
 
+        public VesPerformanceTrialCylinderViewModel(VesPerformanceTrialCylinder entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesPerformanceTrialCylinderViewModel(VesPerformanceTrialCylinder entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Initializes a new instance of the VesPerformanceTrialCylinderViewModel class. 
         /// </summary>

@@ -6,6 +6,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 {
 	public partial class VesPerformanceTurboChargerViewModel : BaseEntityWrapper<VesPerformanceTurboCharger>
 	{
+		public VesPerformanceTurboChargerViewModel(VesPerformanceTurboCharger entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public VesPerformanceTurboChargerViewModel(VesPerformanceTurboCharger entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
 		/// <summary>
 		/// Wraps a freshly created VesPerformanceTurboCharger, so Entity is non-null from
 		/// construction onward unless the base class replaces it; every setter below still guards

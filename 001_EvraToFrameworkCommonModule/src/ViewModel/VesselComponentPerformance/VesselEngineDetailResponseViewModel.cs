@@ -6,6 +6,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
 {
 	public partial class VesselEngineDetailResponseViewModel : BaseEntityWrapper<VesselEngineDetailResponse>
 	{
+		public VesselEngineDetailResponseViewModel(VesselEngineDetailResponse entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public VesselEngineDetailResponseViewModel(VesselEngineDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
 		/// <summary>
 		/// Wraps a new VesselEngineDetailResponse; with isUpdateConditionalIsDirty true, each
 		/// setter's AddConditionalIsDirty call takes part in dirty tracking, and

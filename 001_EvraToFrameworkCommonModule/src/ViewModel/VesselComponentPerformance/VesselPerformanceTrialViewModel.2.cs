@@ -32,6 +32,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             OnInitialised();
         }
 
+        public VesselPerformanceTrialViewModel(VesselPerformanceTrial entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// This constructor starts from a new, empty trial. It calls OnCreated and then
         /// OnInitialised, so creation hooks run before the initialisation shared with the other

@@ -1091,6 +1091,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             OnInitialised();
         }
 
+        public VesselPerformanceViewModel(VesselPerformance entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public VesselPerformanceViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselPerformance(), context, true, isStartMarkingDirty, true)
         {

@@ -247,5 +247,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         MarineInventoryLandingForm,
         Charter_Cruise,
         EntityRequisition,
+        Contract,
     }
 }

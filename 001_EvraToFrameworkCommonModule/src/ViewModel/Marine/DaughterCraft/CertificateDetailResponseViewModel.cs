@@ -17,6 +17,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
     public partial class CertificateDetailResponseViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.DaughterCraft.CertificateDetailResponse>
     {
         #region Constructors
+        public CertificateDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.DaughterCraft.CertificateDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CertificateDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.DaughterCraft.CertificateDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The model is always a new empty instance, so every field starts at its default until the
         /// setters or OnCreated fill it in.

@@ -970,6 +970,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
         public RelayCommand OpenInspectionOutstandingCommand => _openInspectionOutstandingCommand ?? (_openInspectionOutstandingCommand = new RelayCommand(OpenInspectionOutstanding));
         #endregion
 
+        public DaughterCraftSummaryResponseViewModel(DaughterCraftSummaryResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DaughterCraftSummaryResponseViewModel(DaughterCraftSummaryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The entity starts as a fresh empty response. The derived display fields are computed
         /// once here and are not recomputed when the wrapped properties change later.

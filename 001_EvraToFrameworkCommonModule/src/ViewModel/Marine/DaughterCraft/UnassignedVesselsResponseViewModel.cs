@@ -16,6 +16,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
   {
     #region Constructors 
 
+        public UnassignedVesselsResponseViewModel(UnassignedVesselsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public UnassignedVesselsResponseViewModel(UnassignedVesselsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always starts from a new, empty unassigned ship response; values come in through the
         /// setters, which mark the wrapper dirty.

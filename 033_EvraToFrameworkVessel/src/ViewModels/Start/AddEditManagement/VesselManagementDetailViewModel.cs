@@ -358,7 +358,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
         /// This constructor is for the designer only. Outside design mode it leaves the tab empty.
         /// </summary>
         public VesselManagementDetailViewModel()
-            : base(Default.NavigationContext.DesignContext(), "MANAGEMENT DETAILS", true, true)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "MANAGEMENT DETAILS", true, true)
         {
             if (IsInDesignMode)
             {
@@ -416,7 +416,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddEditManagement
                         Country = "Denmark"
                     }
                 };
-                Parameter = new VesselManagementDetailsViewModel(managementDetails, Default.NavigationContext.DesignContext());
+                Parameter = new VesselManagementDetailsViewModel(managementDetails, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 Items = new DocumentDetailCollectionViewModel();
                 LeavingDocumentsItems = new DocumentDetailCollectionViewModel();
             }

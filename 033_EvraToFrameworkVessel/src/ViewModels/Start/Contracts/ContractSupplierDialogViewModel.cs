@@ -704,7 +704,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
                 Items = new DocumentDetailCollectionViewModel(NavigationContext, new AttachmentParameters
                 {
                     SourceId = ContractSupplierEntity == null || string.IsNullOrWhiteSpace(ContractSupplierEntity.VcsId) ? null : ContractSupplierEntity.VcsId,
-                    DocumentSubModule = VesselSubModule.Contract,
+                    DocumentSubModule = SubModule.Contract,
                     Category = DocumentCategory.ContractSupplier,
                     DctId = EvraTo.DataServices.Shared.Enumerations.EnumsHelper.GetKeyValue(DocumentCategoryType.Attachment),
                     EtxId = GlobalResource.GetMasterDataKeyValue(63, 1)

@@ -99,8 +99,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Crew
         {
             if (this.IsInDesignMode)
             {
-                CrewDetailsList = new CrewListCollectionViewModel(Default.NavigationContext.DesignContext(), null, null);
-                CrewDetailsList.Add(new OnboardCrewSearchResponseViewModel(Default.NavigationContext.DesignContext(), false)
+                CrewDetailsList = new CrewListCollectionViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), null, null);
+                CrewDetailsList.Add(new OnboardCrewSearchResponseViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
                 {
                     FullName = "Test"
                 });

@@ -24,6 +24,7 @@ using System.Threading.Tasks;
 using System.Threading;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
+using VesselProfileType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselProfileType;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities
 {
