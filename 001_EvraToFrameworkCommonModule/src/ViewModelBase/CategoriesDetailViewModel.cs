@@ -1,6 +1,7 @@
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -187,6 +188,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => Parameter1);
                 }
             }
+        }
+
+        public CategoriesDetailViewModel(CategoriesDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CategoriesDetailViewModel(CategoriesDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CategoriesDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public CategoriesDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new CategoriesDetail(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -5,6 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using EvraTo.DataServices.Shared.Enumerations;
     using EvraTo.DataServices.Shared.Enumerations.Vessel;
     using EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing;
+    using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
     using System;
     using System.Collections.Generic;
@@ -45,6 +46,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// The spare part type list
         /// </summary>
         private SpecialisedObservableCollection<SparePartType> _sparePartTypeList;
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// The portfolio of a vessel management; loading starts at once and ends with <see cref="OnRefreshComplete"/>.
+        /// </summary>
+        public ClientPortfolioCollectionViewModel(INavigationContext context, string managementId)
+            : base(context)
+        {
+            this._managementId = managementId;
+            var task = this.GetPortFolioDetails();
+        }
         #endregion
 
         #region Event Methods

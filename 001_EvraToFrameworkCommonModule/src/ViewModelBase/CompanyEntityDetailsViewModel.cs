@@ -1617,6 +1617,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public CompanyEntityDetailsViewModel()
+        {
+        }
+
         /// <summary>
         /// The base receives a new empty CompanyEntityDetails, so Entity is non-null from
         /// construction onward. The property guards matter only if Entity is later replaced with

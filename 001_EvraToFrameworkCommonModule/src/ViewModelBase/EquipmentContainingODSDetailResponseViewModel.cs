@@ -6,6 +6,7 @@ using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -306,5 +307,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		
 		
 		#endregion
+
+	    public EquipmentContainingODSDetailResponseViewModel(EquipmentContainingODSDetailResponse entity, INavigationContext context)
+	        : this(entity, context, true)
+	    {
+	    }
+
+	    public EquipmentContainingODSDetailResponseViewModel(EquipmentContainingODSDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+	        : base(entity, context, false, isStartMarkingDirty, true)
+	    {
+	    }
+
+	    public EquipmentContainingODSDetailResponseViewModel(INavigationContext context)
+	        : this(context, true)
+	    {
+	    }
+
+	    public EquipmentContainingODSDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+	        : base(new EquipmentContainingODSDetailResponse(), context, true, isStartMarkingDirty, true)
+	    {
+	    }
 	}
 }

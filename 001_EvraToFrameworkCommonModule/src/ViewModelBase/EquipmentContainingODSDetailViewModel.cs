@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -195,5 +196,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion /Model Specific Properties
+
+        public EquipmentContainingODSDetailViewModel(EquipmentContainingODSDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EquipmentContainingODSDetailViewModel(EquipmentContainingODSDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EquipmentContainingODSDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public EquipmentContainingODSDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EquipmentContainingODSDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

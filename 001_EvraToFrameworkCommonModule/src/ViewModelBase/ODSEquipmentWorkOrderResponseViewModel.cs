@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.EnvironmentalManagement;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -331,5 +332,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public ODSEquipmentWorkOrderResponseViewModel(ODSEquipmentWorkOrderResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ODSEquipmentWorkOrderResponseViewModel(ODSEquipmentWorkOrderResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ODSEquipmentWorkOrderResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public ODSEquipmentWorkOrderResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ODSEquipmentWorkOrderResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -161,6 +161,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public VesselCargoCraneViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public VesselCargoCraneViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselCargoCrane(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
         {

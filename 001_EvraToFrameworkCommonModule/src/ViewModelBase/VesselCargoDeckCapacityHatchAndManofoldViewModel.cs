@@ -7,6 +7,7 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -360,5 +361,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(VesselCargoDeckCapacityHatchAndManofold entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(VesselCargoDeckCapacityHatchAndManofold entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselCargoDeckCapacityHatchAndManofold(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -59,6 +60,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => Mass);
                 }
             }
+        }
+
+        public VesselEquipmentContainingODSDetailViewModel(VesselEquipmentContainingODSDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselEquipmentContainingODSDetailViewModel(VesselEquipmentContainingODSDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselEquipmentContainingODSDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselEquipmentContainingODSDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselEquipmentContainingODSDetail(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

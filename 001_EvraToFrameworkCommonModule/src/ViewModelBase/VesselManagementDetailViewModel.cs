@@ -709,5 +709,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public VesselManagementDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselManagementDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

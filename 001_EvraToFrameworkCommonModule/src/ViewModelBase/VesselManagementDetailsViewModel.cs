@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -1614,5 +1615,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+
+        public VesselManagementDetailsViewModel(VesselManagementDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementDetailsViewModel(VesselManagementDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselManagementDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -637,5 +638,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             set { Set(() => HistoryList, ref _historyList, value); }
         }
 
+
+        public VesselManagementOfficeServiceViewModel(VesselManagementOfficeService entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementOfficeServiceViewModel(VesselManagementOfficeService entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementOfficeServiceViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselManagementOfficeServiceViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementOfficeService(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

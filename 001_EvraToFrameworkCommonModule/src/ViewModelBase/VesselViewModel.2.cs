@@ -195,6 +195,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        public VesselViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// This constructor starts from a new, empty Vessel. It passes true where the other
         /// constructor passes false for an existing entity.

@@ -55,6 +55,13 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         }
 
         /// <summary>
+        /// A step with only its navigation context; title and shared data are set later.
+        /// </summary>
+        public WizardStepViewModel(INavigationContext context) : base(context)
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="WizardStepViewModel"/> class.
         /// </summary>
         /// <param name="context">The <see cref="INavigationContext"/></param>

@@ -10,6 +10,18 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
 {
     public abstract partial class WizardViewModel : BaseNavigationViewModel
     {
+        protected WizardViewModel()
+        {
+        }
+
+        /// <summary>
+        /// A wizard with the title, description and icon its tab shows.
+        /// </summary>
+        protected WizardViewModel(string title, string description, EvraTo.Framework.Common.Model.Icons.BaseIconViewModel icon = null)
+            : base(title, description, icon)
+        {
+        }
+
         /// <summary>
         /// Defines the _sharedData
         /// </summary>

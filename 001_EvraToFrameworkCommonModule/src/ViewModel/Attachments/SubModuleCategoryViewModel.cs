@@ -8,6 +8,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Attachments
     public partial class SubModuleCategoryViewModel : BaseEntityWrapper<EvraTo.Framework.Common.Model.Marine.Document.SubModuleCategory>
     {
         #region Constructors
+        public SubModuleCategoryViewModel(EvraTo.Framework.Common.Model.Marine.Document.SubModuleCategory entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SubModuleCategoryViewModel(EvraTo.Framework.Common.Model.Marine.Document.SubModuleCategory entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Constructor to create ViewModel when data is retrieved from DB.
         /// Please use this constructor to create ViewModel when data is retrieved from DB.

@@ -58,6 +58,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         /// <summary>
         /// Design-time constructor; adds one sample hold only in the designer.
         /// </summary>
+        public CarDeckLoadAndDeckAreaEditableCollection(INavigationContext context, string vesselId) : this(context, vesselId, null)
+        {
+        }
+
         public CarDeckLoadAndDeckAreaEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             int designLengthValue = 2100;

@@ -141,6 +141,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             OnInitialised();
         }
 
+        /// <summary>
+        /// A collection filled with the given tanks; the first one is selected.
+        /// </summary>
+        public CargoTankCollectionViewModel(INavigationContext context, string vesselId, IEnumerable<VesselCargoTankCapacity> cargoTanks) : base(context)
+        {
+            VesselId = vesselId;
+            if (cargoTanks != null && cargoTanks.Any())
+            {
+                AddRange(cargoTanks.Select(x => new VesselCargoTankCapacityViewModel(x, NavigationContext)));
+                CheckIsMaximumRows();
+                SelectedItem = Items.FirstOrDefault();
+                RaiseCommandChanges();
+            }
+        }
+
         public CargoTankCollectionViewModel() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)

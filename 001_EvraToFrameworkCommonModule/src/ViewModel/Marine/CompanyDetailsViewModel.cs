@@ -412,6 +412,11 @@ public CompanyDetailsViewModel(EvraTo.DataServices.Shared.Contracts.Purchasing.C
     OnInitialised();
 }
 
+public CompanyDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+    : this(context, true)
+{
+}
+
 public CompanyDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context,bool isStartMarkingDirty) : base(new EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails(), context,true,isStartMarkingDirty,true)
 {
     this.OnCreated();

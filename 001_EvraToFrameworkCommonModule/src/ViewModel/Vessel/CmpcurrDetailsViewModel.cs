@@ -87,6 +87,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
 
 
+		public CmpcurrDetailsViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
 		/// <summary>
 		/// Initializes a new instance of the CmpcurrDetailsViewModel class.
 		/// </summary>

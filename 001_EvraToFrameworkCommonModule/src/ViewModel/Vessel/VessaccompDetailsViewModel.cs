@@ -319,6 +319,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         #endregion
 
 
+        public VessaccompDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// The entity always starts as a fresh empty VessaccompDetails; callers fill it through the
         /// properties afterwards.

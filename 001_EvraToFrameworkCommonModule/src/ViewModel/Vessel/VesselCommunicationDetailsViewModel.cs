@@ -339,6 +339,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         {
         }
 
+        public VesselCommunicationDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Used for new entities when 'new' button used
         /// </summary>

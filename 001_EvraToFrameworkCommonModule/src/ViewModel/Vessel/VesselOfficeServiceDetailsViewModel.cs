@@ -186,6 +186,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 
         #region Constructors and Initialization
 
+        public VesselOfficeServiceDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// The entity is created fresh, so OnInitialised can dereference Entity without a null
         /// check.

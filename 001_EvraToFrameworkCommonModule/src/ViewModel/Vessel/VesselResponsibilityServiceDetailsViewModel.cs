@@ -204,6 +204,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
+        public VesselResponsibilityServiceDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselResponsibilityServiceDetailsViewModel()
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="VesselResponsibilityServiceDetailsViewModel"/> class.
         /// </summary>

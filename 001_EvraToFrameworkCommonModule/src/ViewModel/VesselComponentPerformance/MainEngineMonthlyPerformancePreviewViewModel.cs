@@ -484,6 +484,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             OnInitialised();
         }
 
+        public MainEngineMonthlyPerformancePreviewViewModel()
+        {
+        }
+
         /// <summary>
         /// Each instance starts on a fresh empty entity; OnCreated runs before OnInitialised, so
         /// setup in OnInitialised can rely on anything OnCreated prepared.

@@ -292,6 +292,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             OnInitialised();
         }
 
+        public MainGeneratorPerformanceResponseViewModel()
+        {
+        }
+
         /// <summary>
         /// Starts on a fresh empty MainGeneratorPerformanceResponse, so PerformanceDate is normally
         /// null when OnInitialised runs and MonthAndYear stays null.

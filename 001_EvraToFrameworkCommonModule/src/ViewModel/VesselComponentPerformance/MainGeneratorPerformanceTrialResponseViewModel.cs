@@ -252,6 +252,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             OnInitialised();
         }
 
+        public MainGeneratorPerformanceTrialResponseViewModel()
+        {
+        }
+
         /// <summary>
         /// Wraps a new empty MainGeneratorPerformanceTrialResponse; the three true/false flags are
         /// passed straight to BaseEntityWrapper along with isStartMarkingDirty.

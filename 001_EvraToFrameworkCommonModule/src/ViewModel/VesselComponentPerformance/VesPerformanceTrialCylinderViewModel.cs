@@ -376,6 +376,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             OnInitialised();
         }
 
+        public VesPerformanceTrialCylinderViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the VesPerformanceTrialCylinderViewModel class. 
         /// </summary>

@@ -37,6 +37,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         {
         }
 
+        public VesselPerformanceTrialViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         /// <summary>
         /// This constructor starts from a new, empty trial. It calls OnCreated and then
         /// OnInitialised, so creation hooks run before the initialisation shared with the other

@@ -1096,6 +1096,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         {
         }
 
+        public VesselPerformanceViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public VesselPerformanceViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselPerformance(), context, true, isStartMarkingDirty, true)
         {

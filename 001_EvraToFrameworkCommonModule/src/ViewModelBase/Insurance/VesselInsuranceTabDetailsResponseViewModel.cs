@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase.Insurance
 {
@@ -764,5 +765,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Insurance
         }
 
         #endregion
+
+        public VesselInsuranceTabDetailsResponseViewModel(VesselInsuranceTabDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselInsuranceTabDetailsResponseViewModel(VesselInsuranceTabDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselInsuranceTabDetailsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselInsuranceTabDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselInsuranceTabDetailsResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

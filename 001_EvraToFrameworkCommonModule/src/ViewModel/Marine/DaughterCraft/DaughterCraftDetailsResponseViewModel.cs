@@ -210,6 +210,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
     public RelayCommand NavigateVesselCommand { get { return _navigateVesselCommand ?? (_navigateVesselCommand = new RelayCommand(NavigateVessel)); } }
     public RelayCommand NavigateMotherVesselCommand { get { return _navigateMotherVesselCommand ?? (_navigateMotherVesselCommand = new RelayCommand(NavigateMotherVessel)); } }
 
+    public DaughterCraftDetailsResponseViewModel(DaughterCraftDetailsResponse entity, INavigationContext context)
+        : this(entity, context, true)
+    {
+    }
+
+    public DaughterCraftDetailsResponseViewModel(DaughterCraftDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+        : base(entity, context, false, isStartMarkingDirty, true)
+    {
+        OnInitialised();
+    }
+
     /// <summary>
     /// A fresh empty entity is always wrapped here, so every property starts null until the entity
     /// is filled in.

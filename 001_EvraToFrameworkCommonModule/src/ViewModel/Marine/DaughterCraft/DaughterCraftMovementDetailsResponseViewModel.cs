@@ -431,6 +431,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
 
         #endregion
         #region Constructor
+        public DaughterCraftMovementDetailsResponseViewModel(EvraTo.Framework.Common.Model.Marine.DaughterCraft.DaughterCraftMovementDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public DaughterCraftMovementDetailsResponseViewModel(EvraTo.Framework.Common.Model.Marine.DaughterCraft.DaughterCraftMovementDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Each instance wraps a fresh, empty DaughterCraftMovementDetailsResponse, so every
         /// property starts at null until it is set through this wrapper or the entity is replaced

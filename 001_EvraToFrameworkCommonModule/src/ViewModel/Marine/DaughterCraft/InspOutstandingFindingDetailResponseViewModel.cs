@@ -17,6 +17,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
   {
     #region Constructors 
 
+        public InspOutstandingFindingDetailResponseViewModel(InspOutstandingFindingDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InspOutstandingFindingDetailResponseViewModel(InspOutstandingFindingDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Always wraps a fresh, empty finding response; the data is filled in through the property
         /// setters after construction, so those setters are what mark the wrapper dirty.

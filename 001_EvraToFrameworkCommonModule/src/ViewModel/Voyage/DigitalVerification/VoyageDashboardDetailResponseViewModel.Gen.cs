@@ -12,6 +12,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Voyage.DigitalVerification
     {	
         
         // Initialise your properties in this constructor 
+        public VoyageDashboardDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageDashboardDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VoyageDashboardDetailResponseViewModel(EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageDashboardDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         public VoyageDashboardDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty):base(new EvraTo.Framework.Common.Model.Marine.VoyageReporting.VoyageDashboardDetailResponse(), context, true, isStartMarkingDirty, true)
         {
             // OnCreated runs before OnInitialised, so any setup it does is in place before the

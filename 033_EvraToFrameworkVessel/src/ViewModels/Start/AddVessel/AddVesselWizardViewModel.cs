@@ -64,14 +64,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.AddVessel
         #region Base WizardStepViewModel Methods
         protected override IEnumerable<WizardStepViewModel> CreateItems(INavigationContext navigationContext)
         {
-            _detailsStep = new AddVesselDetailsViewModel(navigationContext: navigationContext, vessel: _vesselEntity, commandRaised: RaiseCommandChanges, managements: GetManagementTypes())
+            _detailsStep = new AddVesselDetailsViewModel(navigationContext, _vesselEntity, RaiseCommandChanges, GetManagementTypes())
             {
                 Title = "Vessel Details",
                 CloseWizard = CloseAddVesselWizard,
                 SelectedManagementTypeChanged = ManagementTypeChangedFromDetailsTab
             };
 
-            _managementStep = new AddManagementDetailsViewModel(navigationContext: navigationContext, vesselEntity: VesselEntity, commandChanged: RaiseCommandChanges, response: _managementDetails)
+            _managementStep = new AddManagementDetailsViewModel(navigationContext, VesselEntity, RaiseCommandChanges, _managementDetails)
             {
                 Title = "Management Details",
                 SelectedManagementTypeChanged = ManagementTypeChangedFromManagementTab

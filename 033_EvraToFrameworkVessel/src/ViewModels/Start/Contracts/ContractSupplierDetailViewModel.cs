@@ -24,10 +24,16 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Contracts
         /// <summary>
         /// The two texts are the show and hide labels for the panel.
         /// </summary>
-        public ContractSupplierDetailViewModel(INavigationContext context, bool isDetailVisible) : base(context, "Show Supplier Details", "Hide Supplier Details")
+        public ContractSupplierDetailViewModel(INavigationContext context, bool isDetailVisible = false, bool isVesselTechnical = false) : base(context, "Show Supplier Details", "Hide Supplier Details")
         {
             IsVisible = isDetailVisible;
+            IsVesselTechnical = isVesselTechnical;
         }
+
+        /// <summary>
+        /// Gets whether the details belong to the vessel's technical contracts.
+        /// </summary>
+        public bool IsVesselTechnical { get; private set; }
 
         protected override void Reset()
         {

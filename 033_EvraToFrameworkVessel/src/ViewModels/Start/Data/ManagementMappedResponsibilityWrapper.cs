@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         /// Reads entity.UsrId before the null check below, so a null entity throws here rather than
         /// being tolerated.
         /// </summary>
-        public ManagementMappedResponsibilityWrapper(VesselResponsibilityServiceEntityDetails entity, INavigationContext context, Action userChanged, string departmentId, bool? isKeyContact) : base(entity, context)
+        public ManagementMappedResponsibilityWrapper(VesselResponsibilityServiceEntityDetails entity, INavigationContext context, Action userChanged = null, string departmentId = null, bool? isKeyContact = null) : base(entity, context)
         {            
             IsKeyContact = isKeyContact;
             _userID = entity.UsrId;

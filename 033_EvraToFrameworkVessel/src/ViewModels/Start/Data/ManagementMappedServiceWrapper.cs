@@ -88,7 +88,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
 
         #region Ctor
 
-        public ManagementMappedServiceWrapper(VesselOfficeServiceEntityDetails entity, INavigationContext context, Action companySelected) : base(entity, context)
+        public ManagementMappedServiceWrapper(VesselOfficeServiceEntityDetails entity, INavigationContext context, Action companySelected = null) : base(entity, context)
         {
             _companySelected = companySelected;
             if (entity != null && entity.VesselOfficeType != null)

@@ -106,7 +106,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         /// A stored office limit on the record wins over the officeLimit argument, which is only a
         /// default for records that have none.
         /// </summary>
-        public VesselManagementAddEditViewModel(VesselManagementDetail VesselManagementDetail, INavigationContext context, decimal? officeLimit) : base(VesselManagementDetail, context)
+        public VesselManagementAddEditViewModel(VesselManagementDetail VesselManagementDetail, INavigationContext context, decimal? officeLimit = null) : base(VesselManagementDetail, context)
         {
             // VesselManagementDetail may be null here, so the record's limit is read only when
             // both it and WelnerenAuthOfficeLimit are set.

@@ -26,6 +26,26 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.ComparePerformance
         }
 
         private List<string> _linePointTemplateList;
+        private bool _toolTipVisibility = true;
+        private bool _lineVisibility = true;
+
+        /// <summary>
+        /// Gets or sets whether the chart shows tool tips.
+        /// </summary>
+        public bool ToolTipVisibility
+        {
+            get { return _toolTipVisibility; }
+            set { Set(() => ToolTipVisibility, ref _toolTipVisibility, value); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the chart draws the lines between the points.
+        /// </summary>
+        public bool LineVisibility
+        {
+            get { return _lineVisibility; }
+            set { Set(() => LineVisibility, ref _lineVisibility, value); }
+        }
         public List<string> LinePointTemplateList
         {
             get { return _linePointTemplateList; }
@@ -102,8 +122,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.ComparePerformance
             set { Set(() => MonthlyPerformanceDetail, ref _monthlyPerformanceDetail, value); }
         }
 
-        public ComparePerformanceTrialGraphWrapper(List<TrialGraphDetailViewModel> graphDetailsList)
+        public ComparePerformanceTrialGraphWrapper(List<TrialGraphDetailViewModel> graphDetailsList, bool toolTipVisibility = true, bool lineVisibility = true)
         {
+            ToolTipVisibility = toolTipVisibility;
+            LineVisibility = lineVisibility;
             // Sorting by load keeps each series' points in ascending load order.
             _graphDetailsList = graphDetailsList.OrderBy(x => x.LoadPercentage).ToList();
             if (_graphDetailsList != null && _graphDetailsList.Any())

@@ -146,7 +146,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
         }
 
         public CraftSummaryInspectionDialogViewModel()
-            : base(title: "Inspection", name: "Inspection")
+            : base("Inspection", "Inspection")
         {
         }
 
