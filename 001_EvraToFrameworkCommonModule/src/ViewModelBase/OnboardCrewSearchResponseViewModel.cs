@@ -9,8 +9,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class OnboardCrewSearchResponseViewModel : BaseEntityWrapper<OnboardCrewSearchResponse>
     {
 
-        private int _srNo;
-
         public int SrNo
         {
             get { return _srNo; }

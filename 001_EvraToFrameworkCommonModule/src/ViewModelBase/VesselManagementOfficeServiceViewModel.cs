@@ -516,7 +516,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isServiceDateReadOnly;
         private bool _isMappedServiceEdit;
-        private List<EvraTo.Framework.Common.Model.Marine.VesselManagementOfficeHistoryResponse> _historyList;
 
         public string OfficeTypeId
         {

@@ -147,7 +147,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        private string _selectedFleetId;
 
         public string VesselTypeId
         {

@@ -402,7 +402,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail
         /// </summary>
-        Task<object> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken);
+        Task<EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetVesselDashboardEngineLogbookDetail
@@ -637,7 +637,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselManagementDetail
         /// </summary>
-        Task<UpdateResponse<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineAPI/SaveVesselModuleAssociationMapping

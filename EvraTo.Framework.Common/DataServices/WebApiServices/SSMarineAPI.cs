@@ -407,9 +407,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<VesselCommunicationDetails>>("api/v1/SSMarineAPI/GetVesselCommunications?id={0}", cancellationToken, QueryString.Value(id));
         }
 
-        public Task<object> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken)
+        public Task<EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail> GetVesselCurrentOwnerDetail(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail>("api/v1/SSMarineAPI/GetVesselCurrentOwnerDetail?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<VesselDashboardEngineLogbookResponse> GetVesselDashboardEngineLogbookDetail(VesselDashboardRequest request, CancellationToken cancellationToken)
@@ -642,9 +642,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<VesselExtraInfoDetails>, VesselInsuranceRequest>("api/v1/SSMarineAPI/SaveVesselInsurance", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail>> SaveVesselManagementDetail(SaveVesselManagementRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail>, SaveVesselManagementRequest>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail>, SaveVesselManagementRequest>("api/v1/SSMarineAPI/SaveVesselManagementDetail", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> SaveVesselModuleAssociationMapping(VesselModuleAssociationRequest request, CancellationToken cancellationToken)

@@ -92,8 +92,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         {
             Navigate(nameof(NavigateToCapacitiesAndDimensionsView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
             {
-                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_VesselId, text },
-                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+                { ModuleResources.ParamData_VesselId, text },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
             });
         }
 
@@ -102,8 +102,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         {
             Navigate(nameof(NavigateToCarDeckLoadAndDeckAreaDialogView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
             {
-                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_VesselId, text },
-                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+                { ModuleResources.ParamData_VesselId, text },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
             });
         }
 
@@ -118,8 +118,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         {
             Navigate(nameof(NavigateToContainerHoldsView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
             {
-                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_VesselId, text },
-                { EvraTo.Framework.Common.Data.Inquiry.ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+                { ModuleResources.ParamData_VesselId, text },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
             });
         }
 

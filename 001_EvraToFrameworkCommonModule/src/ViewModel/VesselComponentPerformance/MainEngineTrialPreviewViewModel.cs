@@ -228,6 +228,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
         }
     
+        public MainEngineTrialPreviewViewModel()
+        {
+        }
+
         /// <summary>
         /// Starts on a new empty trial entity. OnCreated runs before OnInitialised, and
         /// isStartMarkingDirty is passed through to the base to decide whether edits are tracked

@@ -12,7 +12,6 @@ using EvraTo.Framework.Common.Model.Accounts;
 using EvraTo.Framework.Common.Model.MetaData;
 using EvraTo.Framework.Common.Model.SharedAPI;
 using EvraTo.Framework.Common.Module;
-using EvraTo.Framework.Common.Module.Enumeration.MetaData;
 using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.View;
 using EvraTo.Framework.Common.Module.ViewModelBase;

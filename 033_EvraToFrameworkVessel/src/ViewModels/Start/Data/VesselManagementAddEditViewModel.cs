@@ -15,7 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using EvraTo.Framework.Common.Module.ViewModel;
-using VesselManagementDetail = EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail;
+using VesselManagementDetail = EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
 {

@@ -17,7 +17,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Vessel.ViewModels.Start.Data;
-using VesselManagementDetail = EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail;
+using VesselManagementDetail = EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail;
 
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
 {

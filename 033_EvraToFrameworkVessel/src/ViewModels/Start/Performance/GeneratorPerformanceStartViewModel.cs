@@ -61,6 +61,14 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
             return new VesselListingSideViewModel(this.NavigationContext, this.IsVesselView, vesselIMONumber, this.ChangeTab, false);
         }
 
+        /// <summary>
+        /// The detail pane shows the generator performance tabs of the vessel the side list selects.
+        /// </summary>
+        protected override INavigationChild CreateDetail()
+        {
+            return new MainEnginePerformanceStartItemViewModel(this.NavigationContext, this.RaiseCommandChanges, false);
+        }
+
         private void ChangeTab(FilterItemTree<UserMenuItem> obj)
         {
             // Outside vessel view, Visibility is false only while a vessel node is selected; a

@@ -1,4 +1,3 @@
-using VesselPerformanceTrialViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceTrialViewModel;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
 {
     using GalaSoft.MvvmLight.Messaging;
@@ -20,6 +19,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
     using EvraTo.Framework.Vessel.ViewModels.Start.Data;
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using System.Threading.Tasks;
+    using VesselPerformanceTrialViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceTrialViewModel;
 
     /// <summary>
     /// The PerformanceTrial View Model

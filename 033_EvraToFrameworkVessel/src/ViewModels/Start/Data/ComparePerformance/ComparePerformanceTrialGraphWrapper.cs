@@ -122,10 +122,10 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data.ComparePerformance
             set { Set(() => MonthlyPerformanceDetail, ref _monthlyPerformanceDetail, value); }
         }
 
-        public ComparePerformanceTrialGraphWrapper(List<TrialGraphDetailViewModel> graphDetailsList, bool toolTipVisibility = true, bool lineVisibility = true)
+        public ComparePerformanceTrialGraphWrapper(List<TrialGraphDetailViewModel> graphDetailsList, bool? toolTipVisibility = null, bool? lineVisibility = null)
         {
-            ToolTipVisibility = toolTipVisibility;
-            LineVisibility = lineVisibility;
+            ToolTipVisibility = toolTipVisibility ?? true;
+            LineVisibility = lineVisibility ?? true;
             // Sorting by load keeps each series' points in ascending load order.
             _graphDetailsList = graphDetailsList.OrderBy(x => x.LoadPercentage).ToList();
             if (_graphDetailsList != null && _graphDetailsList.Any())

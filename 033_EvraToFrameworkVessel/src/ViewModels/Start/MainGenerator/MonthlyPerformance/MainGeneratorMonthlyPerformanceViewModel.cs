@@ -1,5 +1,3 @@
-using VesselPerformanceViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceViewModel;
-using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerformance
 {
     using GalaSoft.MvvmLight;
@@ -27,6 +25,8 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.MainGenerator.MonthlyPerforma
     using EvraTo.Framework.Common.Module.ViewModelBase;
     using EvraTo.Framework.Common.ViewModel;
     using VesselPerformance = EvraTo.Contracts.DtoClasses.VesselPerformance;
+    using VesselPerformanceViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance.VesselPerformanceViewModel;
+    using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
 
     public class MainGeneratorMonthlyPerformanceViewModel : BaseNavigationViewModel
     {

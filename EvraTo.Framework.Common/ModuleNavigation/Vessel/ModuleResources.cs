@@ -1,4 +1,4 @@
-namespace EvraTo.Framework.Common.Data.Inquiry
+namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
 {
     /// <summary>
     /// Keys of the parameter dictionaries that the module navigations hand to the views they open.
