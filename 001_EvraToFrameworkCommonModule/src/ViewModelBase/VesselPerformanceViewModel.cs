@@ -1032,5 +1032,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public string PerformanceId
+        {
+            get { return Entity != null ? Entity.PerformanceId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.PerformanceId, value))
+                    {
+                        Entity.PerformanceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.PerformanceId);
+                }
+            }
+        }
+
     }
 }

@@ -11,7 +11,7 @@ namespace EvraTo.Contracts.Custom.Performance
         [DataMember]
         public List<string> MonthlyPerfEngineParameters { get; set; }
         [DataMember]
-        public string MonthlyPerformanceIds { get; set; }
+        public List<string> MonthlyPerformanceIds { get; set; }
         [DataMember]
         public List<string> TrialEngineParameters { get; set; }
         [DataMember]

@@ -7,8 +7,8 @@ namespace EvraTo.Contracts.Custom.Performance
     public class CompareVesPerformanceResponse
     {
         [DataMember]
-        public List<object> VesselTrialData { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.Vessel.TrialGraphDetail> VesselTrialData { get; set; }
         [DataMember]
-        public List<object> VesselMonthlyPerformanceData { get; set; }
+        public List<EvraTo.DataServices.Shared.Contracts.Vessel.TrialGraphDetail> VesselMonthlyPerformanceData { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Performance
     public class VesselEnginePerformanceResponse
     {
         [DataMember]
-        public List<object> MonthlyPerformances { get; set; }
+        public List<VesselMonthlyPerformanceDate> MonthlyPerformances { get; set; }
         [DataMember]
         public List<VesselPerformanceTrialDate> VesselTrials { get; set; }
     }

@@ -13,7 +13,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public int? VpvYear { get; set; }
         [DataMember]
-        public DateTime VpvToDate { get; set; }
+        public DateTime? VpvToDate { get; set; }
         [DataMember]
         public string ContractValuePeriod { get; set; }
         [DataMember]

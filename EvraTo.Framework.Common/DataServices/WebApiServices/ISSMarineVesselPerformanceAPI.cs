@@ -116,7 +116,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected
         /// </summary>
-        Task<bool> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarineVesselPerformanceAPI/SaveVesselPerformance

@@ -121,9 +121,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/SSMarineVesselPerformanceAPI/SaveMonthlyPerformanceISOCorrected?performanceId={0}", cancellationToken, QueryString.Value(performanceId));
         }
 
-        public Task<bool> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> SaveTrailISOCorrectedCorrected(string vptId, CancellationToken cancellationToken)
         {
-            return this.Get<bool>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
+            return this.Get<UpdateResponse<bool>>("api/v1/SSMarineVesselPerformanceAPI/SaveTrailISOCorrectedCorrected?vptId={0}", cancellationToken, QueryString.Value(vptId));
         }
 
         public Task<UpdateResponse<VesselPerformance>> SaveVesselPerformance(VesselPerformance entity, CancellationToken cancellationToken)

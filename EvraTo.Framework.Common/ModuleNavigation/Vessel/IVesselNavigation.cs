@@ -36,6 +36,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text);
 
         /// <summary>
+        /// Opens the view NavigateImageViewer stands for.
+        /// </summary>
+        void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
+
+        /// <summary>
         /// Opens the view NavigateAddEditEform stands for.
         /// </summary>
         void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3);

@@ -52,6 +52,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
+        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateImageViewer), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3)
         {
             Navigate(nameof(NavigateAddEditEform), text, text2, value, value2, callback, flag, text3);

@@ -250,5 +250,19 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
                 RaisePropertyChanged(() => VUpdatesList);
             }
         }
+
+        /// <summary>
+        /// Points the page address of the detail's screen at the given page, so the page can be
+        /// opened again on the same selection. Nothing is set without a screen to hold the address.
+        /// </summary>
+        protected void SetURL(PageSourceParameters pageSourceParameters)
+        {
+            if (NavigationContext == null || NavigationContext.PageSourceDetails == null)
+            {
+                return;
+            }
+
+            NavigationContext.PageSourceDetails.SetURL(pageSourceParameters);
+        }
     }
 }

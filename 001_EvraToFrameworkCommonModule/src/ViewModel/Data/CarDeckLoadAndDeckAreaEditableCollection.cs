@@ -31,6 +31,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string VgtId
         {
             get { return _vgtId; }
+            set { _vgtId = value; }
         }
         public string VesselId
         {

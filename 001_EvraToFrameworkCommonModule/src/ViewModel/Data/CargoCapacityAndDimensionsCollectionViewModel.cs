@@ -36,6 +36,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public string VgtId
         {
             get { return _vgtId; }
+            set { _vgtId = value; }
         }
 
         private string _vesselId;

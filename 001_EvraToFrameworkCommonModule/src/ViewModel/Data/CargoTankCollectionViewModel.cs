@@ -74,6 +74,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             {
                 return _vgtId;
             }
+            set
+            {
+                _vgtId = value;
+            }
         }
 
         private int _totalRowCount;

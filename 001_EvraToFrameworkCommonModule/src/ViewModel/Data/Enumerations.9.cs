@@ -3034,6 +3034,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CRPTLisitingHazocc,
             CRPTHazoccDtlsPdfAndExl,
             ACCIDENT_WIS_PAS,
+            Query_5174_GetGeneratorPerformanceTrialReport,
+            GeneratorMonthlyPerformanceReport,
+            VSL_Engine_Performance,
+            VesselSeaTrialReport,
+            VesselsInManagementReport,
         }
     }
 }

@@ -17,5 +17,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         public decimal? EngineParamaterValue { get; set; }
         [DataMember]
         public string EngineDetailLoadPointId { get; set; }
+        [DataMember]
+        public int? EngineParameterSortOrder { get; set; }
     }
 }

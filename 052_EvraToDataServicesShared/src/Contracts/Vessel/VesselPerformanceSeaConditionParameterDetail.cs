@@ -13,5 +13,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         public string SeaConditionLookupValue { get; set; }
         [DataMember]
         public decimal? SeaConditionValue { get; set; }
+        [DataMember]
+        public int? SeaConditionParamterSortOrder { get; set; }
     }
 }

@@ -12,6 +12,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         [DataMember]
         public string ComponentId { get; set; }
         [DataMember]
-        public string SystemAreaId { get; set; }
+        public EvraTo.DataServices.Shared.Enumerations.Vessel.VesselComponentKeys SystemAreaId { get; set; }
     }
 }

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
     public class MonthlyPerformanceISOCorrectedResponse
     {
         [DataMember]
-        public List<object> CorrectedParameterResponses { get; set; }
+        public List<VesPerformanceISOCorrectedParameterResponse> CorrectedParameterResponses { get; set; }
         [DataMember]
         public List<VesPerformanceCylinder> PerformanceCylinders { get; set; }
     }

@@ -1057,7 +1057,9 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
             HighSpeed,
 
             [EnumValueData(KeyValue = "Medium Speed", Name = "Medium Speed")]
-            MediumSpeed
+            MediumSpeed,
+
+            RPM
         }
         #endregion
 

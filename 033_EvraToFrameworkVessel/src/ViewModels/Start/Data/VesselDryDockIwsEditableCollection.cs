@@ -46,7 +46,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Data
         }
 
         public VesselDryDockIwsEditableCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

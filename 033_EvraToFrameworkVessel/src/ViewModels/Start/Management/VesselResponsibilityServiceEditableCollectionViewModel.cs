@@ -74,7 +74,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
         /// <summary>
         /// Instantiates an instance of a VesselResponsibilityServiceEditableCollectionViewModel, for design time.
         /// </summary>
-        public VesselResponsibilityServiceEditableCollectionViewModel() : base(NavigationContext.DesignContext())
+        public VesselResponsibilityServiceEditableCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // To do nothing
         }

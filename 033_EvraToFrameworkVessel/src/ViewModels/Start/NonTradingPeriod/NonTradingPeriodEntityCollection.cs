@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.NonTradingPeriod
         }
 
         public NonTradingPeriodEntityCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (this.IsInDesignMode)
             {

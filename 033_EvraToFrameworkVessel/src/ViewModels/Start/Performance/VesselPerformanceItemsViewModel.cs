@@ -61,7 +61,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Performance
         /// Initialises a new instance of the <see cref="VesselPerformanceItemsViewModel"/>
         /// </summary>
         public VesselPerformanceItemsViewModel()
-            : base(NavigationContext.DesignContext(), "Vessel tree")
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "Vessel tree")
         {
             // Sample lookup and filter are built only for the designer; at run time they are left
             // unset here.

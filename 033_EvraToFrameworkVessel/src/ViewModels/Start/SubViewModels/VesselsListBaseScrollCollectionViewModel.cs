@@ -181,7 +181,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.SubViewModels
         /// This is the design-time constructor. It loads items only in the designer and builds no
         /// status list or lookups.
         /// </summary>
-        public VesselsListBaseScrollCollectionViewModel() : base(NavigationContext.DesignContext(), false)
+        public VesselsListBaseScrollCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

@@ -379,7 +379,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DaughterCraft.CraftSummary
                     // The window covers the whole month of the due date. A due date in February of
                     // a leap year gives the 1st to the 29th. Navigation needs a non-blank work
                     // order id.
-                    request.ToDate = request.FromDate.AddMonths(1).AddDays(-1);
+                    request.ToDate = request.FromDate.Value.AddMonths(1).AddDays(-1);
                     VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkBasket(menuItem, request, workOrder.WorkOrderId, false);
                 }
             }

@@ -65,7 +65,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.BallastTa
         /// Design-time constructor. It fills one sample row only when IsInDesignMode is true, and
         /// otherwise leaves the list empty.
         /// </summary>
-        public VesselBallastCollectionViewModel() : base(NavigationContext.DesignContext())
+        public VesselBallastCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
 
             // 1000 * 98000 = 98,000,000, which still fits in an int.

@@ -113,7 +113,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.BilgeTank
         /// Constructor for Design mode.
         /// </summary>
         public VesselBilgeTankCollectionViewModel()
-            : base (NavigationContext.DesignContext())
+            : base (EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             var totalVolume = 500;
             // Sample data is only added in the designer. At run time the parameterless constructor

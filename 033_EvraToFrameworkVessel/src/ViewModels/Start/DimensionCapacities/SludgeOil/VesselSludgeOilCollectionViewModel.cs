@@ -55,7 +55,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.DimensionCapacities.SludgeOil
             _vesselId = vesselId;
             Refresh();
         }
-        public VesselSludgeOilCollectionViewModel() : base(NavigationContext.DesignContext())
+        public VesselSludgeOilCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             var volume = 500;
 

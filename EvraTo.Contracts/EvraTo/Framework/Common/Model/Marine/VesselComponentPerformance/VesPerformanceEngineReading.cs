@@ -20,6 +20,6 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         [DataMember]
         public decimal? LookupValue { get; set; }
         [DataMember]
-        public bool MPEValueBit { get; set; }
+        public bool? MPEValueBit { get; set; }
     }
 }
