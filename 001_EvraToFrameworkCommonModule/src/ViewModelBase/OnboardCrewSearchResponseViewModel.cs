@@ -594,5 +594,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             : base(new OnboardCrewSearchResponse(), context, true, true, true)
         {
         }
+
+        public OnboardCrewSearchResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new OnboardCrewSearchResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -199,6 +199,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public VesselViewModel(EvraTo.Contracts.DtoClasses.Vessel entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         /// <summary>
         /// This constructor starts from a new, empty Vessel. It passes true where the other
         /// constructor passes false for an existing entity.

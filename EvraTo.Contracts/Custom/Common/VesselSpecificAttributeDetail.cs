@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.Common
@@ -14,6 +15,6 @@ namespace EvraTo.Contracts.Custom.Common
         [DataMember]
         public bool AttributeBoolValue { get; set; }
         [DataMember]
-        public string AttributeIDs { get; set; }
+        public List<string> AttributeIDs { get; set; }
     }
 }

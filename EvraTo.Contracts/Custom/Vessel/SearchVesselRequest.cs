@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.Custom.Vessel
     public class SearchVesselRequest
     {
         [DataMember]
-        public List<object> VesselStatusIds { get; set; }
+        public List<string> VesselStatusIds { get; set; }
         [DataMember]
         public string ClientId { get; set; }
         [DataMember]

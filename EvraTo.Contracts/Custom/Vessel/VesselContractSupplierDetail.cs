@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string Area { get; set; }
         [DataMember]
-        public ContractSupplierType ContractSupplierType { get; set; }
+        public string ContractSupplierType { get; set; }
         [DataMember]
         public string CstId { get; set; }
         [DataMember]

@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Vessel
     public class VesselTankBallastRequest
     {
         [DataMember]
-        public List<object> BallTankDetails { get; set; }
+        public List<EvraTo.Framework.Common.Model.VesselDetails.VesselTankBallDetails> BallTankDetails { get; set; }
         [DataMember]
         public bool RefetchAfterSave { get; set; }
     }

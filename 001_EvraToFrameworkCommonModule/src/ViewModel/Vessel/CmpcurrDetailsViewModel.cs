@@ -92,6 +92,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
 		{
 		}
 
+		public CmpcurrDetailsViewModel(CmpcurrDetails entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public CmpcurrDetailsViewModel(CmpcurrDetails entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+			OnInitialised();
+		}
+
 		/// <summary>
 		/// Initializes a new instance of the CmpcurrDetailsViewModel class.
 		/// </summary>

@@ -647,5 +647,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnIsAutoServiceReqChanged();
         partial void OnIsExcludeOpexNonPoChanging(ref bool? value);
         partial void OnIsExcludeOpexNonPoChanged();
+
+        public VesselManagementProcurementProfileResponseViewModel(VesselManagementProcurementProfileResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementProcurementProfileResponseViewModel(VesselManagementProcurementProfileResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
     }
 }

@@ -781,6 +781,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Insurance
         {
         }
 
+        public VesselInsuranceTabDetailsResponseViewModel()
+        {
+        }
+
         public VesselInsuranceTabDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselInsuranceTabDetailsResponse(), context, true, isStartMarkingDirty, true)
         {

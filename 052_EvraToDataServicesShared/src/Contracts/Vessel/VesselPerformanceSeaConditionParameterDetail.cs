@@ -15,5 +15,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         public decimal? SeaConditionValue { get; set; }
         [DataMember]
         public int? SeaConditionParamterSortOrder { get; set; }
+        [DataMember]
+        public string SeaConditionName { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
     public class VesselDetail
     {
         [DataMember]
-        public List<object> VesselManagementDetail { get; set; }
+        public List<VesselManagementDetail> VesselManagementDetail { get; set; }
         [DataMember]
         public string MetId { get; set; }
         [DataMember]
