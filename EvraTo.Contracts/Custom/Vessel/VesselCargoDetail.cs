@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.Vessel
     public class VesselCargoDetail
     {
         [DataMember]
-        public string VesselCargoDeckCapacityHatchAndManofold { get; set; }
+        public EvraTo.Contracts.DtoClasses.VesselCargoDeckCapacityHatchAndManofold VesselCargoDeckCapacityHatchAndManofold { get; set; }
         [DataMember]
         public string VgtId { get; set; }
         [DataMember]

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselComponentPerformance
         [DataMember]
         public string EngineParameterValueId { get; set; }
         [DataMember]
-        public decimal? LookupValue { get; set; }
+        public string LookupValue { get; set; }
         [DataMember]
         public bool? MPEValueBit { get; set; }
     }
