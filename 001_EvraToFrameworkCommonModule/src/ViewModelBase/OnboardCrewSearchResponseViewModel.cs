@@ -8,6 +8,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class OnboardCrewSearchResponseViewModel : BaseEntityWrapper<OnboardCrewSearchResponse>
     {
+
+        public int SrNo
+        {
+            get { return _srNo; }
+            set { Set(() => SrNo, ref _srNo, value); }
+        }
+
         public OnboardCrewSearchResponseViewModel()
             : base(new OnboardCrewSearchResponse(), null, true)
         {
@@ -591,6 +598,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         public OnboardCrewSearchResponseViewModel(INavigationContext context)
             : base(new OnboardCrewSearchResponse(), context, true, true, true)
+        {
+        }
+
+        public OnboardCrewSearchResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new OnboardCrewSearchResponse(), context, true, isStartMarkingDirty, true)
         {
         }
     }

@@ -7,6 +7,7 @@ using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Resources;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -324,6 +325,61 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.Dimensions);
                 }
             }
+        }
+
+        public string VgtId
+        {
+            get { return Entity != null ? Entity.VgtId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VgtId, value))
+                    {
+                        Entity.VgtId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VgtId);
+                }
+            }
+        }
+
+        public string VesId
+        {
+            get { return Entity != null ? Entity.VesId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesId, value))
+                    {
+                        Entity.VesId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesId);
+                }
+            }
+        }
+
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(VesselCargoDeckCapacityHatchAndManofold entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(VesselCargoDeckCapacityHatchAndManofold entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselCargoDeckCapacityHatchAndManofoldViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselCargoDeckCapacityHatchAndManofold(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

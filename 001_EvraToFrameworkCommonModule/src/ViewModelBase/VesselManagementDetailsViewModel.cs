@@ -14,6 +14,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -1578,6 +1579,61 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => CoyId);
                 }
             }
+        }
+
+        public EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementShipMoneyDetails ShipMoneyDetails
+        {
+            get { return Entity != null ? Entity.ShipMoneyDetails : default(EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementShipMoneyDetails); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ShipMoneyDetails, value))
+                    {
+                        Entity.ShipMoneyDetails = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ShipMoneyDetails);
+                }
+            }
+        }
+
+        public bool IsRelieverNotRequired
+        {
+            get { return Entity != null ? Entity.IsRelieverNotRequired : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsRelieverNotRequired, value))
+                    {
+                        Entity.IsRelieverNotRequired = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsRelieverNotRequired);
+                }
+            }
+        }
+
+
+        public VesselManagementDetailsViewModel(VesselManagementDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementDetailsViewModel(VesselManagementDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselManagementDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementDetails(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

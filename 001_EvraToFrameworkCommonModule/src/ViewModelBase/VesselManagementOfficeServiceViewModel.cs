@@ -18,6 +18,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Marine;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Vessel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -511,6 +512,150 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => ServiceCompany);
                 }
             }
+        }
+
+        private bool _isServiceDateReadOnly;
+        private bool _isMappedServiceEdit;
+
+        public string OfficeTypeId
+        {
+            get { return Entity != null ? Entity.OfficeTypeId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OfficeTypeId, value))
+                    {
+                        Entity.OfficeTypeId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OfficeTypeId);
+                }
+            }
+        }
+
+        public bool IsDeleted
+        {
+            get { return Entity != null ? Entity.IsDeleted : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsDeleted, value))
+                    {
+                        Entity.IsDeleted = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsDeleted);
+                }
+            }
+        }
+
+        public string OfficeServiceId
+        {
+            get { return Entity != null ? Entity.OfficeServiceId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OfficeServiceId, value))
+                    {
+                        Entity.OfficeServiceId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OfficeServiceId);
+                }
+            }
+        }
+
+        public string OfficeType
+        {
+            get { return Entity != null ? Entity.OfficeType : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.OfficeType, value))
+                    {
+                        Entity.OfficeType = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.OfficeType);
+                }
+            }
+        }
+
+        public bool IsPrimary
+        {
+            get { return Entity != null ? Entity.IsPrimary : default(bool); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.IsPrimary, value))
+                    {
+                        Entity.IsPrimary = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.IsPrimary);
+                }
+            }
+        }
+
+        public string VesselManagementId
+        {
+            get { return Entity != null ? Entity.VesselManagementId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.VesselManagementId, value))
+                    {
+                        Entity.VesselManagementId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.VesselManagementId);
+                }
+            }
+        }
+
+        public bool IsServiceDateReadOnly
+        {
+            get { return _isServiceDateReadOnly; }
+            set { Set(() => IsServiceDateReadOnly, ref _isServiceDateReadOnly, value); }
+        }
+
+        public bool IsMappedServiceEdit
+        {
+            get { return _isMappedServiceEdit; }
+            set { Set(() => IsMappedServiceEdit, ref _isMappedServiceEdit, value); }
+        }
+
+        public List<EvraTo.Framework.Common.Model.Marine.VesselManagementOfficeHistoryResponse> HistoryList
+        {
+            get { return _historyList; }
+            set { Set(() => HistoryList, ref _historyList, value); }
+        }
+
+
+        public VesselManagementOfficeServiceViewModel(VesselManagementOfficeService entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselManagementOfficeServiceViewModel(VesselManagementOfficeService entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselManagementOfficeServiceViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public VesselManagementOfficeServiceViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselManagementOfficeService(), context, true, isStartMarkingDirty, true)
+        {
         }
     }
 }

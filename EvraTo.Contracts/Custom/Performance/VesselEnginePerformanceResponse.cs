@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Contracts.Vessel;
 
 namespace EvraTo.Contracts.Custom.Performance
 {
@@ -7,8 +8,8 @@ namespace EvraTo.Contracts.Custom.Performance
     public class VesselEnginePerformanceResponse
     {
         [DataMember]
-        public List<object> MonthlyPerformances { get; set; }
+        public List<VesselMonthlyPerformanceDate> MonthlyPerformances { get; set; }
         [DataMember]
-        public List<object> VesselTrials { get; set; }
+        public List<VesselPerformanceTrialDate> VesselTrials { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace EvraTo.Contracts.Custom.Vessel
         [DataMember]
         public string Area { get; set; }
         [DataMember]
-        public ContractSupplierType ContractSupplierType { get; set; }
+        public string ContractSupplierType { get; set; }
         [DataMember]
         public string CstId { get; set; }
         [DataMember]
@@ -56,5 +56,13 @@ namespace EvraTo.Contracts.Custom.Vessel
         public string AccId { get; set; }
         [DataMember]
         public string AccountCodeDescription { get; set; }
+        [DataMember]
+        public string Comment { get; set; }
+        [DataMember]
+        public string CompanyAddress { get; set; }
+        [DataMember]
+        public string CntId { get; set; }
+        [DataMember]
+        public string CountryDescription { get; set; }
     }
 }

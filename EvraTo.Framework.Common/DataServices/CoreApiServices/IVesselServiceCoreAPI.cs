@@ -2741,7 +2741,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetSettings
         /// </summary>
-        Task<object> GetSettings(CancellationToken cancellationToken);
+        Task<SettingsDetailsResponse> GetSettings(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetSewageDischargeDetail
@@ -3186,7 +3186,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselCargoSpecification
         /// </summary>
-        Task<object> GetVesselCargoSpecification(string vgtId, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Enumerations.Vessel.VesselCargoSpecification>> GetVesselCargoSpecification(string vgtId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselCertificatesPaged

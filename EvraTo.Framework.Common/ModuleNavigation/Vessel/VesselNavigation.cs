@@ -40,6 +40,24 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         }
 
         /// <inheritdoc />
+        public void NavigateAddEditEquipmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value = null)
+        {
+            Navigate(nameof(NavigateAddEditEquipmentDialog), navigationContext, value);
+        }
+
+        /// <inheritdoc />
+        public void NavigateAddEditPropellerPitch(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
+        {
+            Navigate(nameof(NavigateAddEditPropellerPitch), navigationContext, value, text);
+        }
+
+        /// <inheritdoc />
+        public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
+        {
+            Navigate(nameof(NavigateImageViewer), navigationContext, value);
+        }
+
+        /// <inheritdoc />
         public void NavigateAddEditEform(string text, string text2, object value, object value2, System.Delegate callback, bool flag, string text3)
         {
             Navigate(nameof(NavigateAddEditEform), text, text2, value, value2, callback, flag, text3);
@@ -78,13 +96,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToCapacitiesAndDimensionsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateToCapacitiesAndDimensionsView), navigationContext, text, value);
+            Navigate(nameof(NavigateToCapacitiesAndDimensionsView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
+            {
+                { ModuleResources.ParamData_VesselId, text },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+            });
         }
 
         /// <inheritdoc />
         public void NavigateToCarDeckLoadAndDeckAreaDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateToCarDeckLoadAndDeckAreaDialogView), navigationContext, text, value);
+            Navigate(nameof(NavigateToCarDeckLoadAndDeckAreaDialogView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
+            {
+                { ModuleResources.ParamData_VesselId, text },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+            });
         }
 
         /// <inheritdoc />
@@ -96,7 +122,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateToContainerHoldsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateToContainerHoldsView), navigationContext, text, value);
+            Navigate(nameof(NavigateToContainerHoldsView), navigationContext, new System.Collections.Generic.Dictionary<string, object>
+            {
+                { ModuleResources.ParamData_VesselId, text },
+                { ModuleResources.ParamData_CargoCapacityAndDimensions, value }
+            });
         }
 
         /// <inheritdoc />

@@ -3050,6 +3050,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             WorkAndRestIndividualMonthlyHours,
             WorkAndRestIndividualMonthlyHoursExcel,
             WorkAndRest_Individual_Monthly_Hours_Report,
+            Query_5174_GetGeneratorPerformanceTrialReport,
+            GeneratorMonthlyPerformanceReport,
+            VSL_Engine_Performance,
+            VesselSeaTrialReport,
+            VesselsInManagementReport,
         }
     }
 }

@@ -464,6 +464,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             }
         }
     
+
+        private string _parentId;
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set { Set(() => ParentId, ref _parentId, value); }
+        }
+
+        public MainEngineMonthlyPerformancePreviewViewModel(MainEngineMonthlyPerformancePreview entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MainEngineMonthlyPerformancePreviewViewModel(MainEngineMonthlyPerformancePreview entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public MainEngineMonthlyPerformancePreviewViewModel()
+        {
+        }
+
         /// <summary>
         /// Each instance starts on a fresh empty entity; OnCreated runs before OnInitialised, so
         /// setup in OnInitialised can rely on anything OnCreated prepared.

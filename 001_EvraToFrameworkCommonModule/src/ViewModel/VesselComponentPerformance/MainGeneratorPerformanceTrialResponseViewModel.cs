@@ -232,6 +232,30 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
         #endregion
 
         #region cons
+
+        private string _parentId;
+
+        public string ParentId
+        {
+            get { return _parentId; }
+            set { Set(() => ParentId, ref _parentId, value); }
+        }
+
+        public MainGeneratorPerformanceTrialResponseViewModel(MainGeneratorPerformanceTrialResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public MainGeneratorPerformanceTrialResponseViewModel(MainGeneratorPerformanceTrialResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public MainGeneratorPerformanceTrialResponseViewModel()
+        {
+        }
+
         /// <summary>
         /// Wraps a new empty MainGeneratorPerformanceTrialResponse; the three true/false flags are
         /// passed straight to BaseEntityWrapper along with isStartMarkingDirty.

@@ -1091,6 +1091,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             OnInitialised();
         }
 
+        public VesselPerformanceViewModel(VesselPerformance entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselPerformanceViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
         public VesselPerformanceViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new VesselPerformance(), context, true, isStartMarkingDirty, true)
         {

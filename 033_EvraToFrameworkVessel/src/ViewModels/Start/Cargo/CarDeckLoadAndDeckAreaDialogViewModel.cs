@@ -7,6 +7,7 @@ using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
+using EvraTo.Framework.Common.ModuleNavigation.Vessel;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
@@ -123,7 +124,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Cargo
 
         private async Task SaveCarDeckLoadAndDeckAreaAsync()
         {
-            UpdateResponse<List<Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> containerHoldsList = null;
+            UpdateResponse<List<EvraTo.Contracts.DtoClasses.VesselCargoContainerHoldsAndCapacityDimension>> containerHoldsList = null;
 
             // Releasing the current token cancels any earlier save still running before a new
             // token is issued.
