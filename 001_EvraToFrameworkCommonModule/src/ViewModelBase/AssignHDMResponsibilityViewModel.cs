@@ -10,6 +10,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class AssignHDMResponsibilityViewModel : BaseEntityWrapper<AssignHDMResponsibility>
 	{
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public AssignHDMResponsibilityViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new AssignHDMResponsibility(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public AssignHDMResponsibilityViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new AssignHDMResponsibility(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
 		#region HdwId
 		/// <summary>
 		/// Gets or sets the HdwId

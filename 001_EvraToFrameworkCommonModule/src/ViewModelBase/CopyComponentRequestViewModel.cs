@@ -14,6 +14,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class CopyComponentRequestViewModel : BaseEntityWrapper<CopyComponentRequest>
 	{
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public CopyComponentRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new CopyComponentRequest(), context, true)
+        {
+        }
+
 		/// <summary>
 		/// Save Request
 		/// </summary>

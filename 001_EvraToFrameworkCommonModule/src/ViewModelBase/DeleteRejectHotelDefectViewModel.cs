@@ -11,6 +11,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	/// </summary>
 	public class DeleteRejectHotelDefectViewModel : BaseEntityWrapper<DeleteRejectHotelDefect>
 	{
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public DeleteRejectHotelDefectViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new DeleteRejectHotelDefect(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public DeleteRejectHotelDefectViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new DeleteRejectHotelDefect(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
 		/// <summary>
 		///  Create Validation rules
 		/// </summary>

@@ -8,6 +8,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 	public partial class HDMComponentDetailResponseViewModel : BaseEntityWrapper<HDMComponentDetailResponse>
 	{
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HDMComponentDetailResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HDMComponentDetailResponse(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMComponentDetailResponseViewModel(HDMComponentDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HDMComponentDetailResponseViewModel(HDMComponentDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
 		#region PrivateFields
 		/// <summary>
 		/// Gets or sets the IsSelected

@@ -14,6 +14,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMComponentDetailsViewModel : BaseEntityWrapper<HDMComponentDetails>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HDMComponentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HDMComponentDetails(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HDMComponentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new HDMComponentDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record, marked new or not, with change tracking from the start or not.
+        /// </summary>
+        public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
+            : base(entity, context, isNew, isStartMarkingDirty, true)
+        {
+        }
+
         #region PROPERTIES
 
         public string VesId

@@ -14,6 +14,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMComponentSearchResponseViewModel : BaseEntityWrapper<HDMComponentSearchResponse>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMComponentSearchResponseViewModel(HDMComponentSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         #region raise properties
 

@@ -9,6 +9,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HDMRelatedJobDetailViewModel : BaseEntityWrapper<EvraTo.Contracts.Custom.HotelDefectManager.HDMRelatedJobDetail>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMRelatedJobDetailViewModel(EvraTo.Contracts.Custom.HotelDefectManager.HDMRelatedJobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public System.String WorkOrderId
         {
             get { return Entity == null ? null : Entity.WorkOrderId; }

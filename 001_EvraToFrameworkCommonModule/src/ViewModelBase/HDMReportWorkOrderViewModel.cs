@@ -25,6 +25,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMReportWorkOrderViewModel : BaseEntityWrapper<HDMReportWorkOrder>
     {
+        /// <summary>
+        /// Wraps a new, empty record without a navigation context (the wizard steps create their shared data this way).
+        /// </summary>
+        public HDMReportWorkOrderViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HDMReportWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HDMReportWorkOrder(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMReportWorkOrderViewModel(HDMReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HDMReportWorkOrderViewModel(HDMReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
 
         #region Members
         /// <summary>

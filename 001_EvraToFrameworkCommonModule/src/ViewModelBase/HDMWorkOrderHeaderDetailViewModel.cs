@@ -11,6 +11,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HDMWorkOrderHeaderDetailViewModel : BaseEntityWrapper<HDMWorkOrderHeaderDetail>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HDMWorkOrderHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HDMWorkOrderHeaderDetail(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMWorkOrderHeaderDetailViewModel(HDMWorkOrderHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string PtrId
         {
             get

@@ -8,6 +8,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMWorkOrderMappedSparesViewModel : BaseEntityWrapper<HDMWorkOrderMappedSpares>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HDMWorkOrderMappedSparesViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(new HDMWorkOrderMappedSpares(), context, true)
+        {
+        }
+
         public HDMWorkOrderMappedSparesViewModel(HDMWorkOrderMappedSpares entity, INavigationContext context) : this(entity, context, true)
         {
         }

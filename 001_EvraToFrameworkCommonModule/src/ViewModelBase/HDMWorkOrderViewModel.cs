@@ -31,6 +31,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public partial class HDMWorkOrderViewModel : BaseEntityWrapper<HDMWorkOrder>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMWorkOrderViewModel(HDMWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         public Action ExternalChanges;
 

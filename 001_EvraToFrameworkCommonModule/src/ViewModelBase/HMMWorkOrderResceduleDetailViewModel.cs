@@ -17,6 +17,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HMMWorkOrderResceduleDetailViewModel : BaseEntityWrapper<HMMWorkOrderResceduleDetail>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HMMWorkOrderResceduleDetailViewModel(HMMWorkOrderResceduleDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         public string HdwId
         {

@@ -21,6 +21,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
     public partial class HMMWorkOrderResponsibilityDetailViewModel : BaseEntityWrapper<HMMWorkOrderResponsibilityDetail>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HMMWorkOrderResponsibilityDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HMMWorkOrderResponsibilityDetail(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HMMWorkOrderResponsibilityDetailViewModel(HMMWorkOrderResponsibilityDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         /// <summary>
         /// Responsibility change for one work order. Department and rank are required, and an

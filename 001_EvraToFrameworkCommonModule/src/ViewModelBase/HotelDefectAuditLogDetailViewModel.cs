@@ -16,6 +16,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HotelDefectAuditLogDetailViewModel : BaseEntityWrapper<HotelDefectAuditLogDetail>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectAuditLogDetailViewModel(HotelDefectAuditLogDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         /// <summary>
         /// Not nullable, so a missing entity reads as DateTime.MinValue; the UTC time below is

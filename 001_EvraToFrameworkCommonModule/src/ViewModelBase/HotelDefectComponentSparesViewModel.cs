@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectComponentSparesViewModel : BaseEntityWrapper<HotelDefectComponentSpares>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectComponentSparesViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectComponentSparesViewModel(HotelDefectComponentSpares entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Properties.
         /// <summary>
         /// Every wrapped property follows the same pattern. With no entity, the getter returns null

@@ -20,6 +20,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectDashboardResponseViewModel : BaseEntityWrapper<HotelDefectDashboardResponse>
     {
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectDashboardResponseViewModel(HotelDefectDashboardResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region HotelDefectDashboardResponse Presentation Properties
         public string VesselId 
         { 

@@ -7,6 +7,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class HotelDefectJobDescriptionResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectJobDescriptionResponse>
     {
         /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectJobDescriptionResponseViewModel(HotelDefectJobDescriptionResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
         /// Cached HTML text for OfficeJobDescription. It is filled only in OnInitialised, so later
         /// edits to JobDescription or the guideline text do not refresh it.
         /// </summary>

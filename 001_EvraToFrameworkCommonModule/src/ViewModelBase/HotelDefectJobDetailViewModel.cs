@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectJobDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectJobDetail>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectJobDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectJobDetail(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectJobDetailViewModel(HotelDefectJobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Initialize
         /// <summary>
         /// Optional callback raised by RaiseExternalChanges. The method checks for null, so leaving

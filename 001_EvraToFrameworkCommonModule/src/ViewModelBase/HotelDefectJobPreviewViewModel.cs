@@ -11,6 +11,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HotelDefectJobPreviewViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectJobPreview>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectJobPreviewViewModel(HotelDefectJobPreview entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         //Entity props
 
         public string HjbId

@@ -6,6 +6,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectJobResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectJobResponse>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectJobResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectJobResponse(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectJobResponseViewModel(HotelDefectJobResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Private Fields
         /// <summary>
         /// Optional callback raised by RaiseIsSelectedChanged. The method checks for null before

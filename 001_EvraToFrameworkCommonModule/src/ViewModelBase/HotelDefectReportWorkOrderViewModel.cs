@@ -10,6 +10,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class HotelDefectReportWorkOrderViewModel : BaseEntityWrapper<HotelDefectReportWorkOrder>
     {
         /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectReportWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectReportWorkOrder(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectReportWorkOrderViewModel(HotelDefectReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
         /// Every wrapper property follows one pattern: with no Entity the getter returns the type's
         /// default and the setter does nothing, not even raise a notification.
         /// </summary>

@@ -12,6 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HotelDefectWOHeaderDetailViewModel : BaseEntityWrapper<HotelDefectWOHeaderDetail>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWOHeaderDetailViewModel(HotelDefectWOHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string HdwId
         {
             get { return Entity != null ? Entity.HdwId : null; }

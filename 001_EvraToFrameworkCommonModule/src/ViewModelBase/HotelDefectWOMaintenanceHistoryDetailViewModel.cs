@@ -12,6 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HotelDefectWOMaintenanceHistoryDetailViewModel : BaseEntityWrapper<HotelDefectWOMaintenanceHistoryDetail>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWOMaintenanceHistoryDetailViewModel(HotelDefectWOMaintenanceHistoryDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         public string HrwId
         {
             get { return Entity != null ? Entity.HrwId : null; }

@@ -8,6 +8,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectWORescheduleHeaderDetailViewModel : BaseEntityWrapper<HotelDefectWORescheduleHeaderDetail>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectWORescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectWORescheduleHeaderDetail(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWORescheduleHeaderDetailViewModel(HotelDefectWORescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectWORescheduleHeaderDetailViewModel(HotelDefectWORescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
 
         private DateTime? _dueDate;
         private string _interval;

@@ -10,6 +10,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class HotelDefectWorkOrderCrewListViewModel : BaseEntityWrapper<HotelDefectWorkOrderCrewList>
     {
         /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWorkOrderCrewListViewModel(HotelDefectWorkOrderCrewList entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectWorkOrderCrewListViewModel(HotelDefectWorkOrderCrewList entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// Optional callback a container can set; RaiseExternalChanges invokes it only when
         /// assigned.
         /// </summary>

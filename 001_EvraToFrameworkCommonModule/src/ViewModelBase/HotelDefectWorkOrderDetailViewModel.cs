@@ -14,6 +14,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class HotelDefectWorkOrderDetailViewModel : BaseEntityWrapper<HotelDefectWorkOrderDetail>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWorkOrderDetailViewModel(HotelDefectWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectWorkOrderDetailViewModel(HotelDefectWorkOrderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Custom Properties
 
         public string ComponentName

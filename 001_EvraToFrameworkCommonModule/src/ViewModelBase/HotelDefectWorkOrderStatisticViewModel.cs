@@ -8,6 +8,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectWorkOrderStatisticViewModel : BaseEntityWrapper<HotelDefectWorkOrderStatistic>
     {
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectWorkOrderStatisticViewModel(HotelDefectWorkOrderStatistic entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record, marked new or not, with change tracking from the start or not.
+        /// </summary>
+        public HotelDefectWorkOrderStatisticViewModel(HotelDefectWorkOrderStatistic entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
+            : base(entity, context, isNew, isStartMarkingDirty, true)
+        {
+        }
+
         #region Custom Properties
         
         public string Id

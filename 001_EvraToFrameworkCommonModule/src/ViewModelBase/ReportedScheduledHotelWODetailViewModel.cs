@@ -11,6 +11,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class ReportedScheduledHotelWODetailViewModel : BaseEntityWrapper<ReportedScheduledHotelWODetail>
     {
         /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public ReportedScheduledHotelWODetailViewModel(ReportedScheduledHotelWODetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
         /// With no entity, the getters return null or false and the setters are ignored. Only a
         /// changed value marks the model dirty, while PropertyChanged is always raised.
         /// </summary>

@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class RescheduleHMMWorkOrderViewModel : BaseEntityWrapper<RescheduleHMMWorkOrder>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public RescheduleHMMWorkOrderViewModel(RescheduleHMMWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public RescheduleHMMWorkOrderViewModel(RescheduleHMMWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Fields
 
         private SpecialisedObservableCollection<RescheduleHistoryDetails> _rescheduleHistoryList;

@@ -11,6 +11,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class RoundReportHotelWorkOrderViewModel : BaseEntityWrapper<RoundReportHotelWorkOrder>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public RoundReportHotelWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new RoundReportHotelWorkOrder(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public RoundReportHotelWorkOrderViewModel(RoundReportHotelWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
         public string VesselId
         {

@@ -9,6 +9,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class StatisticsHeaderResponseViewModel : BaseEntityWrapper<StatisticsHeaderResponse>
     {
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public StatisticsHeaderResponseViewModel(StatisticsHeaderResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         private string _brushName;
         private string _separatorBrushName;
         private bool _isMaintenanceHistory;

@@ -21,6 +21,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class VesselInventoryViewModel : BaseEntityWrapper<VesselInventory>
     {
+        /// <summary>
+        /// Wraps the given record, marked new or not, with change tracking from the start or not.
+        /// </summary>
+        public VesselInventoryViewModel(VesselInventory entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
+            : base(entity, context, isNew, isStartMarkingDirty, true)
+        {
+        }
+
         private bool _isRequisition;
         public Action OnValueChanged;
         public Action TrackSerialNumberChanged;

@@ -64,7 +64,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder
         /// </summary>
-        Task<object> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
+        Task<List<CompletedHMMWODetailForApproval>> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetComponentsBySection
@@ -289,7 +289,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder
         /// </summary>
-        Task<object> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
+        Task<List<RescheduleHMMWODetailForApproval>> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRescheduleHistoryByHrwId

@@ -70,9 +70,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HDMComponentDetailResponse>, object>("api/v1/VesselHDMAPI/GetCabins", request, cancellationToken);
         }
 
-        public Task<object> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
+        public Task<List<CompletedHMMWODetailForApproval>> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder", selectedVessel, cancellationToken);
+            return this.PostAsJSon<List<CompletedHMMWODetailForApproval>, UserMenuItem>("api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
         public Task<List<HDMComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken)
@@ -295,9 +295,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HMMWorkOrderResceduleDetail>, RescheduleHMMWOHistoryRequest>("api/v1/VesselHDMAPI/GetRescheduleHMMWOHistory", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
+        public Task<List<RescheduleHMMWODetailForApproval>> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder", selectedVessel, cancellationToken);
+            return this.PostAsJSon<List<RescheduleHMMWODetailForApproval>, UserMenuItem>("api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
         public Task<List<RescheduleHMMWorkOrder>> GetRescheduleHistoryByHrwId(string workOrderHistoryId, CancellationToken cancellationToken)

@@ -37,7 +37,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail
         /// </summary>
-        Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(MaintenanceDashboardRequest request, CancellationToken cancellationToken);
+        Task<PmsDashboardResponse> GetMaintenanceDashboardDetail(MaintenanceDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineWorkBasketAPI/GetMaintenanceHistoryCountForComponent

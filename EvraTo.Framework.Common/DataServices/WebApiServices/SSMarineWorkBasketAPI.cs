@@ -42,9 +42,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<object, InactiveComponentWorkOrdersRequest>("api/v1/SSMarineWorkBasketAPI/GetInactiveComponentWorkOrders", request, cancellationToken);
         }
 
-        public Task<List<JobSafetyAnalysisDashboardResponse>> GetMaintenanceDashboardDetail(MaintenanceDashboardRequest request, CancellationToken cancellationToken)
+        public Task<PmsDashboardResponse> GetMaintenanceDashboardDetail(MaintenanceDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<JobSafetyAnalysisDashboardResponse>, MaintenanceDashboardRequest>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<PmsDashboardResponse, MaintenanceDashboardRequest>("api/v1/SSMarineWorkBasketAPI/GetMaintenanceDashboardDetail", request, cancellationToken);
         }
 
         public Task<int> GetMaintenanceHistoryCountForComponent(string componentId, string vesselId, CancellationToken cancellationToken)

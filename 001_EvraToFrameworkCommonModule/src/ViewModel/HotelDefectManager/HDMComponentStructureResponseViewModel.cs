@@ -8,6 +8,22 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
     public partial class HDMComponentStructureResponseViewModel : BaseEntityWrapper<HDMComponentStructureResponse>
     {
         /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMComponentStructureResponseViewModel(HDMComponentStructureResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HDMComponentStructureResponseViewModel(HDMComponentStructureResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// Raised after every real change of IsSelected, so a parent list can react to row
         /// selection.
         /// </summary>

@@ -7,6 +7,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 {
     public partial class HotelDefectComponentDetailResponseViewModel : BaseEntityWrapper<HotelDefectComponentDetailResponse>
     {     
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectComponentDetailResponseViewModel(HotelDefectComponentDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Properties
 
         #region ComponentId

@@ -149,7 +149,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AssignResponsibili
             get { return _saveCommand ?? (_saveCommand = new RelayCommand(Save, CanSave)); }
         }
 
-        public AssignMultipleResponsibilityDialogViewModel() : base(EvraTo.Framework.Common.Model.Constant.AssignChangeResponsibility, EvraTo.Framework.Common.Model.Constant.AssignChangeResponsibility)
+        public AssignMultipleResponsibilityDialogViewModel() : base(EvraTo.Framework.Common.Constant.AssignChangeResponsibility, EvraTo.Framework.Common.Constant.AssignChangeResponsibility)
         {
         }
 

@@ -9,6 +9,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
     using EvraTo.Framework.Common.Services.Default;
     using EvraTo.Framework.Common.ViewModel;
     using HotelDefectWorkBasketResponse = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse;
+    using HotelDefectWorkBasketRequest = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketRequest;
     /// <summary>
     /// Side panel view model for one defect: holds the chosen defect's current details and the
     /// closed defects recorded before on the same equipment.

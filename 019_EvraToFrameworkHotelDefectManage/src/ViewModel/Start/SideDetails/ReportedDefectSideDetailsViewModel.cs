@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using HotelDefectWorkBasketResponse = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse;
+using HotelDefectWorkBasketRequest = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketRequest;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
 {

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.Marine.HDM
+{
+    [DataContract]
+    public class HotelDefectDashboardRequest
+    {
+        [DataMember]
+        public EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem Item { get; set; }
+
+        [DataMember]
+        public DateTime StartDate { get; set; }
+
+        [DataMember]
+        public DateTime EndDate { get; set; }
+
+        [DataMember]
+        public string MenuType { get; set; }
+
+        [DataMember]
+        public string FleetId { get; set; }
+
+        [DataMember]
+        public string VesselId { get; set; }
+
+        [DataMember]
+        public List<string> VesselRatings { get; set; }
+    }
+}

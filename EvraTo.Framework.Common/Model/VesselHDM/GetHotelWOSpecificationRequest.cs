@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.VesselHDM
+{
+    [DataContract]
+    public class GetHotelWOSpecificationRequest
+    {
+        [DataMember]
+        public string VesselId { get; set; }
+
+        [DataMember]
+        public string HdwId { get; set; }
+    }
+}
