@@ -15,6 +15,11 @@ namespace EvraTo.Framework.Common
         public const string All = "All";
 
         /// <summary>
+        /// The title of the dialog that assigns or changes the responsibility of defects.
+        /// </summary>
+        public const string AssignChangeResponsibility = "Assign / Change Responsibility";
+
+        /// <summary>
         /// The columns of the non-PO invoice import's header sheet, in template order; an imported sheet must have exactly these.
         /// </summary>
         public static readonly List<string> NonPoInvoiceHeaderImportColumnList = new List<string>

@@ -2701,6 +2701,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	        get { return _pmsPgrId; }
 	        set { Set(() => PmsPgrId, ref _pmsPgrId, value); }
 	    }
+
+        private string _hDMParentComponentIdValue;
+
+        /// <summary>
+        /// The hotel defect parent component of the node, passed on when a component is added under it.
+        /// </summary>
+        public string HDMParentComponentId
+        {
+            get { return _hDMParentComponentIdValue; }
+            set { Set(() => HDMParentComponentId, ref _hDMParentComponentIdValue, value); }
+        }
+
+        private bool _isHdmChildSystemAreaValue;
+
+        /// <summary>
+        /// Whether the node is a system area below another hotel defect system area.
+        /// </summary>
+        public bool IsHdmChildSystemArea
+        {
+            get { return _isHdmChildSystemAreaValue; }
+            set { Set(() => IsHdmChildSystemArea, ref _isHdmChildSystemAreaValue, value); }
+        }
 	}
 
 }

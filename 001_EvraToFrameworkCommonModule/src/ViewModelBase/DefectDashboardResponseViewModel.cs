@@ -746,5 +746,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _pendingCoc; }
             set { Set(() => PendingCoc, ref _pendingCoc, value); }
         }
+
+        private bool _isCheckedValue;
+
+        /// <summary>
+        /// Whether the row is the checked one of the dashboard.
+        /// </summary>
+        public bool IsChecked
+        {
+            get { return _isCheckedValue; }
+            set { Set(() => IsChecked, ref _isCheckedValue, value); }
+        }
     }
 }

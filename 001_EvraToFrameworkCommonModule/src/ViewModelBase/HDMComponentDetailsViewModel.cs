@@ -943,5 +943,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsEventsCounterReadingVisible);
             }
         }
+
+        private bool _isCopyComponentValue;
+
+        /// <summary>
+        /// Whether the details are those of a component being copied.
+        /// </summary>
+        public bool IsCopyComponent
+        {
+            get { return _isCopyComponentValue; }
+            set { Set(() => IsCopyComponent, ref _isCopyComponentValue, value); }
+        }
+
+        private bool _isInViewModeValue;
+
+        /// <summary>
+        /// Whether the details are only viewed.
+        /// </summary>
+        public bool IsInViewMode
+        {
+            get { return _isInViewModeValue; }
+            set { Set(() => IsInViewMode, ref _isInViewModeValue, value); }
+        }
     }
 }

@@ -553,5 +553,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => PmsComponentDetails);
             }
         }
+
+        private bool _isComponentSelectableValue = true;
+
+        /// <summary>
+        /// Whether the component may still be picked (false once it is mapped).
+        /// </summary>
+        public bool IsComponentSelectable
+        {
+            get { return _isComponentSelectableValue; }
+            set { Set(() => IsComponentSelectable, ref _isComponentSelectableValue, value); }
+        }
     }
 }

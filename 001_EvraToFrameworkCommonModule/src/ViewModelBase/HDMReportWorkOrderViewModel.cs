@@ -1581,5 +1581,219 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => MostRecentReading);
             }
         }
+
+        #region Report work done state
+
+        private bool _isInEditModeValue;
+
+        /// <summary>
+        /// Whether a done report is being edited rather than reported for the first time.
+        /// </summary>
+        public bool IsInEditMode
+        {
+            get { return _isInEditModeValue; }
+            set { Set(() => IsInEditMode, ref _isInEditModeValue, value); }
+        }
+
+        private DateTime? _mostRecentDateValue;
+
+        /// <summary>
+        /// The date of the most recent counter reading.
+        /// </summary>
+        public DateTime? MostRecentDate
+        {
+            get { return _mostRecentDateValue; }
+            set { Set(() => MostRecentDate, ref _mostRecentDateValue, value); }
+        }
+
+        private int? _mostRecentEventReadingValue;
+
+        /// <summary>
+        /// The most recent event counter reading.
+        /// </summary>
+        public int? MostRecentEventReading
+        {
+            get { return _mostRecentEventReadingValue; }
+            set { Set(() => MostRecentEventReading, ref _mostRecentEventReadingValue, value); }
+        }
+
+        private DateTime? _mostRecentEventReadingDateValue;
+
+        /// <summary>
+        /// The date of the most recent event counter reading.
+        /// </summary>
+        public DateTime? MostRecentEventReadingDate
+        {
+            get { return _mostRecentEventReadingDateValue; }
+            set { Set(() => MostRecentEventReadingDate, ref _mostRecentEventReadingDateValue, value); }
+        }
+
+        private int? _mostRecentRevolutionReadingValue;
+
+        /// <summary>
+        /// The most recent revolution counter reading.
+        /// </summary>
+        public int? MostRecentRevolutionReading
+        {
+            get { return _mostRecentRevolutionReadingValue; }
+            set { Set(() => MostRecentRevolutionReading, ref _mostRecentRevolutionReadingValue, value); }
+        }
+
+        private DateTime? _mostRecentRevolutionReadingDateValue;
+
+        /// <summary>
+        /// The date of the most recent revolution counter reading.
+        /// </summary>
+        public DateTime? MostRecentRevolutionReadingDate
+        {
+            get { return _mostRecentRevolutionReadingDateValue; }
+            set { Set(() => MostRecentRevolutionReadingDate, ref _mostRecentRevolutionReadingDateValue, value); }
+        }
+
+        private int? _previousEventReadingValue;
+
+        /// <summary>
+        /// The event counter reading before the most recent one.
+        /// </summary>
+        public int? PreviousEventReading
+        {
+            get { return _previousEventReadingValue; }
+            set { Set(() => PreviousEventReading, ref _previousEventReadingValue, value); }
+        }
+
+        private DateTime? _previousEventReadingDateValue;
+
+        /// <summary>
+        /// The date of the event counter reading before the most recent one.
+        /// </summary>
+        public DateTime? PreviousEventReadingDate
+        {
+            get { return _previousEventReadingDateValue; }
+            set { Set(() => PreviousEventReadingDate, ref _previousEventReadingDateValue, value); }
+        }
+
+        private int? _previousRevolutionReadingValue;
+
+        /// <summary>
+        /// The revolution counter reading before the most recent one.
+        /// </summary>
+        public int? PreviousRevolutionReading
+        {
+            get { return _previousRevolutionReadingValue; }
+            set { Set(() => PreviousRevolutionReading, ref _previousRevolutionReadingValue, value); }
+        }
+
+        private DateTime? _previousRevolutionReadingDateValue;
+
+        /// <summary>
+        /// The date of the revolution counter reading before the most recent one.
+        /// </summary>
+        public DateTime? PreviousRevolutionReadingDate
+        {
+            get { return _previousRevolutionReadingDateValue; }
+            set { Set(() => PreviousRevolutionReadingDate, ref _previousRevolutionReadingDateValue, value); }
+        }
+
+        private bool _showCounterRunningHoursValue;
+
+        /// <summary>
+        /// Whether the running hours counter is reported.
+        /// </summary>
+        public bool ShowCounterRunningHours
+        {
+            get { return _showCounterRunningHoursValue; }
+            set { Set(() => ShowCounterRunningHours, ref _showCounterRunningHoursValue, value); }
+        }
+
+        private bool _showCounterRevolutionsValue;
+
+        /// <summary>
+        /// Whether the revolutions counter is reported.
+        /// </summary>
+        public bool ShowCounterRevolutions
+        {
+            get { return _showCounterRevolutionsValue; }
+            set { Set(() => ShowCounterRevolutions, ref _showCounterRevolutionsValue, value); }
+        }
+
+        private bool _showCounterEventsValue;
+
+        /// <summary>
+        /// Whether the events counter is reported.
+        /// </summary>
+        public bool ShowCounterEvents
+        {
+            get { return _showCounterEventsValue; }
+            set { Set(() => ShowCounterEvents, ref _showCounterEventsValue, value); }
+        }
+
+        private string _otherSymptomsValue;
+
+        /// <summary>
+        /// Symptoms observed that are not in the symptom list.
+        /// </summary>
+        public string OtherSymptoms
+        {
+            get { return _otherSymptomsValue; }
+            set { Set(() => OtherSymptoms, ref _otherSymptomsValue, value); }
+        }
+
+        private bool _showOtherSymptomValue;
+
+        /// <summary>
+        /// Whether the other symptoms text is shown.
+        /// </summary>
+        public bool ShowOtherSymptom
+        {
+            get { return _showOtherSymptomValue; }
+            set { Set(() => ShowOtherSymptom, ref _showOtherSymptomValue, value); }
+        }
+
+        private string _symptomsObservedValue;
+
+        /// <summary>
+        /// The observed symptoms, joined for display.
+        /// </summary>
+        public string SymptomsObserved
+        {
+            get { return _symptomsObservedValue; }
+            set { Set(() => SymptomsObserved, ref _symptomsObservedValue, value); }
+        }
+
+        private float? _totalManHoursValue;
+
+        /// <summary>
+        /// The man hours of the work done, summed over the crew.
+        /// </summary>
+        public float? TotalManHours
+        {
+            get { return _totalManHoursValue; }
+            set { Set(() => TotalManHours, ref _totalManHoursValue, value); }
+        }
+
+        private List<HDMRelatedJobDetailViewModel> _relatedJobsValue;
+
+        /// <summary>
+        /// The related jobs completed with this work order.
+        /// </summary>
+        public List<HDMRelatedJobDetailViewModel> RelatedJobs
+        {
+            get { return _relatedJobsValue; }
+            set { Set(() => RelatedJobs, ref _relatedJobsValue, value); }
+        }
+
+        private EvraTo.Contracts.Custom.Forms.FormAssignmentResponse _reportFormAssignmentValue;
+
+        /// <summary>
+        /// The report form filled in for the work order, saved with it.
+        /// </summary>
+        public EvraTo.Contracts.Custom.Forms.FormAssignmentResponse ReportFormAssignment
+        {
+            get { return _reportFormAssignmentValue; }
+            set { Set(() => ReportFormAssignment, ref _reportFormAssignmentValue, value); }
+        }
+
+        #endregion
+
     }
 }

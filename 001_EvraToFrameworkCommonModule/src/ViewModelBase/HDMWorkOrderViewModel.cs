@@ -3512,5 +3512,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 GetApproverList();
             }
         }
+
+        /// <summary>
+        /// Whether the job is only viewed; the interval type and values are locked then (see
+        /// <see cref="UpdateViewMode"/>).
+        /// </summary>
+        public bool IsInViewMode
+        {
+            get { return _isInViewMode; }
+            set { Set(() => IsInViewMode, ref _isInViewMode, value); }
+        }
+
+        /// <summary>
+        /// Applies the view mode to what may be edited: the interval type and the interval values.
+        /// </summary>
+        public void UpdateViewMode()
+        {
+            UpdateIntervalTypeEnability();
+            UpdateIntervalValuesEnability();
+        }
+
+        /// <summary>
+        /// Sets which counters the job's interval runs on, clearing the last reading of a counter
+        /// that is no longer used.
+        /// </summary>
+        public void SetJobIntervalType(bool isRunningHours, bool isRevolutions, bool isEvents)
+        {
+            OnIsRunningHoursChanged(isRunningHours);
+            OnIsRevolutionsChanged(isRevolutions);
+            OnIsEventsChanged(isEvents);
+        }
     }
 }

@@ -1049,5 +1049,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsRemarkValid);
             }
         }
+
+        private bool _hasMultipleMappedComponentsValue;
+
+        /// <summary>
+        /// Whether the spare is mapped to more than one component.
+        /// </summary>
+        public bool HasMultipleMappedComponents
+        {
+            get { return _hasMultipleMappedComponentsValue; }
+            set { Set(() => HasMultipleMappedComponents, ref _hasMultipleMappedComponentsValue, value); }
+        }
+
+        /// <summary>
+        /// Whether the spare was added in this session rather than loaded with the work order.
+        /// </summary>
+        public bool IsFirstTimeAdded
+        {
+            get { return _isFirstTimeAdded; }
+            set { Set(() => IsFirstTimeAdded, ref _isFirstTimeAdded, value); }
+        }
     }
 }

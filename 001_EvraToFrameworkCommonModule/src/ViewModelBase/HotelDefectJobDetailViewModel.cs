@@ -484,5 +484,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsRoundsJob);
             }
         }
+
+        private bool _isAllComponentsCalendarBasedValue;
+
+        /// <summary>
+        /// Whether every mapped component runs the job on a calendar interval.
+        /// </summary>
+        public bool IsAllComponentsCalendarBased
+        {
+            get { return _isAllComponentsCalendarBasedValue; }
+            set { Set(() => IsAllComponentsCalendarBased, ref _isAllComponentsCalendarBasedValue, value); }
+        }
+
+        private bool _isComponentsMappedValue;
+
+        /// <summary>
+        /// Whether any component is mapped to the job.
+        /// </summary>
+        public bool IsComponentsMapped
+        {
+            get { return _isComponentsMappedValue; }
+            set { Set(() => IsComponentsMapped, ref _isComponentsMappedValue, value); }
+        }
+
+        private string _jobTypeValue;
+
+        /// <summary>
+        /// The description of the job type picked for the job.
+        /// </summary>
+        public string JobType
+        {
+            get { return _jobTypeValue; }
+            set { Set(() => JobType, ref _jobTypeValue, value); }
+        }
     }
 }

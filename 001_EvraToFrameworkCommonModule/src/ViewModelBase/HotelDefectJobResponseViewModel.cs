@@ -476,5 +476,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsMappedComponents);
             }
         }
+
+        private bool _isJobSelectableValue = true;
+
+        /// <summary>
+        /// Whether the job may still be picked (false once it is mapped).
+        /// </summary>
+        public bool IsJobSelectable
+        {
+            get { return _isJobSelectableValue; }
+            set { Set(() => IsJobSelectable, ref _isJobSelectableValue, value); }
+        }
     }
 }

@@ -738,5 +738,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsNextDueDateEnabled);
             }
         }
+
+        private string _componentNameValue;
+
+        /// <summary>
+        /// The name of the defect's component, shown in the report.
+        /// </summary>
+        public string ComponentName
+        {
+            get { return _componentNameValue; }
+            set { Set(() => ComponentName, ref _componentNameValue, value); }
+        }
+
+        private string _fixedTypeValue;
+
+        /// <summary>
+        /// The name of the fix type picked for the defect.
+        /// </summary>
+        public string FixedType
+        {
+            get { return _fixedTypeValue; }
+            set { Set(() => FixedType, ref _fixedTypeValue, value); }
+        }
+
+        private string _statusIdValue;
+
+        /// <summary>
+        /// The status of the work order being reported.
+        /// </summary>
+        public string StatusId
+        {
+            get { return _statusIdValue; }
+            set { Set(() => StatusId, ref _statusIdValue, value); }
+        }
     }
 }

@@ -239,5 +239,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Interval);
             }
         }
+
+        /// <summary>
+        /// The due date of the work order being rescheduled.
+        /// </summary>
+        public DateTime? DueDate
+        {
+            get { return this.Entity == null ? null : this.Entity.DueDate; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.DueDate, value))
+                    {
+                        this.Entity.DueDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.DueDate);
+                }
+            }
+        }
     }
 }

@@ -15,19 +15,41 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public class HotelDefectWorkBasketResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectWorkBasketResponse>
     {
         /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWorkBasketResponseViewModel(HotelDefectWorkBasketResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectWorkBasketResponseViewModel(HotelDefectWorkBasketResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
         /// A public field rather than an event. Nothing in this class invokes it, and assigning it
         /// replaces any handler set earlier.
         /// </summary>
         public Action OnSelected;
 
-        /// <summary>
-        /// Not read or written anywhere in this class.
-        /// </summary>
         private string _vesId;
         /// <summary>
         /// Not read or written anywhere in this class.
         /// </summary>
         private bool _isSelected;
+
+        /// <summary>
+        /// The vessel the row belongs to, set by the list that loads it.
+        /// </summary>
+        public string VesId
+        {
+            get => _vesId;
+            set => Set(() => VesId, ref _vesId, value);
+        }
 
         public String HdwId
         {

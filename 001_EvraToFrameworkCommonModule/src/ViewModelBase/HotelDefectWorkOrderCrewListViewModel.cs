@@ -304,5 +304,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsCrewSelectionEnable);
             }
         }
+
+        private bool _isCrewRemoveCheckValue;
+
+        /// <summary>
+        /// Whether the crew member is checked for removal.
+        /// </summary>
+        public bool IsCrewRemoveCheck
+        {
+            get { return _isCrewRemoveCheckValue; }
+            set { Set(() => IsCrewRemoveCheck, ref _isCrewRemoveCheckValue, value); }
+        }
+
+        private bool _isReportWorkDoneValue;
+
+        /// <summary>
+        /// Whether the crew member is listed in a work done report.
+        /// </summary>
+        public bool IsReportWorkDone
+        {
+            get { return _isReportWorkDoneValue; }
+            set { Set(() => IsReportWorkDone, ref _isReportWorkDoneValue, value); }
+        }
     }
 }

@@ -1093,7 +1093,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel
         {
 
             UserMenuItemType selectedItemType = FindSelectedItemType();
-            var selectedMenuType = selectedItemType.GetSelectedUserMenuType();
+            var selectedMenuType = SharedFunctions.GetSelectedUserMenuType(selectedItemType);
             return selectedMenuType;
         }
 

@@ -50,5 +50,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
 
         [DataMember]
         public string WorkOrderHistoryId { get; set; }
+        [DataMember]
+        public DateTime? WorkDoneDate { get; set; }
     }
 }

@@ -15,5 +15,9 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public int? IntervalToValue { get; set; }
         [DataMember]
         public string Description { get; set; }
+        [DataMember]
+        public string HjbId { get; set; }
+        [DataMember]
+        public bool IsIntervalDeleted { get; set; }
     }
 }

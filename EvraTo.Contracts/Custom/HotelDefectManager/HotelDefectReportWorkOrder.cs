@@ -79,5 +79,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string PgrId { get; set; }
         [DataMember]
         public List<HotelDefectComponentSpares> RequiredSpares { get; set; }
+        [DataMember]
+        public List<HotelDefectWorkOrderTaskBreakdown> TaskList { get; set; }
     }
 }

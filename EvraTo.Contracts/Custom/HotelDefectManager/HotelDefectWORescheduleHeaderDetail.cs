@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.Custom.HotelDefectManager
@@ -23,5 +24,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string DueDateIntervalTypeId { get; set; }
         [DataMember]
         public string ScheduledJobIntervalType { get; set; }
+        [DataMember]
+        public DateTime? DueDate { get; set; }
     }
 }

@@ -81,5 +81,9 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string ShipContactDetails { get; set; }
         [DataMember]
         public List<HotelDefectComponentSpares> RequiredSpares { get; set; }
+        [DataMember]
+        public List<HotelDefectWorkOrderCrewList> CrewList { get; set; }
+        [DataMember]
+        public List<HotelDefectWorkOrderTaskBreakdown> TaskList { get; set; }
     }
 }

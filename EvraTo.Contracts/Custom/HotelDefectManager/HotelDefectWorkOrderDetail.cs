@@ -39,5 +39,9 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string PjlId { get; set; }
         [DataMember]
         public bool IsCritical { get; set; }
+        [DataMember]
+        public List<HotelDefectWOMaintenanceHistoryDetail> MaintenanceHistoryDetail { get; set; }
+        [DataMember]
+        public List<HDMWorkOrderMappedRanks> MappedRanks { get; set; }
     }
 }

@@ -23,12 +23,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Gets or sets StartDate.
         /// </summary>
-        public System.DateTime StartDate { get; set; }
+        public System.DateTime? StartDate { get; set; }
 
         /// <summary>
         /// Gets or sets EndDate.
         /// </summary>
-        public System.DateTime EndDate { get; set; }
+        public System.DateTime? EndDate { get; set; }
 
         /// <summary>
         /// Gets or sets StatusId.

@@ -60,6 +60,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             }
         }
 
+        /// <summary>
+        /// A list over the history of the given counter; nothing loads until it is refreshed.
+        /// </summary>
+        public CounterHistoryScrollCollectionViewModel(INavigationContext context, string componentRunTimeId)
+            : this(context)
+        {
+            _componentRunTimeId = componentRunTimeId;
+        }
+
+        /// <summary>
+        /// Reloads the history: every record when <paramref name="isReturnAllRecords"/> is set,
+        /// otherwise the latest ones only.
+        /// </summary>
+        public void RefreshHistory(bool isReturnAllRecords)
+        {
+            _isReturnAllRecords = isReturnAllRecords;
+            Refresh();
+        }
+
         protected override async Task<ScrollResult<List<SearchCounterHistoryResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token)
         {
             // Each fetch empties the current list before requesting, so the collection holds only

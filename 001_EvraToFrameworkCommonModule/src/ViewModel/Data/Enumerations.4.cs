@@ -386,7 +386,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [DataAttributes.EnumValueData(Name = "Vessel Approval", KeyValue = "VesselApproval")]
             VesselApproval = 6,
             [DataAttributes.EnumValueData(Name = "Reschedule", KeyValue = "Reschedule")]
-            Reschedule = 7
+            Reschedule = 7,
+            NewPendingReview = 8,
+            OpenVerification = 9,
+            PendingVerification = 10,
+            TemporaryFix = 11
         }
 
         public enum HotelDefectWorkOrderPriority
@@ -396,7 +400,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [DataAttributes.EnumValueData(Name = "Rcommend Done", KeyValue = "GLAS00000007")]
             RecommendDone = 1,
             [DataAttributes.EnumValueData(Name = "Not Essential", KeyValue = "GLAS00000008")]
-            NotEssential = 2
+            NotEssential = 2,
+            NORMAL = 3
         }
 
         public enum ImplememntationCrewType

@@ -3034,6 +3034,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CRPTLisitingHazocc,
             CRPTHazoccDtlsPdfAndExl,
             ACCIDENT_WIS_PAS,
+            IndividualHotelDefect,
+            HotelDefectManagerDetailsReport,
+            HotelWorkOrderDetail
         }
     }
 }

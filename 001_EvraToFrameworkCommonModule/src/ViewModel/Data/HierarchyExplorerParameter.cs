@@ -25,6 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private bool _showSelectedComponent;
         private string _selectedComponentId;
         private string _popupOriginModule;
+        private bool _isLinkedHDMComponentDisabled;
         #endregion
 
         #region Properties...
@@ -41,6 +42,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         public bool ShowSelectedComponent { get { return _showSelectedComponent; } set { Set(() => ShowSelectedComponent, ref _showSelectedComponent, value); } }
         public string SelectedComponentId { get { return _selectedComponentId; } set { Set(() => SelectedComponentId, ref _selectedComponentId, value); } }
         public string PopupOriginModule { get { return _popupOriginModule; } set { Set(() => PopupOriginModule, ref _popupOriginModule, value); } }
+        public bool IsLinkedHDMComponentDisabled { get { return _isLinkedHDMComponentDisabled; } set { Set(() => IsLinkedHDMComponentDisabled, ref _isLinkedHDMComponentDisabled, value); } }
         #endregion
 
         #region Constructors...

@@ -33,6 +33,29 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
 {
     public partial class HotelDefectWorkBasketResponseViewModel : BaseEntityWrapper<HotelDefectWorkBasketResponse>
     {
+        /// <summary>
+        /// Wraps a new, empty record without a navigation context.
+        /// </summary>
+        public HotelDefectWorkBasketResponseViewModel()
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWorkBasketResponseViewModel(HotelDefectWorkBasketResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectWorkBasketResponseViewModel(HotelDefectWorkBasketResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
         #region Properties region
         /// <summary>
         /// Called only when IsSelected actually changes value, not when the same value is set

@@ -79,6 +79,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Purchasing
         StoreItem = 63,
         PMSTasks = 64,
         Value = 65,
+        ServiceEngine = 66,
+        VesselHotelPurchaseOrder = 67,
+        VesselPurchaseOrder = 68,
         #endregion
     }
 

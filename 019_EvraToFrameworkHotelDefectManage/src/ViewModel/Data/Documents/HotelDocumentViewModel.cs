@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.DocumentAPI;
+using EvraTo.Framework.Common.Extensions;
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data.Documents
 {
     /// <summary>

@@ -739,7 +739,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
             if (intervals != null)
             {
                 _isRunningHours = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.RunningHours));
-                _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolutions));
+                _isRevolutions = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Revolution));
                 _isEvents = intervals.Any(interval => ContainsInterval(interval, CounterIntervalTypes.Events));
             }
         }
@@ -850,9 +850,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
             {
                 return EnumsHelper.GetDescription(CounterIntervalTypes.Events);
             }
-            else if (interval.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))
+            else if (interval.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))
             {
-                return EnumsHelper.GetDescription(CounterIntervalTypes.Revolutions);
+                return EnumsHelper.GetDescription(CounterIntervalTypes.Revolution);
             }
             else if (interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Year))
             {
@@ -1061,7 +1061,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
                         // interval value is set and greater than zero. For example, RunningHours
                         // with a value of 0 leaves _isRunningHours false.
                         _isRunningHours = intervals.Any(interval => (ContainsInterval(interval, CounterIntervalTypes.RunningHours) && interval.IntervalValue != null && interval.IntervalValue > 0));
-                        _isRevolutions = intervals.Any(interval => (ContainsInterval(interval, CounterIntervalTypes.Revolutions) && interval.IntervalValue != null && interval.IntervalValue > 0));
+                        _isRevolutions = intervals.Any(interval => (ContainsInterval(interval, CounterIntervalTypes.Revolution) && interval.IntervalValue != null && interval.IntervalValue > 0));
                         _isEvents = intervals.Any(interval => (ContainsInterval(interval, CounterIntervalTypes.Events) && interval.IntervalValue != null && interval.IntervalValue > 0));
                     }
                 }

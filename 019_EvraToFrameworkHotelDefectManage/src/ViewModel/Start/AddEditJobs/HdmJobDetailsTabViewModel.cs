@@ -639,7 +639,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
             else
             {
                 _scheduleBasedOnIdentifier = ScheduleList.Where(schedule =>
-                   schedule.AttributeId == EnumsHelper.GetKeyValue(JobScheduleBasedOn.DueDate)).FirstOrDefault().AttributeId;
+                   schedule.AttributeId == EnumsHelper.GetKeyValue(JobScheduleBasedOn.ScheduleDueDate)).FirstOrDefault().AttributeId;
 
                 RaisePropertyChanged(() => ScheduleBasedOnIdentifier);
 
@@ -730,10 +730,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
                     }
 
                     if (SharedObject.Entity.JobIntervalDetail.Any(interval => interval.PjiId ==
-                        EnumsHelper.GetKeyValue(CounterIntervalTypes.Event)))
+                        EnumsHelper.GetKeyValue(CounterIntervalTypes.Events)))
                     {
                         _eventsValue = SharedObject.Entity.JobIntervalDetail.FirstOrDefault(interval =>
-                            interval.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event)).IntervalValue;
+                            interval.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events)).IntervalValue;
                     }
 
                     if (SharedObject.Entity.JobIntervalDetail.Any(interval => interval.PjiId ==
@@ -942,12 +942,12 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         {
             if (SelectedCalendar != null)
             {
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months) && Calendar > 240)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month) && Calendar > 240)
                 {
                     return $"Months should be between 1 to {240}.";
                 }
 
-                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Weeks) && Calendar > 6)
+                if (SelectedCalendar.Identifier == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week) && Calendar > 6)
                 {
                     return $"Weeks should be between 1 to 6.";
                 }
@@ -1016,7 +1016,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
                     return $"Revolution should be between 1 to 999,999,999.";
                 }
 
-                if(SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event) && Counter > 9999)
+                if(SelectedCounter.Identifier == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events) && Counter > 9999)
                 {
                     return $"Events should be between 1 to 9,999.";
                 }
@@ -1247,8 +1247,8 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         {
             if (interval != null)
             {
-                return interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months) ||
-                    interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Weeks);
+                return interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month) ||
+                    interval.PjiId == EnumsHelper.GetKeyValue(CalendarIntervalTypes.Week);
             }
 
             return false;
@@ -1306,7 +1306,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         private void OnEventsValueChanged()
         {
             InitialiseTaskInterval();
-            UpdateMultipleIntervalValue(CounterIntervalTypes.Event, _eventsValue);
+            UpdateMultipleIntervalValue(CounterIntervalTypes.Events, _eventsValue);
             SetDescOfEventsVisibility();
             AddIsDirty();
             RaiseExternalChanges();
@@ -1321,7 +1321,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         {
             IsDecriptionOfEventVisible = _eventsValue != null || (_selectedCounter != null &&
                 _selectedCounter == CounterBasedList.FirstOrDefault(counter => counter.Identifier ==
-                EnumsHelper.GetKeyValue(CounterIntervalTypes.Event)));
+                EnumsHelper.GetKeyValue(CounterIntervalTypes.Events)));
         }
 
         private void OnIsDecriptionOfEventVisibleChanged()
@@ -1346,7 +1346,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         private void UpdateDescriptionOfEvents()
         {
             var entity = SharedObject.Entity.JobIntervalDetail.FirstOrDefault(interval => !interval.IsIntervalDeleted
-             && interval.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Event));
+             && interval.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events));
             if (entity != null)
             {
                 entity.Description = _descriptionOfEvent;
@@ -1503,7 +1503,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
 
         private string GetDefaultSubIntervalId(bool isCalendarBased)
         {
-            return isCalendarBased ? EnumsHelper.GetKeyValue(CalendarIntervalTypes.Months) :
+            return isCalendarBased ? EnumsHelper.GetKeyValue(CalendarIntervalTypes.Month) :
                 EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours);
         }
 
@@ -1619,17 +1619,17 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
 
             string jobIntervalTypeId = SelectedJobIntervalType.AttributeId;
 
-            IsCounterBased = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Counter) ||
-                jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Multiple);
+            IsCounterBased = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CounterBased) ||
+                jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarOrSingleCounter);
 
-            IsCalendarBased = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Calendar) ||
-                jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Multiple) ||
+            IsCalendarBased = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarBased) ||
+                jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarOrSingleCounter) ||
                 jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarOrMultipleCounters);
 
-            IsMultipleCounter = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Multiple_Counters) ||
+            IsMultipleCounter = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.MultipleCounters) ||
                 jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarOrMultipleCounters);
 
-            IsRunningHoursRange = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHourRange);
+            IsRunningHoursRange = jobIntervalTypeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.RunningHoursRange);
 
             IsDecriptionOfEventVisible = false;
         }
@@ -1798,10 +1798,10 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
             if (_isRoundsJob || _isCertificateSelected)
             {
                 ScheduleBasedOnIdentifier = ScheduleList.Where(schedule =>
-                    schedule.AttributeId == EnumsHelper.GetKeyValue(JobScheduleBasedOn.DueDate)).FirstOrDefault().AttributeId;
+                    schedule.AttributeId == EnumsHelper.GetKeyValue(JobScheduleBasedOn.ScheduleDueDate)).FirstOrDefault().AttributeId;
 
                 SelectedJobIntervalType = JobIntervalTypeList.Where(interval =>
-                    interval.AttributeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.Calendar)).FirstOrDefault();
+                    interval.AttributeId == EnumsHelper.GetKeyValue(ScheduleJobIntervalType.CalendarBased)).FirstOrDefault();
             }
         }
 
@@ -1868,7 +1868,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         {
             string previousJobTypeId = _previousJobType == null ? null : _previousJobType.Identifier;
             string jobTypeId = _selectedJobType == null ? null : _selectedJobType.Identifier;
-            string certificateJobTypId = EnumsHelper.GetKeyValue(JobType.Certificates);
+            string certificateJobTypId = EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobType.Certificates);
 
             if (string.IsNullOrWhiteSpace(previousJobTypeId) || string.IsNullOrWhiteSpace(jobTypeId))
             {
@@ -1961,7 +1961,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditJobs
         private void SetCertificateSelection()
         {
             _isCertificateSelected = SelectedJobType != null && SelectedJobType.Identifier ==
-                EnumsHelper.GetKeyValue(JobType.Certificates);
+                EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.JobType.Certificates);
         }
 
         private void UpdateRadioButtonValues()

@@ -710,7 +710,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
                 SharedObject.DefectTypeId = SelectedHotelDefectType?.HdaIdDefectType;
                 // For a normal defect type, its name fills the description. The OTHER type leaves
                 // the description empty for the user to write.
-                SharedObject.DefectDescription = SelectedHotelDefectType != null && SelectedHotelDefectType.HdaIdDefectType != EnumsHelper.GetKeyValue(HotelDefectOtherType.OTHER) ? SelectedHotelDefectType.DefectType : "";
+                SharedObject.DefectDescription = SelectedHotelDefectType != null && SelectedHotelDefectType.HdaIdDefectType != EnumsHelper.GetKeyValue(HotelDefectOtherType.OtherType) ? SelectedHotelDefectType.DefectType : "";
             }
 
             if (_selectedHotelDefectType != null && SelectedSection != null && !_isInitialised)

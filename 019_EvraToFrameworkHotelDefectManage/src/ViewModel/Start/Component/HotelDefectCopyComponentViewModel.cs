@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.Module.ViewModel.HierarchyExplorer;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component
 {

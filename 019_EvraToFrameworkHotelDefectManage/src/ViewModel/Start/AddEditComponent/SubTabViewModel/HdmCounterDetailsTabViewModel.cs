@@ -529,7 +529,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
                     {
                         RevolutionDetails = new ComponentRunTimeDetailViewModel(new ComponentRunTimeDetail
                         {
-                            PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions)
+                            PjiId = EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution)
                         }, NavigationContext);
                     }
 
@@ -645,7 +645,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
                                 }
                             }
                         }
-                        else if (componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions))
+                        else if (componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution))
                         {
                             RevolutionDetails = new ComponentRunTimeDetailViewModel(NavigationContext, componentRunTimeDetail, _isCopyMaintenance);
                         }
@@ -747,7 +747,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
                 {
                     // if no RunningHoursCounter in ui is unchecked may be of plistedid is there in detail entity in that case deleted or ched for null
                     if ((!SharedObject.IsRunningHoursCounter && componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.RunningHours)) ||
-                        (!SharedObject.IsRevolutionCounter && componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolutions)) ||
+                        (!SharedObject.IsRevolutionCounter && componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Revolution)) ||
                         (!SharedObject.IsEventCounter && componentRunTimeDetail.PjiId == EnumsHelper.GetKeyValue(CounterIntervalTypes.Events)))
                     {
                         componentRunTimeDetail.IsDeleted = true;

@@ -73,7 +73,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
                 //Set default selection for historyview
                 SelectedItem = 1;
 
-                Periods = new List<ComponentCounterHistoryPeriod>() { ComponentCounterHistoryPeriod.Last6Months, ComponentCounterHistoryPeriod.Period1Year, ComponentCounterHistoryPeriod.Period2Years, ComponentCounterHistoryPeriod.Period3Years };
+                Periods = new List<ComponentCounterHistoryPeriod>() { ComponentCounterHistoryPeriod.SixMonths, ComponentCounterHistoryPeriod.TwelveMonths, ComponentCounterHistoryPeriod.TwoYears, ComponentCounterHistoryPeriod.ThreeYears };
 
                 // The design-time default is the first listed period, matching the runtime
                 // default.
@@ -317,22 +317,22 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent.S
             // Each period measures back from MaxDate, for example 2017-01-31 minus 6 months gives
             // 2016-07-31. AddMonths clamps the day to the month's length, so 2016-08-31 minus 6
             // months gives 2016-02-29. A period not listed here leaves MinDate unchanged.
-            if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.Last6Months)
+            if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.SixMonths)
             {
                 MinDate = Convert.ToDateTime(MaxDate).AddMonths(-6);
             }
 
-            else if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.Period1Year)
+            else if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.TwelveMonths)
             {
                 MinDate = Convert.ToDateTime(MaxDate).AddYears(-1);
             }
 
-            else if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.Period2Years)
+            else if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.TwoYears)
             {
                 MinDate = Convert.ToDateTime(MaxDate).AddYears(-2);
             }
 
-            else if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.Period3Years)
+            else if (SelectedPeriod.Value == ComponentCounterHistoryPeriod.ThreeYears)
             {
                 // Three years back from 2017-01-31 gives 2014-01-31.
                 MinDate = Convert.ToDateTime(MaxDate).AddYears(-3);
