@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Language;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel
 {

@@ -11,6 +11,7 @@ using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.DataServices.Shared.Enumerations.Common;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel
 {

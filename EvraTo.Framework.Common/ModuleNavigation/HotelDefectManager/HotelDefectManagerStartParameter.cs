@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Gets or sets DefectCategories.
         /// </summary>
-        public object DefectCategories { get; set; }
+        public System.Collections.Generic.List<string> DefectCategories { get; set; }
 
         /// <summary>
         /// Gets or sets HasDeletedDefects.
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
-        public object RaiseFilterChanged { get; set; }
+        public System.Action RaiseFilterChanged { get; set; }
 
         /// <summary>
         /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.

@@ -849,6 +849,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             TechnicalNewSystemAreaAndComponentTreeStructure,
             MedicalManagerAccess,
             MedicaManager,
+            HDMUseTreeWithComponentHierarchy,
+            HdmSystemAreaComponentTree,
+            NewstrucatHDM,
+            UseTreeWithComponentInstance,
         }
         /// <summary>
         /// Defines VesselTrackerStatus

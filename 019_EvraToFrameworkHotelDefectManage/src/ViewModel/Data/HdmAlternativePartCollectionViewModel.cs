@@ -36,7 +36,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         /// Design-time constructor. When IsInDesignMode is true it fills in sample types and rows
         /// so the designer has data to show.
         /// </summary>
-        public HdmAlternativePartCollectionViewModel() : base(NavigationContext.DesignContext())
+        public HdmAlternativePartCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         /// fills sample rows only when IsInDesignMode is true.
         /// </summary>
         public HdmJobAuditLogDetailsCollection()
-            : base(NavigationContext.DesignContext(), false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

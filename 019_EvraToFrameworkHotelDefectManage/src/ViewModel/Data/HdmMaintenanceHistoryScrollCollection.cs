@@ -32,7 +32,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             _vesselId = vesselId;
         }
 
-        public HdmMaintenanceHistoryScrollCollection() : base(NavigationContext.DesignContext(), false)
+        public HdmMaintenanceHistoryScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

@@ -90,7 +90,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         /// This parameterless constructor is for the designer and adds one sample row only in
         /// design mode.
         /// </summary>
-        public HotelDefectSparePartsUsageCollectionViewModel() : base(NavigationContext.DesignContext())
+        public HotelDefectSparePartsUsageCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

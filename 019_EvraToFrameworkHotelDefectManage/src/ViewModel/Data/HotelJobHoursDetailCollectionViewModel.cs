@@ -54,7 +54,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
             OnValueChanged = onValueChanged;
         }
         public HotelJobHoursDetailCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             int hrs = 10;
             if (IsInDesignMode)

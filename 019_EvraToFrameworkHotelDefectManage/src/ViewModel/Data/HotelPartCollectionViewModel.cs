@@ -75,7 +75,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         /// Create new instance of the part collection view model on design mode
         /// </summary>
         public HotelPartCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         /// Construct instance of <see cref="HotelWorkOrderAuditLogScrollCollection"/>
         /// </summary>
         public HotelWorkOrderAuditLogScrollCollection()
-            : base(NavigationContext.DesignContext(), false)
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

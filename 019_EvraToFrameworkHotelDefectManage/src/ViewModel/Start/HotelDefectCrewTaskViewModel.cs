@@ -1582,7 +1582,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
                                     AttributeType =
                                         new List<VesselSpecificAttributeType>
                                         {
-                                            EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.HDMUseTreeWithComponentHierarchy
+                                            VesselSpecificAttributeType.HDMUseTreeWithComponentHierarchy
                                         }
                                 }, token);
                 }
@@ -1601,9 +1601,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
                 vesselSpecificAttribute.Any(
                     x =>
                         x.VlkIdLookupCode ==
-                        EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.HDMUseTreeWithComponentHierarchy.GetKeyValue()))
+                        VesselSpecificAttributeType.HDMUseTreeWithComponentHierarchy.GetKeyValue()))
             {
-                VesselSpecificAttribute specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.HDMUseTreeWithComponentHierarchy.GetKeyValue());
+                VesselSpecificAttribute specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == VesselSpecificAttributeType.HDMUseTreeWithComponentHierarchy.GetKeyValue());
                 if (specificAttribute != null && specificAttribute.ValueBit.HasValue)
                 {
                     _useTreeWithComponentHierarchy = specificAttribute.ValueBit.Value;

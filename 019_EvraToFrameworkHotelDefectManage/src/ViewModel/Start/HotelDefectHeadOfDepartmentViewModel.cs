@@ -66,6 +66,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using HotelDefectWorkBasketResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.HotelDefectWorkBasketResponseViewModel;
 using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
 {
@@ -1465,16 +1466,16 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start
             {
                 if (!string.IsNullOrWhiteSpace(_vesselId))
                 {
-                    vesselSpecificAttribute = await VMService.DataService.VesselServiceCoreAPI.GetVesselSpecificAttributes(new GetVesselSpecificAttributesRequest { VesselId = _vesselId, AttributeType = new List<VesselSpecificAttributeType> { EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.UseTreeWithComponentInstance } }, token);
+                    vesselSpecificAttribute = await VMService.DataService.VesselServiceCoreAPI.GetVesselSpecificAttributes(new GetVesselSpecificAttributesRequest { VesselId = _vesselId, AttributeType = new List<VesselSpecificAttributeType> { VesselSpecificAttributeType.UseTreeWithComponentInstance } }, token);
                 }
             }
             catch (OperationCanceledException) { }
             finally { RemoveIsBusy(); }
             // If the vessel attribute is missing or has no value, the simple tree without
             // component hierarchy is used.
-            if (vesselSpecificAttribute != null && vesselSpecificAttribute.Any(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.UseTreeWithComponentInstance)))
+            if (vesselSpecificAttribute != null && vesselSpecificAttribute.Any(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(VesselSpecificAttributeType.UseTreeWithComponentInstance)))
             {
-                VesselSpecificAttribute specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.UseTreeWithComponentInstance));
+                VesselSpecificAttribute specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(VesselSpecificAttributeType.UseTreeWithComponentInstance));
                 if (specificAttribute != null && specificAttribute.ValueBit.HasValue)
                 {
                     _useTreeWithComponentHierarchy = specificAttribute.ValueBit.Value;

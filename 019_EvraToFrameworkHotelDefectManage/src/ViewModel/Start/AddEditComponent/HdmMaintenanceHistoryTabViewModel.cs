@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using Services = EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
 {

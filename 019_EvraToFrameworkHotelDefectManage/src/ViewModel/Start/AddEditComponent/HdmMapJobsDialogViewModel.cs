@@ -325,7 +325,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
                         VesselId = vesselId,
                         AttributeType = new List<VesselSpecificAttributeType>()
                         {
-                            EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.NewstrucatHDM,
+                            VesselSpecificAttributeType.NewstrucatHDM,
                         }
                     }, token);
                 }
@@ -337,9 +337,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
             }
             // The flag is true only when the attribute is present and has a value of true; a
             // missing attribute, a null value or a cancelled call all mean false.
-            if (vesselSpecificAttribute != null && vesselSpecificAttribute.Any(x => x.VlkIdLookupCode == EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.NewstrucatHDM.GetKeyValue()))
+            if (vesselSpecificAttribute != null && vesselSpecificAttribute.Any(x => x.VlkIdLookupCode == VesselSpecificAttributeType.NewstrucatHDM.GetKeyValue()))
             {
-                var specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.NewstrucatHDM.GetKeyValue());
+                var specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == VesselSpecificAttributeType.NewstrucatHDM.GetKeyValue());
                 if (specificAttribute != null && specificAttribute.ValueBit.HasValue)
                 {
                     _useTreeWithComponentHierarchy = specificAttribute.ValueBit.Value;

@@ -90,7 +90,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
         }
 
         public HotelDefectMappedSparesEditableCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // Get dummy data for the temporary view during development.
             if (IsInDesignMode)

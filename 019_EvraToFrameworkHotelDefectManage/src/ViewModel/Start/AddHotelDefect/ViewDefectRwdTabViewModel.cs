@@ -3,6 +3,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Start.EditReportWorkDone;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddHotelDefect
 {

@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Model.Marine.HDM;
 using EvraTo.Framework.Common.Module.ViewModel.VesselDashboard;
 using GalaSoft.MvvmLight.Command;
 using VesselPreviewViewModel = EvraTo.Framework.Common.Module.ViewModel.VesselDashboard.VesselPreviewViewModel;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.CopyMultipleComponents
 {

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.Patterns.Tabs;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
+using Services = EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.EditReportWorkDone
 {

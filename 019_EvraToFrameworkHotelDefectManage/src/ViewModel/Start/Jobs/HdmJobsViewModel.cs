@@ -929,7 +929,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
                         VesselId = vesselId,
                         AttributeType = new List<VesselSpecificAttributeType>()
                         {
-                            EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.HdmSystemAreaComponentTree
+                            VesselSpecificAttributeType.HdmSystemAreaComponentTree
                         }
                     }, token);
                 }
@@ -943,9 +943,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Jobs
             // The flag becomes true only when the vessel has the HdmSystemAreaComponentTree
             // attribute with ValueBit set to true. A missing attribute, a null ValueBit, a blank
             // vessel id or a cancelled call all give false.
-            if (vesselSpecificAttribute != null && vesselSpecificAttribute.Any(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.HdmSystemAreaComponentTree)))
+            if (vesselSpecificAttribute != null && vesselSpecificAttribute.Any(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(VesselSpecificAttributeType.HdmSystemAreaComponentTree)))
             {
-                var specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType.HdmSystemAreaComponentTree));
+                var specificAttribute = vesselSpecificAttribute.FirstOrDefault(x => x.VlkIdLookupCode == EnumsHelper.GetKeyValue(VesselSpecificAttributeType.HdmSystemAreaComponentTree));
                 if (specificAttribute != null && specificAttribute.ValueBit.HasValue)
                 {
                     _useTreeWithComponentHierarchy = specificAttribute.ValueBit.Value;

@@ -129,11 +129,11 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ManageLocation
                 {
                     GroupDescription = "SAMPLE VESSEL",
                     SubGroups = SubRoot
-                }, NavigationContext.DesignContext())
+                }, EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
                 {
                     IsExpanded = true
                 });
-                InventoryLocationDetail = new InventoryLocationDetailViewModel(NavigationContext.DesignContext());
+                InventoryLocationDetail = new InventoryLocationDetailViewModel(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
                 InventoryLocationDetail.LocationDescription = "Box No. M 19";
                 // Selects the first subgroup under the sample vessel node so the designer shows a
                 // populated form.

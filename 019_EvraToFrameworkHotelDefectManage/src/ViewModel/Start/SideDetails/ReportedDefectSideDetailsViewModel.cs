@@ -12,6 +12,7 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using HotelDefectWorkBasketResponse = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketResponse;
 using HotelDefectWorkBasketRequest = EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectWorkBasketRequest;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
 {
