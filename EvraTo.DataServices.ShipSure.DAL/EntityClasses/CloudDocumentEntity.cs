@@ -14,7 +14,7 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
         public string FkMatchedId { get; set; }
         public int EttSequence { get; set; }
         public bool IsFileSync { get; set; }
-        public List<object> Thumbnails { get; set; }
+        public List<ThumbnailEntity> Thumbnails { get; set; }
         public string BudId { get; set; }
         public string CloudFolder { get; set; }
         public CloudUploadStatus? CloudStatus { get; set; }

@@ -21,6 +21,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectDashboardResponseViewModel : BaseEntityWrapper<DefectDashboardResponse>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public DefectDashboardResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new DefectDashboardResponse(), context, true)
+        {
+        }
+
         public Action<LandingPageDetails> ActionCommandMethod;
         private bool _isJobDivisionVisible;
         private bool _isChecked;

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
     public class HotelDefectReportWorkOrder
     {
         [DataMember]
-        public List<object> CrewList { get; set; }
+        public List<HotelDefectWorkOrderCrewList> CrewList { get; set; }
         [DataMember]
         public string HrwId { get; set; }
         [DataMember]

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
     public class HotelDefectWorkOrderDetail
     {
         [DataMember]
-        public List<object> RequiredSpares { get; set; }
+        public List<HDMWorkOrderMappedSpares> RequiredSpares { get; set; }
         [DataMember]
         public string JobDescription { get; set; }
         [DataMember]

@@ -274,7 +274,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRWDSpareUsedDetail
         /// </summary>
-        Task<object> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken);
+        Task<List<HotelDefectComponentSpares>> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRescheduleHMMWOForEdit

@@ -280,9 +280,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselHDMAPI/GetNewCreatedDefectCount", request, cancellationToken);
         }
 
-        public Task<object> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectComponentSpares>> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HotelDefectComponentSparesRequest>("api/v1/VesselHDMAPI/GetRWDSpareUsedDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectComponentSpares>, HotelDefectComponentSparesRequest>("api/v1/VesselHDMAPI/GetRWDSpareUsedDetail", request, cancellationToken);
         }
 
         public Task<RescheduleHMMWorkOrder> GetRescheduleHMMWOForEdit(string workOrderId, CancellationToken cancellationToken)

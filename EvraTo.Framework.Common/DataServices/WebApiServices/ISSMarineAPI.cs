@@ -202,7 +202,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/GetHotelDefectDashboardDetail
         /// </summary>
-        Task<List<HotelDefectDashboardResponse>> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken);
+        Task<List<HotelDefectDashboardResponse>> GetHotelDefectDashboardDetail(HotelDefectDashboardRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/GetHotelDefectDetailById

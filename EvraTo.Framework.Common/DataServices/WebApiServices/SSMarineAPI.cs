@@ -207,9 +207,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HotelDefectAttributeDetail>, List<string>>("api/v1/SSMarineAPI/GetHotelDefectAttribute", items, cancellationToken);
         }
 
-        public Task<List<HotelDefectDashboardResponse>> GetHotelDefectDashboardDetail(HotelDefectManagerStartParameter request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectDashboardResponse>> GetHotelDefectDashboardDetail(HotelDefectDashboardRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<HotelDefectDashboardResponse>, HotelDefectManagerStartParameter>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectDashboardResponse>, HotelDefectDashboardRequest>("api/v1/SSMarineAPI/GetHotelDefectDashboardDetail", request, cancellationToken);
         }
 
         public Task<HotelDefectWorkBasketResponse> GetHotelDefectDetailById(string vesId, object hdwId, CancellationToken cancellationToken)

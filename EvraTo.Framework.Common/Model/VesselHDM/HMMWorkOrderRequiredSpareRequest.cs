@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.VesselHDM
         [DataMember]
         public string PtrId { get; set; }
         [DataMember]
-        public string SpareParts { get; set; }
+        public System.Collections.Generic.List<EvraTo.Contracts.Custom.HotelDefectManager.HDMWorkOrderMappedSpares> SpareParts { get; set; }
         [DataMember]
         public string VesselId { get; set; }
     }

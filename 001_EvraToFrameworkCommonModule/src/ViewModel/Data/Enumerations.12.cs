@@ -849,10 +849,6 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             TechnicalNewSystemAreaAndComponentTreeStructure,
             MedicalManagerAccess,
             MedicaManager,
-            HDMUseTreeWithComponentHierarchy,
-            HdmSystemAreaComponentTree,
-            NewstrucatHDM,
-            UseTreeWithComponentInstance,
         }
         /// <summary>
         /// Defines VesselTrackerStatus

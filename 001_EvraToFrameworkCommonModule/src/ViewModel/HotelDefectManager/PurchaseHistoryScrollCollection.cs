@@ -127,6 +127,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
                 });
             }
         }
+
+        /// <summary>
+        /// An empty list for the given context; the filter values are set before it loads.
+        /// </summary>
+        public PurchaseHistoryScrollCollection(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(context, false)
+        {
+        }
         #endregion
 
         #region Properties
@@ -137,21 +145,25 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
         public List<PurchaseOrderStatus> PurchaseOrderStatuses
         {
             get { return _purchaseOrderStatuses; }
+            set { _purchaseOrderStatuses = value; }
         }
 
         public string VesselId
         {
             get { return _vesselId; }
+            set { _vesselId = value; }
         }
 
         public string ComponentId
         {
             get { return _componentId; }
+            set { _componentId = value; }
         }
 
         public string SystemAreaId
         {
             get { return _systemAreaId; }
+            set { _systemAreaId = value; }
         }
 
         public RelayCommand ViewOrderCommand

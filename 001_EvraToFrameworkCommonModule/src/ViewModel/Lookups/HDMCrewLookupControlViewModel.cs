@@ -37,6 +37,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string VesselId
         {
             get { return _vesselId; }
+            set { Set(() => VesselId, ref _vesselId, value); }
         }
 
         public DateTime SelectedTransactionDate
@@ -47,6 +48,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
         public string DepartmentId
         {
             get { return _departmentId; }
+            set
+            {
+                if (Set(() => DepartmentId, ref _departmentId, value))
+                {
+                    OnDepartmentIdChanged();
+                }
+            }
         }
         public bool CrewChangedUsingAdvanceLookup
         {

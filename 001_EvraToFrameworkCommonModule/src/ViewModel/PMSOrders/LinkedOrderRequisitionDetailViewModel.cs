@@ -263,6 +263,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSOrders
         }
 
         /// <summary>
+        /// Wraps the given link row with every option of the base wrapper, for derived rows.
+        /// </summary>
+        public LinkedOrderRequisitionDetailViewModel(EvraTo.Framework.Common.Model.Marine.PMSOrders.LinkedOrderRequisitionDetail entity, INavigationContext context, bool isNew, bool isStartMarkingDirty, bool validateOnPropertyChanged)
+            : base(entity, context, isNew, isStartMarkingDirty, validateOnPropertyChanged)
+        {
+            OnInitialised();
+        }
+
+        /// <summary>
         /// A new, unsaved link row that the caller fills through an object initializer.
         /// </summary>
         public LinkedOrderRequisitionDetailViewModel() : this(null, true)

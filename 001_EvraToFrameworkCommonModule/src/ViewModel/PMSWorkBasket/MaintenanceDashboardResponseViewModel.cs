@@ -1558,6 +1558,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         {
             OnInitialised();
         }
+
+        /// <summary>
+        /// Wraps the given dashboard row.
+        /// </summary>
+        public MaintenanceDashboardResponseViewModel(MaintenanceDashboardResponse entity, INavigationContext context) : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
         #endregion
         /// <summary>
         /// The OnInitialised.

@@ -1624,7 +1624,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         /// </summary>
         public async Task GetHotelDefectWorkOrdersAsync()
         {
-            ClearAll();
+            ClearList();
             TotalHotelDefectWorkOrders = 0;
             AddIsBusy();
             // This token is never cancelled, so the loop ends only on the page count or on an

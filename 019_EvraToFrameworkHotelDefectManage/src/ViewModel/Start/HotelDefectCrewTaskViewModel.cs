@@ -54,7 +54,7 @@ using static Telerik.Windows.Controls.ChildrenOfTypeExtensions;
 using GridViewBoundColumnBase = Telerik.Windows.Controls.GridViewBoundColumnBase;
 using MenuItem = EvraTo.Framework.Common.ViewModel.Menu.MenuItem;
 using HotelDefectWorkBasketResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.HotelDefectWorkBasketResponseViewModel;
-using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 
 #endregion

@@ -15,7 +15,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Module.ViewModelBase.Shared;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.HotelDefectManager.ViewModel.Data;
-using VesselSpecificAttributeType = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselSpecificAttributeType;
+using VesselSpecificAttributeType = EvraTo.DataServices.Shared.Enumerations.Vessel.VesselSpecificAttributeType;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.AddEditComponent
 {

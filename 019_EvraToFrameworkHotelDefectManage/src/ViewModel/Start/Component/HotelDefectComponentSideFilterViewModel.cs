@@ -9,6 +9,18 @@ using EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
+using GalaSoft.MvvmLight.Command;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using EvraTo.Contracts.Custom.HotelDefectManager;
+using EvraTo.Contracts.Custom.PlannedMaintenance;
+using EvraTo.DataServices.Shared.Enumerations.Common;
+using EvraTo.DataServices.Shared.Enumerations.Vessel;
+using EvraTo.Framework.Common;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.DataServices.Shared.Enumerations;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.Component
 {

@@ -111,7 +111,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportForm
         /// existing form, or null for the form assigned to the grouping.
         /// </summary>
         public HotelReportFormMainViewModel(INavigationContext context, string parentId, FormParentTable parentTable, string groupingId,
-            FormGroupTable groupTable, bool showBottomMargin, string formId)
+            FormGroupTable groupTable, bool showBottomMargin, string formId = null)
             : this(context, new ReportFormParameters
             {
                 ParentId = parentId,
@@ -609,7 +609,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportForm
                     _formAssignment.FormId = _formGroup.FormId;
                     // The synthesized assignment is marked as belonging to a group through the
                     // enum's stored key.
-                    _formAssignment.ParentTableId = (int)EnumsHelper.GetKeyValue(FormParentTable.Group);
+                    _formAssignment.ParentTableId = Convert.ToInt32(EnumsHelper.GetKeyValue(FormParentTable.Group));
                 }
 
                 if (_formAssignment != null && _formAssignment.Form != null)
