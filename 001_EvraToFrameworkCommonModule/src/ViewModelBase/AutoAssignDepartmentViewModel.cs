@@ -12,6 +12,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 	public partial class AutoAssignDepartmentViewModel : BaseEntityWrapper<AutoAssignDepartment>
 	{
 		/// <summary>
+		/// Wraps the given record.
+		/// </summary>
+		public AutoAssignDepartmentViewModel(AutoAssignDepartment entity, EvraTo.Framework.Common.Services.INavigationContext context)
+			: base(entity, context)
+		{
+		}
+
+		/// <summary>
 		/// The owner supplies this check against the other rows. If it is not set, no duplicate is
 		/// ever reported.
 		/// </summary>

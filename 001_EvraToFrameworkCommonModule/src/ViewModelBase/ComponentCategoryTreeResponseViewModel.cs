@@ -225,8 +225,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// Runs the base constructor, and therefore OnInitialised, before the parameters are
 		/// applied. The node kind is decided from the entity alone.
 		/// </summary>
-		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, ComponentCategoryTreeParameters parameters, bool isStartMarkingDirty = true) : this(entity, context, isStartMarkingDirty)
+		public ComponentCategoryTreeResponseViewModel(ComponentCategoryTreeResponse entity, INavigationContext context, ComponentCategoryTreeParameters parameters, bool isStartMarkingDirty = true, bool shouldAccessApi = true) : this(entity, context, isStartMarkingDirty)
 		{
+			_shouldAccessApi = shouldAccessApi;
 			if (parameters != null)
 			{
 				ParentComponentId = parameters.ParentComponentId;
@@ -249,7 +250,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			CheckIsHdmChildSystemArea();
 		}
 
-		public async Task RefreshHDMComponentSystemAreaTree(string vesselId, CancellationToken token, bool showMasterTree, bool useTreeWithComponentHierarchy, bool refresh = false)
+		public async Task RefreshHDMComponentSystemAreaTree(string vesselId, CancellationToken token, bool showMasterTree = false, bool useTreeWithComponentHierarchy = false, bool refresh = false)
 		{
 			// Linked PMS components never fetch HDM children. They are marked not loaded and
 			// expanded, and they skip the busy counter and the loaded event entirely.
@@ -2722,6 +2723,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isHdmChildSystemAreaValue; }
             set { Set(() => IsHdmChildSystemArea, ref _isHdmChildSystemAreaValue, value); }
+        }
+
+        private bool _shouldAccessApi = true;
+
+        /// <summary>
+        /// Whether the node may load its children from the service (false for a node built
+        /// locally).
+        /// </summary>
+        public bool ShouldAccessApi
+        {
+            get { return _shouldAccessApi; }
         }
 	}
 

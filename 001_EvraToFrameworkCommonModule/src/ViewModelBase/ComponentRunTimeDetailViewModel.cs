@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
         private bool _isInherited;
 
-        private int _inheritedMaxInitialValue;
+        private int? _inheritedMaxInitialValue;
 
         /// <summary>
         /// Removing each rule only if present keeps this safe to call repeatedly, in step with
@@ -322,7 +322,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public int InheritedMaxInitialValue
+        public int? InheritedMaxInitialValue
         {
             get { return _inheritedMaxInitialValue; }
             set
@@ -447,9 +447,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public string MeterRunningHours
+        public int? MeterRunningHours
         {
-            get { return Entity != null ? Entity.MeterRunningHours : default(string); }
+            get { return Entity != null ? Entity.MeterRunningHours : default(int?); }
             set
             {
                 if (Entity != null)

@@ -20,6 +20,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// Wraps a new, empty response.
+        /// </summary>
+        public CopyComponentResponseViewModel(INavigationContext context)
+            : base(new CopyComponentResponse(), context, true)
+        {
+        }
+
         #region Public Properties
 
         public Boolean CanCopySpares

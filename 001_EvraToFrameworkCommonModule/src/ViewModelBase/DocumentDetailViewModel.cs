@@ -1964,6 +1964,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// A document over a new, empty record without a navigation context, for derived design-time rows.
+        /// </summary>
+        public DocumentDetailViewModel()
+        {
+        }
+
         public DocumentDetailViewModel(INavigationContext context) : this(context, true)
         {
         }

@@ -22,12 +22,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        private readonly bool _showOnlyCustom;
+
         /// <summary>
-        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// Whether only the custom part of the work order is shown.
         /// </summary>
-        public HotelDefectWorkOrderViewModel(HotelDefectWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+        public bool ShowOnlyCustom
+        {
+            get { return _showOnlyCustom; }
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start,
+        /// <paramref name="showOnlyCustom"/> is kept for the screens that show only the custom part of the work order.
+        /// </summary>
+        public HotelDefectWorkOrderViewModel(HotelDefectWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true, bool showOnlyCustom = false)
             : base(entity, context, false, isStartMarkingDirty, true)
         {
+            _showOnlyCustom = showOnlyCustom;
         }
 
         #region Properties

@@ -18,6 +18,8 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         [DataMember]
         public string HjbId { get; set; }
         [DataMember]
+        public string HjvId { get; set; }
+        [DataMember]
         public bool IsIntervalDeleted { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public int? ActualAverage { get; set; }
         [DataMember]
-        public string MeterRunningHours { get; set; }
+        public int? MeterRunningHours { get; set; }
         [DataMember]
         public DateTime? ReadingDate { get; set; }
         [DataMember]

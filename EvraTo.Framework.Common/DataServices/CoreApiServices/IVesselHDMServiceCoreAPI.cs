@@ -57,6 +57,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> GetAutoAssignDepartment(HotelDefectAutoAssignDepartmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
+        /// GET api/v1/VesselHDMAPI/GetAutoAssignDepartments
+        /// </summary>
+        Task<List<AutoAssignDepartment>> GetAutoAssignDepartments(string vesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselHDMAPI/SaveAutoAssignDepartments
+        /// </summary>
+        Task<UpdateResponse<bool>> SaveAutoAssignDepartments(List<AutoAssignDepartment> autoAssignDepartments, CancellationToken cancellationToken);
+
+        /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCabins
         /// </summary>
         Task<List<HDMComponentDetailResponse>> GetCabins(object request, CancellationToken cancellationToken);
@@ -312,9 +322,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<ReportedScheduledHotelWODetail> GetScheduledHotelWODetail(GetScheduledHotelWODetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId
+        /// POST api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId
         /// </summary>
-        Task<object> GetWorkOrderDocumentsByHdwId(object value, CancellationToken cancellationToken);
+        Task<List<HMMWorkOrderHistoryDocument>> GetWorkOrderDocumentsByHdwId(GetWorkOrderDocumentsByHdwIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/RejectHotelDefect

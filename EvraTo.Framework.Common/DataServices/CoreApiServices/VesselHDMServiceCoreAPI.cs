@@ -65,6 +65,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, HotelDefectAutoAssignDepartmentRequest>("api/v1/VesselHDMAPI/GetAutoAssignDepartment", request, cancellationToken);
         }
 
+        public Task<List<AutoAssignDepartment>> GetAutoAssignDepartments(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<AutoAssignDepartment>>("api/v1/VesselHDMAPI/GetAutoAssignDepartments?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<UpdateResponse<bool>> SaveAutoAssignDepartments(List<AutoAssignDepartment> autoAssignDepartments, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, List<AutoAssignDepartment>>("api/v1/VesselHDMAPI/SaveAutoAssignDepartments", autoAssignDepartments, cancellationToken);
+        }
+
         public Task<List<HDMComponentDetailResponse>> GetCabins(object request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<HDMComponentDetailResponse>, object>("api/v1/VesselHDMAPI/GetCabins", request, cancellationToken);
@@ -320,9 +330,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReportedScheduledHotelWODetail, GetScheduledHotelWODetailRequest>("api/v1/VesselHDMAPI/GetScheduledHotelWODetail", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderDocumentsByHdwId(object value, CancellationToken cancellationToken)
+        public Task<List<HMMWorkOrderHistoryDocument>> GetWorkOrderDocumentsByHdwId(GetWorkOrderDocumentsByHdwIdRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<HMMWorkOrderHistoryDocument>, GetWorkOrderDocumentsByHdwIdRequest>("api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool value, CancellationToken cancellationToken)

@@ -28,9 +28,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag = default, bool flag2 = default)
+        public void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool isEdit = default, bool isViewMode = default)
         {
-            Navigate(nameof(NavigateAddEditHotelDefectNavigationView), navigationContext, text, value, text2, parameter, flag, flag2);
+            Navigate(nameof(NavigateAddEditHotelDefectNavigationView), navigationContext, text, value, text2, parameter, isEdit, isViewMode);
         }
 
         /// <inheritdoc />

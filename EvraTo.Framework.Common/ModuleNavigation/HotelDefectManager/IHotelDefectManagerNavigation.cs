@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateAddEditHotelDefectNavigationView stands for.
         /// </summary>
-        void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag = default, bool flag2 = default);
+        void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool isEdit = default, bool isViewMode = default);
 
         /// <summary>
         /// Opens the view NavigateAddEditJobs stands for.

@@ -386,6 +386,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         {
         }
 
+        /// <summary>
+        /// A wizard with the title and description its tab shows, and no icon.
+        /// </summary>
+        protected WizardViewModel(string title, string description)
+            : this(title, description, null)
+        {
+        }
+
        /// <summary>
         /// Defines the _sharedData
         /// </summary>

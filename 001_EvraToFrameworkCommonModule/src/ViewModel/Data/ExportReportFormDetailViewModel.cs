@@ -36,6 +36,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         private static EvraTo.Framework.Resource.Controls.VGridView _dataGrid;
         private string _formName;
 
+        /// <summary>
+        /// Exports the given report form grid under the given form name.
+        /// </summary>
+        public ExportReportFormDetailViewModel(EvraTo.Framework.Resource.Controls.VGridView gridView, string formName)
+        {
+            _dataGrid = gridView;
+            _formName = formName;
+        }
 
         private VesselPreviewViewModel _vesselDetails;
 

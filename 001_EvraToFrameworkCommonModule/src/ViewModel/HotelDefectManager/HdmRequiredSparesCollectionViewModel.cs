@@ -115,6 +115,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
         }
 
         /// <summary>
+        /// An empty list over the given context; the ids stay null.
+        /// </summary>
+        public HdmRequiredSparesCollectionViewModel(INavigationContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>
         /// This parameterless constructor serves the designer only and leaves the ids null.
         /// </summary>
         public HdmRequiredSparesCollectionViewModel()

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data.Documents
         /// All state comes from the base document detail; this type only adds the work-done date,
         /// which starts out null.
         /// </summary>
-        public HotelReportWorkOrderDocumentDetailViewModel (DocumentDetail entity,INavigationContext context,AttachmentParameters parameters,string parentId,bool isStartMarkDirty) : base (entity,context,parameters,parentId,isStartMarkDirty) {
+        public HotelReportWorkOrderDocumentDetailViewModel (DocumentDetail entity,INavigationContext context,AttachmentParameters parameters,string parentId,bool isStartMarkDirty = true) : base (entity,context,parameters,parentId,isStartMarkDirty) {
 
         }
 

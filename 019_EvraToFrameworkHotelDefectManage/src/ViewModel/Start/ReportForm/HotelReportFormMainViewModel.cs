@@ -609,7 +609,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ReportForm
                     _formAssignment.FormId = _formGroup.FormId;
                     // The synthesized assignment is marked as belonging to a group through the
                     // enum's stored key.
-                    _formAssignment.ParentTableId = Convert.ToInt32(EnumsHelper.GetKeyValue(FormParentTable.Group));
+                    _formAssignment.ParentTableId = EnumsHelper.GetKeyValue(FormParentTable.Group);
                 }
 
                 if (_formAssignment != null && _formAssignment.Form != null)

@@ -119,7 +119,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SideDetails
 
         #endregion
 
-        public HdmSparesSideDetailsViewModel(INavigationContext context, bool isDetailVisible, ComponentMainViewModel sharedObject) : base(context)
+        public HdmSparesSideDetailsViewModel(INavigationContext context, bool isDetailVisible, ComponentMainViewModel sharedObject = null) : base(context)
         {
             _sharedObject = sharedObject;
             IsVisible = isDetailVisible;

@@ -10,7 +10,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
-using System.Threading;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetails
 {
@@ -231,7 +230,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetai
                 {
                     // A cancelled call is swallowed, leaving the list empty, so the earlier list
                     // and path stay as they were.
-                    systemAreaHierarchy = await VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(componentCategoryId, CancellationToken);
+                    systemAreaHierarchy = await VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(componentCategoryId, GetCurrentCancellationToken());
                 }
             }
             catch (OperationCanceledException) { }
