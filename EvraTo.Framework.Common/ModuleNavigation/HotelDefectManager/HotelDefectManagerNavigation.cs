@@ -46,9 +46,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         }
 
         /// <inheritdoc />
-        public void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default)
+        public void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object id, string systemAreaId, string selectedPTRId, object componentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, object selectedComponent, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default, bool isMarine = default, bool isShoreAdd = default, bool isFromShore = default)
         {
-            Navigate(nameof(NavigateAddOrEditComponent), navigationContext, value, text, text2, value2, userMenuItem, value3, isReadOnly, isChildToSystemArea, isEditMode);
+            Navigate(nameof(NavigateAddOrEditComponent), navigationContext, id, systemAreaId, selectedPTRId, componentId, selectedMenu, selectedComponent, isReadOnly, isChildToSystemArea, isEditMode, isMarine, isShoreAdd, isFromShore);
         }
 
         /// <inheritdoc />

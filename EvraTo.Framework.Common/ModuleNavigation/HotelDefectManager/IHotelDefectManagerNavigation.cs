@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateAddOrEditComponent stands for.
         /// </summary>
-        void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default);
+        void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object id, string systemAreaId, string selectedPTRId, object componentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, object selectedComponent, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default, bool isMarine = default, bool isShoreAdd = default, bool isFromShore = default);
 
         /// <summary>
         /// Opens the view NavigateAssignMultipleResponsibilityView stands for.

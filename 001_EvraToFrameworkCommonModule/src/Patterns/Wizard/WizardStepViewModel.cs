@@ -183,11 +183,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.Wizard
         /// <param name="title">The <see cref="string"/></param>
         /// <param name="raiseCommandChangesAction">The <see cref="Action"/></param>
         /// <param name="sharedData">The T</param>
-        public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction, T sharedData, int stepnumber) : base(context)
+        public WizardStepViewModel(INavigationContext context, string title, Action raiseCommandChangesAction, T sharedData, int length) : base(context)
         {
             // Without this the step number stays 0 and the step's validation group clashes with
             // every other step created the same way.
-            _stepNumber = stepnumber;
+            _stepNumber = length;
             Title = title;
             _sharedData = sharedData;
             _raiseCommandChangesAction = raiseCommandChangesAction;

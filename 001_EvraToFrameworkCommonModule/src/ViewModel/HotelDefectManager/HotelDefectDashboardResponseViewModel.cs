@@ -738,6 +738,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager
         /// </summary>
         public HotelDefectDashboardResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(new EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectDashboardResponse(), context, true, isStartMarkingDirty, true) { OnCreated(); OnInitialised(); }
 
+        /// <summary>
+        /// Wraps the given dashboard row.
+        /// </summary>
+        public HotelDefectDashboardResponseViewModel(EvraTo.Framework.Common.Model.Marine.HDM.HotelDefectDashboardResponse entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty, true) { OnCreated(); OnInitialised(); }
+
         private void OnInitialised()
         {
             // Built from VesselId and VesselName as they are at this moment. A later change to
