@@ -21,6 +21,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class DefectDashboardResponseViewModel : BaseEntityWrapper<DefectDashboardResponse>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public DefectDashboardResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new DefectDashboardResponse(), context, true)
+        {
+        }
+
         public Action<LandingPageDetails> ActionCommandMethod;
         private bool _isJobDivisionVisible;
         private bool _isChecked;
@@ -745,6 +753,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _pendingCoc; }
             set { Set(() => PendingCoc, ref _pendingCoc, value); }
+        }
+
+        private bool _isCheckedValue;
+
+        /// <summary>
+        /// Whether the row is the checked one of the dashboard.
+        /// </summary>
+        public bool IsChecked
+        {
+            get { return _isCheckedValue; }
+            set { Set(() => IsChecked, ref _isCheckedValue, value); }
         }
     }
 }

@@ -14,6 +14,38 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMComponentDetailsViewModel : BaseEntityWrapper<HDMComponentDetails>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HDMComponentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HDMComponentDetails(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new, empty record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HDMComponentDetailsViewModel(EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(new HDMComponentDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record, marked new or not, with change tracking from the start or not.
+        /// </summary>
+        public HDMComponentDetailsViewModel(HDMComponentDetails entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isNew, bool isStartMarkingDirty)
+            : base(entity, context, isNew, isStartMarkingDirty, true)
+        {
+        }
+
         #region PROPERTIES
 
         public string VesId
@@ -910,6 +942,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isEventsCounterReadingVisible = value;
                 RaisePropertyChanged(() => IsEventsCounterReadingVisible);
             }
+        }
+
+        private bool _isCopyComponentValue;
+
+        /// <summary>
+        /// Whether the details are those of a component being copied.
+        /// </summary>
+        public bool IsCopyComponent
+        {
+            get { return _isCopyComponentValue; }
+            set { Set(() => IsCopyComponent, ref _isCopyComponentValue, value); }
+        }
+
+        private bool _isInViewModeValue;
+
+        /// <summary>
+        /// Whether the details are only viewed.
+        /// </summary>
+        public bool IsInViewMode
+        {
+            get { return _isInViewModeValue; }
+            set { Set(() => IsInViewMode, ref _isInViewModeValue, value); }
         }
     }
 }

@@ -14,6 +14,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HDMComponentSearchResponseViewModel : BaseEntityWrapper<HDMComponentSearchResponse>
     {
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HDMComponentSearchResponseViewModel(HDMComponentSearchResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
 
         #region raise properties
 
@@ -544,6 +552,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _pmsComponentDetails = value;
                 RaisePropertyChanged(() => PmsComponentDetails);
             }
+        }
+
+        private bool _isComponentSelectableValue = true;
+
+        /// <summary>
+        /// Whether the component may still be picked (false once it is mapped).
+        /// </summary>
+        public bool IsComponentSelectable
+        {
+            get { return _isComponentSelectableValue; }
+            set { Set(() => IsComponentSelectable, ref _isComponentSelectableValue, value); }
         }
     }
 }

@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectComponentSparesViewModel : BaseEntityWrapper<HotelDefectComponentSpares>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectComponentSparesViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectComponentSparesViewModel(HotelDefectComponentSpares entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         #region Properties.
         /// <summary>
         /// Every wrapped property follows the same pattern. With no entity, the getter returns null
@@ -1032,6 +1048,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isRemarkValid = value;
                 RaisePropertyChanged(() => IsRemarkValid);
             }
+        }
+
+        private bool _hasMultipleMappedComponentsValue;
+
+        /// <summary>
+        /// Whether the spare is mapped to more than one component.
+        /// </summary>
+        public bool HasMultipleMappedComponents
+        {
+            get { return _hasMultipleMappedComponentsValue; }
+            set { Set(() => HasMultipleMappedComponents, ref _hasMultipleMappedComponentsValue, value); }
+        }
+
+        /// <summary>
+        /// Whether the spare was added in this session rather than loaded with the work order.
+        /// </summary>
+        public bool IsFirstTimeAdded
+        {
+            get { return _isFirstTimeAdded; }
+            set { Set(() => IsFirstTimeAdded, ref _isFirstTimeAdded, value); }
         }
     }
 }

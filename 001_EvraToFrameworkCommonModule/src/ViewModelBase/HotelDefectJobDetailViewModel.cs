@@ -12,6 +12,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectJobDetailViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectJobDetail>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectJobDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectJobDetail(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectJobDetailViewModel(HotelDefectJobDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Initialize
         /// <summary>
         /// Optional callback raised by RaiseExternalChanges. The method checks for null, so leaving
@@ -467,6 +483,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isRoundsJob = value;
                 RaisePropertyChanged(() => IsRoundsJob);
             }
+        }
+
+        private bool _isAllComponentsCalendarBasedValue;
+
+        /// <summary>
+        /// Whether every mapped component runs the job on a calendar interval.
+        /// </summary>
+        public bool IsAllComponentsCalendarBased
+        {
+            get { return _isAllComponentsCalendarBasedValue; }
+            set { Set(() => IsAllComponentsCalendarBased, ref _isAllComponentsCalendarBasedValue, value); }
+        }
+
+        private bool _isComponentsMappedValue;
+
+        /// <summary>
+        /// Whether any component is mapped to the job.
+        /// </summary>
+        public bool IsComponentsMapped
+        {
+            get { return _isComponentsMappedValue; }
+            set { Set(() => IsComponentsMapped, ref _isComponentsMappedValue, value); }
+        }
+
+        private string _jobTypeValue;
+
+        /// <summary>
+        /// The description of the job type picked for the job.
+        /// </summary>
+        public string JobType
+        {
+            get { return _jobTypeValue; }
+            set { Set(() => JobType, ref _jobTypeValue, value); }
         }
     }
 }

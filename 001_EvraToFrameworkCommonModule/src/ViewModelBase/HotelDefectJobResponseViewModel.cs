@@ -6,6 +6,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectJobResponseViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<HotelDefectJobResponse>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectJobResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectJobResponse(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectJobResponseViewModel(HotelDefectJobResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
         #region Private Fields
         /// <summary>
         /// Optional callback raised by RaiseIsSelectedChanged. The method checks for null before
@@ -459,6 +475,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isMappedComponents = value;
                 RaisePropertyChanged(() => IsMappedComponents);
             }
+        }
+
+        private bool _isJobSelectableValue = true;
+
+        /// <summary>
+        /// Whether the job may still be picked (false once it is mapped).
+        /// </summary>
+        public bool IsJobSelectable
+        {
+            get { return _isJobSelectableValue; }
+            set { Set(() => IsJobSelectable, ref _isJobSelectableValue, value); }
         }
     }
 }

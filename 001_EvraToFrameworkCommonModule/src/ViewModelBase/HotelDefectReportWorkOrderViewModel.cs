@@ -10,6 +10,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     public partial class HotelDefectReportWorkOrderViewModel : BaseEntityWrapper<HotelDefectReportWorkOrder>
     {
         /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectReportWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectReportWorkOrder(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectReportWorkOrderViewModel(HotelDefectReportWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
         /// Every wrapper property follows one pattern: with no Entity the getter returns the type's
         /// default and the setter does nothing, not even raise a notification.
         /// </summary>
@@ -721,6 +737,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _isNextDueDateEnabled = value;
                 RaisePropertyChanged(() => IsNextDueDateEnabled);
             }
+        }
+
+        private string _componentNameValue;
+
+        /// <summary>
+        /// The name of the defect's component, shown in the report.
+        /// </summary>
+        public string ComponentName
+        {
+            get { return _componentNameValue; }
+            set { Set(() => ComponentName, ref _componentNameValue, value); }
+        }
+
+        private string _fixedTypeValue;
+
+        /// <summary>
+        /// The name of the fix type picked for the defect.
+        /// </summary>
+        public string FixedType
+        {
+            get { return _fixedTypeValue; }
+            set { Set(() => FixedType, ref _fixedTypeValue, value); }
+        }
+
+        private string _statusIdValue;
+
+        /// <summary>
+        /// The status of the work order being reported.
+        /// </summary>
+        public string StatusId
+        {
+            get { return _statusIdValue; }
+            set { Set(() => StatusId, ref _statusIdValue, value); }
         }
     }
 }

@@ -8,6 +8,30 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectWORescheduleHeaderDetailViewModel : BaseEntityWrapper<HotelDefectWORescheduleHeaderDetail>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectWORescheduleHeaderDetailViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectWORescheduleHeaderDetail(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWORescheduleHeaderDetailViewModel(HotelDefectWORescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start.
+        /// </summary>
+        public HotelDefectWORescheduleHeaderDetailViewModel(HotelDefectWORescheduleHeaderDetail entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
 
         private DateTime? _dueDate;
         private string _interval;
@@ -213,6 +237,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _interval = value;
                 RaisePropertyChanged(() => Interval);
+            }
+        }
+
+        /// <summary>
+        /// The due date of the work order being rescheduled.
+        /// </summary>
+        public DateTime? DueDate
+        {
+            get { return this.Entity == null ? null : this.Entity.DueDate; }
+            set
+            {
+                if (this.Entity != null)
+                {
+                    if (!Equals(this.Entity.DueDate, value))
+                    {
+                        this.Entity.DueDate = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    this.RaisePropertyChanged(() => this.DueDate);
+                }
             }
         }
     }

@@ -6,6 +6,42 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class HotelDefectWorkOrderViewModel : BaseEntityWrapper<HotelDefectWorkOrder>
     {
+        /// <summary>
+        /// Wraps a new, empty record.
+        /// </summary>
+        public HotelDefectWorkOrderViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new HotelDefectWorkOrder(), context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps the given record.
+        /// </summary>
+        public HotelDefectWorkOrderViewModel(HotelDefectWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context)
+        {
+        }
+
+        private readonly bool _showOnlyCustom;
+
+        /// <summary>
+        /// Whether only the custom part of the work order is shown.
+        /// </summary>
+        public bool ShowOnlyCustom
+        {
+            get { return _showOnlyCustom; }
+        }
+
+        /// <summary>
+        /// Wraps the given record; <paramref name="isStartMarkingDirty"/> says whether changes are tracked from the start,
+        /// <paramref name="showOnlyCustom"/> is kept for the screens that show only the custom part of the work order.
+        /// </summary>
+        public HotelDefectWorkOrderViewModel(HotelDefectWorkOrder entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty = true, bool showOnlyCustom = false)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            _showOnlyCustom = showOnlyCustom;
+        }
+
         #region Properties
 
         /// <summary>

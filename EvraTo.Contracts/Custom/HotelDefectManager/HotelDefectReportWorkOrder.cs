@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
     public class HotelDefectReportWorkOrder
     {
         [DataMember]
-        public List<object> CrewList { get; set; }
+        public List<HotelDefectWorkOrderCrewList> CrewList { get; set; }
         [DataMember]
         public string HrwId { get; set; }
         [DataMember]
@@ -79,5 +79,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string PgrId { get; set; }
         [DataMember]
         public List<HotelDefectComponentSpares> RequiredSpares { get; set; }
+        [DataMember]
+        public List<HotelDefectWorkOrderTaskBreakdown> TaskList { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
     public class HotelDefectWorkOrderDetail
     {
         [DataMember]
-        public List<object> RequiredSpares { get; set; }
+        public List<HDMWorkOrderMappedSpares> RequiredSpares { get; set; }
         [DataMember]
         public string JobDescription { get; set; }
         [DataMember]
@@ -39,5 +39,9 @@ namespace EvraTo.Contracts.Custom.HotelDefectManager
         public string PjlId { get; set; }
         [DataMember]
         public bool IsCritical { get; set; }
+        [DataMember]
+        public List<HotelDefectWOMaintenanceHistoryDetail> MaintenanceHistoryDetail { get; set; }
+        [DataMember]
+        public List<HDMWorkOrderMappedRanks> MappedRanks { get; set; }
     }
 }

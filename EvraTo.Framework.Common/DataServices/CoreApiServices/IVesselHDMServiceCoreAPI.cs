@@ -57,6 +57,16 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<string> GetAutoAssignDepartment(HotelDefectAutoAssignDepartmentRequest request, CancellationToken cancellationToken);
 
         /// <summary>
+        /// GET api/v1/VesselHDMAPI/GetAutoAssignDepartments
+        /// </summary>
+        Task<List<AutoAssignDepartment>> GetAutoAssignDepartments(string vesselId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselHDMAPI/SaveAutoAssignDepartments
+        /// </summary>
+        Task<UpdateResponse<bool>> SaveAutoAssignDepartments(List<AutoAssignDepartment> autoAssignDepartments, CancellationToken cancellationToken);
+
+        /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCabins
         /// </summary>
         Task<List<HDMComponentDetailResponse>> GetCabins(object request, CancellationToken cancellationToken);
@@ -64,7 +74,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder
         /// </summary>
-        Task<object> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
+        Task<List<CompletedHMMWODetailForApproval>> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetComponentsBySection
@@ -274,7 +284,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRWDSpareUsedDetail
         /// </summary>
-        Task<object> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken);
+        Task<List<HotelDefectComponentSpares>> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRescheduleHMMWOForEdit
@@ -289,7 +299,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder
         /// </summary>
-        Task<object> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
+        Task<List<RescheduleHMMWODetailForApproval>> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselHDMAPI/GetRescheduleHistoryByHrwId
@@ -312,9 +322,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         Task<ReportedScheduledHotelWODetail> GetScheduledHotelWODetail(GetScheduledHotelWODetailRequest request, CancellationToken cancellationToken);
 
         /// <summary>
-        /// GET api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId
+        /// POST api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId
         /// </summary>
-        Task<object> GetWorkOrderDocumentsByHdwId(object value, CancellationToken cancellationToken);
+        Task<List<HMMWorkOrderHistoryDocument>> GetWorkOrderDocumentsByHdwId(GetWorkOrderDocumentsByHdwIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselHDMAPI/RejectHotelDefect

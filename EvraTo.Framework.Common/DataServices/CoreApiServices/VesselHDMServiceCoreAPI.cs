@@ -65,14 +65,24 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, HotelDefectAutoAssignDepartmentRequest>("api/v1/VesselHDMAPI/GetAutoAssignDepartment", request, cancellationToken);
         }
 
+        public Task<List<AutoAssignDepartment>> GetAutoAssignDepartments(string vesselId, CancellationToken cancellationToken)
+        {
+            return this.Get<List<AutoAssignDepartment>>("api/v1/VesselHDMAPI/GetAutoAssignDepartments?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+        }
+
+        public Task<UpdateResponse<bool>> SaveAutoAssignDepartments(List<AutoAssignDepartment> autoAssignDepartments, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<UpdateResponse<bool>, List<AutoAssignDepartment>>("api/v1/VesselHDMAPI/SaveAutoAssignDepartments", autoAssignDepartments, cancellationToken);
+        }
+
         public Task<List<HDMComponentDetailResponse>> GetCabins(object request, CancellationToken cancellationToken)
         {
             return this.PostAsJSon<List<HDMComponentDetailResponse>, object>("api/v1/VesselHDMAPI/GetCabins", request, cancellationToken);
         }
 
-        public Task<object> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
+        public Task<List<CompletedHMMWODetailForApproval>> GetCompletedHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder", selectedVessel, cancellationToken);
+            return this.PostAsJSon<List<CompletedHMMWODetailForApproval>, UserMenuItem>("api/v1/VesselHDMAPI/GetCompletedHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
         public Task<List<HDMComponentDetailResponse>> GetComponentsBySection(object request, CancellationToken cancellationToken)
@@ -280,9 +290,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<int, object>("api/v1/VesselHDMAPI/GetNewCreatedDefectCount", request, cancellationToken);
         }
 
-        public Task<object> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken)
+        public Task<List<HotelDefectComponentSpares>> GetRWDSpareUsedDetail(HotelDefectComponentSparesRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, HotelDefectComponentSparesRequest>("api/v1/VesselHDMAPI/GetRWDSpareUsedDetail", request, cancellationToken);
+            return this.PostAsJSon<List<HotelDefectComponentSpares>, HotelDefectComponentSparesRequest>("api/v1/VesselHDMAPI/GetRWDSpareUsedDetail", request, cancellationToken);
         }
 
         public Task<RescheduleHMMWorkOrder> GetRescheduleHMMWOForEdit(string workOrderId, CancellationToken cancellationToken)
@@ -295,9 +305,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<HMMWorkOrderResceduleDetail>, RescheduleHMMWOHistoryRequest>("api/v1/VesselHDMAPI/GetRescheduleHMMWOHistory", request, cancellationToken);
         }
 
-        public Task<object> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
+        public Task<List<RescheduleHMMWODetailForApproval>> GetRescheduleHMMWorkOrder(UserMenuItem selectedVessel, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, UserMenuItem>("api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder", selectedVessel, cancellationToken);
+            return this.PostAsJSon<List<RescheduleHMMWODetailForApproval>, UserMenuItem>("api/v1/VesselHDMAPI/GetRescheduleHMMWorkOrder", selectedVessel, cancellationToken);
         }
 
         public Task<List<RescheduleHMMWorkOrder>> GetRescheduleHistoryByHrwId(string workOrderHistoryId, CancellationToken cancellationToken)
@@ -320,9 +330,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<ReportedScheduledHotelWODetail, GetScheduledHotelWODetailRequest>("api/v1/VesselHDMAPI/GetScheduledHotelWODetail", request, cancellationToken);
         }
 
-        public Task<object> GetWorkOrderDocumentsByHdwId(object value, CancellationToken cancellationToken)
+        public Task<List<HMMWorkOrderHistoryDocument>> GetWorkOrderDocumentsByHdwId(GetWorkOrderDocumentsByHdwIdRequest request, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId?value={0}", cancellationToken, QueryString.Value(value));
+            return this.PostAsJSon<List<HMMWorkOrderHistoryDocument>, GetWorkOrderDocumentsByHdwIdRequest>("api/v1/VesselHDMAPI/GetWorkOrderDocumentsByHdwId", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> RejectHotelDefect(object entity, bool value, CancellationToken cancellationToken)

@@ -23,12 +23,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Gets or sets StartDate.
         /// </summary>
-        public System.DateTime StartDate { get; set; }
+        public System.DateTime? StartDate { get; set; }
 
         /// <summary>
         /// Gets or sets EndDate.
         /// </summary>
-        public System.DateTime EndDate { get; set; }
+        public System.DateTime? EndDate { get; set; }
 
         /// <summary>
         /// Gets or sets StatusId.
@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Gets or sets DefectCategories.
         /// </summary>
-        public object DefectCategories { get; set; }
+        public System.Collections.Generic.List<string> DefectCategories { get; set; }
 
         /// <summary>
         /// Gets or sets HasDeletedDefects.
@@ -123,7 +123,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Gets or sets RaiseFilterChanged.
         /// </summary>
-        public object RaiseFilterChanged { get; set; }
+        public System.Action RaiseFilterChanged { get; set; }
 
         /// <summary>
         /// Releases the objects and callbacks the parameter holds, so that it keeps no view model alive.

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateAddEditHotelDefectNavigationView stands for.
         /// </summary>
-        void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool flag = default, bool flag2 = default);
+        void NavigateAddEditHotelDefectNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager.HotelDefectManagerStartParameter parameter, bool isEdit = default, bool isViewMode = default);
 
         /// <summary>
         /// Opens the view NavigateAddEditJobs stands for.
@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <summary>
         /// Opens the view NavigateAddOrEditComponent stands for.
         /// </summary>
-        void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default);
+        void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object id, string systemAreaId, string selectedPTRId, object componentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, object selectedComponent, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default, bool isMarine = default, bool isShoreAdd = default, bool isFromShore = default);
 
         /// <summary>
         /// Opens the view NavigateAssignMultipleResponsibilityView stands for.

@@ -3055,6 +3055,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             VSL_Engine_Performance,
             VesselSeaTrialReport,
             VesselsInManagementReport,
+            IndividualHotelDefect,
+            HotelDefectManagerDetailsReport,
+            HotelWorkOrderDetail,
         }
     }
 }

@@ -28,6 +28,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.ViewModel.Menu;
 using Constant = EvraTo.Framework.Resource.Constant;
 using HotelDefectWorkBasketResponseViewModel = EvraTo.Framework.Common.Module.ViewModel.HotelDefectManager.HotelDefectWorkBasketResponseViewModel;
+using Default = EvraTo.Framework.Common.Services.Default;
 
 namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
 {
@@ -1623,7 +1624,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Data
         /// </summary>
         public async Task GetHotelDefectWorkOrdersAsync()
         {
-            ClearAll();
+            ClearList();
             TotalHotelDefectWorkOrders = 0;
             AddIsBusy();
             // This token is never cancelled, so the loop ends only on the page count or on an

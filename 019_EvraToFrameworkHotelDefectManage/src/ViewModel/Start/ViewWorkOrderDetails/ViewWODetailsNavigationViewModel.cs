@@ -230,7 +230,7 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.ViewWorkOrderDetai
                 {
                     // A cancelled call is swallowed, leaving the list empty, so the earlier list
                     // and path stay as they were.
-                    systemAreaHierarchy = await VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(componentCategoryId, CancellationToken);
+                    systemAreaHierarchy = await VMService.DataService.VesselServiceCoreAPI.GetSystemAreaHierarchy(componentCategoryId, GetCurrentCancellationToken());
                 }
             }
             catch (OperationCanceledException) { }
