@@ -10,9 +10,9 @@ namespace EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes
         [DataMember]
         public string CountryId { get; set; }
         [DataMember]
-        public string Active { get; set; }
+        public bool Active { get; set; }
         [DataMember]
-        public string AllFlags { get; set; }
+        public bool AllFlags { get; set; }
         [DataMember]
         public List<CrewTrainingMatrixFlagDocumentChild> CrewTrainingMatrixFlagDocumentChildren { get; set; }
     }

@@ -317,6 +317,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             }
         }
 
+        public string ParentSectionId
+        {
+            get { return _parentSectionId; }
+            set
+            {
+                _parentSectionId = value;
+                RaisePropertyChanged(() => ParentSectionId);
+            }
+        }
+
+        public bool IsEditMode
+        {
+            get { return _isEditMode; }
+            set
+            {
+                _isEditMode = value;
+                RaisePropertyChanged(() => IsEditMode);
+            }
+        }
+
         public string ParentLevel
         {
             get { return _parentLevel; }

@@ -239,7 +239,53 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
                 return (!string.IsNullOrWhiteSpace(KnowledgeDescription) || !string.IsNullOrWhiteSpace(SkillDescription));
             }
         }
+
+        public decimal SrNo { get { return _srNo; } set { Set(() => SrNo, ref _srNo, value); } }
+
+        public string SequenceNumber { get { return _sequenceNumber; } set { Set(() => SequenceNumber, ref _sequenceNumber, value); } }
+
+        public string Name { get; set; }
+
+        public string SectionsCode { get; set; }
+
+        public string ChdParent { get; set; }
+
+        public string ChhId { get; set; }
+
+        public int? ChdLevel { get; set; }
+
+        public bool? IsRollMapped { get; set; }
+
+        public bool IsEnabled { get; set; }
+
+        public bool IsExpanded { get { return _isExpanded; } set { Set(() => IsExpanded, ref _isExpanded, value); } }
+
+        /// <summary>
+        /// The scale columns of a question row; each check change reaches IsCompleteChecked
+        /// through SetColumnActions.
+        /// </summary>
+        public SpecialisedObservableCollection<ScaleGenericColumn> Columns { get { return _columns; } set { Set(() => Columns, ref _columns, value); } }
+
+        public string Comments { get { return _comments; } set { if (Set(() => Comments, ref _comments, value)) { AddIsDirty(); } } }
+
+        public int MappedRankCount { get { return _MappedRankcount; } set { Set(() => MappedRankCount, ref _MappedRankcount, value); } }
+
+        public List<AppraisalItemQuestionsResponseViewModel> AppraisalItemQuestions { get { return _appraisalItemQuestions; } set { Set(() => AppraisalItemQuestions, ref _appraisalItemQuestions, value); } }
+
+        public bool IsCompleted { get { return _isCompleted; } set { Set(() => IsCompleted, ref _isCompleted, value); } }
         #endregion
+        public AppraisalItemSectionsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public AppraisalItemSectionsResponseViewModel(AppraisalItemSectionsResponse entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
         public AppraisalItemSectionsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
             : base(new AppraisalItemSectionsResponse(), context, true, isStartMarkingDirty, true)
         {

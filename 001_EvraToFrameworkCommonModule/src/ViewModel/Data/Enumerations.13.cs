@@ -85,7 +85,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Bandings = 4,
 
             [EnumValueData(Name = "ContractBased", KeyValue = "8")]
-            ContractBased = 8
+            ContractBased = 8,
+            Bands,
+            Banding,
         }
 
         /// <summary>

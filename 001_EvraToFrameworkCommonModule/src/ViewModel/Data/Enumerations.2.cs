@@ -351,7 +351,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           [EnumValueData(Name = "Entity Company", KeyValue = "8")]
           EntityCompany,
           [EnumValueData(Name = "Coy Company", KeyValue = "9")]
-          CoyCompany
+          CoyCompany,
+          Vessel,
+          HeadOffice,
       }
       /// <summary>
       /// This must stay in step with CrewExpenseAccountingCompanyType: the members and the
@@ -363,7 +365,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           [EnumValueData(Name = "ENTITY", KeyValue = "8")]
           EntityCompany,
           [EnumValueData(Name = "VESSEL", KeyValue = "9")]
-          CoyCompany
+          CoyCompany,
+          V,
+          E,
       }
       /// <summary>
       /// The explicit values 10 and 11 fix the ints. The KeyValues are the member names as text,
@@ -374,7 +378,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           [EnumValueData(Name = "Activity", KeyValue = "Activity")]
           Activity = 10,
           [EnumValueData(Name = "Category", KeyValue = "Category")]
-          Category = 11
+          Category = 11,
+          Expense,
+          ExpenseReportHeader,
+          Message,
+          Payment,
       }
       /// <summary>
       /// The ints are fixed from 1, so no member has the default value 0. An uninitialised field of
@@ -429,6 +437,20 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           /// </summary>
           [EnumValueData(Name = "Paid", KeyValue = "Paid")]
           Paid = 13,          
+          AwaitingOfficialApproval = 16,
+          AccountantPendingForReview = 17,
+          AccountantRejected = 18,
+          VesselRejected = 19,
+          ApprovedForPayment = 20,
+      }
+
+      public enum CrewExpenseHeaderStatusEnum
+      {
+          Approved,
+          QueriedByAccounts,
+          QueriedForManager,
+          SentForPayment,
+          Cancelled,
       }
 
       /// <summary>
@@ -442,7 +464,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
           [EnumValueData(Name = "Bank Account", KeyValue = "6")]
           BankAccount,
           [EnumValueData(Name = "Payment Card", KeyValue = "7")]
-          PaymentCard
+          PaymentCard,
+          ExpenseBank,
+          ExpensePaymentCard,
       }
 
       /// <summary>

@@ -7,7 +7,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.DragDrop;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
-using Utility = EvraTo.Framework.CrewMaintenance.Common.Utility;
 using EvraTo.Framework.CrewMaintenance.Model;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.Model.Crew;

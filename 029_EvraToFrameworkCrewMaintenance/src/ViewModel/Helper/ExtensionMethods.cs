@@ -114,11 +114,11 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Helper
 
         #region FilePathGeneral
 
-        public static EvraTo.Framework.Common.Services.Default.FilePath AsFilePath(this string filePathString)
+        public static FilePath AsFilePath(this string filePathString)
         {
             // A null string becomes FilePath.Empty, so the helpers below can be chained without
             // null checks.
-            return filePathString ?? EvraTo.Framework.Common.Services.Default.FilePath.Empty;
+            return filePathString ?? FilePath.Empty;
         }
 
         public static string GetFileNameWithoutExtension(this FilePath filePath)

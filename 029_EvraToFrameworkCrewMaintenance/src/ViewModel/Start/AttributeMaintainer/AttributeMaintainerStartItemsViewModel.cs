@@ -318,7 +318,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
             // can be empty.
             if (VMService.ModuleService.GetSecurityKey("CrewMaintenance", "E09EAE29-EC82-410A-8F19-EA762AABF848").Permission)
             {
-                MenuItem addAttributeGroup = new MenuItem("Add", resourceKey: "Add", iconName: nameof(Common.Resources.Telerik.Icons.PlusGeometry), command: this.AddAttributeGroupCommand)
+                MenuItem addAttributeGroup = new MenuItem("Add", resourceKey: "Add", iconName: nameof(Common.Presentation.Resources.Geometry.Icons.PlusGeometry), command: this.AddAttributeGroupCommand)
                 {
                     DisplaySize = DisplaySize.IconAndText,
                 };
@@ -327,7 +327,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AttributeMaintainer
 
             if (VMService.ModuleService.GetSecurityKey("CrewMaintenance", "423BA183-0577-4795-8783-33DD984E396D").Permission)
             {
-                MenuItem editAttributeGroup = new MenuItem("Edit", resourceKey: "Edit", iconName: nameof(Common.Resources.Telerik.Icons.EditGeometry), command: this.EditAttributeGroupCommand)
+                MenuItem editAttributeGroup = new MenuItem("Edit", resourceKey: "Edit", iconName: nameof(Common.Presentation.Resources.Geometry.Icons.EditGeometry), command: this.EditAttributeGroupCommand)
                 {
                     DisplaySize = DisplaySize.IconAndText,
                 };

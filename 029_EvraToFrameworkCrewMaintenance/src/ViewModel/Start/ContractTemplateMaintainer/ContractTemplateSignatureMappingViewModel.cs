@@ -16,6 +16,7 @@ using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using HelloSign;
+using FormField = HelloSign.FormField;
 using Spire.Doc;
 using Spire.Doc.Documents;
 using System;

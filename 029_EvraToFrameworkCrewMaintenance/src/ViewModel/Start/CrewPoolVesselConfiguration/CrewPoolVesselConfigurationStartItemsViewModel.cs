@@ -21,7 +21,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using static EvraTo.DataServices.Shared.Enumerations.Crew.CrewContractEnum;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
 

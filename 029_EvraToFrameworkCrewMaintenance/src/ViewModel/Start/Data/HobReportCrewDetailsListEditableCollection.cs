@@ -11,7 +11,6 @@ using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;
-using static EvraTo.DataServices.Shared.Contracts.Common.GetPagedSortFilterGroupUsersGroupResponseV2;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data
 {

@@ -34,6 +34,8 @@ using EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubViewMod
 using EvraTo.Framework.Resource.Geometries;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using Status = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseHeaderStatusEnum;
+using LineItemStatus = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.CrewExpenseStatusEnum;
 #endregion
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule
 {

@@ -16,7 +16,6 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
     using static EvraTo.Framework.Common.Module.Constant;
     using GalaSoft.MvvmLight.Command;
     using Microsoft.Practices.Prism.Commands;
-    using EvraTo.Framework.Common.Module.Constant.Notification;
     using System.Collections.Generic;
     public class NewComplianceTemplateMaintainerDetailsViewModel : TabItemViewModel<ComplianceTemplateSummaryViewModel>
     {

@@ -6,7 +6,6 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
     using Common.Module.Patterns.Tabs;
     using Common.Services;
     using DataServices.Shared.Contracts.Common;
-    using DataServices.Shared.Contracts.CrewCompliance;
     using EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper;
     using ComplianceTemplateReportingDetails = EvraTo.Framework.Common.Model.CrewCompliance.ComplianceTemplateReportingDetails;
 

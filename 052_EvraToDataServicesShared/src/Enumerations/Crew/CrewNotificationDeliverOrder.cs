@@ -1,0 +1,8 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Crew
+{
+    public enum CrewNotificationDeliverOrder
+    {
+        SeafarerApplication,
+        EmailPortal,
+    }
+}

@@ -1,0 +1,9 @@
+namespace EvraTo.DataServices.Shared.Enumerations.Vessel
+{
+    public enum AppraisalAttributeLookupCode
+    {
+        CommentType,
+        Category,
+        FilledBy,
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Crew
+{
+    [DataContract]
+    public class ComplianceEquivalenceDocumentResponse
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Framework.Common.Model.CrewCompliance
+{
+    [DataContract]
+    public class RuleTemplateUsageResponse
+    {
+        [DataMember]
+        public int TemplateCount { get; set; }
+    }
+}
