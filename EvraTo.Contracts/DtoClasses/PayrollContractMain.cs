@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.PayrollContractMainTypes;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -13,7 +15,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string ContractId { get; set; }
         [DataMember]
-        public string PayrollContractLines { get; set; }
+        public List<PayrollContractLine> PayrollContractLines { get; set; }
         [DataMember]
         public bool IsCBAvailable { get; set; }
         [DataMember]

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
+using EvraTo.Contracts.DtoClasses.PayrollPayscaleTemplateMainTypes;
 
 namespace EvraTo.Contracts.DtoClasses
 {
@@ -18,5 +20,7 @@ namespace EvraTo.Contracts.DtoClasses
         public string UpdatedBy { get; set; }
         [DataMember]
         public DateTime UpdatedOn { get; set; }
+        [DataMember]
+        public List<PayscaleMap> PayscaleMaps { get; set; }
     }
 }

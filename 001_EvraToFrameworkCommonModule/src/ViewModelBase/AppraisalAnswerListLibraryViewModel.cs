@@ -382,5 +382,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public AppraisalAnswerListLibraryViewModel(INavigationContext context) : this(context, true)
         {
         }
+
+        /// <summary>
+        /// The chosen colour; its identifier is the scale colour.
+        /// </summary>
+        public Lookup SelectedColor
+        {
+            get { return _selectedColor; }
+            set
+            {
+                if (Set(() => SelectedColor, ref _selectedColor, value))
+                {
+                    ScaleColor = value?.Identifier;
+                }
+            }
+        }
     }
 }

@@ -374,6 +374,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => StatusShortCode);
             }
         }
+
+        public int TempNo
+        {
+            get { return _tempNo; }
+            set { Set(() => TempNo, ref _tempNo, value); }
+        }
     }
 
 }

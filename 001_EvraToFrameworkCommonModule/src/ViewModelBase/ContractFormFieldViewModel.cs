@@ -137,5 +137,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public BaseScrollItem<ContractFormField> SelectedFormFieldMapping
+        {
+            get { return _selectedFormFieldMapping; }
+            set { Set(() => SelectedFormFieldMapping, ref _selectedFormFieldMapping, value); }
+        }
     }
 }

@@ -138,5 +138,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Callers need to check it for null before invoking it.
         /// </summary>
         public Action IsCheckedChanged;
+
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                if (Set(() => IsChecked, ref _isChecked, value) && IsCheckedChanged != null)
+                {
+                    IsCheckedChanged();
+                }
+            }
+        }
     }
 }

@@ -1520,6 +1520,47 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public bool CanEditExpenseLineDetails
+        {
+            get { return _canEditExpenseLineDetails; }
+            set
+            {
+                _canEditExpenseLineDetails = value;
+                RaisePropertyChanged(() => CanEditExpenseLineDetails);
+            }
+        }
+
+        public string ReasonShortCode
+        {
+            get { return _reasonShortCode; }
+            set
+            {
+                _reasonShortCode = value;
+                RaisePropertyChanged(() => ReasonShortCode);
+            }
+        }
+
+        public string ReasonColorCode
+        {
+            get { return _reasonColorCode; }
+            set
+            {
+                _reasonColorCode = value;
+                RaisePropertyChanged(() => ReasonColorCode);
+            }
+        }
+
+        /// <summary>
+        /// Takes the header's vessel and accounting company, which the line's company lookups
+        /// preselect from.
+        /// </summary>
+        public void UpdateExpenseHeaderAssignmentDetails(string vesselName, string vesselId, string coyId)
+        {
+            _expenseHeaderVesselName = vesselName;
+            _expenseHeaderVesselId = vesselId;
+            _expenseHeaderCoyId = coyId;
+        }
+
         public string ReasonDescription
         {
             get { return _reasonDescription; }
@@ -1528,6 +1569,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _reasonDescription = value;
                 RaisePropertyChanged(() => ReasonDescription);
             }
+        }
+
+        public bool IsTotalPayOutExeceeded
+        {
+            get { return _isTotalPayOutExeceeded; }
+            set { Set(() => IsTotalPayOutExeceeded, ref _isTotalPayOutExeceeded, value); }
         }
     }
 }

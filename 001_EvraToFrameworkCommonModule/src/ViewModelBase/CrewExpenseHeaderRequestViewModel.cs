@@ -1055,5 +1055,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedExpensePaymentMethodsDetails);
             }
         }
+
+        /// <summary>
+        /// The chosen payment type as its identifier text; a number is written to PaymentType,
+        /// anything else clears it.
+        /// </summary>
+        public string SelectedExpensePaymentMethodType
+        {
+            get { return _selectedExpensePaymentMethodType; }
+            set
+            {
+                if (Set(() => SelectedExpensePaymentMethodType, ref _selectedExpensePaymentMethodType, value))
+                {
+                    PaymentType = int.TryParse(value, out int paymentType) ? paymentType : default(int?);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The chosen activity as its identifier text; a number is written to ActivityId, anything
+        /// else clears it.
+        /// </summary>
+        public string SelectedExpenseHeaderActivity
+        {
+            get { return _selectedExpenseHeaderActivity; }
+            set
+            {
+                if (Set(() => SelectedExpenseHeaderActivity, ref _selectedExpenseHeaderActivity, value))
+                {
+                    ActivityId = int.TryParse(value, out int activityId) ? activityId : default(int?);
+                }
+            }
+        }
     }
 }

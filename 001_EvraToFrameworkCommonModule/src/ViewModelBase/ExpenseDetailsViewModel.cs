@@ -1827,5 +1827,34 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => VesselId);
             }
         }
+
+        private string _crewNationality;
+        public string CrewNationality
+        {
+            get { return _crewNationality; }
+            set { Set(() => CrewNationality, ref _crewNationality, value); }
+        }
+
+        private string _crewMobisationCell;
+        public string CrewMobisationCell
+        {
+            get { return _crewMobisationCell; }
+            set { Set(() => CrewMobisationCell, ref _crewMobisationCell, value); }
+        }
+
+        private bool _isHeaderPaymentMethodSelected;
+        public bool IsHeaderPaymentMethodSelected
+        {
+            get { return _isHeaderPaymentMethodSelected; }
+            set { Set(() => IsHeaderPaymentMethodSelected, ref _isHeaderPaymentMethodSelected, value); }
+        }
+
+        /// <summary>
+        /// Marks whether the row has finished loading; changes before that are not user edits.
+        /// </summary>
+        public void SetIsInitialised(bool isInitialised)
+        {
+            _isInitialised = isInitialised;
+        }
     }
 }

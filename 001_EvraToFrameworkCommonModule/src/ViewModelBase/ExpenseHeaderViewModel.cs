@@ -587,5 +587,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SurName);
             }
         }
+
+        public Boolean IsEditExpenseButtonVissible
+        {
+            get { return _isEditExpenseButtonVissible; }
+            set { Set(() => IsEditExpenseButtonVissible, ref _isEditExpenseButtonVissible, value); }
+        }
+
+        public Boolean IsDeleteExpenseButtonVissible
+        {
+            get { return _isDeleteExpenseButtonVissible; }
+            set { Set(() => IsDeleteExpenseButtonVissible, ref _isDeleteExpenseButtonVissible, value); }
+        }
+
+        public Boolean IsViewExpenseButtonVissible
+        {
+            get { return _isViewExpenseButtonVissible; }
+            set { Set(() => IsViewExpenseButtonVissible, ref _isViewExpenseButtonVissible, value); }
+        }
+
+        public string UpdatedBy
+        {
+            get { return _updatedBy; }
+            set { Set(() => UpdatedBy, ref _updatedBy, value); }
+        }
+
+        public bool IsTotalPayOutExeceeded
+        {
+            get { return _isTotalPayOutExeceeded; }
+            set { Set(() => IsTotalPayOutExeceeded, ref _isTotalPayOutExeceeded, value); }
+        }
     }
 }

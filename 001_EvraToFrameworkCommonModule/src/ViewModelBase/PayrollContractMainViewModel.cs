@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.DtoClasses.PayrollContractMainTypes;
 using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
@@ -385,6 +387,33 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             {
                 _contractStartDate = value;
                 RaisePropertyChanged(() => ContractStartDate);
+            }
+        }
+
+        /// <summary>
+        /// Set when the user saves; from then on the save-time rules are registered as well.
+        /// </summary>
+        public bool IsSavePressed
+        {
+            get { return _isSavePressed; }
+            set
+            {
+                if (Set(() => IsSavePressed, ref _isSavePressed, value) && value)
+                {
+                    CreateValidations();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replaces the contract's lines with the given list and marks the wrapper dirty when it changed.
+        /// </summary>
+        public void UpdateContractLines(List<PayrollContractLine> contractLines)
+        {
+            if (Entity != null && !Object.Equals(Entity.PayrollContractLines, contractLines))
+            {
+                Entity.PayrollContractLines = contractLines;
+                AddConditionalIsDirty();
             }
         }
     }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using EvraTo.Contracts.DtoClasses.PayrollPayscaleTemplateMainTypes;
 using System;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
@@ -287,5 +289,32 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion Methods
+
+        /// <summary>
+        /// Set when the user saves; from then on the save-time rules are registered as well.
+        /// </summary>
+        public bool IsSavePressed
+        {
+            get { return _isSavePressed; }
+            set
+            {
+                if (Set(() => IsSavePressed, ref _isSavePressed, value) && value)
+                {
+                    CreateValidations();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replaces the template's pay scale maps with the given list and marks the wrapper dirty when it changed.
+        /// </summary>
+        public void UpdatePayscaleMaps(List<PayscaleMap> payscaleMaps)
+        {
+            if (Entity != null && !Object.Equals(Entity.PayscaleMaps, payscaleMaps))
+            {
+                Entity.PayscaleMaps = payscaleMaps;
+                AddConditionalIsDirty();
+            }
+        }
     }
 }

@@ -15,14 +15,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region New Instance Properties
 
-        /// <summary>
-        /// Declared but not read or written by any member of this class.
-        /// </summary>
         private string _modelId;
 
         #endregion
 
         #region Wrapper properties
+
+        /// <summary>
+        /// The engine model to select when the item opens; held on the wrapper, not the entity.
+        /// </summary>
+        public string ModelId
+        {
+            get { return _modelId; }
+            set { Set(() => ModelId, ref _modelId, value); }
+        }
 
         public string VesselPartDesignTypeId
         {

@@ -11,5 +11,7 @@ namespace EvraTo.Contracts.DtoClasses.CrewDocumentTypeLightTypes
         public string DocumentIdEquivalent2 { get; set; }
         [DataMember]
         public string Id { get; set; }
+        [DataMember]
+        public string Equivalent2DocDesc { get; set; }
     }
 }

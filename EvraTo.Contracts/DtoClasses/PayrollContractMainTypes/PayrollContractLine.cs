@@ -9,5 +9,7 @@ namespace EvraTo.Contracts.DtoClasses.PayrollContractMainTypes
         public string ContractItemNameId { get; set; }
         [DataMember]
         public string Value { get; set; }
+        [DataMember]
+        public string ContractLineId { get; set; }
     }
 }

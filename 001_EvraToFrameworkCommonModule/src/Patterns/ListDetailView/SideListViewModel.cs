@@ -29,6 +29,8 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
 
         private EvraTo.Framework.Common.ViewModel.Menu.MenuItem _actions;
 
+        private List<T> _filteredList;
+
         #endregion Fields
 
         #region Constructors
@@ -162,5 +164,24 @@ namespace EvraTo.Framework.Common.Module.Patterns.ListDetailView
         }
 
         #endregion Events / Messages
+
+        /// <summary>
+        /// The items the list shows while a filter is applied; all items when none is.
+        /// </summary>
+        public List<T> FilteredList
+        {
+            get { return _filteredList ?? new List<T>(Items); }
+        }
+
+        /// <summary>
+        /// Shows only the given items in the list's view; the loaded items stay as they are.
+        /// </summary>
+        protected void Filtered(List<T> items)
+        {
+            _filteredList = items ?? new List<T>();
+            List<T> shown = _filteredList;
+            View.Filter = item => item is T && shown.Contains((T)item);
+            RaisePropertyChanged(nameof(FilteredList));
+        }
     }
 }

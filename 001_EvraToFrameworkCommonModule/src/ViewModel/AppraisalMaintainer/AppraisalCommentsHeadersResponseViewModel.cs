@@ -503,5 +503,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
                 RaisePropertyChanged(() => FilledByCount);
             }
         }
+
+        public bool IsDeleteVisible
+        {
+            get { return _isDeleteVisible; }
+            set { Set(() => IsDeleteVisible, ref _isDeleteVisible, value); }
+        }
     }
 }

@@ -105,6 +105,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
         string _caiId;
 
         /// <summary>
+        /// Scale Id
+        /// </summary>
+        public string IscId
+        {
+            get { return _iscId; }
+            set { Set(() => IscId, ref _iscId, value); }
+        }
+        string _iscId;
+
+        /// <summary>
         /// Sequence Number
         /// </summary>
         public int? SequenceNumber { get { return _sequenceNumber; } set { Set(() => SequenceNumber, ref _sequenceNumber, value); } }

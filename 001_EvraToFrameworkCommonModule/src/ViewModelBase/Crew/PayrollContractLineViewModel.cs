@@ -126,5 +126,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
                 }
             }
         }
+
+        public string ContractLineId
+        {
+            get { return Entity != null ? Entity.ContractLineId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!object.Equals(Entity.ContractLineId, value))
+                    {
+                        Entity.ContractLineId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => this.ContractLineId);
+                }
+            }
+        }
     }
 }

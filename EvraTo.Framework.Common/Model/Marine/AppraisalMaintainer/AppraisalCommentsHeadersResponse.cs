@@ -29,5 +29,7 @@ namespace EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer
         public bool IsForOfficePurpose { get; set; }
         [DataMember]
         public bool IsSelected { get; set; }
+        [DataMember]
+        public string CanId { get; set; }
     }
 }

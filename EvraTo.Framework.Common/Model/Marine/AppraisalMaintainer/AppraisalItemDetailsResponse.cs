@@ -27,5 +27,7 @@ namespace EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer
         public string SubSectionDescription { get; set; }
         [DataMember]
         public string ScaleName { get; set; }
+        [DataMember]
+        public string IscId { get; set; }
     }
 }

@@ -123,7 +123,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
             // The scale header is awaited before the form details, so the scale columns and the
             // Scale range are already set when the details arrive.
             await SetScaleHeaderAsync(formId, token);
-            await SetAppraisalFormDetailsAsync(formId, token);
+            await LoadFormDetailsAsync(Convert.ToInt32(formId), token);
         }
 
         private async Task SetScaleHeaderAsync(string formId, CancellationToken token)

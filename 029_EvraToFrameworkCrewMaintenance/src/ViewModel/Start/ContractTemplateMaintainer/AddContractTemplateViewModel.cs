@@ -9,6 +9,7 @@ using Spire.Doc;
 using Spire.Doc.Documents;
 using Spire.Doc.Fields;
 using EvraTo.Contracts.DtoClasses;
+using CrewContractTemplateMainTypes = EvraTo.Contracts.DtoClasses.CrewContractTemplateMainTypes;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Model;

@@ -204,7 +204,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
 
             // Each menu entry is added only when its security key grants permission, so the menu
             // can be empty.
-            SecurityKey globalComplianceAdd = this.VMService.ModuleService.GetSecurityKey("CrewMaintenance", "10505CD2-C94B-4E52-A62A-52373733A438");
+            ControlPermission globalComplianceAdd = this.VMService.ModuleService.GetSecurityKey("CrewMaintenance", "10505CD2-C94B-4E52-A62A-52373733A438");
             if (globalComplianceAdd.Permission)
             {
                 MenuItem addCommnand = new MenuItem("Add", "Add", "PlusGeometry", this.AddCommand);
@@ -212,7 +212,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewComplianceTemplat
                 returnItem.Items.Add(addCommnand);
             }
 
-            SecurityKey globalComplianceCopy = this.VMService.ModuleService.GetSecurityKey("CrewMaintenance", "192FDB56-DA75-4D44-BDDE-E69C20F01917");
+            ControlPermission globalComplianceCopy = this.VMService.ModuleService.GetSecurityKey("CrewMaintenance", "192FDB56-DA75-4D44-BDDE-E69C20F01917");
             if (globalComplianceCopy.Permission)
             {
                 MenuItem copyCommand = new MenuItem("Copy", "Copy", "CopyGeometry", this.CopyCommand);

@@ -109,7 +109,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.CrewPoolVesselConfigu
                 CrewPoolUserList.CollectionChanged += CrewPoolUserList_CollectionChanged;
                 // The loaded state of each user entity becomes the baseline for later dirty
                 // checks.
-                CrewPoolUserList.UserDetailsList.ToList().ForEach(x => x.Entity.SetStartMarkDirty());
+                CrewPoolUserList.UserDetailsList.ToList().ForEach(x => x.SetStartMarkDirty());
             }
         }
 

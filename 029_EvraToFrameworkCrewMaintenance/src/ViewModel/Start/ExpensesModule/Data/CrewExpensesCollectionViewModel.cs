@@ -32,6 +32,8 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.Data
         private List<CrewPersonalDetailsResponse> _crewPersonalDetails;
         private ObservableCollection<ExpenseHeaderViewModel> _prevSelectedItems;
         private int? _crewExpenseMaximumUSDPayout;
+        // Set while a selection is restored after a cancelled unsaved-changes prompt.
+        protected bool IgnoreSelectionChanges = false;
         public int? CrewExpenseMaximumUSDPayout
         {
             get { return _crewExpenseMaximumUSDPayout; }

@@ -496,7 +496,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
                 VMService.DialogService.AlertOnUI(MessageType.Success, "Crew expense header saved successfully.");
                 // Other views subscribe with this token to learn of the saved header; the message
                 // is sent before the dialog closes.
-                Messenger.Default.Send(result, Resources.Constants.CrewMaintenance.AddEditCrewExpenseMessagerToken);
+                Messenger.Default.Send(result, Messages.AddEditCrewExpenseMessagerToken);
                 CloseAfterSave();
             }
             else
