@@ -7,7 +7,7 @@ namespace EvraTo.Contracts.DtoClasses
     public class CrewContractTemplateMain
     {
         [DataMember]
-        public List<object> CrewContractTemplateSignatureMaps { get; set; }
+        public List<global::EvraTo.Contracts.DtoClasses.CrewContractTemplateMainTypes.CrewContractTemplateSignatureMap> CrewContractTemplateSignatureMaps { get; set; }
         [DataMember]
         public bool? IsCancelled { get; set; }
         [DataMember]

@@ -15,7 +15,7 @@ namespace EvraTo.Contracts.DtoClasses
         [DataMember]
         public string CrewCategoryId { get; set; }
         [DataMember]
-        public List<object> CrwrankIndustryTypesMappings { get; set; }
+        public List<CrwrankIndustryTypesMapping> CrwrankIndustryTypesMappings { get; set; }
         [DataMember]
         public string DepartmentId { get; set; }
         [DataMember]

@@ -380,6 +380,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _tempNo; }
             set { Set(() => TempNo, ref _tempNo, value); }
         }
+
+        public AppraisalFormMaintainerViewModel(AppraisalFormMaintainer entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public AppraisalFormMaintainerViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public AppraisalFormMaintainerViewModel(AppraisalFormMaintainer entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 
 }

@@ -9,6 +9,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using EvraTo.Framework.Resource.UserControls.MiscUserControls.PictureUpload;
 using EvraTo.Framework.Resource.UserControls.MiscUserControls.AttachmentUpload;
 using GalaSoft.MvvmLight.Command;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -85,7 +86,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public AppraisalQuestionLibraryRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.Maintainer.AppraisalQuestionLibraryRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
 
-
+        public AppraisalQuestionLibraryRequestViewModel()
+        {
+        }
     }
 }

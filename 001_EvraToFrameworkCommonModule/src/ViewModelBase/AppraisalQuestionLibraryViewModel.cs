@@ -501,5 +501,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => UserDefinedListValues);
             }
         }
+
+        public AppraisalQuestionLibraryViewModel(AppraisalQuestionLibrary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

@@ -207,5 +207,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion Validation
 
+        public AppraisalScaleFactorViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public AppraisalScaleFactorViewModel(AppraisalScaleFactor entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
     }
 }

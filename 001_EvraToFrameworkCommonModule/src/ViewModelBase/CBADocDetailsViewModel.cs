@@ -207,5 +207,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => Thumbnail);
             }
         }
+
+        public CBADocDetailsViewModel(CBADocDetails entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
     }
 }

@@ -1,5 +1,6 @@
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -99,6 +100,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => IsFirstLevelParent);
                 }
             }
+        }
+
+        public ComplianceCoverageDocumentResponseViewModel(ComplianceCoverageDocumentResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public ComplianceCoverageDocumentResponseViewModel()
+        {
         }
     }
 }

@@ -143,5 +143,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _selectedFormFieldMapping; }
             set { Set(() => SelectedFormFieldMapping, ref _selectedFormFieldMapping, value); }
         }
+
+        public ContractFormFieldViewModel(INavigationContext context)
+            : base(new ContractFormField(), context, true, true, true)
+        {
+        }
+
+        public ContractFormFieldViewModel()
+        {
+        }
     }
 }

@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using System.Linq.Expressions;
     using EvraTo.Contracts.Custom.AppraisalManagement;
+    using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>
@@ -149,6 +150,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     IsCheckedChanged();
                 }
             }
+        }
+
+        public CrewAppraisalFormMaappedClientViewModel(CrewAppraisalFormMaappedClient entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CrewAppraisalFormMaappedClientViewModel()
+        {
         }
     }
 }

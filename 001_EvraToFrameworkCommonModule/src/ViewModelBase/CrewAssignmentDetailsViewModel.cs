@@ -245,5 +245,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public CrewAssignmentDetailsViewModel(CrewAssignmentDetails entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public CrewAssignmentDetailsViewModel()
+        {
+        }
     }
 }

@@ -144,6 +144,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        public CrewCombineExpTemplateResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
 
+        public CrewCombineExpTemplateResponseViewModel(CrewCombineExpTemplateResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            // OnInitialised runs last, after base has wrapped the new empty entity, so it sees a
+            // fully built wrapper.
+            OnInitialised();
+        }
     }
 }

@@ -3,6 +3,7 @@ using System;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.DtoClasses.CrewContractTemplateMainTypes;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -290,6 +291,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => HelloSignHeight);
                 }
             }
+        }
+
+        public CrewContractTemplateSignatureMapViewModel(CrewContractTemplateSignatureMap entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public CrewContractTemplateSignatureMapViewModel()
+        {
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Windows;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -152,6 +153,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _docGroupSequenceNumber = value;
                 RaisePropertyChanged(() => DocGroupSequenceNumber);
             }
+        }
+
+        public CrewDocumentTypeGroupViewModel(INavigationContext context)
+            : base(new CrewDocumentTypeGroup(), context, true, true, true)
+        {
         }
     }
 }

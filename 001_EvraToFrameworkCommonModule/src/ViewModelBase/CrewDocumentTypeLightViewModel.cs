@@ -848,5 +848,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public CrewDocumentTypeLightViewModel()
+        {
+        }
+
+        public CrewDocumentTypeLightViewModel(CrewDocumentTypeLight entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CrewDocumentTypeLightViewModel(CrewDocumentTypeLight entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

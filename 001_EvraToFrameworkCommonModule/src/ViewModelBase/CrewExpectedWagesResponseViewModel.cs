@@ -1,6 +1,7 @@
 using GalaSoft.MvvmLight;
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -110,5 +111,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public CrewExpectedWagesResponseViewModel(CrewExpectedWagesResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public CrewExpectedWagesResponseViewModel()
+        {
+        }
     }
 }

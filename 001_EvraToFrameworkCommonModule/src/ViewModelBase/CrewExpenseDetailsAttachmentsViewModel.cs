@@ -867,5 +867,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => IsAttachmentFromAdditionalSection);
             }
         }
+
+        public CrewExpenseDetailsAttachmentsViewModel(CrewExpenseDetailsAttachments entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+
+            OnInitialised();
+        }
     }
 }

@@ -1576,5 +1576,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isTotalPayOutExeceeded; }
             set { Set(() => IsTotalPayOutExeceeded, ref _isTotalPayOutExeceeded, value); }
         }
+
+        public CrewExpenseDetailsViewModel(CrewExpenseDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CrewExpenseDetailsViewModel()
+        {
+        }
     }
 }

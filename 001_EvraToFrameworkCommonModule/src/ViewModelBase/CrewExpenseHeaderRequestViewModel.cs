@@ -1087,5 +1087,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
             }
         }
+
+        public CrewExpenseHeaderRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public CrewExpenseHeaderRequestViewModel(CrewExpenseHeaderRequest entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            // Initialisation runs after the base constructor has attached a new, empty
+            // CrewExpenseHeaderRequest. Entity is therefore non-null from here on, unless the base
+            // replaces it.
+            OnInitialised();
+        }
     }
 }

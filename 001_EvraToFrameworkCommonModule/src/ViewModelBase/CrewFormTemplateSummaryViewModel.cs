@@ -13,6 +13,7 @@ using EvraTo.Contracts.Response;
 
 using EvraTo.Contracts;
 using EvraTo.Framework.Common.Model.Crew;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -124,5 +125,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        public CrewFormTemplateSummaryViewModel(CrewFormTemplateSummary entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public CrewFormTemplateSummaryViewModel()
+        {
+        }
     }
 }

@@ -483,5 +483,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 
             base.Cleanup();
         }
+
+        public CrewPoolDetailViewModel(EvraTo.Contracts.Custom.Crew.CrewPoolDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

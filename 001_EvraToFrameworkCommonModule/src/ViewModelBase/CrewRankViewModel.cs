@@ -775,5 +775,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedEquivalentRank);
             }
         }
+
+        public CrewRankViewModel()
+        {
+        }
     }
 }

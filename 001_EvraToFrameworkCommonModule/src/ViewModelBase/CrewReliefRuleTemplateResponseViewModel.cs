@@ -117,5 +117,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             return null;
         }
+
+        public CrewReliefRuleTemplateResponseViewModel(CrewReliefRuleTemplateResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public CrewReliefRuleTemplateResponseViewModel()
+        {
+        }
     }
 }

@@ -310,5 +310,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => SelectedSecondRank);
             }
         }
+
+        public CrewReliefRulesDetailViewModel(CrewReliefRulesDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CrewReliefRulesDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

@@ -345,5 +345,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public CrewReqCombinedExperienceDetViewModel(CrewReqCombinedExperienceDet entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CrewReqCombinedExperienceDetViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

@@ -732,5 +732,12 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return response;
         }
 
+        public CrewSalaryTransferLetterDetailViewModel(CrewSalaryTransferLetterDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            // Validations must be registered before IsNOcRequired is first set, so that the NOC
+            // rule exists when it is evaluated.
+            OnInitialised();
+        }
     }
 }

@@ -2108,5 +2108,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
+        public CrewSearchResultViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

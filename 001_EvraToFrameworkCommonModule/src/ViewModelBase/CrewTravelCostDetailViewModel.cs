@@ -1,6 +1,7 @@
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -108,5 +109,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// notification is raised for it, and with both parts null it shows " - ".
         /// </summary>
         public string CountryIdAndDescription => $"{CountryId} - {CountryDescription}";
+
+        public CrewTravelCostDetailViewModel(CrewTravelCostDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public CrewTravelCostDetailViewModel()
+        {
+        }
     }
 }

@@ -325,5 +325,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             return null;
         }
 
+        public DepartmentLightViewModel()
+        {
+        }
+
+        public DepartmentLightViewModel(DepartmentLight entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            // OnInitialised runs after the base constructor has wrapped a fresh DepartmentLight,
+            // so setup sees an entity that is not null.
+            OnInitialised();
+        }
     }
 }

@@ -19,6 +19,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -1855,6 +1856,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public void SetIsInitialised(bool isInitialised)
         {
             _isInitialised = isInitialised;
+        }
+
+        public ExpenseDetailsViewModel(ExpenseDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

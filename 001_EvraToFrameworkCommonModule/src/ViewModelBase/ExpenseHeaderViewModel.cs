@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -616,6 +617,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             get { return _isTotalPayOutExeceeded; }
             set { Set(() => IsTotalPayOutExeceeded, ref _isTotalPayOutExeceeded, value); }
+        }
+
+        public ExpenseHeaderViewModel(ExpenseHeader entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public ExpenseHeaderViewModel()
+        {
         }
     }
 }

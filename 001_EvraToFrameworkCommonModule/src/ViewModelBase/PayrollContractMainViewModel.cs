@@ -416,5 +416,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AddConditionalIsDirty();
             }
         }
+
+        public PayrollContractMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

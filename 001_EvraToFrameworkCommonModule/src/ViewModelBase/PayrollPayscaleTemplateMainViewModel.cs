@@ -316,5 +316,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 AddConditionalIsDirty();
             }
         }
+
+        public PayrollPayscaleTemplateMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public PayrollPayscaleTemplateMainViewModel(PayrollPayscaleTemplateMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

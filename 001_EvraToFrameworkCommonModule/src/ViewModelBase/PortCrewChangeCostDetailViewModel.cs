@@ -1,5 +1,6 @@
 using EvraTo.Contracts.Custom.Crew;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -92,5 +93,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        public PortCrewChangeCostDetailViewModel(PortCrewChangeCostDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public PortCrewChangeCostDetailViewModel()
+        {
+        }
     }
 }

@@ -395,5 +395,9 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return _isEnabled; }
             set { Set(() => IsEnabled, ref _isEnabled, value); }
         }
+
+        public QuestionLibraryToMapAppraisalFormViewModel(QuestionLibraryToMapAppraisalForm entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        { }
     }
 }

@@ -4,6 +4,7 @@ using System;
 
 using System.Linq.Expressions;
 using System.Reflection;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -70,5 +71,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
        
         #endregion
 
+        public VesselPartDesignDetailViewModel(VesselPartDesignDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public VesselPartDesignDetailViewModel()
+        {
+        }
     }
 }

@@ -7,5 +7,7 @@ namespace EvraTo.Contracts.DtoClasses.CrewRankTypes
     {
         [DataMember]
         public string IndustryTypeId { get; set; }
+        [DataMember]
+        public bool RimCancelled { get; set; }
     }
 }

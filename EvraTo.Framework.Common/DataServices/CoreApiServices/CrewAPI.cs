@@ -57,9 +57,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UnrestrictedCrewDetailsResponse, UnrestrictedCrewDetailsRequest>("api/v1/CrewAPI/GetUnrestrictedCrewDetails", request, cancellationToken);
         }
 
-        public Task<object> SaveMSTMainEngines(object request, CancellationToken cancellationToken)
+        public Task<CrewMstmainEnginesResponse> SaveMSTMainEngines(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewAPI/SaveMSTMainEngines", request, cancellationToken);
+            return this.PostAsJSon<CrewMstmainEnginesResponse, object>("api/v1/CrewAPI/SaveMSTMainEngines", request, cancellationToken);
         }
     }
 }

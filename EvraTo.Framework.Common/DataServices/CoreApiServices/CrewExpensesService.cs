@@ -45,9 +45,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<CrewExpenseResult<List<CrewExpenseError>>>("api/v1/CrewExpensesAPI/ApproveCrewExpenseLineDetails?requests={0}", cancellationToken, QueryString.Value(requests));
         }
 
-        public Task<object> CorrectionRequiredExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<List<CrewExpenseError>>> CorrectionRequiredExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LineDetailActionReasonRequest>("api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails", request, cancellationToken);
+            return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, LineDetailActionReasonRequest>("api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails", request, cancellationToken);
         }
 
         public Task<CrewExpenseResult<CrewExpenseHeaderRequest>> DeleteCrewExpenseDetails(int expenseHeaderId, CancellationToken cancellationToken)
@@ -110,9 +110,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<ExpenseLinkedCrewsResponse>>, object>("api/v1/CrewExpensesAPI/GetExpenseLinkedCrewsPaged", new { request, request2 }, cancellationToken);
         }
 
-        public Task<object> GetExpenseStatus(CancellationToken cancellationToken)
+        public Task<List<CrewExpenseStatus>> GetExpenseStatus(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewExpensesAPI/GetExpenseStatus", cancellationToken);
+            return this.Get<List<CrewExpenseStatus>>("api/v1/CrewExpensesAPI/GetExpenseStatus", cancellationToken);
         }
 
         public Task<List<ExpensesAuditLogResponse>> GetExpensesAuditLogDetails(int sourceId, CancellationToken cancellationToken)
@@ -140,9 +140,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<int>>("api/v1/CrewExpensesAPI/ProcessExpenseSendForPaymentAction", headerIds, cancellationToken);
         }
 
-        public Task<object> RejectExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken)
+        public Task<CrewExpenseResult<List<CrewExpenseError>>> RejectExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, LineDetailActionReasonRequest>("api/v1/CrewExpensesAPI/RejectExpenseDetails", request, cancellationToken);
+            return this.PostAsJSon<CrewExpenseResult<List<CrewExpenseError>>, LineDetailActionReasonRequest>("api/v1/CrewExpensesAPI/RejectExpenseDetails", request, cancellationToken);
         }
 
         public Task<ExpenseHeader> SplitExpense(CrewExpenseHeaderRequest saveRequest, CancellationToken cancellationToken)

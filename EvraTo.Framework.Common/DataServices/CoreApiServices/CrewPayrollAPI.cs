@@ -26,9 +26,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<CrewPayscaleItemNamesResponse>, CrewPayscaleItemNamesRequest>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNames", request, cancellationToken);
         }
 
-        public Task<object> GetCrewPayscaleItemNamesV2(object request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.Framework.Common.Model.Crew.CrewPayscaleItemNamesResponseV2>> GetCrewPayscaleItemNamesV2(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNamesV2", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.Framework.Common.Model.Crew.CrewPayscaleItemNamesResponseV2>, object>("api/v1/CrewPayrollAPI/GetCrewPayscaleItemNamesV2", request, cancellationToken);
         }
 
         public Task<List<PayrollPayscaleHeaderResponse>> GetPayrollPayscaleHeaders(PayrollPayscaleHeaderRequest request, CancellationToken cancellationToken)

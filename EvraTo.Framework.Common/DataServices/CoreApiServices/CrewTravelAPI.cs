@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> GetDestinationCountriesForTravelCost(string sourceCntId, CancellationToken cancellationToken)
+        public Task<List<TravelCostsCountriesResponse>> GetDestinationCountriesForTravelCost(string sourceCntId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewTravelAPI/GetDestinationCountriesForTravelCost?sourceCntId={0}", cancellationToken, QueryString.Value(sourceCntId));
+            return this.Get<List<TravelCostsCountriesResponse>>("api/v1/CrewTravelAPI/GetDestinationCountriesForTravelCost?sourceCntId={0}", cancellationToken, QueryString.Value(sourceCntId));
         }
 
         public Task<List<TravelCostHeaderResponse>> GetHeaderDetailsForTravelCost(object request, CancellationToken cancellationToken)
@@ -29,9 +29,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<TravelCostHeaderResponse>, object>("api/v1/CrewTravelAPI/GetHeaderDetailsForTravelCost", request, cancellationToken);
         }
 
-        public Task<object> GetSourceCountriesForTravelCost(CancellationToken cancellationToken)
+        public Task<List<TravelCostsCountriesResponse>> GetSourceCountriesForTravelCost(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewTravelAPI/GetSourceCountriesForTravelCost", cancellationToken);
+            return this.Get<List<TravelCostsCountriesResponse>>("api/v1/CrewTravelAPI/GetSourceCountriesForTravelCost", cancellationToken);
         }
 
         public Task<bool> SaveTravelCostDetails(List<TravelCostHeaderResponse> items, CancellationToken cancellationToken)

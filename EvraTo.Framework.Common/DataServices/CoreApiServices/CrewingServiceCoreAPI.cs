@@ -97,9 +97,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, List<string>>(string.Format("api/v1/CrewingAPI/CheckRequirementCandidateExistByBerthId?berthId={0}", QueryString.Value(berthId)), crewIds, cancellationToken);
         }
 
-        public Task<object> CheckUserHasEditAccess(object value, object crewPoolId, CancellationToken cancellationToken)
+        public Task<UserEditAccessResponse> CheckUserHasEditAccess(object value, object crewPoolId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/CheckUserHasEditAccess?value={0}&crewPoolId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(crewPoolId));
+            return this.Get<UserEditAccessResponse>("api/v1/CrewingAPI/CheckUserHasEditAccess?value={0}&crewPoolId={1}", cancellationToken, QueryString.Value(value), QueryString.Value(crewPoolId));
         }
 
         public Task<bool> CopyPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
@@ -312,9 +312,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ComplianceCoverageDocumentResponse>>("api/v1/CrewingAPI/GetCrewComplianceCoverageDocument?documentId={0}", cancellationToken, QueryString.Value(documentId));
         }
 
-        public Task<object> GetCrewComplianceEquivalenceDocument(string documentId, CancellationToken cancellationToken)
+        public Task<List<ComplianceEquivalenceDocumentResponse>> GetCrewComplianceEquivalenceDocument(string documentId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewComplianceEquivalenceDocument?documentId={0}", cancellationToken, QueryString.Value(documentId));
+            return this.Get<List<ComplianceEquivalenceDocumentResponse>>("api/v1/CrewingAPI/GetCrewComplianceEquivalenceDocument?documentId={0}", cancellationToken, QueryString.Value(documentId));
         }
 
         public Task<List<Lookup>> GetCrewContractTemplates(object request, CancellationToken cancellationToken)
@@ -477,9 +477,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/CrewingAPI/GetCrewPoolMembersByPoolID?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
-        public Task<object> GetCrewPoolType(CancellationToken cancellationToken)
+        public Task<List<CrewPoolTypeDetail>> GetCrewPoolType(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetCrewPoolType", cancellationToken);
+            return this.Get<List<CrewPoolTypeDetail>>("api/v1/CrewingAPI/GetCrewPoolType", cancellationToken);
         }
 
         public Task<List<CrewPoolUserDetail>> GetCrewPoolUserDetailsByCplId(string crewPoolId, CancellationToken cancellationToken)
@@ -827,9 +827,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<OptResultVesselSummary>, List<string>>("api/v1/CrewingAPI/GetMPDVesselSummaryByVesselIds", vesselIds, cancellationToken);
         }
 
-        public Task<object> GetMainEngineDetails(string vesselPartDesignId, CancellationToken cancellationToken)
+        public Task<List<CrewMainEngineDetail>> GetMainEngineDetails(string vesselPartDesignId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/CrewingAPI/GetMainEngineDetails?vesselPartDesignId={0}", cancellationToken, QueryString.Value(vesselPartDesignId));
+            return this.Get<List<CrewMainEngineDetail>>("api/v1/CrewingAPI/GetMainEngineDetails?vesselPartDesignId={0}", cancellationToken, QueryString.Value(vesselPartDesignId));
         }
 
         public Task<List<MemoDetail>> GetMemoDetailsById(string fkMatchId, int memotype, CancellationToken cancellationToken)

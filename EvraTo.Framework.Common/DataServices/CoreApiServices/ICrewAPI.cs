@@ -51,6 +51,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewAPI/SaveMSTMainEngines
         /// </summary>
-        Task<object> SaveMSTMainEngines(object request, CancellationToken cancellationToken);
+        Task<CrewMstmainEnginesResponse> SaveMSTMainEngines(object request, CancellationToken cancellationToken);
     }
 }

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/CorrectionRequiredExpenseDetails
         /// </summary>
-        Task<object> CorrectionRequiredExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<List<CrewExpenseError>>> CorrectionRequiredExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/DeleteCrewExpenseDetails
@@ -104,7 +104,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpenseStatus
         /// </summary>
-        Task<object> GetExpenseStatus(CancellationToken cancellationToken);
+        Task<List<CrewExpenseStatus>> GetExpenseStatus(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewExpensesAPI/GetExpensesAuditLogDetails
@@ -134,7 +134,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/RejectExpenseDetails
         /// </summary>
-        Task<object> RejectExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken);
+        Task<CrewExpenseResult<List<CrewExpenseError>>> RejectExpenseDetails(LineDetailActionReasonRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewExpensesAPI/SplitExpense

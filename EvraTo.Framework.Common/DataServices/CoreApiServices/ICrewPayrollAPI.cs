@@ -20,7 +20,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetCrewPayscaleItemNamesV2
         /// </summary>
-        Task<object> GetCrewPayscaleItemNamesV2(object request, CancellationToken cancellationToken);
+        Task<List<EvraTo.Framework.Common.Model.Crew.CrewPayscaleItemNamesResponseV2>> GetCrewPayscaleItemNamesV2(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewPayrollAPI/GetPayrollPayscaleHeaders

@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewTravelAPI/GetDestinationCountriesForTravelCost
         /// </summary>
-        Task<object> GetDestinationCountriesForTravelCost(string sourceCntId, CancellationToken cancellationToken);
+        Task<List<TravelCostsCountriesResponse>> GetDestinationCountriesForTravelCost(string sourceCntId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewTravelAPI/GetHeaderDetailsForTravelCost
@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewTravelAPI/GetSourceCountriesForTravelCost
         /// </summary>
-        Task<object> GetSourceCountriesForTravelCost(CancellationToken cancellationToken);
+        Task<List<TravelCostsCountriesResponse>> GetSourceCountriesForTravelCost(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewTravelAPI/SaveTravelCostDetails

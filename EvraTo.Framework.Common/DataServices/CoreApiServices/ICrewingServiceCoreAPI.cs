@@ -91,7 +91,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/CheckUserHasEditAccess
         /// </summary>
-        Task<object> CheckUserHasEditAccess(object value, object crewPoolId, CancellationToken cancellationToken);
+        Task<UserEditAccessResponse> CheckUserHasEditAccess(object value, object crewPoolId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/CopyPayscaleRankEquivalentDetails
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewComplianceEquivalenceDocument
         /// </summary>
-        Task<object> GetCrewComplianceEquivalenceDocument(string documentId, CancellationToken cancellationToken);
+        Task<List<ComplianceEquivalenceDocumentResponse>> GetCrewComplianceEquivalenceDocument(string documentId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/GetCrewContractTemplates
@@ -471,7 +471,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolType
         /// </summary>
-        Task<object> GetCrewPoolType(CancellationToken cancellationToken);
+        Task<List<CrewPoolTypeDetail>> GetCrewPoolType(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetCrewPoolUserDetailsByCplId
@@ -821,7 +821,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMainEngineDetails
         /// </summary>
-        Task<object> GetMainEngineDetails(string vesselPartDesignId, CancellationToken cancellationToken);
+        Task<List<CrewMainEngineDetail>> GetMainEngineDetails(string vesselPartDesignId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetMemoDetailsById

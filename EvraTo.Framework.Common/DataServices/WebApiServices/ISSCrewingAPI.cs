@@ -55,12 +55,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetAttributeGroups
         /// </summary>
-        Task<object> GetAttributeGroups(object request, CancellationToken cancellationToken);
+        Task<List<AttributeGroupDetail>> GetAttributeGroups(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetAttributeTypes
         /// </summary>
-        Task<object> GetAttributeTypes(object request, CancellationToken cancellationToken);
+        Task<List<AttributeTypeDetail>> GetAttributeTypes(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetBerthMappedDocumentDetails
@@ -145,7 +145,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetCrewTrainingMatrixComplianceItems
         /// </summary>
-        Task<object> GetCrewTrainingMatrixComplianceItems(CancellationToken cancellationToken);
+        Task<List<TrainingMatrixComplianceItem>> GetCrewTrainingMatrixComplianceItems(CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetCrewVesselDetails
@@ -160,7 +160,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateDetail
         /// </summary>
-        Task<object> GetFormTemplateDetail(string cftId, CancellationToken cancellationToken);
+        Task<CrewFormTemplateDetail> GetFormTemplateDetail(string cftId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetFormTemplateTypeDetail
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderItemsDetails
         /// </summary>
-        Task<object> GetPayScaleHeaderItemsDetails(object request, CancellationToken cancellationToken);
+        Task<PayScaleHeaderItemsResponse> GetPayScaleHeaderItemsDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderRankList
@@ -205,7 +205,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates
         /// </summary>
-        Task<object> GetPayScaleHeaderSeniorityRates(string payScaleHeaderId, CancellationToken cancellationToken);
+        Task<List<PayScaleSeniorityRatesDetails>> GetPayScaleHeaderSeniorityRates(string payScaleHeaderId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetPayScaleHeaderSummaryPaged
@@ -220,12 +220,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveAttributeGroupDetail
         /// </summary>
-        Task<object> SaveAttributeGroupDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<AttributeGroupDetail>> SaveAttributeGroupDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveAttributeTypeDetail
         /// </summary>
-        Task<object> SaveAttributeTypeDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<AttributeTypeDetail>> SaveAttributeTypeDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveComplianceTemplateDetails
@@ -235,7 +235,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveFormTemplateDetail
         /// </summary>
-        Task<object> SaveFormTemplateDetail(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<CrewFormTemplateDetail>> SaveFormTemplateDetail(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SaveFormTemplateTypeDetail

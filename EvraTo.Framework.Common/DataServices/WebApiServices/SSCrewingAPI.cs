@@ -60,14 +60,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<CrewMobTaskAdditionalDetailsResponse>("api/v1/SSCrewingAPI/FetchCrewMobTaskAdditionalDetails?taskId={0}", cancellationToken, QueryString.Value(taskId));
         }
 
-        public Task<object> GetAttributeGroups(object request, CancellationToken cancellationToken)
+        public Task<List<AttributeGroupDetail>> GetAttributeGroups(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetAttributeGroups", request, cancellationToken);
+            return this.PostAsJSon<List<AttributeGroupDetail>, object>("api/v1/SSCrewingAPI/GetAttributeGroups", request, cancellationToken);
         }
 
-        public Task<object> GetAttributeTypes(object request, CancellationToken cancellationToken)
+        public Task<List<AttributeTypeDetail>> GetAttributeTypes(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetAttributeTypes", request, cancellationToken);
+            return this.PostAsJSon<List<AttributeTypeDetail>, object>("api/v1/SSCrewingAPI/GetAttributeTypes", request, cancellationToken);
         }
 
         public Task<List<BerthDocumentDetails>> GetBerthMappedDocumentDetails(string svlId, CancellationToken cancellationToken)
@@ -150,9 +150,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<ProcessedExperienceResponse, ProcessedExperienceRequest>("api/v1/SSCrewingAPI/GetCrewProcessedExperienceAsync", request, cancellationToken);
         }
 
-        public Task<object> GetCrewTrainingMatrixComplianceItems(CancellationToken cancellationToken)
+        public Task<List<TrainingMatrixComplianceItem>> GetCrewTrainingMatrixComplianceItems(CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetCrewTrainingMatrixComplianceItems", cancellationToken);
+            return this.Get<List<TrainingMatrixComplianceItem>>("api/v1/SSCrewingAPI/GetCrewTrainingMatrixComplianceItems", cancellationToken);
         }
 
         public Task<List<CrewVesselDetail>> GetCrewVesselDetails(CrewVesselRequest filter, CancellationToken cancellationToken)
@@ -165,9 +165,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<EmailTemplateDetail>>("api/v1/SSCrewingAPI/GetEmailTemplateSummary", cancellationToken);
         }
 
-        public Task<object> GetFormTemplateDetail(string cftId, CancellationToken cancellationToken)
+        public Task<CrewFormTemplateDetail> GetFormTemplateDetail(string cftId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetFormTemplateDetail?cftId={0}", cancellationToken, QueryString.Value(cftId));
+            return this.Get<CrewFormTemplateDetail>("api/v1/SSCrewingAPI/GetFormTemplateDetail?cftId={0}", cancellationToken, QueryString.Value(cftId));
         }
 
         public Task<CrewFormTemplateTypeDetail> GetFormTemplateTypeDetail(string fttId, CancellationToken cancellationToken)
@@ -200,9 +200,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<OnBoardMissingChecklistDetail>, OnBoardMissingChecklistDetailRequest>("api/v1/SSCrewingAPI/GetOnBoardMissingChecklistDetailsByPoolId", request, cancellationToken);
         }
 
-        public Task<object> GetPayScaleHeaderItemsDetails(object request, CancellationToken cancellationToken)
+        public Task<PayScaleHeaderItemsResponse> GetPayScaleHeaderItemsDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetPayScaleHeaderItemsDetails", request, cancellationToken);
+            return this.PostAsJSon<PayScaleHeaderItemsResponse, object>("api/v1/SSCrewingAPI/GetPayScaleHeaderItemsDetails", request, cancellationToken);
         }
 
         public Task<List<Lookup>> GetPayScaleHeaderRankList(string payScaleHeaderId, CancellationToken cancellationToken)
@@ -210,9 +210,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<List<Lookup>>("api/v1/SSCrewingAPI/GetPayScaleHeaderRankList?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
         }
 
-        public Task<object> GetPayScaleHeaderSeniorityRates(string payScaleHeaderId, CancellationToken cancellationToken)
+        public Task<List<PayScaleSeniorityRatesDetails>> GetPayScaleHeaderSeniorityRates(string payScaleHeaderId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
+            return this.Get<List<PayScaleSeniorityRatesDetails>>("api/v1/SSCrewingAPI/GetPayScaleHeaderSeniorityRates?payScaleHeaderId={0}", cancellationToken, QueryString.Value(payScaleHeaderId));
         }
 
         public Task<PagedResponse<List<Lookup>>> GetPayScaleHeaderSummaryPaged(PayScaleHeaderSearchRequest searchRequest, CancellationToken cancellationToken)
@@ -225,14 +225,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<PortAirportDetails>, object>("api/v1/SSCrewingAPI/GetPortAirportDetails", portAirportRequest, cancellationToken);
         }
 
-        public Task<object> SaveAttributeGroupDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AttributeGroupDetail>> SaveAttributeGroupDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SaveAttributeGroupDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AttributeGroupDetail>, object>("api/v1/SSCrewingAPI/SaveAttributeGroupDetail", entity, cancellationToken);
         }
 
-        public Task<object> SaveAttributeTypeDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<AttributeTypeDetail>> SaveAttributeTypeDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SaveAttributeTypeDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<AttributeTypeDetail>, object>("api/v1/SSCrewingAPI/SaveAttributeTypeDetail", entity, cancellationToken);
         }
 
         public Task<string> SaveComplianceTemplateDetails(ComplianceTemplateMaintainerDetailsForSave details, CancellationToken cancellationToken)
@@ -240,9 +240,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<string, ComplianceTemplateMaintainerDetailsForSave>("api/v1/SSCrewingAPI/SaveComplianceTemplateDetails", details, cancellationToken);
         }
 
-        public Task<object> SaveFormTemplateDetail(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<CrewFormTemplateDetail>> SaveFormTemplateDetail(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/SaveFormTemplateDetail", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<CrewFormTemplateDetail>, object>("api/v1/SSCrewingAPI/SaveFormTemplateDetail", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CrewFormTemplateTypeDetail>> SaveFormTemplateTypeDetail(CrewFormTemplateTypeDetail typeDetail, CancellationToken cancellationToken)

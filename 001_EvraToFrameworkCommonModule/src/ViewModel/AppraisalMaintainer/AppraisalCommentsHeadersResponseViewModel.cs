@@ -509,5 +509,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             get { return _isDeleteVisible; }
             set { Set(() => IsDeleteVisible, ref _isDeleteVisible, value); }
         }
+
+        public AppraisalCommentsHeadersResponseViewModel(AppraisalCommentsHeadersResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
     }
 }

@@ -295,5 +295,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         partial void OnIsDeletedChanged();
         partial void OnIsTrainingRequiredChanging(ref bool value);
         partial void OnIsTrainingRequiredChanged();
+
+        public AppraisalItemDetailsResponseViewModel(AppraisalItemDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
+        public AppraisalItemDetailsResponseViewModel(AppraisalItemDetailsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

@@ -386,5 +386,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
                 RaisePropertyChanged(() => CanEditComment);
             }
         }
+
+        public AppraisalItemQuestionsResponseViewModel(AppraisalItemQuestionsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
+        public AppraisalItemQuestionsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

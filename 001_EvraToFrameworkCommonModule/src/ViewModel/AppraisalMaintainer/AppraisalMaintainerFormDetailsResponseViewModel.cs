@@ -96,5 +96,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         partial void OnVersionChanged();
         partial void OnVMSUrlLinkChanging(ref String value);
         partial void OnVMSUrlLinkChanged();
+
+        public AppraisalMaintainerFormDetailsResponseViewModel(EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.AppraisalMaintainerFormDetailsResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+			OnCreated();
+			OnInitialised();
+		}
     }
 }

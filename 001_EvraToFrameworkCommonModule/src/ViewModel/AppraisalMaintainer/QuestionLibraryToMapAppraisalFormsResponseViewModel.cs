@@ -192,5 +192,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
                 RaisePropertyChanged(() => UserDefinedListValues);
             }
         }
+
+        public QuestionLibraryToMapAppraisalFormsResponseViewModel(EvraTo.Framework.Common.Model.Marine.AppraisalMaintainer.QuestionLibraryToMapAppraisalFormsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Framework.Resource.Controls;
 using System.Linq.Expressions;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -9,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class ScaleGenericColumn : GenericColumn
     {
+        public ScaleGenericColumn()
+        {
+        }
+
+        public ScaleGenericColumn(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Callback raised on every assignment to IsChecked, even when the value is unchanged.
         /// </summary>
