@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Model.Crew
         public string AirportFrom { get; set; }
         [DataMember]
         public string AirportTo { get; set; }
-        public static string TrcId { get; set; }
+        public string TrcId { get; set; }
         [DataMember]
         public bool IsDeleted { get; set; }
         [DataMember]

@@ -398,5 +398,10 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             : this(context, true)
         {
         }
+
+        public AppraisalItemQuestionsResponseViewModel(AppraisalItemQuestionsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 }

@@ -29,6 +29,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DrillCampaignMaintainer
         /// Builds an empty entity and passes true to the base, then runs the creation hook before
         /// initialisation so that initialisation sees any values set on creation.
         /// </summary>
+        public DrillCampaignMaintainerVesselDetailsViewModel(DrillCampaignMaintainerVesselDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
         public DrillCampaignMaintainerVesselDetailsViewModel(INavigationContext context, bool isStartMarkingDirty) :
             base(new DrillCampaignMaintainerVesselDetails(), context, true, isStartMarkingDirty, true)
         {

@@ -80,7 +80,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         /// <summary>
         /// Parameterless constructor for design-time
         /// </summary>
-        public AppraisalAnswerListEditableCollection() : base(NavigationContext.DesignContext())
+        public AppraisalAnswerListEditableCollection() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode) { }
         }

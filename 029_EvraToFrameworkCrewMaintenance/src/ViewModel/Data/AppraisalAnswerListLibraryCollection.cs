@@ -76,7 +76,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         /// <summary>
         /// Parameterless constructor for design-time
         /// </summary>
-        public AppraisalAnswerListLibraryCollection() : base(NavigationContext.DesignContext())
+        public AppraisalAnswerListLibraryCollection() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode) { }
         }

@@ -57,7 +57,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         /// <summary>
         /// Parameterless constructor for design-time
         /// </summary>
-        public AppraisalQuestionLibraryCollection() : base(NavigationContext.DesignContext())
+        public AppraisalQuestionLibraryCollection() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode) { }
         }

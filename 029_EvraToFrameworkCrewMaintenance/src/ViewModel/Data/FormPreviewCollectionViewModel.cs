@@ -35,7 +35,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         /// Design-time constructor; it skips LoadDummyData, so ColumnsList stays null.
         /// </summary>
         public FormPreviewCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

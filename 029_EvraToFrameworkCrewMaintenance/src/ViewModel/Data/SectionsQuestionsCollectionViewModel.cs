@@ -86,7 +86,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         }
 
         public SectionsQuestionsCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

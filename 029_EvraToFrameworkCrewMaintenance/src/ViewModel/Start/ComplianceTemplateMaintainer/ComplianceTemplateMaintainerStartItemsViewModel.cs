@@ -154,7 +154,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
         /// <summary>
         /// Initializes a new instance of the <see cref="ComplianceTemplateMaintainerStartItemsViewModel"/> class.
         /// </summary>
-        public ComplianceTemplateMaintainerStartItemsViewModel() : base(Default.NavigationContext.DesignContext(), "")
+        public ComplianceTemplateMaintainerStartItemsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "")
         {
         }
 

@@ -103,7 +103,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractMaintainer
         /// This is the parameterless constructor used by the designer. It fills sample rows only in
         /// design mode and registers no messages.
         /// </summary>
-        public ContractMaintainerStartItemsViewModel() : base(NavigationContext.DesignContext(), "")
+        public ContractMaintainerStartItemsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "")
         {
             // to provide the design-time data source
             if (IsInDesignMode)

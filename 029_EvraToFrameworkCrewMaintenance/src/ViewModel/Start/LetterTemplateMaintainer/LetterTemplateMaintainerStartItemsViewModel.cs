@@ -80,7 +80,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.LetterTemplateMaintai
         {
         }
 
-        public LetterTemplateMaintainerStartItemsViewModel() : base(NavigationContext.DesignContext(), "")
+        public LetterTemplateMaintainerStartItemsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "")
         {
         }
 

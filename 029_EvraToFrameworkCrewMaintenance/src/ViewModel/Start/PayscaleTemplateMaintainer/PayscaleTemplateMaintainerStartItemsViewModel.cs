@@ -98,7 +98,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PayscaleTemplateMaint
             Messenger.Default.Register<EntityChangedMessage<PayrollPayscaleTemplateMain>>(this, EntityUpdated);
         }
 
-        public PayscaleTemplateMaintainerStartItemsViewModel() : base(NavigationContext.DesignContext(), "")
+        public PayscaleTemplateMaintainerStartItemsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "")
         {
             if (IsInDesignMode)
             {

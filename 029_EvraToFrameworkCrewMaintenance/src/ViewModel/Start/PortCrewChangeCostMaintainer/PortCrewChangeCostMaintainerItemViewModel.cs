@@ -38,7 +38,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortCrewChangeCostMai
 
         }
 
-        public PortCrewChangeCostMaintainerItemViewModel() : base(Default.NavigationContext.DesignContext())
+        public PortCrewChangeCostMaintainerItemViewModel() : base(Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

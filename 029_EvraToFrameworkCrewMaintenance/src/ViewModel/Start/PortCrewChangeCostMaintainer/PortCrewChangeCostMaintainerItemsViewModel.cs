@@ -30,7 +30,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.PortCrewChangeCostMai
             PortChangeCostFilter = new PortCrewChangeSideFilter(context);
         }
 
-        public PortCrewChangeCostMaintainerItemsViewModel() : base(Default.NavigationContext.DesignContext(), "")
+        public PortCrewChangeCostMaintainerItemsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "")
         {
             if (IsInDesignMode)
             {

@@ -105,7 +105,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.RankMaintainer
         /// Parameterless constructor for the designer; outside design mode it does nothing more
         /// than the base call.
         /// </summary>
-        public RankMaintainerStartItemsViewModel() : base(Default.NavigationContext.DesignContext(), "")
+        public RankMaintainerStartItemsViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "")
         {
             if (IsInDesignMode == false)
                 return;

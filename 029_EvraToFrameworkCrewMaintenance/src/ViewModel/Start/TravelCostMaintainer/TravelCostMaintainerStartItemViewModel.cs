@@ -72,7 +72,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer
         }
 
         public TravelCostMaintainerStartItemViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(Common.Services.Default.NavigationContext.DesignContext())
         {
         }
 

@@ -38,7 +38,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer
         /// created here.
         /// </summary>
         public TravelCostMaintainerStartItemsViewModel()
-            : base(NavigationContext.DesignContext(), "")
+            : base(Common.Services.Default.NavigationContext.DesignContext(), "")
         {
             if (IsInDesignMode)
             {

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer.A
         /// <summary>
         /// Designer-only constructor that uses a design navigation context and an empty collection.
         /// </summary>
-        public AppraisalAnswerListLibraryTabViewModel() : base(Default.NavigationContext.DesignContext(), "ANSWER LIST LIBRARY", true, true)
+        public AppraisalAnswerListLibraryTabViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "ANSWER LIST LIBRARY", true, true)
         {
             if (IsInDesignMode)
             {

@@ -30,7 +30,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer.A
         /// <summary>
         /// Parameterless constructor for the designer only; it uses a design navigation context.
         /// </summary>
-        public AppraisalQuestionLibraryTabViewModel() : base(Default.NavigationContext.DesignContext(), "QUESTIONS LIBRARY", true, true)
+        public AppraisalQuestionLibraryTabViewModel() : base(Common.Services.Default.NavigationContext.DesignContext(), "QUESTIONS LIBRARY", true, true)
         {
             if (IsInDesignMode)
             {

@@ -52,7 +52,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.TravelCostMaintainer.
 		}
 
 		public TravelCostMaintainerStartItemsCopyViewModel()
-			: base(NavigationContext.DesignContext(), "")
+			: base(Common.Services.Default.NavigationContext.DesignContext(), "")
 		{
 			if (IsInDesignMode)
 			{

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ExpensesModule.SubVie
         /// <summary>
         /// Parameterless constructor that runs on the design context with no files or callbacks.
         /// </summary>
-        public CrewExpenseDocumentDataViewModel(): base(Default.NavigationContext.DesignContext(), null, null, null)
+        public CrewExpenseDocumentDataViewModel(): base(Common.Services.Default.NavigationContext.DesignContext(), null, null, null)
         { }
         #endregion
 
