@@ -36,14 +36,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.GetActiveRules(isGrouped, default(bool), cancellationToken);
         }
 
-        public Task<RuleMasterResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken)
+        public Task<TypeCodesResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken)
         {
-            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetComplianceRulesTypeCodes", cancellationToken);
+            return this.Get<TypeCodesResponse>("api/v1/ComplianceAPI/GetComplianceRulesTypeCodes", cancellationToken);
         }
 
-        public Task<RuleMasterResponse> GetRuleTemplateUsage(int id, CancellationToken cancellationToken)
+        public Task<RuleTemplateUsageResponse> GetRuleTemplateUsage(int id, CancellationToken cancellationToken)
         {
-            return this.Get<RuleMasterResponse>("api/v1/ComplianceAPI/GetRuleTemplateUsage?id={0}", cancellationToken, QueryString.Value(id));
+            return this.Get<RuleTemplateUsageResponse>("api/v1/ComplianceAPI/GetRuleTemplateUsage?id={0}", cancellationToken, QueryString.Value(id));
         }
 
         public Task<List<CrewTrainingMatrixItemSubstitutionDetailsResponse>> GetSubstitutions(CancellationToken cancellationToken)

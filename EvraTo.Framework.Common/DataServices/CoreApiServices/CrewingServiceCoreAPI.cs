@@ -947,9 +947,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<PayrollNavigationParameters>("api/v1/CrewingAPI/GetPayrollNavigationParameters?payId={0}", cancellationToken, QueryString.Value(payId));
         }
 
-        public Task<bool> GetPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
+        public Task<List<PayscaleRankEquivalentDetailsResponse>> GetPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, object>("api/v1/CrewingAPI/GetPayscaleRankEquivalentDetails", request, cancellationToken);
+            return this.PostAsJSon<List<PayscaleRankEquivalentDetailsResponse>, object>("api/v1/CrewingAPI/GetPayscaleRankEquivalentDetails", request, cancellationToken);
         }
 
         public Task<PayrollPayscaleTemplateMain> GetPayscaleTemplateDetailById(object identifier, CancellationToken cancellationToken)
@@ -1527,9 +1527,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, UserTaskRecipientNoteDetail>("api/v1/CrewingAPI/SaveUTRecipientNote", entity, cancellationToken);
         }
 
-        public Task<bool> SaveWagescaleHeaderAndPayItemDetails(PayscaleHeaderDetails request, CancellationToken cancellationToken)
+        public Task<PayscaleHeaderResponseDetails> SaveWagescaleHeaderAndPayItemDetails(PayscaleHeaderDetails request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<bool, PayscaleHeaderDetails>("api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails", request, cancellationToken);
+            return this.PostAsJSon<PayscaleHeaderResponseDetails, PayscaleHeaderDetails>("api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<SearchAirportResponse>>> SearchAirportsPaged(CorePagedRequest<SearchAirportsInput> request, CancellationToken cancellationToken)

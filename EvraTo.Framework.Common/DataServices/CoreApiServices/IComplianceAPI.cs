@@ -30,12 +30,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetComplianceRulesTypeCodes
         /// </summary>
-        Task<RuleMasterResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken);
+        Task<TypeCodesResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetRuleTemplateUsage
         /// </summary>
-        Task<RuleMasterResponse> GetRuleTemplateUsage(int id, CancellationToken cancellationToken);
+        Task<RuleTemplateUsageResponse> GetRuleTemplateUsage(int id, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetSubstitutions

@@ -941,7 +941,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/GetPayscaleRankEquivalentDetails
         /// </summary>
-        Task<bool> GetPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken);
+        Task<List<PayscaleRankEquivalentDetailsResponse>> GetPayscaleRankEquivalentDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayscaleTemplateDetailById
@@ -1521,7 +1521,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/CrewingAPI/SaveWagescaleHeaderAndPayItemDetails
         /// </summary>
-        Task<bool> SaveWagescaleHeaderAndPayItemDetails(PayscaleHeaderDetails request, CancellationToken cancellationToken);
+        Task<PayscaleHeaderResponseDetails> SaveWagescaleHeaderAndPayItemDetails(PayscaleHeaderDetails request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/CrewingAPI/SearchAirportsPaged

@@ -255,12 +255,12 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SearchCrewFormTemplates
         /// </summary>
-        Task<CrewFormTemplateSummary> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken);
+        Task<List<CrewFormTemplateSummary>> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates
         /// </summary>
-        Task<ComplianceTemplateSummary> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken);
+        Task<List<ComplianceTemplateSummary>> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCrewingAPI/ValidateAttributeDetail

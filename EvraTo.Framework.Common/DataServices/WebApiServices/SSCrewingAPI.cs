@@ -260,14 +260,14 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, SavePortAirportMappedRequest>("api/v1/SSCrewingAPI/SavePortAirportMappedDetails", savePortAirportMappedRequest, cancellationToken);
         }
 
-        public Task<CrewFormTemplateSummary> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<CrewFormTemplateSummary>> SearchCrewFormTemplates(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<CrewFormTemplateSummary, object>("api/v1/SSCrewingAPI/SearchCrewFormTemplates", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<CrewFormTemplateSummary>, object>("api/v1/SSCrewingAPI/SearchCrewFormTemplates", searchRequest, cancellationToken);
         }
 
-        public Task<ComplianceTemplateSummary> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<ComplianceTemplateSummary>> SearchTrainingMatrixTemplates(object searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ComplianceTemplateSummary, object>("api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<ComplianceTemplateSummary>, object>("api/v1/SSCrewingAPI/SearchTrainingMatrixTemplates", searchRequest, cancellationToken);
         }
 
         public Task<bool> ValidateAttributeDetail(object request, CancellationToken cancellationToken)
