@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Crew
         #endregion
 
         #region Constructor
-        public PayscaleMapViewModel(PayscaleMap entity, INavigationContext context, bool isStartMarkingDirty, Action selectionChangedAction)
+        public PayscaleMapViewModel(PayscaleMap entity, INavigationContext context, bool isStartMarkingDirty = true, Action selectionChangedAction = null)
 
             : base(entity, context, false, isStartMarkingDirty, true)
 

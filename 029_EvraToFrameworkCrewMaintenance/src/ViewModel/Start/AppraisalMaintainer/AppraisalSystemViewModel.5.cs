@@ -76,7 +76,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                                             // Children are numbered from their section's new
                                             // number and get 0.1 added for each child, deleted
                                             // ones included. They keep their SortOrder.
-                                            var parentSrNo = srNo;
+                                            decimal parentSrNo = srNo;
                                             foreach (var chdNode in node.Children)
                                             {
                                                 // Each child adds 0.1 to the section number, so
