@@ -374,6 +374,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => StatusShortCode);
             }
         }
+
+        public int TempNo
+        {
+            get { return _tempNo; }
+            set { Set(() => TempNo, ref _tempNo, value); }
+        }
+
+        public AppraisalFormMaintainerViewModel(AppraisalFormMaintainer entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public AppraisalFormMaintainerViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public AppraisalFormMaintainerViewModel(AppraisalFormMaintainer entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
     }
 
 }

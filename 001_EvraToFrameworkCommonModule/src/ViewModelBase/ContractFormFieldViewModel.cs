@@ -137,5 +137,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
             base.Cleanup();
         }
+
+        public BaseScrollItem<ContractFormField> SelectedFormFieldMapping
+        {
+            get { return _selectedFormFieldMapping; }
+            set { Set(() => SelectedFormFieldMapping, ref _selectedFormFieldMapping, value); }
+        }
+
+        public ContractFormFieldViewModel(INavigationContext context)
+            : base(new ContractFormField(), context, true, true, true)
+        {
+        }
+
+        public ContractFormFieldViewModel()
+        {
+        }
     }
 }

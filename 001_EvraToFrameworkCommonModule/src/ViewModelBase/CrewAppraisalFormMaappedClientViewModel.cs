@@ -3,6 +3,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     using System;
     using System.Linq.Expressions;
     using EvraTo.Contracts.Custom.AppraisalManagement;
+    using EvraTo.Framework.Common.Services;
     using EvraTo.Framework.Common.ViewModel;
 
     /// <summary>
@@ -138,5 +139,26 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Callers need to check it for null before invoking it.
         /// </summary>
         public Action IsCheckedChanged;
+
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set
+            {
+                if (Set(() => IsChecked, ref _isChecked, value) && IsCheckedChanged != null)
+                {
+                    IsCheckedChanged();
+                }
+            }
+        }
+
+        public CrewAppraisalFormMaappedClientViewModel(CrewAppraisalFormMaappedClient entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CrewAppraisalFormMaappedClientViewModel()
+        {
+        }
     }
 }

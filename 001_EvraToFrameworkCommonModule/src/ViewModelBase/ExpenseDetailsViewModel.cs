@@ -19,6 +19,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -1826,6 +1827,40 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _vesselId = value;
                 RaisePropertyChanged(() => VesselId);
             }
+        }
+
+        private string _crewNationality;
+        public string CrewNationality
+        {
+            get { return _crewNationality; }
+            set { Set(() => CrewNationality, ref _crewNationality, value); }
+        }
+
+        private string _crewMobisationCell;
+        public string CrewMobisationCell
+        {
+            get { return _crewMobisationCell; }
+            set { Set(() => CrewMobisationCell, ref _crewMobisationCell, value); }
+        }
+
+        private bool _isHeaderPaymentMethodSelected;
+        public bool IsHeaderPaymentMethodSelected
+        {
+            get { return _isHeaderPaymentMethodSelected; }
+            set { Set(() => IsHeaderPaymentMethodSelected, ref _isHeaderPaymentMethodSelected, value); }
+        }
+
+        /// <summary>
+        /// Marks whether the row has finished loading; changes before that are not user edits.
+        /// </summary>
+        public void SetIsInitialised(bool isInitialised)
+        {
+            _isInitialised = isInitialised;
+        }
+
+        public ExpenseDetailsViewModel(ExpenseDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
         }
     }
 }

@@ -6,6 +6,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.CrewExpenses;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -586,6 +587,45 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _surName = value;
                 RaisePropertyChanged(() => SurName);
             }
+        }
+
+        public Boolean IsEditExpenseButtonVissible
+        {
+            get { return _isEditExpenseButtonVissible; }
+            set { Set(() => IsEditExpenseButtonVissible, ref _isEditExpenseButtonVissible, value); }
+        }
+
+        public Boolean IsDeleteExpenseButtonVissible
+        {
+            get { return _isDeleteExpenseButtonVissible; }
+            set { Set(() => IsDeleteExpenseButtonVissible, ref _isDeleteExpenseButtonVissible, value); }
+        }
+
+        public Boolean IsViewExpenseButtonVissible
+        {
+            get { return _isViewExpenseButtonVissible; }
+            set { Set(() => IsViewExpenseButtonVissible, ref _isViewExpenseButtonVissible, value); }
+        }
+
+        public string UpdatedBy
+        {
+            get { return _updatedBy; }
+            set { Set(() => UpdatedBy, ref _updatedBy, value); }
+        }
+
+        public bool IsTotalPayOutExeceeded
+        {
+            get { return _isTotalPayOutExeceeded; }
+            set { Set(() => IsTotalPayOutExeceeded, ref _isTotalPayOutExeceeded, value); }
+        }
+
+        public ExpenseHeaderViewModel(ExpenseHeader entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public ExpenseHeaderViewModel()
+        {
         }
     }
 }

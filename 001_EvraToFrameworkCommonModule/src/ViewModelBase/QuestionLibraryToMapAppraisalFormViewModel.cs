@@ -389,5 +389,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => UserDefinedListValues);
             }
         }
+
+        public Boolean IsEnabled
+        {
+            get { return _isEnabled; }
+            set { Set(() => IsEnabled, ref _isEnabled, value); }
+        }
+
+        public QuestionLibraryToMapAppraisalFormViewModel(QuestionLibraryToMapAppraisalForm entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        { }
     }
 }

@@ -4,6 +4,7 @@ using System;
 
 using System.Linq.Expressions;
 using System.Reflection;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -15,14 +16,20 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     {
         #region New Instance Properties
 
-        /// <summary>
-        /// Declared but not read or written by any member of this class.
-        /// </summary>
         private string _modelId;
 
         #endregion
 
         #region Wrapper properties
+
+        /// <summary>
+        /// The engine model to select when the item opens; held on the wrapper, not the entity.
+        /// </summary>
+        public string ModelId
+        {
+            get { return _modelId; }
+            set { Set(() => ModelId, ref _modelId, value); }
+        }
 
         public string VesselPartDesignTypeId
         {
@@ -64,5 +71,13 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
        
         #endregion
 
+        public VesselPartDesignDetailViewModel(VesselPartDesignDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public VesselPartDesignDetailViewModel()
+        {
+        }
     }
 }

@@ -503,5 +503,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
                 RaisePropertyChanged(() => FilledByCount);
             }
         }
+
+        public bool IsDeleteVisible
+        {
+            get { return _isDeleteVisible; }
+            set { Set(() => IsDeleteVisible, ref _isDeleteVisible, value); }
+        }
+
+        public AppraisalCommentsHeadersResponseViewModel(AppraisalCommentsHeadersResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnCreated();
+            OnInitialised();
+        }
     }
 }

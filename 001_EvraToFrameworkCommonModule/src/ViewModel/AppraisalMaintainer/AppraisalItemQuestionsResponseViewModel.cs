@@ -317,6 +317,26 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
             }
         }
 
+        public string ParentSectionId
+        {
+            get { return _parentSectionId; }
+            set
+            {
+                _parentSectionId = value;
+                RaisePropertyChanged(() => ParentSectionId);
+            }
+        }
+
+        public bool IsEditMode
+        {
+            get { return _isEditMode; }
+            set
+            {
+                _isEditMode = value;
+                RaisePropertyChanged(() => IsEditMode);
+            }
+        }
+
         public string ParentLevel
         {
             get { return _parentLevel; }
@@ -365,6 +385,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
                 _canEditComment = value;
                 RaisePropertyChanged(() => CanEditComment);
             }
+        }
+
+        public AppraisalItemQuestionsResponseViewModel(AppraisalItemQuestionsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            this.OnCreated();
+            this.OnInitialised();
+        }
+
+        public AppraisalItemQuestionsResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public AppraisalItemQuestionsResponseViewModel(AppraisalItemQuestionsResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Framework.Resource.Controls;
 using System.Linq.Expressions;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data
 {
@@ -9,6 +10,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
     /// </summary>
     public class ScaleGenericColumn : GenericColumn
     {
+        public ScaleGenericColumn()
+        {
+        }
+
+        public ScaleGenericColumn(INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary>
         /// Callback raised on every assignment to IsChecked, even when the value is unchanged.
         /// </summary>
@@ -103,6 +113,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             set { Set(() => CaiId, ref _caiId, value); }
         }
         string _caiId;
+
+        /// <summary>
+        /// Scale Id
+        /// </summary>
+        public string IscId
+        {
+            get { return _iscId; }
+            set { Set(() => IscId, ref _iscId, value); }
+        }
+        string _iscId;
 
         /// <summary>
         /// Sequence Number
