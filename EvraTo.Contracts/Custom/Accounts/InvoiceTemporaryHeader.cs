@@ -8,7 +8,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class InvoiceTemporaryHeader
     {
         [DataMember]
-        public List<object> InvoiceDetails { get; set; }
+        public List<InvoiceTemporaryDetail> InvoiceDetails { get; set; }
         [DataMember]
         public string ClientCompanyId { get; set; }
         [DataMember]

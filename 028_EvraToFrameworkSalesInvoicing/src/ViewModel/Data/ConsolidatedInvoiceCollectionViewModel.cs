@@ -1,9 +1,5 @@
 #region Using Directives
 
-extern alias PelnoRixCoreApi;
-
-using PelnoRixCoreApi::EvraTo.DataServices.ShipSure.DAL.CollectionClasses;
-using PelnoRixCoreApi::EvraTo.DataServices.ShipSure.DAL.DatabaseSpecific;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using System.Collections.Generic;

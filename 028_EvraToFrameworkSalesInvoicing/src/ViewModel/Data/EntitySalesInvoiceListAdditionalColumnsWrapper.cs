@@ -1,4 +1,4 @@
-using static EvraTo.Framework.SalesInvoicing.Enumerations;
+using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 using GalaSoft.MvvmLight;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 

@@ -14,7 +14,6 @@ using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using GalaSoft.MvvmLight.Command;
-using static EvraTo.DataServices.Shared.Entities.Shared.AccountingConstants;
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.Model.Purchasing;
 using System.Threading;

@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 using System.Collections.Generic;
-using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
+using static EvraTo.Framework.SalesInvoicing.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 {

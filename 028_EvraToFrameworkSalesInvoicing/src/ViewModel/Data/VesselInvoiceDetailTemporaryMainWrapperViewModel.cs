@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using EvraTo.Contracts.Custom.Accounts;
+using VessInvoiceHeaderTemporaryMainTypes = EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;

@@ -21,6 +21,7 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
+using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesQuotesAndOrderOverview
 {

@@ -21,7 +21,6 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Language;
 using EvraTo.Framework.Common.Module.ViewModel.Data;
-using static EvraTo.Framework.Common.Helper.LOVInfoHelper;
 using CompanyType = EvraTo.DataServices.Shared.Enumerations.Common.CompanyTypeEnum;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules

@@ -63,7 +63,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing
             var serviceAPI = this.VMService.DataService.AccountsServiceCoreAPI;
             // The ids come from the current grid selection, so the selection must not change
             // between this call and the document cleanup.
-            var request1 = new Model.Finance.DeleteVesselSalesInvoiceRequest()
+            var request1 = new Common.Model.Finance.DeleteVesselSalesInvoiceRequest()
             {
                 InvoiceIds = this.SalesInvoiceList.SelectedItems.Select(y => y.InvoiceId).ToList()
             };

@@ -4,7 +4,6 @@ using System.Windows.Media.Animation;
 using EvraTo.Framework.Common.ViewModel;
 using Telerik.Windows.Controls;
 using EvraTo.Framework.Resource.Controls;
-using MessageBox = EvraTo.Framework.Common.View.MessageBox;
 
 namespace EvraTo.Framework.SalesInvoicing.View.Start.InvoiceOperations.SubViews
 {

@@ -1,4 +1,3 @@
-using AppModels.AppModelsType;
 using System.Windows.Controls;
 
 namespace EvraTo.Framework.SalesInvoicing.View.Start.VesselSalesInvoicingConsolidated.SubView

@@ -26,7 +26,6 @@ using EvraTo.Framework.Resource.Controls;
 using EvraTo.Framework.SalesInvoicing.Model;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Data;
 using System.Diagnostics;
-using Panel = EvraTo.Contracts.Custom.Panel;
 using EvraTo.Contracts.Custom.Document;
 using Telerik.Windows.Controls;
 using EvraTo.Contracts.Custom.Accounts;

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Text;
-using CommonResources = EvraTo.Framework.Common.Properties.Resources;
 
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.SubViewModels
 {

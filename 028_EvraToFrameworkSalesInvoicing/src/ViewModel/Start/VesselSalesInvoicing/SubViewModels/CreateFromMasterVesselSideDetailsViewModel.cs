@@ -9,7 +9,6 @@ using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Text;
-using CommonResources = EvraTo.Framework.Common.Properties.Resources;
 
 using EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
 using EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.CreateSalesInvoice;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using EvraTo.Contracts.Custom.Accounts;
+using VessInvoiceHeaderTemporaryMainTypes = EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.Model.Icons;

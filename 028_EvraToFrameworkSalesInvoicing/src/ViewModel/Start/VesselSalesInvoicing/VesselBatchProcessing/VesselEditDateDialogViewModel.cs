@@ -10,8 +10,6 @@ using EvraTo.Framework.Common.Module.ViewModel;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Resource.Text;
-using CommonRes0 = EvraTo.Framework.Common.Properties.Resources;
-using EditResources = EvraTo.Framework.SalesInvoicing.Properties.Resources;
 
 using Telerik.Windows.Controls;
 

@@ -1,0 +1,13 @@
+using System.Runtime.Serialization;
+
+namespace EvraTo.Contracts.Custom.Accounts
+{
+    [DataContract]
+    public class InvoiceTemporaryDetail
+    {
+        [DataMember]
+        public string AccountId { get; set; }
+        [DataMember]
+        public decimal Amount { get; set; }
+    }
+}

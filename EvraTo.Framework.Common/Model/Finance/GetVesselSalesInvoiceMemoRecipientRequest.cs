@@ -1,0 +1,14 @@
+using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Accounts;
+
+namespace EvraTo.Framework.Common.Model.Finance
+{
+    [DataContract]
+    public class GetVesselSalesInvoiceMemoRecipientRequest
+    {
+        [DataMember]
+        public string InvoiceId { get; set; }
+        [DataMember]
+        public MemoRecipientType MemoRecipientType { get; set; }
+    }
+}
