@@ -7,6 +7,7 @@ using GalaSoft.MvvmLight;
 using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Contracts.Custom.Accounts;
+using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 	/// <summary>
@@ -367,5 +368,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			}
 		}
 		#endregion
+
+		/// <summary>
+		/// The overloads without the flag pass true for isStartMarkingDirty.
+		/// </summary>
+		public BatchSalesInvoiceIssueDetailViewModel(BatchSalesInvoiceIssueDetail entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public BatchSalesInvoiceIssueDetailViewModel(BatchSalesInvoiceIssueDetail entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public BatchSalesInvoiceIssueDetailViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
+		/// <summary>
+		/// Wraps a new BatchSalesInvoiceIssueDetail.
+		/// </summary>
+		public BatchSalesInvoiceIssueDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base(new BatchSalesInvoiceIssueDetail(), context, true, isStartMarkingDirty, true)
+		{
+		}
+
+		// important for XAML designer
+		public BatchSalesInvoiceIssueDetailViewModel()
+		{
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -505,5 +506,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnLineItemTotalChanged();
         partial void OnTaxAmountChanged();
         partial void OnTaxCodeChanged();
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public ConsolidatedVessInvoiceDetailResponseViewModel(ConsolidatedVessInvoiceDetailResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ConsolidatedVessInvoiceDetailResponseViewModel(ConsolidatedVessInvoiceDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ConsolidatedVessInvoiceDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new ConsolidatedVessInvoiceDetailResponse.
+        /// </summary>
+        public ConsolidatedVessInvoiceDetailResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ConsolidatedVessInvoiceDetailResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public ConsolidatedVessInvoiceDetailResponseViewModel()
+        {
+        }
     }
 }

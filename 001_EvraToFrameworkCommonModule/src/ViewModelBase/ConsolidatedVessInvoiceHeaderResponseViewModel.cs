@@ -1,6 +1,7 @@
 using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.ViewModel;
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -476,5 +477,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnAttributeChanged();
         partial void OnCurrencyIdChanged();
         partial void OnInvoiceDateChanged();
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public ConsolidatedVessInvoiceHeaderResponseViewModel(ConsolidatedVessInvoiceHeaderResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ConsolidatedVessInvoiceHeaderResponseViewModel(ConsolidatedVessInvoiceHeaderResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ConsolidatedVessInvoiceHeaderResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new ConsolidatedVessInvoiceHeaderResponse.
+        /// </summary>
+        public ConsolidatedVessInvoiceHeaderResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ConsolidatedVessInvoiceHeaderResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public ConsolidatedVessInvoiceHeaderResponseViewModel()
+        {
+        }
     }
 }

@@ -154,5 +154,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // are defined in the base class.
             this.OnCreated();
         }
+
+        protected override void OnCreated()
+        {
+            base.OnCreated();
+            AfterCreated();
+        }
+
+        protected virtual void AfterCreated()
+        {
+        }
     }
 }

@@ -1,5 +1,6 @@
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -56,6 +57,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 RaisePropertyChanged(() => MakerReferenceNumber);
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public EntityInventoryRequestViewModel(EntityInventoryRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityInventoryRequestViewModel(EntityInventoryRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityInventoryRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new EntityInventoryRequest.
+        /// </summary>
+        public EntityInventoryRequestViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityInventoryRequest(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public EntityInventoryRequestViewModel()
+        {
         }
     }
 }

@@ -1,5 +1,6 @@
 using EvraTo.Contracts.Custom.EntityPurchasing;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
@@ -84,6 +85,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 }
                 RaisePropertyChanged(() => MeasurUnit);
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public EntityInventoryResponseViewModel(EntityInventoryResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityInventoryResponseViewModel(EntityInventoryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityInventoryResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new EntityInventoryResponse.
+        /// </summary>
+        public EntityInventoryResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityInventoryResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public EntityInventoryResponseViewModel()
+        {
         }
     }
 }

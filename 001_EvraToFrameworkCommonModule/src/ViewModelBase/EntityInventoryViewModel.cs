@@ -206,5 +206,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 return string.Empty;
             });
         }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public EntityInventoryViewModel(EntityInventory entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityInventoryViewModel(EntityInventory entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityInventoryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new EntityInventory.
+        /// </summary>
+        public EntityInventoryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityInventory(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public EntityInventoryViewModel()
+        {
+        }
     }
 }

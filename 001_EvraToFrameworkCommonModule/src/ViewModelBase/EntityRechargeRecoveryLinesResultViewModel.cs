@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -318,5 +319,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public EntityRechargeRecoveryLinesResultViewModel(EntityRechargeRecoveryLinesResult entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityRechargeRecoveryLinesResultViewModel(EntityRechargeRecoveryLinesResult entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityRechargeRecoveryLinesResultViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new EntityRechargeRecoveryLinesResult.
+        /// </summary>
+        public EntityRechargeRecoveryLinesResultViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityRechargeRecoveryLinesResult(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public EntityRechargeRecoveryLinesResultViewModel()
+        {
+        }
     }
 }

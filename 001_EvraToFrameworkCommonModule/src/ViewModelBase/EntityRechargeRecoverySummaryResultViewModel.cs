@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -160,5 +161,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public EntityRechargeRecoverySummaryResultViewModel(EntityRechargeRecoverySummaryResult entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityRechargeRecoverySummaryResultViewModel(EntityRechargeRecoverySummaryResult entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public EntityRechargeRecoverySummaryResultViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new EntityRechargeRecoverySummaryResult.
+        /// </summary>
+        public EntityRechargeRecoverySummaryResultViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EntityRechargeRecoverySummaryResult(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public EntityRechargeRecoverySummaryResultViewModel()
+        {
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -156,6 +157,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => isDirectInvoice);
                 }
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public INVCFGIndirectRequestMainViewModel(INVCFGIndirectRequestMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public INVCFGIndirectRequestMainViewModel(INVCFGIndirectRequestMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public INVCFGIndirectRequestMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new INVCFGIndirectRequestMain.
+        /// </summary>
+        public INVCFGIndirectRequestMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new INVCFGIndirectRequestMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public INVCFGIndirectRequestMainViewModel()
+        {
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -178,6 +179,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => IsDefaultShowZeroTotalLines);
                 }
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceAccCompanyApinhOriginMainViewModel(InvoiceAccCompanyApinhOriginMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceAccCompanyApinhOriginMainViewModel(InvoiceAccCompanyApinhOriginMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceAccCompanyApinhOriginMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceAccCompanyApinhOriginMain.
+        /// </summary>
+        public InvoiceAccCompanyApinhOriginMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new InvoiceAccCompanyApinhOriginMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceAccCompanyApinhOriginMainViewModel()
+        {
         }
     }
 }

@@ -60,5 +60,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 } 
             }
         }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceCompanyLogoMainViewModel(InvoiceCompanyLogoMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceCompanyLogoMainViewModel(InvoiceCompanyLogoMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceCompanyLogoMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceCompanyLogoMain.
+        /// </summary>
+        public InvoiceCompanyLogoMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new InvoiceCompanyLogoMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceCompanyLogoMainViewModel()
+        {
+        }
     }
 }

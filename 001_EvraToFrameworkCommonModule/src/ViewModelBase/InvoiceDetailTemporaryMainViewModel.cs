@@ -1,5 +1,6 @@
 using System;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase {
     public partial class InvoiceDetailTemporaryMainViewModel : EvraTo.Framework.Common.ViewModel.BaseEntityWrapper<EvraTo.Contracts.DtoClasses.InvoiceDetailTemporaryMain> {
@@ -1105,5 +1106,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         partial void OnTaxAmountChanged();
         partial void OnTaxCodeChanged();
         partial void OnUnitOfMeasureChanged();
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceDetailTemporaryMainViewModel(EvraTo.Contracts.DtoClasses.InvoiceDetailTemporaryMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceDetailTemporaryMainViewModel(EvraTo.Contracts.DtoClasses.InvoiceDetailTemporaryMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceDetailTemporaryMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceDetailTemporaryMain.
+        /// </summary>
+        public InvoiceDetailTemporaryMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.DtoClasses.InvoiceDetailTemporaryMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceDetailTemporaryMainViewModel()
+        {
+        }
     }
 }

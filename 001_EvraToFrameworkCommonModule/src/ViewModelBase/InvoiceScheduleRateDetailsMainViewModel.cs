@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -756,6 +757,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // Object.Equals boxes both Guids and compares them by value, so two wrappers around
             // separate entities with the same Rowguid count as equal.
             return Object.Equals(vm.Rowguid, Rowguid);
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceScheduleRateDetailsMainViewModel(InvoiceScheduleRateDetailsMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceScheduleRateDetailsMainViewModel(InvoiceScheduleRateDetailsMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceScheduleRateDetailsMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceScheduleRateDetailsMain.
+        /// </summary>
+        public InvoiceScheduleRateDetailsMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new InvoiceScheduleRateDetailsMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceScheduleRateDetailsMainViewModel()
+        {
         }
     }
 }

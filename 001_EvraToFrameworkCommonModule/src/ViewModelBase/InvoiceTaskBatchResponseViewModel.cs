@@ -2,6 +2,7 @@ using System;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -200,6 +201,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 // matches, so download stays disabled until the status is set.
                 return (BatchProcessStatusId == EnumsHelper.GetKeyValue(IssueBatchStatusMaster.Completed));
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceTaskBatchResponseViewModel(EvraTo.Contracts.Custom.Accounts.InvoiceTaskBatchResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceTaskBatchResponseViewModel(EvraTo.Contracts.Custom.Accounts.InvoiceTaskBatchResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceTaskBatchResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceTaskBatchResponse.
+        /// </summary>
+        public InvoiceTaskBatchResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.Accounts.InvoiceTaskBatchResponse(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceTaskBatchResponseViewModel()
+        {
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -92,5 +93,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceTemplateStringMainViewModel(EvraTo.Contracts.DtoClasses.InvoiceTemplateStringMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceTemplateStringMainViewModel(EvraTo.Contracts.DtoClasses.InvoiceTemplateStringMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceTemplateStringMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceTemplateStringMain.
+        /// </summary>
+        public InvoiceTemplateStringMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.DtoClasses.InvoiceTemplateStringMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceTemplateStringMainViewModel()
+        {
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -443,5 +444,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             get { return InvoiceDate.HasValue ? InvoiceDate.Value.AddDays(PaymentTerms.GetValueOrDefault()) : InvoiceDate; }
         }
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceTemporaryHeaderViewModel(EvraTo.Contracts.Custom.Accounts.InvoiceTemporaryHeader entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceTemporaryHeaderViewModel(EvraTo.Contracts.Custom.Accounts.InvoiceTemporaryHeader entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceTemporaryHeaderViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceTemporaryHeader.
+        /// </summary>
+        public InvoiceTemporaryHeaderViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.Custom.Accounts.InvoiceTemporaryHeader(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceTemporaryHeaderViewModel()
+        {
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -253,6 +254,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public bool Equals(InvoiceTemporaryMemoMainViewModel vm)
         {
             return Equals(vm.SalesInvoiceMemoId, SalesInvoiceMemoId);
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceTemporaryMemoMainViewModel(EvraTo.Contracts.DtoClasses.InvoiceTemporaryMemoMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceTemporaryMemoMainViewModel(EvraTo.Contracts.DtoClasses.InvoiceTemporaryMemoMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceTemporaryMemoMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new InvoiceTemporaryMemoMain.
+        /// </summary>
+        public InvoiceTemporaryMemoMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new EvraTo.Contracts.DtoClasses.InvoiceTemporaryMemoMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceTemporaryMemoMainViewModel()
+        {
         }
     }
 }

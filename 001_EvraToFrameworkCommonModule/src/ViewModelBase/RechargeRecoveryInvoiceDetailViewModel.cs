@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -236,6 +237,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.GLTransactionRecoveryDetailId);
                 }
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public RechargeRecoveryInvoiceDetailViewModel(RechargeRecoveryInvoiceDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public RechargeRecoveryInvoiceDetailViewModel(RechargeRecoveryInvoiceDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public RechargeRecoveryInvoiceDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new RechargeRecoveryInvoiceDetail.
+        /// </summary>
+        public RechargeRecoveryInvoiceDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RechargeRecoveryInvoiceDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public RechargeRecoveryInvoiceDetailViewModel()
+        {
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -155,6 +156,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                     RaisePropertyChanged(() => this.FlaggedLinesTotalBaseAmount);
                 }
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public RechargeRecoveryInvoiceSummaryViewModel(RechargeRecoveryInvoiceSummary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public RechargeRecoveryInvoiceSummaryViewModel(RechargeRecoveryInvoiceSummary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public RechargeRecoveryInvoiceSummaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new RechargeRecoveryInvoiceSummary.
+        /// </summary>
+        public RechargeRecoveryInvoiceSummaryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new RechargeRecoveryInvoiceSummary(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public RechargeRecoveryInvoiceSummaryViewModel()
+        {
         }
     }
 }

@@ -1,5 +1,6 @@
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -172,5 +173,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
        
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public SalesShipmentHeaderDetailViewModel(SalesShipmentHeaderDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SalesShipmentHeaderDetailViewModel(SalesShipmentHeaderDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SalesShipmentHeaderDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new SalesShipmentHeaderDetail.
+        /// </summary>
+        public SalesShipmentHeaderDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SalesShipmentHeaderDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public SalesShipmentHeaderDetailViewModel()
+        {
+        }
     }
 }

@@ -5,6 +5,7 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.ViewModel;
 using System;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -365,6 +366,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _netAmount = value;
                 RaisePropertyChanged(() => NetAmount);
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public SalesshipmentLineDetailsViewModel(SalesshipmentLineDetails entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SalesshipmentLineDetailsViewModel(SalesshipmentLineDetails entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SalesshipmentLineDetailsViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new SalesshipmentLineDetails.
+        /// </summary>
+        public SalesshipmentLineDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SalesshipmentLineDetails(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public SalesshipmentLineDetailsViewModel()
+        {
         }
     }
 }

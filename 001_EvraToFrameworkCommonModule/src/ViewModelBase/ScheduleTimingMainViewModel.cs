@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -35,6 +36,37 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             // id are equal, and two unsaved timings with null ids are also equal. Passing a null
             // vm throws because its property is read before comparing.
             return Object.Equals(vm.InvoiceScheduleId, InvoiceScheduleId);
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public ScheduleTimingMainViewModel(ScheduleTimingMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public ScheduleTimingMainViewModel(ScheduleTimingMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public ScheduleTimingMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new ScheduleTimingMain.
+        /// </summary>
+        public ScheduleTimingMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new ScheduleTimingMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public ScheduleTimingMainViewModel()
+        {
         }
     }
 }

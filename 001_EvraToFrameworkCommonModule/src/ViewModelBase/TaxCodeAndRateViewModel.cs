@@ -2,6 +2,7 @@ using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
 using GalaSoft.MvvmLight;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -31,5 +32,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// 7.5; a null rate or missing entity gives null.
         /// </summary>
         public decimal? TaxRatePercentage { get { return TaxRate * 100;  } }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public TaxCodeAndRateViewModel(TaxCodeAndRate entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public TaxCodeAndRateViewModel(TaxCodeAndRate entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public TaxCodeAndRateViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new TaxCodeAndRate.
+        /// </summary>
+        public TaxCodeAndRateViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new TaxCodeAndRate(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public TaxCodeAndRateViewModel()
+        {
+        }
     }
 }

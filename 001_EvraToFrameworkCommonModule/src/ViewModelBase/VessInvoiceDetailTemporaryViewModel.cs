@@ -6,6 +6,7 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using System;
 using EvraTo.Contracts.DtoClasses.VessInvoiceHeaderTemporaryMainTypes;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -758,5 +759,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         partial void OnLineItemTotalChanged();
         partial void OnTaxAmountChanged();
         partial void OnTaxCodeChanged();
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public VessInvoiceDetailTemporaryViewModel(VessInvoiceDetailTemporary entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VessInvoiceDetailTemporaryViewModel(VessInvoiceDetailTemporary entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VessInvoiceDetailTemporaryViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new VessInvoiceDetailTemporary.
+        /// </summary>
+        public VessInvoiceDetailTemporaryViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VessInvoiceDetailTemporary(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public VessInvoiceDetailTemporaryViewModel()
+        {
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -480,5 +481,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         partial void OnAttributeChanged();
         partial void OnCurrencyIdChanged();
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public VessInvoiceHeaderTemporaryMainViewModel(VessInvoiceHeaderTemporaryMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VessInvoiceHeaderTemporaryMainViewModel(VessInvoiceHeaderTemporaryMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VessInvoiceHeaderTemporaryMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new VessInvoiceHeaderTemporaryMain.
+        /// </summary>
+        public VessInvoiceHeaderTemporaryMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VessInvoiceHeaderTemporaryMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public VessInvoiceHeaderTemporaryMainViewModel()
+        {
+        }
     }
 }

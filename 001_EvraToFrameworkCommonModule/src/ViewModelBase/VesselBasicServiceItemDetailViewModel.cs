@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -338,6 +339,35 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public VesselBasicServiceItemDetailViewModel(VesselBasicServiceItemDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
 
+        public VesselBasicServiceItemDetailViewModel(VesselBasicServiceItemDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new VesselBasicServiceItemDetail.
+        /// </summary>
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselBasicServiceItemDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public VesselBasicServiceItemDetailViewModel()
+        {
+        }
     }
 }

@@ -308,5 +308,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public VesselInvoiceHeaderMemoMainViewModel(VesselInvoiceHeaderMemoMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselInvoiceHeaderMemoMainViewModel(VesselInvoiceHeaderMemoMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselInvoiceHeaderMemoMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new VesselInvoiceHeaderMemoMain.
+        /// </summary>
+        public VesselInvoiceHeaderMemoMainViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselInvoiceHeaderMemoMain(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public VesselInvoiceHeaderMemoMainViewModel()
+        {
+        }
     }
 }

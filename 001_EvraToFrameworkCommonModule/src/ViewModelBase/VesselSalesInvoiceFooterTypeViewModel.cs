@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -54,5 +55,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public VesselSalesInvoiceFooterTypeViewModel(VesselSalesInvoiceFooterType entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselSalesInvoiceFooterTypeViewModel(VesselSalesInvoiceFooterType entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselSalesInvoiceFooterTypeViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new VesselSalesInvoiceFooterType.
+        /// </summary>
+        public VesselSalesInvoiceFooterTypeViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselSalesInvoiceFooterType(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public VesselSalesInvoiceFooterTypeViewModel()
+        {
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -56,5 +57,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public VesselSalesInvoiceTemplateTypeViewModel(VesselSalesInvoiceTemplateType entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselSalesInvoiceTemplateTypeViewModel(VesselSalesInvoiceTemplateType entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselSalesInvoiceTemplateTypeViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new VesselSalesInvoiceTemplateType.
+        /// </summary>
+        public VesselSalesInvoiceTemplateTypeViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselSalesInvoiceTemplateType(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public VesselSalesInvoiceTemplateTypeViewModel()
+        {
+        }
     }
 }

@@ -143,7 +143,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Crew Vessel", KeyValue = "CrewVessel")]
             CrewVessel,
             [EnumValueData(Name = "Tech Vessel", KeyValue = "TechVessel")]
-            TechVessel
+            TechVessel,
+            Crew,
+            CrewManagement,
+            Management,
+            ManagementOffice,
+            Manager,
+            ManagingOwner,
+            OfficeManagement,
+            VesselManagement
         }
 
         /// <summary>

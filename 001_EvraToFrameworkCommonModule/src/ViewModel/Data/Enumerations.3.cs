@@ -531,7 +531,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Delivery Information", KeyValue = "GLAS00000136")]
             DeliveryInformation = 3,
             [EnumValueData(Name = "Customer PO", KeyValue = "GLAS00000138")]
-            CustomerPO = 4
+            CustomerPO = 4,
+            ConfMessages
         }
 
         /// <summary>
@@ -548,7 +549,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Delivered", KeyValue = "GLAS00000074")]
             Delivered = 2,
             [EnumValueData(Name = "Partially Delivered", KeyValue = "GLAS00000078")]
-            PartiallyDelivered = 3
+            PartiallyDelivered = 3,
+            PartiallyShipped,
+            Shipped
         }
         public enum EntitySalesOrderStage : int
         {
@@ -556,6 +559,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             Quote = 0,
             [EnumValueData(Name = "Order", KeyValue = "GLAS00000050")]
             Order = 1,
+            All,
+            D,
+            Delivery,
+            EntitiesSalesOrder,
+            FollowUp,
+            InReview,
+            O,
+            Quotation
         }
 
         /// <summary>
@@ -599,7 +610,31 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             PartiallyDelivered = 10,
 
             [EnumValueData(Name = "Canceled", KeyValue = "GLAS00000079")]
-            Canceled = 11
+            Canceled = 11,
+            Cancelled,
+            CANCELLED,
+            INVOICED,
+            Created,
+            Reopened,
+            S,
+            X,
+            L,
+            O,
+            D,
+            V,
+            W,
+            J,
+            APPROVED,
+            CONVERTTOORDER,
+            Quoted,
+            SentAckNote,
+            PartiallyAllocated,
+            Confirmed,
+            Completed,
+            PartiallyShipped,
+            PartiallyConfirmed,
+            DELIVERY,
+            SalesOrderWon
         }
 
         /// <summary>
@@ -618,7 +653,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Shipping Company", KeyValue = "GLAS00000075")]
             ShippingCompany = 0,
             [EnumValueData(Name = "Customer Pickup", KeyValue = "GLAS00000076")]
-            CustomerPickup = 1
+            CustomerPickup = 1,
+            Supplier
         }
         /// <summary>
         /// The key here is a SYST key, while CylinderOilFeedRateAttribute holds separate GLAS keys

@@ -3034,6 +3034,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             CRPTLisitingHazocc,
             CRPTHazoccDtlsPdfAndExl,
             ACCIDENT_WIS_PAS,
+            D_FORWADER_SHIPPING_REQUEST,
+            D_FORWADER_SHIPPING_REQUEST_EXCEL,
+            EN_Sales_and_Order_Status_Quote,
+            EntitySalesInvoice,
+            EntitySalesInvoiceAudit,
+            EntitySalesinvoicereport,
+            Invoice,
+            InvoiceRateScheduleMain,
+            RateSchedule,
+            SISVesselSalesInvoiceMemoReport,
+            SQSR,
+            SalesInvoicesByVesselFilenameVessel,
+            SalesInvoicesByVoyageFilenameVessel,
+            SotfwareInvoiceAuditReport,
+            StartModuleEntitySalesOrderMemo
         }
     }
 }

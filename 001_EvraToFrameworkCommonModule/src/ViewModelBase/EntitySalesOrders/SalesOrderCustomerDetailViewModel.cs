@@ -176,5 +176,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
                 }
             }
         }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public SalesOrderCustomerDetailViewModel(SalesOrderCustomerDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SalesOrderCustomerDetailViewModel(SalesOrderCustomerDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SalesOrderCustomerDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new SalesOrderCustomerDetail.
+        /// </summary>
+        public SalesOrderCustomerDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SalesOrderCustomerDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public SalesOrderCustomerDetailViewModel()
+        {
+        }
     }
 }

@@ -105,5 +105,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         }
 
         #endregion
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public SalesOrderDeliveryDetailViewModel(SalesOrderDeliveryDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SalesOrderDeliveryDetailViewModel(SalesOrderDeliveryDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SalesOrderDeliveryDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new SalesOrderDeliveryDetail.
+        /// </summary>
+        public SalesOrderDeliveryDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new SalesOrderDeliveryDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        // important for XAML designer
+        public SalesOrderDeliveryDetailViewModel()
+        {
+        }
     }
 }

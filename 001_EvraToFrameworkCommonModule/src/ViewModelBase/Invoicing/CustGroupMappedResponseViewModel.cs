@@ -139,5 +139,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 }
             }
         }
+
+		/// <summary>
+		/// The overloads without the flag pass true for isStartMarkingDirty.
+		/// </summary>
+		public CustGroupMappedResponseViewModel(CustGroupMappedResponse entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public CustGroupMappedResponseViewModel(CustGroupMappedResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public CustGroupMappedResponseViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
+		/// <summary>
+		/// Wraps a new CustGroupMappedResponse.
+		/// </summary>
+		public CustGroupMappedResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base(new CustGroupMappedResponse(), context, true, isStartMarkingDirty, true)
+		{
+		}
+
+		// important for XAML designer
+		public CustGroupMappedResponseViewModel()
+		{
+		}
 	}
 }

@@ -8,6 +8,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -193,5 +194,36 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 }
             }
         }
+
+		/// <summary>
+		/// The overloads without the flag pass true for isStartMarkingDirty.
+		/// </summary>
+		public FNHOBDefaultCustomersDetailsViewModel(FNHOBDefaultCustomersDetails entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public FNHOBDefaultCustomersDetailsViewModel(FNHOBDefaultCustomersDetails entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public FNHOBDefaultCustomersDetailsViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
+		/// <summary>
+		/// Wraps a new FNHOBDefaultCustomersDetails.
+		/// </summary>
+		public FNHOBDefaultCustomersDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base(new FNHOBDefaultCustomersDetails(), context, true, isStartMarkingDirty, true)
+		{
+		}
+
+		// important for XAML designer
+		public FNHOBDefaultCustomersDetailsViewModel()
+		{
+		}
 	}
 }

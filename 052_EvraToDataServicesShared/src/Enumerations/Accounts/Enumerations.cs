@@ -121,6 +121,9 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		VoucherNumberAssigned = 90,
 		WithoutCharge = 91,
 		OverrideRequest = 92,
+		CUSTOMERAPPROVAL,
+		FINAL_INV_CREATED,
+		VSCAPPROVAL
 	}
 
 	/// <summary>
@@ -302,6 +305,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
 		Unconfirmed = 43,
 		VoidedAccrued = 44,
 		VoidedPosted = 45,
+		PendingPayment
 	}
 
 	/// <summary>

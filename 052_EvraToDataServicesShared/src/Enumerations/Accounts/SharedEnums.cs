@@ -132,6 +132,8 @@ namespace EvraTo.DataServices.Shared.Enumerations.Accounts
         Service = 18,
         Uom = 19,
         VatCalc = 20,
+        HiredMachineryC3,
+        Multiplier
     }
     /// <summary>
     /// Status codes are numeric strings with gaps, running from "5" up to "99", and they rise

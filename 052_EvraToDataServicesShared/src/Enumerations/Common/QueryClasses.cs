@@ -668,6 +668,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         SS_Purchasing = 19,
         SalesInvoice = 20,
         Sales_Invoicing = 21,
+        Sales
     }    
     
     /// <summary>

@@ -136,5 +136,6 @@ namespace EvraTo.DataServices.Shared.Enumerations.Common
         TankCleaning = 105,
         Undefined = 106,
         WasteDischargeEntry = 107,
+        SALESINV
     }
 }

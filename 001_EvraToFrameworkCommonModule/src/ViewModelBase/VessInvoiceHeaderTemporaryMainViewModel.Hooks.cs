@@ -1,0 +1,27 @@
+namespace EvraTo.Framework.Common.Module.ViewModelBase
+{
+    /// <summary>
+    /// Hands the property change hooks on to virtual methods that the vessel invoice header
+    /// wrappers override.
+    /// </summary>
+    public partial class VessInvoiceHeaderTemporaryMainViewModel
+    {
+        partial void OnAttributeChanged()
+        {
+            AfterAttributeChanged();
+        }
+
+        partial void OnCurrencyIdChanged()
+        {
+            AfterCurrencyIdChanged();
+        }
+
+        public virtual void AfterAttributeChanged()
+        {
+        }
+
+        protected virtual void AfterCurrencyIdChanged()
+        {
+        }
+    }
+}
