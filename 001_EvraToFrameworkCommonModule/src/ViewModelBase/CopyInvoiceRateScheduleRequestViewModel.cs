@@ -147,5 +147,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 });
             }
         }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public CopyInvoiceRateScheduleRequestViewModel(CopyInvoiceRateScheduleRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public CopyInvoiceRateScheduleRequestViewModel(CopyInvoiceRateScheduleRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CopyInvoiceRateScheduleRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        // important for XAML designer
+        public CopyInvoiceRateScheduleRequestViewModel()
+        {
+        }
     }
 }

@@ -549,6 +549,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}	
 
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceBasicServiceItemMainViewModel(InvoiceBasicServiceItemMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
 
+        public InvoiceBasicServiceItemMainViewModel(InvoiceBasicServiceItemMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public InvoiceBasicServiceItemMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceBasicServiceItemMainViewModel()
+        {
+        }
     }
 }

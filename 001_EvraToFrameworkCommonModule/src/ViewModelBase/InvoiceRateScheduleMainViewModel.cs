@@ -250,5 +250,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 RaisePropertyChanged(() => ScheduleEndDate);
             }
         }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceRateScheduleMainViewModel(InvoiceRateScheduleMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceRateScheduleMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceRateScheduleMainViewModel()
+        {
+        }
     }
 }

@@ -364,5 +364,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         #endregion
         partial void OnFromInvoiceDateChanged();
         partial void OnToInvoiceDateChanged();
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public SalesInvoiceRequestViewModel(SalesInvoiceRequest entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public SalesInvoiceRequestViewModel(SalesInvoiceRequest entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public SalesInvoiceRequestViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        // important for XAML designer
+        public SalesInvoiceRequestViewModel()
+        {
+        }
     }
 }

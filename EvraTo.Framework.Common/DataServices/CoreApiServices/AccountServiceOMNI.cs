@@ -21,9 +21,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         {
         }
 
-        public Task<object> DeleteLegalEntity(object request, CancellationToken cancellationToken)
+        public Task<APIResultResponse> DeleteLegalEntity(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/DeleteLegalEntity", request, cancellationToken);
+            return this.PostAsJSon<APIResultResponse, object>("api/v1/AccountServiceOMNI/DeleteLegalEntity", request, cancellationToken);
         }
 
         public Task<List<AccountingCompanyDetails>> GetAccCompanyDetails(List<string> coyIds, CancellationToken cancellationToken)
@@ -51,14 +51,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<ChargeBearerEnumResponse>>("api/v1/AccountServiceOMNI/GetEntityChargeBearerTypeEnum", cancellationToken);
         }
 
-        public Task<object> GetLegalEntitiesDetailsByCoyId(object request, CancellationToken cancellationToken)
+        public Task<List<CoyLegalCompanyDetailsResponseV2>> GetLegalEntitiesDetailsByCoyId(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/GetLegalEntitiesDetailsByCoyId", request, cancellationToken);
+            return this.PostAsJSon<List<CoyLegalCompanyDetailsResponseV2>, object>("api/v1/AccountServiceOMNI/GetLegalEntitiesDetailsByCoyId", request, cancellationToken);
         }
 
-        public Task<object> GetMappedLegalEntitiesByCoyId(string coyId, CancellationToken cancellationToken)
+        public Task<List<CoyLegalCompanyResponseV2>> GetMappedLegalEntitiesByCoyId(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountServiceOMNI/GetMappedLegalEntitiesByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<CoyLegalCompanyResponseV2>>("api/v1/AccountServiceOMNI/GetMappedLegalEntitiesByCoyId?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<List<AuxiliaryResponse>> GetVesselAuxGeneral(object vesselAuxReq, CancellationToken cancellationToken)
@@ -66,9 +66,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AuxiliaryResponse>, object>("api/v1/AccountServiceOMNI/GetVesselAuxGeneral", vesselAuxReq, cancellationToken);
         }
 
-        public Task<object> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken)
+        public Task<APIResultResponse> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails", request, cancellationToken);
+            return this.PostAsJSon<APIResultResponse, object>("api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails", request, cancellationToken);
         }
 
         public Task<List<AccountCompanyRes>> getAccountCompany(AccountCompanyDetailsRequest request, CancellationToken cancellationToken)

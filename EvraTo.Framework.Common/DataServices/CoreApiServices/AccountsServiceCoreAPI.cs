@@ -107,9 +107,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, UpdatePartInvoiceReq>("api/v1/AccountsAPI/ChangePartInvoiceStatus", updatePartInvoiceReq, cancellationToken);
         }
 
-        public Task<object> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken)
+        public Task<List<string>> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute", request, cancellationToken);
+            return this.PostAsJSon<List<string>, object>("api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute", request, cancellationToken);
         }
 
         public Task<Dictionary<string, List<string>>> ChangeVesselSalesInvoiceAttribute(ChangeAttributesForSalesRequest request, CancellationToken cancellationToken)
@@ -182,9 +182,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<string>, object>("api/v1/AccountsAPI/CopySalesInvoiceTemplate", request, cancellationToken);
         }
 
-        public Task<object> CreateSalesInvoiceMemo(object request, CancellationToken cancellationToken)
+        public Task<bool> CreateSalesInvoiceMemo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/CreateSalesInvoiceMemo", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CreateSalesInvoiceMemo", request, cancellationToken);
         }
 
         public Task<bool> CreateVesselSalesInvoiceMemo(object request, CancellationToken cancellationToken)
@@ -457,9 +457,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<AuthorisationReasonsResponse>, List<AuthorisationReasonsRequest>>("api/v1/AccountsAPI/GetAuthorisationReasons", request, cancellationToken);
         }
 
-        public Task<List<HOBBillingLinesByHBIIdResponse>> GetAuxByGlrIDGltIDAndIdrId(GetAuxByGlrIDGltIDAndIdrIdRequest request, CancellationToken cancellationToken)
+        public Task<List<RechargeRecoveryLineAuxiliary>> GetAuxByGlrIDGltIDAndIdrId(GetAuxByGlrIDGltIDAndIdrIdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<HOBBillingLinesByHBIIdResponse>, GetAuxByGlrIDGltIDAndIdrIdRequest>("api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId", request, cancellationToken);
+            return this.PostAsJSon<List<RechargeRecoveryLineAuxiliary>, GetAuxByGlrIDGltIDAndIdrIdRequest>("api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId", request, cancellationToken);
         }
 
         public Task<List<AccountBalanceAuxDetailResponse>> GetAuxDetailbyAuxType(AuxDetailRequest auxRequest, CancellationToken cancellationToken)
@@ -922,9 +922,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetEntitySalesAuxDetailByInvRowguid?invDetRowGuid={0}", cancellationToken, QueryString.Value(invDetRowGuid));
         }
 
-        public Task<object> GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntitySalesInvoiceDetail>>> GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntitySalesInvoiceDetail>>, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged", request, cancellationToken);
         }
 
         public Task<InvoiceHeaderTemporaryMain> GetEntitySalesInvoiceHeader(string invoiceId, CancellationToken cancellationToken)
@@ -932,9 +932,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<InvoiceHeaderTemporaryMain>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeader?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
-        public Task<object> GetEntitySalesInvoiceHeaderByInvId(object invoiceId, CancellationToken cancellationToken)
+        public Task<EntitySalesInvoiceHeader> GetEntitySalesInvoiceHeaderByInvId(object invoiceId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
+            return this.Get<EntitySalesInvoiceHeader>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId?invoiceId={0}", cancellationToken, QueryString.Value(invoiceId));
         }
 
         public Task<EntityInvoiceHeader> GetEntitySalesInvoiceHeaderDetail(EntitySalesInvoiceHeaderDetailRequest requestModel, CancellationToken cancellationToken)
@@ -942,14 +942,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<EntityInvoiceHeader, EntitySalesInvoiceHeaderDetailRequest>("api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail", requestModel, cancellationToken);
         }
 
-        public Task<object> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EntitySalesInvoiceLineDetail>>> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceLinesPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EntitySalesInvoiceLineDetail>>, object>("api/v1/AccountsAPI/GetEntitySalesInvoiceLinesPaged", request, cancellationToken);
         }
 
-        public Task<object> GetEntitySalesOrderInvoicesList(object request, CancellationToken cancellationToken)
+        public Task<List<SalesOrderInvoiceDetailsResponse>> GetEntitySalesOrderInvoicesList(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetEntitySalesOrderInvoicesList", request, cancellationToken);
+            return this.PostAsJSon<List<SalesOrderInvoiceDetailsResponse>, object>("api/v1/AccountsAPI/GetEntitySalesOrderInvoicesList", request, cancellationToken);
         }
 
         public Task<EntityInvoiceComparatorSummary> GetEntityUnmatchedInvoiceSummary(UserMenuItem selectedMenu, CancellationToken cancellationToken)
@@ -1352,14 +1352,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<Lookup>>("api/v1/AccountsAPI/GetSalesInvoiceLogoList", cancellationToken);
         }
 
-        public Task<object> GetSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
+        public Task<UserSearchResponse> GetSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesInvoiceMemoRecipient", request, cancellationToken);
+            return this.PostAsJSon<UserSearchResponse, object>("api/v1/AccountsAPI/GetSalesInvoiceMemoRecipient", request, cancellationToken);
         }
 
-        public Task<object> GetSalesOrderInvDashboardDetByStatus(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesOrderInvDashboardDetByStatusResponse>>> GetSalesOrderInvDashboardDetByStatus(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesOrderInvDashboardDetByStatus", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesOrderInvDashboardDetByStatusResponse>>, object>("api/v1/AccountsAPI/GetSalesOrderInvDashboardDetByStatus", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<EntProjectSalesInvoiceResponse>>> GetSalesOrderInvoicesByProjectId(CorePagedRequest<EntProjectSalesOrderRequest> request, CancellationToken cancellationToken)
@@ -1367,9 +1367,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntProjectSalesInvoiceResponse>>, CorePagedRequest<EntProjectSalesOrderRequest>>("api/v1/AccountsAPI/GetSalesOrderInvoicesByProjectId", request, cancellationToken);
         }
 
-        public Task<object> GetSalesQuoteOrderInvStatusCount(object request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesQuoteOrderInvStatusCountResponse>>> GetSalesQuoteOrderInvStatusCount(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetSalesQuoteOrderInvStatusCount", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesQuoteOrderInvStatusCountResponse>>, object>("api/v1/AccountsAPI/GetSalesQuoteOrderInvStatusCount", request, cancellationToken);
         }
 
         public Task<List<SalesInvoiceTemplateData>> GetSalesTemplateSideList(bool? isActiveStatus, CancellationToken cancellationToken)
@@ -1502,9 +1502,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<VesselSalesInvoiceFooterType>>("api/v1/AccountsAPI/GetVesselSalesInvoiceFooterType", cancellationToken);
         }
 
-        public Task<object> GetVesselSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
+        public Task<UserSearchResponse> GetVesselSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/GetVesselSalesInvoiceMemoRecipient", request, cancellationToken);
+            return this.PostAsJSon<UserSearchResponse, object>("api/v1/AccountsAPI/GetVesselSalesInvoiceMemoRecipient", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<SalesInvoiceDetail>>> GetVesselSalesInvoicePagedList(CorePagedRequest<SalesInvoiceRequest> request, CancellationToken cancellationToken)
@@ -1772,9 +1772,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, object>("api/v1/AccountsAPI/SaveLedgerVoucherBatch", request, cancellationToken);
         }
 
-        public Task<object> SavePeriodDescriptionHOBInvoiceGroup(object request, CancellationToken cancellationToken)
+        public Task<HOBInvoiceGroupPeriodDescResponse> SavePeriodDescriptionHOBInvoiceGroup(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup", request, cancellationToken);
+            return this.PostAsJSon<HOBInvoiceGroupPeriodDescResponse, object>("api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup", request, cancellationToken);
         }
 
         public Task<PostingResult> SaveSalesInvoice(SalesInvoiceSaveRequest saveRequest, CancellationToken cancellationToken)
@@ -1812,9 +1812,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<FixedAssetProjectLookupSearchResponse>>, CorePagedRequest<FixedAssetProjectLookupSearchRequest>>("api/v1/AccountsAPI/SearchFixedAssetProjectPaged", request, cancellationToken);
         }
 
-        public Task<object> SearchInvoiceBasicServiceItemsPaged(CorePagedRequest<BasicLineItemSearchRequest> request, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<InvoiceBasicServiceItemMain>>> SearchInvoiceBasicServiceItemsPaged(CorePagedRequest<BasicLineItemSearchRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<BasicLineItemSearchRequest>>("api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged", request, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<InvoiceBasicServiceItemMain>>, CorePagedRequest<BasicLineItemSearchRequest>>("api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<InvoiceLookupResponse>>> SearchInvoicesPaged(CorePagedRequest<InvoiceLookupRequest> request, CancellationToken cancellationToken)

@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/DeleteLegalEntity
         /// </summary>
-        Task<object> DeleteLegalEntity(object request, CancellationToken cancellationToken);
+        Task<APIResultResponse> DeleteLegalEntity(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetAccCompanyDetails
@@ -45,12 +45,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetLegalEntitiesDetailsByCoyId
         /// </summary>
-        Task<object> GetLegalEntitiesDetailsByCoyId(object request, CancellationToken cancellationToken);
+        Task<List<CoyLegalCompanyDetailsResponseV2>> GetLegalEntitiesDetailsByCoyId(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountServiceOMNI/GetMappedLegalEntitiesByCoyId
         /// </summary>
-        Task<object> GetMappedLegalEntitiesByCoyId(string coyId, CancellationToken cancellationToken);
+        Task<List<CoyLegalCompanyResponseV2>> GetMappedLegalEntitiesByCoyId(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/GetVesselAuxGeneral
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/SaveMappedLegalEntitiesDetails
         /// </summary>
-        Task<object> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken);
+        Task<APIResultResponse> SaveMappedLegalEntitiesDetails(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountServiceOMNI/getAccountCompany

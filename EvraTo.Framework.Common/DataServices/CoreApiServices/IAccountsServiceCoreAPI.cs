@@ -102,7 +102,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeSalesInvoiceAtrribute
         /// </summary>
-        Task<object> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken);
+        Task<List<string>> ChangeSalesInvoiceAtrribute(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/ChangeVesselSalesInvoiceAttribute
@@ -177,7 +177,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/CreateSalesInvoiceMemo
         /// </summary>
-        Task<object> CreateSalesInvoiceMemo(object request, CancellationToken cancellationToken);
+        Task<bool> CreateSalesInvoiceMemo(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/CreateVesselSalesInvoiceMemo
@@ -452,7 +452,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxByGlrIDGltIDAndIdrId
         /// </summary>
-        Task<List<HOBBillingLinesByHBIIdResponse>> GetAuxByGlrIDGltIDAndIdrId(GetAuxByGlrIDGltIDAndIdrIdRequest request, CancellationToken cancellationToken);
+        Task<List<RechargeRecoveryLineAuxiliary>> GetAuxByGlrIDGltIDAndIdrId(GetAuxByGlrIDGltIDAndIdrIdRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetAuxDetailbyAuxType
@@ -917,7 +917,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged
         /// </summary>
-        Task<object> GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntitySalesInvoiceDetail>>> GetEntitySalesInvoiceDetailsByInvIdAndCoyIdPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntitySalesInvoiceHeader
@@ -927,7 +927,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderByInvId
         /// </summary>
-        Task<object> GetEntitySalesInvoiceHeaderByInvId(object invoiceId, CancellationToken cancellationToken);
+        Task<EntitySalesInvoiceHeader> GetEntitySalesInvoiceHeaderByInvId(object invoiceId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceHeaderDetail
@@ -937,12 +937,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesInvoiceLinesPaged
         /// </summary>
-        Task<object> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EntitySalesInvoiceLineDetail>>> GetEntitySalesInvoiceLinesPaged(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntitySalesOrderInvoicesList
         /// </summary>
-        Task<object> GetEntitySalesOrderInvoicesList(object request, CancellationToken cancellationToken);
+        Task<List<SalesOrderInvoiceDetailsResponse>> GetEntitySalesOrderInvoicesList(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetEntityUnmatchedInvoiceSummary
@@ -1347,12 +1347,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesInvoiceMemoRecipient
         /// </summary>
-        Task<object> GetSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken);
+        Task<UserSearchResponse> GetSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesOrderInvDashboardDetByStatus
         /// </summary>
-        Task<object> GetSalesOrderInvDashboardDetByStatus(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesOrderInvDashboardDetByStatusResponse>>> GetSalesOrderInvDashboardDetByStatus(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesOrderInvoicesByProjectId
@@ -1362,7 +1362,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetSalesQuoteOrderInvStatusCount
         /// </summary>
-        Task<object> GetSalesQuoteOrderInvStatusCount(object request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesQuoteOrderInvStatusCountResponse>>> GetSalesQuoteOrderInvStatusCount(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/GetSalesTemplateSideList
@@ -1497,7 +1497,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoiceMemoRecipient
         /// </summary>
-        Task<object> GetVesselSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken);
+        Task<UserSearchResponse> GetVesselSalesInvoiceMemoRecipient(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/GetVesselSalesInvoicePagedList
@@ -1767,7 +1767,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SavePeriodDescriptionHOBInvoiceGroup
         /// </summary>
-        Task<object> SavePeriodDescriptionHOBInvoiceGroup(object request, CancellationToken cancellationToken);
+        Task<HOBInvoiceGroupPeriodDescResponse> SavePeriodDescriptionHOBInvoiceGroup(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SaveSalesInvoice
@@ -1807,7 +1807,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchInvoiceBasicServiceItemsPaged
         /// </summary>
-        Task<object> SearchInvoiceBasicServiceItemsPaged(CorePagedRequest<BasicLineItemSearchRequest> request, CancellationToken cancellationToken);
+        Task<PagedResponse<List<InvoiceBasicServiceItemMain>>> SearchInvoiceBasicServiceItemsPaged(CorePagedRequest<BasicLineItemSearchRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/AccountsAPI/SearchInvoicesPaged

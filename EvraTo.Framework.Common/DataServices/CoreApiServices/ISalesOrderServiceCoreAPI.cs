@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/CopySalesOrder
         /// </summary>
-        Task<object> CopySalesOrder(object entity, CancellationToken cancellationToken);
+        Task<UpdateResponse<SalesOrderIdentifier>> CopySalesOrder(object entity, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/CreateEntitySalesQuote
@@ -165,12 +165,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesQuoteOrderDetailsByStatus
         /// </summary>
-        Task<object> GetSalesQuoteOrderDetailsByStatus(DashboardSalesQuoteDetailsRequest searchRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesQuoteOrderDetailsByStatusResponse>>> GetSalesQuoteOrderDetailsByStatus(DashboardSalesQuoteDetailsRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SalesOrderAPI/GetSalesQuoteOrderStatusCount
         /// </summary>
-        Task<object> GetSalesQuoteOrderStatusCount(DashboardSalesQuoteDetailsRequest apiRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<SalesQuoteOrderStatusCountResponse>>> GetSalesQuoteOrderStatusCount(DashboardSalesQuoteDetailsRequest apiRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SalesOrderAPI/GetSalesShipmentHeaderDetails

@@ -36,9 +36,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, SalesOrderRequest>("api/v1/SalesOrderAPI/ConvertSalesQuoteToOrder", request, cancellationToken);
         }
 
-        public Task<object> CopySalesOrder(object entity, CancellationToken cancellationToken)
+        public Task<UpdateResponse<SalesOrderIdentifier>> CopySalesOrder(object entity, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SalesOrderAPI/CopySalesOrder", entity, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<SalesOrderIdentifier>, object>("api/v1/SalesOrderAPI/CopySalesOrder", entity, cancellationToken);
         }
 
         public Task<UpdateResponse<CreateEntitySalesQuoteDetail>> CreateEntitySalesQuote(CreateEntSalesQuoteRequest request, CancellationToken cancellationToken)
@@ -171,14 +171,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<EntProjectSalesOrderResponse>>, EntProjectSalesOrderRequest>("api/v1/SalesOrderAPI/GetSalesOrdersByProjectId", requestSalesOrder, cancellationToken);
         }
 
-        public Task<object> GetSalesQuoteOrderDetailsByStatus(DashboardSalesQuoteDetailsRequest searchRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesQuoteOrderDetailsByStatusResponse>>> GetSalesQuoteOrderDetailsByStatus(DashboardSalesQuoteDetailsRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderDetailsByStatus", searchRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesQuoteOrderDetailsByStatusResponse>>, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderDetailsByStatus", searchRequest, cancellationToken);
         }
 
-        public Task<object> GetSalesQuoteOrderStatusCount(DashboardSalesQuoteDetailsRequest apiRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<SalesQuoteOrderStatusCountResponse>>> GetSalesQuoteOrderStatusCount(DashboardSalesQuoteDetailsRequest apiRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderStatusCount", apiRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<SalesQuoteOrderStatusCountResponse>>, DashboardSalesQuoteDetailsRequest>("api/v1/SalesOrderAPI/GetSalesQuoteOrderStatusCount", apiRequest, cancellationToken);
         }
 
         public Task<List<SalesShipmentHeaderDetail>> GetSalesShipmentHeaderDetails(object accountingCompanyId, object orderNumber, CancellationToken cancellationToken)

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/AddInvLogo
         /// </summary>
-        Task<object> AddInvLogo(object addInvLogoRequest, CancellationToken cancellationToken);
+        Task<AddInvLogoResponse> AddInvLogo(object addInvLogoRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/AttachFRDocumentToVoucher
@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetCompleteAuxCode
         /// </summary>
-        Task<object> GetCompleteAuxCode(CompleteAuxCodeRequest request, CancellationToken cancellationToken);
+        Task<List<CompleteAuxCodeResponse>> GetCompleteAuxCode(CompleteAuxCodeRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetConsInvoiceComparatorInvDetails
@@ -256,7 +256,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetCrewServiceType
         /// </summary>
-        Task<object> GetCrewServiceType(bool value, bool value2, CancellationToken cancellationToken);
+        Task<List<CrewServiceTypeResponse>> GetCrewServiceType(bool value, bool value2, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetDefferedIncomeMappedAcc
@@ -296,7 +296,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId
         /// </summary>
-        Task<object> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken);
+        Task<List<EntSalesInvRoutingDetails>> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetEntSalesLedgerGroup
@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetHOBDescOrder
         /// </summary>
-        Task<object> GetHOBDescOrder(string identifier, CancellationToken cancellationToken);
+        Task<List<HOBDescDetail>> GetHOBDescOrder(string identifier, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetHobCrewDetailsReport
@@ -471,7 +471,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSFinanceAPI/GetMissingRateDetails
         /// </summary>
-        Task<object> GetMissingRateDetails(string coyId, CancellationToken cancellationToken);
+        Task<List<MissingRateResponse>> GetMissingRateDetails(string coyId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetParentAccCompanysForUser
@@ -491,7 +491,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetRNRAndHOBSummaryPaged
         /// </summary>
-        Task<object> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<RNRAndHOBSummaryResponse>>> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/GetRelatedAccountingCompanyDetails

@@ -31,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> AddInvLogo(object addInvLogoRequest, CancellationToken cancellationToken)
+        public Task<AddInvLogoResponse> AddInvLogo(object addInvLogoRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/AddInvLogo", addInvLogoRequest, cancellationToken);
+            return this.PostAsJSon<AddInvLogoResponse, object>("api/v1/SSFinanceAPI/AddInvLogo", addInvLogoRequest, cancellationToken);
         }
 
         public Task<string> AttachFRDocumentToVoucher(object request, CancellationToken cancellationToken)
@@ -206,9 +206,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<CashAccountHeaderDetailsResponse>("api/v1/SSFinanceAPI/GetCashAccountHeaderDetails?coyId={0}&voucherNumber={1}", cancellationToken, QueryString.Value(coyId), QueryString.Value(voucherNumber));
         }
 
-        public Task<object> GetCompleteAuxCode(CompleteAuxCodeRequest request, CancellationToken cancellationToken)
+        public Task<List<CompleteAuxCodeResponse>> GetCompleteAuxCode(CompleteAuxCodeRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CompleteAuxCodeRequest>("api/v1/SSFinanceAPI/GetCompleteAuxCode", request, cancellationToken);
+            return this.PostAsJSon<List<CompleteAuxCodeResponse>, CompleteAuxCodeRequest>("api/v1/SSFinanceAPI/GetCompleteAuxCode", request, cancellationToken);
         }
 
         public Task<EvraTo.DataServices.Shared.PagedResponse<System.Collections.Generic.List<EvraTo.Framework.Common.Model.Finance.InvoiceComparatorConsDetailResponse>>> GetConsInvoiceComparatorInvDetails(object searchRequest, CancellationToken cancellationToken)
@@ -261,9 +261,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<ConsolidatedVessInvoiceHeaderResponse>("api/v1/SSFinanceAPI/GetConsolidatedVesselSalesInvoiceById?invoiceHeaderId={0}", cancellationToken, QueryString.Value(invoiceHeaderId));
         }
 
-        public Task<object> GetCrewServiceType(bool value, bool value2, CancellationToken cancellationToken)
+        public Task<List<CrewServiceTypeResponse>> GetCrewServiceType(bool value, bool value2, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetCrewServiceType?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
+            return this.Get<List<CrewServiceTypeResponse>>("api/v1/SSFinanceAPI/GetCrewServiceType?value={0}&value2={1}", cancellationToken, QueryString.Value(value), QueryString.Value(value2));
         }
 
         public Task<List<DefferedMappedAccount>> GetDefferedIncomeMappedAcc(object supplierAccountingCompanyId, CancellationToken cancellationToken)
@@ -301,9 +301,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<EntityRechargeRecoverySummaryResult>>, object>("api/v1/SSFinanceAPI/GetEntRechargeRecoverySummary", entRechargeRecoverySummeryRequest, cancellationToken);
         }
 
-        public Task<object> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken)
+        public Task<List<EntSalesInvRoutingDetails>> GetEntSalesInvRoutingByCoyId(string supplierAccountingCompanyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
+            return this.Get<List<EntSalesInvRoutingDetails>>("api/v1/SSFinanceAPI/GetEntSalesInvRoutingByCoyId?supplierAccountingCompanyId={0}", cancellationToken, QueryString.Value(supplierAccountingCompanyId));
         }
 
         public Task<PagedResponse<List<SalesLedgerGroupDetail>>> GetEntSalesLedgerGroup(SalesLedgerInvPagedRequest pagedReq, CancellationToken cancellationToken)
@@ -436,9 +436,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<List<HOBBillingLinesByHBIIdResponse>, HOBBillingLinesByHBIIdReq>("api/v1/SSFinanceAPI/GetHOBBillingLinesByHBIId", req, cancellationToken);
         }
 
-        public Task<object> GetHOBDescOrder(string identifier, CancellationToken cancellationToken)
+        public Task<List<HOBDescDetail>> GetHOBDescOrder(string identifier, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetHOBDescOrder?identifier={0}", cancellationToken, QueryString.Value(identifier));
+            return this.Get<List<HOBDescDetail>>("api/v1/SSFinanceAPI/GetHOBDescOrder?identifier={0}", cancellationToken, QueryString.Value(identifier));
         }
 
         public Task<string> GetHobCrewDetailsReport(object request, CancellationToken cancellationToken)
@@ -476,9 +476,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<MasterTemplateListResponse>>, object>("api/v1/SSFinanceAPI/GetMasterTemplateList", masterTemplateListRequest, cancellationToken);
         }
 
-        public Task<object> GetMissingRateDetails(string coyId, CancellationToken cancellationToken)
+        public Task<List<MissingRateResponse>> GetMissingRateDetails(string coyId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSFinanceAPI/GetMissingRateDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
+            return this.Get<List<MissingRateResponse>>("api/v1/SSFinanceAPI/GetMissingRateDetails?coyId={0}", cancellationToken, QueryString.Value(coyId));
         }
 
         public Task<List<AccountingCompanyPreview>> GetParentAccCompanysForUser(AccountingCompanySearchRequest request, CancellationToken cancellationToken)
@@ -496,9 +496,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<PagedResponse<List<RNRAndHOBDetailsResponse>>, RNRAndHOBDetailsPagedRequest>("api/v1/SSFinanceAPI/GetRNRAndHOBDetailsPaged", rnrHobRequest, cancellationToken);
         }
 
-        public Task<object> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<RNRAndHOBSummaryResponse>>> GetRNRAndHOBSummaryPaged(object rnrSummaryRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSFinanceAPI/GetRNRAndHOBSummaryPaged", rnrSummaryRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<RNRAndHOBSummaryResponse>>, object>("api/v1/SSFinanceAPI/GetRNRAndHOBSummaryPaged", rnrSummaryRequest, cancellationToken);
         }
 
         public Task<PagedResponse<List<RelatedAccountingCompanyResponse>>> GetRelatedAccountingCompanyDetails(RelatedAccountingCompanyRequest searchRequest, CancellationToken cancellationToken)
