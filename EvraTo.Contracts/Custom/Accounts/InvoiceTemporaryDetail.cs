@@ -9,5 +9,11 @@ namespace EvraTo.Contracts.Custom.Accounts
         public string AccountId { get; set; }
         [DataMember]
         public decimal Amount { get; set; }
+        [DataMember]
+        public string IndCoyId { get; set; }
+        [DataMember]
+        public string IndCoyIdName { get; set; }
+        [DataMember]
+        public decimal? BaseAmount { get; set; }
     }
 }

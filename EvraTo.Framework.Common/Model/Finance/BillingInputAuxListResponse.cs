@@ -39,5 +39,27 @@ namespace EvraTo.Framework.Common.Model.Finance
         public string HBA_Id { get; set; }
         [DataMember]
         public string HBI_Id { get; set; }
+        [DataMember]
+        public bool? IsAUO { get; set; }
+        [DataMember]
+        public bool? IsAuxGen1 { get; set; }
+        [DataMember]
+        public bool? IsAuxGen2 { get; set; }
+        [DataMember]
+        public bool? IsAuxGen3 { get; set; }
+        [DataMember]
+        public bool? IsAuxVessel { get; set; }
+        [DataMember]
+        public bool? IsHFMC1 { get; set; }
+        [DataMember]
+        public bool? IsHFMC3 { get; set; }
+        [DataMember]
+        public bool? IsNationality { get; set; }
+        [DataMember]
+        public bool? IsRank { get; set; }
+        [DataMember]
+        public bool? IsSeasonal { get; set; }
+        [DataMember]
+        public bool? IsVessel { get; set; }
     }
 }

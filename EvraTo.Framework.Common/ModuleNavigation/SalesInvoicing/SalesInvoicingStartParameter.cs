@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Gets or sets Filter.
         /// </summary>
-        public object Filter { get; set; }
+        public SalesInvoicingStartFilter Filter { get; set; } = new SalesInvoicingStartFilter();
     }
 }

@@ -1,6 +1,7 @@
 namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.SalesInvoiceTemplate
 {
     using System;
+    using EvraTo.Framework.Common.Extensions;
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
