@@ -33,17 +33,17 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public decimal? Amount { get; set; }
         [DataMember]
-        public string AmountInEuro { get; set; }
+        public decimal? AmountInEuro { get; set; }
         [DataMember]
-        public string AmountInUsd { get; set; }
+        public decimal? AmountInUsd { get; set; }
         [DataMember]
-        public string Attribute { get; set; }
+        public int Attribute { get; set; }
         [DataMember]
         public decimal? BaseAmount { get; set; }
         [DataMember]
         public string ChartCurId { get; set; }
         [DataMember]
-        public string CurrType { get; set; }
+        public int CurrType { get; set; }
         [DataMember]
         public string CurrencyId { get; set; }
         [DataMember]
@@ -59,7 +59,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string General3 { get; set; }
         [DataMember]
-        public string GoodsOrServicesIndicator { get; set; }
+        public byte? GoodsOrServicesIndicator { get; set; }
         [DataMember]
         public decimal? HeaderCurrencyAmount { get; set; }
         [DataMember]
@@ -77,7 +77,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public int? LineNumber { get; set; }
         [DataMember]
-        public string MultipliedBy { get; set; }
+        public decimal? MultipliedBy { get; set; }
         [DataMember]
         public string Nationality { get; set; }
         [DataMember]
@@ -99,7 +99,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         [DataMember]
         public string UnitOfMeasure { get; set; }
         [DataMember]
-        public string Vatable { get; set; }
+        public byte? Vatable { get; set; }
         [DataMember]
         public string Vessel { get; set; }
         [DataMember]

@@ -9,7 +9,7 @@ namespace EvraTo.Contracts.Custom.Accounts
     public class SalesInvoiceSaveRequest
     {
         [DataMember]
-        public string InvoiceTemporaryDetail { get; set; }
+        public List<InvoiceDetailTemporaryMain> InvoiceTemporaryDetail { get; set; }
         [DataMember]
         public InvoiceHeaderTemporaryMain InvoiceTemporaryHeader { get; set; }
         [DataMember]

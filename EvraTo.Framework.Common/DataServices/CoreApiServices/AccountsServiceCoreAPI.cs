@@ -192,9 +192,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/CreateVesselSalesInvoiceMemo", request, cancellationToken);
         }
 
-        public Task<ShipSureDocumentDownloadResponse> DeleteBasicServiceItem(object request, CancellationToken cancellationToken)
+        public Task<bool> DeleteBasicServiceItem(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ShipSureDocumentDownloadResponse, object>("api/v1/AccountsAPI/DeleteBasicServiceItem", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/AccountsAPI/DeleteBasicServiceItem", request, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeleteComparatorInvoice(object invoiceId, CancellationToken cancellationToken)

@@ -187,7 +187,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/AccountsAPI/DeleteBasicServiceItem
         /// </summary>
-        Task<ShipSureDocumentDownloadResponse> DeleteBasicServiceItem(object request, CancellationToken cancellationToken);
+        Task<bool> DeleteBasicServiceItem(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/AccountsAPI/DeleteComparatorInvoice

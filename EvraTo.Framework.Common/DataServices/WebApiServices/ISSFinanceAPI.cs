@@ -601,7 +601,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc
         /// </summary>
-        Task<ShipSureDocumentDownloadResponse> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken);
+        Task<bool> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSFinanceAPI/SaveAutoMasterInvoice

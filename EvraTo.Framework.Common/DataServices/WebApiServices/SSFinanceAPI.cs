@@ -606,9 +606,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveAPSBankFileVoucherMapping", request, cancellationToken);
         }
 
-        public Task<ShipSureDocumentDownloadResponse> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken)
+        public Task<bool> SaveAutoMasterInvPeriodDesc(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ShipSureDocumentDownloadResponse, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc", request, cancellationToken);
+            return this.PostAsJSon<bool, object>("api/v1/SSFinanceAPI/SaveAutoMasterInvPeriodDesc", request, cancellationToken);
         }
 
         public Task<SaveAutoMasterInvoiceRequest> SaveAutoMasterInvoice(SaveAutoMasterInvoiceRequest request, CancellationToken cancellationToken)

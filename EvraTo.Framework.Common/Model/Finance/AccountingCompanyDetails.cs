@@ -8,6 +8,6 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string CoyId { get; set; }
         [DataMember]
-        public string CoyEntityAPValid { get; set; }
+        public bool? CoyEntityAPValid { get; set; }
     }
 }

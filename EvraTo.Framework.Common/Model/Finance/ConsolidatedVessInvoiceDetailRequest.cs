@@ -9,7 +9,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string AccountId { get; set; }
         [DataMember]
-        public string Attribute { get; set; }
+        public int Attribute { get; set; }
         [DataMember]
         public string CurrencyId { get; set; }
         [DataMember]
@@ -23,19 +23,19 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string InvId { get; set; }
         [DataMember]
-        public string Invline { get; set; }
+        public int Invline { get; set; }
         [DataMember]
-        public string LineItemBase { get; set; }
+        public decimal? LineItemBase { get; set; }
         [DataMember]
         public DateTime? LineItemDate { get; set; }
         [DataMember]
         public string LineItemDesc { get; set; }
         [DataMember]
-        public string LineItemEur { get; set; }
+        public decimal? LineItemEur { get; set; }
         [DataMember]
-        public string LineItemHcur { get; set; }
+        public decimal? LineItemHcur { get; set; }
         [DataMember]
-        public string LineItemLocal { get; set; }
+        public decimal? LineItemLocal { get; set; }
         [DataMember]
         public decimal? LineItemQty { get; set; }
         [DataMember]
@@ -47,9 +47,9 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string LineItemUom { get; set; }
         [DataMember]
-        public string LineItemUsd { get; set; }
+        public decimal? LineItemUsd { get; set; }
         [DataMember]
-        public string MultipliedBy { get; set; }
+        public decimal? MultipliedBy { get; set; }
         [DataMember]
         public decimal? TaxAmount { get; set; }
         [DataMember]

@@ -10,7 +10,7 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public List<ConsolidatedVessInvoiceDetailRequest> ConsolidatedVessInvoiceDetailTemporaries { get; set; }
         [DataMember]
-        public string Attribute { get; set; }
+        public int Attribute { get; set; }
         [DataMember]
         public string BankDetailId { get; set; }
         [DataMember]
@@ -36,17 +36,17 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public string InvoiceCreditNoteReasonCategoryId { get; set; }
         [DataMember]
-        public int? InvoiceCustomerRefNumber { get; set; }
+        public string InvoiceCustomerRefNumber { get; set; }
         [DataMember]
         public DateTime InvoiceDate { get; set; }
         [DataMember]
-        public string InvoiceDetailLinesIndIdToDelete { get; set; }
+        public List<string> InvoiceDetailLinesIndIdToDelete { get; set; }
         [DataMember]
         public string NoteDescription { get; set; }
         [DataMember]
-        public string PaymentTerm { get; set; }
+        public int PaymentTerm { get; set; }
         [DataMember]
-        public string ReversedInvoiceAttribute { get; set; }
+        public int? ReversedInvoiceAttribute { get; set; }
         [DataMember]
         public string ReversedInvoiceId { get; set; }
         [DataMember]

@@ -1,5 +1,5 @@
-using System.Collections.Generic;
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Finance
@@ -62,6 +62,6 @@ namespace EvraTo.Framework.Common.Model.Finance
         [DataMember]
         public List<ConsolidatedVessInvoiceDetailResponse> ConsolidatedVessInvoiceDetailTemporaries { get; set; }
         [DataMember]
-        public string InvoiceDetailLinesIndIdToDelete { get; set; }
+        public List<string> InvoiceDetailLinesIndIdToDelete { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Finance
@@ -6,6 +7,6 @@ namespace EvraTo.Framework.Common.Model.Finance
     public class DeleteVesselBasicServiceItemRequest
     {
         [DataMember]
-        public string VbsIds { get; set; }
+        public List<string> VbsIds { get; set; }
     }
 }

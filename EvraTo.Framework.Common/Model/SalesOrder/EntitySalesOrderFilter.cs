@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.Model.SalesOrder
         [DataMember]
         public string StageId { get; set; }
         [DataMember]
-        public string StatusIds { get; set; }
+        public List<string> StatusIds { get; set; }
         [DataMember]
         public string Title { get; set; }
         [DataMember]

@@ -7,11 +7,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
     /// </summary>
     public partial class ShippingOrderLineResponseViewModel
     {
-        private string _productName;
-        private string _productCategory;
-        private string _referenceNumber;
-        private string _unitId;
-
         public string SorId
         {
             get { return Entity?.SorId; }

@@ -11,8 +11,6 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
     /// </summary>
     public partial class GetCustGroupAccMappingResponseViewModel
     {
-        private List<GetCustGroupAccMappingResponseViewModel> _accountList;
-
         /// <summary>
         /// Wraps a loaded mapping; chhId restricts the account lookup to one chart and coyId is
         /// passed to every auxiliary request.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.DataServices.Shared.Contracts.Modules.Accounts
@@ -8,6 +9,6 @@ namespace EvraTo.DataServices.Shared.Contracts.Modules.Accounts
         [DataMember]
         public string AccountingCompanyId { get; set; }
         [DataMember]
-        public string InvoiceIds { get; set; }
+        public List<string> InvoiceIds { get; set; }
     }
 }

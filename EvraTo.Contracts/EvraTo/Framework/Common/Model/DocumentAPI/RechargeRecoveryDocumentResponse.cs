@@ -15,7 +15,7 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public bool IsCloudDoc { get; set; }
         [DataMember]
-        public string CloudDocSize { get; set; }
+        public int CloudDocSize { get; set; }
         [DataMember]
         public string EtxId { get; set; }
         [DataMember]
