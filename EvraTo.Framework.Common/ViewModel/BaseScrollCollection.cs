@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.ViewModel
         private readonly bool _autoSelect;
         private object _parameter;
         private string _searchText;
-        private T _previousSelectedItem;
+        protected T _previousSelectedItem;
         private bool _autoPage;
         private bool _isAllPagesLoaded;
         private bool _isFilteringEnabled;

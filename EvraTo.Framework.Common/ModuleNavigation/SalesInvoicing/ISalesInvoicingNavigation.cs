@@ -6,6 +6,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
     public interface ISalesInvoicingNavigation
     {
         /// <summary>
+        /// Opens the view AddCustGenerateBillingDialogView stands for.
+        /// </summary>
+        void AddCustGenerateBillingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
+
+        /// <summary>
         /// Opens the view AddCustGroupMaintainerDialogView stands for.
         /// </summary>
         void AddCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value);
@@ -151,6 +156,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         void CreateMasterInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5);
 
         /// <summary>
+        /// Opens the view CreateMemoDialog stands for.
+        /// </summary>
+        void CreateMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag);
+
+        /// <summary>
         /// Opens the view CreateRechargeRecoveryDialog stands for.
         /// </summary>
         void CreateRechargeRecoveryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview accountingCompanyPreview, string text);
@@ -163,7 +173,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view CreateSalesInvoiceWizard stands for.
         /// </summary>
-        void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2, bool flag3 = default);
+        void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2 = default, bool flag3 = default);
 
         /// <summary>
         /// Opens the view CreateVesConsReverseAndCreditNoteDialogView stands for.
@@ -183,7 +193,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view CreateVesselSalesInvoiceView stands for.
         /// </summary>
-        void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value);
+        void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value = default);
 
         /// <summary>
         /// Opens the view CreateVesselSalesMemoDialog stands for.
@@ -388,7 +398,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view NavigateToInvoiceOperationsView stands for.
         /// </summary>
-        void NavigateToInvoiceOperationsView(object value);
+        void NavigateToInvoiceOperationsView(object value = default);
 
         /// <summary>
         /// Opens the view NavigateToManageDescriptionOrderView stands for.
@@ -413,7 +423,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// <summary>
         /// Opens the view OpenCreateEntityQuotation stands for.
         /// </summary>
-        void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value);
+        void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value = default);
 
         /// <summary>
         /// Opens the view OpenVesselAddEditCopyBasicLineItemDialogView stands for.
@@ -449,6 +459,11 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         /// Opens the view SalesOrderNavigateInvoiceSearch stands for.
         /// </summary>
         void SalesOrderNavigateInvoiceSearch();
+
+        /// <summary>
+        /// Opens the view ScheduleDateInvoiceDialog stands for.
+        /// </summary>
+        void ScheduleDateInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items);
 
         /// <summary>
         /// Opens the view ScheduleInvoiceDialog stands for.

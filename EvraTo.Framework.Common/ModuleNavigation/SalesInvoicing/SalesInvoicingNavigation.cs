@@ -16,6 +16,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void AddCustGenerateBillingDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(AddCustGenerateBillingDialogView), navigationContext, items);
+        }
+
+        /// <inheritdoc />
         public void AddCustGroupMaintainerDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
             Navigate(nameof(AddCustGroupMaintainerDialogView), navigationContext, value);
@@ -190,6 +196,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
+        public void CreateMemoDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
+        {
+            Navigate(nameof(CreateMemoDialog), navigationContext, text, text2, flag);
+        }
+
+        /// <inheritdoc />
         public void CreateRechargeRecoveryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AccountingCompanyPreview accountingCompanyPreview, string text)
         {
             Navigate(nameof(CreateRechargeRecoveryDialog), navigationContext, accountingCompanyPreview, text);
@@ -202,7 +214,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2, bool flag3 = default)
+        public void CreateSalesInvoiceWizard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, string text5, string text6, bool flag, bool flag2 = default, bool flag3 = default)
         {
             Navigate(nameof(CreateSalesInvoiceWizard), navigationContext, text, text2, text3, text4, text5, text6, flag, flag2, flag3);
         }
@@ -226,7 +238,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value)
+        public void CreateVesselSalesInvoiceView(System.Collections.Generic.Dictionary<string, object> items, object value = default)
         {
             Navigate(nameof(CreateVesselSalesInvoiceView), items, value);
         }
@@ -472,7 +484,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void NavigateToInvoiceOperationsView(object value)
+        public void NavigateToInvoiceOperationsView(object value = default)
         {
             Navigate(nameof(NavigateToInvoiceOperationsView), value);
         }
@@ -502,7 +514,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         }
 
         /// <inheritdoc />
-        public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value)
+        public void OpenCreateEntityQuotation(System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback, object value = default)
         {
             Navigate(nameof(OpenCreateEntityQuotation), items, callback, value);
         }
@@ -547,6 +559,12 @@ namespace EvraTo.Framework.Common.ModuleNavigation.SalesInvoicing
         public void SalesOrderNavigateInvoiceSearch()
         {
             Navigate(nameof(SalesOrderNavigateInvoiceSearch));
+        }
+
+        /// <inheritdoc />
+        public void ScheduleDateInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
+        {
+            Navigate(nameof(ScheduleDateInvoiceDialog), navigationContext, items);
         }
 
         /// <inheritdoc />

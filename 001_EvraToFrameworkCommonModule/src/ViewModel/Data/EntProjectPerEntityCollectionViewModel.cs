@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModelBase.Accounting;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data {
@@ -20,10 +21,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data {
         private List<string> _status;
         public string CoyId {
             get { return this._coyId; }
+            set { this._coyId = value; }
         }
         public List<string> Status {
             get { return this._status; }
+            set { this._status = value; }
         }
+        public EntProjectPerEntityCollectionViewModel(INavigationContext navigationContext) : base(navigationContext) {
+        }
+
         protected override async Task<ScrollResult<List<EvraTo.Framework.Common.Module.ViewModelBase.Accounting.EntityProjectDetailsResponseViewModel>>> GetItems(PagedRequest request, CancellationToken token) {
             // Starts as an empty response so a cancelled call still has a value to test below; its
             // null Result sends the method to the empty result.

@@ -9,6 +9,7 @@ using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.Purchasing;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data {
@@ -23,16 +24,23 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data {
         private DateTime? _toDate;
         public string CoyId {
             get { return this._coyId; }
+            set { this._coyId = value; }
         }
         public string PrjId {
             get { return this._prjId; }
+            set { this._prjId = value; }
         }
         public DateTime? FromDate {
             get { return this._fromDate; }
+            set { this._fromDate = value; }
         }
         public DateTime? ToDate {
             get { return this._toDate; }
+            set { this._toDate = value; }
         }
+        public EntProjectPurchOrderCollectionViewModel(INavigationContext navigationContext) : base(navigationContext) {
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<EntProjectPurchaseOrderResponseViewModel>>>> GetItems(PagedRequest request, CancellationToken token) {
             // Starts as an empty response whose Result is null, so a cancellation makes the method
             // return the empty page.

@@ -8,6 +8,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 
 namespace EvraTo.Framework.Common.Module.ViewModel.Data {
@@ -24,20 +25,27 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data {
         private DateTime? _toDate;
         public string CoyId {
             get { return this._coyId; }
+            set { this._coyId = value; }
         }
         public string StageId {
             get { return this._stageId; }
-
+            set { this._stageId = value; }
         }
         public string PrjId {
             get { return this._prjId; }
+            set { this._prjId = value; }
         }
         public DateTime? FromDate {
             get { return this._fromDate; }
+            set { this._fromDate = value; }
         }
         public DateTime? ToDate {
             get { return this._toDate; }
+            set { this._toDate = value; }
         }
+        public EntProjectSalesOrderCollectionViewModel(INavigationContext navigationContext) : base(navigationContext) {
+        }
+
         protected override async Task<ScrollResult<List<BaseScrollItem<EntProjectSalesOrderResponseViewModel>>>> GetItems(PagedRequest request, CancellationToken token) {
             // Starts as an empty response so a cancelled call makes the method return the empty
             // page.

@@ -327,7 +327,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
 		/// assignments counting as user edits.
 		/// </summary>
 		public CoyLegalCompanyDetailsResponseViewModel(CoyLegalCompanyDetailsResponseV2 entity, INavigationContext context, bool isStartMarkingDirty)
-			: base(entity, context, isReadOnly: false, isStartMarkingDirty, isAddValidationRules: true)
+			: base(entity, context, isNew: false, isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnInitialised();
 		}
@@ -340,7 +340,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         }
 
 		public CoyLegalCompanyDetailsResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
-			: base(new CoyLegalCompanyDetailsResponseV2(), context, isReadOnly: true, isStartMarkingDirty: isStartMarkingDirty, isAddValidationRules: true)
+			: base(new CoyLegalCompanyDetailsResponseV2(), context, isNew: true, isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
 		{
 			OnInitialised();
 		}

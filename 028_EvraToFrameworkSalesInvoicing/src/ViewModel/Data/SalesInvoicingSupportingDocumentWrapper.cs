@@ -184,7 +184,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         /// <summary>
         /// This constructor used for design time view model
         /// </summary>
-        public SalesInvoicingSupportingDocumentWrapper() : base(Services.Default.NavigationContext.DesignContext())
+        public SalesInvoicingSupportingDocumentWrapper() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
         }
 

@@ -175,9 +175,18 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         #endregion
 
         #region Constructors and Destructor
-        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context) : this(entity, context, true)
+        /// <summary>
+        /// isReadOnly marks a count row that is only shown, never edited.
+        /// </summary>
+        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context, bool isReadOnly = false) : this(entity, context, true)
         {
+            IsReadOnly = isReadOnly;
         }
+
+        /// <summary>
+        /// Whether the row is only shown, never edited.
+        /// </summary>
+        public bool IsReadOnly { get; private set; }
 
         /// <summary>
         /// The slices are built after the base constructor has assigned Entity, because

@@ -228,9 +228,18 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         #endregion
 
         #region Constructors and Destructor
-        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context) : this(entity, context, true)
+        /// <summary>
+        /// isReadOnly marks a count row that is only shown, never edited.
+        /// </summary>
+        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context, bool isReadOnly = false) : this(entity, context, true)
         {
+            IsReadOnly = isReadOnly;
         }
+
+        /// <summary>
+        /// Whether the row is only shown, never edited.
+        /// </summary>
+        public bool IsReadOnly { get; private set; }
 
         /// <summary>
         /// OnInitialised needs Entity to be assigned, so it runs after the base constructor.

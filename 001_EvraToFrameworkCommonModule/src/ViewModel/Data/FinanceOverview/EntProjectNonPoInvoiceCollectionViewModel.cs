@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared.Contracts;
 using EvraTo.Framework.Common.Model.Common;
 using EvraTo.Framework.Common.Model.SalesOrder;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using System.Linq;
 
@@ -28,6 +29,39 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data.FinanceOverview
         /// </summary>
         private System.DateTime? _fromDate;
         private System.DateTime? _toDate;
+
+        public string CoyId
+        {
+            get { return this._coyId; }
+            set { this._coyId = value; }
+        }
+
+        public string PrjId
+        {
+            get { return this._prjId; }
+            set { this._prjId = value; }
+        }
+
+        public System.DateTime? FromDate
+        {
+            get { return this._fromDate; }
+            set { this._fromDate = value; }
+        }
+
+        public System.DateTime? ToDate
+        {
+            get { return this._toDate; }
+            set { this._toDate = value; }
+        }
+
+        public EntProjectNonPoInvoiceCollectionViewModel(INavigationContext navigationContext)
+
+            : base(navigationContext)
+
+        {
+
+        }
+
 
         protected async override Task<ScrollResult<List<BaseScrollItem<EntProjectNonPoInvoiceResponseViewModel>>>> GetItems(PagedRequest request, CancellationToken token)
         {

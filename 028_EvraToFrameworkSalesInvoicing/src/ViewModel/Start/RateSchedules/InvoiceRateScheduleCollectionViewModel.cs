@@ -39,7 +39,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.RateSchedules
 
         private List<TableAttribute> _listOfAttribute = null;
 
-        public InvoiceRateScheduleCollectionViewModel(): base(Default.NavigationContext.DesignContext(), string.Empty)
+        public InvoiceRateScheduleCollectionViewModel(): base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), string.Empty)
         {
             
         }

@@ -35,7 +35,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.EntitySalesOrders.Audi
             Messenger.Default.Register<bool>(this, "RefreshLogsTab", RefreshLogs);
         }
         public EntitySalesOrdersAuditLogsTabViewModel()
-              : base(Default.NavigationContext.DesignContext(), "LOGS", false)
+              : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "LOGS", false)
         {
 
         }

@@ -92,7 +92,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Sale
 
         #region Contructor
 
-        public SalesInvoiceAuditTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "LOGS", false)
+        public SalesInvoiceAuditTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "LOGS", false)
         {
             if (IsInDesignMode)
             {

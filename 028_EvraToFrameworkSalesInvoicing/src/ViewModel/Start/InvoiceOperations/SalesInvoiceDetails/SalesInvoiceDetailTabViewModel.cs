@@ -33,7 +33,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Sale
         }
         #endregion Properties
 
-        public SalesInvoiceDetailTabViewModel() : base(Services.Default.NavigationContext.DesignContext(), "DETAILS", false)
+        public SalesInvoiceDetailTabViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), "DETAILS", false)
         {
         }
 

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.InvoiceOperations.Sale
             Initialise();
         }
 
-        public SalesInvoiceMainDialogDetailViewModel() : base(Services.Default.NavigationContext.DesignContext())
+        public SalesInvoiceMainDialogDetailViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             Initialise();
         }

@@ -199,10 +199,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Start.VesselSalesInvoicing.V
                         BatchId = "SOLTADOR00007896",
                         BatchCreationTime = DateTime.Now
                     },
-                    Services.Default.NavigationContext.DesignContext()
+                    EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext()
                     );
                 TotalRequest = 3;
-                FailedList = new SpecialisedObservableCollection<IssueInvoiceFailedDataViewModel>(Services.Default.NavigationContext.DesignContext());
+                FailedList = new SpecialisedObservableCollection<IssueInvoiceFailedDataViewModel>(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext());
             }
         }
 
