@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         private string _displayText;
         private SpecialisedObservableCollection<ApplicableForRateScheduleResponseViewModel> _childList;
         private bool _isRowVisible;
+
+        /// <summary>
+        /// Whether the row shows in the applicable-for grid.
+        /// </summary>
+        public bool IsRowVisible
+        {
+            get { return _isRowVisible; }
+            set { Set(() => IsRowVisible, ref _isRowVisible, value); }
+        }
         private string _rechargeRecoveryTooltipText;
         private string _invoiceIssuingTooltipText;
         private bool _isRechargePrecoding;

@@ -29,6 +29,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		private bool _isAccountTypeSingleCurrency = false;
 
+		/// <summary>
+		/// Whether the line's account is kept in a single currency.
+		/// </summary>
+		public bool IsAccountTypeSingleCurrency
+		{
+			get { return _isAccountTypeSingleCurrency; }
+			set { Set(() => IsAccountTypeSingleCurrency, ref _isAccountTypeSingleCurrency, value); }
+		}
+
 
         /// <summary>
         /// Each wrapped property follows one pattern: with no Entity the getter returns the type's

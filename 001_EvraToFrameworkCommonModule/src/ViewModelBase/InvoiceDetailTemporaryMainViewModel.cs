@@ -1077,6 +1077,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase {
         
         System.Nullable<bool> _isTaxLine;
 
+        /// <summary>
+        /// Whether the line carries the invoice's tax.
+        /// </summary>
+        public System.Nullable<bool> IsTaxLine
+        {
+            get { return _isTaxLine; }
+            set { Set(() => IsTaxLine, ref _isTaxLine, value); }
+        }
+
         System.Nullable<decimal> _maxDiscountAmount;
         
         bool _isLineTotalNeg;

@@ -190,6 +190,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         bool _isActive = true;
         bool _isHOBRates = true;
 
+        /// <summary>
+        /// Whether the schedule is active; a new schedule starts active.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set { Set(() => IsActive, ref _isActive, value); }
+        }
+
         #region Constructors
 
         /// <summary>

@@ -233,5 +233,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         public InvoiceTaskBatchResponseViewModel()
         {
         }
+
+        public string AccountingCompanyId
+        {
+            get { return Entity != null ? Entity.AccountingCompanyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.AccountingCompanyId, value))
+                    {
+                        Entity.AccountingCompanyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => AccountingCompanyId);
+                }
+            }
+        }
     }
 }

@@ -19,6 +19,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private bool _isAccountTypeSingleCurrency;
         private UnitOfMeasureMain _selectedUnitOfMeasure;
+
+        /// <summary>
+        /// Whether the line's account is kept in a single currency.
+        /// </summary>
+        public bool IsAccountTypeSingleCurrency
+        {
+            get { return _isAccountTypeSingleCurrency; }
+            set { Set(() => IsAccountTypeSingleCurrency, ref _isAccountTypeSingleCurrency, value); }
+        }
+
+        /// <summary>
+        /// The unit of measure picked for the line; picking one writes its description to
+        /// UnitOfMeasure.
+        /// </summary>
+        public UnitOfMeasureMain SelectedUnitOfMeasure
+        {
+            get { return _selectedUnitOfMeasure; }
+            set
+            {
+                if (Set(() => SelectedUnitOfMeasure, ref _selectedUnitOfMeasure, value) && value != null)
+                {
+                    UnitOfMeasure = value.UnitOfMeasureDesciption;
+                }
+            }
+        }
         #endregion
 
 

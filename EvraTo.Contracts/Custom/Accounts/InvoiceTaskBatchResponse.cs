@@ -26,5 +26,7 @@ namespace EvraTo.Contracts.Custom.Accounts
         public string BatchProcessPaymentBankName { get; set; }
         [DataMember]
         public string BatchProcessStatusId { get; set; }
+        [DataMember]
+        public string AccountingCompanyId { get; set; }
     }
 }

@@ -207,5 +207,39 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders
         public SalesOrderCustomerDetailViewModel()
         {
         }
+
+        public string CustCoyId
+        {
+            get { return Entity != null ? Entity.CustCoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.CustCoyId, value))
+                    {
+                        Entity.CustCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CustCoyId);
+                }
+            }
+        }
+
+        public string CustOrderNumber
+        {
+            get { return Entity != null ? Entity.CustOrderNumber : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.CustOrderNumber, value))
+                    {
+                        Entity.CustOrderNumber = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => CustOrderNumber);
+                }
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 #region Using
 
+using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
@@ -169,6 +170,23 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 		// important for XAML designer
 		public CustGroupMappedResponseViewModel()
 		{
+		}
+
+		public string GcmId
+		{
+			get { return Entity != null ? Entity.GcmId : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.GcmId, value))
+					{
+						Entity.GcmId = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => GcmId);
+				}
+			}
 		}
 	}
 }

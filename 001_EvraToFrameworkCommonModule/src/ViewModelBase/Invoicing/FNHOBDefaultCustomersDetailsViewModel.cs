@@ -1,5 +1,6 @@
 #region Using
 
+using System;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -225,5 +226,22 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
 		public FNHOBDefaultCustomersDetailsViewModel()
 		{
 		}
-	}
+
+        public string SupplierCoyId
+        {
+            get { return Entity != null ? Entity.SupplierCoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.SupplierCoyId, value))
+                    {
+                        Entity.SupplierCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SupplierCoyId);
+                }
+            }
+        }
+    }
 }

@@ -137,6 +137,27 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
             }
         }
 
+        public string GchId
+        {
+            get
+            {
+                return (Entity == null) ? default(string) : Entity.GchId;
+            }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!(Object.Equals(Entity.GchId, value)))
+                    {
+                        Entity.GchId = value;
+                        this.AddConditionalIsDirty();
+                    }
+
+                    RaisePropertyChanged(() => GchId);
+                }
+            }
+        }
+
         public string GcdId
         {
             get
