@@ -188,6 +188,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// The same wrapper with the context given first.
+        /// </summary>
+        public EntityRechargeRecoverySummaryResultViewModel(INavigationContext context, EntityRechargeRecoverySummaryResult entity)
+            : this(entity, context, true)
+        {
+        }
+
+        public EntityRechargeRecoverySummaryResultViewModel(INavigationContext context, EntityRechargeRecoverySummaryResult entity, bool isStartMarkingDirty)
+            : this(entity, context, isStartMarkingDirty)
+        {
+        }
+
         // important for XAML designer
         public EntityRechargeRecoverySummaryResultViewModel()
         {

@@ -239,5 +239,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         #endregion Methods
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceReasonCategoryResponseViewModel(InvoiceReasonCategoryResponse entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceReasonCategoryResponseViewModel(InvoiceReasonCategoryResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public InvoiceReasonCategoryResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceReasonCategoryResponseViewModel()
+        {
+        }
     }
 }

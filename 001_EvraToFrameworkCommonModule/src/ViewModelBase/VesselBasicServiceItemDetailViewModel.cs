@@ -390,6 +390,19 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        /// <summary>
+        /// The same wrapper with the context given first.
+        /// </summary>
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context, VesselBasicServiceItemDetail entity)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context, VesselBasicServiceItemDetail entity, bool isStartMarkingDirty)
+            : this(entity, context, isStartMarkingDirty)
+        {
+        }
+
         // important for XAML designer
         public VesselBasicServiceItemDetailViewModel()
         {

@@ -1203,7 +1203,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapEntPurchaseSpareComponent
         /// </summary>
-        Task<object> MapEntPurchaseSpareComponent(object req, CancellationToken cancellationToken);
+        Task<UpdateResponse<MapEntSpareComponent>> MapEntPurchaseSpareComponent(object req, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/PurchasingAPI/MapTOMCategoryListToRole

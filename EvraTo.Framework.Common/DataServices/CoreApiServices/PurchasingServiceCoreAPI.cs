@@ -1209,9 +1209,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<ValidateCatalogueResponse>>, MapCatalogueItemAndInventoryRequest>("api/v1/PurchasingAPI/MapCatalogueItemAndInventory", request, cancellationToken);
         }
 
-        public Task<object> MapEntPurchaseSpareComponent(object req, CancellationToken cancellationToken)
+        public Task<UpdateResponse<MapEntSpareComponent>> MapEntPurchaseSpareComponent(object req, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/PurchasingAPI/MapEntPurchaseSpareComponent", req, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<MapEntSpareComponent>, object>("api/v1/PurchasingAPI/MapEntPurchaseSpareComponent", req, cancellationToken);
         }
 
         public Task<bool> MapTOMCategoryListToRole(MapTOMCategoryListToRoleRequest request, CancellationToken cancellationToken)

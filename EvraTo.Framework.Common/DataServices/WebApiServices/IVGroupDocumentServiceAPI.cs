@@ -7,6 +7,7 @@ using EvraTo.DataServices.Shared;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -123,7 +124,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/VGroupDocumentAPI/GetVesselSalesInvoiceTemplateLogo
         /// </summary>
-        Task<object> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken);
+        Task<ShipSureDocumentDownloadDetailResponse> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UpdateCloudDocumentMetatdata
@@ -143,6 +144,6 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/VGroupDocumentAPI/UploadVesselSalesInvoiceTemplateLogo
         /// </summary>
-        Task<object> UploadVesselSalesInvoiceTemplateLogo(object request, CancellationToken cancellationToken);
+        Task<UploadDocumentResponse> UploadVesselSalesInvoiceTemplateLogo(object request, CancellationToken cancellationToken);
     }
 }

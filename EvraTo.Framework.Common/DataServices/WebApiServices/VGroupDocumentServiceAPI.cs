@@ -10,6 +10,7 @@ using EvraTo.Framework.Common.DataServiceContracts.Custom.Reporting;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.DataServices.ShipSure.DAL.TypedViewClasses;
 
 namespace EvraTo.Framework.Common.DataServices.WebApiServices
 {
@@ -128,9 +129,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<ImageSource>("api/v1/VGroupDocumentAPI/GetSalesInvoiceTemplateLogo?imageId={0}", cancellationToken, QueryString.Value(imageId));
         }
 
-        public Task<object> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken)
+        public Task<ShipSureDocumentDownloadDetailResponse> GetVesselSalesInvoiceTemplateLogo(object vtdId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/VGroupDocumentAPI/GetVesselSalesInvoiceTemplateLogo?vtdId={0}", cancellationToken, QueryString.Value(vtdId));
+            return this.Get<ShipSureDocumentDownloadDetailResponse>("api/v1/VGroupDocumentAPI/GetVesselSalesInvoiceTemplateLogo?vtdId={0}", cancellationToken, QueryString.Value(vtdId));
         }
 
         public Task<bool> UpdateCloudDocumentMetatdata(CloudFileRequestNew cloudFile, CancellationToken cancellationToken)
@@ -148,9 +149,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<bool, object>("api/v1/VGroupDocumentAPI/UploadCrewTemplate", crewDocumentRequest, cancellationToken);
         }
 
-        public Task<object> UploadVesselSalesInvoiceTemplateLogo(object request, CancellationToken cancellationToken)
+        public Task<UploadDocumentResponse> UploadVesselSalesInvoiceTemplateLogo(object request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VGroupDocumentAPI/UploadVesselSalesInvoiceTemplateLogo", request, cancellationToken);
+            return this.PostAsJSon<UploadDocumentResponse, object>("api/v1/VGroupDocumentAPI/UploadVesselSalesInvoiceTemplateLogo", request, cancellationToken);
         }
     }
 }

@@ -71,7 +71,7 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Hands the tab a new parameter; a selected tab reloads now, the others when next selected.
         /// The same parameter again still counts as a refresh.
         /// </summary>
-        public void NavigateRefresh(object parameter)
+        public virtual void NavigateRefresh(object parameter)
         {
             if (Equals(Parameter, parameter))
             {

@@ -175,13 +175,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         #endregion
 
         #region Constructors and Destructor
-        /// <summary>
-        /// isReadOnly marks a count row that is only shown, never edited.
-        /// </summary>
-        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context, bool isReadOnly = false) : this(entity, context, true)
+        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context) : this(entity, context, true)
         {
-            IsReadOnly = isReadOnly;
         }
+
 
         /// <summary>
         /// Whether the row is only shown, never edited.
@@ -192,8 +189,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         /// The slices are built after the base constructor has assigned Entity, because
         /// OnInitialised reads its counts directly.
         /// </summary>
-        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty = true, bool isReadOnly = false) : base(entity, context, false, isStartMarkingDirty)
         {
+            IsReadOnly = isReadOnly;
             OnInitialised();
         }
 

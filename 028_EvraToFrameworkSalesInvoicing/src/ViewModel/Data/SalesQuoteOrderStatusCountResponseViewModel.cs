@@ -228,13 +228,10 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         #endregion
 
         #region Constructors and Destructor
-        /// <summary>
-        /// isReadOnly marks a count row that is only shown, never edited.
-        /// </summary>
-        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context, bool isReadOnly = false) : this(entity, context, true)
+        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context) : this(entity, context, true)
         {
-            IsReadOnly = isReadOnly;
         }
+
 
         /// <summary>
         /// Whether the row is only shown, never edited.
@@ -244,8 +241,9 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         /// <summary>
         /// OnInitialised needs Entity to be assigned, so it runs after the base constructor.
         /// </summary>
-        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty = true, bool isReadOnly = false) : base(entity, context, false, isStartMarkingDirty)
         {
+            IsReadOnly = isReadOnly;
             OnInitialised();
         }
 

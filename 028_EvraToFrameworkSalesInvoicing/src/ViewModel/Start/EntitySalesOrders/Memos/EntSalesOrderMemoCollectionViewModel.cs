@@ -11,7 +11,6 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common;
 using EvraTo.Framework.Common.Messaging;
-using EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.EvraTo.Library;
 using EvraTo.Framework.Common.Module.ViewModelBase.EntitySalesOrders;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Resource.Resources;

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using EvraTo.DataServices.Shared.Enumerations.Document;
 
 namespace EvraTo.Framework.Common.Model.DocumentAPI
 {
@@ -9,9 +10,9 @@ namespace EvraTo.Framework.Common.Model.DocumentAPI
         [DataMember]
         public string DocumentId { get; set; }
         [DataMember]
-        public decimal? DocumentCategory { get; set; }
+        public DocumentCategory? DocumentCategory { get; set; }
         [DataMember]
-        public decimal? FileType { get; set; }
+        public DocumentFileType? FileType { get; set; }
         [DataMember]
         public bool IsCloudDoc { get; set; }
         [DataMember]
