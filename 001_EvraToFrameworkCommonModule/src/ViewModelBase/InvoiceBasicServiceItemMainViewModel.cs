@@ -29,6 +29,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 		/// </summary>
 		private bool _isAccountTypeSingleCurrency = false;
 
+		/// <summary>
+		/// Whether the line's account is kept in a single currency.
+		/// </summary>
+		public bool IsAccountTypeSingleCurrency
+		{
+			get { return _isAccountTypeSingleCurrency; }
+			set { Set(() => IsAccountTypeSingleCurrency, ref _isAccountTypeSingleCurrency, value); }
+		}
+
 
         /// <summary>
         /// Each wrapped property follows one pattern: with no Entity the getter returns the type's
@@ -549,6 +558,28 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 			base.Cleanup();
 		}	
 
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceBasicServiceItemMainViewModel(InvoiceBasicServiceItemMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
 
+        public InvoiceBasicServiceItemMainViewModel(InvoiceBasicServiceItemMain entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
+        public InvoiceBasicServiceItemMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceBasicServiceItemMainViewModel()
+        {
+        }
     }
 }

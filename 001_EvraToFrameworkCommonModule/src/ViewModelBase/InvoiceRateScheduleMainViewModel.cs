@@ -190,6 +190,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         bool _isActive = true;
         bool _isHOBRates = true;
 
+        /// <summary>
+        /// Whether the schedule is active; a new schedule starts active.
+        /// </summary>
+        public bool IsActive
+        {
+            get { return _isActive; }
+            set { Set(() => IsActive, ref _isActive, value); }
+        }
+
         #region Constructors
 
         /// <summary>
@@ -249,6 +258,24 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
                 _scheduleEndDate = value;
                 RaisePropertyChanged(() => ScheduleEndDate);
             }
+        }
+
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public InvoiceRateScheduleMainViewModel(InvoiceRateScheduleMain entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
+
+        public InvoiceRateScheduleMainViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        // important for XAML designer
+        public InvoiceRateScheduleMainViewModel()
+        {
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using EvraTo.Contracts.Custom.Accounts;
 using EvraTo.Contracts.DtoClasses;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
@@ -18,6 +19,31 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// </summary>
         private bool _isAccountTypeSingleCurrency;
         private UnitOfMeasureMain _selectedUnitOfMeasure;
+
+        /// <summary>
+        /// Whether the line's account is kept in a single currency.
+        /// </summary>
+        public bool IsAccountTypeSingleCurrency
+        {
+            get { return _isAccountTypeSingleCurrency; }
+            set { Set(() => IsAccountTypeSingleCurrency, ref _isAccountTypeSingleCurrency, value); }
+        }
+
+        /// <summary>
+        /// The unit of measure picked for the line; picking one writes its description to
+        /// UnitOfMeasure.
+        /// </summary>
+        public UnitOfMeasureMain SelectedUnitOfMeasure
+        {
+            get { return _selectedUnitOfMeasure; }
+            set
+            {
+                if (Set(() => SelectedUnitOfMeasure, ref _selectedUnitOfMeasure, value) && value != null)
+                {
+                    UnitOfMeasure = value.UnitOfMeasureDesciption;
+                }
+            }
+        }
         #endregion
 
 
@@ -338,6 +364,48 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
         #endregion
 
+        /// <summary>
+        /// The overloads without the flag pass true for isStartMarkingDirty.
+        /// </summary>
+        public VesselBasicServiceItemDetailViewModel(VesselBasicServiceItemDetail entity, INavigationContext context)
+            : this(entity, context, true)
+        {
+        }
 
+        public VesselBasicServiceItemDetailViewModel(VesselBasicServiceItemDetail entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        /// <summary>
+        /// Wraps a new VesselBasicServiceItemDetail.
+        /// </summary>
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context, bool isStartMarkingDirty)
+            : base(new VesselBasicServiceItemDetail(), context, true, isStartMarkingDirty, true)
+        {
+        }
+
+        /// <summary>
+        /// The same wrapper with the context given first.
+        /// </summary>
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context, VesselBasicServiceItemDetail entity)
+            : this(entity, context, true)
+        {
+        }
+
+        public VesselBasicServiceItemDetailViewModel(INavigationContext context, VesselBasicServiceItemDetail entity, bool isStartMarkingDirty)
+            : this(entity, context, isStartMarkingDirty)
+        {
+        }
+
+        // important for XAML designer
+        public VesselBasicServiceItemDetailViewModel()
+        {
+        }
     }
 }

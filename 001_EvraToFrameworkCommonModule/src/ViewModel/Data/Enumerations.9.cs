@@ -3058,6 +3058,21 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             IndividualHotelDefect,
             HotelDefectManagerDetailsReport,
             HotelWorkOrderDetail,
+            D_FORWADER_SHIPPING_REQUEST,
+            D_FORWADER_SHIPPING_REQUEST_EXCEL,
+            EN_Sales_and_Order_Status_Quote,
+            EntitySalesInvoice,
+            EntitySalesInvoiceAudit,
+            EntitySalesinvoicereport,
+            Invoice,
+            InvoiceRateScheduleMain,
+            RateSchedule,
+            SISVesselSalesInvoiceMemoReport,
+            SQSR,
+            SalesInvoicesByVesselFilenameVessel,
+            SalesInvoicesByVoyageFilenameVessel,
+            SotfwareInvoiceAuditReport,
+            StartModuleEntitySalesOrderMemo,
         }
     }
 }

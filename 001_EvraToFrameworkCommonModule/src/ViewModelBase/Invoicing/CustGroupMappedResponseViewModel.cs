@@ -1,5 +1,6 @@
 #region Using
 
+using System;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model;
@@ -139,5 +140,53 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 }
             }
         }
+
+		/// <summary>
+		/// The overloads without the flag pass true for isStartMarkingDirty.
+		/// </summary>
+		public CustGroupMappedResponseViewModel(CustGroupMappedResponse entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public CustGroupMappedResponseViewModel(CustGroupMappedResponse entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public CustGroupMappedResponseViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
+		/// <summary>
+		/// Wraps a new CustGroupMappedResponse.
+		/// </summary>
+		public CustGroupMappedResponseViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base(new CustGroupMappedResponse(), context, true, isStartMarkingDirty, true)
+		{
+		}
+
+		// important for XAML designer
+		public CustGroupMappedResponseViewModel()
+		{
+		}
+
+		public string GcmId
+		{
+			get { return Entity != null ? Entity.GcmId : default(string); }
+			set
+			{
+				if (Entity != null)
+				{
+					if (!Object.Equals(Entity.GcmId, value))
+					{
+						Entity.GcmId = value;
+						AddConditionalIsDirty();
+					}
+					RaisePropertyChanged(() => GcmId);
+				}
+			}
+		}
 	}
 }

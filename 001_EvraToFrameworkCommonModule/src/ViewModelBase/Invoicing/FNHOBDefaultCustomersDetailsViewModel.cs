@@ -1,5 +1,6 @@
 #region Using
 
+using System;
 using System.Collections.Generic;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.DataServices.Shared.Enumerations.Common;
@@ -8,6 +9,7 @@ using EvraTo.Framework.Common.Model.Finance;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
 using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.Common.Services;
 
 #endregion
 
@@ -193,5 +195,53 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Invoicing
                 }
             }
         }
-	}
+
+		/// <summary>
+		/// The overloads without the flag pass true for isStartMarkingDirty.
+		/// </summary>
+		public FNHOBDefaultCustomersDetailsViewModel(FNHOBDefaultCustomersDetails entity, INavigationContext context)
+			: this(entity, context, true)
+		{
+		}
+
+		public FNHOBDefaultCustomersDetailsViewModel(FNHOBDefaultCustomersDetails entity, INavigationContext context, bool isStartMarkingDirty)
+			: base(entity, context, false, isStartMarkingDirty, true)
+		{
+		}
+
+		public FNHOBDefaultCustomersDetailsViewModel(INavigationContext context)
+			: this(context, true)
+		{
+		}
+
+		/// <summary>
+		/// Wraps a new FNHOBDefaultCustomersDetails.
+		/// </summary>
+		public FNHOBDefaultCustomersDetailsViewModel(INavigationContext context, bool isStartMarkingDirty)
+			: base(new FNHOBDefaultCustomersDetails(), context, true, isStartMarkingDirty, true)
+		{
+		}
+
+		// important for XAML designer
+		public FNHOBDefaultCustomersDetailsViewModel()
+		{
+		}
+
+        public string SupplierCoyId
+        {
+            get { return Entity != null ? Entity.SupplierCoyId : default(string); }
+            set
+            {
+                if (Entity != null)
+                {
+                    if (!Object.Equals(Entity.SupplierCoyId, value))
+                    {
+                        Entity.SupplierCoyId = value;
+                        AddConditionalIsDirty();
+                    }
+                    RaisePropertyChanged(() => SupplierCoyId);
+                }
+            }
+        }
+    }
 }

@@ -179,12 +179,19 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         {
         }
 
+
+        /// <summary>
+        /// Whether the row is only shown, never edited.
+        /// </summary>
+        public bool IsReadOnly { get; private set; }
+
         /// <summary>
         /// The slices are built after the base constructor has assigned Entity, because
         /// OnInitialised reads its counts directly.
         /// </summary>
-        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        public SalesQuoteOrderInvStatusCountResponseViewModel(SalesQuoteOrderInvStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty = true, bool isReadOnly = false) : base(entity, context, false, isStartMarkingDirty)
         {
+            IsReadOnly = isReadOnly;
             OnInitialised();
         }
 

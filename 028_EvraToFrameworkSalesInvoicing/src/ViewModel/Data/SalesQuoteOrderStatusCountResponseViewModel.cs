@@ -232,11 +232,18 @@ namespace EvraTo.Framework.SalesInvoicing.ViewModel.Data
         {
         }
 
+
+        /// <summary>
+        /// Whether the row is only shown, never edited.
+        /// </summary>
+        public bool IsReadOnly { get; private set; }
+
         /// <summary>
         /// OnInitialised needs Entity to be assigned, so it runs after the base constructor.
         /// </summary>
-        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty) : base(entity, context, false, isStartMarkingDirty)
+        public SalesQuoteOrderStatusCountResponseViewModel(SalesQuoteOrderStatusCountResponse entity, INavigationContext context, bool isStartMarkingDirty = true, bool isReadOnly = false) : base(entity, context, false, isStartMarkingDirty)
         {
+            IsReadOnly = isReadOnly;
             OnInitialised();
         }
 
