@@ -163,6 +163,15 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether the user may close it and whether it shows its save button.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? closeable, bool? isSaveVisible)
+            : this(navigationContext, title, allowClose: closeable == true)
+        {
+            IsSaveVisible = isSaveVisible != false;
+        }
+
+        /// <summary>
         /// A tab that is shown in a popup.
         /// </summary>
         protected TabItemViewModel(INavigationContext navigationContext, string title, bool? isPopupTab)
@@ -313,6 +322,11 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab is shown in a popup.
         /// </summary>
         public bool IsPopupTab { get; }
+
+        /// <summary>
+        /// Whether the tab shows its save button.
+        /// </summary>
+        public bool IsSaveVisible { get; }
 
         /// <summary>
         /// Design-time constructor; it uses a design context and never subscribes to

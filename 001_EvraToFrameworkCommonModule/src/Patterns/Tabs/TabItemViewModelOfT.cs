@@ -61,6 +61,17 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// A tab that says whether it may be collapsed and whether it is shown in a dialog; the
+        /// nullable flag keeps positional bool arguments on the constructors above.
+        /// </summary>
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? isCollapsable, bool isDialog = false)
+            : base(navigationContext, title)
+        {
+            IsCollapsable = isCollapsable == true;
+            IsDialog = isDialog;
+        }
+
+        /// <summary>
         /// A tab that says whether it shows its busy overlay while it is the visible tab.
         /// </summary>
         protected TabItemViewModel(INavigationContext navigationContext, string title, bool showBusyOverlayWhenVisible, bool isSelected = false, bool canChangeTabOnDirty = false)
@@ -116,6 +127,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab stays in place while the user moves between the steps it belongs to.
         /// </summary>
         public bool IsSticky { get; }
+
+        /// <summary>
+        /// Whether the tab may be collapsed.
+        /// </summary>
+        public bool IsCollapsable { get; }
+
+        /// <summary>
+        /// Whether the tab is shown in a dialog.
+        /// </summary>
+        public bool IsDialog { get; }
 
         /// <summary>
         /// Whether the tab shows its busy overlay while it is the visible tab.

@@ -433,9 +433,9 @@ namespace EvraTo.Framework.HotelDefectManager.ViewModel.Start.SystemArea
 						// The SystemAreaKey flag picks the tree shape: system areas only, or
 						// system areas together with components.
 						if (!_isShowSystemAreaTree)
-							await SelectedCategoryComponent.RefreshHDMComponentSystemAreaTree(_vesselId, token, getAllSystemArea: true, _useTreeWithComponentHierarchy, isRefreshExpanded: false);
+							await SelectedCategoryComponent.RefreshHDMComponentSystemAreaTree(_vesselId, token, showMasterTree: true, _useTreeWithComponentHierarchy, refresh: false);
 						else
-							await SelectedCategoryComponent.RefreshHDMSystemAreaTree(_vesselId, token, isRefreshExpanded: false, useTreeWithComponentHierarchy: _useTreeWithComponentHierarchy);
+							await SelectedCategoryComponent.RefreshHDMSystemAreaTree(_vesselId, token, showMasterTree: false, useTreeWithComponentHierarchy: _useTreeWithComponentHierarchy);
 					}
 				}
 				catch (OperationCanceledException)

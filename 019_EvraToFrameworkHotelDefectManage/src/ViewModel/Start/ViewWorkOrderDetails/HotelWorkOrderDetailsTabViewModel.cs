@@ -95,11 +95,11 @@ public class HotelWorkOrderDetailsTabViewModel : TabItemViewModel<HDMReportWorkO
             // The report form tab is tied to the planned job layout by PjlId, the same id given to
             // the migration call.
             Items.Add(new HotelViewReportFormTabViewModel(NavigationContext, vesselPreview, _workOrderDetail.Entity,
-                                                      additionalHelpTextTag: null, FormParentTable.PlannedJobLayout,
+                                                      null, FormParentTable.PlannedJobLayout,
                                                       _workOrderDetail.PjlId,
                                                       DataServices.Shared.Enumerations.Common.FormGroupTable.PlanningJobLayoutGroup,
-                                                      showApproveAck: true,
-                                                      showFilterRevision: true));
+                                                      true,
+                                                      true));
         }
     }
 
