@@ -3,7 +3,8 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
 {
     /// <summary>
-    /// The navigation of the Invoicing area: each method opens the registered view its name stands for.
+    /// The navigation of the Invoicing area: each method opens the registered view its name stands for, or the view it names
+    /// where the method name and the view name differ.
     /// </summary>
     public class InvoicingNavigation : BaseModuleNavigation, IInvoicingNavigation
     {
@@ -54,31 +55,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void EntityInvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, int number2)
         {
-            Navigate(nameof(EntityInvoicingApproveInvoice), navigationContext, value, value2, number, number2);
+            Navigate("EntityApproveInvoiceDialogView", navigationContext, value, value2, number, number2);
         }
 
         /// <inheritdoc />
         public void EntityInvoicingNavigateChangeRouting(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(EntityInvoicingNavigateChangeRouting), navigationContext, value);
+            Navigate("EntityChangeRoutingDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void EntityInvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, bool flag2)
         {
-            Navigate(nameof(EntityInvoicingNavigateEditInvoice), navigationContext, value, value2, value3, value4, flag, flag2);
+            Navigate("EntityAddEditNonPOInvoiceDialogView", navigationContext, value, value2, value3, value4, flag, flag2);
         }
 
         /// <inheritdoc />
         public void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
         {
-            Navigate(nameof(EntityInvoicingNavigateRegisterInvoice), navigationContext, text, value);
+            Navigate("EntityAddEditNonPOInvoiceDialogView", navigationContext, text, value);
         }
 
         /// <inheritdoc />
         public void EntityInvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(EntityInvoicingViewInvoiceOrderDetail), navigationContext, value);
+            Navigate("EntityInvoiceOrderDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -102,7 +103,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingApproveInvoiceForNonPO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(InvoicingApproveInvoiceForNonPO), navigationContext, value, value2);
+            Navigate("ApproveInvoiceForNonPOOpexDialogView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
@@ -114,7 +115,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingNavigateDisputeInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, bool flag2, System.Delegate callback)
         {
-            Navigate(nameof(InvoicingNavigateDisputeInvoice), navigationContext, value, flag, text, text2, flag2, callback);
+            Navigate("DisputeNonPOInvoice", navigationContext, value, flag, text, text2, flag2, callback);
         }
 
         /// <inheritdoc />
@@ -150,7 +151,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default, object value = default, bool flag2 = default)
         {
-            Navigate(nameof(InvoicingNavigateRegisterInvoice), navigationContext, text, flag, value, flag2);
+            Navigate("EditNonPOInvoiceDialogView", navigationContext, text, flag, value, flag2);
         }
 
         /// <inheritdoc />
@@ -180,19 +181,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateDisputedIncoicesView()
         {
-            Navigate(nameof(NavigateDisputedIncoicesView));
+            Navigate("DisputedInvoiceView");
         }
 
         /// <inheritdoc />
         public void NavigateEntityAddNonPoDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityAddNonPoDocument), navigationContext, items);
+            Navigate("NonPOInvoiceDocDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEntityAuthoriseDisputeComparator(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateEntityAuthoriseDisputeComparator), navigationContext, items);
+            Navigate("AuthoriseDisputeEntityInvoiceView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -228,7 +229,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateInvoiceComparator(object value = default)
         {
-            Navigate(nameof(NavigateInvoiceComparator), value);
+            Navigate("InvoiceCamparatorView", value);
         }
 
         /// <inheritdoc />
@@ -282,7 +283,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateSeafarerRecoveriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool flag)
         {
-            Navigate(nameof(NavigateSeafarerRecoveriesDialog), navigationContext, value, value2, callback, flag);
+            Navigate("SeafarerRecoveriesDialogViews", navigationContext, value, value2, callback, flag);
         }
 
         /// <inheritdoc />
@@ -300,7 +301,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> items)
         {
-            Navigate(nameof(NavigateSeafarerRecoveryLinkInvoiceDetailDialog), navigationContext, value, value2, items);
+            Navigate("SeafarerRecoveryInvoiceLinkDialogView", navigationContext, value, value2, items);
         }
 
         /// <inheritdoc />
