@@ -114,7 +114,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <inheritdoc />
         public void NavigateLandingPage()
         {
-            Navigate(nameof(NavigateLandingPage));
+            Navigate("HazOccLandingPageView");
         }
 
         /// <inheritdoc />
@@ -162,13 +162,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <inheritdoc />
         public void NavigateToWitnessDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateToWitnessDetails), navigationContext, parameter);
+            Navigate("WitnessDetailEditView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateVesselStartExisting(EvraTo.Framework.Common.ModuleNavigation.HazOcs.HazOcsParameter parameter)
         {
-            Navigate(nameof(NavigateVesselStartExisting), parameter);
+            Navigate("HazOcsStartView", parameter);
         }
 
         /// <inheritdoc />

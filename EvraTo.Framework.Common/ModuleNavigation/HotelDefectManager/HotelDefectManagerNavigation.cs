@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddEditJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, string text, bool flag = default, bool flag2 = default)
         {
-            Navigate(nameof(NavigateAddEditJobs), userMenuItem, value, value2, text, flag, flag2);
+            Navigate("NavigateHdmAddEditJobNavigationView", userMenuItem, value, value2, text, flag, flag2);
         }
 
         /// <inheritdoc />
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object id, string systemAreaId, string selectedPTRId, object componentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, object selectedComponent, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default, bool isMarine = default, bool isShoreAdd = default, bool isFromShore = default)
         {
-            Navigate(nameof(NavigateAddOrEditComponent), navigationContext, id, systemAreaId, selectedPTRId, componentId, selectedMenu, selectedComponent, isReadOnly, isChildToSystemArea, isEditMode, isMarine, isShoreAdd, isFromShore);
+            Navigate("NavigateAddEditHotelDefectComponentNavigationView", navigationContext, id, systemAreaId, selectedPTRId, componentId, selectedMenu, selectedComponent, isReadOnly, isChildToSystemArea, isEditMode, isMarine, isShoreAdd, isFromShore);
         }
 
         /// <inheritdoc />
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateEditRoundReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value2, object value3, object value4)
         {
-            Navigate(nameof(NavigateEditRoundReportWorkDone), navigationContext, value, userMenuItem, value2, value3, value4);
+            Navigate("NavigateHmmRoundsEditRwdNavigationView", navigationContext, value, userMenuItem, value2, value3, value4);
         }
 
         /// <inheritdoc />
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateHotelDefectReportWorkDone), navigationContext, items);
+            Navigate("NavigateReportWorkDoneNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -168,31 +168,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateMapSparesDailogue), navigationContext, value);
+            Navigate("HdmMapSparesDailogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateReopenWOComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateReopenWOComment), navigationContext, value);
+            Navigate("HMMReopenWOView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateReportWorkDone(object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool fromDashBoard = default)
         {
-            Navigate(nameof(NavigateReportWorkDone), value, value2, userMenuItem, value3, fromDashBoard);
+            Navigate("HotelReportWorkDoneWizardView", value, value2, userMenuItem, value3, fromDashBoard);
         }
 
         /// <inheritdoc />
         public void NavigateReschduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate(nameof(NavigateReschduleHistory), navigationContext, value, value2, flag);
+            Navigate("RescheduleHistoryView", navigationContext, value, value2, flag);
         }
 
         /// <inheritdoc />
         public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
         {
-            Navigate(nameof(NavigateRoundsReportWorkOrder), navigationContext, value, text, text2);
+            Navigate("HdmRoundsReportWorkDoneView", navigationContext, value, text, text2);
         }
 
         /// <inheritdoc />
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, bool flag, string text3, string text4, bool flag2)
         {
-            Navigate(nameof(NavigateSystemAreaTreeDialog), navigationContext, userMenuItem, text, text2, flag, text3, text4, flag2);
+            Navigate("HdmSystemAreaTreeDialogView", navigationContext, userMenuItem, text, text2, flag, text3, text4, flag2);
         }
 
         /// <inheritdoc />
@@ -288,25 +288,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateViewRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3)
         {
-            Navigate(nameof(NavigateViewRoundsReportWorkOrder), navigationContext, userMenuItem, value, value2, value3);
+            Navigate("HdmViewRoundWODialogView", navigationContext, userMenuItem, value, value2, value3);
         }
 
         /// <inheritdoc />
         public void NavigateWorkOrder(object value)
         {
-            Navigate(nameof(NavigateWorkOrder), value);
+            Navigate("HMMWorkOrderView", value);
         }
 
         /// <inheritdoc />
         public void NavigateWorkOrderJobDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateWorkOrderJobDescription), navigationContext, value, value2);
+            Navigate("HdmWOJobDetailsView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void NavigateWorkOrderSpareDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateWorkOrderSpareDetails), navigationContext, value);
+            Navigate("NavigateHdmSparesNavigationView", navigationContext, value);
         }
     }
 }
