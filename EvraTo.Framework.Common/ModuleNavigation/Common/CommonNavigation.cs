@@ -42,13 +42,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CommonNavigationMapCompanyPorts(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string companyId, System.Delegate callback)
         {
-            Navigate(nameof(CommonNavigationMapCompanyPorts), navigationContext, companyId, callback);
+            Navigate("MapPortsView", navigationContext, companyId, callback);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerInvEmailCompanyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.ShipsureMaintainer.CompanyMaintainer.CompanyDetails companyDetails)
         {
-            Navigate(nameof(CompanyMaintainerInvEmailCompanyView), navigationContext, companyDetails);
+            Navigate("InvEmailCompanyView", navigationContext, companyDetails);
         }
 
         /// <inheritdoc />
@@ -66,13 +66,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CompanyMaintainerNavigateAssociateSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateAssociateSupplierView), navigationContext, value);
+            Navigate("CompanyMaintainerCommonAssociatedNewSupplierView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(CompanyMaintainerNavigateBankDetailsChangeHistoryView), navigationContext, value, value2);
+            Navigate("ChangeHistoryView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
@@ -84,7 +84,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CompanyMaintainerNavigateCommodityView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateCommodityView), navigationContext, value);
+            Navigate("CompanyMaintainerCommonAddEditCommoditiesView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -96,31 +96,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CompanyMaintainerNavigateCurrencyView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateCurrencyView), navigationContext, value);
+            Navigate("CompanyMaintainerCommonAddEditCurrenciesView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateServiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateServiceView), navigationContext, value);
+            Navigate("CompanyMaintainerCommonAddEditServiceView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(CompanyMaintainerNavigateViewBankDetailsView), navigationContext, items);
+            Navigate("NavigateBankDetailsCommonAddEditNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(CrewingHOBGroupVesselLookupViewNavigate), navigationContext, value, callback);
+            Navigate("CrewHOBGroupAdvanceVesselLookupControlView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
         public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback, bool flag)
         {
-            Navigate(nameof(CrewingUserVesselLookupViewNavigate), navigationContext, value, callback, flag);
+            Navigate("CrewUserVesselLookupView", navigationContext, value, callback, flag);
         }
 
         /// <inheritdoc />
@@ -168,7 +168,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            Navigate(nameof(InvoicingViewInvoiceOrderDetail), navigationContext, value, flag);
+            Navigate("InvoiceOrderDetailsView", navigationContext, value, flag);
         }
 
         /// <inheritdoc />
@@ -186,7 +186,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateAccountLibraryCodeLookup), navigationContext, callback);
+            Navigate("AccountLibraryLookupView", navigationContext, callback);
         }
 
         /// <inheritdoc />
@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateAddEditDocument(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateAddEditDocument), navigationContext, items);
+            Navigate("CompanyMaintainerAttachmentAddDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -318,7 +318,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(NavigateClientMappingDialog), navigationContext, text, callback);
+            Navigate("CompanyClientsMappingDialogView", navigationContext, text, callback);
         }
 
         /// <inheritdoc />
@@ -546,7 +546,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateHazOcsToExportToPdfAndExcelView), navigationContext, text, items, callback);
+            Navigate("HazOcsExportPdfAndExcelView", navigationContext, text, items, callback);
         }
 
         /// <inheritdoc />
@@ -702,7 +702,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateMapSparesDailogue), navigationContext, value);
+            Navigate("NavigateCommonMapSpareNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -942,7 +942,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToAddFurterControlMeasureView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.RiskAssessmentParameters parameter)
         {
-            Navigate(nameof(NavigateToAddFurterControlMeasureView), navigationContext, parameter);
+            Navigate("AddFurtherControlMeasureView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -954,7 +954,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToAddMaintainerEPermitsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.MarineMaintenance.MarineMaintenanceParameter parameter)
         {
-            Navigate(nameof(NavigateToAddMaintainerEPermitsDialog), navigationContext, parameter);
+            Navigate("LinkMaintainerEPermitsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -972,7 +972,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToAddStakeholderDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddStakeholderDialogView), navigationContext, parameter);
+            Navigate("StakeholderDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1038,7 +1038,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToComponentAdvanceLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.ComponentLookupNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToComponentAdvanceLookup), navigationContext, parameter);
+            Navigate("ComponentLookupView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1248,7 +1248,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToPortAlertLogsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToPortAlertLogsDialog), navigationContext, items);
+            Navigate("PortServicesLogDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -1332,7 +1332,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateTypeLookupView), navigationContext, value, callback);
+            Navigate("TOMTypeLookupView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
@@ -1350,7 +1350,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateVesselCompaniesLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateVesselCompaniesLookup), navigationContext, callback);
+            Navigate("VesselCompanyLookupView", navigationContext, callback);
         }
 
         /// <inheritdoc />
@@ -1374,7 +1374,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateVesselOperationalIndexDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.CommonViewNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateVesselOperationalIndexDetailsDialogView), navigationContext, parameter);
+            Navigate("VesselOperationalIndexDetailView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -1464,7 +1464,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void VesselConsolidatedARInvoiceDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesselConsolidatedARInvoiceDialog), navigationContext, items);
+            Navigate("VesselConsARInvoiceMainDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
