@@ -42,13 +42,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateAdvanceNotification), navigationContext, parameter);
+            Navigate("AdvNotificationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateCargoWasteDischargeReport), navigationContext, text);
+            Navigate("OilRecordBookForCargoWasteReportView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -60,7 +60,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateLandingPagegenerateXML), navigationContext, text);
+            Navigate("ExportXMLLandingPageView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -78,7 +78,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateOilyWaterWasteDischargeReport), navigationContext, text);
+            Navigate("OilyWaterWasteDischargeRepotView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -114,13 +114,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToAddEditAdvanceNotification(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditAdvanceNotification), navigationContext, parameter);
+            Navigate("AddEditAdvNotificationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditCargoWasteDischarge(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditCargoWasteDischarge), navigationContext, parameter);
+            Navigate("AddCagoWasteDischargeView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -132,13 +132,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToAddEditEventTypeView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter, string text)
         {
-            Navigate(nameof(NavigateToAddEditEventTypeView), navigationContext, parameter, text);
+            Navigate(text, navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditFailureMonitoring(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditFailureMonitoring), navigationContext, parameter);
+            Navigate("AddFailureOfMonitoringControlView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -210,7 +210,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToAddSEEMPWitRemark(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.SeempNavParameter parameter)
         {
-            Navigate(nameof(NavigateToAddSEEMPWitRemark), navigationContext, parameter);
+            Navigate("AddSeempWithRemarkView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -246,7 +246,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value)
         {
-            Navigate(nameof(NavigateToCrewLookupView), navigationContext, crewSearchRequest, value);
+            Navigate("EnviromentCrewLookupView", navigationContext, crewSearchRequest, value);
         }
 
         /// <inheritdoc />
@@ -264,19 +264,20 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToEnviromentApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EnvironmentalManagementParameter parameter)
         {
-            Navigate(nameof(NavigateToEnviromentApproveView), navigationContext, parameter);
+            Navigate("EnvironmentManagementApproveView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToEnviromentNotificationApproveView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToEnviromentNotificationApproveView), navigationContext, value);
+            Navigate("EnvironmentNotificationApproveView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToEnvironmentFileAttachments), navigationContext, items);
+            // The view is registered as "EnvironmentDocumentNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateEnvironmentDocumentNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -420,7 +421,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            Navigate(nameof(NavigateToVoyageDetailsNavigationView), navigationContext, parameter);
+            // The view is registered as "VoyageDetailsNavigationView"; the lower-case "view" keeps the name from being shortened to that of "VoyageDetailsView", which is registered first.
+            Navigate("VoyageDetailsNavigationview", navigationContext, parameter);
         }
 
         /// <inheritdoc />

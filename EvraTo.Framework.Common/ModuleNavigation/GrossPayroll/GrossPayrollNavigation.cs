@@ -18,13 +18,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void AddCrewAdjustmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(AddCrewAdjustmentDialog), navigationContext, items);
+            // The view is registered as "AddAdjustmentNavigateDialogView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateAddAdjustmentNavigateDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void AddCrewAdjustmentDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(AddCrewAdjustmentDialog_MV), navigationContext, items);
+            // The view is registered as "AddAdjustmentNavigateDialogView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateAddAdjustmentNavigateDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -36,13 +38,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void BulkAdjustmentNavigateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(BulkAdjustmentNavigateDialog), navigationContext, items);
+            // The view is registered as "BulkAdjustmentNavigationDilogView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateBulkAdjustmentNavigationDilogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void BulkAdjustmentNavigateDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(BulkAdjustmentNavigateDialog_MV), navigationContext, items);
+            // The view is registered as "BulkAdjustmentNavigationDilogView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateBulkAdjustmentNavigationDilogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -66,7 +70,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void GrossPayrollAuditLogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(GrossPayrollAuditLogView_MV), navigationContext, items);
+            Navigate("GrossPayrollAuditLogView_MN", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -84,7 +88,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateAddEditClientDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
         {
-            Navigate(nameof(NavigateAddEditClientDetails), navigationContext, text, flag);
+            // The view is registered as "AddEditClientSetupNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateAddEditClientSetupNavigationView", navigationContext, text, flag);
         }
 
         /// <inheritdoc />
@@ -150,13 +155,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateCrewAllotmentDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCrewAllotmentDetailsView), navigationContext, items);
+            Navigate("CrewPayrollAllotmentSummaryView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateCrewAllotmentDetailsView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateCrewAllotmentDetailsView_MV), navigationContext, items);
+            Navigate("CrewPayrollAllotmentSummaryView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -186,7 +191,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateCrewSummaryView(object value)
         {
-            Navigate(nameof(NavigateCrewSummaryView), value);
+            Navigate("CrewSummaryStartView", value);
         }
 
         /// <inheritdoc />
@@ -198,37 +203,39 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateDuplicateImportAllotments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateDuplicateImportAllotments), navigationContext, items);
+            Navigate("DuplicateAllotmentDetailsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateDuplicateImportAllotments_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateDuplicateImportAllotments_MV), navigationContext, items);
+            Navigate("DuplicateAllotmentDetailsDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateEditCrewInput(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
         {
-            Navigate(nameof(NavigateEditCrewInput), navigationContext, parameter);
+            // The view is registered as "EditPayrollStaticInputNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateEditPayrollStaticInputNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditCrewInput_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
         {
-            Navigate(nameof(NavigateEditCrewInput_MV), navigationContext, parameter);
+            // The view is registered as "EditPayrollStaticInputNavigationView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateEditPayrollStaticInputNavigationView_MV", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateExportAllotmentsValidations(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateExportAllotmentsValidations), navigationContext, items);
+            Navigate("ExoprtAllotmentsValidationsErrorDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateExportAllotmentsValidations_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateExportAllotmentsValidations_MV), navigationContext, items);
+            Navigate("ExoprtAllotmentsValidationsErrorDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -252,7 +259,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateImportAllotmentsValidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateImportAllotmentsValidation_MV), navigationContext, items);
+            Navigate("ImportAllotmentsValidationsErrorDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -312,7 +319,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateOpenPayrollDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateOpenPayrollDialogView), navigationContext, items);
+            Navigate("OpenPayrollPeriodDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -336,7 +343,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigatePostAllotmentView_MV(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatePostAllotmentView_MV), items);
+            Navigate("PostAllotmentsView_MV", items);
         }
 
         /// <inheritdoc />
@@ -348,7 +355,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigatePostToAccountView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigatePostToAccountView_MV), navigationContext, items);
+            // The view is registered as "PostToAccountsNavigationView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigatePostToAccountsNavigationView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -372,7 +380,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateToAccumulatorHistoryDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAccumulatorHistoryDailog_MV), navigationContext, items);
+            Navigate("AccumulatorHistoryDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -384,7 +392,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateToAddEditCrewAccumulatorDetailsDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditCrewAccumulatorDetailsDailog_MV), navigationContext, items);
+            Navigate("AddEditCrewAccumulatorDetailsDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -456,7 +464,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateToExtraCrewLogsDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToExtraCrewLogsDialogView_MV), navigationContext, items);
+            Navigate("GrossPayrollExtraCrewAuditLogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -474,13 +482,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateToInvalidCrewContractDailog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToInvalidCrewContractDailog), navigationContext, value);
+            Navigate("InvalidCrewContractDetailsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToInvalidCrewContractDailog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToInvalidCrewContractDailog_MV), navigationContext, items);
+            Navigate("InvalidCrewContractDetailsDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -492,7 +500,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateToNonApprovedCrewDetailsViewModel_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToNonApprovedCrewDetailsViewModel_MV), navigationContext, items);
+            Navigate("NonApprovedCrewDetailsDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -534,13 +542,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateToSyncMismatchCrewDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToSyncMismatchCrewDialogView), navigationContext, items);
+            Navigate("MismatchCrewDetailsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateToSyncMismatchCrewDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToSyncMismatchCrewDialogView_MV), navigationContext, items);
+            Navigate("MismatchCrewDetailsDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -558,19 +566,21 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateVesselTransactionSummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, object value3)
         {
-            Navigate(nameof(NavigateVesselTransactionSummary), navigationContext, value, text, value2, value3);
+            // The view is registered as "VesselEarnDeductSummaryNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateVesselEarnDeductSummaryNavigationView", navigationContext, value, text, value2, value3);
         }
 
         /// <inheritdoc />
         public void NavigateVesselTransactionSummary_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
         {
-            Navigate(nameof(NavigateVesselTransactionSummary_MV), navigationContext, text, value, text2, text3);
+            // The view is registered as "VesselEarnDeductSummaryNavigationView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateVesselEarnDeductSummaryNavigationView_MV", navigationContext, text, value, text2, text3);
         }
 
         /// <inheritdoc />
         public void NavigatetoAddEditAllowanceTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigatetoAddEditAllowanceTemplate), navigationContext, value);
+            Navigate("AddEditAllowanceMaintainerDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -582,7 +592,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void OpenOnboardCrewddtailsWithNoContract(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(OpenOnboardCrewddtailsWithNoContract), navigationContext, text);
+            // The view is registered as "OnBoardCrewWithNoContractNavigateDilogView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
+            Navigate("NavigateOnBoardCrewWithNoContractNavigateDilogView", navigationContext, text);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void InspectionFleetVisitationSummaryForCargoVessel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(InspectionFleetVisitationSummaryForCargoVessel), navigationContext);
+            Navigate("InsFleetVisitationSummaryForCargoVesselView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -30,7 +30,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void InspectionNavigateStartExisting(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter)
         {
-            Navigate(nameof(InspectionNavigateStartExisting), parameter);
+            Navigate("StartView", parameter);
         }
 
         /// <inheritdoc />
@@ -42,37 +42,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void InspectionPSCRiskNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(InspectionPSCRiskNavigateAnalysis), navigationContext);
+            Navigate("PSCRiskAnalysisView", navigationContext);
         }
 
         /// <inheritdoc />
         public void InspectionRiskNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(InspectionRiskNavigateAnalysis), navigationContext);
+            Navigate("RiskAnalysisStartView", navigationContext);
         }
 
         /// <inheritdoc />
         public void InspectionSIRENatNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
         {
-            Navigate(nameof(InspectionSIRENatNavigateAnalysis), navigationContext, number, number2, items);
+            Navigate("SIREInspAnalysisNatView", navigationContext, number, number2, items);
         }
 
         /// <inheritdoc />
         public void InspectionSIRENavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(InspectionSIRENavigateAnalysis), navigationContext);
+            Navigate("SIREInspAnalysisSumView", navigationContext);
         }
 
         /// <inheritdoc />
         public void InspectionSIREPerfNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, int number2, System.Collections.Generic.List<string> items)
         {
-            Navigate(nameof(InspectionSIREPerfNavigateAnalysis), navigationContext, number, number2, items);
+            Navigate("SIREInspAnalysisPerfView", navigationContext, number, number2, items);
         }
 
         /// <inheritdoc />
         public void InspectionSIRERiskNavigateAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(InspectionSIRERiskNavigateAnalysis), navigationContext);
+            Navigate("SIRERiskAnalysisView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -102,13 +102,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void NavigateImageViewer(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateImageViewer), navigationContext, parameter);
+            Navigate("InspectionImageViewerView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateInspectionDashboard(EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionsStartParameters parameter = default)
         {
-            Navigate(nameof(NavigateInspectionDashboard), parameter);
+            Navigate("DashboardView", parameter);
         }
 
         /// <inheritdoc />
@@ -144,7 +144,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void NavigateReopenInspReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReopenInspReportView), navigationContext, parameter);
+            Navigate("RepoenInspReportView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void NavigateToAddEditAgreedStdScaleDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToAddEditAgreedStdScaleDialog), navigationContext, items);
+            Navigate("AddEditAgreedScaleDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -174,13 +174,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void NavigateToAddEditFindingsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToAddEditFindingsView), navigationContext, value);
+            Navigate("FindingsAddEditView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditInspectionCorrectiveActionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Inspection.InspectionNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditInspectionCorrectiveActionDialogView), navigationContext, parameter);
+            Navigate("AddEditInspectionFindingActionDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

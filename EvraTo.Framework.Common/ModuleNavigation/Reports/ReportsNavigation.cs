@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Reports
         /// <inheritdoc />
         public void NavigateCustomView(string text, string text2, string text3, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateCustomView), text, text2, text3, navigationContext);
+            Navigate(text2, text3, navigationContext);
         }
 
         /// <inheritdoc />

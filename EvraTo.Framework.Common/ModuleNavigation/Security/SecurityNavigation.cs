@@ -48,7 +48,8 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditUserNavigationView), navigationContext, text, callback);
+            // The view is registered as "AddEditUserNavigationView"; the lower-case "view" keeps the name from being shortened to that of "AddEditUserView", which is registered first.
+            Navigate("AddEditUserNavigationview", navigationContext, text, callback);
         }
 
         /// <inheritdoc />
@@ -114,13 +115,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void SecurityNavigateMapModules(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(SecurityNavigateMapModules), navigationContext, value);
+            Navigate("MapModuleAccessView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapRoleAccessToControl(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(SecurityNavigateMapRoleAccessToControl), navigationContext, value);
+            Navigate("MapRoleAccessView", navigationContext, value);
         }
 
         /// <inheritdoc />

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Settings
         /// <inheritdoc />
         public void SettingNavigationVesselMaintenance()
         {
-            Navigate(nameof(SettingNavigationVesselMaintenance));
+            Navigate("VesselSettingsView");
         }
     }
 }

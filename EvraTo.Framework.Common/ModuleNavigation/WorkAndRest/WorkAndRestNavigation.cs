@@ -24,7 +24,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void NavigatToWatchHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigatToWatchHours), navigationContext, text);
+            Navigate("WatchHoursView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -48,19 +48,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void NavigateToRemoveDrillHoursDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.WorkAndRest.RestAndWorkStartParameters parameter)
         {
-            Navigate(nameof(NavigateToRemoveDrillHoursDialogView), navigationContext, parameter);
+            Navigate("RemoveDrillsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void WorkAndRestAddDeleteComments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, string text, string text2)
         {
-            Navigate(nameof(WorkAndRestAddDeleteComments), navigationContext, value, dateTime, text, text2);
+            Navigate("CrewAddDeleteCommentDialogView", navigationContext, value, dateTime, text, text2);
         }
 
         /// <inheritdoc />
         public void WorkAndRestAdminReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestAdminReport), navigationContext, text);
+            Navigate("AdminReportView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -72,25 +72,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestChangeRegime(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestChangeRegime), navigationContext, text);
+            Navigate("ChangeRegimeDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewAddComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag)
         {
-            Navigate(nameof(WorkAndRestCrewAddComment), navigationContext, text, value, flag);
+            Navigate("CrewAddCommentDialogView", navigationContext, text, value, flag);
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewCombine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(WorkAndRestCrewCombine), navigationContext, value, value2);
+            Navigate("CrewCombineDialogView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewCombineConfirmation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate(nameof(WorkAndRestCrewCombineConfirmation), navigationContext, value, value2, flag);
+            Navigate("CombineConfirmationDialogView", navigationContext, value, value2, flag);
         }
 
         /// <inheritdoc />
@@ -108,19 +108,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestCrewSchedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate(nameof(WorkAndRestCrewSchedule), navigationContext, value, value2, callback);
+            Navigate("CrewScheduleDialogView", navigationContext, value, value2, callback);
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewSignOff(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestCrewSignOff), navigationContext, text);
+            Navigate("CrewSignOffDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewSignOn(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestCrewSignOn), navigationContext, text);
+            Navigate("CrewSignOnDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -132,25 +132,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, System.DateTime dateTime2)
         {
-            Navigate(nameof(WorkAndRestDailyHours), navigationContext, value, dateTime, dateTime2);
+            Navigate("CrewDailyHoursView", navigationContext, value, dateTime, dateTime2);
         }
 
         /// <inheritdoc />
         public void WorkAndRestEditCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(WorkAndRestEditCrew), navigationContext, value);
+            Navigate("EditCrewDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void WorkAndRestHoursVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(WorkAndRestHoursVarianceReport), navigationContext, text, value);
+            Navigate("HoursVarianceReportDialogueView", navigationContext, text, value);
         }
 
         /// <inheritdoc />
         public void WorkAndRestImportDrill(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestImportDrill), navigationContext, text);
+            Navigate("ImportDrillDialogView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestMonthlyHoursView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.DateTime dateTime, object value3)
         {
-            Navigate(nameof(WorkAndRestMonthlyHoursView), navigationContext, value, value2, dateTime, value3);
+            Navigate("CrewMonthlyHoursView", navigationContext, value, value2, dateTime, value3);
         }
 
         /// <inheritdoc />
@@ -180,7 +180,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestReportIndividualMonthlyHoursExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestReportIndividualMonthlyHoursExcel), navigationContext, text);
+            Navigate("ReportIndividualMonthlyHoursExcelView", navigationContext, text);
         }
 
         /// <inheritdoc />
@@ -192,19 +192,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text2 = default)
         {
-            Navigate(nameof(WorkAndRestVarianceReport), navigationContext, value, text2);
+            Navigate("VarianceReportView", navigationContext, value, text2);
         }
 
         /// <inheritdoc />
         public void WorkAndRestViewCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(WorkAndRestViewCrew), navigationContext, value);
+            Navigate("ViewCrewView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void WorkAndRestViewRegimes(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestViewRegimes), navigationContext, text);
+            Navigate("ViewRegimeDialogView", navigationContext, text);
         }
     }
 }
