@@ -313,7 +313,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateToAgentAdvances(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items = null)
         {
-            Navigate(nameof(NavigateToAgentAdvances), navigationContext, items);
+            Navigate("AddEditAgentsAdvancesOrInvoiceDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />

@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items)
         {
-            Navigate(nameof(AddAttachmentLedgerNavigation), navigationContext, text, text2, value, items);
+            Navigate("DocumentsAddEditView", navigationContext, text, text2, value, items);
         }
 
         /// <inheritdoc />
@@ -72,7 +72,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void CreateBankVoucher(object value, object value2 = default)
         {
-            Navigate(nameof(CreateBankVoucher), value, value2);
+            Navigate("BankVoucherStartView", value, value2);
         }
 
         /// <inheritdoc />
@@ -84,37 +84,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void CreateReversalAccountConsolidatedLedger(object value)
         {
-            Navigate(nameof(CreateReversalAccountConsolidatedLedger), value);
+            Navigate("ConsolidatedReverseLedgerTabView", value);
         }
 
         /// <inheritdoc />
         public void CreateReversalAccountLedger(object value, object value2 = default)
         {
-            Navigate(nameof(CreateReversalAccountLedger), value, value2);
+            Navigate("ReverseLedgerTabView", value, value2);
         }
 
         /// <inheritdoc />
         public void CreateVesselAccountConsolidatedLedger(object value)
         {
-            Navigate(nameof(CreateVesselAccountConsolidatedLedger), value);
+            Navigate("ConsolidatedLedgerTabView", value);
         }
 
         /// <inheritdoc />
         public void CreateVesselAccountLedger(object value, string key = default)
         {
-            Navigate(nameof(CreateVesselAccountLedger), value, key);
+            Navigate("LedgerTabView", value, key);
         }
 
         /// <inheritdoc />
         public void CreateVesselPreviousYearJournalLedger(object value, object value2 = default)
         {
-            Navigate(nameof(CreateVesselPreviousYearJournalLedger), value, value2);
+            Navigate("PreviousYearJournalLedgerTabView", value, value2);
         }
 
         /// <inheritdoc />
         public void CreateVesselPreviousYearReversalLedger(object value, object value2 = default)
         {
-            Navigate(nameof(CreateVesselPreviousYearReversalLedger), value, value2);
+            Navigate("PreviousYearReversalLedgerTabView", value, value2);
         }
 
         /// <inheritdoc />
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void FundRequestJournalDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(FundRequestJournalDialog), navigationContext, value);
+            Navigate("FundRequestJournalDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -174,7 +174,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void GenerateConsolidatedPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(GenerateConsolidatedPrepamentDialog), navigationContext, items);
+            Navigate("GenerateConsolidatedPrepaymentVoucherDailogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigateALAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateALAllOfficesExport), navigationContext);
+            Navigate("AgentAllOfficesExportNavigationView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -228,31 +228,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigateCreateRecurringJournalsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCreateRecurringJournalsDialog), navigationContext, value);
+            Navigate("CreateEntRecurringJournalsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateDialogByViewName(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateDialogByViewName), navigationContext, value, text);
+            Navigate(text, navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateEntityGLTransactionModifyAllAuxDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, string text2)
         {
-            Navigate(nameof(NavigateEntityGLTransactionModifyAllAuxDialog), navigationContext, value, value2, text, text2);
+            Navigate("EntityGLTransactionModifyAllAuxView", navigationContext, value, value2, text, text2);
         }
 
         /// <inheritdoc />
         public void NavigateEntitySalesLedger(object value)
         {
-            Navigate(nameof(NavigateEntitySalesLedger), value);
+            Navigate("SalesLedgerMainView", value);
         }
 
         /// <inheritdoc />
         public void NavigateGenerateEntityPrepamentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateGenerateEntityPrepamentDialog), navigationContext, items);
+            Navigate("GenerateEntPrepaymentVoucherDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -276,37 +276,37 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigateVesselAddPromiseDateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateVesselAddPromiseDateDialog), navigationContext, items);
+            Navigate("AddVessPromisedPaymtDateDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void OpenEntityPurchaseLedger()
         {
-            Navigate(nameof(OpenEntityPurchaseLedger));
+            Navigate("EntityPurchaseLedgerMainView");
         }
 
         /// <inheritdoc />
         public void OpenEntitySalesLedger()
         {
-            Navigate(nameof(OpenEntitySalesLedger));
+            Navigate("SalesLedgerMainView");
         }
 
         /// <inheritdoc />
         public void OpenSearchVoucherTransactionDetail(object value, bool flag)
         {
-            Navigate(nameof(OpenSearchVoucherTransactionDetail), value, flag);
+            Navigate(flag ? "EntityLedgerSearchVoucherTransactionNavigationView" : "LedgerSearchVoucherTransactionNavigationView", value, flag);
         }
 
         /// <inheritdoc />
         public void OpenVesselAccountLedger()
         {
-            Navigate(nameof(OpenVesselAccountLedger));
+            Navigate("LedgerStartMainView");
         }
 
         /// <inheritdoc />
         public void OpenVesselGeneralLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(OpenVesselGeneralLedgerConsolidated), navigationContext);
+            Navigate("VesLedgerConsolidatedStartMainView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -318,7 +318,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void OpenVesselPurchaseLedgerConsolidated(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(OpenVesselPurchaseLedgerConsolidated), navigationContext);
+            Navigate("VesPurchaseLedgerConsolidatedStartView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -336,7 +336,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void PrepamentsConsolidatedDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(PrepamentsConsolidatedDialogView), navigationContext, items);
+            Navigate("PrepaymentsConsolidatedDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -372,7 +372,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void SearchVoucherConsoTransactionDetail(object value)
         {
-            Navigate(nameof(SearchVoucherConsoTransactionDetail), value);
+            Navigate("SearchVoucherConsolidatedStartView", value);
         }
 
         /// <inheritdoc />
@@ -396,7 +396,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void TransactionEntityAccountLedgerNavigation(object value = default)
         {
-            Navigate(nameof(TransactionEntityAccountLedgerNavigation), value);
+            Navigate("EntityLedgerStartMainView", value);
         }
 
         /// <inheritdoc />
@@ -408,13 +408,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void TransactionVesselAccountLedgerNavigation(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(TransactionVesselAccountLedgerNavigation), items);
+            Navigate("LedgerStartMainView", items);
         }
 
         /// <inheritdoc />
         public void VesPurchaseLedgerConsInvoiceListDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(VesPurchaseLedgerConsInvoiceListDialogView), navigationContext, items);
+            Navigate("VesPurLedConsInvoiceListDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
