@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigateALAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate("AgentAllOfficesExportNavigationView", navigationContext);
+            Navigate("NavigateToAgentAllOfficesExportNavigationView", navigationContext);
         }
 
         /// <inheritdoc />
@@ -294,7 +294,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void OpenSearchVoucherTransactionDetail(object value, bool flag)
         {
-            Navigate(flag ? "EntityLedgerSearchVoucherTransactionNavigationView" : "LedgerSearchVoucherTransactionNavigationView", value, flag);
+            Navigate(flag ? "NavigateToEntityLedgerSearchVoucherTransactionNavigationView" : "NavigateToLedgerSearchVoucherTransactionNavigationView", value, flag);
         }
 
         /// <inheritdoc />
