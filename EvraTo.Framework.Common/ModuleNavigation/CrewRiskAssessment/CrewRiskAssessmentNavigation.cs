@@ -3,7 +3,8 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
 {
     /// <summary>
-    /// The navigation of the CrewRiskAssessment area: each method opens the registered view its name stands for.
+    /// The navigation of the CrewRiskAssessment area: each method opens the registered view its name stands for, or the view it names
+    /// where the method name and the view name differ.
     /// </summary>
     public class CrewRiskAssessmentNavigation : BaseModuleNavigation, ICrewRiskAssessmentNavigation
     {
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <inheritdoc />
         public void NavigateMapRiskAssessmentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateMapRiskAssessmentView), navigationContext, parameter);
+            Navigate("MapTORVALIXRiskAssessmentDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -36,7 +37,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <inheritdoc />
         public void NavigateToAddEditTORVALIXAdditionalHazardsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAddEditTORVALIXAdditionalHazardsDialogView), navigationContext, parameter);
+            Navigate("TORVALIXAddEditAdditionalHazardDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -54,7 +55,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <inheritdoc />
         public void NavigateToTORVALIXStartView(EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter = default)
         {
-            Navigate(nameof(NavigateToTORVALIXStartView), parameter);
+            Navigate("CrewRiskAssessmentStartView", parameter);
         }
 
         /// <inheritdoc />
@@ -66,13 +67,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <inheritdoc />
         public void NavigateToViewCrewHazardAnswerDetailsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment.TorvalixNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewCrewHazardAnswerDetailsDialogView), navigationContext, parameter);
+            Navigate("ViewCrewHazardsAnswerDetailsDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3)
         {
-            Navigate(nameof(TORVALIXNavigateAddAttachmentEditableDialogView), navigationContext, items, text, value, value2, flag, value3);
+            Navigate("TORVALIXAttachmentDetailsDialogView", navigationContext, items, text, value, value2, flag, value3);
         }
     }
 }

@@ -3,7 +3,8 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
 {
     /// <summary>
-    /// The navigation of the GeneralMaintenance area: each method opens the registered view its name stands for.
+    /// The navigation of the GeneralMaintenance area: each method opens the registered view its name stands for, or the view it names
+    /// where the method name and the view name differ.
     /// </summary>
     public class GeneralMaintenanceNavigation : BaseModuleNavigation, IGeneralMaintenanceNavigation
     {
@@ -24,19 +25,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <inheritdoc />
         public void AddReportGoupNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate(nameof(AddReportGoupNavigate), navigationContext, callback);
+            Navigate("AddReportGroupView", navigationContext, callback);
         }
 
         /// <inheritdoc />
         public void CreateGlobalSettingsMaintenance()
         {
-            Navigate(nameof(CreateGlobalSettingsMaintenance));
+            Navigate("Global Settings");
         }
 
         /// <inheritdoc />
         public void InvoicePaygroupAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(InvoicePaygroupAddEditView), navigationContext, value, callback);
+            Navigate("AddEditAccountPaygroupView", navigationContext, value, callback);
         }
 
         /// <inheritdoc />
@@ -60,7 +61,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <inheritdoc />
         public void NavigateToMapReportFilesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateToMapReportFilesDialogView), navigationContext, value, value2);
+            Navigate("MapReportExportyTypeDialogView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />

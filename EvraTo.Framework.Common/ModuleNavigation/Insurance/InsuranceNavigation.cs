@@ -3,7 +3,8 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
 {
     /// <summary>
-    /// The navigation of the Insurance area: each method opens the registered view its name stands for.
+    /// The navigation of the Insurance area: each method opens the registered view its name stands for, or the view it names
+    /// where the method name and the view name differ.
     /// </summary>
     public class InsuranceNavigation : BaseModuleNavigation, IInsuranceNavigation
     {
@@ -36,13 +37,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         /// <inheritdoc />
         public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateAddEditAction), navigationContext, value, text);
+            Navigate("ActionsAddEditView", navigationContext, value, text);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditClaim(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
         {
-            Navigate(nameof(NavigateAddEditClaim), navigationContext, value, value2, value3, value4);
+            Navigate("ClaimsDialogView", navigationContext, value, value2, value3, value4);
         }
 
         /// <inheritdoc />
@@ -60,13 +61,15 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         /// <inheritdoc />
         public void NavigateInsuranceClaimsView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateInsuranceClaimsView), items);
+            Navigate("InsuranceStartView", items);
         }
 
         /// <inheritdoc />
         public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateToInsuranceFileAttachments), navigationContext, items);
+            // "InsuranceDocumentNavigationView" alone would lose everything up to its "Navigation" word in FindView; led by
+            // "NavigateTo" it stands for that view.
+            Navigate("NavigateToInsuranceDocumentNavigationView", navigationContext, items);
         }
     }
 }

@@ -3,7 +3,8 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
 {
     /// <summary>
-    /// The navigation of the InventoryLandingForm area: each method opens the registered view its name stands for.
+    /// The navigation of the InventoryLandingForm area: each method opens the registered view its name stands for, or the view it names
+    /// where the method name and the view name differ.
     /// </summary>
     public class InventoryLandingFormNavigation : BaseModuleNavigation, IInventoryLandingFormNavigation
     {
@@ -18,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <inheritdoc />
         public void NavigatSearchSparesForLandingView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigatSearchSparesForLandingView), navigationContext, parameter);
+            Navigate("SearchSpareForLandingView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -30,7 +31,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <inheritdoc />
         public void NavigateAddNewLandingItem(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddNewLandingItem), navigationContext, parameter);
+            Navigate("AddNewItemView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -72,13 +73,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <inheritdoc />
         public void NavigateNewReceiveItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateNewReceiveItemDialog), navigationContext, parameter);
+            Navigate("AddReceiveItemDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateReceiveLandingItemDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateReceiveLandingItemDialog), navigationContext, parameter);
+            Navigate("ReceiveFormDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -102,13 +103,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <inheritdoc />
         public void NavigateToLandingFormBrowseView(EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLandingFormBrowseView), parameter);
+            Navigate("InventoryLandingFormStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLandingFormItemHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToLandingFormItemHistory), navigationContext, parameter);
+            Navigate("ItemsHistoryView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -120,7 +121,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm
         /// <inheritdoc />
         public void NavigateToScrapLandedItemPendingQuantity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.InventoryLandingForm.LandingFormNavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToScrapLandedItemPendingQuantity), navigationContext, parameter);
+            Navigate("ScrapPendingQuantityView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -3,7 +3,8 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
 {
     /// <summary>
-    /// The navigation of the JobSafetyAnalysis area: each method opens the registered view its name stands for.
+    /// The navigation of the JobSafetyAnalysis area: each method opens the registered view its name stands for, or the view it names
+    /// where the method name and the view name differ.
     /// </summary>
     public class JobSafetyAnalysisNavigation : BaseModuleNavigation, IJobSafetyAnalysisNavigation
     {
@@ -18,49 +19,51 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void JSAPendingWOReportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(JSAPendingWOReportDialog), navigationContext, items);
+            Navigate("JSAPendingWOReportView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void NavigateAddCrew(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateAddCrew), navigationContext, parameter);
+            Navigate("AddEditCrew", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCancelJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCancelJobSafetyAnalysis), navigationContext, parameter);
+            Navigate("CancelJobDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateCloseJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateCloseJobSafetyAnalysis), navigationContext, value);
+            Navigate("CloseJobSafetyAnalysisView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateCreateJobWizardView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateCreateJobWizardView), navigationContext, parameter);
+            Navigate("CreateJobWizardView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditJSACommentsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateEditJSACommentsView), navigationContext, parameter);
+            Navigate("EditJSAOfficeCommentsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditJobSafetyAnalysis(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateEditJobSafetyAnalysis), navigationContext, parameter);
+            Navigate("EditCrewView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag)
         {
-            Navigate(nameof(NavigateFileAttachments), navigationContext, text, text2, items, value, flag);
+            // "AttachmentNavigationView" alone would lose everything up to its "Navigation" word in FindView; led by
+            // "NavigateTo" it stands for that view.
+            Navigate("NavigateToAttachmentNavigationView", navigationContext, text, text2, items, value, flag);
         }
 
         /// <inheritdoc />
@@ -72,7 +75,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateLandingPage()
         {
-            Navigate(nameof(NavigateLandingPage));
+            Navigate("JobSafetyAnalysisLandingView");
         }
 
         /// <inheritdoc />
@@ -96,13 +99,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateSearchJobs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3)
         {
-            Navigate(nameof(NavigateSearchJobs), navigationContext, text, text2, text3);
+            Navigate("JsaSearchDialogView", navigationContext, text, text2, text3);
         }
 
         /// <inheritdoc />
         public void NavigateSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateSimultaneousJobsDialog), navigationContext, items);
+            Navigate("SimultaneousJobsDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -114,55 +117,55 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateToAcknowledgeCrewDetailsViewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAcknowledgeCrewDetailsViewDialog), navigationContext, parameter);
+            Navigate("AcknowledgeCrewDetailsView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAcknowledgeToolBoxTalkDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkDialogView), navigationContext, parameter);
+            Navigate("JSAAcknowledgeToolBoxTalkDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToAcknowledgeToolBoxTalkLoginDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToAcknowledgeToolBoxTalkLoginDialogView), navigationContext, parameter);
+            Navigate("JSAAcknowledgeToolBoxTalkLoginDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCompleteTaskDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCompleteTaskDialogView), navigationContext, parameter);
+            Navigate("CompleteTaskDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToCreateJsaFromLibraryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToCreateJsaFromLibraryDialog), navigationContext, parameter);
+            Navigate("CreateJsaFromLibraryDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToLinkedComponentDetailsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(NavigateToLinkedComponentDetailsDialog), navigationContext, value);
+            Navigate("JSAComponentDetailsDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
         public void NavigateToPossibleScenariosDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToPossibleScenariosDialog), navigationContext, parameter);
+            Navigate("JSAPossibleScenariosDialogView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateToViewLibraryStartView(EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis.JSANavigationParameter parameter)
         {
-            Navigate(nameof(NavigateToViewLibraryStartView), parameter);
+            Navigate("ViewLibraryStartView", parameter);
         }
 
         /// <inheritdoc />
         public void NavigateWizardSimultaneousJobsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateWizardSimultaneousJobsDialog), navigationContext, items);
+            Navigate("WizardSimultaneousJobDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -174,13 +177,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, int number, string text2)
         {
-            Navigate(nameof(NavigationAddFCMDialog), navigationContext, text, value, value2, number, text2);
+            Navigate("AddFCMDialogView", navigationContext, text, value, value2, number, text2);
         }
 
         /// <inheritdoc />
         public void NavigationHazardsIdentification(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigationHazardsIdentification), navigationContext);
+            Navigate("HazardsIdentificationDialogView", navigationContext);
         }
     }
 }

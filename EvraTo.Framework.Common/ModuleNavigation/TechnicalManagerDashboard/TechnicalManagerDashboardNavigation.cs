@@ -3,7 +3,8 @@ using EvraTo.Framework.Common.Services;
 namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
 {
     /// <summary>
-    /// The navigation of the TechnicalManagerDashboard area: each method opens the registered view its name stands for.
+    /// The navigation of the TechnicalManagerDashboard area: each method opens the registered view its name stands for, or the view it names
+    /// where the method name and the view name differ.
     /// </summary>
     public class TechnicalManagerDashboardNavigation : BaseModuleNavigation, ITechnicalManagerDashboardNavigation
     {
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.TechnicalManagerDashboard
         /// <inheritdoc />
         public void OpenEnvironmentalManagementLandingPage(object value)
         {
-            Navigate(nameof(OpenEnvironmentalManagementLandingPage), value);
+            Navigate("LandingPageView", value);
         }
 
         /// <inheritdoc />
