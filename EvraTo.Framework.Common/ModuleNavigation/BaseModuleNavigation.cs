@@ -13,7 +13,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation
     /// name stands for: the name without its navigation words ("NavigateTo", "Dialog", "View", ...) is
     /// matched against the registered view names the same way, first exactly, then as part of a view
     /// name, then word by word, preferring the modules of the area; "NavigateToPlanCOWDialogView" opens
-    /// the view registered as "PlanCOWDialogView" (or "PlanCOWView"). With a navigation
+    /// the view registered as "PlanCOWDialogView" (or "PlanCOWView"). A registered view name itself opens that view. With a navigation
     /// context among the arguments the view opens as a dialog from that context; otherwise it opens as
     /// a top-level view of the shell. The other arguments become the view model's parameter: the one
     /// argument itself, or all of them as an array.
@@ -45,17 +45,18 @@ namespace EvraTo.Framework.Common.ModuleNavigation
         /// </summary>
         public ViewRegistration FindView(string navigationName)
         {
-            var stem = Stem(Lead.Replace(navigationName ?? string.Empty, string.Empty));
-            if (stem.Length == 0)
-            {
-                return null;
-            }
-
             var views = _moduleService.Modules.SelectMany(m => _moduleService.GetViewRegistrations(m.Name))
                 .OrderByDescending(v => Normalise(v.ModuleName).Contains(Normalise(Area)))
                 .ToList();
+            var stem = Stem(Lead.Replace(navigationName ?? string.Empty, string.Empty));
+            if (stem.Length == 0)
+            {
+                return views.FirstOrDefault(v => string.Equals(v.ViewName, navigationName, StringComparison.OrdinalIgnoreCase));
+            }
+
             var words = Words(stem);
-            return views.FirstOrDefault(v => string.Equals(Stem(v.ViewName), stem, StringComparison.OrdinalIgnoreCase))
+            return views.FirstOrDefault(v => string.Equals(v.ViewName, navigationName, StringComparison.OrdinalIgnoreCase))
+                ?? views.FirstOrDefault(v => string.Equals(Stem(v.ViewName), stem, StringComparison.OrdinalIgnoreCase))
                 ?? views.FirstOrDefault(v => v.ViewName.IndexOf(stem, StringComparison.OrdinalIgnoreCase) >= 0)
                 ?? (words.Count >= 2 ? views.Where(v => words.IsSubsetOf(Words(v.ViewName))).OrderBy(v => v.ViewName.Length).FirstOrDefault() : null)
                 ?? views.FirstOrDefault(v => Stem(v.ViewName).Length * 5 >= stem.Length * 3 && stem.IndexOf(Stem(v.ViewName), StringComparison.OrdinalIgnoreCase) >= 0);

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CompanyMaintainerNavigateViewBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("NavigateBankDetailsCommonAddEditNavigationView", navigationContext, items);
+            Navigate("BankDetailsCommonAddEditNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -702,7 +702,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateMapSparesDailogue(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("NavigateCommonMapSpareNavigationView", navigationContext, value);
+            Navigate("CommonMapSpareNavigationView", navigationContext, value);
         }
 
         /// <inheritdoc />

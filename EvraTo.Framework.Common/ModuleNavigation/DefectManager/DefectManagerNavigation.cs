@@ -24,25 +24,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime? dateTime)
         {
-            Navigate("NavigateActionAddEditNavigationView", navigationContext, value, dateTime);
+            Navigate("ActionAddEditNavigationView", navigationContext, value, dateTime);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefect(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object parentID, string pgrId = default, string ptrId = default, string vesselId = default, string vesselName = default, string defectId = default, string closeTabNavigationDetail = default, object isNew = default, bool isDetails = default, bool isFromLinkedListing = default, object value = default, EvraTo.Framework.Common.Model.Marine.VesModuleAssociationDetail associationModuleDetail = default, bool flag2 = default, bool flag3 = default, bool flag4 = default, bool isEditable = default)
         {
-            Navigate("NavigateAddDefectNavigationView", navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, isFromLinkedListing, value, associationModuleDetail, flag2, flag3, flag4, isEditable);
+            Navigate("AddDefectNavigationView", navigationContext, parentID, pgrId, ptrId, vesselId, vesselName, defectId, closeTabNavigationDetail, isNew, isDetails, isFromLinkedListing, value, associationModuleDetail, flag2, flag3, flag4, isEditable);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefectFromInspection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, string text, object value4, string text2, object value5, bool flag, object value6, object value7, object value8, object value9, object value10, object value11, object value12, string text3, object value13 = default)
         {
-            Navigate("NavigateAddDefectNavigationView", navigationContext, value, value2, value3, text, value4, text2, value5, flag, value6, value7, value8, value9, value10, value11, value12, text3, value13);
+            Navigate("AddDefectNavigationView", navigationContext, value, value2, value3, text, value4, text2, value5, flag, value6, value7, value8, value9, value10, value11, value12, text3, value13);
         }
 
         /// <inheritdoc />
         public void NavigateAddEditDefects(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object hdmPlanninJobId, object dwoId, string ptrId, string vesselId, string taskGuid, string technicalDefectDwoId, string damageFormLabel, object buttonLabel, bool isDocNameRequired, bool isFromTechnicalManager, string hdwId, object value = default, object value2 = default, bool flag = default)
         {
-            Navigate("NavigateAddDefectNavigationView", navigationContext, hdmPlanninJobId, dwoId, ptrId, vesselId, taskGuid, technicalDefectDwoId, damageFormLabel, buttonLabel, isDocNameRequired, isFromTechnicalManager, hdwId, value, value2, flag);
+            Navigate("AddDefectNavigationView", navigationContext, hdmPlanninJobId, dwoId, ptrId, vesselId, taskGuid, technicalDefectDwoId, damageFormLabel, buttonLabel, isDocNameRequired, isFromTechnicalManager, hdwId, value, value2, flag);
         }
 
         /// <inheritdoc />
@@ -54,7 +54,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateAddEditTask(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default, object value3 = default)
         {
-            Navigate("NavigateAddTaskNavigationView", navigationContext, text, value, value2, value3);
+            Navigate("AddTaskNavigationView", navigationContext, text, value, value2, value3);
         }
 
         /// <inheritdoc />
@@ -162,7 +162,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateToAddEditDefectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.DefectManager.AddDefectNavigationViewParameters parameter)
         {
-            Navigate("NavigateAddDefectNavigationView", navigationContext, parameter);
+            Navigate("AddDefectNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -276,8 +276,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToEnvironmentFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            // The view is registered as "EnvironmentDocumentNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateEnvironmentDocumentNavigationView", navigationContext, items);
+            Navigate(Constants.EnvironmentDocumentNavigationView, navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -421,8 +420,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToVoyageDetailsNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement.EumrvNavParameter parameter)
         {
-            // The view is registered as "VoyageDetailsNavigationView"; the lower-case "view" keeps the name from being shortened to that of "VoyageDetailsView", which is registered first.
-            Navigate("VoyageDetailsNavigationview", navigationContext, parameter);
+            Navigate("VoyageDetailsNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />

@@ -18,15 +18,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void AddCrewAdjustmentDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            // The view is registered as "AddAdjustmentNavigateDialogView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateAddAdjustmentNavigateDialogView", navigationContext, items);
+            Navigate("AddAdjustmentNavigateDialogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void AddCrewAdjustmentDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            // The view is registered as "AddAdjustmentNavigateDialogView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateAddAdjustmentNavigateDialogView_MV", navigationContext, items);
+            Navigate("AddAdjustmentNavigateDialogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -38,15 +36,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void BulkAdjustmentNavigateDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            // The view is registered as "BulkAdjustmentNavigationDilogView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateBulkAdjustmentNavigationDilogView", navigationContext, items);
+            Navigate("BulkAdjustmentNavigationDilogView", navigationContext, items);
         }
 
         /// <inheritdoc />
         public void BulkAdjustmentNavigateDialog_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            // The view is registered as "BulkAdjustmentNavigationDilogView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateBulkAdjustmentNavigationDilogView_MV", navigationContext, items);
+            Navigate("BulkAdjustmentNavigationDilogView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -88,8 +84,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateAddEditClientDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
         {
-            // The view is registered as "AddEditClientSetupNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateAddEditClientSetupNavigationView", navigationContext, text, flag);
+            Navigate("AddEditClientSetupNavigationView", navigationContext, text, flag);
         }
 
         /// <inheritdoc />
@@ -215,15 +210,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateEditCrewInput(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
         {
-            // The view is registered as "EditPayrollStaticInputNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateEditPayrollStaticInputNavigationView", navigationContext, parameter);
+            Navigate("EditPayrollStaticInputNavigationView", navigationContext, parameter);
         }
 
         /// <inheritdoc />
         public void NavigateEditCrewInput_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.GrossPayroll.GrossPayrollNavParameter parameter)
         {
-            // The view is registered as "EditPayrollStaticInputNavigationView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateEditPayrollStaticInputNavigationView_MV", navigationContext, parameter);
+            Navigate("EditPayrollStaticInputNavigationView_MV", navigationContext, parameter);
         }
 
         /// <inheritdoc />
@@ -355,8 +348,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigatePostToAccountView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            // The view is registered as "PostToAccountsNavigationView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigatePostToAccountsNavigationView_MV", navigationContext, items);
+            Navigate("PostToAccountsNavigationView_MV", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -566,15 +558,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateVesselTransactionSummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, object value3)
         {
-            // The view is registered as "VesselEarnDeductSummaryNavigationView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateVesselEarnDeductSummaryNavigationView", navigationContext, value, text, value2, value3);
+            Navigate("VesselEarnDeductSummaryNavigationView", navigationContext, value, text, value2, value3);
         }
 
         /// <inheritdoc />
         public void NavigateVesselTransactionSummary_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
         {
-            // The view is registered as "VesselEarnDeductSummaryNavigationView_MV"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateVesselEarnDeductSummaryNavigationView_MV", navigationContext, text, value, text2, text3);
+            Navigate("VesselEarnDeductSummaryNavigationView_MV", navigationContext, text, value, text2, text3);
         }
 
         /// <inheritdoc />
@@ -592,8 +582,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void OpenOnboardCrewddtailsWithNoContract(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            // The view is registered as "OnBoardCrewWithNoContractNavigateDilogView"; the leading "Navigate" keeps the "Navigat..." inside that name from being taken for the navigation word.
-            Navigate("NavigateOnBoardCrewWithNoContractNavigateDilogView", navigationContext, text);
+            Navigate("OnBoardCrewWithNoContractNavigateDilogView", navigationContext, text);
         }
     }
 }

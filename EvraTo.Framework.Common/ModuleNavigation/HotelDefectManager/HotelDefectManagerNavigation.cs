@@ -36,7 +36,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddEditJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, string text, bool flag = default, bool flag2 = default)
         {
-            Navigate("NavigateHdmAddEditJobNavigationView", userMenuItem, value, value2, text, flag, flag2);
+            Navigate("HdmAddEditJobNavigationView", userMenuItem, value, value2, text, flag, flag2);
         }
 
         /// <inheritdoc />
@@ -48,7 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddOrEditComponent(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object id, string systemAreaId, string selectedPTRId, object componentId, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem selectedMenu, object selectedComponent, bool isReadOnly = default, bool isChildToSystemArea = default, bool isEditMode = default, bool isMarine = default, bool isShoreAdd = default, bool isFromShore = default)
         {
-            Navigate("NavigateAddEditHotelDefectComponentNavigationView", navigationContext, id, systemAreaId, selectedPTRId, componentId, selectedMenu, selectedComponent, isReadOnly, isChildToSystemArea, isEditMode, isMarine, isShoreAdd, isFromShore);
+            Navigate("AddEditHotelDefectComponentNavigationView", navigationContext, id, systemAreaId, selectedPTRId, componentId, selectedMenu, selectedComponent, isReadOnly, isChildToSystemArea, isEditMode, isMarine, isShoreAdd, isFromShore);
         }
 
         /// <inheritdoc />
@@ -108,7 +108,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateEditRoundReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value2, object value3, object value4)
         {
-            Navigate("NavigateHmmRoundsEditRwdNavigationView", navigationContext, value, userMenuItem, value2, value3, value4);
+            Navigate("HmmRoundsEditRwdNavigationView", navigationContext, value, userMenuItem, value2, value3, value4);
         }
 
         /// <inheritdoc />
@@ -150,7 +150,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateHotelDefectReportWorkDone(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate("NavigateReportWorkDoneNavigationView", navigationContext, items);
+            Navigate("ReportWorkDoneNavigationView", navigationContext, items);
         }
 
         /// <inheritdoc />
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateWorkOrderSpareDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate("NavigateHdmSparesNavigationView", navigationContext, value);
+            Navigate("HdmSparesNavigationView", navigationContext, value);
         }
     }
 }

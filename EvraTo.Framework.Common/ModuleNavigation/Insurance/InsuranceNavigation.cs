@@ -67,9 +67,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         /// <inheritdoc />
         public void NavigateToInsuranceFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
-            // "InsuranceDocumentNavigationView" alone would lose everything up to its "Navigation" word in FindView; led by
-            // "NavigateTo" it stands for that view.
-            Navigate("NavigateToInsuranceDocumentNavigationView", navigationContext, items);
+            Navigate("InsuranceDocumentNavigationView", navigationContext, items);
         }
     }
 }

@@ -61,9 +61,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateFileAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, System.Collections.Generic.IEnumerable<string> items, object value, bool flag)
         {
-            // "AttachmentNavigationView" alone would lose everything up to its "Navigation" word in FindView; led by
-            // "NavigateTo" it stands for that view.
-            Navigate("NavigateToAttachmentNavigationView", navigationContext, text, text2, items, value, flag);
+            Navigate("AttachmentNavigationView", navigationContext, text, text2, items, value, flag);
         }
 
         /// <inheritdoc />
@@ -171,7 +169,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, string text3)
         {
-            Navigate(nameof(NavigationAddEditHazard), navigationContext, text, text2, value, text3);
+            Navigate("AddEditHazardDialogView", navigationContext, text, text2, value, text3);
         }
 
         /// <inheritdoc />

@@ -216,7 +216,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigateALAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate("NavigateToAgentAllOfficesExportNavigationView", navigationContext);
+            Navigate("AgentAllOfficesExportNavigationView", navigationContext);
         }
 
         /// <inheritdoc />

@@ -48,8 +48,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            // The view is registered as "AddEditUserNavigationView"; the lower-case "view" keeps the name from being shortened to that of "AddEditUserView", which is registered first.
-            Navigate("AddEditUserNavigationview", navigationContext, text, callback);
+            Navigate("AddEditUserNavigationView", navigationContext, text, callback);
         }
 
         /// <inheritdoc />
