@@ -50,6 +50,7 @@ namespace EvraTo.Framework.Inspection.ViewModel.Start
         {
             return new MenuItemCheckbox<List<InspectionsFilter>>(name, null, (menuItem, isChecked) =>
             {
+                if (_statusFilterList == null) return; // checked while the status menu is still being built
                 // Only the single-status checkboxes are picked here, so the group checkbox can set
                 // each of them to match its own list.
                 var checkboxItems = _statusFilterList.Items.OfType<MenuItemCheckbox<InspectionsFilter>>().ToList();//total filter only

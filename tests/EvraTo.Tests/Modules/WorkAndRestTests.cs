@@ -1,0 +1,44 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.DataServices.Shared.Contracts.Common;
+using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.Common.ViewModel;
+using EvraTo.Framework.WorkAndRest.ViewModel;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 015: a crew member signing in to record their hours of work and rest.
+    /// </summary>
+    public class WorkAndRestTests
+    {
+        [Fact]
+        public async Task TheChosenVesselsCrewIsListedAndOnlyTheRightDateOfBirthSignsIn()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselCrewMembers", "[{\"CrewId\":\"C1\",\"FirstName\":\"Ann\",\"DateOfBirth\":\"1990-04-12T00:00:00\"}]");
+                var login = new WorkAndRestLoginViewModel();
+                login.HookContext(new NavigationContext("WorkAndRest", "WorkAndRestLoginView"));
+                await login.OnNavigatedTo(null);
+                login.VesselLookupControl.SelectedItem = new BaseScrollItem<VesselLookupWrapper>(new VesselLookupWrapper(new ManagementVesselDetail { VesselId = "V1", VesselName = "Aurora" }));
+                await ModuleHost.Until(() => login.VesselCrewList != null);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.EndsWith("GetVesselCrewMembers?vesselId=V1"));
+                login.SelectedVesselCrew = login.VesselCrewList.Single();
+                login.CrewDateOfBirth = new DateTime(1990, 4, 13);
+                login.LoginCommand.Execute(null);
+                Assert.True(login.IsLoginFailed);
+                Assert.Empty(host.Dialogs.Alerts);
+
+                login.CrewDateOfBirth = new DateTime(1990, 4, 12, 15, 0, 0);
+                login.LoginCommand.Execute(null);
+                // The tests load no views, so the navigation names the crew view it was asked to open.
+                Assert.Contains("WorkAndRest.WorkAndRestCrewView", Assert.Single(host.Dialogs.Alerts));
+            }
+        }
+    }
+}
