@@ -3,9 +3,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.ModuleNavigation.WorkAndRest;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
@@ -38,6 +41,30 @@ namespace EvraTo.Tests.Modules
                 login.LoginCommand.Execute(null);
                 // The tests load no views, so the navigation names the crew view it was asked to open.
                 Assert.Contains("WorkAndRest.WorkAndRestCrewView", Assert.Single(host.Dialogs.Alerts));
+            }
+        }
+
+        [Fact]
+        public async Task AMedicalLeaveIsSavedAsTheHalfHoursItCoversWidenedToWholeHalfHours()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("SaveMedicalLeave", "{\"Result\":true}");
+                var leave = new MedicalLeaveDialogViewModel();
+                leave.HookContext(new NavigationContext("WorkAndRest", "MedicalLeaveDialog"));
+                await leave.OnNavigatedTo(new RestAndWorkStartParameters { VesselId = "V1", WrkId = "W1", CrewId = "C1" });
+                leave.FromDate = new DateTime(2026, 3, 10, 8, 10, 0);
+                leave.ToDate = new DateTime(2026, 3, 10, 10, 5, 0);
+                leave.Remarks = "Fever";
+                Assert.Equal(2.5m, leave.TotalHours);
+
+                leave.SaveCommand.Execute(null);
+                await ModuleHost.Until(() => host.Dialogs.Alerts.Any());
+
+                var saved = JObject.Parse(host.BodyOf("SaveMedicalLeave"));
+                Assert.Equal(new[] { 8.0, 8.5, 9.0, 9.5, 10.0 }, saved["HourOfDayList"].Select(h => ((DateTime)h["ValueDate"]).TimeOfDay.TotalHours));
+                Assert.False((bool)saved["HasMultipleDays"]);
+                Assert.Equal(new[] { "Success: Medical leave saved successfully." }, host.Dialogs.Alerts);
             }
         }
     }
