@@ -7,6 +7,7 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Inspection.ViewModel;
 using EvraTo.Framework.Inspection.ViewModel.Start;
 using Newtonsoft.Json.Linq;
+using static EvraTo.Framework.Inspection.ViewModel.Data.Enumerations;
 using Xunit;
 
 namespace EvraTo.Tests.Modules
@@ -17,12 +18,12 @@ namespace EvraTo.Tests.Modules
     public class InspectionTests
     {
         [Fact]
-        public async Task TheListShowsTheInspectionsOfTheVesselItIsOpenedFor()
+        public async Task TheListShowsTheInspectionsOfTheVesselItIsOpenedForWithTheirScreeningOutcome()
         {
             using (var host = new ModuleHost())
             {
                 host.Answer("GetVesselInspectionDetailList", "{\"Result\":[{\"InspectionId\":\"I1\",\"VesselId\":\"V1\",\"VesselName\":\"Aurora\",\"InspectionTypeName\":\"Port State\"},"
-                    + "{\"InspectionId\":\"I2\",\"VesselId\":\"V1\",\"VesselName\":\"Aurora\",\"InspectionTypeName\":\"Vetting\"}],\"PageNumber\":1,\"PageSize\":500,\"TotalPages\":1,\"TotalRecords\":2}");
+                    + "{\"InspectionId\":\"I2\",\"VesselId\":\"V1\",\"VesselName\":\"Aurora\",\"InspectionTypeName\":\"Vetting\",\"ScreeningStatusId\":\"" + InspectionScreeningStatus.Rejected.GetKeyValue() + "\"}],\"PageNumber\":1,\"PageSize\":500,\"TotalPages\":1,\"TotalRecords\":2}");
                 host.Answer("GetInspectionMaintainerAttribute", "[{\"IalId\":\"D1\",\"Description\":\"Detained\",\"LookupCode\":\"" + InspectionMaintainerAttribute.DetentionStatus.GetKeyValue() + "\"}]");
                 var start = new StartViewModel();
                 start.HookContext(new NavigationContext("Inspection", "StartView"));
@@ -34,6 +35,8 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("V1", (string)request["VesselId"]);
                 Assert.Equal(new[] { "I1", "I2" }, inspections.Select(i => i.Entity.InspectionId));
                 Assert.Equal("Aurora", inspections.DashboardSideView.MenuLabel);
+                Assert.False(inspections[0].IsVisibleScreeningStatus);
+                Assert.Equal("Screening Rejected", inspections[1].ScreeningStatusDescription);
             }
         }
 
