@@ -1849,7 +1849,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
 
             // The flag is true only when every system area view model has a Count of zero. All()
             // over an empty collection also returns true.
-            this.IsSystemAreaVisible = SystemAreaList.All(x => x.Count == 0) ? true : false;
+            this.IsSystemAreaVisible = SystemAreaList == null || SystemAreaList.All(x => x.Count == 0) ? true : false;
 
             // This list always holds a single placeholder with Value 1. It is replaced on every
             // call, not appended to.
