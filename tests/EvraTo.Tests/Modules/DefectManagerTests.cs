@@ -1,0 +1,36 @@
+using System.Linq;
+using System.Threading.Tasks;
+using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.DefectManager.ViewModel;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvraTo.Tests.Modules
+{
+    /// <summary>
+    /// Part 006: the defect manager's dashboard of the user's responsibilities with their open defect counts (its vessel rows build WPF colours, so none are given).
+    /// </summary>
+    public class DefectManagerTests
+    {
+        [Fact]
+        public async Task TheDashboardOfTheUsersResponsibilitiesShowsTheirOpenDefectCounts()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetDefectDashboardDetail", "{\"DefectDashboardList\":[],"
+                    + "\"HeaderDetail\":{\"OpenDefectsTotalCount\":7,\"OpenCriticalCount\":1}}");
+                var start = ViewModelLocator.Start;
+                start.HookContext(new NavigationContext("DefectManager", "DefectManagerStartView"));
+                await start.OnNavigatedTo(null);
+                await ModuleHost.Until(() => start.VesselDefectDetails != null && start.OpenDefectStatisticsList != null);
+
+                var request = JObject.Parse(host.BodyOf("GetDefectDashboardDetail"));
+                Assert.Equal(6, (int)request["CreatedInLastNMonths"]);
+                Assert.Equal(JTokenType.Null, request["VesselId"].Type);
+                Assert.Equal("Responsibilities", start.SelectedMenuItemText);
+                Assert.Empty(start.VesselDefectDetails);
+                Assert.Equal(new[] { 7, 1 }, start.OpenDefectStatisticsList.Take(2).Select(s => s.Count));
+            }
+        }
+    }
+}
