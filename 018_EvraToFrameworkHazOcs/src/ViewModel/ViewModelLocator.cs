@@ -7,7 +7,7 @@ using EvraTo.Framework.Common.ModuleNavigation.HazOcs;
 namespace EvraTo.Framework.HazOcs.ViewModel
 {
     /// <summary>
-    /// Entry point for the module's parameter transform, resolved from the shared Unity container.
+    /// Entry point for the module's start view model and parameter transform, resolved from the shared Unity container.
     /// </summary>
     public static class ViewModelLocator
     {
@@ -29,5 +29,7 @@ namespace EvraTo.Framework.HazOcs.ViewModel
         }
 
         public static ParameterTransform ParameterTransform => Container.Resolve<ParameterTransform>();
+
+        public static Start.StartViewModel Start => Container.Resolve<Start.StartViewModel>();
     }
 }
