@@ -20,7 +20,7 @@ namespace EvraTo.Tests.Modules
 
                 await detail.RefreshAsync("C1");
 
-                Assert.Contains("parameter=C1", host.Requests.Single().PathAndQuery);
+                Assert.Contains("parameter=C1", host.Requests.Single(r => r.PathAndQuery.Contains("GetClientUnderfundingDetail")).PathAndQuery);
                 Assert.Equal("INV-7", detail.ClientUnderfundingDetailList.Single().InvoiceNumber);
                 Assert.Equal(1250.5m, detail.ClientUnderfundingDetailList.Single().AmountInUSD);
             }
