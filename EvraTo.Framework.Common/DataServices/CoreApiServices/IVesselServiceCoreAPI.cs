@@ -316,7 +316,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/CreateUpdateEform
         /// </summary>
-        Task<UpdateResponse<bool>> CreateUpdateEform(EformHistory eformHistory, CancellationToken cancellationToken);
+        Task<UpdateResponse<EformHistory>> CreateUpdateEform(EformHistory eformHistory, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/DeactivateNonTradingPeriod

@@ -322,9 +322,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<bool>, CopyPreviousInspectionDetailRequest>("api/v1/VesselAPI/CopyPreviousInspectionDetails", request, cancellationToken);
         }
 
-        public Task<UpdateResponse<bool>> CreateUpdateEform(EformHistory eformHistory, CancellationToken cancellationToken)
+        public Task<UpdateResponse<EformHistory>> CreateUpdateEform(EformHistory eformHistory, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, EformHistory>("api/v1/VesselAPI/CreateUpdateEform", eformHistory, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<EformHistory>, EformHistory>("api/v1/VesselAPI/CreateUpdateEform", eformHistory, cancellationToken);
         }
 
         public Task<UpdateResponse<bool>> DeactivateNonTradingPeriod(object entity, CancellationToken cancellationToken)

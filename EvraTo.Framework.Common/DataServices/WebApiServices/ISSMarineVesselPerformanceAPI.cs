@@ -56,7 +56,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList
         /// </summary>
-        Task<object> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken);
+        Task<List<MainEngineTrialPreview>> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineVesselPerformanceAPI/GetMonthlyPerformanceISOCorrected

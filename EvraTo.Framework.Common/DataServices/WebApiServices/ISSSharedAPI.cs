@@ -109,7 +109,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetDepartmentList
         /// </summary>
-        Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, bool fetchDefaults, CancellationToken cancellationToken);
+        Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, bool fetchDefaults = false, CancellationToken cancellationToken = default, bool serviceFiltering = false, CancellationToken token = default);
 
         /// <summary>
         /// POST api/v1/SSSharedAPI/GetDepartmentList

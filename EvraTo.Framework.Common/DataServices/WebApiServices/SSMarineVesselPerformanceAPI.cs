@@ -61,9 +61,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselPerformanceTrial>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialForEdit?trailId={0}", cancellationToken, QueryString.Value(trailId));
         }
 
-        public Task<object> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken)
+        public Task<List<MainEngineTrialPreview>> GetMainEngineTrialsList(string vesselId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
+            return this.Get<List<MainEngineTrialPreview>>("api/v1/SSMarineVesselPerformanceAPI/GetMainEngineTrialsList?vesselId={0}", cancellationToken, QueryString.Value(vesselId));
         }
 
         public Task<MonthlyPerformanceISOCorrectedResponse> GetMonthlyPerformanceISOCorrected(object performanceId, CancellationToken cancellationToken)

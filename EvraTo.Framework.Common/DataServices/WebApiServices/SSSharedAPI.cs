@@ -114,9 +114,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<VesselUserMain>("api/v1/SSSharedAPI/GetCurrentVeselUser", cancellationToken);
         }
 
-        public Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, bool fetchDefaults, CancellationToken cancellationToken)
+        public Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, bool fetchDefaults = false, CancellationToken cancellationToken = default, bool serviceFiltering = false, CancellationToken token = default)
         {
-            return this.PostAsJSon<List<Lookup>, DepartmentFilter>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}", QueryString.Value(fetchDefaults)), deptFilter, cancellationToken);
+            return this.PostAsJSon<List<Lookup>, DepartmentFilter>(string.Format("api/v1/SSSharedAPI/GetDepartmentList?fetchDefaults={0}&serviceFiltering={1}", QueryString.Value(fetchDefaults), QueryString.Value(serviceFiltering)), deptFilter, cancellationToken.CanBeCanceled ? cancellationToken : token);
         }
 
         public Task<List<Lookup>> GetDepartmentList(DepartmentFilter deptFilter, CancellationToken cancellationToken)

@@ -407,7 +407,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The VesselBeneficiaryOwner associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails VesselBeneficiaryOwner
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselBeneficiaryOwner
         {
             get { return Entity != null ? Entity.VesselBeneficiaryOwner : default; }
             set
@@ -431,7 +431,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The VesselOwner associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails VesselOwner
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselOwner
         {
             get { return Entity != null ? Entity.VesselOwner : default; }
             set
@@ -455,7 +455,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The VesselRegisteredOwner associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails VesselRegisteredOwner
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails VesselRegisteredOwner
         {
             get { return Entity != null ? Entity.VesselRegisteredOwner : default; }
             set
@@ -479,7 +479,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         /// <summary>
         /// The CompanyGroupEffectiveClient associated with this VesselManagementDetailResponseViewModel.
         /// </summary>
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails CompanyGroupEffectiveClient
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails CompanyGroupEffectiveClient
         {
             get { return Entity != null ? Entity.CompanyGroupEffectiveClient : default; }
             set
@@ -853,13 +853,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnVesselChanged();
         partial void OnVesselManagementOfficeTypeChanging(ref EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementOfficeTypeDetails value);
         partial void OnVesselManagementOfficeTypeChanged();
-        partial void OnVesselBeneficiaryOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselBeneficiaryOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnVesselBeneficiaryOwnerChanged();
-        partial void OnVesselOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnVesselOwnerChanged();
-        partial void OnVesselRegisteredOwnerChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnVesselRegisteredOwnerChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnVesselRegisteredOwnerChanged();
-        partial void OnCompanyGroupEffectiveClientChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyGroupEffectiveClientChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnCompanyGroupEffectiveClientChanged();
         partial void OnWelnerenAuthOfficeLimitChanging(ref System.Decimal? value);
         partial void OnWelnerenAuthOfficeLimitChanged();

@@ -136,7 +136,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
             }
         }
 
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails Company
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails Company
         {
             get { return Entity != null ? Entity.Company : null; }
             set
@@ -309,7 +309,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Vessel
         partial void OnVotIdChanged();
         partial void OnVesselOfficeTypeChanging(ref VesselOfficeTypeDetails value);
         partial void OnVesselOfficeTypeChanged();
-        partial void OnCompanyChanging(ref EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails value);
+        partial void OnCompanyChanging(ref EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails value);
         partial void OnCompanyChanged();
     }
 }

@@ -242,6 +242,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.VesselComponentPerformance
             this.OnCreated();
             this.OnInitialised();
         }
+
+        public MainEngineTrialPreviewViewModel(MainEngineTrialPreview entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            this.OnInitialised();
+        }
         partial void OnPerformanceTrialIdChanging(ref string value);
         partial void OnPerformanceTrialIdChanged();
         partial void OnTrialDateChanging(ref DateTime? value);

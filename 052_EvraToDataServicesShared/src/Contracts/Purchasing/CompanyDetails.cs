@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using EvraTo.DataServices.Shared.Enumerations.Common;
 using EvraTo.Framework.Common.Model.Accounts;
+using EvraTo.Framework.Common.Model.Marine.VesselDetails;
 
 namespace EvraTo.DataServices.Shared.Contracts.Purchasing
 {
@@ -70,5 +71,7 @@ namespace EvraTo.DataServices.Shared.Contracts.Purchasing
         public string CmpAuxiliaryCode { get; set; }
         [DataMember]
         public List<CompanyPaymentDetail> CompanyPayments { get; set; }
+        [DataMember]
+        public List<CmpcurrDetails> Cmpcurrs { get; set; }
     }
 }

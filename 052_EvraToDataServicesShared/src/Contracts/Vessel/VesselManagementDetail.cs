@@ -123,9 +123,9 @@ namespace EvraTo.DataServices.Shared.Contracts.Vessel
         [DataMember]
         public decimal? FreightLimit { get; set; }
         [DataMember]
-        public List<object> VesselOfficeServices { get; set; }
+        public List<EvraTo.Contracts.DtoClasses.VesselTypes.VesselManagementDetailTypes.VesselOfficeService> VesselOfficeServices { get; set; }
         [DataMember]
-        public List<object> VesselResponsibilityServices { get; set; }
+        public List<Sdcontracts.DtoClasses.VesselResponsibilityService> VesselResponsibilityServices { get; set; }
         [DataMember]
         public decimal? WelnerenAuthOfficeLimit { get; set; }
         [DataMember]

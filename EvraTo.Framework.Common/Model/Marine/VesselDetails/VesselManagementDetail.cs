@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using EvraTo.Framework.Common.Model.Marine.Common;
+using EvraTo.DataServices.Shared.Contracts.Purchasing;
 
 namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
 {

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.Model.Marine.VesselDetails
         [DataMember]
         public VesselOfficeTypeDetails VesselOfficeType { get; set; }
         [DataMember]
-        public EvraTo.Framework.Common.Model.Marine.Common.CompanyDetails Company { get; set; }
+        public EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails Company { get; set; }
         [DataMember]
         public string CompanyId { get; set; }
     }

@@ -92,7 +92,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             if (IsInDesignMode)
             {
                 VesselManagementDetail = new VesselManagementAddEditViewModel(
-             new EvraTo.DataServices.Shared.Contracts.Vessel.VesselManagementDetail
+             new EvraTo.Framework.Common.Model.Marine.VesselDetails.VesselManagementDetail
              {
                  WelnerenAuthVesselLimit = vLimit,
                  WelnerenAuthOfficeLimit = oLimit,

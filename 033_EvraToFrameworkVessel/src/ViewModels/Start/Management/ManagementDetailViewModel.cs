@@ -201,7 +201,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
                 VesselManagementDetail.OwnerLookup = new CompanyLookupControlViewModel(NavigationContext, new CompanyLookupParameters() { SelectedItem = new CompanySearchResponse { CompanyName = "Harbor Line Owners Ltd" }, CompanyTypes = new List<DataServices.Shared.Enumerations.Common.CompanyTypeEnum> { DataServices.Shared.Enumerations.Common.CompanyTypeEnum.Owner } }, null, false);
                 
                 VesselManagementDetail.RegisteredOwnerLookup = new CompanyLookupControlViewModel(NavigationContext, new CompanyLookupParameters() { SelectedItem = new CompanySearchResponse { CompanyName = "SAMPLE REGISTERED OWNER INC." }, CompanyTypes = new List<DataServices.Shared.Enumerations.Common.CompanyTypeEnum> { DataServices.Shared.Enumerations.Common.CompanyTypeEnum.RegisteredOwner } }, null, false);
-                ManagementCopyOwnerDetail = new VesselManagementDetailResponseViewModel(new Common.Model.Marine.VesselDetails.VesselManagementDetail() { VesselOwner = new Common.Model.Marine.Common.CompanyDetails(), VesselBeneficiaryOwner = new Common.Model.Marine.Common.CompanyDetails(), VesselRegisteredOwner = new Common.Model.Marine.Common.CompanyDetails() }, NavigationContext);
+                ManagementCopyOwnerDetail = new VesselManagementDetailResponseViewModel(new Common.Model.Marine.VesselDetails.VesselManagementDetail() { VesselOwner = new EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails(), VesselBeneficiaryOwner = new EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails(), VesselRegisteredOwner = new EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails() }, NavigationContext);
                 ManagementCopyOwnerDetail.VesselOwner.CmpName = "Harbor Line Owners Ltd";
                 ManagementCopyOwnerDetail.VesselBeneficiaryOwner.CmpName = "Northwind Bulk Carriers";
                 ManagementCopyOwnerDetail.VesselRegisteredOwner.CmpName = "SAMPLE REGISTERED OWNER INC.";
@@ -318,7 +318,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
             // A fresh company is created only when the entity view-model supplied none, so the
             // codes below always have a target.
             if (CompanyDetails != null && CompanyDetails.Company == null)
-                CompanyDetails.Company = new Common.Model.Marine.Common.CompanyDetails();
+                CompanyDetails.Company = new EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails();
 
             CompanyDetails.Company.CmpAuxiliaryCode = CompanyDetails.VccShortCode;
             CompanyDetails.Company.CmpAlternateCode = CompanyDetails.VccVcode;
@@ -478,7 +478,7 @@ namespace EvraTo.Framework.Vessel.ViewModels.Start.Management
         /// Only id, name, address and country are carried over, which is enough for the lookup to
         /// show and identify the company.
         /// </summary>
-        private CompanySearchResponse CopyCompanySearchResponse(Common.Model.Marine.Common.CompanyDetails source)
+        private CompanySearchResponse CopyCompanySearchResponse(EvraTo.DataServices.Shared.Contracts.Purchasing.CompanyDetails source)
         {
             return new CompanySearchResponse
             {
