@@ -24,13 +24,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NaviagteVesselAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, int number, int number2, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, string text2)
         {
-            Navigate(nameof(NaviagteVesselAttachments), navigationContext, items, text, number, number2, documentCategory, text2);
+            Navigate("AttachmentsNavigationView", navigationContext, items, text, number, number2, documentCategory, text2);
         }
 
         /// <inheritdoc />
         public void NavigatToAddEditCrewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag)
         {
-            Navigate(nameof(NavigatToAddEditCrewView), navigationContext, text, value, flag);
+            Navigate("AddEditCrewView", navigationContext, text, value, flag);
         }
 
         /// <inheritdoc />
@@ -306,7 +306,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void NavigateVesselDetailView(System.Collections.Generic.Dictionary<string, object> items)
         {
-            Navigate(nameof(NavigateVesselDetailView), items);
+            Navigate("VesselStartItemView", items);
         }
 
         /// <inheritdoc />
@@ -336,19 +336,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void VesselNavigateAddEditBallastTank(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(VesselNavigateAddEditBallastTank), navigationContext, value, value2);
+            Navigate("VesselBallastAddEditView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditBilgeTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(VesselNavigateAddEditBilgeTanks), navigationContext, value, value2);
+            Navigate("VesselBilgeTankAddEditView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
         public void VesselNavigateAddEditBunkerCapacity(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
         {
-            Navigate(nameof(VesselNavigateAddEditBunkerCapacity), navigationContext, value, value2, value3, value4);
+            Navigate("VesselBunkerAddEditView", navigationContext, value, value2, value3, value4);
         }
 
         /// <inheritdoc />
@@ -378,7 +378,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void VesselNavigateAddEditSewageHoldingTanks(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(VesselNavigateAddEditSewageHoldingTanks), navigationContext, value, value2);
+            Navigate("VesselSewageHoldingTankAddEditView", navigationContext, value, value2);
         }
 
         /// <inheritdoc />
@@ -414,7 +414,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void VesselNavigateToAddEditPerformanceTrial(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value)
         {
-            Navigate(nameof(VesselNavigateToAddEditPerformanceTrial), navigationContext, value);
+            Navigate("PerformanceDialogView", navigationContext, value);
         }
 
         /// <inheritdoc />
@@ -438,7 +438,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Vessel
         /// <inheritdoc />
         public void VesselNavigationListingItem(object value)
         {
-            Navigate(nameof(VesselNavigationListingItem), value);
+            Navigate("VesselStartItemView", value);
         }
 
         /// <inheritdoc />
