@@ -4,7 +4,8 @@ using EvraTo.Framework.Common.Model;
 namespace EvraTo.Framework.Common.Services
 {
     /// <summary>
-    /// Overloads of the dialog service's calls that take the Windows Forms button set.
+    /// Overloads of the dialog service's calls: the Windows Forms button set, and the names a confirmation
+    /// is called with.
     /// </summary>
     public static class DialogServiceExtensions
     {
@@ -15,6 +16,15 @@ namespace EvraTo.Framework.Common.Services
         public static Task AlertOnUI(this IDialogService dialogService, MessageType type, System.Windows.Forms.MessageBoxButtons buttons, string messagePrompt)
         {
             return dialogService.AlertOnUI(type, messagePrompt);
+        }
+
+        /// <summary>
+        /// Asks the user to confirm the text <paramref name="context"/>; <paramref name="onCompleted"/>
+        /// receives the answer.
+        /// </summary>
+        public static void Confirm(this IDialogService dialogService, string context, System.Action<bool?> onCompleted)
+        {
+            dialogService.Confirm(context, onCompleted);
         }
     }
 }

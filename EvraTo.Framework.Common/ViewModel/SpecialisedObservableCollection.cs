@@ -5,6 +5,7 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Data;
 using CommonServiceLocator;
@@ -606,6 +607,21 @@ namespace EvraTo.Framework.Common.ViewModel
 
             field = newValue;
             RaisePropertyChanged(propertyExpression);
+            return true;
+        }
+
+        /// <summary>
+        /// Sets a field and raises the change of the calling property when the value differs.
+        /// </summary>
+        protected bool Set<TProperty>(ref TProperty field, TProperty newValue, [CallerMemberName] string propertyName = null)
+        {
+            if (EqualityComparer<TProperty>.Default.Equals(field, newValue))
+            {
+                return false;
+            }
+
+            field = newValue;
+            RaisePropertyChanged(propertyName);
             return true;
         }
 

@@ -23,7 +23,7 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         /// Every setter here follows one rule: with no Entity the write is dropped and nothing is
         /// raised; an equal value leaves dirty state untouched.
         /// </summary>
-        public string FormFieldId
+        public int? FormFieldId
         {
             get { return Entity != null ? Entity.FormFieldId : null; }
             set

@@ -798,6 +798,18 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        /// <summary>
+        /// A new attachment must carry a description, as every document upload does; the rule is
+        /// added once however often this is called.
+        /// </summary>
+        public void AddValidationRules()
+        {
+            if (!ValidationRules.ContainsKey(GetPropertyName(() => Description)))
+            {
+                AddPropertyValidation(() => Description, () => string.IsNullOrWhiteSpace(Description) ? "Description is mandatory." : null);
+            }
+        }
+
         private void OnInitialised()
         {
             // Static and overwritten by every instance from the current global settings.
@@ -868,8 +880,8 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             }
         }
 
-        public CrewExpenseDetailsAttachmentsViewModel(CrewExpenseDetailsAttachments entity, INavigationContext context)
-            : base(entity, context, false, true, true)
+        public CrewExpenseDetailsAttachmentsViewModel(CrewExpenseDetailsAttachments entity, INavigationContext context, bool isStartMarkingDirty = true)
+            : base(entity, context, false, isStartMarkingDirty, true)
         {
 
             OnInitialised();

@@ -1,8 +1,11 @@
 namespace EvraTo.DataServices.Shared.Enumerations
 {
-    public enum LocalCodes
+    /// <summary>
+    /// Codes of local settings and attribute tables, used as the keys they are looked up by.
+    /// </summary>
+    public static class LocalCodes
     {
-        CrewExpensePreferredCurrency,
-        GBL_Crew_Expense_Maximum_USD_Payout,
+        public const string CrewExpensePreferredCurrency = nameof(CrewExpensePreferredCurrency);
+        public const string GBL_Crew_Expense_Maximum_USD_Payout = nameof(GBL_Crew_Expense_Maximum_USD_Payout);
     }
 }

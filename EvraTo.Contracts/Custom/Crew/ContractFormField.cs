@@ -6,7 +6,7 @@ namespace EvraTo.Contracts.Custom.Crew
     public class ContractFormField
     {
         [DataMember]
-        public string FormFieldId { get; set; }
+        public int? FormFieldId { get; set; }
         [DataMember]
         public string FormFieldName { get; set; }
         [DataMember]

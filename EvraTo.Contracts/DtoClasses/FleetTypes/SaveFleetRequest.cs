@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Contracts.DtoClasses.FleetTypes
@@ -8,6 +9,6 @@ namespace EvraTo.Contracts.DtoClasses.FleetTypes
         [DataMember]
         public global::EvraTo.Contracts.DtoClasses.Fleet Fleet { get; set; }
         [DataMember]
-        public string FleetVesselId { get; set; }
+        public List<string> FleetVesselId { get; set; }
     }
 }

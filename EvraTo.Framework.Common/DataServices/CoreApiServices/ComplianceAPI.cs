@@ -26,14 +26,14 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ComplianceTemplateCopyRequest>("api/v1/ComplianceAPI/CopyTemplateDetails", request, cancellationToken);
         }
 
-        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, bool value, CancellationToken cancellationToken)
+        public Task<List<RuleMasterResponse>> GetActiveRules(int? ruleId, bool isGrouped, CancellationToken token)
         {
-            return this.Get<List<RuleMasterResponse>>("api/v1/ComplianceAPI/GetActiveRules?isGrouped={0}&value={1}", cancellationToken, QueryString.Value(isGrouped), QueryString.Value(value));
+            return this.Get<List<RuleMasterResponse>>("api/v1/ComplianceAPI/GetActiveRules?ruleId={0}&isGrouped={1}", token, QueryString.Value(ruleId), QueryString.Value(isGrouped));
         }
 
-        public Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, CancellationToken cancellationToken)
+        public Task<List<RuleMasterResponse>> GetActiveRules(bool isGrouped, CancellationToken token)
         {
-            return this.GetActiveRules(isGrouped, default(bool), cancellationToken);
+            return this.GetActiveRules(null, isGrouped, token);
         }
 
         public Task<TypeCodesResponse> GetComplianceRulesTypeCodes(CancellationToken cancellationToken)
@@ -81,9 +81,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<string, ComplianceTemplateMaintainerDetailsForSave>("api/v1/ComplianceAPI/SaveTemplateAsync", details, cancellationToken);
         }
 
-        public Task<ComplianceTemplateSummary> SearchTemplates(object searchRequest, CancellationToken cancellationToken)
+        public Task<List<ComplianceTemplateSummary>> SearchTemplates(ComplianceTemplateSummaryRequest searchRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<ComplianceTemplateSummary, object>("api/v1/ComplianceAPI/SearchTemplates", searchRequest, cancellationToken);
+            return this.PostAsJSon<List<ComplianceTemplateSummary>, ComplianceTemplateSummaryRequest>("api/v1/ComplianceAPI/SearchTemplates", searchRequest, cancellationToken);
         }
 
         public Task<List<CrewTrainingMatrixItemDetailsResponse>> TemplateRuleMappingDetails(CrewTemplateMatrixItemDetailsRequest request, CancellationToken cancellationToken)

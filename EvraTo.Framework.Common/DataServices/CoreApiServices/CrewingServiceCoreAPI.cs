@@ -922,9 +922,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.Get<List<PayRollPayScaleItemDetail>>("api/v1/CrewingAPI/GetPayScaleItemNames?value={0}", cancellationToken, QueryString.Value(value));
         }
 
-        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(CancellationToken cancellationToken)
+        public Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(CancellationToken token)
         {
-            return this.GetPayScaleItemNames(default(bool?), cancellationToken);
+            return this.GetPayScaleItemNames(default(bool?), token);
         }
 
         public Task<PayrollContractMain> GetPayrollContractDetailById(object identifier, CancellationToken cancellationToken)

@@ -20,12 +20,12 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetActiveRules
         /// </summary>
-        Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, bool value, CancellationToken cancellationToken);
+        Task<List<RuleMasterResponse>> GetActiveRules(int? ruleId, bool isGrouped, CancellationToken token);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetActiveRules
         /// </summary>
-        Task<List<RuleMasterResponse>> GetActiveRules(object isGrouped, CancellationToken cancellationToken);
+        Task<List<RuleMasterResponse>> GetActiveRules(bool isGrouped, CancellationToken token);
 
         /// <summary>
         /// GET api/v1/ComplianceAPI/GetComplianceRulesTypeCodes
@@ -75,7 +75,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/ComplianceAPI/SearchTemplates
         /// </summary>
-        Task<ComplianceTemplateSummary> SearchTemplates(object searchRequest, CancellationToken cancellationToken);
+        Task<List<ComplianceTemplateSummary>> SearchTemplates(ComplianceTemplateSummaryRequest searchRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/ComplianceAPI/TemplateRuleMappingDetails

@@ -916,7 +916,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayScaleItemNames
         /// </summary>
-        Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(CancellationToken cancellationToken);
+        Task<List<PayRollPayScaleItemDetail>> GetPayScaleItemNames(CancellationToken token);
 
         /// <summary>
         /// GET api/v1/CrewingAPI/GetPayrollContractDetailById

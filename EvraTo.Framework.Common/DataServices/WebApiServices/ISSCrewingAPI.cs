@@ -100,7 +100,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCrewingAPI/GetComplianceTemplateReportingDetails
         /// </summary>
-        Task<object> GetComplianceTemplateReportingDetails(object request, CancellationToken cancellationToken);
+        Task<List<ComplianceTemplateReportingDetails>> GetComplianceTemplateReportingDetails(ComplianceTemplateReportingRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSCrewingAPI/GetComplianceTemplateVesselDetailsById

@@ -105,9 +105,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<ComplianceTemplateMaintainerMappings>("api/v1/SSCrewingAPI/GetComplianceTemplateMappingsById?templateId={0}", cancellationToken, QueryString.Value(templateId));
         }
 
-        public Task<object> GetComplianceTemplateReportingDetails(object request, CancellationToken cancellationToken)
+        public Task<List<ComplianceTemplateReportingDetails>> GetComplianceTemplateReportingDetails(ComplianceTemplateReportingRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/SSCrewingAPI/GetComplianceTemplateReportingDetails", request, cancellationToken);
+            return this.PostAsJSon<List<ComplianceTemplateReportingDetails>, ComplianceTemplateReportingRequest>("api/v1/SSCrewingAPI/GetComplianceTemplateReportingDetails", request, cancellationToken);
         }
 
         public Task<List<ComplianceTemplateVesselDetails>> GetComplianceTemplateVesselDetailsById(string templateId, CancellationToken cancellationToken)

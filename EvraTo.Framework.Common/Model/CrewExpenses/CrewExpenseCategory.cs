@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
     public class CrewExpenseCategory : BaseViewModel
     {
         [DataMember]
-        public string Id { get; set; }
+        public int Id { get; set; }
         [DataMember]
         public string CategoryType { get; set; }
         [DataMember]

@@ -56,9 +56,9 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         [DataMember]
         public int ExpenseHeaderId { get; set; }
         [DataMember]
-        public List<object> ExpenseImagesItems { get; set; }
+        public int ExpenseImagesItems { get; set; }
         [DataMember]
-        public string HeaderId { get; set; }
+        public int HeaderId { get; set; }
         [DataMember]
         public bool IsCancelled { get; set; }
         [DataMember]

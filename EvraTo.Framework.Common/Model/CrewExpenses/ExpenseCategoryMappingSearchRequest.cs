@@ -1,13 +1,12 @@
 using System.Runtime.Serialization;
+using EvraTo.Framework.Common.Model.BaseContracts;
 
 namespace EvraTo.Framework.Common.Model.CrewExpenses
 {
     [DataContract]
-    public class ExpenseCategoryMappingSearchRequest
+    public class ExpenseCategoryMappingSearchRequest : BasePagedRequest
     {
         [DataMember]
         public int EacId { get; set; }
-        [DataMember]
-        public int PageSize { get; set; }
     }
 }

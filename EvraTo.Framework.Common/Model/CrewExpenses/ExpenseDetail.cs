@@ -18,7 +18,7 @@ namespace EvraTo.Framework.Common.Model.CrewExpenses
         [DataMember]
         public decimal? CorrectionId { get; set; }
         [DataMember]
-        public decimal? RejectionId { get; set; }
+        public int? RejectionId { get; set; }
         [DataMember]
         public int? ActivityId { get; set; }
         [DataMember]

@@ -33,9 +33,9 @@ namespace EvraTo.Framework.Common.Model.CrewNotifications
         [DataMember]
         public DateTime? ExpenseDate { get; set; }
         [DataMember]
-        public string ExpenseHeaderId { get; set; }
+        public int ExpenseHeaderId { get; set; }
         [DataMember]
-        public string Id { get; set; }
+        public int Id { get; set; }
         [DataMember]
         public decimal? Value { get; set; }
     }

@@ -1,3 +1,5 @@
+using EvraTo.DataServices.Shared.Enumerations.Document;
+
 namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
 {
     /// <summary>
@@ -13,7 +15,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Gets or sets DocumentCategoryType.
         /// </summary>
-        public object DocumentCategoryType { get; set; }
+        public DocumentCategory DocumentCategoryType { get; set; }
 
         /// <summary>
         /// Gets or sets EttRefrence2.
@@ -25,7 +27,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// </summary>
         public void Cleanup()
         {
-            DocumentCategoryType = null;
+            DocumentCategoryType = default(DocumentCategory);
         }
     }
 }

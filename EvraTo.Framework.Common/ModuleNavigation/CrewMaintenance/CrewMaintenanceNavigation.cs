@@ -124,9 +124,9 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         }
 
         /// <inheritdoc />
-        public void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Delegate callback)
+        public void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int? ruleId, System.Delegate callback)
         {
-            Navigate(nameof(NavigateAddEditComplianceRuleDialogViewView), navigationContext, number, callback);
+            Navigate(nameof(NavigateAddEditComplianceRuleDialogViewView), navigationContext, ruleId, callback);
         }
 
         /// <inheritdoc />

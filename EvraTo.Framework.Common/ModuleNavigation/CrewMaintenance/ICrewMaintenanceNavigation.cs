@@ -98,7 +98,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewMaintenance
         /// <summary>
         /// Opens the view NavigateAddEditComplianceRuleDialogViewView stands for.
         /// </summary>
-        void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Delegate callback);
+        void NavigateAddEditComplianceRuleDialogViewView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int? ruleId, System.Delegate callback);
 
         /// <summary>
         /// Opens the view NavigateAddEditComplianceTemplateDailogView stands for.

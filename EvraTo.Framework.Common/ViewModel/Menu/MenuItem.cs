@@ -37,11 +37,15 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
         /// <param name="items">The sub-items.</param>
         /// <param name="parameter">The parameter of the command.</param>
         /// <param name="relayCommand">The command run when the item is clicked, where no <paramref name="command"/> is given.</param>
-        public MenuItem(string label = null, string toolTip = null, object icon = null, ICommand command = null, IEnumerable<MenuItem> items = null, object parameter = null, ICommand relayCommand = null)
+        /// <param name="resourceKey">The key of the string resource the label stands for.</param>
+        /// <param name="iconName">The resource key of the icon, where no <paramref name="icon"/> is given.</param>
+        public MenuItem(string label = null, string toolTip = null, object icon = null, ICommand command = null, IEnumerable<MenuItem> items = null, object parameter = null, ICommand relayCommand = null,
+            string resourceKey = null, string iconName = null)
         {
             _label = label;
             _toolTip = toolTip;
-            _icon = icon;
+            _icon = icon ?? iconName;
+            ResourceKey = resourceKey;
             _command = command ?? relayCommand;
             _commandParameter = parameter;
             if (items != null)
@@ -57,6 +61,11 @@ namespace EvraTo.Framework.Common.ViewModel.Menu
             : this(label, toolTip, icon, command)
         {
         }
+
+        /// <summary>
+        /// Gets the key of the string resource the label stands for.
+        /// </summary>
+        public string ResourceKey { get; }
 
         /// <summary>
         /// Gets or sets the text shown.

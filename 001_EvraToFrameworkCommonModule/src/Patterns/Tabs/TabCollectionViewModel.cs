@@ -24,6 +24,20 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
+        /// Creates the tabs of a tab within another tab, with canChangeTabOnDirty false; the nullable
+        /// flag keeps a positional bool argument on the constructor below.
+        /// </summary>
+        public TabCollectionViewModel(INavigationContext context, bool? isSubTab, params TabItemViewModel[] items) : this(context, false, items)
+        {
+            IsSubTab = isSubTab == true;
+        }
+
+        /// <summary>
+        /// Whether the tabs stand within another tab.
+        /// </summary>
+        public bool IsSubTab { get; }
+
+        /// <summary>
         /// canChangeTabOnDirty is stored after the selection is set, so any setter logic that runs
         /// during construction sees it as false.
         /// </summary>

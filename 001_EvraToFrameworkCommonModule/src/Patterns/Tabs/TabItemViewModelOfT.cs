@@ -61,14 +61,19 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         }
 
         /// <summary>
-        /// A tab that says whether it may be collapsed and whether it is shown in a dialog; the
-        /// nullable flag keeps positional bool arguments on the constructors above.
+        /// A tab that says whether it may be collapsed, whether it is shown in a dialog, whether it
+        /// initialises its child objects, whether the user may close it and whether it may open a
+        /// referenced record in a new tab; the nullable flag keeps positional bool arguments on the
+        /// constructors above.
         /// </summary>
-        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? isCollapsable, bool isDialog = false)
-            : base(navigationContext, title)
+        protected TabItemViewModel(INavigationContext navigationContext, string title, bool? isCollapsable = null, bool isDialog = false, bool initialiseChildObject = false,
+            bool isClosable = false, bool allowOpenNewTabReference = false)
+            : base(navigationContext, title, allowClose: isClosable)
         {
             IsCollapsable = isCollapsable == true;
             IsDialog = isDialog;
+            InitialiseChildObject = initialiseChildObject;
+            AllowOpenNewTabReference = allowOpenNewTabReference;
         }
 
         /// <summary>
@@ -137,6 +142,16 @@ namespace EvraTo.Framework.Common.Module.Patterns.Tabs
         /// Whether the tab is shown in a dialog.
         /// </summary>
         public bool IsDialog { get; }
+
+        /// <summary>
+        /// Whether the tab initialises its child objects.
+        /// </summary>
+        public bool InitialiseChildObject { get; }
+
+        /// <summary>
+        /// Whether the tab may open a referenced record in a new tab.
+        /// </summary>
+        public bool AllowOpenNewTabReference { get; }
 
         /// <summary>
         /// Whether the tab shows its busy overlay while it is the visible tab.

@@ -299,8 +299,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.AppraisalMaintainer
         /// <summary>
         /// The entity is created here, so Entity is never null right after construction.
         /// </summary>
-        public AppraisalCommentsHeadersResponseViewModel(INavigationContext context, bool isStartMarkingDirty) : base(new AppraisalCommentsHeadersResponse(), context, isNew: true,
-            isStartMarkingDirty: isStartMarkingDirty, validateOnPropertyChanged: true)
+        public AppraisalCommentsHeadersResponseViewModel(INavigationContext context, bool isStartMarkingDirty = true, bool? isDirty = null) : base(new AppraisalCommentsHeadersResponse(), context, isNew: true,
+            isStartMarkingDirty: isDirty ?? isStartMarkingDirty, validateOnPropertyChanged: true)
         {
             OnCreated();
             OnInitialised();

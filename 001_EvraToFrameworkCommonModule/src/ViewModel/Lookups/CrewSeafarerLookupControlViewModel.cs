@@ -25,7 +25,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups
 
         private bool _isUserTPA;
         private bool _canCheckClientCrewSearchRestrict; 
-        public bool CanCheckClientCrewSearchRestrict { get => _canCheckClientCrewSearchRestrict; }
+        public bool CanCheckClientCrewSearchRestrict { get => _canCheckClientCrewSearchRestrict; set => _canCheckClientCrewSearchRestrict = value; }
         private bool? _includeOnlyActiveCrew;
         public bool? IncludeOnlyActiveCrew { get => _includeOnlyActiveCrew; set => _includeOnlyActiveCrew = value; }
 

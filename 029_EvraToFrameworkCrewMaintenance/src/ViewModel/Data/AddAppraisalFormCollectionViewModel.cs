@@ -56,7 +56,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
         #endregion
 
         #region "--- Constructor"
-        public AddAppraisalFormCollectionViewModel(INavigationContext navigationContext, Action raiseCommandChanges, string formId) : base(navigationContext)
+        public AddAppraisalFormCollectionViewModel(INavigationContext navigationContext, Action raiseCommandChanges = null, string formId = null) : base(navigationContext)
         {
             _raiseCommandChanges = raiseCommandChanges;
             _formId = formId;

@@ -11,6 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
+using DrillCampaignMaintainerVesselDetailsViewModel = EvraTo.Framework.Common.Module.ViewModel.DrillCampaignMaintainer.DrillCampaignMaintainerVesselDetailsViewModel;
 
 namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
 {

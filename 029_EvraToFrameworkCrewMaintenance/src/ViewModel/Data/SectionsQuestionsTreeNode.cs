@@ -119,6 +119,15 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Data
                 }
             }
         }
+        /// <summary>
+        /// Builds the node and its whole subtree from a flat list: the entries whose ChdParent is
+        /// this node's AihId become its children, each built the same way from the same list.
+        /// </summary>
+        public SectionsQuestionsTreeNode(List<AppraisalItemSectionsResponseViewModel> flatList, AppraisalItemSectionsResponseViewModel node)
+            : this(node, flatList.Where(x => !string.IsNullOrWhiteSpace(x.ChdParent) && x.ChdParent == node.AihId).Select(x => new SectionsQuestionsTreeNode(flatList, x)).ToList())
+        {
+        }
+
         public SectionsQuestionsTreeNode(AppraisalItemSectionsResponseViewModel node)
         {
             _node = node;

@@ -29,10 +29,13 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
         /// <summary>
         /// Builds one cell per column in columnsList. With isNew false the existing MappedItems is
         /// reused, so it must already be set or the BeginBulkInsert call throws on null; cells for
-        /// the same column ID are overwritten, not duplicated.
+        /// the same column ID are overwritten, not duplicated. With shouldResetDirty the row's dirty
+        /// state is cleared once the cells are built; isCallFromDocuments is kept on the row.
         /// </summary>
-        public void InitRowCellValues(ObservableCollection<IDataColumn<ComplianceTemplateMaintainerRankDynamicColumnDetails>> columnsList, bool isNew = false)
+        public void InitRowCellValues(ObservableCollection<IDataColumn<ComplianceTemplateMaintainerRankDynamicColumnDetails>> columnsList, bool isNew = false,
+            bool shouldResetDirty = false, bool isCallFromDocuments = false)
         {
+            IsCallFromDocuments = isCallFromDocuments;
             if (isNew)
             {
                 // The old collection is cleaned up before being replaced so its cells stop working
@@ -120,7 +123,16 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.EntityWrapper
             });
             // Must pair with BeginBulkInsert above.
             MappedItems.EndBulkInsert();
+            if (shouldResetDirty)
+            {
+                ClearIsDirty();
+            }
         }
+
+        /// <summary>
+        /// Whether the cells were last built from the documents side.
+        /// </summary>
+        public bool IsCallFromDocuments { get; private set; }
 
         /// <summary>
         /// Locks cells so only one kind of mapping is active per row. Priority is "all ranks", then

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Accounts
         [DataMember]
         public int? StatusId { get; set; }
         [DataMember]
-        public string ActivityId { get; set; }
+        public int? ActivityId { get; set; }
         [DataMember]
         public List<string> ApproverCoyIds { get; set; }
         [DataMember]

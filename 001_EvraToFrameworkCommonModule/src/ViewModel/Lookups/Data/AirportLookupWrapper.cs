@@ -5,7 +5,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Lookups.Data
 {
     public class AirportLookupWrapper : BaseScrollItem<SearchAirportResponse>
     {
-        public AirportLookupWrapper(SearchAirportResponse entity) : base(entity)
+        public AirportLookupWrapper(SearchAirportResponse entity = null) : base(entity)
         {
         }
 

@@ -52,7 +52,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                 FormDetails.PropertyChanged += OnPropertyChanged;
                 FormDetails.SaveExecuted += FormDetailsSaveExecuted;
                 FormDetails.IsDefaultFlagChanged += DefaultFlagChanged;
-                SectionsQuestionsList = new SectionsQuestionsCollectionViewModel(NavigationContext, _columnList, formId);
+                SectionsQuestionsList = new SectionsQuestionsCollectionViewModel(NavigationContext, _columnList, formId.ToString());
                 SectionsQuestionsList.OnSelectionChanged += RaiseCommandChanges;
                 SectionsQuestionsTreeDragDropManager = new SectionsQuestionsDragDropManager(SectionsQuestionsList, CanEditView, NavigationContext);
                 if (SectionsQuestionsTreeDragDropManager is BaseViewModel)

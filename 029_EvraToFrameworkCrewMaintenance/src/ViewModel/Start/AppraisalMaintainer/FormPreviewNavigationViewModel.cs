@@ -312,7 +312,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.AppraisalMaintainer
                     RaiseExternalChange = RaiseCommandChanges
                 };
 
-                await AppraisalQuestionsList.Refresh();
+                await AppraisalQuestionsList.RefreshAsync();
 
                 // Records this view and the form id as the page's source parameters.
                 SetURL(new PageSourceParameters()

@@ -240,7 +240,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
             
             // Selecting and then deselecting every tab makes each one act on its selection change
             // against the new parameter.
-            foreach (var item in Items)
+            foreach (TabItemViewModel item in Items)
             {
                 item.IsSelected = true;
                 item.IsSelected = false;

@@ -44,7 +44,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ContractTemplateMaint
     {
         #region Constructor
 
-        public ContractTemplateSignatureMappingViewModel(INavigationContext navigationContext) : base("Signature Mapping", "Signature Mapping", navigationContext)
+        public ContractTemplateSignatureMappingViewModel(INavigationContext navigationContext) : base("Signature Mapping", "Signature Mapping", navigationContext, null)
         {
             // Any SelectionMessage carrying a Spire document replaces the pages shown here;
             // Cleanup unregisters this so a disposed instance stops reacting.

@@ -39,7 +39,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data
         private Action _raiseParentCommandChangesAction;
 
         public CrewPoolUserCollection(INavigationContext navigationContext, List<CrewPoolUserDetailViewModel> crewPoolDetails
-            , Action raiseParentCommandChanges
+            , Action raiseParentCommandChanges = null
             , bool isCollectionUsedForHobGroup = false) : base(navigationContext)
         {
             _isCollectionUsedForHobGroup = isCollectionUsedForHobGroup;

@@ -151,7 +151,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data
         
         #region Operation
         public CrewPoolVesselViewModel(CrewVesselDetail entity, INavigationContext navigationContext, Action selectedChangedAction,
-           bool isDirty, VesselDefaultMobilisationCellViewModel selectedCrewpoolUser) : base(entity, navigationContext, isDirty)
+           bool isDirty, VesselDefaultMobilisationCellViewModel selectedCrewpoolUser = null) : base(entity, navigationContext, isDirty)
         {
             _selectedChangedAction = selectedChangedAction;
             // An empty placeholder is set before the validation rules are added, so

@@ -13,6 +13,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.Crew;
 using EvraTo.Framework.Common.Model.Icons;
 using EvraTo.Framework.Common.Module.ViewModelBase;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data.Enumerations;
 using EvraTo.Framework.CrewMaintenance.ViewModel.Start.Data;

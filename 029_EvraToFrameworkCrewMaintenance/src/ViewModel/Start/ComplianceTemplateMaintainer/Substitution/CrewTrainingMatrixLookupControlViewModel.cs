@@ -44,7 +44,7 @@ namespace EvraTo.Framework.CrewMaintenance.ViewModel.Start.ComplianceTemplateMai
         #endregion
 
         #region constructor
-        public CrewTrainingMatrixLookupControlViewModel(INavigationContext navigationContext, Action<CrewTrainingMatrixTemplateDetailsResponseViewModel> selectionAction)
+        public CrewTrainingMatrixLookupControlViewModel(INavigationContext navigationContext, Action<CrewTrainingMatrixTemplateDetailsResponseViewModel> selectionAction = null)
            : base(navigationContext, selectionAction, false)
         {
             AutoPage = true;
