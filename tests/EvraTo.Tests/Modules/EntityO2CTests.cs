@@ -44,7 +44,8 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal("40.00", dashboard.CountDetail.AwaitingApprovalSalesOrderTotalAmountUSD);
 
                 dashboard.IsShowAllLevel = true;
-                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetEntityO2CCountSummary")) == 2);
+                await ModuleHost.Until(() => host.Requests.Count(r => r.PathAndQuery.Contains("GetEntityO2CCountSummary")) == 2
+                    && host.Requests.Count(r => r.PathAndQuery.Contains("GetDashboardSalesQuoteCount")) == 2);
                 Assert.True((bool)JObject.Parse(host.BodyOf("GetEntityO2CCountSummary"))["IsShowAllAwaitingApproval"]);
                 Assert.True((bool)JObject.Parse(host.BodyOf("GetDashboardSalesQuoteCount"))["IsShowAll"]);
                 dashboard.IsShowAllLevel = true;
