@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
@@ -25,61 +26,61 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <inheritdoc />
         public void NavigateAddVesselReplicationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate("AddVesselForReplicationWizardView", navigationContext, callback);
+            Navigate("AddVesselForReplicationWizardView", navigationContext, new Dictionary<string, object> { { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateChangeVesselConfigurationDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("ChangeVesselConfigurationView", navigationContext, value, callback);
+            Navigate("ChangeVesselConfigurationView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateConflictsList(object value, object value2, object value3)
         {
-            Navigate("FailedRecordListView", value, value2, value3);
+            Navigate("FailedRecordListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateEditHubSiteDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("EditManageHubSiteDetailDialogView", navigationContext, value, callback);
+            Navigate("EditManageHubSiteDetailDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateEventLogDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate("AddEventLogCommentDialogView", navigationContext, value, value2, callback);
+            Navigate("AddEventLogCommentDialogView", navigationContext, new Dictionary<string, object> { { "EventLogIds", value }, { "SiteId", value2 }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateEventLogList(object value, object value2, object value3)
         {
-            Navigate("HubEventLogListView", value, value2, value3);
+            Navigate("HubEventLogListView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
         }
 
         /// <inheritdoc />
         public void NavigateEventLogsRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action)
         {
-            Navigate("AddEditEventLogsRulesView", navigationContext, number, action);
+            Navigate("AddEditEventLogsRulesView", navigationContext, new Dictionary<string, object> { { "EventLogIds", number }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateExportRegeneratePackageView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object, object> action)
         {
-            Navigate("ExportPackageView", navigationContext, flag, action);
+            Navigate("ExportPackageView", navigationContext, new Dictionary<string, object> { { "IsRegenerate", flag }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateFailedRecordRulesAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, int number, System.Action action)
         {
-            Navigate("AddEditFailedRecordRulesView", navigationContext, number, action);
+            Navigate("AddEditFailedRecordRulesView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", number }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateReFlagForNextExportDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("ReFlagForNextExportDialogView", navigationContext, value, callback);
+            Navigate("ReFlagForNextExportDialogView", navigationContext, new Dictionary<string, object> { { "FailedRecordIds", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -91,19 +92,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <inheritdoc />
         public void NavigateToAddEditReleaseVersionHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action action)
         {
-            Navigate("AddEditReleaseVersionHistoryView", navigationContext, text, action);
+            Navigate("AddEditReleaseVersionHistoryView", navigationContext, new Dictionary<string, object> { { "UniqueIdentifier", text }, { "Action", action } });
         }
 
         /// <inheritdoc />
         public void NavigateToAddEditSupportIssueDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateToAddEditSupportIssueDialog), navigationContext, value, text);
+            Navigate(nameof(NavigateToAddEditSupportIssueDialog), navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "OfficeId", text }, { "SupportIssueTypeId", null }, { "VesselId", null }, { "VesselName", null } });
         }
 
         /// <inheritdoc />
         public void NavigateToDatabaseHealthReport(object value, object value2, object value3)
         {
-            Navigate("DBHealthRecordView", value, value2, value3);
+            Navigate("DBHealthRecordView", new Dictionary<string, object> { { "SiteId", value }, { "VesselId", value2 }, { "VesselName", value3 } });
         }
 
         /// <inheritdoc />
@@ -115,25 +116,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <inheritdoc />
         public void NavigateToResolveSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate(nameof(NavigateToResolveSupportIssueHistoryDialog), navigationContext, value, value2, flag);
+            Navigate(nameof(NavigateToResolveSupportIssueHistoryDialog), navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 }, { "IsNavigationFromDashboard", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateToShowHistoryForFailedRecordsDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5)
         {
-            Navigate("ShowHistoryForFailedRecordsView", navigationContext, value, value2, value3, value4, value5);
+            Navigate("ShowHistoryForFailedRecordsView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "VesselName", value2 }, { "TableId", value3 }, { "TableName", value4 }, { "UniqueIdentifier", value5 } });
         }
 
         /// <inheritdoc />
         public void NavigateToShowHistoryForPackageDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, int number)
         {
-            Navigate("ShowHistoryForPackageView", navigationContext, value, value2, value3, number);
+            Navigate("ShowHistoryForPackageView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "PackageType", number } });
         }
 
         /// <inheritdoc />
         public void NavigateToShowPackageTrackingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, int number)
         {
-            Navigate("ShowPackageTrackingView", navigationContext, value, value2, value3, value4, number);
+            Navigate("ShowPackageTrackingView", navigationContext, new Dictionary<string, object> { { "SiteId", value }, { "PackageNo", value2 }, { "PackageSubType", value3 }, { "UniqueIdentifier", value4 }, { "PackageType", number } });
         }
 
         /// <inheritdoc />
@@ -145,7 +146,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DatabaseReplication
         /// <inheritdoc />
         public void NavigateToViewSupportIssueHistoryDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateToViewSupportIssueHistoryDialog), navigationContext, value, value2);
+            Navigate(nameof(NavigateToViewSupportIssueHistoryDialog), navigationContext, new Dictionary<string, object> { { "SupportIssueId", value }, { "VesselName", value2 } });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateAddEditEumrvDetails(object value, object value2)
         {
-            Navigate(nameof(NavigateAddEditEumrvDetails), value, value2);
+            Navigate(nameof(NavigateAddEditEumrvDetails), new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 } });
         }
 
         /// <inheritdoc />
@@ -48,19 +49,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateCargoWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("OilRecordBookForCargoWasteReportView", navigationContext, text);
+            Navigate("OilRecordBookForCargoWasteReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateGarbageWasteDetailsReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateGarbageWasteDetailsReport), navigationContext, text);
+            Navigate(nameof(NavigateGarbageWasteDetailsReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateLandingPagegenerateXML(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("ExportXMLLandingPageView", navigationContext, text);
+            Navigate("ExportXMLLandingPageView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
@@ -78,19 +79,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateOilyWaterWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("OilyWaterWasteDischargeRepotView", navigationContext, text);
+            Navigate("OilyWaterWasteDischargeRepotView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateOzoneDepletingSubstancesReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateOzoneDepletingSubstancesReport), navigationContext, text);
+            Navigate(nameof(NavigateOzoneDepletingSubstancesReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateSludgeWasteDischargeReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateSludgeWasteDischargeReport), navigationContext, text);
+            Navigate(nameof(NavigateSludgeWasteDischargeReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
@@ -126,7 +127,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToAddEditEmissionSourceDetails(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
         {
-            Navigate(nameof(NavigateToAddEditEmissionSourceDetails), navigationContext, text, flag, flag2, value);
+            Navigate(nameof(NavigateToAddEditEmissionSourceDetails), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EmissionSource", value } });
         }
 
         /// <inheritdoc />
@@ -162,7 +163,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToAddEditMeasuringEquipment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, object value)
         {
-            Navigate(nameof(NavigateToAddEditMeasuringEquipment), navigationContext, text, flag, flag2, value);
+            Navigate(nameof(NavigateToAddEditMeasuringEquipment), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsInEditMode", flag }, { "IsNew", flag2 }, { "EquipmentDetails", value } });
         }
 
         /// <inheritdoc />
@@ -246,7 +247,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Crew.CrewSearchRequest crewSearchRequest, object value)
         {
-            Navigate("EnviromentCrewLookupView", navigationContext, crewSearchRequest, value);
+            Navigate("EnviromentCrewLookupView", navigationContext, new Dictionary<string, object> { { "SharedObject", crewSearchRequest }, { "ParentId", value } });
         }
 
         /// <inheritdoc />
@@ -390,7 +391,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateToSEEMPVesselParameterView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag = default)
         {
-            Navigate(nameof(NavigateToSEEMPVesselParameterView), navigationContext, value, flag);
+            Navigate(nameof(NavigateToSEEMPVesselParameterView), navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "InEditMode", flag } });
         }
 
         /// <inheritdoc />
@@ -432,13 +433,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EnvironmentalManagement
         /// <inheritdoc />
         public void NavigateVesselWasteEmissionListingReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType)
         {
-            Navigate(nameof(NavigateVesselWasteEmissionListingReport), navigationContext, text, text2, userMenuItemType);
+            Navigate(nameof(NavigateVesselWasteEmissionListingReport), navigationContext, new Dictionary<string, object> { { "Identifier", text }, { "FleetDescription", text2 }, { "MenuType", userMenuItemType } });
         }
 
         /// <inheritdoc />
         public void NavigateVesselWasteEmissionSummaryReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag, bool flag2, EvraTo.DataServices.Shared.Enumerations.Common.UserMenuItemType userMenuItemType, string text4)
         {
-            Navigate(nameof(NavigateVesselWasteEmissionSummaryReport), navigationContext, text, text2, text3, flag, flag2, userMenuItemType, text4);
+            Navigate(nameof(NavigateVesselWasteEmissionSummaryReport), navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetDescription", text2 }, { "UserMenuItemParam", text3 }, { "IsVesselClickedKey", flag }, { "IsPDFFormat", flag2 }, { "MenuType", userMenuItemType }, { "Title", text4 } });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
@@ -109,7 +110,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigateSystemArea(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateSystemArea), navigationContext, value, value2);
+            Navigate(nameof(NavigateSystemArea), navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "VesselName", value2 }, { "ChangeSystemArea", false }, { "ComponentSelectionMandatory", false }, { "SystemAreaOriginModule", null } });
         }
 
         /// <inheritdoc />
@@ -169,13 +170,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.JobSafetyAnalysis
         /// <inheritdoc />
         public void NavigationAddEditHazard(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, string text3)
         {
-            Navigate("AddEditHazardDialogView", navigationContext, text, text2, value, text3);
+            Navigate("AddEditHazardDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "JobId", text2 }, { "SelectedHazard", value }, { "PopUpOrigin", text3 } });
         }
 
         /// <inheritdoc />
         public void NavigationAddFCMDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, int number, string text2)
         {
-            Navigate("AddFCMDialogView", navigationContext, text, value, value2, number, text2);
+            Navigate("AddFCMDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "RiskAssesssmentVesselId", value }, { "SelectedHazard", value2 }, { "MaxHazardNumber", number }, { "PopUpOrigin", text2 } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Reports
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Reports
         /// <inheritdoc />
         public void NavigateReport(string text, EvraTo.Framework.Common.Services.INavigationContext navigationContext)
         {
-            Navigate(nameof(NavigateReport), text, navigationContext);
+            Navigate(nameof(NavigateReport), navigationContext, new Dictionary<string, object> { { "Id", text } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
@@ -30,7 +31,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void NavigateAdminCrewILOReportView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
         {
-            Navigate(nameof(NavigateAdminCrewILOReportView), navigationContext, text, flag);
+            Navigate(nameof(NavigateAdminCrewILOReportView), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "IsCrewILORest", flag } });
         }
 
         /// <inheritdoc />
@@ -54,13 +55,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestAddDeleteComments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime dateTime, string text, string text2)
         {
-            Navigate("CrewAddDeleteCommentDialogView", navigationContext, value, dateTime, text, text2);
+            Navigate("CrewAddDeleteCommentDialogView", navigationContext, new Dictionary<string, object> { { "SelectedCell", value }, { "TransactionDate", dateTime }, { "VesselId", text }, { "WktId", text2 } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestAdminReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("AdminReportView", navigationContext, text);
+            Navigate("AdminReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
@@ -78,19 +79,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestCrewAddComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag)
         {
-            Navigate("CrewAddCommentDialogView", navigationContext, text, value, flag);
+            Navigate("CrewAddCommentDialogView", navigationContext, new Dictionary<string, object> { { "SeafarerName", text }, { "CrewDetails", value } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewCombine(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate("CrewCombineDialogView", navigationContext, value, value2);
+            Navigate("CrewCombineDialogView", navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "wrkId", value2 } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewCombineConfirmation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate("CombineConfirmationDialogView", navigationContext, value, value2, flag);
+            Navigate("CombineConfirmationDialogView", navigationContext, new Dictionary<string, object> { { "OldCrewDeatils", value }, { "NewCrewDeatils", value2 }, { "FromOffice", flag } });
         }
 
         /// <inheritdoc />
@@ -102,13 +103,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestCrewMonthlySummaryExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestCrewMonthlySummaryExcel), navigationContext, text);
+            Navigate(nameof(WorkAndRestCrewMonthlySummaryExcel), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestCrewSchedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate("CrewScheduleDialogView", navigationContext, value, value2, callback);
+            Navigate("CrewScheduleDialogView", navigationContext, new Dictionary<string, object> { { "CrewDetails", value }, { "WorkAndRestDetails", value2 }, { "IsCrewHoursRecordsChanged", callback } });
         }
 
         /// <inheritdoc />
@@ -144,7 +145,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestHoursVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate("HoursVarianceReportDialogueView", navigationContext, text, value);
+            Navigate("HoursVarianceReportDialogueView", navigationContext, new Dictionary<string, object> { { "SeafarerName", text }, { "SelectedCell", value } });
         }
 
         /// <inheritdoc />
@@ -168,31 +169,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WorkAndRest
         /// <inheritdoc />
         public void WorkAndRestReportCrewDailyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestReportCrewDailyHours), navigationContext, text);
+            Navigate(nameof(WorkAndRestReportCrewDailyHours), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestReportIndividualMonthlyHours(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestReportIndividualMonthlyHours), navigationContext, text);
+            Navigate(nameof(WorkAndRestReportIndividualMonthlyHours), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestReportIndividualMonthlyHoursExcel(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate("ReportIndividualMonthlyHoursExcelView", navigationContext, text);
+            Navigate("ReportIndividualMonthlyHoursExcelView", navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestReportMonthlyBlankTemplate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(WorkAndRestReportMonthlyBlankTemplate), navigationContext, text);
+            Navigate(nameof(WorkAndRestReportMonthlyBlankTemplate), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />
         public void WorkAndRestVarianceReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text2 = default)
         {
-            Navigate("VarianceReportView", navigationContext, value, text2);
+            Navigate("VarianceReportView", navigationContext, new Dictionary<string, object> { { "VesselId", text2 ?? value } });
         }
 
         /// <inheritdoc />
