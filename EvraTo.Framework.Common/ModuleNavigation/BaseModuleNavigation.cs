@@ -78,6 +78,33 @@ namespace EvraTo.Framework.Common.ModuleNavigation
             var context = all.OfType<INavigationContext>().FirstOrDefault();
             var others = all.Where(a => !(a is INavigationContext)).ToArray();
             var parameter = others.Length == 0 ? null : others.Length == 1 ? others[0] : others;
+            return Open(view, parameter, context, navigationName);
+        }
+
+        /// <summary>
+        /// Opens the view <paramref name="viewName"/> registered by module <paramref name="moduleName"/>, or the
+        /// module's start view when no view is named (or the module doesn't register it), as a top-level view of
+        /// the shell with <paramref name="parameter"/>; returns whether one was found.
+        /// </summary>
+        protected bool NavigateToModuleView(string moduleName, string viewName, object parameter)
+        {
+            var module = _moduleService.Modules.FirstOrDefault(m => string.Equals(m.Name, moduleName, StringComparison.OrdinalIgnoreCase));
+            var registrations = module == null ? new List<ViewRegistration>() : _moduleService.GetViewRegistrations(module.Name).ToList();
+            var view = registrations.FirstOrDefault(v => string.Equals(v.ViewName, viewName, StringComparison.OrdinalIgnoreCase))
+                ?? (string.IsNullOrEmpty(viewName) || module != null ? null : FindView(viewName))
+                ?? registrations.FirstOrDefault(v => string.Equals(v.ViewName, module.StartViewName ?? (_moduleService as Services.Default.ModuleService)?.GetStartViewName(module.Name), StringComparison.OrdinalIgnoreCase))
+                ?? registrations.FirstOrDefault();
+            if (view == null)
+            {
+                Report(moduleName + "/" + viewName);
+                return false;
+            }
+
+            return Open(view, parameter, null, viewName);
+        }
+
+        private bool Open(ViewRegistration view, object parameter, INavigationContext context, string navigationName)
+        {
             if (context != null)
             {
                 Resolve<IDialogService>()?.ShowInContext(view.ModuleName, view.ViewName, parameter, context);

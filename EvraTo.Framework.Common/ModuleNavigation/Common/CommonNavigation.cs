@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Common
@@ -18,25 +20,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void AddEditRechargeLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag, object value)
         {
-            Navigate(nameof(AddEditRechargeLinesDialogView), navigationContext, text, text2, flag, value);
+            Navigate(nameof(AddEditRechargeLinesDialogView), navigationContext, new Dictionary<string, object> { { "RechargeCompanyCode", text }, { "RechargeCompanyType", text2 }, { "AllowRecharge", flag }, { "CustomerCompany", value } });
         }
 
         /// <inheritdoc />
         public void AuxiliaryListLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Enumerations.Accounts.Auxiliary auxiliary, string text, object value, object value2, bool flag = default)
         {
-            Navigate(nameof(AuxiliaryListLookupView), navigationContext, auxiliary, text, value, value2, flag);
+            Navigate(nameof(AuxiliaryListLookupView), navigationContext, new Dictionary<string, object> { { "AuxName", auxiliary }, { "AccountingCompanyId", text }, { "CurrentTextSearch", value }, { "ParentId", value2 }, { "ExcludeDeletedCompanyServices", flag } });
         }
 
         /// <inheritdoc />
         public void CancelServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(CancelServiceDialogView), navigationContext, items, callback);
+            Navigate(nameof(CancelServiceDialogView), navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
         }
 
         /// <inheritdoc />
         public void CloseServiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(CloseServiceDialogView), navigationContext, items, callback);
+            Navigate(nameof(CloseServiceDialogView), navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["RefreshList"] = callback });
         }
 
         /// <inheritdoc />
@@ -54,13 +56,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CompanyMaintainerNavigateAddEditBankDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, object value)
         {
-            Navigate(nameof(CompanyMaintainerNavigateAddEditBankDetailsView), navigationContext, items, value);
+            Navigate(nameof(CompanyMaintainerNavigateAddEditBankDetailsView), navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { ["Action"] = value });
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateAddEditContactView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Delegate callback)
         {
-            Navigate(nameof(CompanyMaintainerNavigateAddEditContactView), navigationContext, value, text, callback);
+            Navigate(nameof(CompanyMaintainerNavigateAddEditContactView), navigationContext, new Dictionary<string, object> { { "CcoId", value }, { "CmpId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -72,13 +74,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CompanyMaintainerNavigateBankDetailsChangeHistoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate("ChangeHistoryView", navigationContext, value, value2);
+            Navigate("ChangeHistoryView", navigationContext, new Dictionary<string, object> { { "CompanyId", value }, { "CompanyBankDetailId", value2 } });
         }
 
         /// <inheritdoc />
         public void CompanyMaintainerNavigateBankDetailsIbanView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, bool flag = default)
         {
-            Navigate(nameof(CompanyMaintainerNavigateBankDetailsIbanView), navigationContext, text, callback, flag);
+            Navigate(nameof(CompanyMaintainerNavigateBankDetailsIbanView), navigationContext, new Dictionary<string, object> { { "Iban", text }, { "Action", callback }, { "isNavigationFromAdd", flag } });
         }
 
         /// <inheritdoc />
@@ -114,19 +116,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void CrewingHOBGroupVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate("CrewHOBGroupAdvanceVesselLookupControlView", navigationContext, value, callback);
+            Navigate("CrewHOBGroupAdvanceVesselLookupControlView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void CrewingUserVesselLookupViewNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback, bool flag)
         {
-            Navigate("CrewUserVesselLookupView", navigationContext, value, callback, flag);
+            Navigate("CrewUserVesselLookupView", navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback }, { "IsFilterTpaVessels", flag } });
         }
 
         /// <inheritdoc />
         public void EntityARInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default)
         {
-            Navigate(nameof(EntityARInvoiceMainDialogView), navigationContext, text, value, value2);
+            Navigate(nameof(EntityARInvoiceMainDialogView), navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "VoucherNo", value }, { "InvoiceHeaderId", value2 } });
         }
 
         /// <inheritdoc />
@@ -138,7 +140,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void EntityInvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text = default, object value2 = default)
         {
-            Navigate(nameof(EntityInvoiceMainDialogView), navigationContext, value, text, value2);
+            Navigate(nameof(EntityInvoiceMainDialogView), navigationContext, text == null && value2 == null && (value is string || value is Dictionary<string, object>) ? value : new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VoucherNo", text }, { "InvoiceHeaderId", value2 } });
         }
 
         /// <inheritdoc />
@@ -150,25 +152,36 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void FixedAssetProjectLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(FixedAssetProjectLookupView), navigationContext, text, value);
+            Navigate(nameof(FixedAssetProjectLookupView), navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", text }, { "CurrentTextSearch", value } });
         }
 
         /// <inheritdoc />
         public void GeneralParameterValueMultiSelectDialogNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, System.Delegate callback, object value3)
         {
-            Navigate(nameof(GeneralParameterValueMultiSelectDialogNavigate), navigationContext, value, value2, text, callback, value3);
+            Navigate(nameof(GeneralParameterValueMultiSelectDialogNavigate), navigationContext, new Dictionary<string, object> { { "SelectedParameterName", value }, { "SelectedId", value2 }, { "ReportId", text }, { "Action", callback }, { "MappedIds", value3 } });
         }
 
         /// <inheritdoc />
         public void InvoiceMainDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3 = default, bool flag = default, bool flag2 = default, object value = default, bool flag3 = default, object value2 = default, bool fromSearch = default)
         {
-            Navigate(nameof(InvoiceMainDialogView), navigationContext, text, text2, text3, flag, flag2, value, flag3, value2, fromSearch);
+            var values = new Dictionary<string, object> { { "AccountingCompanyId", text }, { "VoucherNo", text2 }, { "InvoiceHeaderId", text3 }, { "AllowToCreateOrReplyToMemo", flag }, { "IsForEntityAccountingCompany", flag2 }, { "ShowVchat", flag3 } };
+            if (value is bool)
+            {
+                values["IsPostFixture"] = value;
+            }
+
+            if (value2 != null)
+            {
+                values["AwaitingApprovalInvoiceType"] = value2;
+            }
+
+            Navigate(nameof(InvoiceMainDialogView), navigationContext, values);
         }
 
         /// <inheritdoc />
         public void InvoicingViewInvoiceOrderDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            Navigate("InvoiceOrderDetailsView", navigationContext, value, flag);
+            Navigate("InvoiceOrderDetailsView", navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "IsPurchaseOrder", flag } });
         }
 
         /// <inheritdoc />
@@ -186,19 +199,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateAccountLibraryCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate("AccountLibraryLookupView", navigationContext, callback);
+            Navigate("AccountLibraryLookupView", navigationContext, new Dictionary<string, object> { { "SelectedAccountCodeChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateAccountingCompanyLookup), navigationContext, callback);
+            Navigate(nameof(NavigateAccountingCompanyLookup), navigationContext, new Dictionary<string, object> { { "SelectedAccountingCompanyChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAddAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, System.Collections.Generic.IEnumerable<string> items, string text, object value)
         {
-            Navigate(nameof(NavigateAddAttachments), navigationContext, parameter, items, text, value);
+            Navigate(nameof(NavigateAddAttachments), navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentNavigationIdKey", text }, { "DocumentId", value } });
         }
 
         /// <inheritdoc />
@@ -246,7 +259,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateAddLink(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.ModuleNavigation.Common.AttachmentParameters parameter, object value, string text, object value2, object value3)
         {
-            Navigate(nameof(NavigateAddLink), navigationContext, parameter, value, text, value2, value3);
+            Navigate(nameof(NavigateAddLink), navigationContext, new Dictionary<string, object> { { "Parameters", parameter }, { "ParentNavigationIdKey", value }, { "DocumentId", text }, { "ChildItemNavigationIdKey", value2 }, { "SelectedDocument", value3 } });
         }
 
         /// <inheritdoc />
@@ -276,13 +289,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateAllPostingAccountCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateAllPostingAccountCodeLookup), navigationContext, callback);
+            Navigate(nameof(NavigateAllPostingAccountCodeLookup), navigationContext, new Dictionary<string, object> { { "SelectedAccountCodeChange", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateAlphanumericTaxCodeLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateAlphanumericTaxCodeLookup), navigationContext, callback);
+            Navigate(nameof(NavigateAlphanumericTaxCodeLookup), navigationContext, new Dictionary<string, object> { { "SelectedItem", callback } });
         }
 
         /// <inheritdoc />
@@ -294,31 +307,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateBankDetailView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            Navigate(nameof(NavigateBankDetailView), navigationContext, text, text2);
+            Navigate(nameof(NavigateBankDetailView), navigationContext, new Dictionary<string, object> { { "SupplierId", text }, { "SupplierName", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateBotTemplateUploadStatusDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateBotTemplateUploadStatusDialogView), navigationContext, text);
+            Navigate(nameof(NavigateBotTemplateUploadStatusDialogView), navigationContext, new Dictionary<string, object> { { "FnlTypeId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateCategoryLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool? flag, int? number, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateCategoryLookupView), navigationContext, flag, number, callback);
+            Navigate(nameof(NavigateCategoryLookupView), navigationContext, new Dictionary<string, object> { { "IsActive", flag }, { "CategoryLevel", number }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateChartDetailAccountLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateChartDetailAccountLookup), navigationContext, value, text, callback);
+            Navigate(nameof(NavigateChartDetailAccountLookup), navigationContext, new Dictionary<string, object> { { "Request", value }, { "ListnerToken", text }, { "SelectedAccountChangeAction", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateClientMappingDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate("CompanyClientsMappingDialogView", navigationContext, text, callback);
+            Navigate("CompanyClientsMappingDialogView", navigationContext, new Dictionary<string, object> { { "CompanyId", text }, { "ActionAfterSave", callback } });
         }
 
         /// <inheritdoc />
@@ -366,7 +379,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateCommonLinkSpare(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.List<string> items, bool isStorePartLink = default)
         {
-            Navigate(nameof(NavigateCommonLinkSpare), navigationContext, text, text2, value, items, isStorePartLink);
+            Navigate(nameof(NavigateCommonLinkSpare), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", value }, { "PartListKey", items }, { "IsStoreKey", isStorePartLink }, { "IsMapSpareKey", false } });
         }
 
         /// <inheritdoc />
@@ -426,7 +439,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateCrewExpenseAllVesselLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateCrewExpenseAllVesselLookup), navigationContext, flag, callback);
+            Navigate(nameof(NavigateCrewExpenseAllVesselLookup), navigationContext, new Dictionary<string, object> { { "CheckForVesselCoy", flag }, { "SelectedVessel", callback } });
         }
 
         /// <inheritdoc />
@@ -468,7 +481,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateEmailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<string> items)
         {
-            Navigate(nameof(NavigateEmailDialog), navigationContext, text, items);
+            Navigate(nameof(NavigateEmailDialog), navigationContext, new Dictionary<string, object> { { "EmailSubject", text }, { "AttachmentPath", items } });
         }
 
         /// <inheritdoc />
@@ -486,7 +499,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateEntityAdditionalDocumentsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(NavigateEntityAdditionalDocumentsDialogView), navigationContext, text);
+            Navigate(nameof(NavigateEntityAdditionalDocumentsDialogView), navigationContext, new Dictionary<string, object> { { "InhId", text } });
         }
 
         /// <inheritdoc />
@@ -510,7 +523,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateEntityRecoveryLinesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2 = default)
         {
-            Navigate(nameof(NavigateEntityRecoveryLinesView), navigationContext, value, value2);
+            Navigate(nameof(NavigateEntityRecoveryLinesView), navigationContext, new Dictionary<string, object> { { "IndId", value }, { "Details", value2 } });
         }
 
         /// <inheritdoc />
@@ -528,25 +541,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateGlobalSearch(string text, string text2, EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag, bool flag2, string text3)
         {
-            Navigate(nameof(NavigateGlobalSearch), text, text2, navigationContext, flag, flag2, text3);
+            NavigateToModuleView(text, text2, ParametersOf(text3));
         }
 
         /// <inheritdoc />
         public void NavigateHDMCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateHDMCrewLookupView), navigationContext, value, value2);
+            Navigate(nameof(NavigateHDMCrewLookupView), navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateHazOccLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.DateTime dateTime, string text2)
         {
-            Navigate(nameof(NavigateHazOccLookup), navigationContext, text, dateTime, text2);
+            Navigate(nameof(NavigateHazOccLookup), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "FromDate", dateTime }, { "ReportId", text2 } });
         }
 
         /// <inheritdoc />
         public void NavigateHazOcsToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
         {
-            Navigate("HazOcsExportPdfAndExcelView", navigationContext, text, items, callback);
+            Navigate("HazOcsExportPdfAndExcelView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
@@ -762,7 +775,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateOnBoardCrewLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate(nameof(NavigateOnBoardCrewLookupView), navigationContext, value, value2, flag);
+            Navigate(nameof(NavigateOnBoardCrewLookupView), navigationContext, new Dictionary<string, object> { { "SharedObject", value }, { "ParentId", value2 }, { "IsCrewTeamsStructureApplicable", flag } });
         }
 
         /// <inheritdoc />
@@ -786,19 +799,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigatePFVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
-            Navigate(nameof(NavigatePFVoyageLookup), navigationContext, callback, text, value, flag, navigationContext2);
+            Navigate(nameof(NavigatePFVoyageLookup), navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "CoyId", text }, { "ParentId", value }, { "RecordContainingSearchText", flag }, { "ParentNavigationContext", navigationContext2 } });
         }
 
         /// <inheritdoc />
         public void NavigateParentAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateParentAccountingCompanyLookup), navigationContext, callback);
+            Navigate(nameof(NavigateParentAccountingCompanyLookup), navigationContext, new Dictionary<string, object> { { "SelectedItem", callback } });
         }
 
         /// <inheritdoc />
         public void NavigatePayrollClientVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, System.Action<object> callback)
         {
-            Navigate(nameof(NavigatePayrollClientVesselLookupView), navigationContext, text, flag, callback);
+            Navigate(nameof(NavigatePayrollClientVesselLookupView), navigationContext, new Dictionary<string, object> { { "ClientId", text }, { "CheckTimesheetApplicableFlag", flag }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -810,13 +823,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateRankLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateRankLookupView), navigationContext, value, callback);
+            Navigate(nameof(NavigateRankLookupView), navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateRelatedAccountingCompanyLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, bool flag)
         {
-            Navigate(nameof(NavigateRelatedAccountingCompanyLookup), navigationContext, value, text, flag);
+            Navigate(nameof(NavigateRelatedAccountingCompanyLookup), navigationContext, new Dictionary<string, object> { { "Action", value }, { "AccountingCompanyId", text }, { "IsExcludeSelectedAccountingCompany", flag } });
         }
 
         /// <inheritdoc />
@@ -828,13 +841,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateReportCrewMultiSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value, string text)
         {
-            Navigate(nameof(NavigateReportCrewMultiSelectDialog), navigationContext, callback, value, text);
+            Navigate(nameof(NavigateReportCrewMultiSelectDialog), navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedCrews", value }, { "ReportId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateReportCrewSingleSelectDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback, object value)
         {
-            Navigate(nameof(NavigateReportCrewSingleSelectDialog), navigationContext, callback, value);
+            Navigate(nameof(NavigateReportCrewSingleSelectDialog), navigationContext, new Dictionary<string, object> { { "Action", callback }, { "SelectedItem", value } });
         }
 
         /// <inheritdoc />
@@ -858,7 +871,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateSiteLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateSiteLookupView), navigationContext, text, callback);
+            Navigate(nameof(NavigateSiteLookupView), navigationContext, new Dictionary<string, object> { { "SearchText", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -876,7 +889,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateTOMSystemAreaLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateTOMSystemAreaLookupView), navigationContext, callback);
+            Navigate(nameof(NavigateTOMSystemAreaLookupView), navigationContext, new Dictionary<string, object> { { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -894,7 +907,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToAddCrewAdministrationSupplierView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToAddCrewAdministrationSupplierView), navigationContext, value, value2, callback);
+            Navigate(nameof(NavigateToAddCrewAdministrationSupplierView), navigationContext, new Dictionary<string, object> { { "Parameters", value }, { "CompanyId", value2 }, { "SaveAction", callback } });
         }
 
         /// <inheritdoc />
@@ -918,7 +931,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToAddEditManageDiscountsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag)
         {
-            Navigate(nameof(NavigateToAddEditManageDiscountsDialogView), navigationContext, value, callback, flag);
+            Navigate(nameof(NavigateToAddEditManageDiscountsDialogView), navigationContext, new Dictionary<string, object> { { "DiscountDetail", value }, { "ActionDetail", callback }, { "IsAdd", flag } });
         }
 
         /// <inheritdoc />
@@ -1110,7 +1123,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToExportToPdfAndExcelView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Collections.Generic.List<EvraTo.DataServices.Shared.Enumerations.Common.ReportExportTypes> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateToExportToPdfAndExcelView), navigationContext, text, items, callback);
+            Navigate(nameof(NavigateToExportToPdfAndExcelView), navigationContext, new Dictionary<string, object> { { "Title", text }, { "ReportTypeList", items }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
@@ -1242,7 +1255,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToPayrollVesselLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateToPayrollVesselLookupView), navigationContext, value, callback);
+            Navigate(nameof(NavigateToPayrollVesselLookupView), navigationContext, new Dictionary<string, object> { { "SearchText", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -1278,7 +1291,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToSelectedView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag, bool flag2, string text)
         {
-            Navigate(nameof(NavigateToSelectedView), navigationContext, value, value2, flag, flag2, text);
+            NavigateToModuleView(value as string, value2 as string, ParametersOf(text));
         }
 
         /// <inheritdoc />
@@ -1308,7 +1321,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateToVesselLookupForInsuranceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateToVesselLookupForInsuranceView), navigationContext, value, callback);
+            Navigate(nameof(NavigateToVesselLookupForInsuranceView), navigationContext, new Dictionary<string, object> { { "CurrentTextSearch", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -1332,7 +1345,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateTypeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Action<object> callback)
         {
-            Navigate("TOMTypeLookupView", navigationContext, value, callback);
+            Navigate("TOMTypeLookupView", navigationContext, new Dictionary<string, object> { { "IsActive", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -1398,7 +1411,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateVesselServiceLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateVesselServiceLookupView), navigationContext, text, callback);
+            Navigate(nameof(NavigateVesselServiceLookupView), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "selectedServiceChange", callback } });
         }
 
         /// <inheritdoc />
@@ -1434,7 +1447,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void NavigateVoyageLookup(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Action<object> callback, string text, object value, bool flag, bool flag2, bool flag3, EvraTo.Framework.Common.Services.INavigationContext navigationContext2)
         {
-            Navigate(nameof(NavigateVoyageLookup), navigationContext, callback, text, value, flag, flag2, flag3, navigationContext2);
+            Navigate(nameof(NavigateVoyageLookup), navigationContext, new Dictionary<string, object> { { "SelectetalteFenChange", callback }, { "VesselId", text }, { "ParentId", value }, { "IsFormSeaPassage", flag }, { "RecordContainingSearchText", flag2 }, { "IsAdvancePortPlanning", flag3 }, { "ParentNavigationContext", navigationContext2 } });
         }
 
         /// <inheritdoc />
@@ -1452,13 +1465,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <inheritdoc />
         public void SeaRoutesWeatherDetailNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.SeaRoutesWeatherFeatures seaRoutesWeatherFeatures, double doubleValue, double doubleValue2)
         {
-            Navigate(nameof(SeaRoutesWeatherDetailNavigation), navigationContext, seaRoutesWeatherFeatures, doubleValue, doubleValue2);
+            Navigate(nameof(SeaRoutesWeatherDetailNavigation), navigationContext, new Dictionary<string, object> { { "SeaRoutesWeather", seaRoutesWeatherFeatures }, { "Top", doubleValue }, { "Left", doubleValue2 } });
         }
 
         /// <inheritdoc />
         public void UploadCloudDocuments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.List<string> items, string text, EvraTo.DataServices.Shared.Enumerations.Document.DocumentCategory documentCategory, object value)
         {
-            Navigate(nameof(UploadCloudDocuments), navigationContext, items, text, documentCategory, value);
+            Navigate(nameof(UploadCloudDocuments), navigationContext, new Dictionary<string, object> { { "Files", items }, { "MatchedId", text }, { "Category", documentCategory }, { "FileType", value }, { "CrewId", null }, { "VesselId", null }, { "CmpId", null }, { "CoyId", null } });
         }
 
         /// <inheritdoc />
@@ -1477,6 +1490,28 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         public void VesselOrderCreateInvoiceManually(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items)
         {
             Navigate(nameof(VesselOrderCreateInvoiceManually), navigationContext, items);
+        }
+
+        /// <summary>
+        /// The navigation values a stored link carries as JSON (its quotes may come escaped), keyed as the
+        /// opened view models read them, whole numbers as int as the view models cast them; null when there are none.
+        /// </summary>
+        private static Dictionary<string, object> ParametersOf(string json)
+        {
+            if (string.IsNullOrWhiteSpace(json))
+            {
+                return null;
+            }
+
+            try
+            {
+                var values = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, object>>(json.Replace("\\\"", "\""));
+                return values?.ToDictionary(v => v.Key, v => v.Value is long number && number >= int.MinValue && number <= int.MaxValue ? (int)number : v.Value);
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                return null;
+            }
         }
     }
 }

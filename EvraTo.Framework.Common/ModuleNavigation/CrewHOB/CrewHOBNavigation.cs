@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
@@ -30,7 +31,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <inheritdoc />
         public void NavigateAddEditHOBReportDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Action<string, string> action)
         {
-            Navigate(nameof(NavigateAddEditHOBReportDialogView), navigationContext, value, value2, action);
+            Navigate(nameof(NavigateAddEditHOBReportDialogView), navigationContext, new Dictionary<string, object> { { "HOBGroupId", value }, { "HOBReportId", value2 }, { "HOBRefreshAction", action } });
         }
 
         /// <inheritdoc />
@@ -48,7 +49,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewHOB
         /// <inheritdoc />
         public void NavigateRemoveVesselFromActiveHobReportConfirmationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Collections.Generic.List<EvraTo.Framework.Common.Model.CrewHOB.HobReportsVesselDetailsResponse> items, object value2, System.Delegate callback)
         {
-            Navigate(nameof(NavigateRemoveVesselFromActiveHobReportConfirmationView), navigationContext, value, items, value2, callback);
+            Navigate(nameof(NavigateRemoveVesselFromActiveHobReportConfirmationView), navigationContext, new Dictionary<string, object> { { "SelectedVesselHobReportDetails", value }, { "AvailableActiveVesselHobReportDetailsList", items }, { "RemovedVesselNameFromHobGroup", value2 }, { "RemoveVesselFromActiveHobReportUserSaveAction", callback } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
@@ -73,7 +74,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.CrewRiskAssessment
         /// <inheritdoc />
         public void TORVALIXNavigateAddAttachmentEditableDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.IEnumerable<string> items, string text, object value, object value2, bool flag, object value3)
         {
-            Navigate("TORVALIXAttachmentDetailsDialogView", navigationContext, items, text, value, value2, flag, value3);
+            Navigate("TORVALIXAttachmentDetailsDialogView", navigationContext, new Dictionary<string, object> { { "Files", items == null ? null : new List<string>(items) }, { "TORVALIXExtensionId", text }, { "AttachmentParameter", value }, { "ParentId", value2 }, { "IsNavigateFromAddEditTORVALIX", flag }, { "TORVALIXAttachmentCollection", value3 } });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
@@ -18,13 +19,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateAddDefectAttachments(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items, object value2)
         {
-            Navigate(nameof(NavigateAddDefectAttachments), navigationContext, text, text2, value, items, value2);
+            Navigate(nameof(NavigateAddDefectAttachments), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", text2 }, { "DocumentType", value }, { "FilesToUpload", items == null ? null : new List<string>(items) }, { "ParentId", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.DateTime? dateTime)
         {
-            Navigate("ActionAddEditNavigationView", navigationContext, value, dateTime);
+            Navigate("ActionAddEditNavigationView", navigationContext, new Dictionary<string, object> { { "ActionDetail", value }, { "MaximumActionDate", dateTime } });
         }
 
         /// <inheritdoc />
@@ -48,13 +49,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateAddEditHSE(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text)
         {
-            Navigate(nameof(NavigateAddEditHSE), navigationContext, value, flag, text);
+            Navigate(nameof(NavigateAddEditHSE), navigationContext, new Dictionary<string, object> { { "SelectedHSE", value }, { "IsInEditMode", flag }, { "PopUpOrigin", text } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditTask(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2 = default, object value3 = default)
         {
-            Navigate("AddTaskNavigationView", navigationContext, text, value, value2, value3);
+            Navigate("AddTaskNavigationView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectTaskId", value }, { "TaskName", value2 }, { "EstimatedCompletionDate", value3 } });
         }
 
         /// <inheritdoc />
@@ -72,7 +73,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateDefectHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool? flag)
         {
-            Navigate(nameof(NavigateDefectHistory), navigationContext, text, text2, text3, text4, flag);
+            Navigate(nameof(NavigateDefectHistory), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DamageFormLabel", text3 }, { "DefectWorkOrderId", text4 }, { "IsGuaranteeClaim", flag ?? false } });
         }
 
         /// <inheritdoc />
@@ -84,7 +85,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
         {
-            Navigate(nameof(NavigateDefectReschedule), navigationContext, text, text2, text3, text4, flag);
+            Navigate(nameof(NavigateDefectReschedule), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "VesselName", text2 }, { "DefectWorkOrderId", text3 }, { "ParentId", text4 }, { "CanCheckDefectRescheduleRules", flag } });
         }
 
         /// <inheritdoc />
@@ -96,25 +97,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateDefectTaskMapping(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate("MoveToTaskListView", navigationContext, text, value);
+            Navigate("MoveToTaskListView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectIds", value } });
         }
 
         /// <inheritdoc />
         public void NavigateFindSparePart(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, object value)
         {
-            Navigate("DefectFindSpareView", navigationContext, text, text2, text3, value);
+            Navigate("DefectFindSpareView", navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", value } });
         }
 
         /// <inheritdoc />
         public void NavigateGuaranteeClaimApproval(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag)
         {
-            Navigate(nameof(NavigateGuaranteeClaimApproval), navigationContext, value, flag);
+            Navigate(nameof(NavigateGuaranteeClaimApproval), navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "IsGuaranteeClaimAccept", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateGuaranteeClaimReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate("GuaranteeClaimReportWorkDoneView", navigationContext, value, value2);
+            Navigate("GuaranteeClaimReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", value }, { "VesselId", value2 } });
         }
 
         /// <inheritdoc />
@@ -144,7 +145,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateRequisition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateRequisition), navigationContext, value, text);
+            Navigate(nameof(NavigateRequisition), navigationContext, new Dictionary<string, object> { { "SelectedDefect", value }, { "VesselId", text } });
         }
 
         /// <inheritdoc />
@@ -210,7 +211,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateToViewDefectCommentHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default)
         {
-            Navigate(nameof(NavigateToViewDefectCommentHistory), navigationContext, text, flag);
+            Navigate(nameof(NavigateToViewDefectCommentHistory), navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", text }, { "IsShowFlagHistory", flag } });
         }
 
         /// <inheritdoc />
@@ -222,7 +223,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.DefectManager
         /// <inheritdoc />
         public void NavigateUpdateDefectDueDate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
         {
-            Navigate(nameof(NavigateUpdateDefectDueDate), navigationContext, text, value, text2, text3);
+            Navigate(nameof(NavigateUpdateDefectDueDate), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "DefectWorkOrderId", value }, { "ParentId", text2 }, { "VesselName", text3 } });
         }
 
         /// <inheritdoc />

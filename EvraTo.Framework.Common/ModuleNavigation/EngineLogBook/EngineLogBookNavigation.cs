@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
@@ -24,13 +25,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <inheritdoc />
         public void EngineLogBookNavigateEngineCondition(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(EngineLogBookNavigateEngineCondition), navigationContext, value, callback);
+            Navigate(nameof(EngineLogBookNavigateEngineCondition), navigationContext, new Dictionary<string, object> { { "SelectedTimeSlot", value }, { "OnSaveComplete", callback } });
         }
 
         /// <inheritdoc />
         public void EngineLogBookNavigateManageParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(EngineLogBookNavigateManageParameters), navigationContext, text, callback);
+            Navigate(nameof(EngineLogBookNavigateManageParameters), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnManageParameterClose", callback } });
         }
 
         /// <inheritdoc />
@@ -48,7 +49,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.EngineLogBook
         /// <inheritdoc />
         public void NavigateInitiateLogbook(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(NavigateInitiateLogbook), navigationContext, text, callback);
+            Navigate(nameof(NavigateInitiateLogbook), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "OnSave", callback } });
         }
 
         /// <inheritdoc />

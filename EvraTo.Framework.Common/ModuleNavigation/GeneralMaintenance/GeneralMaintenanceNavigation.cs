@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
@@ -19,13 +20,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <inheritdoc />
         public void AddEditReportNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag)
         {
-            Navigate(nameof(AddEditReportNavigate), navigationContext, text, flag);
+            Navigate(nameof(AddEditReportNavigate), navigationContext, new Dictionary<string, object> { { "ReportId", text }, { "IsView", flag } });
         }
 
         /// <inheritdoc />
         public void AddReportGoupNavigate(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Delegate callback)
         {
-            Navigate("AddReportGroupView", navigationContext, callback);
+            Navigate("AddReportGroupView", navigationContext, new Dictionary<string, object> { { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -37,7 +38,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <inheritdoc />
         public void InvoicePaygroupAddEditView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate("AddEditAccountPaygroupView", navigationContext, value, callback);
+            Navigate("AddEditAccountPaygroupView", navigationContext, new Dictionary<string, object>(value as Dictionary<string, object> ?? new Dictionary<string, object>()) { ["Action"] = callback });
         }
 
         /// <inheritdoc />
@@ -79,13 +80,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GeneralMaintenance
         /// <inheritdoc />
         public void NavigateToReportLogDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateToReportLogDialogView), navigationContext, value, value2);
+            Navigate(nameof(NavigateToReportLogDialogView), navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
         }
 
         /// <inheritdoc />
         public void OpenMapParameters(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(OpenMapParameters), navigationContext, value, value2);
+            Navigate(nameof(OpenMapParameters), navigationContext, new Dictionary<string, string> { { "ReportId", value?.ToString() }, { "ReportName", value2?.ToString() } });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
@@ -114,19 +115,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateBulkAdjustmentMultiTypeTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text3, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateBulkAdjustmentMultiTypeTransactionDialogView), navigationContext, text, text2, payrollStatus, text3, value, callback);
+            Navigate(nameof(NavigateBulkAdjustmentMultiTypeTransactionDialogView), navigationContext, new Dictionary<string, object> { { "ClientName", text }, { "CurId", text2 }, { "PayrollStatus", payrollStatus }, { "PayPeriodDescription", text3 }, { "TransactionDetails", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateBulkAdjustmentMultiTypeTransactionDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateBulkAdjustmentMultiTypeTransactionDialogView_MV), navigationContext, text, payrollStatus, text2, text3, value, callback);
+            Navigate(nameof(NavigateBulkAdjustmentMultiTypeTransactionDialogView_MV), navigationContext, new Dictionary<string, object> { { "ClientName", text }, { "PayrollStatus", payrollStatus }, { "PayPeriodDescription", text2 }, { "Currency", text3 }, { "TransactionDetails", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateChartDetailAccountsTreeLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<object> callback)
         {
-            Navigate(nameof(NavigateChartDetailAccountsTreeLookupView), navigationContext, text, callback);
+            Navigate(nameof(NavigateChartDetailAccountsTreeLookupView), navigationContext, new Dictionary<string, object> { { "Identifier", text }, { "SelectedItemChanged", callback } });
         }
 
         /// <inheritdoc />
@@ -162,7 +163,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateCrewDetailsOffsignersView(string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus payrollStatus, System.DateTime dateTime)
         {
-            Navigate(nameof(NavigateCrewDetailsOffsignersView), text, payrollStatus, dateTime);
+            Navigate(nameof(NavigateCrewDetailsOffsignersView), new Dictionary<string, object> { { "FleetId", text }, { "PayrollStatus", payrollStatus }, { "PayrollStartDate", dateTime } });
         }
 
         /// <inheritdoc />
@@ -276,25 +277,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateImportDuplicateBulkAdjustmentDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateImportDuplicateBulkAdjustmentDialogView), navigationContext, text, payrollStatus, text2, text3, value, callback);
+            Navigate(nameof(NavigateImportDuplicateBulkAdjustmentDialogView), navigationContext, new Dictionary<string, object> { { "ClientName", text }, { "PayrollStatus", payrollStatus }, { "PayPeriodDescription", text2 }, { "Currency", text3 }, { "TransactionDetails", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateImportDuplicateBulkAdjustmentDialogView_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateImportDuplicateBulkAdjustmentDialogView_MV), navigationContext, text, payrollStatus, text2, text3, value, callback);
+            Navigate(nameof(NavigateImportDuplicateBulkAdjustmentDialogView_MV), navigationContext, new Dictionary<string, object> { { "ClientName", text }, { "PayrollStatus", payrollStatus }, { "PayPeriodDescription", text2 }, { "Currency", text3 }, { "TransactionDetails", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateImportMultiTypeBulkAdjustmentVallidation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateImportMultiTypeBulkAdjustmentVallidation), navigationContext, text, payrollStatus, text2, text3, value, callback);
+            Navigate(nameof(NavigateImportMultiTypeBulkAdjustmentVallidation), navigationContext, new Dictionary<string, object> { { "ClientName", text }, { "PayrollStatus", payrollStatus }, { "PayPeriodDescription", text2 }, { "Currency", text3 }, { "TransactionDetails", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void NavigateImportMultiTypeBulkAdjustmentVallidation_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus? payrollStatus, string text2, string text3, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateImportMultiTypeBulkAdjustmentVallidation_MV), navigationContext, text, payrollStatus, text2, text3, value, callback);
+            Navigate(nameof(NavigateImportMultiTypeBulkAdjustmentVallidation_MV), navigationContext, new Dictionary<string, object> { { "ClientName", text }, { "PayrollStatus", payrollStatus }, { "PayPeriodDescription", text2 }, { "Currency", text3 }, { "TransactionDetails", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -558,13 +559,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void NavigateVesselTransactionSummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2, object value3)
         {
-            Navigate("VesselEarnDeductSummaryNavigationView", navigationContext, value, text, value2, value3);
+            Navigate("VesselEarnDeductSummaryNavigationView", navigationContext, new GrossPayrollNavParameter { PayPeriodId = value?.ToString(), PayPeriod = text, VesselId = value2?.ToString(), Currency = value3?.ToString() });
         }
 
         /// <inheritdoc />
         public void NavigateVesselTransactionSummary_MV(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, string text2, string text3)
         {
-            Navigate("VesselEarnDeductSummaryNavigationView_MV", navigationContext, text, value, text2, text3);
+            Navigate("VesselEarnDeductSummaryNavigationView_MV", navigationContext, new GrossPayrollNavParameter { PayPeriodId = text, PayPeriod = value?.ToString(), VesselId = text2, Currency = text3 });
         }
 
         /// <inheritdoc />
@@ -576,7 +577,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.GrossPayroll
         /// <inheritdoc />
         public void OpenAwaitingReviewInOffice(string text, EvraTo.DataServices.Shared.Enumerations.GrossPayroll.PayrollStatus payrollStatus, System.DateTime dateTime)
         {
-            Navigate(nameof(OpenAwaitingReviewInOffice), text, payrollStatus, dateTime);
+            Navigate(nameof(OpenAwaitingReviewInOffice), new Dictionary<string, object> { { "FleetId", text }, { "PayrollStatus", payrollStatus }, { "PayrollStartDate", dateTime } });
         }
 
         /// <inheritdoc />

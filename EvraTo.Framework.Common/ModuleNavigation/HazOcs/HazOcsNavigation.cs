@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
@@ -30,7 +31,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HazOcs
         /// <inheritdoc />
         public void CreateReport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(CreateReport), navigationContext, text);
+            Navigate(nameof(CreateReport), navigationContext, new Dictionary<string, object> { { "VesselId", text } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
@@ -18,13 +19,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddDeleteRejectComment(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, bool flag)
         {
-            Navigate(nameof(NavigateAddDeleteRejectComment), navigationContext, text, text2, flag);
+            Navigate(nameof(NavigateAddDeleteRejectComment), navigationContext, new Dictionary<string, object> { { "DefectWorkOrderId", text }, { "ParentId", text2 }, { "IsDeleteDefect", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditHotelDefectMapSparesNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.Collections.Generic.List<string> items, bool flag)
         {
-            Navigate(nameof(NavigateAddEditHotelDefectMapSparesNavigationView), navigationContext, text, text2, text3, items, flag);
+            Navigate(nameof(NavigateAddEditHotelDefectMapSparesNavigationView), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "ComponentId", text2 }, { "ParentId", text3 }, { "PartListKey", items }, { "IsFromScheduledTask", flag } });
         }
 
         /// <inheritdoc />
@@ -36,7 +37,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateAddEditJobs(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, string text, bool flag = default, bool flag2 = default)
         {
-            Navigate("HdmAddEditJobNavigationView", userMenuItem, value, value2, text, flag, flag2);
+            Navigate("HdmAddEditJobNavigationView", new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "SystemAreaKey", value }, { "JobId", value2 }, { "ParentId", text }, { "CopyJobKey", flag }, { "IsInViewMode", flag2 } });
         }
 
         /// <inheritdoc />
@@ -120,7 +121,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateHdmHistoryWODetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value, object value2, object value3, object value4, object value5)
         {
-            Navigate(nameof(NavigateHdmHistoryWODetail), navigationContext, userMenuItem, value, value2, value3, value4, value5);
+            Navigate(nameof(NavigateHdmHistoryWODetail), navigationContext, new Dictionary<string, object> { { "VesselDetail", userMenuItem }, { "WorkOrderId", value }, { "WorkOrderHistoryId", value2 }, { "ScheduleTaskId", value3 }, { "ComponentId", value4 }, { "JobId", value5 } });
         }
 
         /// <inheritdoc />
@@ -144,7 +145,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateHotelDefectApproveReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, System.DateTime? dateTime, object value, string text4, int? number)
         {
-            Navigate(nameof(NavigateHotelDefectApproveReschedule), navigationContext, text, text2, text3, dateTime, value, text4, number);
+            Navigate(nameof(NavigateHotelDefectApproveReschedule), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "WorkOrderId", text2 }, { "ComponentId", text3 }, { "DueDate", dateTime }, { "ParentId", value }, { "JobIntervalTypeId", text4 }, { "RescheduleCount", number } });
         }
 
         /// <inheritdoc />
@@ -156,7 +157,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateHotelDefectReschedule(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, object value2)
         {
-            Navigate(nameof(NavigateHotelDefectReschedule), navigationContext, value, text, value2);
+            Navigate(nameof(NavigateHotelDefectReschedule), navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "WorkOrderRequest", value2 } });
         }
 
         /// <inheritdoc />
@@ -180,19 +181,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateReportWorkDone(object value, object value2, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, object value3 = default, bool fromDashBoard = default)
         {
-            Navigate("HotelReportWorkDoneWizardView", value, value2, userMenuItem, value3, fromDashBoard);
+            Navigate("HotelReportWorkDoneWizardView", new Dictionary<string, object> { { "ParentId", value }, { "WorkOrderId", value2 }, { "VesselDetail", userMenuItem }, { "WorkOrderHistoryId", value3 }, { "EditReportWorkDone", value3 != null }, { "FromDashBoard", fromDashBoard } });
         }
 
         /// <inheritdoc />
         public void NavigateReschduleHistory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, bool flag)
         {
-            Navigate("RescheduleHistoryView", navigationContext, value, value2, flag);
+            Navigate("RescheduleHistoryView", navigationContext, new Dictionary<string, object> { { "WorkOrderId", value }, { "WorkOrderHistoryId", value2 }, { "GetActiveLogs", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateRoundsReportWorkOrder(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2)
         {
-            Navigate("HdmRoundsReportWorkDoneView", navigationContext, value, text, text2);
+            Navigate("HdmRoundsReportWorkDoneView", navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "VesselId", text }, { "WorkOrderId", text2 } });
         }
 
         /// <inheritdoc />
@@ -204,19 +205,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateSelectCrewDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value)
         {
-            Navigate(nameof(NavigateSelectCrewDialog), navigationContext, text, value);
+            Navigate(nameof(NavigateSelectCrewDialog), navigationContext, new Dictionary<string, object> { { "VesselId", text }, { "SelectedCrew", value } });
         }
 
         /// <inheritdoc />
         public void NavigateSystemAreaTreeDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem, string text, string text2, bool flag, string text3, string text4, bool flag2)
         {
-            Navigate("HdmSystemAreaTreeDialogView", navigationContext, userMenuItem, text, text2, flag, text3, text4, flag2);
+            Navigate("HdmSystemAreaTreeDialogView", navigationContext, new Dictionary<string, object> { { "SelectedVessel", userMenuItem }, { "ParentId", text }, { "CategoryId", text2 }, { "IsJobDetailsKey", flag }, { "JobId", text3 }, { "JobNameKey", text4 }, { "IsAdd", flag2 } });
         }
 
         /// <inheritdoc />
         public void NavigateToComponentView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            Navigate(nameof(NavigateToComponentView), userMenuItem);
+            Navigate(nameof(NavigateToComponentView), new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem } });
         }
 
         /// <inheritdoc />
@@ -246,7 +247,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateToManageHierarchyView(EvraTo.DataServices.Shared.Contracts.Common.UserMenuItem userMenuItem)
         {
-            Navigate(nameof(NavigateToManageHierarchyView), userMenuItem);
+            Navigate(nameof(NavigateToManageHierarchyView), new Dictionary<string, object> { { "UserMenuItemParam", userMenuItem } });
         }
 
         /// <inheritdoc />
@@ -276,7 +277,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.HotelDefectManager
         /// <inheritdoc />
         public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool flag)
         {
-            Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, value, text, text2, flag);
+            Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "JobId", text }, { "DescriptionKey", text2 }, { "IsVesselDescription", flag } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
@@ -114,7 +115,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Inspection
         /// <inheritdoc />
         public void NavigateInspectionSIRECausesReportNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2)
         {
-            Navigate(nameof(NavigateInspectionSIRECausesReportNavigationView), navigationContext, text, text2);
+            Navigate(nameof(NavigateInspectionSIRECausesReportNavigationView), navigationContext, new Dictionary<string, object> { { "InspectionId", text }, { "VesselId", text2 } });
         }
 
         /// <inheritdoc />

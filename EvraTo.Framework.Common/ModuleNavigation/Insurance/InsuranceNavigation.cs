@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
@@ -19,7 +20,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         /// <inheritdoc />
         public void AddEditInsuranceDetailsView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag, bool flag2, bool flag3)
         {
-            Navigate(nameof(AddEditInsuranceDetailsView), navigationContext, text, flag, flag2, flag3);
+            Navigate(nameof(AddEditInsuranceDetailsView), navigationContext, new Dictionary<string, object> { { "DetailsId", text }, { "IsCopy", flag }, { "IsPISelected", flag2 }, { "IsHMSelected", flag3 } });
         }
 
         /// <inheritdoc />
@@ -37,13 +38,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Insurance
         /// <inheritdoc />
         public void NavigateAddEditAction(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate("ActionsAddEditView", navigationContext, value, text);
+            Navigate("ActionsAddEditView", navigationContext, new Dictionary<string, object> { { "ClaimId", value }, { "ActionId", text } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditClaim(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4)
         {
-            Navigate("ClaimsDialogView", navigationContext, value, value2, value3, value4);
+            Navigate("ClaimsDialogView", navigationContext, new Dictionary<string, object> { { "AccountingCompanyId", value }, { "VesselId", value2 }, { "VesselName", value3 }, { "ClaimId", value4 } });
         }
 
         /// <inheritdoc />

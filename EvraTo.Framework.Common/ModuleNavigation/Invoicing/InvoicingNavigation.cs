@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
@@ -19,13 +20,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void AddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, string text, object value6, object value7)
         {
-            Navigate(nameof(AddEditRecoveryLinesDialogView), navigationContext, value, value2, value3, value4, value5, text, value6, value7);
+            Navigate(nameof(AddEditRecoveryLinesDialogView), navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", value }, { Common.Constants.RecoveryLines, value2 }, { "ChartHeaderId", value3 }, { "CoyId", value4 }, { Common.Constants.InvoiceCurrencyId, value5 }, { "Description", text }, { "Amount", value6 }, { "CustomerCompany", value7 } });
         }
 
         /// <inheritdoc />
         public void AgentAdvancesLookupView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback, object value, object value2)
         {
-            Navigate(nameof(AgentAdvancesLookupView), navigationContext, text, callback, value, value2);
+            Navigate(nameof(AgentAdvancesLookupView), navigationContext, new Dictionary<string, object> { { "CurrencyId", text }, { "ActionForAddingAgents", callback }, { "InvoiceLookupRequest", value }, { "SelectedAdvances", value2 } });
         }
 
         /// <inheritdoc />
@@ -37,25 +38,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void EntityAddEditRecoveryLinesDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6, string text, object value7, object value8, System.Delegate callback, object value9, object value10, object value11)
         {
-            Navigate(nameof(EntityAddEditRecoveryLinesDialogView), navigationContext, value, value2, value3, value4, value5, value6, text, value7, value8, callback, value9, value10, value11);
+            Navigate(nameof(EntityAddEditRecoveryLinesDialogView), navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", value }, { Common.Constants.RecoveryLines, value2 }, { "ChartHeaderId", value3 }, { "CoyId", value4 }, { Common.Constants.InvoiceCurrencyId, value5 }, { Common.Constants.CoyCurrencyId, value6 }, { "Description", text }, { "Amount", value7 }, { "CustomerCompany", value8 }, { "Action", callback }, { "HasRecoveryLines", value9 }, { "CrewSpecificAccountType", value10 }, { "LineDetails", value11 } });
         }
 
         /// <inheritdoc />
         public void EntityAllocateAccountDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5)
         {
-            Navigate(nameof(EntityAllocateAccountDialogView), navigationContext, value, value2, value3, value4, value5);
+            Navigate(nameof(EntityAllocateAccountDialogView), navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4?.ToString() }, { "InvoiceSourceType", value5 } });
         }
 
         /// <inheritdoc />
         public void EntityDisputeNonPOInvoiceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, bool flag, string text, string text2, System.Delegate callback)
         {
-            Navigate(nameof(EntityDisputeNonPOInvoiceDialogView), navigationContext, value, flag, text, text2, callback);
+            Navigate(nameof(EntityDisputeNonPOInvoiceDialogView), navigationContext, new Dictionary<string, object> { { "SelectedInvoiceDetail", value }, { "IsDisputeResolved", flag }, { "EntityCompanyName", text }, { "InvoiceTitle", text2 }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void EntityInvoicingApproveInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, int number, int number2)
         {
-            Navigate("EntityApproveInvoiceDialogView", navigationContext, value, value2, number, number2);
+            Navigate("EntityApproveInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Status", value }, { "Invoices", value2 }, { "usersMaxLimitForAuthInvoice", number }, { "usersMaxLimitForAuthCreditNote", number2 } });
         }
 
         /// <inheritdoc />
@@ -67,13 +68,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void EntityInvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, bool flag2)
         {
-            Navigate("EntityAddEditNonPOInvoiceDialogView", navigationContext, value, value2, value3, value4, flag, flag2);
+            Navigate("EntityAddEditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4 }, { "IsCopyToCreditNote", flag }, { "IsInvoiceCreatedInInvoiceApproval", flag2 } });
         }
 
         /// <inheritdoc />
         public void EntityInvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value = default)
         {
-            Navigate("EntityAddEditNonPOInvoiceDialogView", navigationContext, text, value);
+            Navigate("EntityAddEditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Title", text } });
         }
 
         /// <inheritdoc />
@@ -103,7 +104,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingApproveInvoiceForNonPO(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate("ApproveInvoiceForNonPOOpexDialogView", navigationContext, value, value2);
+            Navigate("ApproveInvoiceForNonPOOpexDialogView", navigationContext, new Dictionary<string, object> { { "Status", value }, { "Invoices", value2 } });
         }
 
         /// <inheritdoc />
@@ -121,7 +122,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingNavigateEditInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, bool flag, object value5, object value6, object value7 = default, bool flag2 = default)
         {
-            Navigate(nameof(InvoicingNavigateEditInvoice), navigationContext, value, value2, value3, value4, flag, value5, value6, value7, flag2);
+            Navigate(nameof(InvoicingNavigateEditInvoice), navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4 }, { "IsCopyToCreditNote", flag }, { "IsCalledForEntitynvoiceManagement", value5 }, { "IsInvoiceCreatedInInvoiceApproval", value6 }, { "EttId", value7 }, { "NormalToMultiInvTypeChangeNonPO", flag2 } });
         }
 
         /// <inheritdoc />
@@ -151,7 +152,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void InvoicingNavigateRegisterInvoice(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, bool flag = default, object value = default, bool flag2 = default)
         {
-            Navigate("EditNonPOInvoiceDialogView", navigationContext, text, flag, value, flag2);
+            Navigate("EditNonPOInvoiceDialogView", navigationContext, new Dictionary<string, object> { { "Title", text }, { "IsCalledForEntitynvoiceManagement", flag }, { "IsMultiInvoiceNonPo", flag2 } });
         }
 
         /// <inheritdoc />
@@ -163,7 +164,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateAllocateAccount(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, object value4, object value5, object value6)
         {
-            Navigate(nameof(NavigateAllocateAccount), navigationContext, value, value2, value3, value4, value5, value6);
+            Navigate(nameof(NavigateAllocateAccount), navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "InvoiceNumber", value3 }, { "InvoiceApprovalStatus", value4?.ToString() }, { "VesselEntity", value5 }, { "InvoiceSourceType", value6 } });
         }
 
         /// <inheritdoc />
@@ -211,7 +212,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateEntityEditUnmatchedInvoiceView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateEntityEditUnmatchedInvoiceView), navigationContext, value, callback);
+            Navigate(nameof(NavigateEntityEditUnmatchedInvoiceView), navigationContext, new Dictionary<string, object> { { "InvoiceId", value }, { "ActionToBePerformed", callback } });
         }
 
         /// <inheritdoc />
@@ -265,13 +266,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateReviewSubmittedVcaDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3, System.DateTime? dateTime, object value4, System.Action<string> action)
         {
-            Navigate(nameof(NavigateReviewSubmittedVcaDialog), navigationContext, value, value2, value3, dateTime, value4, action);
+            Navigate(nameof(NavigateReviewSubmittedVcaDialog), navigationContext, new Dictionary<string, object> { { "AccountHeaderId", value }, { "VesselId", value2 }, { "CurrencyName", value3 }, { "TransactionMonth", dateTime }, { "Period", value4 }, { "ActionId", action } });
         }
 
         /// <inheritdoc />
         public void NavigateSaveSeafarerRecoverySummary(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, string> items, System.Delegate callback)
         {
-            Navigate(nameof(NavigateSaveSeafarerRecoverySummary), navigationContext, items, callback);
+            Navigate(nameof(NavigateSaveSeafarerRecoverySummary), navigationContext, new Dictionary<string, object> { { "SaveRecoveryErrors", items }, { "OnSaveSummaryDialogCloseAction", callback } });
         }
 
         /// <inheritdoc />
@@ -283,7 +284,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateSeafarerRecoveriesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback, bool flag)
         {
-            Navigate("SeafarerRecoveriesDialogViews", navigationContext, value, value2, callback, flag);
+            Navigate("SeafarerRecoveriesDialogViews", navigationContext, new Dictionary<string, object> { { "LineDetails", value }, { "SeafarerRecoveryConsumeLines", value2 }, { "Action", callback }, { "IsSeafarerRecoverySelected", flag } });
         }
 
         /// <inheritdoc />
@@ -295,13 +296,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Invoicing
         /// <inheritdoc />
         public void NavigateSeafarerRecoveryDuplicatesDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(NavigateSeafarerRecoveryDuplicatesDialog), navigationContext, value, value2);
+            Navigate(nameof(NavigateSeafarerRecoveryDuplicatesDialog), navigationContext, new Dictionary<string, object> { { "Entity", value }, { "InvoiceStatusDesc", value2 } });
         }
 
         /// <inheritdoc />
         public void NavigateSeafarerRecoveryLinkInvoiceDetailDialog(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Collections.Generic.List<System.Tuple<string, string>> items)
         {
-            Navigate("SeafarerRecoveryInvoiceLinkDialogView", navigationContext, value, value2, items);
+            Navigate("SeafarerRecoveryInvoiceLinkDialogView", navigationContext, new Dictionary<string, object> { { "CoyId", value }, { "VoucherNumber", value2 }, { "RecoveryList", items } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
@@ -18,19 +19,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void AddAttachmentLedgerNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, System.Collections.Generic.IEnumerable<string> items)
         {
-            Navigate("DocumentsAddEditView", navigationContext, text, text2, value, items);
+            Navigate("DocumentsAddEditView", navigationContext, new Dictionary<string, object> { { "CoyId", text }, { "VoucherNo", text2 }, { "VoucherHeader", value is System.Collections.IEnumerable ? null : value }, { "Files", items == null ? new List<string>() : new List<string>(items) } });
         }
 
         /// <inheritdoc />
         public void AddEditEntityLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4, object value5, bool flag, bool flag2)
         {
-            Navigate(nameof(AddEditEntityLedgerRecoveryDialogView), navigationContext, text, value, value2, value3, text2, value4, value5, flag, flag2);
+            Navigate(nameof(AddEditEntityLedgerRecoveryDialogView), navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", text }, { Common.Constants.SelectedVoucherLine, value }, { "ChartHeaderId", value2 }, { "CoyId", value3 }, { Common.Constants.InvoiceCurrencyId, text2 }, { "CustomerCompany", value4 }, { Common.Constants.CoyCurrencyId, value5 }, { "NotValidForRR", flag }, { "IsInViewMode", flag2 } });
         }
 
         /// <inheritdoc />
         public void AddEditLedgerRecoveryDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2, object value3, string text2, object value4)
         {
-            Navigate(nameof(AddEditLedgerRecoveryDialogView), navigationContext, text, value, value2, value3, text2, value4);
+            Navigate(nameof(AddEditLedgerRecoveryDialogView), navigationContext, new Dictionary<string, object> { { "SelectedDetailLineId", text }, { Common.Constants.SelectedVoucherLine, value }, { "ChartHeaderId", value2 }, { "CoyId", value3 }, { Common.Constants.InvoiceCurrencyId, text2 }, { "CustomerCompany", value4 } });
         }
 
         /// <inheritdoc />
@@ -42,13 +43,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void AddVoucherHeaderDocumentView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, EvraTo.DataServices.Shared.Enumerations.Accounts.AccountingCompanyType accountingCompanyType, object value2 = default)
         {
-            Navigate(nameof(AddVoucherHeaderDocumentView), navigationContext, value, accountingCompanyType, value2);
+            var values = new Dictionary<string, object> { { "Files", value }, { "AccountingCompanyType", accountingCompanyType } };
+            if (value2 != null)
+            {
+                values[Constants.callingView] = value2;
+            }
+
+            Navigate(nameof(AddVoucherHeaderDocumentView), navigationContext, values);
         }
 
         /// <inheritdoc />
         public void AuxAccountBalanceDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.DataServices.Shared.Contracts.Accounts.AuxDetailRequest auxDetailRequest, string text, object value, object value2, string text2, object value3, object value4)
         {
-            Navigate(nameof(AuxAccountBalanceDialogView), navigationContext, auxDetailRequest, text, value, value2, text2, value3, value4);
+            Navigate(nameof(AuxAccountBalanceDialogView), navigationContext, new Dictionary<string, object> { { Constants.AuxDetailRequest, auxDetailRequest }, { "coyAndCoyDisplayName", text }, { "totalOriginalBalance", value }, { "totalBaseBalance", value2 }, { "BaseCurrency", text2 }, { Constants.AccountDescription, value3 }, { Constants.AccountType, value4 } });
         }
 
         /// <inheritdoc />
@@ -60,25 +67,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void ConsolidatedVoucherActionsDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
         {
-            Navigate(nameof(ConsolidatedVoucherActionsDialogView), navigationContext, value, value2, text);
+            Navigate(nameof(ConsolidatedVoucherActionsDialogView), navigationContext, new Dictionary<string, object> { { "accoutingCompanyDetails", value }, { "accCompPreview", value2 }, { "title", text } });
         }
 
         /// <inheritdoc />
         public void CopyEditTransactionDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text)
         {
-            Navigate(nameof(CopyEditTransactionDialogView), navigationContext, value, value2, text);
+            Navigate(nameof(CopyEditTransactionDialogView), navigationContext, new Dictionary<string, object> { { "accoutingCompanyDetails", value }, { "accCompPreview", value2 }, { "title", text } });
         }
 
         /// <inheritdoc />
         public void CreateBankVoucher(object value, object value2 = default)
         {
-            Navigate("BankVoucherStartView", value, value2);
+            Navigate("BankVoucherStartView", value);
         }
 
         /// <inheritdoc />
         public void CreateLedgerMemoNavigation(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, object value, bool flag, bool flag2, string text3)
         {
-            Navigate(nameof(CreateLedgerMemoNavigation), navigationContext, text, text2, value, flag, flag2, text3);
+            Navigate(nameof(CreateLedgerMemoNavigation), navigationContext, new Dictionary<string, object> { { "accountingCompanyId", text }, { "voucherId", text2 }, { "replyToMemoId", value }, { "showApproverOption", flag }, { "isVessel", flag2 }, { "entityOrVesselName", text3 } });
         }
 
         /// <inheritdoc />
@@ -90,7 +97,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void CreateReversalAccountLedger(object value, object value2 = default)
         {
-            Navigate("ReverseLedgerTabView", value, value2);
+            Navigate("ReverseLedgerTabView", value);
         }
 
         /// <inheritdoc />
@@ -102,19 +109,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void CreateVesselAccountLedger(object value, string key = default)
         {
-            Navigate("LedgerTabView", value, key);
+            Navigate("LedgerTabView", value);
         }
 
         /// <inheritdoc />
         public void CreateVesselPreviousYearJournalLedger(object value, object value2 = default)
         {
-            Navigate("PreviousYearJournalLedgerTabView", value, value2);
+            Navigate("PreviousYearJournalLedgerTabView", value);
         }
 
         /// <inheritdoc />
         public void CreateVesselPreviousYearReversalLedger(object value, object value2 = default)
         {
-            Navigate("PreviousYearReversalLedgerTabView", value, value2);
+            Navigate("PreviousYearReversalLedgerTabView", value);
         }
 
         /// <inheritdoc />
@@ -132,13 +139,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void EntityLedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, System.Collections.Generic.Dictionary<string, object> items, System.Delegate callback)
         {
-            Navigate(nameof(EntityLedgerEntryEditDateView), navigationContext, items, callback);
+            Navigate(nameof(EntityLedgerEntryEditDateView), navigationContext, new Dictionary<string, object>(items ?? new Dictionary<string, object>()) { [Constants.dateSavedAction] = callback });
         }
 
         /// <inheritdoc />
         public void EntityLedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default)
         {
-            Navigate(nameof(EntityLedgerEntrySplitView), navigationContext, value, value2, text, value3);
+            Navigate(nameof(EntityLedgerEntrySplitView), navigationContext, new Dictionary<string, object> { { Constants.items, value }, { Constants.accountingCompany, value2 }, { Constants.voucherNumber, text }, { Constants.splitHeader, value3 } });
         }
 
         /// <inheritdoc />
@@ -150,7 +157,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void EntityTransactionEditDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, bool flag, bool flag2, object value2)
         {
-            Navigate(nameof(EntityTransactionEditDialogView), navigationContext, value, callback, flag, flag2, value2);
+            Navigate(nameof(EntityTransactionEditDialogView), navigationContext, new Dictionary<string, object> { { "GltId", value }, { Constants.saveExecutedAction, callback }, { "canEdit", flag }, { "isJournalType", flag2 }, { Constants.AccountingCompanyDetails, value2 } });
         }
 
         /// <inheritdoc />
@@ -180,25 +187,25 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void JournalLedgerNavigation(string text, string text2, object value)
         {
-            Navigate(nameof(JournalLedgerNavigation), text, text2, value);
+            Navigate(nameof(JournalLedgerNavigation), new Dictionary<string, object> { { "accountingCompanyId", text }, { "voucherId", text2 } });
         }
 
         /// <inheritdoc />
         public void LedgerEntryAlternativeRatesView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate(nameof(LedgerEntryAlternativeRatesView), navigationContext, value, value2, callback);
+            Navigate(nameof(LedgerEntryAlternativeRatesView), navigationContext, new Dictionary<string, object> { { Constants.Items, value }, { Constants.alternatives, value2 }, { Constants.alternateRateSuccessfulAction, callback } });
         }
 
         /// <inheritdoc />
         public void LedgerEntryEditDateView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, object value2, bool flag = default)
         {
-            Navigate(nameof(LedgerEntryEditDateView), navigationContext, value, callback, value2, flag);
+            Navigate(nameof(LedgerEntryEditDateView), navigationContext, new Dictionary<string, object> { { Constants.accountingCompanyLedgerCutoffDate, value }, { Constants.dateSavedAction, callback }, { Constants.callingView, value2 }, { "IsReversal", flag } });
         }
 
         /// <inheritdoc />
         public void LedgerEntrySplitView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, string text, object value3 = default)
         {
-            Navigate(nameof(LedgerEntrySplitView), navigationContext, value, value2, text, value3);
+            Navigate(nameof(LedgerEntrySplitView), navigationContext, new Dictionary<string, object> { { Constants.items, value }, { Constants.accountingCompany, value2 }, { Constants.voucherNumber, text }, { Constants.splitHeader, value3 } });
         }
 
         /// <inheritdoc />
@@ -258,7 +265,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void NavigatePLAllOfficesExport(EvraTo.Framework.Common.Services.INavigationContext navigationContext, bool flag)
         {
-            Navigate(nameof(NavigatePLAllOfficesExport), navigationContext, flag);
+            Navigate(nameof(NavigatePLAllOfficesExport), navigationContext, new Dictionary<string, object> { { "IsCrewLedgerView", flag } });
         }
 
         /// <inheritdoc />
@@ -360,13 +367,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Ledger
         /// <inheritdoc />
         public void SaveDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback, System.Delegate callback2)
         {
-            Navigate(nameof(SaveDataEntry), navigationContext, value, callback, callback2);
+            Navigate(nameof(SaveDataEntry), navigationContext, new Dictionary<string, object> { { "Summary", value }, { "ClosedAction", callback }, { "ExportAction", callback2 } });
         }
 
         /// <inheritdoc />
         public void SaveInterCoDataEntry(EvraTo.Framework.Common.Services.INavigationContext navigationContext, EvraTo.Framework.Common.Model.Finance.IntercoGeneralLedgerVoucherRequest intercoGeneralLedgerVoucherRequest, object value, int number, EvraTo.DataServices.Shared.Enumerations.Accounts.GLVoucherStatus? glVoucherStatus, System.Delegate callback, System.Delegate callback2)
         {
-            Navigate(nameof(SaveInterCoDataEntry), navigationContext, intercoGeneralLedgerVoucherRequest, value, number, glVoucherStatus, callback, callback2);
+            var values = new Dictionary<string, object> { { "SaveInterCoRequest", intercoGeneralLedgerVoucherRequest }, { Constants.AccountingCompanyDetails, value }, { "VoucherDocumentCount", number }, { "ClosedAction", callback }, { "ExportAction", callback2 } };
+            if (glVoucherStatus.HasValue)
+            {
+                values["Status"] = glVoucherStatus.Value;
+            }
+
+            Navigate(nameof(SaveInterCoDataEntry), navigationContext, values);
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
@@ -24,7 +25,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.MasterPlanner
         /// <inheritdoc />
         public void NavigatesToSolvedBerthDetailDialogView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, object value2)
         {
-            Navigate(nameof(NavigatesToSolvedBerthDetailDialogView), navigationContext, text, value, value2);
+            Navigate(nameof(NavigatesToSolvedBerthDetailDialogView), navigationContext, new Dictionary<string, string> { { "RequestId", text }, { "VesselId", value?.ToString() }, { "PlanningCellId", value2?.ToString() } });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
@@ -1422,7 +1423,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <inheritdoc />
         public void NavigateUpdateWorkOrderDescription(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text, string text2, bool isVesselJobDescription = default)
         {
-            Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, value, text, text2, isVesselJobDescription);
+            Navigate(nameof(NavigateUpdateWorkOrderDescription), navigationContext, new Dictionary<string, object> { { "ParentId", value }, { "JobId", text }, { "DescriptionKey", text2 }, { "IsVesselDescription", isVesselJobDescription } });
         }
 
         /// <inheritdoc />

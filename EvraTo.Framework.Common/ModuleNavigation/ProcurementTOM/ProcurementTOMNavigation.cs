@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
@@ -24,31 +25,31 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
         /// <inheritdoc />
         public void ProcurementTOMNavigationAddEditTOMRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(ProcurementTOMNavigationAddEditTOMRoleView), navigationContext, text, callback);
+            Navigate(nameof(ProcurementTOMNavigationAddEditTOMRoleView), navigationContext, new Dictionary<string, object> { { "RoleId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationAddEditType(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(ProcurementTOMNavigationAddEditType), navigationContext, text, callback);
+            Navigate(nameof(ProcurementTOMNavigationAddEditType), navigationContext, new Dictionary<string, object> { { "TypeId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationEditCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationEditCategory), navigationContext, text);
+            Navigate(nameof(ProcurementTOMNavigationEditCategory), navigationContext, new Dictionary<string, object> { { "CategoryId", text } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapCategoriesToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapCategoriesToRoleView), navigationContext, text);
+            Navigate(nameof(ProcurementTOMNavigationMapCategoriesToRoleView), navigationContext, new Dictionary<string, object> { { "RoleId", text } });
         }
 
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapRolesToCategoryView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Action<EvraTo.Contracts.DtoClasses.PtomcategoryDetailMain> callback)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapRolesToCategoryView), navigationContext, text, callback);
+            Navigate(nameof(ProcurementTOMNavigationMapRolesToCategoryView), navigationContext, new Dictionary<string, object> { { "CategoryId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -66,7 +67,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.ProcurementTOM
         /// <inheritdoc />
         public void ProcurementTOMNavigationMapUsersToRoleView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text)
         {
-            Navigate(nameof(ProcurementTOMNavigationMapUsersToRoleView), navigationContext, text);
+            Navigate(nameof(ProcurementTOMNavigationMapUsersToRoleView), navigationContext, new Dictionary<string, object> { { "RoleId", text } });
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.Security
@@ -18,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetClientVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, bool flag)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetClientVesselView), navigationContext, text, text2, text3, flag);
+            Navigate(nameof(NavigateAddEditUserMapFleetClientVesselView), navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "IsActive", flag } });
         }
 
         /// <inheritdoc />
@@ -30,13 +31,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetMappedVesselView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, string text2, string text3, string text4, bool flag)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetMappedVesselView), navigationContext, text, text2, text3, text4, flag);
+            Navigate(nameof(NavigateAddEditUserMapFleetMappedVesselView), navigationContext, new Dictionary<string, object> { { "FleetIdentifier", text }, { "FleetName", text2 }, { "OfficeName", text3 }, { "DepartmentName", text4 }, { "IsActive", flag } });
         }
 
         /// <inheritdoc />
         public void NavigateAddEditUserMapFleetUserFleetNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, object value, bool flag, string text2, System.Collections.Generic.List<EvraTo.DataServices.Shared.Contracts.Common.Lookup> items)
         {
-            Navigate(nameof(NavigateAddEditUserMapFleetUserFleetNavigationView), navigationContext, text, value, flag, text2, items);
+            Navigate(nameof(NavigateAddEditUserMapFleetUserFleetNavigationView), navigationContext, new Dictionary<string, object> { { "UserName", text }, { "FleetDetails", value }, { "IsEditMode", flag }, { "FleetIdentifier", text2 }, { "FleetNameList", items } });
         }
 
         /// <inheritdoc />
@@ -48,7 +49,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateAddEditUserNavigationView(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate("AddEditUserNavigationView", navigationContext, text, callback);
+            Navigate("AddEditUserNavigationView", navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -60,7 +61,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void NavigateMapVettingCategory(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(NavigateMapVettingCategory), navigationContext, value, callback);
+            Navigate(nameof(NavigateMapVettingCategory), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -78,7 +79,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void SecurityNavigateAddEditUserDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, string text, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateAddEditUserDetail), navigationContext, text, callback);
+            Navigate(nameof(SecurityNavigateAddEditUserDetail), navigationContext, new Dictionary<string, object> { { "SelectedId", text }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -96,13 +97,13 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void SecurityNavigateEditUserPcnNumber(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateEditUserPcnNumber), navigationContext, value, callback);
+            Navigate(nameof(SecurityNavigateEditUserPcnNumber), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateEditUserSiteDetail(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateEditUserSiteDetail), navigationContext, value, callback);
+            Navigate(nameof(SecurityNavigateEditUserSiteDetail), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "Action", callback } });
         }
 
         /// <inheritdoc />
@@ -126,19 +127,19 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Security
         /// <inheritdoc />
         public void SecurityNavigateMapRoleRights(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2)
         {
-            Navigate(nameof(SecurityNavigateMapRoleRights), navigationContext, value, value2);
+            Navigate(nameof(SecurityNavigateMapRoleRights), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedModuleName", value2 } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapRolesToUser(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, System.Delegate callback)
         {
-            Navigate(nameof(SecurityNavigateMapRolesToUser), navigationContext, value, value2, callback);
+            Navigate(nameof(SecurityNavigateMapRolesToUser), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "LoginId", value2 }, { "Action", callback } });
         }
 
         /// <inheritdoc />
         public void SecurityNavigateMapUserToFleet(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, object value2, object value3)
         {
-            Navigate(nameof(SecurityNavigateMapUserToFleet), navigationContext, value, value2, value3);
+            Navigate(nameof(SecurityNavigateMapUserToFleet), navigationContext, new Dictionary<string, object> { { "SelectedId", value }, { "SelectedFleetName", value2 }, { "DepartmentId", value3 } });
         }
 
         /// <inheritdoc />

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using EvraTo.Framework.Common.Services;
 
 namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
@@ -18,7 +19,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.WeeklyMinutes
         /// <inheritdoc />
         public void NavigateAuditLogs(EvraTo.Framework.Common.Services.INavigationContext navigationContext, object value, string text)
         {
-            Navigate(nameof(NavigateAuditLogs), navigationContext, value, text);
+            Navigate(nameof(NavigateAuditLogs), navigationContext, new Dictionary<string, object> { { "VesselId", value }, { "WeeklyMinutesId", text } });
         }
     }
 }

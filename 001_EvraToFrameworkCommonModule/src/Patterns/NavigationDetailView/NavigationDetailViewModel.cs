@@ -38,6 +38,14 @@ namespace EvraTo.Framework.Common.Module.Patterns.NavigationDetailView
         }
 
         /// <summary>
+        /// The page is shown with the parameter its navigation gives; the detail loads it.
+        /// </summary>
+        protected override void Refresh(object parameter)
+        {
+            RefreshDetail(parameter);
+        }
+
+        /// <summary>
         /// Passes the parameter to the detail; nothing happens if CreateDetail returned null.
         /// </summary>
         protected virtual void RefreshDetail(object parameter)
