@@ -1,7 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonServiceLocator;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.DatabaseReplication.ViewModel;
 using EvraTo.Framework.DatabaseReplication.ViewModel.Monitoring.ControlRoom;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -55,6 +60,38 @@ namespace EvraTo.Tests.Modules
 
                 Assert.Equal("Select valid site or clear input", room["SiteListSearchText"]);
                 Assert.Null(host.BodyOf("GetControlRoomDetail"));
+            }
+        }
+
+        [Fact]
+        public async Task ARowsHealthReportSearchesItsSiteAndAStoredLinkOpensTheViewItNamesOrItsModule()
+        {
+            using (var host = new ModuleHost())
+            {
+                // The part's views as its ModuleInit registers them (the view types need WPF; the lists take their view models from the locator).
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("DatabaseReplication", null));
+                views.RegisterView<object>("DatabaseReplication", "DatabaseReplicationStartView");
+                views.RegisterView<object>("DatabaseReplication", "HubEventLogListView");
+                views.RegisterView<object>("DatabaseReplication", "DBHealthRecordView");
+                var opened = host.UseShell();
+                var navigation = ServiceLocator.Current.GetInstance<IModuleNavigationService>();
+
+                navigation.DatabaseReplication.NavigateToDatabaseHealthReport(7, "V7", "Aurora");
+                navigation.Common.NavigateGlobalSearch("DatabaseReplication", "HubEventLogListView", null, true, false, "{\\\"SiteId\\\":7,\\\"VesselId\\\":\\\"V7\\\",\\\"VesselName\\\":\\\"Aurora\\\"}");
+                navigation.Common.NavigateToSelectedView(null, "DatabaseReplication", null, false, true, null);
+
+                Assert.Equal(new[] { "DatabaseReplication/DBHealthRecordView", "DatabaseReplication/HubEventLogListView", "DatabaseReplication/DatabaseReplicationStartView" }, opened.Select(o => o.Item1));
+                var health = ViewModelLocator.DatabaseHealthRecordsList;
+                health.HookContext(new NavigationContext("DatabaseReplication", "DBHealthRecordView"));
+                await health.OnNavigatedTo(opened[0].Item2);
+                await ModuleHost.Until(() => host.BodyOf("GetDatabaseHealthRecordList") != null);
+                Assert.Contains("\"SiteId\":7", host.BodyOf("GetDatabaseHealthRecordList"));
+                // The event log list holds menu-typed members, so it loads only where WPF does; the stored link's values
+                // reach it as it reads them, its site as an int.
+                var link = Assert.IsType<Dictionary<string, object>>(opened[1].Item2);
+                Assert.Equal(7, link["SiteId"]);
+                Assert.Equal("Aurora", link["VesselName"]);
             }
         }
     }

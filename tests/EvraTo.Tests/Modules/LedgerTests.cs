@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonServiceLocator;
 using EvraTo.DataServices.Shared.Contracts.Accounts;
 using EvraTo.DataServices.Shared.Enumerations.Accounts;
 using EvraTo.Framework.Ledger.Model;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.Ledger;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Ledger.ViewModel.Data;
 using EvraTo.Framework.Ledger.ViewModel.Start.SubViewModels;
@@ -124,6 +128,32 @@ namespace EvraTo.Tests.Modules
                 edit.TransactionDate = new DateTime(chosen.Year, chosen.Month, 1);
                 edit.SaveCommand.Execute(null);
                 Assert.Equal(new DateTime(chosen.Year, chosen.Month, DateTime.DaysInMonth(chosen.Year, chosen.Month)), saved);
+            }
+        }
+
+        [Fact]
+        public void AVouchersLinkOpensItsJournalTabWithTheVoucherAndAnInvoicesVoucherItsPreviousYearJournalWithItsCompany()
+        {
+            // The tabs' journal details hold grid-typed members, so they load only where WPF does; what they are
+            // opened with is checked here.
+            using (var host = new ModuleHost())
+            {
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("Ledger", null));
+                views.RegisterView<object>("Ledger", "LedgerTabView");
+                views.RegisterView<object>("Ledger", "PreviousYearJournalLedgerTabView");
+                var opened = host.UseShell();
+                var navigation = ServiceLocator.Current.GetInstance<IModuleNavigationService>().Ledger;
+                var voucher = new Dictionary<string, object> { { "voucherId", "JV100" }, { "accountingCompanyId", "C1" }, { "voucherType", "X" } };
+
+                navigation.CreateVesselAccountLedger(voucher, "JV100C1");
+                navigation.JournalLedgerNavigation("C2", "JV200", null);
+
+                Assert.Equal(new[] { "Ledger/LedgerTabView", "Ledger/PreviousYearJournalLedgerTabView" }, opened.Select(o => o.Item1));
+                Assert.Same(voucher, opened[0].Item2);
+                var journal = Assert.IsType<Dictionary<string, object>>(opened[1].Item2);
+                Assert.Equal("C2", journal["accountingCompanyId"]);
+                Assert.Equal("JV200", journal["voucherId"]);
             }
         }
     }

@@ -6,6 +6,7 @@ using CommonServiceLocator;
 using EvraTo.Framework.Common.Core.Application.Bootstrappers;
 using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Tests.Updater;
 using Unity;
 using Unity.Resolution;
@@ -66,6 +67,14 @@ namespace EvraTo.Tests.Modules
             return Requests.LastOrDefault(r => r.PathAndQuery.Split('?')[0].EndsWith("/" + method, StringComparison.OrdinalIgnoreCase))?.Body;
         }
 
+        /// <summary>Records, from now on, the views the shell opens (module/view) with the parameter each is opened with.</summary>
+        public List<Tuple<string, object>> UseShell()
+        {
+            var shell = new RecordingShell();
+            Bootstrapper.Container.RegisterInstance<IShellNavigation>(shell);
+            return shell.Opened;
+        }
+
         /// <summary>Waits (up to twenty seconds) for work the view model started without awaiting.</summary>
         public static async Task Until(Func<bool> condition)
         {
@@ -80,6 +89,17 @@ namespace EvraTo.Tests.Modules
             _server.Dispose();
         }
 
+        private sealed class RecordingShell : IShellNavigation
+        {
+            public List<Tuple<string, object>> Opened { get; } = new List<Tuple<string, object>>();
+
+            public INavigationContext OpenView(string modulePath, string viewName, object parameter)
+            {
+                Opened.Add(Tuple.Create(modulePath + "/" + viewName, parameter));
+                return new NavigationContext(modulePath, viewName);
+            }
+        }
+
         /// <summary>
         /// Records what the view models would show.
         /// </summary>
@@ -88,6 +108,9 @@ namespace EvraTo.Tests.Modules
             public List<string> Alerts { get; } = new List<string>();
 
             public List<string> Shown { get; } = new List<string>();
+
+            /// <summary>Gets the parameter each view in <see cref="Shown"/> is opened with.</summary>
+            public List<object> ShownParameters { get; } = new List<object>();
 
             /// <summary>Gets or sets the file the next open-file dialog picks; none cancels it.</summary>
             public string FileToOpen { get; set; }
@@ -131,9 +154,13 @@ namespace EvraTo.Tests.Modules
 
             public void FolderBrowserDialog(EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request.FolderDialogParameters parameters, Action<System.Windows.Forms.DialogResult, EvraTo.Framework.Common.Model.ShipsureMaintainer.VesselVersionMaintainer.Request.FolderDialogParameters> callback) => callback?.Invoke(System.Windows.Forms.DialogResult.Cancel, parameters);
 
-            public void ShowInContext(string modulePath, string viewName, ResolverOverride overrides, INavigationContext navigationContext) => Shown.Add(modulePath + "/" + viewName);
+            public void ShowInContext(string modulePath, string viewName, ResolverOverride overrides, INavigationContext navigationContext) => ShowInContext(modulePath, viewName, (object)null, navigationContext);
 
-            public void ShowInContext(string modulePath, string viewName, object parameter, INavigationContext navigationContext) => Shown.Add(modulePath + "/" + viewName);
+            public void ShowInContext(string modulePath, string viewName, object parameter, INavigationContext navigationContext)
+            {
+                Shown.Add(modulePath + "/" + viewName);
+                ShownParameters.Add(parameter);
+            }
         }
     }
 }

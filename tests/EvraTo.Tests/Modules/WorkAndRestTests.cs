@@ -1,12 +1,18 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using CommonServiceLocator;
+using EvraTo.Contracts.Custom.WorkAndRest;
 using EvraTo.DataServices.Shared.Contracts.Common;
 using EvraTo.Framework.Common.Module.ViewModel.Lookups.Data;
+using EvraTo.Framework.Common.Model;
+using EvraTo.Framework.Common.ModuleNavigation;
 using EvraTo.Framework.Common.ModuleNavigation.WorkAndRest;
+using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.WorkAndRest.ViewModel;
+using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestAdmin;
 using EvraTo.Framework.WorkAndRest.ViewModel.Start.WorkAndRestCrew;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -65,6 +71,34 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { 8.0, 8.5, 9.0, 9.5, 10.0 }, saved["HourOfDayList"].Select(h => ((DateTime)h["ValueDate"]).TimeOfDay.TotalHours));
                 Assert.False((bool)saved["HasMultipleDays"]);
                 Assert.Equal(new[] { "Success: Medical leave saved successfully." }, host.Dialogs.Alerts);
+            }
+        }
+
+        [Fact]
+        public async Task TheVarianceReportsOpenForTheChosenVesselAndTheSeafarersDay()
+        {
+            using (var host = new ModuleHost())
+            {
+                host.Answer("GetVesselHeaderDetail", "{\"Name\":\"Aurora\"}");
+                var views = ServiceLocator.Current.GetInstance<IModuleService>();
+                views.RegisterModule(new ModuleInfo("WorkAndRest", null));
+                views.RegisterView<object, VarianceReportViewModel>("WorkAndRest", "VarianceReportView");
+                views.RegisterView<object, HoursVarianceReportDialogViewModel>("WorkAndRest", "HoursVarianceReportDialogueView");
+                var context = new NavigationContext("WorkAndRest", "WorkAndRestAdminView");
+                var navigation = ServiceLocator.Current.GetInstance<IModuleNavigationService>().WorkAndRest;
+
+                navigation.WorkAndRestVarianceReport(context, "V1");
+                navigation.WorkAndRestHoursVarianceReport(context, "Ann Lee", new CrewMonthHistoryResponse { RankDescription = "AB", RegimeName = "Watch" });
+
+                Assert.Equal(new[] { "WorkAndRest/VarianceReportView", "WorkAndRest/HoursVarianceReportDialogueView" }, host.Dialogs.Shown);
+                var report = (VarianceReportViewModel)views.CreateViewModel("WorkAndRest", "VarianceReportView", context, host.Dialogs.ShownParameters[0]);
+                var day = (HoursVarianceReportDialogViewModel)views.CreateViewModel("WorkAndRest", "HoursVarianceReportDialogueView", context, host.Dialogs.ShownParameters[1]);
+                await ModuleHost.Until(() => report.VesselName == "Aurora" && day.Rank != null);
+
+                Assert.Contains(host.Requests, r => r.PathAndQuery.Contains("GetVesselHeaderDetail") && r.PathAndQuery.Contains("V1"));
+                Assert.Equal("Aurora", report.VesselName);
+                Assert.Equal("Ann Lee", day.SeafarerName);
+                Assert.Equal("AB", day.Rank);
             }
         }
     }
