@@ -85,7 +85,7 @@ namespace EvraTo.Tests.Modules
                 var health = ViewModelLocator.DatabaseHealthRecordsList;
                 health.HookContext(new NavigationContext("DatabaseReplication", "DBHealthRecordView"));
                 await health.OnNavigatedTo(opened[0].Item2);
-                await ModuleHost.Until(() => host.BodyOf("GetDatabaseHealthRecordList") != null);
+                await ModuleHost.Until(() => host.BodyOf("GetDatabaseHealthRecordList") != null && !health.IsBusy);
                 Assert.Contains("\"SiteId\":7", host.BodyOf("GetDatabaseHealthRecordList"));
                 // The event log list holds menu-typed members, so it loads only where WPF does; the stored link's values
                 // reach it as it reads them, its site as an int.

@@ -93,7 +93,7 @@ namespace EvraTo.Tests.Modules
                 Assert.Equal(new[] { "WorkAndRest/VarianceReportView", "WorkAndRest/HoursVarianceReportDialogueView" }, host.Dialogs.Shown);
                 var report = (VarianceReportViewModel)views.CreateViewModel("WorkAndRest", "VarianceReportView", context, host.Dialogs.ShownParameters[0]);
                 var day = (HoursVarianceReportDialogViewModel)views.CreateViewModel("WorkAndRest", "HoursVarianceReportDialogueView", context, host.Dialogs.ShownParameters[1]);
-                await ModuleHost.Until(() => report.VesselName == "Aurora" && day.Rank != null);
+                await ModuleHost.Until(() => report.VesselName == "Aurora" && !report.IsBusy && day.Rank != null && !day.IsBusy);
 
                 Assert.Contains(host.Requests, r => r.PathAndQuery.Contains("GetVesselHeaderDetail") && r.PathAndQuery.Contains("V1"));
                 Assert.Equal("Aurora", report.VesselName);
