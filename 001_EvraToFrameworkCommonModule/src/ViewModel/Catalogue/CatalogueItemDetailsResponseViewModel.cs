@@ -1259,6 +1259,12 @@ public partial class CatalogueItemDetailsResponseViewModel : BaseEntityWrapper<C
         OnInitialised();
     }
 
+    public CatalogueItemDetailsResponseViewModel(CatalogueItemDetailsResponse entity, INavigationContext context)
+        : base(entity, context, false, true, true)
+    {
+        OnInitialised();
+    }
+
     private void OnInitialised()
     {
         // This runs from the constructor on a freshly created empty entity, so the costs and image

@@ -112,6 +112,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             DocumentManagerFile,
             SeaPassage,
             DrillsAndCampaigns,
+
+            WorkPlanning,
+            ePermitLink
         }
 
 

@@ -30,6 +30,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             DutyOfficer = 7,
             [EnumValueData(Name = "Office", KeyValue = "SYST00000491")]
             Office = 8,
+
+            Approval,
+            Checking,
+            Verification,
+            NCApproval,
+            CE,
+            Master,
+            PermitAuthority,
+            WorkRequestor,
+            WorkPlanningOfficeApproval,
+            Approve,
+            ApproverAuthorityByAreaAuthority
         }
         /// <summary>
         /// Each key is the member's value written as text, e.g. Reliever is 1 and "1".

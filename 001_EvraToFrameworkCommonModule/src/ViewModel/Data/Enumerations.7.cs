@@ -161,6 +161,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             NonCriticalWorkOrderDue,
             [EnumValueData(Name = "Not Ordered Spares", KeyValue = "NotOrderedSpares")]
             NotOrderedSpares,
+
+            VesselMaintenance,
+            RSOverdue,
+            CalendarJobsDue,
+            OpenOrder,
+            OutstandingAction
         }
 
         /// <summary>

@@ -256,6 +256,13 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             HSERequired,
             [EnumValueData(Name = "MOC Required", KeyValue = "GLAS00000280")]
             MOCRequired,
+
+            JSALabel,
+            HSE,
+            JobSafetyAnalysisObservation,
+            RiskAssessment,
+            JobSafetyAssessment,
+            LinkedJsas
         }
 
         public enum QuestionsEnum

@@ -3073,6 +3073,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             SalesInvoicesByVoyageFilenameVessel,
             SotfwareInvoiceAuditReport,
             StartModuleEntitySalesOrderMemo,
+
+            WorkOrderCostReport,
+            JobAdhocDetail,
+            DailyPlanningReportPDF,
+            DailyPlanningReportEXCEL,
+            ControlOfWork
         }
     }
 }

@@ -57,8 +57,18 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Motor Analysis", KeyValue = "GLAS00000009")]
             MotorAnalysis,
             [EnumValueData(Name = "Parameter Analysis", KeyValue = "GLAS00000010")]
-            ParameterAnalysis
+            ParameterAnalysis,
 
+            Unspecified,
+            AssetVibration,
+            AssetThermographic,
+            AssetParameters,
+            TBNAttributes,
+            FuelAndCOA,
+            SmartAnalysisReport,
+            MeasurementTrends,
+            MeasurementDirectUpdate,
+            MachineryParameter
         }
 
         /// <summary>
@@ -84,6 +94,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Unacceptable", KeyValue = "GLAS00000004")]
             Unacceptable,
 
+            AsFound,
+            Service,
+            Alarm,
+            Shutdown,
+            Normal
         }
 
         /// <summary>
@@ -325,7 +340,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Rejected", KeyValue = "Rejected")]
             Rejected,
             [EnumValueData(Name = "Pending Toolbox Talk", KeyValue = "PendingToolboxTalk")]
-            PendingToolboxTalk
+            PendingToolboxTalk,
+
+            WorkInProgress,
+            Pending,
+            WorkStarted,
+            Incomplete
         }
 
         /// <summary>
@@ -342,8 +362,9 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             /// default(COWPermitApprovalStatus) is Approved.
             /// </summary>
             [EnumValueData(Name = "Pending", KeyValue = "SYST00000478")]
-            Pending
+            Pending,
 
+            MailUnsent
         }
 
         /// <summary>
@@ -388,7 +409,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Data
             [EnumValueData(Name = "Medium", KeyValue = "SYST00000473")]
             Medium,
             [EnumValueData(Name = "High", KeyValue = "SYST00000474")]
-            High
+            High,
+
+            COWCriteria,
+            RiskAssessmentPerformed,
+            RiskAssessmentSelected
         }
 
         /// <summary>

@@ -117,6 +117,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             OnInitialised();
         }
 
+        public COWClosureQuestionDetailViewModel(COWClosureQuestionDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// The wrapper collections are rebuilt from the entity lists on each call. Any previously
         /// built view models and their selection state are replaced.

@@ -682,6 +682,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             OnInitialised();
         }
 
+        public LinkedBreakInPassageWithComponentResponseViewModel(LinkedBreakInPassageWithComponentResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         private void OnInitialised()
         {
             // Attributes are copied over only when the entity already holds at least one; an empty

@@ -219,6 +219,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public AuthorityCrewResponseViewModel(AuthorityCrewResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         public override void Cleanup()
         {
             // Clean own resources

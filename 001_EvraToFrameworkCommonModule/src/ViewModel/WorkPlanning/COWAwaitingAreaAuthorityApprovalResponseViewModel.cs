@@ -712,6 +712,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public COWAwaitingAreaAuthorityApprovalResponseViewModel(COWAwaitingAreaAuthorityApprovalResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         public COWAwaitingAreaAuthorityApprovalResponseViewModel(COWAwaitingAreaAuthorityApprovalResponse entity, INavigationContext context, bool isStartMarkingDirty)
             : base(entity, context, false, isStartMarkingDirty, true)
         {

@@ -704,6 +704,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public COWCopyAdhocJobResponseViewModel(COWCopyAdhocJobResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Runs once, from the constructor, against whatever the entity holds at that moment.
         /// PerformanceAuthority, HseMaxRiskColor and RiskColor are not recomputed when the name,

@@ -182,6 +182,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public COWPendingToInformDutyOfficerResponseViewModel(EvraTo.Contracts.Custom.PlannedMaintenance.COWPendingToInformDutyOfficerResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         #endregion Constructor
 
         /// <summary>

@@ -686,6 +686,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public COWRelatedJobsDetailResponseViewModel(COWRelatedJobsDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         #region Other methods

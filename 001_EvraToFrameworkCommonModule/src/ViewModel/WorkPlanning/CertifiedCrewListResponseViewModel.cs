@@ -37,6 +37,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 			OnInitialised();
 		}
 
+		public CertifiedCrewListResponseViewModel(CertifiedCrewListResponse entity, INavigationContext context)
+		    : base(entity, context, false, true, true)
+		{
+		    OnInitialised();
+		}
+
 		/// <summary>
 		/// Initializes a new instance of the <see cref="CertifiedCrewListResponseViewModel "/> class with an existing entity and specifies if
 		/// it is a new instance

@@ -369,6 +369,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public LinkedWorkPlanningJsaResponseViewModel(LinkedWorkPlanningJsaResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         private void OnInitialised()
         {
             // These run in the constructor, so the markers and short code reflect the entity

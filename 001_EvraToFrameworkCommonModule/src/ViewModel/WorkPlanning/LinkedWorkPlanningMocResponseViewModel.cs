@@ -382,6 +382,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
 			OnCreated();
 			OnInitialised();
 		}
+
+		public LinkedWorkPlanningMocResponseViewModel(LinkedWorkPlanningMocResponse entity, INavigationContext context)
+		    : base(entity, context, false, true, true)
+		{
+		}
 		#endregion
 
 		#region Private Method(s)

@@ -1285,6 +1285,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnCreated();
             OnInitialised();
         }
+
+        public SimultaneousJobDetailResponseViewModel(SimultaneousJobDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
         /// <summary>
         /// Derives every display-only value (link KPIs, status short code, e-permit list, full
         /// name, risk description and colours) from the entity. It runs once, from the constructor.

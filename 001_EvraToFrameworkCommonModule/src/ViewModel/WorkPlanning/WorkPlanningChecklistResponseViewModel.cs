@@ -337,6 +337,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public WorkPlanningChecklistResponseViewModel(WorkPlanningChecklistResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
 
         #region Private Methods

@@ -18,6 +18,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
 
         }
+
+        public WorkPlanningCurrentUserDetailViewModel(WorkPlanningCurrentUserDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
         #endregion
     }
 }

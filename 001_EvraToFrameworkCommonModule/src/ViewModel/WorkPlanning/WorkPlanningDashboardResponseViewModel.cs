@@ -894,6 +894,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.OnCreated();
             this.OnInitialised();
         }
+
+        public WorkPlanningDashboardResponseViewModel(EvraTo.Framework.Common.Model.Marine.WorkPlanning.WorkPlanningDashboardResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
         /// <summary>
         /// Runs from the constructor, so it reads whatever the newly created entity holds at that
         /// moment; values assigned to the entity later are not reflected in VesselAge, the

@@ -1646,6 +1646,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.OnInitialised();
         }
 
+        public WorkPlanningDetailResponseViewModel(WorkPlanningDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Derives the display-only values from the entity and registers the validations. It is
         /// called once, from the constructor.

@@ -623,6 +623,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             // values stay null or forename-only.
             this.OnInitialised();
         }
+
+        public WorkPlanningHeaderDetailResponseViewModel(WorkPlanningHeaderDetailResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
         #endregion
 
         #region Initialization

@@ -344,7 +344,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             var vesselSpecificAttributes = new VesselAttributeSpecificValueReq
             {
                 VesselId = _vesselId,
-                VesselSpecificAttributes = new List<string>() { VesSpecificAttributeType.CrewCertificateRequired.GetKeyValue() }
+                VesselSpecificAttributes = new List<string>() { VesSpecificAttributeType.CrewCertificateRequiredForControlOfWork.GetKeyValue() }
             };
             try
             {
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
             if (attributes != null)
             {
-                VesselAttributeSpecificValue crewCertificateRequired = attributes.FirstOrDefault(x => x.VlkId == VesSpecificAttributeType.CrewCertificateRequired.GetKeyValue());
+                VesselAttributeSpecificValue crewCertificateRequired = attributes.FirstOrDefault(x => x.VlkId == VesSpecificAttributeType.CrewCertificateRequiredForControlOfWork.GetKeyValue());
 
                 if (crewCertificateRequired != null)
                 {

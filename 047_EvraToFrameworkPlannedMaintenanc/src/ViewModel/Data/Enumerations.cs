@@ -878,6 +878,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             /// Green has the implicit value 2.
             /// </summary>
             Green,
+
+            Yellow
         }
         
         /// <summary>

@@ -201,9 +201,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             _componentParameterDetailCollection = componentParameterDetailCollection;
             // Crank case oil rows are matched on MlaIdSource alone. If there are several, only the
             // first one is used.
-            if (componentParameterDetailCollection != null && componentParameterDetailCollection.Any(x => x.MlaIdSource == EquipmentOilAttributes.CrankCaseOil.GetKeyValue()))
+            if (componentParameterDetailCollection != null && componentParameterDetailCollection.Any(x => x.MlaIdSource == EquipmentOilAttributes.SystemOilMaxCapacity.GetKeyValue()))
             {
-                MaxSumpOilQuantity = componentParameterDetailCollection.FirstOrDefault(x => x.MlaIdSource == EquipmentOilAttributes.CrankCaseOil.GetKeyValue());
+                MaxSumpOilQuantity = componentParameterDetailCollection.FirstOrDefault(x => x.MlaIdSource == EquipmentOilAttributes.SystemOilMaxCapacity.GetKeyValue());
             }
             else
             {
@@ -213,7 +213,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                         PtrId = _ptrId,
                         PpsId = string.Empty,
                         PpvValue = null,
-                        MlaIdSource = EquipmentOilAttributes.CrankCaseOil.GetKeyValue()
+                        MlaIdSource = EquipmentOilAttributes.SystemOilMaxCapacity.GetKeyValue()
                     }, base.NavigationContext);
 
             }
@@ -225,9 +225,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             this.MaxSumpOilQuantity.CreateValidation();
             // Cylinder oil has two rows, so the match also uses the PpsId for the minimum or
             // maximum feed rate.
-            if (componentParameterDetailCollection != null && componentParameterDetailCollection.Any(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOil.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.FeedRateMin.GetKeyValue()))
+            if (componentParameterDetailCollection != null && componentParameterDetailCollection.Any(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.MinCylinderOilFeedRate.GetKeyValue()))
             {
-                MinRangeCLOFeedRate = componentParameterDetailCollection.FirstOrDefault(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOil.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.FeedRateMin.GetKeyValue());
+                MinRangeCLOFeedRate = componentParameterDetailCollection.FirstOrDefault(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.MinCylinderOilFeedRate.GetKeyValue());
             }
             else
             {
@@ -235,9 +235,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     new ComponentParameterDetailResponse()
                     {
                         PtrId = _ptrId,
-                        PpsId = CylinderOilFeedRateAttribute.FeedRateMin.GetKeyValue(),
+                        PpsId = CylinderOilFeedRateAttribute.MinCylinderOilFeedRate.GetKeyValue(),
                         PpvValue = null,
-                        MlaIdSource = EquipmentOilAttributes.CylinderOil.GetKeyValue()
+                        MlaIdSource = EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue()
                     }, base.NavigationContext);
             }
 
@@ -245,9 +245,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             this.MinRangeCLOFeedRate.ValidationAction = MinRangeCLOFeedRateValidation;
             this.MinRangeCLOFeedRate.CreateValidation();
 
-            if (componentParameterDetailCollection != null && componentParameterDetailCollection.Any(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOil.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.FeedRateMax.GetKeyValue()))
+            if (componentParameterDetailCollection != null && componentParameterDetailCollection.Any(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.MaxCylinderOilFeedRate.GetKeyValue()))
             {
-                MaxRangeCLOFeedRate = componentParameterDetailCollection.FirstOrDefault(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOil.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.FeedRateMax.GetKeyValue());
+                MaxRangeCLOFeedRate = componentParameterDetailCollection.FirstOrDefault(x => x.MlaIdSource == EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue() && x.PpsId == CylinderOilFeedRateAttribute.MaxCylinderOilFeedRate.GetKeyValue());
             }
             else
             {
@@ -255,9 +255,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     new ComponentParameterDetailResponse()
                     {
                         PtrId = _ptrId,
-                        PpsId = CylinderOilFeedRateAttribute.FeedRateMax.GetKeyValue(),
+                        PpsId = CylinderOilFeedRateAttribute.MaxCylinderOilFeedRate.GetKeyValue(),
                         PpvValue = null,
-                        MlaIdSource = EquipmentOilAttributes.CylinderOil.GetKeyValue()
+                        MlaIdSource = EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue()
                     }, base.NavigationContext);
             }
 
@@ -381,7 +381,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     PtrId = _ptrId,
                     PpsId = string.Empty,
                     PpvValue = MaxSumpOilQuantity.Value.ToString(),
-                    MlaIdSource = EquipmentOilAttributes.CrankCaseOil.GetKeyValue()
+                    MlaIdSource = EquipmentOilAttributes.SystemOilMaxCapacity.GetKeyValue()
                 });
             }
             if (!MinRangeCLOFeedRate.Value.ToString().Equals(MinRangeCLOFeedRate.PpvValue) && (MinRangeCLOFeedRate.PpvValue != null || MinRangeCLOFeedRate.Value.HasValue))
@@ -390,9 +390,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 {
                     PpvId = MinRangeCLOFeedRate.PpvId,
                     PtrId = _ptrId,
-                    PpsId = CylinderOilFeedRateAttribute.FeedRateMin.GetKeyValue(),
+                    PpsId = CylinderOilFeedRateAttribute.MinCylinderOilFeedRate.GetKeyValue(),
                     PpvValue = MinRangeCLOFeedRate.Value.ToString(),
-                    MlaIdSource = EquipmentOilAttributes.CylinderOil.GetKeyValue()
+                    MlaIdSource = EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue()
                 });
             }
             if (!MaxRangeCLOFeedRate.Value.ToString().Equals(MaxRangeCLOFeedRate.PpvValue) && (MaxRangeCLOFeedRate.PpvValue != null || MaxRangeCLOFeedRate.Value.HasValue))
@@ -401,9 +401,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 {
                     PpvId = MaxRangeCLOFeedRate.PpvId,
                     PtrId = _ptrId,
-                    PpsId = CylinderOilFeedRateAttribute.FeedRateMax.GetKeyValue(),
+                    PpsId = CylinderOilFeedRateAttribute.MaxCylinderOilFeedRate.GetKeyValue(),
                     PpvValue = MaxRangeCLOFeedRate.Value.ToString(),
-                    MlaIdSource = EquipmentOilAttributes.CylinderOil.GetKeyValue()
+                    MlaIdSource = EquipmentOilAttributes.CylinderOilFeedRate.GetKeyValue()
                 });
             }
             return componentParameterDetailResponseCollection;

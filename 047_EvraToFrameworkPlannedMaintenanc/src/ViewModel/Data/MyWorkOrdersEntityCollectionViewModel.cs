@@ -132,7 +132,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 {
                     isAllowed = _userAuthorityDetail != null
                         && _userAuthorityDetail.UserAuthorityDetail != null
-                        && _userAuthorityDetail.UserAuthorityDetail.Any(x => x.AttributeId == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.Performing));
+                        && _userAuthorityDetail.UserAuthorityDetail.Any(x => x.AttributeId == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PerformingAuthority));
                 }
                 else if (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PendingClose))
                 {

@@ -180,9 +180,9 @@ public partial class ScheduleTaskViewModel : BaseEntityWrapper<EvraTo.Contracts.
                 {
                     // The parameter kind is spelled AxialDisplacemnet in the enumeration. The key
                     // must use that member as it stands.
-                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacemnet)))
+                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacement)))
                     {
-                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacemnet));
+                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacement));
                         p.Section = item.SectionName;
                         p.SectionNumber = item.SectionNo;
                         p.AcceptUserInput = item.AxialDisp.IsParamterChecked;
@@ -190,7 +190,7 @@ public partial class ScheduleTaskViewModel : BaseEntityWrapper<EvraTo.Contracts.
                     }
                     else
                     {
-                        item.AxialDisp.CjpId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacemnet);
+                        item.AxialDisp.CjpId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacement);
                         item.AxialDisp.Section = item.SectionName;
                         item.AxialDisp.SectionNumber = item.SectionNo;
                         item.AxialDisp.IsDeleted = false;
@@ -201,9 +201,9 @@ public partial class ScheduleTaskViewModel : BaseEntityWrapper<EvraTo.Contracts.
                 }
                 else
                 {
-                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacemnet)))
+                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacement)))
                     {
-                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacemnet));
+                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.AxialDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.AxialDisplacement));
                         p.AcceptUserInput = false;
                         p.IsDeleted = true;
                     }
@@ -309,9 +309,9 @@ public partial class ScheduleTaskViewModel : BaseEntityWrapper<EvraTo.Contracts.
                 // spelled HorizontalDisplacemnet.
                 if (item.HorizontalDisp.IsParamterChecked)
                 {
-                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacemnet)))
+                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacement)))
                     {
-                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacemnet));
+                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacement));
                         p.Section = item.SectionName;
                         p.SectionNumber = item.SectionNo;
                         p.AcceptUserInput = item.HorizontalDisp.IsParamterChecked;
@@ -319,7 +319,7 @@ public partial class ScheduleTaskViewModel : BaseEntityWrapper<EvraTo.Contracts.
                     }
                     else
                     {
-                        item.HorizontalDisp.CjpId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacemnet);
+                        item.HorizontalDisp.CjpId = EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacement);
                         item.HorizontalDisp.Section = item.SectionName;
                         item.HorizontalDisp.SectionNumber = item.SectionNo;
                         item.HorizontalDisp.IsDeleted = false;
@@ -330,9 +330,9 @@ public partial class ScheduleTaskViewModel : BaseEntityWrapper<EvraTo.Contracts.
                 }
                 else
                 {
-                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacemnet)))
+                    if (this.Entity.CBMTaskParameterValue != null && this.Entity.CBMTaskParameterValue.Any(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacement)))
                     {
-                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacemnet));
+                        var p = this.Entity.CBMTaskParameterValue.FirstOrDefault(x => !string.IsNullOrWhiteSpace(x.CtvId) && x.CtvId == item.HorizontalDisp.CtvId && x.CjpId == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters.HorizontalDisplacement));
                         p.AcceptUserInput = false;
                         p.IsDeleted = true;
                     }

@@ -9,7 +9,7 @@ using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Helpers;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using static EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations;
-using VibrationAnalysisParameters = EvraTo.Framework.PlannedMaintenance.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
+using VibrationAnalysisParameters = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VibrationAnalysisParameters;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {
@@ -413,7 +413,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             // other than RMS itself, and only while RMS is not checked by the user. A checked RMS
             // means the user owns that value and it must not be overwritten. The outer listener is
             // notified afterwards either way, so it sees the updated RMS.
-            if(_isReportWorkDone && !string.IsNullOrWhiteSpace(cjpId) && cjpId != EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_RMS) && RmsVelocity != null && RmsVelocity.IsParamterChecked == false)
+            if(_isReportWorkDone && !string.IsNullOrWhiteSpace(cjpId) && cjpId != EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RMSVelocity) && RmsVelocity != null && RmsVelocity.IsParamterChecked == false)
             {
                 CalculateRMSVelocity(cjpId);
             }
@@ -434,7 +434,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             // a frequency to convert to velocity; without one they do nothing. They also skip when
             // the axis velocity is checked, because a measured velocity then takes precedence over
             // a derived one.
-            if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Axial) && _frequency.HasValue)
+            if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialDisplacement) && _frequency.HasValue)
             {
                 if (AxialVelocity != null && AxialVelocity.IsParamterChecked == false)
                 {
@@ -447,7 +447,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(Convert.ToDecimal(_axialVelocityValue), Convert.ToDecimal(_horizontalVelocityValue), Convert.ToDecimal(_verticalVelocityValue), _divideBy);
                 }
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Axial) && _frequency.HasValue)
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialAcceleration) && _frequency.HasValue)
             {
                 if (AxialVelocity != null && AxialVelocity.IsParamterChecked == false)
                 {
@@ -455,13 +455,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(Convert.ToDecimal(_axialVelocityValue), Convert.ToDecimal(_horizontalVelocityValue), Convert.ToDecimal(_verticalVelocityValue), _divideBy);
                 }
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Axial))
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialVelocity))
             {
                 // A changed velocity reading recombines all three axes, preferring each entered
                 // velocity and falling back to the cached derived value, then to 0.
                 RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(AxialVelocity.ParameterValue ?? Convert.ToDecimal(_axialVelocityValue), HorizontalVelocity.ParameterValue ?? Convert.ToDecimal(_horizontalVelocityValue), VerticalVelocity.ParameterValue ?? Convert.ToDecimal(_verticalVelocityValue), _divideBy);
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Horizontal) && _frequency.HasValue)
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalDisplacement) && _frequency.HasValue)
             {
                 if (HorizontalVelocity != null && HorizontalVelocity.IsParamterChecked == false)
                 {
@@ -469,7 +469,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(Convert.ToDecimal(_axialVelocityValue), Convert.ToDecimal(_horizontalVelocityValue), Convert.ToDecimal(_verticalVelocityValue), _divideBy);
                 }
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Horizontal) && _frequency.HasValue)
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalAcceleration) && _frequency.HasValue)
             {
                 if (HorizontalVelocity != null && HorizontalVelocity.IsParamterChecked == false)
                 {
@@ -477,11 +477,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(Convert.ToDecimal(_axialVelocityValue), Convert.ToDecimal(_horizontalVelocityValue), Convert.ToDecimal(_verticalVelocityValue), _divideBy);
                 }
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Horizontal))
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalVelocity))
             {
                 RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(AxialVelocity.ParameterValue ?? Convert.ToDecimal(_axialVelocityValue), HorizontalVelocity.ParameterValue ?? Convert.ToDecimal(_horizontalVelocityValue), VerticalVelocity.ParameterValue ?? Convert.ToDecimal(_verticalVelocityValue), _divideBy);
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Vertical) && _frequency.HasValue)
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalDisplacement) && _frequency.HasValue)
             {
                 if (VerticalVelocity != null && VerticalVelocity.IsParamterChecked == false)
                 {
@@ -489,7 +489,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(Convert.ToDecimal(_axialVelocityValue), Convert.ToDecimal(_horizontalVelocityValue), Convert.ToDecimal(_verticalVelocityValue), _divideBy);
                 }
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Vertical) && _frequency.HasValue)
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalAcceleration) && _frequency.HasValue)
             {
                 if (VerticalVelocity != null && VerticalVelocity.IsParamterChecked == false)
                 {
@@ -497,7 +497,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(Convert.ToDecimal(_axialVelocityValue), Convert.ToDecimal(_horizontalVelocityValue), Convert.ToDecimal(_verticalVelocityValue), _divideBy);
                 }
             }
-            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Vertical))
+            else if (cjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalVelocity))
             {
                 RmsVelocity.ParameterValue = StaticMethods.CalculateRMSVelocity(AxialVelocity.ParameterValue ?? Convert.ToDecimal(_axialVelocityValue), HorizontalVelocity.ParameterValue ?? Convert.ToDecimal(_horizontalVelocityValue), VerticalVelocity.ParameterValue ?? Convert.ToDecimal(_verticalVelocityValue), _divideBy);
             }
@@ -671,57 +671,57 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 // Each parameter is matched by its CjpId key. When no stored entry exists an empty
                 // view model is made, so every one of the ten readings is always non-null after
                 // loading.
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Axial)) != null)
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialDisplacement)) != null)
                 {
-                    AxialDisp = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Axial)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    AxialDisp = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialDisplacement)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 else
                 {
-                    AxialDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    AxialDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Axial)) != null)
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialAcceleration)) != null)
                 {
-                    AxialAcce = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Axial)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                }
-                else
-                {
-                    AxialAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Axial)) != null)
-                {
-                    AxialVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Axial)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    AxialAcce = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialAcceleration)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 else
                 {
-                    AxialVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    AxialAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                }
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialVelocity)) != null)
+                {
+                    AxialVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.AxialVelocity)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                }
+                else
+                {
+                    AxialVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 if ((AxialDisp != null && AxialDisp.IsParamterChecked) || (AxialAcce != null && AxialAcce.IsParamterChecked) || (AxialVelocity != null && AxialVelocity.IsParamterChecked))
                 {
                     DivideBy++;
                 }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Horizontal)) != null)
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalDisplacement)) != null)
                 {
-                    HorizontalDisp = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Horizontal)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    HorizontalDisp = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalDisplacement)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 else
                 {
-                    HorizontalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    HorizontalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Horizontal)) != null)
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalAcceleration)) != null)
                 {
-                    HorizontalAcce = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Horizontal)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                }
-                else
-                {
-                    HorizontalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Horizontal)) != null)
-                {
-                    HorizontalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Horizontal)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    HorizontalAcce = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalAcceleration)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 else
                 {
-                    HorizontalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    HorizontalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                }
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalVelocity)) != null)
+                {
+                    HorizontalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.HorizontalVelocity)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                }
+                else
+                {
+                    HorizontalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 // Checks AxialVelocity for null but reads HorizontalVelocity; both are always set
                 // by this point, so the horizontal axis counts the same way as the others.
@@ -729,29 +729,29 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 {
                     DivideBy++;
                 }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Vertical)) != null)
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalDisplacement)) != null)
                 {
-                    VerticalDisp = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Disp_Vertical)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    VerticalDisp = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalDisplacement)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 else
                 {
-                    VerticalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    VerticalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Vertical)) != null)
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalAcceleration)) != null)
                 {
-                    VerticalAcce = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Acc_Vertical)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                }
-                else
-                {
-                    VerticalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                }
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Vertical)) != null)
-                {
-                    VerticalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_Vertical)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    VerticalAcce = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalAcceleration)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 else
                 {
-                    VerticalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    VerticalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                }
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalVelocity)) != null)
+                {
+                    VerticalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.VerticalVelocity)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                }
+                else
+                {
+                    VerticalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 if ((VerticalDisp != null && VerticalDisp.IsParamterChecked) || (VerticalAcce != null && VerticalAcce.IsParamterChecked) || (VerticalVelocity != null && VerticalVelocity.IsParamterChecked))
                 {
@@ -759,29 +759,29 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 }
                 // RMS is set up last, after the axis readings, and its view model is wired to the
                 // same callbacks as the others.
-                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_RMS)) != null)
+                if (parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RMSVelocity)) != null)
                 {
-                    RmsVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.Velocity_RMS)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_RMS, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    RmsVelocity = new CBMTaskParameterValueViewModel(NavigationContext, parameters.FirstOrDefault(x => x.CjpId == EnumsHelper.GetKeyValue(VibrationAnalysisParameters.RMSVelocity)), _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.RMSVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }
                 else
                 {
-                    RmsVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_RMS, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                    RmsVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.RMSVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
                 }   
             }
             else
             {
                 // With no stored parameters, all ten readings start empty and DivideBy stays at
                 // its default of 0.
-                AxialDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                AxialAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                AxialVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Axial, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                HorizontalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                HorizontalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                HorizontalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Horizontal, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                VerticalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Disp_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                VerticalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Acc_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                VerticalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_Vertical, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
-                RmsVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.Velocity_RMS, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                AxialDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                AxialAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                AxialVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.AxialVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                HorizontalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                HorizontalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                HorizontalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.HorizontalVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                VerticalDisp = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalDisplacement, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                VerticalAcce = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalAcceleration, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                VerticalVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.VerticalVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
+                RmsVelocity = new CBMTaskParameterValueViewModel(NavigationContext, _isInitialLoad, _isReportWorkDone) { ParameterType = VibrationAnalysisParameters.RMSVelocity, ParamterCheckedValuesChanged = RaiseParamterCheckedValuesChanged, ParamterValuesChanged = RaiseParameterValuesChanged };
             }
         }
 

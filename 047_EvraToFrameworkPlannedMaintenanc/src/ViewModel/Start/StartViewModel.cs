@@ -1271,10 +1271,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
         {
             if (details != null && details.Type != null)
             {
-                if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterDue))
+                if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterDue))
                 {
                     details.ArrowFlag = true;
-                    SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterDue);
+                    SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterDue);
                     SelectedValueCount = details.ValueData;
                     return new DaughterCraftWorkBasketDetailsRequest
                     {
@@ -1282,10 +1282,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                         ShowDue = true,
                     };
                 }
-                else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterOverdue))
+                else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterOverdue))
                 {
                     details.ArrowFlag = true;
-                    SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterOverdue);
+                    SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterOverdue);
                     SelectedValueCount = details.ValueData;
                     return new DaughterCraftWorkBasketDetailsRequest
                     {
@@ -1294,10 +1294,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
 
                     };
                 }
-                else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterOverduePeriod))
+                else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterPriorOverdue))
                 {
                     details.ArrowFlag = true;
-                    SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterOverduePeriod);
+                    SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterPriorOverdue);
                     SelectedValueCount = details.ValueData;
                     return new DaughterCraftWorkBasketDetailsRequest
                     {
@@ -1756,7 +1756,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                         SetMaintenanceDetails(details);
 #pragma warning restore 4014
                     }
-                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalJobsDue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalJobsOverdue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalJobsOverduePeriod) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalJobsDue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalJobsOverdue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalJobsOverduePeriod))
+                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalDue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalOverdue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalOverduePeriod) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalDue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalOverdue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalOverduePeriod))
                     {
                         IsReportedDateVisible = false;
 
@@ -1772,7 +1772,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                         SetOrdersDetails(details);
 #pragma warning restore 4014
                     }
-                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.AwaitingOfficeApproval) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.AwaitingVesselApproval))
+                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OfficeApproval) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.VesselApproval))
                     {
                         // Only the approval lists show the reported date column.
                         IsReportedDateVisible = true;
@@ -1797,7 +1797,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                         SetRunningHoursRescheduleDetails(details);
 #pragma warning restore 4014
                     }
-                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.RangeReportPerformance))
+                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.ReportPerformance))
                     {
                         IsReportedDateVisible = false;
 
@@ -1805,13 +1805,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                         SetRangeReportPerformanceDetails(details);
 #pragma warning restore 4014
                     }
-                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterDue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterOverdue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TotalDaughterOverduePeriod))
+                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterDue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterOverdue) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.DaughterPriorOverdue))
                     {
                             // Daughter craft figures do not change IsReportedDateVisible, so it
                             // keeps the value from the previous selection.
                             GetDaughterCraftWorkBasketDetails(details);
                     }
-                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TechnicalPartBelowMin) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OperationalPartBelowMin) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedPartBelowMin))
+                    else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TechnicalPartsBelowMinimum) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OperationalPartsBelowMinimum) || details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedSpares))
                     {
                         IsReportedDateVisible = false;
 
@@ -1881,7 +1881,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
             HandleVisibility(null);
             details.ArrowFlag = true;
             SelectedValueCount = 0;	
-            SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.RangeReportPerformance);	
+            SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.ReportPerformance);	
             // Range report performance, 30 days, with the range flag on.
             WorkOrderRescheduleHistory = new RescheduleDetailsCollection(NavigationContext, _vesselId, reportInDays: 30, isScheduleReport: false, isRangeReport: true);	
             await GetRescheduleHistory();
@@ -2007,23 +2007,23 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
             details.ArrowFlag = true;
             SelectedValueCount = 0;
             _spareRequest = new SearchSparePartRequest { VesId = _vesselId };
-            if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TechnicalPartBelowMin))
+            if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TechnicalPartsBelowMinimum))
             {
                 _spareRequest.ROBLessThanMin = 1;
                 _spareRequest.Critical = 1;
-                await GetSpares(_spareRequest, _vesselId, Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TechnicalPartBelowMin, Common.Module.ViewModel.Data.Enumerations.ROBStatus.TechnicalMin, null, 1);
+                await GetSpares(_spareRequest, _vesselId, Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.TechnicalPartsBelowMinimum, Common.Module.ViewModel.Data.Enumerations.ROBStatus.BelowTechnicalMinimum, null, 1);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OperationalPartBelowMin))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OperationalPartsBelowMinimum))
             {
                 _spareRequest.ROBLessThanOprMin = 1;
                 _spareRequest.Critical = -1;
-                await GetSpares(_spareRequest, _vesselId, Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OperationalPartBelowMin, Common.Module.ViewModel.Data.Enumerations.ROBStatus.OperationalMin, null, -1);
+                await GetSpares(_spareRequest, _vesselId, Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OperationalPartsBelowMinimum, Common.Module.ViewModel.Data.Enumerations.ROBStatus.BelowOperationalMinimum, null, -1);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedPartBelowMin))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedSpares))
             {
 
                 _spareRequest.NotOrderedSpares = 1;
-                await GetSpares(_spareRequest, _vesselId, Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedPartBelowMin, null, null, -1);
+                await GetSpares(_spareRequest, _vesselId, Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedSpares, null, null, -1);
             }
 
             if (SelectedVesselMaintenance != null)
@@ -2038,7 +2038,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
             {
                 SparePartRequest = new SearchSparePartRequestViewModel(spareRequest, NavigationContext),
             };
-            if (selectedSpareType == Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedPartBelowMin)
+            if (selectedSpareType == Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NotOrderedSpares)
             {
                 // The not-ordered flag is set on the collection as well as on the request.
                 SparesDetails.NotOrderedSpares = 1;
@@ -2131,7 +2131,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 await GetWorkOrders(parameter);
             }
 
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalJobsDue))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalDue))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;
@@ -2142,10 +2142,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 _request.ShowDue = true;
                 _request.Criticality = 1;
                 _request.WorkOrderStatusIds = new List<string> { EnumsHelper.GetKeyValue(JobStatus.Planned), EnumsHelper.GetKeyValue(JobStatus.InProcess), EnumsHelper.GetKeyValue(JobStatus.AwaitingOfficeApproval), EnumsHelper.GetKeyValue(JobStatus.AwaitingVesselApproval) };
-                SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalJobsDue);
+                SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalDue);
                 await GetWorkOrders(parameter);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalJobsOverdue))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalOverdue))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;
@@ -2159,7 +2159,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 SelectedValue = "Overdue";
                 await GetWorkOrders(parameter);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalJobsOverduePeriod))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.CriticalOverduePeriod))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;
@@ -2173,7 +2173,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 SelectedValue = "Overdue Period";
                 await GetWorkOrders(parameter);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalJobsDue))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalDue))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;
@@ -2184,10 +2184,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 _request.ShowDue = true;
                 _request.Criticality = 0;
                 _request.WorkOrderStatusIds = new List<string> { EnumsHelper.GetKeyValue(JobStatus.Planned), EnumsHelper.GetKeyValue(JobStatus.InProcess), EnumsHelper.GetKeyValue(JobStatus.AwaitingOfficeApproval), EnumsHelper.GetKeyValue(JobStatus.AwaitingVesselApproval) };
-                SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalJobsDue);
+                SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalDue);
                 await GetWorkOrders(parameter);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalJobsOverdue))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalOverdue))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;
@@ -2201,7 +2201,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 SelectedValue = "Overdue";
                 await GetWorkOrders(parameter);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalJobsOverduePeriod))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.NonCriticalOverduePeriod))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;
@@ -2253,7 +2253,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                 CriticalJobCount = details.CriticalJobCount;
                 await GetWorkOrders(parameter);
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.AwaitingVesselApproval))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.VesselApproval))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;
@@ -2271,7 +2271,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
                     _selectedVesselMaintenance.ShowAwaitingApprovalArrowFlag = true;
                 }
             }
-            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.AwaitingOfficeApproval))
+            else if (details.Type.Equals(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.OfficeApproval))
             {
                 HandleVisibility(null);
                 details.ArrowFlag = true;

@@ -262,5 +262,7 @@ namespace EvraTo.DataServices.Shared.Enumerations.Vessel
         RiskAssessmentActivity = 128,
         RiskFactor = 129,
         CompanyTypeMappingAgaintAdjustmentReason = 130,
+
+        SecurityStatus
     }
 }

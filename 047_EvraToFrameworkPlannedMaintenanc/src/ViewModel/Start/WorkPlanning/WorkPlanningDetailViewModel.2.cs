@@ -277,7 +277,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                 VesselId = _vesselId,
                 VesselSpecificAttributes = new List<string>
                 {
-                    EnumsHelper.GetKeyValue(VesSpecificAttributeType.IsCrewCertificateRequiredForControlOfWork)
+                    EnumsHelper.GetKeyValue(VesSpecificAttributeType.CrewCertificateRequiredForControlOfWork)
                 }
             };
 
@@ -291,7 +291,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 
             if (attributes != null)
             {
-                var crewCertificateRequired = attributes.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue(VesSpecificAttributeType.IsCrewCertificateRequiredForControlOfWork));
+                var crewCertificateRequired = attributes.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue(VesSpecificAttributeType.CrewCertificateRequiredForControlOfWork));
                 if (crewCertificateRequired != null)
                 {
                     // A stored bit value takes precedence; otherwise the global text value is
@@ -384,7 +384,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
                     canUpdateJob = true;
                 else if (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Working) ||
                     SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.ToBeCompleted))
-                    canUpdateJob = _userAuthorityDetail != null && _userAuthorityDetail.UserAuthorityDetail != null && _userAuthorityDetail.UserAuthorityDetail.Any(x => x.AttributeId == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PerformJob));
+                    canUpdateJob = _userAuthorityDetail != null && _userAuthorityDetail.UserAuthorityDetail != null && _userAuthorityDetail.UserAuthorityDetail.Any(x => x.AttributeId == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PerformingAuthority));
                 else if (SelectedJob.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PerformAuthorityStopped))
                 {
                     if (!string.IsNullOrWhiteSpace(SelectedJob.PerformingAuthorityCrwId))

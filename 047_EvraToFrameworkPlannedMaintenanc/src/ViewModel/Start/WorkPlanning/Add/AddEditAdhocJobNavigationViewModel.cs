@@ -1039,7 +1039,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 VesselId = _vesselId,
                 VesselSpecificAttributes = new List<string>()
                 {
-                    EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificateCheck),
+                    EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificateForControlofWork),
                 }
             };
             try
@@ -1049,7 +1049,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             catch (OperationCanceledException) { /* Exception suppressed */ }
             if (attributes != null)
             {
-                var defectCausationMandatory = attributes.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificateCheck));
+                var defectCausationMandatory = attributes.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificateForControlofWork));
                 if (defectCausationMandatory != null)
                 {
                     // A vessel-level bit value takes precedence. Only when it is absent is the
@@ -1163,7 +1163,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
             // The "Others" precaution controls the free-text box. Unticking it disables the box
             // and clears its text, which in turn runs OnOtherSafetyPrecautionChanged.
-            if (selectedSafetyPrecaution != null && selectedSafetyPrecaution.AttributeId == EnumsHelper.GetKeyValue(WorkPlanningSafetyPrecaution.Others))
+            if (selectedSafetyPrecaution != null && selectedSafetyPrecaution.AttributeId == EnumsHelper.GetKeyValue(WorkPlanningSafetyPrecaution.Other))
             {
                 _isOtherSafetyPrecautionEnabled = selectedSafetyPrecaution.IsSelected;
                 RaisePropertyChanged(() => IsOtherSafetyPrecautionEnabled);
@@ -1185,7 +1185,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         {
             if (SharedObject != null && SharedObject.Entity != null && SharedObject.Entity.AttributeValues != null && SharedObject.Entity.AttributeValues.Any())
             {
-                WorkPlanningAttributeValueResponse otherSafetyPrecaution = SharedObject.Entity.AttributeValues.FirstOrDefault(x => x.IsDeleted != true && x.MlaIdAttribute == EnumsHelper.GetKeyValue(WorkPlanningSafetyPrecaution.Others));
+                WorkPlanningAttributeValueResponse otherSafetyPrecaution = SharedObject.Entity.AttributeValues.FirstOrDefault(x => x.IsDeleted != true && x.MlaIdAttribute == EnumsHelper.GetKeyValue(WorkPlanningSafetyPrecaution.Other));
                 if (otherSafetyPrecaution != null)
                 {
                     otherSafetyPrecaution.Comments = OtherSafetyPrecaution;
@@ -1210,7 +1210,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     {
                         item.SetSafetyPrecautionSelection(true);
 
-                        _isOtherSafetyPrecautionEnabled = safetyPrecaution.MlaIdAttribute == EnumsHelper.GetKeyValue(WorkPlanningSafetyPrecaution.Others);
+                        _isOtherSafetyPrecautionEnabled = safetyPrecaution.MlaIdAttribute == EnumsHelper.GetKeyValue(WorkPlanningSafetyPrecaution.Other);
                         RaisePropertyChanged(() => IsOtherSafetyPrecautionEnabled);
 
                         _otherSafetyPrecaution = safetyPrecaution.Comments;

@@ -165,7 +165,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             //Area Authority Approval Bookmark
             if (
                 this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingAreaAuthorityApproval) ||
-                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approved) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Rejected))))
+                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approve) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Reject))))
               )
             {
                 // Area authority approval appears while it is pending, or once any approval record
@@ -195,7 +195,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             //Office Approval Bookmark
             if (
                 this._workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.AwaitingOfficeApproval) ||
-                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approved) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Rejected))))
+                (this.SharedObject != null && this.SharedObject.Entity != null && this.SharedObject.Entity.ApprovalDetails != null && this.SharedObject.Entity.ApprovalDetails.Any(x => (x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approve) || x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Reject))))
               )
             {
                 // Office approval follows the same rule as area approval, using the office

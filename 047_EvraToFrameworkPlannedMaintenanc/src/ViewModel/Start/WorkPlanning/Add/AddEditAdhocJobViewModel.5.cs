@@ -282,7 +282,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             AddIsBusy();
             var lookupcodes = new List<string>
             {
-                JsaAttributeLookupCode.WorkPlanningSafetyPrecautions.GetKeyValue()
+                JsaAttributeLookupCode.SafetyPrecautions.GetKeyValue()
             };
             try
             {

@@ -105,13 +105,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 SharedObject = new WorkPlanningDetailResponseViewModel(NavigationContext, false)
                 {
                     VesselId = _vesselId,
-                    SourceTypeId = EnumsHelper.GetKeyValue(WorkPlanningSource.AdHoc)
+                    SourceTypeId = EnumsHelper.GetKeyValue(WorkPlanningSource.AdhocJob)
                 };
             }
 
             if (SharedObject != null)
             {
-                if (_sourceTypeId == EnumsHelper.GetKeyValue(WorkPlanningSource.Work_Order) && _workOrderDetail != null)
+                if (_sourceTypeId == EnumsHelper.GetKeyValue(WorkPlanningSource.WorkOrder) && _workOrderDetail != null)
                 {
                     // Work order values are copied only when PpwId is blank, so a job that already
                     // has one keeps its own task name and source.
@@ -119,7 +119,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     {
                         SharedObject.TaskName = _workOrderDetail.JobName;
                         SharedObject.SourceId = _sourceId;
-                        SharedObject.SourceTypeId = EnumsHelper.GetKeyValue(WorkPlanningSource.Work_Order);
+                        SharedObject.SourceTypeId = EnumsHelper.GetKeyValue(WorkPlanningSource.WorkOrder);
                     }
                 }
 

@@ -268,13 +268,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             if (SharedObject != null && SharedObject.ChecklistCollection != null && SharedObject.ChecklistCollection.Any())
             {
                 SharedObject.IsHseRequired =
-                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.IsHseRequired)));
+                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.HSERequired)));
 
                 SharedObject.IsMocRequired =
-                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.IsMocRequired)));
+                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.MOCRequired)));
 
                 SharedObject.IsJsaRequired =
-                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.IsJSARequired)));
+                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.JSARequired)));
 
                 SharedObject.IsPermitRequired =
                     SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.RequiredPermits != null && x.Entity.RequiredPermits.Any());

@@ -716,7 +716,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                             AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.WorkPlanning__WorkPlanning_JSA),
                             RelatedId = linkedJsaDetail.JobId,
                             SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.WorkPlanning),
-                            RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA),
+                            RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.Jsa),
                             IsDeleted = false
                         });
                     }
@@ -1145,7 +1145,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     AssociationTypeId = EnumsHelper.GetKeyValue(VesselModuleAssociationType.WorkPlanning__WorkPlanning_JSA),
                     RelatedId = selectedJsaItem.JobId,
                     SourceName = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.WorkPlanning),
-                    RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA),
+                    RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.Jsa),
                     IsDeleted = false
                 });
 
@@ -2005,7 +2005,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         AssociationTypeId = sourceTypeId,
                         RelatedId = jobId,
                         SourceName = null,
-                        RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.JSA),
+                        RelatedTo = EnumsHelper.GetKeyValue(VesselModuleAssociationTable.Jsa),
                         IsDeleted = false
                     }
                 }

@@ -136,8 +136,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
             //Add bookmark item - AREA APPROVAL
-            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PendingCOWAreaRiskHazardAssessment) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approved) ||
-                                                                                                                                 x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Rejected)))
+            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PendingCOWAreaRiskHazardAssessment) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approve) ||
+                                                                                                                                 x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Reject)))
             {
 
                 Bookmarks.ToList().ForEach(x =>
@@ -165,8 +165,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             }
 
             //Add bookmark item - OFFICE APPROVAL
-            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PendingCOWOfficeRiskHazardAssessment) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approved) ||
-                                                                                                                                 x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Rejected)))
+            if (_workPlanningStatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.PendingCOWOfficeRiskHazardAssessment) || SharedObject?.Entity?.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approve) ||
+                                                                                                                                 x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Reject)))
             {
 
                 Bookmarks.ToList().ForEach(x =>

@@ -121,7 +121,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
                     // Only rows whose authority status differs from pending approval are sent with
                     // the rejection, so untouched approvers are left out of the request.
-                    request.ApprovalDetail.AddRange(_permitApprovalView.PermitAuthorityApprovalDetails.Where(x => x.MlaIdAuthorityStatus != EnumsHelper.GetKeyValue(COWPermitApprovalStatus.PendingApproval)).Select(x => x.Entity));
+                    request.ApprovalDetail.AddRange(_permitApprovalView.PermitAuthorityApprovalDetails.Where(x => x.MlaIdAuthorityStatus != EnumsHelper.GetKeyValue(COWPermitApprovalStatus.Pending)).Select(x => x.Entity));
 
                     // Not awaited: the rejection runs in the background and its outcome is handled
                     // inside RejectWorkAsync.

@@ -111,9 +111,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // The first approval whose authority status is ApprovedtoStartWork becomes the
                 // detail; with none, a blank detail is created below.
                 if (SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null &&
-                        SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.WorkPlanningStatus.ApprovedtoStartWork)))
+                        SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.WorkPlanningStatus.ApprovedToStartWork)))
                 {
-                    var approvalStart = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.WorkPlanningStatus.ApprovedtoStartWork));
+                    var approvalStart = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.WorkPlanningStatus.ApprovedToStartWork));
                     if (approvalStart != null)
                         ApprovalToStartWorkDetail = new WorkPlanningApprovalDetailResponseViewModel(approvalStart, NavigationContext, false) { IsRemarksMandatory = false };
                 }

@@ -182,8 +182,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 AreaAuthorityApprovalDetail.PropertyChanged += AreaAuthorityApprovalDetail_PropertyChanged;
                 // Both flags come from MlaIdAuthorityStatus. Any status other than Approved or
                 // Rejected leaves both false.
-                AreaAuthorityApprovalDetail.IsApproved = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approved);
-                AreaAuthorityApprovalDetail.IsRejected = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Rejected);
+                AreaAuthorityApprovalDetail.IsApproved = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approve);
+                AreaAuthorityApprovalDetail.IsRejected = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Reject);
                 // When the section was opened editable, it is switched to read-only unless the
                 // work planning status is ClosedReportCompleted. A section opened in view mode
                 // stays read-only whatever the status.

@@ -110,9 +110,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                         this.CompleteWorkDetail = new WorkPlanningApprovalDetailResponseViewModel(selectedWorkPlanningApprDetailResponse, this.NavigationContext, false);
                     }
                 }
-                else if (SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.PENDINGFORWORKCOMPLETION) && x.MlaIdPermitAuthority == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PERFORMER)))
+                else if (SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.PENDINGFORWORKCOMPLETION) && x.MlaIdPermitAuthority == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PerformingAuthority)))
                 {
-                    var selectedWorkPlanningApprDetailResponse = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.PENDINGFORWORKCOMPLETION) && x.MlaIdPermitAuthority == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PERFORMER));
+                    var selectedWorkPlanningApprDetailResponse = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(WorkPlanningStatus.PENDINGFORWORKCOMPLETION) && x.MlaIdPermitAuthority == EnumsHelper.GetKeyValue(CrewPerformanceAuthority.PerformingAuthority));
                     if (selectedWorkPlanningApprDetailResponse != null)
                     {
                         this.CompleteWorkDetail = new WorkPlanningApprovalDetailResponseViewModel(selectedWorkPlanningApprDetailResponse, this.NavigationContext, false);

@@ -177,9 +177,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // Only an approval that is both pending and for the issuing authority is loaded
                 // here; approved or rejected IA entries and other authorities' entries are
                 // ignored, so the form starts blank for them.
-                if (SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == WorkPlanningStatus.Pending.GetKeyValue() && x.MlaIdPermitAuthority == CrewPerformanceAuthority.IA.GetKeyValue()))
+                if (SharedObject.Entity != null && SharedObject.Entity.ApprovalDetails != null && SharedObject.Entity.ApprovalDetails.Any(x => x.MlaIdAuthorityStatus == WorkPlanningStatus.Pending.GetKeyValue() && x.MlaIdPermitAuthority == CrewPerformanceAuthority.IssueAuthority.GetKeyValue()))
                 {
-                    var issueAuthorityApproval = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == WorkPlanningStatus.Pending.GetKeyValue() && x.MlaIdPermitAuthority == CrewPerformanceAuthority.IA.GetKeyValue());
+                    var issueAuthorityApproval = SharedObject.Entity.ApprovalDetails.FirstOrDefault(x => x.MlaIdAuthorityStatus == WorkPlanningStatus.Pending.GetKeyValue() && x.MlaIdPermitAuthority == CrewPerformanceAuthority.IssueAuthority.GetKeyValue());
                     if (issueAuthorityApproval != null)
                     {
                         IssueAuthorityApprovalDetail = new WorkPlanningApprovalDetailResponseViewModel(issueAuthorityApproval, NavigationContext, false);

@@ -157,9 +157,9 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // IsApproved and IsRejected are derived from the stored authority status; a status
                 // that matches neither leaves both false.
                 this.OfficeApprovalDetail.IsApproved = this.OfficeApprovalDetail.MlaIdAuthorityStatus ==
-                                                       EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approved);
+                                                       EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Approve);
                 this.OfficeApprovalDetail.IsRejected = this.OfficeApprovalDetail.MlaIdAuthorityStatus ==
-                                                       EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Rejected);
+                                                       EnumsHelper.GetKeyValue(COWOfficeApprovalStatus.Reject);
                 if (!this.IsInViewMode)
                 {
                     // When the screen was not opened read-only, the plan's status decides: only

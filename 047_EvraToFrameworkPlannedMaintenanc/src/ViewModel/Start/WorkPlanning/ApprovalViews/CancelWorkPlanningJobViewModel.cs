@@ -168,7 +168,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Appro
             {
                 Note = "Canceling work on the COW for a planned work order will move this work order and all related work orders back to Planning (Review Pending).";
             }
-            else if (_sourceTypeId == EnumsHelper.GetKeyValue(WorkPlanningSource.Adhoc))
+            else if (_sourceTypeId == EnumsHelper.GetKeyValue(WorkPlanningSource.AdhocJob))
             {
                 Note = "Canceling the COW for an Adhoc job will cancel the Adhoc job.";
             }

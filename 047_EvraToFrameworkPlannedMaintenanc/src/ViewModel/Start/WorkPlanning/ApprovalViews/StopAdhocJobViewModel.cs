@@ -112,7 +112,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Appro
             {
                 Note = "Stopping work on the COW for a planned work order will move this work order and all related work orders back to Planning (Review Pending).";
             }
-            else if (_sourceTypeId == EnumsHelper.GetKeyValue(WorkPlanningSource.AdHoc))
+            else if (_sourceTypeId == EnumsHelper.GetKeyValue(WorkPlanningSource.AdhocJob))
             {
                 Note = "Stopping work on the COW for an Adhoc job will stop the Adhoc job.";
             }

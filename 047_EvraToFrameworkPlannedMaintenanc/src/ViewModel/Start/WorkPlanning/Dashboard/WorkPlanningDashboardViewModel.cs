@@ -537,11 +537,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                                 SetSelectedDashboardVesselDetail();
                             }
                         }
-                        else if (details.Type.Equals(ControlOfWorkDashboardType.PendingPermitApproval))
+                        else if (details.Type.Equals(ControlOfWorkDashboardType.PendingEpermitApproval))
                         {
                             HandleVisibility(null);
                             details.ArrowFlag = true;
-                            SelectedValue = ControlOfWorkDashboardType.PendingPermitApproval.GetDescription();
+                            SelectedValue = ControlOfWorkDashboardType.PendingEpermitApproval.GetDescription();
                             SelectedValueCount = details.ValueData;
 
                             var request = new COWPendingPermitApprovalDetailRequest()
@@ -778,7 +778,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                     // authority approval is listed by the Planned status key.
                     valueData = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.Recalled) };
                 }
-                else if (details.Type.Equals(ControlOfWorkDashboardType.PendingAreaAuthorityApproval))
+                else if (details.Type.Equals(ControlOfWorkDashboardType.PendingAreAuthorityApproval))
                 {
                     valueData = new List<string>() { EnumsHelper.GetKeyValue(WorkPlanningStatus.Planned) };
                 }
@@ -857,10 +857,10 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                     };
                 }
 
-                if (details.Type.Equals(ControlOfWorkDashboardType.Stopped))
+                if (details.Type.Equals(ControlOfWorkDashboardType.WorkStopped))
                 {
                     details.ArrowFlag = true;
-                    SelectedValue = ControlOfWorkDashboardType.Stopped.GetDescription();
+                    SelectedValue = ControlOfWorkDashboardType.WorkStopped.GetDescription();
                     SelectedValueCount = details.ValueData;
 
                     return new WorkPlanningRequest()
@@ -979,11 +979,11 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Dashb
                     };
                 }
 
-                if (details.Type.Equals(ControlOfWorkDashboardType.PendingAreaAuthorityApproval))
+                if (details.Type.Equals(ControlOfWorkDashboardType.PendingAreAuthorityApproval))
                 {
                     IsColumnVisible = false;
                     details.ArrowFlag = true;
-                    SelectedValue = ControlOfWorkDashboardType.PendingAreaAuthorityApproval.GetDescription();
+                    SelectedValue = ControlOfWorkDashboardType.PendingAreAuthorityApproval.GetDescription();
                     SelectedValueCount = details.ValueData;
 
                     return new WorkPlanningRequest()

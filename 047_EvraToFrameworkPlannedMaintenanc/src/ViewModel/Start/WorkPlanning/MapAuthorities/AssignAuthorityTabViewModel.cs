@@ -203,7 +203,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
             VesselAttributeSpecificValueReq vesselSpecificAttributes = new VesselAttributeSpecificValueReq()
             {
                 VesselId = vesId,
-                VesselSpecificAttributes = new List<string>() {EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificate)}
+                VesselSpecificAttributes = new List<string>() {EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificateForControlofWork)}
             };
             try
             {
@@ -215,7 +215,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
             }
             if (attributes != null)
             {
-                VesselAttributeSpecificValue defectCausationMandatory = attributes.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificate));
+                VesselAttributeSpecificValue defectCausationMandatory = attributes.FirstOrDefault(x => x.VlkId == EnumsHelper.GetKeyValue(VesSpecificAttributeType.IgnoreCrewCertificateForControlofWork));
                 if (defectCausationMandatory != null)
                 {
                     // A stored bit value takes precedence. Otherwise the global text value is
