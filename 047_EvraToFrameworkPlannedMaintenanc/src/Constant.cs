@@ -2451,12 +2451,9 @@ namespace EvraTo.Framework.PlannedMaintenance
         /// </summary>
         public const string RefreshLubeOilConsumptionDashboardMessengerToken = "RefreshLubeOilConsumptionDashboardMessengerToken";
 
-        private string _tec01;
-
-        public string Tec01
-        {
-            get { return _tec01; }
-            set { Set(() => Tec01, ref _tec01, value); }
-        }
+        /// <summary>
+        /// The default defect form name, used where the global settings name none.
+        /// </summary>
+        public static string Tec01 = "Technical Defect";
     }
 }

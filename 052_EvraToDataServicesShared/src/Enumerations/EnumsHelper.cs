@@ -60,6 +60,15 @@ namespace EvraTo.DataServices.Shared.Enumerations
         }
 
         /// <summary>
+        /// The text a member stands for where it is stored as a string: its name in
+        /// <see cref="EnumValueDataAttribute"/>, or the member's name when it has none.
+        /// </summary>
+        public static string GetStringValue(this Enum value)
+        {
+            return GetDescription(value);
+        }
+
+        /// <summary>
         /// Returns the message an exception member carries (its <see cref="EnumExceptionDataAttribute"/>),
         /// or the member's name when it has none.
         /// </summary>

@@ -74,7 +74,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string ResponsibleRankId { get; set; }
         [DataMember]
-        public List<object> NextDueDate { get; set; }
+        public List<DateTime> NextDueDate { get; set; }
         [DataMember]
         public string Department { get; set; }
         [DataMember]

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             _vesselId = vesselId;
         }
         public ComponentLinkedBreakInPassageEntityCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

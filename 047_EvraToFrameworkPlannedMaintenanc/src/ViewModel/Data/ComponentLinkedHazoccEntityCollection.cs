@@ -27,7 +27,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             _vesselId = vesselId;
         }
         public ComponentLinkedHazoccEntityCollection()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

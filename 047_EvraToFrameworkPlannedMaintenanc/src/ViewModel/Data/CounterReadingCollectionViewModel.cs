@@ -23,7 +23,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// Parameterless constructor for the designer; it adds a sample reading only in design
         /// mode.
         /// </summary>
-        public CounterReadingCollectionViewModel() : base(NavigationContext.DesignContext())
+        public CounterReadingCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

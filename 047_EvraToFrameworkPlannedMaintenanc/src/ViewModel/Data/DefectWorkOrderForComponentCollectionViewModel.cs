@@ -230,7 +230,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// Designer-only constructor. Outside design mode, the vessel id and name stay null, so
         /// CanViewDefect is always false.
         /// </summary>
-        public DefectWorkOrderForComponentCollectionViewModel() : base(NavigationContext.DesignContext())
+        public DefectWorkOrderForComponentCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -53,7 +53,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// <summary>
         /// Parameterless constructor for the designer; the sample row is added only in design mode.
         /// </summary>
-        public DelectedComponentSpareScrollCollection() : base(NavigationContext.DesignContext(), false)
+        public DelectedComponentSpareScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
 
             if (IsInDesignMode)

@@ -108,7 +108,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// To enable the design view with dummy data.
         /// </summary>
         public AttachmentCollectionViewModel()
-            : base(NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -179,7 +179,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// Parameterless constructor for the designer. It fills in sample rows only when design
         /// mode is active.
         /// </summary>
-        public GlobalSparesScrollCollection() : base(NavigationContext.DesignContext(), false)
+        public GlobalSparesScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// Parameterless constructor for the designer; it adds sample rows only in design mode and
         /// stays empty at run time.
         /// </summary>
-        public InventoryDetailsEditableCollection() : base(NavigationContext.DesignContext())
+        public InventoryDetailsEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

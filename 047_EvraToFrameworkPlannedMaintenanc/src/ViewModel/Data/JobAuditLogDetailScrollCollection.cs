@@ -40,7 +40,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// Designer-only constructor. It fills sample rows so the layout can be previewed; at
         /// runtime _jobId stays null.
         /// </summary>
-        public JobAuditLogDetailScrollCollection() : base(NavigationContext.DesignContext())
+        public JobAuditLogDetailScrollCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -24,7 +24,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
             AddRange(items);
         }
-        public PartSearchResponseCollectionViewModel() : base(NavigationContext.DesignContext())
+        public PartSearchResponseCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // Design Mode.
             if (IsInDesignMode)

@@ -78,7 +78,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
         }
 
-        public RequiredSparesCollectionViewModel() : base(NavigationContext.DesignContext())
+        public RequiredSparesCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -62,7 +62,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             AutoPage = true;
         }
 
-        public RoundWorkOrderHistoryCollectionViewModel() : base(NavigationContext.DesignContext(), false)
+        public RoundWorkOrderHistoryCollectionViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext(), false)
         {
             if (IsInDesignMode)
             {

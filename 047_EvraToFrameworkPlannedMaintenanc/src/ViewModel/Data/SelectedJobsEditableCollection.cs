@@ -18,7 +18,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         {
         }
 
-        public SelectedJobsEditableCollection() : base(NavigationContext.DesignContext())
+        public SelectedJobsEditableCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {

@@ -28,7 +28,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             // binds.
             Refresh();
         }
-        public StockDetailsEditableViewModel() : base(NavigationContext.DesignContext())
+        public StockDetailsEditableViewModel() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             // Design Mode.
             if (IsInDesignMode)

@@ -142,7 +142,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 			this._toDate = toDate;
 		}
 
-		public VesselPostionCollection() : base(NavigationContext.DesignContext())
+		public VesselPostionCollection() : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
 		{
 		}
 		#endregion
