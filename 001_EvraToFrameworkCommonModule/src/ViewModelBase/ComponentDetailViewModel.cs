@@ -15,6 +15,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class ComponentDetailViewModel : BaseEntityWrapper<ComponentDetail>
     {
+        public ComponentDetailViewModel()
+        {
+        }
+
+        public ComponentDetailViewModel(ComponentDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Each setter ignores writes when no entity is wrapped and the getter returns null, so
         /// bindings are safe before an entity is attached.

@@ -15,6 +15,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class CreateRequisitionRequestViewModel : BaseEntityWrapper<CreateRequisitionRequest>
     {
+        public CreateRequisitionRequestViewModel()
+        {
+        }
+
+        public CreateRequisitionRequestViewModel(CreateRequisitionRequest entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public CreateRequisitionRequestViewModel(CreateRequisitionRequest entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public CreateRequisitionRequestViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new CreateRequisitionRequest(), context, true, true, true)
+        {
+        }
+
         protected Action OnIsDefectWorkOrderLinkedChangedAction;
         private bool _isApplicableForDryDock;
         private bool _isDefectWorkOrderLinked;

@@ -14,6 +14,25 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
     /// </summary>
     public class GoodReceiptViewModel : BaseEntityWrapper<GoodReceipt>
     {
+        public GoodReceiptViewModel()
+        {
+        }
+
+        public GoodReceiptViewModel(GoodReceipt entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
+        public GoodReceiptViewModel(GoodReceipt entity, EvraTo.Framework.Common.Services.INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
+
+        public GoodReceiptViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new GoodReceipt(), context, true, true, true)
+        {
+        }
+
         #region Properties
         public string OrderNo
         {

@@ -11,6 +11,16 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
 		public partial class InventoryDetailResponseViewModel : BaseEntityWrapper<InventoryDetailResponse>
 		{
+		    public InventoryDetailResponseViewModel()
+		    {
+		    }
+
+		    public InventoryDetailResponseViewModel(InventoryDetailResponse entity, EvraTo.Framework.Common.Services.INavigationContext context)
+		        : base(entity, context, false, true, true)
+		    {
+		        OnInitialised();
+		    }
+
 
 			/// <summary>
 			/// Invoked after the location total is recomputed so the host can refresh notifications

@@ -17,6 +17,15 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
 {
     public partial class JobComponentMappingDetailViewModel : BaseEntityWrapper<JobComponentMappingDetail>
     {
+        public JobComponentMappingDetailViewModel()
+        {
+        }
+
+        public JobComponentMappingDetailViewModel(JobComponentMappingDetail entity, EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+        }
+
         /// <summary>
         /// Raised when the intervals object reports a change. Set it before the intervals are
         /// created, or early changes go unnoticed.

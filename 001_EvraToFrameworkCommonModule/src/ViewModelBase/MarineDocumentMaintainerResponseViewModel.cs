@@ -717,5 +717,10 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
             OnInitialised();
         }
+
+        public MarineDocumentMaintainerResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
     }
 }

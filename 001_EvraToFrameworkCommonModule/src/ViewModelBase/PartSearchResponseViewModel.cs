@@ -21,6 +21,11 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         {
         }
 
+        public PartSearchResponseViewModel(EvraTo.Framework.Common.Services.INavigationContext context)
+            : base(new PartSearchResponse(), context, true, true, true)
+        {
+        }
+
         /// <summary>
         /// Every property follows one pattern. The value is written and the wrapper marked dirty
         /// only when it differs from the stored one. The change notification is raised either way,

@@ -8,5 +8,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
     {
         [DataMember]
         public List<MaintenanceDashboardResponse> PlannedMaintenanceVesselResponse { get; set; }
+        [DataMember]
+        public PMSHeaderDetail PlannedMaintenanceHeaderDetail { get; set; }
     }
 }

@@ -111,7 +111,7 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public List<CBMConditionalTriggerJob> CBMConditionalTriggerJob { get; set; }
         [DataMember]
-        public string RoundJobParameters { get; set; }
+        public List<RoundsJobParameter> RoundJobParameters { get; set; }
         [DataMember]
         public string TmrId { get; set; }
         [DataMember]
@@ -121,12 +121,12 @@ namespace EvraTo.Contracts.Custom.PlannedMaintenance
         [DataMember]
         public string RescheduleStatusId { get; set; }
         [DataMember]
-        public string CertificateMappingDetail { get; set; }
+        public List<CertificateMappingDetail> CertificateMappingDetail { get; set; }
         [DataMember]
         public string Data { get; set; }
         [DataMember]
         public string NextDueDateIntervalType { get; set; }
         [DataMember]
-        public string CertificationAndTrainingRequired { get; set; }
+        public bool CertificationAndTrainingRequired { get; set; }
     }
 }

@@ -416,6 +416,11 @@ namespace EvraTo.Framework.Common.Module.ViewModel.DefectManager
             OnCreated();
             OnInitialised();
         }
+
+        public RelatedDefectListResponseViewModel(RelatedDefectListResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+        }
         partial void OnVesselIdChanging(ref string value);
         partial void OnVesselIdChanged();
         partial void OnDwoIdChanging(ref string value);

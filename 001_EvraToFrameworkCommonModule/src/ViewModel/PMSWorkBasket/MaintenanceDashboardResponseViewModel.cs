@@ -207,6 +207,7 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
         private LandingPageDetails _nonCriticalWorkOrderPriorMonthOverdue;
         private LandingPageDetails _nonCriticalWorkOrderDue;
         private LandingPageDetails _notOrderedSpares;
+        private LandingPageDetails _jobType;
         #endregion
 
         #region Properties
@@ -1548,6 +1549,19 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             {
                 _notOrderedSpares = value;
                 RaisePropertyChanged(() => NotOrderedSpares);
+            }
+        }
+
+        public LandingPageDetails JobType
+        {
+            get
+            {
+                return _jobType;
+            }
+            set
+            {
+                _jobType = value;
+                RaisePropertyChanged(() => JobType);
             }
         }
 

@@ -382,6 +382,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PMSWorkBasket
             OnCreated();
             OnInitialised();
         }
+
+        public PMSHeaderDetailViewModel(PMSHeaderDetail entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
+            OnInitialised();
+        }
         partial void OnWorkOrderDueCountChanging(ref int value);
         partial void OnWorkOrderDueCountChanged();
         partial void OnWorkOrderOverdueCountChanging(ref int value);

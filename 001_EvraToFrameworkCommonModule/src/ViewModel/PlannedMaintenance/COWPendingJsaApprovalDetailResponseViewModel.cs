@@ -1068,6 +1068,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
         }
 
         /// <summary>
+        /// Wraps a loaded row for the given user, whose authorities decide what the row allows.
+        /// </summary>
+        public COWPendingJsaApprovalDetailResponseViewModel(COWPendingJsaApprovalDetailResponse entity, INavigationContext context, bool isStartMarkingDirty, WorkPlanningCurrentUserDetail userAuthorityDetail)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            _userAuthorityDetail = userAuthorityDetail;
+            OnInitialised();
+        }
+
+        /// <summary>
         /// Derives the display-only values (IsWorkOrder, the three link KPIs, the short code,
         /// Status, RiskColor, PerformanceAuthority) from the wrapped fields. It runs once, from the
         /// constructor. None of the setters above call it, so changing a field later does not

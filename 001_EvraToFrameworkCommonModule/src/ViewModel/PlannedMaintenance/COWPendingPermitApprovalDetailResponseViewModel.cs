@@ -1126,6 +1126,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance
             OnInitialised();
         }
 
+        /// <summary>
+        /// Wraps a loaded row for the given user, whose authorities decide what the row allows.
+        /// </summary>
+        public COWPendingPermitApprovalDetailResponseViewModel(COWPendingPermitApprovalDetailResponse entity, INavigationContext context, bool isStartMarkingDirty, WorkPlanningCurrentUserDetail userAuthorityDetail)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            _userAuthorityDetail = userAuthorityDetail;
+            OnInitialised();
+        }
+
         #endregion
 
         #region Methods

@@ -413,6 +413,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.OnInitialised();
         }
 
+        public CrewAuthorityMappingDetailResponseViewModel(CrewAuthorityMappingDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         #endregion
         #region User Code
 

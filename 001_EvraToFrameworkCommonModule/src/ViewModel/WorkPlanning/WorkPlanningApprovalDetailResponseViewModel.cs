@@ -312,6 +312,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();  
         }
 
+        public WorkPlanningApprovalDetailResponseViewModel(WorkPlanningApprovalDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Derives the display name and the initial approved state, then registers validation.
         /// Validation is registered last, so these setup assignments are made before the Remarks

@@ -1652,6 +1652,17 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             OnInitialised();
         }
 
+        public WorkPlanningDetailResponseViewModel(INavigationContext context)
+            : this(context, true)
+        {
+        }
+
+        public WorkPlanningDetailResponseViewModel(WorkPlanningDetailResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
+
         /// <summary>
         /// Derives the display-only values from the entity and registers the validations. It is
         /// called once, from the constructor.

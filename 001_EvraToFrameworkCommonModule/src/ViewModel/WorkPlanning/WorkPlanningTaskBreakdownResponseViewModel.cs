@@ -384,6 +384,16 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             get => _nextTask;
             set => Set(() => NextTask, ref _nextTask, value);
         }
+
+        public void SetPreviousTask(WorkPlanningTaskBreakdownResponseViewModel previousTask)
+        {
+            PreviousTask = previousTask;
+        }
+
+        public void SetNextTask(WorkPlanningTaskBreakdownResponseViewModel nextTask)
+        {
+            NextTask = nextTask;
+        }
         #endregion Public properties
 
 

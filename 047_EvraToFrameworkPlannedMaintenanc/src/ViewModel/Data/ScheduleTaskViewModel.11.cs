@@ -526,7 +526,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                     this._selectedOilSourceId = this.Entity.ExtraInfo.MlaSourceId;
                     // The grade is rebuilt from the stored id and name, so SelectedOilGrade never
                     // stays null once ExtraInfo exists.
-                    this._selectedOilGrade = new BaseScrollItem<DataServices.Contracts.Common.Lookup>(new DataServices.Contracts.Common.Lookup() { Identifier = this.Entity.ExtraInfo.GrdId, Description = this.Entity.ExtraInfo.GrdName }, NavigationContext);
+                    this._selectedOilGrade = new BaseScrollItem<DataServices.Shared.Contracts.Common.Lookup>(new DataServices.Shared.Contracts.Common.Lookup() { Identifier = this.Entity.ExtraInfo.GrdId, Description = this.Entity.ExtraInfo.GrdName }, NavigationContext);
 
                     this.RaisePropertyChanged(() => this.SelectedAnalyseCompanyId);
                     this.RaisePropertyChanged(() => this.SelectedOilSourceId);
@@ -535,7 +535,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 else
                 {
                     this.Entity.ExtraInfo = new ScheduleTaskExtraInfo();
-                    this._selectedOilGrade = new BaseScrollItem<DataServices.Contracts.Common.Lookup>(new DataServices.Contracts.Common.Lookup(), NavigationContext);
+                    this._selectedOilGrade = new BaseScrollItem<DataServices.Shared.Contracts.Common.Lookup>(new DataServices.Shared.Contracts.Common.Lookup(), NavigationContext);
                 }
             }
         }

@@ -25,7 +25,6 @@ using System.Linq.Expressions;
 using EvraTo.Contracts.Custom.Document;
 using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
-using ScheduledJobType = EvraTo.DataServices.Shared.Enumerations.Vessel.ScheduledJobType;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 {

@@ -11,7 +11,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// <summary>
         /// A new brush is made on every call, so callers never share one brush instance.
         /// </summary>
-        public static SolidColorBrush GenerateColor(EvraTo.Framework.PlannedMaintenance.Enumerations.TagColors color)
+        public static SolidColorBrush GenerateColor(Enumerations.TagColors color)
         {
             switch (color)
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
@@ -12,7 +13,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string CrewIdTemp { get; set; }
         [DataMember]
-        public string LocationIds { get; set; }
+        public List<string> LocationIds { get; set; }
         [DataMember]
         public string MlaId { get; set; }
     }

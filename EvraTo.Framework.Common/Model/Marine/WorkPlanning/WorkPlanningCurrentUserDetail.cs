@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
     public class WorkPlanningCurrentUserDetail
     {
         [DataMember]
-        public List<object> UserAuthorityDetail { get; set; }
+        public List<WorkPlanningAuthorityDetail> UserAuthorityDetail { get; set; }
         [DataMember]
         public string CrwId { get; set; }
         [DataMember]

@@ -7,8 +7,8 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
     public class WorkPlanningTrackerDetailResponse
     {
         [DataMember]
-        public List<object> TrackerData { get; set; }
+        public List<WorkPlanningTrackerDataResponse> TrackerData { get; set; }
         [DataMember]
-        public List<object> UnApprovedLogDetail { get; set; }
+        public List<WorkPlanningUnApprovedLogDetail> UnApprovedLogDetail { get; set; }
     }
 }

@@ -560,6 +560,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.Marine.DaughterCraft
             OnCreated();
             OnInitialised();
         }
+
+        public DaughterCraftWorkBasketDetailsResponseViewModel(EvraTo.Framework.Common.Model.Marine.DaughterCraft.DaughterCraftWorkBasketDetailsResponse entity, INavigationContext context, bool isStartMarkingDirty)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            OnInitialised();
+        }
         #endregion
 
         #region Methods

@@ -12,6 +12,15 @@ namespace EvraTo.Framework.Common.Module.ViewModel.ViewAttachments.AttachmentVie
         /// <summary> backing for work planned detail. </summary>
         private object _workPlannedDetail;
 
+        public ControlOfWorkAttachmentViewModel()
+        {
+        }
+
+        public ControlOfWorkAttachmentViewModel(EvraTo.Framework.Common.Services.INavigationContext navigationContext)
+            : base(navigationContext)
+        {
+        }
+
         /// <summary> property for vessel header detail.  </summary>
         public VesselHeaderDetailViewModel VesselHeaderDetail
         {

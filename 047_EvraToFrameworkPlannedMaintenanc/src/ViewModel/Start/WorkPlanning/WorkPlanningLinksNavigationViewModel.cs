@@ -16,6 +16,8 @@ using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using GetMaxRiskRequest = EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest;
+using MaxRiskResponse = EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 {

@@ -266,7 +266,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
         /// The constructor loads only the vessel sources. Status, type, priority, risk factor and
         /// responsibility menus stay null until InitialiseFilters has completed.
         /// </summary>
-        public WorkPlanningSideFilterViewModel(PlannedMaintenanceStartParameter filter, INavigationContext context, bool getResponsibilityFilter)
+        public WorkPlanningSideFilterViewModel(PlannedMaintenanceStartParameter filter, INavigationContext context, bool getResponsibilityFilter = false)
             : base(context)
         {
             _filter = filter;

@@ -68,7 +68,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         #region Constructors
 
         public AdhocJobCheckListViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber,
-            List<WorkPlanningChecklistResponse> checklistResponses, List<WorkPlanningChecklistResponse> previousCOWChecklist)
+            List<WorkPlanningChecklistResponse> checklistResponses, List<WorkPlanningChecklistResponse> previousCOWChecklist = null)
             : base(navigationContext)
         {
             _isInViewMode = isInViewMode;

@@ -37,6 +37,8 @@ using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using VesselModuleAssociationTable = EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations.VesselModuleAssociationTable;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using GetMaxRiskRequest = EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest;
+using MaxRiskResponse = EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 {
@@ -192,7 +194,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         #region - Constructor -
 
         public AdhocJobLinksViewModel(INavigationContext navigationContext,
-            string vesselId, bool isInViewMode, int stepNumber, bool isWorkOrder, string workOrderJsaId) : base(navigationContext)
+            string vesselId, bool isInViewMode, int stepNumber, bool isWorkOrder, string workOrderJsaId = null) : base(navigationContext)
         {
             // Tokens are prefixed with this instance's ID so that only this view model receives
             // selections made from its own dialogs. They are unregistered in Cleanup.

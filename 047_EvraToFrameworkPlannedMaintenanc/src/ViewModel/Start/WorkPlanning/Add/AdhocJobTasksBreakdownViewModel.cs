@@ -120,7 +120,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         #region Constructor
         public AdhocJobTasksBreakdownViewModel(INavigationContext navigationContext, bool isInViewMode, Action raiseCommandChanges,
-            List<WorkPlanningTaskBreakdownResponse> savedTaskBreakdownList, List<WorkPlanningTaskBreakdownResponse> previousCOWTaskBreakdownList, string sourceTypeId) : base(navigationContext)
+            List<WorkPlanningTaskBreakdownResponse> savedTaskBreakdownList, List<WorkPlanningTaskBreakdownResponse> previousCOWTaskBreakdownList = null, string sourceTypeId = null) : base(navigationContext)
         {
             _isInViewMode = isInViewMode;
             RaisePropertyChanged(() => IsInViewMode);

@@ -271,7 +271,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         #endregion
 
         #region Constructor
-        public AdhocJobToolboxTalkViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber, string jobId) : base(navigationContext)
+        public AdhocJobToolboxTalkViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber, string jobId = null) : base(navigationContext)
         {
             _isInViewMode = isInViewMode;
             RaisePropertyChanged(() => IsInViewMode);

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// View model interaction for "Area Authority Approval" section.
         /// </summary>
         /// <param name="navigationContext">navigation context for identifying service parent.</param>
-        public WorkPlanningAreaAuthorityApprovalViewModel(INavigationContext navigationContext, Boolean isInViewMode, Int32 stepNumber,User userDetails)
+        public WorkPlanningAreaAuthorityApprovalViewModel(INavigationContext navigationContext, Boolean isInViewMode, Int32 stepNumber,User userDetails = null)
             : base(navigationContext)
         {
             // The view mode set here is only a starting value. Refresh may later switch an

@@ -72,7 +72,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
 
         #region Constructor
 
-        public WorkPlanningCompleteWorkViewModel(INavigationContext navigationContext, Boolean isInViewMode, int stepNumber, EvraTo.DataServices.Shared.Contracts.Common.User userDetail)
+        public WorkPlanningCompleteWorkViewModel(INavigationContext navigationContext, Boolean isInViewMode, int stepNumber, EvraTo.DataServices.Shared.Contracts.Common.User userDetail = null)
             : base(navigationContext)
         {
             _isInViewMode = isInViewMode;

@@ -55,7 +55,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// When isInViewMode is true, the screen stays read-only whatever the plan's status turns
         /// out to be in Refresh.
         /// </summary>
-        public WorkPlanningOfficeApprovalViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber, User userDetails)
+        public WorkPlanningOfficeApprovalViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber, User userDetails = null)
             : base(navigationContext)
         {
             this._isInViewMode = isInViewMode;

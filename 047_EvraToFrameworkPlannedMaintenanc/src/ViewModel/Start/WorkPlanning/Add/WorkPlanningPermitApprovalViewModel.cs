@@ -140,7 +140,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// <param name="navigationContext">
         /// The navigation context.
         /// </param>
-        public WorkPlanningPermitApprovalViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber, List<MaintenanceAttributeLookup> attributeList, bool isCrewCertificateRequiredForControlOfWork, User userDetail)
+        public WorkPlanningPermitApprovalViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber, List<MaintenanceAttributeLookup> attributeList = null, bool isCrewCertificateRequiredForControlOfWork = false, User userDetail = null)
           : base(navigationContext)
         {
             // View mode and step number have no public setters, so change notification is raised

@@ -55,7 +55,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// status, but if it is true it stays true.
         /// </summary>
         public WorkPlanningStartWorkViewModel(INavigationContext navigationContext,
-    bool isInViewMode, int stepNumber, DataServices.Shared.Contracts.Common.User userDetail)
+    bool isInViewMode, int stepNumber, DataServices.Shared.Contracts.Common.User userDetail = null)
     : base(navigationContext)
         {
             _isInViewMode = isInViewMode;

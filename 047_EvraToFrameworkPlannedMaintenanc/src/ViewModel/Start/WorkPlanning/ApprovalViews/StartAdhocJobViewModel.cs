@@ -16,6 +16,8 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.Marine;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using GetMaxRiskRequest = EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest;
+using MaxRiskResponse = EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.ApprovalViews
 {

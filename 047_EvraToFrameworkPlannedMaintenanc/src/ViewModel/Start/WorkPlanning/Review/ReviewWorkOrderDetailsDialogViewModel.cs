@@ -27,6 +27,8 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared.Seafarers;
 using EvraTo.Contracts.Custom.Common;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using GetMaxRiskRequest = EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest;
+using MaxRiskResponse = EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Review

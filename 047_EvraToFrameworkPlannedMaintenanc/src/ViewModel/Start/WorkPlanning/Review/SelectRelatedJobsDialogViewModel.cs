@@ -17,6 +17,8 @@ using EvraTo.Framework.Common.ViewModel;
 using EvraTo.DataServices.Shared.Enumerations;
 using EvraTo.DataServices.Shared.Enumerations.Vessel;
 using EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance;
+using GetMaxRiskRequest = EvraTo.Framework.Common.Model.Marine.Common.GetMaxRiskRequest;
+using MaxRiskResponse = EvraTo.Framework.Common.Model.Marine.Common.MaxRiskResponse;
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Review
 {
