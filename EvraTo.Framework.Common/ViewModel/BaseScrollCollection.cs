@@ -372,6 +372,16 @@ namespace EvraTo.Framework.Common.ViewModel
         }
 
         /// <summary>
+        /// Removes every item and the selection, and starts the paging again from the first page,
+        /// before a new search fills the list.
+        /// </summary>
+        protected void ClearAll()
+        {
+            ClearList();
+            ResetPaging();
+        }
+
+        /// <summary>
         /// Clears the items, the selection and the paging.
         /// </summary>
         public override void Reset()

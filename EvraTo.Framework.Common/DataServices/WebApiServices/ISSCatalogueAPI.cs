@@ -14,7 +14,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged
         /// </summary>
-        Task<object> GetCatalogueItemDetailsPaged(CatalogueItemDetailRequest catalogueRequest, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<CatalogueItemDetailsResponse>>> GetCatalogueItemDetailsPaged(CatalogueItemDetailRequest catalogueRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSCatalogueAPI/GetCatalogueMappedComponents

@@ -17,7 +17,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// GET api/v1/SSMarinePMSJobAPI/GetJobDescriptionByJobId
         /// </summary>
-        Task<object> GetJobDescriptionByJobId(string jobId, CancellationToken cancellationToken);
+        Task<JobDescriptionDetail> GetJobDescriptionByJobId(string jobId, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSJobAPI/GetJobDetail

@@ -26,7 +26,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder
         /// </summary>
-        Task<object> GetConsumablesForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken);
+        Task<PagedResponse<List<EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse>>> GetConsumablesForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/SSMarinePMSOrdersAPI/GetDefaultSuppliersForOrder

@@ -19,9 +19,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetCatalogueItemDetailsPaged(CatalogueItemDetailRequest catalogueRequest, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<CatalogueItemDetailsResponse>>> GetCatalogueItemDetailsPaged(CatalogueItemDetailRequest catalogueRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CatalogueItemDetailRequest>("api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged", catalogueRequest, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<CatalogueItemDetailsResponse>>, CatalogueItemDetailRequest>("api/v1/SSCatalogueAPI/GetCatalogueItemDetailsPaged", catalogueRequest, cancellationToken);
         }
 
         public Task<List<CatalogueMappedComponentResponse>> GetCatalogueMappedComponents(CatalogueMappedComponentRequest request, CancellationToken cancellationToken)

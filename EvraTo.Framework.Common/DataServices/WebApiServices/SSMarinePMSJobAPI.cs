@@ -22,9 +22,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         {
         }
 
-        public Task<object> GetJobDescriptionByJobId(string jobId, CancellationToken cancellationToken)
+        public Task<JobDescriptionDetail> GetJobDescriptionByJobId(string jobId, CancellationToken cancellationToken)
         {
-            return this.Get<object>("api/v1/SSMarinePMSJobAPI/GetJobDescriptionByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
+            return this.Get<JobDescriptionDetail>("api/v1/SSMarinePMSJobAPI/GetJobDescriptionByJobId?jobId={0}", cancellationToken, QueryString.Value(jobId));
         }
 
         public Task<PagedResponse<List<SearchJobResponse>>> GetJobDetail(SearchJobRequest searchRequest, CancellationToken cancellationToken)

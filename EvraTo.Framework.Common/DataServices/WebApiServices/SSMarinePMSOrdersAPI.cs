@@ -31,9 +31,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.PostAsJSon<UpdateResponse<CreateCatalogItemInventoryRequest>, CreateCatalogItemInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/CreateCatalogItemInventory", request, cancellationToken);
         }
 
-        public Task<object> GetConsumablesForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken)
+        public Task<PagedResponse<List<EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse>>> GetConsumablesForOrder(VesselInventoryRequest searchPartRequest, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder", searchPartRequest, cancellationToken);
+            return this.PostAsJSon<PagedResponse<List<EvraTo.Framework.Common.Model.Marine.PMSOrders.VesselInventoryResponse>>, VesselInventoryRequest>("api/v1/SSMarinePMSOrdersAPI/GetConsumablesForOrder", searchPartRequest, cancellationToken);
         }
 
         public Task<List<SuppliersForRequisitionResponse>> GetDefaultSuppliersForOrder(DefaultSuppliersForOrderRequest request, CancellationToken cancellationToken)

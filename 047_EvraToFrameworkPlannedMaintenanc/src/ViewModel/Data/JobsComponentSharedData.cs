@@ -77,7 +77,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             // instance arrive here. Cleanup removes it with the same token.
             Messenger.Default.Register<List<SearchJobMapComponentResponseViewModel>>(this, ID, AddComponents);
         }
-        public JobsComponentSharedData(): base(Services.Default.NavigationContext.DesignContext())
+        public JobsComponentSharedData(): base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if(IsInDesignMode)
             {

@@ -8,5 +8,7 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
     {
         [DataMember]
         public IEnumerable<string> MappedComponentIds { get; set; }
+        [DataMember]
+        public List<EvraTo.Contracts.Custom.PlannedMaintenance.JobIntervalValue> JobIntervalValue { get; set; }
     }
 }
