@@ -5,8 +5,8 @@ namespace EvraTo.DataServices.ShipSure.DAL.EntityClasses
 {
     public class VesparticularEntity : EntityBase2
     {
-        public List<object> PtrDetails { get; set; }
-        public string ParticularType { get; set; }
+        public string PtrDetails { get; set; }
+        public VesparticularTypeEntity ParticularType { get; set; }
         public string PtrType { get; set; }
     }
 }

@@ -1000,6 +1000,17 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
             OnInitialised();
         }
 
+        /// <summary>
+        /// Wraps a loaded spare. With isViewModel set the row is for viewing, and the quantity rules
+        /// are not checked.
+        /// </summary>
+        public SearchPartResponseViewModel(SearchPartResponse entity, INavigationContext context, bool isStartMarkingDirty, bool isViewModel)
+            : base(entity, context, false, isStartMarkingDirty, true)
+        {
+            _isViewModel = isViewModel;
+            OnInitialised();
+        }
+
         public bool IsNewRecord
         {
             get { return _isNewRecord; }

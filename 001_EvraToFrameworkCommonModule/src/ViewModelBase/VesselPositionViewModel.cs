@@ -63,6 +63,54 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase
         }
 
         /// <summary>
+        ///     Gets or sets the VesselPosition's CountryCode property
+        /// </summary>
+        public string CountryCode
+        {
+            get => Entity?.CountryCode;
+
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Equals(Entity.CountryCode, value))
+                {
+                    Entity.CountryCode = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => CountryCode);
+            }
+        }
+
+        /// <summary>
+        ///     Gets or sets the VesselPosition's FromPort property
+        /// </summary>
+        public string FromPort
+        {
+            get => Entity?.FromPort;
+
+            set
+            {
+                if (Entity == null)
+                {
+                    return;
+                }
+
+                if (!Equals(Entity.FromPort, value))
+                {
+                    Entity.FromPort = value;
+                    AddConditionalIsDirty();
+                }
+
+                RaisePropertyChanged(() => FromPort);
+            }
+        }
+
+        /// <summary>
         ///     Gets or sets the VesselPosition's DateOfDeparture property
         /// </summary>
         public Nullable<System.DateTime> DateOfDeparture

@@ -16,5 +16,14 @@ namespace EvraTo.DataServices.Shared.Enumerations
         {
             return (value == null ? null : value.GetEnumMetadata<ShortCodeAttribute>()) ?? new ShortCodeAttribute();
         }
+
+        /// <summary>
+        /// Gets the value data attribute (display name and key) of the member; a member without one gives
+        /// an attribute with no name or key.
+        /// </summary>
+        public static EnumValueDataAttribute GetEnumMetadata(Enum value)
+        {
+            return (value == null ? null : value.GetEnumMetadata<EnumValueDataAttribute>()) ?? new EnumValueDataAttribute();
+        }
     }
 }

@@ -27,6 +27,15 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return member == null ? null : member.GetCustomAttribute<TAttribute>(false);
         }
 
+        /// <summary>
+        /// The member's <see cref="EnumValueDataAttribute"/> (its display name and key), or null when it
+        /// has none.
+        /// </summary>
+        public static EnumValueDataAttribute GetEnumMetadata(this Enum value)
+        {
+            return value.GetEnumMetadata<EnumValueDataAttribute>();
+        }
+
         public static string GetKeyValue(this Enum value)
         {
             if (value == null)

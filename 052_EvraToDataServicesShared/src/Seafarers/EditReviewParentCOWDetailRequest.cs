@@ -7,7 +7,7 @@ namespace EvraTo.DataServices.Shared.Seafarers
     public class EditReviewParentCOWDetailRequest
     {
         [DataMember]
-        public List<object> PpwIds { get; set; }
+        public List<string> PpwIds { get; set; }
         [DataMember]
         public string VesId { get; set; }
     }

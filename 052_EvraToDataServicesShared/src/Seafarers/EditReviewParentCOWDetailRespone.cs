@@ -15,7 +15,7 @@ namespace EvraTo.DataServices.Shared.Seafarers
         [DataMember]
         public bool IsJobCritical { get; set; }
         [DataMember]
-        public global::EvraTo.DataServices.Shared.Enumerations.Vessel.JobType JobType { get; set; }
+        public string JobType { get; set; }
         [DataMember]
         public string MlaIdRiskFactor { get; set; }
         [DataMember]
@@ -49,13 +49,13 @@ namespace EvraTo.DataServices.Shared.Seafarers
         [DataMember]
         public string WorkOrderIndicationTypeId { get; set; }
         [DataMember]
-        public decimal? WorkOrderJsaPermitRequired { get; set; }
+        public bool? WorkOrderJsaPermitRequired { get; set; }
         [DataMember]
-        public string WorkOrderJsaRequired { get; set; }
+        public bool? WorkOrderJsaRequired { get; set; }
         [DataMember]
         public string WorkOrderMappedJsaId { get; set; }
         [DataMember]
-        public string WorkOrderMaxRiskFactor { get; set; }
+        public int? WorkOrderMaxRiskFactor { get; set; }
         [DataMember]
         public string WorkOrderMaxRiskFactorDesc { get; set; }
         [DataMember]

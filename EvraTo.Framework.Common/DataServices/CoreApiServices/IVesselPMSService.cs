@@ -260,7 +260,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount
         /// </summary>
-        Task<int> GetCOWPendingOfficeApprovalCount(COWJobHistoryDetailRequest request, CancellationToken cancellationToken);
+        Task<int> GetCOWPendingOfficeApprovalCount(COWPendingApprovalsRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalListing
@@ -1356,5 +1356,10 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// GET api/v1/VesselPMSAPI/ValidateWorkOrderToRescheduleViaMocMaxLimit
         /// </summary>
         Task<bool> ValidateWorkOrderToRescheduleViaMocMaxLimit(string vesselId, string workOrderId, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// POST api/v1/VesselPMSAPI/GetWONavigationParameterDetail
+        /// </summary>
+        Task<EvraTo.Contracts.Custom.CDS.WONavigationParameterResponse> GetWONavigationParameterDetail(EvraTo.Contracts.Custom.CDS.WONavigationParameterRequest request, CancellationToken cancellationToken);
     }
 }

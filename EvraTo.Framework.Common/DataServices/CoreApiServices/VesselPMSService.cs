@@ -266,9 +266,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<List<COWPendingJsaApprovalDetailResponse>, COWPendingJsaApprovalDetailRequest>("api/v1/VesselPMSAPI/GetCOWPendingJsaApprovalDetail", request, cancellationToken);
         }
 
-        public Task<int> GetCOWPendingOfficeApprovalCount(COWJobHistoryDetailRequest request, CancellationToken cancellationToken)
+        public Task<int> GetCOWPendingOfficeApprovalCount(COWPendingApprovalsRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<int, COWJobHistoryDetailRequest>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount", request, cancellationToken);
+            return this.PostAsJSon<int, COWPendingApprovalsRequest>("api/v1/VesselPMSAPI/GetCOWPendingOfficeApprovalCount", request, cancellationToken);
         }
 
         public Task<PagedResponse<List<WorkPlannedDetailResponse>>> GetCOWPendingOfficeApprovalListing(CorePagedRequest<COWPendingApprovalsRequest> corePagedRequest, CancellationToken cancellationToken)
@@ -1364,6 +1364,11 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         public Task<bool> ValidateWorkOrderToRescheduleViaMocMaxLimit(string vesselId, string workOrderId, CancellationToken cancellationToken)
         {
             return this.Get<bool>("api/v1/VesselPMSAPI/ValidateWorkOrderToRescheduleViaMocMaxLimit?vesselId={0}&workOrderId={1}", cancellationToken, QueryString.Value(vesselId), QueryString.Value(workOrderId));
+        }
+
+        public Task<EvraTo.Contracts.Custom.CDS.WONavigationParameterResponse> GetWONavigationParameterDetail(EvraTo.Contracts.Custom.CDS.WONavigationParameterRequest request, CancellationToken cancellationToken)
+        {
+            return this.PostAsJSon<EvraTo.Contracts.Custom.CDS.WONavigationParameterResponse, EvraTo.Contracts.Custom.CDS.WONavigationParameterRequest>("api/v1/VesselPMSAPI/GetWONavigationParameterDetail", request, cancellationToken);
         }
     }
 }

@@ -33,7 +33,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets FromDate.
         /// </summary>
-        public System.DateTime FromDate { get; set; }
+        public System.DateTime? FromDate { get; set; }
 
         /// <summary>
         /// Gets or sets IsMultiSelectPermits.
@@ -43,7 +43,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.Common
         /// <summary>
         /// Gets or sets ToDate.
         /// </summary>
-        public System.DateTime ToDate { get; set; }
+        public System.DateTime? ToDate { get; set; }
 
         /// <summary>
         /// Gets or sets LinkedPermitIds.

@@ -200,7 +200,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets WorkOrderRequest.
         /// </summary>
-        public object WorkOrderRequest { get; set; }
+        public EvraTo.Contracts.Custom.PlannedMaintenance.WorkBasketDetailRequest WorkOrderRequest { get; set; }
 
         /// <summary>
         /// Gets or sets IsFromBreakInPassage.
@@ -585,7 +585,7 @@ namespace EvraTo.Framework.Common.ModuleNavigation.PlannedMaintenance
         /// <summary>
         /// Gets or sets RelatedJobsForSave.
         /// </summary>
-        public System.Delegate RelatedJobsForSave { get; set; }
+        public System.Action<System.Collections.Generic.List<EvraTo.Contracts.Custom.PlannedMaintenance.COWRelatedJobsDetailResponse>> RelatedJobsForSave { get; set; }
 
         /// <summary>
         /// Gets or sets SaveButtonContent.

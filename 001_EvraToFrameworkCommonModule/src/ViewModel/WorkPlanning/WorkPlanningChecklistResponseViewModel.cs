@@ -310,6 +310,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
 
+        /// <summary>
+        /// Ticks Yes, as a user would, so No and the stored answer follow as the Yes setter says.
+        /// </summary>
+        public void SetBooleanAnswerToYes()
+        {
+            BooleanAnswerYes = true;
+        }
+
         public string RadioButtonGroupName
         {
             get => _radioButtonGroupName;

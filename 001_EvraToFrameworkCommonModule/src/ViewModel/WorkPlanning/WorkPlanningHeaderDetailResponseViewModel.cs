@@ -624,8 +624,8 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             this.OnInitialised();
         }
 
-        public WorkPlanningHeaderDetailResponseViewModel(WorkPlanningHeaderDetailResponse entity, INavigationContext context)
-            : base(entity, context, false, true, true)
+        public WorkPlanningHeaderDetailResponseViewModel(WorkPlanningHeaderDetailResponse WorkPlanningHeaderDetails, INavigationContext navigationContext)
+            : base(WorkPlanningHeaderDetails, navigationContext, false, true, true)
         {
             OnInitialised();
         }

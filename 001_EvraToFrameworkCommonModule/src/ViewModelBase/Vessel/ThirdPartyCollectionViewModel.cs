@@ -58,6 +58,14 @@ namespace EvraTo.Framework.Common.Module.ViewModelBase.Vessel
 
         #region Constructor
         /// <summary>
+        /// A collection that starts empty, for the given navigation context.
+        /// </summary>
+        public ThirdPartyCollectionViewModel(Services.INavigationContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>
         /// The default constructor
         /// </summary>
         public ThirdPartyCollectionViewModel()

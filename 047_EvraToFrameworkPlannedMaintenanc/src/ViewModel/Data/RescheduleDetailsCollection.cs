@@ -32,7 +32,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
         #region Constructor
         public RescheduleDetailsCollection(INavigationContext context,
-            string vesselId, int inLastDays, bool isCalenderBased, bool isRange)
+            string vesselId, int inLastDays, bool isCalenderBased, bool isRange = false)
             : base(context)
         {
             _vesselId = vesselId;

@@ -1883,7 +1883,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start
             SelectedValueCount = 0;	
             SelectedValue = EnumsHelper.GetDescription(Common.Module.ViewModel.Data.Enumerations.PlannedMaintenanceType.ReportPerformance);	
             // Range report performance, 30 days, with the range flag on.
-            WorkOrderRescheduleHistory = new RescheduleDetailsCollection(NavigationContext, _vesselId, reportInDays: 30, isScheduleReport: false, isRangeReport: true);	
+            WorkOrderRescheduleHistory = new RescheduleDetailsCollection(NavigationContext, _vesselId, inLastDays: 30, isCalenderBased: false, isRange: true);	
             await GetRescheduleHistory();
             if (_selectedVesselMaintenance != null)
             {

@@ -10,10 +10,10 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.PlannedMaintenance
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]
-        public DateTime FromDate { get; set; }
+        public DateTime? FromDate { get; set; }
         [DataMember]
         public List<string> StatusIds { get; set; }
         [DataMember]
-        public DateTime ToDate { get; set; }
+        public DateTime? ToDate { get; set; }
     }
 }

@@ -17,5 +17,9 @@ namespace EvraTo.Framework.Common.DataServiceContracts.Custom.Purchasing
         public string VivMakersRef { get; set; }
         [DataMember]
         public string VivName { get; set; }
+        [DataMember]
+        public int? VivRob { get; set; }
+        [DataMember]
+        public bool? VivCertificateRequired { get; set; }
     }
 }

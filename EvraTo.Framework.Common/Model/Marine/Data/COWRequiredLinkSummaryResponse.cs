@@ -7,7 +7,7 @@ namespace EvraTo.Framework.Common.Model.Marine.Data
     public class COWRequiredLinkSummaryResponse
     {
         [DataMember]
-        public List<object> RequiredPermits { get; set; }
+        public List<EvraTo.Framework.Common.Model.Marine.EPermitMaintainer.LinkedEPermitMaintainerDetailResponse> RequiredPermits { get; set; }
         [DataMember]
         public bool IsJsaMapped { get; set; }
         [DataMember]

@@ -40,7 +40,7 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
         [DataMember]
         public string Version { get; set; }
         [DataMember]
-        public List<object> Authorities { get; set; }
+        public List<WorkPlanningAuthorityDetail> Authorities { get; set; }
         [DataMember]
         public string VmaId { get; set; }
     }

@@ -8,13 +8,13 @@ namespace EvraTo.Framework.Common.Model.Marine.WorkPlanning
     public class WorkPlanningDashboardRequest
     {
         [DataMember]
-        public DateTime EndDate { get; set; }
+        public DateTime? EndDate { get; set; }
         [DataMember]
         public string Identifier { get; set; }
         [DataMember]
         public string MenuType { get; set; }
         [DataMember]
-        public DateTime StartDate { get; set; }
+        public DateTime? StartDate { get; set; }
         [DataMember]
         public string VesselId { get; set; }
         [DataMember]

@@ -43,7 +43,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.DashBoard
         #endregion
 
         #region Constructor
-        public MaintenanceDetailsCollection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, Dictionary<string, object> parameter, string commandName, EvraTo.Contracts.Custom.PlannedMaintenance.WorkBasketDetailRequest request) :
+        public MaintenanceDetailsCollection(EvraTo.Framework.Common.Services.INavigationContext navigationContext, Dictionary<string, object> parameter, string commandName, EvraTo.Contracts.Custom.PlannedMaintenance.WorkBasketDetailRequest request = null) :
             base(navigationContext, false)
         {
             _commandName = commandName;

@@ -63,7 +63,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning
 
         #region Constructors
 
-        public SimultaneousOperationsDialogViewModel() : base(title: "Simultaneous Operations", subTitle: "Simultaneous Operations", icon: null)
+        public SimultaneousOperationsDialogViewModel() : base(title: "Simultaneous Operations", description: "Simultaneous Operations", icon: null)
 
         {
             if (IsInDesignMode)

@@ -464,7 +464,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 // message is shown, only IsVerified is reset.
                 if (result)
                 {
-                    _ = VMService.DialogService.Alert(IsPassword ? Strings.PasswordVerifiedSuccessfullyMessage : Strings.PinVerifiedSuccessfullyMessage);
+                    VMService.DialogService.Alert(IsPassword ? Strings.PasswordVerifiedSuccessfullyMessage : Strings.PinVerifiedSuccessfullyMessage);
                     _isVerified = true;
                     this.RaisePropertyChanged(() => IsVerified);
                     // Refreshing the commands enables Save now that verification succeeded.

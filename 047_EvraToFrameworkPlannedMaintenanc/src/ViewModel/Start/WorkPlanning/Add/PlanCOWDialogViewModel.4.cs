@@ -13,11 +13,6 @@ using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.Module.ViewModel.WorkPlanning;
 using EvraTo.Framework.Common.ViewModel;
-using static EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.AdhocWork.AreaAuthorityApprovalViewModel;
-using static EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance.AdhocWork.CommonJobDetailViewModel;
-using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningCompleteWorkViewModel;
-using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningPermitApprovalViewModel;
-using static EvraTo.Framework.Common.Module.ViewModel.WorkPlanning.WorkPlanningStopWorkViewModel;
 using MaintenanceAttributeLookupCode = EvraTo.DataServices.Shared.Enumerations.Vessel.MaintenanceAttributeLookupCode;
 using MaintenanceAttributeLookup = EvraTo.Contracts.Custom.PlannedMaintenance.MaintenanceAttributeLookup;
 

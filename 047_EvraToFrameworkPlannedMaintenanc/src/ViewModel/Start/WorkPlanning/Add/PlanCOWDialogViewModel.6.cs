@@ -15,7 +15,6 @@ using EvraTo.Contracts.Custom.PlannedMaintenance;
 using EvraTo.DataServices.Shared;
 using EvraTo.DataServices.Shared.Enumerations;
 using System.Windows;
-using MessageBox = EvraTo.Framework.Common.Tools.UnicodeMessageBox;
 using EvraTo.Framework.Resource.Cow;
 using EvraTo.Framework.Resource.SchedMaintenance;
 using EvraTo.Framework.Resource.WorkPlanning;

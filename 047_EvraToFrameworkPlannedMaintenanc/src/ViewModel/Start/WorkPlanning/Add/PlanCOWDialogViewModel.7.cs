@@ -42,7 +42,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                     {
                         // The save result is not inspected, so the dialog does not react here to a
                         // failed save.
-                        var result = await SharedObject.Save();
+                        await SharedObject.Save();
                     }
                     finally
                     {

@@ -12,21 +12,17 @@ using SD.LLBLGen.Pro.ORMSupportClasses;
 using EvraTo.Framework.Common.Services.Default;
 using SqlParameter = System.Data.SqlClient.SqlParameter;
 using SqlDbType = System.Data.SqlDbType;
-using StoreProcedures = EvraTo.Framework.PlannedMaintenance.Constants.StoreProcedures;
 using static EvraTo.Framework.Common.Module.ViewModel.Data.Enumerations;
 using EvraTo.Framework.Resource;
 using System.ComponentModel;
 using EvraTo.DataServices.Shared;
-using Path = EvraTo.Framework.Common.Constants.Path;
 using GalaSoft.MvvmLight.CommandWpf;
 using Telerik.Windows.Controls.RichTextBoxUI.Dialogs;
 using EvraTo.Framework.Common.Events;
-using IEditableObject = EvraTo.Framework.Common.ViewModel.IEditableObject;
 using EvraTo.Framework.Common.Model;
 using Newtonsoft.Json;
 using EvraTo.DataServices.Shared.Models;
 using System.Dynamic;
-using IPagedList = EvraTo.DataServices.Shared.Models.IPagedList;
 
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add

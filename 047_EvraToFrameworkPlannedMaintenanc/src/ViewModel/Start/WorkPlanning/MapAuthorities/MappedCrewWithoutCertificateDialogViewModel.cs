@@ -87,7 +87,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.MapAu
         {
             if (MappedCrewList == null)
             {
-                MappedCrewList = new CrewAuthorityMappingEntityCollection(NavigationContext, vesselId: _vesselId, maintenanceLogActionId: _mlaId);
+                MappedCrewList = new CrewAuthorityMappingEntityCollection(NavigationContext, vesId: _vesselId, mlaId: _mlaId);
             }
 
             MappedCrewList.Refresh();
