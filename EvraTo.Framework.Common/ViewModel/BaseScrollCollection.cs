@@ -71,13 +71,20 @@ namespace EvraTo.Framework.Common.ViewModel
         /// <param name="navigationContext">The context of the view the collection belongs to.</param>
         /// <param name="enableLoadOnDemand">Whether further pages load when the view asks for them.</param>
         /// <param name="autoSelect">Whether a refresh selects again the item that matches the earlier selection.</param>
-        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand = true, bool autoSelect = true, bool enableGenericNavigation = true)
+        /// <param name="autoDownload">Whether the subclass loads its data by itself once created; kept in <see cref="AutoDownload"/>.</param>
+        protected BaseScrollCollection(INavigationContext navigationContext, bool enableLoadOnDemand = true, bool autoSelect = true, bool enableGenericNavigation = true, bool autoDownload = true)
             : base(navigationContext)
         {
             _enableLoadOnDemand = enableLoadOnDemand;
             _autoSelect = autoSelect;
             EnableGenericNavigation = enableGenericNavigation;
+            AutoDownload = autoDownload;
         }
+
+        /// <summary>
+        /// Whether the subclass loads its data by itself once created; given by the subclass.
+        /// </summary>
+        protected bool AutoDownload { get; }
 
         /// <summary>
         /// Whether the items may be opened through the generic navigation; given by the subclass.

@@ -90,7 +90,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel
                         // Limits the request to the current calendar month in local time, for
                         // example a call on 17 March gives 1 March to 1 April.
                         navigationParameter.WorkOrderRequest.FromDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
-                        navigationParameter.WorkOrderRequest.ToDate = navigationParameter.WorkOrderRequest.FromDate.AddMonths(1);
+                        navigationParameter.WorkOrderRequest.ToDate = navigationParameter.WorkOrderRequest.FromDate.Value.AddMonths(1);
                     }
                 }
             }

@@ -929,6 +929,31 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             NavigateToManageAttachments(null);
         }
 
+        /// <summary>
+        /// Opens the attachments of the given job, or of the selected job when none is given. A job
+        /// passed in means the call comes from a dialog, so adding, deleting and linking are hidden.
+        /// A completed job keeps its attachments: they cannot be deleted.
+        /// </summary>
+        private void NavigateToManageAttachments(COWJobHistoryDetailResponseViewModel selectedItem)
+        {
+            bool isInDialog = selectedItem != null;
+            COWJobHistoryDetailResponseViewModel current = selectedItem ?? SelectedJob;
+            if (current != null && !string.IsNullOrWhiteSpace(current.PpwId))
+            {
+                bool isCompleted = current.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed);
+                var parameters = new EvraTo.Framework.Common.Module.ViewModel.Data.ViewDocumentsParameters(NavigationContext)
+                {
+                    AttachmentsParameters = GetAttachmentParameters(current.PpwId, current.VesselId, !isCompleted),
+                    ParentId = ID,
+                    SourceId = current.PpwId,
+                    HasDeleteButton = !isInDialog && !isCompleted,
+                    HasLinkButton = !isInDialog,
+                    HideAddAttachmentsButton = isInDialog
+                };
+                VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(NavigationContext, parameters);
+            }
+        }
+
         private AttachmentParameters GetAttachmentParameters(string sourceId, string vesselId, bool canDelete)
         {
             // CanDeleteFunc returns the same flag for every document.

@@ -46,6 +46,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// This constructor registers no messages and has no ids or callback.
         /// </summary>
         public CrewListEntityCollectionViewModel()
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
 
         }

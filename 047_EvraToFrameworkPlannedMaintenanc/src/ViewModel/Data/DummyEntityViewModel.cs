@@ -11,8 +11,7 @@ using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
 using EvraTo.Framework.Common.ViewModel;
 using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.CreateVesselRequisition;
-using static EvraTo.DataServices.Shared.Enumerations.Purchasing;
-using static EvraTo.Framework.Common.Module.CommonModel.CommonModelFactory;
+using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using PurchaseOrderStatus = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderStatus;
 using PurchaseOrderPriority = EvraTo.DataServices.Shared.Enumerations.Purchasing.PurchaseOrderPriority;
 

@@ -83,7 +83,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
                 VMService.ModuleNavigationService.PlannedMaintenance.NavigateWorkOrder(parameter);
             }
             else if (!string.IsNullOrWhiteSpace(DwoId) && !string.IsNullOrWhiteSpace(WorkOrderIndicationTypeId) &&
-                WorkOrderIndicationTypeId == GetKeyValue(WorkOrderIndicationType.BreakdownDefect))
+                WorkOrderIndicationTypeId == WorkOrderIndicationType.BreakdownDefect.GetKeyValue())
             {
                 VMService.ModuleNavigationService.DefectManager.NavigateAddEditDefect(NavigationContext, ID, SystemAreaId, 
                     ComponentId, null, null, DwoId, VMService.ModuleService.GlobalSettings.DefectFormName, ParentPtrId, false, true);
