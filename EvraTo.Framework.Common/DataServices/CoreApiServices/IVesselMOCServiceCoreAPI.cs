@@ -67,6 +67,6 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselMOCAPI/UpdateRescheduleWorkOrderMocOnRwd
         /// </summary>
-        Task<object> UpdateRescheduleWorkOrderMocOnRwd(object request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> UpdateRescheduleWorkOrderMocOnRwd(EvraTo.Contracts.Custom.PlannedMaintenance.UpdateRescheduleWorkOrderMocOnRwdRequest request, CancellationToken cancellationToken);
     }
 }

@@ -1786,7 +1786,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetInvStockDetailByLocation
         /// </summary>
-        Task<object> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
+        Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.InventoryDetailResponse>>> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken);
 
         /// <summary>
         /// POST api/v1/VesselAPI/GetInventoryAttributes
@@ -3196,7 +3196,7 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
         /// <summary>
         /// POST api/v1/VesselAPI/GetVesselClientOwner
         /// </summary>
-        Task<List<VesselTechnicalOfficeResponse>> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken);
+        Task<List<EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS.VesselClientOwnerResponse>> GetVesselClientOwner(EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS.VesselClientOwnerRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/VesselAPI/GetVesselClientPortfolio

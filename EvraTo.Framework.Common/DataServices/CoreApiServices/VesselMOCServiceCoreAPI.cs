@@ -73,9 +73,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<UpdateResponse<List<MocDocumentDetail>>, List<MocDocumentDetail>>(string.Format("api/v1/VesselMOCAPI/SaveMocDocument?value={0}", QueryString.Value(value)), items, cancellationToken);
         }
 
-        public Task<object> UpdateRescheduleWorkOrderMocOnRwd(object request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> UpdateRescheduleWorkOrderMocOnRwd(EvraTo.Contracts.Custom.PlannedMaintenance.UpdateRescheduleWorkOrderMocOnRwdRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, object>("api/v1/VesselMOCAPI/UpdateRescheduleWorkOrderMocOnRwd", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EvraTo.Contracts.Custom.PlannedMaintenance.UpdateRescheduleWorkOrderMocOnRwdRequest>("api/v1/VesselMOCAPI/UpdateRescheduleWorkOrderMocOnRwd", request, cancellationToken);
         }
     }
 }

@@ -1792,9 +1792,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<Task<PagedResponse<List<InventoryDetailResponse>>>, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByComponent", request, cancellationToken);
         }
 
-        public Task<object> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
+        public Task<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.InventoryDetailResponse>>> GetInvStockDetailByLocation(CorePagedRequest<InventoryDetailRequest> request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<object, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByLocation", request, cancellationToken);
+            return this.PostAsJSon<EvraTo.DataServices.Shared.PagedResponse<List<EvraTo.Contracts.Custom.PlannedMaintenance.InventoryDetailResponse>>, CorePagedRequest<InventoryDetailRequest>>("api/v1/VesselAPI/GetInvStockDetailByLocation", request, cancellationToken);
         }
 
         public Task<List<InventoryAttributeDetail>> GetInventoryAttributes(GetInventoryAttributesRequest request, CancellationToken cancellationToken)
@@ -3202,9 +3202,9 @@ namespace EvraTo.Framework.Common.DataServices.CoreApiServices
             return this.PostAsJSon<PagedResponse<List<CertificatePreview>>, CorePagedRequest<CertificatePreviewFilter>>("api/v1/VesselAPI/GetVesselCertificatesPaged", corepageRequest, cancellationToken);
         }
 
-        public Task<List<VesselTechnicalOfficeResponse>> GetVesselClientOwner(PagedRequest request, CancellationToken cancellationToken)
+        public Task<List<EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS.VesselClientOwnerResponse>> GetVesselClientOwner(EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS.VesselClientOwnerRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<List<VesselTechnicalOfficeResponse>, PagedRequest>("api/v1/VesselAPI/GetVesselClientOwner", request, cancellationToken);
+            return this.PostAsJSon<List<EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS.VesselClientOwnerResponse>, EvraTo.DataServices.Shared.Contracts.Vessel.Marine.PMS.VesselClientOwnerRequest>("api/v1/VesselAPI/GetVesselClientOwner", request, cancellationToken);
         }
 
         public Task<string> GetVesselClientPortfolio(string managementId, CancellationToken cancellationToken)

@@ -97,7 +97,7 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
         /// <summary>
         /// POST api/v1/SSMarineAPI/DeleteVesselEPermits
         /// </summary>
-        Task<UpdateResponse<bool>> DeleteVesselEPermits(PagedRequest request, CancellationToken cancellationToken);
+        Task<UpdateResponse<bool>> DeleteVesselEPermits(EvraTo.Framework.Common.Model.Marine.VesselEPermit.DeleteVesselEPermitRequest request, CancellationToken cancellationToken);
 
         /// <summary>
         /// GET api/v1/SSMarineAPI/DetachVesselContractSupplier

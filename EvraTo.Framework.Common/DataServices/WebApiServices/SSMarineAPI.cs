@@ -102,9 +102,9 @@ namespace EvraTo.Framework.Common.DataServices.WebApiServices
             return this.Get<UpdateResponse<bool>>("api/v1/SSMarineAPI/DeleteSupportingDocument?cloudDocumentIdentifier={0}", cancellationToken, QueryString.Value(cloudDocumentIdentifier));
         }
 
-        public Task<UpdateResponse<bool>> DeleteVesselEPermits(PagedRequest request, CancellationToken cancellationToken)
+        public Task<UpdateResponse<bool>> DeleteVesselEPermits(EvraTo.Framework.Common.Model.Marine.VesselEPermit.DeleteVesselEPermitRequest request, CancellationToken cancellationToken)
         {
-            return this.PostAsJSon<UpdateResponse<bool>, PagedRequest>("api/v1/SSMarineAPI/DeleteVesselEPermits", request, cancellationToken);
+            return this.PostAsJSon<UpdateResponse<bool>, EvraTo.Framework.Common.Model.Marine.VesselEPermit.DeleteVesselEPermitRequest>("api/v1/SSMarineAPI/DeleteVesselEPermits", request, cancellationToken);
         }
 
         public Task<UpdateResponse<VesselContractSupplierDetails>> DetachVesselContractSupplier(string vcsId, CancellationToken cancellationToken)

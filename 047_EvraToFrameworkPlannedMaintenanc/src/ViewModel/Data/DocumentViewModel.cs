@@ -19,6 +19,7 @@ using EvraTo.Framework.Common.Model;
 using EvraTo.Framework.Common.Model.DocumentAPI;
 using EvraTo.Framework.Common.Module.ViewModelBase;
 using EvraTo.Framework.Common.Services;
+using EvraTo.Framework.Common.Extensions;
 using EvraTo.Framework.Common.Services.Default;
 using EvraTo.Framework.Common.ViewModel;
 using static EvraTo.Framework.Common.Services.Default.NavigationContext;

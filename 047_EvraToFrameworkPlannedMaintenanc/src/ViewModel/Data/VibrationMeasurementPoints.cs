@@ -362,7 +362,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         /// <summary>
         /// Vibration measurement points
         /// </summary>
-        public VibrationMeasurementPoints(INavigationContext context, List<CBMTaskParameterValue> paramters, bool isReportWorkDone, List<CBMTaskCondition> standardValues, decimal? frequency = null)
+        public VibrationMeasurementPoints(INavigationContext context, List<CBMTaskParameterValue> paramters, bool isReportWorkDone, List<CBMTaskCondition> standardValues = null, decimal? frequency = null)
             : base(context)
         {
             // These fields are set before InitialiseParameter because the reading view models take
