@@ -20,6 +20,7 @@ using EvraTo.DataServices.Shared.Enumerations.Purchasing;
 using EvraTo.Framework.Common.Module.ViewModel.PlannedMaintenance;
 using EvraTo.Framework.Common.ModuleNavigation.Common;
 using EvraTo.Framework.Common.Services.Default;
+using EvraTo.Framework.PlannedMaintenance.ViewModel.Start.Spares.UniqueIdentifier;
 #endregion
 
 namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data

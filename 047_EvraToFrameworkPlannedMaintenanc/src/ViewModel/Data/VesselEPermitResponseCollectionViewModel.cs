@@ -611,6 +611,31 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         }
 
         /// <summary>
+        /// Opens the attachments of the given permit, or of the selected one when none is given. A
+        /// permit passed in means the call comes from a dialog, so adding, deleting and linking are
+        /// hidden. As with the permit itself, attachments can be deleted only while it is in process.
+        /// </summary>
+        private void NavigateToManageAttachments(VesselEPermitResponseViewModel selectedItem)
+        {
+            bool isInDialog = selectedItem != null;
+            VesselEPermitResponseViewModel current = selectedItem ?? SelectedItem;
+            if (current != null && !string.IsNullOrWhiteSpace(current.EphId))
+            {
+                bool isInProcess = current.MlaIdStatus == EnumsHelper.GetKeyValue(VesEPermitStatus.InProcess);
+                var parameters = new EvraTo.Framework.Common.Module.ViewModel.Data.ViewDocumentsParameters(NavigationContext)
+                {
+                    AttachmentsParameters = GetAttachmentParameters(current.EphId, current.VesselId, isInProcess),
+                    ParentId = ID,
+                    SourceId = current.EphId,
+                    HasDeleteButton = !isInDialog && isInProcess,
+                    HasLinkButton = !isInDialog,
+                    HideAddAttachmentsButton = isInDialog
+                };
+                VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(NavigationContext, parameters);
+            }
+        }
+
+        /// <summary>
         /// The canDelete flag is captured once, so every attachment gets the same answer, whatever
         /// it is. Files are filed under the e-permit sub-module and category.
         /// </summary>
