@@ -27,6 +27,15 @@ namespace EvraTo.DataServices.Shared.Enumerations
             return member == null ? null : member.GetCustomAttribute<TAttribute>(false);
         }
 
+        /// <summary>
+        /// The member's <see cref="EnumValueDataAttribute"/> (its display name and key), or null when it
+        /// has none.
+        /// </summary>
+        public static EnumValueDataAttribute GetEnumMetadata(this Enum value)
+        {
+            return value.GetEnumMetadata<EnumValueDataAttribute>();
+        }
+
         public static string GetKeyValue(this Enum value)
         {
             if (value == null)
@@ -57,6 +66,15 @@ namespace EvraTo.DataServices.Shared.Enumerations
         public static string GetDescription<T>(this T value)
         {
             return value == null ? null : GetDescription((Enum)(object)value);
+        }
+
+        /// <summary>
+        /// The text a member stands for where it is stored as a string: its name in
+        /// <see cref="EnumValueDataAttribute"/>, or the member's name when it has none.
+        /// </summary>
+        public static string GetStringValue(this Enum value)
+        {
+            return GetDescription(value);
         }
 
         /// <summary>

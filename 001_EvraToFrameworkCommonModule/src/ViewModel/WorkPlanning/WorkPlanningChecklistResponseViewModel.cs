@@ -310,6 +310,14 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             }
         }
 
+        /// <summary>
+        /// Ticks Yes, as a user would, so No and the stored answer follow as the Yes setter says.
+        /// </summary>
+        public void SetBooleanAnswerToYes()
+        {
+            BooleanAnswerYes = true;
+        }
+
         public string RadioButtonGroupName
         {
             get => _radioButtonGroupName;
@@ -334,6 +342,12 @@ namespace EvraTo.Framework.Common.Module.ViewModel.WorkPlanning
             // OnCreated runs before OnInitialised, so anything it puts on the entity is already
             // there when the flags and lists are worked out.
             OnCreated();
+            OnInitialised();
+        }
+
+        public WorkPlanningChecklistResponseViewModel(WorkPlanningChecklistResponse entity, INavigationContext context)
+            : base(entity, context, false, true, true)
+        {
             OnInitialised();
         }
 

@@ -344,7 +344,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
             var vesselSpecificAttributes = new VesselAttributeSpecificValueReq
             {
                 VesselId = _vesselId,
-                VesselSpecificAttributes = new List<string>() { VesSpecificAttributeType.CrewCertificateRequired.GetKeyValue() }
+                VesselSpecificAttributes = new List<string>() { VesSpecificAttributeType.CrewCertificateRequiredForControlOfWork.GetKeyValue() }
             };
             try
             {
@@ -356,7 +356,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
 
             if (attributes != null)
             {
-                VesselAttributeSpecificValue crewCertificateRequired = attributes.FirstOrDefault(x => x.VlkId == VesSpecificAttributeType.CrewCertificateRequired.GetKeyValue());
+                VesselAttributeSpecificValue crewCertificateRequired = attributes.FirstOrDefault(x => x.VlkId == VesSpecificAttributeType.CrewCertificateRequiredForControlOfWork.GetKeyValue());
 
                 if (crewCertificateRequired != null)
                 {
@@ -927,6 +927,31 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Data
         private void ManageAttachments()
         {
             NavigateToManageAttachments(null);
+        }
+
+        /// <summary>
+        /// Opens the attachments of the given job, or of the selected job when none is given. A job
+        /// passed in means the call comes from a dialog, so adding, deleting and linking are hidden.
+        /// A completed job keeps its attachments: they cannot be deleted.
+        /// </summary>
+        private void NavigateToManageAttachments(COWJobHistoryDetailResponseViewModel selectedItem)
+        {
+            bool isInDialog = selectedItem != null;
+            COWJobHistoryDetailResponseViewModel current = selectedItem ?? SelectedJob;
+            if (current != null && !string.IsNullOrWhiteSpace(current.PpwId))
+            {
+                bool isCompleted = current.StatusId == EnumsHelper.GetKeyValue(WorkPlanningStatus.Completed);
+                var parameters = new EvraTo.Framework.Common.Module.ViewModel.Data.ViewDocumentsParameters(NavigationContext)
+                {
+                    AttachmentsParameters = GetAttachmentParameters(current.PpwId, current.VesselId, !isCompleted),
+                    ParentId = ID,
+                    SourceId = current.PpwId,
+                    HasDeleteButton = !isInDialog && !isCompleted,
+                    HasLinkButton = !isInDialog,
+                    HideAddAttachmentsButton = isInDialog
+                };
+                VMService.ModuleNavigationService.Common.NavigateCommonAttachmentsDialog(NavigationContext, parameters);
+            }
         }
 
         private AttachmentParameters GetAttachmentParameters(string sourceId, string vesselId, bool canDelete)

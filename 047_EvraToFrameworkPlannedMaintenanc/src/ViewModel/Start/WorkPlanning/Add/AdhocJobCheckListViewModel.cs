@@ -68,7 +68,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         #region Constructors
 
         public AdhocJobCheckListViewModel(INavigationContext navigationContext, bool isInViewMode, int stepNumber,
-            List<WorkPlanningChecklistResponse> checklistResponses, List<WorkPlanningChecklistResponse> previousCOWChecklist)
+            List<WorkPlanningChecklistResponse> checklistResponses, List<WorkPlanningChecklistResponse> previousCOWChecklist = null)
             : base(navigationContext)
         {
             _isInViewMode = isInViewMode;
@@ -82,7 +82,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         }
 
         public AdhocJobCheckListViewModel()
-            : base(Services.Default.NavigationContext.DesignContext())
+            : base(EvraTo.Framework.Common.Services.Default.NavigationContext.DesignContext())
         {
             if (IsInDesignMode)
             {
@@ -268,13 +268,13 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
             if (SharedObject != null && SharedObject.ChecklistCollection != null && SharedObject.ChecklistCollection.Any())
             {
                 SharedObject.IsHseRequired =
-                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.IsHseRequired)));
+                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.HSERequired)));
 
                 SharedObject.IsMocRequired =
-                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.IsMocRequired)));
+                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.MOCRequired)));
 
                 SharedObject.IsJsaRequired =
-                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.IsJSARequired)));
+                    SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.Attributes.Any(y => y.VlkIdAttribute == EnumsHelper.GetKeyValue(QuestionChecklistAttribute.JSARequired)));
 
                 SharedObject.IsPermitRequired =
                     SharedObject.ChecklistCollection.Any(x => x.BooleanAnswerYes && x.Entity.RequiredPermits != null && x.Entity.RequiredPermits.Any());

@@ -94,7 +94,7 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
         /// View model interaction for "Area Authority Approval" section.
         /// </summary>
         /// <param name="navigationContext">navigation context for identifying service parent.</param>
-        public WorkPlanningAreaAuthorityApprovalViewModel(INavigationContext navigationContext, Boolean isInViewMode, Int32 stepNumber,User userDetails)
+        public WorkPlanningAreaAuthorityApprovalViewModel(INavigationContext navigationContext, Boolean isInViewMode, Int32 stepNumber,User userDetails = null)
             : base(navigationContext)
         {
             // The view mode set here is only a starting value. Refresh may later switch an
@@ -182,8 +182,8 @@ namespace EvraTo.Framework.PlannedMaintenance.ViewModel.Start.WorkPlanning.Add
                 AreaAuthorityApprovalDetail.PropertyChanged += AreaAuthorityApprovalDetail_PropertyChanged;
                 // Both flags come from MlaIdAuthorityStatus. Any status other than Approved or
                 // Rejected leaves both false.
-                AreaAuthorityApprovalDetail.IsApproved = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approved);
-                AreaAuthorityApprovalDetail.IsRejected = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Rejected);
+                AreaAuthorityApprovalDetail.IsApproved = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Approve);
+                AreaAuthorityApprovalDetail.IsRejected = AreaAuthorityApprovalDetail.MlaIdAuthorityStatus == EnumsHelper.GetKeyValue(COWAreaAuthorityApprovalStatus.Reject);
                 // When the section was opened editable, it is switched to read-only unless the
                 // work planning status is ClosedReportCompleted. A section opened in view mode
                 // stays read-only whatever the status.
